@@ -1,0 +1,12 @@
+namespace FenroNor.PlantProjectCollaboration
+{
+  partial class PreviewImageCtrl
+  {
+    /// <summary> 
+    /// Required designer variable.
+    /// </summary>
+    private System.ComponentModel.IContainer components = null;
+
+    private DevExpress.XtraEditors.PictureEdit _detailsPreview;
+  }
+}

@@ -1,0 +1,33 @@
+using System.Xml.Serialization;
+
+namespace FenroNor.PlantProjectConfig.Configs.Enums;
+
+/// <summary>
+/// It describes the LinkConfigType.
+/// </summary>
+public enum LinkConfigType
+{
+    /// <summary>
+    /// Represents the unknown link type.
+    /// </summary>
+    unknown,
+
+    /// <summary>
+    /// Represents the source link type.
+    /// </summary>
+    Source,
+
+    /// <summary>
+    /// Represents the extension link type.
+    /// </summary>
+    Extension,
+
+    /// <summary>
+    /// Represents the drawing title block or visibility value type.
+    /// </summary>
+    AcadProperties,
+    /// <summary>
+    /// Added without an explicit value, so it takes the next ordinal, 4, after AcadProperties.
+    /// </summary>
+    DrawingProperties
+}

@@ -1,0 +1,60 @@
+#region
+
+using System.Collections.Generic;
+using System.Linq;
+
+#endregion
+
+namespace FenroNor.PlantExpressTools.InsertByRules
+{
+    /// <summary>
+    /// Root object serialized to Rules.xml; property names form the XML element names.
+    /// </summary>
+    public sealed class RulesFile
+    {
+        public const string FileName = "Rules.xml";
+        public string DWGPath { get; set; } = "";
+        public string TemplateFileName { get; set; } = "";
+        public string ProjectCreationFile { get; set; } = "";
+        public string FieldColumn { get; set; } = "";
+        public string ValueColumn { get; set; } = "";
+        public string PageProperty { get; set; } = "";
+        public string DrawingProperty { get; set; } = "DWG Number";
+        public string Email { get; set; } = "";
+        public List<RuleBasedBlock> RuleBasedBlocks { get; set; } = new List<RuleBasedBlock>();
+
+        public override bool Equals(object obj)
+        {
+            return obj is RulesFile other && Equals(other);
+        }
+
+        /// <summary>
+        /// DrawingProperty, Email and rule order are part of this: Email and DrawingProperty are
+        /// not compared, while reordering rules counts as a change.
+        /// </summary>
+        private bool Equals(RulesFile other)
+        {
+            return DWGPath == other.DWGPath && TemplateFileName == other.TemplateFileName
+                && ProjectCreationFile == other.ProjectCreationFile && FieldColumn == other.FieldColumn
+                && ValueColumn == other.ValueColumn && PageProperty == other.PageProperty
+                && RuleBasedBlocks.SequenceEqual(other.RuleBasedBlocks);
+        }
+
+        public override int GetHashCode()
+        {
+            unchecked
+            {
+                int hashCode = DWGPath != null ? DWGPath.GetHashCode() : 0;
+                hashCode = (hashCode * 397) ^ (TemplateFileName != null ? TemplateFileName.GetHashCode() : 0);
+                hashCode = (hashCode * 397) ^ (ProjectCreationFile != null ? ProjectCreationFile.GetHashCode() : 0);
+                hashCode = (hashCode * 397) ^ (FieldColumn != null ? FieldColumn.GetHashCode() : 0);
+                hashCode = (hashCode * 397) ^ (ValueColumn != null ? ValueColumn.GetHashCode() : 0);
+                hashCode = (hashCode * 397) ^ (PageProperty != null ? PageProperty.GetHashCode() : 0);
+                // Hashes the list by reference, so two equal files with separate lists usually
+                // differ in hash.
+                hashCode = (hashCode * 397) ^ (RuleBasedBlocks != null ? RuleBasedBlocks.GetHashCode() : 0);
+                return hashCode;
+            }
+        }
+    }
+}

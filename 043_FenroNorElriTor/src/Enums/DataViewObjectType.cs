@@ -1,0 +1,16 @@
+using System;
+
+namespace FenroNor.ElriTor.Enums
+{
+    /// <summary>
+    /// Values are powers of two so they can be combined, for example 3 means placed plus not placed
+    /// non graphical objects.
+    /// </summary>
+    [Flags]
+    public enum DataViewObjectType
+    {
+        Placed = 1,
+        NonGraphicalNotPlaced = 2,
+        GraphicalNotPlaced = 4
+    }
+}

@@ -1,0 +1,11 @@
+namespace FenroNor.ElriTor
+{
+   /// <summary>
+   /// Opens the tag-assignment dialog; read GetValue only after OpenAssignTagDialog returns true.
+   /// </summary>
+   public interface IObjectTagEditorLauncher
+   {
+		bool OpenAssignTagDialog();
+        object GetValue();
+	}
+}
