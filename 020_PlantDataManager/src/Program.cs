@@ -18,7 +18,7 @@ namespace PlantDataManager
         {
             string programDataFolderSpecialFolder =
                  Path.Combine(Environment.GetFolderPath(Environment.SpecialFolder.CommonApplicationData),
-                 "Northwind Engineering", "PlantTools", ModuleName);
+                 "FenroNor", "PlantTools", ModuleName);
 
             string autocadVersionFromXml = null;
             string autocadVersion = null;

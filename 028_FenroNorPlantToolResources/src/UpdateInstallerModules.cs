@@ -351,7 +351,7 @@ namespace FenroNor.PlantToolResources
                 return value;
             
             // Builds a new string instance from the characters.
-            return new string(value.AsSpan());
+            return new string(value.ToCharArray());
         }
     }
 }

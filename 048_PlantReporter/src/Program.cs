@@ -17,7 +17,7 @@ namespace PlantReporter
         static void Main(string[] args)
         {
             // Define the path to your XML file
-            string folderPath = Path.Combine(Environment.GetFolderPath(Environment.SpecialFolder.CommonApplicationData), "BelvoVia Consult", "PlantTools", ModuleName);
+            string folderPath = Path.Combine(Environment.GetFolderPath(Environment.SpecialFolder.CommonApplicationData), "FenroNor", "PlantTools", ModuleName);
             string autocadVersion = null;
             string prevAutocadVersion = null;
             string xmlFilePath = Path.Combine(folderPath, SetupFileName);
