@@ -14,6 +14,7 @@ namespace FenroNor.DevExpressUtils
     using FenroNor.ElriTor;
     using FenroNor.PlantToolsCommon;
     using FenroNor.PlantToolsCommon.HelpViewer;
+    using ColumnInfo = DevExpress.Data.Controls.ExpressionEditor.ColumnInfo;
 
     /// <summary>
     /// Expression editor support.

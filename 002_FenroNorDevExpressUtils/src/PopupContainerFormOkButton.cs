@@ -1,5 +1,3 @@
-using DevExpress.Accessibility;
-using DevExpress.Utils.Drawing.Helpers;
 using DevExpress.XtraEditors;
 using DevExpress.XtraEditors.Drawing;
 using DevExpress.XtraEditors.Popup;

@@ -7,7 +7,6 @@ using DevExpress.XtraEditors.Controls;
 using DevExpress.XtraEditors.Repository;
 using FenroNor.PlantToolResources.Resources;
 using DevExpress.Utils;
-using PlantToolsCommon.BasePlantObjects;
 
 namespace FenroNor.DevExpressUtils
 {

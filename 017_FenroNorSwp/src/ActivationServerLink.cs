@@ -823,8 +823,8 @@ namespace FenroNor.Swp
         public override RequestType RequestType
         {
             // Because the string form does not carry the flag, an instance built by parsing always
-            // reports UpdatePurl.
-            get { return this._requestURL ? RequestType.UpdateUrl : RequestType.UpdatePurl; }
+            // reports Download.
+            get { return this._requestURL ? RequestType.DownloadURL : RequestType.Download; }
         }
         public string SerialNumber
         {

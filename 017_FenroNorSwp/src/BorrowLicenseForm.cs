@@ -40,8 +40,8 @@ namespace FenroNor.Swp
         {
             // Unsubscribing first keeps a second subscription of this handler from being added, so
             // Localize runs once per language change.
-            PlantToolResources.PlantToolsLanguageChanged -= OnCurrentLanguageChanged;
-            PlantToolResources.PlantToolsLanguageChanged += OnCurrentLanguageChanged;
+            PlantToolResources.PlantToolResources.PlantToolsLanguageChanged -= OnCurrentLanguageChanged;
+            PlantToolResources.PlantToolResources.PlantToolsLanguageChanged += OnCurrentLanguageChanged;
 
             InitializeComponent();
             // Localize runs after InitializeComponent because it writes to controls that only

@@ -1,4 +1,5 @@
 using FenroNor.PlantToolResources;
+using Resources = FenroNor.PlantToolResources.Resources;
 using log4net;
 using System;
 using System.ComponentModel;

@@ -1081,16 +1081,16 @@ namespace FenroNor.Swp
                                     string title = PlantToolResources.Resources.PlantToolsResources.Msg_NotSupportedVersion_Header;
                                     string msg = string.Format(PlantToolResources.Resources.PlantToolsResources.Msg_NotSupportedVersion_Description, ProductVersion);
 
-                                    GenericDialogButtons buttonDef = GenericDialogButtons.OkCancel;
+                                    GenericDialogButtons buttonDef = GenericDialogButtons.OKCancel;
                                     GenericDialogIcons iconStyle = GenericDialogIcons.Warning;
                                     Dictionary<GenericDialogButtonKey, string> gdCustomBtnTexts = null; // custom texts
                                     string hintOrFurtherInfo = null;
                                     GenericDialog.ChangeButtonText(
-                                        GenericDialogButtonKey.CancelButton,
+                                        GenericDialogButtonKey.Cancel,
                                         PlantToolResources.Resources.PlantToolsResources.Close_Btn,
                                         ref gdCustomBtnTexts);
                                     GenericDialog.ChangeButtonText(
-                                        GenericDialogButtonKey.OkButton,
+                                        GenericDialogButtonKey.OK,
                                         PlantToolResources.Resources.PlantToolsResources.UpdateLicense_Btn,
                                         ref gdCustomBtnTexts);
                                     int dlgId = (int)PlantToolsCommon.PlantToolT.ToolPowerUser.EngineeringChoice.VersionSupportQuery;
@@ -1778,7 +1778,7 @@ namespace FenroNor.Swp
 						{
 							_subscriptionExpirationInfoShownInSession = true;
 
-							var skipSkipReminderFlags = SkipReminderFlagDefinition.SkipReminderFlag.NoneSet;
+							var skipSkipReminderFlags = SkipReminderFlagDefinition.SkipReminderFlag.None;
 							if (SubscriptionTotalDays >= SkipReminderFlagDefinition.AsDays(SkipReminderFlagDefinition.SkipReminderFlag.ToSkip30Days))
 								skipSkipReminderFlags |= SkipReminderFlagDefinition.SkipReminderFlag.ToSkip30Days;
 							if (SubscriptionTotalDays >= SkipReminderFlagDefinition.AsDays(SkipReminderFlagDefinition.SkipReminderFlag.ToSkip15Days))
@@ -3278,61 +3278,7 @@ namespace FenroNor.Swp
 					throw new SwpExceptionX(PlantToolResources.Resources.PlantToolsResources.Msg_AppCannotStart);
 				}
 				Log.Debug("[InitInternal] - existing LicenseData:  " + CurrentLicenseData.GetAsString());
-                if (CurrentLicenseData.ProductStatus == ProductStatus.Trial)
-				{
-					if (CurrentLicenseData.InstallUtcDateTime.IsMinDateTime())
-					{
-                        Log.Info("[InitInternal] - install date is set to min value => expire trial");
-						CurrentLicenseData.ProductStatus = ProductStatus.TrialExpired;
-					}
-					else
-					{
-                        if (CurrentLicenseData.InstallUtcDateTime > DateTime.UtcNow.AddHours(2))
-                        {
-							CurrentLicenseData.ProductStatus = ProductStatus.TrialExpired;
-							_trialDaysLeft = 0;
-						}
-						else
-						{
-							TimeSpan ts = DateTime.UtcNow - CurrentLicenseData.InstallUtcDateTime;
-							int usedDays = (int)Math.Floor(ts.TotalDays);
-							_trialDaysLeft = CurrentLicenseData.TotalTrialDays - usedDays;
-							if (_trialDaysLeft <= 0)
-							{
-								CurrentLicenseData.ProductStatus = ProductStatus.TrialExpired;
-								_trialDaysLeft = 0;
-							}
-						}
-
-                        if (CurrentLicenseData.ProductStatus == ProductStatus.Trial)
-                        {
-                            if (!CurrentLicenseData.LastUsageUtcDateTime.IsMinDateTime())
-							{
-								if (CurrentLicenseData.LastUsageUtcDateTime > DateTime.UtcNow.AddHours(2))
-								{
-									CurrentLicenseData.ProductStatus = ProductStatus.TrialExpired;
-									_trialDaysLeft = 0;
-								}
-							}
-						}
-					}
-				}
-				else if (CurrentLicenseData.ProductStatus == ProductStatus.Active)
-				{
-					if (CurrentLicenseData.RentalStartDate != null && CurrentLicenseData.RentalEndDate != null)
-					{
-						if (DateTime.Now.Date > CurrentLicenseData.RentalEndDate.Value.Date ||
-							DateTime.Now.Date < CurrentLicenseData.RentalStartDate.Value.Date)
-						{
-							CurrentLicenseData.ProductStatus = ProductStatus.RentalExpired;
-						}
-					}
-					CheckIfCurrentVersionIsSupportedForSingleLicense();
-				}
-				if (IsUsingBorrowedLicense)
-				{
-					CheckIfCurrentVersionIsSupportedForBorrowedLicense();
-				}
+				ApplyLicenseDateRules();
 				CurrentLicenseData.LastUsageUtcDateTime = DateTime.UtcNow;
 				Log.Debug("[InitInternal] - updated LicenseData: " + CurrentLicenseData.GetAsString());
 
@@ -3351,6 +3297,71 @@ namespace FenroNor.Swp
 				Log.Debug("[InitInternal] -- leave");
 			}
 		}
+
+        /// <summary>
+        /// The trial, rental and version rules on the current licence record, as a start applies them:
+        /// a trial whose install or last-use time lies in the future, or whose days are used up,
+        /// expires; an active licence outside its rental window becomes rental-expired; the product
+        /// version is checked against the licensed range.
+        /// </summary>
+        internal void ApplyLicenseDateRules()
+        {
+            if (CurrentLicenseData.ProductStatus == ProductStatus.Trial)
+			{
+				if (CurrentLicenseData.InstallUtcDateTime.IsMinDateTime())
+				{
+                    Log.Info("[InitInternal] - install date is set to min value => expire trial");
+					CurrentLicenseData.ProductStatus = ProductStatus.TrialExpired;
+				}
+				else
+				{
+                    if (CurrentLicenseData.InstallUtcDateTime > DateTime.UtcNow.AddHours(2))
+                    {
+						CurrentLicenseData.ProductStatus = ProductStatus.TrialExpired;
+						_trialDaysLeft = 0;
+					}
+					else
+					{
+						TimeSpan ts = DateTime.UtcNow - CurrentLicenseData.InstallUtcDateTime;
+						int usedDays = (int)Math.Floor(ts.TotalDays);
+						_trialDaysLeft = CurrentLicenseData.TotalTrialDays - usedDays;
+						if (_trialDaysLeft <= 0)
+						{
+							CurrentLicenseData.ProductStatus = ProductStatus.TrialExpired;
+							_trialDaysLeft = 0;
+						}
+					}
+
+                    if (CurrentLicenseData.ProductStatus == ProductStatus.Trial)
+                    {
+                        if (!CurrentLicenseData.LastUsageUtcDateTime.IsMinDateTime())
+						{
+							if (CurrentLicenseData.LastUsageUtcDateTime > DateTime.UtcNow.AddHours(2))
+							{
+								CurrentLicenseData.ProductStatus = ProductStatus.TrialExpired;
+								_trialDaysLeft = 0;
+							}
+						}
+					}
+				}
+			}
+			else if (CurrentLicenseData.ProductStatus == ProductStatus.Active)
+			{
+				if (CurrentLicenseData.RentalStartDate != null && CurrentLicenseData.RentalEndDate != null)
+				{
+					if (DateTime.Now.Date > CurrentLicenseData.RentalEndDate.Value.Date ||
+						DateTime.Now.Date < CurrentLicenseData.RentalStartDate.Value.Date)
+					{
+						CurrentLicenseData.ProductStatus = ProductStatus.RentalExpired;
+					}
+				}
+				CheckIfCurrentVersionIsSupportedForSingleLicense();
+			}
+			if (IsUsingBorrowedLicense)
+			{
+				CheckIfCurrentVersionIsSupportedForBorrowedLicense();
+			}
+        }
 
         private bool IsCheckLicenseInfoAllowed()
         {
@@ -4161,7 +4172,7 @@ namespace FenroNor.Swp
 					Log.Debug("[SaveF] - set attrib");
 
 					File.SetAttributes(fileName, FileAttributes.Hidden | FileAttributes.System);
-					if (OperatingSystem.IsWindows())
+					if (Environment.OSVersion.Platform == PlatformID.Win32NT)
                     {
 						try
 						{

@@ -4,6 +4,7 @@ using System.Drawing;
 using System.Windows.Forms;
 using FenroNor.PlantToolLogger;
 using FenroNor.PlantToolResources;
+using Resources = FenroNor.PlantToolResources.Resources;
 using FenroNor.PlantToolsCommon;
 using PictureBox = System.Windows.Forms.PictureBox;
 

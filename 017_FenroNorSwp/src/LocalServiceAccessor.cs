@@ -84,7 +84,7 @@ namespace FenroNor.Swp
                     var imagePath = serviceKeyRw.GetValue("ImagePath") as string;
                     if (imagePath.StartsWith("\""))
                     {
-                        imagePath = imagePath[1..];
+                        imagePath = imagePath.Substring(1);
                     }
                     if (imagePath.EndsWith("\""))
                     {

@@ -172,7 +172,7 @@ namespace FenroNor.Swp
                     CryptoHelper.SymEncrypt(fileName, this, SwpKeys.FileSymKey, SwpKeys.FileSymIV);
 
                     // On Linux we cannot set the right to Everyone
-                    if (OperatingSystem.IsWindows())
+                    if (Environment.OSVersion.Platform == PlatformID.Win32NT)
                     {
                         try
                         {

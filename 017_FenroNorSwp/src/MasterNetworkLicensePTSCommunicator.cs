@@ -87,7 +87,7 @@ namespace FenroNor.Swp
                 var headers = new Dictionary<string, string>
                 {
                     { "RentalDates", "1" },
-                    { "RequestVersion", ((int)ServerRequestVersion.V_1_1_0).ToString()}
+                    { "RequestVersion", ((int)RequestVersion.V3).ToString()}
                 };
                 var httpRequest = HttpRequestHelper.PrepareHttpRequest(this._serverUrl, serverRequest, this._connSettings, headers);
                 var handler = HttpRequestHelper.CreateHttpClientHandler(this._connSettings);
@@ -290,7 +290,7 @@ namespace FenroNor.Swp
                     RequestHeaders = new SerializableDictionary<string, string>
                     {
                         { "RentalDates", "1" },
-                        { "RequestVersion", ((int)ServerRequestVersion.V_1_1_0).ToString() },
+                        { "RequestVersion", ((int)RequestVersion.V3).ToString() },
                         { "RequestType", serverRequest.RequestType.ToString() }
                     }
                 };
@@ -330,7 +330,7 @@ namespace FenroNor.Swp
                 var headers = new Dictionary<string, string>
                 {
                     { "RentalDates", "1" },
-                    { "RequestVersion", ((int)ServerRequestVersion.V_1_1_0).ToString() }
+                    { "RequestVersion", ((int)RequestVersion.V3).ToString() }
                 };
                 var httpRequest = HttpRequestHelper.PrepareHttpRequest(this._serverUrl, serverRequest, this._connSettings, headers);
                 var handler = HttpRequestHelper.CreateHttpClientHandler(this._connSettings);
@@ -428,7 +428,7 @@ namespace FenroNor.Swp
                 {
                     { "RentalDates", "1" },
                     { "ResetBorrowedLicenses", "1" },
-                    { "RequestVersion", ((int)ServerRequestVersion.V_1_1_0).ToString() }
+                    { "RequestVersion", ((int)RequestVersion.V3).ToString() }
                 };
                 var httpRequest = HttpRequestHelper.PrepareHttpRequest(this._serverUrl, serverRequest, 
                     this._connSettings, headers);

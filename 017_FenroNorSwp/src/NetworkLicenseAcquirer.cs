@@ -11,7 +11,7 @@ using log4net;
 
 namespace FenroNor.Swp
 {
-    public class NetworkLicenseAcquirer : LicenseManager.LicenseData
+    public class NetworkLicenseAcquirer
     {
         #region Constants
 
@@ -22,7 +22,7 @@ namespace FenroNor.Swp
 
         #region Constructors
 
-        public NetworkLicenseAcquirer(string serverIP, int serverPort, string appName, string currentVersion) : base()
+        public NetworkLicenseAcquirer(string serverIP, int serverPort, string appName, string currentVersion)
         {
             Log.Debug("[NetworkLicenseAcquirer] - " + serverIP + "/" + serverPort + "/" + appName);
 
@@ -366,7 +366,7 @@ namespace FenroNor.Swp
         {
             get
             {
-                return this;
+                return (LicenseManager.LicenseData)this;
             }
         }
 
@@ -745,7 +745,7 @@ namespace FenroNor.Swp
                             {
                                 td_content0
                             });
-                    SkipReminderFlagDefinition.SkipReminderFlag td_skipReminder = SkipReminderFlagDefinition.SkipReminderFlag.NoSkipOption;
+                    SkipReminderFlagDefinition.SkipReminderFlag td_skipReminder = SkipReminderFlagDefinition.SkipReminderFlag.None;
 
                     GenericDialog.ShowInfo(genericDialogBoxCounter,
                                            -1,

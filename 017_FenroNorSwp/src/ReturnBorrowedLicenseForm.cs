@@ -103,7 +103,7 @@ namespace FenroNor.Swp
 				// The "do not show soon again" state is cleared first so that the license message
 				// that follows can be shown.
 				LicenseManager.ClearDoNotShowSoonAgainDialog();
-				_licMng.CheckLicenseMessage(logCheckLicenseError: false, ProductStatus.Disabled, isProductOEMOnly: false, isProductTimeLocked: false, isProductSummationSerial: false, exception, null, StatusCode.ProductFailedLicensesToImport);
+				_licMng.CheckLicenseMessage(silent: false, ProductStatus.Disabled, IsNotUsingBorrowedLicense: false, IsBorrowedLicenseInValid: false, UseNetworkLicenseException: false, exception, null, StatusCode.ProductFailedLicensesToImport);
 			}
 		}
 

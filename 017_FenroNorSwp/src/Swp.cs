@@ -1,5 +1,6 @@
 using System;
 
+using FenroNor.PlantToolResources;
 using FenroNor.PlantToolResources.Resources;
 using FenroNor.PlantToolsCommon;
 
@@ -21,10 +22,10 @@ namespace FenroNor.Swp
                 switch (langCode.Substring(0, 2).ToLower())
                 {
                     case "en":
-                        SetResourcesLanguage(Language.en);
+                        SetResourcesLanguage(Language.English);
                         break;
                     case "de":
-                        SetResourcesLanguage(Language.de);
+                        SetResourcesLanguage(Language.German);
                         break;
                 }
             }

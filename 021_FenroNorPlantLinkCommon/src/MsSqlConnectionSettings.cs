@@ -14,7 +14,7 @@ namespace FenroNor.PlantLinkCommon
         /// <summary>
         /// An instance of an object that describes MS SQL Database link file (.udl)
         /// </summary>
-        private class DatabaseLink
+        public class DatabaseLink
         {
             /// <summary>
             /// A collection of settings elements
@@ -26,7 +26,7 @@ namespace FenroNor.PlantLinkCommon
         /// <summary>
         /// An instance of an object that describes settings element
         /// </summary>
-        private class DatabaseLinkParameter
+        public class DatabaseLinkParameter
         {
             /// <summary>
             /// A settings name

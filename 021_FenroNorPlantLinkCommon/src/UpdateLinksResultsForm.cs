@@ -10,7 +10,7 @@ using DevExpress.XtraEditors.DXErrorProvider;
 using DevExpress.XtraGrid.Views.Grid;
 using DevExpress.XtraGrid.Views.Grid.ViewInfo;
 using log4net;
-using FenroNor.BelvoViaCommon;
+using FenroNor.ElriTor;
 using FenroNor.PlantLinkCommon;
 using FenroNor.PlantToolLogger;
 using FenroNor.PlantToolResources;

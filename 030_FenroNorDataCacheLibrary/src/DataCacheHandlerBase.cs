@@ -340,7 +340,7 @@ namespace FenroNor.DataCacheLibrary
 				DataTable table = dbProcessor.Select(DB_TABLE_NAME, new[]
 				{
 					"DISTINCT [User]"
-				});
+				}, null);
 
 				foreach (DataRow item in table.Rows)
 				{
@@ -1519,7 +1519,7 @@ namespace FenroNor.DataCacheLibrary
 									tempRow.Add("AcquisitionModeOldValue", propChange.AcquisitionModeOldValue);
 									tempRow.Add("AcquisitionModeNewValue", propChange.AcquisitionModeNewValue);
 								}
-								else if (propChange.AcquisitionModeCurrentDbValue == AcquisitionMode.McNone)
+								else if (propChange.AcquisitionModeCurrentDbValue == AcquisitionMode.Unknown)
 								{
 									// Preserve prior behavior for rows whose cached current value is unknown.
 									tempRow.Add("AcquisitionModeOldValue", null);

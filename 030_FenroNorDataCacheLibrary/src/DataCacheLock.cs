@@ -172,8 +172,10 @@ namespace FenroNor.DataCacheLibrary
 
         private static bool DoesProcessMatchNameAndId(Process process, string processName, string processId)
         {
-            return process.ProcessName.Equals(processName, StringComparison.OrdinalIgnoreCase)
-                   && process.Id.ToString() == processId;
+            // The id is compared first: reading the name of a process that has exited meanwhile
+            // throws, and only the lock's own process needs its name read.
+            return process.Id.ToString() == processId
+                   && process.ProcessName.Equals(processName, StringComparison.OrdinalIgnoreCase);
         }
 
         private static string[] GetLockFilesInDirectory(string cacheDirectory)

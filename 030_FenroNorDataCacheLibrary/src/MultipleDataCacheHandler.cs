@@ -73,7 +73,7 @@ namespace FenroNor.DataCacheLibrary
             string file = dbProcessor.DbName;
             // For example, "C:\p\PDMDataCache_u1.dcf" gives "u1". For a database that is not
             // SQLite, the text before the marker is also stripped from the result.
-            string user = file.Split('\\').Last().Replace("PDMDataCache_", "").Replace(".dcf", "");
+            string user = file.Split('\\', '/').Last().Replace("PDMDataCache_", "").Replace(".dcf", "");
 
             if (dbProcessor.IsSQLite())
                 return user;

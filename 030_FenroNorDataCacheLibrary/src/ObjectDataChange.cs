@@ -208,7 +208,7 @@ namespace FenroNor.DataCacheLibrary
         public AcquisitionMode GetAcquisitionModeNewValue(string propertyName)
         {
             PropertyDataChange change = GetPropertyDataChange(propertyName);
-            return (change == null) ? default(AcquisitionMode) : change.AcquisitionModeNewValue;
+            return (change == null) ? AcquisitionMode.Unknown : change.AcquisitionModeNewValue;
         }
 
         /// <summary>
@@ -226,14 +226,14 @@ namespace FenroNor.DataCacheLibrary
             {
                 PropertyDataChange change = entry.Value;
 
-                // Acquisition mode changes are always kept. When the new mode is VALUE, only their
+                // Acquisition mode changes are always kept. When the new mode is Acquire, only their
                 // value part is cleared.
                 if (change.IsAcquisitionModeChanged)
                 {
-                    if (change.AcquisitionModeNewValue == AcquisitionMode.VALUE)
+                    if (change.AcquisitionModeNewValue == AcquisitionMode.Acquire)
                         change.RemoveValueChange(true);
                 }
-                else if (change.ChangeSource != ChangeSource.USER 
+                else if (change.ChangeSource != ChangeSource.User 
                          || (includingOtherUsers && !change.User.Equals(currentUser)))
                 {
                     keysToRemove.Add(entry.Key);
@@ -289,7 +289,7 @@ namespace FenroNor.DataCacheLibrary
             {
                 if (entry.Value.IsAcquisitionModeChanged)
                     return true;
-                if (entry.Value.ChangeSource != ChangeSource.USER)
+                if (entry.Value.ChangeSource != ChangeSource.User)
                     return true;
             }
             return false;

@@ -274,7 +274,7 @@ namespace FenroNor.DataCacheLibrary
         }
 
         /// <summary>
-        /// Only Data changes from the current user, or with no user, mark the project unsaved;
+        /// Only User changes from the current user, or with no user, mark the project unsaved;
         /// other sources are recorded without raising the flag.
         /// </summary>
         public void AddChange(int objectId, StringCollection dwgGuids, string propertyName, object currentDbValue,
@@ -289,7 +289,7 @@ namespace FenroNor.DataCacheLibrary
                 {
                     return;
                 }
-                if (changeSource == ChangeSource.Data)
+                if (changeSource == ChangeSource.User)
                 {
                     if (_currentUser.Equals(user) || user == null)
                     {
@@ -307,7 +307,7 @@ namespace FenroNor.DataCacheLibrary
                 var added = change.AddChange(dwgGuids, propertyName, currentDbValue, newValue, changeSource, timeStamp, user);
                 if (added && change.HasChanges)
                 {
-                    if (changeSource == ChangeSource.Data)
+                    if (changeSource == ChangeSource.User)
                     {
                         if (_currentUser.Equals(user) || user == null)
                         {
@@ -335,7 +335,7 @@ namespace FenroNor.DataCacheLibrary
                     return;
                 }
                 // IsFirstLoad true means the change object doesn't have correct drawing references.
-                if (change.ChangeSource == ChangeSource.Data && !IsFirstLoad && _currentUser.Equals(change.User))
+                if (change.ChangeSource == ChangeSource.User && !IsFirstLoad && _currentUser.Equals(change.User))
                 {
                     SetChangedFlags();
                     return;
@@ -347,7 +347,7 @@ namespace FenroNor.DataCacheLibrary
                 var added = objDataChange.AddChange(dwgGuids, change);
                 if (added && objDataChange.HasChanges)
                 {
-                    if (change.ChangeSource == ChangeSource.Data && !IsFirstLoad && _currentUser.Equals(change.User))
+                    if (change.ChangeSource == ChangeSource.User && !IsFirstLoad && _currentUser.Equals(change.User))
                     {
                         SetChangedFlags();
                     }

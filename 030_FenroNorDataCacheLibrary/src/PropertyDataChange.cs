@@ -21,9 +21,10 @@ namespace FenroNor.DataCacheLibrary
         private object _pdmNewValue;
         private object _currentDbValue;
         private bool _currentDbValueSet;
-        private AcquisitionMode _acquisitionModeOldValue;
-        private AcquisitionMode _acquisitionModeNewValue;
-        private AcquisitionMode _acquisitionModeCurrentDbValue;
+        // Unknown marks "no mode change", which IsAcquisitionModeChanged tests for.
+        private AcquisitionMode _acquisitionModeOldValue = AcquisitionMode.Unknown;
+        private AcquisitionMode _acquisitionModeNewValue = AcquisitionMode.Unknown;
+        private AcquisitionMode _acquisitionModeCurrentDbValue = AcquisitionMode.Unknown;
         private bool _currentDbAcqModeSet;
         private ChangeStatus _changeStatus;
         private ChangeSource _changeSource;

@@ -4,7 +4,6 @@ using FenroNor.ElriTor;
 using System.Collections.Generic;
 using System.Linq;
 using System.Data;
-using FenroNor.ElriTor.XmlIO;
 using FenroNor.PlantToolsCommon;
 using FenroNor.PlantToolsCommon.Cloud;
 

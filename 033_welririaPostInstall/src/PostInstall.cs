@@ -139,7 +139,7 @@ namespace welriria.PostInstall
 			public string Name { get; set; }
 			[Option('f',"file", Required = true, HelpText = "License file name or license full file path (like \"abc.def\").", Default = null)]
 			public string File { get; set; }
-			[Option('r', "regkey", Required = false, HelpText = "HKLM registry key for license settings (like \"HKEY_LOCAL_MACHINE\\Software\\BelvoVia Consult\\PlantTools\\ProductName\" ).", Default = null)]
+			[Option('r', "regkey", Required = false, HelpText = "HKLM registry key for license settings (like \"HKEY_LOCAL_MACHINE\\Software\\FenroNor\\PlantTools\\ProductName\" ).", Default = null)]
 			public string Regkey { get; set; }
 			[Option('t', "trial", Required = false, HelpText = "Trial days.", Default = 14)]
 			public int Trial { get; set; }

@@ -10,7 +10,7 @@ namespace welriria.PostInstall
     {
         private static readonly Dictionary<string, string> _loadedDll = new Dictionary<string, string>();
         private static List<String> _moduleDirectories = null;
-        public static string GeneralDllPath = Path.Combine(new[] { Environment.GetFolderPath(Environment.SpecialFolder.CommonApplicationData), "BelvoVia Consult", "PlantTools", "General", "Libraries" });
+        public static string GeneralDllPath = Path.Combine(new[] { Environment.GetFolderPath(Environment.SpecialFolder.CommonApplicationData), "FenroNor", "PlantTools", "General", "Libraries" });
         private static Dictionary<string, AssemblyName> _allLoadedDll = new Dictionary<string, AssemblyName>();
         private static string _dummyLogFileName = null;
 

@@ -4,7 +4,6 @@ using FenroNor.PlantToolLogger;
 using log4net;
 
 using FenroNor.PlantToolsCommon;
-using FenroNor.PlantToolsCommon.Sort;
 
 namespace FenroNor.ElriTor
 {
@@ -34,7 +33,7 @@ namespace FenroNor.ElriTor
     public SortOrderType SortOrder { get; set; }
     public bool ShouldSerializeSortOrder()
     {
-      return SortOrder != SortOrderType.NoneSort;
+      return SortOrder != SortOrderType.None;
     }
 
     [XmlElement(ElementName = "SortIndex")]

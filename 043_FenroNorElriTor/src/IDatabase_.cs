@@ -5,7 +5,6 @@ using FenroNor.ElriTor.ACP;
 using FenroNor.ElriTor.Enums;
 using FenroNor.ElriTor.Tag;
 using FenroNor.PlantToolsCommon;
-using FenroNor.ElriTor.Utils;
 using FenroNor.ElriTor.StyleDefinition;
 using FenroNor.ElriTor.SymbolImage;
 

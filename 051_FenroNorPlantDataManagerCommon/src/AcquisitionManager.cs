@@ -7,6 +7,7 @@ using FenroNor.PlantToolsCommon;
 using FenroNor.ElriTor;
 using FenroNor.PlantToolLogger;
 using FenroNor.DataCacheLibrary;
+using RuleOperator = FenroNor.ElriTor.RuleOperator;
 using log4net;
 
 namespace FenroNor.PlantDataManagerCommon
@@ -38,7 +39,7 @@ namespace FenroNor.PlantDataManagerCommon
 
 
         /// <summary>
-        /// When ignoreAcquisitionMode is true, a value locked by LockedFormValidValue is recomputed
+        /// When ignoreAcquisitionMode is true, a value locked by Override is recomputed
         /// and overwritten anyway.
         /// </summary>
         public void UpdateAcquisitionProperty( PlantObjectId objectId, string propertyName,
@@ -91,12 +92,12 @@ namespace FenroNor.PlantDataManagerCommon
                 if (_database.IsAcquisitionProperty(objClassName, propDef.Name, out IAcquisitionRule acqRule))
                 {
                     object val = GetAcquisitionValueInternal(plantObjectId, propDef.Name, out var acqSrcObjPropPairList);
-                    _changesMng.SetNewData(plantObjectId, acqRule.ColumnName, val, ChangeSource.Acquisition, acqSrcObjPropPairList);
+                    _changesMng.SetNewData(plantObjectId, acqRule.ColumnName, val, ChangeSource.AcquisitionRule, acqSrcObjPropPairList);
 
                     /* deal with InitializeOnly property */
                     if (acqRule.InitializeOnly && !acqRule.NotOverridable)
                     {
-                        _changesMng.SetAcquisitionMode(plantObjectId, propDef.Name, AcquisitionMode.LockedFormValidValue);
+                        _changesMng.SetAcquisitionMode(plantObjectId, propDef.Name, AcquisitionMode.Override);
                     }
                 }
             }
@@ -118,12 +119,12 @@ namespace FenroNor.PlantDataManagerCommon
             if( !ignoreAcquisitionMode )
             {   
                 var acqMode = _changesMng.GetAcquisitionMode(objectId, acqRule.ColumnName);
-                if (acqMode == AcquisitionMode.LockedFormValidValue)
+                if (acqMode == AcquisitionMode.Override)
                     return;
             }
 
             object val = GetAcquisitionValueInternal(objectId, propertyName, out var acqSrcObjPropPairList);
-            _changesMng.SetNewData(objectId, acqRule.ColumnName, val, ChangeSource.Acquisition, acqSrcObjPropPairList);
+            _changesMng.SetNewData(objectId, acqRule.ColumnName, val, ChangeSource.AcquisitionRule, acqSrcObjPropPairList);
         }
 
 
@@ -145,7 +146,7 @@ namespace FenroNor.PlantDataManagerCommon
             {
                 bool first = true;
                 bool multiple = true;
-                var objRelationships = _database.GetRelationships( objectId, RelationshipRole.Unspecified, false );
+                var objRelationships = _database.GetRelationships( objectId, RelationshipRole.Any, false );
                 foreach (var rel in objRelationships)
                 {
                     string relObjClassName = _database.GetObjectClassName(rel.RelatedPlantObjectId);
@@ -188,7 +189,7 @@ namespace FenroNor.PlantDataManagerCommon
                 bool first = true;
                 bool multiple = true;
 
-                var objRelationships = _database.GetRelationships( objectId, RelationshipRole.Unspecified, false);
+                var objRelationships = _database.GetRelationships( objectId, RelationshipRole.Any, false);
                 foreach (var rel in objRelationships)
                 {
                     /* check if relationship type matches */
@@ -248,7 +249,7 @@ namespace FenroNor.PlantDataManagerCommon
                 for (int i = 0; i < objDraGuids.Count; i++)
                 {
                     var dragId = objDraGuids[i];
-                    IPropertyHolder dragProps = _prjPart.GetDrawingProperties(dragId);
+                    CategorizedProperties dragProps = _prjPart.GetDrawingProperties(dragId);
                     string val2 = dragProps.GetPropertyValue( draOp.CategoryName, draOp.PropertyName );
                     if (i > 0)
                     {
@@ -273,7 +274,7 @@ namespace FenroNor.PlantDataManagerCommon
             }
             else if (acqRule.Operator is RuleOperator.ProjectPropertyOperator ppOp)
             {
-                IPropertyHolder projProps = _prjPart.PlantProject.GetProjectProperties();
+                CategorizedProperties projProps = _prjPart.PlantProject.GetProjectProperties();
                 
                 var projVal = projProps.GetPropertyValue(ppOp.CategoryName, ppOp.PropertyName);
                 if( string.IsNullOrEmpty(projVal))
@@ -323,7 +324,7 @@ namespace FenroNor.PlantDataManagerCommon
 
             foreach (ITrigger trigger in _rules.Triggers)
             {
-                if (trigger.Action != TriggerAction.UpdateValue)
+                if (trigger.Action != TriggerAction.Update)
                     continue;
                 
                 IAcquisitionRule acqRule = _rules.GetAcquisitionRule(trigger.RuleName);
@@ -338,9 +339,9 @@ namespace FenroNor.PlantDataManagerCommon
                 if (_database.IsObjectOfClassType(objectId, trigger.TableName))
                 {
                     /* determine related objects affected by trigger */
-                    if (trigger.Target == TriggerTarget.RelatedParentObjects || trigger.Target == TriggerTarget.RelatedParentAndInstanceObject)
+                    if (trigger.Target == TriggerTarget.Related)
                     {
-                        var relList = _database.GetRelationships( objectId, RelationshipRole.Unspecified, false);
+                        var relList = _database.GetRelationships( objectId, RelationshipRole.Any, false);
                         foreach (var rel in relList)
                         {
                             // The rule's own class check inside the callee filters out related
@@ -390,14 +391,14 @@ namespace FenroNor.PlantDataManagerCommon
 
              if( !ignoreAcquisitionMode)
             {
-                if (_changesMng.GetAcquisitionMode(poi, acqRule.ColumnName) == AcquisitionMode.LockedFormValidValue) 
+                if (_changesMng.GetAcquisitionMode(poi, acqRule.ColumnName) == AcquisitionMode.Override) 
                 {
                     return;
                 }
             }
 
             object val = GetAcquisitionValueInternal( poi, acqRule, out var propList );
-            _changesMng.SetNewData(poi, acqRule.ColumnName, val, ChangeSource.Acquisition, propList );
+            _changesMng.SetNewData(poi, acqRule.ColumnName, val, ChangeSource.AcquisitionRule, propList );
         }
 
 
@@ -424,7 +425,7 @@ namespace FenroNor.PlantDataManagerCommon
                         UpdateAcquisitionPropertiesForNewlyAddedObject(objAddedInfo.PlantObjectId);
 
                         /* NB: wee need do it because db.CreateRelationship does not trigger EditProposal changes on related objects specifying it as changesource */
-                        var relationships = _database.GetRelationships(objAddedInfo.PlantObjectId, RelationshipRole.Unspecified, false);
+                        var relationships = _database.GetRelationships(objAddedInfo.PlantObjectId, RelationshipRole.Any, false);
                         foreach( var rel in relationships  )
                         {
                             UpdateAcquisitionProperties(rel.RelatedPlantObjectId);

@@ -1,5 +1,4 @@
 using FenroNor.ElriTor;
-using FenroNor.PlantProjectPartContract;
 using FenroNor.DataCacheLibrary;
 
 namespace FenroNor.PlantDataManagerCommon

@@ -1,11 +1,8 @@
 using FenroNor.ElriTor;
 using FenroNor.ElriTor.ACP;
-using FenroNor.ElriTor.Security;
-using FenroNor.PlantProjectPartContract;
-using FenroNor.PlantReportData;
-using FenroNor.PlantToolsCommon.Dialogs;
 using System;
 using System.Collections.Generic;
+using FenroNor.DataCacheLibrary;
 
 namespace FenroNor.PlantDataManagerCommon
 { 
@@ -35,7 +32,7 @@ namespace FenroNor.PlantDataManagerCommon
         /// </summary>
         Dictionary<PlantObjectId, string> GetPOTagDataCacheChanges();
         Dictionary<PlantObjectId, string> GetNPOTagDataCacheChanges();
-        void UpdateTableValues(AqaDataTable dataTable);
+        void UpdateTableValues(PelberaDataTable dataTable);
         List<PlantObjectId> GetChangedObjectIds();
         ChangeStatus GetDrawingPropertyChangeStatus(string drawingGuid, string propertyName);
         ChangeStatus GetDrawingPropertyChangeStatus(string drawingGuid);

@@ -430,7 +430,7 @@ namespace FenroNor.PlantDataManagerCommon
       // service is removed.
       foreach (PlantObjectChangeInfo change in e.Changes)
       {
-        if (change.ChangeType == ChangeType.Changed)
+        if (change.ChangeType == ChangeType.EditProposal)
         {
           PlantObjectEditProposalInfo editProposal = (PlantObjectEditProposalInfo)change;
           // Only Tag edits on classes whose tag column is enlisted touch the registry; other

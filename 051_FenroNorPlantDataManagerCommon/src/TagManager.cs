@@ -2,7 +2,6 @@ using FenroNor.ElriTor;
 using FenroNor.ElriTor.ACP;
 using FenroNor.ElriTor.Tag;
 using FenroNor.DataCacheLibrary;
-using FenroNor.PlantProjectPartContract;
 using FenroNor.PlantToolLogger;
 using log4net;
 using System;
@@ -68,7 +67,7 @@ namespace FenroNor.PlantDataManagerCommon
                         {
                             // Properties of related objects count too, because a change on one
                             // object can alter another object's tag.
-                            if (tagPart.TagPartType == TagPartType.ObjectPropertyValue || tagPart.TagPartType == TagPartType.RelatedObjectPropertyValue)
+                            if (tagPart.TagPartType == TagPartType.TargetObject || tagPart.TagPartType == TagPartType.OtherObject)
                             {
                                 if (!_propertiesUsedInTags.ContainsKey(tagPart.Property))
                                 {
@@ -123,7 +122,7 @@ namespace FenroNor.PlantDataManagerCommon
                             objectProperty,
                             newPendingTag,
                             conflictObject,
-                            ChangeSource.DataBindingUI,
+                            ChangeSource.Tag,
                             null);
                     }
                     else
@@ -269,7 +268,7 @@ namespace FenroNor.PlantDataManagerCommon
         /// Rebuilds the tag whenever the object has a tag format, whichever property changed. The
         /// result goes through the uniqueness check before it is written.
         /// </summary>
-        public void UpdateObjectTag(PlantObjectId objId, ChangeSource changeSource = ChangeSource.DataBindingUI)
+        public void UpdateObjectTag(PlantObjectId objId, ChangeSource changeSource = ChangeSource.Tag)
         {
             if (Log.IsDebugEnabled)
                 Log.Debug($"[TagSpread] TagManager.UpdateObjectTag(public) ENTRY rowId={objId.RowId} guid={objId.RowGuid} class={objId.ClassName ?? "(null)"} changeSource={changeSource}");
@@ -291,7 +290,7 @@ namespace FenroNor.PlantDataManagerCommon
                 currentTag = tagProperty.ToString();
             }
 
-            string updatedTagValue = new TagValueBuilder(objId, objectTagFormat, currentTag, _tagPartValueProvider, _projectPart, _changesManager).GetTagValue(out var changeSourceObjProps);
+            string updatedTagValue = new TagValueBuilder(objId, objectTagFormat, currentTag, _tagPartValueProvider, _projectPart, _changesManager, null).GetTagValue(out var changeSourceObjProps);
             string tagBeforeUniqueness = updatedTagValue;
             updatedTagValue = CheckAssureTagUniqueness(objId, updatedTagValue);
 
@@ -324,7 +323,7 @@ namespace FenroNor.PlantDataManagerCommon
             bool isUsed = false;
             foreach (TagPart tagPart in objectTagFormat.Parts)
             {
-                if (tagPart.TagPartType == TagPartType.ObjectPropertyValue)
+                if (tagPart.TagPartType == TagPartType.TargetObject)
                 {
                     if (tagPart.Property == changedPropName)
                     {
@@ -332,7 +331,7 @@ namespace FenroNor.PlantDataManagerCommon
                         break;
                     }
                 }
-                else if (tagPart.TagPartType == TagPartType.RelatedObjectPropertyValue)
+                else if (tagPart.TagPartType == TagPartType.OtherObject)
                 {
                     if (tagPart.Property == changedPropName)
                     {
@@ -357,14 +356,14 @@ namespace FenroNor.PlantDataManagerCommon
                     currentTag = tagProperty.ToString();
                 }
 
-                string updatedTagValue = new TagValueBuilder(objId, objectTagFormat, currentTag, _tagPartValueProvider, _projectPart, _changesManager).GetTagValue(out var changeSourceObjProps);
+                string updatedTagValue = new TagValueBuilder(objId, objectTagFormat, currentTag, _tagPartValueProvider, _projectPart, _changesManager, null).GetTagValue(out var changeSourceObjProps);
                 string tagBeforeUniqueness = updatedTagValue;
                 updatedTagValue = CheckAssureTagUniqueness(objId, updatedTagValue);
 
                 if (Log.IsDebugEnabled)
                     Log.Debug($"[TagSpread] TagManager.UpdateObjectTag(private) rowId={objId.RowId}: current=<{currentTag}> assembled=<{tagBeforeUniqueness}> afterUniqueness=<{updatedTagValue}>");
 
-                _changesManager.SetNewData(objId, "Tag", updatedTagValue, objId, ChangeSource.DataBindingUI, changeSourceObjProps);
+                _changesManager.SetNewData(objId, "Tag", updatedTagValue, objId, ChangeSource.Tag, changeSourceObjProps);
             }
         }
 
@@ -387,7 +386,7 @@ namespace FenroNor.PlantDataManagerCommon
             bool isUsed = false;
             foreach (TagPart tagPart in tagFormat.Parts)
             {
-                if (tagPart.TagPartType == TagPartType.RelatedObjectPropertyValue &&
+                if (tagPart.TagPartType == TagPartType.OtherObject &&
                     !string.IsNullOrEmpty(sourcePropName) &&
                     sourcePropName == tagPart.Property &&
                     !_database.IsObjectOfClassType(relatedObjId, tagPart.ClassOrCategory) &&
@@ -408,12 +407,12 @@ namespace FenroNor.PlantDataManagerCommon
                     currentTag = tagProperty.ToString();
                 }
 
-                string updatedTagValue = new TagValueBuilder(relatedObjId, tagFormat, currentTag, _tagPartValueProvider, _projectPart, _changesManager).GetTagValue(out var changeSourceObjProps);
+                string updatedTagValue = new TagValueBuilder(relatedObjId, tagFormat, currentTag, _tagPartValueProvider, _projectPart, _changesManager, null).GetTagValue(out var changeSourceObjProps);
                 updatedTagValue = CheckAssureTagUniqueness(relatedObjId, updatedTagValue);
 
                 // Passes Null as the tag-edited object, since this write was not made on the
                 // related object directly.
-                _changesManager.SetNewData(relatedObjId, "Tag", updatedTagValue, PlantObjectId.Null, ChangeSource.DataBindingUI, changeSourceObjProps);
+                _changesManager.SetNewData(relatedObjId, "Tag", updatedTagValue, PlantObjectId.Null, ChangeSource.Tag, changeSourceObjProps);
             }
         }
 
@@ -460,7 +459,7 @@ namespace FenroNor.PlantDataManagerCommon
 
                         // Related tags are still refreshed even when the edited object itself was
                         // skipped above.
-                        foreach (Relationship relationship in _database.GetRelationships(info.PlantObjectId, RelationshipRole.Source, false))
+                        foreach (Relationship relationship in _database.GetRelationships(info.PlantObjectId, RelationshipRole.Main, false))
                         {
                             UpdateRelatedObjectTag(info.PlantObjectId, relationship.RelatedPlantObjectId, info.PropertyName);
                         }
@@ -469,8 +468,8 @@ namespace FenroNor.PlantDataManagerCommon
                 else if (e.ChangeType == ChangeType.Added)
                 {
                     PlantObjectAddedInfo info = (PlantObjectAddedInfo)change;
-                    UpdateObjectTag(info.PlantObjectId, ChangeSource.DataBindingUI);
-                    foreach (Relationship relationship in _database.GetRelationships(info.PlantObjectId, RelationshipRole.Source, false))
+                    UpdateObjectTag(info.PlantObjectId, ChangeSource.Tag);
+                    foreach (Relationship relationship in _database.GetRelationships(info.PlantObjectId, RelationshipRole.Main, false))
                     {
                         UpdateRelatedObjectTag(info.PlantObjectId, relationship.RelatedPlantObjectId, null);
                     }

@@ -1,4 +1,3 @@
-using FenroNor.FenroNorResources;
 using FenroNor.ElriTor;
 using FenroNor.DataCacheLibrary;
 using System.Collections.Generic;
@@ -43,7 +42,7 @@ namespace FenroNor.PlantDataManagerCommon
                 bool toPropertyAssigned = false;
                 bool fromPropertyAssigned = false;
 
-                foreach (Relationship relationship in m_database.GetRelationships(objId, RelationshipRole.Target, false))
+                foreach (Relationship relationship in m_database.GetRelationships(objId, RelationshipRole.Second, false))
                 {
                     if (!fromPropertyAssigned && relationship.RelationshipName == "LineStartAsset")
                     {

@@ -8,6 +8,8 @@ namespace FenroNor.ElriTor.Enums
         None,
         All,
         Table,
-        View
+        View,
+        Trigger,
+        StoredProcedure
     }
 }

@@ -13,7 +13,6 @@ using System.Xml;
 using System.Xml.Serialization;
 using log4net;
 using log4net.Repository.Hierarchy;
-using PlantToolsCommon;// Um auf Utils.WaitForFile zuzugreifen
 
 namespace FenroNor.PlantToolsCommon
 {

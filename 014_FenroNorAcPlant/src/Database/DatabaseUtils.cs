@@ -1,0 +1,92 @@
+using System;
+using Autodesk.AutoCAD.DatabaseServices;
+using Autodesk.ProcessPower.DataObjects;
+
+namespace FenroNor.AcPlant.Database
+{
+    /// <summary>Helpers over the drawing database (layers, linetypes) and the Plant project database.</summary>
+    public static class DatabaseUtils
+    {
+        /// <summary>The layer of this name; with <paramref name="create"/>, a missing layer is added. Null id when missing otherwise.</summary>
+        public static ObjectId GetLayerId(Autodesk.AutoCAD.DatabaseServices.Database db, Transaction tr, string layerName, bool create)
+        {
+            var layers = (LayerTable)tr.GetObject(db.LayerTableId, OpenMode.ForRead);
+            if (layers.Has(layerName))
+            {
+                return layers[layerName];
+            }
+
+            if (!create || string.IsNullOrEmpty(layerName))
+            {
+                return ObjectId.Null;
+            }
+
+            layers.UpgradeOpen();
+            var layer = new LayerTableRecord { Name = layerName };
+            ObjectId layerId = layers.Add(layer);
+            tr.AddNewlyCreatedDBObject(layer, true);
+            return layerId;
+        }
+
+        /// <summary>The linetype of this name loaded in the drawing, or the null id.</summary>
+        public static ObjectId GetLineTypeId(Autodesk.AutoCAD.DatabaseServices.Database db, Transaction tr, string lineTypeName)
+        {
+            var linetypes = (LinetypeTable)tr.GetObject(db.LinetypeTableId, OpenMode.ForRead);
+            return !string.IsNullOrEmpty(lineTypeName) && linetypes.Has(lineTypeName) ? linetypes[lineTypeName] : ObjectId.Null;
+        }
+
+        /// <summary>
+        /// Starts editing many rows at once: the changes are kept until
+        /// <see cref="PnPDatabaseMultiEditEnd"/>. The returned list collects the ids of the rows
+        /// changed meanwhile.
+        /// </summary>
+        public static PnPRowIdArray PnPDatabaseMultiEditStart(PnPDatabase pnpDatabase)
+        {
+            pnpDatabase?.StartTransaction();
+            return new PnPRowIdArray();
+        }
+
+        /// <summary>Ends editing started by <see cref="PnPDatabaseMultiEditStart"/>, committing the changes.</summary>
+        public static void PnPDatabaseMultiEditEnd(PnPDatabase pnpDatabase, PnPRowIdArray changedRowIds)
+        {
+            if (pnpDatabase != null && pnpDatabase.IsInTransaction)
+            {
+                pnpDatabase.CommitTransaction();
+            }
+        }
+
+        /// <summary>
+        /// A row value read as null (or DBNull) becomes the empty value of the column's type (empty
+        /// text, zero, false), so that it compares as an unset property value; <paramref name="changed"/>
+        /// tells whether it was replaced.
+        /// </summary>
+        public static object ConvertNullToObjectPropertyValue(object value, PnPRow row, string propertyName, out bool changed)
+        {
+            changed = false;
+            if (value != null && value != DBNull.Value)
+            {
+                return value;
+            }
+
+            Type type = row?.Table.Columns[propertyName]?.DataType ?? typeof(string);
+            changed = true;
+            if (type == typeof(string))
+            {
+                return string.Empty;
+            }
+
+            if (type == typeof(bool))
+            {
+                return false;
+            }
+
+            if (type.IsValueType && type != typeof(DateTime) && type != typeof(Guid))
+            {
+                return Convert.ChangeType(0, type);
+            }
+
+            changed = false;
+            return value;
+        }
+    }
+}

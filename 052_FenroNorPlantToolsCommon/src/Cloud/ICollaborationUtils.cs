@@ -1,0 +1,56 @@
+namespace FenroNor.PlantToolsCommon.Cloud
+{
+    /// <summary>
+    /// Access to the collaboration (cloud) side of the current project: the plug-ins work on
+    /// the project opened in the CAD host, the programs through their cloud console
+    /// (<see cref="CollaborationUtilsCli"/>). Files are named by their local path (or GUID).
+    /// </summary>
+    public interface ICollaborationUtils
+    {
+        bool IsCollaborationProject();
+
+        /// <summary>Prepares the access (the programs start their cloud console).</summary>
+        void Start(AutoCADVersion autoCADVersion);
+
+        /// <summary>Ends the access started by <see cref="Start"/>.</summary>
+        void Close();
+
+        bool EnsureProjectLoggedIn();
+
+        bool ExistsInMisc(string filePath);
+
+        void CreateProjectFile(string filePath);
+
+        void AddFileToServer(string filePath, bool keepCheckedOut = false);
+
+        void RemoveFileFromServer(string filePath);
+
+        bool FileExistsOnServer(string filePath);
+
+        void Download(string filePath, bool showProgress = true);
+
+        void CheckOut(string filePathOrGuid, string comment = "");
+
+        void CheckIn(string filePathOrGuid, string comment = "", bool keepCheckedOut = false);
+
+        void CheckIn(string[] filePathsOrGuids, string comment, bool keepCheckedOut);
+
+        void AddOrCheckIn(string[] filePathsOrGuids, string comment, bool keepCheckedOut);
+
+        bool IsFileCheckedOutByMe(string filePathOrGuid);
+
+        bool AvailableForCheckOut(string filePathOrGuid);
+
+        string GetCheckedOutByUser(string filePathOrGuid);
+
+        string GetCheckedOutTime(string filePathOrGuid);
+
+        DocFileInfo GetDocFileInfo(string filePathOrGuid);
+
+        void ShowCannotCheckOutDialog(string filename, string checkedOutByUser);
+
+        bool HasPTFilesOnServer();
+
+        void MigrateToZip();
+    }
+}

@@ -1,0 +1,99 @@
+using System;
+using System.Collections.Generic;
+using System.IO;
+using System.Text.RegularExpressions;
+
+namespace FenroNor.PlantToolsCommon
+{
+    /// <summary>
+    /// Resolves paths written with variables in brackets, e.g. "[PP]\Backup\[PN].zip". A variable
+    /// is defined first, then given its value. A path variable stands for a folder and may only
+    /// begin a path.
+    /// </summary>
+    public class PathVariables
+    {
+        private static readonly Regex VariableRegex = new Regex(@"\[([^\[\]]+)\]", RegexOptions.Compiled);
+
+        private readonly Dictionary<string, string> _values = new Dictionary<string, string>(StringComparer.OrdinalIgnoreCase);
+        private readonly HashSet<string> _pathVariables = new HashSet<string>(StringComparer.OrdinalIgnoreCase);
+
+        /// <summary>
+        /// The number of defined variables.
+        /// </summary>
+        public int Count
+        {
+            get { return _values.Count; }
+        }
+
+        public void DefineVariable(string name)
+        {
+            if (!_values.ContainsKey(name))
+            {
+                _values.Add(name, null);
+            }
+        }
+
+        public void DefinePathVariable(string name)
+        {
+            DefineVariable(name);
+            _pathVariables.Add(name);
+        }
+
+        /// <summary>
+        /// Sets the value of a defined variable; an undefined one is an error.
+        /// </summary>
+        public void SetVariableValue(string name, string value)
+        {
+            if (!_values.ContainsKey(name))
+            {
+                throw new ArgumentException($"The variable [{name}] is not defined.", nameof(name));
+            }
+            _values[name] = value;
+        }
+
+        /// <summary>
+        /// Replaces the variables of <paramref name="path"/> by their values. An unknown variable, a
+        /// variable without value or a path variable that doesn't begin the path is an error. With
+        /// <paramref name="doGetFullName"/> the result is a file name: it gets
+        /// <paramref name="extension"/> if it has none, and a rooted result is made a full path.
+        /// </summary>
+        public string SolvePath(string path, bool doGetFullName, string extension)
+        {
+            if (string.IsNullOrEmpty(path))
+            {
+                return path;
+            }
+
+            string result = VariableRegex.Replace(path, match =>
+            {
+                string name = match.Groups[1].Value;
+                if (!_values.TryGetValue(name, out string value))
+                {
+                    throw new ArgumentException($"Unknown variable [{name}] in <{path}>.", nameof(path));
+                }
+                if (value == null)
+                {
+                    throw new ArgumentException($"The variable [{name}] has no value.", nameof(path));
+                }
+                if (_pathVariables.Contains(name) && match.Index != 0)
+                {
+                    throw new ArgumentException($"The path variable [{name}] must begin the path <{path}>.", nameof(path));
+                }
+                return value;
+            });
+
+            if (doGetFullName)
+            {
+                if (!string.IsNullOrEmpty(extension) && string.IsNullOrEmpty(Path.GetExtension(result)))
+                {
+                    result += "." + extension.TrimStart('.');
+                }
+                if (Path.IsPathRooted(result))
+                {
+                    result = Path.GetFullPath(result);
+                }
+            }
+            return result;
+        }
+    }
+}

@@ -1,0 +1,18 @@
+// Stand-in for the CAD host's API (Autodesk.AutoCAD.ApplicationServices): a plain replacement so the plug-ins compile and run without the CAD host; only the members this project calls.
+using System;
+
+namespace Autodesk.AutoCAD.ApplicationServices
+{
+    public class SystemVariableChangedEventArgs : EventArgs
+    {
+        public SystemVariableChangedEventArgs(string name, bool changed)
+        {
+            Name = name;
+            Changed = changed;
+        }
+
+        public string Name { get; }
+
+        public bool Changed { get; }
+    }
+}

@@ -1,0 +1,10 @@
+// Stand-in for the CAD host's API (Autodesk.AutoCAD.DatabaseServices): a plain replacement so the plug-ins compile and run without the CAD host; only the members this project calls.
+using System.Collections.Generic;
+
+namespace Autodesk.AutoCAD.DatabaseServices
+{
+    /// <summary>The ids of the attributes of a block reference.</summary>
+    public class AttributeCollection : List<ObjectId>
+    {
+    }
+}

@@ -1,0 +1,9 @@
+// Stand-in for the CAD host's API (Autodesk.AutoCAD.DatabaseServices): a plain replacement so the plug-ins compile and run without the CAD host; only the members this project calls.
+namespace Autodesk.AutoCAD.DatabaseServices
+{
+    public enum DwgVersion
+    {
+        Current = 0,
+        Newest = 1,
+    }
+}

@@ -1,0 +1,10 @@
+// Stand-in for the CAD host's API (Autodesk.AutoCAD.DatabaseServices): a plain replacement so the plug-ins compile and run without the CAD host; only the members this project calls.
+namespace Autodesk.AutoCAD.DatabaseServices
+{
+    public class LinetypeTableRecord : SymbolTableRecord
+    {
+        public string AsciiDescription { get; set; } = string.Empty;
+
+        public int NumberOfPatternElements { get; set; }
+    }
+}

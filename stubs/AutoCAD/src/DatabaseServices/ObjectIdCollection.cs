@@ -1,0 +1,17 @@
+// Stand-in for the CAD host's API (Autodesk.AutoCAD.DatabaseServices): a plain replacement so the plug-ins compile and run without the CAD host; only the members this project calls.
+using System.Collections.Generic;
+
+namespace Autodesk.AutoCAD.DatabaseServices
+{
+    public class ObjectIdCollection : List<ObjectId>
+    {
+        public ObjectIdCollection()
+        {
+        }
+
+        public ObjectIdCollection(ObjectId[] ids)
+            : base(ids)
+        {
+        }
+    }
+}

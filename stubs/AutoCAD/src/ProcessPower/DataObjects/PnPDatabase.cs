@@ -1,0 +1,181 @@
+// Stand-in for the CAD host's Plant add-on API (Autodesk.ProcessPower.DataObjects): a plain replacement so the plug-ins compile and run without the CAD host; only the members this project calls.
+using System;
+using System.Collections.Generic;
+using System.Collections.Specialized;
+using System.Data;
+using System.IO;
+using Autodesk.ProcessPower.DataObjects.DbEngine;
+
+namespace Autodesk.ProcessPower.DataObjects
+{
+    /// <summary>
+    /// A project part's data held in memory: class tables (each derived from a base table, the root
+    /// being PnPBase) with rows that carry a project-wide row id (PnPID) and a global id (PnPGuid).
+    /// Each table holds the columns of its whole base chain, so a row sits in its own class table
+    /// only. Stored as a DataSet XML file with schema.
+    /// </summary>
+    public class PnPDatabase : IDisposable
+    {
+        public const string PnPID = "PnPID";
+        public const string PnPGuid = "PnPGuid";
+        public const string PnPBase = "PnPBase";
+
+        /// <summary>Name of the column attribute that holds a column's display name.</summary>
+        public const string DisplayNameAttribute = "DISPLAYNAME";
+
+        internal const string BaseTableProperty = "BaseTable";
+
+        private readonly Dictionary<int, DataRow> _rowsById = new Dictionary<int, DataRow>();
+        private int _lastRowId;
+
+        public PnPDatabase()
+        {
+            DataSet = new DataSet("PnPDatabase");
+            Tables = new PnPTables(this);
+            DBEngine = new PnPDbEngine(this);
+            Tables.Add(new PnPTable(PnPBase, null, true));
+        }
+
+        internal DataSet DataSet { get; private set; }
+
+        public PnPTables Tables { get; }
+
+        public PnPDbEngine DBEngine { get; }
+
+        public PnPRelationshipTypes RelationshipTypes => _relationshipTypes ?? (_relationshipTypes = new PnPRelationshipTypes(this));
+
+        private PnPRelationshipTypes _relationshipTypes;
+
+        /// <summary>File the database was read from or last saved to (null while only in memory).</summary>
+        public string FileName { get; private set; }
+
+        /// <summary>Reads a database written by <see cref="SaveAs"/>.</summary>
+        public static PnPDatabase Open(string fileName)
+        {
+            var db = new PnPDatabase();
+            var dataSet = new DataSet("PnPDatabase");
+            dataSet.ReadXml(fileName, XmlReadMode.ReadSchema);
+            db.DataSet = dataSet;
+            db.FileName = Path.GetFullPath(fileName);
+            db.Tables.Reload();
+            db._relationshipTypes = null;
+            db.RebuildIndex();
+            return db;
+        }
+
+        public void SaveAs(string fileName)
+        {
+            DataSet.WriteXml(fileName, XmlWriteMode.WriteSchema);
+            FileName = Path.GetFullPath(fileName);
+        }
+
+        public void Save()
+        {
+            if (FileName != null)
+            {
+                SaveAs(FileName);
+            }
+        }
+
+        /// <summary>Schema changes take effect at once here; accepting them only keeps the file in step.</summary>
+        public void AcceptSchemaChanges() => Save();
+
+        /// <summary>Writes the changes to the database file (all of them: the stand-in keeps no per-row change state).</summary>
+        public void AcceptChanges()
+        {
+            if (_transactionDepth == 0)
+            {
+                Save();
+            }
+        }
+
+        public void AcceptChanges(PnPRowIdArray rowIds) => AcceptChanges();
+
+        private int _transactionDepth;
+
+        /// <summary>True between StartTransaction and the matching CommitTransaction.</summary>
+        public bool IsInTransaction => _transactionDepth > 0;
+
+        /// <summary>Starts a (nestable) transaction: changes are written when the outermost one commits.</summary>
+        public void StartTransaction() => _transactionDepth++;
+
+        public void CommitTransaction()
+        {
+            if (_transactionDepth == 0)
+            {
+                throw new InvalidOperationException("No transaction to commit.");
+            }
+
+            if (--_transactionDepth == 0)
+            {
+                Save();
+            }
+        }
+
+        public PnPRow GetRow(int rowId) => GetRow(rowId, null);
+
+        /// <summary>The row with this id in whichever class table holds it, or null.</summary>
+        public PnPRow GetRow(int rowId, StringCollection columns)
+        {
+            return _rowsById.TryGetValue(rowId, out DataRow row) && row.RowState != DataRowState.Deleted && row.RowState != DataRowState.Detached
+                ? new PnPRow(Tables[row.Table.TableName], row)
+                : null;
+        }
+
+        public void DeleteRows(PnPRowIdArray rowIds)
+        {
+            foreach (int rowId in rowIds)
+            {
+                if (_rowsById.TryGetValue(rowId, out DataRow row))
+                {
+                    row.Table.Rows.Remove(row);
+                    _rowsById.Remove(rowId);
+                }
+            }
+        }
+
+        /// <summary>A row id not used yet (rows and relationships share the numbering).</summary>
+        internal int NewRowId() => ++_lastRowId;
+
+        internal void Register(DataRow row)
+        {
+            int rowId = row[PnPID] is int id && id > 0 ? id : NewRowId();
+            _lastRowId = Math.Max(_lastRowId, rowId);
+            row[PnPID] = rowId;
+            if (row[PnPGuid] == DBNull.Value)
+            {
+                row[PnPGuid] = Guid.NewGuid();
+            }
+
+            _rowsById[rowId] = row;
+        }
+
+        private void RebuildIndex()
+        {
+            _rowsById.Clear();
+            foreach (DataTable table in DataSet.Tables)
+            {
+                if (!table.Columns.Contains(PnPID))
+                {
+                    foreach (DataRow relationship in table.Rows)
+                    {
+                        _lastRowId = Math.Max(_lastRowId, (int)relationship[PnPRelationshipType.RelationshipIdColumn]);
+                    }
+
+                    continue;
+                }
+
+                foreach (DataRow row in table.Rows)
+                {
+                    int rowId = (int)row[PnPID];
+                    _rowsById[rowId] = row;
+                    _lastRowId = Math.Max(_lastRowId, rowId);
+                }
+            }
+        }
+
+        public void Dispose()
+        {
+        }
+    }
+}

@@ -1,0 +1,35 @@
+// Stand-in for the CAD host's Plant add-on API (Autodesk.ProcessPower.DataObjects): a plain replacement so the plug-ins compile and run without the CAD host; only the members this project calls.
+using System;
+using System.Data;
+
+namespace Autodesk.ProcessPower.DataObjects
+{
+    /// <summary>One object's row in its class table, with the values of all columns of the class chain.</summary>
+    public class PnPRow
+    {
+        internal PnPRow(PnPTable table, DataRow row)
+        {
+            Table = table;
+            DataRow = row;
+        }
+
+        internal DataRow DataRow { get; }
+
+        public PnPTable Table { get; }
+
+        public int RowId => DataRow[PnPDatabase.PnPID] is int id ? id : -1;
+
+        public Guid RowGuid => DataRow[PnPDatabase.PnPGuid] is Guid guid ? guid : Guid.Empty;
+
+        /// <summary>The value of a column (DBNull when unset); an unknown column throws.</summary>
+        public object this[string columnName]
+        {
+            get => DataRow[columnName];
+            set => DataRow[columnName] = value ?? DBNull.Value;
+        }
+
+        public void SetPropertyValue(string columnName, object value) => this[columnName] = value;
+
+        public object GetPropertyValue(string columnName) => this[columnName];
+    }
+}

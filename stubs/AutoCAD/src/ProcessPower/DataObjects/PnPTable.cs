@@ -1,0 +1,175 @@
+// Stand-in for the CAD host's Plant add-on API (Autodesk.ProcessPower.DataObjects): a plain replacement so the plug-ins compile and run without the CAD host; only the members this project calls.
+using System;
+using System.Collections.Generic;
+using System.Collections.Specialized;
+using System.Data;
+using System.Linq;
+
+namespace Autodesk.ProcessPower.DataObjects
+{
+    /// <summary>
+    /// A class table. Its data table holds the columns of the whole base chain; selecting from a
+    /// table also returns the rows of the tables derived from it.
+    /// </summary>
+    public class PnPTable
+    {
+        private readonly string _baseTableName;
+        private readonly bool _isSystem;
+
+        /// <summary>A new table derived from <paramref name="baseTable"/>, to be added to the database's tables.</summary>
+        public PnPTable(string name, PnPTable baseTable, bool isSystem)
+        {
+            Name = name;
+            _baseTableName = baseTable?.Name;
+            _isSystem = isSystem;
+        }
+
+        internal PnPTable(PnPDatabase database, DataTable dataTable)
+        {
+            Database = database;
+            DataTable = dataTable;
+            Name = dataTable.TableName;
+            _baseTableName = dataTable.ExtendedProperties[PnPDatabase.BaseTableProperty] as string;
+        }
+
+        public string Name { get; }
+
+        public PnPDatabase Database { get; private set; }
+
+        internal DataTable DataTable { get; private set; }
+
+        public PnPTable BaseTable => _baseTableName == null ? null : Database?.Tables[_baseTableName];
+
+        /// <summary>True for the root table of the class tree.</summary>
+        public bool IsPrincipalBase => BaseTable == null;
+
+        /// <summary>The columns of this table and its base chain.</summary>
+        public PnPColumns Columns => new PnPColumns(this);
+
+        public PnPColumns AllColumns => Columns;
+
+        public PnPRows Rows => new PnPRows(this);
+
+        /// <summary>Tables derived from this one, directly or further down.</summary>
+        internal IEnumerable<PnPTable> Descendants => Database.Tables.Where(t => t != this && t.IsKindOf(Name));
+
+        /// <summary>Names of the tables derived directly from this one.</summary>
+        public StringCollection DerivedTables
+        {
+            get
+            {
+                var names = new StringCollection();
+                names.AddRange(Database.Tables.Where(t => t.BaseTable == this).Select(t => t.Name).ToArray());
+                return names;
+            }
+        }
+
+        public bool HasDerivedTables => DerivedTables.Count > 0;
+
+        public bool IsKindOf(string tableName)
+        {
+            for (PnPTable table = this; table != null; table = table.BaseTable)
+            {
+                if (string.Equals(table.Name, tableName, StringComparison.OrdinalIgnoreCase))
+                {
+                    return true;
+                }
+            }
+
+            return false;
+        }
+
+        public void SetTableAttribute(string name, string value, string type)
+        {
+            DataTable.ExtendedProperties["Attr." + name] = value;
+        }
+
+        /// <summary>Key prefix of a column attribute in the column's extended properties.</summary>
+        internal const string ColumnAttributePrefix = "Attr.";
+
+        /// <summary>The value of an attribute of a column (e.g. DISPLAYNAME, ISHIDDEN), or null.</summary>
+        public string GetColumnAttribute(string columnName, string attributeName)
+        {
+            DataColumn column = DataTable.Columns[columnName];
+            return column?.ExtendedProperties[ColumnAttributePrefix + attributeName.ToUpperInvariant()] as string;
+        }
+
+        /// <summary>Sets an attribute of a column, in this table and in the tables derived from it.</summary>
+        public void SetColumnAttribute(string columnName, string attributeName, string value)
+        {
+            foreach (PnPTable table in new[] { this }.Concat(Descendants))
+            {
+                DataColumn column = table.DataTable.Columns[columnName];
+                if (column != null)
+                {
+                    column.ExtendedProperties[ColumnAttributePrefix + attributeName.ToUpperInvariant()] = value;
+                }
+            }
+        }
+
+        public string[] GetColumnAttributeNames(string columnName)
+        {
+            DataColumn column = DataTable.Columns[columnName];
+            return column == null
+                ? new string[0]
+                : column.ExtendedProperties.Keys.OfType<string>().Where(k => k.StartsWith(ColumnAttributePrefix)).Select(k => k.Substring(ColumnAttributePrefix.Length)).ToArray();
+        }
+
+        public PnPRow NewRow() => new PnPRow(this, DataTable.NewRow());
+
+        public PnPRow[] Select() => Select(null);
+
+        /// <summary>Rows of this table and its derived tables that match the filter (DataTable expression syntax).</summary>
+        public PnPRow[] Select(string filter)
+        {
+            var result = new List<PnPRow>();
+            foreach (PnPTable table in new[] { this }.Concat(Descendants))
+            {
+                foreach (DataRow row in table.DataTable.Select(string.IsNullOrEmpty(filter) ? null : filter, PnPDatabase.PnPID))
+                {
+                    result.Add(new PnPRow(table, row));
+                }
+            }
+
+            return result.OrderBy(r => r.RowId).ToArray();
+        }
+
+        internal void Attach(PnPDatabase database)
+        {
+            Database = database;
+            DataTable = new DataTable(Name);
+            if (_baseTableName != null)
+            {
+                DataTable.ExtendedProperties[PnPDatabase.BaseTableProperty] = _baseTableName;
+            }
+
+            DataTable.ExtendedProperties["Attr.ISSYSTEM"] = _isSystem ? "TRUE" : "FALSE";
+            PnPTable baseTable = BaseTable;
+            if (baseTable == null)
+            {
+                DataTable.Columns.Add(PnPDatabase.PnPID, typeof(int));
+                DataTable.Columns.Add(PnPDatabase.PnPGuid, typeof(Guid));
+            }
+            else
+            {
+                foreach (DataColumn column in baseTable.DataTable.Columns)
+                {
+                    DataTable.Columns.Add(column.ColumnName, column.DataType).DefaultValue = column.DefaultValue;
+                }
+            }
+
+            database.DataSet.Tables.Add(DataTable);
+        }
+
+        internal void AddColumn(PnPColumn column)
+        {
+            foreach (PnPTable table in new[] { this }.Concat(Descendants))
+            {
+                if (!table.DataTable.Columns.Contains(column.Name))
+                {
+                    table.DataTable.Columns.Add(column.Name, column.DataType).DefaultValue = column.DefaultValue ?? DBNull.Value;
+                }
+            }
+        }
+    }
+}

@@ -1,0 +1,8 @@
+// Stand-in for the CAD host's Plant add-on API (Autodesk.ProcessPower.DataObjects.Synchronization): a plain replacement so the plug-ins compile and run without the CAD host; only the members this project calls.
+namespace Autodesk.ProcessPower.DataObjects.Synchronization
+{
+    /// <summary>Conflicts met while synchronizing with a document server (none here: a local project has no server).</summary>
+    public class PnPSyncConflicts
+    {
+    }
+}

@@ -1,0 +1,29 @@
+// Stand-in for the CAD host's Plant add-on API (Autodesk.ProcessPower.P3dConnectionManager): a plain replacement so the plug-ins compile and run without the CAD host; only the members this project calls.
+using System.Collections;
+
+namespace Autodesk.ProcessPower.P3dConnectionManager
+{
+    /// <summary>
+    /// A joint of the piping connection rules: the end conditions that may meet on each side, and
+    /// the fittings it puts in between (none for a plain joint, some for a compound one).
+    /// </summary>
+    public class P3dJoint
+    {
+        public string Name { get; set; }
+
+        public string Description { get; set; }
+
+        public ArrayList EndConditions1 { get; set; } = new ArrayList();
+
+        public ArrayList EndConditions2 { get; set; } = new ArrayList();
+
+        public ArrayList FittingElements { get; set; } = new ArrayList();
+
+        public bool IsImperialMetric { get; set; }
+
+        /// <summary>True when one end condition is on one side and the other on the other side.</summary>
+        internal bool Joins(string endCondition1, string endCondition2) =>
+            (EndConditions1.Contains(endCondition1) && EndConditions2.Contains(endCondition2))
+            || (EndConditions1.Contains(endCondition2) && EndConditions2.Contains(endCondition1));
+    }
+}

@@ -1,0 +1,12 @@
+// Stand-in for the CAD host's Plant add-on API (Autodesk.ProcessPower.ProjectManager): a plain replacement so the plug-ins compile and run without the CAD host; only the members this project calls.
+namespace Autodesk.ProcessPower.ProjectManager
+{
+    /// <summary>A project part made of drawings (P&amp;ID, Piping, Ortho, Iso).</summary>
+    public class DwgProject : Project
+    {
+        internal DwgProject(PlantProject owner, string name, string drawingFolder, string databaseFile)
+            : base(owner, name, drawingFolder, databaseFile)
+        {
+        }
+    }
+}

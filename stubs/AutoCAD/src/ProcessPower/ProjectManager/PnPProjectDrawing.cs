@@ -1,0 +1,16 @@
+// Stand-in for the CAD host's Plant add-on API (Autodesk.ProcessPower.ProjectManager): a plain replacement so the plug-ins compile and run without the CAD host; only the members this project calls.
+using System.Collections.Generic;
+
+namespace Autodesk.ProcessPower.ProjectManager
+{
+    /// <summary>A drawing of a project part, with its custom properties.</summary>
+    public class PnPProjectDrawing : PnPProjectFile
+    {
+        public PnPProjectDrawing()
+        {
+            ItemType = PnPProjectItemType.Drawing;
+        }
+
+        public List<DrawingCustomProperty> DrawingCustomProperties { get; } = new List<DrawingCustomProperty>();
+    }
+}

@@ -1,0 +1,121 @@
+// Stand-in for the CAD host's Plant add-on API (Autodesk.ProcessPower.ProjectManager): a plain replacement so the plug-ins compile and run without the CAD host; only the members this project calls.
+using System;
+using System.Collections.Generic;
+using System.IO;
+using System.Linq;
+using System.Security.Cryptography;
+using System.Text;
+
+namespace Autodesk.ProcessPower.ProjectManager
+{
+    /// <summary>
+    /// The folders and files of a project part, read from its drawing folder on first use: each
+    /// subfolder is a folder item, each .dwg a drawing, each .pspx a piping spec, each other file a file. An item's global
+    /// id comes from its path relative to the project folder, so it is the same in every session;
+    /// the ids count up from 1 in the order the items are found or added.
+    /// </summary>
+    internal class ProjectItemTree
+    {
+        private readonly Project _part;
+        private readonly List<PnPProjectItem> _all = new List<PnPProjectItem>();
+        private int _lastId;
+
+        public ProjectItemTree(Project part)
+        {
+            _part = part;
+            if (!string.IsNullOrEmpty(part.ProjectDwgDirectory) && Directory.Exists(part.ProjectDwgDirectory))
+            {
+                Scan(part.ProjectDwgDirectory, null);
+            }
+        }
+
+        public List<PnPProjectItem> Roots { get; } = new List<PnPProjectItem>();
+
+        public IEnumerable<PnPProjectItem> All => _all;
+
+        public PnPProjectItem Find(Func<PnPProjectItem, bool> match) => _all.FirstOrDefault(match);
+
+        /// <summary>Adds the item under the folder (or at the top), giving it ids where it has none.</summary>
+        public T Add<T>(T item, PnPProjectFolder parent) where T : PnPProjectItem
+        {
+            item.Id = ++_lastId;
+            item.OwnerProject = _part;
+            item.Folder = parent;
+            if (string.IsNullOrEmpty(item.Guid))
+            {
+                item.Guid = GuidOf((item as PnPProjectFolder)?.RelativeFolderPath ?? (item as PnPProjectFile)?.RelativeFileName);
+            }
+
+            (parent == null ? Roots : parent.Children).Add(item);
+            _all.Add(item);
+            return item;
+        }
+
+        public bool Remove(PnPProjectItem item)
+        {
+            if (item == null)
+            {
+                return false;
+            }
+
+            if (item is PnPProjectFolder folder)
+            {
+                foreach (PnPProjectItem child in folder.Children.ToList())
+                {
+                    Remove(child);
+                }
+            }
+
+            (item.Folder == null ? Roots : item.Folder.Children).Remove(item);
+            return _all.Remove(item);
+        }
+
+        public PnPProjectFile NewFile(string path)
+        {
+            string fullPath = Path.GetFullPath(path);
+            string extension = Path.GetExtension(fullPath).ToLowerInvariant();
+            PnPProjectFile file = extension == ".dwg" ? new PnPProjectDrawing()
+                : extension == ".pspx" ? new PnPProjectSpecItem()
+                : new PnPProjectFile();
+            file.AbsoluteFileName = fullPath;
+            file.RelativeFileName = Relative(fullPath);
+            file.UniversalFileName = fullPath;
+            file.UpdateProjectItem();
+            return file;
+        }
+
+        public string Relative(string fullPath)
+        {
+            string root = _part.ProjectFolderPath.TrimEnd(Path.DirectorySeparatorChar) + Path.DirectorySeparatorChar;
+            return fullPath.StartsWith(root, StringComparison.OrdinalIgnoreCase) ? fullPath.Substring(root.Length) : fullPath;
+        }
+
+        private void Scan(string directory, PnPProjectFolder parent)
+        {
+            foreach (string sub in Directory.GetDirectories(directory).OrderBy(d => d, StringComparer.OrdinalIgnoreCase))
+            {
+                var folder = Add(new PnPProjectFolder
+                {
+                    Name = Path.GetFileName(sub),
+                    AbsoluteFolderPath = sub,
+                    RelativeFolderPath = Relative(sub),
+                    UniversalFileName = sub,
+                }, parent);
+                Scan(sub, folder);
+            }
+
+            foreach (string path in Directory.GetFiles(directory).OrderBy(f => f, StringComparer.OrdinalIgnoreCase))
+            {
+                Add(NewFile(path), parent);
+            }
+        }
+
+        private static string GuidOf(string relativePath)
+        {
+            using (MD5 md5 = MD5.Create())
+            {
+                return new Guid(md5.ComputeHash(Encoding.UTF8.GetBytes((relativePath ?? string.Empty).ToUpperInvariant()))).ToString();
+            }
+        }
+    }
+}

@@ -1,0 +1,8 @@
+// Stand-in for the CAD host's ribbon API (Autodesk.Windows): a plain replacement so the plug-ins compile and run without the CAD host; only the members this project calls.
+namespace Autodesk.Windows
+{
+    /// <summary>Ends a row of ribbon items.</summary>
+    public class RibbonRowBreak : RibbonItem
+    {
+    }
+}

@@ -1,0 +1,21 @@
+// Stands in for the DevExpress WinForms suite (not served by any package registry): only the members this project calls.
+using System;
+using System.Collections;
+using System.Collections.Generic;
+using System.ComponentModel;
+using System.Drawing;
+using System.Linq;
+using System.Windows.Forms;
+
+namespace DevExpress.Data.Filtering
+{
+    public interface ICustomFunctionOperatorBrowsable : ICustomFunctionOperator
+    {
+        int MinOperandCount { get; }
+        int MaxOperandCount { get; }
+        string Description { get; }
+        FunctionCategory Category { get; }
+        bool IsValidOperandCount(int count);
+        bool IsValidOperandType(int operandIndex, int operandCount, Type type);
+    }
+}

@@ -1,0 +1,20 @@
+// Stands in for the DevExpress WinForms suite (not served by any package registry): only the members this project calls.
+using System;
+using System.Collections;
+using System.Collections.Generic;
+using System.ComponentModel;
+using System.Drawing;
+using System.Linq;
+using System.Windows.Forms;
+
+namespace DevExpress.Data.Filtering
+{
+    /// <summary>A field: [Name].</summary>
+    public class OperandProperty : CriteriaOperator
+    {
+        public OperandProperty() { }
+        public OperandProperty(string propertyName) { PropertyName = propertyName; }
+        public string PropertyName { get; set; }
+        public override string ToString() => "[" + PropertyName + "]";
+    }
+}

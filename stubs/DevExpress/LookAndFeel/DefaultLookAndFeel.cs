@@ -1,0 +1,19 @@
+// Stands in for the DevExpress WinForms suite (not served by any package registry): only the members this project calls.
+using System;
+using System.Collections;
+using System.Collections.Generic;
+using System.ComponentModel;
+using System.Drawing;
+using System.Linq;
+using System.Windows.Forms;
+
+namespace DevExpress.LookAndFeel
+{
+    /// <summary>Component whose LookAndFeel is the application's default one.</summary>
+    public class DefaultLookAndFeel : Component
+    {
+        public DefaultLookAndFeel() { }
+        public DefaultLookAndFeel(IContainer container) { container?.Add(this); }
+        public UserLookAndFeel LookAndFeel => UserLookAndFeel.Default;
+    }
+}

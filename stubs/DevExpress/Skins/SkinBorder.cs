@@ -1,0 +1,18 @@
+// Stands in for the DevExpress WinForms suite (not served by any package registry): only the members this project calls.
+using System;
+using System.Collections;
+using System.Collections.Generic;
+using System.ComponentModel;
+using System.Drawing;
+using System.Linq;
+using System.Windows.Forms;
+
+namespace DevExpress.Skins
+{
+    public class SkinBorder
+    {
+        public Color All { get; set; } = SystemColors.ControlDark;
+        public Color Top { get; set; } = SystemColors.ControlDark;
+        public Color Bottom { get; set; } = SystemColors.ControlDark;
+    }
+}

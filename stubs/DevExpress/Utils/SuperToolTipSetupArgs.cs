@@ -1,0 +1,20 @@
+// Stands in for the DevExpress WinForms suite (not served by any package registry): only the members this project calls.
+using System;
+using System.Collections;
+using System.Collections.Generic;
+using System.ComponentModel;
+using System.Drawing;
+using System.Linq;
+using System.Windows.Forms;
+
+namespace DevExpress.Utils
+{
+    public class SuperToolTipSetupArgs
+    {
+        public ToolTipTitleItem Title { get; } = new ToolTipTitleItem();
+        public ToolTipItem Contents { get; } = new ToolTipItem();
+        public ToolTipTitleItem Footer { get; } = new ToolTipTitleItem();
+        public bool ShowFooterSeparator { get; set; }
+        public bool AllowHtmlText { get; set; }
+    }
+}

@@ -1,0 +1,19 @@
+// Stands in for the DevExpress WinForms suite (not served by any package registry): only the members this project calls.
+using System;
+using System.Collections;
+using System.Collections.Generic;
+using System.ComponentModel;
+using System.Drawing;
+using System.Linq;
+using System.Windows.Forms;
+
+namespace DevExpress.XtraBars
+{
+    /// <summary>A dock control placed anywhere on a form.</summary>
+    public class StandaloneBarDockControl : BarDockControl
+    {
+        internal override BarDockStyle BarSide => BarDockStyle.Standalone;
+        public bool AutoSyncSize { get; set; }
+        public bool IsVertical { get; set; }
+    }
+}

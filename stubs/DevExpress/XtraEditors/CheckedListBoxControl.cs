@@ -1,0 +1,27 @@
+// Stands in for the DevExpress WinForms suite (not served by any package registry): only the members this project calls.
+using System;
+using System.Collections;
+using System.Collections.Generic;
+using System.ComponentModel;
+using System.Drawing;
+using System.Linq;
+using System.Windows.Forms;
+using DevExpress.XtraEditors.Controls;
+
+namespace DevExpress.XtraEditors
+{
+    /// <summary>A list of check boxes over a WinForms checked list box.</summary>
+    public class CheckedListBoxControl : CheckedListBox
+    {
+        public CheckedListBoxControl() { IntegralHeight = false; CheckOnClick = true; }
+        public DevExpress.LookAndFeel.UserLookAndFeel LookAndFeel { get; } = new DevExpress.LookAndFeel.UserLookAndFeel(null);
+        public int ItemCount => Items.Count;
+        public new CheckedListBoxItemCollection Items => _items ?? (_items = new CheckedListBoxItemCollection(this));
+        private CheckedListBoxItemCollection _items;
+        public void CheckAll() { for (int i = 0; i < base.Items.Count; i++) SetItemChecked(i, true); }
+        public void UnCheckAll() { for (int i = 0; i < base.Items.Count; i++) SetItemChecked(i, false); }
+        public CheckState GetItemCheckState(object item) { int i = base.Items.IndexOf(item); return i >= 0 ? GetItemCheckState(i) : CheckState.Unchecked; }
+        public object GetItemValue(int index) => base.Items[index] is CheckedListBoxItem c ? c.Value : base.Items[index];
+        internal ObjectCollection BaseItems => base.Items;
+    }
+}

@@ -1,0 +1,20 @@
+// Stands in for the DevExpress WinForms suite (not served by any package registry): only the members this project calls.
+using System;
+using System.Collections;
+using System.Collections.Generic;
+using System.ComponentModel;
+using System.Drawing;
+using System.Linq;
+using System.Windows.Forms;
+
+namespace DevExpress.XtraEditors
+{
+    public class ControlNavigator : Control
+    {
+        public NavigatorButtons Buttons { get; } = new NavigatorButtons();
+        public DevExpress.XtraEditors.NavigatorButtonsTextLocation TextLocation { get; set; }
+        public string TextStringFormat { get; set; }
+        public string ToolTip { get; set; }
+        public event NavigatorButtonClickEventHandler ButtonClick;
+    }
+}

@@ -1,0 +1,29 @@
+// Stands in for the DevExpress WinForms suite (not served by any package registry): only the members this project calls.
+using System;
+using System.Collections;
+using System.Collections.Generic;
+using System.ComponentModel;
+using System.Drawing;
+using System.Linq;
+using System.Windows.Forms;
+using DevExpress.Utils;
+
+namespace DevExpress.XtraEditors.Controls
+{
+    public class LookUpColumnInfo
+    {
+        public LookUpColumnInfo() { }
+        public LookUpColumnInfo(string fieldName) { FieldName = fieldName; }
+        public LookUpColumnInfo(string fieldName, string caption) { FieldName = fieldName; Caption = caption; }
+        public LookUpColumnInfo(string fieldName, string caption, int width) { FieldName = fieldName; Caption = caption; Width = width; }
+        public LookUpColumnInfo(string fieldName, int width) { FieldName = fieldName; Width = width; }
+        public LookUpColumnInfo(string fieldName, int width, string caption) { FieldName = fieldName; Width = width; Caption = caption; }
+        public string FieldName { get; set; }
+        public string Caption { get; set; }
+        public int Width { get; set; }
+        public bool Visible { get; set; } = true;
+        public DevExpress.Utils.FormatType FormatType { get; set; }
+        public string FormatString { get; set; }
+        public DevExpress.Data.ColumnSortOrder SortOrder { get; set; }
+    }
+}

@@ -1,0 +1,27 @@
+// Stands in for the DevExpress WinForms suite (not served by any package registry): only the members this project calls.
+using System;
+using System.Collections;
+using System.Collections.Generic;
+using System.ComponentModel;
+using System.Drawing;
+using System.Linq;
+using System.Windows.Forms;
+using DevExpress.Utils;
+using DevExpress.XtraEditors;
+using DevExpress.XtraEditors.Controls;
+
+namespace DevExpress.XtraEditors.Repository
+{
+    public class RepositoryItemPictureEdit : RepositoryItem
+    {
+        private PictureSizeMode _sizeMode;
+        public PictureSizeMode SizeMode { get => _sizeMode; set { _sizeMode = value; OnPropertiesChanged(); } }
+        public ContentAlignment PictureAlignment { get; set; } = ContentAlignment.MiddleCenter;
+        public bool ShowMenu { get; set; } = true;
+        public DevExpress.Utils.DefaultBoolean ShowCameraMenuItem { get; set; }
+        public bool ShowZoomSubMenu { get; set; }
+        public int ZoomPercent { get; set; } = 100;
+        public PictureStoreMode PictureStoreMode { get; set; }
+        public override BaseEdit CreateEditor() => new PictureEdit();
+    }
+}

@@ -1,0 +1,80 @@
+// Stands in for the DevExpress WinForms suite (not served by any package registry): only the members this project calls.
+using System;
+using System.Collections;
+using System.Collections.Generic;
+using System.ComponentModel;
+using System.Drawing;
+using System.Linq;
+using System.Windows.Forms;
+using DevExpress.Utils;
+using DevExpress.XtraEditors.Controls;
+using DevExpress.XtraEditors.Repository;
+using DevExpress.XtraEditors.Mask;
+
+namespace DevExpress.XtraEditors
+{
+    /// <summary>A text editor over a WinForms text box.</summary>
+    public class TextEdit : BaseEdit
+    {
+        public TextEdit()
+        {
+            if (InnerControl is TextBox tb) tb.TextChanged += (s, e) => OnInnerTextChanged();
+            base.EditValue = null;
+        }
+
+        protected override Control CreateInnerControl() => new TextBox { BorderStyle = System.Windows.Forms.BorderStyle.FixedSingle };
+        protected override RepositoryItem CreateRepositoryItem() => new RepositoryItemTextEdit();
+        [DesignerSerializationVisibility(DesignerSerializationVisibility.Content)]
+        public new RepositoryItemTextEdit Properties => (RepositoryItemTextEdit)base.Properties;
+        /// <summary>The WinForms text box that edits the text (null where the editor shows a combo box).</summary>
+        public TextBox MaskBox => InnerControl as TextBox;
+
+        /// <summary>Takes the typed text as the new value (a numeric mask turns it into a number).</summary>
+        protected virtual void OnInnerTextChanged()
+        {
+            if (UpdatingInner) { RaiseTextChanged(); return; }
+            string text = InnerControl.Text;
+            object value = text;
+            var mask = Properties.Mask;
+            if (mask.MaskType == MaskType.Numeric)
+                value = string.IsNullOrEmpty(text) ? null : decimal.TryParse(text, System.Globalization.NumberStyles.Any, mask.Culture ?? System.Globalization.CultureInfo.CurrentCulture, out var d) ? (mask.ValueType != null && mask.ValueType != typeof(decimal) ? Convert.ChangeType(d, mask.ValueType) : (object)d) : EditValue;
+            SetEditValue(ParseText(value), true);
+            RaiseTextChanged();
+        }
+
+        protected override void ShowValue(object value)
+        {
+            if (InnerControl is TextBox) InnerControl.Text = value == null || value == DBNull.Value ? "" : GetDisplayText(value);
+            else base.ShowValue(value);
+        }
+
+        protected override void ApplyProperties()
+        {
+            base.ApplyProperties();
+            var p = Properties;
+            if (InnerControl is TextBox tb)
+            {
+                tb.ReadOnly = p.ReadOnly || (p is RepositoryItemButtonEdit b && b.TextEditStyle != TextEditStyles.Standard);
+                tb.MaxLength = p.MaxLength > 0 ? p.MaxLength : 32767;
+                tb.PasswordChar = p.PasswordChar;
+                tb.UseSystemPasswordChar = p.UseSystemPasswordChar;
+                tb.CharacterCasing = p.CharacterCasing;
+                tb.HideSelection = p.HideSelection;
+                tb.TextAlign = p.Appearance.TextOptions.HAlignment == HorzAlignment.Center ? HorizontalAlignment.Center : p.Appearance.TextOptions.HAlignment == HorzAlignment.Far ? HorizontalAlignment.Right : HorizontalAlignment.Left;
+            }
+        }
+
+        public override void SelectAll() { if (InnerControl is TextBox tb) tb.SelectAll(); else if (InnerControl is ComboBox cb) cb.SelectAll(); }
+        public int SelectionStart { get => (InnerControl as TextBox)?.SelectionStart ?? (InnerControl as ComboBox)?.SelectionStart ?? 0; set { if (InnerControl is TextBox tb) tb.SelectionStart = value; else if (InnerControl is ComboBox cb) cb.SelectionStart = value; } }
+        public int SelectionLength { get => (InnerControl as TextBox)?.SelectionLength ?? (InnerControl as ComboBox)?.SelectionLength ?? 0; set { if (InnerControl is TextBox tb) tb.SelectionLength = value; else if (InnerControl is ComboBox cb) cb.SelectionLength = value; } }
+        public string SelectedText { get => (InnerControl as TextBox)?.SelectedText ?? (InnerControl as ComboBox)?.SelectedText ?? ""; set { if (InnerControl is TextBox tb) tb.SelectedText = value; else if (InnerControl is ComboBox cb) cb.SelectedText = value; } }
+        public void Select(int start, int length) { SelectionStart = start; SelectionLength = length; }
+        public void DeselectAll() => SelectionLength = 0;
+        public void ScrollToCaret() => (InnerControl as TextBox)?.ScrollToCaret();
+        public bool CanUndo => (InnerControl as TextBox)?.CanUndo ?? false;
+        public void Undo() => (InnerControl as TextBox)?.Undo();
+        public void Copy() => (InnerControl as TextBox)?.Copy();
+        public void Paste() => (InnerControl as TextBox)?.Paste();
+        public void Cut() => (InnerControl as TextBox)?.Cut();
+    }
+}

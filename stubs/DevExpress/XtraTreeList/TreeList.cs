@@ -1,0 +1,381 @@
+// Stands in for the DevExpress WinForms suite (not served by any package registry): only the members this project calls.
+using System;
+using System.Collections;
+using System.Collections.Generic;
+using System.ComponentModel;
+using System.Drawing;
+using System.Data;
+using System.Linq;
+using System.Windows.Forms;
+using DevExpress.Utils;
+using DevExpress.LookAndFeel;
+using DevExpress.XtraTreeList.Nodes;
+using DevExpress.XtraTreeList.Columns;
+using DevExpress.XtraTreeList.Nodes.Operations;
+using DevExpress.XtraEditors.Repository;
+using DevExpress.XtraTreeList.ViewInfo;
+
+namespace DevExpress.XtraTreeList
+{
+    /// <summary>A tree of nodes with values per column, over a WinForms tree view (a node shows the values of the visible columns).</summary>
+    public class TreeList : TreeView, ISupportInitialize
+    {
+        private TreeListNode _focused;
+        private object _dataSource;
+        private int _unboundLoad;
+        private bool _checkSync;
+        private ToolTipController _toolTipController;
+
+        public TreeList()
+        {
+            Columns = new TreeListColumnCollection(this);
+            Nodes = new TreeListNodes(this);
+            Selection = new TreeListMultiSelection(this);
+            NodesIterator = new TreeListNodesIterator(this);
+            LookAndFeel = new UserLookAndFeel(this);
+            RepositoryItems = new RepositoryItemCollection();
+            HideSelection = false;
+            FullRowSelect = true;
+        }
+
+        public TreeListColumnCollection Columns { get; }
+        public new TreeListNodes Nodes { get; }
+        public TreeListMultiSelection Selection { get; }
+        public TreeListNodesIterator NodesIterator { get; }
+        public UserLookAndFeel LookAndFeel { get; }
+        public RepositoryItemCollection RepositoryItems { get; }
+        public TreeListAppearanceCollection Appearance { get; } = new TreeListAppearanceCollection();
+        public TreeListOptionsView OptionsView { get; } = new TreeListOptionsView();
+        public TreeListOptionsBehavior OptionsBehavior { get; } = new TreeListOptionsBehavior();
+        public TreeListOptionsSelection OptionsSelection { get; } = new TreeListOptionsSelection();
+        public TreeListOptionsFind OptionsFind { get; } = new TreeListOptionsFind();
+        public TreeListOptionsMenu OptionsMenu { get; } = new TreeListOptionsMenu();
+        public TreeListOptionsFilter OptionsFilter { get; } = new TreeListOptionsFilter();
+        public TreeListOptionsCustomization OptionsCustomization { get; } = new TreeListOptionsCustomization();
+        public TreeListOptionsClipboard OptionsClipboard { get; } = new TreeListOptionsClipboard();
+        public TreeListOptionsDragAndDrop OptionsDragAndDrop { get; } = new TreeListOptionsDragAndDrop();
+        public TreeListOptionsNavigation OptionsNavigation { get; } = new TreeListOptionsNavigation();
+        public TreeListOptionsPrint OptionsPrint { get; } = new TreeListOptionsPrint();
+        public TreeListViewStyle ViewStyle { get; set; }
+        public DevExpress.XtraEditors.Controls.BorderStyles BorderStyle { get; set; }
+        public object SelectImageList { get => ImageList; set => ImageList = value as ImageList; }
+        public new object StateImageList { get => base.StateImageList; set => base.StateImageList = value as ImageList; }
+        public string KeyFieldName { get; set; } = "ID";
+        public string ParentFieldName { get; set; } = "ParentID";
+        public object RootValue { get; set; }
+        public int TreeLevelWidth { get; set; } = 18;
+        public int RowHeight { get; set; }
+        public TreeListColumn FocusedColumn { get; set; }
+        public bool IsLoading => _unboundLoad > 0;
+        public string FindFilterText { get; private set; }
+        public ToolTipController ToolTipController { get => _toolTipController; set { _toolTipController?.RemoveClientControl(this); _toolTipController = value; value?.AddClientControl(this); } }
+
+        /// <summary>Visible columns, in visible order.</summary>
+        public List<TreeListColumn> VisibleColumns => Columns.Where(c => c.Visible).OrderBy(c => c.VisibleIndex).ToList();
+        public int VisibleColumnCount => Columns.Count(c => c.Visible);
+        public int AllNodesCount => TreeListNodesIterator.All(Nodes).Count();
+
+        public event FocusedNodeChangedEventHandler FocusedNodeChanged;
+        public event NodeEventHandler AfterCheckNode;
+        public event CheckNodeEventHandler BeforeCheckNode;
+        public event BeforeExpandEventHandler BeforeExpand;
+        public event NodeEventHandler AfterExpand;
+        public event BeforeCollapseEventHandler BeforeCollapse;
+        public event NodeEventHandler AfterCollapse;
+        public event NodeEventHandler AfterFocusNode;
+        public event CellValueChangedEventHandler CellValueChanged;
+        public event CellValueChangedEventHandler CellValueChanging;
+        public event GetCustomNodeCellStyleEventHandler NodeCellStyle;
+        public event CustomDrawNodeCellEventHandler CustomDrawNodeCell;
+        public event EventHandler SelectionChanged;
+        public event NodeEventHandler NodeChanged;
+        public event CancelEventHandler ShowingEditor;
+        public event EventHandler ShownEditor;
+        public event EventHandler HiddenEditor;
+        public event EventHandler FilterNode;
+        public event PopupMenuShowingEventHandler PopupMenuShowing;
+        public event EventHandler SearchPopupClosed;
+
+        /// <summary>The focused node, shown as the WinForms tree's selected node.</summary>
+        public TreeListNode FocusedNode
+        {
+            get => _focused;
+            set { if (value != null && value.TreeView != this) return; SelectedNode = value; if (value == null) SetFocused(null); }
+        }
+
+        public void SetFocusedNode(TreeListNode node) => FocusedNode = node;
+
+        private void SetFocused(TreeListNode node)
+        {
+            if (_focused == node) return;
+            var old = _focused;
+            _focused = node;
+            if (!OptionsSelection.MultiSelect || (ModifierKeys & (Keys.Control | Keys.Shift)) == 0) Selection.Set(node);
+            else if (node != null) Selection.Add(node);
+            FocusedNodeChanged?.Invoke(this, new FocusedNodeChangedEventArgs(old, node));
+            if (node != null) AfterFocusNode?.Invoke(this, new NodeEventArgs(node));
+        }
+
+        protected override void OnAfterSelect(TreeViewEventArgs e) { base.OnAfterSelect(e); SetFocused(e.Node as TreeListNode); }
+
+        protected override void OnBeforeExpand(TreeViewCancelEventArgs e)
+        {
+            base.OnBeforeExpand(e);
+            var args = new BeforeExpandEventArgs(e.Node as TreeListNode);
+            BeforeExpand?.Invoke(this, args);
+            e.Cancel = !args.CanExpand;
+        }
+        protected override void OnAfterExpand(TreeViewEventArgs e) { base.OnAfterExpand(e); AfterExpand?.Invoke(this, new NodeEventArgs(e.Node as TreeListNode)); }
+        protected override void OnBeforeCollapse(TreeViewCancelEventArgs e)
+        {
+            base.OnBeforeCollapse(e);
+            var args = new BeforeCollapseEventArgs(e.Node as TreeListNode);
+            BeforeCollapse?.Invoke(this, args);
+            e.Cancel = !args.CanCollapse;
+        }
+        protected override void OnAfterCollapse(TreeViewEventArgs e) { base.OnAfterCollapse(e); AfterCollapse?.Invoke(this, new NodeEventArgs(e.Node as TreeListNode)); }
+
+        protected override void OnBeforeCheck(TreeViewCancelEventArgs e)
+        {
+            base.OnBeforeCheck(e);
+            if (_checkSync || !(e.Node is TreeListNode n)) return;
+            var args = new CheckNodeEventArgs(n, n.CheckState, n.CheckState == CheckState.Checked ? CheckState.Unchecked : CheckState.Checked);
+            BeforeCheckNode?.Invoke(this, args);
+            e.Cancel = !args.CanCheck;
+        }
+
+        protected override void OnAfterCheck(TreeViewEventArgs e)
+        {
+            base.OnAfterCheck(e);
+            if (_checkSync || !(e.Node is TreeListNode n)) return;
+            n.SyncCheckFromView();
+            if (OptionsBehavior.AllowRecursiveNodeChecking) { _checkSync = true; try { SetChildrenChecked(n, n.CheckState); UpdateParentsCheckState(n); } finally { _checkSync = false; } }
+            AfterCheckNode?.Invoke(this, new NodeEventArgs(n));
+        }
+
+        /// <summary>Checks or unchecks a node as the user does, raising BeforeCheckNode and AfterCheckNode.</summary>
+        public void SetNodeCheckState(TreeListNode node, CheckState state, bool recursive = false)
+        {
+            node.CheckState = state;
+            if (recursive) SetChildrenChecked(node, state);
+        }
+        public void CheckAll() { foreach (var n in TreeListNodesIterator.All(Nodes)) n.Checked = true; }
+        public void UncheckAll() { foreach (var n in TreeListNodesIterator.All(Nodes)) n.Checked = false; }
+        public List<TreeListNode> GetAllCheckedNodes() => TreeListNodesIterator.All(Nodes).Where(n => n.Checked).ToList();
+
+        private static void SetChildrenChecked(TreeListNode node, CheckState state) { foreach (var c in node.Nodes) { c.CheckState = state; SetChildrenChecked(c, state); } }
+        private void UpdateParentsCheckState(TreeListNode node)
+        {
+            for (var p = node.ParentNode; p != null; p = p.ParentNode)
+            {
+                var states = p.Nodes.Select(c => c.CheckState).Distinct().ToList();
+                p.CheckState = states.Count == 1 ? states[0] : OptionsBehavior.AllowIndeterminateCheckState ? CheckState.Indeterminate : CheckState.Unchecked;
+            }
+        }
+
+        public TreeListNode AppendNode(object nodeData, TreeListNode parentNode) => AppendNode(nodeData, parentNode, null);
+        public TreeListNode AppendNode(object nodeData, int parentNodeId) => AppendNode(nodeData, FindNodeByID(parentNodeId), null);
+        public TreeListNode AppendNode(object nodeData, TreeListNode parentNode, object tag)
+        {
+            var node = new TreeListNode { OwnerTreeList = this, Tag = tag };
+            if (nodeData is object[] values) node.SetInitialValues(values, Columns);
+            else if (nodeData is DataRow || nodeData is DataRowView) node.Data = nodeData;
+            else if (nodeData != null && Columns.Count > 0) node.SetInitialValues(new[] { nodeData }, Columns);
+            if (parentNode != null) parentNode.Nodes.Add(node); else Nodes.Add(node);
+            return node;
+        }
+        public TreeListNode AppendNode(object nodeData, TreeListNode parentNode, CheckState checkState) { var n = AppendNode(nodeData, parentNode); n.CheckState = checkState; return n; }
+        public TreeListNode AppendNode(object nodeData, TreeListNode parentNode, int imageIndex, int selectImageIndex, int stateImageIndex) { var n = AppendNode(nodeData, parentNode); n.ImageIndex = imageIndex; n.SelectedImageIndex = selectImageIndex; n.StateImageIndex = stateImageIndex; return n; }
+        public TreeListNode AppendNode(object nodeData, TreeListNode parentNode, int imageIndex, int selectImageIndex, int stateImageIndex, object tag) { var n = AppendNode(nodeData, parentNode, imageIndex, selectImageIndex, stateImageIndex); n.Tag = tag; return n; }
+
+        public void DeleteNode(TreeListNode node) { if (node == null) return; (node.ParentNode?.Nodes ?? Nodes).Remove(node); }
+        public void ClearNodes() { Selection.Clear(); base.Nodes.Clear(); SetFocused(null); }
+        public void BeginUnboundLoad() { _unboundLoad++; BeginUpdate(); }
+        public void EndUnboundLoad() { if (_unboundLoad > 0) _unboundLoad--; EndUpdate(); }
+        public void BeginDataUpdate() => BeginUpdate();
+        public void EndDataUpdate() => EndUpdate();
+        public void BeginSort() { }
+        public void EndSort() => Sort();
+        public void LockReloadNodes() { }
+        public void UnlockReloadNodes() { }
+        public new void ExpandAll() => base.ExpandAll();
+        public new void CollapseAll() => base.CollapseAll();
+        /// <summary>Expands the nodes above the level and collapses the others.</summary>
+        public void ExpandToLevel(int level) { BeginUpdate(); try { foreach (var n in TreeListNodesIterator.All(Nodes)) { if (n.Level < level) n.Expand(); else n.Collapse(); } } finally { EndUpdate(); } }
+        public void ClearSelection() => Selection.Clear();
+        public void MakeNodeVisible(TreeListNode node) => node?.EnsureVisible();
+        public void RefreshNode(TreeListNode node) => node?.UpdateText();
+        public void RefreshCell(TreeListNode node, TreeListColumn column) => node?.UpdateText();
+        public void LayoutChanged() => OnColumnsChanged();
+        public void ForceInitialize() { }
+        public void BestFitColumns() { }
+        public void BestFitColumns(bool applyAutoWidth) { }
+        public void PostEditor() { }
+        public bool CloseEditor() => true;
+        public void ShowEditor() { var e = new CancelEventArgs(); ShowingEditor?.Invoke(this, e); if (!e.Cancel) ShownEditor?.Invoke(this, EventArgs.Empty); }
+        public void HideEditor() => HiddenEditor?.Invoke(this, EventArgs.Empty);
+        private TreeListViewInfo _viewInfo;
+        private Control _findPanel;
+        protected virtual TreeListViewInfo CreateViewInfo() => new TreeListViewInfo(this);
+        public TreeListViewInfo ViewInfo => _viewInfo ?? (_viewInfo = CreateViewInfo());
+        protected virtual DevExpress.XtraEditors.IFindPanel CreateFindPanelCore() => null;
+
+        /// <summary>Puts the find panel (from CreateFindPanelCore) above the tree, in the tree's parent.</summary>
+        public void ShowFindPanel()
+        {
+            if (_findPanel == null) _findPanel = CreateFindPanelCore() as Control;
+            if (_findPanel == null || Parent == null || _findPanel.Parent == Parent) { if (_findPanel != null) _findPanel.Visible = true; return; }
+            if (Dock == DockStyle.Fill || Dock == DockStyle.Top) { _findPanel.Dock = DockStyle.Top; Parent.Controls.Add(_findPanel); BringToFront(); }
+            else { _findPanel.SetBounds(Left, Top, Width, _findPanel.Height); Parent.Controls.Add(_findPanel); SetBounds(Left, Top + _findPanel.Height, Width, Math.Max(0, Height - _findPanel.Height)); }
+            _findPanel.Visible = true;
+        }
+        public void HideFindPanel() { if (_findPanel != null) _findPanel.Visible = false; }
+        protected override void OnParentChanged(EventArgs e) { base.OnParentChanged(e); if (Parent != null && OptionsFind.AlwaysVisible) ShowFindPanel(); }
+        public void MoveFirst() { if (Nodes.Count > 0) FocusedNode = Nodes[0]; }
+        public void SelectNode(TreeListNode node) => Selection.Add(node);
+        public void UnselectNode(TreeListNode node) => Selection.Remove(node);
+        public void SelectNodes(TreeListNode start, TreeListNode end) { }
+        public void SetColumnPosition(TreeListColumn column, int visibleIndex) { column.VisibleIndex = visibleIndex; }
+
+        /// <summary>Keeps only the nodes whose shown text contains the text (all shown again when it is empty).</summary>
+        public void ApplyFindFilter(string text)
+        {
+            FindFilterText = text;
+            foreach (var n in TreeListNodesIterator.All(Nodes)) n.Visible = true;
+            if (!string.IsNullOrEmpty(text)) { foreach (var n in TreeListNodesIterator.All(Nodes).ToList()) n.Visible = Matches(n, text) || TreeListNodesIterator.All(n.Nodes).Any(c => Matches(c, text)); }
+        }
+        private static bool Matches(TreeListNode n, string text) => (n.Text ?? "").IndexOf(text, StringComparison.CurrentCultureIgnoreCase) >= 0;
+
+        public TreeListNode FindNodeByID(int id) => TreeListNodesIterator.All(Nodes).FirstOrDefault(n => n.Id == id);
+        public TreeListNode FindNodeByFieldValue(string fieldName, object value) => TreeListNodesIterator.All(Nodes).FirstOrDefault(n => Equals(n.GetValue(fieldName), value));
+        public TreeListNode FindNodeByKeyID(object keyId) => TreeListNodesIterator.All(Nodes).FirstOrDefault(n => Equals(GetBoundValue(n.Data, KeyFieldName), keyId));
+        public TreeListNode FindNode(Predicate<TreeListNode> match) => TreeListNodesIterator.All(Nodes).FirstOrDefault(n => match(n));
+        public List<TreeListNode> FindNodes(Predicate<TreeListNode> match) => TreeListNodesIterator.All(Nodes).Where(n => match(n)).ToList();
+        public List<TreeListNode> GetNodeList() => TreeListNodesIterator.All(Nodes).ToList();
+        public TreeListNode GetNodeByVisibleIndex(int index) => VisibleNodes().ElementAtOrDefault(index);
+        public int GetVisibleIndexByNode(TreeListNode node) => VisibleNodes().IndexOf(node);
+        private List<TreeListNode> VisibleNodes() { var l = new List<TreeListNode>(); void walk(TreeListNodes ns) { foreach (var n in ns) { l.Add(n); if (n.IsExpanded) walk(n.Nodes); } } walk(Nodes); return l; }
+        public object GetDataRecordByNode(TreeListNode node) => node?.Data;
+        public string GetNodeDisplayValue(TreeListNode node, TreeListColumn column) => node?.GetDisplayText(column);
+
+        /// <summary>What lies under a point given in client coordinates.</summary>
+        public TreeListHitInfo CalcHitInfo(Point pt)
+        {
+            var hit = HitTest(pt);
+            var info = new TreeListHitInfo { MousePoint = pt, Node = hit.Node as TreeListNode, Column = VisibleColumns.FirstOrDefault() };
+            switch (hit.Location)
+            {
+                case TreeViewHitTestLocations.PlusMinus: info.HitInfoType = HitInfoType.Button; break;
+                case TreeViewHitTestLocations.StateImage: info.HitInfoType = CheckBoxes ? HitInfoType.NodeCheckBox : HitInfoType.StateImage; break;
+                case TreeViewHitTestLocations.Image: info.HitInfoType = HitInfoType.SelectImage; break;
+                case TreeViewHitTestLocations.Label: case TreeViewHitTestLocations.RightOfLabel: info.HitInfoType = HitInfoType.Cell; break;
+                case TreeViewHitTestLocations.Indent: info.HitInfoType = HitInfoType.RowIndent; break;
+                default: info.HitInfoType = info.Node != null ? HitInfoType.Row : HitInfoType.Empty; break;
+            }
+            return info;
+        }
+
+        public object DataSource
+        {
+            get => _dataSource;
+            set { _dataSource = value; RefreshDataSource(); }
+        }
+        public string DataMember { get; set; }
+
+        /// <summary>Builds the nodes from the data source rows (KeyFieldName / ParentFieldName).</summary>
+        public void RefreshDataSource()
+        {
+            ClearNodes();
+            object ds = _dataSource;
+            if (ds is IListSource ls) ds = ls.GetList();
+            if (!(ds is IList rows)) return;
+            if (Columns.Count == 0 && OptionsBehavior.AutoPopulateColumns) PopulateColumns();
+            BeginUpdate();
+            try
+            {
+                var byKey = new Dictionary<object, TreeListNode>();
+                var all = new List<(object row, TreeListNode node)>();
+                foreach (var row in rows)
+                {
+                    var n = new TreeListNode { OwnerTreeList = this, Data = row };
+                    object key = GetBoundValue(row, KeyFieldName);
+                    if (key != null && !byKey.ContainsKey(key)) byKey[key] = n;
+                    all.Add((row, n));
+                }
+                foreach (var (row, n) in all)
+                {
+                    object parent = GetBoundValue(row, ParentFieldName);
+                    if (parent != null && byKey.TryGetValue(parent, out var p) && p != n) p.Nodes.Add(n); else Nodes.Add(n);
+                }
+            }
+            finally { EndUpdate(); }
+        }
+
+        public void PopulateColumns()
+        {
+            object ds = _dataSource;
+            if (ds is IListSource ls) ds = ls.GetList();
+            if (ds is ITypedList tl) foreach (PropertyDescriptor p in tl.GetItemProperties(null)) if (p.Name != KeyFieldName && p.Name != ParentFieldName) Columns.AddVisible(p.Name);
+        }
+
+        internal object GetBoundValue(object row, string field)
+        {
+            if (row == null || string.IsNullOrEmpty(field)) return null;
+            object v = null;
+            if (row is DataRowView drv) v = drv.Row.Table.Columns.Contains(field) ? drv[field] : null;
+            else if (row is DataRow dr) v = dr.Table.Columns.Contains(field) ? dr[field] : null;
+            else v = TypeDescriptor.GetProperties(row)[field]?.GetValue(row);
+            return v == DBNull.Value ? null : v;
+        }
+
+        internal void OnColumnsChanged()
+        {
+            if (IsDisposed) return;
+            foreach (var n in TreeListNodesIterator.All(Nodes)) n.UpdateText();
+        }
+
+        internal void OnNodeVisibilityChanged(TreeListNode node)
+        {
+            // A WinForms tree has no hidden nodes: a hidden node is shown greyed.
+            node.ForeColor = node.Visible ? Color.Empty : SystemColors.GrayText;
+        }
+
+        internal void RaiseCellValueChanged(TreeListNode node, TreeListColumn column, object value)
+        {
+            CellValueChanged?.Invoke(this, new CellValueChangedEventArgs(node, column, value));
+            NodeChanged?.Invoke(this, new NodeEventArgs(node));
+        }
+        internal void RaiseSelectionChanged() => SelectionChanged?.Invoke(this, EventArgs.Empty);
+
+        protected override void OnMouseDown(MouseEventArgs e)
+        {
+            base.OnMouseDown(e);
+            if (e.Button == MouseButtons.Right && OptionsSelection.SelectNodesOnRightClick && GetNodeAt(e.Location) is TreeListNode n) SelectedNode = n;
+        }
+
+        protected override void OnMouseUp(MouseEventArgs e)
+        {
+            base.OnMouseUp(e);
+            if (e.Button == MouseButtons.Right && PopupMenuShowing != null)
+            {
+                var args = new PopupMenuShowingEventArgs(CalcHitInfo(e.Location), e.Location);
+                PopupMenuShowing(this, args);
+                if (!args.Allow) return;
+                args.Menu?.Show(this, e.Location);
+            }
+        }
+
+        protected override void OnHandleCreated(EventArgs e)
+        {
+            base.OnHandleCreated(e);
+            CheckBoxes = OptionsView.ShowCheckBoxes;
+            ShowLines = OptionsView.ShowTreeLines;
+            ShowRootLines = OptionsView.ShowRoot;
+            ShowPlusMinus = OptionsView.ShowButtons;
+            foreach (var n in TreeListNodesIterator.All(Nodes)) ((TreeNode)n).Checked = n.Checked;
+        }
+
+        public void BeginInit() { }
+        public void EndInit() { CheckBoxes = OptionsView.ShowCheckBoxes; OnColumnsChanged(); }
+    }
+}

@@ -1,0 +1,20 @@
+// Stands in for the DevExpress WinForms suite (not served by any package registry): only the members this project calls.
+using System;
+using System.Collections;
+using System.Collections.Generic;
+using System.ComponentModel;
+using System.Drawing;
+using System.Linq;
+using System.Windows.Forms;
+
+namespace DevExpress.XtraTreeList
+{
+    /// <summary>Option settings the view reads.</summary>
+    public class TreeListOptionsNavigation
+    {
+        public bool MoveOnEdit { get; set; } = true;
+        public bool EnterMoveNextColumn { get; set; }
+        public bool AutoMoveRowFocus { get; set; }
+        public bool AutoFocusNewNode { get; set; }
+    }
+}

@@ -1,0 +1,73 @@
+using System;
+using System.Collections.Generic;
+using System.Threading.Tasks;
+using System.Windows.Forms;
+using FenroNor.PlantToolsCommon.Cloud;
+using Xunit;
+
+namespace FenroNor.Tests.Part052
+{
+    /// <summary>
+    /// The command file between a program and its cloud console: the program writes commands, the
+    /// console (here on this test's message loop, as its command loop runs) reads and ends them,
+    /// the program reads the results.
+    /// </summary>
+    public class CloudCliCommandFileTests
+    {
+        [Fact]
+        public void CommandsWrittenByTheAppAreRunByTheConsoleAndAnswered()
+        {
+            int appId = new Random().Next(1000000, 2000000);
+            var app = new CloudCliCommandFile(appId);
+            var console = new CloudCliCommandFile(appId);
+            var received = new List<CloudCliCommand>();
+            var loop = new Form { ShowInTaskbar = false, Opacity = 0, WindowState = FormWindowState.Minimized };
+
+            console.AddCommand("NotifyConsoleReady");
+            console.CommandAdded += (sender, command) =>
+            {
+                received.Add(command);
+                switch (command.Name)
+                {
+                    case "NotifyConsoleClosed":
+                        loop.Close();
+                        break;
+                    case "CheckInAllNpoCaches":
+                        console.EndCommand(command.Parameters.Count.ToString(), bool.Parse(command.Parameters[1]));
+                        break;
+                    default:
+                        console.EndCommand(new string[] { bool.FalseString, null });
+                        break;
+                }
+            };
+
+            List<string> npoResults = null, existsResults = null;
+            Task appSide = Task.Run(() =>
+            {
+                Assert.Contains(app.ReadCommands(), c => c.Name == "NotifyConsoleReady");
+                CloudCliCommand npo = app.AddCommand("CheckInAllNpoCaches", @"C:\P\Project.xml", true, false, "a.xml", "b.xml");
+                npoResults = app.WaitForEnd(npo.Id, TimeSpan.FromSeconds(30));
+                CloudCliCommand exists = app.AddCommand("ExistsInMisc", @"C:\P\Project.xml", @"C:\P\Misc\x.db");
+                existsResults = app.WaitForEnd(exists.Id, TimeSpan.FromSeconds(30));
+                app.AddCommand("NotifyConsoleClosed");
+            });
+            loop.ShowDialog();
+            appSide.Wait();
+            console.Delete();
+
+            Assert.Equal(new[] { "CheckInAllNpoCaches", "ExistsInMisc", "NotifyConsoleClosed" }, received.ConvertAll(c => c.Name));
+            Assert.Equal(new[] { @"C:\P\Project.xml", "True", "False", "a.xml", "b.xml" }, received[0].Parameters);
+            Assert.Equal(new[] { "5", "True" }, npoResults);
+            Assert.Equal(new[] { "False", null }, existsResults);
+        }
+
+        [Fact]
+        public void WaitingForAnAnswerStopsWhenTheConsoleIsGone()
+        {
+            var app = new CloudCliCommandFile(new Random().Next(2000001, 3000000));
+            CloudCliCommand command = app.AddCommand("RefreshProject");
+            Assert.Throws<InvalidOperationException>(() => app.WaitForEnd(command.Id, TimeSpan.FromSeconds(30), () => true));
+            app.Delete();
+        }
+    }
+}
