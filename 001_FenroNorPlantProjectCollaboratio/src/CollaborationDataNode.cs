@@ -2,6 +2,7 @@ using System.IO;
 using Autodesk.AutoCAD.DatabaseServices;
 using Autodesk.ProcessPower.ProjectManager;
 using FenroNor.PlantProjectConfig.Configs;
+using CategoryConfig = FenroNor.PlantProjectConfig.Configs.CategoryConfig;
 
 namespace FenroNor.PlantProjectCollaboration
 {
@@ -53,6 +54,13 @@ namespace FenroNor.PlantProjectCollaboration
     {
       _filePath = path;
     }
+
+    // The collaboration tree's nodes start no edit of their own and watch no document file.
+    public override void EditHasStarted()
+    {
+    }
+
+    public override bool HasDocumentFileWatcher() => false;
 
     #endregion CategoryNodeBase
   }

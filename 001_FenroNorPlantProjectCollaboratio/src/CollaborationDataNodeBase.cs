@@ -11,6 +11,8 @@ using FenroNor.PlantToolLogger;
 using log4net;
 using FenroNor.PlantProjectConfig.Utilities;
 using FenroNor.PlantProjectConfig.Configs.CategoryConfig;
+using CategoryConfig = FenroNor.PlantProjectConfig.Configs.CategoryConfig;
+using CategoryType = FenroNor.PlantProjectConfig.Configs.CategoryConfig.CategoryType;
 using FenroNor.PlantToolResources.Resources;
 using FenroNor.PlantToolsCommon;
 
@@ -178,7 +180,7 @@ namespace FenroNor.PlantProjectCollaboration
             }
             // A null category is treated as Miscellaneous, and CategoryName then reports that
             // name.
-            CategoryType = Category == null ? CategoryConfig.CategoryType.Miscellaneous : category.CategoryType;
+            CategoryType = Category == null ? CategoryConfig.CategoryType.RelatedFiles : category.CategoryType;
             _projectPartType = _project?.PartName;
 
             // Must run last, because status evaluation reads NodeType, Project and the project
@@ -212,7 +214,7 @@ namespace FenroNor.PlantProjectCollaboration
         public CategoryType CategoryType { get; }
         public string CategoryName
         {
-            get { return (Category != null) ? Category.Name : CategoryType.Miscellaneous.ToString(); }
+            get { return (Category != null) ? Category.Name : CategoryType.RelatedFiles.ToString(); }
         }
         public string Identifier { get; }
         public Guid NodeGuid { get; }
@@ -415,7 +417,7 @@ namespace FenroNor.PlantProjectCollaboration
             {
                 // Only category types up to PipingMaterial in enum order map to a project part.
                 // Others throw here, the catch swallows it, and null is returned.
-                if (categoryType <= CategoryType.PipingMaterial)
+                if (categoryType <= CategoryType.RelatedFiles)
                 {
                     var project = CurrentPlantProject.ProjectParts[categoryType.GetProjectPartType()];
                     // A missing part causes the Misc files to be generated without a message. This
@@ -529,7 +531,7 @@ namespace FenroNor.PlantProjectCollaboration
             // The restart notice is shown even when nothing was generated in this call.
             if (showMessage)
             {
-                var strMainMessage = PlantToolsResources.RestartNeeded_Main;
+                var strMainMessage = PlantToolsResources.Msg_RestartNeeded_Main;
                 var strAdditionalInfoStep1 = PlantToolsResources.RestartNeeded_Description1;
                 var strAdditionalInfoStep2 = PlantToolsResources.RestartNeeded_Description2;
 
@@ -539,7 +541,7 @@ namespace FenroNor.PlantProjectCollaboration
                 // The list holds one entry, so the join adds no separator. Both description lines
                 // travel together as one text.
                 var buttonsText = String.Join("|", new List<string>() { miscLongDesc });
-                GenericDialog.ShowInfo(dlgWidth: 620, owner: null, mainMessageText: strMainMessage, buttonsText);
+                GenericDialog.ShowInfo(0, 620, null, null, strMainMessage, buttonsText);
             }
         }
 
@@ -751,7 +753,7 @@ namespace FenroNor.PlantProjectCollaboration
             {
                 String ret = null;
                 if (DocFile_CheckedOutTime_Raw.HasValue)
-                    ret = DocFile_CheckedOutTime_Raw.Value.FormatDateTimeByCurrentCulture(true, true);
+                    ret = StringUtils.FormatDateTimeByCurrentCulture(DocFile_CheckedOutTime_Raw.Value, true, true);
                 return ret;
             }
         }
@@ -773,7 +775,7 @@ namespace FenroNor.PlantProjectCollaboration
             {
                 String ret = null;
                 if (DocFile_CheckInTime_Raw.HasValue)
-                    ret = DocFile_CheckInTime_Raw.Value.FormatDateTimeByCurrentCulture(true, true);
+                    ret = StringUtils.FormatDateTimeByCurrentCulture(DocFile_CheckInTime_Raw.Value, true, true);
                 return ret;
             }
         }
@@ -817,7 +819,7 @@ namespace FenroNor.PlantProjectCollaboration
             {
                 String ret = null;
                 if (DocFile_ModDate_Raw.HasValue)
-                    ret = DocFile_ModDate_Raw.Value.FormatDateTimeByCurrentCulture(true, true);
+                    ret = StringUtils.FormatDateTimeByCurrentCulture(DocFile_ModDate_Raw.Value, true, true);
                 return ret;
             }
         }
@@ -864,7 +866,7 @@ namespace FenroNor.PlantProjectCollaboration
             {
                 String ret = null;
                 if (DocFile_Size_Raw > 0)
-                    ret = DocFile_Size_Raw.FormatByteSize();
+                    ret = StringUtils.FormatByteSize(DocFile_Size_Raw);
                 return ret;
             }
         }

@@ -12,6 +12,9 @@ namespace FenroNor.PlantProjectCollaboration
 		Update,
 		Remove,
 		Rename,
-		Added
+		Added,
+		LocalVersion,
+		ServerVersion,
+		UpdateButKeepCheckedOut
 	}
 }

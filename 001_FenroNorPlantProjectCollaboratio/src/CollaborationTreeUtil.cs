@@ -12,6 +12,9 @@ using FenroNor.AcPlant;
 using FenroNor.ElriTor;
 using FenroNor.PlantProjectConfig.Configs;
 using FenroNor.PlantProjectConfig.Configs.CategoryConfig;
+using Category = FenroNor.PlantProjectConfig.Configs.CategoryConfig.Category;
+using CategoryType = FenroNor.PlantProjectConfig.Configs.CategoryConfig.CategoryType;
+using Autodesk.ProcessPower.PnP3dDataLinks;
 using FenroNor.PlantProjectConfig.Interfaces;
 using FenroNor.PlantToolLogger;
 using FenroNor.PlantToolResources.Resources;
@@ -20,7 +23,6 @@ using Autodesk.ProcessPower.DataObjects;
 using Autodesk.ProcessPower.P3dProjectParts;
 using Autodesk.ProcessPower.ProjectManager;
 using Autodesk.ProcessPower.PlantInstance;
-using Autodesk.ProcessPower.PnP3dDataLinks;
 using DevExpress.LookAndFeel;
 using DevExpress.Utils.Drawing;
 using DevExpress.XtraGrid;
@@ -242,7 +244,7 @@ namespace FenroNor.PlantProjectCollaboration
             {
                 string projectFolderPath = _plantProject.ProjectFolderPath;
                 _projectDataNode = new CollaborationDataNode(null, null, null, _plantProject.Name, _plantProject.Name,
-                    DataNodeType.PROJECT, _plantProject.Name, projectFolderPath, false)
+                    DataNodeType.Project, _plantProject.Name, projectFolderPath, false)
                 {
                     ID = id++,
                     ParentID = 0, // cause is the parent
@@ -260,7 +262,7 @@ namespace FenroNor.PlantProjectCollaboration
                             string categoryFolderPath = category.ResolvedPath;
                             CollaborationDataNode categoryDataNode = new CollaborationDataNode(category,
                                 _plantProject.ProjectParts[category.CategoryType.GetProjectPartType()], null,
-                                category.Name, category.Name, DataNodeType.CATEGORY, category.Name, categoryFolderPath,
+                                category.Name, category.Name, DataNodeType.Category, category.Name, categoryFolderPath,
                                 false)
                             {
                                 ID = id++,
@@ -291,22 +293,22 @@ namespace FenroNor.PlantProjectCollaboration
                 // category type throws.
                 switch (category.CategoryType)
                 {
-                    case CategoryType.P_AND_ID:
+                    case CategoryType.Pid:
                         project = _plantProject.ProjectParts[category.CategoryType.GetProjectPartType()];
                         break;
-                    case CategoryType.P3D:
+                    case CategoryType.P3d:
                         project = _plantProject.ProjectParts[category.CategoryType.GetProjectPartType()];
                         break;
-                    case CategoryType.ORTHO:
+                    case CategoryType.Ortho:
                         project = _plantProject.ProjectParts[category.CategoryType.GetProjectPartType()];
                         break;
-                    case CategoryType.ISO:
+                    case CategoryType.Iso:
                         project = _plantProject.ProjectParts[category.CategoryType.GetProjectPartType()];
                         break;
-                    case CategoryType.SPEC:
+                    case CategoryType.Spec:
                         project = _plantProject.ProjectParts[category.CategoryType.GetProjectPartType()];
                         break;
-                    case CategoryType.OTHER:
+                    case CategoryType.RelatedFiles:
                         project = _plantProject.ProjectParts[category.CategoryType.GetProjectPartType()];
                         break;
                     default:
@@ -350,7 +352,7 @@ namespace FenroNor.PlantProjectCollaboration
             {
                 // In the OTHER category, folders and drawings skip the folder path check, and each
                 // item is also flagged with IsSetting.
-                var isSupportSettings = (category.CategoryType == CategoryType.OTHER);
+                var isSupportSettings = (category.CategoryType == CategoryType.RelatedFiles);
                 foreach (PnPProjectItem pnpProjectItem in pnpProjectItems)
                 {
                     CollaborationDataNode dataNode = null;
@@ -373,7 +375,7 @@ namespace FenroNor.PlantProjectCollaboration
                             }
 
                             dataNode = new CollaborationDataNode(category, project, pnpProjectFolder,
-                                pnpProjectFolder.Name, folderName, DataNodeType.FOLDER,
+                                pnpProjectFolder.Name, folderName, DataNodeType.Folder,
                                 pnpProjectFolder.Guid, pnpProjectFolder.ResolvedFolderPath, false)
                             {
                                 ID = id++,
@@ -407,7 +409,7 @@ namespace FenroNor.PlantProjectCollaboration
 
                     if (pnpProjectItem.ItemType == PnPProjectItemType.Drawing)
                     {
-                        if (category.CategoryType == CategoryType.ISO)
+                        if (category.CategoryType == CategoryType.Iso)
                         {
                             dataNode = AddIsoDrawing(category, project, pnpProjectItem, ref id, parentDataNode,
                                 dataSource);
@@ -433,7 +435,7 @@ namespace FenroNor.PlantProjectCollaboration
 
                         dataNode = new CollaborationDataNode(category, project, pnpProjectMiscItem,
                                         pnpProjectMiscItem.Name, miscFileDisplayName,
-                                        DataNodeType.MISC_FILE,
+                                        DataNodeType.MiscFile,
                                         pnpProjectMiscItem.Guid, pnpProjectMiscItem.ResolvedFilePath, false)
                                     {
                                         ID = id++,
@@ -477,7 +479,7 @@ namespace FenroNor.PlantProjectCollaboration
 
                                 dataNode = new CollaborationDataNode(category, project, pnpProjectSpecItem,
                                                 pnpProjectSpecItem.Name, specFileDisplayName,
-                                                DataNodeType.SPEC_FILE,
+                                                DataNodeType.SpecFile,
                                                 pnpProjectSpecItem.Guid, pnpProjectSpecItem.ResolvedFilePath, false)
                                             {
                                                 ID = id++,
@@ -515,7 +517,7 @@ namespace FenroNor.PlantProjectCollaboration
                 if ((category != null) && (project != null) && (pnpProjectItem != null) && (parentDataNode != null) &&
                     (dataSource != null))
                 {
-                    var isSupportSettings = (category.CategoryType == CategoryType.OTHER);
+                    var isSupportSettings = (category.CategoryType == CategoryType.RelatedFiles);
 
                     PnPProjectDrawing pnpProjectDrawing = pnpProjectItem as PnPProjectDrawing;
                     // The local path is resolved before the null check. A failure here is caught
@@ -536,7 +538,7 @@ namespace FenroNor.PlantProjectCollaboration
 
                             dataNode = new CollaborationDataNode(category, project, pnpProjectDrawing,
                                             pnpProjectDrawing.Name, drawingFileDisplayName,
-                                            DataNodeType.DRAWING,
+                                            DataNodeType.Drawing,
                                             pnpProjectDrawing.Guid, localResolvedFilePath, false)
                                         {
                                             ID = id++,
@@ -615,7 +617,7 @@ namespace FenroNor.PlantProjectCollaboration
                     }
                     dataNode = new CollaborationDataNode(category, project, pnpProjectDrawing,
                                         pnpProjectDrawing.Name, drawingFileDisplayName,
-                                        DataNodeType.DRAWING,
+                                        DataNodeType.Drawing,
                                         pnpProjectDrawing.Guid, pnpProjectDrawing.ResolvedFilePath, false)
                                     {
                                         ID = id++,
@@ -652,7 +654,7 @@ namespace FenroNor.PlantProjectCollaboration
                     string styleFolder = Path.Combine(parentDataNode.FilePath, style);
                     CollaborationDataNode styleDataNode = new CollaborationDataNode(category,
                         project, null, style, style,
-                        DataNodeType.ISO_STYLE, style, styleFolder, false)
+                        DataNodeType.IsoStyle, style, styleFolder, false)
                     {
                         ID = id++,
                         ParentID = parentDataNode.ID,
@@ -756,7 +758,7 @@ namespace FenroNor.PlantProjectCollaboration
             string lineFolder = Path.Combine(parentDataNode.FilePath, lineNumber);
             CollaborationDataNode lineDataNode = new CollaborationDataNode(category,
                 project, null, lineNumber, lineNumber,
-                DataNodeType.ISO_LINENUMBER, lineNumber, lineFolder, false)
+                DataNodeType.LineGroup, lineNumber, lineFolder, false)
             {
                 ID = id++,
                 ParentID = parentDataNode.ID,
@@ -1038,8 +1040,8 @@ namespace FenroNor.PlantProjectCollaboration
                 {
                     // Two categories always compare as equal, so they keep their configured order.
                     // If only one of the two nodes is a category, it is still sorted by name.
-                    if ((firstNode.NodeType != DataNodeType.CATEGORY) ||
-                        (secondNode.NodeType != DataNodeType.CATEGORY))
+                    if ((firstNode.NodeType != DataNodeType.Category) ||
+                        (secondNode.NodeType != DataNodeType.Category))
                     {
 
                         if (_isSortFolderFirst)
@@ -1107,22 +1109,22 @@ namespace FenroNor.PlantProjectCollaboration
                 {
                     // The result is negative when only the first node is a folder, positive when
                     // only the second is, and 0 otherwise. A 0 lets the name comparison decide.
-                    if ((firstNode.NodeType == DataNodeType.FOLDER) && (secondNode.NodeType == DataNodeType.FOLDER))
+                    if ((firstNode.NodeType == DataNodeType.Folder) && (secondNode.NodeType == DataNodeType.Folder))
                     {
                         result = 0;
                     }
-                    else if (secondNode.NodeType == DataNodeType.FOLDER)
+                    else if (secondNode.NodeType == DataNodeType.Folder)
                     {
                         result = 1;
                     }
-                    else if (firstNode.NodeType == DataNodeType.FOLDER)
+                    else if (firstNode.NodeType == DataNodeType.Folder)
                     {
                         result = -1;
                     }
                 }
                 else if ((firstNode == null) && (secondNode != null))
                 {
-                    if (secondNode.NodeType == DataNodeType.FOLDER)
+                    if (secondNode.NodeType == DataNodeType.Folder)
                     {
                         result = 1;
                     }
@@ -1133,7 +1135,7 @@ namespace FenroNor.PlantProjectCollaboration
                 }
                 else if ((firstNode != null) && (secondNode == null))
                 {
-                    if (firstNode.NodeType == DataNodeType.FOLDER)
+                    if (firstNode.NodeType == DataNodeType.Folder)
                     {
                         result = -1;
                     }
@@ -1317,7 +1319,7 @@ namespace FenroNor.PlantProjectCollaboration
                 {
                     // When a project is both cloud based and vault based, the vault check runs
                     // last, so the vault icon is shown.
-                    case DataNodeType.PROJECT:
+                    case DataNodeType.Project:
                         name = dataNode.NodeType.ToString();
                         if (dataNode.IsBim360Based)
                         {
@@ -1329,11 +1331,11 @@ namespace FenroNor.PlantProjectCollaboration
                         }
 
                         break;
-                    case DataNodeType.FOLDER:
-                    case DataNodeType.ISO_STYLE:
+                    case DataNodeType.Folder:
+                    case DataNodeType.IsoStyle:
                         name = dataNode.NodeType.ToString();
                         break;
-                    case DataNodeType.DRAWING:
+                    case DataNodeType.Drawing:
                     {
                         CollaborationDataNodeBase dataNodeBase = dataNode;
                         name = dataNodeBase.NodeType.ToString();
@@ -1350,7 +1352,7 @@ namespace FenroNor.PlantProjectCollaboration
                             }
                         }
                         break;
-                    case DataNodeType.ISO_LINENUMBER:
+                    case DataNodeType.LineGroup:
                     {
                         CollaborationDataNodeBase dataNodeBase = dataNode;
                         name = dataNodeBase.NodeType.ToString();
@@ -1366,13 +1368,13 @@ namespace FenroNor.PlantProjectCollaboration
                             }
                         }
                         break;
-                    case DataNodeType.CATEGORY:
+                    case DataNodeType.Category:
                     {
                         CollaborationDataNodeBase dataNodeBase = dataNode;
                         name = dataNodeBase.NodeType + dataNodeBase.CategoryType.ToString();
                         break;
                         }
-                    case DataNodeType.MISC_FILE:
+                    case DataNodeType.MiscFile:
                     {
                         CollaborationDataNodeBase dataNodeBase = dataNode;
                         name = dataNode.NodeType + dataNodeBase.FileExtensionWithDot;
@@ -1397,7 +1399,7 @@ namespace FenroNor.PlantProjectCollaboration
                         }
                         break;
                     }
-                    case DataNodeType.SPEC_FILE:
+                    case DataNodeType.SpecFile:
                         {
                             CollaborationDataNodeBase dataNodeBase = dataNode;
                             name =  dataNodeBase.NodeType.ToString();
@@ -1504,72 +1506,72 @@ namespace FenroNor.PlantProjectCollaboration
                             TransparentColor = Color.Transparent
                         };
 
-                        stateImageList.Images.Add(DataNodeType.PROJECT.ToString(),
+                        stateImageList.Images.Add(DataNodeType.Project.ToString(),
                             PlantToolsResources.PPM_Tree_Project);
-                        stateImageList.Images.Add(DataNodeType.PROJECT + "BIM360",
+                        stateImageList.Images.Add(DataNodeType.Project + "BIM360",
                             PlantToolsResources.AutodeskCollaborationCloud_16x16);
-                        stateImageList.Images.Add(DataNodeType.PROJECT + "VAULT",
+                        stateImageList.Images.Add(DataNodeType.Project + "VAULT",
                             PlantToolsResources.PrjVault);
 
                         // default DRAWING
-                        stateImageList.Images.Add(DataNodeType.DRAWING.ToString(),
+                        stateImageList.Images.Add(DataNodeType.Drawing.ToString(),
                             PlantToolsResources.PPM_Tree_DrawingImage);
-                        stateImageList.Images.Add(DataNodeType.DRAWING + "Locked",
+                        stateImageList.Images.Add(DataNodeType.Drawing + "Locked",
                             PlantToolsResources.PPM_Tree_DrawingImage_Locked);
-                        stateImageList.Images.Add(DataNodeType.DRAWING + "Broken",
+                        stateImageList.Images.Add(DataNodeType.Drawing + "Broken",
                             PlantToolsResources.PPM_Tree_DrawingImage_Broken);
 
                         // XREF...
-                        stateImageList.Images.Add(DataNodeType.DRAWING + "XRefed",
+                        stateImageList.Images.Add(DataNodeType.Drawing + "XRefed",
                             PlantToolsResources.PPM_Tree_XRefImage);
-                        stateImageList.Images.Add(DataNodeType.DRAWING + "XRefedLocked",
+                        stateImageList.Images.Add(DataNodeType.Drawing + "XRefedLocked",
                             PlantToolsResources.PPM_Tree_XRefImage_Locked);
-                        stateImageList.Images.Add(DataNodeType.DRAWING + "XRefedBroken",
+                        stateImageList.Images.Add(DataNodeType.Drawing + "XRefedBroken",
                             PlantToolsResources.PPM_Tree_XRefImage_Broken);
-                        stateImageList.Images.Add(DataNodeType.DRAWING + "XRefedExternal",
+                        stateImageList.Images.Add(DataNodeType.Drawing + "XRefedExternal",
                             PlantToolsResources.PPM_Tree_XRefImage_External);
-                        stateImageList.Images.Add(DataNodeType.DRAWING + "XRefedLockedExternal",
+                        stateImageList.Images.Add(DataNodeType.Drawing + "XRefedLockedExternal",
                             PlantToolsResources.PPM_Tree_XRefImage_Locked_External);
-                        stateImageList.Images.Add(DataNodeType.DRAWING + "XRefedBrokenExternal",
+                        stateImageList.Images.Add(DataNodeType.Drawing + "XRefedBrokenExternal",
                             PlantToolsResources.PPM_Tree_XRefImage_Broken);
 
                         // FOLDER
-                        stateImageList.Images.Add(DataNodeType.FOLDER.ToString(),
+                        stateImageList.Images.Add(DataNodeType.Folder.ToString(),
                             PlantToolsResources.PPM_Tree_FolderImage);
-                        stateImageList.Images.Add(DataNodeType.CATEGORY + CategoryType.P_AND_ID.ToString(),
+                        stateImageList.Images.Add(DataNodeType.Category + CategoryType.Pid.ToString(),
                             PlantToolsResources.PPM_Tree_PIDCategoryImage);
-                        stateImageList.Images.Add(DataNodeType.CATEGORY + CategoryType.P3D.ToString(),
+                        stateImageList.Images.Add(DataNodeType.Category + CategoryType.P3d.ToString(),
                             PlantToolsResources.PPM_Tree_P3DCategoryImage);
-                        stateImageList.Images.Add(DataNodeType.CATEGORY + CategoryType.ORTHO.ToString(),
+                        stateImageList.Images.Add(DataNodeType.Category + CategoryType.Ortho.ToString(),
                             PlantToolsResources.PPM_Tree_OrthoCategoryImage);
-                        stateImageList.Images.Add(DataNodeType.CATEGORY + CategoryType.ISO.ToString(),
+                        stateImageList.Images.Add(DataNodeType.Category + CategoryType.Iso.ToString(),
                             PlantToolsResources.PPM_Tree_IsoCategoryImage);
-                        stateImageList.Images.Add(DataNodeType.CATEGORY + CategoryType.OTHER.ToString(),
+                        stateImageList.Images.Add(DataNodeType.Category + CategoryType.RelatedFiles.ToString(),
                             PlantToolsResources.PPM_Tree_RelatedDocsCategoryImage);
-                        stateImageList.Images.Add(DataNodeType.CATEGORY + CategoryType.SPEC.ToString(),
+                        stateImageList.Images.Add(DataNodeType.Category + CategoryType.Spec.ToString(),
                             PlantToolsResources.PPM_Tree_SpecCategoryImage);
                         // Appending "" gives the plain "SPEC_FILE" key, which is what the spec
                         // nodes use when they are not broken.
-                        stateImageList.Images.Add(DataNodeType.SPEC_FILE + "",
+                        stateImageList.Images.Add(DataNodeType.SpecFile + "",
                             PlantToolsResources.PPM_Tree_SpecImage);
-                        stateImageList.Images.Add(DataNodeType.SPEC_FILE + "Current",
+                        stateImageList.Images.Add(DataNodeType.SpecFile + "Current",
                             PlantToolsResources.PPM_Tree_SpecImage_Active);
-                        stateImageList.Images.Add(DataNodeType.SPEC_FILE + "NoPipingSpec",
+                        stateImageList.Images.Add(DataNodeType.SpecFile + "NoPipingSpec",
                             PlantToolsResources.PPM_Tree_SpecImage_NoPipe);
-                        stateImageList.Images.Add(DataNodeType.SPEC_FILE + "Broken",
+                        stateImageList.Images.Add(DataNodeType.SpecFile + "Broken",
                             PlantToolsResources.PPM_Tree_SpecImage_Broken);
 
-                        stateImageList.Images.Add(DataNodeType.ISO_LINENUMBER.ToString(),
+                        stateImageList.Images.Add(DataNodeType.LineGroup.ToString(),
                             PlantToolsResources.PPM_Tree_PipeLine);
-                        stateImageList.Images.Add(DataNodeType.ISO_STYLE.ToString(),
+                        stateImageList.Images.Add(DataNodeType.IsoStyle.ToString(),
                             PlantToolsResources.PPM_Tree_IsoStyleImage);
-                        stateImageList.Images.Add(DataNodeType.ISO_LINENUMBER + "Broken",
+                        stateImageList.Images.Add(DataNodeType.LineGroup + "Broken",
                             PlantToolsResources.PPM_Tree_PipeLine_Broken);
-                        stateImageList.Images.Add(DataNodeType.ISO_LINENUMBER + "Locked",
+                        stateImageList.Images.Add(DataNodeType.LineGroup + "Locked",
                             PlantToolsResources.PPM_Tree_PipeLine_Locked);
                         // This key was already added above, and ImageList accepts the duplicate.
                         // IndexOfKey returns the first entry.
-                        stateImageList.Images.Add(DataNodeType.ISO_LINENUMBER + "Locked",
+                        stateImageList.Images.Add(DataNodeType.LineGroup + "Locked",
                             PlantToolsResources.PPM_Tree_PipeLine_Locked);
 
                         switch (scheme)

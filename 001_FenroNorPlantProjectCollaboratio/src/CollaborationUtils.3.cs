@@ -1,7 +1,6 @@
 using FenroNor.PlantProjectConfig;
 using FenroNor.PlantProjectConfig.Configs;
 using FenroNor.PlantToolResources;
-using FenroNor.PlantToolResources.Base;
 using FenroNor.PlantToolsCommon;
 using FenroNor.PlantToolsCommon.Cloud;
 using Autodesk.ProcessPower.ProjectManager;
@@ -19,8 +18,7 @@ using System.Security.Principal;
 using System.Windows.Forms;
 using Autodesk.ProcessPower.DataObjects.Synchronization;
 using Autodesk.ProcessPower.PlantInstance;
-using FenroNor.PlantProjectManagement;
-using FenroNor.PlantProjectManagement.Cloud;
+using CategoryConfig = FenroNor.PlantProjectConfig.Configs.CategoryConfig;
 
 namespace FenroNor.PlantProjectCollaboration
 {
@@ -798,10 +796,10 @@ namespace FenroNor.PlantProjectCollaboration
 					// Desktop categories expand every folder. Otherwise a folder is expanded only
 					// when the node's path lies inside it. GetFilesInFolder fills pnpProjItemList
 					// with the items it adds.
-					if (dataNode.CategoryType == CategoryConfig.CategoryType.Desktop || StringUtils.StartsWithFolder(dataNode.FilePath, pnpFolderTreeNode.ResolvedFolderPath, StringComparison.CurrentCultureIgnoreCase))
+					if (dataNode.CategoryType == CategoryConfig.CategoryType.RelatedFiles || StringUtils.StartsWithFolder(dataNode.FilePath, pnpFolderTreeNode.ResolvedFolderPath, StringComparison.CurrentCultureIgnoreCase))
 					{
 						List<PnPProjectItem> pnpProjItemList = new List<PnPProjectItem>();
-						List<PnPProjectFile> pnpFileNodeList = GetFilesInFolder(pnpFolderTreeNode, dataNode.FilePath, pnpProjItemList, dataNode.CategoryType == CategoryConfig.CategoryType.Desktop);
+						List<PnPProjectFile> pnpFileNodeList = GetFilesInFolder(pnpFolderTreeNode, dataNode.FilePath, pnpProjItemList, dataNode.CategoryType == CategoryConfig.CategoryType.RelatedFiles);
                         if (pnpFileNodeList != null && pnpFileNodeList.Count > 0)
                             pnpFileList.AddRange(pnpFileNodeList);
 

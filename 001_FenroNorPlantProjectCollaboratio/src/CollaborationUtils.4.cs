@@ -1,20 +1,14 @@
 using FenroNor.AcPlant;
-using FenroNor.AcPlant.PDA.Managers;
 using FenroNor.AcPlant.Project;
 using FenroNor.DevExpressUtils;
-using FenroNor.PlantContour.Project.Utils;
 using FenroNor.PlantProjectConfig;
 using FenroNor.PlantToolResources.Resources;
-using FenroNor.PlantToolsAll;
 using FenroNor.PlantToolsCommon;
 using FenroNor.PlantToolsCommon.Cloud;
-using FenroNor.PlantToolsCommon.Utils;
 using Autodesk.ProcessPower.DataObjects;
 using Autodesk.ProcessPower.DataObjects.Synchronization;
 using Autodesk.ProcessPower.ProjectManager;
-using Autodesk.ProcessPower.ProjectManager.UI;
 using Autodesk.ProcessPower.P360.Data;
-using Autodesk.ProcessPower.PnP3dProjectParts;
 using log4net;
 using System;
 using System.Collections.Generic;
@@ -38,7 +32,7 @@ namespace FenroNor.PlantProjectCollaboration
                     PnPProjectFile pnpFolder = child as PnPProjectFile;
                     // With isRelatedFiles every file is taken whatever its path; otherwise only
                     // files under folderPath.
-                    if (isRelatedFiles || pnpFolder.ResolvedFilePath.StartsWithFolder(folderPath, StringComparison.CurrentCultureIgnoreCase))
+                    if (isRelatedFiles || StringUtils.StartsWithFolder(pnpFolder.ResolvedFilePath, folderPath, StringComparison.CurrentCultureIgnoreCase))
                     {
                         pnpProjectFileList.Add(pnpFolder);
                     }
@@ -52,11 +46,11 @@ namespace FenroNor.PlantProjectCollaboration
                     List<PnPProjectFile> tempFileList = GetFilesInFolder(pnpFolder, folderPath, pnpProjectItemList2, isRelatedFiles);
 
                     string curFolder = pnpFolder.ResolvedFolderPath;
-                    if (isRelatedFiles || curFolder.StartsWithFolder(folderPath, StringComparison.CurrentCultureIgnoreCase))
+                    if (isRelatedFiles || StringUtils.StartsWithFolder(curFolder, folderPath, StringComparison.CurrentCultureIgnoreCase))
                     {
                         // The folder that equals folderPath is not added to the item list, only
                         // the folders below it.
-                        if (!curFolder.EqualWithFolder(folderPath, StringComparison.CurrentCultureIgnoreCase))
+                        if (!StringUtils.EqualWithFolder(curFolder, folderPath))
                         {
                             pnpProjectItemList.Add(pnpFolder);
                         }

@@ -1,9 +1,3 @@
-using FenroNor.PlantProjectCollaboration.MFC;
-using FenroNor.PlantProjectCollaboration.Proxies.Cloud;
-using FenroNor.PlantProjectCollaboration.Proxies.DataObjects;
-using FenroNor.PlantProjectCollaboration.Proxies.PlantProject;
-using FenroNor.PlantProjectCollaboration.Proxies.PlantProject.ProcessPowerServer;
-using FenroNor.PlantProjectCollaboration.Queue;
 using FenroNor.PlantToolResources.Resources;
 using FenroNor.PlantToolsCommon;
 using FenroNor.PlantToolsCommon.Cloud;
@@ -19,8 +13,6 @@ using Autodesk.ProcessPower.DataObjects;
 using Autodesk.ProcessPower.DataObjects.Synchronization;
 using Autodesk.ProcessPower.ProjectManager;
 using Autodesk.ProcessPower.PlantInstance;
-using Autodesk.ProcessPower.PlantFileManager;
-using Autodesk.ProcessPower.PnP3dDataLinkManager;
 using log4net;
 
 namespace FenroNor.PlantProjectCollaboration
@@ -377,7 +369,6 @@ namespace FenroNor.PlantProjectCollaboration
                 return new DocFileInfo();
             var result = new DocFileInfo
             {
-                CheckedOut = docFile.CheckedOut,
                 CheckedOutTime = docFile.CheckedOutTime.HasValue
                     ? StringUtils.FormatDateTimeByCurrentCulture(docFile.CheckedOutTime.Value, true, true)
                     : string.Empty,

@@ -384,7 +384,7 @@ namespace FenroNor.PlantProjectCollaboration
             CollaborationFileModeEvent.RaiseCollaborationFileModeChange(file, CollaborationMode.CheckOut);
         }
 
-        public void CheckOut(string filePathOrGuid, string comment) { CheckOut(PlantApplication.CurrentProject, filePathOrGuid, comment, "Misc"); }
+        public void CheckOut(string filePathOrGuid, string comment = "") { CheckOut(PlantApplication.CurrentProject, filePathOrGuid, comment, "Misc"); }
 
         public static void CheckOut(PlantProject project, string filePathOrGuid, string comment, string projectPart = "Misc")
         {

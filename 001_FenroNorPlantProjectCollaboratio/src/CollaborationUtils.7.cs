@@ -15,10 +15,7 @@ using PlantInstance = Autodesk.ProcessPower.PlantInstance;
 using Autodesk.ProcessPower.ProjectManager;
 using Autodesk.ProcessPower.ProjectManagerUI;
 using DevExpress.XtraSplashScreen;
-using PnP.Utilities;
 using log4net;
-using PlantUtility = Autodesk.ProcessPower.PlantUtilities.Utility;
-using FenroNor.PlantToolsCommon.Properties;
 using FenroNor.PlantProjectConfig.Configs;
 using FenroNor.PlantProjectConfig.Utilities;
 using FenroNor.DevExpressUtils;
@@ -26,6 +23,8 @@ using FenroNor.AcPlant;
 using FenroNor.AcPlant.Project;
 using FenroNor.PlantToolResources.Resources;
 using VaultFileStatus = FenroNor.PlantProjectCollaboration.CollaborationDataNodeBase.VaultFileStatus;
+
+using CategoryConfig = FenroNor.PlantProjectConfig.Configs.CategoryConfig;
 
 namespace FenroNor.PlantProjectCollaboration
 {
@@ -501,7 +500,7 @@ namespace FenroNor.PlantProjectCollaboration
             }
             // The collaboration type is read from the project folder, not from the loaded document
             // service.
-            var collaborationType = AcPlant.Utils.GetProjectCollaborationType(project.ProjectFolderPath);
+            var collaborationType = Utils.GetProjectCollaborationType(project.ProjectFolderPath);
             if (collaborationType == ProjectCollaborationType.None)
             {
                 return false;
@@ -584,7 +583,7 @@ namespace FenroNor.PlantProjectCollaboration
             ProgressDialog dlg = null;
             try
             {
-                if (project == null || !AcPlant.Utils.IsCollaborationProject(project.ProjectFolderPath))
+                if (project == null || !Utils.IsCollaborationProject(project.ProjectFolderPath))
                 {
                     return;
                 }
@@ -761,7 +760,7 @@ namespace FenroNor.PlantProjectCollaboration
                 return;
             }
             var documentServer = project.DocumentService;
-            if (!AcPlant.Utils.IsCollaborationProject(project.ProjectFolderPath))
+            if (!Utils.IsCollaborationProject(project.ProjectFolderPath))
             {
                 return;
             }
@@ -809,7 +808,7 @@ namespace FenroNor.PlantProjectCollaboration
             }
 
             var documentServer = project.DocumentService;
-            if (!AcPlant.Utils.IsCollaborationProject(project.ProjectFolderPath))
+            if (!Utils.IsCollaborationProject(project.ProjectFolderPath))
             {
                 return false;
             }
@@ -821,13 +820,13 @@ namespace FenroNor.PlantProjectCollaboration
             // folder down to the file's own folder.
             var parentFolders = GetParentFolders(project.ProjectFolderPath, file.AbsoluteFileName).ToList();
             // The related files ("doc") folder itself is not uploaded. Only the exact "doc" folder is stripped (case-insensitive).
-            var relatedFilesFolder = PathVariablesUtilities.GetProjectDirectories(CategoryConfig.CategoryType.Consolidated)?["doc"];
+            var relatedFilesFolder = PathVariablesUtilities.GetProjectDirectories(CategoryConfig.CategoryType.RelatedFiles)?["doc"];
             if (!string.IsNullOrEmpty(relatedFilesFolder))
             {
                 parentFolders.RemoveAll(path => string.Equals(path, relatedFilesFolder, StringComparison.OrdinalIgnoreCase));
             }
             DocFolder parent = null;
-            if (AcPlant.Utils.IsVaultProject(project.ProjectFolderPath))
+            if (Utils.IsVaultProject(project.ProjectFolderPath))
             {
                 // On vault projects, folders without a server parent are created under the
                 // project's root folder. Other projects start with a null parent.
@@ -866,7 +865,7 @@ namespace FenroNor.PlantProjectCollaboration
             {
                 // Files that sit directly in the project folder have no Folder - check them in directly.
                 // Vault projects always add a new project item.
-                if (string.IsNullOrEmpty(file.Folder) && !AcPlant.Utils.IsVaultProject(project.ProjectFolderPath))
+                if (string.IsNullOrEmpty(file.Folder) && !Utils.IsVaultProject(project.ProjectFolderPath))
                 {
                     documentServer.CheckIn(file, "", keepCheckedOut, null, null, out PnPSyncConflicts _);
                     CollaborationFileModeEvent.RaiseCollaborationFileModeChange(file, keepCheckedOut ? CollaborationMode.UpdateButKeepCheckedOut : CollaborationMode.Update);

@@ -6,30 +6,20 @@ using System.Linq.Expressions;
 using System.Windows.Forms;
 
 using FenroNor.ElriTor;
-using FenroNor.PlantProject.Forms;
-using FenroNor.PlantProject.Origin;
 using FenroNor.PlantProjectConfig.Configs;
 using FenroNor.PlantProjectConfig.Utilities;
 using FenroNor.PlantToolResources;
 using FenroNor.PlantToolResources.Resources;
 using FenroNor.PlantToolsCommon.Cloud;
 using FenroNor.PlantToolsCommon.Extensions;
-using FenroNor.PlantToolsCommon.Interface;
-
-using Autodesk.ProcessPower.DataLinks.Criterias;
-using Autodesk.ProcessPower.DataLinks.Syncs;
 using Autodesk.ProcessPower.DataObjects;
 using Autodesk.ProcessPower.DataObjects.Synchronization;
 using Autodesk.ProcessPower.P3dProjectParts;
-using Autodesk.ProcessPower.P3dProjectParts.Services;
-using Autodesk.ProcessPower.P3dProjectParts.Settings;
-using Autodesk.ProcessPower.PnPCommon;
 using Autodesk.ProcessPower.ProjectManager;
-using Autodesk.ProcessPower.ProjectManager.Windows.Forms;
+using Autodesk.ProcessPower.CloudService;
+using CategoryConfig = FenroNor.PlantProjectConfig.Configs.CategoryConfig;
 
-using exPlant.Forms;
-
-using SyncConflictResolve = Autodesk.ProcessPower.DataObjects.Synchronization.PnPSyncConflicts.Resolve;
+using PlantInstance = Autodesk.ProcessPower.PlantInstance;
 
 namespace FenroNor.PlantProjectCollaboration
 {
@@ -174,6 +164,49 @@ namespace FenroNor.PlantProjectCollaboration
       var part = GetProjectPart(project, projectPart);
       var projectFile = part?.FindProjectFileByPath(filePath);
       return projectFile != null;
+    }
+
+    /// <summary>
+    /// Skipped for a Vault document service, where the name is compared case-insensitively, and
+    /// for server items that are not cloud folders carrying ItemInfo.
+    /// </summary>
+    public static void UpdateProjectItem(PnPProjectItem item, DocItem docItem)
+    {
+        if (string.Compare(item?.OwnerProject?.OwnerPlantProject?.DocumentService?.Name, "Vault", StringComparison.OrdinalIgnoreCase) == 0)
+            return;
+        var projItemInfo = (docItem as CloudDocFolder)?.ItemInfo;
+        if (projItemInfo == null)
+            return;
+
+        var row = GetProjectItemRow(item) as PnPTableRow;
+        if (row == null) return;
+
+        // The row timestamp is saved before the edit and put back after it, so writing the
+        // cloud bookkeeping columns leaves the row's timestamp as it was.
+        long originalTimestamp = row.Timestamp;
+        row.BeginEdit();
+        try
+        {
+            // If a column write throws, the error is only logged; EndEdit, the timestamp reset
+            // and the commit still run, so values written before the failure are kept.
+            row["CloudMasterId"] = projItemInfo.Id;
+            row["CloudSequenceId"] = projItemInfo.Sequence;
+            row["CloudCheckedOut"] = projItemInfo.CheckedOutBy;
+        }
+        catch (Exception ex)
+        {
+            Log.Error(ex.Message, ex);
+        }
+
+        row.EndEdit();
+        row.SetTimestamp(originalTimestamp);
+
+        var dbProject = item.OwnerProject.DataLinksManager.GetPnPDatabase();
+
+        // Only this item's row is committed, not every pending change in the project database.
+        PnPRowIdArray rowIdArray = new PnPRowIdArray();
+        rowIdArray.AddLast(item.Id);
+        dbProject.AcceptChanges(rowIdArray);
     }
 
     private static PnPRow GetProjectItemRow(PnPProjectItem item)
@@ -462,7 +495,7 @@ namespace FenroNor.PlantProjectCollaboration
 
       // The configured document folder is never registered as a misc folder. The comparison
       // ignores case.
-      var docPath = PathVariablesUtilities.GetProjectDirectories(CategoryConfig.CategoryType.CategoryTypeMisc)["doc"];
+      var docPath = PathVariablesUtilities.GetProjectDirectories(CategoryConfig.CategoryType.RelatedFiles)["doc"];
       if (string.Equals(folderPath, docPath, StringComparison.OrdinalIgnoreCase))
       {
         return null;

@@ -6,7 +6,6 @@ using System.Windows.Forms;
 
 using Autodesk.ProcessPower.ProjectManager;
 using Autodesk.ProcessPower.DataObjects;
-using Autodesk.ProcessPower.PlantProjectUI;
 using Autodesk.ProcessPower.PlantInstance;
 using Autodesk.ProcessPower.DataObjects.Synchronization;
 
@@ -17,8 +16,6 @@ using FenroNor.PlantToolResources.Resources;
 
 using System.Collections.Specialized;
 using System.Reflection;
-using FenroNor.PlantProjectUtilities;
-
 namespace FenroNor.PlantProjectCollaboration
 {
     public partial class CollaborationUtils : ICollaborationUtils
@@ -502,6 +499,186 @@ namespace FenroNor.PlantProjectCollaboration
         {
             String instruction; String contentDetail; Boolean wrongForge;
             return DocumentExceptionMessage(ex, out instruction, out contentDetail, out wrongForge, bA360Proj);
+        }
+
+        public static string DocumentExceptionMessage(
+                                    Exception ex,
+                                    out string instruction,
+                                    out string content,
+                                    out bool bGeneric,
+                                    bool bim360Proj = false)
+        {
+            string sError = ex?.Message;
+            instruction = ex?.Message;
+            content = string.Empty;
+            bGeneric = false;
+            // The flag lets callers force cloud wording even when the current project is not a
+            // cloud project; for a cloud project the generic cloud text replaces the exception
+            // message, so a code with no matching case still reads as a cloud error.
+            bool bIsBim360 = IsBim360Project(PlantApplication.CurrentProject) || bim360Proj;
+            if (bIsBim360)
+            {
+                instruction = PlantToolsResources.IDS_ERR_CALGARY_BASIC_GENERAL_INSTRUCTION;
+                sError = PlantToolsResources.IDS_ERR_CALGARY_BASIC_GENERAL_ERROR;
+            }
+
+            if (ex is DocumentServiceException dex)
+            {
+                    switch (dex.Error)
+                    {
+                        case ErrorCode.VAULT_FILE_EXISTS:
+                            sError = !bIsBim360 ?
+                              PlantToolsResources.IDS_ERR_VAULT_FILE_EXISTS :
+                              PlantToolsResources.IDS_ERR_A360_FILE_EXISTS;
+                            break;
+                        case ErrorCode.VAULT_FOLDER_EXISTS:
+                            sError = !bIsBim360 ?
+                                PlantToolsResources.IDS_ERR_VAULT_FOLDER_EXISTS :
+                                PlantToolsResources.IDS_ERR_A360_FOLDER_EXISTS;
+                            break;
+                        case ErrorCode.VAULT_LOCAL_FILE_NOT_EXISTS:
+                            sError = PlantToolsResources.IDS_ERR_VAULT_LOCAL_FILE_NOT_EXISTS;
+                            break;
+                        case ErrorCode.VAULT_FOLDER_NOT_EXISTS:
+                            sError = !bIsBim360 ?
+                                PlantToolsResources.IDS_ERR_VAULT_FOLDER_NOT_EXISTS :
+                                PlantToolsResources.IDS_ERR_A360_FOLDER_NOT_EXISTS;
+                            break;
+                        case ErrorCode.VAULT_FAIL_TO_GET_FILE:
+                            sError = !bIsBim360 ?
+                                PlantToolsResources.IDS_ERR_VAULT_FAIL_TO_GET_FILE :
+                                PlantToolsResources.IDS_ERR_A360_FAIL_TO_GET_FILE;
+                            break;
+                        case ErrorCode.VAULT_FILE_CHECKEDOUT:
+                            sError = !bIsBim360 ?
+                                PlantToolsResources.IDS_ERR_VAULT_FILE_CHECKEDOUT :
+                                PlantToolsResources.IDS_ERR_A360_FILE_CHECKEDOUT;
+                            break;
+                        case ErrorCode.VAULT_MASTERDB:
+                            sError = PlantToolsResources.IDS_ERR_VAULT_MASTERDB;
+                            break;
+                        case ErrorCode.VAULT_PROJECT_EXISTS:
+                            sError = !bIsBim360 ?
+                                PlantToolsResources.IDS_ERR_VAULT_PROJECT_EXISTS :
+                                PlantToolsResources.IDS_ERR_A360_PROJECT_EXISTS;
+                            break;
+                        case ErrorCode.VAULT_CANCELED:
+                            sError = PlantToolsResources.IDS_ERR_VAULT_CANCELED;
+                            break;
+                        case ErrorCode.VAULT_PERMISSIONS:
+                            sError = PlantToolsResources.IDS_ERR_VAULT_PERMISSIONS;
+                            break;
+                        case ErrorCode.VAULT_FAIL_TO_MOVE_FILE:
+                            sError = PlantToolsResources.IDS_ERR_VAULT_FAIL_TO_MOVE_FILE;
+                            break;
+                        case ErrorCode.VAULT_LOGI_MISMATCH:
+                            sError = PlantToolsResources.IDS_ERR_VAULT_LOGI_MISMATCH;
+                            break;
+                        // Connection lost and rejected both fall back to the same Vault text; only
+                        // cloud projects get distinct texts and a replaced instruction.
+                        case ErrorCode.VAULT_CONNECTION_LOST:
+                            if (bIsBim360)
+                            {
+                                sError = PlantToolsResources.IDS_ERR_A360_CONNECTION_LOST;
+                                instruction = PlantToolsResources.IDS_ERR_A360_CONNECTION_LOST_INSTRUCTION;
+                            }
+                            else
+                                sError = PlantToolsResources.IDS_ERR_VAULT_CONNECTION_LOST;
+                            break;
+                        case ErrorCode.VAULT_CONNECTION_REJECT:
+                            if (bIsBim360)
+                            {
+                                sError = PlantToolsResources.IDS_ERR_A360_SVC_DOWN;
+                                instruction = PlantToolsResources.IDS_ERR_A360_SVC_DOWN_INSTRUCTION;
+                            }
+                            else
+                                sError = PlantToolsResources.IDS_ERR_VAULT_CONNECTION_LOST;
+                            break;
+                        case ErrorCode.VAULT_OPEN_FROM_SERVER:
+                            sError = PlantToolsResources.IDS_ERR_VAULT_OPEN_FROM_SERVER;
+                            break;
+                        case ErrorCode.VAULT_FAILED_CREATE_MASTERDB:
+                            sError = PlantToolsResources.IDS_ERR_VAULT_FAILED_CREATE_MASTERDB;
+                            break;
+                        case ErrorCode.VAULT_FAILED_CREATE_REVISION:
+                            sError = PlantToolsResources.IDS_ERR_VAULT_FAILED_CREATE_REVISION;
+                            break;
+                        case ErrorCode.VAULT_CHECKED_OUT:
+                            sError = PlantToolsResources.IDS_ERR_VAULT_CHECKED_OUT;
+                            break;
+                        case ErrorCode.VAULT_TIMEOUT_EXPIRED:
+                            sError = PlantToolsResources.IDS_ERR_VAULT_TIMEOUT_EXPIRED;
+                            break;
+                        case ErrorCode.VAULT_INVALID_FOLDER_LIB_RELATION:
+                            sError = PlantToolsResources.IDS_ERR_INVALID_FOLDER_LIB_RELATION;
+                            break;
+                        case ErrorCode.VAULT_INVALID_VAULT_FOLDER:
+                            sError = PlantToolsResources.IDS_ERR_INVALID_VAULT_FOLDER;
+                            break;
+                        case ErrorCode.WRKG_NO_ADMIN_OWNERSHIP:
+                            sError = PlantToolsResources.IDS_ERR_WRKG_NO_ADMIN_OWNERSHIP;
+                            break;
+                        case ErrorCode.WRKG_NO_OBJ_OWNERSHIP:
+                            sError = PlantToolsResources.IDS_ERR_WRKG_NO_OBJ_OWNERSHIP;
+                            break;
+                        case ErrorCode.WRKG_NOT_PROJECT_FILE_OR_FOLDER:
+                            sError = PlantToolsResources.IDS_ERR_NOT_PROJECT_DRAWING;
+                            content = bIsBim360 ? 
+                                        PlantToolsResources.IDS_ERR_A360_DWG_EXTERNALY_MODIFIED:
+                                        PlantToolsResources.IDS_ERR_VAULT_DWG_EXTERNALY_MODIFIED;
+                            break;
+                        
+                        case ErrorCode.WRKG_WRONG_FILE_UPLOAD_TIMESTAMP:
+                            sError = PlantToolsResources.IDS_ERR_WRONG_DWG_SEQUENCE;
+                            content = bIsBim360 ?
+                                        PlantToolsResources.IDS_ERR_A360_DWG_EXTERNALY_MODIFIED :
+                                        PlantToolsResources.IDS_ERR_VAULT_DWG_EXTERNALY_MODIFIED;
+                            break;
+                        case ErrorCode.VAULT_FILE_MISSING:
+                            sError = PlantToolsResources.IDS_ERR_FILE_NOT_ON_SITE;
+                            content = PlantToolsResources.IDS_ERR_FILE_NOT_ON_SITE_CONTENT;
+                            break;
+                        case ErrorCode.VAULT_MASTER_DB_MISSING:
+                            sError = PlantToolsResources.IDS_ERR_METADATA_NOT_ON_SITE;
+                            content = PlantToolsResources.IDS_ERR_METADATA_NOT_ON_SITE_CONTENT;
+                            break;
+                        case ErrorCode.VAULT_PROJECT_LOCKED:
+                            sError = PlantToolsResources.IDS_ERR_VAULT_PRJ_LOCKED;
+                            content = PlantToolsResources.IDS_ERR_VAULT_PRJ_LOCKED_CONTENT;
+                            break;
+                        case ErrorCode.VAULT_DOWNLOAD_FILE_FAIL:
+                            sError = PlantToolsResources.IDS_ERR_FAILED_DOWNLOAD_FILE;
+                            break;
+                        default:
+                            bGeneric = true;
+                            // Unknown codes prefer the inner exception's message when it is
+                            // non-empty; otherwise the error code is formatted into the Vault or
+                            // cloud template, and callers can use the generic flag to tell this
+                            // fallback from a mapped message.
+                            sError = ex.InnerException != null && 
+                                     !string.IsNullOrEmpty(ex.InnerException.Message) ?
+                                     ex.InnerException.Message :
+                                     !bIsBim360 ?
+                                        string.Format(PlantToolsResources.IDS_ERR_VAULT_ERROR, dex.Error) :
+                                        string.Format(PlantToolsResources.IDS_ERR_A360_ERROR, dex.Error);
+                            break;
+                    }
+                    // Parameters are appended after the case has set its content, so for codes
+                    // with their own content the parameter values follow it on new lines; with no
+                    // content, the first value starts without a leading newline.
+                    foreach (Tuple<string, string> t in dex.GetParameters())
+                    {
+                        if (!string.IsNullOrEmpty(content))
+                            content += Environment.NewLine;
+                        content += t.Item2;
+                    }
+            }
+            else if (ex is PnPException pnpex && pnpex.ErrorCode == PnPCompletionStatus.OPEN_FAILED)
+            {
+                sError = PlantToolsResources.IDS_ERR_FAILED_OPEN_DATABASE;
+            }
+
+            return sError;
         }
 
         public static String CalgaryDocumentExceptionMessage(Exception ex, out String instruction, Boolean bA360Proj = false, Boolean openProjDialog = false)

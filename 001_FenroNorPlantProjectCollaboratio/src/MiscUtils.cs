@@ -11,6 +11,8 @@ using FenroNor.PlantProjectConfig.Utilities;
 using FenroNor.PlantToolLogger;
 using FenroNor.PlantToolsCommon;
 
+using CategoryConfig = FenroNor.PlantProjectConfig.Configs.CategoryConfig;
+
 namespace FenroNor.PlantProjectCollaboration
 {
     /// <summary>
@@ -298,7 +300,7 @@ namespace FenroNor.PlantProjectCollaboration
             if (project == null) return;
 
             // Surface (non-fatally) a missing doc directory of the Misc part.
-            if (string.IsNullOrEmpty(PathVariablesUtilities.GetProjectDirectories(CategoryConfig.CategoryType.ProjectMisc)?["doc"]))
+            if (string.IsNullOrEmpty(PathVariablesUtilities.GetProjectDirectories(CategoryConfig.CategoryType.RelatedFiles)?["doc"]))
             {
                 Log.Warn("MigrateToZip: could not resolve the Related Files directory from the Misc project part for project <" + project.ProjectFolderPath + ">. Check the Misc ProjectPart's relativeFileName in Project.xml (it must reference the part XML located in the project folder).");
             }
@@ -582,7 +584,7 @@ namespace FenroNor.PlantProjectCollaboration
                     if (!alreadyAdded)
                     {
                         var fullRelativeFilePath = resolvedRelativeFilePath;
-                        var docDir = PathVariablesUtilities.GetProjectDirectories(CategoryConfig.CategoryType.ProjectMisc)["doc"];
+                        var docDir = PathVariablesUtilities.GetProjectDirectories(CategoryConfig.CategoryType.RelatedFiles)["doc"];
                         var designFilesPath = Path.Combine(projectRootFolder, "ACPlantTools");
                         var inDesignFilesPath = !string.IsNullOrEmpty(fullRelativeFilePath) && fullRelativeFilePath.StartsWith(designFilesPath, StringComparison.OrdinalIgnoreCase);
                         // The doc directory itself never gets a folder entry.

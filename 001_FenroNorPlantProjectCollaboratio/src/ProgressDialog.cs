@@ -17,6 +17,12 @@ namespace FenroNor.PlantProjectCollaboration
             this.Comment = PlantToolsResources.ProgressBar_Comment;
         }
 
+        /// <summary>The base dialog's own texts, with no document server.</summary>
+        public ProgressDialog(string header, string description, string progressComment, string progressMessage, int maximum, bool showPercentage)
+            : base(header, description, progressComment, progressMessage, maximum, showPercentage)
+        {
+        }
+
         /// <summary>
         /// sMsg is accepted but never passed on to the base dialog.
         /// </summary>

@@ -1,7 +1,6 @@
 using Autodesk.ProcessPower.ProjectManager;
 using Autodesk.ProcessPower.ProjectManagerUI;
 using FenroNor.DevExpressUtils;
-using FenroNor.PlantProjectCollaboration.Storage;
 using FenroNor.PlantToolResources.Resources;
 using FenroNor.PlantToolLogger;
 using log4net;
@@ -15,7 +14,6 @@ using System.Threading.Tasks;
 using System.Windows.Forms;
 using DevExpress.LookAndFeel;
 using DevExpress.Utils;
-using DevExpress.XtraEditors.Container;
 using DevExpress.XtraEditors.Controls;
 using DevExpress.XtraEditors.Repository;
 using DevExpress.XtraGrid;

@@ -139,8 +139,7 @@ namespace FenroNor.PlantProjectCollaboration
                 plantProject,
                 mainItem,
                 pnpProjectItems,
-                categorySettings,
-                includeSettings: true);
+                categorySettings);
             _collaborationTreeUtil.SelectionChanged -= OnSelectionChanged;
             _collaborationTreeUtil.SelectionChanged += OnSelectionChanged;
 

@@ -21,6 +21,7 @@ using log4net;
 
 using Autodesk.AutoCAD.Runtime;
 using Autodesk.ProcessPower.InternalUtils;
+using Exception = System.Exception;
 using Autodesk.ProcessPower.ProjectManager;
 
 

@@ -136,7 +136,7 @@ namespace FenroNor.PlantProjectCollaboration
                         // checkout flags are dropped.
                         if (!hasUserCheckout && ((vaultStatus & CollaborationDataNodeBase.VaultFileStatus.CheckoutByOtherNotSameVersion) == 0))
                         {
-                            if (!documentServer.HasLifeCycleStatePermissionTo(docFile, LifeCycleAccessPermission.eLifeCycleWrite))
+                            if (!documentServer.HasLifeCycleStatePermissionTo(docFile, LifeCycleAccessPermission.WRITE))
                             {
                                 vaultStatus = CollaborationDataNodeBase.VaultFileStatus.LifeCycleLocked;
                             }

@@ -212,7 +212,7 @@ namespace FenroNor.PlantCommonUI
             if (int.TryParse(currentValue, out parsedNumber))
                 curNumber = parsedNumber;
 
-            if (part.AutoGenPropertyType == AutoGenPropertyType.AutogenProjectProperty)
+            if (part.AutoGenPropertyType == AutoGenPropertyType.Project)
             {
                 int prjAutogenValue, increment;
                 if (_tagMng.AutogenPropertyProvider.GetProjectAutogenPropertyValue(
@@ -228,7 +228,7 @@ namespace FenroNor.PlantCommonUI
                     return part.GenerateFormattedValue(propValue);
                 }
             }
-            else if (part.AutoGenPropertyType == AutoGenPropertyType.AutogenDrawingProperty)
+            else if (part.AutoGenPropertyType == AutoGenPropertyType.Drawing)
             {
                 // Drawing counters are kept per drawing. When the object has no drawing, or the
                 // provider has no value, the current text is kept.
@@ -483,15 +483,15 @@ namespace FenroNor.PlantCommonUI
             {
                 case TagPartType.Empty:
                     return PlantToolsResources.TagPartEmptyExpression;
-                case TagPartType.Expression:
+                case TagPartType.FormatOnly:
                     return string.Format(PlantToolsResources.TagPartExpression, part.Formatting.FormatString);
-                case TagPartType.ObjectProperty:
+                case TagPartType.TargetObject:
                     string prjPropCurrentName = _prjPart.Database.ProjectLocalizationManager
                         .GetClassPropertyDisplayName(_objClassName, part.Property, _prjPart.Database.IsPiping);
                     if (string.IsNullOrEmpty(prjPropCurrentName))
                         prjPropCurrentName = part.Property;
                     return prjPropCurrentName;
-                case TagPartType.OtherObjectProperty:
+                case TagPartType.OtherObject:
                     string clsCurrentName = _prjPart.Database.ProjectLocalizationManager
                         .GetClassDisplayName(part.ClassOrCategory, _prjPart.Database.IsPiping);
                     if (string.IsNullOrEmpty(clsCurrentName))
@@ -503,7 +503,7 @@ namespace FenroNor.PlantCommonUI
                         prjPropCurrentName = part.Property;
 
                     return $"{clsCurrentName}.{prjPropCurrentName}";
-                case TagPartType.ProjectProperty:
+                case TagPartType.Project:
                     string prjCatCurrentName = _prjPart.Database.ProjectLocalizationManager
                         .GetProjectCategoryDisplayName(part.ClassOrCategory);
                     if (string.IsNullOrEmpty(prjCatCurrentName))
@@ -515,7 +515,7 @@ namespace FenroNor.PlantCommonUI
                     // Project parts read "Project.Category.Property". Drawing parts read
                     // "Drawing.Category.Property", but their category is shown unlocalized.
                     return $"{PlantToolsResources.Project}.{prjCatCurrentName}.{prjPropCurrentName}";
-                case TagPartType.DrawingProperty:
+                case TagPartType.Drawing:
                     var drwNumCurrentName = part.ClassOrCategory;
                     var drwPropCurrentName = _prjPart.Database.ProjectLocalizationManager
                         .GetDrawingPropertyDisplayName(part.ClassOrCategory, part.Property);
@@ -530,12 +530,12 @@ namespace FenroNor.PlantCommonUI
 
         private bool IsAcquisitionProperty(TagPart part)
         {
-            if (part.TagPartType == TagPartType.ObjectProperty)
+            if (part.TagPartType == TagPartType.TargetObject)
             {
                 return _prjPart.Database.IsAcquisitionProperty(_objClassName, part.Property);
             
             }
-            else if (part.TagPartType == TagPartType.OtherObjectProperty)
+            else if (part.TagPartType == TagPartType.OtherObject)
             {
                 return _prjPart.Database.IsAcquisitionProperty(part.ClassOrCategory, part.Property);
             }
@@ -545,11 +545,11 @@ namespace FenroNor.PlantCommonUI
 
         private bool IsComboBoxNeeded(TagPart part)
         {
-            if (part.TagPartType == TagPartType.ObjectProperty)
+            if (part.TagPartType == TagPartType.TargetObject)
             {
                 return _prjPart.Database.IsPicklistProperty(_objClassName, part.Property);
             }
-            else if (part.TagPartType == TagPartType.OtherObjectProperty)
+            else if (part.TagPartType == TagPartType.OtherObject)
             {
                 return _prjPart.Database.IsPicklistProperty(part.ClassOrCategory, part.Property);
             }
@@ -559,11 +559,11 @@ namespace FenroNor.PlantCommonUI
 
         private IEnumerable<PicklistItem> GetPicklist(TagPart part)
         {
-            if (part.TagPartType == TagPartType.ObjectProperty)
+            if (part.TagPartType == TagPartType.TargetObject)
             {
                 return _prjPart.Database.GetPickListValues(_objClassName, part.Property);
             }
-            else if (part.TagPartType == TagPartType.OtherObjectProperty)
+            else if (part.TagPartType == TagPartType.OtherObject)
             {
                 return _prjPart.Database.GetPickListValues(part.ClassOrCategory, part.Property);
             }
@@ -618,7 +618,7 @@ namespace FenroNor.PlantCommonUI
         /// </summary>
         private GenerateValueType GetTagPartGenerateValueType(TagPart part)
         {
-            if (part.TagPartType == TagPartType.OtherObjectProperty &&
+            if (part.TagPartType == TagPartType.OtherObject &&
                 part.Property == "Tag")
             {
                 return GenerateValueType.TagEdit;
@@ -627,7 +627,7 @@ namespace FenroNor.PlantCommonUI
             if (IsAcquisitionProperty(part))
                 return GenerateValueType.Acquisition;
 
-            if (part.AutoGenPropertyType != AutoGenPropertyType.NotAutogen)            
+            if (part.AutoGenPropertyType != AutoGenPropertyType.None)            
                 return GenerateValueType.Autogenerate;
 
             return GenerateValueType.None;
@@ -815,8 +815,8 @@ namespace FenroNor.PlantCommonUI
                                 foreach (var tagPart in _tagFormat.Parts)
                                 {
                                     tagPartIndex++;
-                                    if (tagPart.TagPartType == TagPartType.OtherObjectProperty ||
-                                        tagPart.TagPartType == TagPartType.ObjectProperty)
+                                    if (tagPart.TagPartType == TagPartType.OtherObject ||
+                                        tagPart.TagPartType == TagPartType.TargetObject)
                                     {
                                         var tagPartVal = _tagBuilder.GetTagPartValue(tagPartIndex);
                                         var updatedValue = _objectDataAccessor.GetObjectProperty(
@@ -859,12 +859,12 @@ namespace FenroNor.PlantCommonUI
                 {
                     var part = _tagFormat.Parts[index];
                     var tagPartVal = _tagBuilder.GetTagPartValue(index);
-                    if (part.TagPartType == TagPartType.ObjectProperty)
+                    if (part.TagPartType == TagPartType.TargetObject)
                     {
                         // Set tag part property to the object 
                         _objectDataAccessor.SetObjectProperty(_plantObjId, part.Property, tagPartVal.Value);
                     }
-                    else if (part.TagPartType == TagPartType.OtherObjectProperty)
+                    else if (part.TagPartType == TagPartType.OtherObject)
                     {
                         // Set tag part property to the source object
                         if (tagPartVal.SourceObject.IsValid)
@@ -897,7 +897,7 @@ namespace FenroNor.PlantCommonUI
                     // Each numeric autogen value is stored as the new counter, so the next
                     // autogeneration continues from the assigned number. Text that is not numeric
                     // leaves the counter unchanged.
-                    if (part.AutoGenPropertyType != AutoGenPropertyType.NotAutogen)
+                    if (part.AutoGenPropertyType != AutoGenPropertyType.None)
                     {
                         var tagPartVal = _tagBuilder.GetTagPartValue(index);
                         var tagValueStr = tagPartVal.Value;
@@ -906,10 +906,10 @@ namespace FenroNor.PlantCommonUI
                             int tagValue;
                             if (int.TryParse(tagValueStr.ToString(), out tagValue))
                             {
-                                if (part.AutoGenPropertyType == AutoGenPropertyType.AutogenProjectProperty)
+                                if (part.AutoGenPropertyType == AutoGenPropertyType.Project)
                                     _tagMng.AutogenPropertyProvider.SetProjectAutogenPropertyValue(
                                         part.AutoGenProperty, tagValue);
-                                else if (part.AutoGenPropertyType == AutoGenPropertyType.AutogenDrawingProperty)
+                                else if (part.AutoGenPropertyType == AutoGenPropertyType.Drawing)
                                 {
                                     var drwGuid = GetObjectDrawingGuid();
                                     if (drwGuid != null)

@@ -32,7 +32,7 @@ namespace FenroNor.PlantCommonUI
         /// </summary>
         internal static DialogResult LaunchTagDialog(IProjectPart_ prjPart, ITagManager tagMng, IAcquisitionManager acqMng, IObjectDataAccessor objectDataAccessor, PlantObjectId objectId)
         {
-            Tag.TagFormat tagFormat = prjPart.Database.GetObjectTagFormat(objectId);
+            FenroNor.ElriTor.Tag.TagFormat tagFormat = prjPart.Database.GetObjectTagFormat(objectId);
             // An object class with no tag format cannot be tagged, so this returns before the wait
             // cursor is set and before the form is built.
             if (tagFormat == null)

@@ -19,7 +19,6 @@ using System.Windows.Forms;
 using Autodesk.ProcessPower.DataObjects;
 using Autodesk.ProcessPower.ProjectManager;
 using P360Data = Autodesk.ProcessPower.P360.Data;
-using System.Transactions;
 
 namespace PlantCloudCLI
 {
@@ -321,7 +320,7 @@ namespace PlantCloudCLI
             }
         }
 
-        public void UpdateProjectItem(PnPProjectItem item, P360Data.ProjectItemInfo info, bool bCommit)
+        public void UpdateProjectItem(PnPProjectItem item, P360Data.ProjectItemInfo info, bool bCommit = true)
         {
             if (IsVaultProject)
                 return;

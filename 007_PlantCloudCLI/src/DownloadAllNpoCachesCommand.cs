@@ -167,14 +167,14 @@ namespace PlantCloudCLI
                                 plantProject.ProjectParts[partName].GetPnPDrawingFiles();
                             if (projDrawings != null)
                             {
-                                foreach (PnPProjectDrawing drawing in projDrawings)
+                                foreach (PnPProjectDrawing projDrawing in projDrawings)
                                 {
                                     drawings ??= new Dictionary<string, PnPProjectDrawing>();
                                     // Keys are normalised to upper-case "D" format, e.g.
                                     // "{abc...}" becomes "ABC...-...", so lookups ignore case and
                                     // brackets.
-                                    dwgGuid = Guid.Parse(drawing.Guid).ToString("D").ToUpper();
-                                    drawings[dwgGuid] = drawing;
+                                    dwgGuid = Guid.Parse(projDrawing.Guid).ToString("D").ToUpper();
+                                    drawings[dwgGuid] = projDrawing;
                                 }
                             }
                         }

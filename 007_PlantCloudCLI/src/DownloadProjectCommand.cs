@@ -9,7 +9,7 @@ using Autodesk.ProcessPower.DataObjects;
 using Autodesk.ProcessPower.P360.Data;
 using Autodesk.ProcessPower.ProjectManager;
 using Autodesk.ProcessPower.ProjectManagerUI;
-using Autodesk.ProcessPower.ProjectManagerUI.Commands;
+using static Autodesk.ProcessPower.ProjectManagerUI.Commands;
 
 namespace PlantCloudCLI
 {

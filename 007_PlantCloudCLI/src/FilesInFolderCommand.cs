@@ -6,7 +6,7 @@ using System.Text.RegularExpressions;
 using FenroNor.ElriTor;
 using FenroNor.PlantToolsCommon.Cloud;
 using Autodesk.ProcessPower.ProjectManager;
-using Autodesk.ProcessPower.ProjectManagerUI.Commands;
+using static Autodesk.ProcessPower.ProjectManagerUI.Commands;
 
 namespace PlantCloudCLI
 {

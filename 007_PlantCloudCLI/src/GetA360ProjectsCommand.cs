@@ -5,7 +5,7 @@ using FenroNor.PlantToolsCommon;
 using FenroNor.PlantToolsCommon.Cloud;
 
 using Autodesk.ProcessPower.ProjectManager;
-using Autodesk.ProcessPower.ProjectManagerUI.Commands;
+using static Autodesk.ProcessPower.ProjectManagerUI.Commands;
 
 namespace PlantCloudCLI
 {

@@ -44,27 +44,28 @@ namespace PlantCloudCLI
 
         public void Execute(CloudUtils utils)
         {
-            // The loaded project is cached on utils, so later commands in the same run reuse it
-            // instead of loading the XML again.
-            PlantProject project = utils.PlantProject ?? (utils.PlantProject = utils.LoadProject(_projectXml));
-            if (project == null)
-            {
-                // Every exit ends the command file, so the caller always gets an answer; a project
-                // that fails to load reads as "not found".
-                _file.EndCommand(new string[] { bool.FalseString });
-                return;
-            }
-
-            // Only collaboration projects have a cloud folder to search, so local projects answer
-            // False without touching the server.
-            if (!utils.IsCollaborationProject(project.ProjectFolderPath))
-            {
-                _file.EndCommand(new string[] { bool.FalseString });
-                return;
-            }
-
+            // The project is loaded inside the try, so a refused sign-in is answered "False" too.
             try
             {
+                // The loaded project is cached on utils, so later commands in the same run reuse it
+                // instead of loading the XML again.
+                PlantProject project = utils.PlantProject ?? (utils.PlantProject = utils.LoadProject(_projectXml));
+                if (project == null)
+                {
+                    // Every exit ends the command file, so the caller always gets an answer; a project
+                    // that fails to load reads as "not found".
+                    _file.EndCommand(new string[] { bool.FalseString });
+                    return;
+                }
+
+                // Only collaboration projects have a cloud folder to search, so local projects answer
+                // False without touching the server.
+                if (!utils.IsCollaborationProject(project.ProjectFolderPath))
+                {
+                    _file.EndCommand(new string[] { bool.FalseString });
+                    return;
+                }
+
                 // Runs the async search on the thread pool and blocks for its result, so the
                 // awaits inside do not need this thread to resume.
                 bool result = Task.Run(async () =>

@@ -82,7 +82,7 @@ namespace PlantCloudCLI
                 Autodesk.AutoCAD.ApplicationServices.Core.Application.QuitWillStart += OnApplication_QuitWillStart;
                 Main.Init();
             }
-            catch (Exception)
+            catch (System.Exception)
             {
                 LogLoadedAssemlyDefinitions();
             }

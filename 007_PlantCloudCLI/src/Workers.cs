@@ -2,12 +2,9 @@
 
 using System;
 using FenroNor;
-using FenroNor.PlantTools.Abstraction;
 using FenroNor.PlantTools.AssemblyResolution;
-using FenroNor.PlantTools.Cross.Platform;
 using FenroNor.PlantToolsCommon;
 using FenroNor.PlantToolsCommon.Cloud;
-using FenroNor.PlantToolsCommon.Message;
 using log4net;
 
 namespace PlantCloudCLI

@@ -3306,61 +3306,61 @@ namespace FenroNor.Swp
         /// </summary>
         internal void ApplyLicenseDateRules()
         {
-            if (CurrentLicenseData.ProductStatus == ProductStatus.Trial)
-			{
-				if (CurrentLicenseData.InstallUtcDateTime.IsMinDateTime())
+                if (CurrentLicenseData.ProductStatus == ProductStatus.Trial)
 				{
-                    Log.Info("[InitInternal] - install date is set to min value => expire trial");
-					CurrentLicenseData.ProductStatus = ProductStatus.TrialExpired;
-				}
-				else
-				{
-                    if (CurrentLicenseData.InstallUtcDateTime > DateTime.UtcNow.AddHours(2))
-                    {
+					if (CurrentLicenseData.InstallUtcDateTime.IsMinDateTime())
+					{
+                        Log.Info("[InitInternal] - install date is set to min value => expire trial");
 						CurrentLicenseData.ProductStatus = ProductStatus.TrialExpired;
-						_trialDaysLeft = 0;
 					}
 					else
 					{
-						TimeSpan ts = DateTime.UtcNow - CurrentLicenseData.InstallUtcDateTime;
-						int usedDays = (int)Math.Floor(ts.TotalDays);
-						_trialDaysLeft = CurrentLicenseData.TotalTrialDays - usedDays;
-						if (_trialDaysLeft <= 0)
-						{
+                        if (CurrentLicenseData.InstallUtcDateTime > DateTime.UtcNow.AddHours(2))
+                        {
 							CurrentLicenseData.ProductStatus = ProductStatus.TrialExpired;
 							_trialDaysLeft = 0;
 						}
-					}
-
-                    if (CurrentLicenseData.ProductStatus == ProductStatus.Trial)
-                    {
-                        if (!CurrentLicenseData.LastUsageUtcDateTime.IsMinDateTime())
+						else
 						{
-							if (CurrentLicenseData.LastUsageUtcDateTime > DateTime.UtcNow.AddHours(2))
+							TimeSpan ts = DateTime.UtcNow - CurrentLicenseData.InstallUtcDateTime;
+							int usedDays = (int)Math.Floor(ts.TotalDays);
+							_trialDaysLeft = CurrentLicenseData.TotalTrialDays - usedDays;
+							if (_trialDaysLeft <= 0)
 							{
 								CurrentLicenseData.ProductStatus = ProductStatus.TrialExpired;
 								_trialDaysLeft = 0;
 							}
 						}
+
+                        if (CurrentLicenseData.ProductStatus == ProductStatus.Trial)
+                        {
+                            if (!CurrentLicenseData.LastUsageUtcDateTime.IsMinDateTime())
+							{
+								if (CurrentLicenseData.LastUsageUtcDateTime > DateTime.UtcNow.AddHours(2))
+								{
+									CurrentLicenseData.ProductStatus = ProductStatus.TrialExpired;
+									_trialDaysLeft = 0;
+								}
+							}
+						}
 					}
 				}
-			}
-			else if (CurrentLicenseData.ProductStatus == ProductStatus.Active)
-			{
-				if (CurrentLicenseData.RentalStartDate != null && CurrentLicenseData.RentalEndDate != null)
+				else if (CurrentLicenseData.ProductStatus == ProductStatus.Active)
 				{
-					if (DateTime.Now.Date > CurrentLicenseData.RentalEndDate.Value.Date ||
-						DateTime.Now.Date < CurrentLicenseData.RentalStartDate.Value.Date)
+					if (CurrentLicenseData.RentalStartDate != null && CurrentLicenseData.RentalEndDate != null)
 					{
-						CurrentLicenseData.ProductStatus = ProductStatus.RentalExpired;
+						if (DateTime.Now.Date > CurrentLicenseData.RentalEndDate.Value.Date ||
+							DateTime.Now.Date < CurrentLicenseData.RentalStartDate.Value.Date)
+						{
+							CurrentLicenseData.ProductStatus = ProductStatus.RentalExpired;
+						}
 					}
+					CheckIfCurrentVersionIsSupportedForSingleLicense();
 				}
-				CheckIfCurrentVersionIsSupportedForSingleLicense();
-			}
-			if (IsUsingBorrowedLicense)
-			{
-				CheckIfCurrentVersionIsSupportedForBorrowedLicense();
-			}
+				if (IsUsingBorrowedLicense)
+				{
+					CheckIfCurrentVersionIsSupportedForBorrowedLicense();
+				}
         }
 
         private bool IsCheckLicenseInfoAllowed()

@@ -1,4 +1,4 @@
-using AcPlantCommon;
+using FenroNor.ElriTor;
 using FenroNor.AcPlant;
 using FenroNor.AcPlant.Project;
 using FenroNor.DevExpressUtils;
@@ -1829,7 +1829,7 @@ namespace FenroNor.PlantProjectConfig
             // defaults are not changed.
             var buttonTexts = new Dictionary<GenericDialogButtonKey, string>(GenericDialog.DefaultButtonTexts)
             {
-                [GenericDialogButtonKey.Ok] = PlantToolsResources.ZipMigrationNotify_Continue
+                [GenericDialogButtonKey.OK] = PlantToolsResources.ZipMigrationNotify_Continue
             };
 
             return GenericDialog.ShowOkCancelInfo(checkboxGroupId, null, captionText, userDecisionList, buttonTexts) == DialogResult.OK;

@@ -19,7 +19,7 @@ namespace FenroNor.PlantProjectConfig
         /// <param name="key">Name of typed attribute as <see cref="string"/>.</param>
         /// <param name="defaultValue">Default value if attribute not found.</param>
         /// <returns>Typed value.</returns>
-        public static bool GetBoolAttribute(XElement data, string key, bool defaultValue)
+        public static bool GetBoolAttribute(this XElement data, string key, bool defaultValue)
         {
             // Falls back to the default only when the attribute is absent. A present but empty or
             // unreadable value throws FormatException, for example "" or "1"; "True" and " false "
@@ -41,7 +41,7 @@ namespace FenroNor.PlantProjectConfig
         /// <param name="key">Name of typed attribute as <see cref="string"/>.</param>
         /// <param name="defaultValue">Default value if attribute not found.</param>
         /// <returns>Typed value.</returns>
-        public static short GetShortAttribute(XElement data, string key, short defaultValue)
+        public static short GetShortAttribute(this XElement data, string key, short defaultValue)
         {
             short retValue = defaultValue;
             XAttribute attr = data.Attribute(key);
@@ -62,7 +62,7 @@ namespace FenroNor.PlantProjectConfig
         /// <param name="key">Name of typed attribute as <see cref="string"/>.</param>
         /// <param name="defaultValue">Default value if attribute not found.</param>
         /// <returns>Typed value.</returns>
-        public static int GetIntAttribute(XElement data, string key, int defaultValue)
+        public static int GetIntAttribute(this XElement data, string key, int defaultValue)
         {
             int retValue = defaultValue;
             XAttribute attr = data.Attribute(key);
@@ -81,7 +81,7 @@ namespace FenroNor.PlantProjectConfig
         /// <param name="key">Name of typed attribute as <see cref="string"/>.</param>
         /// <param name="defaultValue">Default value if attribute not found.</param>
         /// <returns>Typed value.</returns>
-        public static long GetLongAttribute(XElement data, string key, Int64 defaultValue)
+        public static long GetLongAttribute(this XElement data, string key, Int64 defaultValue)
         {
             long retValue = defaultValue;
             XAttribute attr = data.Attribute(key);
@@ -100,7 +100,7 @@ namespace FenroNor.PlantProjectConfig
         /// <param name="key">Name of typed attribute as <see cref="string"/>.</param>
         /// <param name="defaultValue">Default value if attribute not found.</param>
         /// <returns>Typed value.</returns>
-        public static double GetDoubleAttribute(XElement data, string key, double defaultValue)
+        public static double GetDoubleAttribute(this XElement data, string key, double defaultValue)
         {
             double retValue = defaultValue;
             XAttribute attr = data.Attribute(key);
@@ -121,7 +121,7 @@ namespace FenroNor.PlantProjectConfig
         /// <param name="key">Name of typed attribute as <see cref="string"/>.</param>
         /// <param name="defaultValue">Default value if attribute not found.</param>
         /// <returns>Typed value.</returns>
-        public static string GetStringAttribute(XElement data, string key, string defaultValue)
+        public static string GetStringAttribute(this XElement data, string key, string defaultValue)
         {
             string retValue = defaultValue;
             XAttribute attr = data.Attribute(key);
@@ -141,7 +141,7 @@ namespace FenroNor.PlantProjectConfig
         /// <param name="key">Name of typed attribute as <see cref="string"/>.</param>
         /// <param name="defaultValue">Default value if attribute not found.</param>
         /// <returns>Typed value.</returns>
-        public static char GetCharAttribute(XElement data, string key, char defaultValue)
+        public static char GetCharAttribute(this XElement data, string key, char defaultValue)
         {
             char retValue = defaultValue;
             XAttribute attr = data.Attribute(key);
@@ -164,7 +164,7 @@ namespace FenroNor.PlantProjectConfig
         /// <param name="key">Name of typed child element as <see cref="string"/>.</param>
         /// <param name="defaultValue">Default value if child element not found.</param>
         /// <returns>Typed value.</returns>
-        public static bool GetBoolValue(XElement data, string key, bool defaultValue)
+        public static bool GetBoolValue(this XElement data, string key, bool defaultValue)
         {
             bool retValue = defaultValue;
             // Only the first direct child with this name is read. Its Value joins the text of all
@@ -187,7 +187,7 @@ namespace FenroNor.PlantProjectConfig
         /// <param name="key">Name of typed child element as <see cref="string"/>.</param>
         /// <param name="defaultValue">Default value if child element not found.</param>
         /// <returns>Typed value.</returns>
-        public static short GetShortValue(XElement data, string key, short defaultValue)
+        public static short GetShortValue(this XElement data, string key, short defaultValue)
         {
             short retValue = defaultValue;
             XElement value = data.Element(key);
@@ -206,7 +206,7 @@ namespace FenroNor.PlantProjectConfig
         /// <param name="key">Name of typed child element as <see cref="string"/>.</param>
         /// <param name="defaultValue">Default value if child element not found.</param>
         /// <returns>Typed value.</returns>
-        public static int GetIntValue(XElement data, string key, int defaultValue)
+        public static int GetIntValue(this XElement data, string key, int defaultValue)
         {
             int retValue = defaultValue;
             XElement value = data.Element(key);
@@ -225,7 +225,7 @@ namespace FenroNor.PlantProjectConfig
         /// <param name="key">Name of typed child element as <see cref="string"/>.</param>
         /// <param name="defaultValue">Default value if child element not found.</param>
         /// <returns>Typed value.</returns>
-        public static long GetLongValue(XElement data, string key, long defaultValue)
+        public static long GetLongValue(this XElement data, string key, long defaultValue)
         {
             long retValue = defaultValue;
             XElement value = data.Element(key);
@@ -244,7 +244,7 @@ namespace FenroNor.PlantProjectConfig
         /// <param name="key">Name of typed child element as <see cref="string"/>.</param>
         /// <param name="defaultValue">Default value if child element not found.</param>
         /// <returns>Typed value.</returns>
-        public static double GetDoubleValue(XElement data, string key, double defaultValue)
+        public static double GetDoubleValue(this XElement data, string key, double defaultValue)
         {
             double retValue = defaultValue;
             XElement value = data.Element(key);
@@ -264,7 +264,7 @@ namespace FenroNor.PlantProjectConfig
         /// <param name="key">Name of typed child element as <see cref="string"/>.</param>
         /// <param name="defaultValue">Default value if child element not found.</param>
         /// <returns>Typed value.</returns>
-        public static string GetStringValue(XElement data, string key, string defaultValue)
+        public static string GetStringValue(this XElement data, string key, string defaultValue)
         {
             string retValue = defaultValue;
             XElement value = data.Element(key);
@@ -284,7 +284,7 @@ namespace FenroNor.PlantProjectConfig
         /// <param name="key">Name of typed child element as <see cref="string"/>.</param>
         /// <param name="defaultValue">Default value if child element not found.</param>
         /// <returns>Typed value.</returns>
-        public static char GetCharValue(XElement data, string key, char defaultValue)
+        public static char GetCharValue(this XElement data, string key, char defaultValue)
         {
             char retValue = defaultValue;
             XElement value = data.Element(key);

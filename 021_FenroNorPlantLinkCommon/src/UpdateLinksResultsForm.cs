@@ -251,7 +251,7 @@ namespace FenroNor.PlantLinkCommon
           // This shrinks the box by one pixel on each side so the icon clears the indicator
           // border.
           r.Inflate(-1, -1);
-          var ErrorImage = DXErrorProvider.GetErrorIconInternal(ErrorType.Critical);
+          var ErrorImage = DXErrorProvider.GetErrorIconInternal(DevExpress.XtraEditors.DXErrorProvider.ErrorType.Critical);
           // The icon is centred in the box. For example, a 30 pixel wide box and a 16 pixel icon
           // give x = r.X + 7.
           var x = r.X + (r.Width - ErrorImage.Width) / 2;

@@ -112,7 +112,7 @@ namespace FenroNor.PlantSyncCommon
         /// <summary>
         /// Add a file to the backup.
         /// </summary>
-        public void AddFileForBackup(string filePath, string backupPath)
+        public void AddFileForBackup(string filePath, string backupPath = null)
         {
             // Extensions are matched exactly as Path.GetExtension returns them, with the leading
             // dot, so the black list must hold entries like ".bak". A file with no extension is
@@ -265,7 +265,7 @@ namespace FenroNor.PlantSyncCommon
                         {
                             // The in-backup path is the directory inside the archive; null or
                             // empty places the file at the root.
-                            zip.AddFile(backup.SourcePath, backup.InBackupPath);
+                            zip.AddFile(backup.SourcePath, backup.InBackupPath ?? string.Empty);
                         }
                     }
 
@@ -278,7 +278,7 @@ namespace FenroNor.PlantSyncCommon
                             {
                                 // Two files with the same name going to the same archive directory
                                 // make the library throw, which surfaces as a BackupException.
-                                zip.AddFile(file, backup.InBackupPath);
+                                zip.AddFile(file, backup.InBackupPath ?? string.Empty);
                             }
                         }
                     }

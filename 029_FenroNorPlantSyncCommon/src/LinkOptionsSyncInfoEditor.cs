@@ -20,8 +20,8 @@ namespace FenroNor.PlantSyncCommon
         {
             // Removing the handler before adding it leaves this instance with exactly one
             // subscription to the shared language event.
-            PlantToolResources.PlantToolsLanguageChanged -= OnCurrentLanguageChanged;
-            PlantToolResources.PlantToolsLanguageChanged += OnCurrentLanguageChanged;
+            PlantToolResources.PlantToolResources.PlantToolsLanguageChanged -= OnCurrentLanguageChanged;
+            PlantToolResources.PlantToolResources.PlantToolsLanguageChanged += OnCurrentLanguageChanged;
             // Localize runs after InitializeComponent and replaces the designer captions with
             // resource strings. The designer text shows only in the designer.
             InitializeComponent();

@@ -41,8 +41,8 @@ namespace FenroNor.PlantSyncCommon
             // Removing the handler before adding it leaves this instance with exactly one
             // subscription to the shared language event, so Localize runs once per language
             // change.
-            PlantToolResources.PlantToolsLanguageChanged -= OnCurrentLanguageChanged;
-            PlantToolResources.PlantToolsLanguageChanged += OnCurrentLanguageChanged;
+            PlantToolResources.PlantToolResources.PlantToolsLanguageChanged -= OnCurrentLanguageChanged;
+            PlantToolResources.PlantToolResources.PlantToolsLanguageChanged += OnCurrentLanguageChanged;
             // Localize must run after InitializeComponent because it works on the controls created
             // there.
             InitializeComponent();

@@ -77,13 +77,13 @@ namespace FenroNor.PlantSyncCommon
         {
             get
             {
-                // A field stored as Unchanged is reported as Modified when any descendant differs;
+                // A field stored as NotModified is reported as Modified when any descendant differs;
                 // any other stored status is returned as it is.
-                if (_status == SyncStatus.Unchanged)
+                if (_status == SyncStatus.NotModified)
                 {
                     foreach (SyncItemField item in _subFields)
                     {
-                        if (item.Status != SyncStatus.Unchanged)
+                        if (item.Status != SyncStatus.NotModified)
                         {
                             return SyncStatus.Modified;
                         }

@@ -2,7 +2,6 @@ using System;
 using System.Collections.Generic;
 using System.Collections.ObjectModel;
 using System.Linq;
-using PlantTools.Common;
 
 namespace FenroNor.PlantSyncCommon
 {
@@ -170,9 +169,9 @@ namespace FenroNor.PlantSyncCommon
             {
                 if (_status == SyncStatus.NotModified)
                 {
-                    foreach (SyncItemField field in Fields)
+                    foreach (SyncItemField @field in Fields)
                     {
-                        if (field.Status != SyncStatus.NotModified)
+                        if (@field.Status != SyncStatus.NotModified)
                         {
                             return SyncStatus.Modified;
                         }
@@ -244,9 +243,9 @@ namespace FenroNor.PlantSyncCommon
                     return true;
                 }
 
-                foreach (SyncItemField field in Fields)
+                foreach (SyncItemField @field in Fields)
                 {
-                    if (field.HasWarnings)
+                    if (@field.HasWarnings)
                     {
                         return true;
                     }

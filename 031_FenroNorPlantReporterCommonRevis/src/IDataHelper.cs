@@ -12,7 +12,7 @@ namespace FenroNor.PlantReporterCommon.Revisions
     {
         bool IsDBExists();
         void CreateDataBase();
-        bool TableOrViewExists(string name, bool isTable);
+        bool TableOrViewExists(string name, bool isTable = true);
         void CreateAndInsertTable(DataTable dt, bool overwriteExisting);
         void AddColumnToTable(DataTable dt, DataColumn column);
         void DeleteColumnFromTable(DataTable dt, DataColumn column);

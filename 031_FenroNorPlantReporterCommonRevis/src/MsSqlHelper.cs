@@ -6,7 +6,7 @@ using System.Text;
 using System.Data.SQLite;
 using FenroNor.PlantToolLogger;
 using log4net;
-using Microsoft.Data.SqlClient;
+using System.Data.SqlClient;
 
 namespace FenroNor.PlantReporterCommon.Revisions
 {

@@ -7,7 +7,6 @@ using FenroNor.PlantProjectConfig.Configs.RevisionFieldsPropertyConfig;
 using FenroNor.PlantReporterCommon.Revisions;
 using FenroNor.PlantToolsCommon;
 using FenroNor.PlantToolsCommon.Sort;
-using FenroNor.PlantToolsCommon.SkipReminderFlagDefinition;
 using FenroNor.PlantToolLogger;
 using log4net;
 using System;
@@ -597,7 +596,7 @@ namespace FenroNor.PlantReporterCommon.Revisions
         {
             var names = new HashSet<string>(StringComparer.OrdinalIgnoreCase);
 
-            var timestampColumnName = GetRevisionsTableColumnKey(RevisionsTableColumns.RevevisionDateTime);
+            var timestampColumnName = GetRevisionsTableColumnKey(RevisionsTableColumns.DateTime);
             if (!string.IsNullOrEmpty(timestampColumnName))
             {
                 names.Add(timestampColumnName);
@@ -737,7 +736,7 @@ namespace FenroNor.PlantReporterCommon.Revisions
             {
                 var dt = DbProcessor.GetTableFromDatabase(RevisionsTableName);
 
-                var projectTypeColumnName = GetRevisionsTableColumnKey(RevisionsTableColumns.RevisionProjectTypeColumn);
+                var projectTypeColumnName = GetRevisionsTableColumnKey(RevisionsTableColumns.ProjectType);
                 var projectTypeColumn = dt.Columns[projectTypeColumnName];
 
                 var needsUpdate = false;
@@ -999,11 +998,11 @@ namespace FenroNor.PlantReporterCommon.Revisions
             try
             {
                 DataTable newDt;
-                var revisionTypeColumn = GetRevisionsTableColumnKey(RevisionsTableColumns.RevisionType);
-                var revisionTypeColumnType = GetRevisionsTableColumnType(RevisionsTableColumns.RevisionType);
+                var revisionTypeColumn = GetRevisionsTableColumnKey(RevisionsTableColumns.VersionType);
+                var revisionTypeColumnType = GetRevisionsTableColumnType(RevisionsTableColumns.VersionType);
 
-                var revisionNumberColumn = GetRevisionsTableColumnKey(RevisionsTableColumns.RevisionNumber);
-                var revisionNumberColumnType = GetRevisionsTableColumnType(RevisionsTableColumns.RevisionNumber);
+                var revisionNumberColumn = GetRevisionsTableColumnKey(RevisionsTableColumns.VersionNumber);
+                var revisionNumberColumnType = GetRevisionsTableColumnType(RevisionsTableColumns.VersionNumber);
 
                 var tableName = GetReportTableName(reportName, tableType);
 
@@ -1350,7 +1349,7 @@ namespace FenroNor.PlantReporterCommon.Revisions
                         var notFoundKeyB = columnsForDeleteWithData.Count > 1 ? PlantToolResources.Resources.PlantToolsResources.CleanRevisionsTable_TaskDialog_Task_Content_NotFoundKeyMultiple : PlantToolResources.Resources.PlantToolsResources.CleanRevisionsTable_TaskDialog_Task_Content_NotFoundKeySingle;
                         var notFoundNotNeededKey = columnsForDelete.Count > 1 ? PlantToolResources.Resources.PlantToolsResources.CleanRevisionsTable_TaskDialog_Task_Content_NotNeededKeyMultiple : PlantToolResources.Resources.PlantToolsResources.CleanRevisionsTable_TaskDialog_Task_Content_NotNeededKeySingle;
                         var content = string.Format(PlantToolResources.Resources.PlantToolsResources.CleanRevisionsTable_TaskDialog_Task_Content, notFoundKeyA, columnANamesForDeleteString, notFoundKeyB, columnBNamesForDeleteString, notFoundNotNeededKey);
-                        var genericDialogIcon = GenericDialogIcons.Stop;
+                        var genericDialogIcon = GenericDialogIcons.Error;
                         var taskRemoveContent = PlantToolResources.Resources.PlantToolsResources.CleanRevisionsTable_TaskDialog_Task_Remove;
                         var taskHideContent = PlantToolResources.Resources.PlantToolsResources.CleanRevisionsTable_TaskDialog_Task_Hide;
                         var taskRestoreContent = PlantToolResources.Resources.PlantToolsResources.CleanRevisionsTable_TaskDialog_Task_Restore;
@@ -1539,14 +1538,14 @@ namespace FenroNor.PlantReporterCommon.Revisions
 
             if (!string.IsNullOrEmpty(pnpDrawingGuid))
             {
-                var pnpDrawingGuidColumn = GetRevisionsTableColumnKey(RevisionsTableColumns.RevisionPnPDrawingGuidColumn);
+                var pnpDrawingGuidColumn = GetRevisionsTableColumnKey(RevisionsTableColumns.PnPDrawingGuid);
                 if (schema.Columns.Contains(pnpDrawingGuidColumn))
                 {
                     @record[pnpDrawingGuidColumn] = pnpDrawingGuid;
                 }
             }
 
-            var recordGuidColumn = GetRevisionsTableColumnKey(RevisionsTableColumns.RevisionRecordGuidColumn);
+            var recordGuidColumn = GetRevisionsTableColumnKey(RevisionsTableColumns.Guid);
             if (schema.Columns.Contains(recordGuidColumn))
             {
                 // A record GUID is always written when the column exists, generating one if none
@@ -1556,7 +1555,7 @@ namespace FenroNor.PlantReporterCommon.Revisions
 
             if (!string.IsNullOrEmpty(parentGuid))
             {
-                var parentGuidColumn = GetRevisionsTableColumnKey(RevisionsTableColumns.RevisionParentGuidColumn);
+                var parentGuidColumn = GetRevisionsTableColumnKey(RevisionsTableColumns.ParentGuid);
                 if (schema.Columns.Contains(parentGuidColumn))
                 {
                     @record[parentGuidColumn] = parentGuid;
@@ -1599,10 +1598,10 @@ namespace FenroNor.PlantReporterCommon.Revisions
         /// </summary>
         private DataTable BuildRevisionNewRows(string reportName, IList<RevisionCreationUnit> units, ReportTableTypes tableType)
         {
-            var revisionTypeColumn = GetRevisionsTableColumnKey(RevisionsTableColumns.RevisionType);
-            var revisionTypeColumnType = GetRevisionsTableColumnType(RevisionsTableColumns.RevisionType);
-            var revisionNumberColumn = GetRevisionsTableColumnKey(RevisionsTableColumns.RevisionNumber);
-            var revisionNumberColumnType = GetRevisionsTableColumnType(RevisionsTableColumns.RevisionNumber);
+            var revisionTypeColumn = GetRevisionsTableColumnKey(RevisionsTableColumns.VersionType);
+            var revisionTypeColumnType = GetRevisionsTableColumnType(RevisionsTableColumns.VersionType);
+            var revisionNumberColumn = GetRevisionsTableColumnKey(RevisionsTableColumns.VersionNumber);
+            var revisionNumberColumnType = GetRevisionsTableColumnType(RevisionsTableColumns.VersionNumber);
             var tableName = GetReportTableName(reportName, tableType);
 
             // Type and number come first, followed by the two GUID columns, then every column seen
@@ -1817,14 +1816,14 @@ namespace FenroNor.PlantReporterCommon.Revisions
                 return revisions;
             }
 
-            var columnNameRevisionType = GetRevisionsTableColumnKey(RevisionsTableColumns.RevisionType);
-            var columnNameRevisionNumber = GetRevisionsTableColumnKey(RevisionsTableColumns.RevisionNumber);
-            var columnNameRevisionDateTime = GetRevisionsTableColumnKey(RevisionsTableColumns.RevevisionDateTime);
-            var columnNameRevisionUser = GetRevisionsTableColumnKey(RevisionsTableColumns.UserNameColumn);
-            var columnNameReportName = GetRevisionsTableColumnKey(RevisionsTableColumns.RevisionReportName);
-            var columnNamePnPDrawingGuid = GetRevisionsTableColumnKey(RevisionsTableColumns.RevisionPnPDrawingGuidColumn);
-            var columnNameRecordGuid = GetRevisionsTableColumnKey(RevisionsTableColumns.RevisionRecordGuidColumn);
-            var columnNameParentGuid = GetRevisionsTableColumnKey(RevisionsTableColumns.RevisionParentGuidColumn);
+            var columnNameRevisionType = GetRevisionsTableColumnKey(RevisionsTableColumns.VersionType);
+            var columnNameRevisionNumber = GetRevisionsTableColumnKey(RevisionsTableColumns.VersionNumber);
+            var columnNameRevisionDateTime = GetRevisionsTableColumnKey(RevisionsTableColumns.DateTime);
+            var columnNameRevisionUser = GetRevisionsTableColumnKey(RevisionsTableColumns.UserName);
+            var columnNameReportName = GetRevisionsTableColumnKey(RevisionsTableColumns.RcfName);
+            var columnNamePnPDrawingGuid = GetRevisionsTableColumnKey(RevisionsTableColumns.PnPDrawingGuid);
+            var columnNameRecordGuid = GetRevisionsTableColumnKey(RevisionsTableColumns.Guid);
+            var columnNameParentGuid = GetRevisionsTableColumnKey(RevisionsTableColumns.ParentGuid);
 
             var decoratedPnPDrawingGuid = DbProcessor.DecorateNameForSqlQuery(columnNamePnPDrawingGuid);
             var pnpDrawingGuidCondition = string.IsNullOrEmpty(pnpDrawingGuid)
@@ -1870,7 +1869,7 @@ namespace FenroNor.PlantReporterCommon.Revisions
                 return fieldValuesByRecordGuid;
             }
 
-            var columnNameRecordGuid = GetRevisionsTableColumnKey(RevisionsTableColumns.RevisionRecordGuidColumn);
+            var columnNameRecordGuid = GetRevisionsTableColumnKey(RevisionsTableColumns.Guid);
             if (!revisionData.Columns.Contains(columnNameRecordGuid))
             {
                 return fieldValuesByRecordGuid;
@@ -2026,11 +2025,11 @@ namespace FenroNor.PlantReporterCommon.Revisions
 
                 if (DbProcessor.TableOrViewExists(reportTableName))
                 {
-                    var columnNameRevisionType = GetRevisionsTableColumnKey(RevisionsTableColumns.RevisionType);
-                    var columnNameRevisionNumber = GetRevisionsTableColumnKey(RevisionsTableColumns.RevisionNumber);
-                    var columnNameRevisionDateTime = GetRevisionsTableColumnKey(RevisionsTableColumns.RevevisionDateTime);
-                    var columnNameRevisionUser = GetRevisionsTableColumnKey(RevisionsTableColumns.UserNameColumn);
-                    var columnNameReportName = GetRevisionsTableColumnKey(RevisionsTableColumns.RevisionReportName);
+                    var columnNameRevisionType = GetRevisionsTableColumnKey(RevisionsTableColumns.VersionType);
+                    var columnNameRevisionNumber = GetRevisionsTableColumnKey(RevisionsTableColumns.VersionNumber);
+                    var columnNameRevisionDateTime = GetRevisionsTableColumnKey(RevisionsTableColumns.DateTime);
+                    var columnNameRevisionUser = GetRevisionsTableColumnKey(RevisionsTableColumns.UserName);
+                    var columnNameReportName = GetRevisionsTableColumnKey(RevisionsTableColumns.RcfName);
 
                     var query = $"SELECT DISTINCT {DbProcessor.DecorateNameForSqlQuery(columnNameRevisionType)},{DbProcessor.DecorateNameForSqlQuery(columnNameRevisionNumber)},{DbProcessor.DecorateNameForSqlQuery(columnNameRevisionDateTime)},{DbProcessor.DecorateNameForSqlQuery(columnNameRevisionUser)} FROM {DbProcessor.DecorateNameForSqlQuery(RevisionsTableName)} WHERE {DbProcessor.DecorateNameForSqlQuery(columnNameReportName)} = '{EscapeQueryValue(reportName)}'";
                     var dataTable = DbProcessor.GetData(query);
@@ -2075,8 +2074,8 @@ namespace FenroNor.PlantReporterCommon.Revisions
             DataTable resultDataTable = null;
             try
             {
-                var columnNameRevisionType = GetRevisionsTableColumnKey(RevisionsTableColumns.RevisionType);
-                var columnNameRevisionNumber = GetRevisionsTableColumnKey(RevisionsTableColumns.RevisionNumber);
+                var columnNameRevisionType = GetRevisionsTableColumnKey(RevisionsTableColumns.VersionType);
+                var columnNameRevisionNumber = GetRevisionsTableColumnKey(RevisionsTableColumns.VersionNumber);
                 var reportTableName = GetReportTableName(reportName, tableType);
 
                 var query = $"SELECT * FROM {DbProcessor.DecorateNameForSqlQuery(reportTableName)} WHERE {DbProcessor.DecorateNameForSqlQuery(columnNameRevisionType)} = '{RevisonTypesExtension.Name(revisionType)}' AND {DbProcessor.DecorateNameForSqlQuery(columnNameRevisionNumber)} = '{EscapeQueryValue(revisionNumber)}'";
@@ -2124,8 +2123,8 @@ namespace FenroNor.PlantReporterCommon.Revisions
                 return GetRevisionData(reportName, revisionType, revisionNumber, tableType, pnpDrawingGuid);
             }
 
-            var columnNameRevisionType = GetRevisionsTableColumnKey(RevisionsTableColumns.RevisionType);
-            var columnNameRevisionNumber = GetRevisionsTableColumnKey(RevisionsTableColumns.RevisionNumber);
+            var columnNameRevisionType = GetRevisionsTableColumnKey(RevisionsTableColumns.VersionType);
+            var columnNameRevisionNumber = GetRevisionsTableColumnKey(RevisionsTableColumns.VersionNumber);
 
             var recordGuidCondition = $"{DbProcessor.DecorateNameForSqlQuery(RevisionRecordGuidColumnName)} = '{EscapeQueryValue(recordGuid)}'";
 
@@ -2148,8 +2147,8 @@ namespace FenroNor.PlantReporterCommon.Revisions
         /// <returns>All stored table rows of source or layout copy according to the specified revision type and number as well as report name.</returns>
         public DataTable GetRevisionData(string reportName, RevisionTypes revisionType, string revisionNumber, ReportTableTypes tableType, string pnpDrawingGuid)
         {
-            var columnNameRevisionType = GetRevisionsTableColumnKey(RevisionsTableColumns.RevisionType);
-            var columnNameRevisionNumber = GetRevisionsTableColumnKey(RevisionsTableColumns.RevisionNumber);
+            var columnNameRevisionType = GetRevisionsTableColumnKey(RevisionsTableColumns.VersionType);
+            var columnNameRevisionNumber = GetRevisionsTableColumnKey(RevisionsTableColumns.VersionNumber);
             var tableName = GetReportTableName(reportName, tableType);
             var hasEntityGuidColumn = TableHasColumn(tableName, RevisionEntityGuidColumnName);
 
@@ -2305,11 +2304,11 @@ namespace FenroNor.PlantReporterCommon.Revisions
 
                         string? order = null;
 
-                        if (columnInfo.SortOrder == SortOrderType.ASCENDING)
+                        if (columnInfo.SortOrder == SortOrderType.Ascending)
                         {
                             order = "asc";
                         }
-                        else if (columnInfo.SortOrder == SortOrderType.DESCENDING)
+                        else if (columnInfo.SortOrder == SortOrderType.Descending)
                         {
                             order = "desc";
                         }
@@ -2450,13 +2449,13 @@ namespace FenroNor.PlantReporterCommon.Revisions
         /// <param name="reportName">Name des Reports</param>
         private void SetRevisionRecordSystemValues(DataRow row, string revisionType, string revisionNumber, string reportName)
         {
-            SetRevisionRecordValue(row, RevisionsTableColumns.RevisionType, revisionType);
-            SetRevisionRecordValue(row, RevisionsTableColumns.RevisionNumber, revisionNumber);
-            SetRevisionRecordValue(row, RevisionsTableColumns.RevisionReportName, reportName);
+            SetRevisionRecordValue(row, RevisionsTableColumns.VersionType, revisionType);
+            SetRevisionRecordValue(row, RevisionsTableColumns.VersionNumber, revisionNumber);
+            SetRevisionRecordValue(row, RevisionsTableColumns.RcfName, reportName);
             // The timestamp is stored as UTC ISO-8601 text.
-            SetRevisionRecordValue(row, RevisionsTableColumns.RevevisionDateTime, ToUtcStorageString(DateTime.Now));
-            SetRevisionRecordValue(row, RevisionsTableColumns.UserNameColumn, GetUserName());
-            SetRevisionRecordValue(row, RevisionsTableColumns.ComputerNameColumn, GetComputerName());
+            SetRevisionRecordValue(row, RevisionsTableColumns.DateTime, ToUtcStorageString(DateTime.Now));
+            SetRevisionRecordValue(row, RevisionsTableColumns.UserName, GetUserName());
+            SetRevisionRecordValue(row, RevisionsTableColumns.PcName, GetComputerName());
         }
 
         /// <summary>
@@ -2561,8 +2560,8 @@ namespace FenroNor.PlantReporterCommon.Revisions
                 // Erneut die Revisions Datenbank laden
                 LoadRevisionsDatabase();
 
-                var columnNamePTStatus = GetRevisionsTableColumnKey(RevisionsTableColumns.RevisionPtStatusColumn);
-                var columnNamePnPDrawingGuid = GetRevisionsTableColumnKey(RevisionsTableColumns.RevisionPnPDrawingGuidColumn);
+                var columnNamePTStatus = GetRevisionsTableColumnKey(RevisionsTableColumns.PTStatus);
+                var columnNamePnPDrawingGuid = GetRevisionsTableColumnKey(RevisionsTableColumns.PnPDrawingGuid);
 
                 // The removal time is stored in UTC as part of the localised status text.
                 var ptStatus = string.Format(FenroNor.PlantToolResources.Resources.PlantToolsResources.RevisionsTable_PTStatus_Removed, DateTime.Now.ToUniversalTime().ToString("o"));
@@ -2602,17 +2601,17 @@ namespace FenroNor.PlantReporterCommon.Revisions
         {
             try
             {
-                var columnNameRevisionType = GetRevisionsTableColumnKey(RevisionsTableColumns.RevisionType);
-                var columnNameRevisionNumber = GetRevisionsTableColumnKey(RevisionsTableColumns.RevisionNumber);
-                var columnNameRevisionDrawingName = GetRevisionsTableColumnKey(RevisionsTableColumns.RevisionReportName);
-                var columnNameRevisionDateTime = GetRevisionsTableColumnKey(RevisionsTableColumns.RevevisionDateTime);
-                var columnNameRevisionUser = GetRevisionsTableColumnKey(RevisionsTableColumns.UserNameColumn);
-                var columnNameRevisionComputer = GetRevisionsTableColumnKey(RevisionsTableColumns.ComputerNameColumn);
-                var columnNameRevisionProjectType = GetRevisionsTableColumnKey(RevisionsTableColumns.RevisionProjectTypeColumn);
-                var columnNameRevisionPnPDrawingGuid = GetRevisionsTableColumnKey(RevisionsTableColumns.RevisionPnPDrawingGuidColumn);
-                var columnNameRevisionDescription = GetRevisionsTableColumnKey(RevisionsTableColumns.RevisionDescriptionColumn);
-                var columnNameRevisionRecordGuid = GetRevisionsTableColumnKey(RevisionsTableColumns.RevisionRecordGuidColumn);
-                var columnNameRevisionParentGuid = GetRevisionsTableColumnKey(RevisionsTableColumns.RevisionParentGuidColumn);
+                var columnNameRevisionType = GetRevisionsTableColumnKey(RevisionsTableColumns.VersionType);
+                var columnNameRevisionNumber = GetRevisionsTableColumnKey(RevisionsTableColumns.VersionNumber);
+                var columnNameRevisionDrawingName = GetRevisionsTableColumnKey(RevisionsTableColumns.RcfName);
+                var columnNameRevisionDateTime = GetRevisionsTableColumnKey(RevisionsTableColumns.DateTime);
+                var columnNameRevisionUser = GetRevisionsTableColumnKey(RevisionsTableColumns.UserName);
+                var columnNameRevisionComputer = GetRevisionsTableColumnKey(RevisionsTableColumns.PcName);
+                var columnNameRevisionProjectType = GetRevisionsTableColumnKey(RevisionsTableColumns.ProjectType);
+                var columnNameRevisionPnPDrawingGuid = GetRevisionsTableColumnKey(RevisionsTableColumns.PnPDrawingGuid);
+                var columnNameRevisionDescription = GetRevisionsTableColumnKey(RevisionsTableColumns.ChangeDescription);
+                var columnNameRevisionRecordGuid = GetRevisionsTableColumnKey(RevisionsTableColumns.Guid);
+                var columnNameRevisionParentGuid = GetRevisionsTableColumnKey(RevisionsTableColumns.ParentGuid);
 
                 var schema = CreateDefaultRevisionsTable(true
                                                          /* Erstellung von Datensätzen - nur die physisch
@@ -2767,7 +2766,7 @@ namespace FenroNor.PlantReporterCommon.Revisions
                     guid = Guid.NewGuid().ToString("B");
                     var timestamp = dateTime.ToUniversalTime().ToString("o");
                     // CreateNew revisions never get a parent.
-                    if (revisionType == RevisionTypes.CreateNew)
+                    if (revisionType == RevisionTypes.Revision)
                     {
                         parent = null;
                     }
@@ -2849,7 +2848,7 @@ namespace FenroNor.PlantReporterCommon.Revisions
                         paramIdentifiers.Add(paramIdentifier);
                     }
 
-                    var recordGuidColumn = GetRevisionsTableColumnKey(RevisionsTableColumns.RevisionRecordGuidColumn);
+                    var recordGuidColumn = GetRevisionsTableColumnKey(RevisionsTableColumns.Guid);
 
                     // The UPDATE hits every row with this record GUID.
                     updateQuery.Append($" WHERE ({DbProcessor.DecorateNameForSqlQuery(recordGuidColumn)} = '{EscapeQueryValue(guid)}')");
@@ -2889,8 +2888,8 @@ namespace FenroNor.PlantReporterCommon.Revisions
                     return false;
                 }
 
-                var columnNameReportName = GetRevisionsTableColumnKey(RevisionsTableColumns.RevisionReportName);
-                var columnNamePnPDrawingGuid = GetRevisionsTableColumnKey(RevisionsTableColumns.RevisionPnPDrawingGuidColumn);
+                var columnNameReportName = GetRevisionsTableColumnKey(RevisionsTableColumns.RcfName);
+                var columnNamePnPDrawingGuid = GetRevisionsTableColumnKey(RevisionsTableColumns.PnPDrawingGuid);
 
                 // SQL Anweisung
                 var sqlQuery = $"UPDATE {DbProcessor.DecorateNameForSqlQuery(RevisionsTableName)} SET {DbProcessor.DecorateNameForSqlQuery(columnNameReportName)} = '{newDrawingName.Replace("'", "''")}' WHERE {DbProcessor.DecorateNameForSqlQuery(columnNamePnPDrawingGuid)} = '{EscapeQueryValue(pnpDrawingGuid)}'";
@@ -2975,7 +2974,7 @@ namespace FenroNor.PlantReporterCommon.Revisions
                         paramIdentifiers.Add(paramIdentifier);
                     }
 
-                    var recordGuidColumn = GetRevisionsTableColumnKey(RevisionsTableColumns.RevisionRecordGuidColumn);
+                    var recordGuidColumn = GetRevisionsTableColumnKey(RevisionsTableColumns.Guid);
                     var recordGuidValue = GetRowStringValue(row, recordGuidColumn);
 
                     // Without a record GUID the row is matched by name, type, number and entity
@@ -2987,10 +2986,10 @@ namespace FenroNor.PlantReporterCommon.Revisions
                     else
                     {
                         // Fallback für Revisionsdaten ohne Datensatz GUID
-                        var nameColumn = GetRevisionsTableColumnKey(RevisionsTableColumns.RevisionReportName);
-                        var revisionTypeColumn = GetRevisionsTableColumnKey(RevisionsTableColumns.RevisionType);
-                        var revisionNumberColumn = GetRevisionsTableColumnKey(RevisionsTableColumns.RevisionNumber);
-                        var pnpDrawingGuidColumn = GetRevisionsTableColumnKey(RevisionsTableColumns.RevisionPnPDrawingGuidColumn);
+                        var nameColumn = GetRevisionsTableColumnKey(RevisionsTableColumns.RcfName);
+                        var revisionTypeColumn = GetRevisionsTableColumnKey(RevisionsTableColumns.VersionType);
+                        var revisionNumberColumn = GetRevisionsTableColumnKey(RevisionsTableColumns.VersionNumber);
+                        var pnpDrawingGuidColumn = GetRevisionsTableColumnKey(RevisionsTableColumns.PnPDrawingGuid);
 
                         var nameValue = GetRowStringValue(row, nameColumn).Replace("'", "''");
                         var revisionTypeValue = GetRowStringValue(row, revisionTypeColumn).Replace("'", "''");
@@ -3036,14 +3035,14 @@ namespace FenroNor.PlantReporterCommon.Revisions
             {
                 if (DbProcessor.TableOrViewExists(RevisionsTableName))
                 {
-                    var columnNameRecordGuid = GetRevisionsTableColumnKey(RevisionsTableColumns.RevisionRecordGuidColumn);
+                    var columnNameRecordGuid = GetRevisionsTableColumnKey(RevisionsTableColumns.Guid);
                     // The record GUID is selected first and left out of the remaining list so it
                     // is not duplicated.
                     var query = $"SELECT {DbProcessor.DecorateNameForSqlQuery(columnNameRecordGuid)}";
                     query = $"{query}, {GetSelectColumns(columnNameRecordGuid)}";
                     query = $"{query} FROM {DbProcessor.DecorateNameForSqlQuery(RevisionsTableName)}";
 
-                    var columnNamePnPDrawingGuid = GetRevisionsTableColumnKey(RevisionsTableColumns.RevisionPnPDrawingGuidColumn);
+                    var columnNamePnPDrawingGuid = GetRevisionsTableColumnKey(RevisionsTableColumns.PnPDrawingGuid);
                     query = $"{query} WHERE ({DbProcessor.DecorateNameForSqlQuery(columnNamePnPDrawingGuid)} = '{EscapeQueryValue(pnpDrawingGuid)}')";
                     var queryDataTable = DbProcessor.GetData(query);
 
@@ -3081,12 +3080,12 @@ namespace FenroNor.PlantReporterCommon.Revisions
             {
                 if (DbProcessor.TableOrViewExists(RevisionsTableName))
                 {
-                    var columnNameRecordGuid = GetRevisionsTableColumnKey(RevisionsTableColumns.RevisionRecordGuidColumn);
+                    var columnNameRecordGuid = GetRevisionsTableColumnKey(RevisionsTableColumns.Guid);
                     var query = $"SELECT {DbProcessor.DecorateNameForSqlQuery(columnNameRecordGuid)}";
                     query = $"{query}, {GetSelectColumns(columnNameRecordGuid)}";
                     query = $"{query} FROM {DbProcessor.DecorateNameForSqlQuery(RevisionsTableName)}";
 
-                    var columnNameReportName = GetRevisionsTableColumnKey(RevisionsTableColumns.RevisionReportName);
+                    var columnNameReportName = GetRevisionsTableColumnKey(RevisionsTableColumns.RcfName);
                     query = $"{query} WHERE ({DbProcessor.DecorateNameForSqlQuery(columnNameReportName)} = '{EscapeQueryValue(reportName)}')";
                     var queryDataTable = DbProcessor.GetData(query);
 
@@ -3120,7 +3119,7 @@ namespace FenroNor.PlantReporterCommon.Revisions
             {
                 if (DbProcessor.TableOrViewExists(RevisionsTableName))
                 {
-                    var columnNameReportName = GetRevisionsTableColumnKey(RevisionsTableColumns.RevisionReportName);
+                    var columnNameReportName = GetRevisionsTableColumnKey(RevisionsTableColumns.RcfName);
                     var query = $"SELECT DISTINCT {DbProcessor.DecorateNameForSqlQuery(columnNameReportName)}";
                     query = $"{query} FROM {DbProcessor.DecorateNameForSqlQuery(RevisionsTableName)}";
 
@@ -3165,8 +3164,8 @@ namespace FenroNor.PlantReporterCommon.Revisions
             {
                 if (DbProcessor.TableOrViewExists(RevisionsTableName))
                 {
-                    var columnNameReportName = GetRevisionsTableColumnKey(RevisionsTableColumns.RevisionReportName);
-                    var columnNameEntityGuid = GetRevisionsTableColumnKey(RevisionsTableColumns.RevisionPnPDrawingGuidColumn);
+                    var columnNameReportName = GetRevisionsTableColumnKey(RevisionsTableColumns.RcfName);
+                    var columnNameEntityGuid = GetRevisionsTableColumnKey(RevisionsTableColumns.PnPDrawingGuid);
                     // A null report name matches only empty names.
                     var safeReportName = (reportName ?? string.Empty).Replace("'", "''");
 
@@ -3224,9 +3223,9 @@ namespace FenroNor.PlantReporterCommon.Revisions
             {
                 if (DbProcessor.TableOrViewExists(RevisionsTableName))
                 {
-                    var columnNameRecordGuid = GetRevisionsTableColumnKey(RevisionsTableColumns.RevisionRecordGuidColumn);
-                    var columnNameReportName = GetRevisionsTableColumnKey(RevisionsTableColumns.RevisionReportName);
-                    var columnNameEntityGuid = GetRevisionsTableColumnKey(RevisionsTableColumns.RevisionPnPDrawingGuidColumn);
+                    var columnNameRecordGuid = GetRevisionsTableColumnKey(RevisionsTableColumns.Guid);
+                    var columnNameReportName = GetRevisionsTableColumnKey(RevisionsTableColumns.RcfName);
+                    var columnNameEntityGuid = GetRevisionsTableColumnKey(RevisionsTableColumns.PnPDrawingGuid);
 
                     var query = $"SELECT {DbProcessor.DecorateNameForSqlQuery(columnNameRecordGuid)}";
                     query = $"{query}, {GetSelectColumns(columnNameRecordGuid)}";
@@ -3352,12 +3351,12 @@ namespace FenroNor.PlantReporterCommon.Revisions
 
             try
             {
-                var columnNameRevisionType = GetRevisionsTableColumnKey(RevisionsTableColumns.RevisionType);
-                var columnNameRevisionNumber = GetRevisionsTableColumnKey(RevisionsTableColumns.RevisionNumber);
-                var columnNameRevisionDateTime = GetRevisionsTableColumnKey(RevisionsTableColumns.RevevisionDateTime);
-                var columnNameRevisionRecordGuid = GetRevisionsTableColumnKey(RevisionsTableColumns.RevisionRecordGuidColumn);
-                var columnNameRevisionPnPDrawingGuid = GetRevisionsTableColumnKey(RevisionsTableColumns.RevisionPnPDrawingGuidColumn);
-                var columnNameParentGuid = GetRevisionsTableColumnKey(RevisionsTableColumns.RevisionParentGuidColumn);
+                var columnNameRevisionType = GetRevisionsTableColumnKey(RevisionsTableColumns.VersionType);
+                var columnNameRevisionNumber = GetRevisionsTableColumnKey(RevisionsTableColumns.VersionNumber);
+                var columnNameRevisionDateTime = GetRevisionsTableColumnKey(RevisionsTableColumns.DateTime);
+                var columnNameRevisionRecordGuid = GetRevisionsTableColumnKey(RevisionsTableColumns.Guid);
+                var columnNameRevisionPnPDrawingGuid = GetRevisionsTableColumnKey(RevisionsTableColumns.PnPDrawingGuid);
+                var columnNameParentGuid = GetRevisionsTableColumnKey(RevisionsTableColumns.ParentGuid);
 
                 var guidNotEmpty = !string.IsNullOrEmpty(guid);
 
@@ -3365,7 +3364,7 @@ namespace FenroNor.PlantReporterCommon.Revisions
                 {
                     var typeAndPnPDrawingGuidCondition = $"({DbProcessor.DecorateNameForSqlQuery(columnNameRevisionType)} = '{RevisonTypesExtension.Name(versionsType)}') and ({DbProcessor.DecorateNameForSqlQuery(columnNameRevisionPnPDrawingGuid)} = '{EscapeQueryValue(pnpDrawingGuid)}')";
                     // For CreateNew a given GUID narrows the search to children of that parent.
-                    if (versionsType == RevisionTypes.CreateNew && !string.IsNullOrEmpty(guid))
+                    if (versionsType == RevisionTypes.Revision && !string.IsNullOrEmpty(guid))
                     {
                         typeAndPnPDrawingGuidCondition += $" and ({DbProcessor.DecorateNameForSqlQuery(columnNameParentGuid)} = '{EscapeQueryValue(guid)}')";
                     }
@@ -3380,7 +3379,7 @@ namespace FenroNor.PlantReporterCommon.Revisions
                             var row = table.Rows[0];
                             // The row is read by the enum's default column name, not a configured
                             // name.
-                            var recordGuid = row[RevisionsTableColumns.RevisionRecordGuidColumn.Name()];
+                            var recordGuid = row[RevisionsTableColumns.Guid.Name()];
                             if (recordGuid != null && recordGuid != DBNull.Value)
                             {
                                 guid = recordGuid.ToString();
@@ -3431,10 +3430,10 @@ namespace FenroNor.PlantReporterCommon.Revisions
 
             try
             {
-                var columnNameRevisionNumber = GetRevisionsTableColumnKey(RevisionsTableColumns.RevisionNumber);
-                var columnNameRevisionType = GetRevisionsTableColumnKey(RevisionsTableColumns.RevisionType);
-                var columnNameRevisionDateTime = GetRevisionsTableColumnKey(RevisionsTableColumns.RevevisionDateTime);
-                var columnNameRevisionPnPDrawingGuid = GetRevisionsTableColumnKey(RevisionsTableColumns.RevisionPnPDrawingGuidColumn);
+                var columnNameRevisionNumber = GetRevisionsTableColumnKey(RevisionsTableColumns.VersionNumber);
+                var columnNameRevisionType = GetRevisionsTableColumnKey(RevisionsTableColumns.VersionType);
+                var columnNameRevisionDateTime = GetRevisionsTableColumnKey(RevisionsTableColumns.DateTime);
+                var columnNameRevisionPnPDrawingGuid = GetRevisionsTableColumnKey(RevisionsTableColumns.PnPDrawingGuid);
 
                 if (DbProcessor.TableOrViewExists(RevisionsTableName))
                 {

@@ -1,4 +1,4 @@
-using FenroNor.PlantProjectConfig.Configs;
+using RevDefinitionConfig = FenroNor.PlantProjectConfig.Configs.RevDefinitionConfig;
 using System.Collections.Generic;
 using System.Text;
 
@@ -21,13 +21,13 @@ namespace FenroNor.PlantReporterCommon.Revisions
                     return "0";
                 case RevDefinitionConfig.RevNumberingType.Numerical1:
                     return "1";
-                case RevDefinitionConfig.RevNumberingType.Alphanumerical0a:
+                case RevDefinitionConfig.RevNumberingType.AlphaLowerCase0:
                     return "0(a)";
-                case RevDefinitionConfig.RevNumberingType.Alphanumerical0A:
+                case RevDefinitionConfig.RevNumberingType.AlphaUpperCase0:
                     return "0(A)";
-                case RevDefinitionConfig.RevNumberingType.alphabetical_a:
+                case RevDefinitionConfig.RevNumberingType.AlphaLowerCase:
                     return "a";
-                case RevDefinitionConfig.RevNumberingType.alphabetic_A:
+                case RevDefinitionConfig.RevNumberingType.AlphaUpperCase:
                     return "A";
                 default:
                     return null;
@@ -59,7 +59,7 @@ namespace FenroNor.PlantReporterCommon.Revisions
                     ret = num.ToString(string.Format("D{0}", numericalLength));
                 }
             }
-            else if (numberingMode == RevDefinitionConfig.RevNumberingType.Alphanumerical0a || numberingMode == RevDefinitionConfig.RevNumberingType.Alphanumerical0A)
+            else if (numberingMode == RevDefinitionConfig.RevNumberingType.AlphaLowerCase0 || numberingMode == RevDefinitionConfig.RevNumberingType.AlphaUpperCase0)
             {
                 // case 0(a) and 0(A) - these types are starting with '0' and alphabet keeps
                 if (!currentValues.Contains("0"))
@@ -70,8 +70,8 @@ namespace FenroNor.PlantReporterCommon.Revisions
             }
             if (ret == null)
             { // alphabet types - keep also special circumstances
-                bool isLowerCase = numberingMode == RevDefinitionConfig.RevNumberingType.alphabetical_a
-                    || numberingMode == RevDefinitionConfig.RevNumberingType.Alphanumerical0a;
+                bool isLowerCase = numberingMode == RevDefinitionConfig.RevNumberingType.AlphaLowerCase
+                    || numberingMode == RevDefinitionConfig.RevNumberingType.AlphaLowerCase0;
                 char z = isLowerCase ? 'a' : 'A';
                 char zz = isLowerCase ? 'z' : 'Z';
                 // Letters count like a spreadsheet column: a..z, then aa, ab, and so on. After

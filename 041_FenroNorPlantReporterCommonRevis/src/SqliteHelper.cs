@@ -280,6 +280,57 @@ namespace FenroNor.PlantReporterCommon.Revisions
             ExecuteNonQueryTransaction(AddColumnToTableCommands(dt, column));
         }
 
+        /// <summary>
+        /// Drops a column. SQLite before 3.35 has no DROP COLUMN, so the table is rebuilt without
+        /// it: copied into a new table, the old one dropped and the new one renamed, in one
+        /// transaction. A column that does not exist leaves the table untouched.
+        /// </summary>
+        public void DeleteColumnFromTable(DataTable dt, DataColumn column)
+        {
+            if (String.IsNullOrEmpty(dt.TableName))
+                throw new Exception("Table has no name.");
+
+            if (dt.Columns.Count == 0)
+                throw new Exception("Table is empty.");
+
+            var info = GetTableInfo(dt.TableName);
+            if (info == null || info.Rows.Count == 0)
+                return;
+
+            var definitions = new List<string>();
+            var names = new List<string>();
+            bool found = false;
+            foreach (DataRow row in info.Rows)
+            {
+                string name = (string)row["name"];
+                if (name == column.ColumnName)
+                {
+                    found = true;
+                    continue;
+                }
+
+                string definition = DecorateNameForSqlQuery(name) + " " + row["type"];
+                if (Convert.ToInt64(row["notnull"]) != 0)
+                    definition += " NOT NULL";
+                definitions.Add(definition);
+                names.Add(DecorateNameForSqlQuery(name));
+            }
+
+            if (!found)
+                return;
+
+            var tableName = DecorateNameForSqlQuery(dt.TableName);
+            var newTableName = DecorateNameForSqlQuery(dt.TableName + "_" + Guid.NewGuid().ToString("N"));
+            var columnList = string.Join(", ", names);
+            ExecuteNonQueryTransaction(new List<DbCommand>
+            {
+                new SQLiteCommand("CREATE TABLE " + newTableName + " (" + string.Join(", ", definitions) + ");"),
+                new SQLiteCommand("INSERT INTO " + newTableName + " (" + columnList + ") SELECT " + columnList + " FROM " + tableName + ";"),
+                new SQLiteCommand(GetSqlDropStatement(dt.TableName)),
+                new SQLiteCommand("ALTER TABLE " + newTableName + " RENAME TO " + tableName + ";")
+            });
+        }
+
         public void ExecuteSql(string sqgStatement)
         {
             EnsureConnection();

@@ -1,5 +1,6 @@
 using FenroNor.ElriTor;
 using FenroNor.PlantProjectConfig.Configs.CategoryConfig;
+using Category = FenroNor.PlantProjectConfig.Configs.CategoryConfig.Category;
 using FenroNor.PlantProjectConfig.Configs.RevDefinitionConfig;
 using FenroNor.PlantProjectConfig.Interfaces;
 using System;
@@ -39,12 +40,12 @@ namespace FenroNor.PlantReporterCommon.Revisions
             throw new NotSupportedException();
         }
 
-        public string GetProjectDirectoriesFromFormula(string formulaPath, CategoryType categoryType = CategoryType.AnyDocuments)
+        public string GetProjectDirectoriesFromFormula(string formulaPath, CategoryType categoryType = CategoryType.None)
         {
             throw new NotSupportedException();
         }
 
-        public string GetProjectDirectoriesWithFormula(string fullPath, CategoryType categoryType = CategoryType.AnyDocuments)
+        public string GetProjectDirectoriesWithFormula(string fullPath, CategoryType categoryType = CategoryType.None)
         {
             throw new NotSupportedException();
         }

@@ -12,5 +12,8 @@ namespace FenroNor.ElriTor
 
     DevExpressLight,
     DevExpressDark,
+
+    // The collaboration tree (001) colours its nodes for a medium-dark scheme too.
+    Mid,
   }
 }

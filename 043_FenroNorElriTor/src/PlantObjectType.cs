@@ -23,6 +23,13 @@ namespace FenroNor.ElriTor
 		/// <summary>
 		/// A graphical Plant Object not placed (this is not generated anymore).
 		/// </summary>
-		GraphicalNotPlaced
+		GraphicalNotPlaced,
+		// The kind of object behind an id:
+		Equipment,
+		Pipeline,
+		PipingNetwork,
+		PlantPipeRun,
+		P3DObject,
+		Other
 	}
 }

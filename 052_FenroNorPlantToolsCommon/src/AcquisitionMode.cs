@@ -16,5 +16,7 @@ namespace FenroNor.PlantToolsCommon
         Override = 2,
         /// <summary>The value was set by a tool (change history marker).</summary>
         Tool = 3,
+        /// <summary>The value is chosen from the source's values in a picker; its text is not typed.</summary>
+        Select = 4,
     }
 }

@@ -199,7 +199,7 @@ namespace FenroNor.PlantToolsCommon
         /// The release number of the CAD host this process runs in, read from its application
         /// class when loaded (this library does not reference the host).
         /// </summary>
-        private static Version GetHostVersion()
+        internal static Version GetHostVersion()
         {
             foreach (Assembly assembly in AppDomain.CurrentDomain.GetAssemblies())
             {

@@ -7,5 +7,8 @@ namespace FenroNor.PlantToolsCommon
     public abstract class BaseSettings : BaseSettingsRaw
     {
         public ConnectionSettings ConnectionSettings { get; set; } = new ConnectionSettings();
+
+        /// <summary>Whether the programs look for a newer release at start.</summary>
+        public bool AutomaticUpdateCheck { get; set; }
     }
 }

@@ -31,6 +31,10 @@ namespace FenroNor.PlantToolsCommon
         [XmlElement("SettingsVersion")]
         public int SettingsVersion { get; set; }
 
+        /// <summary>True when these settings were opened read-only (another user holds the lock).</summary>
+        [XmlIgnore]
+        protected bool readOnly;
+
         /// <summary>
         /// Reads settings of type <typeparamref name="T"/> from an XML file and remembers the file.
         /// </summary>
@@ -82,6 +86,14 @@ namespace FenroNor.PlantToolsCommon
         public static string GetBakFileName(string fileName, int version)
         {
             return fileName + ".V" + version.ToString(CultureInfo.InvariantCulture) + ".bak";
+        }
+
+        /// <summary>
+        /// Writes these settings as XML to <see cref="FileName"/>.
+        /// </summary>
+        public void Save()
+        {
+            ToXmlFileInternal(this, FileName, false);
         }
 
         /// <summary>

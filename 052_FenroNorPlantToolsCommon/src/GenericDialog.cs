@@ -88,6 +88,26 @@ namespace FenroNor.PlantToolsCommon
             return ShowError(dialogId, owner, instruction, content, null);
         }
 
+        public static DialogResult ShowError(int dialogId, IWin32Window owner, string instruction, Exception ex)
+        {
+            return ShowError(dialogId, owner, instruction, ex?.Message, ex);
+        }
+
+        public static DialogResult ShowError(int dialogId, Exception ex, string instruction)
+        {
+            return ShowError(dialogId, null, instruction, ex?.Message, ex);
+        }
+
+        public static DialogResult ShowError(IWin32Window owner, string instruction, string content)
+        {
+            return ShowError(0, owner, instruction, content, null);
+        }
+
+        public static DialogResult ShowError(IWin32Window owner, string instruction, string content, Exception ex)
+        {
+            return ShowError(0, owner, instruction, content, ex);
+        }
+
         /// <summary>
         /// Shows an error; the exception is logged and its details are offered in the dialog.
         /// </summary>
@@ -153,6 +173,11 @@ namespace FenroNor.PlantToolsCommon
         {
             return Show(new GenericDialogForm(dialogId, null, instruction, content, GenericDialogButtons.OK, GenericDialogIcons.Information,
                 buttonText: buttonText), owner);
+        }
+
+        public static DoNotShowAgainFlagDialogResult ShowInfo(int dialogId, string instruction, string content, bool showDoNotShowAgain)
+        {
+            return ShowInfo(dialogId, null, instruction, content, showDoNotShowAgain);
         }
 
         /// <summary>
@@ -276,11 +301,12 @@ namespace FenroNor.PlantToolsCommon
             int detailsSection = 0, string detailsText = null, int reminderId = 0, bool enableDetailToClipboard = true, bool enableCopyButton = false,
             Icon formIcon = null, Image formImage = null,
             SkipReminderFlagDefinition.SkipReminderFlag skipReminderFlags = SkipReminderFlagDefinition.SkipReminderFlag.None,
-            bool hideSettingsButton = false, Dictionary<GenericDialogButtonKey, string> buttonText = null, string controlName = null)
+            bool hideSettingsButton = false, Dictionary<GenericDialogButtonKey, string> buttonText = null, string controlName = null,
+            string mustBeChecked = null, bool doNotShowAgainFlagVisible = false)
         {
             return Show(new GenericDialogForm(dialogId, title, mainInstruction, content, buttons, icon, expandedInfo, footerText, footerIcon,
-                verificationChecked, verificationText, detailsSection, detailsText, reminderId, enableDetailToClipboard, width, enableCopyButton,
-                formIcon, formImage, skipReminderFlags, hideSettingsButton, buttonText, controlName), owner);
+                verificationChecked, verificationText ?? mustBeChecked, detailsSection, detailsText, reminderId, enableDetailToClipboard, width, enableCopyButton,
+                formIcon, formImage, skipReminderFlags, hideSettingsButton, buttonText, controlName, showDoNotShowAgain: doNotShowAgainFlagVisible), owner);
         }
 
         /// <summary>

@@ -138,7 +138,13 @@ namespace FenroNor.PlantToolsCommon
 
             if (!string.IsNullOrEmpty(footerText))
             {
-                var footer = new Label { Text = ToLines(footerText), AutoSize = true, MaximumSize = new Size(textWidth, 0), Image = GetSysIcon(footerIcon, 16), ImageAlign = ContentAlignment.MiddleLeft };
+                var footer = new FlowLayoutPanel { AutoSize = true, WrapContents = false, Name = "Footer" };
+                Image footerImage = GetSysIcon(footerIcon, 16);
+                if (footerImage != null)
+                {
+                    footer.Controls.Add(new PictureBox { Image = footerImage, Size = footerImage.Size });
+                }
+                footer.Controls.Add(new Label { Text = ToLines(footerText), AutoSize = true, MaximumSize = new Size(textWidth - 24, 0) });
                 AddRow(footer);
             }
 
@@ -253,10 +259,13 @@ namespace FenroNor.PlantToolsCommon
             switch (icon)
             {
                 case GenericDialogIcons.Information:
+                case GenericDialogIcons.System:
+                case GenericDialogIcons.Megaphone:
                     sysIcon = SystemIcons.Information;
                     break;
                 case GenericDialogIcons.Question:
                 case GenericDialogIcons.QuestionInfo:
+                case GenericDialogIcons.WhatSHelpBlue:
                     sysIcon = SystemIcons.Question;
                     break;
                 case GenericDialogIcons.Warning:
@@ -272,6 +281,8 @@ namespace FenroNor.PlantToolsCommon
                     break;
                 case GenericDialogIcons.Save:
                 case GenericDialogIcons.Update:
+                case GenericDialogIcons.AcDocUpdated:
+                case GenericDialogIcons.PnIDProject:
                     sysIcon = SystemIcons.Application;
                     break;
                 default:

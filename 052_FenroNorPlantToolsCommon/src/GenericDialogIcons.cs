@@ -22,5 +22,9 @@ namespace FenroNor.PlantToolsCommon
         /// The system's own icon for the dialog kind (e.g. the information icon of an info dialog).
         /// </summary>
         System,
+        Megaphone,
+        AcDocUpdated,
+        WhatSHelpBlue,
+        PnIDProject,
     }
 }

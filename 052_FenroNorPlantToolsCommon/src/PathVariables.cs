@@ -25,6 +25,43 @@ namespace FenroNor.PlantToolsCommon
             get { return _values.Count; }
         }
 
+        /// <summary>The defined variables and their values (null when not set).</summary>
+        public Dictionary<string, string> GetVariables()
+        {
+            return new Dictionary<string, string>(_values, StringComparer.OrdinalIgnoreCase);
+        }
+
+        /// <summary>The process's environment variables, by name.</summary>
+        public Dictionary<string, string> GetEnvironmentVariables()
+        {
+            var result = new Dictionary<string, string>(StringComparer.OrdinalIgnoreCase);
+            foreach (System.Collections.DictionaryEntry entry in Environment.GetEnvironmentVariables())
+            {
+                result[(string)entry.Key] = (string)entry.Value;
+            }
+            return result;
+        }
+
+        /// <summary>
+        /// The environment variables that name an absolute folder, by folder (so a path can be
+        /// written with %NAME%); <paramref name="names"/> lists their names.
+        /// </summary>
+        public Dictionary<string, string> GetEnvironmentPathVariables(out List<string> names)
+        {
+            var result = new Dictionary<string, string>(StringComparer.OrdinalIgnoreCase);
+            names = new List<string>();
+            foreach (KeyValuePair<string, string> variable in GetEnvironmentVariables())
+            {
+                string value = variable.Value?.TrimEnd('\\', '/');
+                if (!string.IsNullOrEmpty(value) && Path.IsPathRooted(value) && Directory.Exists(value) && !result.ContainsKey(value))
+                {
+                    result[value] = variable.Key;
+                    names.Add(variable.Key);
+                }
+            }
+            return result;
+        }
+
         public void DefineVariable(string name)
         {
             if (!_values.ContainsKey(name))

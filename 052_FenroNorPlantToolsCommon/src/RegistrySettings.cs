@@ -137,8 +137,8 @@ namespace FenroNor.PlantToolsCommon
 
         #region Value settings
 
-        /// <summary>Stores one string value.</summary>
-        public static void SaveSetting(string application, string section, string name, string value)
+        /// <summary>Stores one value as text (an enum by its name).</summary>
+        public static void SaveSetting(string application, string section, string name, object value)
         {
             using (RegistryKey key = OpenKey(DefaultBasePath, application, section, true))
             {
@@ -148,7 +148,7 @@ namespace FenroNor.PlantToolsCommon
                 }
                 else
                 {
-                    key?.SetValue(name, value, RegistryValueKind.String);
+                    key?.SetValue(name, Convert.ToString(value, CultureInfo.InvariantCulture), RegistryValueKind.String);
                 }
             }
         }

@@ -223,7 +223,7 @@ namespace FenroNor.PlantToolsCommon
         /// <summary>
         /// Parses "true"/"false", "1"/"0", "yes"/"no"; anything else gives <paramref name="defaultValue"/>.
         /// </summary>
-        public static bool StringToBool(string value, bool defaultValue)
+        public static bool StringToBool(this string value, bool defaultValue)
         {
             if (string.IsNullOrWhiteSpace(value))
             {

@@ -35,5 +35,62 @@ namespace FenroNor.PlantToolsCommon
                 }
             }
         }
-    }
+
+        /// <summary>
+        /// The value of <paramref name="key"/> in a connection string (key=value pairs, e.g. a
+        /// sign-in URL); null when the key is not there.
+        /// </summary>
+        public static string TryGetConnectionStringValue(this System.Data.Common.DbConnectionStringBuilder builder, string key)
+        {
+            return builder != null && builder.TryGetValue(key, out object value) ? value?.ToString() : null;
+        }
+
+        /// <summary>
+        /// Whether two values are equal: both empty (null, DBNull or ""), both numbers of equal
+        /// value, or equal texts (ignoring case).
+        /// </summary>
+        public static bool AreEqual(object left, object right)
+        {
+            string leftText = left == null || left == DBNull.Value ? string.Empty : Convert.ToString(left, System.Globalization.CultureInfo.InvariantCulture);
+            string rightText = right == null || right == DBNull.Value ? string.Empty : Convert.ToString(right, System.Globalization.CultureInfo.InvariantCulture);
+            if (double.TryParse(leftText, System.Globalization.NumberStyles.Float, System.Globalization.CultureInfo.InvariantCulture, out double leftNumber)
+                && double.TryParse(rightText, System.Globalization.NumberStyles.Float, System.Globalization.CultureInfo.InvariantCulture, out double rightNumber))
+            {
+                return leftNumber == rightNumber;
+            }
+            return string.Equals(leftText, rightText, StringComparison.OrdinalIgnoreCase);
+        }
+
+        /// <summary>
+        /// How the project in <paramref name="projectFolder"/> is shared: its DocumentServer.slnk (the
+        /// link to the document server of a project under document management) names a
+        /// CloudDocumentService (ACCCloud) or a VaultDocumentServer (Vault); no link is a local project.
+        /// </summary>
+        public static FenroNor.AcPlant.ProjectCollaborationType GetProjectCollaborationType(string projectFolder)
+        {
+            string link = string.IsNullOrEmpty(projectFolder) ? null : Path.Combine(projectFolder, "DocumentServer.slnk");
+            if (link == null || !File.Exists(link))
+            {
+                return FenroNor.AcPlant.ProjectCollaborationType.None;
+            }
+
+            string text = File.ReadAllText(link);
+            if (text.IndexOf("<VaultDocumentServer", StringComparison.OrdinalIgnoreCase) >= 0)
+            {
+                return FenroNor.AcPlant.ProjectCollaborationType.Vault;
+            }
+
+            return text.IndexOf("<CloudDocumentService", StringComparison.OrdinalIgnoreCase) >= 0
+                ? FenroNor.AcPlant.ProjectCollaborationType.ACCCloud
+                : FenroNor.AcPlant.ProjectCollaborationType.None;
+        }
+
+        /// <summary>Whether the project in the folder is kept on a document server (cloud or Vault).</summary>
+        public static bool IsCollaborationProject(string projectFolder) =>
+            GetProjectCollaborationType(projectFolder) != FenroNor.AcPlant.ProjectCollaborationType.None;
+
+        public static bool IsVaultProject(string projectFolder) =>
+            GetProjectCollaborationType(projectFolder) == FenroNor.AcPlant.ProjectCollaborationType.Vault;
+
+}
 }

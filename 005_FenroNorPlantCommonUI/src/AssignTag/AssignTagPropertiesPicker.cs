@@ -220,7 +220,7 @@ namespace FenroNor.PlantCommonUI.AssignTag
             e.Handled = true;
         }
 
-        private void OnGridView_RowCellClick(object sender, RowCellClickEventArgs e)
+        private void OnGridView_RowCellClick(object sender, DevExpress.XtraGrid.Views.Grid.RowCellClickEventArgs e)
         {
             if (_populating)
                 return;
@@ -1713,7 +1713,7 @@ namespace FenroNor.PlantCommonUI.AssignTag
             }
         }
 
-        private void Grid_CellValueChanged(object sender, CellValueChangedEventArgs e)
+        private void Grid_CellValueChanged(object sender, DevExpress.XtraGrid.Views.Base.CellValueChangedEventArgs e)
         {
             if (_populating)
                 return;

@@ -4,11 +4,8 @@ using System.Linq;
 using System.Windows.Forms;
 using System.Drawing;
 using log4net;
-using FenroNor.ElriTor.Settings;
-using FenroNor.ElriTor.Utils;
 using FenroNor.PlantToolsCommon;
 using FenroNor.ElriTor.Tag;
-using FenroNor.PlantCommonUI.Common;
 using FenroNor.PlantToolResources.Resources;
 using DevExpress.Utils;
 using DevExpress.Data;
@@ -30,16 +27,16 @@ namespace FenroNor.PlantCommonUI.AssignTag
         /// </summary>
         private System.Windows.Forms.Control CreateTagPartEditor(TagPart part, TagFormatGroup group)
         {
-            // Only Property parts carry a class or category. Every other part type uses an empty
-            // string.
-            string classOrCategory = part.TagPartType == TagPartType.Property ? (part.ClassOrCategory ?? string.Empty) : string.Empty;
+            // Only object property parts carry a class (a related class for parts of another
+            // object). Every other part type uses an empty string.
+            string classOrCategory = IsObjectPropertyPart(part) ? (part.ClassOrCategory ?? string.Empty) : string.Empty;
             string pickListName = _dataProvider.GetPropertyPickListName(part.Property, classOrCategory);
             string value = _dataProvider.GetPropertyValue(part.Property, classOrCategory) ?? string.Empty;
             bool readOnly = _dataProvider.IsPropertyReadOnly(part.Property, classOrCategory);
 
             // Properties that the class or category lists as tag targets are locked even when the
             // provider reports them as writable.
-            if (!readOnly && part.TagPartType == TagPartType.Property && !string.IsNullOrEmpty(part.ClassOrCategory))
+            if (!readOnly && IsObjectPropertyPart(part) && !string.IsNullOrEmpty(part.ClassOrCategory))
             {
                 var targetProps = _dataProvider.GetTagTargetPropertyNames(part.ClassOrCategory, _dataProvider.ProjectType);
                 if (targetProps != null && targetProps.Contains(part.Property))
@@ -118,7 +115,7 @@ namespace FenroNor.PlantCommonUI.AssignTag
             if (isAcqProp && ctrl is ButtonEdit acqEdit)
                 acqButton = AttachAcquisitionButton(acqEdit, part.Property, classOrCategory, acqMode, readOnly);
 
-            bool numericFormatting = part.Formatting != null && part.Formatting.FormattingType == TagPartFormattingType.Numeric;
+            bool numericFormatting = part.Formatting != null && part.Formatting.FormattingType == TagPartFormattingType.NumericOnly;
             bool autogenCounter = CanUseAutogenCounter(part);
             // Number-pick buttons are added only to editable text editors. A pick-list part with
             // numeric formatting gets none.
@@ -190,7 +187,7 @@ namespace FenroNor.PlantCommonUI.AssignTag
             var pe = new TagPropertyEditor
             {
                 PropertyName = part.Property,
-                ClassOrCategory = part.TagPartType == TagPartType.Property ? (part.ClassOrCategory ?? string.Empty) : string.Empty,
+                ClassOrCategory = IsObjectPropertyPart(part) ? (part.ClassOrCategory ?? string.Empty) : string.Empty,
                 TagPart = part,
                 Editor = ctrl,
                 AcqButton = acqButton,
@@ -207,6 +204,15 @@ namespace FenroNor.PlantCommonUI.AssignTag
         /// Background colour for a read-only (Select / unresolved) editor, taken from the active skin
         /// when available, otherwise the stock control colour.
         /// </summary>
+        /// <summary>
+        /// A part read from a property of an object: the tagged object, or an object of a related
+        /// class (the "Property" parts).
+        /// </summary>
+        private static bool IsObjectPropertyPart(TagPart part)
+        {
+            return part.TagPartType == TagPartType.TargetObject || part.TagPartType == TagPartType.OtherObject;
+        }
+
         private static Color GetReadOnlyBackColor()
         {
             if (SkinColorHelper.TryGetSkinColors(out _, out Color skinControlBackColor, out _)

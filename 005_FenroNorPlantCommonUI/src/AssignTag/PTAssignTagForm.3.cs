@@ -85,7 +85,7 @@ namespace FenroNor.PlantCommonUI.AssignTag
                     // Only parts of a related item class read the value through that class. Other
                     // parts use an empty class.
                     string propClass = map.part.TagPartType
-                                       == TagPartType.Property_OfRelatedItemClass
+                                       == TagPartType.OtherObject
                         ? map.part.ClassOrCategory ?? string.Empty
                         : string.Empty;
 
@@ -418,7 +418,7 @@ namespace FenroNor.PlantCommonUI.AssignTag
                 col.Caption = BuildPartLabel(map.part);
 
                 bool isUnresolved =
-                    map.part.TagPartType == TagPartType.Property_OfRelatedItemClass
+                    map.part.TagPartType == TagPartType.OtherObject
                     && !string.IsNullOrEmpty(propClass)
                     && _unresolvedRelatedClasses.Contains(propClass);
                 bool isReadOnly = _dataProvider.IsPropertyReadOnly(propName, propClass) || isUnresolved;
@@ -542,7 +542,7 @@ namespace FenroNor.PlantCommonUI.AssignTag
                 }
 
                 bool isNumericFormat = map.part.Formatting != null
-                    && map.part.Formatting.FormattingType == TagPartFormattingType.Numeric;
+                    && map.part.Formatting.FormattingType == TagPartFormattingType.NumericOnly;
                 bool canAutogen = CanUseAutogenCounter(map.part);
                 // Number helpers are added only to cells that can be edited. Read-only and
                 // acquired cells get none.
@@ -638,7 +638,7 @@ namespace FenroNor.PlantCommonUI.AssignTag
                     col.ToolTip = BuildUnresolvedRelatedClassTooltip(propClass);
                 }
 
-                string editorClass = map.part.TagPartType == TagPartType.Property_OfRelatedItemClass
+                string editorClass = map.part.TagPartType == TagPartType.OtherObject
                     ? map.part.ClassOrCategory ?? string.Empty
                     : string.Empty;
 

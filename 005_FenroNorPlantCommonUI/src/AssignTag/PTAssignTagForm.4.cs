@@ -35,9 +35,9 @@ namespace FenroNor.PlantCommonUI.AssignTag
 
         /// <summary>
         /// Returns a display string for a tag-part value, accounting for its formatting type.
-        /// For <see cref="TagPartFormattingType.ValueFormatting"/> this delegates to
+        /// For <see cref="TagPartFormattingType.NumericOnly"/> this delegates to
         /// <see cref="TagPartFormatting.ApplyValueFormatting"/>.
-        /// For <see cref="TagPartFormattingType.FormatString"/> the value is returned as is when it
+        /// For <see cref="TagPartFormattingType.TextOnly"/> the value is returned as is when it
         /// has at least as many characters as the format has letter positions (A, a);
         /// a shorter value gets a '?' appended as a visual placeholder.
         /// </summary>
@@ -48,12 +48,12 @@ namespace FenroNor.PlantCommonUI.AssignTag
                 return value;
             }
 
-            if (formatting.FormattingType == TagPartFormattingType.ValueFormatting)
+            if (formatting.FormattingType == TagPartFormattingType.NumericOnly)
             {
                 return formatting.ApplyValueFormatting(value);
             }
 
-            if (formatting.FormattingType == TagPartFormattingType.FormatString)
+            if (formatting.FormattingType == TagPartFormattingType.TextOnly)
             {
                 var fmt = formatting.FormatString ?? string.Empty;
                 // When a variable-length wildcard segment (*) is present the format is fully satisfied
@@ -175,7 +175,7 @@ namespace FenroNor.PlantCommonUI.AssignTag
 
         private static bool IsNumericTagPart(TagPart part)
         {
-            return part?.Formatting != null && part.Formatting.FormattingType == TagPartFormattingType.ValueFormatting;
+            return part?.Formatting != null && part.Formatting.FormattingType == TagPartFormattingType.NumericOnly;
         }
 
         #endregion
@@ -720,7 +720,7 @@ namespace FenroNor.PlantCommonUI.AssignTag
             return part != null
                 && part.AutoGenPropertyType != AutoGenPropertyType.None
                 && !string.IsNullOrEmpty(part.AutoGenProperty)
-                && part.TagPartType == TagPartType.TagPartText;
+                && part.TagPartType == TagPartType.TargetObject;
         }
 
         /// <summary>
@@ -740,7 +740,7 @@ namespace FenroNor.PlantCommonUI.AssignTag
         /// padded to the part's count of 'N' format characters:
         /// <see cref="NumberPickMode.AutogenCounter"/> — the counter's prefix plus its step, continuing
         /// from the value already issued for this part while the editor still shows it;
-        /// <see cref="NumberPickMode.OneWizardValue"/> — the lowest unused number, starting at 1;
+        /// <see cref="NumberPickMode.LowestFree"/> — the lowest unused number, starting at 1;
         /// any other mode — one above the largest used number, or the part's own committed number
         /// when that is higher.
         /// Returns false when the part is not autogenerate-bound or its counter is not available.
@@ -800,7 +800,7 @@ namespace FenroNor.PlantCommonUI.AssignTag
             else
             {
                 var used = GetUsedNumbersForPart(group, partIndex);
-                if (mode == NumberPickMode.OneWizardValue)
+                if (mode == NumberPickMode.LowestFree)
                 {
                     // Lowest number not used yet, starting at 1.
                     number = 1;

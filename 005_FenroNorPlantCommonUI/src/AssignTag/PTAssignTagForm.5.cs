@@ -43,7 +43,7 @@ namespace FenroNor.PlantCommonUI.AssignTag
             }
 
             // Related class properties (Category = related class name as resolved instance name)
-            List<string> relatedClassNames = _dataProvider.GetRelatedClassNames(_dataProvider.ClassName, _dataProvider.ProjectType);
+            IReadOnlyList<string> relatedClassNames = _dataProvider.GetRelatedClassNames(_dataProvider.ClassName, _dataProvider.ProjectType);
             foreach (string relatedName in (relatedClassNames ?? new List<string>()))
             {
                 if (!_dataProvider.TryResolveRelatedInstance(relatedName))
@@ -157,13 +157,13 @@ namespace FenroNor.PlantCommonUI.AssignTag
 
                 // Normal mode: editable acquisition property → use true dropdown (click anywhere)
                 bool isAcquisitionReadOnly = _dataProvider.IsAcquisitionProperty(propName, currentRelatedClass);
-                // Properties that are not acquisition properties get AcquisitionMode.ReadOnly,
+                // Properties that are not acquisition properties get AcquisitionMode.None,
                 // which keeps isAcquisitionEditable false and is stored as both the original and
                 // current mode of the row.
                 AcquisitionMode mode = isAcquisitionReadOnly
                     ? _dataProvider.GetAcquisitionMode(propName, currentRelatedClass)
-                    : AcquisitionMode.ReadOnly;
-                bool isAcquisitionEditable = mode == AcquisitionMode.List;
+                    : AcquisitionMode.None;
+                bool isAcquisitionEditable = mode == AcquisitionMode.Select;
 
                 // List-mode acquisition values are set through the attached picker, so the text
                 // part of the editor is read-only even though the property itself is editable.
@@ -656,17 +656,13 @@ namespace FenroNor.PlantCommonUI.AssignTag
             SizeChanged += OnFormSizeChanged;
             _formSplitContainer.SplitterPositionChanged += OnSplitterPositionChanged;
 
-            // F1 opens the provider's help topic when one is set, otherwise general help; the key
-            // press is then marked handled so it is not processed further.
+            // F1 opens the dialog's help page; the key press is then marked handled so it is not
+            // processed further.
             KeyDown += (s, ev) =>
             {
                 if (ev.KeyCode == Keys.F1)
                 {
-                    var topic = _dataProvider.HelpTopic;
-                    if (!string.IsNullOrEmpty(topic))
-                        HelpHandler.InvokeHelpTopic(this, topic);
-                    else
-                        HelpHandler.InvokeGeneralHelp(this);
+                    ShowHelp();
 
                     ev.Handled = true;
                     ev.SuppressKeyPress = true;

@@ -5,9 +5,6 @@ using System.Drawing;
 using System.Threading;
 using System.Windows.Forms;
 
-using FenroNor.PlantCommonUI.AttributeValidationProviders;
-using FenroNor.PlantCommonUI.AttributeEditControls;
-using FenroNor.PlantCommonUI.Utilities;
 using FenroNor.PlantToolResources.Resources;
 using FenroNor.PlantToolsCommon;
 

@@ -1,6 +1,3 @@
-using FenroNor.ValreLin.ExceptionMgr;
-using FenroNor.PlantCommonUI.PlantPicker;
-using FenroNor.PlantCommonUI.UI_Common;
 using FenroNor.PlantToolResources.Resources;
 using FenroNor.PlantToolsCommon;
 using DevExpress.XtraEditors;
@@ -197,7 +194,7 @@ namespace FenroNor.PlantCommonUI.AssignTag
 								PlantToolsResources.AssignTag_DuplicateTags_ReuseHint;
 
 							var dictReuse = (Dictionary<GenericDialogButtonKey, string>)null;
-							GenericDialog.ChangeButtonText(GenericDialogButtonKey.OkButton,
+							GenericDialog.ChangeButtonText(GenericDialogButtonKey.OK,
 								PlantToolsResources.AssignTag_DuplicateTags_ReuseBtn, ref dictReuse);
 
 							var result = GenericDialog.ShowOkCancelInfo(
@@ -249,16 +246,16 @@ namespace FenroNor.PlantCommonUI.AssignTag
 				{
 					foreach (TagPropertyEditor editor in group.PropertyEditors)
 					{
-						if (editor.OriginalAcquisitionMode == AcquisitionMode.Acquiring && editor.CurrentAcquisitionMode == AcquisitionMode.Overriding)
-							_dataProvider.SetAcquisitionMode(editor.PropertyName, editor.ClassOrCategory ?? string.Empty, AcquisitionMode.Overriding);
+						if (editor.OriginalAcquisitionMode == AcquisitionMode.Acquire && editor.CurrentAcquisitionMode == AcquisitionMode.Override)
+							_dataProvider.SetAcquisitionMode(editor.PropertyName, editor.ClassOrCategory ?? string.Empty, AcquisitionMode.Override);
 					}
 				}
 				// Handle additional editors that are not part of any tag format group
 				foreach (AdditionalPropertyEditor addEditor in _additionalPropertyEditors)
 				{
 					if (!tpeKeys.Contains((addEditor.PropertyName, addEditor.RelatedClassName ?? string.Empty)) &&
-						addEditor.OriginalAcquisitionMode == AcquisitionMode.Acquiring && addEditor.CurrentAcquisitionMode == AcquisitionMode.Overriding)
-						_dataProvider.SetAcquisitionMode(addEditor.PropertyName, addEditor.RelatedClassName ?? string.Empty, AcquisitionMode.Overriding);
+						addEditor.OriginalAcquisitionMode == AcquisitionMode.Acquire && addEditor.CurrentAcquisitionMode == AcquisitionMode.Override)
+						_dataProvider.SetAcquisitionMode(addEditor.PropertyName, addEditor.RelatedClassName ?? string.Empty, AcquisitionMode.Override);
 				}
 
 				// Phase 2+3: Collect all tag format output properties (tag format fields + target properties),
@@ -314,8 +311,8 @@ namespace FenroNor.PlantCommonUI.AssignTag
 						// Undefined is never written back as a mode. A mode that is unchanged
 						// needs no call.
 						if (editor.CurrentAcquisitionMode != editor.OriginalAcquisitionMode &&
-							editor.CurrentAcquisitionMode != AcquisitionMode.Undefined &&
-							!(editor.OriginalAcquisitionMode == AcquisitionMode.Acquiring && editor.CurrentAcquisitionMode == AcquisitionMode.Overriding))
+							editor.CurrentAcquisitionMode != AcquisitionMode.Unknown &&
+							!(editor.OriginalAcquisitionMode == AcquisitionMode.Acquire && editor.CurrentAcquisitionMode == AcquisitionMode.Override))
 						{
 							_dataProvider.SetAcquisitionMode(editor.PropertyName, editor.ClassOrCategory ?? string.Empty, editor.CurrentAcquisitionMode);
 						}
@@ -326,8 +323,8 @@ namespace FenroNor.PlantCommonUI.AssignTag
 				{
 					if (!tpeKeys.Contains((addEditor.PropertyName, addEditor.RelatedClassName ?? string.Empty)) &&
 						addEditor.CurrentAcquisitionMode != addEditor.OriginalAcquisitionMode &&
-						addEditor.CurrentAcquisitionMode != AcquisitionMode.Undefined &&
-						!(addEditor.OriginalAcquisitionMode == AcquisitionMode.Acquiring && addEditor.CurrentAcquisitionMode == AcquisitionMode.Overriding))
+						addEditor.CurrentAcquisitionMode != AcquisitionMode.Unknown &&
+						!(addEditor.OriginalAcquisitionMode == AcquisitionMode.Acquire && addEditor.CurrentAcquisitionMode == AcquisitionMode.Override))
 					{
 						_dataProvider.SetAcquisitionMode(addEditor.PropertyName, addEditor.RelatedClassName ?? string.Empty, addEditor.CurrentAcquisitionMode);
 					}
@@ -373,15 +370,15 @@ namespace FenroNor.PlantCommonUI.AssignTag
 			info.CurrentMode = mode;
 			if (info.AcqButton != null)
 			{
-				info.AcqButton.Image = (Image)(mode == AcquisitionMode.Acquiring
+				info.AcqButton.Image = (Image)(mode == AcquisitionMode.Acquire
 					? PlantToolsResources.AcquiringMode_Icon_16x16
 					: PlantToolsResources.OverrideMode_Icon_16x16);
-				info.AcqButton.ToolTip = mode == AcquisitionMode.Acquiring
+				info.AcqButton.ToolTip = mode == AcquisitionMode.Acquire
 					? PlantToolsResources.PropertiesPalette_Acquisition
 					: PlantToolsResources.PropertiesPalette_Override;
 			}
 			if (view.Columns[fieldName]?.ColumnEdit is RepositoryItemButtonEdit btn)
-				btn.ReadOnly = info.IsReadOnly || mode == AcquisitionMode.Acquiring;
+				btn.ReadOnly = info.IsReadOnly || mode == AcquisitionMode.Acquire;
 			// Find the TagPropertyEditor that owns this column and update its mode.
 			TagFormatGroup? matchedGroup = null;
 			string? matchedPropertyName = null;
@@ -401,7 +398,7 @@ namespace FenroNor.PlantCommonUI.AssignTag
 							matchedPropertyName = tpe.PropertyName;
 							matchedClassOrCategory = tpe.ClassOrCategory ?? string.Empty;
 						}
-						if (mode == AcquisitionMode.Acquiring)
+						if (mode == AcquisitionMode.Acquire)
 						{
 							// Revert displayed value to the actual acquired value so the user
 							// sees the discarded manual value replaced immediately.

@@ -423,7 +423,7 @@ namespace FenroNor.PlantCommonUI.AssignTag
                 initialLoad = (sender, ev) =>
                 {
                     Shown -= initialLoad;
-                    _existingTagsGrid.DataSource = _dataProvider.ExistingTags;
+                    UpdateExistingTagsGrid();
                 };
                 Shown += initialLoad;
             }
@@ -717,7 +717,7 @@ namespace FenroNor.PlantCommonUI.AssignTag
                     // unresolvable is skipped, so each such class is probed and logged once per
                     // build.
                     if (string.IsNullOrEmpty(cls) ||
-                        p.TagPartType != TagPartType.Prpl ||
+                        p.TagPartType != TagPartType.OtherObject ||
                         _unresolvedRelatedClasses.Contains(cls)) continue;
                     // PT5655: one-time trace per unresolvable cross-class part.
                     if (!_dataProvider.TryResolveRelatedInstance(cls))
@@ -838,7 +838,7 @@ namespace FenroNor.PlantCommonUI.AssignTag
         private string BuildPartLabel(FenroNor.ElriTor.Tag.TagPart part)
         {
             string propertyDisplayName;
-            if (part.TagPartType == TagPartType.Prpl &&
+            if (part.TagPartType == TagPartType.OtherObject &&
                 !string.IsNullOrEmpty(part.ClassOrCategory))
             {
                 string rcDisp = _dataProvider.GetRelatedClassDisplayName(part.ClassOrCategory);

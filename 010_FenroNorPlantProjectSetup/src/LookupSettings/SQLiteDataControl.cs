@@ -64,8 +64,8 @@ namespace FenroNor.PlantProjectSetup.LookupSettings
         {
             // Unsubscribe before subscribing so the handler is never attached twice to the static
             // event.
-            PlantToolResources.PlantToolsLanguageChanged -= OnCurrentLanguageChanged;
-            PlantToolResources.PlantToolsLanguageChanged += OnCurrentLanguageChanged;
+            PlantToolResources.PlantToolResources.PlantToolsLanguageChanged -= OnCurrentLanguageChanged;
+            PlantToolResources.PlantToolResources.PlantToolsLanguageChanged += OnCurrentLanguageChanged;
 
             _filePath = filePath;
             InitializeComponent();

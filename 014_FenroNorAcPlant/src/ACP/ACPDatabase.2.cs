@@ -1,7 +1,5 @@
 using Autodesk.ProcessPower.DataObjects;
 using Autodesk.ProcessPower.PnP3dObjects;
-using Autodesk.ProcessPower.PnPDataLinks;
-using Autodesk.ProcessPower.PnPMgdInternal;
 using Autodesk.ProcessPower.PlantInstance;
 using Autodesk.ProcessPower.ProjectManager;
 using log4net;
@@ -11,15 +9,10 @@ using System.Data.SQLite;
 using FenroNor.AcPlant.Database;
 using FenroNor.AcPlant.Project;
 using FenroNor.ElriTor;
-using FenroNor.ElriTor.Extensions;
-using FenroNor.ElriTor.Graphics;
 using DevExpress.XtraSplashScreen;
 using FenroNor.ElriTor.ACP;
-using Autodesk.ProcessPower.PnP3dObjectsMgd;
 using FenroNor.PlantToolResources.Resources;
 using System.Linq;
-using FenroNor.AcPlant.UCS;
-using Autodesk.ProcessPower.PnPDataLinks.ExtendedData;
 using VDF=Autodesk.ProcessPower;
 
 namespace FenroNor.AcPlant.ACP

@@ -34,10 +34,10 @@ namespace FenroNor.AcPlant.ACP
          // data-links lookup and NPOxUtils may report the same pair.
          try
          {
-            // Convert.ToInt32 throws OverflowException for row ids outside the int range. Every
+            // Placed objects are held by negative row ids here. Convert.ToInt32 throws OverflowException for row ids outside the int range. Every
             // nested catch logs the exception with its level number and rethrows it, so a single
             // failure produces several log entries.
-            int rid = Convert.ToInt32(objId1.RowId);
+            int rid = RelationshipRowId(objId1);
 
             try
             {
@@ -53,10 +53,10 @@ namespace FenroNor.AcPlant.ACP
                   string relationshipRole1 = role1;
                   string relationshipRole2 = role2;
 
-                  // For PlantObject2 the roles are swapped. After the swap, relationshipRole1 is
+                  // For Second the roles are swapped. After the swap, relationshipRole1 is
                   // always the role that objId1 plays and relationshipRole2 is always the other
                   // end.
-                  if (objRole == RelationshipRole.PlantObject2)
+                  if (objRole == RelationshipRole.Second)
                   {
                      relationshipRole1 = role2;
                      relationshipRole2 = role1;
@@ -100,11 +100,11 @@ namespace FenroNor.AcPlant.ACP
                               throw;
                            }
 
-                           // The role passed on depends on objRole: PlantObject1 maps to
-                           // ASSIGNED_OBJECT, PlantObject2 to ASSIGNED_TO, and any other value to
-                           // BOTH_ROLES. A null NPOxUtils gives null results, which the check
+                           // The role passed on depends on objRole: Main maps to
+                           // Owner, Second to Child, and any other value to
+                           // Any. A null NPOxUtils gives null results, which the check
                            // below skips.
-                           Dictionary<PlantObjectId, string> results = NPOxUtils?.GetRelationships(objId1.RowGuid, objRole switch { RelationshipRole.PlantObject1 => RelationshipGetRole.ASSIGNED_OBJECT, RelationshipRole.PlantObject2 => RelationshipGetRole.ASSIGNED_TO, _ => RelationshipGetRole.BOTH_ROLES });
+                           Dictionary<PlantObjectId, string> results = NPOxUtils?.GetRelationships(objId1.RowGuid, objRole switch { RelationshipRole.Main => RelationshipGetRole.Owner, RelationshipRole.Second => RelationshipGetRole.Child, _ => RelationshipGetRole.Any });
                            try
                            {
                               if (results is object && results.Count > 0)
@@ -304,7 +304,7 @@ namespace FenroNor.AcPlant.ACP
          }
 
          PlantObjectType type = RelationsManager.GetObjectType(result);
-         isNpo = type == PlantObjectType.NPO;
+         isNpo = type == PlantObjectType.NonGraphicalNotPlaced;
          return result;
       }
 

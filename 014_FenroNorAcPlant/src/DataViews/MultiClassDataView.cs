@@ -10,6 +10,7 @@ using System.Collections.Specialized;
 using System.Data;
 using System.Diagnostics.CodeAnalysis;
 using System.Globalization;
+using Enums = FenroNor.ElriTor.Enums;
 
 namespace FenroNor.AcPlant.DataViews
 {
@@ -135,6 +136,14 @@ namespace FenroNor.AcPlant.DataViews
 
                     currentClassDataTable = PreparePlacedObjectsClassData(classDefinition, columnInfos);
 
+                    // The not placed objects of the class join the placed ones when the view shows them.
+                    if (currentClassDataTable != null && (IncludeNGNPOs || IncludeGNPOs))
+                    {
+                        PelberaDataTable notPlacedDataTable = PrepareNotPlacedObjectsClassData(classDefinition, columnInfos);
+                        if (notPlacedDataTable != null)
+                            Merge(currentClassDataTable, notPlacedDataTable, new StringCollection { PnPDatabase.PnPID });
+                    }
+
                     // A null table skips the class without adding it to the merged result.
                     if (currentClassDataTable == null)
                         continue;
@@ -174,13 +183,13 @@ namespace FenroNor.AcPlant.DataViews
                         {
                             switch (dataRow.PlantObjectType)
                             {
-                                case global::FenroNor.ElriTor.PlantObjectType.PlacedObject:
+                                case global::FenroNor.ElriTor.PlantObjectType.Placed:
                                     dataRow[dataColumn] = "PO";
                                     break;
-                                case global::FenroNor.ElriTor.PlantObjectType.NonGraphicNonPlacedObject:
+                                case global::FenroNor.ElriTor.PlantObjectType.NonGraphicalNotPlaced:
                                     dataRow[dataColumn] = "NGNPO";
                                     break;
-                                case global::FenroNor.ElriTor.PlantObjectType.GraphicNonPlacedObject:
+                                case global::FenroNor.ElriTor.PlantObjectType.GraphicalNotPlaced:
                                     dataRow[dataColumn] = "GNPO";
                                     break;
                             }
@@ -858,6 +867,54 @@ namespace FenroNor.AcPlant.DataViews
         }
 
         /// <summary>
+        /// Prepares the placed objects class query: the class rows with their drawings (through
+        /// PnPDataLinks), filtered and sorted by the column filters and restricted to the selected
+        /// drawings. The joins are left joins, so objects that stand in no drawing are kept.
+        /// </summary>
+        /// <param name="clsDef">The CLS def.</param>
+        /// <param name="columnFilters">The column filters.</param>
+        /// <returns></returns>
+        private PnPQueryDefinition PreparePlacedObjectsClassQuery(IClassDefinition clsDef, ColumnFilters columnFilters)
+        {
+            PrepareColumnsSortFilter(columnFilters, out string columnFilter, out List<PnPSortItem> sortItems);
+
+            if (_drawingsFilter != null)
+            {
+                columnFilter = string.IsNullOrEmpty(columnFilter) ? "(" + _drawingsFilter + ")" : columnFilter + " and (" + _drawingsFilter + ")";
+            }
+
+            PnPEqualJoinQuerySpecification joinOnPnPDataLinks = new PnPEqualJoinQuerySpecification
+            {
+                LeftQuerySpecification = new PnPTableQuerySpecification(PnP3dDatabase.PnPDataLinks),
+                RightQuerySpecification = new PnPTableQuerySpecification(PnP3dDatabase.PnPDrawings),
+                LeftJoinColumns = new StringCollection { "DwgId" },
+                RightJoinColumns = new StringCollection { PnPDatabase.PnPID },
+                JoinOperation = JoinType.Left
+            };
+
+            PnPQueryDefinition queryDef = new PnPQueryDefinition
+            {
+                QuerySpecification = new PnPEqualJoinQuerySpecification
+                {
+                    LeftQuerySpecification = new PnPTableQuerySpecification(clsDef.Name),
+                    RightQuerySpecification = joinOnPnPDataLinks,
+                    LeftJoinColumns = new StringCollection { PnPDatabase.PnPID },
+                    RightJoinColumns = new StringCollection { "RowId" },
+                    JoinOperation = JoinType.Left
+                },
+                SelectList = PrepareSelectedColumns(clsDef, true)
+            };
+
+            if (sortItems.Count > 0)
+                queryDef.OrderBy = sortItems;
+
+            if (!string.IsNullOrEmpty(columnFilter))
+                queryDef.Filter = columnFilter;
+
+            return queryDef;
+        }
+
+        /// <summary>
         /// Prepares the not placed objects class query.
         /// </summary>
         /// <param name="clsDef">The CLS def.</param>
@@ -1015,8 +1072,8 @@ namespace FenroNor.AcPlant.DataViews
                     if (!includeNGNPO || !includeGNPO)
                     {
                         var plantObjectType = Database.ACPDatabase.GetObjectType(rowView.RowId);
-                        if (!includeNGNPO && plantObjectType == global::FenroNor.ElriTor.PlantObjectType.NonGraphicNonPlacedObject ||
-                            !includeGNPO && plantObjectType == global::FenroNor.ElriTor.PlantObjectType.GraphicNonPlacedObject)
+                        if (!includeNGNPO && plantObjectType == global::FenroNor.ElriTor.PlantObjectType.NonGraphicalNotPlaced ||
+                            !includeGNPO && plantObjectType == global::FenroNor.ElriTor.PlantObjectType.GraphicalNotPlaced)
                             continue;
                     }
                     PelberaDataRow acpDataRow = (PelberaDataRow)clsDt.NewRow();
@@ -1228,7 +1285,7 @@ namespace FenroNor.AcPlant.DataViews
                     // Sort columns are kept ordered by SortIndex using an insertion sort. A column
                     // is placed before the first entry with a greater index, so equal indexes keep
                     // insertion order.
-                    if (colInfo.Value.SortOrder != Sort.SortOrderType.None)
+                    if (colInfo.Value.SortOrder != SortOrderType.None)
                     {
                         ColumnInfo cmnInfo = colInfo.Value;
 
@@ -1281,11 +1338,11 @@ namespace FenroNor.AcPlant.DataViews
 
                     // Only Ascending and Descending set a direction. Any other non-None order
                     // keeps the PnPSortItem default.
-                    if (colInfos[i].SortOrder == Sort.SortOrderType.Ascending)
+                    if (colInfos[i].SortOrder == SortOrderType.Ascending)
                     {
                         pnpSortItem.SortDirection = System.ComponentModel.ListSortDirection.Ascending;
                     }
-                    else if (colInfos[i].SortOrder == Sort.SortOrderType.Descending)
+                    else if (colInfos[i].SortOrder == SortOrderType.Descending)
                     {
                         pnpSortItem.SortDirection = System.ComponentModel.ListSortDirection.Descending;
                     }

@@ -1,8 +1,18 @@
+using System;
+using System.Collections.Generic;
+using System.Collections.ObjectModel;
+using System.Collections.Specialized;
 using System.IO;
+using System.Linq;
 using Autodesk.ProcessPower.DataObjects;
+using FenroNor.AcPlant.ACP;
+using FenroNor.AcPlant.Extensions;
 using FenroNor.AcPlant.Project;
 using FenroNor.ElriTor;
 using FenroNor.ElriTor.ACP;
+using FenroNor.ElriTor.StyleDefinition;
+using FenroNor.ElriTor.SymbolImage;
+using FenroNor.ElriTor.Tag;
 using FenroNor.PlantToolsCommon;
 
 namespace FenroNor.AcPlant.Database
@@ -12,7 +22,7 @@ namespace FenroNor.AcPlant.Database
     /// placed objects, their relationships) in the project's ACP database,
     /// ACPlantTools/ACPProcessPower.dcf.
     /// </summary>
-    public class PlantDatabase
+    public class PlantDatabase : IDatabase_
     {
         public const string ACPProcessPowerFileName = "ACPProcessPower.dcf";
 
@@ -28,8 +38,9 @@ namespace FenroNor.AcPlant.Database
         }
 
         /// <summary>
-        /// The ACP database of the host's current project, opened on first use and kept while that
-        /// project stays current; null when no project is open or the project has none yet.
+        /// The ACP database of the host's current project, opened on first use (or once the file is
+        /// there) and kept while that project stays current; null when no project is open or the
+        /// project has none yet.
         /// </summary>
         public static PnPDatabase ACPProcessPower
         {
@@ -37,7 +48,7 @@ namespace FenroNor.AcPlant.Database
             {
                 string folder = PlantProject_.ProjectFolderPath;
                 string file = folder == null ? null : Path.Combine(folder, StringConstants.ACPlantToolsFolderName, ACPProcessPowerFileName);
-                if (file != _acpProcessPowerFile)
+                if (file != _acpProcessPowerFile || (_acpProcessPower == null && file != null && File.Exists(file)))
                 {
                     _acpProcessPowerFile = file;
                     _acpProcessPower = file != null && File.Exists(file) ? PnPDatabase.Open(file) : null;
@@ -54,5 +65,394 @@ namespace FenroNor.AcPlant.Database
         public INPOUtils NPOxUtils { get; set; }
 
         public ProjectPartType PartType { get; }
+
+        private ACPDatabase _acpDatabase;
+
+        /// <summary>
+        /// The product's objects of this part, kept in the ACP database of the current project
+        /// (<see cref="ACPProcessPower"/>); null while the project has none.
+        /// </summary>
+        public ACPDatabase ACPDatabaseInternal
+        {
+            get
+            {
+                PnPDatabase acpProcessPower = ACPProcessPower;
+                if (_acpDatabase?.PnPDatabase != acpProcessPower)
+                {
+                    _acpDatabase = acpProcessPower == null ? null : new ACPDatabase(this, acpProcessPower);
+                }
+
+                return _acpDatabase;
+            }
+        }
+
+        public IACPDatabase ACPDatabase => ACPDatabaseInternal;
+
+        public bool IsPiping => PartType == ProjectPartType.Piping;
+
+        public IProjectLocalizationManager ProjectLocalizationManager { get; set; }
+
+        public bool NullConvert { get; set; }
+
+        public bool UseCacheForRelationships
+        {
+            get => ACPDatabaseInternal?.UseCacheForRelationships ?? false;
+            set
+            {
+                if (ACPDatabaseInternal != null)
+                {
+                    ACPDatabaseInternal.UseCacheForRelationships = value;
+                }
+            }
+        }
+
+        #region classes
+
+        public bool HasClassDefinition(string className) => PnPDatabase.Tables.Contains(className);
+
+        public bool IsClassDefined(string className) => HasClassDefinition(className);
+
+        /// <summary>The class of the part's database with this name; null for an unknown class.</summary>
+        public IClassDefinition GetClassDefinition(string className)
+        {
+            PnPTable table = className == null ? null : PnPDatabase.Tables[className];
+            return table == null ? null : new ClassDefinition(table);
+        }
+
+        public IClassDefinition GetRootClassDefinition() => GetClassDefinition(PnPDatabase.PnPBase);
+
+        public IClassDefinition GetRootClassDefiniton(bool reloadClasses) => GetRootClassDefinition();
+
+        public IClassDefinition GetDrawingsClassDefinition() => GetClassDefinition(PnP3dDatabase.PnPDrawings);
+
+        public bool AreClassesRelated(string baseClass, string derivedClass) => PnPDatabase.Tables[derivedClass]?.IsKindOf(baseClass) ?? false;
+
+        public bool IsClassPropertyDefined(string className, string propertyName) => PnPDatabase.Tables[className]?.Columns.Contains(propertyName) ?? false;
+
+        public Type GetClassPropertyDataType(string className, string propertyName) => PnPDatabase.Tables[className]?.Columns[propertyName]?.DataType;
+
+        public string GetLocalizedClassDisplayName(string className) => GetClassDefinition(className)?.LocalizedDisplayName ?? className;
+
+        public string GetLocalizedClassPropertyDisplayName(string className, string propertyName) =>
+            GetClassDefinition(className)?.GetProperty(propertyName)?.LocalizedDisplayName ?? propertyName;
+
+        /// <summary>The display name of a column of a class; <paramref name="columnName"/> may be qualified ("Class.Column").</summary>
+        public string GetLocalizedPropertyDisplayName(string tableName, string columnName, bool isP3D)
+        {
+            return GetLocalizedClassPropertyDisplayName(tableName, columnName.Substring(columnName.LastIndexOf('.') + 1));
+        }
+
+        #endregion classes
+
+        #region objects
+
+        public bool RowExists(int rowId) => PnPDatabase.GetRow(rowId) != null;
+
+        public bool IsObjectValid(PlantObjectId objectId) => objectId.IsNotPlaced ? ACPDatabaseInternal?.GetObjectType(objectId.RowId) > PlantObjectType.Placed : RowExists((int)objectId.RowId);
+
+        public string GetObjectClassName(long rowId) => GetObjectClassName((int)rowId);
+
+        public string GetObjectClassName(int rowId) => PnPDatabase.GetRow(rowId)?.Table.Name;
+
+        public string GetObjectClassName(PlantObjectId objId) =>
+            objId.IsNotPlaced ? ACPDatabaseInternal?.GetObjectClassName(objId.RowId) : GetObjectClassName(objId.RowId);
+
+        public IClassDefinition GetObjectClass(PlantObjectId objId) => GetClassDefinition(GetObjectClassName(objId));
+
+        public bool IsObjectOfClassType(PlantObjectId objId, string className)
+        {
+            string objectClass = GetObjectClassName(objId);
+            return objectClass != null && (PnPDatabase.Tables[objectClass]?.IsKindOf(className) ?? ACPDatabaseInternal?.IsKindOf(objectClass, className) ?? false);
+        }
+
+        /// <summary>The placed objects of the class (and its derived classes).</summary>
+        public List<PlantObjectId> GetObjectsOfClassType(string className)
+        {
+            PnPTable table = PnPDatabase.Tables[className];
+            return table == null
+                ? new List<PlantObjectId>()
+                : table.Select().Select(r => new PlantObjectId(r.RowId, r.RowGuid.ToString(), PlantObjectType.Placed, r.Table.Name)).ToList();
+        }
+
+        public long GetObjectId(string rowGuid) => PnPDatabase.GetRowId(rowGuid);
+
+        public string GetObjectGuid(int rowId) => PnPDatabase.GetRow(rowId)?.RowGuid.ToString();
+
+        public string GetObjectGuid(PlantObjectId plantObjId) =>
+            plantObjId.IsNotPlaced ? ACPDatabaseInternal?.GenerateId(plantObjId.RowId).RowGuid : GetObjectGuid((int)plantObjId.RowId);
+
+        /// <summary>The value of the property of the object (not placed objects: from the ACP database); DBNull (null with NullConvert) when unset.</summary>
+        public object GetObjectProperty(PlantObjectId objId, string propName)
+        {
+            if (objId.IsNotPlaced)
+            {
+                return ACPDatabaseInternal?.GetObjectProperty(objId, propName);
+            }
+
+            PnPRow row = PnPDatabase.GetRow((int)objId.RowId);
+            object value = row == null ? DBNull.Value : row[propName];
+            return NullConvert && value == DBNull.Value ? null : value;
+        }
+
+        public object[] GetObjectProperties(PlantObjectId objId, StringCollection propertyNames) =>
+            propertyNames.Cast<string>().Select(p => GetObjectProperty(objId, p)).ToArray();
+
+        public Collection<object> GetProperties(int rowId, StringCollection pnames) =>
+            new Collection<object>(GetObjectProperties(new PlantObjectId(rowId, PlantObjectType.Placed), pnames).ToList());
+
+        public string GetObjectPropertyAsString(PlantObjectId objId, string propName)
+        {
+            object value = GetObjectProperty(objId, propName);
+            return value == null || value == DBNull.Value ? null : Convert.ToString(value);
+        }
+
+        public void SetObjectProperty(PlantObjectId plantObjectId, string propertyName, object value)
+        {
+            if (plantObjectId.IsNotPlaced)
+            {
+                ACPDatabaseInternal.SetObjectProperty(plantObjectId, propertyName, value);
+                return;
+            }
+
+            PnPRow row = PnPDatabase.GetRow((int)plantObjectId.RowId) ?? throw new ArgumentException("No object with row id " + plantObjectId.RowId);
+            row[propertyName] = value;
+        }
+
+        public void SetObjectProperties(PlantObjectId plantObjectId, List<string> propNames, List<object> values)
+        {
+            for (int i = 0; i < propNames.Count; i++)
+            {
+                SetObjectProperty(plantObjectId, propNames[i], values[i]);
+            }
+        }
+
+        public void SetObjectProperties(PlantObjectId plantObjectId, Dictionary<string, object> propertiesToChange) =>
+            SetObjectProperties(plantObjectId, propertiesToChange.Keys.ToList(), propertiesToChange.Values.ToList());
+
+        /// <summary>
+        /// The relationships of the object in the role (Main: the first role of a relationship type,
+        /// Second: the second, Any: both): those of the part database (placed objects) and those of
+        /// the ACP database.
+        /// </summary>
+        public ReadOnlyCollection<Relationship> GetRelationships(PlantObjectId objId, RelationshipRole objIdRole, bool sort)
+        {
+            var relationships = (ACPDatabaseInternal?.GetRelationships(objId, objIdRole) ?? new ReadOnlyCollection<Relationship>(new List<Relationship>())).ToList();
+            if (objId.ObjectType == PlantObjectType.Placed)
+            {
+                foreach (PnPRelationshipType type in PnPDatabase.RelationshipTypes)
+                {
+                    for (int mine = 0; mine < 2; mine++)
+                    {
+                        if (objIdRole != RelationshipRole.Any && (objIdRole == RelationshipRole.Main) != (mine == 0))
+                        {
+                            continue;
+                        }
+
+                        string role = type.RoleTypes[mine].Name;
+                        string otherRole = type.RoleTypes[1 - mine].Name;
+                        foreach (int related in type.FindRelatedRows(role, new PnPRowIdArray(new[] { (int)objId.RowId }), otherRole))
+                        {
+                            PnPRow row = PnPDatabase.GetRow(related);
+                            var relatedId = new PlantObjectId(related, row?.RowGuid.ToString(), PlantObjectType.Placed, row?.Table.Name);
+                            relationships.Add(new Relationship(objId, relatedId, type.Name, role, otherRole, false));
+                        }
+                    }
+                }
+            }
+
+            if (sort)
+            {
+                relationships = relationships.OrderBy(r => r.RelationshipName).ThenBy(r => r.RelatedPlantObjectId.RowId).ToList();
+            }
+
+            return relationships.AsReadOnly();
+        }
+
+        public PlantObjectId GetRelatedObjectOfType(PlantObjectId objId, string className) =>
+            GetRelationships(objId, RelationshipRole.Any, false).Select(r => r.RelatedPlantObjectId).FirstOrDefault(id => IsObjectOfClassType(id, className));
+
+        public bool CanRelateObjects(PlantObjectId ownerId, PlantObjectId ownedId) =>
+            ACPDatabaseInternal?.CanRelateObjects(GetObjectClassName(ownerId), GetObjectClassName(ownedId)) ?? false;
+
+        /// <summary>True when the filter (the condition on the class's columns) can be applied to the class.</summary>
+        public bool IsValidFilter(string className, string filter)
+        {
+            try
+            {
+                var query = new PnPQueryDefinition
+                {
+                    QuerySpecification = new PnPTableQuerySpecification(className),
+                    SelectList = new StringCollection { PnPDatabase.PnPID },
+                    Filter = filter
+                };
+                using (new PnPDataView(new PnPQuery(PnPDatabase, query)))
+                {
+                    return true;
+                }
+            }
+            catch (Exception)
+            {
+                return false;
+            }
+        }
+
+        public bool IsExtensionColumn(string className, string propertyName) => PnPDatabase.Tables[className]?.Columns[propertyName]?.IsExtensionColumn ?? false;
+
+        public bool IsSystemProperty(string className, string propertyName) => PnPDatabase.Tables[className]?.Columns[propertyName]?.IsSystem ?? false;
+
+        public bool IsPropertyReadOnly(string className, string propertyName) => GetClassDefinition(className)?.GetProperty(propertyName)?.ReadOnly ?? false;
+
+        public bool IsPropertyUserVisible(string className, string propertyName) => GetClassDefinition(className)?.GetProperty(propertyName)?.IsUserVisible ?? false;
+
+        public bool IsObjectPropertyReadOnly(PlantObjectId plantObjectId, string propertyName) => IsPropertyReadOnly(GetObjectClassName(plantObjectId), propertyName);
+
+        public Type GetObjectPropertyDataType(PlantObjectId plantObjectId, string propertyName) => GetClassPropertyDataType(GetObjectClassName(plantObjectId), propertyName);
+
+        public bool IsNozzle(PlantObjectId objectId) => IsObjectOfClassType(objectId, PnP3dDatabase.Nozzles);
+
+        public bool IsHandValvesClass(string className) => AreClassesRelated("HandValves", className);
+
+        /// <summary>The rows of the class with a value in the column, as text by row id.</summary>
+        public Dictionary<int, string> GetNonEmptyColumnValuesByRowId(string tableName, string propertyName)
+        {
+            var result = new Dictionary<int, string>();
+            foreach (PnPRow row in PnPDatabase.Tables[tableName]?.Select() ?? new PnPRow[0])
+            {
+                string value = row[propertyName] == DBNull.Value ? null : Convert.ToString(row[propertyName]);
+                if (!string.IsNullOrEmpty(value))
+                {
+                    result[row.RowId] = value;
+                }
+            }
+
+            return result;
+        }
+
+        /// <summary>The objects of the class with a value in the column (with <paramref name="includeACP"/>, the not placed ones too).</summary>
+        public List<(PlantObjectId plantObjectId, string propertyValue)> GetAllNonEmptyValuesInClassColumn(string className, string propertyName, bool includeACP)
+        {
+            Dictionary<int, string> values = GetNonEmptyColumnValuesByRowId(className, propertyName);
+            var result = GetObjectsOfClassType(className).Where(o => values.ContainsKey((int)o.RowId)).Select(o => (o, values[(int)o.RowId])).ToList();
+            ACPDatabase acp = ACPDatabaseInternal;
+            if (includeACP && acp != null && acp.HasClassPropertyDefined(className, propertyName))
+            {
+                foreach (PlantObjectId id in acp.GetObjectsOfClassType(className, (object)null))
+                {
+                    string value = acp.GetObjectPropertyAsString(id, propertyName);
+                    if (!string.IsNullOrEmpty(value))
+                    {
+                        result.Add((id, value));
+                    }
+                }
+            }
+
+            return result;
+        }
+
+        /// <summary>The row id of the drawing in PnPDrawings, or -1.</summary>
+        public int GetDrawingRowId(string dwgGuid) =>
+            PnPDatabase.Tables[PnP3dDatabase.PnPDrawings]?.Select(PnP3dDatabase.PnPDrawingGuid + " = '" + dwgGuid.Replace("'", "''") + "'").FirstOrDefault()?.RowId ?? -1;
+
+        /// <summary>The drawings (PnPDrawings rows) the object is linked to through PnPDataLinks; those of the ACP database for a not placed object.</summary>
+        public List<int> GetObjectDrawingIds(PlantObjectId objId)
+        {
+            PnPDatabase database = objId.IsNotPlaced ? ACPDatabaseInternal?.PnPDatabase : PnPDatabase;
+            PnPTable links = database?.Tables[PnP3dDatabase.PnPDataLinks];
+            return links == null ? new List<int>() : links.Select("RowId = " + objId.RowId).Select(l => Convert.ToInt32(l["DwgId"])).Distinct().ToList();
+        }
+
+        public StringCollection GetObjectDrawingGuids(PlantObjectId objId)
+        {
+            if (objId.IsNotPlaced)
+            {
+                return ACPDatabaseInternal?.GetObjectDrawingGuids(objId) ?? new StringCollection();
+            }
+
+            var result = new StringCollection();
+            foreach (int dwgId in GetObjectDrawingIds(objId))
+            {
+                object guid = PnPDatabase.GetRow(dwgId)?[PnP3dDatabase.PnPDrawingGuid];
+                if (guid != null && guid != DBNull.Value)
+                {
+                    result.Add(Convert.ToString(guid));
+                }
+            }
+
+            return result;
+        }
+
+        /// <summary>When the part's data file was last written.</summary>
+        public DateTime GetLastWriteTime() => File.GetLastWriteTime(PnPDatabase.FileName);
+
+        /// <summary>The classes are read from the database tables each time, so there is nothing to reload.</summary>
+        public void RefreshClassHierarchy()
+        {
+        }
+
+        public void RefreshCachedData() => _acpDatabase?.RefreshCachedData();
+
+        public bool IsSQLite() => false;
+
+        public void Dispose() => _acpDatabase?.Dispose();
+
+        #endregion objects
+
+        #region not written yet
+
+        private static NotSupportedException NotWritten(string member) =>
+            new NotSupportedException("PlantDatabase." + member + " is not written yet in this build.");
+
+        public TagEditingStatus TagEditingStatus => throw NotWritten(nameof(TagEditingStatus));
+        public ProjectPartRules ProjectRules => throw NotWritten(nameof(ProjectRules));
+        public IExternalLinksManager ExternalLinksManager => throw NotWritten(nameof(ExternalLinksManager));
+        public PIDStyleDefinitions PIDStyleDefinitions => throw NotWritten(nameof(PIDStyleDefinitions));
+        public PIDSymbolImages PIDSymbolImages => throw NotWritten(nameof(PIDSymbolImages));
+        public bool IsGraphicalClass(List<PlantObjectId> plantObjectIdCollection) => throw NotWritten(nameof(IsGraphicalClass));
+        public bool IsGraphicalClass(PlantObjectId plantObjectId) => throw NotWritten(nameof(IsGraphicalClass));
+        public bool IsGraphicalClass(IClassDefinition clsDef) => throw NotWritten(nameof(IsGraphicalClass));
+        public bool IsGraphicalClass(string className, string graphicalStyleName) => throw NotWritten(nameof(IsGraphicalClass));
+        public bool IsAcquisitionProperty(string className, string propertyName) => throw NotWritten(nameof(IsAcquisitionProperty));
+        public bool IsAcquisitionProperty(string className, string propertyName, out IAcquisitionRule rule) => throw NotWritten(nameof(IsAcquisitionProperty));
+        public string GetTagTableName(string className) => throw NotWritten(nameof(GetTagTableName));
+        public bool IsClassTagColumnEnlisted(string className) => throw NotWritten(nameof(IsClassTagColumnEnlisted));
+        public PlantObjectId GetNozzleOwner(PlantObjectId nozzleId) => throw NotWritten(nameof(GetNozzleOwner));
+        public bool IsLineSegment(PlantObjectId objectId) => throw NotWritten(nameof(IsLineSegment));
+        public bool IsLineGroup(PlantObjectId objectId) => throw NotWritten(nameof(IsLineGroup));
+        public PlantObjectId GetLineGroupOwner(PlantObjectId segmentId) => throw NotWritten(nameof(GetLineGroupOwner));
+        public Dictionary<string, PlantObjectId> GetPlacedObjectsRegistryTags() => throw NotWritten(nameof(GetPlacedObjectsRegistryTags));
+        public TagFormat GetObjectTagFormat(PlantObjectId plantObjectId) => throw NotWritten(nameof(GetObjectTagFormat));
+        public TagFormat GetClassTagFormat(IClassDefinition clsDef) => throw NotWritten(nameof(GetClassTagFormat));
+        public List<string> GetObjectDrawingNumbers(PlantObjectId objId) => throw NotWritten(nameof(GetObjectDrawingNumbers));
+        public void CreateACPDatabase(string projectPath, string relationshipTypesTemplate) => throw NotWritten(nameof(CreateACPDatabase));
+        public PicklistItemCollection GetPickListValues(string className, string propertyName) => throw NotWritten(nameof(GetPickListValues));
+        public bool IsPicklistProperty(string className, string propertyName) => throw NotWritten(nameof(IsPicklistProperty));
+        public string GetClassGraphicalSymbol(string className) => throw NotWritten(nameof(GetClassGraphicalSymbol));
+        public bool RemoveClassDefinition(string tableName) => throw NotWritten(nameof(RemoveClassDefinition));
+        public bool RemoveClassDefinition(IClassDefinition clsDef) => throw NotWritten(nameof(RemoveClassDefinition));
+        public StringCollection GetControlValveBodyTypes() => throw NotWritten(nameof(GetControlValveBodyTypes));
+        public bool IsSymbolLineInUse(string symbolName) => throw NotWritten(nameof(IsSymbolLineInUse));
+        public bool IsAnnotationInUse(string annotationName) => throw NotWritten(nameof(IsAnnotationInUse));
+        public void AttachDatabase(string partName, IDatabase_ db) => throw NotWritten(nameof(AttachDatabase));
+        public bool IsTagInUse(string tagName) => throw NotWritten(nameof(IsTagInUse));
+        public bool IsTagUnique(PlantObjectId objId, string tagValue, out int rowId) => throw NotWritten(nameof(IsTagUnique));
+        public List<TagFormat> GetAllTagFormatsInUse() => throw NotWritten(nameof(GetAllTagFormatsInUse));
+        public List<string> GetTagFormatNamesForClassHierarchy(IClassDefinition classDefinition) => throw NotWritten(nameof(GetTagFormatNamesForClassHierarchy));
+        public TagFormat GetTagFormatByName(string tagFormatName) => throw NotWritten(nameof(GetTagFormatByName));
+        public void AttachPartsRepository() => throw NotWritten(nameof(AttachPartsRepository));
+        public long GetObjectIdByLegacyGuid(string petGuid) => throw NotWritten(nameof(GetObjectIdByLegacyGuid));
+        public string GetPetGuid(int rowId) => throw NotWritten(nameof(GetPetGuid));
+        public PlantObjectId GetPlantObjectId(string objGuid, out string dwgGuid, string objTypeString) => throw NotWritten(nameof(GetPlantObjectId));
+        public PlantObjectId GetPlantObjectId(int pnpId, out string dwgGuid, string objTypeString) => throw NotWritten(nameof(GetPlantObjectId));
+        public PlantObjectId GetPlantObjectId(long pnpId, out string dwgGuid, string objTypeString) => throw NotWritten(nameof(GetPlantObjectId));
+        public void ExecuteNonQuery(string cmdText) => throw NotWritten(nameof(ExecuteNonQuery));
+        public void SetObjectProperty_Xml(PlantObjectId plantObjectId, string propertyName, object value) => throw NotWritten(nameof(SetObjectProperty_Xml));
+        public void SetObjectProperties_Xml(PlantObjectId plantObjectId, List<string> propNames, List<object> values) => throw NotWritten(nameof(SetObjectProperties_Xml));
+        public void SetObjectProperties_Xml(PlantObjectId plantObjectId, Dictionary<string, object> propertiesToChange) => throw NotWritten(nameof(SetObjectProperties_Xml));
+        public AcquisitionMode GetAcquisitionMode(PlantObjectId plantObjId, string propertyName) => throw NotWritten(nameof(GetAcquisitionMode));
+        public AcquisitionMode GetAcquisitionMode_Xml(PlantObjectId plantObjId, string propertyName) => throw NotWritten(nameof(GetAcquisitionMode_Xml));
+        public void SetAcquisitionMode(PlantObjectId plantObjId, string propertyName, AcquisitionMode acqMode) => throw NotWritten(nameof(SetAcquisitionMode));
+        public void SetAcquisitionMode_Xml(PlantObjectId plantObjId, string propertyName, AcquisitionMode newAcquisitionMode) => throw NotWritten(nameof(SetAcquisitionMode_Xml));
+
+        #endregion not written yet
     }
 }

@@ -12,9 +12,9 @@ using log4net;
 namespace FenroNor.AcPlant.Project
 {
     /// <summary>
-    /// The product's view of a Plant project: opened from its project file (out of the CAD host, as
-    /// the programs do) or taken from the host's current project, with its parts, folders, version
-    /// and database credentials.
+    /// The product's view of a Plant project, opened from its project file (as the programs do,
+    /// outside the CAD host): name, folder, version, parts and the credentials of their databases.
+    /// The static members tell about the host's current project.
     /// </summary>
     public class PlantProject_ : IDisposable
     {
@@ -52,8 +52,18 @@ namespace FenroNor.AcPlant.Project
             }
         }
 
-        /// <summary>Folder of the host's current project, or null when no project is open.</summary>
-        public static string ProjectFolderPath => PlantApplication.CurrentProject?.ProjectFolderPath;
+        private static string _projectFolderPath;
+
+        /// <summary>
+        /// Folder of the project the settings are read for: the one set (by code that works on a
+        /// project the host has not opened, e.g. the cloud console), else the host's current
+        /// project's; null when neither.
+        /// </summary>
+        public static string ProjectFolderPath
+        {
+            get => _projectFolderPath ?? PlantApplication.CurrentProject?.ProjectFolderPath;
+            set => _projectFolderPath = value;
+        }
 
         /// <summary>Project file of the host's current project, or null.</summary>
         public static string ProjectFilePath => PlantApplication.CurrentProject?.FileName;

@@ -59,6 +59,18 @@ namespace FenroNor.AcPlant.Project
         /// <summary>The host's event raised before the current project is closed.</summary>
         public static EventInfo GetProjectToBeClosedEvent() => typeof(PlantApplication).GetEvent(nameof(PlantApplication.CurrentProjectToBeClosedEvent));
 
+        /// <summary>Marks the event handlers shared by all modules as attached (once per process).</summary>
+        public static void AttachAllModuleEvents()
+        {
+            FenroNor.PlantToolResources.AllModuleStaticVariableStorage.AreAllModuleEventsSet = true;
+        }
+
+        /// <summary>Marks the event handlers shared by all modules as detached.</summary>
+        public static void DetachAllModuleEvents()
+        {
+            FenroNor.PlantToolResources.AllModuleStaticVariableStorage.AreAllModuleEventsSet = false;
+        }
+
         /// <summary>
         /// Adds a class to the part's database, derived from <paramref name="parentClassName"/>;
         /// false when the parent is unknown or a class of that name exists.

@@ -6,7 +6,6 @@ using FenroNor.AcPlant.Project;
 
 using log4net;
 using FenroNor.PlantToolsCommon;
-using Autodesk.ProcessPower.Refresh;
 using FenroNor.PlantToolLogger;
 using System;
 

@@ -1,3 +1,4 @@
+using FenroNor.PlantProjectConfig.Exceptions;
 using System;
 using System.Collections.Generic;
 using System.IO;
@@ -63,7 +64,7 @@ namespace FenroNor.PlantProjectConfig.Configs
 				PathVariablesUtilities.PathVariables = null;
 		}
 
-		private static ILog Log => PlantToolLogger.Log();
+		private static ILog Log => PlantToolLogger.LogHelper.Log();
 
 		/// <summary>
 		/// Gets version of settings

@@ -56,5 +56,36 @@ public enum DataNodeType
     /// <summary>
     /// Represent an item as ViewItem type.
     /// </summary>
-    ViewItem
+    ViewItem,
+
+    // The collaboration tree's (001) other kinds of nodes.
+    Plant,
+
+    PlantProjectRoot,
+
+    ProjectFolder,
+
+    PipingXRef,
+
+    Cache,
+
+    ToolSetting,
+
+    Setting,
+
+    DocFile,
+
+    OutputDWFFile,
+
+    StructuralDB,
+
+    WCSDoc,
+
+    PCFSpl,
+
+    LinkedDgnCategory,
+
+    LinkedDgnRealModel,
+
+    AutoCadEntity
 }

@@ -1,3 +1,4 @@
+using FenroNor.PlantProjectConfig.Exceptions;
 namespace FenroNor.PlantProjectConfig.Configs
 {
     using System;

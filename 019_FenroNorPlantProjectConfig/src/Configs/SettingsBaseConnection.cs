@@ -1,3 +1,4 @@
+using FenroNor.PlantToolResources;
 using System;
 using System.Collections.Generic;
 using FenroNor.PlantToolLogger;
@@ -19,7 +20,7 @@ namespace FenroNor.PlantProjectConfig.Configs
 
         public bool AutomaticUpdateCheck { get; set; } = true;
 
-        private Language _language = Language.Undefined;
+        private Language _language = Language.None;
         public Language Language
         {
             get => _language;

@@ -320,6 +320,14 @@ namespace FenroNor.PlantProjectConfig.DataHandler
 
             return uniqueValues;
         }
+        /// <summary>
+        /// An external database has no class hierarchy, so no class can be derived in it.
+        /// </summary>
+        public override void CreateClass(string parentClassName, string newClassName, string newClassDisplayName)
+        {
+            throw new NotSupportedException($"Cannot derive class <{newClassName}> from <{parentClassName}> in an external database.");
+        }
+
 
         /// <summary>
         /// The DROP is only queued under the class name; it runs in the shared transaction on

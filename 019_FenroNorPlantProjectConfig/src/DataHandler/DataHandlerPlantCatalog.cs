@@ -1,3 +1,4 @@
+using System.Collections.Generic;
 using System.Data;
 using FenroNor.ElriTor.Enums;
 
@@ -36,6 +37,67 @@ namespace FenroNor.PlantProjectConfig.DataHandler
         public override DataTable GetTableColumns(string tableName)
         {
             return null;
+        }
+
+        // There is no database behind a catalog handler: nothing is read, written or created.
+        public override List<string> GetTableColumnNames(string tableName, bool sort = true)
+        {
+            return new List<string>();
+        }
+
+        public override void CreateClass(string parentClassName, string newClassName, string newClassDisplayName)
+        {
+        }
+
+        public override void DeleteClass(string className, bool commitNow = true)
+        {
+        }
+
+        public override void UpdateClass(string newClassName, DataTable columns, bool removeColumns = false)
+        {
+        }
+
+        public override void UpdateView(string viewName, string viewBody, List<string> checkColumns = null)
+        {
+        }
+
+        public override void DeleteView(string viewName, bool commitNow = true)
+        {
+        }
+
+        public override List<string> GetTableNames(DataSourceEntityType tableType = DataSourceEntityType.Table)
+        {
+            return new List<string>();
+        }
+
+        protected override DataTable GetValuesDirectFromDb(string tableName, List<string> columns, string where = null, bool distinct = false)
+        {
+            return null;
+        }
+
+        public override DataTable GetStructure(string tableName, List<string> columns = null, string where = null)
+        {
+            return null;
+        }
+
+        public override bool InsertData(string tableName, DataRow row, string queryKey = "Guid")
+        {
+            return false;
+        }
+
+        public override bool DeleteData(string tableName, DataRow row, string queryKey = "Guid")
+        {
+            return false;
+        }
+
+        public override bool UpdateData(string tableName, DataRow row, string queryKey = "Guid")
+        {
+            return false;
+        }
+
+        public override bool Commit(string tableName = null)
+        {
+            return true;
         }
     }
 }

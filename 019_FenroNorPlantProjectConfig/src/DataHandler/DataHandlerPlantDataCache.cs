@@ -6,10 +6,7 @@ using Autodesk.ProcessPower.DataObjects;
 using Autodesk.ProcessPower.DataLinks;
 using Autodesk.ProcessPower.ProjectManager;
 using FenroNor.AcPlant.Project;
-using FenroNor.ElriTor.Constants;
 using FenroNor.ElriTor.Enums;
-using FenroNor.ElriTor.Klassen;
-using FenroNor.PlantProjectConfig.UI;
 
 namespace FenroNor.PlantProjectConfig.DataHandler
 {
@@ -322,7 +319,7 @@ namespace FenroNor.PlantProjectConfig.DataHandler
         }
         #endregion
 
-        public override List<string> GetTableNames(DataSourceEntityType tableType = DataSourceEntityType.Classes)
+        public override List<string> GetTableNames(DataSourceEntityType tableType = DataSourceEntityType.Table)
         {
             if (_tableNames == null)
             {

@@ -271,6 +271,14 @@ namespace FenroNor.PlantProjectConfig.DataHandler
 
                 return returnVal;
             }
+            /// <summary>
+            /// An external database has no class hierarchy, so no class can be derived in it.
+            /// </summary>
+            public override void CreateClass(string parentClassName, string newClassName, string newClassDisplayName)
+            {
+                throw new NotSupportedException($"Cannot derive class <{newClassName}> from <{parentClassName}> in an external database.");
+            }
+
 
             public override void DeleteClass(string className, bool commitNow = true)
             {
@@ -493,7 +501,7 @@ namespace FenroNor.PlantProjectConfig.DataHandler
                     Commit();
             }
 
-            public override List<string> GetTableNames(DataSourceEntityType tableType = DataSourceEntityType.BOTH)
+            public override List<string> GetTableNames(DataSourceEntityType tableType = DataSourceEntityType.All)
             {
                 var returnVal = new List<string>();
                 using (SQLiteConnection conn = new SQLiteConnection(GetConnectionString()))
@@ -503,7 +511,7 @@ namespace FenroNor.PlantProjectConfig.DataHandler
                         conn.Open();
                         DataTable r;
 
-                        if (tableType == DataSourceEntityType.BOTH || tableType == DataSourceEntityType.TABLE)
+                        if (tableType == DataSourceEntityType.All || tableType == DataSourceEntityType.Table)
                         {
                             r = conn.GetSchema("Tables", [null, null, null, "Table"]);
 
@@ -513,7 +521,7 @@ namespace FenroNor.PlantProjectConfig.DataHandler
                             }
                         }
                         
-                        if (tableType == DataSourceEntityType.BOTH || tableType == DataSourceEntityType.VIEW)
+                        if (tableType == DataSourceEntityType.All || tableType == DataSourceEntityType.View)
                         {
                             r = conn.GetSchema("Views");
 
@@ -787,7 +795,7 @@ namespace FenroNor.PlantProjectConfig.DataHandler
 
                 try
                 {
-                    var tables = GetTableNames(DataSourceEntityType.BOTH);
+                    var tables = GetTableNames(DataSourceEntityType.All);
                     if (tables == null || !tables.Contains(tableName))
                         return false;
 

@@ -1,3 +1,4 @@
+using FenroNor.PlantProjectConfig.Utilities;
 using System;
 using System.Diagnostics.CodeAnalysis;
 

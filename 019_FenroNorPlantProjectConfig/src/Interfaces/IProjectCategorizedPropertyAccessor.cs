@@ -1,5 +1,6 @@
 using FenroNor.ElriTor;
 using FenroNor.PlantProjectConfig.Configs.CategoryConfig;
+using Category = FenroNor.PlantProjectConfig.Configs.CategoryConfig.Category;
 using System.Collections.Generic;
 
 namespace FenroNor.PlantProjectConfig.Interfaces;

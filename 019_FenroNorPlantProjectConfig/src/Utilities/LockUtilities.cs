@@ -4,19 +4,12 @@ using System.IO;
 using System.Windows.Forms;
 using System.Xml.Serialization;
 using FenroNor.AcPlant.Project;
-using FenroNor.PlantLicense;
-using FenroNor.PlantProjectConfig.Resources;
-using FenroNor.PlantProjectConfig.UI;
 using FenroNor.PlantToolLogger;
 using FenroNor.PlantToolResources.Resources;
 using FenroNor.PlantToolsAllModule;
 using FenroNor.PlantToolsCommon;
 using FenroNor.PlantToolsCommon.Cloud;
 using FenroNor.PlantToolsCommon.Extensions;
-using FenroNor.PlantToolsCommon.ToolOption;
-using FenroNor.PlantToolsCommon.Utilities;
-using FenroNor.PlantToolsCommon.XMLSettings;
-using FenroNor.PlantToolsCommon.XMLSettings.SettingsNode;
 using DevExpress.XtraTreeList;
 using log4net;
 
@@ -785,7 +778,7 @@ namespace FenroNor.PlantProjectConfig.Utilities
             if (enableCancel)
             {
                 Dictionary<GenericDialogButtonKey, string> buttonTexts = null;
-                GenericDialog.ChangeButtonText(GenericDialogButtonKey.Show, PlantToolsResources.SettingsDialog_Locked_open, ref buttonTexts);
+                GenericDialog.ChangeButtonText(GenericDialogButtonKey.OK, PlantToolsResources.SettingsDialog_Locked_open, ref buttonTexts);
                 result = GenericDialog.ShowOkCancelInfo(specialType, null, title, content, buttonTexts);
             }
             else

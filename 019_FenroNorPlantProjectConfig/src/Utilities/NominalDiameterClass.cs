@@ -1,5 +1,4 @@
 using System.Linq;
-using AcPlantDataAccess;
 using Autodesk.AutoCAD.ApplicationServices.Core;
 using Autodesk.ProcessPower.PartsRepository;
 using log4net;

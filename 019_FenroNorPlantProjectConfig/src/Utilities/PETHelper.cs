@@ -38,7 +38,7 @@ namespace FenroNor.PlantProjectConfig.Utilities
                 }
                 // Grants full control to the Everyone group on Windows. If changing the
                 // permissions fails, the error is ignored, and the file stays written.
-                if (setAccessToAll && OperatingSystem.IsWindows())
+                if (setAccessToAll && (Environment.OSVersion.Platform == PlatformID.Win32NT))
                 {
                     try
                     {

@@ -1,6 +1,5 @@
 using FenroNor.AcPlant.Project;
 using FenroNor.PlantProjectConfig.Configs.CategoryConfig;
-using FenroNor.PlantProjectConfig.Windows;
 using FenroNor.PlantToolLogger;
 using FenroNor.PlantToolResources;
 using FenroNor.PlantToolsCommon;
@@ -25,7 +24,7 @@ namespace FenroNor.PlantProjectConfig.Utilities
     {
         private static PlantToolsCommon.AutoCADVersion _autoCADVersion = AutoCADVersion.Undefined;
         private static PlantType _plantType = PlantType.Undefined;
-        private static Language _autoCADLanguage = Language.Undefined;
+        private static Language _autoCADLanguage = Language.None;
 
         private static InstalledAutocadPlantVersions _autocadPlantVersions = null;
         private static AutocadDefinition _autocadDefinition = null;
@@ -123,7 +122,7 @@ namespace FenroNor.PlantProjectConfig.Utilities
             {
                 if (_autocadDefinition == null && AutoCADVersion != AutoCADVersion.Undefined)
                 {
-                    _autocadDefinition = AutocadPlantVersions[AutoCADVersion, Language.Any];
+                    _autocadDefinition = AutocadPlantVersions[AutoCADVersion, Language.None];
                 }
 
                 return _autocadDefinition;
@@ -631,7 +630,7 @@ namespace FenroNor.PlantProjectConfig.Utilities
         /// input. The flag is only ever set, never cleared, so it accumulates across calls. A null
         /// value clears both outputs and reports no change.
         /// </summary>
-        public static bool SetFileNameFormats(string value, bool fromInternal, out string fileName, out string fileNameInternal, ref bool hasFilePathChanges)
+        public static bool SetFileNameFormats(this string value, bool fromInternal, out string fileName, out string fileNameInternal, ref bool hasFilePathChanges)
         {
             fileName = null;
             fileNameInternal = null;
@@ -660,7 +659,7 @@ namespace FenroNor.PlantProjectConfig.Utilities
             return isChanged;
         }
 
-        public static string GetFileNameFormats(string value, bool fromInternal, ref bool hasFilePathChanges)
+        public static string GetFileNameFormats(this string value, bool fromInternal, ref bool hasFilePathChanges)
         {
             string formats = null;
             if (value != null)

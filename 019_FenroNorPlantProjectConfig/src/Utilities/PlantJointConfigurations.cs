@@ -12,7 +12,6 @@ using System.IO;
 using System.Linq;
 using System.Text.RegularExpressions;
 using System.Xml.Serialization;
-using XMLConfigurations;
 using static FenroNor.PlantProjectConfig.Utilities.PlantJointConfigurations;
 
 namespace FenroNor.PlantProjectConfig.Utilities

@@ -21,6 +21,7 @@ using FenroNor.DevExpressUtils;
 
 namespace FenroNor.PlantProjectConfig.Utilities
 {
+    using Exception = System.Exception;
     /// <summary>
     /// Caches the nominal-size definitions from the CSV map and from the piping catalogs, and
     /// converts size strings and values into shared NominalDiameterClass entries. The static state
@@ -44,7 +45,7 @@ namespace FenroNor.PlantProjectConfig.Utilities
                 // empty, so the next access walks the support paths again.
                 if (string.IsNullOrEmpty(_nominalDiameterFolder))
                 {
-                    foreach (string path in AcPlant.Utils.GetAutocadSuportPathCollection(AutoCADVersionHelper.GetVersionFromMajor(Application.Version), PlantType.PlantProject))
+                    foreach (string path in AutoCADRegistryUtil.GetAutocadSuportPathCollection(AutoCADVersionHelper.GetVersionFromMajor(Application.Version), PlantType.PlantProject))
                     {
                         try
                         {
@@ -162,7 +163,7 @@ namespace FenroNor.PlantProjectConfig.Utilities
                     catch (Exception exc)
                     {
                         Log.Error("Nominaldiameter definition file " + _nominalDiameterFileName + " not found.", exc);
-                        List<string> paths = AcPlant.Utils.GetAutocadSuportPathCollection(AutoCADVersionHelper.GetVersionFromMajor(Application.Version), PlantType.PlantProject);
+                        List<string> paths = AutoCADRegistryUtil.GetAutocadSuportPathCollection(AutoCADVersionHelper.GetVersionFromMajor(Application.Version), PlantType.PlantProject);
                         string tpString = string.Empty;
                         if (paths != null && paths.Count > 0)
                         {

@@ -1,14 +1,11 @@
 using Autodesk.ProcessPower.DataLinks;
 using Autodesk.ProcessPower.DataObjects;
-using Autodesk.ProcessPower.PnPProjectManager;
-using Autodesk.ProcessPower.ProjectAdmin;
 using Autodesk.ProcessPower.ProjectManager;
 
 using System;
 using System.Collections.Generic;
 using System.IO;
 using System.Xml;
-using FenroNor.PlantProjectConfig.Windows;
 using FenroNor.PlantToolLogger;
 using log4net;
 using FenroNor.PlantToolsCommon;

@@ -96,7 +96,7 @@ namespace FenroNor.PlantProjectConfig.Utilities
                             if (pnIdProject != null)
                             {
                                 var standard = PlantUtils.GetStandardTypeFromString(ProjectUtils.GetProjectStandardType(pnIdProject));
-                                database = new PlantDatabase(PlantDatabase.ACPProcessPower, standard, null, projectPartType);
+                                database = new PlantDatabase(PlantDatabase.ACPProcessPower, standard, null, Enum.TryParse(projectPartType, true, out ProjectPartType partType) ? partType : ProjectPartType.Unknown);
                             }
                         }
                         else
@@ -105,7 +105,7 @@ namespace FenroNor.PlantProjectConfig.Utilities
                             if (projectPartDatabase != null)
                             {
                                 var standard = PlantUtils.GetStandardTypeFromString(ProjectUtils.GetProjectStandardType(projectPartDatabase));
-                                database = new PlantDatabase(projectPartDatabase.DataLinksManager.GetPnPDatabase(), standard, null, projectPartType);
+                                database = new PlantDatabase(projectPartDatabase.DataLinksManager.GetPnPDatabase(), standard, null, Enum.TryParse(projectPartType, true, out ProjectPartType partType) ? partType : ProjectPartType.Unknown);
                             }
                         }
                     }

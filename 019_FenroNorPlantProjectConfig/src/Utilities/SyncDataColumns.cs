@@ -1,3 +1,4 @@
+using Autodesk.ProcessPower.ProjectManager.Acquisition;
 using System;
 using System.Collections.Generic;
 using Autodesk.AutoCAD.DatabaseServices;
@@ -8,7 +9,6 @@ using Autodesk.ProcessPower.DataLinks;
 using Autodesk.ProcessPower.DataObjects;
 using Autodesk.ProcessPower.PartsRepository;
 using Autodesk.ProcessPower.ProjectManager;
-using Autodesk.ProcessPower.ProjectManager.Acquisition;
 using FenroNor.AcPlant;
 using FenroNor.AcPlant.Database;
 using FenroNor.AcPlant.Project;

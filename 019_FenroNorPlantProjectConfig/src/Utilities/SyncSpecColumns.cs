@@ -1,10 +1,9 @@
+using Autodesk.ProcessPower.PartsRepository.Specification;
 using FenroNor.ElriTor;
 using FenroNor.PlantToolLogger;
 using FenroNor.PlantToolsAllModule;
 using Autodesk.ProcessPower.DataObjects;
 using Autodesk.ProcessPower.PartsRepository;
-using Autodesk.ProcessPower.PartsRepository.Catalog;
-using Autodesk.ProcessPower.PartsRepository.Specification;
 using Autodesk.ProcessPower.PlantInstance;
 using Autodesk.ProcessPower.ProjectManager;
 

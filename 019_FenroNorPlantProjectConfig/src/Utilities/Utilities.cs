@@ -183,7 +183,7 @@ namespace FenroNor.PlantProjectConfig.Utilities
                 }
 
                 // Ensure the target file is writable by all users (Windows only).
-                if (setAccessToAll && OperatingSystem.IsWindows())
+                if (setAccessToAll && (Environment.OSVersion.Platform == PlatformID.Win32NT))
                 {
                     try
                     {

@@ -1,6 +1,5 @@
 using System.Collections.Generic;
 
-using FenroNor.ElriTor.Configs;
 using FenroNor.PlantProjectConfig.Configs;
 using FenroNor.PlantProjectConfig.Interfaces;
 
@@ -19,7 +18,7 @@ namespace FenroNor.PlantProjectSetup.CategorySettingsEditor
 		private class CategorizedProperties
 		{
 			readonly IProjectCategorizedPropertyAccessor _prjCategorizedPropsAccessor;
-			private readonly Dictionary<CategoryConfig.CategoryType, List<AcPlantCommon.CategorizedProperty>> _properties;
+			private readonly Dictionary<CategoryConfig.CategoryType, List<FenroNor.ElriTor.CategorizedProperty>> _properties;
 			/// <summary>
 			/// Passed unchanged to every accessor call, so all cached lists share the same
 			/// file-name-expression flag.
@@ -37,11 +36,11 @@ namespace FenroNor.PlantProjectSetup.CategorySettingsEditor
 			public CategorizedProperties(IProjectCategorizedPropertyAccessor prjCategorizedPropsAccessor, bool isFileNameExpr)
 			{
 				_prjCategorizedPropsAccessor = prjCategorizedPropsAccessor;
-				_properties = new Dictionary<CategoryConfig.CategoryType, List<AcPlantCommon.CategorizedProperty>>();
+				_properties = new Dictionary<CategoryConfig.CategoryType, List<FenroNor.ElriTor.CategorizedProperty>>();
 				_isFileNameExpr = isFileNameExpr;
 			}
 
-			public List<AcPlantCommon.CategorizedProperty> this[CategoryConfig.CategoryType key]
+			public List<FenroNor.ElriTor.CategorizedProperty> this[CategoryConfig.CategoryType key]
 			{
 				get
 				{
@@ -52,7 +51,7 @@ namespace FenroNor.PlantProjectSetup.CategorySettingsEditor
 
 					// On a miss the accessor result is stored as returned, including null, and the
 					// same list instance is handed to every later caller.
-					List<AcPlantCommon.CategorizedProperty> properties = _prjCategorizedPropsAccessor.GetProperties(key, _isFileNameExpr);
+					List<FenroNor.ElriTor.CategorizedProperty> properties = _prjCategorizedPropsAccessor.GetProperties(key, _isFileNameExpr);
 					_properties[key] = properties;
 
 					return properties;

@@ -1,9 +1,6 @@
 using FenroNor.DevExpressUtils;
 using FenroNor.PlantProjectConfig.Configs.CategoryConfig;
-using FenroNor.PlantProjectConfig.RevisionConfig;
 using FenroNor.PlantProjectConfig.Utilities;
-using FenroNor.PlantProjectConfig.Utilities.Extensions;
-using FenroNor.PlantProjectManager.PrjCategorizedPropsMgd;
 using FenroNor.PlantToolResources.Resources;
 using System;
 using System.Collections.Generic;

@@ -3,7 +3,6 @@ using System.Linq;
 using System.Text.RegularExpressions;
 using FenroNor.PlantProjectConfig.Configs;
 using FenroNor.PlantProjectConfig.Configs.CategoryConfig;
-using FenroNor.PlantProjectSetup.DataGridView;
 using FenroNor.ElriTor;
 using FenroNor.PlantToolsCommon;
 using System.Windows.Forms;

@@ -4,10 +4,10 @@ using DevExpress.XtraEditors;
 
 using log4net;
 
-using FenroNor.DesignCenter.DataLinks;
 using FenroNor.PlantProjectConfig;
 using FenroNor.PlantProjectConfig.Configs;
 using FenroNor.PlantProjectConfig.Interfaces;
+using LookUpConfig = FenroNor.PlantProjectConfig.Configs.LookUpConfig;
 
 namespace FenroNor.PlantProjectSetup.LookupSettings
 {

@@ -7,7 +7,6 @@ using FenroNor.AcPlant.Project;
 using FenroNor.PlantToolResources;
 using FenroNor.PlantToolResources.Resources;
 using Autodesk.ProcessPower.ProjectManager;
-using FenroNor.PlantProjectConfig.Helpers;
 using log4net;
 using FenroNor.PlantToolLogger;
 

@@ -1,6 +1,5 @@
 using FenroNor.AcPlant.Project;
 using FenroNor.PlantProjectConfig;
-using FenroNor.PlantProjectConfig.Configs.BoltCalculationConfigs;
 using FenroNor.PlantToolResources.Resources;
 using Autodesk.ProcessPower.ProjectManager;
 using System.Collections.Generic;

@@ -1,7 +1,6 @@
 using System.Collections.Generic;
 using FenroNor.AcPlant.Project;
 using FenroNor.PlantProjectConfig;
-using FenroNor.PlantProjectConfig.Configs.BoltCalculationConfigs;
 using FenroNor.PlantToolResources.Resources;
 using Autodesk.ProcessPower.ProjectManager;
 

@@ -1,7 +1,6 @@
 using System.Collections.Generic;
 using FenroNor.AcPlant.Project;
 using FenroNor.PlantProjectConfig;
-using FenroNor.PlantProjectConfig.Configs.BoltCalculationConfigs;
 using Autodesk.ProcessPower.ProjectManager;
 
 namespace FenroNor.PlantProjectSetup.PlantProjectSetup

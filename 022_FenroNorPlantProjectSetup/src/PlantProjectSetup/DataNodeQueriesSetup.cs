@@ -152,7 +152,7 @@ namespace FenroNor.PlantProjectSetup.PlantProjectSetup
                     _project = LoadPlantProject();
                 }
 
-                return _project;
+                return _project as IPlantProject_;
             }
         }
 
@@ -181,7 +181,7 @@ namespace FenroNor.PlantProjectSetup.PlantProjectSetup
             }
 
             // Any mode other than PnId goes to the piping part.
-            return mode == ProjectQueryClassMode.PnId
+            return mode == ProjectQueryClassMode.Pid
                 ? project.PnIdProjectPart
                 : project.PipingProjectPart;
         }
@@ -285,9 +285,9 @@ namespace FenroNor.PlantProjectSetup.PlantProjectSetup
             {
                 // If one part's database has no relationship types, the other part's types are
                 // used.
-                var fallbackMode = mode == ProjectQueryClassMode.PnId
-                    ? ProjectQueryClassMode.Piping
-                    : ProjectQueryClassMode.PnId;
+                var fallbackMode = mode == ProjectQueryClassMode.Pid
+                    ? ProjectQueryClassMode.P3d
+                    : ProjectQueryClassMode.Pid;
                 relationshipTypes = GetDatabase(fallbackMode)?.ACPDatabase?.RelationshipTypes?.RelationshipTypes;
             }
 

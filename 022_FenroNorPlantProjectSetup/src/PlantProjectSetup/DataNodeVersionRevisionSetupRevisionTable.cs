@@ -1,5 +1,4 @@
 using FenroNor.PlantProjectConfig;
-using FenroNor.PlantProjectConfig.Configs.RevisionTableConfig;
 using FenroNor.PlantToolLogger;
 using FenroNor.PlantToolResources.Resources;
 using Autodesk.ProcessPower.ProjectManager;

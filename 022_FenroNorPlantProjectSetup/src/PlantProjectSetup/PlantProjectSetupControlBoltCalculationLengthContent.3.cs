@@ -17,7 +17,6 @@ using DevExpress.XtraGrid.Views.Base;
 using DevExpress.XtraGrid.Views.Grid;
 using DevExpress.XtraGrid.Views.Grid.ViewInfo;
 using Resources = FenroNor.PlantToolResources.Resources;
-using Basics = FenroNor.PlantProjectConfig.Configs.CommonProjectConfig.Basics;
 
 namespace FenroNor.PlantProjectSetup.PlantProjectSetup
 {

@@ -11,8 +11,6 @@ namespace FenroNor.PlantProjectSetup.PlantProjectSetup
 {
     public partial class PlantProjectSetupControlBoltCalculationLengthContent : XtraFormWithHelpButton
     {
-        public BoltLengthStandards BoltLengthStandards { get; set; }
-
         private void OnStandards_DragDrop(object sender, DragEventArgs e)
         {
             // The payload is read by its own type; a drop carrying other data leaves dragInfo

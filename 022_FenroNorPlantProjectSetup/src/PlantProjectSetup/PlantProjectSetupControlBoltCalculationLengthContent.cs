@@ -136,11 +136,6 @@ namespace FenroNor.PlantProjectSetup.PlantProjectSetup
         private DevExpress.XtraBars.PopupMenu _pmStandardsPopup;
 
         #endregion
-        #region Properties
-
-        public BoltLengthStandards BoltLengthStandards { get; set; }
-
-        #endregion
 
     #region Constructors
 

@@ -1,8 +1,6 @@
 using FenroNor.PlantProjectConfig.Configs;
 using FenroNor.PlantProjectConfig.Configs.BoltCalculationConfig.BoltParts;
 using FenroNor.PlantProjectSetup.PlantProjectSetup.PlantExpressTools.BoltParts;
-using FenroNor.PlantToolsCommon.Projects;
-using FenroNor.PlantToolsCommon.Types;
 using DevExpress.XtraBars;
 using DevExpress.XtraTreeList;
 using DevExpress.XtraTreeList.Columns;
@@ -43,7 +41,7 @@ namespace FenroNor.PlantProjectSetup.PlantProjectSetup
                         BoltPartsBase boltPart = selectedNode.Tag as BoltPartsBase;
                         switch (boltPart.ClassType)
                         {
-                            case BoltPartsClassType.SpecClass:
+                            case BoltPartsClassType.Spec:
                                 {
                                     BoltPartsSpec boltPartsSpec = selectedNode.Tag as BoltPartsSpec;
                                     if (!selectedSpecs.Contains(boltPartsSpec))
@@ -52,7 +50,7 @@ namespace FenroNor.PlantProjectSetup.PlantProjectSetup
                                     }
                                 }
                                 break;
-                            case BoltPartsClassType.FlangeStandardClass:
+                            case BoltPartsClassType.FlangeStandard:
                                 {
                                     BoltPartsFlangeStandard boltPartsFlangeStandard = selectedNode.Tag as BoltPartsFlangeStandard;
                                     if (!selectedFlangeStandards.Contains(boltPartsFlangeStandard))
@@ -61,7 +59,7 @@ namespace FenroNor.PlantProjectSetup.PlantProjectSetup
                                     }
                                 }
                                 break;
-                            case BoltPartsClassType.JointClass:
+                            case BoltPartsClassType.Joint:
                                 {
                                     BoltPartsJoint boltPartsJoint = selectedNode.Tag as BoltPartsJoint;
                                     if (!selectedJoints.Contains(boltPartsJoint))
@@ -79,7 +77,7 @@ namespace FenroNor.PlantProjectSetup.PlantProjectSetup
                                     }
                                 }
                                 break;
-                            case BoltPartsClassType.DiameterClass:
+                            case BoltPartsClassType.NominalDiameter:
                                 {
                                     // A selected diameter is filed under its full parent chain, so
                                     // the loops below can count how many children of each ancestor
@@ -317,7 +315,7 @@ namespace FenroNor.PlantProjectSetup.PlantProjectSetup
             _draggingFromPartsTree = false;
             if (treeList.Selection != null && treeList.Selection.Count > 0)
             {
-                allow = (treeList.Selection[0].Tag as BoltPartsBase).ClassType != BoltPartsClassType.SpecClass;
+                allow = (treeList.Selection[0].Tag as BoltPartsBase).ClassType != BoltPartsClassType.Spec;
 
                 if (allow)
                 {

@@ -10,7 +10,7 @@ using System.Windows.Forms;
 
 namespace FenroNor.PlantProjectSetup.PlantProjectSetup
 {
-    using AcPlantCommon;
+    using FenroNor.ElriTor;
     using PlantProjectConfig;
     using PlantProjectConfig.Configs.BoltCalculationConfig;
     using PlantProjectConfig.Configs.BoltCalculationConfig.BoltParts;
@@ -61,7 +61,7 @@ namespace FenroNor.PlantProjectSetup.PlantProjectSetup
                 // Builds the target path from just below the root down to the target itself. Each
                 // name is inserted at the front, so the list reads from the top down.
                 var tmp = target;
-                while (tmp.ClassType != BoltPartsClassType.RootPartsClassType)
+                while (tmp.ClassType != BoltPartsClassType.Base)
                 {
                     hierarchy.Insert(0, tmp.DisplayName);
                     tmp = tmp.Parent;
@@ -71,7 +71,7 @@ namespace FenroNor.PlantProjectSetup.PlantProjectSetup
                 // The source path starts at the dragged part's parent, so both lists describe
                 // containers rather than the dragged part itself.
                 tmp = dragNodeBase.Parent;
-                while (tmp.ClassType != BoltPartsClassType.RootPartsClassType)
+                while (tmp.ClassType != BoltPartsClassType.Base)
                 {
                     sourceHierarchy.Insert(0, tmp.DisplayName);
                     tmp = tmp.Parent;
@@ -228,7 +228,7 @@ namespace FenroNor.PlantProjectSetup.PlantProjectSetup
 
             if (SelectedTreeData != null)
             {
-                if (SelectedTreeData.ClassType == BoltPartsClassType.DiameterPartsClassType)
+                if (SelectedTreeData.ClassType == BoltPartsClassType.NominalDiameter)
                 {
                     diameter = SelectedTreeData as BoltPartsDiameter;
 
@@ -280,26 +280,26 @@ namespace FenroNor.PlantProjectSetup.PlantProjectSetup
 
             switch (classType)
             {
-                case BoltPartsClassType.SpecClassType:
+                case BoltPartsClassType.Spec:
                     text = PlantToolsResources.BoltCalculationSetup_PropertyGroupLabel_Spec_Text;
                     break;
-                case BoltPartsClassType.FlangeStandardClassType:
+                case BoltPartsClassType.FlangeStandard:
                     text = PlantToolsResources.BoltCalculationSetup_PropertyGroupLabel_FlangeStandard_Text;
                     break;
-                case BoltPartsClassType.JointClassType:
+                case BoltPartsClassType.Joint:
                     text = PlantToolsResources.BoltCalculationSetup_PropertyGroupLabel_Joint_Text;
                     break;
-                case BoltPartsClassType.PressureClassClassType:
+                case BoltPartsClassType.PressureClass:
                     text = PlantToolsResources.BoltCalculationSetup_PropertyGroupLabel_PressureClass_Text;
                     break;
-                case BoltPartsClassType.DiameterPartsClassType:
+                case BoltPartsClassType.NominalDiameter:
                     text = PlantToolsResources.BoltCalculationSetup_PropertyGroupLabel_NominalDiameter_Text;
                     break;
                 // The default label is shared with SinglePartClassType, so any unlisted class type
                 // is labelled as a single part. PropertyPartType is appended in parentheses and
                 // must be set before this call.
                 default:
-                case BoltPartsClassType.SinglePartClassType:
+                case BoltPartsClassType.Part:
                     text = PlantToolsResources.BoltCalculationSetup_PropertyGroupLabel_SinglePart_Text + " (" + PropertyPartType + ")";
                     break;
             }
@@ -376,7 +376,7 @@ namespace FenroNor.PlantProjectSetup.PlantProjectSetup
                     foreach (DevExpress.XtraTreeList.Nodes.TreeListNode node in _tlPartsTree.Selection)
                     {
                         // Assumes every selected node's Tag is a BoltPartsBase.
-                        if ((node.Tag as BoltPartsBase).ClassType == BoltPartsClassType.DiameterPartsClassType)
+                        if ((node.Tag as BoltPartsBase).ClassType == BoltPartsClassType.NominalDiameter)
                         {
                             var dia = node.Tag as BoltPartsDiameter;
                             var po = dia[PropertyPartType];
@@ -513,7 +513,7 @@ namespace FenroNor.PlantProjectSetup.PlantProjectSetup
             // Guid.Empty and Undefined mark that no property set is shown. The read-only and
             // new/deleted flags keep their last values.
             PropertyGuid = Guid.Empty;
-            PropertyClassType = BoltPartsClassType.Undefined;
+            PropertyClassType = BoltPartsClassType.None;
             PropertyPartType = null;
             PropertyData = null;
         }
@@ -526,7 +526,7 @@ namespace FenroNor.PlantProjectSetup.PlantProjectSetup
                 // getter, so as shown the value is recalculated on every read.
                 if (!_showPropertyValueCopyColumnIsInit)
                 {
-                    _showPropertyValueCopyColumn = PropertyClassType == BoltPartsClassType.SinglePartClassType;
+                    _showPropertyValueCopyColumn = PropertyClassType == BoltPartsClassType.Part;
 
                     if (_showPropertyValueCopyColumn)
                     {
@@ -538,7 +538,7 @@ namespace FenroNor.PlantProjectSetup.PlantProjectSetup
                         // target. The count stops at the second match.
                         foreach (DevExpress.XtraTreeList.Nodes.TreeListNode node in _tlPartsTree.Selection)
                         {
-                            if ((node.Tag as BoltPartsBase).ClassType == BoltPartsClassType.DiameterPartsClassType)
+                            if ((node.Tag as BoltPartsBase).ClassType == BoltPartsClassType.NominalDiameter)
                             {
                                 cnt++;
                                 if (cnt > 1)
@@ -563,7 +563,7 @@ namespace FenroNor.PlantProjectSetup.PlantProjectSetup
                 // as a side effect.
                 _useLinkedWithSpec = false;
 
-                if (PropertyClassType == BoltPartsClassType.SinglePartClassType)
+                if (PropertyClassType == BoltPartsClassType.Part)
                 {
                     var part = _partData as BoltPartsPart;
                     if (part != null)

@@ -10,7 +10,6 @@ using System.Linq;
 
 using DevExpress.XtraEditors;
 using DevExpress.Utils;
-using DevExpress.Utils.ViewInfo;
 using DevExpress.XtraEditors.Controls;
 using DevExpress.XtraEditors.Mask;
 using DevExpress.XtraEditors.Repository;
@@ -22,13 +21,11 @@ using DevExpress.XtraGrid.Views.Base;
 using DevExpress.XtraTreeList.Columns;
 using DevExpress.XtraTreeList.Nodes;
 using DevExpress.XtraRichEdit;
-using DevExpress.XtraRichEdit.API.Native;
 
 using Resources = FenroNor.PlantToolResources.Resources;
 
 using BoltParts = FenroNor.PlantProjectConfig.Configs.BoltCalculationConfig.BoltParts;
 using FenroNor.PlantProjectConfig.Configs.BoltCalculationConfig;
-using FenroNor.PlantProjectConfig.Configs.PartsConfig;
 
 using FenroNor.PlantToolsCommon;
 using FenroNor.PlantProjectConfig;
@@ -288,7 +285,7 @@ namespace FenroNor.PlantProjectSetup.PlantProjectSetup
             // or this property.
             foreach (TreeListNode node in _tlPartsTree.Selection)
             {
-                if ((node.Tag as BoltParts.BoltPartsBase).ClassType == BoltParts.BoltPartsClassType.Diameter)
+                if ((node.Tag as BoltParts.BoltPartsBase).ClassType == BoltParts.BoltPartsClassType.NominalDiameter)
                 {
                     BoltParts.BoltPartsPart boltPartData = (node.Tag as BoltParts.BoltPartsDiameter)[PropertyPartType];
                     if (boltPartData != null)
@@ -359,7 +356,7 @@ namespace FenroNor.PlantProjectSetup.PlantProjectSetup
         {
             foreach (TreeListNode node in _tlPartsTree.Selection)
             {
-                if ((node.Tag as BoltParts.BoltPartsBase).ClassType == BoltParts.BoltPartsClassType.Diameter)
+                if ((node.Tag as BoltParts.BoltPartsBase).ClassType == BoltParts.BoltPartsClassType.NominalDiameter)
                 {
                     BoltParts.BoltPartsPart boltPartData = (node.Tag as BoltParts.BoltPartsDiameter)[PropertyPartType];
                     if (boltPartData != null)
@@ -668,7 +665,7 @@ namespace FenroNor.PlantProjectSetup.PlantProjectSetup
                         isRo = false;
                     }
                 }
-                else if (PropertyClassType == BoltParts.BoltPartsClassType.Diameter)
+                else if (PropertyClassType == BoltParts.BoltPartsClassType.NominalDiameter)
                 {
                     if (rowData.PropertyName == "NominalDiameter" || 
                         rowData.PropertyName == "NominalUnit")

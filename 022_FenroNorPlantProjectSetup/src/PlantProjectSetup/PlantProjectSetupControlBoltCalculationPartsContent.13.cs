@@ -263,7 +263,7 @@ namespace FenroNor.PlantProjectSetup.PlantProjectSetup {
       // Nothing is filled unless tree data is set and at least one tree node is selected.
       if (SelectedTreeData != null && _tlPartsTree.Selection.Count >= 1) {
         var isSelection = false;
-        var isBoltParts = SelectedTreeData.ClassType == BoltParts.BoltPartsClassType.BoltParts;
+        var isBoltParts = SelectedTreeData.ClassType == BoltPartsClassType.BoltParts;
         if (isBoltParts) {
           var footingDef = SelectedTreeData as BoltPartsDiameter;
           if (footingDef != null) {
@@ -339,22 +339,22 @@ namespace FenroNor.PlantProjectSetup.PlantProjectSetup {
               FillPropertiesGrid(footingDef, footingDef, footingDef.Guid);
             }
           }
-        } else if (SelectedTreeData.ClassType == BoltParts.BoltPartsClassType.Pressure) {
+        } else if (SelectedTreeData.ClassType == BoltPartsClassType.PressureClass) {
           var pressureDef = SelectedTreeData as BoltPartsPressure;
           if (pressureDef != null) {
             FillPropertiesGrid(pressureDef, pressureDef, pressureDef.Guid);
           }
-        } else if (SelectedTreeData.ClassType == BoltParts.BoltPartsClassType.Joint) {
+        } else if (SelectedTreeData.ClassType == BoltPartsClassType.Joint) {
           var jointDef = SelectedTreeData as BoltPartsJoint;
           if (jointDef != null) {
             FillPropertiesGrid(jointDef, jointDef, jointDef.Guid);
           }
-        } else if (SelectedTreeData.ClassType == BoltParts.BoltPartsClassType.FlangeStandard) {
+        } else if (SelectedTreeData.ClassType == BoltPartsClassType.FlangeStandard) {
           var flangeDef = SelectedTreeData as BoltPartsFlangeStandard;
           if (flangeDef != null) {
             FillPropertiesGrid(flangeDef, flangeDef, flangeDef.Guid);
           }
-        } else if (SelectedTreeData.ClassType == BoltParts.BoltPartsClassType.Spec) {
+        } else if (SelectedTreeData.ClassType == BoltPartsClassType.Spec) {
           var spec = SelectedTreeData as BoltPartsSpec;
           if (spec != null) {
             FillPropertiesGrid(spec, spec, spec.Guid);

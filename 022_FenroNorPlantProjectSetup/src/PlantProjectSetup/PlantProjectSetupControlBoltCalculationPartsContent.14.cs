@@ -40,7 +40,7 @@ namespace FenroNor.PlantProjectSetup.PlantProjectSetup
         private void ResetFreshAddedPartType()
         {
             // The same guard as the button-state update. Only a diameter node owns part types.
-            if (this.SelectedTreeData == null || (this.SelectedTreeData.ClassType == BoltPartsClassType.Diameter))
+            if (this.SelectedTreeData == null || (this.SelectedTreeData.ClassType == BoltPartsClassType.NominalDiameter))
             {
                 var parent = this.SelectedTreeData as BoltPartsDiameter;
                 if (parent != null)
@@ -59,7 +59,7 @@ namespace FenroNor.PlantProjectSetup.PlantProjectSetup
             // The part buttons only apply when a diameter node, or no node, is selected. A null
             // selection fails the cast below and returns early, after the tree buttons have
             // already been updated.
-            if (this.SelectedTreeData == null || (this.SelectedTreeData.ClassType == BoltPartsClassType.Diameter))
+            if (this.SelectedTreeData == null || (this.SelectedTreeData.ClassType == BoltPartsClassType.NominalDiameter))
             {
                 var parent = this.SelectedTreeData as BoltPartsDiameter;
                 if (parent == null)
@@ -101,7 +101,7 @@ namespace FenroNor.PlantProjectSetup.PlantProjectSetup
 
         private void OnAddPartTypeBtn_Click(object sender, EventArgs e)
         {
-            if (this.SelectedTreeData == null || (this.SelectedTreeData.ClassType == BoltPartsClassType.Diameter))
+            if (this.SelectedTreeData == null || (this.SelectedTreeData.ClassType == BoltPartsClassType.NominalDiameter))
             {
                 var parent = this.SelectedTreeData as BoltPartsDiameter;
                 if (parent != null)

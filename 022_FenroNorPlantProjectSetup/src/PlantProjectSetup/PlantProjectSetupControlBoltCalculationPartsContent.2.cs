@@ -2,7 +2,6 @@ using FenroNor.PlantProjectConfig;
 using FenroNor.PlantProjectConfig.Configs;
 using FenroNor.PlantProjectConfig.Configs.BoltCalculationConfig;
 using FenroNor.PlantProjectConfig.Configs.BoltCalculationConfig.BoltParts;
-using FenroNor.PlantProjectConfig.LookUpData;
 using FenroNor.PlantToolResources.Resources;
 using DevExpress.Utils.Drawing;
 using DevExpress.Utils.Layout;
@@ -106,7 +105,7 @@ namespace FenroNor.PlantProjectSetup.PlantProjectSetup
                         copyAsToolTip = string.Format(PlantToolsResources.PlantProjectSetupControl_AddBtnDisabled_ToolTip, PlantToolsResources.BoltCalculationSetup_Joint_Property);
                     }
                     break;
-                case BoltPartsClassType.Pressure:
+                case BoltPartsClassType.PressureClass:
                     if (isAddEnabled)
                     {
                         addToolTip = string.Format(PlantToolsResources.PlantProjectSetupControl_AddBtn_ToolTip, PlantToolsResources.BoltCalculationSetup_NominalDiameter_Property);
@@ -191,7 +190,7 @@ namespace FenroNor.PlantProjectSetup.PlantProjectSetup
                     addButton.Click += OnJointAddPressure_ButtonClick;
                     copyAsButton.Click += OnJointCopyAs_ButtonClick;
                     break;
-                case BoltPartsClassType.Pressure:
+                case BoltPartsClassType.PressureClass:
                     addButton.Click += OnPressureAddDiameter_ButtonClick;
                     copyAsButton.Click += OnPressureCopAsy_ButtonClick;
                     break;
@@ -454,7 +453,7 @@ namespace FenroNor.PlantProjectSetup.PlantProjectSetup
                         return "IsLugSet";
                     }
                     break;
-                case BoltPartsClassType.Pressure:
+                case BoltPartsClassType.PressureClass:
                     if (column == _tlPartsTreeMainColumn)
                     {
                         return "PressureClass";

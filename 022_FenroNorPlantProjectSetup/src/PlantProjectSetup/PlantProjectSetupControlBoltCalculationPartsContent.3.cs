@@ -16,7 +16,6 @@ using FenroNor.PlantProjectConfig.Utilities;
 using FenroNor.PlantToolResources.Resources;
 using FenroNor.PlantToolsCommon;
 using Autodesk.ProcessPower.P3dConnectionManager;
-using PnPDataLinks;
 
 namespace FenroNor.PlantProjectSetup.PlantProjectSetup
 {

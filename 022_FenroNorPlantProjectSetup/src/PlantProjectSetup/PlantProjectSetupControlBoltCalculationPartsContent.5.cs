@@ -12,7 +12,6 @@ using devUtils = DevExpress.Utils;
 using devExpressUtils = FenroNor.DevExpressUtils;
 using dxe = DevExpress.XtraEditors;
 using dxData = DevExpress.XtraEditors.DXErrorProvider;
-using dxc = DevExpress.XtraLayout.Customization;
 using dxcr = DevExpress.XtraEditors.Controls;
 using dxl = DevExpress.XtraLayout;
 using dxm = DevExpress.Utils.Menu;
@@ -25,7 +24,6 @@ using dxv = DevExpress.XtraEditors.DXErrorProvider;
 using dxvg = DevExpress.XtraGrid;
 using dxvgc = DevExpress.XtraGrid.Columns;
 using dxvgd = DevExpress.XtraGrid.Drawing;
-using dxvgr = DevExpress.XtraGrid.Registrator;
 using dxvgv = DevExpress.XtraGrid.Views.Base;
 using dxvr = DevExpress.XtraEditors.Repository;
 using boltParts = FenroNor.PlantProjectConfig.Configs.BoltCalculationConfig.BoltParts;
@@ -55,7 +53,7 @@ namespace FenroNor.PlantProjectSetup.PlantProjectSetup
 
             if (selectedData != null)
             {
-                if (selectedData.ClassType == boltParts.BoltPartsClassType.Diameter)
+                if (selectedData.ClassType == boltParts.BoltPartsClassType.NominalDiameter)
                 {
                     // For a diameter entry the used keys come from its parent pressure class, and
                     // the entry's own key is kept below so its current value stays selectable.
@@ -65,7 +63,7 @@ namespace FenroNor.PlantProjectSetup.PlantProjectSetup
                         usedNominalDiameterList = usedDiameter.Parent.NominalDiameters.Select(o => o.NominalDiameterKey).ToList();
                     }
                 }
-                else if (selectedData.ClassType == boltParts.BoltPartsClassType.Pressure)
+                else if (selectedData.ClassType == boltParts.BoltPartsClassType.PressureClass)
                 {
                     boltParts.BoltPartsPressure usedPressure = selectedData as boltParts.BoltPartsPressure;
                     if (usedPressure != null && usedPressure.NominalDiameters != null && usedPressure.NominalDiameters.Count > 0)

@@ -44,7 +44,7 @@ namespace FenroNor.PlantProjectSetup.PlantProjectSetup
         partType = partType = this.PropertyPartType;
       if (propertyClassType == (BoltPartsClassType)(-1))
         propertyClassType = this.PropertyClassType;
-      if (propertyClassType == BoltPartsClassType.CTBoltPartsPart)
+      if (propertyClassType == BoltPartsClassType.Part)
       {
         if (!string.IsNullOrEmpty(partType))
         {
@@ -208,7 +208,7 @@ namespace FenroNor.PlantProjectSetup.PlantProjectSetup
         partType = partType = this.PropertyPartType;
       if (propertyClassType == (BoltPartsClassType)(-1))
         propertyClassType = this.PropertyClassType;
-      if (propertyClassType == BoltPartsClassType.CTBoltPartsPart)
+      if (propertyClassType == BoltPartsClassType.Part)
       {
         if (string.IsNullOrEmpty(partType))
           return;

@@ -8,14 +8,11 @@ using FenroNor.PlantToolsCommon;
 using DevExpress.Data;
 using DevExpress.Skins;
 using DevExpress.Utils;
-using DevExpress.Utils.Extensions;
-using DevExpress.Utils.Text;
 using DevExpress.XtraEditors;
 using DevExpress.XtraEditors.Controls;
 using DevExpress.XtraEditors.Repository;
 using DevExpress.XtraGrid;
 using DevExpress.XtraTreeList;
-using DevExpress.XtraTreeList.ColumnFilter;
 using DevExpress.XtraTreeList.Columns;
 using DevExpress.XtraTreeList.Nodes;
 using System;
@@ -24,7 +21,7 @@ using System.ComponentModel;
 using System.Drawing;
 using System.Linq;
 using System.Windows.Forms;
-using static FenroNor.PlantProjectConfig.Configs.BoltCalculationConfig.BoltCalculationData;
+using static FenroNor.PlantProjectConfig.Configs.BoltCalculationConfig.BoltCalculationData.BoltCalculationData;
 
 namespace FenroNor.PlantProjectSetup.PlantProjectSetup
 {
@@ -34,25 +31,6 @@ namespace FenroNor.PlantProjectSetup.PlantProjectSetup
     public partial class PlantProjectSetupControlBoltCalculationPartsContent : XtraFormWithHelpButton
     {
 
-        #region Member Variables
-        private CategoryPropertySetupColumnToolbar _tbPartsTree;
-        private TreeList _tlPartsTree;
-        private TreeListColumn _tlPartsTreeMainColumn;
-        private TreeListColumn _tlPartsTreeValue1Column;
-        private TreeListColumn _tlPartsTreeValue2Column;
-        private bool _draggingFromPartsTree;
-        private RepositoryItemLookUpEdit _leSpecEdit;
-        private ImageList _nodeStateImgList;
-        private const string TREESTATE_EXPANDED = "Expanded";
-        private const string TREESTATE_COLLAPSED = "Collapsed";
-        private const string TREESTATE_PLUS = "Plus";
-        private const string TREESTATE_MINUS = "Minus";
-
-        public BoltParts BoltParts { get; set; }
-
-        public BoltPartsBase SelectedTreeData { get; set; }
-        private BoltPartsBase _lastFreshAddedTreeNode;
-        #endregion
 
         #region Pressure
         // Pressure methods
@@ -374,11 +352,5 @@ namespace FenroNor.PlantProjectSetup.PlantProjectSetup
             SettingsManager.Instance.BoltCalculationData.Settings.IsBoltPartForRefresh = false;
             return retVal;
         }
-        #region Static Variables
-        private static bool ShowMarkedForRemovedTreeNodes = false;
-        private bool _isTreeSortDescending;
-        private bool _isTreeSortNatural;
-        private bool _isSTreeortIgnoreCase;
-        #endregion
     }
 }

@@ -19,6 +19,7 @@ using System.Linq;
 using System.Timers;
 using System.Windows.Forms;
 
+using Resources = FenroNor.PlantToolResources.Resources;
 namespace FenroNor.PlantProjectSetup.PlantProjectSetup
 {
     public partial class PlantProjectSetupControlBoltCalculationPartsContent : XtraFormWithHelpButton

@@ -19,7 +19,6 @@ using DevExpress.XtraTreeList;
 using DevExpress.XtraTreeList.Columns;
 using DevExpress.XtraTreeList.ViewInfo;
 using DevExpress.Utils;
-using DevExpress.Utils.ToolTip;
 
 namespace FenroNor.PlantProjectSetup.PlantProjectSetup
 {
@@ -67,10 +66,10 @@ namespace FenroNor.PlantProjectSetup.PlantProjectSetup
                         case BoltPartsClassType.Joint:
                             property = PlantToolsResources.BoltCalculationSetup_Joint_Property;
                             break;
-                        case BoltPartsClassType.Pressure:
+                        case BoltPartsClassType.PressureClass:
                             property = PlantToolsResources.BoltCalculationSetup_PressureClass_Property;
                             break;
-                        case BoltPartsClassType.Diameter:
+                        case BoltPartsClassType.NominalDiameter:
                             property = PlantToolsResources.BoltCalculationSetup_NominalDiameter_Property;
                             break;
                         default:
@@ -315,7 +314,7 @@ namespace FenroNor.PlantProjectSetup.PlantProjectSetup
                                     }
 
                                     break;
-                                case BoltPartsClassType.Pressure:
+                                case BoltPartsClassType.PressureClass:
                                     var pressure = part as BoltPartsPressure;
                                     if (hi.Column == _tlPartsTreeMainColumn)
                                     {
@@ -323,7 +322,7 @@ namespace FenroNor.PlantProjectSetup.PlantProjectSetup
                                     }
 
                                     break;
-                                case BoltPartsClassType.Diameter:
+                                case BoltPartsClassType.NominalDiameter:
                                     var diameter = part as BoltPartsDiameter;
                                     if (hi.Column == _tlPartsTreeMainColumn)
                                     {
@@ -483,7 +482,7 @@ namespace FenroNor.PlantProjectSetup.PlantProjectSetup
                     }
 
                     break;
-                case BoltPartsClassType.Pressure:
+                case BoltPartsClassType.PressureClass:
                     var pressure = part as BoltPartsPressure;
                     if (e.Column == _tlPartsTreeMainColumn)
                     {
@@ -498,7 +497,7 @@ namespace FenroNor.PlantProjectSetup.PlantProjectSetup
                     }
 
                     break;
-                case BoltPartsClassType.Diameter:
+                case BoltPartsClassType.NominalDiameter:
                     var diameter = part as BoltPartsDiameter;
                     if (e.Column == _tlPartsTreeMainColumn)
                     {

@@ -17,25 +17,19 @@ using FenroNor.ElriTor;
 using FenroNor.DevExpressUtils;
 using FenroNor.PlantProjectConfig;
 using FenroNor.PlantProjectConfig.Configs.BoltCalculationConfig.BoltParts;
-using PartAlikeChecker = FenroNor.PlantProjectConfig.Configs.BoltCalculationConfig.BoltParts.PartAlikeChecker;
 using FenroNor.PlantToolLogger;
-using PartFamily = FenroNor.PlantProjectConfig.Configs.BoltCalculationConfig.BoltParts.BoltPartsConstStandard.PartFamily;
 using FenroNor.PlantToolResources.Resources;
 using FenroNor.PlantToolResources;
-using DevExpress.DataProcessing;
 using System.Globalization;
 using System.Linq.Expressions;
-using FenroNor.PlantProjectConfig.Configs.BoltCalculationConfig.BoltParts.FamilyCH;
 using DevExpress.XtraEditors.Repository;
 using DevExpress.XtraTreeList;
 using DevExpress.XtraTreeList.ViewInfo;
 using FenroNor.PlantToolsCommon;
-using PartProperty = FenroNor.PlantProjectConfig.Configs.BoltCalculationConfig.BoltParts.BoltPartsConstPartProperty.PartProperty;
 using log4net;
 using System.Timers;
-using FenroNor.PlantProjectConfig.Configs.BoltCalculationConfig.SizeDefinition;
 using DevExpress.Utils.CommonDialogs;
-using DevExpress.Utils.Extensions;
+using Resources = FenroNor.PlantToolResources.Resources;
 namespace FenroNor.PlantProjectSetup.PlantProjectSetup
 {
     public partial class PlantProjectSetupControlBoltCalculationPartsContent : XtraFormWithHelpButton

@@ -186,7 +186,7 @@ namespace FenroNor.PlantProjectSetup.PlantProjectSetup
 
             if (SelectedCategory != null)
             {
-                var _dataModelTables = SettingsManager.Instance.BoltCalculationData.GetDataHandler("Piping", FenroNor.PlantProjectConfig.Configs.BoltCalculationConfig.BoltCalculationData.BoltCalculationData.DatabaseType.PnProject).GetTableNames(AcPlantCommon.Enums.DataSourceEntityType.Class).ToList();
+                var _dataModelTables = SettingsManager.Instance.BoltCalculationData.GetDataHandler("Piping", FenroNor.PlantProjectConfig.Configs.BoltCalculationConfig.BoltCalculationData.BoltCalculationData.DatabaseType.PnProject).GetTableNames(FenroNor.ElriTor.Enums.DataSourceEntityType.Class).ToList();
 
                 // The class lookup is built from the data-model class tables, plus the PET
                 // classes, plus any class names already used in this category. Each name appears
@@ -214,7 +214,7 @@ namespace FenroNor.PlantProjectSetup.PlantProjectSetup
 
                 // Bolt sets use the Bolt level type and single bolts use the Part level type. This
                 // level type selects which part type list is read and extended.
-                SelectedLevelType = isSetEnabled ? LevelType.Bolt : LevelType.Part; // Bolt Set/Single Part
+                SelectedLevelType = isSetEnabled ? BoltCalculationSettingsLevelOfDetails.LevelType.BoltSet : BoltCalculationSettingsLevelOfDetails.LevelType.SingleParts; // Bolt Set/Single Part
                 foreach (var clasDef in SelectedCategory.PartClasses)
                 {
                     // Part types already used by existing classes are registered, so the part type
@@ -499,7 +499,7 @@ namespace FenroNor.PlantProjectSetup.PlantProjectSetup
         [DesignerSerializationVisibility(DesignerSerializationVisibility.Hidden)]
         public BoltCalculationSettingsBoltPartType SelectedProperty { get; set; }
         [DesignerSerializationVisibility(DesignerSerializationVisibility.Hidden)]
-        public LevelType SelectedLevelType { get; set; }
+        public BoltCalculationSettingsLevelOfDetails.LevelType SelectedLevelType { get; set; }
 
         /// <summary>
         /// Determines if a cell is editable or not.

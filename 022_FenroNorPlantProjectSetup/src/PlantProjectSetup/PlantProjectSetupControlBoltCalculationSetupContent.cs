@@ -1,12 +1,10 @@
 using DevExpress.Utils;
-using DevExpress.Utils.ToolTip;
 using DevExpress.XtraEditors;
 using DevExpress.XtraEditors.Controls;
 using DevExpress.XtraEditors.DXErrorProvider;
 using DevExpress.XtraEditors.Repository;
 using DevExpress.XtraGrid.Columns;
 using DevExpress.XtraGrid.Views.Grid;
-using DevExpress.XtraGrid.Views.Grid.EditForm.Helpers;
 using DevExpress.XtraLayout;
 using DevExpress.XtraTreeList;
 using System;
@@ -20,15 +18,12 @@ using FenroNor.PlantProjectConfig;
 using FenroNor.PlantProjectConfig.Configs.BoltCalculationConfig;
 using FenroNor.PlantProjectConfig.Configs.BoltCalculationConfig.BoltCalculationData;
 using FenroNor.PlantProjectConfig.DataHandler;
-using FenroNor.PlantProjectConfig.DbData;
-using FenroNor.PlantProjectConfig.ExternalSource.Cache;
-using FenroNor.PlantProjectSetup.Helper;
 using FenroNor.PlantToolLogger;
-using FenroNor.PlantToolProjectManager;
 using FenroNor.PlantToolResources;
 using FenroNor.PlantToolResources.Resources;
 using FenroNor.PlantToolsCommon;
 
+using Resources = FenroNor.PlantToolResources.Resources;
 namespace FenroNor.PlantProjectSetup.PlantProjectSetup
 {
     public partial class PlantProjectSetupControlBoltCalculationSetupContent : XtraFormWithHelpButton

@@ -7,21 +7,14 @@ using System.Drawing;
 using log4net;
 
 using FenroNor.ElriTor;
-using FenroNor.ElriTor.Configuration;
 using FenroNor.ElriTor.Enums;
 using FenroNor.PlantProjectSetup.LookupSettings;
-using FenroNor.PlantProjectSetup.LookupSettings.Collections;
 using FenroNor.PlantProjectSetup.LookupSettings.Controls;
-using FenroNor.PlantProjectSetup.LookupSettings.Enums;
 using FenroNor.PlantProjectSetup.LookupSettings.Events;
-using FenroNor.PlantProjectSetup.LookupSettings.Values;
-using FenroNor.PlantProjectSetup.Project;
 using FenroNor.PlantToolLogger;
 using FenroNor.PlantToolResources;
 using FenroNor.PlantToolResources.Resources;
-using FenroNor.PlantToolResources.RibbonItems;
 using FenroNor.PlantToolsCommon;
-using PelberaPlantToolsAll.ImageListManager;
 using DevExpress.XtraEditors;
 using DevExpress.XtraGrid.Columns;
 using DevExpress.XtraGrid.Views.Grid.ViewInfo;
@@ -1090,7 +1083,7 @@ namespace FenroNor.PlantProjectSetup.PlantProjectSetup
             var name = PlantProjectSetup.SanitizeName(description);
             var columnName = (isGeneralCategory ?
                     name :
-                    AcPlantCommon.CategorizedPropertyValue.GetCategoryFieldName(this.SelectedCategory.Name, name));
+                    FenroNor.ElriTor.CategorizedPropertyValue.GetCategoryFieldName(this.SelectedCategory.Name, name));
 
             var propertyType = typeof(string);
             var contentType = "PnPStringType";

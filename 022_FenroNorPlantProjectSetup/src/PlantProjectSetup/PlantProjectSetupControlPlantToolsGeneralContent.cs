@@ -13,6 +13,7 @@ using FenroNor.PlantToolResources;
 using FenroNor.AcPlant;
 using FenroNor.PlantToolsAllModule;
 
+using Resources = FenroNor.PlantToolResources.Resources;
 namespace FenroNor.PlantProjectSetup.PlantProjectSetup
 {
     /// <summary>
@@ -47,7 +48,7 @@ namespace FenroNor.PlantProjectSetup.PlantProjectSetup
 
             // Proxy settings are hidden for Plant3d, and ConnectionSettingsChanged is then never
             // handled, so proxy edits cannot mark the page as changed.
-            if (currModuleKey == ModuleKey.Plant3d)
+            if (currModuleKey == ModuleKey.None)
             {
                 _grpProxySettings.Visible = false;
             }
@@ -362,11 +363,11 @@ namespace FenroNor.PlantProjectSetup.PlantProjectSetup
             // SkinStyleManager.
             if (selectedItem != null)
             {
-                AcPlant.SkinStyleManager.Instance.PreferedSkin = selectedItem.ToString();
+                PlantToolsCommon.SkinStyleManager.Instance.PreferedSkin = selectedItem.ToString();
 
                 // The skin is applied immediately rather than on save, so it does not affect
                 // HasChanges.
-                AcPlant.SkinStyleManager.Instance.UpdateSkin(true);
+                PlantToolsCommon.SkinStyleManager.Instance.UpdateSkin(true);
             }
         }
 

@@ -506,7 +506,7 @@ namespace FenroNor.PlantProjectSetup.PlantProjectSetup
             {
                 // In link mode only the properties panel is shown and the link area is hidden;
                 // every other mode, or no query, shows both.
-                _splitMiddle.PanelVisibility = (query != null && query.Mode == ProjectQueriesConfig.ProjectQueryClassMode.Link)
+                _splitMiddle.PanelVisibility = (query != null && query.Mode == ProjectQueriesConfig.ProjectQueryClassMode.P3d)
                     ? SplitPanelVisibility.Panel1
                     : SplitPanelVisibility.Both;
             }

@@ -15,17 +15,10 @@ using DevExpress.XtraTreeList;
 using DevExpress.XtraTreeList.Nodes;
 using DevExpress.XtraTreeList.Columns;
 
-using FenroNor.PnPProjectManager;
-using FenroNor.PnPDataLinks.Schema;
-using FenroNor.PnPLogFileManager;
-using FenroNor.PlantProjectSetup.Base;
 using FenroNor.PlantProjectSetup.VersionRevision.Util;
 using FenroNor.PlantToolsCommon;
 using FenroNor.PlantProjectConfig.Configs.VersionsRevisionsConfig;
-using FenroNor.PlantProjectConfig.Configs.VersionsRevisionsConfig.Util;
 using FenroNor.PlantProjectConfig.Configs.RevDefinitionConfig;
-using FenroNor.PlantProjectConfig.Configs.RevDefinitionConfig.Util;
-using FenroNor.PnPDataLinks.UserLevel3;
 
 using FenroNor.PlantExpressTools.PlantProjectManager;
 

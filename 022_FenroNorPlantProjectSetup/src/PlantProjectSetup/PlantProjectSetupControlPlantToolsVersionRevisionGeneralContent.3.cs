@@ -4,17 +4,14 @@ using DevExpress.XtraEditors;
 using DevExpress.XtraLayout;
 using DevExpress.Utils.Win;
 using System.Windows.Forms;
-using FenroNor.PlantProjectSetup.OrganizeDocumentVersionRevision;
 using FenroNor.PlantToolsCommon;
-using FenroNor.PlantProjectConfig.IO;
 using FenroNor.PlantProjectConfig.Configs;
 using FenroNor.PlantProjectConfig.Configs.BaseData;
-using FenroNor.PlantProjectConfig.Base;
 using System.Drawing;
-using FenroNor.PlantProjectConfig.Util;
-using FenroNor.PlantProjectConfig.CategorizedPropsAccessor;
 
 using Tools = FenroNor.PlantToolResources.Resources;
+using VersionsRevisionsConfig = FenroNor.PlantProjectConfig.Configs.VersionsRevisionsConfig;
+using RevDefinitionConfig = FenroNor.PlantProjectConfig.Configs.RevDefinitionConfig;
 
 namespace FenroNor.PlantProjectSetup.PlantProjectSetup
 {
@@ -38,20 +35,20 @@ namespace FenroNor.PlantProjectSetup.PlantProjectSetup
         /// modes whose number-format flag equals isNumber are listed, so the lookup shows either
         /// number formats or letter formats, never both.
         /// </summary>
-        private List<VersionRevision.Util.VersionRevisionProperty> VersionRevision_Automatic_Prop_NumberingMode_LookUp_SetContent(bool isNumber, bool isVersion, int numericalLength, out LookUpEdit lookUpEdit)
+        private List<FenroNor.PlantProjectSetup.VersionRevision.Util.VersionRevisionProperty> VersionRevision_Automatic_Prop_NumberingMode_LookUp_SetContent(bool isNumber, bool isVersion, int numericalLength, out LookUpEdit lookUpEdit)
         {
             lookUpEdit = null;
-            List<VersionRevision.Util.VersionRevisionProperty> list = null;
+            List<FenroNor.PlantProjectSetup.VersionRevision.Util.VersionRevisionProperty> list = null;
             lookUpEdit = isVersion ? _versions_Automatic_Prop_NumberingMode_LookUpEdit : _revisions_Automatic_Prop_NumberingMode_LookUpEdit;
-            list = new List<VersionRevision.Util.VersionRevisionProperty>();
+            list = new List<FenroNor.PlantProjectSetup.VersionRevision.Util.VersionRevisionProperty>();
             foreach (RevDefinitionConfig.RevNumberingType revNumberingType in Enum.GetValues(typeof(RevDefinitionConfig.RevNumberingType)))
             {
                 // NumbernullFirst and NumbernullSecond are never offered, whatever isNumber is.
-                if ((revNumberingType != RevDefinitionConfig.RevNumberingType.NumbernullFirst) && (revNumberingType != RevDefinitionConfig.RevNumberingType.NumbernullSecond))
+                if ((revNumberingType != RevDefinitionConfig.RevNumberingType.AlphaLowerCase0) && (revNumberingType != RevDefinitionConfig.RevNumberingType.AlphaUpperCase0))
                 {
                     if (RevDefinitionConfig.RevNumberingTypeMethods.IsNumberFormat(revNumberingType) == isNumber)
                     {
-                        list.Add(new VersionRevision.Util.VersionRevisionProperty(revNumberingType, RevDefinitionConfig.RevNumberingTypeMethods.GetDisplayName(revNumberingType), numericalLength, VersionsRevisionsSettings.PrjCategorizedPropsAccessor));
+                        list.Add(new FenroNor.PlantProjectSetup.VersionRevision.Util.VersionRevisionProperty(revNumberingType, RevDefinitionConfig.RevNumberingTypeMethods.GetDisplayName(revNumberingType), numericalLength, VersionsRevisionsSettings.PrjCategorizedPropsAccessor));
                     }
                 }
             }
@@ -461,18 +458,18 @@ namespace FenroNor.PlantProjectSetup.PlantProjectSetup
                         // mode as invalid.
                         if (revision.Numerical)   // Variante Nummer
                         {
-                            if (revRevisionNumberingType == RevDefinitionConfig.RevNumberingType.NumberFirst ||
-                                revRevisionNumberingType == RevDefinitionConfig.RevNumberingType.NumberSecond ||
-                                revRevisionNumberingType == RevDefinitionConfig.RevNumberingType.NumbernullFirst ||
-                                revRevisionNumberingType == RevDefinitionConfig.RevNumberingType.NumbernullSecond)
+                            if (revRevisionNumberingType == RevDefinitionConfig.RevNumberingType.AlphaLowerCase ||
+                                revRevisionNumberingType == RevDefinitionConfig.RevNumberingType.AlphaUpperCase ||
+                                revRevisionNumberingType == RevDefinitionConfig.RevNumberingType.AlphaLowerCase0 ||
+                                revRevisionNumberingType == RevDefinitionConfig.RevNumberingType.AlphaUpperCase0)
                             {
                                 isRevInvalidNumbering = true;
                             }
                         }
                         else  // Buchstaben
                         {
-                            if (revRevisionNumberingType == RevDefinitionConfig.RevNumberingType.Revohne ||
-                                revRevisionNumberingType == RevDefinitionConfig.RevNumberingType.RevohnemitNull)
+                            if (revRevisionNumberingType == RevDefinitionConfig.RevNumberingType.Numerical1 ||
+                                revRevisionNumberingType == RevDefinitionConfig.RevNumberingType.Numerical0)
                             {
                                 isRevInvalidNumbering = true;
                             }
@@ -488,18 +485,18 @@ namespace FenroNor.PlantProjectSetup.PlantProjectSetup
                         // The same rule is applied to the version numbering mode.
                         if (version.Numerical)   // Variante Nummer
                         {
-                            if (versionRevisionNumberingType == RevDefinitionConfig.RevNumberingType.NumberFirst ||
-                                versionRevisionNumberingType == RevDefinitionConfig.RevNumberingType.NumberSecond ||
-                                versionRevisionNumberingType == RevDefinitionConfig.RevNumberingType.NumbernullFirst ||
-                                versionRevisionNumberingType == RevDefinitionConfig.RevNumberingType.NumbernullSecond)
+                            if (versionRevisionNumberingType == RevDefinitionConfig.RevNumberingType.AlphaLowerCase ||
+                                versionRevisionNumberingType == RevDefinitionConfig.RevNumberingType.AlphaUpperCase ||
+                                versionRevisionNumberingType == RevDefinitionConfig.RevNumberingType.AlphaLowerCase0 ||
+                                versionRevisionNumberingType == RevDefinitionConfig.RevNumberingType.AlphaUpperCase0)
                             {
                                 isVersInvalidNumbering = true;
                             }
                         }
                         else  // Buchstaben
                         {
-                            if (versionRevisionNumberingType == RevDefinitionConfig.RevNumberingType.Revohne ||
-                                versionRevisionNumberingType == RevDefinitionConfig.RevNumberingType.RevohnemitNull)
+                            if (versionRevisionNumberingType == RevDefinitionConfig.RevNumberingType.Numerical1 ||
+                                versionRevisionNumberingType == RevDefinitionConfig.RevNumberingType.Numerical0)
                             {
                                 isVersInvalidNumbering = true;
                             }

@@ -1,18 +1,8 @@
 using System;
 using System.Collections.Generic;
-using FenroNor.PlantProjectConfig.Configs.PlantVersionRevisionConfig;
-using FenroNor.PlantProjectConfig.Configs.Printing;
-using FenroNor.PlantProjectConfig.Configs.SetVarControl;
 using FenroNor.PlantProjectConfig.Configs.VersionsRevisionsConfig;
-using FenroNor.PlantProjectConfig.ConfigWrappers.PackagesControl;
-using FenroNor.PlantProjectConfig.ConfigWrappers.SetVarControl;
-using FenroNor.PlantProjectConfig.ConfigWrappers.VersionsRevisionsConfig;
-using FenroNor.PlantProjectConfig.ProjectConfig;
-using FenroNor.PlantProjectConfig.ProjectConfigWrapper;
 using FenroNor.PlantToolResources.Resources;
 using FenroNor.PlantToolsCommon;
-using AcPlantManager.PlantToolsCommon.Commands.PackageSetup;
-using DataAcquisition.Interface;
 using DevExpress.XtraBars;
 using DevExpress.XtraTreeList.Nodes;
 

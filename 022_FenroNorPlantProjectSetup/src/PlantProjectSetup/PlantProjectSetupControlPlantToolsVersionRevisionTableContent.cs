@@ -591,7 +591,7 @@ namespace FenroNor.PlantProjectSetup.PlantProjectSetup
             {
                 return;
             }
-            GenericDialogForm dialogForm = new GenericDialogForm(1421, GenericDialog.OverallTitle, PlantToolResources.Resources.PlantToolsResources.RevisionTable_FrameSize_RemoveTitle, string.Join(Environment.NewLine, new List<string>(new string[] { string.Format(PlantToolResources.Resources.PlantToolsResources.RevisionTable_FrameSize_RemoveContent, frameSizeName), " ", PlantToolResources.Resources.PlantToolsResources.RevisionTable_FrameSize_RemoveQuestion })), GenericDialogButtons.OKCancel, GenericDialogIcons.Question, PlantToolResources.Resources.PlantToolsResources.RevisionTable_FrameSize_RemoveExpandedInfo, null, GenericDialogIcons.Undefined, false, null, 0, null, 0, true, 550, false, null, null, SkipReminderFlagDefinition.SkipReminderFlag.none, false, null, "GenericDialogForm");
+            GenericDialogForm dialogForm = new GenericDialogForm(1421, GenericDialog.OverallTitle, PlantToolResources.Resources.PlantToolsResources.RevisionTable_FrameSize_RemoveTitle, string.Join(Environment.NewLine, new List<string>(new string[] { string.Format(PlantToolResources.Resources.PlantToolsResources.RevisionTable_FrameSize_RemoveContent, frameSizeName), " ", PlantToolResources.Resources.PlantToolsResources.RevisionTable_FrameSize_RemoveQuestion })), GenericDialogButtons.OKCancel, GenericDialogIcons.Question, PlantToolResources.Resources.PlantToolsResources.RevisionTable_FrameSize_RemoveExpandedInfo, null, GenericDialogIcons.Undefined, false, null, 0, null, 0, true, 550, false, null, null, SkipReminderFlagDefinition.SkipReminderFlag.None, false, null, "GenericDialogForm");
             // Cancel is focused, so pressing Enter does not remove the frame size.
             dialogForm.FocusCancelButton = true;
             DialogResult result;
@@ -999,7 +999,7 @@ namespace FenroNor.PlantProjectSetup.PlantProjectSetup
             {
                 return;
             }
-            GenericDialogForm dialogForm = new GenericDialogForm(1422, GenericDialog.OverallTitle, PlantToolResources.Resources.PlantToolsResources.RevisionTable_ConfigName_RemoveTitle, PlantToolResources.Resources.PlantToolsResources.RevisionTable_ConfigName_RemoveContent, GenericDialogButtons.OKCancel, GenericDialogIcons.Question, null, null, GenericDialogIcons.Undefined, false, null, 0, null, 0, true, 550, false, null, null, SkipReminderFlagDefinition.SkipReminderFlag.none, false, null, "GenericDialogForm");
+            GenericDialogForm dialogForm = new GenericDialogForm(1422, GenericDialog.OverallTitle, PlantToolResources.Resources.PlantToolsResources.RevisionTable_ConfigName_RemoveTitle, PlantToolResources.Resources.PlantToolsResources.RevisionTable_ConfigName_RemoveContent, GenericDialogButtons.OKCancel, GenericDialogIcons.Question, null, null, GenericDialogIcons.Undefined, false, null, 0, null, 0, true, 550, false, null, null, SkipReminderFlagDefinition.SkipReminderFlag.None, false, null, "GenericDialogForm");
             dialogForm.FocusCancelButton = true;
             DialogResult result;
             using (dialogForm)
@@ -1042,8 +1042,8 @@ namespace FenroNor.PlantProjectSetup.PlantProjectSetup
                 // Without a configuration the checkbox shows checked.
                 _ceUpdateOnDrawingSave.Checked = (cfg != null ? cfg.UpdateOnDrawingSave : true);
 
-                _ceTableRowFromDrawing.Checked = (setup.TableRowSource == RevisionTablesConfig.RevisionTableRowSourceType.DrawingProperty);
-                _ceTableRowFromBlock.Checked = (setup.TableRowSource == RevisionTablesConfig.RevisionTableRowSourceType.Block);
+                _ceTableRowFromDrawing.Checked = (setup.TableRowSource == RevisionTablesConfig.RevisionTableRowSourceType.FromDrawing);
+                _ceTableRowFromBlock.Checked = (setup.TableRowSource == RevisionTablesConfig.RevisionTableRowSourceType.FromBlock);
                 _beTableRowFromDrawing.EditValue = setup.TableRowDrawingValue;
                 _beTableRowFromBlock.EditValue = setup.TableRowBlockFile;
                 // The stored block name stays selectable even when the DWG is not readable.
@@ -1052,8 +1052,8 @@ namespace FenroNor.PlantProjectSetup.PlantProjectSetup
                 LoadMappingRows(setup);
 
                 _ceHeaderNone.Checked = (setup.HeaderSource == RevisionTablesConfig.RevisionTableHeaderSourceType.None);
-                _ceHeaderFromDrawing.Checked = (setup.HeaderSource == RevisionTablesConfig.RevisionTableHeaderSourceType.DrawingProperty);
-                _ceHeaderFromBlock.Checked = (setup.HeaderSource == RevisionTablesConfig.RevisionTableHeaderSourceType.Block);
+                _ceHeaderFromDrawing.Checked = (setup.HeaderSource == RevisionTablesConfig.RevisionTableHeaderSourceType.FromDrawing);
+                _ceHeaderFromBlock.Checked = (setup.HeaderSource == RevisionTablesConfig.RevisionTableHeaderSourceType.FromBlock);
                 _beHeaderFromDrawing.EditValue = setup.HeaderDrawingValue;
                 _beHeaderFromBlock.EditValue = setup.HeaderBlockFile;
                 PopulateBlockNames(_cbeHeaderBlockName, ResolveDwgPath(setup.HeaderBlockFile), setup.HeaderBlockName);
@@ -1126,7 +1126,7 @@ namespace FenroNor.PlantProjectSetup.PlantProjectSetup
             {
                 return;
             }
-            setup.TableRowSource = _ceTableRowFromDrawing.Checked ? RevisionTablesConfig.RevisionTableRowSourceType.DrawingProperty : RevisionTablesConfig.RevisionTableRowSourceType.Block;
+            setup.TableRowSource = _ceTableRowFromDrawing.Checked ? RevisionTablesConfig.RevisionTableRowSourceType.FromDrawing : RevisionTablesConfig.RevisionTableRowSourceType.FromBlock;
             setup.TableRowDrawingValue = Convert.ToString(_beTableRowFromDrawing.EditValue);
             setup.TableRowBlockFile = Convert.ToString(_beTableRowFromBlock.EditValue);
             setup.TableRowBlockName = Convert.ToString(_cbeTableRowBlockName.EditValue);
@@ -1142,7 +1142,7 @@ namespace FenroNor.PlantProjectSetup.PlantProjectSetup
                 }
             }
             setup.HeaderSource = _ceHeaderNone.Checked ? RevisionTablesConfig.RevisionTableHeaderSourceType.None
-                : (_ceHeaderFromDrawing.Checked ? RevisionTablesConfig.RevisionTableHeaderSourceType.DrawingProperty : RevisionTablesConfig.RevisionTableHeaderSourceType.Block);
+                : (_ceHeaderFromDrawing.Checked ? RevisionTablesConfig.RevisionTableHeaderSourceType.FromDrawing : RevisionTablesConfig.RevisionTableHeaderSourceType.FromBlock);
             setup.HeaderDrawingValue = Convert.ToString(_beHeaderFromDrawing.EditValue);
             setup.HeaderBlockFile = Convert.ToString(_beHeaderFromBlock.EditValue);
             setup.HeaderBlockName = Convert.ToString(_cbeHeaderBlockName.EditValue);

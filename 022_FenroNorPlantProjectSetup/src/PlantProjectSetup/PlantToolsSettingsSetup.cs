@@ -36,16 +36,16 @@ namespace FenroNor.PlantProjectSetup.PlantProjectSetup
 
                 // Both sides test the same key, so the general node is left out only for the
                 // express tools module.
-                if (plantProjectSetup.CurrentModuleKey != PlantToolsAllModule.ModuleKey.ptPlantExpressTools
-                    && plantProjectSetup.CurrentModuleKey != PlantToolsAllModule.ModuleKey.ptPlantExpressTools)
+                if (plantProjectSetup.CurrentModuleKey != PlantToolsAllModule.ModuleKey.PlantExpressToolsAPI
+                    && plantProjectSetup.CurrentModuleKey != PlantToolsAllModule.ModuleKey.PlantExpressToolsAPI)
                 {
                     PlantToolsGeneralSetup.GetPlantToolsGeneralTreeNode(plantProjectSetup, dataNodeSettings);
                 }
 
                 // Express tools settings need the express tools API loaded, for both advanced
                 // equipment and express tools.
-                if (plantProjectSetup.CurrentModuleKey == PlantToolsAllModule.ModuleKey.ptAdvancedEquipment
-                    || plantProjectSetup.CurrentModuleKey == PlantToolsAllModule.ModuleKey.ptPlantExpressTools)
+                if (plantProjectSetup.CurrentModuleKey == PlantToolsAllModule.ModuleKey.PlantExpressToolsAPI_TELRERIX
+                    || plantProjectSetup.CurrentModuleKey == PlantToolsAllModule.ModuleKey.PlantExpressToolsAPI)
                 {
                     if (PlantToolsAllModule.AllModuleSettings.IsPlantExpressToolsAPILoaded)
                     {
@@ -55,9 +55,9 @@ namespace FenroNor.PlantProjectSetup.PlantProjectSetup
 
                 // && binds tighter than ||, so this reads: (advanced equipment or express tools,
                 // with the express tools API) or (reporter, with the reporter executable).
-                if ((plantProjectSetup.CurrentModuleKey == PlantToolsAllModule.ModuleKey.ptAdvancedEquipment
-                    || plantProjectSetup.CurrentModuleKey == PlantToolsAllModule.ModuleKey.ptPlantExpressTools)
-                    && PlantToolsAllModule.AllModuleSettings.IsPlantExpressToolsAPILoaded || (plantProjectSetup.CurrentModuleKey == PlantToolsAllModule.ModuleKey.ptPlantReporter
+                if ((plantProjectSetup.CurrentModuleKey == PlantToolsAllModule.ModuleKey.PlantExpressToolsAPI_TELRERIX
+                    || plantProjectSetup.CurrentModuleKey == PlantToolsAllModule.ModuleKey.PlantExpressToolsAPI)
+                    && PlantToolsAllModule.AllModuleSettings.IsPlantExpressToolsAPILoaded || (plantProjectSetup.CurrentModuleKey == PlantToolsAllModule.ModuleKey.PlantReporterEXE
                     && PlantToolsAllModule.AllModuleSettings.IsPlantReporterEXELoaded))
                 {
                     VersionRevisionSetup.GetVersionRevisionSetupSettingsTreeNode(plantProjectSetup, dataNodeSettings);
@@ -66,20 +66,20 @@ namespace FenroNor.PlantProjectSetup.PlantProjectSetup
                 // Queries appear for any module whose add-on is loaded: express tools API, plant
                 // link API for the term-man modules, spec-driven API, sync API, data manager API
                 // or executable, or reporter executable.
-                if ((plantProjectSetup.CurrentModuleKey == PlantToolsAllModule.ModuleKey.ptAdvancedEquipment
-                    || plantProjectSetup.CurrentModuleKey == PlantToolsAllModule.ModuleKey.ptPlantExpressTools)
-                    && PlantToolsAllModule.AllModuleSettings.IsPlantExpressToolsAPILoaded || ((plantProjectSetup.CurrentModuleKey == PlantToolsAllModule.ModuleKey.ptTermManEquipment
-                    || plantProjectSetup.CurrentModuleKey == PlantToolsAllModule.ModuleKey.ptTermManPipe)
+                if ((plantProjectSetup.CurrentModuleKey == PlantToolsAllModule.ModuleKey.PlantExpressToolsAPI_TELRERIX
+                    || plantProjectSetup.CurrentModuleKey == PlantToolsAllModule.ModuleKey.PlantExpressToolsAPI)
+                    && PlantToolsAllModule.AllModuleSettings.IsPlantExpressToolsAPILoaded || ((plantProjectSetup.CurrentModuleKey == PlantToolsAllModule.ModuleKey.PlantLinkAPI
+                    || plantProjectSetup.CurrentModuleKey == PlantToolsAllModule.ModuleKey.PlantLinkAPI_TELRERIX)
                     && PlantToolsAllModule.AllModuleSettings.IsPlantLinkAPILoaded
-                    || (plantProjectSetup.CurrentModuleKey == PlantToolsAllModule.ModuleKey.ptSpecDrivenDesign
+                    || (plantProjectSetup.CurrentModuleKey == PlantToolsAllModule.ModuleKey.PlantSpecDrivenAPI
                     && PlantToolsAllModule.AllModuleSettings.IsPlantSpecDrivenAPILoaded
-                    || (plantProjectSetup.CurrentModuleKey == PlantToolsAllModule.ModuleKey.ptMISPlantSync
+                    || (plantProjectSetup.CurrentModuleKey == PlantToolsAllModule.ModuleKey.PlantSyncAPI
                     && PlantToolsAllModule.AllModuleSettings.IsPlantSyncAPILoaded
-                    || ((plantProjectSetup.CurrentModuleKey == PlantToolsAllModule.ModuleKey.ptDataManager
+                    || ((plantProjectSetup.CurrentModuleKey == PlantToolsAllModule.ModuleKey.PlantDataManagerAPI
                     && PlantToolsAllModule.AllModuleSettings.IsPlantDataManagerAPILoaded)
-                    || (plantProjectSetup.CurrentModuleKey == PlantToolsAllModule.ModuleKey.ptDataManagerStandAlone
+                    || (plantProjectSetup.CurrentModuleKey == PlantToolsAllModule.ModuleKey.PlantDataManagerEXE
                     && PlantToolsAllModule.AllModuleSettings.IsPlantDataManagerEXELoaded)
-                    || (plantProjectSetup.CurrentModuleKey == PlantToolsAllModule.ModuleKey.ptPlantReporter
+                    || (plantProjectSetup.CurrentModuleKey == PlantToolsAllModule.ModuleKey.PlantReporterEXE
                     && PlantToolsAllModule.AllModuleSettings.IsPlantReporterEXELoaded))))))
                 {
                     QueriesSetup.GetQueriesSetupSettingsTreeNode(plantProjectSetup, dataNodeSettings);

@@ -8,8 +8,6 @@ using Autodesk.ProcessPower.ProjectManager;
 
 using FenroNor.PlantProjectConfig;
 using FenroNor.PlantToolsCommon;
-using FenroNor.PlantToolsCommon.PnPDataObjects;
-using FenroNor.PlantToolsCommon.PnPDataObjects.DAL;
 
 namespace FenroNor.PlantProjectSetup.PlantProjectSetup
 {

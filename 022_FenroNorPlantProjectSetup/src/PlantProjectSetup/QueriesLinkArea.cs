@@ -224,7 +224,7 @@ namespace FenroNor.PlantProjectSetup.PlantProjectSetup
 
                 // An entry exists only for a query in P&ID class mode with a class chosen. The
                 // whole panel is disabled otherwise, and every handler checks _entry.
-                _entry = query != null && query.Mode == ProjectQueryClassMode.PidClass && classDefinition != null
+                _entry = query != null && query.Mode == ProjectQueryClassMode.Pid && classDefinition != null
                     ? query.GetClass(classDefinition.Name)
                     : null;
 
@@ -235,8 +235,8 @@ namespace FenroNor.PlantProjectSetup.PlantProjectSetup
 
                 // With no link, simple mode is shown by default. Both radio states are set while
                 // _updating is on, so the mode is not written back during loading.
-                _chkSimple.Checked = link == null || link.Mode == ProjectQueryLinkMode.SimpleConditions;
-                _chkComplex.Checked = link != null && link.Mode == ProjectQueryLinkMode.ComplexConditions;
+                _chkSimple.Checked = link == null || link.Mode == ProjectQueryLinkMode.Simple;
+                _chkComplex.Checked = link != null && link.Mode == ProjectQueryLinkMode.Complex;
 
                 _pceP3dClass.EditValue = link?.P3dClassName;
 
@@ -284,7 +284,7 @@ namespace FenroNor.PlantProjectSetup.PlantProjectSetup
             }
 
             IClassDefinition classDef = _context?.GetClassDefinition(
-                ProjectQueryClassMode.P3dClass, className);
+                ProjectQueryClassMode.P3d, className);
             e.DisplayText = classDef?.LocalizedDisplayName ?? className;
         }
 
@@ -369,7 +369,7 @@ namespace FenroNor.PlantProjectSetup.PlantProjectSetup
         private void RebindConditionEditors(ProjectQueryLink link, bool hasLinkedClass)
         {
             IClassDefinition p3dClass = hasLinkedClass
-                ? _context?.GetClassDefinition(ProjectQueryClassMode.P3dClass, link.P3dClassName)
+                ? _context?.GetClassDefinition(ProjectQueryClassMode.P3d, link.P3dClassName)
                 : null;
 
             _riPidProperty.DataSource = CreatePropertyTable(_classDefinition);
@@ -520,10 +520,10 @@ namespace FenroNor.PlantProjectSetup.PlantProjectSetup
             table.Columns.Add("DisplayName", typeof(string));
             table.Rows.Add(Operator.Equal, PlantToolsResources.Operator_Equal);
             table.Rows.Add(Operator.NotEqual, PlantToolsResources.Operator_NotEqual);
-            table.Rows.Add(Operator.GreaterThan, PlantToolsResources.Operator_Greater);
-            table.Rows.Add(Operator.GreaterThanOrEqual, PlantToolsResources.Operator_GreaterOrEqual);
-            table.Rows.Add(Operator.LessThan, PlantToolsResources.Operator_Less);
-            table.Rows.Add(Operator.LessThanOrEqual, PlantToolsResources.Operator_LessOrEqual);
+            table.Rows.Add(Operator.Greater, PlantToolsResources.Operator_Greater);
+            table.Rows.Add(Operator.GreaterOrEqual, PlantToolsResources.Operator_GreaterOrEqual);
+            table.Rows.Add(Operator.Less, PlantToolsResources.Operator_Less);
+            table.Rows.Add(Operator.LessOrEqual, PlantToolsResources.Operator_LessOrEqual);
             return table;
         }
 
@@ -554,8 +554,8 @@ namespace FenroNor.PlantProjectSetup.PlantProjectSetup
                 if (link != null)
                 {
                     ProjectQueryLinkMode newMode = _chkSimple.Checked
-                        ? ProjectQueryLinkMode.SimpleConditions
-                        : ProjectQueryLinkMode.ComplexConditions;
+                        ? ProjectQueryLinkMode.Simple
+                        : ProjectQueryLinkMode.Complex;
                     // The event is raised only when the mode actually changes. Without a link,
                     // only the visibility changes.
                     if (link.Mode != newMode)

@@ -761,7 +761,7 @@ namespace FenroNor.PlantProjectSetup.PlantProjectSetup
                         null,
                         null,
                         _filterErrors,
-                        _query.Mode == ProjectQueryClassMode.Model ? _context.GetDatabase(ProjectQueryClassMode.Document) : null);
+                        _query.Mode == ProjectQueryClassMode.P3d ? _context.GetDatabase(ProjectQueryClassMode.Pid) : null);
                 }
                 _grid.DataSource = _sourceTable;
                      _previewStale = false;

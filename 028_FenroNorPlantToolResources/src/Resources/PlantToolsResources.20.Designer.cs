@@ -199,6 +199,18 @@ namespace FenroNor.PlantToolResources.Resources {
             }
         }
         
+        public static string RestartNeeded_Description1 {
+            get {
+                return ResourceManager.GetString("RestartNeeded_Description1", resourceCulture);
+            }
+        }
+        
+        public static string RestartNeeded_Description2 {
+            get {
+                return ResourceManager.GetString("RestartNeeded_Description2", resourceCulture);
+            }
+        }
+        
         public static string Msg_ReturnBorrowedLicenseSucceeded {
             get {
                 return ResourceManager.GetString("Msg_ReturnBorrowedLicenseSucceeded", resourceCulture);

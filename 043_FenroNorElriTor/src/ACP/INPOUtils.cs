@@ -313,7 +313,8 @@ namespace FenroNor.ElriTor.ExternalData
     public enum DataSourceType
     {
         Udl,
-        SQLite
+        SQLite,
+        Excel
     }
 
     public interface IDataFilter

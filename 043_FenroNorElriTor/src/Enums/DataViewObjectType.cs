@@ -11,6 +11,11 @@ namespace FenroNor.ElriTor.Enums
     {
         Placed = 1,
         NonGraphicalNotPlaced = 2,
-        GraphicalNotPlaced = 4
+        GraphicalNotPlaced = 4,
+        // Kinds of not placed objects a view can be narrowed to:
+        Equipment = 8,
+        Pipeline = 16,
+        PipingNetwork = 32,
+        None = 0
     }
 }

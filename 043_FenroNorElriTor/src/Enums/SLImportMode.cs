@@ -14,6 +14,11 @@ namespace FenroNor.ElriTor.Enums
         [Description("AddUpdate")]
         AddUpdate,
         [Description("ClearAndImport")]
-        ClearAndImport
+        ClearAndImport,
+        /// <summary>
+        /// Only localizes the values already in the project; nothing is imported.
+        /// </summary>
+        [Description("Localize")]
+        Localize
     }
 }

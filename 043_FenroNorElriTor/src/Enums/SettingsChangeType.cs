@@ -31,6 +31,12 @@ namespace FenroNor.ElriTor.Enums
         PlantReportGroupFilesCustomPathChanged,
         DataUpdateFromXmlNPOs,
         Autosave,
-        DwgViewerChanged
+        DwgViewerChanged,
+        /// <summary>A display value changed (e.g. a status colour): listeners refresh what they show.</summary>
+        LowLoad,
+        /// <summary>A change that needs the data reloaded as a whole.</summary>
+        FullReload,
+        /// <summary>Several settings changed at once (a bulk change).</summary>
+        Other
     }
 }

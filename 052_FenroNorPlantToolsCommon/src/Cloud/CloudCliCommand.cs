@@ -15,7 +15,7 @@ namespace FenroNor.PlantToolsCommon.Cloud
         public string Name { get; set; }
 
         /// <summary>The parameters, in order, as text (null stays null).</summary>
-        public List<string> Parameters { get; set; } = new List<string>();
+        public object[] Parameters { get; set; } = new object[0];
 
         /// <summary>The id of the process that added the command.</summary>
         public int Sender { get; set; }

@@ -138,7 +138,7 @@ namespace FenroNor.PlantToolsCommon.Cloud
                     Name = name,
                     Sender = _ownProcessId,
                     SenderInstance = _instanceId,
-                    Parameters = (parameters ?? new object[] { null }).Select(ToText).ToList(),
+                    Parameters = (parameters ?? new object[] { null }).Select(p => (object)ToText(p)).ToArray(),
                 };
                 document.Root.Add(ToElement(command));
             });
@@ -358,7 +358,7 @@ namespace FenroNor.PlantToolsCommon.Cloud
                 new XAttribute("Sender", command.Sender),
                 new XAttribute("Instance", command.SenderInstance ?? string.Empty),
                 new XAttribute("Ended", command.Ended));
-            element.Add(command.Parameters.Select(p => ToValueElement("Parameter", p)));
+            element.Add(command.Parameters.Select(p => ToValueElement("Parameter", ToText(p))));
             element.Add(command.Results.Select(r => ToValueElement("Result", r)));
             return element;
         }
@@ -372,7 +372,7 @@ namespace FenroNor.PlantToolsCommon.Cloud
                 Sender = (int)element.Attribute("Sender"),
                 SenderInstance = (string)element.Attribute("Instance"),
                 Ended = (bool)element.Attribute("Ended"),
-                Parameters = element.Elements("Parameter").Select(FromValueElement).ToList(),
+                Parameters = element.Elements("Parameter").Select(e => (object)FromValueElement(e)).ToArray(),
                 Results = element.Elements("Result").Select(FromValueElement).ToList(),
             };
         }

@@ -301,6 +301,39 @@ namespace FenroNor.PlantToolsCommon.Cloud
             return results.FirstOrDefault();
         }
 
+        /// <summary>The hubs (accounts) of the signed-in cloud user.</summary>
+        public static async Task<string[]> GetA360Hubs(int pid)
+        {
+            return (await Send(pid, "GetA360Hubs").ConfigureAwait(false)).ToArray();
+        }
+
+        /// <summary>The projects of a hub.</summary>
+        public static async Task<string[]> GetA360Projects(int pid, string hubName)
+        {
+            return (await Send(pid, "GetA360Projects", hubName).ConfigureAwait(false)).ToArray();
+        }
+
+        /// <summary>The Plant projects of a hub's project.</summary>
+        public static async Task<string[]> GetDocProjects(int pid, string hubName, string projectName)
+        {
+            return (await Send(pid, "GetDocProjects", hubName, projectName).ConfigureAwait(false)).ToArray();
+        }
+
+        /// <summary>
+        /// The Vault projects: "SERVER||name", "DATABASE||name", optionally
+        /// "ENFORCED_WORKING_FOLDER||folder", then "name||description||info||vault folder" per project.
+        /// </summary>
+        public static async Task<string[]> GetVaultProjects(int pid)
+        {
+            return (await Send(pid, "GetVaultProjects").ConfigureAwait(false)).ToArray();
+        }
+
+        /// <summary>Downloads a Vault project into a local folder and returns its project file; empty on failure.</summary>
+        public static async Task<string> DownloadVaultProject(int pid, string docProjectName, string localWorkspacePath, string vaultFolderPath)
+        {
+            return (await Send(pid, "DownloadVaultProject", docProjectName, localWorkspacePath, vaultFolderPath).ConfigureAwait(false)).FirstOrDefault();
+        }
+
         public static Task DeleteObsoleteCaches(int pid)
         {
             return Send(pid, "DeleteObsoleteCaches");

@@ -115,6 +115,11 @@ namespace FenroNor.PlantToolsCommon.Cloud
             Run(() => CloudCliConsole.CheckOutFile(_processId, ProjectFilePath, filePathOrGuid));
         }
 
+        public void UndoCheckOut(string filePathOrGuid)
+        {
+            Run(() => CloudCliConsole.UndoCheckOutFile(_processId, ProjectFilePath, filePathOrGuid, false));
+        }
+
         public void CheckIn(string filePathOrGuid, string comment = "", bool keepCheckedOut = false)
         {
             Run(() => CloudCliConsole.CheckInFile(_processId, ProjectFilePath, filePathOrGuid, keepCheckedOut, false));

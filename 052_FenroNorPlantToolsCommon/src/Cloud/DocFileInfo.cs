@@ -10,8 +10,13 @@ namespace FenroNor.PlantToolsCommon.Cloud
 
         public string CheckedOutBy { get; set; }
 
+        /// <summary>True while someone holds the file checked out.</summary>
+        public bool CheckedOut => !string.IsNullOrEmpty(CheckedOutBy);
+
         public string CheckOutMachine { get; set; }
 
         public string CheckedInBy { get; set; }
+
+        public string CheckedInTime { get; set; }
     }
 }

@@ -31,6 +31,9 @@ namespace FenroNor.PlantToolsCommon.Cloud
 
         void CheckOut(string filePathOrGuid, string comment = "");
 
+        /// <summary>Gives up the own check-out of the file, dropping local changes.</summary>
+        void UndoCheckOut(string filePathOrGuid);
+
         void CheckIn(string filePathOrGuid, string comment = "", bool keepCheckedOut = false);
 
         void CheckIn(string[] filePathsOrGuids, string comment, bool keepCheckedOut);

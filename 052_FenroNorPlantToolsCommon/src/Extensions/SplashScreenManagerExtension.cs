@@ -13,6 +13,12 @@ namespace FenroNor.PlantToolsCommon.Extensions
         /// <summary>The bounds of the window that wait forms center on when none is given.</summary>
         public static Rectangle DefaultWaitFormLocationRectangle { get; set; } = Rectangle.Empty;
 
+        /// <summary>Centers the wait form of <paramref name="manager"/> on <paramref name="owner"/>.</summary>
+        public static void SetWaitFormLocation(this SplashScreenManager manager, Control owner)
+        {
+            SetWaitFormLocation(manager, owner == null ? (Rectangle?)null : owner.RectangleToScreen(owner.ClientRectangle));
+        }
+
         /// <summary>
         /// Centers the wait form of <paramref name="manager"/> on <paramref name="bounds"/> (or
         /// on <see cref="DefaultWaitFormLocationRectangle"/>).

@@ -1,17 +1,24 @@
 using System.Windows.Forms;
-using DevExpress.Skins;
+using DevExpress.LookAndFeel;
 using DevExpress.Skins.XtraForm;
 
 namespace FenroNor.PlantToolsCommon.HelpViewer
 {
     /// <summary>
-    /// Border painter of the dialogs with a help button in their caption: the skinned caption
-    /// keeps the form's own help button.
+    /// The caption painter of skinned result windows that keeps the help button in their
+    /// caption (the skin's painter would drop it): the form shows its help button, without
+    /// minimize and maximize buttons, which hide it.
     /// </summary>
     public class CustomFormPainter : FormPainter
     {
-        public CustomFormPainter(Control owner, ISkinProvider provider) : base(owner, provider)
+        public CustomFormPainter(Control owner, UserLookAndFeel provider) : base(owner, provider)
         {
+            if (owner is Form form)
+            {
+                form.MinimizeBox = false;
+                form.MaximizeBox = false;
+                form.HelpButton = true;
+            }
         }
     }
 }

@@ -77,6 +77,7 @@ namespace AcadHost
             }
 
             CoreApplication.RaiseQuit();
+            PlantApplication.CloseProject();
             foreach (LoadedPlugin plugin in _plugins)
             {
                 try
@@ -96,10 +97,19 @@ namespace AcadHost
         public bool Load(string path)
         {
             string fullPath = File.Exists(path) ? Path.GetFullPath(path) : Path.Combine(AppDomain.CurrentDomain.BaseDirectory, path);
+            if (!File.Exists(fullPath))
+            {
+                _output.WriteLine("Cannot load " + path + ": file not found");
+                return false;
+            }
+
             LoadedPlugin plugin;
             try
             {
-                plugin = new LoadedPlugin(Assembly.LoadFrom(fullPath));
+                // An assembly that is loaded already (by the host or as another plug-in's dependency) is not loaded twice.
+                string fullName = AssemblyName.GetAssemblyName(fullPath).FullName;
+                Assembly assembly = AppDomain.CurrentDomain.GetAssemblies().FirstOrDefault(a => a.FullName == fullName) ?? Assembly.LoadFrom(fullPath);
+                plugin = new LoadedPlugin(assembly);
             }
             catch (Exception ex)
             {

@@ -39,6 +39,7 @@ namespace AcadHost
                 return 2;
             }
 
+            ProductRegistration.Register();
             return new CommandHost(Console.In, Console.Out).Run(projectFolder, plugins, commands);
         }
     }

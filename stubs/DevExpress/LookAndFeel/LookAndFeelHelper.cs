@@ -12,5 +12,7 @@ namespace DevExpress.LookAndFeel
     public static class LookAndFeelHelper
     {
         public static void ForceDefaultLookAndFeelChanged() { }
+        /// <summary>The system colour as the skin shows it: WinForms' own.</summary>
+        public static Color GetSystemColor(UserLookAndFeel lookAndFeel, Color color) => color;
     }
 }

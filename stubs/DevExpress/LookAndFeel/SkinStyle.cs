@@ -20,5 +20,7 @@ namespace DevExpress.LookAndFeel
         public static readonly SkinStyle Bezier = new SkinStyle("The Bezier");
         public static readonly SkinStyle Basic = new SkinStyle("Basic");
         public static readonly SkinStyle WXI = new SkinStyle("WXI");
-    }
+
+        public static implicit operator string(SkinStyle skin) => skin?.Name;
+}
 }

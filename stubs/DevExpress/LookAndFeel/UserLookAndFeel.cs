@@ -26,7 +26,7 @@ namespace DevExpress.LookAndFeel
         public string SkinName { get => _skinName ?? (UseDefaultLookAndFeel && this != _default ? ActiveLookAndFeel.SkinName : null); set { _skinName = value; OnStyleChanged(); } }
         public LookAndFeelStyle Style { get => _style; set { _style = value; OnStyleChanged(); } }
         public string ActiveSkinName => ActiveLookAndFeel._skinName ?? _default._skinName;
-        public LookAndFeelStyle ActiveStyle => ActiveLookAndFeel._style;
+        public ActiveLookAndFeelStyle ActiveStyle => (ActiveLookAndFeelStyle)Enum.Parse(typeof(ActiveLookAndFeelStyle), ActiveLookAndFeel._style.ToString());
         public UserLookAndFeel ActiveLookAndFeel => UseDefaultLookAndFeel && this != _default ? (ParentLookAndFeel ?? _default).ActiveLookAndFeel : this;
 
         public event EventHandler StyleChanged;

@@ -19,5 +19,7 @@ namespace DevExpress.Skins
         public Hashtable Properties { get; }
         public SkinElement this[string name] { get { if (!_elements.TryGetValue(name, out var e)) _elements[name] = e = new SkinElement(this, name); return e; } }
         public Color GetSystemColor(Color color) => color;
+        /// <summary>The colour the skin shows for a system colour: WinForms' own.</summary>
+        public Color TranslateColor(Color color) => color;
     }
 }

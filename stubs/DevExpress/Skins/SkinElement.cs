@@ -18,6 +18,6 @@ namespace DevExpress.Skins
         public SkinImage Image { get; }
         public SkinBorder Border { get; }
         public Hashtable Properties { get; }
-        public int Size => 16;
+        public SkinSize Size { get; } = new SkinSize();
     }
 }

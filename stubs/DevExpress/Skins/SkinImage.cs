@@ -12,5 +12,7 @@ namespace DevExpress.Skins
     public class SkinImage
     {
         public Image Image { get; set; }
+        /// <summary>The image's frames (the skins here have single-frame images, so each frame is the image).</summary>
+        public DevExpress.Utils.ImageCollection GetImages() { var c = new DevExpress.Utils.ImageCollection(); if (Image != null) { c.Images.Add(Image); c.Images.Add(Image); } return c; }
     }
 }

@@ -13,7 +13,7 @@ namespace DevExpress.Utils
     {
         public string Text { get; set; }
         public int LeftIndent { get; set; }
-        public bool AllowHtmlText { get; set; }
+        public DefaultBoolean AllowHtmlText { get; set; }
         public DefaultBoolean AllowHtmlTextValue { get; set; }
         public SimpleToolTipImageOptions ImageOptions { get; } = new SimpleToolTipImageOptions();
         public Image Image { get => ImageOptions.Image; set => ImageOptions.Image = value; }

@@ -10,8 +10,9 @@ using System.Windows.Forms;
 namespace DevExpress.Utils
 {
     /// <summary>A tooltip made of title, text and separator items; shown as their plain text.</summary>
-    public class SuperToolTip
+    public class SuperToolTip : IDisposable
     {
+        public void Dispose() { }
         public SuperToolTip() { Items = new ToolTipItemCollection(); }
         public ToolTipItemCollection Items { get; }
         public DefaultBoolean AllowHtmlText { get; set; }

@@ -92,5 +92,8 @@ namespace DevExpress.Utils
             }
             return found.Values;
         }
-    }
+
+        /// <summary>Raised for each property a workspace is about to save; Cancel leaves it out.</summary>
+        public event PropertyCancelEventHandler PropertySerializing;
+}
 }

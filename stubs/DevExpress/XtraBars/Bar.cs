@@ -27,6 +27,8 @@ namespace DevExpress.XtraBars
         public int DockCol { get; set; }
         public Point FloatLocation { get; set; }
         public Size FloatSize { get; set; }
+        public int BarItemHorzIndent { get; set; }
+        public int BarItemVertIndent { get; set; }
         public bool Visible { get => _visible; set { _visible = value; if (Strip != null) Strip.Visible = value; } }
         public BarOptions OptionsBar { get; } = new BarOptions();
         public BarItemLinkCollection ItemLinks { get; }

@@ -46,6 +46,7 @@ namespace DevExpress.XtraBars
         public bool AllowHtmlText { get; set; }
         public DefaultBoolean AllowHtmlTextValue { get; set; }
         public AppearanceObject ItemAppearance { get; } = new AppearanceObject();
+        public AppearanceObject Appearance { get; } = new AppearanceObject();
         public BarItemLinkCollection Links { get; } = new BarItemLinkCollection(null);
 
         /// <summary>Clicks the item, as the user does.</summary>

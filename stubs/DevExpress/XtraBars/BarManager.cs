@@ -38,6 +38,7 @@ namespace DevExpress.XtraBars
         public bool ShowFullMenus { get; set; }
         public bool AllowHtmlText { get; set; }
         public DevExpress.XtraBars.Docking.DockManager DockManager { get; set; }
+        public BarManagerOptionsLayout OptionsLayout { get; } = new BarManagerOptionsLayout();
         public event ItemClickEventHandler ItemClick;
         public int GetNewItemId() => MaxItemId++;
         internal void RaiseItemClick(ItemClickEventArgs e) => ItemClick?.Invoke(this, e);

@@ -18,6 +18,7 @@ namespace DevExpress.XtraBars
         public PopupMenu(IContainer container) : this() { container?.Add(this); }
         public PopupMenu(BarManager manager) : this() { Manager = manager; }
         public BarManager Manager { get; set; }
+        public string Name { get; set; }
         public BarItemLinkCollection ItemLinks { get; }
         public LinksInfo LinksPersistInfo { get; }
         public BarMenuAppearance MenuAppearance { get; } = new BarMenuAppearance();

@@ -17,6 +17,8 @@ namespace DevExpress.XtraEditors
         public BaseControl() { LookAndFeel = new UserLookAndFeel(this); }
         public UserLookAndFeel LookAndFeel { get; }
         public string ToolTip { get; set; }
+        public IStyleController StyleController { get; set; }
+        public object MenuManager { get; set; }
         public string ToolTipTitle { get; set; }
         public ToolTipIconType ToolTipIconType { get; set; }
         public SuperToolTip SuperTip { get; set; }

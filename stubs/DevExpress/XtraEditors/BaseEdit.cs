@@ -43,6 +43,8 @@ namespace DevExpress.XtraEditors
                 InnerControl.MouseMove += (s, e) => OnMouseMove(e);
                 InnerControl.MouseEnter += (s, e) => OnMouseEnter(e);
                 InnerControl.MouseLeave += (s, e) => OnMouseLeave(e);
+                // Mono sizes a multi-line text box to one line when its handle is made: lay it out again then.
+                InnerControl.HandleCreated += (s, e) => { if (InnerControl.Dock == DockStyle.Fill) { InnerControl.Dock = DockStyle.None; InnerControl.Dock = DockStyle.Fill; } };
             }
             Size = new Size(100, 20);
         }
@@ -158,7 +160,12 @@ namespace DevExpress.XtraEditors
         public virtual void RefreshEditValue() => UpdateInnerFromValue();
         public new bool Focus() => InnerControl != null && InnerControl.CanFocus ? InnerControl.Focus() : base.Focus();
 
-        protected override void OnHandleCreated(EventArgs e) { base.OnHandleCreated(e); ApplyProperties(); UpdateInnerFromValue(); }
+        protected override void OnHandleCreated(EventArgs e)
+        {
+            base.OnHandleCreated(e);
+            ApplyProperties();
+            UpdateInnerFromValue();
+        }
         protected override void OnEnter(EventArgs e) { base.OnEnter(e); _properties.RaiseEnter(e); }
         protected override void OnLeave(EventArgs e) { base.OnLeave(e); _properties.RaiseLeave(e); }
         protected override void OnGotFocus(EventArgs e) { base.OnGotFocus(e); if (InnerControl != null && InnerControl.CanFocus) InnerControl.Focus(); }

@@ -12,7 +12,7 @@ using DevExpress.LookAndFeel;
 namespace DevExpress.XtraEditors
 {
     /// <summary>A list box over a WinForms list box (items or a data source).</summary>
-    public class BaseListBoxControl : ListBox
+    public class BaseListBoxControl : ListBox, ISupportInitialize
     {
         public BaseListBoxControl() { IntegralHeight = false; LookAndFeel = new UserLookAndFeel(this); Appearance = new AppearanceObject(); Appearance.Changed += (s, e) => Appearance.ApplyTo(this); Format += OnFormatItem; }
         public UserLookAndFeel LookAndFeel { get; }
@@ -22,6 +22,7 @@ namespace DevExpress.XtraEditors
         public bool HotTrackItems { get; set; }
         public bool AllowHtmlDraw { get; set; }
         public int ItemCount => Items.Count;
+        public DevExpress.XtraEditors.ViewInfo.BaseControlViewInfo GetViewInfo() => new DevExpress.XtraEditors.ViewInfo.BaseListBoxViewInfo(this);
         public event CustomItemDisplayTextEventHandler CustomItemDisplayText;
         public event ListBoxDrawItemEventHandler DrawItemEx;
         public object GetItem(int index) => index >= 0 && index < Items.Count ? Items[index] : null;
@@ -37,5 +38,7 @@ namespace DevExpress.XtraEditors
             CustomItemDisplayText(this, args);
             e.Value = args.DisplayText;
         }
+        void ISupportInitialize.BeginInit() { }
+        void ISupportInitialize.EndInit() { }
     }
 }

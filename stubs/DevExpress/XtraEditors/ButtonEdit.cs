@@ -30,6 +30,7 @@ namespace DevExpress.XtraEditors
 
         public event ButtonPressedEventHandler ButtonClick;
         public event ButtonPressedEventHandler ButtonPressed;
+        public DevExpress.XtraEditors.ViewInfo.BaseEditViewInfo GetViewInfo() => new DevExpress.XtraEditors.ViewInfo.ButtonEditViewInfo(Properties) { OwnerEdit = this, Bounds = ClientRectangle, EditValue = EditValue };
 
         /// <summary>Buttons that the inner control draws itself (a combo box draws its own drop-down button).</summary>
         protected virtual bool IsDrawnByInner(EditorButton button) => false;
@@ -66,6 +67,7 @@ namespace DevExpress.XtraEditors
         {
             if (button == null || Properties.ReadOnly && !(this is PopupBaseEdit)) { }
             var e = new ButtonPressedEventArgs(button);
+            button?.RaiseClick(this);
             ButtonClick?.Invoke(this, e);
             Properties.RaiseButtonClick(e);
         }

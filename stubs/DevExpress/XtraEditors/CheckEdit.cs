@@ -18,6 +18,7 @@ namespace DevExpress.XtraEditors
     {
         private bool _settingFromValue;
         private object _editValue = false;
+        private CheckState _syncedState = CheckState.Unchecked;
 
         public CheckEdit()
         {
@@ -36,6 +37,12 @@ namespace DevExpress.XtraEditors
         public RepositoryItemCheckEdit Properties { get; }
         public UserLookAndFeel LookAndFeel { get; }
         public string ToolTip { get; set; }
+        public IStyleController StyleController { get; set; }
+        public bool AutoSizeInLayoutControl { get; set; }
+        public object MenuManager { get; set; }
+        public DefaultBoolean AllowHtmlTextInToolTip { get; set; }
+        /// <summary>The size the check box and its caption need.</summary>
+        public Size CalcBestSize() => GetPreferredSize(Size.Empty);
         public SuperToolTip SuperTip { get; set; }
         public ToolTipController ToolTipController { get; set; }
         public bool ReadOnly { get => Properties.ReadOnly; set => Properties.ReadOnly = value; }
@@ -67,28 +74,38 @@ namespace DevExpress.XtraEditors
             base.OnClick(e);
         }
 
-        protected override void OnCheckStateChanged(EventArgs e)
+        /// <summary>Takes the check state (changed by the user or by code) as the new EditValue, once per change.</summary>
+        private void SyncValueFromState()
         {
-            if (!_settingFromValue)
-            {
-                object newValue = Properties.GetValue(CheckState);
-                var changing = new ChangingEventArgs(_editValue, newValue);
-                EditValueChanging?.Invoke(this, changing);
-                Properties.RaiseEditValueChanging(changing);
-                if (changing.Cancel) { _settingFromValue = true; try { CheckState = Properties.GetCheckState(_editValue); } finally { _settingFromValue = false; } return; }
-                OldEditValue = _editValue;
-                _editValue = newValue;
-                IsModified = true;
-                RaiseEditValueChanged();
-            }
-            base.OnCheckStateChanged(e);
-            Properties.RaiseCheckStateChanged(e);
+            if (_settingFromValue || CheckState == _syncedState) return;
+            object newValue = Properties.GetValue(CheckState);
+            var changing = new ChangingEventArgs(_editValue, newValue);
+            EditValueChanging?.Invoke(this, changing);
+            Properties.RaiseEditValueChanging(changing);
+            if (changing.Cancel) { _settingFromValue = true; try { CheckState = _syncedState; } finally { _settingFromValue = false; } return; }
+            _syncedState = CheckState;
+            OldEditValue = _editValue;
+            _editValue = newValue;
+            IsModified = true;
+            RaiseEditValueChanged();
             if (Checked && Properties.RadioGroupIndex >= 0 && Parent != null)
                 foreach (var other in Parent.Controls.OfType<CheckEdit>())
                     if (other != this && other.Properties.RadioGroupIndex == Properties.RadioGroupIndex) other.Checked = false;
         }
 
-        protected override void OnCheckedChanged(EventArgs e) { base.OnCheckedChanged(e); Properties.RaiseCheckedChanged(e); }
+        protected override void OnCheckStateChanged(EventArgs e)
+        {
+            SyncValueFromState();
+            base.OnCheckStateChanged(e);
+            Properties.RaiseCheckStateChanged(e);
+        }
+
+        protected override void OnCheckedChanged(EventArgs e)
+        {
+            SyncValueFromState();
+            base.OnCheckedChanged(e);
+            Properties.RaiseCheckedChanged(e);
+        }
 
         private void RaiseEditValueChanged()
         {

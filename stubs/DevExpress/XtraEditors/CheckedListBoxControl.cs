@@ -16,6 +16,21 @@ namespace DevExpress.XtraEditors
         public CheckedListBoxControl() { IntegralHeight = false; CheckOnClick = true; }
         public DevExpress.LookAndFeel.UserLookAndFeel LookAndFeel { get; } = new DevExpress.LookAndFeel.UserLookAndFeel(null);
         public int ItemCount => Items.Count;
+        public DevExpress.Utils.ToolTipController ToolTipController { get; set; }
+        public bool ItemAutoHeight { get; set; }
+        public SortOrder SortOrder { get => Sorted ? SortOrder.Ascending : SortOrder.None; set => Sorted = value != SortOrder.None; }
+        public bool ShowFocusRect { get; set; } = true;
+        public DevExpress.XtraEditors.ViewInfo.BaseControlViewInfo GetViewInfo() => new DevExpress.XtraEditors.ViewInfo.CheckedListBoxViewInfo(this);
+        /// <summary>Raised after an item's check state has changed.</summary>
+        public new event DevExpress.XtraEditors.Controls.ItemCheckEventHandler ItemCheck;
+        protected override void OnItemCheck(System.Windows.Forms.ItemCheckEventArgs ice)
+        {
+            base.OnItemCheck(ice);
+            if (BaseItems[ice.Index] is DevExpress.XtraEditors.Controls.CheckedListBoxItem item) item.CheckState = ice.NewValue;
+            int index = ice.Index; var state = ice.NewValue;
+            if (IsHandleCreated) BeginInvoke(new Action(() => ItemCheck?.Invoke(this, new DevExpress.XtraEditors.Controls.ItemCheckEventArgs(index, state))));
+            else ItemCheck?.Invoke(this, new DevExpress.XtraEditors.Controls.ItemCheckEventArgs(index, state));
+        }
         public new CheckedListBoxItemCollection Items => _items ?? (_items = new CheckedListBoxItemCollection(this));
         private CheckedListBoxItemCollection _items;
         public void CheckAll() { for (int i = 0; i < base.Items.Count; i++) SetItemChecked(i, true); }

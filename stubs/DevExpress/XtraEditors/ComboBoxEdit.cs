@@ -26,7 +26,7 @@ namespace DevExpress.XtraEditors
             cb.DropDown += (s, e) => { if (!IsPopupOpen) ShowPopupFromInner(); };
             cb.DropDownClosed += (s, e) => OnPopupClosedByInner(EditValue, PopupCloseMode.Normal);
             cb.DrawItem += OnComboDrawItem;
-            cb.Format += (s, e) => e.Value = ItemText(e.ListItem);
+            cb.Format += (s, e) => e.Value = Properties.RaiseCustomItemDisplayText(e.ListItem, ItemValue(e.ListItem), ItemText(e.ListItem));
             SyncItems();
         }
 
@@ -40,12 +40,13 @@ namespace DevExpress.XtraEditors
         public event EventHandler SelectedIndexChanged;
         public event EventHandler SelectedValueChanged;
 
-        public int SelectedIndex { get => Properties.Items.IndexOf(EditValue); set => EditValue = value >= 0 && value < Properties.Items.Count ? ItemValue(Properties.Items[value]) : null; }
+        public int SelectedIndex { get => IndexOfValue(EditValue); set => EditValue = value >= 0 && value < Properties.Items.Count ? ItemValue(Properties.Items[value]) : null; }
         public object SelectedItem { get { int i = SelectedIndex; return i >= 0 ? Properties.Items[i] : null; } set => EditValue = ItemValue(value); }
 
-        protected virtual object ItemValue(object item) => item;
+        /// <summary>The value an item stands for (a ComboBoxItem stands for its Value).</summary>
+        protected virtual object ItemValue(object item) => item is DevExpress.XtraEditors.Controls.ComboBoxItem ci ? ci.Value : item;
         protected virtual string ItemText(object item) => item == null ? "" : Convert.ToString(item);
-        protected virtual int IndexOfValue(object value) => Properties.Items.IndexOf(value);
+        protected virtual int IndexOfValue(object value) { for (int i = 0; i < Properties.Items.Count; i++) if (Equals(ItemValue(Properties.Items[i]), value)) return i; return -1; }
 
         private void ShowPopupFromInner()
         {
@@ -53,7 +54,16 @@ namespace DevExpress.XtraEditors
             if (!IsPopupOpen) BeginInvoke(new Action(() => Combo.DroppedDown = false));
         }
 
-        protected override void OpenPopupCore() { if (!Combo.DroppedDown && IsHandleCreated) Combo.DroppedDown = true; }
+        protected override void OpenPopupCore() { SyncItems(); if (!Combo.DroppedDown && IsHandleCreated) Combo.DroppedDown = true; }
+
+        private DevExpress.XtraEditors.Popup.PopupBaseForm _popupForm;
+        /// <summary>The drop-down's form; the list shown is the WinForms combo box's own, filled from Properties.Items when it opens.</summary>
+        protected virtual DevExpress.XtraEditors.Popup.PopupBaseForm CreatePopupForm() => new DevExpress.XtraEditors.Popup.ComboBoxPopupListBoxForm(this);
+        public DevExpress.XtraEditors.Popup.PopupListBoxForm GetPopupEditForm()
+        {
+            if (_popupForm == null || _popupForm.IsDisposed) _popupForm = CreatePopupForm();
+            return _popupForm as DevExpress.XtraEditors.Popup.PopupListBoxForm;
+        }
         protected override object ClosePopupCore(PopupCloseMode mode) { if (Combo.DroppedDown) Combo.DroppedDown = false; return EditValue; }
 
         private void OnComboSelectedIndexChanged()

@@ -18,9 +18,7 @@ namespace DevExpress.XtraEditors
         protected override RepositoryItem CreateRepositoryItem() => new RepositoryItemImageComboBox();
         [DesignerSerializationVisibility(DesignerSerializationVisibility.Content)]
         public new RepositoryItemImageComboBox Properties => (RepositoryItemImageComboBox)base.Properties;
-        protected override object ItemValue(object item) => item is ImageComboBoxItem i ? i.Value : item;
         protected override string ItemText(object item) => item is ImageComboBoxItem i ? i.Description ?? Convert.ToString(i.Value) : base.ItemText(item);
-        protected override int IndexOfValue(object value) { for (int i = 0; i < Properties.Items.Count; i++) if (Equals(ItemValue(Properties.Items[i]), value)) return i; return -1; }
         public new ImageComboBoxItem SelectedItem { get { int i = SelectedIndex; return i >= 0 ? Properties.Items[i] : null; } set => EditValue = value?.Value; }
         public new int SelectedIndex { get => IndexOfValue(EditValue); set => EditValue = value >= 0 && value < Properties.Items.Count ? Properties.Items[value].Value : null; }
     }

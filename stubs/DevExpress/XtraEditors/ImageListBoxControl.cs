@@ -13,5 +13,6 @@ namespace DevExpress.XtraEditors
     public class ImageListBoxControl : BaseListBoxControl
     {
         public object ImageList { get; set; }
+        public string ImageIndexMember { get; set; }
     }
 }

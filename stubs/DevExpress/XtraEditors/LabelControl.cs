@@ -28,6 +28,8 @@ namespace DevExpress.XtraEditors
         public new AppearanceObject Appearance { get; }
         public AppearanceObject AppearanceHovered { get; } = new AppearanceObject();
         public AppearanceObject AppearanceDisabled { get; } = new AppearanceObject();
+        public AppearanceObject AppearancePressed { get; } = new AppearanceObject();
+        public int IndentBetweenImageAndText { get; set; }
         public SimpleButtonImageOptions ImageOptions { get; }
         public UserLookAndFeel LookAndFeel { get; }
         public new LabelAutoSizeMode AutoSizeMode
@@ -43,9 +45,12 @@ namespace DevExpress.XtraEditors
         public bool AllowHtmlString { get; set; }
         public bool ShowLineShadow { get; set; }
         public string ToolTip { get; set; }
+        public IStyleController StyleController { get; set; }
         public SuperToolTip SuperTip { get; set; }
         public ToolTipController ToolTipController { get; set; }
         public event HyperlinkClickEventHandler HyperlinkClick;
+        /// <summary>The size the text needs.</summary>
+        public Size CalcBestSize() { var s = TextRenderer.MeasureText(Text ?? "", Font); return new Size(s.Width + Padding.Horizontal, s.Height + Padding.Vertical); }
 
         protected override void OnTextChanged(EventArgs e) { base.OnTextChanged(e); if (_autoSizeMode == LabelAutoSizeMode.Vertical) UpdateVerticalSize(); }
         protected override void OnSizeChanged(EventArgs e) { base.OnSizeChanged(e); if (_autoSizeMode == LabelAutoSizeMode.Vertical) UpdateVerticalSize(); }

@@ -13,7 +13,7 @@ using DevExpress.XtraEditors.Repository;
 namespace DevExpress.XtraEditors
 {
     /// <summary>A look-up editor over a WinForms combo box: shows DisplayMember of the data source rows, its EditValue is the ValueMember of the chosen row.</summary>
-    public class LookUpEdit : LookUpEditBase
+    public class LookUpEdit : LookUpEditBase, DevExpress.Utils.Win.IPopupControl
     {
         private bool _syncing;
 
@@ -39,6 +39,10 @@ namespace DevExpress.XtraEditors
         public new RepositoryItemLookUpEdit Properties => (RepositoryItemLookUpEdit)base.Properties;
         protected override bool IsDrawnByInner(EditorButton button) => button.Kind == ButtonPredefines.Combo || button.Kind == ButtonPredefines.DropDown;
 
+        public event EventHandler DataSourceChanged;
+        private DevExpress.XtraEditors.Popup.PopupLookUpEditForm _popupForm;
+        /// <summary>The popup window (its width sets the drop-down width of the list).</summary>
+        public Control PopupWindow => _popupForm ?? (_popupForm = new DevExpress.XtraEditors.Popup.PopupLookUpEditForm(this));
         public int ItemIndex { get => IndexOfValue(EditValue); set { var rows = Properties.GetRows(); EditValue = value >= 0 && value < rows.Count ? RepositoryItemLookUpEditBase.GetFieldValue(rows[value], Properties.ValueMember) : null; } }
         /// <summary>The data source row of the current value.</summary>
         public object GetSelectedDataRow() => Properties.GetDataSourceRowByKeyValue(EditValue);

@@ -12,7 +12,7 @@ using DevExpress.Utils;
 namespace DevExpress.XtraEditors
 {
     /// <summary>A skinnable panel: a WinForms panel.</summary>
-    public class PanelControl : Panel
+    public class PanelControl : Panel, ISupportInitialize
     {
         public PanelControl()
         {
@@ -22,6 +22,7 @@ namespace DevExpress.XtraEditors
         }
         public new AppearanceObject Appearance { get; }
         public UserLookAndFeel LookAndFeel { get; }
+        public IStyleController StyleController { get; set; }
         public new DevExpress.XtraEditors.Controls.BorderStyles BorderStyle
         {
             get => _border;
@@ -29,5 +30,7 @@ namespace DevExpress.XtraEditors
         }
         private DevExpress.XtraEditors.Controls.BorderStyles _border = DevExpress.XtraEditors.Controls.BorderStyles.Default;
         public bool ContentImageAlignment { get; set; }
+        void ISupportInitialize.BeginInit() { }
+        void ISupportInitialize.EndInit() { }
     }
 }

@@ -27,6 +27,8 @@ namespace DevExpress.XtraEditors
         public event CancelEventHandler QueryCloseUp;
 
         public bool IsPopupOpen => _popupOpen;
+        /// <summary>Raised before the popup opens.</summary>
+        public event EventHandler BeforePopup { add => Properties.BeforePopup += value; remove => Properties.BeforePopup -= value; }
 
         /// <summary>Opens the popup: raises BeforePopup and QueryPopUp (cancellable), then Popup.</summary>
         public virtual void ShowPopup()

@@ -16,6 +16,8 @@ namespace DevExpress.XtraEditors
         public ProgressBarControl() { Properties = new RepositoryItemProgressBar(); Properties.PropertiesChanged += (s, e) => Apply(); Apply(); }
         [DesignerSerializationVisibility(DesignerSerializationVisibility.Content)]
         public RepositoryItemProgressBar Properties { get; }
+        public DevExpress.LookAndFeel.UserLookAndFeel LookAndFeel { get; } = new DevExpress.LookAndFeel.UserLookAndFeel(null);
+        public IStyleController StyleController { get; set; }
         public int Position { get => Value; set => EditValue = value; }
         public object EditValue
         {

@@ -30,12 +30,15 @@ namespace DevExpress.XtraEditors
         public SimpleButtonImageOptions ImageOptions { get; }
         public new Image Image { get => ImageOptions.Image; set => ImageOptions.Image = value; }
         public UserLookAndFeel LookAndFeel { get; }
-        public DefaultBoolean AllowFocus { get => TabStop ? DefaultBoolean.True : DefaultBoolean.False; set => TabStop = value != DefaultBoolean.False; }
+        public bool AllowFocus { get => TabStop; set => TabStop = value; }
         public DefaultBoolean ShowFocusRectangle { get; set; }
         public DevExpress.XtraEditors.Controls.BorderStyles ButtonStyle { get; set; }
         public DevExpress.XtraEditors.Controls.PaintStyles PaintStyle { get; set; }
         public bool AllowHtmlDraw { get; set; }
         public string ToolTip { get; set; }
+        public IStyleController StyleController { get; set; }
+        public bool AutoWidthInLayoutControl { get; set; }
+        public object MenuManager { get; set; }
         public SuperToolTip SuperTip { get; set; }
         public ToolTipController ToolTipController { get; set; }
         public ToolTipIconType ToolTipIconType { get; set; }

@@ -34,6 +34,7 @@ namespace DevExpress.XtraEditors
         public UserLookAndFeel LookAndFeel { get; }
         public AppearanceObject Appearance { get; }
         public bool ShowCaption { get; set; }
+        public event EventHandler SplitterPositionChanged;
         public bool ShowSplitGlyph { get; set; }
         public DefaultBoolean AllowCollapse { get; set; }
         public SplitGroupPanel CollapsePanel { get; set; }
@@ -77,7 +78,7 @@ namespace DevExpress.XtraEditors
 
         protected override void OnSizeChanged(EventArgs e) { base.OnSizeChanged(e); if (!IsHandleCreated) ApplyPosition(); }
         protected override void OnHandleCreated(EventArgs e) { base.OnHandleCreated(e); ApplyPosition(); }
-        private void OnMoved(object sender, SplitterEventArgs e) { if (IsHandleCreated) _position = _fixed == SplitFixedPanel.Panel2 ? Length - SplitterDistance - SplitterWidth : SplitterDistance; }
+        private void OnMoved(object sender, SplitterEventArgs e) { if (IsHandleCreated) _position = _fixed == SplitFixedPanel.Panel2 ? Length - SplitterDistance - SplitterWidth : SplitterDistance; SplitterPositionChanged?.Invoke(this, EventArgs.Empty); }
 
         void ISupportInitialize.BeginInit() { }
         void ISupportInitialize.EndInit() { }

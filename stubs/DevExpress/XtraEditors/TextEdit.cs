@@ -18,8 +18,34 @@ namespace DevExpress.XtraEditors
     {
         public TextEdit()
         {
-            if (InnerControl is TextBox tb) tb.TextChanged += (s, e) => OnInnerTextChanged();
+            if (InnerControl is TextBox tb)
+            {
+                tb.TextChanged += (s, e) => OnInnerTextChanged();
+                var strip = new ContextMenuStrip();
+                strip.Opening += (s, e) => { e.Cancel = true; ShowEditMenu(tb, tb.PointToClient(Cursor.Position)); };
+                tb.ContextMenuStrip = strip;
+            }
             base.EditValue = null;
+        }
+
+        /// <summary>Raised before the editor's context menu (Undo, Cut, Copy, Paste, Delete, Select All) opens; handlers may change its items.</summary>
+        public event BeforeShowMenuEventHandler BeforeShowMenu;
+
+        private void ShowEditMenu(TextBox tb, Point at)
+        {
+            var menu = new DevExpress.Utils.Menu.DXPopupMenu();
+            bool editable = !Properties.ReadOnly && Enabled;
+            void Add(string caption, string tag, bool enabled, Action act, bool group = false)
+                => menu.Items.Add(new DevExpress.Utils.Menu.DXMenuItem(caption, (s, e) => act()) { Tag = tag, Enabled = enabled, BeginGroup = group });
+            Add("Undo", "Undo", editable && tb.CanUndo, tb.Undo);
+            Add("Cut", "Cut", editable && tb.SelectionLength > 0, tb.Cut, true);
+            Add("Copy", "Copy", tb.SelectionLength > 0, tb.Copy);
+            Add("Paste", "Paste", editable, tb.Paste);
+            Add("Delete", "Delete", editable && tb.SelectionLength > 0, () => tb.SelectedText = "");
+            Add("Select All", "SelectAll", tb.TextLength > 0, tb.SelectAll, true);
+            var args = new BeforeShowMenuEventArgs(menu, at);
+            BeforeShowMenu?.Invoke(this, args);
+            if (menu.Items.Count > 0) menu.Show(tb, at);
         }
 
         protected override Control CreateInnerControl() => new TextBox { BorderStyle = System.Windows.Forms.BorderStyle.FixedSingle };
@@ -28,6 +54,8 @@ namespace DevExpress.XtraEditors
         public new RepositoryItemTextEdit Properties => (RepositoryItemTextEdit)base.Properties;
         /// <summary>The WinForms text box that edits the text (null where the editor shows a combo box).</summary>
         public TextBox MaskBox => InnerControl as TextBox;
+        public event InvalidValueExceptionEventHandler InvalidValue;
+        public virtual void Clear() => EditValue = null;
 
         /// <summary>Takes the typed text as the new value (a numeric mask turns it into a number).</summary>
         protected virtual void OnInnerTextChanged()
@@ -56,8 +84,8 @@ namespace DevExpress.XtraEditors
             {
                 tb.ReadOnly = p.ReadOnly || (p is RepositoryItemButtonEdit b && b.TextEditStyle != TextEditStyles.Standard);
                 tb.MaxLength = p.MaxLength > 0 ? p.MaxLength : 32767;
-                tb.PasswordChar = p.PasswordChar;
-                tb.UseSystemPasswordChar = p.UseSystemPasswordChar;
+                if (tb.PasswordChar != p.PasswordChar) tb.PasswordChar = p.PasswordChar;
+                if (tb.UseSystemPasswordChar != p.UseSystemPasswordChar) tb.UseSystemPasswordChar = p.UseSystemPasswordChar;
                 tb.CharacterCasing = p.CharacterCasing;
                 tb.HideSelection = p.HideSelection;
                 tb.TextAlign = p.Appearance.TextOptions.HAlignment == HorzAlignment.Center ? HorizontalAlignment.Center : p.Appearance.TextOptions.HAlignment == HorzAlignment.Far ? HorizontalAlignment.Right : HorizontalAlignment.Left;

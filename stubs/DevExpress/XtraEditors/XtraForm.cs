@@ -24,5 +24,8 @@ namespace DevExpress.XtraEditors
         public DevExpress.Utils.DefaultBoolean FormBorderEffect { get; set; }
         /// <summary>The painter of the border and caption; WinForms draws them, so it is only created for forms that ask for it.</summary>
         protected virtual DevExpress.Skins.XtraForm.FormPainter CreateFormBorderPainter() => new DevExpress.Skins.XtraForm.FormPainter(this, LookAndFeel);
-    }
+
+        /// <summary>The form's surface look (kept with the workspace layout).</summary>
+        public object SurfaceMaterial { get; set; }
+}
 }

@@ -15,7 +15,7 @@ using DevExpress.XtraEditors.Repository;
 namespace DevExpress.XtraGrid
 {
     /// <summary>A data grid over a WinForms DataGridView in virtual mode; its MainView supplies the rows and cells.</summary>
-    public class GridControl : DataGridView
+    public class GridControl : DataGridView, ISupportInitialize
     {
         public const int InvalidRowHandle = int.MinValue;
         public const int NewItemRowHandle = int.MinValue + 1;
@@ -62,6 +62,10 @@ namespace DevExpress.XtraGrid
         public bool UseDisabledStatePainter { get; set; } = true;
         public ToolTipController ToolTipController { get => _toolTipController; set { _toolTipController?.RemoveClientControl(this); _toolTipController = value; value?.AddClientControl(this); } }
         public bool IsLoading => _updates > 0;
+        public object MenuManager { get; set; }
+        /// <summary>Raised once the control is created.</summary>
+        public event EventHandler Load;
+        protected override void OnHandleCreated(EventArgs e) { base.OnHandleCreated(e); Load?.Invoke(this, EventArgs.Empty); }
 
         public new object DataSource
         {
@@ -95,7 +99,7 @@ namespace DevExpress.XtraGrid
 
         protected override void OnCellValueNeeded(DataGridViewCellValueEventArgs e) { base.OnCellValueNeeded(e); if (View != null && e.ColumnIndex >= 0) e.Value = View.GetCellValueForControl(e.RowIndex, Columns[e.ColumnIndex]); }
         protected override void OnCellValuePushed(DataGridViewCellValueEventArgs e) { base.OnCellValuePushed(e); if (View != null && e.ColumnIndex >= 0) View.OnControlValuePushed(e.RowIndex, Columns[e.ColumnIndex], e.Value); }
-        protected override void OnCellPainting(DataGridViewCellPaintingEventArgs e) { base.OnCellPainting(e); if (!e.Handled && View != null && e.ColumnIndex < 0 && e.RowIndex >= 0) e.Handled = View.RaiseCustomDrawRowIndicator(e); }
+        protected override void OnCellPainting(DataGridViewCellPaintingEventArgs e) { base.OnCellPainting(e); if (!e.Handled && View != null && e.ColumnIndex < 0 && e.RowIndex >= 0) e.Handled = View.RaiseCustomDrawRowIndicator(e); else if (!e.Handled && View != null && e.ColumnIndex >= 0 && e.RowIndex >= 0) e.Handled = View.RaiseCustomDrawCell(e); }
         protected override void OnCellFormatting(DataGridViewCellFormattingEventArgs e) { base.OnCellFormatting(e); if (View != null && e.RowIndex >= 0 && e.ColumnIndex >= 0) View.ApplyCellStyle(e.RowIndex, Columns[e.ColumnIndex], e.CellStyle); }
         protected override void OnCurrentCellChanged(EventArgs e) { base.OnCurrentCellChanged(e); View?.OnControlCurrentCellChanged(); }
         protected override void OnSelectionChanged(EventArgs e) { base.OnSelectionChanged(e); View?.OnControlSelectionChanged(); }

@@ -54,6 +54,7 @@ namespace DevExpress.XtraSplashScreen
         }
 
         public static void ShowForm(Type type) => ShowForm(null, type, false, false, false);
+        public static void ShowForm(Type type, bool useFadeIn, bool useFadeOut) => ShowForm(null, type, useFadeIn, useFadeOut);
         public static void ShowForm(Form parentForm, Type type) => ShowForm(parentForm, type, false, false, false);
         public static void ShowForm(Form parentForm, Type type, bool useFadeIn, bool useFadeOut) => ShowForm(parentForm, type, useFadeIn, useFadeOut, false);
         public static void ShowForm(Form parentForm, Type type, bool useFadeIn, bool useFadeOut, bool throwExceptionIfAlreadyOpened)
@@ -66,6 +67,7 @@ namespace DevExpress.XtraSplashScreen
             _default = new SplashScreenManager(parentForm, type, useFadeIn, useFadeOut);
             _default.ShowWaitForm();
         }
+        public static void ShowForm(Form parentForm, Type type, bool useFadeIn, bool useFadeOut, ParentFormState parentFormState) => ShowForm(parentForm, type, useFadeIn, useFadeOut, false);
         public static void ShowForm(Form parentForm, Type type, bool useFadeIn, bool useFadeOut, bool throwExceptionIfAlreadyOpened, ParentFormState parentFormState) => ShowForm(parentForm, type, useFadeIn, useFadeOut, throwExceptionIfAlreadyOpened);
         public static void ShowForm(Form parentForm, Type type, bool useFadeIn, bool useFadeOut, SplashFormStartPosition startPos, Point location, ParentFormState parentFormState) => ShowForm(parentForm, type, useFadeIn, useFadeOut, false);
         public static void ShowDefaultWaitForm() => ShowForm(null, typeof(DemoWaitForm), false, false, false);

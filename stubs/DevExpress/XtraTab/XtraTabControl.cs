@@ -32,6 +32,9 @@ namespace DevExpress.XtraTab
         public event TabPageChangedEventHandler SelectedPageChanged;
         public event TabPageChangingEventHandler SelectedPageChanging;
         public event EventHandler CloseButtonClick;
+        public event HeaderButtonCustomDrawEventHandler CustomDrawHeaderButton;
+        /// <summary>Raised before another page is selected; cancelling keeps the current page.</summary>
+        public new event TabPageCancelEventHandler Selecting;
 
         public XtraTabPage SelectedTabPage { get => SelectedTab as XtraTabPage; set { if (value != null && base.TabPages.Contains(value)) SelectedTab = value; } }
         public int SelectedTabPageIndex { get => SelectedTabPage == null ? -1 : TabPages.IndexOf(SelectedTabPage); set { if (value >= 0 && value < TabPages.Count) SelectedTabPage = TabPages[value]; } }
@@ -63,6 +66,7 @@ namespace DevExpress.XtraTab
             var args = new TabPageChangingEventArgs(_lastSelected, e.TabPage as XtraTabPage);
             SelectedPageChanging?.Invoke(this, args);
             e.Cancel = args.Cancel;
+            if (!e.Cancel && Selecting != null) { var c = new TabPageCancelEventArgs(e.TabPage as XtraTabPage, e.TabPageIndex); Selecting(this, c); e.Cancel = c.Cancel; }
         }
 
         protected override void OnSelectedIndexChanged(EventArgs e)

@@ -30,7 +30,7 @@ namespace DevExpress.XtraTreeList
         {
             Columns = new TreeListColumnCollection(this);
             Nodes = new TreeListNodes(this);
-            Selection = new TreeListMultiSelection(this);
+            Selection = new TreeListSelection(this);
             NodesIterator = new TreeListNodesIterator(this);
             LookAndFeel = new UserLookAndFeel(this);
             RepositoryItems = new RepositoryItemCollection();
@@ -40,7 +40,7 @@ namespace DevExpress.XtraTreeList
 
         public TreeListColumnCollection Columns { get; }
         public new TreeListNodes Nodes { get; }
-        public TreeListMultiSelection Selection { get; }
+        public TreeListSelection Selection { get; }
         public TreeListNodesIterator NodesIterator { get; }
         public UserLookAndFeel LookAndFeel { get; }
         public RepositoryItemCollection RepositoryItems { get; }
@@ -66,6 +66,43 @@ namespace DevExpress.XtraTreeList
         public int TreeLevelWidth { get; set; } = 18;
         public int RowHeight { get; set; }
         public TreeListColumn FocusedColumn { get; set; }
+
+        /// <summary>Index of the first node shown at the top (among the expanded nodes).</summary>
+        public int TopVisibleNodeIndex
+        {
+            get => TopNode is TreeListNode n ? GetVisibleIndexByNode(n) : 0;
+            set { var n = GetNodeByVisibleIndex(Math.Max(0, value)); if (n != null) TopNode = n; }
+        }
+
+        /// <summary>Sorts sibling nodes by the values of the sorted column (WinForms tree node sorter).</summary>
+        internal void OnColumnSortChanged(TreeListColumn column)
+        {
+            var sorted = Columns.Where(c => c.SortOrder != SortOrder.None).OrderBy(c => c.SortIndex < 0 ? int.MaxValue : c.SortIndex).ToList();
+            if (sorted.Count == 0) { TreeViewNodeSorter = null; return; }
+            StartSorting?.Invoke(this, EventArgs.Empty);
+            TreeViewNodeSorter = Comparer<object>.Create((a, b) =>
+            {
+                foreach (var c in sorted)
+                {
+                    if (c.SortMode == DevExpress.XtraGrid.ColumnSortMode.Custom && CustomColumnSort != null)
+                    {
+                        var n1 = (TreeListNode)a; var n2 = (TreeListNode)b;
+                        var args = new CustomColumnSortEventArgs(n1, n2, n1.GetValue(c), n2.GetValue(c), c, c.SortOrder);
+                        CustomColumnSort(this, args);
+                        if (args.Result != 0) return c.SortOrder == SortOrder.Descending ? -args.Result : args.Result;
+                        continue;
+                    }
+                    // Values of one type compare as values; otherwise (a value still unset, mixed types) as display texts.
+                    object va = ((TreeListNode)a).GetValue(c), vb = ((TreeListNode)b).GetValue(c);
+                    int r = va is IComparable && vb is IComparable && va.GetType() == vb.GetType()
+                        ? Comparer.Default.Compare(va, vb)
+                        : string.Compare(((TreeListNode)a).GetDisplayText(c), ((TreeListNode)b).GetDisplayText(c), StringComparison.CurrentCulture);
+                    if (r != 0) return c.SortOrder == SortOrder.Descending ? -r : r;
+                }
+                return 0;
+            });
+            EndSorting?.Invoke(this, EventArgs.Empty);
+        }
         public bool IsLoading => _unboundLoad > 0;
         public string FindFilterText { get; private set; }
         public ToolTipController ToolTipController { get => _toolTipController; set { _toolTipController?.RemoveClientControl(this); _toolTipController = value; value?.AddClientControl(this); } }
@@ -76,6 +113,37 @@ namespace DevExpress.XtraTreeList
         public int AllNodesCount => TreeListNodesIterator.All(Nodes).Count();
 
         public event FocusedNodeChangedEventHandler FocusedNodeChanged;
+        public event BeforeFocusNodeEventHandler BeforeFocusNode;
+        public event CustomColumnSortEventHandler CustomColumnSort;
+        public event CustomDrawNodeCheckBoxEventHandler CustomDrawNodeCheckBox;
+        public event GetStateImageEventHandler GetStateImage;
+        public event GetSelectImageEventHandler GetSelectImage;
+        public event CustomRowFilterEventHandler CustomRowFilter;
+        public event RowCellClickEventHandler RowCellClick;
+        public event GetCustomNodeCellEditEventHandler CustomNodeCellEdit;
+        public event CustomDrawNodeButtonEventHandler CustomDrawNodeButton;
+        /// <summary>The editor of a node's cell: the column's, unless CustomNodeCellEdit picks another.</summary>
+        public RepositoryItem GetNodeCellEditor(TreeListNode node, TreeListColumn column) { var e = new GetCustomNodeCellEditEventArgs(node, column, column?.ColumnEdit); CustomNodeCellEdit?.Invoke(this, e); return e.RepositoryItem; }
+        public event EventHandler StartSorting;
+        public event EventHandler EndSorting;
+        public object MenuManager { get; set; }
+        public string CheckBoxFieldName { get; set; }
+        public string ChildListFieldName { get; set; }
+        public Rectangle CustomizationFormBounds { get; set; }
+        public bool AutoFillColumn { get; set; }
+
+        /// <summary>Asks GetStateImage and GetSelectImage for the images of a node that was added.</summary>
+        internal void OnNodeAdded(TreeListNode node)
+        {
+            if (GetStateImage != null) { var e = new GetStateImageEventArgs(node, node.StateImageIndex); GetStateImage(this, e); node.StateImageIndex = e.NodeImageIndex; }
+            if (GetSelectImage != null) { var e = new GetSelectImageEventArgs(node, node.ImageIndex, node == _focused); GetSelectImage(this, e); node.ImageIndex = e.NodeImageIndex; node.SelectedImageIndex = e.NodeImageIndex; }
+        }
+
+        protected override void OnNodeMouseClick(TreeNodeMouseClickEventArgs e)
+        {
+            base.OnNodeMouseClick(e);
+            if (RowCellClick != null && e.Node is TreeListNode n) RowCellClick(this, new RowCellClickEventArgs(new MouseEventArgs(e.Button, e.Clicks, e.X, e.Y, 0), n, VisibleColumns.FirstOrDefault()));
+        }
         public event NodeEventHandler AfterCheckNode;
         public event CheckNodeEventHandler BeforeCheckNode;
         public event BeforeExpandEventHandler BeforeExpand;
@@ -116,6 +184,15 @@ namespace DevExpress.XtraTreeList
             if (node != null) AfterFocusNode?.Invoke(this, new NodeEventArgs(node));
         }
 
+        protected override void OnBeforeSelect(TreeViewCancelEventArgs e)
+        {
+            base.OnBeforeSelect(e);
+            if (BeforeFocusNode == null || e.Cancel) return;
+            var args = new BeforeFocusNodeEventArgs(_focused, e.Node as TreeListNode);
+            BeforeFocusNode(this, args);
+            e.Cancel = !args.CanFocus;
+        }
+
         protected override void OnAfterSelect(TreeViewEventArgs e) { base.OnAfterSelect(e); SetFocused(e.Node as TreeListNode); }
 
         protected override void OnBeforeExpand(TreeViewCancelEventArgs e)
@@ -139,6 +216,13 @@ namespace DevExpress.XtraTreeList
         {
             base.OnBeforeCheck(e);
             if (_checkSync || !(e.Node is TreeListNode n)) return;
+            if (CustomDrawNodeCheckBox != null)
+            {
+                var draw = new CustomDrawNodeCheckBoxEventArgs(n);
+                draw.ObjectArgs.CheckState = n.CheckState;
+                CustomDrawNodeCheckBox(this, draw);
+                if (draw.ObjectArgs.State == DevExpress.Utils.Drawing.ObjectState.Disabled) { e.Cancel = true; return; }
+            }
             var args = new CheckNodeEventArgs(n, n.CheckState, n.CheckState == CheckState.Checked ? CheckState.Unchecked : CheckState.Checked);
             BeforeCheckNode?.Invoke(this, args);
             e.Cancel = !args.CanCheck;
@@ -188,6 +272,97 @@ namespace DevExpress.XtraTreeList
         public TreeListNode AppendNode(object nodeData, TreeListNode parentNode, int imageIndex, int selectImageIndex, int stateImageIndex) { var n = AppendNode(nodeData, parentNode); n.ImageIndex = imageIndex; n.SelectedImageIndex = selectImageIndex; n.StateImageIndex = stateImageIndex; return n; }
         public TreeListNode AppendNode(object nodeData, TreeListNode parentNode, int imageIndex, int selectImageIndex, int stateImageIndex, object tag) { var n = AppendNode(nodeData, parentNode, imageIndex, selectImageIndex, stateImageIndex); n.Tag = tag; return n; }
 
+        /// <summary>Copies a node (with its values, tag and check state; its children when cloneChildren) under the destination (a root node when null).</summary>
+        public TreeListNode CopyNode(TreeListNode sourceNode, TreeListNode destinationNode, bool cloneChildren)
+        {
+            if (sourceNode == null) return null;
+            var copy = new TreeListNode { OwnerTreeList = this, Tag = sourceNode.Tag, Data = sourceNode.Data, ImageIndex = sourceNode.ImageIndex, SelectedImageIndex = sourceNode.SelectedImageIndex, StateImageIndex = sourceNode.StateImageIndex };
+            foreach (var c in Columns) copy.SetValue(c, sourceNode.GetValue(c));
+            copy.Text = sourceNode.Text;
+            if (destinationNode != null) destinationNode.Nodes.Add(copy); else Nodes.Add(copy);
+            copy.CheckState = sourceNode.CheckState;
+            if (cloneChildren) foreach (var child in sourceNode.Nodes.ToList()) CopyNode(child, copy, true);
+            return copy;
+        }
+        /// <summary>Moves a node (with its children) under the destination (to the roots when null).</summary>
+        public bool MoveNode(TreeListNode sourceNode, TreeListNode destinationNode)
+        {
+            if (sourceNode == null || sourceNode == destinationNode || (destinationNode != null && destinationNode.IsChildOf(sourceNode))) return false;
+            (sourceNode.ParentNode?.Nodes ?? Nodes).Remove(sourceNode);
+            if (destinationNode != null) destinationNode.Nodes.Add(sourceNode); else Nodes.Add(sourceNode);
+            return true;
+        }
+
+        // ----- dragging nodes within the tree (OptionsDragAndDrop.DragNodesMode) -----
+        public event BeforeDragNodeEventHandler BeforeDragNode;
+        public event BeforeDropNodeEventHandler BeforeDropNode;
+        public event AfterDropNodeEventHandler AfterDropNode;
+        private bool _dragStartedByHandler;
+        private List<TreeListNode> _draggedNodes;
+
+        /// <summary>Starts a drag; a drag a handler starts itself (from BeforeDragNode) replaces the tree's own.</summary>
+        public new DragDropEffects DoDragDrop(object data, DragDropEffects allowedEffects)
+        {
+            _dragStartedByHandler = true;
+            return base.DoDragDrop(data, allowedEffects);
+        }
+
+        protected override void OnItemDrag(ItemDragEventArgs e)
+        {
+            base.OnItemDrag(e);
+            if (OptionsDragAndDrop.DragNodesMode == DragNodesMode.None || !(e.Item is TreeListNode node)) return;
+            var nodes = OptionsDragAndDrop.DragNodesMode == DragNodesMode.Multiple && Selection.Contains(node) ? Selection.Cast<TreeListNode>().ToList() : new List<TreeListNode> { node };
+            var args = new BeforeDragNodeEventArgs(node, nodes);
+            _dragStartedByHandler = false;
+            BeforeDragNode?.Invoke(this, args);
+            if (!args.CanDrag || _dragStartedByHandler) return;
+            AllowDrop = true;
+            _draggedNodes = nodes;
+            try
+            {
+                var data = new DataObject();
+                data.SetData(typeof(TreeListNode), node);
+                base.DoDragDrop(data, DragDropEffects.Move | DragDropEffects.Copy);
+            }
+            finally { _draggedNodes = null; }
+        }
+
+        private bool IsOwnDrag(DragEventArgs e) => _draggedNodes != null && e.Data != null && e.Data.GetDataPresent(typeof(TreeListNode));
+        private bool CopyWanted(DragEventArgs e) => OptionsDragAndDrop.CanCloneNodesOnDrop && (e.KeyState & 8) != 0;
+
+        protected override void OnDragOver(DragEventArgs drgevent)
+        {
+            if (IsOwnDrag(drgevent))
+            {
+                var dest = GetNodeAt(PointToClient(new Point(drgevent.X, drgevent.Y))) as TreeListNode;
+                bool ok = _draggedNodes.All(n => n != dest && (dest == null || !dest.IsChildOf(n)));
+                drgevent.Effect = !ok ? DragDropEffects.None : CopyWanted(drgevent) ? DragDropEffects.Copy : DragDropEffects.Move;
+                if (ok && dest != null && OptionsDragAndDrop.ExpandNodeOnDrag && !dest.IsExpanded) dest.Expand();
+            }
+            base.OnDragOver(drgevent);
+        }
+
+        protected override void OnDragDrop(DragEventArgs drgevent)
+        {
+            base.OnDragDrop(drgevent);
+            if (!IsOwnDrag(drgevent) || drgevent.Effect == DragDropEffects.None) return;
+            var dest = GetNodeAt(PointToClient(new Point(drgevent.X, drgevent.Y))) as TreeListNode;
+            bool copy = CopyWanted(drgevent) || drgevent.Effect == DragDropEffects.Copy && OptionsDragAndDrop.CanCloneNodesOnDrop;
+            foreach (var n in _draggedNodes.ToList()) DropNode(n, dest, copy);
+        }
+
+        /// <summary>Drops one dragged node under the destination: BeforeDropNode may cancel; AfterDropNode follows.</summary>
+        internal void DropNode(TreeListNode node, TreeListNode destination, bool copy)
+        {
+            var before = new BeforeDropNodeEventArgs(node, destination, copy);
+            BeforeDropNode?.Invoke(this, before);
+            if (before.Cancel) return;
+            TreeListNode placed;
+            if (before.IsCopy) placed = CopyNode(node, before.DestinationNode, true);
+            else { if (!MoveNode(node, before.DestinationNode)) return; placed = node; }
+            AfterDropNode?.Invoke(this, new AfterDropNodeEventArgs(placed, before.DestinationNode, before.IsCopy));
+        }
+
         public void DeleteNode(TreeListNode node) { if (node == null) return; (node.ParentNode?.Nodes ?? Nodes).Remove(node); }
         public void ClearNodes() { Selection.Clear(); base.Nodes.Clear(); SetFocused(null); }
         public void BeginUnboundLoad() { _unboundLoad++; BeginUpdate(); }
@@ -200,8 +375,8 @@ namespace DevExpress.XtraTreeList
         public void UnlockReloadNodes() { }
         public new void ExpandAll() => base.ExpandAll();
         public new void CollapseAll() => base.CollapseAll();
-        /// <summary>Expands the nodes above the level and collapses the others.</summary>
-        public void ExpandToLevel(int level) { BeginUpdate(); try { foreach (var n in TreeListNodesIterator.All(Nodes)) { if (n.Level < level) n.Expand(); else n.Collapse(); } } finally { EndUpdate(); } }
+        /// <summary>Expands the nodes of the given level and of the levels above it (0: the root nodes).</summary>
+        public void ExpandToLevel(int level) { BeginUpdate(); try { foreach (var n in TreeListNodesIterator.All(Nodes).ToList()) if (n.Level <= level) n.Expand(); } finally { EndUpdate(); } }
         public void ClearSelection() => Selection.Clear();
         public void MakeNodeVisible(TreeListNode node) => node?.EnsureVisible();
         public void RefreshNode(TreeListNode node) => node?.UpdateText();
@@ -243,6 +418,7 @@ namespace DevExpress.XtraTreeList
             FindFilterText = text;
             foreach (var n in TreeListNodesIterator.All(Nodes)) n.Visible = true;
             if (!string.IsNullOrEmpty(text)) { foreach (var n in TreeListNodesIterator.All(Nodes).ToList()) n.Visible = Matches(n, text) || TreeListNodesIterator.All(n.Nodes).Any(c => Matches(c, text)); }
+            if (CustomRowFilter != null) foreach (var n in TreeListNodesIterator.All(Nodes).ToList()) { var e = new CustomRowFilterEventArgs(n, n.Visible); CustomRowFilter(this, e); if (e.Handled) n.Visible = e.Visible; }
         }
         private static bool Matches(TreeListNode n, string text) => (n.Text ?? "").IndexOf(text, StringComparison.CurrentCultureIgnoreCase) >= 0;
 
@@ -369,7 +545,7 @@ namespace DevExpress.XtraTreeList
         {
             base.OnHandleCreated(e);
             CheckBoxes = OptionsView.ShowCheckBoxes;
-            ShowLines = OptionsView.ShowTreeLines;
+            ShowLines = OptionsView.ShowTreeLines != DefaultBoolean.False;
             ShowRootLines = OptionsView.ShowRoot;
             ShowPlusMinus = OptionsView.ShowButtons;
             foreach (var n in TreeListNodesIterator.All(Nodes)) ((TreeNode)n).Checked = n.Checked;

@@ -20,11 +20,10 @@ namespace DevExpress.XtraTreeList
         public bool ShowVertLines { get; set; } = true;
         public bool ShowRoot { get; set; } = true;
         public bool ShowButtons { get; set; } = true;
-        public bool ShowTreeLines { get; set; } = true;
-        public DefaultBoolean ShowTreeLinesValue { get; set; }
+        public DefaultBoolean ShowTreeLines { get; set; }
         public DefaultBoolean ShowHorizontalLines { get; set; }
         public DefaultBoolean ShowVerticalLines { get; set; }
-        public bool ShowBandsMode { get; set; }
+        public DevExpress.Utils.DefaultBoolean ShowBandsMode { get; set; }
         public bool AutoWidth { get; set; } = true;
         public bool ShowAutoFilterRow { get; set; }
         public bool ShowFilterPanelMode { get; set; }
@@ -38,8 +37,8 @@ namespace DevExpress.XtraTreeList
         public TreeListBestFitMode BestFitMode { get; set; }
         public TreeListBestFitNodes BestFitNodes { get; set; }
         public int BestFitMaxNodeCount { get; set; }
-        public NodeCheckBoxStyle CheckBoxStyle { get; set; }
-        public DefaultNodeCheckBoxStyle RootCheckBoxStyle { get; set; }
+        public DefaultNodeCheckBoxStyle CheckBoxStyle { get; set; }
+        public NodeCheckBoxStyle RootCheckBoxStyle { get; set; }
         public LineStyle TreeLineStyle { get; set; }
         public ShowButtonModeEnum ShowButtonMode { get; set; }
         public bool AutoCalcPreviewLineCount { get; set; }

@@ -2,7 +2,7 @@ using System;
 using System.Collections.Generic;
 using System.IO;
 using System.Reflection;
-using System.Runtime.CompilerServices;
+using AcadHost;
 using FenroNor.PlantSpecDriven.Bootstrapper;
 using Xunit;
 
@@ -13,26 +13,18 @@ namespace FenroNor.Tests.Part018
         private const string ProbeName = "PlantToolsResolveProbe";
 
         /// <summary>
-        /// Under host version 25.1 the bootstrapper probes Libraries/2026, then Libraries/NetCore,
-        /// then Libraries; an assembly that the host can't find and that lies in both 2026 and
-        /// NetCore is loaded from 2026.
+        /// The host (version 25.1) loads the bootstrapper and a plug-in whose command needs a
+        /// library that lies only in the bootstrapper's library folders, in NetCore and in 2026:
+        /// the command runs, with the library loaded from the 2026 folder, which is probed first.
         /// </summary>
         [Fact]
         public void HostVersion25_1_ResolvesFromThe2026FolderFirst()
         {
             Autodesk.AutoCAD.ApplicationServices.Core.Application.Version = new Version(25, 1);
-            RuntimeHelpers.RunModuleConstructor(typeof(PSDBootstrapper).Module.ModuleHandle);
-
             string libraries = PSDBootstrapper.GeneralDllPath;
-            var directories = (List<string>)typeof(PSDBootstrapper)
-                .GetField("_moduleDirectories", BindingFlags.NonPublic | BindingFlags.Static)
-                .GetValue(null);
-            Assert.Equal(
-                new[] { Path.Combine(libraries, "2026"), Path.Combine(libraries, "NetCore"), libraries },
-                directories);
-
-            string probe = Path.Combine(AppContext.BaseDirectory, "..", "ResolveProbe", "bin", ProbeName + ".dll");
+            string tests = Path.Combine(AppContext.BaseDirectory, "..");
             var laidOut = new List<string>();
+            var output = new StringWriter();
             try
             {
                 foreach (string folder in new[] { "NetCore", "2026" })
@@ -40,18 +32,27 @@ namespace FenroNor.Tests.Part018
                     string dir = Path.Combine(libraries, folder);
                     Directory.CreateDirectory(dir);
                     string target = Path.Combine(dir, ProbeName + ".dll");
-                    File.Copy(probe, target, true);
+                    File.Copy(Path.Combine(tests, "ResolveProbe", "bin", ProbeName + ".dll"), target, true);
                     laidOut.Add(target);
                 }
 
-                Assembly loaded = Assembly.Load(new AssemblyName(ProbeName));
+                int exitCode = new CommandHost(new StringReader(string.Empty), output).Run(
+                    null,
+                    new[] { typeof(PSDBootstrapper).Assembly.Location, Path.Combine(tests, "ResolveProbePlugin", "bin", "ResolveProbePlugin.dll") },
+                    new[] { "RESOLVEPROBE" });
 
-                Assert.Equal(Path.Combine(libraries, "2026", ProbeName + ".dll"), loaded.Location);
+                Assert.Equal(0, exitCode);
             }
             finally
             {
                 laidOut.ForEach(File.Delete);
             }
+
+            var directories = (List<string>)typeof(PSDBootstrapper)
+                .GetField("_moduleDirectories", BindingFlags.NonPublic | BindingFlags.Static)
+                .GetValue(null);
+            Assert.Equal(new[] { Path.Combine(libraries, "2026"), Path.Combine(libraries, "NetCore"), libraries }, directories);
+            Assert.Contains("probe library probe from " + Path.Combine(libraries, "2026", ProbeName + ".dll"), output.ToString());
         }
     }
 }

@@ -53,23 +53,24 @@ namespace FenroNor.Tests.Part021
         public void ListsEachLinkWithItsStatusAndMarksTheFailedOnes()
         {
             var results = new UpdateLinksResult { Message = "1 of 2 links updated" };
-            results.AddResult("Pumps from Excel", "Updated 12 rows", false);
-            results.AddResult("Equipment list", new InvalidOperationException("Sheet 'Equipment' not found"));
+            results.AddResult("Pumps from Excel", new InvalidOperationException("Sheet 'Pumps' not found"));
+            results.AddResult("Equipment list", "Updated 12 rows", false);
 
             var dialog = new UpdateLinksResultsForm();
             dialog.ShowResults(results);
             ShowAndClose(dialog, form =>
             {
                 GridControl grid = form.Controls.Find("_gccResult", true).OfType<GridControl>().Single();
-                Assert.Equal(new[] { new[] { "Equipment list", "Sheet 'Equipment' not found" }, new[] { "Pumps from Excel", "Updated 12 rows" } }, Rows(grid));
+                Assert.Equal(new[] { new[] { "Equipment list", "Updated 12 rows" }, new[] { "Pumps from Excel", "Sheet 'Pumps' not found" } }, Rows(grid));
                 Assert.Contains("1 of 2 links updated", form.Controls.Find("_lblOverallStatus", true).Select(c => c.Visible ? c.Text : null));
 
-                // The failed row gets the error icon in its indicator and a red status; the other none.
+                // The failed row (the second, not focused) gets the error icon in its indicator and a red
+                // status; the other none.
                 using (var image = new Bitmap(grid.Width, grid.Height))
                 {
                     grid.DrawToBitmap(image, new Rectangle(Point.Empty, grid.Size));
-                    Rectangle failedHeader = grid.GetCellDisplayRectangle(-1, 0, false), okHeader = grid.GetCellDisplayRectangle(-1, 1, false);
-                    Rectangle failedStatus = grid.GetCellDisplayRectangle(1, 0, false), okStatus = grid.GetCellDisplayRectangle(1, 1, false);
+                    Rectangle failedHeader = grid.GetCellDisplayRectangle(-1, 1, false), okHeader = grid.GetCellDisplayRectangle(-1, 0, false);
+                    Rectangle failedStatus = grid.GetCellDisplayRectangle(1, 1, false), okStatus = grid.GetCellDisplayRectangle(1, 0, false);
                     Assert.True(RedPixels(image, failedHeader) > 10);
                     Assert.Equal(0, RedPixels(image, okHeader));
                     Assert.True(RedPixels(image, failedStatus) > 10);

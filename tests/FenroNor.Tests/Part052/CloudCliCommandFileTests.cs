@@ -1,5 +1,6 @@
 using System;
 using System.Collections.Generic;
+using System.Threading;
 using System.Threading.Tasks;
 using System.Windows.Forms;
 using FenroNor.PlantToolsCommon.Cloud;
@@ -22,6 +23,9 @@ namespace FenroNor.Tests.Part052
             var console = new CloudCliCommandFile(appId);
             var received = new List<CloudCliCommand>();
             var loop = new Form { ShowInTaskbar = false, Opacity = 0, WindowState = FormWindowState.Minimized };
+            // The console's command loop runs on a WinForms message loop: its handlers come on that thread.
+            SynchronizationContext previous = SynchronizationContext.Current;
+            SynchronizationContext.SetSynchronizationContext(new WindowsFormsSynchronizationContext());
 
             console.AddCommand("NotifyConsoleReady");
             console.CommandAdded += (sender, command) =>
@@ -33,7 +37,7 @@ namespace FenroNor.Tests.Part052
                         loop.Close();
                         break;
                     case "CheckInAllNpoCaches":
-                        console.EndCommand(command.Parameters.Count.ToString(), bool.Parse(command.Parameters[1]));
+                        console.EndCommand(command.Parameters.Length.ToString(), bool.Parse($"{command.Parameters[1]}"));
                         break;
                     default:
                         console.EndCommand(new string[] { bool.FalseString, null });
@@ -44,19 +48,28 @@ namespace FenroNor.Tests.Part052
             List<string> npoResults = null, existsResults = null;
             Task appSide = Task.Run(() =>
             {
+                try
+                {
                 Assert.Contains(app.ReadCommands(), c => c.Name == "NotifyConsoleReady");
                 CloudCliCommand npo = app.AddCommand("CheckInAllNpoCaches", @"C:\P\Project.xml", true, false, "a.xml", "b.xml");
                 npoResults = app.WaitForEnd(npo.Id, TimeSpan.FromSeconds(30));
                 CloudCliCommand exists = app.AddCommand("ExistsInMisc", @"C:\P\Project.xml", @"C:\P\Misc\x.db");
                 existsResults = app.WaitForEnd(exists.Id, TimeSpan.FromSeconds(30));
                 app.AddCommand("NotifyConsoleClosed");
+                }
+                catch
+                {
+                    loop.BeginInvoke(new Action(loop.Close));
+                    throw;
+                }
             });
             loop.ShowDialog();
+            SynchronizationContext.SetSynchronizationContext(previous);
             appSide.Wait();
             console.Delete();
 
             Assert.Equal(new[] { "CheckInAllNpoCaches", "ExistsInMisc", "NotifyConsoleClosed" }, received.ConvertAll(c => c.Name));
-            Assert.Equal(new[] { @"C:\P\Project.xml", "True", "False", "a.xml", "b.xml" }, received[0].Parameters);
+            Assert.Equal(new object[] { @"C:\P\Project.xml", "True", "False", "a.xml", "b.xml" }, received[0].Parameters);
             Assert.Equal(new[] { "5", "True" }, npoResults);
             Assert.Equal(new[] { "False", null }, existsResults);
         }

@@ -4,7 +4,6 @@ using System.Data;
 using FenroNor.AcPlant.Project;
 using System.Collections.Generic;
 using System.Xml.Serialization;
-using Autodesk.ProcessPower.PnP3dConnectionManager;
 using Autodesk.ProcessPower.ProjectManager;
 using Autodesk.ProcessPower.DataObjects;
 using FenroNor.PlantToolsCommon;

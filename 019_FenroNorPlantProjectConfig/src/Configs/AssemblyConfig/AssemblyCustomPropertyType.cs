@@ -7,6 +7,10 @@ namespace FenroNor.PlantProjectConfig.Configs.AssemblyConfig
     public enum AssemblyCustomPropertyType
     {
         String,
+        /// <summary>
+        /// Old spelling of Numeric, still read from older files.
+        /// </summary>
+        Numberic,
         Numeric,
         Boolean
     }

@@ -1,8 +1,6 @@
 using System;
 using System.Xml.Serialization;
 using System.Linq;
-using FenroNor.PlantProjectConfig.AssemblyConfig;
-using FenroNor.PlantProjectConfig.Configs.CompConfig;
 using System.Collections.Generic;
 using log4net;
 using System.Resources;

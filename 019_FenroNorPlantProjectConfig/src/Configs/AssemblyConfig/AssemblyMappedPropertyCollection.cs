@@ -1,6 +1,5 @@
 using System;
 using System.Linq;
-using FenroNor.PlantProjectConfig.AssemblyConfig;
 using System.Collections.Generic;
 using System.Xml.Serialization;
 using System.Data;

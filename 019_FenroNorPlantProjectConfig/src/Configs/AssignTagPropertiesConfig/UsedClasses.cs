@@ -185,7 +185,7 @@ namespace FenroNor.PlantProjectConfig.Configs.AssignTagPropertiesConfig
         /// </summary>
         public bool ShouldSerializeAdditionalPropertiesVisibility()
         {
-            return AdditionalPropertiesVisibility != GroupVisibility.Editable;
+            return AdditionalPropertiesVisibility != GroupVisibility.Visible;
         }
 
         [XmlElement]
@@ -193,7 +193,7 @@ namespace FenroNor.PlantProjectConfig.Configs.AssignTagPropertiesConfig
 
         public bool ShouldSerializeAnnotationVisibility()
         {
-            return AnnotationVisibility != GroupVisibility.Editable;
+            return AnnotationVisibility != GroupVisibility.Visible;
         }
 
         [XmlElement]

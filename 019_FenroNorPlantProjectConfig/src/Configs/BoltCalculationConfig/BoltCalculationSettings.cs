@@ -1,3 +1,5 @@
+using Autodesk.ProcessPower.PnP3dObjects;
+using FenroNor.ElriTor.Enums;
 namespace FenroNor.PlantProjectConfig.Configs.BoltCalculationConfig
 {
     using System;
@@ -15,7 +17,6 @@ namespace FenroNor.PlantProjectConfig.Configs.BoltCalculationConfig
     using Autodesk.ProcessPower.DataLinks;
     using Autodesk.ProcessPower.DataObjects;
     using Autodesk.ProcessPower.PartsRepository;
-    using Autodesk.ProcessPower.PnP3dObjects;
     using Autodesk.ProcessPower.ProjectManager;
 
     using log4net;
@@ -24,12 +25,9 @@ namespace FenroNor.PlantProjectConfig.Configs.BoltCalculationConfig
     using FenroNor.PlantProjectConfig.Configs.BoltCalculationConfig.BoltCalculationData;
     using FenroNor.PlantProjectConfig.Configs.BoltCalculationConfig.BoltLengthStandards;
     using FenroNor.PlantProjectConfig.Configs.BoltCalculationConfig.BoltParts;
-    using FenroNor.PlantProjectConfig.Configs.BoltCalculationConfig.Settings;
     using FenroNor.PlantProjectConfig.DataHandler;
     using FenroNor.PlantProjectConfig.Utilities;
 
-    using AcPlantCommon.Enums;
-    using AcPlantCommon.Utils;
 
     using PlantToolLogger;
     using PlantToolResources.Resources;
@@ -53,6 +51,11 @@ namespace FenroNor.PlantProjectConfig.Configs.BoltCalculationConfig
         public const string BaseName = @"ACPlantTools\PlantExpressTools\BoltCalculation\BoltCalculation.xml";
 
         public const string BaseBoltCatalog = @"[AD]\PlantExpressTools\BoltCalculation\BoltCatalog.db";
+
+        /// <summary>
+        /// The default reference catalog: the shipped base catalog, with its path resolved.
+        /// </summary>
+        private static string BaseReferenceCatalogInternal => PathVariablesUtilities.GetProjectDirectoryFromFormula(BaseBoltCatalog);
 
         /// <summary>
         /// The [PP] marker is resolved against the project directory. ProjectBoltCatalog combines

@@ -3,7 +3,6 @@ using System.ComponentModel;
 using System.Linq;
 using System.Xml;
 using System.Xml.Serialization;
-using PelberaPlantTools;
 
 namespace FenroNor.PlantProjectConfig.Configs.BoltCalculationConfig
 {

@@ -4,7 +4,6 @@ using System.ComponentModel;
 using System.Linq;
 using System.Xml;
 using System.Xml.Serialization;
-using PelberaPlantTools;
 
 namespace FenroNor.PlantProjectConfig.Configs.BoltCalculationConfig
 {

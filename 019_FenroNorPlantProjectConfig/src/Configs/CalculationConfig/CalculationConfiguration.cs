@@ -1,9 +1,8 @@
 namespace FenroNor.PlantProjectConfig.Configs.CalculationConfig
 {
-    using AcPlantCommon;
-    using AcPlantCommon.Config;
-    using AcPlantCommon.Enums;
     using FenroNor.AcPlant.Project;
+    using FenroNor.ElriTor;
+    using PropertyType = FenroNor.ElriTor.Enums.PropertyType;
     using FenroNor.PlantToolsCommon;
     using log4net;
     using PlantProjectConfig.Configs.CalculationConfig.Enums;
@@ -122,11 +121,11 @@ namespace FenroNor.PlantProjectConfig.Configs.CalculationConfig
             }
         }
 
-        public PropertyType PropertyType { get; set; } = PropertyType.TableProperty;
+        public PropertyType PropertyType { get; set; } = PropertyType.Property;
 
         public bool ShouldSerializePropertyType()
         {
-            return this.PropertyType != PropertyType.TableProperty;
+            return this.PropertyType != PropertyType.Property;
         }
 
         /// <summary>
@@ -141,7 +140,7 @@ namespace FenroNor.PlantProjectConfig.Configs.CalculationConfig
             if (tmpResult == ClassType.MixedClass && this.Project != null && !string.IsNullOrEmpty(this.ClassName) && !string.IsNullOrEmpty(this.PropertyName))
             {
                 List<IProjectPart_> oProjPartList = new List<IProjectPart_>() { this.Project.PnIdProjectPart, this.Project.PipingProjectPart };
-                ProjectPartType dedicateProjectPart = ProjectPartType.Undefined;
+                ProjectPartType dedicateProjectPart = ProjectPartType.Unknown;
 
                 foreach (IProjectPart_ iProjectPart_ in oProjPartList)
                 {
@@ -162,7 +161,7 @@ namespace FenroNor.PlantProjectConfig.Configs.CalculationConfig
                         // property not available continue with next one
                     }
                 }
-                if (dedicateProjectPart == ProjectPartType.Undefined)
+                if (dedicateProjectPart == ProjectPartType.Unknown)
                 {
                     if (this.UsedClassProperties != null && this.UsedClassProperties.Count > 0)
                     {
@@ -195,7 +194,7 @@ namespace FenroNor.PlantProjectConfig.Configs.CalculationConfig
                                         dedicateProjectPart = iProjectPart_.PartType;
                                         break;
                                     }
-                                    if (dedicateProjectPart == ProjectPartType.Undefined)
+                                    if (dedicateProjectPart == ProjectPartType.Unknown)
                                     {
                                         continue;
                                     }
@@ -213,12 +212,12 @@ namespace FenroNor.PlantProjectConfig.Configs.CalculationConfig
                 // maps to InstanceClass, so MixedClass never survives this branch.
                 switch (dedicateProjectPart)
                 {
-                    case ProjectPartType.PipArch:
+                    case ProjectPartType.Piping:
                         {
                             tmpResult = ClassType.LineClass;
                             break;
                         }
-                    case ProjectPartType.PnIdElektrik:
+                    case ProjectPartType.PnId:
                         {
                             tmpResult = ClassType.InstanceClass;
                             break;
@@ -262,7 +261,7 @@ namespace FenroNor.PlantProjectConfig.Configs.CalculationConfig
                 if (!this._isAcadProperty.HasValue)
                 {
 
-                    if (this.PropertyType == PropertyType.TableProperty && !String.IsNullOrWhiteSpace(this.PropertyName))
+                    if (this.PropertyType == PropertyType.Property && !String.IsNullOrWhiteSpace(this.PropertyName))
                     {
                         result = (bool)(this._isAcadProperty = ExtraPropertiesExtension.IsAcadProperty(this.PropertyName));
                     }
@@ -412,8 +411,8 @@ namespace FenroNor.PlantProjectConfig.Configs.CalculationConfig
             this.Disabled = false;
             // Reset selects AcadProperty and MixedClass, which differ from the constructor
             // defaults of TableProperty and InstanceClass.
-            this.PropertyType = PropertyType.AcadProperty;
-            this.ClassType = AcPlantCommon.Enums.ClassType.MixedClass;
+            this.PropertyType = PropertyType.Autocad;
+            this.ClassType = ClassType.MixedClass;
             this.ClassName = null;
             this.PropertyName = null;
             this.Expression = null;
@@ -639,7 +638,7 @@ namespace FenroNor.PlantProjectConfig.Configs.CalculationConfig
 
                     // FromName may throw for an unknown type text; the failure is logged and the
                     // method returns false, with classType possibly already set.
-                    classType = AcPlantCommon.Enums.ClassTypeExtension.FromName(match_groups["ClassType"].Value);
+                    classType = (ClassType)Enum.Parse(typeof(ClassType), match_groups["ClassType"].Value, true);
                     className = match_groups["ClassName"].Value;
                     propertyName = match_groups["PropertyName"].Value;
 

@@ -3,7 +3,6 @@ using System.Collections.Generic;
 using System.Linq;
 using System.Xml.Serialization;
 using FenroNor.PlantProjectConfig.Configs.RevDefinitionConfig;
-using FenroNor.PlantProjectConfig.Configs.RevisionConfig;
 using FenroNor.PlantProjectConfig.Configs.VersionsRevisionsConfig;
 using FenroNor.PlantProjectConfig.Interfaces;
 using FenroNor.PlantProjectConfig.Utilities;
@@ -52,8 +51,8 @@ namespace FenroNor.PlantProjectConfig.Configs.CategoryConfig
                 switch (_categoryType)
                 {
                     case CategoryType.Pid:
-                    case CategoryType.Plt:
-                    case CategoryType.SiU:
+                    case CategoryType.P3d:
+                    case CategoryType.Ortho:
                         break;
                     default:
                         RevisionDefinitionKey = null;

@@ -41,5 +41,10 @@ public enum CategoryType
     /// <summary>
     /// None selected.
     /// </summary>
-    None
+    None,
+
+    /// <summary>
+    /// The project folder itself (no part's drawing folder).
+    /// </summary>
+    ProjectFolder
 }

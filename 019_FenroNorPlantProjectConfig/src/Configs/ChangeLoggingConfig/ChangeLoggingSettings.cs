@@ -320,7 +320,9 @@ namespace FenroNor.PlantProjectConfig.Configs.ChangeLoggingConfig
                 }
                 else
                 {
-                    settings = new ChangeLoggingSettings();
+                    // The defaults count as loaded too, so the manager keeps handing out this
+                    // object and changes made to it are not lost by a reload.
+                    settings = new ChangeLoggingSettings { IsLoaded = true };
                 }
             }
             catch (Exception ex)

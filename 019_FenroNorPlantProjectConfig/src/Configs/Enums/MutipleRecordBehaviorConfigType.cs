@@ -13,5 +13,10 @@ public enum MutipleRecordBehaviorConfigType
     /// <summary>
     ///     Select the first record.
     /// </summary>
-    SelectFirst
+    SelectFirst,
+
+    /// <summary>
+    /// Not set (older files): handled like SelectFirst.
+    /// </summary>
+    None
 }

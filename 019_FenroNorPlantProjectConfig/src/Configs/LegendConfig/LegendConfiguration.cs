@@ -11,7 +11,6 @@ using FenroNor.PlantProjectConfig.Configs.Enums;
 using FenroNor.PlantProjectConfig.Configs.LegendConfig.V2;
 using FenroNor.PlantProjectConfig.Configs.CalculationConfig.Utilities;
 using FenroNor.PlantToolsCommon;
-using AcPlantCommon.Interfaces;
 using Autodesk.AutoCAD.DatabaseServices;
 using ClassAnnoMappedInfo = FenroNor.PlantProjectConfig.Configs.LegendConfig.ClassAnnoMappedInfo;
 using LegendConfiguration2 = FenroNor.PlantProjectConfig.Configs.LegendConfig.V2.LegendConfiguration;
@@ -33,7 +32,7 @@ namespace FenroNor.PlantProjectConfig.Configs.LegendConfig
         /// Starts at AF_2025; the getter also maps None back to it, so ClassType never reads as
         /// None.
         /// </summary>
-        private ClassType _classType = ClassType.AF_2025;    // * Base type
+        private ClassType _classType = ClassType.PID;    // * Base type
 
         public static readonly Guid _settingsId = new Guid("28d66388-1878-41dd-8df8-00755ef35339");
 
@@ -105,7 +104,7 @@ namespace FenroNor.PlantProjectConfig.Configs.LegendConfig
             get
             {
                 if (_classType == ClassType.None)
-                    return ClassType.AF_2025;
+                    return ClassType.PID;
                 return _classType;
             }
             set
@@ -295,7 +294,7 @@ namespace FenroNor.PlantProjectConfig.Configs.LegendConfig
 
             // Version 2 stored the sort as two separate fields; here they become one
             // OrderReverseLevel.
-            GeneralSort = new OrderReverseLevel(src.GeneralSortProperty, src.GeneralSortOrder);
+            GeneralSort = new OrderReverseLevel(src.GeneralSortProperty, (System.Windows.Forms.SortOrder)src.GeneralSortOrder);
             UpdateOnDrawingSave = src.UpdateOnDrawingSave;
 
             ConfigurationPath = src.ConfigurationPath.StringCopy();
@@ -790,8 +789,8 @@ namespace FenroNor.PlantProjectConfig.Configs.LegendConfig
                 }
                 else if (!onlyCurrentDrawing)
                 {
-                    properties.AddRange(CalculationsUtils.GetDrawingCategorizedProperties(iPlantProject.GetProjectPart(ProjectPartType.GenericDrawing)));
-                    properties.AddRange(CalculationsUtils.GetDrawingCategorizedProperties(iPlantProject.GetProjectPart(ProjectPartType.SiteDrawing)));
+                    properties.AddRange(CalculationsUtils.GetDrawingCategorizedProperties(iPlantProject.GetProjectPart(ProjectPartType.Misc)));
+                    properties.AddRange(CalculationsUtils.GetDrawingCategorizedProperties(iPlantProject.GetProjectPart(ProjectPartType.Ortho)));
                     properties = properties.Distinct().ToList();
                 }
             }

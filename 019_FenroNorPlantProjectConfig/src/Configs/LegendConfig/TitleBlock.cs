@@ -26,7 +26,7 @@ namespace FenroNor.PlantProjectConfig.Configs.LegendConfig
         /// <summary>
         /// Copies the title block fields that are flattened onto a LegendConfiguration.
         /// </summary>
-        public TitleBlock(LegendConfiguration src)
+        public TitleBlock(V2.LegendConfiguration src)
         {
             AssignFrom(src);
         }
@@ -164,7 +164,7 @@ namespace FenroNor.PlantProjectConfig.Configs.LegendConfig
             RepeatHeader = src.RepeatHeader;
         }
 
-        public void AssignFrom(LegendConfiguration src, bool makeSaveCopy = false)
+        public void AssignFrom(V2.LegendConfiguration src, bool makeSaveCopy = false)
         {
             SourceType = src.TitleBlockSourceType;
             FileName = src.TitleBlockFileName.StringCopy();

@@ -13,7 +13,7 @@ namespace FenroNor.PlantProjectConfig.Configs.LookUpConfig
     /// in Collection, and the whole object is written and read as XML.
     /// </summary>
     [Serializable, XmlRoot("SLSettings")]
-    public class SLSettings : FenroNor.PlantProjectConfig.Misc.ConfigsBase
+    public class SLSettings : FenroNor.PlantProjectConfig.Configs.ConfigsBase
     {
 
         public static new readonly Guid _settingsId = new("9de340fb-71ab-4136-bbd7-8810aab1c49b");
@@ -520,7 +520,7 @@ namespace FenroNor.PlantProjectConfig.Configs.LookUpConfig
                 {
                     // A read error is logged and swallowed; the result then stays null and the
                     // current instance is cleared.
-                    result = this.FromXmlFile(filePath, false);
+                    result = this.FromXmlFile<SLSettings>(filePath, false);
                 }
                 else
                 {

@@ -7,7 +7,6 @@ using System.Data.OleDb;
 using System.IO;
 using System.Linq;
 using FenroNor.ElriTor.Enums;
-using FenroNor.PlantProjectConfig.Enums;
 using FenroNor.PlantProjectConfig.Interfaces;
 using FenroNor.PlantToolLogger;
 using FenroNor.PlantToolResources.Resources;

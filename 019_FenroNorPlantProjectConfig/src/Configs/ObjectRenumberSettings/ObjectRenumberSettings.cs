@@ -4,8 +4,6 @@ using System.IO;
 using System.Xml.Serialization;
 using FenroNor.AcPlant.Project;
 using FenroNor.PlantProjectConfig.Configs.ObjectRenumberSettings.BaseData;
-using FenroNor.PlantProjectConfig.Managers;
-using FenroNor.PlantProjectConfig.Util;
 using FenroNor.PlantToolLogger;
 using FenroNor.PlantToolsCommon;
 using Autodesk.ProcessPower.ProjectManager;
@@ -308,7 +306,7 @@ namespace FenroNor.PlantProjectConfig.Configs.ObjectRenumberSettings
             if (FileExists(fileName))
             {
                 // get the version
-                (_, settingsVersion) = GetVersion(fileName, _settingsVersion);
+                settingsVersion = GetVersion(fileName, _settingsVersion);
 
                 // From Version 19 to 20, we did not have a version number at the root tag. 
                 // So version will be 1 in that case

@@ -1,4 +1,3 @@
-using FenroNor.PlantProjectConfig.Configs.CommonConfigs;
 using FenroNor.PlantToolsCommon;
 using DevExpress.XtraEditors;
 using DevExpress.XtraTreeList.Nodes;

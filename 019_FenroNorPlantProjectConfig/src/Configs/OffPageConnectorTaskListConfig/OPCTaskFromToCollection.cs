@@ -1,3 +1,4 @@
+using FenroNor.PlantProjectConfig.Exceptions;
 using System;
 using System.Collections.Generic;
 using System.IO;
@@ -12,9 +13,7 @@ using FenroNor.PlantToolLogger;
 using FenroNor.PlantToolResources.Resources;
 using FenroNor.PlantToolsCommon;
 using Autodesk.AutoCAD.DatabaseServices;
-using Entity = FenroNor.PlantToolsCommon.Entity;
 using Autodesk.ProcessPower.ProjectManager;
-using Autodesk.ProcessPower.ProjectManager.Interfaces;
 using DevExpress.XtraEditors;
 using log4net;
 

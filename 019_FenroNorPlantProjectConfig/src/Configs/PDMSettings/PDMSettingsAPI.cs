@@ -1,14 +1,11 @@
 using System;
 using System.Collections.Generic;
 using FenroNor.ElriTor.Enums;
-using FenroNor.ElriTor.Utils;
-using FenroNor.AcPlantCore;
 using FenroNor.PlantProjectConfig.Utilities;
 using log4net;
 using FenroNor.PlantToolLogger;
 using FenroNor.PlantToolResources;
 using FenroNor.PlantToolsCommon;
-using FenroNor.PlantProjectConfig.Configs.PDMSettings.UIStates;
 using FenroNor.PlantProjectConfig.Configs.BaseData;
 using Autodesk.ProcessPower.ProjectManager;
 using System.IO;

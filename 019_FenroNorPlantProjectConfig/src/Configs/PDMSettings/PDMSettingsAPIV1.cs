@@ -1,13 +1,11 @@
+using Autodesk.ProcessPower.PnP3dObjects;
 using System;
 using System.Collections.Generic;
 using System.IO;
 using System.Xml.Serialization;
 using System.Xml;
 using System.Drawing;
-using Autodesk.ProcessPower.PnP3dObjects;
 using Autodesk.ProcessPower.ProjectManager;
-using Autodesk.ProcessPower.PnP3dProjectParts;
-using Autodesk.ProcessPower.PnP3dConnectivity;
 using log4net;
 
 using FenroNor.PlantToolLogger;

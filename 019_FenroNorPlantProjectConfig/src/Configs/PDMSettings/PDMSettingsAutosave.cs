@@ -60,7 +60,7 @@ public class PDMSettingsAutosave
             if (_enabled != value) // check if a change occurred.
             {
                 _enabled = value;
-                PDMSettingsEXE?.RaiseSettingsChanged(SettingsChangeType.SaveMethod);
+                PDMSettingsEXE?.RaiseSettingsChanged(SettingsChangeType.Autosave);
             }
         }
     }
@@ -86,7 +86,7 @@ public class PDMSettingsAutosave
             if (_intervalMinutes != tmp) // check if a change occurred.
             {
                 _intervalMinutes = tmp;
-                PDMSettingsEXE?.RaiseSettingsChanged(SettingsChangeType.SaveMethod);
+                PDMSettingsEXE?.RaiseSettingsChanged(SettingsChangeType.Autosave);
             }
         }
     }

@@ -5,8 +5,6 @@ using FenroNor.PlantProjectConfig.Utilities;
 using FenroNor.PlantToolLogger;
 using FenroNor.PlantToolResources;
 using FenroNor.PlantToolsCommon;
-using FenroNor.PlantToolsCommon.Security;
-using FenroNor.PlantToolsCommon.Settings.Interfaces;
 using Autodesk.ProcessPower.ProjectManager;
 using log4net;
 using System;
@@ -61,7 +59,7 @@ namespace FenroNor.PlantProjectConfig.Configs.PDMSettings
         private LockUtilities _lockUtilities;
         #endregion
 
-        private AutoCADVersion _autoCADVersion = AutoCADVersion._2026;
+        private AutoCADVersion _autoCADVersion = AutoCADVersion.AC2026;
         #region Constructors
         public PDMSettingsEXE()
         {
@@ -161,7 +159,7 @@ namespace FenroNor.PlantProjectConfig.Configs.PDMSettings
             get
             {
                 // This relies on the enum order, so versions must be declared in ascending order.
-                return AutoCADVersion >= AutoCADVersion._2023;
+                return AutoCADVersion >= AutoCADVersion.AC2023;
             }
         }
 
@@ -656,21 +654,21 @@ namespace FenroNor.PlantProjectConfig.Configs.PDMSettings
 
         internal void OnSettings_LanguageChanged(object sender, EventArgs e)
         {
-            RaiseSettingsChanged(Enums.SettingsChangeType.LocalizationChanged);
+            RaiseSettingsChanged(ElriTor.Enums.SettingsChangeType.Language);
         }
 
-        internal void RaiseSettingsChanged(Enums.SettingsChangeType changeType)
+        internal void RaiseSettingsChanged(ElriTor.Enums.SettingsChangeType changeType)
         {
             // Colour 001 and selection-behaviour changes raise only their own events and return
             // early, so SettingsChanged listeners don't see them.
-            if (changeType == Enums.SettingsChangeType.Color001_Color)
+            if (changeType == ElriTor.Enums.SettingsChangeType.HighlightColor)
             {
                 if (HighlightColorChanged != null)
                     HighlightColorChanged(this, EventArgs.Empty);
                 return;
             }
 
-            if (changeType == Enums.SettingsChangeType.IgnorePopUpSelectionBehaviour)
+            if (changeType == ElriTor.Enums.SettingsChangeType.SelectionListBehaviour)
             {
                 if (SelectionListBehaviourChanged != null)
                     SelectionListBehaviourChanged(this, EventArgs.Empty);

@@ -198,7 +198,7 @@ public class PDMSettingsEXEV1 : BaseSettings
     #endregion
 
     #region AutoCAD Support
-    private AutoCADVersion _autoCADVersion = AutoCADVersion._2027;
+    private AutoCADVersion _autoCADVersion = AutoCADVersion.AC2027;
     [XmlElement(ElementName = "AutoCADVersion")]
     public AutoCADVersion AutoCADVersion
     {
@@ -219,7 +219,7 @@ public class PDMSettingsEXEV1 : BaseSettings
     /// true.
     /// </summary>
     [XmlIgnore]
-    public bool IsBim360Possible => AutoCADVersion >= AutoCADVersion._2026;
+    public bool IsBim360Possible => AutoCADVersion >= AutoCADVersion.AC2026;
     #endregion
 
     [XmlElement(ElementName = "RestrictToSelectionList")]

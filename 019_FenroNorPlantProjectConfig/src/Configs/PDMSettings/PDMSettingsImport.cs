@@ -131,7 +131,7 @@ namespace FenroNor.PlantProjectConfig.Configs.PDMSettings
                     _showMsgIfDrawingChangesExist = value;
                     // The null-conditional call lets instances built without an API, such as
                     // clones, change this value silently.
-                    PDMSettingsAPI?.RaiseSettingsChanged(SettingsChangeType.PDMSettingsImportShowMsgIfDrawingChangesExist);
+                    PDMSettingsAPI?.RaiseSettingsChanged(SettingsChangeType.ShowMsgIfDrawingChangesExist);
                 }
             }
         }
@@ -150,7 +150,7 @@ namespace FenroNor.PlantProjectConfig.Configs.PDMSettings
                 if (_showMsgIfProjectChangesExist != value)
                 {
                     _showMsgIfProjectChangesExist = value;
-                    PDMSettingsAPI?.RaiseSettingsChanged(SettingsChangeType.PDMSettingsImportShowMsgIfProjectChangesExist);
+                    PDMSettingsAPI?.RaiseSettingsChanged(SettingsChangeType.ShowMsgIfProjectChangesExist);
                 }
             }
         }

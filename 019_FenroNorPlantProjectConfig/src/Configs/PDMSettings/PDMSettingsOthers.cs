@@ -126,7 +126,7 @@ namespace FenroNor.PlantProjectConfig.Configs.PDMSettings
                 {
                     _groupPLG = value;
                     // Raised only when the value actually changes, and only if an API is attached.
-                    PDMSettingsAPI?.RaiseSettingsChanged(SettingsChangeType.PDMSettingsOthersGroupPLG);
+                    PDMSettingsAPI?.RaiseSettingsChanged(SettingsChangeType.GroupPLGFlag);
                 }
             }
         }
@@ -150,7 +150,7 @@ namespace FenroNor.PlantProjectConfig.Configs.PDMSettings
                 if (_drawingNumberDelimiter != value)
                 {
                     _drawingNumberDelimiter = value;
-                    PDMSettingsAPI?.RaiseSettingsChanged(SettingsChangeType.PDMSettingsOthersDrawingNumberDelimiter);
+                    PDMSettingsAPI?.RaiseSettingsChanged(SettingsChangeType.DrawingNumberDelimiter);
                 }
             }
         }
@@ -174,7 +174,7 @@ namespace FenroNor.PlantProjectConfig.Configs.PDMSettings
                 if (_groupSymbols != value)
                 {
                     _groupSymbols = value;
-                    PDMSettingsAPI?.RaiseSettingsChanged(SettingsChangeType.PDMSettingsOthersGroupSymbols);
+                    PDMSettingsAPI?.RaiseSettingsChanged(SettingsChangeType.GroupSymbolsFlag);
                 }
             }
         }
@@ -195,7 +195,7 @@ namespace FenroNor.PlantProjectConfig.Configs.PDMSettings
                 if (_symbolDrawingNumberDelimiter != value)
                 {
                     _symbolDrawingNumberDelimiter = value;
-                    PDMSettingsAPI?.RaiseSettingsChanged(SettingsChangeType.PDMSettingsOthersSymbolDrawingNumberDelimiter);
+                    PDMSettingsAPI?.RaiseSettingsChanged(SettingsChangeType.SymbolDrawingNumberDelimiter);
                 }
             }
         }

@@ -77,7 +77,7 @@ namespace FenroNor.PlantProjectConfig.Configs.PDMSettings
 
                     // Both properties raise the same change type, so listeners cannot tell which
                     // one changed.
-                    PDMSettingsEXE?.RaiseSettingsChanged(SettingsChangeType.PDMSettingsSelectionBehaviourChanged);
+                    PDMSettingsEXE?.RaiseSettingsChanged(SettingsChangeType.SelectionListBehaviour);
                 }
             }
         }
@@ -94,7 +94,7 @@ namespace FenroNor.PlantProjectConfig.Configs.PDMSettings
                 {
                     _selectionListAutoComplete = value;
 
-                    PDMSettingsEXE?.RaiseSettingsChanged(SettingsChangeType.PDMSettingsSelectionBehaviourChanged);
+                    PDMSettingsEXE?.RaiseSettingsChanged(SettingsChangeType.SelectionListBehaviour);
                 }
             }
         }

@@ -2,11 +2,9 @@ using System;
 using System.Collections.Generic;
 using System.Diagnostics.CodeAnalysis;
 using System.Xml.Serialization;
-using FenroNor.AcPlant2027.ViewTabs.PDMSettings;
 using FenroNor.ElriTor.Enums;
 using FenroNor.PlantProjectConfig.Configs.PDMSettings.NPO;
 using FenroNor.PlantToolLogger;
-using FenroNor.PlantToolsCommon.Path;
 using log4net;
 using Autodesk.ProcessPower.ProjectManager;
 
@@ -62,7 +60,7 @@ public class PDMSettingsViewOptions
         get => _hideEmptyColumns;
         // The event is raised only on a real change, so assigning the same value, as AssignFrom
         // often does, stays silent.
-        set { if (_hideEmptyColumns != value) { _hideEmptyColumns = value; PDMSettingsAPI?.RaiseSettingsChanged(SettingsChangeType.HideEmptyColumns); } }
+        set { if (_hideEmptyColumns != value) { _hideEmptyColumns = value; PDMSettingsAPI?.RaiseSettingsChanged(SettingsChangeType.HideEmptyColumnsFlag); } }
     }
 
     /// <summary>
@@ -97,7 +95,7 @@ public class PDMSettingsViewOptions
     public bool ShowRevisionClouds
     {
         get => _showRevisionClouds;
-        set { if (_showRevisionClouds != value) { _showRevisionClouds = value; PDMSettingsAPI?.RaiseSettingsChanged(SettingsChangeType.ShowRevisionClouds); } }
+        set { if (_showRevisionClouds != value) { _showRevisionClouds = value; PDMSettingsAPI?.RaiseSettingsChanged(SettingsChangeType.ShowRevisionCloudsFlag); } }
     }
 
     /// <summary>
@@ -113,7 +111,7 @@ public class PDMSettingsViewOptions
     public bool Zoom
     {
         get => _zoom;
-        set { if (_zoom != value) { _zoom = value; PDMSettingsAPI?.RaiseSettingsChanged(SettingsChangeType.Zoom); } }
+        set { if (_zoom != value) { _zoom = value; PDMSettingsAPI?.RaiseSettingsChanged(SettingsChangeType.ZoomFlag); } }
     }
 
     public bool ShouldSerializeZoom()
@@ -125,7 +123,7 @@ public class PDMSettingsViewOptions
     public bool ShowAllObjects
     {
         get => _showAllObjects;
-        set { if (_showAllObjects != value) { _showAllObjects = value; PDMSettingsAPI?.RaiseSettingsChanged(SettingsChangeType.ShowAllObjects); } }
+        set { if (_showAllObjects != value) { _showAllObjects = value; PDMSettingsAPI?.RaiseSettingsChanged(SettingsChangeType.ShowAllObjectsFlag); } }
     }
 
     /// <summary>

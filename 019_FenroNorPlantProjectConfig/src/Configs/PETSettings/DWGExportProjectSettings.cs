@@ -5,9 +5,7 @@ using FenroNor.PlantToolLogger;
 using FenroNor.PlantProjectConfig.Utilities;
 using FenroNor.PlantToolsCommon;
 using Autodesk.ProcessPower.PlantInstance;
-using FenroNor.PlantProjectConfig.SettingsObjectsBase;
 using log4net;
-using FenroNor.PlantProjectConfig.Utilities.FileManager;
 
 namespace FenroNor.PlantProjectConfig.Configs.PETSettings
 {

@@ -5,20 +5,14 @@ using System.Xml.Serialization;
 using FenroNor.PlantToolLogger;
 using FenroNor.PlantProjectConfig.Configs;
 using FenroNor.PlantProjectConfig.Configs.PETSettings.Enums;
-using FenroNor.PlantProjectConfig.Providers;
-using FenroNor.PlantProjectConfig.SettingsObjectsBase.Interfaces;
 using FenroNor.PlantProjectConfig.Utilities;
 using FenroNor.PlantToolsCommon;
-using ACTcManagedAuxiliary;
 using Autodesk.ProcessPower.PlantInstance;
 using Autodesk.ProcessPower.ProjectManager;
 using DevExpress.Utils;
 using DevExpress.XtraEditors;
 using DevExpress.XtraTreeList.Nodes;
 using log4net;
-using FenroNor.PlantProjectConfig.SettingsObjectsBase;
-using FenroNor.AcPlant.AcPlantApplication;
-using FenroNor.AcPlant.Drawings.Interfaces;
 using FenroNor.AcPlant.Project;
 
 namespace FenroNor.PlantProjectConfig.Configs.PETSettings

@@ -6,15 +6,9 @@ using System.Xml.Serialization;
 using FenroNor.AcPlant;
 using FenroNor.ElriTor;
 using FenroNor.PlantProjectConfig;
-using FenroNor.PlantProjectConfig.Configs.Bomlist;
-using FenroNor.PlantProjectConfig.Configs.Itemlist;
-using FenroNor.PlantProjectConfig.Configs.Itemlist2;
-using FenroNor.PlantProjectConfig.Configs.ModelLine;
-using FenroNor.PlantProjectConfig.Configs.PCodeList;
 using FenroNor.PlantProjectConfig.Configs.SymbolsPaletteConfig;
 using FenroNor.PlantToolLogger;
 using FenroNor.PlantToolsCommon;
-using FenroNor.PlantToolsCommon.Constants;
 using log4net;
 
 namespace FenroNor.PlantProjectConfig.Configs.PETSettings
@@ -63,7 +57,7 @@ namespace FenroNor.PlantProjectConfig.Configs.PETSettings
             if (FenroNor.PlantToolsAllModule.AllModuleSettings.IsCustomerDevelopVersion)
             {
                 FenroNor.AcPlant.LanguageManager.Instance.UseAcadLanguage = false;
-                FenroNor.AcPlant.LanguageManager.Instance.PreferredLanguage = FenroNor.PlantToolResources.Language.EnglishUS;
+                FenroNor.AcPlant.LanguageManager.Instance.PreferredLanguage = FenroNor.PlantToolResources.Language.English;
             }
 
             SettingsVersion = _settingsVersion;
@@ -240,7 +234,7 @@ namespace FenroNor.PlantProjectConfig.Configs.PETSettings
         {
             get
             {
-                if (FenroNor.AcPlant.LanguageManager.Instance.CurrentLanguage == FenroNor.PlantToolResources.Language.GermanGermany)
+                if (FenroNor.AcPlant.LanguageManager.Instance.CurrentLanguage == FenroNor.PlantToolResources.Language.German)
                 {
                     return ";";
                 }

@@ -1,5 +1,4 @@
 using FenroNor.AcPlant;
-using FenroNor.PlantExpressTools.Configs.PETSettings.ImportExport;
 using FenroNor.PlantProjectConfig.Configs.AssemblyConfig;
 using FenroNor.PlantProjectConfig.Configs.OffPageConnectorConfig;
 using FenroNor.PlantProjectConfig.Configs.SymbolsPaletteConfig;
@@ -15,6 +14,7 @@ using System.Xml.Serialization;
 
 namespace FenroNor.PlantProjectConfig.Configs.PETSettings
 {
+    using LanguageManager = FenroNor.AcPlant.LanguageManager;
     /// <summary>
     /// PlantExpressTools settings version 1
     /// </summary>

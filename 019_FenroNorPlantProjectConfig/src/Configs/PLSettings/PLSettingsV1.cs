@@ -2,12 +2,9 @@ using System;
 using System.Collections.Generic;
 using System.IO;
 using System.Xml.Serialization;
-using FenroNor.Constants;
 using FenroNor.PlantToolLogger;
 using FenroNor.PlantToolsCommon;
-using FenroNor.PlantToolsCommon.LocalizeDictionary;
 using log4net;
-using R = FenroNor.PlantProjectConfig.Resources.Configs.PLSettings.PLSettings;
 
 namespace FenroNor.PlantProjectConfig.Configs.PLSettings
 {

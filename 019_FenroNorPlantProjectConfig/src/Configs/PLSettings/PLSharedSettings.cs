@@ -3,14 +3,10 @@ using System.Collections.Generic;
 using System.IO;
 using System.Xml.Serialization;
 using FenroNor.AcPlant.Project;
-using FenroNor.Constants;
 using FenroNor.PlantProjectConfig.Configs.PLSettings.BaseData;
 using FenroNor.PlantToolLogger;
 using FenroNor.PlantToolsCommon;
-using FenroNor.PlantToolsCommon.LocalizeDictionary;
 using log4net;
-using R = FenroNor.PlantProjectConfig.Resources.Configs.PLSettings.PLSettings;
-using IC = FenroNor.Libs.Init.Commands;
 
 namespace FenroNor.PlantProjectConfig.Configs.PLSettings
 {

@@ -2,11 +2,7 @@ using FenroNor.ElriTor.Enums;
 using FenroNor.PlantProjectConfig.Configs.BaseData;
 using FenroNor.PlantProjectConfig.Configs.PRSettings.BaseData;
 using FenroNor.PlantProjectConfig.Configs.RevisionSettings;
-using FenroNor.PlantProjectConfig.Controls;
-using FenroNor.PlantProjectConfig.Forms;
 using FenroNor.PlantProjectConfig.Utilities;
-using FenroNor.PlantProjectConfig.Utils;
-using FenroNor.PlantProjectConfig.Wizard;
 using FenroNor.PlantToolLogger;
 using FenroNor.PlantToolResources;
 using FenroNor.PlantToolsAllModule;
@@ -14,7 +10,6 @@ using FenroNor.PlantToolsCommon;
 using Autodesk.ProcessPower.ProjectManager;
 using DevExpress.XtraEditors;
 using log4net;
-using PlantDataAccessModule;
 using System;
 using System.Collections.Generic;
 using System.IO;
@@ -478,16 +473,16 @@ namespace FenroNor.PlantProjectConfig.Configs.PRSettings
 			switch (changeType)
 			{
 				
-				case SettingsChangeType.ReportFilesLocationType:
+				case SettingsChangeType.PlantReportFilesLocationTypeChanged:
 					ReportFilesLocationTypeChangedEv?.Invoke(this, EventArgs.Empty);
 					break;
-				case SettingsChangeType.ReportFilesProjectRelativePath:
+				case SettingsChangeType.PlantReportFilesProjectPathChanged:
 					ReportFilesProjectPathChangedEv?.Invoke(this, EventArgs.Empty);
 					break;
-				case SettingsChangeType.ReportFilesCustomPath:
+				case SettingsChangeType.PlantReportFilesCustomPathChanged:
 					ReportFilesCustomPathChangedEv?.Invoke(this, EventArgs.Empty);
 					break;
-				case SettingsChangeType.AutoCADVersion:
+				case SettingsChangeType.AutoCADVersionChanged:
 					AutoCADVersionChanged?.Invoke(this, EventArgs.Empty);
 					break;
 				default:

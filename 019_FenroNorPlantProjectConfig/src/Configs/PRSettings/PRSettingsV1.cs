@@ -55,7 +55,7 @@ namespace FenroNor.PlantProjectConfig.Configs.PRSettings
 		/// </summary>
 		string _repFilesProjectRelativePath = DefaultReportFilesDirectoryName;
 		string _repFilesCustomPath = string.Empty;
-        AutoCADVersion _autoCADVersion = AutoCADVersion.AutoCAD_2027;
+        AutoCADVersion _autoCADVersion = AutoCADVersion.AC2027;
 
         LocationType _odsReportFilesLocationType;
 		string _odsReportFilesCustomPath = string.Empty;
@@ -214,7 +214,7 @@ namespace FenroNor.PlantProjectConfig.Configs.PRSettings
 			{
 				// Relies on the enum values being declared in ascending release order; reordering
 				// the enum changes this result.
-				return AutoCADVersion >= AutoCADVersion.AutoCAD_2026;
+				return AutoCADVersion >= AutoCADVersion.AC2026;
 			}
 		}
 

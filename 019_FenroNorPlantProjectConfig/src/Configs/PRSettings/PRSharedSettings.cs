@@ -996,17 +996,17 @@ namespace FenroNor.PlantProjectConfig.Configs.PRSettings
 
             switch (changeType)
             {
-                case SettingsChangeType.ReportFilesLocationTypeChanged:
+                case SettingsChangeType.PlantReportFilesLocationTypeChanged:
                     ReportFilesLocationTypeChangedEv?.Invoke(this, EventArgs.Empty);
                     break;
 
-                case SettingsChangeType.ReportFilesProjectPathChanged:
+                case SettingsChangeType.PlantReportFilesProjectPathChanged:
                     ReportFilesProjectPathChangedEv?.Invoke(this, EventArgs.Empty);
 
 
                     break;
 
-                case SettingsChangeType.ReportFilesCustomPathChanged:
+                case SettingsChangeType.PlantReportFilesCustomPathChanged:
                     ReportFilesCustomPathChangedEv?.Invoke(this, EventArgs.Empty);
                     break;
 

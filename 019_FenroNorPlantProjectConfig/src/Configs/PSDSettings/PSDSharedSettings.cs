@@ -3,7 +3,6 @@ using System.Collections.Generic;
 using System.IO;
 using System.Xml.Serialization;
 using FenroNor.AcPlant.Project;
-using FenroNor.PlantProjectConfig.Configs.Base;
 using FenroNor.PlantProjectConfig.Configs.PSDSettings.BaseData;
 using FenroNor.PlantToolsAllModule;
 using FenroNor.PlantToolsCommon;

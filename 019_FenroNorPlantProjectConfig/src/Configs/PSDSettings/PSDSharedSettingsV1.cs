@@ -1,17 +1,13 @@
 using System;
 using System.Xml.Serialization;
-using PlantProjectConfig.Configs.PSDSettings.BaseData;
 using FenroNor.AcPlant.Project;
 using System.IO;
 using System.Collections.Generic;
 using static FenroNor.PlantToolsCommon.StringExtensions;
 using PlantToolsCommon = FenroNor.PlantToolsCommon;
-using static PlantToolsCommon.ObjectExtensions;
-using PlantToolsCommon.ConfigsBase;
 using log4net;
 using Autodesk.ProcessPower.ProjectManager;
 using FenroNor.PlantToolLogger;
-using PlantProjectConfig.Configs.Settings.GeneralSettings;
 
 namespace FenroNor.PlantProjectConfig.Configs.PSDSettings
 {

@@ -1,3 +1,4 @@
+using Autodesk.ProcessPower.ProjectManagerUI;
 using System;
 using System.Collections.Generic;
 using System.Collections.Specialized;
@@ -6,7 +7,6 @@ using FenroNor.PlantProjectConfig.Configs.PSSettings.Enums;
 using FenroNor.PlantProjectConfig.Utilities;
 using FenroNor.PlantToolLogger;
 using FenroNor.PlantToolsCommon;
-using Autodesk.ProcessPower.ProjectManagerUI;
 using log4net;
 
 namespace FenroNor.PlantProjectConfig.Configs.PSSettings
@@ -307,7 +307,7 @@ namespace FenroNor.PlantProjectConfig.Configs.PSSettings
                 if (!SettingsManager.Instance.PlantToolsSettings.IsLoaded)
                 {
                     SettingsManager.Instance.PlantToolsSettings.AutomaticUpdateCheck = src.AutomaticUpdateCheck;
-                    SettingsManager.Instance.PlantToolsSettings.ConnectionSettings = src.ConnectionSettings == null? null: (ConnectionSettingsRaw)src.ConnectionSettings.Clone(makeSaveCopy);
+                    SettingsManager.Instance.PlantToolsSettings.ConnectionSettings = src.ConnectionSettings == null? null: (ConnectionSettings)src.ConnectionSettings.Clone(makeSaveCopy);
                 }
 
                 Templates.Clear();
@@ -581,7 +581,7 @@ namespace FenroNor.PlantProjectConfig.Configs.PSSettings
             retVal.FileName = fileName;
             // The version is overwritten after loading, so the save below writes the current
             // version number.
-            retVal.SettingsVersion = (readOnly ? _settingsReadOnlyVersion : _settingsVersion);
+            retVal.SettingsVersion = (retVal.readOnly ? _settingsReadOnlyVersion : _settingsVersion);
 
             if (save)
             {
@@ -650,6 +650,8 @@ namespace FenroNor.PlantProjectConfig.Configs.PSSettings
         #region Fields
 
         public static readonly int _settingsVersion = 2;
+        /// <summary>Format version written for a read-only copy: the current one.</summary>
+        public static readonly int _settingsReadOnlyVersion = _settingsVersion;
         public static readonly Guid SettingsId = new Guid("81141B0A-2968-466b-96CB-37734D2C7294");
         #endregion
 

@@ -136,7 +136,7 @@ namespace FenroNor.PlantProjectConfig.Configs.PSSettings
             try
             {
                 AutomaticUpdateCheck = src.AutomaticUpdateCheck;
-                ConnectionSettings = (ConnectionSettingsRaw)src.ConnectionSettings.Clone();                
+                ConnectionSettings = (ConnectionSettings)src.ConnectionSettings.Clone();                
 
                 Templates.Clear();
                 if (src.Templates != null)

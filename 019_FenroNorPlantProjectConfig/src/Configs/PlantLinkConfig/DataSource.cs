@@ -73,7 +73,7 @@ namespace FenroNor.PlantProjectConfig.Configs.PlantLinkConfig
     [XmlAttribute]
     public DataSourceType DataSourceType { get; set; }
 
-    private DataSourceEntityType _dataSourceEntityType = DataSourceEntityType.Auto;
+    private DataSourceEntityType _dataSourceEntityType = DataSourceEntityType.All;
 
     [XmlAttribute]
     public DataSourceEntityType ExternalDbEntityType
@@ -91,7 +91,7 @@ namespace FenroNor.PlantProjectConfig.Configs.PlantLinkConfig
           _dataSourceEntityType = value;
           if (_dataSourceEntityType == DataSourceEntityType.None)
           {
-            _dataSourceEntityType = DataSourceEntityType.Auto;
+            _dataSourceEntityType = DataSourceEntityType.All;
           }
         }
         else
@@ -264,7 +264,7 @@ namespace FenroNor.PlantProjectConfig.Configs.PlantLinkConfig
           rc = true;
         }
       }
-      else if (DataSourceType == DataSourceType.UniversalDataLink)
+      else if (DataSourceType == DataSourceType.Udl)
       {
         if (!additionalSettingFiles.Contains(DataSourceFileNameInternal))
         {

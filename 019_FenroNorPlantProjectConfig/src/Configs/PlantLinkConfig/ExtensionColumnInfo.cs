@@ -23,7 +23,7 @@ namespace FenroNor.PlantProjectConfig.Configs.PlantLinkConfig
         {
             // New objects default to no write-back and no sync.
             WriteBack = false;
-            SyncMode = AcPlantCommon.Enums.SyncMode.None;
+            SyncMode = FenroNor.ElriTor.Enums.SyncMode.None;
         }
         #endregion
 
@@ -59,7 +59,7 @@ namespace FenroNor.PlantProjectConfig.Configs.PlantLinkConfig
         }
 
         [XmlAttribute]
-        public AcPlantCommon.Enums.SyncMode SyncMode
+        public FenroNor.ElriTor.Enums.SyncMode SyncMode
         {
             get;
             set;
@@ -79,10 +79,10 @@ namespace FenroNor.PlantProjectConfig.Configs.PlantLinkConfig
         }
 
         // Returns a list of supported SyncModes for SourceTable
-        public static List<AcPlantCommon.Enums.SyncMode> GetSupportedSyncModes()
+        public static List<FenroNor.ElriTor.Enums.SyncMode> GetSupportedSyncModes()
         {
             // A new list each call, so callers may change it freely.
-            return new List<AcPlantCommon.Enums.SyncMode>() { AcPlantCommon.Enums.SyncMode.None, AcPlantCommon.Enums.SyncMode.OnPush, AcPlantCommon.Enums.SyncMode.OnPull };
+            return new List<FenroNor.ElriTor.Enums.SyncMode>() { FenroNor.ElriTor.Enums.SyncMode.None, FenroNor.ElriTor.Enums.SyncMode.OnPush, FenroNor.ElriTor.Enums.SyncMode.OnPull };
         }
 
         public static bool ValidateExtensionLinkExternalColumnName(string columnName, string linkName)
@@ -94,7 +94,7 @@ namespace FenroNor.PlantProjectConfig.Configs.PlantLinkConfig
             {
                 // Rejects a name equal to an SQL keyword, or starting with a keyword and a space,
                 // ignoring case; for example "select x" fails when "select" is listed.
-                result =  !AcPlantCommon.ProjectConstants.BasicSqlKeywords.Any(s =>
+                result =  !FenroNor.ElriTor.ProjectConstants.BasicSqlKeywords.Any(s =>
                     columnName.Equals(s, StringComparison.OrdinalIgnoreCase) ||
                     columnName.StartsWith(s + " ", StringComparison.OrdinalIgnoreCase));
             }

@@ -307,7 +307,7 @@ namespace FenroNor.PlantProjectConfig.Configs.PlantLinkConfig
 				}
 				foreach (LinkedColumnInfo columnInfo in LinkedColumns)
 				{
-					if (columnInfo.Condition != ConditionOption.EqualTo)
+					if (columnInfo.Condition != Enums.Operator.Equal)
 					{
 						return false;
 					}

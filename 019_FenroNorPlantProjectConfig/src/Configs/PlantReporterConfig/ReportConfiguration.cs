@@ -1,3 +1,6 @@
+using ErrorType = FenroNor.PlantProjectConfig.Utilities.ErrorType;
+using FenroNor.PlantProjectConfig.Exceptions;
+using PathVariables = FenroNor.PlantProjectConfig.Configs.PlantReporterConfig.Utils.PathVariables;
 using FenroNor.PlantProjectConfig.Configs.PlantReporterConfig.Enums;
 using FenroNor.PlantProjectConfig.Configs.PlantReporterConfig.Query;
 using FenroNor.PlantProjectConfig.Configs.PlantReporterConfig.Revisions;
@@ -14,7 +17,6 @@ using FenroNor.PlantProjectConfig.Utilities;
 using System.Collections.Generic;
 using FenroNor.PlantToolLogger;
 using FenroNor.PlantToolResources.Resources;
-using FenroNor.PlantProjectConfig.Utilities.PPMUtils;
 using System.Security.Cryptography;
 
 namespace FenroNor.PlantProjectConfig.Configs.PlantReporterConfig

@@ -3,7 +3,6 @@ using System.Collections.Generic;
 using System.ComponentModel;
 using System.Linq;
 using FenroNor.ElriTor.Enums;
-using FenroNor.PlantProjectConfig.Commons;
 
 namespace FenroNor.PlantProjectConfig.Configs.ProjectQueriesConfig
 {
@@ -272,8 +271,8 @@ namespace FenroNor.PlantProjectConfig.Configs.ProjectQueriesConfig
             {
                 var types = DataViewObjectType.None;
                 if (IncludePlacedObjects) types |= DataViewObjectType.Placed;
-                if (IncludeNGNPOs) types |= DataViewObjectType.NGNPO;
-                if (IncludeGNPOs) types |= DataViewObjectType.GNPO;
+                if (IncludeNGNPOs) types |= DataViewObjectType.NonGraphicalNotPlaced;
+                if (IncludeGNPOs) types |= DataViewObjectType.GraphicalNotPlaced;
 
                 // Always at least placed objects.
                 return types == DataViewObjectType.None ? DataViewObjectType.Placed : types;

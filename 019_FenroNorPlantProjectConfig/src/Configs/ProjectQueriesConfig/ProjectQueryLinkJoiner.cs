@@ -105,7 +105,7 @@ namespace FenroNor.PlantProjectConfig.Configs.ProjectQueriesConfig {
             List<ProjectQueryClass> result = new List<ProjectQueryClass>();
             // Links are read only in P&ID mode. A 3D query with link definitions yields no linked
             // classes.
-            if (query == null || query.Mode != ProjectQueryClassMode.PID || query.Classes == null) {
+            if (query == null || query.Mode != ProjectQueryClassMode.Pid || query.Classes == null) {
                 return result;
             }
             foreach (ProjectQueryClass entry in query.Classes) {

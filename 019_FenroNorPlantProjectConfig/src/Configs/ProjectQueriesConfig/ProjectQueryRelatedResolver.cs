@@ -211,7 +211,7 @@ namespace FenroNor.PlantProjectConfig.Configs.ProjectQueriesConfig
 			}
 
 			return MergedTableBuilder.BuildSourceTable(relatedQuery, database, npoUtils,
-				compressed: true, objectType: objectType);
+				readOnly: true, objectType: objectType, dwgGuids: null, progress: null);
 		}
 
 		private static IClassDefinition GetClassDefinitionSafe(IDatabase_ database, string className)
@@ -296,8 +296,8 @@ namespace FenroNor.PlantProjectConfig.Configs.ProjectQueriesConfig
 				return;
 			}
 
-			var relationships = database.GetRelationships(pelberaRow.PlantObjectId, RelationshipRole.All,
-				InCurrentProjectOnly: false);
+			var relationships = database.GetRelationships(pelberaRow.PlantObjectId, RelationshipRole.Any,
+				sort: false);
 			if (relationships == null || relationships.Count == 0)
 			{
 				return;

@@ -1,3 +1,4 @@
+using FenroNor.PlantProjectConfig.Exceptions;
 using System;
 using System.IO;
 using System.Collections.Generic;
@@ -13,7 +14,6 @@ using FenroNor.PlantToolsCommon;
 using System.Linq;
 using FenroNor.PlantToolResources;
 using Autodesk.ProcessPower.ProjectManager;
-using Reports = FenroNor.PlantProjectConfig.Configs.Reports;
 using Utilities = FenroNor.PlantProjectConfig.Utilities;
 using PlantProject_ = FenroNor.AcPlant.Project.PlantProject_;
 
@@ -638,9 +638,9 @@ namespace FenroNor.PlantProjectConfig.Configs.PropertiesPaletteConfig
             groupDefinition.Name = "General";
             groupDefinition.IncludeAllPropertiesByDefault = true;
             tabDefinition.Groups.Add(groupDefinition);
-            groupDefinition.Properties.Add(SpecialClassProperty.CreateClassNameProperty());
-            groupDefinition.Properties.Add(SpecialClassProperty.CreateGraphicalStyleProperty());
-            groupDefinition.Properties.Add(SpecialClassProperty.CreateSymbolNameProperty());
+            groupDefinition.Properties.Add(SpecialClassProperty.CreateClassNameProperty(false));
+            groupDefinition.Properties.Add(SpecialClassProperty.CreateGraphicalStyleProperty(false));
+            groupDefinition.Properties.Add(SpecialClassProperty.CreateSymbolNameProperty(false));
             return rc;
         }
 

@@ -2,12 +2,10 @@ using System;
 using System.Xml.Serialization;
 using System.Linq;
 using log4net;
-using FenroNor.PlantProjectConfig.Configs.Reports;
 using FenroNor.PlantProjectConfig.Utilities;
 using FenroNor.PlantProjectConfig.Configs.Enums;
 using FenroNor.PlantToolsCommon;
 using FenroNor.PlantToolLogger;
-using Reports = FenroNor.PlantProjectConfig.Configs.Reports;
 using Utilities = FenroNor.PlantProjectConfig.Utilities;
 
 namespace FenroNor.PlantProjectConfig.Configs.PropertiesPaletteConfig

@@ -2,7 +2,6 @@ using System;
 using System.Collections.Generic;
 using System.Linq;
 using FenroNor.PlantProjectConfig.Configs.Enums;
-using FenroNor.PlantProjectConfig.Configs.Exceptions;
 using FenroNor.PlantToolLogger;
 using FenroNor.PlantToolResources.Resources;
 using FenroNor.PlantToolsCommon;

@@ -4,7 +4,6 @@ using System.Linq;
 using System.Xml.Serialization;
 using FenroNor.PlantProjectConfig.Configs.Enums;
 using FenroNor.PlantToolLogger;
-using FenroNor.PlantProjectConfig.Configs.Exceptions;
 using FenroNor.PlantToolsCommon;
 using log4net;
 

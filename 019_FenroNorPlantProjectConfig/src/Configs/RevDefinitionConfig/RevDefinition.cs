@@ -1,5 +1,4 @@
 using FenroNor.PlantProjectConfig.Configs.CategoryConfig;
-using FenroNor.PlantProjectConfig.Configs.ExtensionDefinitionConfig;
 using FenroNor.PlantProjectConfig.Configs.VersionsRevisionsConfig;
 using System;
 using System.Xml.Serialization;

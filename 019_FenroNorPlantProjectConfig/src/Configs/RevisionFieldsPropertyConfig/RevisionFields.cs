@@ -1,6 +1,8 @@
+using System.Linq;
+using System;
+using System.Collections.Generic;
 using FenroNor.AcPlant;
 using FenroNor.ElriTor.Enums;
-using FenroNor.PlantProjectConfig.Configs.Settings;
 using Autodesk.ProcessPower.ProjectManager;
 using FenroNor.PlantToolLogger;
 using Autodesk.AutoCAD.ApplicationServices;
@@ -9,10 +11,7 @@ using System.Data;
 using System.IO;
 using System.Xml.Serialization;
 using System.Data.OleDb;
-using FenroNor.PlantProjectConfig.Extensions.ConfigsExtensions;
 using log4net;
-using static FenroNor.ElriTor.Enums.EnumExtensions;
-using FenroNor.AcPlantPlugins;
 
 namespace FenroNor.PlantProjectConfig.Configs.RevisionFieldsPropertyConfig;
 
@@ -95,8 +94,8 @@ public class RevisionFields : ConfigsBase
             {
                 cols.AddRange(new List<string>
                                   {
-                                      RevisionsTableColumns.Version.Name(),
-                                      RevisionsTableColumns.Type.Name()
+                                      RevisionsTableColumns.VersionType.Name(),
+                                      RevisionsTableColumns.VersionType.Name()
                                   });
             }
 
@@ -104,13 +103,13 @@ public class RevisionFields : ConfigsBase
             // hidden list, so a column name can appear twice if the user also hid it.
             var list = new List<string>(cols)
                        {
-                           RevisionsTableColumns.FileName.Name(),
-                           RevisionsTableColumns.ViewId.Name(),
-                           RevisionsTableColumns.ApprovedBy.Name(),
-                           RevisionsTableColumns.ApprovedDate.Name(),
-                           RevisionsTableColumns.CreatedBy.Name(),
-                           RevisionsTableColumns.CreationDate.Name(),
-                           RevisionsTableColumns.ModifiedBy.Name()
+                           RevisionsTableColumns.RcfName.Name(),
+                           RevisionsTableColumns.PnPDrawingGuid.Name(),
+                           RevisionsTableColumns.UserName.Name(),
+                           RevisionsTableColumns.DateTime.Name(),
+                           RevisionsTableColumns.UserName.Name(),
+                           RevisionsTableColumns.DateTime.Name(),
+                           RevisionsTableColumns.UserName.Name()
                        };
 
             _hiddenDisplayProperties.AddRange(list);
@@ -451,9 +450,9 @@ public class RevisionFields : ConfigsBase
                 // back to the built-in type; other system columns keep a type set by the user.
                 if (versionRevisionsProperty.Type != columnType)
                 {
-                    if (columnHeaderName.Equals(RevisionsTableColumns.Index.Name(), StringComparison.InvariantCultureIgnoreCase) ||
-                        columnHeaderName.Equals(RevisionsTableColumns.SortIndex.Name(), StringComparison.InvariantCultureIgnoreCase) ||
-                        columnHeaderName.Equals(RevisionsTableColumns.SortDigits.Name(), StringComparison.InvariantCultureIgnoreCase))
+                    if (columnHeaderName.Equals(RevisionsTableColumns.VersionNumber.Name(), StringComparison.InvariantCultureIgnoreCase) ||
+                        columnHeaderName.Equals(RevisionsTableColumns.VersionNumber.Name(), StringComparison.InvariantCultureIgnoreCase) ||
+                        columnHeaderName.Equals(RevisionsTableColumns.VersionNumber.Name(), StringComparison.InvariantCultureIgnoreCase))
                     {
                         versionRevisionsProperty.Type = columnType;
                         hasChanges = true;

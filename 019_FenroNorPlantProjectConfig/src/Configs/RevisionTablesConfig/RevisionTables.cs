@@ -13,9 +13,7 @@ using FenroNor.AcPlant.Project;
 
 using FenroNor.PlantProjectConfig;
 
-using PlantToolsCommon;
 using FenroNor.PlantToolLogger;
-using FenroNor.TransmittalIssueFormat;
 using FenroNor.PlantToolResources.Resources;
 
 namespace FenroNor.PlantProjectConfig.Configs.RevisionTablesConfig

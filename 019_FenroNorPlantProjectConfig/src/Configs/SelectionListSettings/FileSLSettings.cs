@@ -20,7 +20,7 @@ namespace FenroNor.PlantProjectConfig.Configs.SelectionListSettings
     /// </summary>
     public string FileName
     {
-          get { return GetFileNameFormats(_fileName); }
+          get { return GetFileNameFormats(_fileName, false); }
           set { SetFileNameFormats(value, false, out _fileName, out _fileNameInternal); }
     }
 

@@ -3,8 +3,6 @@ using System.Collections.Generic;
 using System.IO;
 using System.Xml.Serialization;
 using log4net;
-using FenroNor.ElriTor.Interfaces;
-using FenroNor.ElriTor.Types;
 using FenroNor.PlantProjectConfig.Configs.SelectionListSettings.V1;
 using FenroNor.PlantProjectConfig.Utilities;
 using FenroNor.PlantToolLogger;

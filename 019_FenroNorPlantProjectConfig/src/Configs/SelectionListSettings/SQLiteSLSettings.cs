@@ -68,6 +68,31 @@ namespace FenroNor.PlantProjectConfig.Configs.SelectionListSettings
     #region ASLSettings implementation
 
     /// <summary>
+    /// Reads the value column (and the description column, when one is named) of the table or
+    /// view from the database file, one SLValue per row.
+    /// </summary>
+    public override List<SLValue> GetSLValues()
+    {
+      List<SLValue> slValues = new List<SLValue>();
+      List<string> columnNames = new List<string> { ValueColumnName };
+      if (!String.IsNullOrEmpty(DescriptionColumnName))
+        columnNames.Add(DescriptionColumnName);
+
+      System.Data.DataTable table = new FenroNor.PlantProjectConfig.DataHandler.DataHandlerSQLite(FileNameProcessed).GetValues(Name, columnNames);
+      if (table != null)
+      {
+        foreach (System.Data.DataRow row in table.Rows)
+        {
+          SLValue value = new SLValue { Value = row[ValueColumnName].ToString() };
+          if (columnNames.Count > 1)
+            value.Description = row[DescriptionColumnName].ToString();
+          slValues.Add(value);
+        }
+      }
+      return slValues;
+    }
+
+    /// <summary>
     /// Reports the database file as a supporting file; returns false when no file is set.
     /// </summary>
     public override bool GetAdditionalSettingFiles(ref List<string> additionalSettingFiles)

@@ -1,27 +1,10 @@
 using FenroNor.AcPlant;
 using FenroNor.AcPlant.Project;
 using FenroNor.ElriTor.Enums;
-using FenroNor.PlantClass.Generate;
-using FenroNor.PlantClass.Generate.Generator.Palette;
-using FenroNor.PlantExpressTools;
-using FenroNor.PlantExpressTools.PEToolSettings;
-using FenroNor.PlantExpressTools.PEToolSettings.AnSettings;
-using FenroNor.PlantModel.UserPropertiesConfig.Export;
-using FenroNor.PlantModel.UserPropertiesConfig.Export.ExportSetting;
-using FenroNor.PlantModel.UserPropertiesConfig.Rules;
-using FenroNor.PlantModel.UserPropertiesConfig.Rules.RulesA;
-using FenroNor.PlantModel.UserPropertiesConfig.Rules.RulesB;
-using FenroNor.PlantProjectConfig.Configs.Export;
-using FenroNor.PlantProjectConfig.Configs.Palette;
-using FenroNor.PlantProjectConfig.Configs.Publish;
-using FenroNor.PlantProjectConfig.Configs.Rules;
 using FenroNor.PlantProjectConfig.Configs.SelectionListSettings;
 using FenroNor.PlantProjectConfig.Configs.SelectionListSettings.V1;
 using FenroNor.PlantProjectConfig.Utilities;
-using FenroNor.PlantSmartTag_;
 using FenroNor.PlantToolsCommon;
-using Autodesk.ProcessPower.ProjConstantsMgd;
-using Autodesk.ProcessPower.Project;
 using Autodesk.ProcessPower.ProjectManager;
 using DocumentFormat.OpenXml.Bibliography;
 using System;
@@ -29,7 +12,6 @@ using System.Collections.Generic;
 using System.IO;
 using System.Linq;
 using System.Xml.Serialization;
-using static FenroNor.PlantProjectConfig.Configs.SelectionListSettings.V1.SelectionListSettingV1;
 
 namespace FenroNor.PlantProjectConfig.Configs.SelectionListSettings
 {
@@ -120,9 +102,9 @@ namespace FenroNor.PlantProjectConfig.Configs.SelectionListSettings
         public ProjectPart PrjPart { get => _prjPart; set => _prjPart = value; }
 
         /// <summary>
-        /// Determines the import mode. use <see cref="SLImportMode.Change"/> to import and localize the new SL values.
+        /// Determines the import mode. use <see cref="SLImportMode.AddUpdate"/> to import and localize the new SL values.
         /// Use <see cref="SLImportMode.Localize"/> to localize only the values <see cref="PlantProject_.LocalizeSLValues"/>.
-        /// /// Default is <see cref="SLImportMode.Change"/>
+        /// /// Default is <see cref="SLImportMode.AddUpdate"/>
         /// </summary>
         public SLImportMode ImportMode { get => _importMode; set => _importMode = value; }
 
@@ -437,10 +419,10 @@ namespace FenroNor.PlantProjectConfig.Configs.SelectionListSettings
                     slName = null;
                     // Preceding _ only to get results for similar strings used as import mode
                     // Works only because only _Change and _Localize are the import modes
-                    string mode = $"_{SLImportMode.Change}";
+                    string mode = $"_{SLImportMode.AddUpdate}";
                     if (name.Contains(mode, StringComparison.OrdinalIgnoreCase))
                     {
-                        importMode = SLImportMode.Change;
+                        importMode = SLImportMode.AddUpdate;
                     }
                     else
                     {

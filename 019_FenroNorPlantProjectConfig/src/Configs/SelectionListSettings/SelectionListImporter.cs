@@ -1,3 +1,4 @@
+using FenroNor.PlantProjectConfig.Exceptions;
 using System;
 using System.Collections.Generic;
 using System.Windows.Forms;
@@ -145,7 +146,7 @@ namespace FenroNor.PlantProjectConfig.Configs.SelectionListSettings
 
 			// Overwrite removes every item and its localized value and description texts, keyed
 			// "list-value", before adding the new ones.
-			if (importMode == SLImportMode.Overwrite)
+			if (importMode == SLImportMode.ClearAndImport)
 			{
 				while (pickList.Count > 0)
 				{

@@ -1,29 +1,11 @@
 using FenroNor.AcPlant;
 using FenroNor.AcPlant.Project;
 using FenroNor.ElriTor.Enums;
-using FenroNor.PlantClass.Generate;
-using FenroNor.PlantClass.Generate.Generator.Palette;
-using FenroNor.PlantExpressTools;
-using FenroNor.PlantExpressTools.PEToolSettings;
-using FenroNor.PlantExpressTools.PEToolSettings.AnSettings;
-using FenroNor.PlantModel.UserPropertiesConfig.Export;
-using FenroNor.PlantModel.UserPropertiesConfig.Export.ExportSetting;
-using FenroNor.PlantModel.UserPropertiesConfig.Rules;
-using FenroNor.PlantModel.UserPropertiesConfig.Rules.RulesA;
-using FenroNor.PlantModel.UserPropertiesConfig.Rules.RulesB;
-using FenroNor.PlantProjectConfig.Configs.Export;
-using FenroNor.PlantProjectConfig.Configs.Palette;
-using FenroNor.PlantProjectConfig.Configs.Publish;
-using FenroNor.PlantProjectConfig.Configs.Rules;
 using FenroNor.PlantProjectConfig.Configs.SelectionListSettings;
 using FenroNor.PlantProjectConfig.Configs.SelectionListSettings.V1;
 using FenroNor.PlantProjectConfig.Utilities;
-using FenroNor.PlantResources.Properties;
-using FenroNor.PlantSmartTag_;
 using FenroNor.PlantToolResources.Resources;
 using FenroNor.PlantToolsCommon;
-using Autodesk.ProcessPower.ProjConstantsMgd;
-using Autodesk.ProcessPower.Project;
 using Autodesk.ProcessPower.ProjectManager;
 using DocumentFormat.OpenXml.Bibliography;
 using System;
@@ -32,7 +14,6 @@ using System.IO;
 using System.Linq;
 using System.Windows.Forms;
 using System.Xml.Serialization;
-using static FenroNor.PlantProjectConfig.Configs.SelectionListSettings.V1.SelectionListSettingV1;
 
 namespace FenroNor.PlantProjectConfig.Configs.SelectionListSettings
 {

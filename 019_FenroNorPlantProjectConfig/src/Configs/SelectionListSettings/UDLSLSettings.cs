@@ -62,7 +62,7 @@ namespace FenroNor.PlantProjectConfig.Configs.SelectionListSettings
         {
             // The stored value is a data link file path, not a raw connection string; the internal
             // form holds the date and revision variables.
-            get { return GetFileNameFormats(_connectionString); }
+            get { return GetFileNameFormats(_connectionString, false); }
             set { SetFileNameFormats(value, false, out _connectionString, out _connectionStringInternal); }
         }
 

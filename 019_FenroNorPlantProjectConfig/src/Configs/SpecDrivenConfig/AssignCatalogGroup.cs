@@ -238,7 +238,7 @@ namespace FenroNor.PlantProjectConfig.Configs.SpecDrivenConfig
                 {
                     // Converts each older port entry to the current PortInfo type; null entries
                     // stay null.
-                    this.PortsInfo.Add(entry?.CloneAs<PortInfo>(false));
+                    this.PortsInfo.Add(entry?.CloneAs(false));
                 }
             }
         }

@@ -92,7 +92,7 @@ namespace FenroNor.PlantProjectConfig.Configs.SpecDrivenConfig
             }
         }
 
-        private DataSourceEntityType _externalDbEntityType = DataSourceEntityType.Item;
+        private DataSourceEntityType _externalDbEntityType = DataSourceEntityType.Table;
 
         /// <summary>
         /// Same rule as ExternalTableName: a changed entity type clears the parent's lists unless a

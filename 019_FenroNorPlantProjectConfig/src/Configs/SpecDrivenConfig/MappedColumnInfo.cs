@@ -1,3 +1,4 @@
+using FenroNor.PlantProjectConfig.Configs.PlantLinkConfig;
 using FenroNor.PlantProjectConfig.Utilities;
 using System;
 

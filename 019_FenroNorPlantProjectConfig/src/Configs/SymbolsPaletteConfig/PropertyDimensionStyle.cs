@@ -1059,6 +1059,26 @@ namespace FenroNor.PlantProjectConfig.Configs.SymbolsPaletteConfig
             return AsToolsXml(this, indentLevel);
         }
         /// <summary>
+        /// Logs when the arrow block named for a dimension variable is not in the drawing, so
+        /// that the host falls back to the closed filled arrow.
+        /// </summary>
+        private static void CheckDimArrow(string variableName, string blockName, Document doc, Database db)
+        {
+            if (string.IsNullOrEmpty(blockName) || blockName == ".")
+            {
+                return;
+            }
+            using (Transaction tr = db.TransactionManager.StartTransaction())
+            {
+                BlockTable blockTable = (BlockTable)tr.GetObject(db.BlockTableId, OpenMode.ForRead);
+                if (!blockTable.Has(blockName))
+                {
+                    Log.Warn($"{variableName}: arrow block <{blockName}> is not defined in <{doc?.Name}>");
+                }
+            }
+        }
+
+        /// <summary>
         /// Builds the palette tool XML as text. A null style or one with an empty name gives an
         /// empty BasicPropInfo marked unspecified and no CreateInfo. The active document is needed
         /// even then, because it is read first.

@@ -9,13 +9,10 @@ using log4net;
 using FenroNor.DevExpressUtils;
 using FenroNor.PlantProjectConfig.Utilities;
 using FenroNor.PlantToolLogger;
-using FenroNor.PlantProjectConfig.Model;
-using FenroNor.PlantProjectConfig.Presentation;
 using FenroNor.PlantToolsCommon;
 using FenroNor.PlantToolResources.Resources;
 
 using Autodesk.AutoCAD.DatabaseServices;
-using Autodesk.AutoCAD.Internal;
 using Autodesk.AutoCAD.Runtime;
 
 

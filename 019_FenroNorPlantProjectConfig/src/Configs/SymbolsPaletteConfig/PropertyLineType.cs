@@ -12,7 +12,6 @@ using FenroNor.PlantToolsCommon;
 using FenroNor.PlantToolResources.Resources;
 
 using Autodesk.AutoCAD.DatabaseServices;
-using Autodesk.AutoCAD.Internal;
 
 
 namespace FenroNor.PlantProjectConfig.Configs.SymbolsPaletteConfig
@@ -176,7 +175,7 @@ namespace FenroNor.PlantProjectConfig.Configs.SymbolsPaletteConfig
           Bitmap tobeReturned = null;
           if (ObjectId.IsValid)
           {
-            var iPtrS = Utils.DrawLineType(ObjectId, SmallImageCollectionSize.Width, SmallImageCollectionSize.Height);
+            var iPtrS = LineTypeDefinition.DrawLineType(ObjectId, SmallImageCollectionSize.Width, SmallImageCollectionSize.Height);
             tobeReturned = ApplyTransparent(iPtrS);
           }
 
@@ -199,7 +198,7 @@ namespace FenroNor.PlantProjectConfig.Configs.SymbolsPaletteConfig
           Bitmap tobeReturned = null;
           if (ObjectId.IsValid)
           {
-            var iPtrS = Utils.DrawLineType(ObjectId, LargeImageCollectionSize.Width, LargeImageCollectionSize.Height);
+            var iPtrS = LineTypeDefinition.DrawLineType(ObjectId, LargeImageCollectionSize.Width, LargeImageCollectionSize.Height);
             tobeReturned = ApplyTransparent(iPtrS);
           }
           _largeImage = tobeReturned;

@@ -78,6 +78,17 @@ namespace FenroNor.PlantProjectConfig.Configs.SymbolsPaletteConfig
 		}
 
 		/// <summary>
+		/// Constructor from the id of a text style table record.
+		/// </summary>
+		public PropertyTextStyle(ObjectId textStyleId)
+		{
+			using (Transaction tr = textStyleId.Database.TransactionManager.StartTransaction())
+			{
+				PropertyTextStyleInit((TextStyleTableRecord)tr.GetObject(textStyleId, OpenMode.ForRead));
+			}
+		}
+
+		/// <summary>
 		/// Assign fields from a text style table record
 		/// </summary>
 		/// <param name="symbol"></param>

@@ -55,7 +55,7 @@ namespace FenroNor.PlantProjectConfig.Configs.SymbolsPaletteConfig
 			// ByAlpha maps to Value. ByLayer maps to Layer unless the source is itself a layer,
 			// where ByLayer cannot apply; anything else falls back to Block.
 			Mode = transparency.IsByAlpha ? PropertyTransparencySlider.TransparencyMode.Value :
-						 (transparency.IsByLayer && !isFromLayer) ? PropertyTransparencySlider.TransparencyMode.Layer : PropertyTransparencySlider.TransparencyMode.Block;
+						 (transparency.IsByLayer && !isFromLayer) ? PropertyTransparencySlider.TransparencyMode.ByLayer : PropertyTransparencySlider.TransparencyMode.None;
 
 			if (Mode == PropertyTransparencySlider.TransparencyMode.Value)
 			{
@@ -71,7 +71,7 @@ namespace FenroNor.PlantProjectConfig.Configs.SymbolsPaletteConfig
 		/// Mode
 		/// </summary>
 		[XmlAttribute("mode")]
-		public PropertyTransparencySlider.TransparencyMode Mode { get; set; } = PropertyTransparencySlider.TransparencyMode.Block;
+		public PropertyTransparencySlider.TransparencyMode Mode { get; set; } = PropertyTransparencySlider.TransparencyMode.None;
 
 		/// <summary>
 		/// ITransparency
@@ -101,7 +101,7 @@ namespace FenroNor.PlantProjectConfig.Configs.SymbolsPaletteConfig
 			{
 				// Block counts as "no value", so Block and an unset transparency are written the
 				// same way.
-				return Mode != PropertyTransparencySlider.TransparencyMode.Block;
+				return Mode != PropertyTransparencySlider.TransparencyMode.None;
 			}
 		}
 
@@ -175,11 +175,11 @@ namespace FenroNor.PlantProjectConfig.Configs.SymbolsPaletteConfig
 							// through to the numeric branch.
 							if (value.Equals("ByLayer"))
 							{
-								Mode = PropertyTransparencySlider.TransparencyMode.Layer;
+								Mode = PropertyTransparencySlider.TransparencyMode.ByLayer;
 							}
 							else if (value.Equals("ByBlock"))
 							{
-								Mode = PropertyTransparencySlider.TransparencyMode.Block;
+								Mode = PropertyTransparencySlider.TransparencyMode.None;
 							}
 							else
 							{
@@ -237,7 +237,7 @@ namespace FenroNor.PlantProjectConfig.Configs.SymbolsPaletteConfig
 				// The number is written only in Value mode; Layer and Block are written as
 				// underscore-prefixed keywords.
 				var value = transparency.Mode == PropertyTransparencySlider.TransparencyMode.Value ? (object)transparency.Transparency :
-					transparency.Mode       == PropertyTransparencySlider.TransparencyMode.Layer ? "_ByLayer" : "_ByBlock";
+					transparency.Mode       == PropertyTransparencySlider.TransparencyMode.ByLayer ? "_ByLayer" : "_ByBlock";
 
 				retVal += indentStr + $"    <PropValue unspecified=\"{(hasValue ? "FALSE" : "TRUE")}\" valueType=\"1\" value=\"{value}\" />" + Environment.NewLine;
 			}

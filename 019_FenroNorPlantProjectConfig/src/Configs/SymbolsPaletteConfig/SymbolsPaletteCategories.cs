@@ -1,7 +1,5 @@
 using FenroNor.AcPlant;
 using FenroNor.ElriTor;
-using FenroNor.PlantProjectConfig.Configs.LibraryConfig;
-using FenroNor.PlantProjectManagerData;
 using FenroNor.PlantToolLogger;
 using FenroNor.PlantToolResources;
 using FenroNor.PlantToolsCommon;
@@ -113,7 +111,9 @@ namespace FenroNor.PlantProjectConfig.Configs.SymbolsPaletteConfig
         /// </summary>
         public SymbolsPaletteCategories(bool getFromDefault) : this()
         {
-            if (getFromDefault)
+            // Without the installed defaults file, FromXmlFile would come back here for its
+            // defaults again and again; the categories then stay empty.
+            if (getFromDefault && FileExists(DefaultCategoriesPath))
             {
                 this.AssignFrom(this.FromXmlFile(DefaultCategoriesPath, true));
             }

@@ -390,8 +390,8 @@ namespace FenroNor.PlantProjectConfig.Configs.SymbolsPaletteConfig {
             CustomObject = customObject;
 
             IsCustomFolderItem = customObject != null 
-                && (customObject.CustomObjectType == AcPlantCommon.CustomObjectType.CustomFolderSymbol 
-                    || customObject.CustomObjectType == AcPlantCommon.CustomObjectType.SpareSymbol);
+                && (customObject.CustomObjectType == FenroNor.ElriTor.CustomObjectType.FolderItem 
+                    || customObject.CustomObjectType == FenroNor.ElriTor.CustomObjectType.FolderItem);
 
             // Custom classes and custom folder or spare symbols are always graphical. For example,
             // false, true, false gives true.
@@ -418,7 +418,7 @@ namespace FenroNor.PlantProjectConfig.Configs.SymbolsPaletteConfig {
         public bool ShouldSerializeIsGraphicalStyle() => !IsGraphicalStyle;
 
         [System.Xml.Serialization.XmlIgnore]
-        public AcPlantCommon.IClassDefinition ClassDefinition {
+        public FenroNor.ElriTor.IClassDefinition ClassDefinition {
             get { return _classDefinition; }
             set { _classDefinition = value; }
         }

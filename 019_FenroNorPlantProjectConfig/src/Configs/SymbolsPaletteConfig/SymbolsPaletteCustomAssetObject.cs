@@ -16,7 +16,7 @@ namespace FenroNor.PlantProjectConfig.Configs.SymbolsPaletteConfig {
       private SymbolsPaletteCustomAssetObject _saveCopy = null;
 
       public SymbolsPaletteCustomAssetObject() {
-         this.CustomObjectType = CustomObjectType.SpCustomAsset;
+         this.CustomObjectType = CustomObjectType.Asset;
       }
 
       public string StyleName {

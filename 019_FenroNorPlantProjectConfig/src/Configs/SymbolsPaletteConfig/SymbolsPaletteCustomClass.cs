@@ -49,7 +49,7 @@ namespace FenroNor.PlantProjectConfig.Configs.SymbolsPaletteConfig
 
         /// <summary>CustomObjectType of the SymbolsPaletteCustomClass, always ClassDefinition</summary>
         [XmlIgnore]
-        public CustomObjectType CustomObjectType { get; set; } = CustomObjectType.ClassDefinition;
+        public CustomObjectType CustomObjectType { get; set; } = CustomObjectType.Class;
 
         /// <summary>Property to handle IClassDefinition Interface TreeView display</summary>
         [XmlIgnore]
@@ -57,7 +57,7 @@ namespace FenroNor.PlantProjectConfig.Configs.SymbolsPaletteConfig
 
         /// <summary>ClassDefinitionType of the SymbolsPaletteCustomClass, always CD_ClassDef</summary>
         [XmlIgnore]
-        public ClassDefinitionType ClassDefinitionType { get; internal set; } = ClassDefinitionType.CD_ClassDef;
+        public ClassDefinitionType ClassDefinitionType { get; internal set; } = ClassDefinitionType.CustomClass;
 
         #endregion
 
@@ -72,7 +72,7 @@ namespace FenroNor.PlantProjectConfig.Configs.SymbolsPaletteConfig
             // internal instantiation only, do not use explicitly
             Name = string.Empty;
             ClassesNames = [];
-            ParentType = ClassDefinitionType.CD_NA;
+            ParentType = ClassDefinitionType.None;
             ParentId = null;
             CustomObjects = null;
         }
@@ -82,7 +82,7 @@ namespace FenroNor.PlantProjectConfig.Configs.SymbolsPaletteConfig
             // internal instantiation only, do not use explicitly
             Name = name;
             ClassesNames = [];
-            ParentType = ClassDefinitionType.CD_NA;
+            ParentType = ClassDefinitionType.None;
             ParentId = null;
             CustomObjects = null;
         }
@@ -458,11 +458,11 @@ namespace FenroNor.PlantProjectConfig.Configs.SymbolsPaletteConfig
             _derivedClasses.Clear();
             // If CustomClassDefinitions is null, empty or has no CD_ClassDef key, the result is
             // empty rather than an error.
-            if (customClasses != null && customClasses.Count > 0 && CustomClassDefinitions != null && CustomClassDefinitions.Count > 0 && CustomClassDefinitions.ContainsKey(ClassDefinitionType.CD_ClassDef))
+            if (customClasses != null && customClasses.Count > 0 && CustomClassDefinitions != null && CustomClassDefinitions.Count > 0 && CustomClassDefinitions.ContainsKey(ClassDefinitionType.CustomClass))
             {
                 // Derived classes are the entries whose ParentId equals this instance's
                 // ClassIdentifier, the Guid written as a string.
-                List<SymbolsPaletteCustomClass> derivedClasses = CustomClassDefinitions[ClassDefinitionType.CD_ClassDef].Where(o => o.ParentId == ClassIdentifier).ToList();
+                List<SymbolsPaletteCustomClass> derivedClasses = CustomClassDefinitions[ClassDefinitionType.CustomClass].Where(o => o.ParentId == ClassIdentifier).ToList();
                 _derivedClasses.AddRange(derivedClasses);
             }
             return _derivedClasses.AsReadOnly();
@@ -673,7 +673,7 @@ namespace FenroNor.PlantProjectConfig.Configs.SymbolsPaletteConfig
                 // leaves CD_NA and null rather than the values of an earlier parent.
                 _parentDefinition = value;
                 // immediatly update dependant parameters
-                ParentType = ClassDefinitionType.CD_NA;
+                ParentType = ClassDefinitionType.None;
                 ParentId = null;
                 if (_parentDefinition != null)
                 {
@@ -712,7 +712,7 @@ namespace FenroNor.PlantProjectConfig.Configs.SymbolsPaletteConfig
         /// IClassDefinition Interface
         /// </summary>
         [XmlIgnore]
-        public bool IsCustomFolder => ClassDefinitionType == ClassDefinitionType.CD_Generic;
+        public bool IsCustomFolder => ClassDefinitionType == ClassDefinitionType.CustomFolder;
 
         /// <summary>
         /// IClassDefinition Interface

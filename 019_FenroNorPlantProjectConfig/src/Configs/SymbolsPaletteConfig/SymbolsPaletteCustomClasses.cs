@@ -11,7 +11,6 @@ using System.Linq;
 using FenroNor.PlantToolResources.Resources;
 using FenroNor.PlantToolResources;
 using FenroNor.PlantToolsCommon;
-using FenroNor.PlantToolsProjectConfig;
 
 
 namespace FenroNor.PlantProjectConfig.Configs.SymbolsPaletteConfig
@@ -36,13 +35,13 @@ namespace FenroNor.PlantProjectConfig.Configs.SymbolsPaletteConfig
         private static bool _isValidFileName = false;
 
 
-        private static string _newCustomClassNameDe = GenericDialogForm.GetString("NewCustomClassName", PlantToolResources.Resources.PlantToolsResources.ResourceManager, PlantToolResources.PlantToolResources.GetLanguageCulture(Language.Deutsch));     
+        private static string _newCustomClassNameDe = GenericDialogForm.GetString("NewCustomClassName", PlantToolResources.Resources.PlantToolsResources.ResourceManager, PlantToolResources.PlantToolResources.GetLanguageCulture(Language.German));     
         private static string _newCustomClassNameEn = GenericDialogForm.GetString("NewCustomClassName", PlantToolResources.Resources.PlantToolsResources.ResourceManager, PlantToolResources.PlantToolResources.GetLanguageCulture(Language.English));
 
-        private static string _newCustomObjectNameDe = GenericDialogForm.GetString("NewCustomObjectName", PlantToolResources.Resources.PlantToolsResources.ResourceManager, PlantToolResources.PlantToolResources.GetLanguageCulture(Language.Deutsch));
+        private static string _newCustomObjectNameDe = GenericDialogForm.GetString("NewCustomObjectName", PlantToolResources.Resources.PlantToolsResources.ResourceManager, PlantToolResources.PlantToolResources.GetLanguageCulture(Language.German));
         private static string _newCustomObjectNameEn = GenericDialogForm.GetString("NewCustomObjectName", PlantToolResources.Resources.PlantToolsResources.ResourceManager, PlantToolResources.PlantToolResources.GetLanguageCulture(Language.English));
 
-        private static string _newCustomCommandNameDe = GenericDialogForm.GetString("NewCustomCommandName", PlantToolResources.Resources.PlantToolsResources.ResourceManager, PlantToolResources.PlantToolResources.GetLanguageCulture(Language.Deutsch));
+        private static string _newCustomCommandNameDe = GenericDialogForm.GetString("NewCustomCommandName", PlantToolResources.Resources.PlantToolsResources.ResourceManager, PlantToolResources.PlantToolResources.GetLanguageCulture(Language.German));
         private static string _newCustomCommandNameEn = GenericDialogForm.GetString("NewCustomCommandName", PlantToolResources.Resources.PlantToolsResources.ResourceManager, PlantToolResources.PlantToolResources.GetLanguageCulture(Language.English));
 
         #endregion Variablen
@@ -164,7 +163,7 @@ namespace FenroNor.PlantProjectConfig.Configs.SymbolsPaletteConfig
 
         public string GetNextNewCustomClassName()
         {
-            bool curLangIsDe = PlantToolResources.PlantToolResources.CurrentLanguage == Language.Deutsch;
+            bool curLangIsDe = PlantToolResources.PlantToolResources.CurrentLanguage == Language.German;
             List<string> customClassNames = null;
             string newSymbolsPaletteCustomClassName = curLangIsDe ? _newCustomClassNameDe : _newCustomClassNameEn;
             string newSymbolsPaletteCustomClassNameCurLang = newSymbolsPaletteCustomClassName;
@@ -204,7 +203,7 @@ namespace FenroNor.PlantProjectConfig.Configs.SymbolsPaletteConfig
 
         public string GetNextNewCustomObjectName()
         {
-            bool curLangIsDe = PlantToolResources.PlantToolResources.CurrentLanguage == Language.Deutsch;
+            bool curLangIsDe = PlantToolResources.PlantToolResources.CurrentLanguage == Language.German;
             List<string> customObjectNames = null;
             string newSymbolsPaletteCustomObjectName = curLangIsDe ? _newCustomObjectNameDe : _newCustomObjectNameEn;
             string newSymbolsPaletteCustomObjectNameCurLang = newSymbolsPaletteCustomObjectName;
@@ -256,7 +255,7 @@ namespace FenroNor.PlantProjectConfig.Configs.SymbolsPaletteConfig
 
         public string GetNextNewCustomCommandName()
         {
-            bool curLangIsDe = PlantToolResources.PlantToolResources.CurrentLanguage == Language.Deutsch;
+            bool curLangIsDe = PlantToolResources.PlantToolResources.CurrentLanguage == Language.German;
             List<string> customCommandNames = null;
             string newSymbolsPaletteCustomCommandName = curLangIsDe ? _newCustomCommandNameDe : _newCustomCommandNameEn;
             string newSymbolsPaletteCustomCommandNameCurLang = newSymbolsPaletteCustomCommandName;

@@ -30,7 +30,7 @@ namespace FenroNor.PlantProjectConfig.Configs.SymbolsPaletteConfig {
       private SymbolsPaletteCustomCommandObject _saveCopy = null;
 
       public SymbolsPaletteCustomCommandObject() {
-         this.CustomObjectType = CustomObjectType.SpCustomCommand;
+         this.CustomObjectType = CustomObjectType.Command;
       }
 
       /// <summary>
@@ -38,7 +38,7 @@ namespace FenroNor.PlantProjectConfig.Configs.SymbolsPaletteConfig {
       /// after them.
       /// </summary>
       public SymbolsPaletteCustomCommandObject(SymbolsPaletteToolDefinition toolDefinition) {
-         this.CustomObjectType = CustomObjectType.SpCustomCommand;
+         this.CustomObjectType = CustomObjectType.Command;
          this.Name = toolDefinition.Name;
          this.Identifier = toolDefinition.Identifier;
          this.DarkPathSymbolInternal = toolDefinition.DarkPathSymbolInternal;
@@ -163,7 +163,7 @@ namespace FenroNor.PlantProjectConfig.Configs.SymbolsPaletteConfig {
          bool imageInGoodLocation = false;
          bool imagePathPassed = !string.IsNullOrEmpty(imagePath);
 
-         if (colorScheme == ColorScheme.Dark || colorScheme == ColorScheme.DarkAndLight) {
+         if (colorScheme == ColorScheme.Dark || colorScheme == ColorScheme.Dark2020) {
             ret = this.DarkPathSymbolImage;
             if (string.IsNullOrEmpty(imagePath)) {
                if (SymbolsPaletteIO.CustomImageExists(this.DarkPathSymbolInternal)) {

@@ -5,7 +5,6 @@ using System.IO;
 using System.Xml.Serialization;
 using FenroNor.ElriTor;
 using FenroNor.PlantToolsCommon;
-using DevExpress.Utils.Extensions;
 
 using System.Diagnostics.CodeAnalysis;
 
@@ -21,14 +20,14 @@ namespace FenroNor.PlantProjectConfig.Configs.SymbolsPaletteConfig
 
         public SymbolsPaletteCustomFolderItemObject()
         {
-            CustomObjectType = FenroNor.ElriTor.CustomObjectType.FolderSymbol;
+            CustomObjectType = FenroNor.ElriTor.CustomObjectType.FolderItem;
         }
         /// <summary>
         /// Sets DisplayName through FilePath, so a path given here also names the item.
         /// </summary>
         public SymbolsPaletteCustomFolderItemObject(string filePath)
         {
-            CustomObjectType = FenroNor.ElriTor.CustomObjectType.FolderSymbol;
+            CustomObjectType = FenroNor.ElriTor.CustomObjectType.FolderItem;
             FilePath = filePath;
         }
         public string? FilePath

@@ -12,7 +12,6 @@ using System.Text.RegularExpressions;
 using System.Threading.Tasks;
 using System.Web;
 using System.Xml.Serialization;
-using DevExpress.Utils.Extensions;
 
 namespace FenroNor.PlantProjectConfig.Configs.SymbolsPaletteConfig
 {
@@ -27,11 +26,11 @@ namespace FenroNor.PlantProjectConfig.Configs.SymbolsPaletteConfig
 
         public SymbolsPaletteCustomHyperLinkObject()
         {
-            CustomObjectType = CustomObjectType.HyperlinkSymbol;
+            CustomObjectType = CustomObjectType.HyperLink;
         }
         public SymbolsPaletteCustomHyperLinkObject(Uri uri) : base()
         {
-            CustomObjectType = CustomObjectType.HyperlinkSymbol;
+            CustomObjectType = CustomObjectType.HyperLink;
             Uri = uri;
         }
         /// <summary>
@@ -39,7 +38,7 @@ namespace FenroNor.PlantProjectConfig.Configs.SymbolsPaletteConfig
         /// </summary>
         public SymbolsPaletteCustomHyperLinkObject(string uriString): base() 
         {
-            CustomObjectType = CustomObjectType.HyperlinkSymbol;
+            CustomObjectType = CustomObjectType.HyperLink;
             Uri = new Uri(uriString);
         }
         private Uri? _uri;
@@ -312,7 +311,7 @@ namespace FenroNor.PlantProjectConfig.Configs.SymbolsPaletteConfig
             bool hasBeenChecked = false;
             // Dark and DarkMixed use the dark image. Every other scheme uses the light one.
             if (colorScheme == ColorScheme.Dark ||
-                colorScheme == ColorScheme.DarkMixed)
+                colorScheme == ColorScheme.Dark2020)
             {
                 checkDarkSetting = true;
             }

@@ -37,7 +37,7 @@ namespace FenroNor.PlantProjectConfig.Configs.SymbolsPaletteConfig {
       } = true;
 
       public SymbolsPaletteCustomObject() {
-         this.CustomObjectType = CustomObjectType.SpCustomBase;
+         this.CustomObjectType = CustomObjectType.None;
       }
 
       #region ICustomObject
@@ -140,7 +140,7 @@ namespace FenroNor.PlantProjectConfig.Configs.SymbolsPaletteConfig {
          bool imageInGoodLocation = false;
          bool imagePathPassed = !string.IsNullOrEmpty(imagePath);
 
-         if (colorScheme == ColorScheme.Dark || colorScheme == ColorScheme.DarkAndLight) {
+         if (colorScheme == ColorScheme.Dark || colorScheme == ColorScheme.Dark2020) {
             ret = this.DarkPathSymbolImage;
             // With no path passed, the stored internal path is checked; if that file is missing
             // the path is cleared and the built-in command icon is returned instead.
@@ -187,7 +187,7 @@ namespace FenroNor.PlantProjectConfig.Configs.SymbolsPaletteConfig {
       }
 
       public void SetSymbolImage(ColorScheme colorScheme, Image image) {
-         if (colorScheme == ColorScheme.Dark || colorScheme == ColorScheme.DarkAndLight) {
+         if (colorScheme == ColorScheme.Dark || colorScheme == ColorScheme.Dark2020) {
             this.DarkPathSymbolImage = image;
          } else if (colorScheme == ColorScheme.Light) {
             this.LightPathSymbolImage = image;
@@ -202,13 +202,13 @@ namespace FenroNor.PlantProjectConfig.Configs.SymbolsPaletteConfig {
          // Dispatches on CustomObjectType, not on the runtime type; a type value that disagrees
          // with the real class makes these casts throw.
          switch (this.CustomObjectType) {
-         case CustomObjectType.SpCustomAsset:
+         case CustomObjectType.Asset:
             return ((SymbolsPaletteCustomAssetObject)(object)this).Compare((SymbolsPaletteCustomAssetObject)(object)second);
-         case CustomObjectType.SpCustomCommand:
+         case CustomObjectType.Command:
             return ((SymbolsPaletteCustomCommandObject)(object)this).Compare((SymbolsPaletteCustomCommandObject)(object)second);
-         case CustomObjectType.SpCustomHyperLink:
+         case CustomObjectType.HyperLink:
             return ((SymbolsPaletteCustomHyperLinkObject)(object)this).Compare((SymbolsPaletteCustomHyperLinkObject)(object)second);
-         case CustomObjectType.SpCustomBase:
+         case CustomObjectType.None:
          // Two base entries always compare equal, whatever their names or ids.
          default:
             return true;
@@ -230,22 +230,22 @@ namespace FenroNor.PlantProjectConfig.Configs.SymbolsPaletteConfig {
          // Casts first without a type check, so a non-entry first argument throws instead of
          // returning false.
          switch (((SymbolsPaletteCustomObject)first).CustomObjectType) {
-         case CustomObjectType.SpCustomAsset:
+         case CustomObjectType.Asset:
             if (second is SymbolsPaletteCustomAssetObject i) {
                return ((SymbolsPaletteCustomAssetObject)first).Compare(i);
             }
             return false;
-         case CustomObjectType.SpCustomCommand:
+         case CustomObjectType.Command:
             if (second is SymbolsPaletteCustomCommandObject o) {
                return ((SymbolsPaletteCustomCommandObject)first).Compare(o);
             }
             return false;
-         case CustomObjectType.SpCustomHyperLink:
+         case CustomObjectType.HyperLink:
             if (second is SymbolsPaletteCustomHyperLinkObject q) {
                return ((SymbolsPaletteCustomHyperLinkObject)first).Compare(q);
             }
             return false;
-         case CustomObjectType.SpCustomBase:
+         case CustomObjectType.None:
          default:
             return ((SymbolsPaletteCustomObject)first).Compare((SymbolsPaletteCustomObject)second);
          }
@@ -256,22 +256,22 @@ namespace FenroNor.PlantProjectConfig.Configs.SymbolsPaletteConfig {
          }
 
          switch (this.CustomObjectType) {
-         case CustomObjectType.SpCustomAsset:
+         case CustomObjectType.Asset:
             if (second is SymbolsPaletteCustomAssetObject i) {
                return ((SymbolsPaletteCustomAssetObject)(object)this).Compare(i);
             }
             return false;
-         case CustomObjectType.SpCustomCommand:
+         case CustomObjectType.Command:
             if (second is SymbolsPaletteCustomCommandObject o) {
                return ((SymbolsPaletteCustomCommandObject)(object)this).Compare(o);
             }
             return false;
-         case CustomObjectType.SpCustomHyperLink:
+         case CustomObjectType.HyperLink:
             if (second is SymbolsPaletteCustomHyperLinkObject q) {
                return ((SymbolsPaletteCustomHyperLinkObject)(object)this).Compare(q);
             }
             return false;
-         case CustomObjectType.SpCustomBase:
+         case CustomObjectType.None:
          default:
             if (second is SymbolsPaletteCustomObject other) {
                return Compare(other);
@@ -292,13 +292,13 @@ namespace FenroNor.PlantProjectConfig.Configs.SymbolsPaletteConfig {
          int hash = 7;
 
          switch (this.CustomObjectType) {
-         case CustomObjectType.SpCustomAsset:
+         case CustomObjectType.Asset:
             return ((SymbolsPaletteCustomAssetObject)(object)this).GetHashCode();
-         case CustomObjectType.SpCustomCommand:
+         case CustomObjectType.Command:
             return ((SymbolsPaletteCustomCommandObject)(object)this).GetHashCode();
-         case CustomObjectType.SpCustomHyperLink:
+         case CustomObjectType.HyperLink:
             return ((SymbolsPaletteCustomHyperLinkObject)(object)this).GetHashCode();
-         case CustomObjectType.SpCustomBase:
+         case CustomObjectType.None:
          default:
             return hash;
          }

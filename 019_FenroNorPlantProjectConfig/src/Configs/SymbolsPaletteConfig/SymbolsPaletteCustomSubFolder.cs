@@ -28,7 +28,7 @@ namespace FenroNor.PlantProjectConfig.Configs.SymbolsPaletteConfig
         {
             // Fixed types mark this object as a folder in both classifications.
             CustomObjectType = CustomObjectType.Folder;
-            ClassDefinitionType = ClassDefinitionType.Folder;
+            ClassDefinitionType = ClassDefinitionType.CustomFolder;
             Parent = parent;
         }
         #endregion ### .ctor ...

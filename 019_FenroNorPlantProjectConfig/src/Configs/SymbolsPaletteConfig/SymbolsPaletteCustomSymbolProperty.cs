@@ -121,7 +121,7 @@ namespace FenroNor.PlantProjectConfig.Configs.SymbolsPaletteConfig {
             bool isInternalValue = false;
             bool imagePathEntered = !string.IsNullOrEmpty(imagePath);
 
-            if(colorScheme == ColorScheme.Dark || colorScheme == ColorScheme.DarkBackAlt) {
+            if(colorScheme == ColorScheme.Dark || colorScheme == ColorScheme.Dark2020) {
 
                 image = DarkPathSymbolImage;
 
@@ -172,7 +172,7 @@ namespace FenroNor.PlantProjectConfig.Configs.SymbolsPaletteConfig {
 
 
         public void SetSymbolImage(ColorScheme colorScheme, Image image) {
-            if(colorScheme == ColorScheme.Dark || colorScheme == ColorScheme.DarkBackAlt) {
+            if(colorScheme == ColorScheme.Dark || colorScheme == ColorScheme.Dark2020) {
                 DarkPathSymbolImage = image;
             }
             else if(colorScheme == ColorScheme.Light) {

@@ -11,22 +11,11 @@ using FenroNor.AcPlant.Project;
 
 using FenroNor.ElriTor;
 using FenroNor.PlantProjectConfig;
-using FenroNor.PlantProjectConfig.Configs.Base;
-using FenroNor.PlantProjectConfig.Configs.Base.State;
-using FenroNor.PlantProjectConfig.Configs.Helpers;
-using FenroNor.PlantProjectConfig.Configs.Local;
-using FenroNor.PlantProjectConfig.Configs.PlantLinks;
-using FenroNor.PlantProjectConfig.Configs.RibbonConfig;
-using FenroNor.PlantProjectConfig.Configs.RibbonConfig.StandardTools;
-using FenroNor.PlantProjectConfig.Configs.Style;
-using FenroNor.PlantProjectConfig.Tables;
 
 using FenroNor.PlantProjectConfig.Configs.SymbolsPalette.Enum;
 
 using FenroNor.PlantToolLogger;
 using FenroNor.PlantToolsCommon;
-using FenroNor.PlantToolsCommon.Logging;
-using FenroNor.PlantToolResources.Strings;
 
 namespace FenroNor.PlantProjectConfig.Configs.SymbolsPaletteConfig
 {
@@ -47,11 +36,11 @@ public const string SymbolsPaletteProjectRelativeFolder = @"ACPlantTools\PlantEx
 public const string ProjectRelativeImagesFolder = SymbolsPaletteProjectRelativeFolder + @"Images\";
 
 /// <summary>
-/// File name key for the color scheme <see cref="AcPlantCommon.ColorScheme.Dark"/>.
+/// File name key for the color scheme <see cref="FenroNor.ElriTor.ColorScheme.Dark"/>.
 /// </summary>
 public const string DarkSymbolImageKey = "Dark";
 /// <summary>
-/// File name key for the color scheme <see cref="AcPlantCommon.ColorScheme.Light"/>.
+/// File name key for the color scheme <see cref="FenroNor.ElriTor.ColorScheme.Light"/>.
 /// </summary>
 public const string LightSymbolImageKey = "Light";
 

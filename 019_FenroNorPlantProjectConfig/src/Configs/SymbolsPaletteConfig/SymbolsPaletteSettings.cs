@@ -1,7 +1,6 @@
 using System.Xml.Serialization;
 using FenroNor.PlantProjectConfig.Configs.SymbolsPalette.Enum;
 using FenroNor.PlantToolLogger;
-using Autodesk.ProcessPower.ProjectBase;
 using Autodesk.ProcessPower.ProjectManager;
 using log4net;
 using System.Collections.Generic;

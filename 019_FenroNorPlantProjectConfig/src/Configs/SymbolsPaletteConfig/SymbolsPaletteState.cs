@@ -9,7 +9,6 @@ using FenroNor.PlantProjectConfig.Configs.SymbolsPalette.Enum;
 
 using FenroNor.PlantToolResources.Resources;
 using FenroNor.PlantToolsCommon;
-using Autodesk.ProcessPower.ProjectBase;
 using Autodesk.ProcessPower.ProjectManager;
 
 namespace FenroNor.PlantProjectConfig.Configs.SymbolsPaletteConfig

@@ -8,23 +8,13 @@ using System.Data.SQLite;
 using FenroNor.PlantToolLogger;
 using log4net;
 
-using FenroNor.PlantToolsCommon.Logging;
 using FenroNor.PlantToolsCommon;
-using FenroNor.PlantToolResources.Strings;
 
 using Autodesk.ProcessPower.ProjectManager ;
 using FenroNor.AcPlant.Project;
 
 using FenroNor.PlantProjectConfig;
-using FenroNor.PlantProjectConfig.Configs.Local;
 
-using FenroNor.PlantProjectConfig.Configs.Helpers;
-using FenroNor.PlantProjectConfig.Configs.RibbonConfig;
-using FenroNor.PlantProjectConfig.Configs.RibbonConfig.StandardTools;
-using FenroNor.PlantProjectConfig.Configs.Base.State ;
-using FenroNor.PlantProjectConfig.Configs.Style ;
-using FenroNor.PlantProjectConfig.Configs.PlantLinks;
-using FenroNor.PlantProjectConfig.Tables;
 
 
 using FenroNor.PlantProjectConfig.Configs.SymbolsPalette.Enum;

@@ -10,15 +10,11 @@ namespace FenroNor.PlantProjectConfig.Configs.SymbolsPaletteConfig
     using log4net;
     using FenroNor.AcPlant;
     using FenroNor.ElriTor;
-    using FenroNor.ElriTor.Common;
-    using FenroNor.Common;
     using FenroNor.PlantProjectConfig.Configs.SymbolsPalette;
     using FenroNor.PlantProjectConfig.Configs.SymbolsPalette.Enum;
-    using FenroNor.PlantProjectConfig.Utils;
     using FenroNor.PlantToolLogger;
     using FenroNor.PlantToolResources.Resources;
     using FenroNor.PlantToolsCommon;
-    using FenroNor.PlantToolsCommon.Config;
     using Autodesk.AutoCAD.DatabaseServices;
 
     /// <summary>
@@ -445,7 +441,7 @@ namespace FenroNor.PlantProjectConfig.Configs.SymbolsPaletteConfig
 
                 // A sub-folder carries its own folder path, filter and display options, which take
                 // the place of the parent folder's settings.
-                if (customFolder.CustomObjectType == CustomObjectType.CustomSubFolder)
+                if (customFolder.CustomObjectType == CustomObjectType.SubFolder)
                 {
                     SymbolsPaletteCustomSubFolder customSubFolder = customFolder as SymbolsPaletteCustomSubFolder;
                     folder = customSubFolder.Folder;
@@ -503,7 +499,7 @@ namespace FenroNor.PlantProjectConfig.Configs.SymbolsPaletteConfig
                         Image icon = null;
 
                         customFolderItemObject = new SymbolsPaletteCustomFolderItemObject(filePath);
-                        customFolderItemObject.Parent = (customFolder.CustomObjectType == CustomObjectType.CustomSubFolder) ? customFolder as SymbolsPaletteCustomSubFolder : customFolder;
+                        customFolderItemObject.Parent = (customFolder.CustomObjectType == CustomObjectType.SubFolder) ? customFolder as SymbolsPaletteCustomSubFolder : customFolder;
 
                         // Tries icon sizes from largest to smallest and keeps the first one that
                         // does not throw. If all four throw, the item keeps a null icon and the
@@ -616,7 +612,7 @@ namespace FenroNor.PlantProjectConfig.Configs.SymbolsPaletteConfig
                     switch (customObject.CustomObjectType)
                     {
 
-                        case CustomObjectType.CustomCommand:
+                        case CustomObjectType.Command:
                             classesDrawables = GetDrawables_CustomClass_CustomObject_Command(customObject, classesDrawables, isHidden, showHiddenClasses, classesDrawablesShowAsHidden, isLightColorPalette);
                             break;
 
@@ -624,7 +620,7 @@ namespace FenroNor.PlantProjectConfig.Configs.SymbolsPaletteConfig
                             classesDrawables = GetDrawables_CustomClass_CustomObject_Asset(customObject, classesDrawables, isHidden, showHiddenClasses, classesDrawablesShowAsHidden, isLightColorPalette);
                             break;
 
-                        case CustomObjectType.CustomHyperLink:
+                        case CustomObjectType.HyperLink:
                             classesDrawables = GetDrawables_CustomClass_CustomObject_HyperLink(customObject, classesDrawables, isHidden, showHiddenClasses, classesDrawablesShowAsHidden, isLightColorPalette);
                             break;
                     }

@@ -1,5 +1,5 @@
-using Autodesk.AutoCAD.Windows;
 using Autodesk.AutoCAD.Windows.ToolPalette;
+using Autodesk.AutoCAD.Windows;
 using FenroNor.ElriTor;
 using FenroNor.PlantProjectConfig.Utilities;
 using FenroNor.PlantToolLogger;
@@ -13,7 +13,7 @@ using System.Xml.Linq;
 using System.Xml.Serialization;
 
 using AcDocument = Autodesk.AutoCAD.ApplicationServices.Document;
-using XmlSerialize = FenroNor.PlantProjectConfig.Utilities.XmlSerializeUtil;
+using XmlSerialize = FenroNor.PlantProjectConfig.XmlSerializeUtil;
 using AcApplication = Autodesk.AutoCAD.ApplicationServices.Core.Application;
 using Image = System.Drawing.Image;
 using ToolImage = Autodesk.AutoCAD.Windows.ToolPalette.Image;
@@ -213,14 +213,14 @@ namespace FenroNor.PlantProjectConfig.Configs.SymbolsPaletteConfig
                     Macro = macro.Value;
                     if (IsHyperlink(Macro, out String hyperlinkString))
                     {
-                        CustomObjectType = CustomObjectType.Hyperlink;
+                        CustomObjectType = CustomObjectType.HyperLink;
                         // A macro that opens a browser on a web address is kept as a hyperlink;
                         // any other macro is kept as a command with its general properties.
                         CustomObject = new SymbolsPaletteCustomHyperLinkObject(hyperlinkString);
                     }
                     else
                     {
-                        CustomObjectType = CustomObjectType.CommandDefinition;
+                        CustomObjectType = CustomObjectType.Command;
                         var commandObject = new SymbolsPaletteCustomCommandObject(this);        // CustomObject
                         CollectGeneralProperties(data, commandObject);
                         CustomObject = commandObject;

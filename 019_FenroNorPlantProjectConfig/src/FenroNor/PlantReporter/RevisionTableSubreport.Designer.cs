@@ -1,8 +1,8 @@
+using DevExpress.XtraReports.UI;
+using DevExpress.XtraPrinting;
 namespace FenroNor.PlantReporter
 {
     using DevExpress.Utils;
-    using DevExpress.XtraPrinting;
-    using DevExpress.XtraReports.UI;
     using System.Collections;
     using System.Collections.Generic;
     using System.Drawing;
@@ -23,10 +23,10 @@ namespace FenroNor.PlantReporter
         // Standard-Spaltenreihenfolge.
         public static readonly RevisionsTableColumns[] DefaultColumns = new[]
         {
-            RevisionsTableColumns.RevNr,
-            RevisionsTableColumns.Datum,
-            RevisionsTableColumns.BezeichnungLang,
-            RevisionsTableColumns.Verfasser
+            RevisionsTableColumns.VersionNumber,
+            RevisionsTableColumns.DateTime,
+            RevisionsTableColumns.ChangeDescription,
+            RevisionsTableColumns.UserName
         };
 
         public RevisionTableSubreport() : this(null) { }
@@ -58,7 +58,7 @@ namespace FenroNor.PlantReporter
         /// </summary>
         public static RevisionTableColumn CreateDefaultColumn(RevisionsTableColumns column, string dataKey)
         {
-            var caption = (column == RevisionsTableColumns.RevNr) ? "#" : column.DisplayName();
+            var caption = (column == RevisionsTableColumns.VersionNumber) ? "#" : column.DisplayName();
             return new RevisionTableColumn(dataKey, caption, DefaultWeight(column), DefaultTextFormatString(column));
         }
 
@@ -67,13 +67,13 @@ namespace FenroNor.PlantReporter
         {
             switch (column)
             {
-                case RevisionsTableColumns.RevNr:
+                case RevisionsTableColumns.VersionNumber:
                     return 0.03928586687360491;
-                case RevisionsTableColumns.Datum:
+                case RevisionsTableColumns.DateTime:
                     return 0.1553567286900112;
-                case RevisionsTableColumns.BezeichnungLang:
+                case RevisionsTableColumns.ChangeDescription:
                     return 0.11517892020089282;
-                case RevisionsTableColumns.Verfasser:
+                case RevisionsTableColumns.UserName:
                     return 0.4901784842354911;
                 default:
                     return 0.1;
@@ -82,7 +82,7 @@ namespace FenroNor.PlantReporter
 
         private static string DefaultTextFormatString(RevisionsTableColumns column)
         {
-            return column == RevisionsTableColumns.Datum ? "{0:dd.MM.yyyy}" : null;
+            return column == RevisionsTableColumns.DateTime ? "{0:dd.MM.yyyy}" : null;
         }
 
         private void BuildLayout(IList<RevisionTableColumn> columns)

@@ -1,3 +1,7 @@
+using FenroNor.PlantProjectConfig.Exceptions;
+using DevExpress.XtraPrinting;
+using DevExpress.XtraReports.Parameters;
+using DevExpress.XtraReports.UI;
 namespace FenroNor.PlantReporter
 {
     using System;
@@ -13,9 +17,6 @@ namespace FenroNor.PlantReporter
     using FenroNor.PlantToolLogger;
     using FenroNor.PlantToolResources.Resources;
 
-    using DevExpress.XtraReports.UI;
-    using DevExpress.XtraReports.Parameters;
-    using DevExpress.XtraPrinting;
 
     public class ProjectParameter : Parameter
     {

@@ -2,7 +2,6 @@ using System;
 using System.ComponentModel;
 using FenroNor.PlantProjectConfig;
 using FenroNor.PlantProjectConfig.Configs.ChangeLoggingConfig;
-using FenroNor.PlantProjectManager.Controls;
 using FenroNor.PlantToolLogger;
 using FenroNor.PlantToolResources.Resources;
 

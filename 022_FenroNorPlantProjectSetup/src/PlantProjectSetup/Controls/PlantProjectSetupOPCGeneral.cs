@@ -8,11 +8,7 @@ using FenroNor.AcPlant;
 using FenroNor.AcPlant.Project;
 using FenroNor.PlantProjectConfig;
 using FenroNor.PlantProjectConfig.Configs.OffPageConnectorConfig;
-using FenroNor.PlantProjectConfig.Configs.Settings;
 using FenroNor.PlantProjectConfig.Configs.PSDSettings;
-using FenroNor.PlantProjectSetup.PlantProjectSetup.DataStorage.DataNodes;
-using FenroNor.PlantProjectSetup.PlantProjectSetup.Helpers;
-using FenroNor.PlantProjectSetup.PlantProjectSetup.UiHelpers;
 using FenroNor.PlantToolLogger;
 using FenroNor.PlantToolResources;
 using FenroNor.PlantToolResources.Resources;
@@ -29,7 +25,7 @@ namespace FenroNor.PlantProjectSetup.PlantProjectSetup.Controls
 
         private readonly PlantProjectSetup _plantProjectSetup;
         private DataNodeOffPageConnectorsGeneral _dataNode;
-        private readonly PlantProject_ _plantProject;
+        private readonly FenroNor.ElriTor.IPlantProject_ _plantProject;
 
 	    private bool _isInit;
 
@@ -163,7 +159,7 @@ namespace FenroNor.PlantProjectSetup.PlantProjectSetup.Controls
 
             Text = string.Empty;
 
-            _plantProject = LoadPlantProject();
+            _plantProject = LoadPlantProject() as FenroNor.ElriTor.IPlantProject_;
 
             UpdateData();
             Localize();

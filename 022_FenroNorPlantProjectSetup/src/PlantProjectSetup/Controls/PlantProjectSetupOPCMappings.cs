@@ -41,7 +41,7 @@ namespace FenroNor.PlantProjectSetup.PlantProjectSetup.Controls
         private readonly List<IClassDefinition> _extraClassDefinitions;
         private readonly OPCSettings _opcSettings;
         private OPCClassConfiguration _activeConfig;
-        private PlantProject_ _plantProject;
+        private IPlantProject_ _plantProject;
         private readonly Skin _skin;
         private readonly Color _disabledControlColor;
         private readonly Color _disabledTextColor;
@@ -91,8 +91,8 @@ namespace FenroNor.PlantProjectSetup.PlantProjectSetup.Controls
         {
             // Unsubscribing first keeps a single language handler even if this line runs again for
             // the same instance.
-            PlantToolResources.PlantToolsLanguageChanged -= OnCurrentLanguageChanged;
-            PlantToolResources.PlantToolsLanguageChanged += OnCurrentLanguageChanged;
+            PlantToolResources.PlantToolResources.PlantToolsLanguageChanged -= OnCurrentLanguageChanged;
+            PlantToolResources.PlantToolResources.PlantToolsLanguageChanged += OnCurrentLanguageChanged;
 
             InitializeComponent();
 
@@ -112,7 +112,7 @@ namespace FenroNor.PlantProjectSetup.PlantProjectSetup.Controls
 
             // The project must be loaded before the class lists, and both must be ready before
             // UpdateData and PopulateClassesTree use them.
-            _plantProject = LoadPlantProject();
+            _plantProject = LoadPlantProject() as IPlantProject_;
             
             _connectorClassDefinitions = GetConnectorClassDefinitions(_plantProject);
             _extraClassDefinitions = GetExtraClassDefinitions(_plantProject);
@@ -145,7 +145,7 @@ namespace FenroNor.PlantProjectSetup.PlantProjectSetup.Controls
         /// configuration has any mapping yet. Calling it again after mappings exist changes
         /// nothing.
         /// </summary>
-        public static void AddDefaultMappings(OPCSettings model, PlantProject_ plantProject)
+        public static void AddDefaultMappings(OPCSettings model, IPlantProject_ plantProject)
         {
             if (model.OPCClassConfigurations.Any(config => config.Mappings != null && config.Mappings.Count > 0))
             {
@@ -1260,7 +1260,7 @@ namespace FenroNor.PlantProjectSetup.PlantProjectSetup.Controls
             view.DeleteRow(view.FocusedRowHandle);
         }
 
-        private void OnMappingsGrid_CellValueChanged(object sender, CellValueChangedEventArgs e)
+        private void OnMappingsGrid_CellValueChanged(object sender, DevExpress.XtraGrid.Views.Base.CellValueChangedEventArgs e)
         {
             HasChanges = IsDataChanged();
             HasErrors = MappingGridHasErrors();

@@ -1,6 +1,5 @@
 using System;
 using FenroNor.PlantProjectSetup.PlantProjectSetup.PlantExpressTools.BoltExImport;
-using FenroNor.PlantProjectSetup.PlantProjectSetup.Project;
 using FenroNor.PlantToolLogger;
 using FenroNor.PlantToolResources;
 using FenroNor.PlantToolsCommon;

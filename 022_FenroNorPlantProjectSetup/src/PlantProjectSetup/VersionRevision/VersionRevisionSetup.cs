@@ -48,7 +48,7 @@ namespace FenroNor.PlantProjectSetup.PlantProjectSetup.VersionRevision
         VersionRevisionSetupRevisionFields.GetVersionRevisionSetupRevisionFieldsTreeNode(plantProjectSetup, (DataNodeTree) nodeBase);
         // The drawing table tool module gets general and revision-field pages but no
         // revision-table page.
-        if (plantProjectSetup.CurrentModuleKey == FenroNor.PlantToolsAllModule.ModuleKey.DrawingTableTool)
+        if (plantProjectSetup.CurrentModuleKey == FenroNor.PlantToolsAllModule.ModuleKey.None)
           return;
         VersionRevisionSetupRevisionTable.GetVersionRevisionSetupRevisionTableTreeNode(plantProjectSetup, (DataNodeTree) nodeBase);
       }

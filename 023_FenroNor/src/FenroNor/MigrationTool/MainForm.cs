@@ -299,7 +299,7 @@ namespace FenroNor.MigrationTool
                     string dlgHeader = PlantToolsResources.Notification_ConnectionErrorHeader;
                     string dlgText = ex.Message;
                     const GenericDialogButtons dlgButtons = GenericDialogButtons.OKCancel;
-                    const GenericDialogIcons dlgIcon = GenericDialogIcons.ERROR;
+                    const GenericDialogIcons dlgIcon = GenericDialogIcons.Error;
                     const string exception = null;
                     const short settingsSection = -1;
                     const string settingsGroup = null;
@@ -309,7 +309,7 @@ namespace FenroNor.MigrationTool
                     const string masterCheckText = null;
                     const int detailsSection = 0;
                     const string detailsText = null;
-                    const GenericDialogIcons dlgServiceButtonIcon = GenericDialogIcons.INFO;
+                    const GenericDialogIcons dlgServiceButtonIcon = GenericDialogIcons.Information;
                     const bool enableDetailToClipboard = true;
                     const bool enableCopyButton = false;
                     const Icon formIcon = null;

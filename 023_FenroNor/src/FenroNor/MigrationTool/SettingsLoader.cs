@@ -19,10 +19,10 @@ namespace FenroNor.MigrationTool
 
         public SettingsLoader(string path)
         {
-            filesForConvert.Add(@"BelvoViaTools\PlantDataManager\DataCache\PDMDataCache.dcf", "PlantDataManager, PlantReporter");
-            filesForConvert.Add(@"BelvoViaTools\ACPChangeLog.dcf", "PlantDataManager, PlantExpressTools, PlantReporter");
-            filesForConvert.Add(@"BelvoViaTools\ACPProcessPower.dcf", "PlantDataManager, PlantExpressTools, PlantReporter, PlantSpecDriven");
-            filesForConvert.Add(@"BelvoViaTools\ACProject.db", "PlantExpressTools, PlantReporter");
+            filesForConvert.Add(@"ACPlantTools\PlantDataManager\DataCache\PDMDataCache.dcf", "PlantDataManager, PlantReporter");
+            filesForConvert.Add(@"ACPlantTools\ACPChangeLog.dcf", "PlantDataManager, PlantExpressTools, PlantReporter");
+            filesForConvert.Add(@"ACPlantTools\ACPProcessPower.dcf", "PlantDataManager, PlantExpressTools, PlantReporter, PlantSpecDriven");
+            filesForConvert.Add(@"ACPlantTools\ACProject.db", "PlantExpressTools, PlantReporter");
             _projectFilePath = path;
         }
 

@@ -11,7 +11,12 @@ namespace Autodesk.AutoCAD.ApplicationServices
         private static readonly Dictionary<Runtime.RXClass, List<ContextMenuExtension>> ContextMenus = new Dictionary<Runtime.RXClass, List<ContextMenuExtension>>();
 
         /// <summary>The host's main window (the stand-in has none: its handle is zero).</summary>
-        public static Window MainWindow { get; } = new Window();
+        public static Window MainWindow => Core.Application.MainWindow;
+
+        public static StatusBar StatusBar { get; } = new StatusBar();
+
+        /// <summary>The host's automation object.</summary>
+        public static object AcadApplication { get; } = new AcadApplicationObject();
 
         /// <summary>Adds entries to the context menu of objects of the class.</summary>
         public static void AddObjectContextMenuExtension(Runtime.RXClass rxClass, ContextMenuExtension extension)

@@ -15,6 +15,8 @@ namespace Autodesk.AutoCAD.ApplicationServices.Core
         {
             { "CMDNAMES", string.Empty },
             { "DBMOD", (short)0 },
+            { "ONLINEUSERNAME", string.Empty },
+            { "SYNCSTYLESMODE", 0 },
         };
 
         static Application()
@@ -27,6 +29,9 @@ namespace Autodesk.AutoCAD.ApplicationServices.Core
         public static Version Version { get; set; }
 
         public static DocumentCollection DocumentManager { get; } = new DocumentCollection();
+
+        /// <summary>The host's main window (the stand-in has none: its handle is zero).</summary>
+        public static Windows.Window MainWindow { get; } = new Windows.Window();
 
         public static event EventHandler Idle;
 
@@ -46,12 +51,6 @@ namespace Autodesk.AutoCAD.ApplicationServices.Core
 
             object value;
             return SystemVariables.TryGetValue(name, out value) ? value : null;
-        }
-
-        public static void SetSystemVariable(string name, object value)
-        {
-            SystemVariables[name] = value;
-            SystemVariableChanged?.Invoke(null, new SystemVariableChangedEventArgs(name, true));
         }
 
         /// <summary>True when another process holds the file open for writing.</summary>

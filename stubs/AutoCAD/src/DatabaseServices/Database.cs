@@ -76,6 +76,20 @@ namespace Autodesk.AutoCAD.DatabaseServices
             DbMod = 0;
         }
 
+        public void ReadDwgFile(string fileName, FileOpenMode mode, bool allowCPConversion, string password) =>
+            ReadDwgFile(fileName, FileShare.Read, allowCPConversion, password);
+
+        /// <summary>Resolves the drawing's external references (the stand-in's drawings attach none).</summary>
+        public void ResolveXrefs(bool useThreadEngine, bool doNewOnly)
+        {
+        }
+
+        /// <summary>The graph of referenced drawings: the host drawing alone, as the stand-in attaches none.</summary>
+        public XrefGraph GetHostDwgXrefGraph(bool includeGhosts) => new XrefGraph(new XrefGraphNode(this, ObjectId.Null, XrefStatus.NotAnXref));
+
+        /// <summary>Reads a DXF file into the drawing, as ReadDwgFile does a drawing file.</summary>
+        public void DxfIn(string fileName, string logFileName) => ReadDwgFile(fileName, FileShare.Read, true, null);
+
         public void CloseInput(bool closeFile)
         {
         }
@@ -89,6 +103,72 @@ namespace Autodesk.AutoCAD.DatabaseServices
         }
 
         public void SaveAs(string fileName, bool bBakAndRename) => SaveAs(fileName, DwgVersion.Current);
+
+        public void SaveAs(string fileName, bool bBakAndRename, DwgVersion version, SecurityParameters security) => SaveAs(fileName, version);
+
+        /// <summary>The drawing's password and signing settings (none).</summary>
+        public SecurityParameters SecurityParameters => null;
+
+        /// <summary>The handle the next new object gets.</summary>
+        public Handle Handseed => new Handle(_nextHandle);
+
+        /// <summary>The viewport of paper space (the stand-in's drawings have no viewports).</summary>
+        public ObjectId PaperSpaceVportId => ObjectId.Null;
+
+#if NETFRAMEWORK
+        /// <summary>The preview image of the drawing (none).</summary>
+        public System.Drawing.Bitmap ThumbnailBitmap => null;
+#endif
+
+        /// <summary>
+        /// Copies the objects into the owner (a symbol table, a block or a dictionary) of the
+        /// destination database of the mapping, or of this one. A record whose name the
+        /// destination table holds is left (Ignore) or overwritten (Replace).
+        /// </summary>
+        public void WblockCloneObjects(ObjectIdCollection identifiers, ObjectId id, IdMapping mapping, DuplicateRecordCloning cloning, bool deferTranslation)
+        {
+            Database destination = id.Database ?? this;
+            mapping.DestinationDatabase = destination;
+            DBObject owner = destination.Lookup(id);
+            foreach (ObjectId source in identifiers)
+            {
+                DBObject original = source.Database.Lookup(source);
+                var record = original as SymbolTableRecord;
+                if (record != null && owner is SymbolTable table && table.Has(record.Name))
+                {
+                    ObjectId existing = table[record.Name];
+                    if (cloning == DuplicateRecordCloning.Replace)
+                    {
+                        destination.Replace(existing, original.CloneDetached());
+                    }
+
+                    mapping.Add(new IdPair(source, existing, cloning == DuplicateRecordCloning.Replace));
+                    continue;
+                }
+
+                DBObject copy = original.CloneDetached();
+                ObjectId copyId = owner is SymbolTable symbolTable && copy is SymbolTableRecord copyRecord ? symbolTable.Add(copyRecord)
+                    : owner is BlockTableRecord block && copy is Entity entity ? block.AppendEntity(entity)
+                    : owner is DBDictionary dictionary ? dictionary.SetAt(record?.Name ?? source.Handle.ToString(), copy)
+                    : destination.AddObject(copy, id);
+                mapping.Add(new IdPair(source, copyId, true));
+            }
+        }
+
+        /// <summary>Adds the linetype, described by its line in the .lin file when the file is found.</summary>
+        public void LoadLineTypeFile(string ltName, string fileName)
+        {
+            var linetypes = (LinetypeTable)Lookup(LinetypeTableId);
+            if (linetypes.Has(ltName))
+            {
+                throw new Runtime.Exception(Runtime.ErrorStatus.InvalidInput, "Linetype already loaded: " + ltName);
+            }
+
+            string description = File.Exists(fileName)
+                ? File.ReadLines(fileName).Where(l => l.StartsWith("*" + ltName + ",", StringComparison.OrdinalIgnoreCase)).Select(l => l.Substring(ltName.Length + 2)).FirstOrDefault()
+                : null;
+            linetypes.Add(new LinetypeTableRecord { Name = ltName, AsciiDescription = description ?? string.Empty });
+        }
 
         /// <summary>The id of the live object with that handle, or ObjectId.Null.</summary>
         public ObjectId GetObjectId(bool createIfNotFound, Handle objHandle, int identifier)
@@ -116,6 +196,16 @@ namespace Autodesk.AutoCAD.DatabaseServices
             _objects.Add(id.Handle.Value, obj);
             MarkModified();
             return id;
+        }
+
+        /// <summary>Puts the object in place of the one with this id.</summary>
+        internal void Replace(ObjectId id, DBObject obj)
+        {
+            DBObject old = _objects[id.Handle.Value];
+            obj.ObjectId = id;
+            obj.OwnerId = old.OwnerId;
+            _objects[id.Handle.Value] = obj;
+            MarkModified();
         }
 
         internal void RemoveObject(ObjectId id)

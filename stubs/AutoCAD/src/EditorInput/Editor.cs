@@ -128,28 +128,19 @@ namespace Autodesk.AutoCAD.EditorInput
             return ReadPoint(options.Message);
         }
 
-        public PromptPointResult GetPoint(string message) => GetPoint(new PromptPointOptions(message));
-
         public PromptPointResult GetCorner(PromptCornerOptions options) => ReadPoint(options.Message);
 
         public PromptIntegerResult GetInteger(PromptIntegerOptions options)
         {
             string line = Prompt(options.Message);
             int value;
-            if (line != null && int.TryParse(line.Trim(), NumberStyles.Integer, CultureInfo.InvariantCulture, out value))
+            if (line != null && int.TryParse(line.Trim(), NumberStyles.Integer, CultureInfo.InvariantCulture, out value)
+                && (options.AllowZero || value != 0) && (options.AllowNegative || value >= 0))
             {
                 return new PromptIntegerResult(PromptStatus.OK, line, value);
             }
 
             return new PromptIntegerResult(string.IsNullOrEmpty(line) ? PromptStatus.Cancel : PromptStatus.Error, line, 0);
-        }
-
-        public void Regen()
-        {
-        }
-
-        public void UpdateScreen()
-        {
         }
 
         private static bool Matches(Entity entity, TypedValue condition)

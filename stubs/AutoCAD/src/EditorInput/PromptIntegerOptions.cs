@@ -7,5 +7,11 @@ namespace Autodesk.AutoCAD.EditorInput
             : base(message)
         {
         }
+
+        public bool AllowZero { get; set; } = true;
+
+        public bool AllowNegative { get; set; } = true;
+
+        public int DefaultValue { get; set; }
     }
 }

@@ -16,6 +16,16 @@ namespace DevExpress.Data.Filtering
 
         /// <summary>Parses criteria text; '?' takes the next of the parameters. Throws CriteriaParserException on bad text.</summary>
         public static CriteriaOperator Parse(string criteria, params object[] parameters) => string.IsNullOrWhiteSpace(criteria) ? null : new CriteriaParser(criteria, parameters).ParseAll();
+        /// <summary>Parses criteria text and hands out its named parameters (?Name), whose values can be set before each evaluation.</summary>
+        public static CriteriaOperator Parse(string criteria, out OperandValue[] criteriaParametersList)
+        {
+            criteriaParametersList = new OperandValue[0];
+            if (string.IsNullOrWhiteSpace(criteria)) return null;
+            var parser = new CriteriaParser(criteria, null);
+            CriteriaOperator result = parser.ParseAll();
+            criteriaParametersList = parser.NamedParameters.ToArray();
+            return result;
+        }
         /// <summary>Parses criteria text; null when it is not valid.</summary>
         public static CriteriaOperator TryParse(string criteria, params object[] parameters) { try { return Parse(criteria, parameters); } catch (CriteriaParserException) { return null; } }
 

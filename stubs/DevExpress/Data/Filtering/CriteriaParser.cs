@@ -17,6 +17,9 @@ namespace DevExpress.Data.Filtering
         private readonly object[] _params;
         private int _pos, _paramIndex;
 
+        /// <summary>The named parameters (?Name) met while parsing, in order.</summary>
+        public List<OperandValue> NamedParameters { get; } = new List<OperandValue>();
+
         public CriteriaParser(string text, object[] parameters) { _s = text ?? ""; _params = parameters ?? new object[0]; }
 
         public CriteriaOperator ParseAll()
@@ -230,6 +233,14 @@ namespace DevExpress.Data.Filtering
             if (c == '?')
             {
                 _pos++;
+                if (_pos < _s.Length && (char.IsLetter(_s[_pos]) || _s[_pos] == '_'))
+                {
+                    int start = _pos;
+                    while (_pos < _s.Length && (char.IsLetterOrDigit(_s[_pos]) || _s[_pos] == '_' || _s[_pos] == '.')) _pos++;
+                    var named = new OperandParameter(_s.Substring(start, _pos - start));
+                    NamedParameters.Add(named);
+                    return named;
+                }
                 if (_paramIndex >= _params.Length) Fail("Missing parameter value");
                 object p = _params[_paramIndex++];
                 return p as CriteriaOperator ?? new OperandValue(p);

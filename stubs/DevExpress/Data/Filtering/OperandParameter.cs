@@ -15,5 +15,6 @@ namespace DevExpress.Data.Filtering
         public OperandParameter(string parameterName) { ParameterName = parameterName; }
         public OperandParameter(string parameterName, object value) : base(value) { ParameterName = parameterName; }
         public string ParameterName { get; set; }
+        public override string ToString() => Value == null && !string.IsNullOrEmpty(ParameterName) ? "?" + ParameterName : base.ToString();
     }
 }

@@ -14,5 +14,8 @@ namespace DevExpress.Skins.XtraForm
 
         public Control Owner { get; }
         public ISkinProvider Provider { get; }
+
+        /// <summary>Whether the caption gets a help button; a painter of a derived kind decides per form.</summary>
+        protected virtual bool ShouldAddHelpButton(Form form) => form.HelpButton;
     }
 }

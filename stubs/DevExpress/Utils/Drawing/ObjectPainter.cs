@@ -7,5 +7,9 @@ namespace DevExpress.Utils.Drawing
         public virtual void DrawObject(ObjectInfoArgs e)
         {
         }
+
+        public virtual System.Drawing.Rectangle CalcObjectMinBounds(ObjectInfoArgs e) => new System.Drawing.Rectangle(0, 0, 16, 16);
+
+        public static void DrawObject(GraphicsCache cache, ObjectPainter painter, ObjectInfoArgs info) { info.Cache = cache; info.Graphics = cache.Graphics; painter.DrawObject(info); }
     }
 }

@@ -16,7 +16,16 @@ namespace DevExpress.XtraEditors.Controls
         public CheckedListBoxItemCollection(CheckedListBoxControl owner) { _owner = owner; }
         public int Count => _owner.BaseItems.Count;
         public CheckedListBoxItem this[int index] => _owner.BaseItems[index] as CheckedListBoxItem ?? new CheckedListBoxItem(_owner.BaseItems[index]);
-        public int Add(object item) { int i = _owner.BaseItems.Add(item); if (item is CheckedListBoxItem c) _owner.SetItemCheckState(i, c.CheckState); return i; }
+        public int Add(object item)
+        {
+            int i = _owner.BaseItems.Add(item);
+            if (item is CheckedListBoxItem c)
+            {
+                _owner.SetItemCheckState(i, c.CheckState);
+                c.CheckStateChanged += (s, e) => { int at = _owner.BaseItems.IndexOf(c); if (at >= 0 && _owner.GetItemCheckState(at) != c.CheckState) _owner.SetItemCheckState(at, c.CheckState); };
+            }
+            return i;
+        }
         public int Add(object value, bool isChecked) => Add(new CheckedListBoxItem(value, isChecked));
         public int Add(object value, string description) => Add(new CheckedListBoxItem(value, description));
         public void AddRange(object[] items) { foreach (var i in items) Add(i); }

@@ -27,6 +27,9 @@ namespace DevExpress.XtraEditors.Controls
         public EditorButton(object tag, ButtonPredefines kind) : this(kind) { Tag = tag; }
 
         internal event EventHandler Changed;
+        /// <summary>Raised when this button is clicked.</summary>
+        public event EventHandler Click;
+        internal void RaiseClick(object sender) => Click?.Invoke(sender, EventArgs.Empty);
         public ButtonPredefines Kind { get; set; }
         public string Caption { get => _caption; set { _caption = value; OnChanged(); } }
         public bool Visible { get => _visible; set { _visible = value; OnChanged(); } }
@@ -53,18 +56,18 @@ namespace DevExpress.XtraEditors.Controls
                 if (!string.IsNullOrEmpty(_caption)) return _caption;
                 switch (Kind)
                 {
-                    case ButtonPredefines.Ellipsis: return "…";
-                    case ButtonPredefines.Combo: case ButtonPredefines.Down: case ButtonPredefines.DropDown: return "▾";
-                    case ButtonPredefines.Up: return "▴";
-                    case ButtonPredefines.Close: case ButtonPredefines.Delete: case ButtonPredefines.Clear: return "×";
+                    case ButtonPredefines.Ellipsis: return "...";
+                    case ButtonPredefines.Combo: case ButtonPredefines.Down: case ButtonPredefines.DropDown: return "v";
+                    case ButtonPredefines.Up: return "^";
+                    case ButtonPredefines.Close: case ButtonPredefines.Delete: case ButtonPredefines.Clear: return "x";
                     case ButtonPredefines.OK: return "OK";
                     case ButtonPredefines.Plus: return "+";
                     case ButtonPredefines.Minus: return "-";
-                    case ButtonPredefines.Search: return "⌕";
-                    case ButtonPredefines.Left: return "◂";
-                    case ButtonPredefines.Right: return "▸";
-                    case ButtonPredefines.Undo: return "↶";
-                    case ButtonPredefines.Redo: return "↷";
+                    case ButtonPredefines.Search: return "?";
+                    case ButtonPredefines.Left: return "<";
+                    case ButtonPredefines.Right: return ">";
+                    case ButtonPredefines.Undo: return "<-";
+                    case ButtonPredefines.Redo: return "->";
                     default: return "";
                 }
             }

@@ -14,7 +14,6 @@ namespace DevExpress.XtraEditors.Controls
     {
         public event CollectionChangeEventHandler CollectionChanged;
         public void AddRange(EditorButton[] buttons) { foreach (var b in buttons) Add(b); }
-        public EditorButton this[object tag] => this.FirstOrDefault(b => Equals(b.Tag, tag));
         public int VisibleCount => this.Count(b => b.Visible);
         protected override void InsertItem(int index, EditorButton item) { base.InsertItem(index, item); item.Collection = this; item.Changed += OnButtonChanged; Fire(item, CollectionChangeAction.Add); }
         protected override void RemoveItem(int index) { var b = this[index]; base.RemoveItem(index); b.Changed -= OnButtonChanged; b.Collection = null; Fire(b, CollectionChangeAction.Remove); }

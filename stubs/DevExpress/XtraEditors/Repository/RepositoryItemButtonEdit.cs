@@ -18,7 +18,7 @@ namespace DevExpress.XtraEditors.Repository
         public RepositoryItemButtonEdit() { Buttons = new EditorButtonCollection(); Buttons.Add(new EditorButton()); Buttons.CollectionChanged += (s, e) => OnPropertiesChanged(); }
         public EditorButtonCollection Buttons { get; }
         public TextEditStyles TextEditStyle { get => _style; set { _style = value; OnPropertiesChanged(); } }
-        public bool ButtonsStyle { get; set; }
+        public int ActionButtonIndex { get; set; }
         public event ButtonPressedEventHandler ButtonClick;
         public event ButtonPressedEventHandler ButtonPressed;
         public void RaiseButtonClick(ButtonPressedEventArgs e) => ButtonClick?.Invoke(OwnerEdit ?? (object)this, e);

@@ -26,12 +26,15 @@ namespace DevExpress.XtraEditors.Repository
         public int RadioGroupIndex { get; set; } = -1;
         public HorzAlignment GlyphAlignment { get; set; }
         public HorzAlignment GlyphVAlignment { get; set; }
+        public HorzAlignment ContentAlignment { get; set; }
+        public bool AutoWidth { get; set; }
         public StyleIndeterminate NullStyle { get; set; }
         public bool FullFocusRect { get; set; }
         public object ImageOptions { get; set; }
         public event EventHandler CheckedChanged;
         public event EventHandler CheckStateChanged;
         public event QueryCheckStateByValueEventHandler QueryCheckStateByValue;
+        public event QueryValueByCheckStateEventHandler QueryValueByCheckState;
         public void RaiseCheckedChanged(EventArgs e) => CheckedChanged?.Invoke(OwnerEditObject ?? this, e);
         public void RaiseCheckStateChanged(EventArgs e) => CheckStateChanged?.Invoke(OwnerEditObject ?? this, e);
         /// <summary>The CheckEdit that owns these settings (a CheckEdit is a WinForms check box, not a BaseEdit).</summary>
@@ -44,7 +47,11 @@ namespace DevExpress.XtraEditors.Repository
             if (Equals(value, ValueUnchecked) || (value is bool b2 && !b2 && ValueUnchecked is bool)) return CheckState.Unchecked;
             return AllowGrayed ? CheckState.Indeterminate : CheckState.Unchecked;
         }
-        public object GetValue(CheckState state) => state == CheckState.Checked ? ValueChecked : state == CheckState.Unchecked ? ValueUnchecked : ValueGrayed;
+        public object GetValue(CheckState state)
+        {
+            if (QueryValueByCheckState != null) { var e = new QueryValueByCheckStateEventArgs(state); QueryValueByCheckState(OwnerEditObject ?? this, e); if (e.Handled) return e.Value; }
+            return state == CheckState.Checked ? ValueChecked : state == CheckState.Unchecked ? ValueUnchecked : ValueGrayed;
+        }
         public override string GetDisplayText(object editValue) => GetCheckState(editValue) == CheckState.Checked ? "Checked" : "Unchecked";
     }
 }

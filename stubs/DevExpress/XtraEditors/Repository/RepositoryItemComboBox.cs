@@ -28,6 +28,8 @@ namespace DevExpress.XtraEditors.Repository
         public event EventHandler SelectedIndexChanged;
         public event EventHandler SelectedValueChanged;
         public event ListBoxDrawItemEventHandler DrawItem;
+        public event CustomItemDisplayTextEventHandler CustomItemDisplayText;
+        internal string RaiseCustomItemDisplayText(object item, object value, string text) { if (CustomItemDisplayText == null) return text; var e = new CustomItemDisplayTextEventArgs(item, value, text); CustomItemDisplayText(OwnerEdit ?? (object)this, e); return e.DisplayText; }
         internal bool HasDrawItem => DrawItem != null;
         internal void RaiseDrawItem(ListBoxDrawItemEventArgs e) => DrawItem?.Invoke(OwnerEdit ?? (object)this, e);
         public void RaiseSelectedIndexChanged(EventArgs e) => SelectedIndexChanged?.Invoke(OwnerEdit ?? (object)this, e);

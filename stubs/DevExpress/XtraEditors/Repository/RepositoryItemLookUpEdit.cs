@@ -17,10 +17,22 @@ namespace DevExpress.XtraEditors.Repository
         public LookUpColumnInfoCollection Columns { get; } = new LookUpColumnInfoCollection();
         public bool ShowLines { get; set; } = true;
         public BestFitMode BestFitMode { get; set; }
+        public int BestFitRowCount { get; set; }
+        public PopupFilterMode PopupFilterMode { get; set; }
+        public bool ShowPopupButtons { get; set; }
         public SearchMode SearchMode { get; set; }
         public int AutoSearchColumnIndex { get; set; }
         public bool HeaderClickMode { get; set; }
-        public void PopulateColumns() { }
+        /// <summary>A column for each field of the data source rows.</summary>
+        public void PopulateColumns()
+        {
+            Columns.Clear();
+            var rows = GetRows();
+            var props = rows.Count > 0 || rows is System.ComponentModel.ITypedList ? System.Windows.Forms.ListBindingHelper.GetListItemProperties(rows) : null;
+            if (props != null) foreach (System.ComponentModel.PropertyDescriptor p in props) Columns.Add(new LookUpColumnInfo(p.Name, p.DisplayName));
+        }
+        /// <summary>Column widths follow the WinForms list; nothing to measure here.</summary>
+        public void BestFit() { }
         public override BaseEdit CreateEditor() { var e = new LookUpEdit(); e.Properties.Assign(this); return e; }
         public override void Assign(RepositoryItem item)
         {

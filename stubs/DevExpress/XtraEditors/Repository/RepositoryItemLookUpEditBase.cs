@@ -21,6 +21,8 @@ namespace DevExpress.XtraEditors.Repository
         public string DisplayMember { get => _displayMember; set { _displayMember = value ?? ""; OnPropertiesChanged(); } }
         public string ValueMember { get => _valueMember; set { _valueMember = value ?? ""; OnPropertiesChanged(); } }
         public bool ShowFooter { get; set; }
+        public DevExpress.Utils.DefaultBoolean AcceptEditorTextAsNewValue { get; set; }
+        public PopupWidthMode PopupWidthMode { get; set; }
         public bool ShowHeader { get; set; } = true;
         public int DropDownRows { get; set; } = 7;
         public DevExpress.XtraEditors.Controls.TextEditStyles TextStyle { get; set; }

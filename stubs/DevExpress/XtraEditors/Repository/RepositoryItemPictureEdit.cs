@@ -19,9 +19,17 @@ namespace DevExpress.XtraEditors.Repository
         public ContentAlignment PictureAlignment { get; set; } = ContentAlignment.MiddleCenter;
         public bool ShowMenu { get; set; } = true;
         public DevExpress.Utils.DefaultBoolean ShowCameraMenuItem { get; set; }
-        public bool ShowZoomSubMenu { get; set; }
-        public int ZoomPercent { get; set; } = 100;
+        public DevExpress.Utils.DefaultBoolean ShowZoomSubMenu { get; set; }
+        public double ZoomPercent { get; set; } = 100;
         public PictureStoreMode PictureStoreMode { get; set; }
         public override BaseEdit CreateEditor() => new PictureEdit();
-    }
+
+        public DevExpress.Utils.DefaultBoolean AllowScrollOnMouseWheel { get; set; }
+
+        public bool AllowScrollViaMouseDrag { get; set; }
+
+        public DevExpress.Utils.DefaultBoolean AllowZoomOnMouseWheel { get; set; }
+
+        public ZoomingOperationMode ZoomingOperationMode { get; set; }
+}
 }

@@ -23,6 +23,7 @@ namespace DevExpress.XtraEditors.Repository
         public RepositoryItemTextEdit() { MaskSettings = new MaskSettings(Mask); }
         public MaskProperties Mask { get; } = new MaskProperties();
         public MaskSettings MaskSettings { get; }
+        public bool UseMaskAsDisplayFormat { get => Mask.UseMaskAsDisplayFormat; set => Mask.UseMaskAsDisplayFormat = value; }
         public int MaxLength { get => _maxLength; set { _maxLength = value; OnPropertiesChanged(); } }
         public char PasswordChar { get => _passwordChar; set { _passwordChar = value; OnPropertiesChanged(); } }
         public bool UseSystemPasswordChar { get => _useSystemPasswordChar; set { _useSystemPasswordChar = value; OnPropertiesChanged(); } }

@@ -23,6 +23,7 @@ namespace DevExpress.XtraEditors.Repository
         public Orientation Orientation { get => _orientation; set { _orientation = value; OnPropertiesChanged(); } }
         public bool ShowValueToolTip { get; set; }
         public bool AutoSize { get; set; } = true;
+        public TrackBarAutoSizeMode AutoSizeMode { get; set; }
         public DevExpress.Utils.AppearanceObject LabelAppearance { get; } = new DevExpress.Utils.AppearanceObject();
         public bool ShowLabels { get; set; }
         public bool HighlightSelectedRange { get; set; }

@@ -19,5 +19,8 @@ namespace DevExpress.XtraEditors.ViewInfo
         public object EditValue { get; set; }
         public DevExpress.Utils.AppearanceObject PaintAppearance => Item.Appearance;
         public virtual void CalcViewInfo(Graphics g) { }
+        /// <summary>An error icon with this tooltip text is shown in the editor (a grid cell shows it as the cell's error).</summary>
+        public bool ShowErrorIcon { get; set; }
+        public string ErrorIconText { get; set; }
     }
 }

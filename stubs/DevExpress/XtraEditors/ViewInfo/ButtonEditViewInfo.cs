@@ -13,5 +13,6 @@ namespace DevExpress.XtraEditors.ViewInfo
     public class ButtonEditViewInfo : TextEditViewInfo
     {
         public ButtonEditViewInfo(RepositoryItem item) : base(item) { }
+        public DevExpress.XtraEditors.Drawing.EditorButtonPainter EditorButtonPainter { get; } = new DevExpress.XtraEditors.Drawing.EditorButtonPainter();
     }
 }

@@ -18,5 +18,6 @@ namespace DevExpress.XtraEditors.ViewInfo
         public Rectangle GlyphRect { get; set; }
         public Rectangle Bounds { get; set; }
         public CheckState CheckState { get; set; }
+        public DevExpress.Utils.Drawing.ObjectState State { get; set; }
     }
 }

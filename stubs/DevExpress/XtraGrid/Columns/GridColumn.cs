@@ -55,7 +55,10 @@ namespace DevExpress.XtraGrid.Columns
         public int GroupIndex { get; set; } = -1;
         public FixedStyle Fixed { get; set; }
         public OptionsColumn OptionsColumn { get; } = new OptionsColumn();
+        /// <summary>True when the column's cells cannot be edited.</summary>
+        public bool ReadOnly => OptionsColumn.ReadOnly || !OptionsColumn.AllowEdit;
         public OptionsColumnFilter OptionsFilter { get; } = new OptionsColumnFilter();
+        public OptionsColumnEditForm OptionsEditForm { get; } = new OptionsColumnEditForm();
         public AppearanceObject AppearanceCell { get; }
         public AppearanceObject AppearanceHeader { get; }
         public FormatInfo DisplayFormat { get; }

@@ -23,7 +23,7 @@ namespace DevExpress.XtraTreeList.Columns
         public bool ShowInCustomizationForm { get; set; } = true;
         public bool ShowInExpressionEditor { get; set; } = true;
         public bool AllowMoveToCustomizationForm { get; set; } = true;
-        public bool Printable { get; set; } = true;
+        public DevExpress.Utils.DefaultBoolean Printable { get; set; } = DevExpress.Utils.DefaultBoolean.Default;
         public bool TabStop { get; set; } = true;
         public bool ShowCaption { get; set; } = true;
         public bool AllowIncrementalSearch { get; set; } = true;

@@ -30,7 +30,10 @@ namespace DevExpress.XtraTreeList.Columns
         public Type ColumnType { get; set; } = typeof(object);
         public DevExpress.XtraTreeList.Data.UnboundColumnType UnboundType { get; set; }
         public string UnboundExpression { get; set; }
-        public DevExpress.Data.ColumnSortOrder SortOrder { get; set; }
+        private SortOrder _sortOrder;
+        public SortOrder SortOrder { get => _sortOrder; set { _sortOrder = value; TreeList?.OnColumnSortChanged(this); } }
+        public DevExpress.XtraGrid.ColumnSortMode SortMode { get; set; }
+        public TreeListOptionsColumnEditForm OptionsEditForm { get; } = new TreeListOptionsColumnEditForm();
         public int SortIndex { get; set; } = -1;
         public bool Fixed { get; set; }
         public OptionsColumn OptionsColumn { get; }

@@ -27,8 +27,8 @@ namespace DevExpress.XtraTreeList.Nodes
         public bool HasChildren => Count > 0;
 
         public TreeListNode Add(object[] values) { var n = new TreeListNode(); n.OwnerTreeList = TreeList; if (TreeList != null) n.SetInitialValues(values, TreeList.Columns); Add(n); return n; }
-        public void Add(TreeListNode node) { node.OwnerTreeList = TreeList; Inner.Add(node); node.UpdateText(); }
-        public void Insert(int index, TreeListNode node) { node.OwnerTreeList = TreeList; Inner.Insert(index, node); node.UpdateText(); }
+        public void Add(TreeListNode node) { node.OwnerTreeList = TreeList; Inner.Add(node); node.UpdateText(); TreeList?.OnNodeAdded(node); }
+        public void Insert(int index, TreeListNode node) { node.OwnerTreeList = TreeList; Inner.Insert(index, node); node.UpdateText(); TreeList?.OnNodeAdded(node); }
         public void Remove(TreeListNode node) { TreeList?.Selection.Remove(node); Inner.Remove(node); }
         public void RemoveAt(int index) => Remove(this[index]);
         public void Clear() { TreeList?.Selection.Clear(); Inner.Clear(); }

@@ -26,6 +26,9 @@ namespace DevExpress.XtraTreeList.ViewInfo
             var size = RC.StateImageSize;
             rInfo.StateImageBounds = size.IsEmpty ? Rectangle.Empty : new Rectangle(indentBounds.Right, indentBounds.Y, size.Width, size.Height);
         }
+        /// <summary>The rows shown now (from the top node, as many as fit).</summary>
+        public TreeListRowsInfo RowsInfo { get { var rows = new TreeListRowsInfo(); var n = TreeList.TopNode; for (int i = 0; n != null && i <= TreeList.VisibleCount; i++, n = n.NextVisibleNode) if (n is TreeListNode t) rows.Rows.Add(CalcRowInfo(t)); return rows; } }
+
         /// <summary>The row geometry of a node.</summary>
         public RowInfo CalcRowInfo(TreeListNode node)
         {

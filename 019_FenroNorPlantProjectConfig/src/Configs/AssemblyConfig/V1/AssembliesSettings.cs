@@ -4,16 +4,10 @@ using System.IO;
 using System.Xml;
 using System.Xml.Serialization;
 using FenroNor.AcPlant.Extensions;
-using FenroNor.AcPlant.GenPID;
-using FenroNor.AcPlant.Plant;
 using FenroNor.AcPlant.Project;
-using FenroNor.AcPlant.SQL.Services;
-using FenroNor.PlantProjectConfig.Settings.DBState.V1;
 using FenroNor.PlantToolsCommon;
 using FenroNor.PlantToolResources;
 using log4net;
-using FenroNor.PlantProjectConfig.GenPID;
-using Autodesk.ProjectDataObjects.ADB;
 
 namespace FenroNor.PlantProjectConfig.Configs.AssemblyConfig.V1
 {

@@ -8,12 +8,10 @@ using System.Xml.Serialization;
 using log4net;
 
 using FenroNor.AcPlant;
-using FenroNor.PlantExPrj3DPartsRepository;
 using FenroNor.PlantToolsCommon;
 using FenroNor.PlantToolResources.Resources;
 using FenroNor.PlantToolLogger;
 using Autodesk.AutoCAD.ApplicationServices;
-using FenroNor.SimpleProjectManager;
 
 namespace FenroNor.PlantProjectConfig.Configs.AssignTagPropertiesConfig.V1
 {
@@ -231,7 +229,7 @@ namespace FenroNor.PlantProjectConfig.Configs.AssignTagPropertiesConfig.V1
         {
             get
             {
-                string projectFolder = Project.PlantProject_.ProjectFolderPath;
+                string projectFolder = FenroNor.AcPlant.Project.PlantProject_.ProjectFolderPath;
                 if (string.IsNullOrEmpty(projectFolder))
                 {
                     return AssignTagPropertiesConfigurationFolder;
@@ -321,7 +319,7 @@ namespace FenroNor.PlantProjectConfig.Configs.AssignTagPropertiesConfig.V1
         {
             UsedClasses usedClasses = null;
 
-            PTZipFileManager zipManager = new PTZipFileManager(Project.PlantProject_.ProjectFolderPath);
+            PTZipFileManager zipManager = new PTZipFileManager(FenroNor.AcPlant.Project.PlantProject_.ProjectFolderPath);
             if (zipManager.FileExists(filePath))
             {
                 usedClasses = zipManager.ReadXmlFromZip<UsedClasses>(filePath);

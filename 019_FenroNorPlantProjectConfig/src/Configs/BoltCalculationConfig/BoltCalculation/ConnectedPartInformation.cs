@@ -1,5 +1,4 @@
 using Autodesk.ProcessPower.P3dPartsManager;
-using Autodesk.ProcessPower.P3dPartsManager.UI;
 using Autodesk.ProcessPower.PartsRepository;
 using System.Collections.Generic;
 using FenroNor.PlantProjectConfig.Utilities;

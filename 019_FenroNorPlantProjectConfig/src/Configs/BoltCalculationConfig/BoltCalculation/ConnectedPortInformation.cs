@@ -1,5 +1,4 @@
 using Autodesk.ProcessPower.P3dPartsManager;
-using Autodesk.ProcessPower.P3dPartsManager.UI;
 using Autodesk.ProcessPower.PartsRepository;
 
 namespace FenroNor.PlantProjectConfig.Configs.BoltCalculationConfig.BoltCalculation

@@ -7,11 +7,9 @@ using FenroNor.PlantToolLogger;
 using FenroNor.PlantToolResources.Resources;
 using Autodesk.ProcessPower.Common;
 using Autodesk.ProcessPower.DataObjects;
-using Autodesk.ProcessPower.DataObjectsLinks;
 using Autodesk.ProcessPower.P3dConnectionManager;
 using Autodesk.ProcessPower.P3dProjectParts;
 using Autodesk.ProcessPower.PlantInstance;
-using Autodesk.ProcessPower.PnPLinks;
 using Autodesk.ProcessPower.ProjectManager;
 using log4net;
 
@@ -23,6 +21,7 @@ using System.Text;
 
 namespace FenroNor.PlantProjectConfig.Configs.BoltCalculationConfig.BoltCalculationData
 {
+    using BoltLengthStandards = FenroNor.PlantProjectConfig.Configs.BoltCalculationConfig.BoltLengthStandards.BoltLengthStandards;
 	public class BoltCalculationData
 	{
 		public enum DatabaseType
@@ -120,7 +119,7 @@ namespace FenroNor.PlantProjectConfig.Configs.BoltCalculationConfig.BoltCalculat
 
 				// get project units
 				var myProject = PlantApplication.CurrentProject.ProjectParts["Piping"] as PipingProject;
-				var isImperialMetric = myProject.ProjectUnits == ProjectUnitsType.IM.ToString();
+				var isImperialMetric = myProject.ProjectUnits == ProjectUnitsType.ImperialMetric.ToString();
 
 				// get spec with bolt objects for the group
 				// follow the same way as in PlantJointConfigurations (NominalDiameterClass on instead of equal string values) (SPG-4821)

@@ -111,7 +111,7 @@ namespace FenroNor.PlantProjectConfig.Configs.BoltCalculationConfig.BoltLengthSt
                 {
                     // The filter matches the Parent column against this standard's Guid in braced
                     // upper-case form, e.g. "{0A1B...}".
-                    var filter = string.Format("{0} = '{1}'", DataHandler.DecorateNameForSqlQuery("Parent"), Guid.ToString("B").ToUpper());
+                    var filter = string.Format("{0} = '{1}'", FenroNor.PlantProjectConfig.DataHandler.DataHandler.DecorateNameForSqlQuery("Parent"), Guid.ToString("B").ToUpper());
                     _standardLengthsDataTable = DataHandler.GetValues("StandardLengths", null, filter, false);
                 }
 

@@ -13,7 +13,6 @@ using FenroNor.DevExpressUtils;
 using static FenroNor.PlantProjectConfig.Configs.BoltCalculationConfig.BoltCalculationData.BoltCalculationData;
 using DevExpress.XtraSplashScreen;
 using static FenroNor.PlantProjectConfig.DataHandler.DataHandler;
-using static FenroNor.PlantProjectConfig.DataHandler.DataHandlerUtils.AdditionalInfoTables;
 using FenroNor.PlantToolsCommon;
 using static FenroNor.PlantToolsCommon.SkipReminderFlagDefinition;
 using FenroNor.PlantToolResources.Resources;
@@ -22,13 +21,11 @@ using FenroNor.PlantProjectConfig.Utilities;
 using log4net;
 using FenroNor.PlantToolLogger;
 using static FenroNor.PlantProjectConfig.Configs.BoltCalculationConfig.BoltCalculationData.BoltCalculationData.DatabaseType;
-using static FenroNor.PlantProjectConfig.DataHandler.DataHandler.dh_UpdateTableOperation;
-using DevExpress.Utils.Commands;
 using static FenroNor.PlantToolsCommon.StringUtils;
-using static FenroNor.PlantProjectConfig.DataHandler.DataHandlerUtils.ExternalDatabaseTables;
 
 namespace FenroNor.PlantProjectConfig.Configs.BoltCalculationConfig.BoltParts
 {
+    using BoltCalculationData = FenroNor.PlantProjectConfig.Configs.BoltCalculationConfig.BoltCalculationData.BoltCalculationData;
     /// <summary>
     /// In this class, we store the base configuration of bolt parts
     /// </summary>
@@ -910,6 +907,30 @@ FROM   ([BoltPartDefinitionsLink]
 
     private Dictionary<string, string> _projectSpecsList;
 
+    /// <summary>
+    /// The pipe specs of the current project (the .pspx spec files in its folder) by name, with
+    /// their short description (empty: the spec files carry none here). Read once.
+    /// </summary>
+    public Dictionary<string, string> ProjectSpecsList
+    {
+      get
+      {
+        if (_projectSpecsList == null)
+        {
+          _projectSpecsList = new Dictionary<string, string>(StringComparer.OrdinalIgnoreCase);
+          string projectFolder = FenroNor.AcPlant.Project.PlantProject_.ProjectFolderPath;
+          if (!string.IsNullOrEmpty(projectFolder) && System.IO.Directory.Exists(projectFolder))
+          {
+            foreach (string specFile in System.IO.Directory.GetFiles(projectFolder, "*.pspx", System.IO.SearchOption.AllDirectories))
+            {
+              _projectSpecsList[System.IO.Path.GetFileNameWithoutExtension(specFile)] = string.Empty;
+            }
+          }
+        }
+        return _projectSpecsList;
+      }
+    }
+
     /// 
     /// @return The method returns a boolean value.
     public override bool GetIsFreshAdded() => _isFreshAdded;
@@ -935,6 +956,13 @@ FROM   ([BoltPartDefinitionsLink]
     /// The function returns the value of the private variable _isDeleted.
     /// @return The method is returning a boolean value.
     public override bool GetIsDeleted() => _isDeleted;
+    /// The root has no parent level, so it is never copied under another item.
+    public override BoltPartsBase CopyTo(BoltPartsBase parent, out bool isUpdated, bool checkDuplicates = false, bool replace = false, bool extendChildren = false)
+    {
+      isUpdated = false;
+      return null;
+    }
+
 
     /// 
     /// The function SetIsDeleted() sets the _isDeleted variable to the value of the isDeleted parameter and

@@ -885,7 +885,7 @@ namespace FenroNor.PlantProjectConfig.Configs.BoltCalculationConfig.BoltParts
 					// The Guid is matched in brace format in upper case, as in {ABC...}, so the
 					// stored Parent values must use that form.
 					filter = string.Format("{0} = '{1}'", PlantProjectConfig.DataHandler.DataHandler.DecorateNameForSqlQuery("Parent"), Guid.ToString("B").ToUpper());
-					_pressureClassesDataTable = DataHandler.GetValues("PressureClasses", filter: filter);
+					_pressureClassesDataTable = DataHandler.GetValues("PressureClasses", where: filter);
 				}
 
 				return _pressureClassesDataTable;

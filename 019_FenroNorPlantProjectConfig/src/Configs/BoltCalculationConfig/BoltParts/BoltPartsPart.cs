@@ -1,3 +1,4 @@
+using Autodesk.ProcessPower.PnP3dObjects;
 using System;
 using System.Collections.Generic;
 using System.Linq;
@@ -5,13 +6,9 @@ using System.Data;
 using System.Text.RegularExpressions;
 using System.ComponentModel;
 using System.Collections.Specialized;
-using Autodesk.ProcessPower.PnP3dProjectParts;
 using Autodesk.ProcessPower.ProjectManager;
-using Autodesk.ProcessPower.PnP3dObjects;
 using FenroNor.PlantToolLogger;
 using FenroNor.PlantToolsCommon;
-using FenroNor.PlantProjectConfig.ConfigData;
-using FenroNor.PlantProjectConfig.ConfigData.NominalSizeTable;
 using log4net;
 using FenroNor.ElriTor;
 using FenroNor.PlantProjectConfig.DataHandler;
@@ -426,6 +423,29 @@ namespace FenroNor.PlantProjectConfig.Configs.BoltCalculationConfig.BoltParts
         {
             // -1 requests a placeholder length, 0 uses the real one.
             return GetEvaluatedLongDescription(expression, useDummyLength ? -1 : 0);
+        }
+
+        /// <summary>
+        /// Replaces each [Property] of the expression with the part's value of that property;
+        /// [Length] takes the given length, where a negative length gives the placeholder "L".
+        /// Unknown properties are left as written.
+        /// </summary>
+        public string GetEvaluatedLongDescription(string expression, double length)
+        {
+            if (string.IsNullOrEmpty(expression))
+            {
+                return expression;
+            }
+            return Regex.Replace(expression, @"\[(?<name>[^\]]+)\]", match =>
+            {
+                string name = match.Groups["name"].Value;
+                if (name.Equals("Length", StringComparison.OrdinalIgnoreCase))
+                {
+                    return length < 0 ? "L" : length.ToString(System.Globalization.CultureInfo.CurrentCulture);
+                }
+                object value = this[name, true];
+                return value == null || value == DBNull.Value ? match.Value : Convert.ToString(value, System.Globalization.CultureInfo.CurrentCulture);
+            });
         }
 
         /// <summary>

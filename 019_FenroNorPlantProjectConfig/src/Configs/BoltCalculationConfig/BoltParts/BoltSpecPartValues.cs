@@ -1,6 +1,6 @@
+using Autodesk.ProcessPower.PnP3dObjects;
 using System;
 using System.Collections.Generic;
-using Autodesk.ProcessPower.PnP3dObjects;
 
 namespace FenroNor.PlantProjectConfig.Configs.BoltCalculationConfig.BoltParts
 {

@@ -1,3 +1,4 @@
+using FenroNor.PlantProjectConfig.Exceptions;
 namespace FenroNor.PlantProjectConfig.Configs.LegendConfig.V2
 {
     using FenroNor.AcPlant.Project;
@@ -6,7 +7,6 @@ namespace FenroNor.PlantProjectConfig.Configs.LegendConfig.V2
     using FenroNor.PlantProjectConfig.Utilities;
     using FenroNor.PlantToolResources.Resources;
     using FenroNor.PlantToolsCommon;
-    using FenroNor.PlantToolsCommon.Sort;
     using System;
     using System.Collections.Generic;
     using System.IO;

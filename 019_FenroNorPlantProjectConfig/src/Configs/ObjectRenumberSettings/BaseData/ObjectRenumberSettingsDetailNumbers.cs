@@ -2,7 +2,6 @@ using System;
 using System.Collections.Generic;
 using System.Xml.Serialization;
 using FenroNor.PlantProjectConfig.Configs.ObjectRenumberSettings.Enum;
-using FenroNor.PlantProjectConfig.Util;
 using FenroNor.PlantToolLogger;
 using FenroNor.PlantToolsCommon;
 using Autodesk.ProcessPower.ProjectManager;

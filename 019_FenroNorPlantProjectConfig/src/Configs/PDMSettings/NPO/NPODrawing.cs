@@ -7,7 +7,6 @@ using System.Text.RegularExpressions;
 using System.Xml.Serialization;
 using log4net;
 using FenroNor.AcPlant;
-using FenroNor.AcPlant2027.ViewTabs.PDMSettings;
 using FenroNor.ElriTor.Enums;
 using FenroNor.PlantProjectConfig;
 using FenroNor.PlantProjectConfig.Configs.PDMSettings;
@@ -49,7 +48,7 @@ public class NPODrawing : SettingsBase
     private static ILog Log => LogHelper.Log();
 
     [XmlAttribute("projectPart")]
-    public ProjectPart ProjectPart { get; set; } = ProjectPart.Detail;
+    public ProjectPart ProjectPart { get; set; } = ProjectPart.Unknown;
 
     #endregion // Properties
 
@@ -458,7 +457,7 @@ public class NPODrawing : SettingsBase
         if (HasChanges())
         {
             // If checkout fails the save is dropped and edits stay pending.
-            if (!CheckOut())
+            if (!CheckOut(false))
             {
                 return;
             }
@@ -525,7 +524,7 @@ public class NPODrawing : SettingsBase
             var collaborationUtils = AllModuleSettings.IsInsideExe ? null : SettingsManager.Instance.CollaborationUtils;
             if (!isCloudFile && collaborationUtils?.IsCollaborationProject() == true)
             {
-                CheckOut();
+                CheckOut(false);
             }
             ToXmlFile(this, fileName, setAccessToAll);
             res = true;

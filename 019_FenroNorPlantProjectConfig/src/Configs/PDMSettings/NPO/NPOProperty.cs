@@ -77,17 +77,17 @@ public class NPOProperty
         {
             // Only the exact enum names CHANGE_EXTERNAL_MATERIAL and CHANGE_INTERNAL_MATERIAL are
             // recognised, case-sensitively; any other text, including null, maps to UNCHANGED.
-            if ( Enum.GetName( typeof( AcquisitionMode ), AcquisitionMode.CHANGE_EXTERNAL_MATERIAL ).Equals( value ) )
+            if ( Enum.GetName( typeof( AcquisitionMode ), AcquisitionMode.Acquire ).Equals( value ) )
             {
-                AcquisitionModeValue = AcquisitionMode.CHANGE_EXTERNAL_MATERIAL;
+                AcquisitionModeValue = AcquisitionMode.Acquire;
             }
-            else if ( Enum.GetName( typeof( AcquisitionMode ), AcquisitionMode.CHANGE_INTERNAL_MATERIAL ).Equals( value ) )
+            else if ( Enum.GetName( typeof( AcquisitionMode ), AcquisitionMode.Override ).Equals( value ) )
             {
-                AcquisitionModeValue = AcquisitionMode.CHANGE_INTERNAL_MATERIAL;
+                AcquisitionModeValue = AcquisitionMode.Override;
             }
             else
             {
-                AcquisitionModeValue = AcquisitionMode.UNCHANGED;
+                AcquisitionModeValue = AcquisitionMode.None;
             }
             // Once this flag is set by loading either string attribute, Compare returns false
             // against every other property, so HasChanges reports a change.
@@ -110,17 +110,17 @@ public class NPOProperty
         {
             // The rules for the previous mode are the same as for the current mode: an exact enum
             // name, or else UNCHANGED.
-            if ( Enum.GetName( typeof( AcquisitionMode ), AcquisitionMode.CHANGE_EXTERNAL_MATERIAL ).Equals( value ) )
+            if ( Enum.GetName( typeof( AcquisitionMode ), AcquisitionMode.Acquire ).Equals( value ) )
             {
-                AcquisitionModePreviousValue = AcquisitionMode.CHANGE_EXTERNAL_MATERIAL;
+                AcquisitionModePreviousValue = AcquisitionMode.Acquire;
             }
-            else if ( Enum.GetName( typeof( AcquisitionMode ), AcquisitionMode.CHANGE_INTERNAL_MATERIAL ).Equals( value ) )
+            else if ( Enum.GetName( typeof( AcquisitionMode ), AcquisitionMode.Override ).Equals( value ) )
             {
-                AcquisitionModePreviousValue = AcquisitionMode.CHANGE_INTERNAL_MATERIAL;
+                AcquisitionModePreviousValue = AcquisitionMode.Override;
             }
             else
             {
-                AcquisitionModePreviousValue = AcquisitionMode.UNCHANGED;
+                AcquisitionModePreviousValue = AcquisitionMode.None;
             }
             _hasAcquisitionModeTypeChange = true;
         }
@@ -151,20 +151,20 @@ public class NPOProperty
     /// as UNCHANGED.
     /// </summary>
     public bool ShouldSerializeAcquisitionModeValue()
-        => !AcquisitionModeValue.Equals( AcquisitionMode.UNCHANGED );
+        => !AcquisitionModeValue.Equals( AcquisitionMode.None );
 
 
     [XmlAttribute( "acquisitionModeOld" )]
     public AcquisitionMode AcquisitionModePreviousValue { get; set; }
 
     public bool ShouldSerializeAcquisitionModePreviousValue()
-        => !AcquisitionModePreviousValue.Equals( AcquisitionMode.UNCHANGED );
+        => !AcquisitionModePreviousValue.Equals( AcquisitionMode.None );
 
     /// <summary>
     /// The previous mode defaults to UNCHANGED, so a caller that sets only the new mode clears any
     /// earlier previous mode.
     /// </summary>
-    public void SetAcquisitionModeValue( AcquisitionMode value, AcquisitionMode previousValue = AcquisitionMode.UNCHANGED )
+    public void SetAcquisitionModeValue( AcquisitionMode value, AcquisitionMode previousValue = AcquisitionMode.None )
     {
         AcquisitionModeValue = value;
         AcquisitionModePreviousValue = previousValue;

@@ -31,7 +31,7 @@ public class NPOTask : IComparable
     public int DummyRowId { get; set; } = -1;
 
     [XmlAttribute( "action" )]
-    public NPOTaskAction Action { get; set; } = NPOTaskAction.ADD;
+    public NPOTaskAction Action { get; set; } = NPOTaskAction.Add;
 
     [XmlAttribute( "ownerPnPId" )]
     public int OwnerPnPId { get; set; } = -1;
@@ -71,7 +71,7 @@ public class NPOTask : IComparable
     {
         PnPID = pnpID;
         PnPGuid = pnpGuid;
-        Action = NPOTaskAction.DUMMY_UPDATE;
+        Action = NPOTaskAction.Relationship;
         OwnerId = ownerId;
         RelationMode = relationMode;
         RelationshipType = relationshipType;
@@ -134,10 +134,10 @@ public class NPOTask : IComparable
         => !string.IsNullOrWhiteSpace( ClassName );
 
     [XmlAttribute( "relationMode" )]
-    public NPOTaskActionRelationMode RelationMode { get; set; } = NPOTaskActionRelationMode.UNDEFINED;
+    public NPOTaskActionRelationMode RelationMode { get; set; } = NPOTaskActionRelationMode.None;
 
     public bool ShouldSerializeRelationMode()
-        => !RelationMode.Equals( NPOTaskActionRelationMode.UNDEFINED );
+        => !RelationMode.Equals( NPOTaskActionRelationMode.None );
 
     [XmlAttribute( "relationshipType" )]
     public string RelationshipType { get; set; }
@@ -168,7 +168,7 @@ public class NPOTask : IComparable
     /// The change log is written only for CHANGE tasks; for any other action it is dropped on save.
     /// </summary>
     public bool ShouldSerializeChangeLog()
-        => Action.Equals( NPOTaskAction.CHANGE );
+        => Action.Equals( NPOTaskAction.Change );
 
     [XmlArray( "Properties" )]
     [XmlArrayItem( "Property" )]
@@ -368,7 +368,7 @@ public class NPOTask : IComparable
                 // Returns null rather than an empty list when no property has a changed
                 // acquisition mode.
                 ret = Properties
-                    .Where( o => !o.AcquisitionModeValue.Equals( AcquisitionMode.UNCHANGED ) )
+                    .Where( o => !o.AcquisitionModeValue.Equals( AcquisitionMode.None ) )
                     .ToList();
                 if ( ret.Count == 0 )
                 {
@@ -384,7 +384,7 @@ public class NPOTask : IComparable
         => !string.IsNullOrWhiteSpace( OwnerId );
 
     public override string ToString()
-        => ( RelationMode != NPOTaskActionRelationMode.UNDEFINED )
+        => ( RelationMode != NPOTaskActionRelationMode.None )
             ? $"{base.ToString()}, {Id}, {Action}, {RelationshipType}, {RelationMode}, owned: <{PlantObjectId.RowGuid}>, owner: <{OwnerId}>"
             : $"{base.ToString()}, {Id}, {Action}, {ClassName}, <{PlantObjectId.RowGuid}>, owner: <{OwnerId}>, <{Properties?.Count ?? 0}>";
 

@@ -628,7 +628,7 @@ namespace FenroNor.PlantProjectConfig.Configs.PDMSettings.NPO
                                       object propertyValue,
                                       object previousValue = null,
                                       string drawingId = null, 
-                                      ProjectPart projectPart = ProjectPart.Database)
+                                      ProjectPart projectPart = ProjectPart.Unknown)
         {
             // Forwards with a null property type.
             try
@@ -664,7 +664,7 @@ namespace FenroNor.PlantProjectConfig.Configs.PDMSettings.NPO
                                       Type propertyType, 
                                       object previousValue = null, 
                                       string drawingId = null, 
-                                      ProjectPart projectPart = ProjectPart.Database)
+                                      ProjectPart projectPart = ProjectPart.Unknown)
         {
             try
             {
@@ -690,11 +690,11 @@ namespace FenroNor.PlantProjectConfig.Configs.PDMSettings.NPO
                         // when a drawing id is given and the project part is not Database.
                         if (taskIds == null)
                         {
-                            // With the default arguments (no drawing id, ProjectPart.Database) a
+                            // With the default arguments (no drawing id, ProjectPart.Unknown) a
                             // database object with no pending task gets no task, and the value is
                             // dropped without an error.
                             if (!string.IsNullOrWhiteSpace(drawingId) && 
-                                projectPart != ProjectPart.Database)
+                                projectPart != ProjectPart.Unknown)
                             {
                                 ChangeTask(plantObjId, 
                                            drawingId, 
@@ -988,8 +988,8 @@ namespace FenroNor.PlantProjectConfig.Configs.PDMSettings.NPO
         {
             // Default is returned, with Default as the previous mode, when no task or no matching
             // property exists.
-            AcquisitionMode retVal = AcquisitionMode.Default;
-            previousAcquisitionMode = AcquisitionMode.Default;
+            AcquisitionMode retVal = AcquisitionMode.None;
+            previousAcquisitionMode = AcquisitionMode.None;
             try
             {
                 if (!plantObjId.IsNull &&
@@ -1027,8 +1027,8 @@ namespace FenroNor.PlantProjectConfig.Configs.PDMSettings.NPO
                                                   string propName,
                                                   out AcquisitionMode previousAcquisitionMode)
         {
-            AcquisitionMode retVal = AcquisitionMode.Default;
-            previousAcquisitionMode = AcquisitionMode.Default;
+            AcquisitionMode retVal = AcquisitionMode.None;
+            previousAcquisitionMode = AcquisitionMode.None;
             try
             {
                 if (_npoTasks != null &&
@@ -1125,8 +1125,8 @@ namespace FenroNor.PlantProjectConfig.Configs.PDMSettings.NPO
                             // Only the acquisition mode is reset. The property stays in the task,
                             // so it still counts as changed for HasXmlProperty and
                             // GetObjectProperty.
-                            npoProperty.AcquisitionModeValue = AcquisitionMode.Default;
-                            npoProperty.AcquisitionModePreviousValue = AcquisitionMode.Default;
+                            npoProperty.AcquisitionModeValue = AcquisitionMode.None;
+                            npoProperty.AcquisitionModePreviousValue = AcquisitionMode.None;
                         }
                     }
                 }
@@ -1552,7 +1552,7 @@ namespace FenroNor.PlantProjectConfig.Configs.PDMSettings.NPO
         /// <returns>Returns the plant object id type.</returns>
         /// <exception cref="System.Exception"></exception>
         public PlantObjectType GetPlantObjectType(PlantObjectId plantObjId, 
-                                                  PlantObjectType defaultPlantObjectType = PlantObjectType.Unknown)
+                                                  PlantObjectType defaultPlantObjectType = PlantObjectType.None)
         {
             // Falls back to the given default when no task holds a PT_ObjectType property.
             var retVal = defaultPlantObjectType;
@@ -1593,7 +1593,7 @@ namespace FenroNor.PlantProjectConfig.Configs.PDMSettings.NPO
                                        PlantObjectType plantObjectType, 
                                        string drawingId, 
                                        ProjectPart projectPart, 
-                                       PlantObjectType databasePlantObjectType = PlantObjectType.Unknown)
+                                       PlantObjectType databasePlantObjectType = PlantObjectType.None)
         {
             try
             {
@@ -1605,7 +1605,7 @@ namespace FenroNor.PlantProjectConfig.Configs.PDMSettings.NPO
                                       "PT_ObjectType",
                                       plantObjectType.ToStringFromType(),
                                       typeof(string),
-                                      null);
+                                      previousValue: null);
                 }
                 else
                 {
@@ -1619,7 +1619,7 @@ namespace FenroNor.PlantProjectConfig.Configs.PDMSettings.NPO
                     else
                     {
                         // Passing the drawing id and project part lets SetObjectProperty create a
-                        // Change task when the object has none. With ProjectPart.Database no task
+                        // Change task when the object has none. With ProjectPart.Unknown no task
                         // is created and nothing is stored.
                         SetObjectProperty(plantObjId,
                                           "PT_ObjectType",
@@ -2020,7 +2020,7 @@ namespace FenroNor.PlantProjectConfig.Configs.PDMSettings.NPO
                                                               // all objects of drawings
                                                               StringCollection dwgGuids = null,
                                                               List<PlantObjectId> filteredObjectIds = null,
-                                                              DataViewObjectType dataViewObjectType = DataViewObjectType.All)
+                                                              DataViewObjectType dataViewObjectType = DataViewObjectType.Placed | DataViewObjectType.NonGraphicalNotPlaced | DataViewObjectType.GraphicalNotPlaced)
         {
             // Returns null when nothing passes the filters.
             List<NPOTransferClass> retVal = null;
@@ -2556,7 +2556,7 @@ namespace FenroNor.PlantProjectConfig.Configs.PDMSettings.NPO
                     // Looks at relation tasks of every kind, both Add and Remove, whose owned
                     // object is this one.
                     var relationTasks = _npoTasks
-                        .Where(o => o.Value.Action == NPOTaskAction.RelationMode &&
+                        .Where(o => o.Value.Action == NPOTaskAction.Relationship &&
                                     (ownedPlantObjectId.RowGuid.Equals(o.Value.PnPGuid) ||
                                      ownedPlantObjectId.RowGuid.Equals(o.Value.Id.ToString())))
                         .Select(x => x.Value).ToList();
@@ -2669,7 +2669,7 @@ namespace FenroNor.PlantProjectConfig.Configs.PDMSettings.NPO
                         // registry.
                         if (doTask)
                         {
-                            var npoTasks1 = relationTasks.Where(o => o.Action == NPOTaskAction.RelationMode &&
+                            var npoTasks1 = relationTasks.Where(o => o.Action == NPOTaskAction.Relationship &&
                                                                      o.RelationMode == NPOTaskActionRelationMode.Add).ToList();
                             try
                             {
@@ -2702,7 +2702,7 @@ namespace FenroNor.PlantProjectConfig.Configs.PDMSettings.NPO
                         // unrelate is already recorded, so no duplicate is added.
                         if (doTask)
                         {
-                            var npoTasks2 = relationTasks.Where(o => o.Action == NPOTaskAction.RelationMode &&
+                            var npoTasks2 = relationTasks.Where(o => o.Action == NPOTaskAction.Relationship &&
                                                                      o.RelationMode == NPOTaskActionRelationMode.Remove).ToList();
                             try
                             {
@@ -2770,15 +2770,15 @@ namespace FenroNor.PlantProjectConfig.Configs.PDMSettings.NPO
                     List<Guid> taskIds = null;
                     // ObjectIdA collects the owners of the reference object, ObjectIdB the objects
                     // it owns, and NoRole both.
-                    if (objIdRole == RelationshipGetRole.ObjectIdA)
+                    if (objIdRole == RelationshipGetRole.Owner)
                     {
                         GetRelationshipAddKeys(referenceId, true, ref taskIds);
                     }
-                    else if (objIdRole == RelationshipGetRole.ObjectIdB)
+                    else if (objIdRole == RelationshipGetRole.Child)
                     {
                         GetRelationshipAddKeys(referenceId, false, ref taskIds);
                     }
-                    else if (objIdRole == RelationshipGetRole.NoRole)
+                    else if (objIdRole == RelationshipGetRole.Any)
                     {
                         GetRelationshipAddKeys(referenceId, true, ref taskIds);
                         GetRelationshipAddKeys(referenceId, false, ref taskIds);
@@ -2816,7 +2816,7 @@ namespace FenroNor.PlantProjectConfig.Configs.PDMSettings.NPO
                                 // Should only happen if child wasn't splitted... (e.g. transformation from executerelationtocad...)
                                 retVal[new PlantObjectId(-1, 
                                                          taskId.ToString(), 
-                                                         PlantObjectType.Unknown)] = null;
+                                                         PlantObjectType.None)] = null;
                             }
                         }
                     }
@@ -2853,7 +2853,7 @@ namespace FenroNor.PlantProjectConfig.Configs.PDMSettings.NPO
                         // object that have an owner.
                         var kvpTasks = _npoTasks
                             .Where(o => (o.Value.Action == NPOTaskAction.Add ||
-                                         o.Value.Action == NPOTaskAction.RelationMode &&
+                                         o.Value.Action == NPOTaskAction.Relationship &&
                                          o.Value.RelationMode == NPOTaskActionRelationMode.Add) &&
                                         !string.IsNullOrWhiteSpace(o.Value.OwnerId) &&
                                         (referenceId.Equals(o.Value.PnPGuid) ||
@@ -2883,7 +2883,7 @@ namespace FenroNor.PlantProjectConfig.Configs.PDMSettings.NPO
                         // Owned direction: tasks whose owner is the reference object.
                         var kvpTasks = _npoTasks
                             .Where(o => (o.Value.Action == NPOTaskAction.Add ||
-                                         o.Value.Action == NPOTaskAction.RelationMode &&
+                                         o.Value.Action == NPOTaskAction.Relationship &&
                                          o.Value.RelationMode == NPOTaskActionRelationMode.Add) &&
                                         !string.IsNullOrWhiteSpace(o.Value.OwnerId) &&
                                         referenceId.Equals(o.Value.OwnerId))
@@ -2971,7 +2971,7 @@ namespace FenroNor.PlantProjectConfig.Configs.PDMSettings.NPO
                 {
                     // The check runs in both directions, so a relation Remove is found whichever
                     // object was stored as the owner.
-                    retVal = _npoTasks.Any(o => o.Value.Action == NPOTaskAction.RelationMode &&
+                    retVal = _npoTasks.Any(o => o.Value.Action == NPOTaskAction.Relationship &&
                                                 o.Value.RelationMode == NPOTaskActionRelationMode.Remove &&
                                                 !string.IsNullOrWhiteSpace(o.Value.OwnerId) &&
                                                (
@@ -2979,7 +2979,7 @@ namespace FenroNor.PlantProjectConfig.Configs.PDMSettings.NPO
                                                       relatedRowGuid.Equals(o.Value.Id.ToString())) &&
                                                       mainRowGuid.Equals(o.Value.OwnerId)
                                                ));
-                    retVal = retVal || _npoTasks.Any(o => o.Value.Action == NPOTaskAction.RelationMode &&
+                    retVal = retVal || _npoTasks.Any(o => o.Value.Action == NPOTaskAction.Relationship &&
                                                           o.Value.RelationMode == NPOTaskActionRelationMode.Remove &&
                                                           !string.IsNullOrWhiteSpace(o.Value.OwnerId) &&
                                                           (
@@ -3059,7 +3059,7 @@ namespace FenroNor.PlantProjectConfig.Configs.PDMSettings.NPO
         public ProjectPart GetDrawingProjectPart(string drawingId)
         {
             // Database is the default result for an unknown drawing.
-            var retVal = ProjectPart.Database;
+            var retVal = ProjectPart.Unknown;
             try
             {
                 if (_npoDrawingsProjectPart != null && 
@@ -3102,7 +3102,7 @@ namespace FenroNor.PlantProjectConfig.Configs.PDMSettings.NPO
         public ProjectPart GetDrawingProjectPart(Guid taskId)
         {
             // Database is returned for an unknown task.
-            var retVal = ProjectPart.Database;
+            var retVal = ProjectPart.Unknown;
             try
             {
                 if (_npoTasks != null &&

@@ -1,8 +1,6 @@
 using System;
 using System.Collections.Generic;
-using FenroNor.PlantProjectConfig.CommonUtils;
 using Autodesk.ProcessPower.ProjectManager;
-using FenroNor.ElriTor.Utils;
 using log4net;
 using FenroNor.PlantToolLogger;
 using FenroNor.PlantToolResources;

@@ -1,7 +1,6 @@
 using FenroNor.ElriTor.Enums;
 using FenroNor.PlantProjectConfig.Configs.PLSettings.BaseData;
 using FenroNor.PlantProjectConfig.Configs.PRSettings.Enums;
-using FenroNor.PlantProjectConfig.PlantProjectForm.Controls.Base;
 using FenroNor.PlantToolLogger;
 using FenroNor.PlantToolsCommon;
 using Autodesk.ProcessPower.ProjectManager;
@@ -49,7 +48,7 @@ namespace FenroNor.PlantProjectConfig.Configs.PRSettings.BaseData
 		/// Default for a fresh object; an older value read from XML goes through the setter and
 		/// raises a change on PRSettings when one is attached.
 		/// </summary>
-		private AutoCADVersion _autoCADVersion = AutoCADVersion.VERSION_2027;
+		private AutoCADVersion _autoCADVersion = AutoCADVersion.AC2027;
 		[XmlAttribute(AttributeName = "autocadVersion")]
 		public AutoCADVersion AutoCADVersion
 		{
@@ -61,7 +60,7 @@ namespace FenroNor.PlantProjectConfig.Configs.PRSettings.BaseData
 				{
 					_autoCADVersion = value;
 
-					PRSettings?.RaiseSettingsChanged(SettingsChangeType.AutoCADVersion);
+					PRSettings?.RaiseSettingsChanged(SettingsChangeType.AutoCADVersionChanged);
 				}
 			}
 		}
@@ -75,7 +74,7 @@ namespace FenroNor.PlantProjectConfig.Configs.PRSettings.BaseData
 		}
 
 		[XmlIgnore]
-		public bool IsBim360Possible => AutoCADVersion >= AutoCADVersion.VERSION_2023;
+		public bool IsBim360Possible => AutoCADVersion >= AutoCADVersion.AC2023;
 
 		[XmlIgnore]
 		public PRSettingsPlantData SaveCopy { get; set; }
@@ -239,7 +238,7 @@ namespace FenroNor.PlantProjectConfig.Configs.PRSettings.BaseData
 					_repFilesLocationType = value;
 					// Change events for the report-file values go to PRSharedSettings, while
 					// AutoCADVersion reports to PRSettings.
-					PRSharedSettings?.RaiseSettingsChanged(SettingsChangeType.RepFilesLocType);
+					PRSharedSettings?.RaiseSettingsChanged(SettingsChangeType.PlantReportFilesLocationTypeChanged);
 				}
 			}
 		}
@@ -255,7 +254,7 @@ namespace FenroNor.PlantProjectConfig.Configs.PRSettings.BaseData
 				if(value != _repFilesProjectRelativePath)
 				{
 					_repFilesProjectRelativePath = value;
-					PRSharedSettings?.RaiseSettingsChanged(SettingsChangeType.ReportFilesProjectRelativePath);
+					PRSharedSettings?.RaiseSettingsChanged(SettingsChangeType.PlantReportFilesProjectPathChanged);
 				}
 			}
 		}
@@ -320,7 +319,7 @@ namespace FenroNor.PlantProjectConfig.Configs.PRSettings.BaseData
 				if(value != _repFilesCustomPath)
 				{
 					_repFilesCustomPath = value;
-					PRSharedSettings?.RaiseSettingsChanged(SettingsChangeType.ReportFilesCustomPath);
+					PRSharedSettings?.RaiseSettingsChanged(SettingsChangeType.PlantReportFilesCustomPathChanged);
 				}
 			}
 		}

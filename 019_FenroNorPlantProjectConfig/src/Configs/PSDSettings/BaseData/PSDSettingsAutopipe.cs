@@ -2,15 +2,12 @@ using FenroNor.AcPlant.Project;
 using FenroNor.PlantProjectConfig.Configs.PSDSettings;
 using Autodesk.AutoCAD.GraphicsInterface;
 using Autodesk.ProcessPower.ProjectManager;
-using Autodesk.ProcessPower.ProjectManager.DataSource;
 using log4net;
 using log4net.Core;
-using PlantProjectConfig.Configs.Settings.GeneralSettings;
 using System;
 using System.Collections.Generic;
 using System.Xml.Serialization;
 using PlantToolsCommon = FenroNor.PlantToolsCommon;
-using static PlantToolsCommon.ObjectExtensions;
 
 namespace FenroNor.PlantProjectConfig.Configs.PSDSettings.BaseData
 {

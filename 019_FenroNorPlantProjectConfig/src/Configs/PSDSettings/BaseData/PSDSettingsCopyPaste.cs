@@ -2,11 +2,9 @@ using System;
 using System.Collections.Generic;
 using Autodesk.ProcessPower.ProjectManager;
 using log4net;
-using PlantProjectConfig.Configs.Settings.GeneralSettings;
 using System.Xml.Serialization;
 using static FenroNor.PlantToolsCommon.StringExtensions;
 using PlantToolsCommon = FenroNor.PlantToolsCommon;
-using static PlantToolsCommon.ObjectExtensions;
 
 namespace FenroNor.PlantProjectConfig.Configs.PSDSettings.BaseData
 {

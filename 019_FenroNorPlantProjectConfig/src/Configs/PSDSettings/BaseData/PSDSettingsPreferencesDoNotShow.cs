@@ -1,7 +1,6 @@
 using System;
 using System.Collections.Generic;
 using FenroNor.PlantToolLogger;
-using FenroNor.PlantProjectConfig.Common;
 using Autodesk.ProcessPower.ProjectManager;
 using log4net;
 using System.Xml.Serialization;

@@ -18,7 +18,7 @@ namespace FenroNor.PlantProjectConfig.Configs.PlantLinkConfig.V13
         {
             // Defaults keep a new entry one-way, without writing back to the external table.
             WriteBack = false;
-            SyncMode = SyncMode.MasterIsAcad;
+            SyncMode = SyncMode.Front;
         }
 
         /// <summary>
@@ -64,7 +64,7 @@ namespace FenroNor.PlantProjectConfig.Configs.PlantLinkConfig.V13
         {
             return new List<SyncMode>()
             {
-                SyncMode.MasterIsAcad,
+                SyncMode.Front,
                 SyncMode.ExternalMasterSyncWithDialog,
                 SyncMode.SyncWithAcCommand
             };

@@ -1,3 +1,4 @@
+using FenroNor.PlantProjectConfig.Exceptions;
 using System;
 using System.Collections.Generic;
 using System.Linq;
@@ -8,7 +9,6 @@ using FenroNor.PlantToolsCommon;
 using FenroNor.PlantProjectConfig.Configs.Enums;
 using FenroNor.PlantProjectConfig.Utilities;
 using FenroNor.ElriTor.Enums;
-using FenroNor.PlantToolsCommon.ModelExtensions;
 using System.Security;
 using System.Xml;
 using System.Windows.Forms;
@@ -99,7 +99,7 @@ namespace FenroNor.PlantProjectConfig.Configs.PlantLinkConfig.V13
             ExtensionColumns = new List<ExtensionColumnInfo>();
             MappedAcadProperties = new List<MappedAcadPropertyInfo>();
             MultiplyClassTypes = new List<ClassType>();
-            ClassType = ClassType.Undefined;
+            ClassType = ClassType.None;
             AcadPropertyDefaultValue = AcadPropertyDefaultValue.None;
 
             LayerIsFormatted = false;
@@ -157,8 +157,8 @@ namespace FenroNor.PlantProjectConfig.Configs.PlantLinkConfig.V13
             }
             set
             {
-                PathVariablesUtilities.SetFileNameFormats(newValue: value, isInternal: true,
-                    storedValue: out _dataSourceFileName, storedValueInternal: out _dataSourceFileNameInternal, hasChanges: ref _hasFilePathChanges);
+                PathVariablesUtilities.SetFileNameFormats(value, true,
+                    out _dataSourceFileName, out _dataSourceFileNameInternal, ref _hasFilePathChanges);
             }
         }
 
@@ -171,8 +171,8 @@ namespace FenroNor.PlantProjectConfig.Configs.PlantLinkConfig.V13
             }
             set
             {
-                PathVariablesUtilities.SetFileNameFormats(newValue: value, isInternal: false,
-                    storedValue: out _dataSourceFileName, storedValueInternal: out _dataSourceFileNameInternal, hasChanges: ref _hasFilePathChanges);
+                PathVariablesUtilities.SetFileNameFormats(value, false,
+                    out _dataSourceFileName, out _dataSourceFileNameInternal, ref _hasFilePathChanges);
             }
         }
 
@@ -368,7 +368,7 @@ namespace FenroNor.PlantProjectConfig.Configs.PlantLinkConfig.V13
 
                 foreach (var linkedColumnInfo in LinkedColumns)
                 {
-                    if (linkedColumnInfo.Condition != LinkCondition.Equal)
+                    if (linkedColumnInfo.Condition != Operator.Equal)
                         return false;
                 }
 
@@ -553,7 +553,7 @@ namespace FenroNor.PlantProjectConfig.Configs.PlantLinkConfig.V13
                         {
                             if (node.InnerText == "OnProjectLoad")
                             {
-                                node.InnerText = SyncMode.OnAttachProject.ToString();
+                                node.InnerText = SyncMode.OnProjectLoad.ToString();
                                 modified = true;
                             }
 
@@ -575,7 +575,7 @@ namespace FenroNor.PlantProjectConfig.Configs.PlantLinkConfig.V13
                         {
                             if (node.InnerText == "OnProjectLoad")
                             {
-                                node.InnerText = SyncMode.OnAttachProject.ToString();
+                                node.InnerText = SyncMode.OnProjectLoad.ToString();
                                 modified = true;
                             }
 
@@ -660,7 +660,7 @@ namespace FenroNor.PlantProjectConfig.Configs.PlantLinkConfig.V13
                 return LinkConfigurationVersion.Version12;
 
             //version 11
-            if (LinkType == LinkConfigType.AcadProperties && ClassType == ClassType.Line)
+            if (LinkType == LinkConfigType.AcadProperties && ClassType == ClassType.PID)
             {
                 return LinkConfigurationVersion.Version11;
             }

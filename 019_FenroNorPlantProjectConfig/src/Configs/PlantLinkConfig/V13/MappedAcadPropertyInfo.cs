@@ -16,7 +16,7 @@ namespace FenroNor.PlantProjectConfig.Configs.PlantLinkConfig.V13
     {
         public MappedAcadPropertyInfo()
         {
-            SyncMode = SyncMode.MasterIsAcad;
+            SyncMode = SyncMode.Front;
             // AcProperty.None marks an entry with no property chosen.
             AcProperty = AcProperty.None;
         }

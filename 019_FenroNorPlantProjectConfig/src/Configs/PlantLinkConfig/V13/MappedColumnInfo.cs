@@ -22,7 +22,7 @@ namespace FenroNor.PlantProjectConfig.Configs.PlantLinkConfig.V13
             // ClearValue is stored as text; the default "true" means the value is cleared.
             ClearValue = this.ConvertCheckStateToString(CheckState.Checked);
             ClearValueExpression = string.Empty;
-            SyncMode = SyncMode.MasterIsAcad;
+            SyncMode = SyncMode.Front;
         }
 
         public string ClassColumn { get; set; }

@@ -8,6 +8,8 @@ namespace FenroNor.PlantProjectConfig.Configs.PlantReporterConfig.Enums;
 [Flags]
 public enum ObjectTypeFlag
 {
+    None = 0,
+
     /// <summary>
     /// Placed graphical object flag (P&ID objects, ...).
     /// </summary>

@@ -26,7 +26,10 @@ namespace FenroNor.PlantProjectConfig.Configs.PlantReporterConfig.Enums
         ConduitSheet,
         SupportParts,
         ConstructionDrawate,
-        History
+        History,
+        PIDClasses,
+        Drawings,
+        Plant3DClasses
     }
 
     /// <summary>

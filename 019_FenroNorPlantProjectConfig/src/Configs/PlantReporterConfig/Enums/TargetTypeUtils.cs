@@ -1,5 +1,5 @@
-using System;
 using DevExpress.Drawing;
+using System;
 
 namespace FenroNor.PlantProjectConfig.Configs.PlantReporterConfig.Enums
 {
@@ -14,7 +14,7 @@ namespace FenroNor.PlantProjectConfig.Configs.PlantReporterConfig.Enums
         /// <param name="target">target Type</param>
         /// <param name="imageFormat">image Format</param>
         /// <returns></returns>
-        public static string GetTargetExtension(TargetType target, DXImageFormat imageFormat)
+        public static string GetTargetExtension(this TargetType target, DXImageFormat imageFormat)
         {
             // Returns the file extension, with its leading dot, for an export target. Unmapped
             // targets and image formats give an empty string rather than an exception, so callers

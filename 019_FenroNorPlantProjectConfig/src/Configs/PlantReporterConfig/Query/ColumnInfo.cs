@@ -4,7 +4,6 @@ using System.Linq;
 using System.Xml.Serialization;
 using FenroNor.PlantToolLogger;
 using FenroNor.PlantToolsCommon;
-using FenroNor.PlantToolsCommon.Sort;
 using log4net;
 
 
@@ -148,9 +147,9 @@ namespace FenroNor.PlantProjectConfig.Configs.PlantReporterConfig.Query
         /// A new object holding the same four values; ColumnInfoGuid and SaveCopy are not carried
         /// over.
         /// </summary>
-        public AcPlantCommon.ColumnInfo AsAcPlantCommonColumnInfo()
+        public FenroNor.ElriTor.ColumnInfo AsAcPlantCommonColumnInfo()
         {
-            return new AcPlantCommon.ColumnInfo
+            return new FenroNor.ElriTor.ColumnInfo
             {
                 ColumnName = this.ColumnName,
                 Filter = this.Filter,

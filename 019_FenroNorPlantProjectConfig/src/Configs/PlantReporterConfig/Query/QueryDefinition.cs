@@ -18,20 +18,20 @@ namespace FenroNor.PlantProjectConfig.Configs.PlantReporterConfig.Query
     public class QueryDefinition
     {
         /// <summary>
-        /// Holds IncludeRelatedProperties as it was when the query last left QueryType.General, so
+        /// Holds IncludeRelatedProperties as it was when the query last left QueryType.PIDClasses, so
         /// it can be restored on return. Null means General was never left, and then the current
         /// value is kept.
         /// </summary>
         private bool? _previusIncludeRelatedPropsFlag = null;
-        private QueryType _queryType = QueryType.General;
+        private QueryType _queryType = QueryType.PIDClasses;
 
         public const string DefaultDrawingNumberDelimiter = ", ";
 
         private static log4net.ILog Log { get { return LogHelper.Log(); } }
 
         /// <summary>
-        /// Stores the list of <see cref="QueryDefinitionItem"/>s for all other <see cref="QueryType"/>s other than <see cref="QueryType.General"/>.
-        /// The primary <see cref="QueryType.General"/> list is stored in the actual list.
+        /// Stores the list of <see cref="QueryDefinitionItem"/>s for all other <see cref="QueryType"/>s other than <see cref="QueryType.PIDClasses"/>.
+        /// The primary <see cref="QueryType.PIDClasses"/> list is stored in the actual list.
         /// </summary>
         private readonly Dictionary<QueryType, List<QueryDefinitionItem>> _previousQueryTypeItems =
             new Dictionary<QueryType, List<QueryDefinitionItem>>();
@@ -92,7 +92,7 @@ namespace FenroNor.PlantProjectConfig.Configs.PlantReporterConfig.Query
         {
             // The parked lists for other query types are never written to XML; only the active
             // type and its Items persist.
-            return QueryType != QueryType.General;
+            return QueryType != QueryType.PIDClasses;
         }
         public bool ShouldSerializeItems()
         {
@@ -102,9 +102,9 @@ namespace FenroNor.PlantProjectConfig.Configs.PlantReporterConfig.Query
         /// <summary>
         /// <para>
         /// Defines if the report should query
-        /// <see cref="QueryType.General"/>?
-        /// <see cref="QueryType.Model"/>?
-        /// <see cref="QueryType.Drawing"/>? or
+        /// <see cref="QueryType.PIDClasses"/>?
+        /// <see cref="QueryType.Plant3DClasses"/>?
+        /// <see cref="QueryType.Drawings"/>? or
         /// <see cref="QueryType.DrawingProtoBatch"/>?
         /// </para>
         /// </summary>
@@ -145,11 +145,11 @@ namespace FenroNor.PlantProjectConfig.Configs.PlantReporterConfig.Query
                     }
 
                     // Save the new value
-                    if (_queryType == QueryType.General)
+                    if (_queryType == QueryType.PIDClasses)
                     {
                         _previusIncludeRelatedPropsFlag = IncludeRelatedProperties;
                     }
-                    if (value == QueryType.General)
+                    if (value == QueryType.PIDClasses)
                     {
                         // With no saved flag the current value stays as it is, which can only
                         // happen before General was ever left.

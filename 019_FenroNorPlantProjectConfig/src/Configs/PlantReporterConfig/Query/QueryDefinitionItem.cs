@@ -6,7 +6,6 @@ using FenroNor.ElriTor;
 using FenroNor.PlantToolLogger;
 using FenroNor.PlantToolResources.Resources;
 using FenroNor.PlantToolsCommon;
-using FenroNor.PlantToolsCommon.Sort;
 
 namespace FenroNor.PlantProjectConfig.Configs.PlantReporterConfig.Query
 {
@@ -81,7 +80,7 @@ namespace FenroNor.PlantProjectConfig.Configs.PlantReporterConfig.Query
         {
             get
             {
-                List<FenroNor.ElriTor.ColumnInfo> acInfos = new List<AcPlantCommon.ColumnInfo>();
+                List<FenroNor.ElriTor.ColumnInfo> acInfos = new List<FenroNor.ElriTor.ColumnInfo>();
                 foreach (var info in this.ColumnInfos)
                 {
                     acInfos.Add(info.AsAcPlantCommonColumnInfo());

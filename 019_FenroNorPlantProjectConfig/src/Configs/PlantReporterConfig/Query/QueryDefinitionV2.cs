@@ -1,10 +1,10 @@
+using FenroNor.PlantProjectConfig.Exceptions;
 using System.Linq;
 using FenroNor.PlantProjectConfig.Configs.PlantReporterConfig.Enums;
 using FenroNor.PlantProjectConfig.Utilities;
 using FenroNor.PlantToolLogger;
 using FenroNor.PlantToolResources.Resources;
 using FenroNor.PlantToolsCommon;
-using FenroNor.PlantToolsCommon.Sort;
 using log4net;
 using System;
 using System.Collections.Generic;
@@ -31,8 +31,8 @@ namespace FenroNor.PlantProjectConfig.Configs.PlantReporterConfig.Query
         public bool ShouldSerializeFilter() { return !String.IsNullOrWhiteSpace(Filter); }
 
         [XmlElement(ElementName = "SortOrder")]
-        public SortOrderType SortOrder { get; set; } = SortOrderType.NONE;
-        public bool ShouldSerializeSortOrder() { return SortOrder != SortOrderType.NONE; }
+        public SortOrderType SortOrder { get; set; } = SortOrderType.None;
+        public bool ShouldSerializeSortOrder() { return SortOrder != SortOrderType.None; }
 
         [XmlElement(ElementName = "SortIndex")]
         public int SortIndex { get; set; } = -1;
@@ -177,7 +177,7 @@ namespace FenroNor.PlantProjectConfig.Configs.PlantReporterConfig.Query
     {
         private readonly Dictionary<QueryType, List<QueryDefinitionItemV2>> _previousQueryTypeItems = new Dictionary<QueryType, List<QueryDefinitionItemV2>>();
         private bool? _previusIncludeRelatedPropsFlag;
-        private QueryType _queryType = QueryType.Basic;
+        private QueryType _queryType = QueryType.PIDClasses;
         private static ILog Log => LogHelper.Log();
 
         [XmlArray("Items")]
@@ -214,7 +214,7 @@ namespace FenroNor.PlantProjectConfig.Configs.PlantReporterConfig.Query
                     }
 
                     // Store previously set IncludeRelatedProps (to avoid changing the IncludeRelatedProps to False if we are saving a config using a Basic query type)
-                    if (this._queryType == QueryType.Basic)
+                    if (this._queryType == QueryType.PIDClasses)
                     {
                         // Leaving Basic remembers the flag, because every other type forces it to
                         // false below.
@@ -222,7 +222,7 @@ namespace FenroNor.PlantProjectConfig.Configs.PlantReporterConfig.Query
                     }
 
                     // Restore IncludeRelatedProps (we set to false before serializing Basic QueryType)
-                    if (value == QueryType.Basic)
+                    if (value == QueryType.PIDClasses)
                     {
                         if (_previusIncludeRelatedPropsFlag != null)
                         {

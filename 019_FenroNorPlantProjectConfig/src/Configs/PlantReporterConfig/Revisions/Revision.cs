@@ -213,12 +213,12 @@ namespace FenroNor.PlantProjectConfig.Configs.PlantReporterConfig.Revisions
             // Version and Number are matched case-insensitively and read from the revision's own
             // properties, never from FieldValues, so a snapshot entry with the same name is
             // ignored.
-            if (string.Equals(property.Name, RevisionsTableColumns.Version.Name(), StringComparison.OrdinalIgnoreCase))
+            if (string.Equals(property.Name, RevisionsTableColumns.VersionType.Name(), StringComparison.OrdinalIgnoreCase))
             {
                 return revision.RevisionType.Name();
             }
 
-            if (string.Equals(property.Name, RevisionsTableColumns.Number.Name(), StringComparison.OrdinalIgnoreCase))
+            if (string.Equals(property.Name, RevisionsTableColumns.VersionNumber.Name(), StringComparison.OrdinalIgnoreCase))
             {
                 return revision.Number;
             }

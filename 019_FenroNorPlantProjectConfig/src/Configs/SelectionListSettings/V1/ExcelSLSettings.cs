@@ -9,8 +9,6 @@ using FenroNor.PlantToolLogger;
 using FenroNor.PlantToolsCommon;
 using FenroNor.PlantProjectConfig.Utilities;
 using FenroNor.PlantToolResources.Resources;
-using FenroNor.ThreeDPartsRepository.v3;
-using FenroNor.PlantThreeDPartsRepository.v3.Entities;
 
 namespace FenroNor.PlantProjectConfig.Configs.SelectionListSettings.V1
 {

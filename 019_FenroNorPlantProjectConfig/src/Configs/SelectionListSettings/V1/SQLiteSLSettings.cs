@@ -1,3 +1,4 @@
+using System.Collections.Generic;
 using System;
 using System.Xml.Serialization;
 using System.Windows.Forms;
@@ -7,8 +8,6 @@ using FenroNor.PlantToolLogger;
 using FenroNor.PlantToolsCommon;
 using FenroNor.PlantProjectConfig.Utilities;
 using FenroNor.PlantToolResources.Resources;
-using FenroNor.ThreeDPartsRepository.v3;
-using FenroNor.PlantThreeDPartsRepository.v3.Entities;
 using FenroNor.ElriTor.Enums;
 
 
@@ -19,7 +18,7 @@ namespace FenroNor.PlantProjectConfig.Configs.SelectionListSettings.V1
     private string _name;
     private string _valueColumnName;
     private string _descriptionColumnName;
-    private DataSourceEntityType _dataSourceType = DataSourceEntityType.UNKNOWN;
+    private DataSourceEntityType _dataSourceType = DataSourceEntityType.None;
     private static log4net.ILog Log
     {
       get { return LogHelper.Log(); }
@@ -44,6 +43,31 @@ namespace FenroNor.PlantProjectConfig.Configs.SelectionListSettings.V1
       get { return _dataSourceType; }
       set { _dataSourceType = value; }
     }
+    /// <summary>
+    /// Reads the value column (and the description column, when one is named) of the table or
+    /// view from the database file, one SLValue per row.
+    /// </summary>
+    public override List<SLValue> GetSLValues()
+    {
+      List<SLValue> slValues = new List<SLValue>();
+      List<string> columnNames = new List<string> { ValueColumnName };
+      if (!String.IsNullOrEmpty(DescriptionColumnName))
+        columnNames.Add(DescriptionColumnName);
+
+      System.Data.DataTable table = new FenroNor.PlantProjectConfig.DataHandler.DataHandlerSQLite(FileNameProcessed).GetValues(Name, columnNames);
+      if (table != null)
+      {
+        foreach (System.Data.DataRow row in table.Rows)
+        {
+          SLValue value = new SLValue { Value = row[ValueColumnName].ToString() };
+          if (columnNames.Count > 1)
+            value.Description = row[DescriptionColumnName].ToString();
+          slValues.Add(value);
+        }
+      }
+      return slValues;
+    }
+
 
     /// <summary>
     /// Needs a table name and a value column. The description column and the file are not checked.

@@ -14,8 +14,6 @@ using FenroNor.PlantToolLogger;
 using FenroNor.PlantToolsCommon;
 using FenroNor.PlantProjectConfig.Utilities;
 using FenroNor.PlantToolResources.Resources;
-using FenroNor.ThreeDPartsRepository.v3;
-using FenroNor.PlantThreeDPartsRepository.v3.Entities;
 using FenroNor.ElriTor.Enums;
 
 namespace FenroNor.PlantProjectConfig.Configs.SelectionListSettings.V1
@@ -31,7 +29,7 @@ namespace FenroNor.PlantProjectConfig.Configs.SelectionListSettings.V1
     private string _name;
     private string _valueColumnName;
     private string _descriptionColumnName;
-    private DataSourceEntityType _dataSourceType = DataSourceEntityType.UNKNOWN;
+    private DataSourceEntityType _dataSourceType = DataSourceEntityType.None;
 
     private static log4net.ILog Log
     {

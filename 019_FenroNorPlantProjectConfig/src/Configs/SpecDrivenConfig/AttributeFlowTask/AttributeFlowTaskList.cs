@@ -1,3 +1,4 @@
+using FenroNor.PlantProjectConfig.Exceptions;
 using System;
 using System.Collections.Generic;
 using System.IO;
@@ -8,7 +9,6 @@ using FenroNor.AcPlant.Project;
 using FenroNor.PlantProjectConfig.Utilities;
 using FenroNor.PlantToolResources.Resources;
 using FenroNor.PlantToolsCommon;
-using FenroNor.PlantToolsCommon.Xml;
 using Autodesk.ProcessPower.DataObjects;
 
 

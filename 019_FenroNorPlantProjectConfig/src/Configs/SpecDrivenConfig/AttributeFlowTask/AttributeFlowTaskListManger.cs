@@ -1,7 +1,6 @@
 using System;
 using FenroNor.AcPlant;
 using FenroNor.AcPlant.Extensions;
-using FenroNor.AcPlant.Properties;
 using FenroNor.ElriTor;
 using FenroNor.PlantProjectConfig.Configs.SpecDrivenConfig.SpecDrivenLinkConfig;
 using FenroNor.PlantToolLogger;
@@ -54,7 +53,7 @@ namespace FenroNor.PlantProjectConfig.Configs.SpecDrivenConfig.AttributeFlowTask
                     // database first. If that fails, the file is treated as obsolete: the user is
                     // told, the file is renamed, and an empty list is returned without migration
                     // or pruning.
-                    if (Utils.IsCollaborationProject(_project.ProjectDirectory))
+                    if (SettingsManager.Instance.CollaborationUtils?.IsCollaborationProject() == true)
                     {
                         if (!attributeFlowTaskList.UpdateRowIds(_dlm.GetPnPDatabase()))
                         {

@@ -44,13 +44,13 @@ namespace FenroNor.PlantProjectConfig.Configs.SpecDrivenConfig.Enums
             // Index 0 holds the name in Resources.Culture. The other supported languages follow,
             // skipping the current language so it is not looked up twice.
             var displayNames = new List<string>();
-            var currentLanguage = PlantToolResources.CurrentLanguage;
+            var currentLanguage = PlantToolResources.PlantToolResources.CurrentLanguage;
             displayNames.Add(GetString(key, Resources.ResourceManager, Resources.Culture));
-            foreach (var language in PlantToolResources.SupportedLanguages)
+            foreach (var language in PlantToolResources.PlantToolResources.SupportedLanguages)
             {
                 if (language != currentLanguage)
                 {
-                    displayNames.Add(GetString(key, Resources.ResourceManager, PlantToolResources.GetLanguageCulture(language)));
+                    displayNames.Add(GetString(key, Resources.ResourceManager, PlantToolResources.PlantToolResources.GetLanguageCulture(language)));
                 }
             }
             return displayNames;

@@ -1376,7 +1376,7 @@ namespace FenroNor.PlantProjectConfig.Configs.SpecDrivenConfig.SpecDrivenLinkCon
         [XmlIgnore]
         public static List<string> PossibleSpecLinkClasses => _possibleSpecLinkClasses;
 
-        private FenroNor.ElriTor.Enums.ClassType _classType = ClassType.PipeRun;
+        private FenroNor.ElriTor.Enums.ClassType _classType = ClassType.P3D;
 
         [XmlElement(ElementName = "ClassType")]
         public FenroNor.ElriTor.Enums.ClassType ClassType
@@ -1486,7 +1486,7 @@ namespace FenroNor.PlantProjectConfig.Configs.SpecDrivenConfig.SpecDrivenLinkCon
 
         public string GetValidClassName(Autodesk.ProcessPower.DataLinks.DataLinksManager dataLinksMng, long rowId)
         {
-            return GetValidClassName(dataLinksMng, Convert.ToInt32(rowId), FenroNor.ElriTor.PlantObjectType.Unknown);
+            return GetValidClassName(dataLinksMng, Convert.ToInt32(rowId), FenroNor.ElriTor.PlantObjectType.None);
         }
 
         /// <summary>
@@ -1494,7 +1494,7 @@ namespace FenroNor.PlantProjectConfig.Configs.SpecDrivenConfig.SpecDrivenLinkCon
         /// table name of the row in the ACP database is returned instead. This means the result can
         /// be a class that is not selected.
         /// </summary>
-        public string GetValidClassName(Autodesk.ProcessPower.DataLinks.DataLinksManager dataLinksMng, int rowId, FenroNor.ElriTor.PlantObjectType plantObjectType = FenroNor.ElriTor.PlantObjectType.Unknown)
+        public string GetValidClassName(Autodesk.ProcessPower.DataLinks.DataLinksManager dataLinksMng, int rowId, FenroNor.ElriTor.PlantObjectType plantObjectType = FenroNor.ElriTor.PlantObjectType.None)
         {
             if (dataLinksMng == null)
             {
@@ -1515,7 +1515,7 @@ namespace FenroNor.PlantProjectConfig.Configs.SpecDrivenConfig.SpecDrivenLinkCon
             if (string.IsNullOrEmpty(validClassName))
             {
                 if (plantObjectType == FenroNor.ElriTor.PlantObjectType.P3DObject ||
-                    plantObjectType == FenroNor.ElriTor.PlantObjectType.Unknown)
+                    plantObjectType == FenroNor.ElriTor.PlantObjectType.None)
                 {
                     Autodesk.ProcessPower.DataObjects.PnPDatabase? acpPnpDatabase = FenroNor.AcPlant.Database.PlantDatabase.ACPProcessPower;
 

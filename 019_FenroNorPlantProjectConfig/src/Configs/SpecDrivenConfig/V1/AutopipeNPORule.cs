@@ -2,7 +2,6 @@ using FenroNor.ElriTor;
 using FenroNor.PlantToolResources.Resources;
 using FenroNor.PlantToolsCommon;
 using log4net;
-using PnPDataObjects.Conditions;
 using System;
 using System.Collections.Generic;
 using System.Linq;

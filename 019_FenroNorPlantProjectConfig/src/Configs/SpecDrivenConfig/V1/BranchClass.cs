@@ -3,7 +3,6 @@ using FenroNor.DevExpressUtils;
 using FenroNor.PlantProjectConfig.Configs.SpecDrivenConfig.Enums;
 using FenroNor.PlantToolResources.Resources;
 using FenroNor.PlantToolsCommon;
-using PnPDataObjects.Conditions;
 using System;
 using System.Collections.Generic;
 using System.Text.RegularExpressions;

@@ -1,3 +1,4 @@
+using FenroNor.PlantProjectConfig.Configs.PlantLinkConfig;
 using System;
 using System.Collections.Generic;
 

@@ -23,5 +23,10 @@ public enum SymbolCaptionType
     /// <summary>
     /// Custom symbol text or symbol name.
     /// </summary>
-    CustomOrSymbolName
+    CustomOrSymbolName,
+
+    /// <summary>
+    /// No caption chosen: the palette shows its default.
+    /// </summary>
+    None
 }

@@ -1,7 +1,6 @@
 using FenroNor.AcPlant;
 using FenroNor.ElriTor;
 using FenroNor.PlantProjectConfig.Configs.SymbolsPaletteConfig;
-using FenroNor.PlantProjectConfig.UserControls;
 using FenroNor.PlantToolLogger;
 using FenroNor.PlantToolResources;
 using FenroNor.PlantToolResources.Resources;
@@ -192,8 +191,8 @@ namespace FenroNor.PlantProjectConfig.Configs.SymbolsPalette.Utilities
                         var title = GenericDialog.OverallTitle;
                         var instruction = PlantToolResources.Resources.PlantToolsResources.DoNotShowAgainUpdateSymbolsPathInfo_Instruction;
                         var description = PlantToolResources.Resources.PlantToolsResources.DoNotShowAgainUpdateSymbolsPathInfo_Content;
-                        var buttons = GenericDialogButtons.Ok;
-                        var icon = GenericDialogIcons.Info;
+                        var buttons = GenericDialogButtons.OK;
+                        var icon = GenericDialogIcons.Information;
                         var mb = (string)null;
                         var doNotShowAgainFlagVisible = true;
 

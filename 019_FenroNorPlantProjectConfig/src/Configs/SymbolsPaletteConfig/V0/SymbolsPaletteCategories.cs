@@ -64,7 +64,7 @@ namespace FenroNor.PlantProjectConfig.Configs.SymbolsPaletteConfig.V0
                 ? DefaultCategoriesPathEn : DefaultCategoriesPathDe, FileName);
             // The copied file goes into the project archive and the loose copy is removed, so
             // afterwards it exists only inside the archive.
-            new PTZipFileManager(PlantProject_.ProjectFolderPath).AddFileToZip(FileName, null);
+            new PTZipFileManager(PlantProject_.ProjectFolderPath).AddFileToZip(FileName, (string)null);
             File.Delete(FileName);
         }
     

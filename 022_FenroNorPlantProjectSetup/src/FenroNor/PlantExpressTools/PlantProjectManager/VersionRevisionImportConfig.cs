@@ -8,10 +8,8 @@ using System.Windows.Forms;
 using FenroNor.AcPlant;
 using FenroNor.AcPlant.Project;
 using FenroNor.ElriTor;
-using FenroNor.PlantExpressTools.PlantProjectManager.Project;
 using FenroNor.PlantProjectConfig.Configs;
 using FenroNor.PlantProjectConfig.Configs.VersionsRevisionsConfig;
-using FenroNor.PlantMessageBox;
 using FenroNor.PlantToolLogger;
 using DevExpress.Utils.Serializing;
 using FenroNor.PlantToolResources;
@@ -19,7 +17,6 @@ using FenroNor.PlantToolsCommon;
 using FenroNor.PlantToolsAllModule;
 using DevExpress.XtraBars;
 using DevExpress.XtraBars.Docking;
-using DevExpress.XtraBars.Helpers;
 using DevExpress.XtraTreeList;
 using DevExpress.XtraTreeList.Nodes;
 using FenroNor.PlantToolsCommon.HelpViewer;
@@ -28,7 +25,6 @@ using DevExpress.Skins;
 using DevExpress.LookAndFeel;
 using FenroNor.PlantProjectConfig.Configs.CategoryConfig;
 using DevExpress.XtraTreeList.Nodes.Operations;
-using FenroNor.PlantToolsCommon.FilterPanel;
 
 
 
@@ -278,13 +274,13 @@ namespace FenroNor.PlantExpressTools.PlantProjectManager
             {
                 // The preferred skin is used only inside the exe and only when one is set.
                 // Otherwise the DevExpress skin applies.
-                bool isPlantTools = AllModuleSettings.IsInsideExe && !string.IsNullOrEmpty(AcPlant.SkinStyleManager.Instance.PreferedSkin);
+                bool isPlantTools = AllModuleSettings.IsInsideExe && !string.IsNullOrEmpty(PlantToolsCommon.SkinStyleManager.Instance.PreferedSkin);
 
                 string skinName = SkinStyle.DevExpress;
 
                 if (isPlantTools)
                 {
-                    skinName = AcPlant.SkinStyleManager.Instance.PreferedSkin;
+                    skinName = PlantToolsCommon.SkinStyleManager.Instance.PreferedSkin;
                 }
                 else
                 {
@@ -319,7 +315,7 @@ namespace FenroNor.PlantExpressTools.PlantProjectManager
             {
                 // A remembered position is applied only if it still lies on a screen, so a saved
                 // layout from a disconnected monitor cannot open the dialog off-screen.
-                if (value.IsOnScreen())
+                if (FenroNor.ElriTor.FormPositionUtils.IsOnScreen(value))
                     base.Location = value;
             }
         }
@@ -566,11 +562,11 @@ namespace FenroNor.PlantExpressTools.PlantProjectManager
 
             if (defCat != null)
             {
-                List<Category> categories = defCat.Categories;
+                List<FenroNor.PlantProjectConfig.Configs.CategoryConfig.Category> categories = defCat.Categories;
 
                 if (categories != null && categories.Count > 0)
                 {
-                    foreach (Category cat in categories)
+                    foreach (FenroNor.PlantProjectConfig.Configs.CategoryConfig.Category cat in categories)
                     {
                         // Each category is converted to a VersionsRevisions. Entries that come
                         // back null are skipped.

@@ -4,7 +4,6 @@ using System.ComponentModel;
 using System.Linq;
 using System.Windows.Forms;
 using FenroNor.PlantProjectConfig;
-using FenroNor.PlantProjectSetup.PlantProjectSetup.PlantExpressTools.Import;
 using FenroNor.PlantToolLogger;
 using FenroNor.PlantToolResources;
 using FenroNor.PlantToolsCommon;

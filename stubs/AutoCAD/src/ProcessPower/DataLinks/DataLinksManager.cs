@@ -1,6 +1,7 @@
 // Stand-in for the CAD host's Plant add-on API (Autodesk.ProcessPower.DataLinks): a plain replacement so the plug-ins compile and run without the CAD host; only the members this project calls.
 using System;
 using System.Collections.Generic;
+using System.Linq;
 using Autodesk.AutoCAD.DatabaseServices;
 using Autodesk.ProcessPower.DataObjects;
 using Autodesk.ProcessPower.ProjectManager;
@@ -57,6 +58,50 @@ namespace Autodesk.ProcessPower.DataLinks
         public void Unrelate(string relationshipType, string role1, int rowId1, string role2, int rowId2)
         {
             _database.RelationshipTypes[relationshipType]?.Unrelate(role1, rowId1, role2, rowId2);
+        }
+
+        /// <summary>Whether the database has a table (class) of this name.</summary>
+        public bool HasTable(string tableName) => _database.Tables.Contains(tableName);
+
+        /// <summary>Keeps changes to tables and columns.</summary>
+        public void AcceptMetadataChanges() => _database.AcceptSchemaChanges();
+
+        /// <summary>
+        /// Whether the row is linked to an object of the drawing. The stand-in keeps one link
+        /// table for all drawings, so any link counts.
+        /// </summary>
+        public bool HasLinksInDwg(int rowId, int drawingRowId) => _rowIdsByObject.ContainsValue(rowId);
+
+        /// <summary>The off-page connector related to this one (a row of the same class), or -1.</summary>
+        public int GetPairOPC(int opcRowId)
+        {
+            string className = _database.GetRow(opcRowId)?.Table.Name;
+            return className == null ? -1 : RelatedRows(opcRowId).Where(id => id != opcRowId && IsObjectOfType(id, className)).DefaultIfEmpty(-1).First();
+        }
+
+        /// <summary>The line related to the row (a row of a class whose name holds "Line"), or -1.</summary>
+        public int GetConnectedLine(int rowId)
+        {
+            return RelatedRows(rowId).Where(id => (_database.GetRow(id)?.Table.Name ?? string.Empty).IndexOf("Line", StringComparison.OrdinalIgnoreCase) >= 0).DefaultIfEmpty(-1).First();
+        }
+
+        /// <summary>The rows related to the row by any relationship, in any role.</summary>
+        private IEnumerable<int> RelatedRows(int rowId)
+        {
+            foreach (PnPRelationshipType type in _database.RelationshipTypes)
+            {
+                foreach (PnPRelationship relationship in type.Select())
+                {
+                    int[] roles = type.RoleTypes.Select(role => relationship[role.Name]).ToArray();
+                    if (roles.Contains(rowId))
+                    {
+                        foreach (int other in roles.Where(id => id != rowId))
+                        {
+                            yield return other;
+                        }
+                    }
+                }
+            }
         }
     }
 }

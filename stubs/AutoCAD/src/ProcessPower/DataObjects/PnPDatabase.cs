@@ -49,6 +49,20 @@ namespace Autodesk.ProcessPower.DataObjects
         /// <summary>File the database was read from or last saved to (null while only in memory).</summary>
         public string FileName { get; private set; }
 
+        /// <summary>Engine class of a SQL Server database.</summary>
+        public const string MsSQLEngineClass = "SqlServer";
+
+        /// <summary>Engine class of a file database.</summary>
+        public const string SQLiteEngineClass = "SQLite";
+
+        /// <summary>The link to this (file) database.</summary>
+        public PnPDatabaseLink GetDatabaseLink()
+        {
+            var link = new PnPDatabaseLink(SQLiteEngineClass);
+            link.Add("Data Source", FileName);
+            return link;
+        }
+
         /// <summary>Reads a database written by <see cref="SaveAs"/>.</summary>
         public static PnPDatabase Open(string fileName)
         {
@@ -111,6 +125,17 @@ namespace Autodesk.ProcessPower.DataObjects
                 Save();
             }
         }
+
+        /// <summary>Starts a group of edits: like a transaction, the changes are written when the outermost group ends.</summary>
+        public void BeginEdits() => StartTransaction();
+
+        public void EndEdits() => CommitTransaction();
+
+        /// <summary>The name of the database: its file name without extension (or "PnPDatabase" while only in memory).</summary>
+        public string Name => FileName == null ? DataSet.DataSetName : Path.GetFileNameWithoutExtension(FileName);
+
+        /// <summary>Closes the database; the stand-in holds no file open, so nothing remains to release.</summary>
+        public void Close() => Dispose();
 
         public PnPRow GetRow(int rowId) => GetRow(rowId, null);
 

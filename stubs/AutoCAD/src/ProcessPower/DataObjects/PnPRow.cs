@@ -28,6 +28,12 @@ namespace Autodesk.ProcessPower.DataObjects
             set => DataRow[columnName] = value ?? DBNull.Value;
         }
 
+        /// <summary>Name of the class table of the row.</summary>
+        public string ClassName => Table.Name;
+
+        /// <summary>Removes the row from its database.</summary>
+        public void Delete() => Table.Database.DeleteRows(new PnPRowIdArray(new[] { RowId }));
+
         public void SetPropertyValue(string columnName, object value) => this[columnName] = value;
 
         public object GetPropertyValue(string columnName) => this[columnName];

@@ -13,10 +13,26 @@ namespace Autodesk.ProcessPower.DataObjects
 
         public int Count => _table.DataTable.Rows.Count;
 
+        /// <summary>The row with this row id; null when there is none.</summary>
+        public PnPRow Find(int rowId)
+        {
+            foreach (System.Data.DataRow row in _table.DataTable.Rows)
+            {
+                if (row.RowState != System.Data.DataRowState.Deleted && row[PnPDatabase.PnPID] is int id && id == rowId)
+                {
+                    return new PnPTableRow(_table, row);
+                }
+            }
+            return null;
+        }
+
         public void Add(PnPRow row)
         {
             _table.Database.Register(row.DataRow);
             _table.DataTable.Rows.Add(row.DataRow);
         }
-    }
+
+
+        public void Remove(PnPRow row) => row.Delete();
+}
 }

@@ -84,6 +84,9 @@ namespace Autodesk.ProcessPower.DataObjects
             DataTable.ExtendedProperties["Attr." + name] = value;
         }
 
+        /// <summary>The value of an attribute of the table (e.g. DISPLAYNAME, ISSYSTEM), or null.</summary>
+        public string GetTableAttribute(string name) => DataTable.ExtendedProperties["Attr." + name] as string;
+
         /// <summary>Key prefix of a column attribute in the column's extended properties.</summary>
         internal const string ColumnAttributePrefix = "Attr.";
 
@@ -120,12 +123,15 @@ namespace Autodesk.ProcessPower.DataObjects
         public PnPRow[] Select() => Select(null);
 
         /// <summary>Rows of this table and its derived tables that match the filter (DataTable expression syntax).</summary>
-        public PnPRow[] Select(string filter)
+        public PnPRow[] Select(string filter) => Select(filter, null);
+
+        /// <summary>As <see cref="Select(string)"/>, in the given sort order (default: by row id).</summary>
+        public PnPRow[] Select(string filter, string sort)
         {
             var result = new List<PnPRow>();
             foreach (PnPTable table in new[] { this }.Concat(Descendants))
             {
-                foreach (DataRow row in table.DataTable.Select(string.IsNullOrEmpty(filter) ? null : filter, PnPDatabase.PnPID))
+                foreach (DataRow row in table.DataTable.Select(string.IsNullOrEmpty(filter) ? null : filter, string.IsNullOrEmpty(sort) ? PnPDatabase.PnPID : sort))
                 {
                     result.Add(new PnPRow(table, row));
                 }

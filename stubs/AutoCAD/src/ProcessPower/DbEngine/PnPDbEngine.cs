@@ -13,7 +13,7 @@ namespace Autodesk.ProcessPower.DataObjects.DbEngine
             _database = database;
         }
 
-        public bool TableExists(string tableName) => _database.Tables.Contains(tableName);
+        public bool TableExists(string tableName) => _database.Tables.Contains(tableName) || _database.RelationshipTypes.Contains(tableName);
 
         /// <summary>A command selecting <paramref name="columns"/> of the rows of <paramref name="tableName"/> (and its derived tables) that match the filter.</summary>
         public PnPDbSelectCommand CreateSelectCommand(string tableName, string filter, StringCollection columns)

@@ -17,6 +17,9 @@ namespace Autodesk.ProcessPower.P3dProjectParts
         /// <summary>The connection rules of the project (read on first use).</summary>
         public override object ConnectionManager => _connectionManager ?? (_connectionManager = new P3dConnectionManager.ConnectionManager(ProjectFolderPath));
 
+        /// <summary>The part's piping data links (its line groups).</summary>
+        public PnP3dDataLinks.DataLinksManager3d DataLinksManager3d => new PnP3dDataLinks.DataLinksManager3d(DataLinksManager?.GetPnPDatabase());
+
         /// <summary>A ProjectUnitsType name: the project's unit "in" is Inch, "mm" Metric, or the name itself.</summary>
         public string ProjectUnits
         {
@@ -28,5 +31,13 @@ namespace Autodesk.ProcessPower.P3dProjectParts
                     : unit;
             }
         }
-    }
+
+
+        /// <summary>Adds a spec file to the part under the parent folder; returns the global id of its item.</summary>
+        public string AddPnPSpecFile(string filePath, string parentGuid, string name, ref bool propagateTimeStamps)
+        {
+            propagateTimeStamps = false;
+            return AddFile(filePath, parentGuid, name);
+        }
+}
 }

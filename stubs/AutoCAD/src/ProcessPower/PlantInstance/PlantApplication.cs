@@ -31,6 +31,9 @@ namespace Autodesk.ProcessPower.PlantInstance
             return project;
         }
 
+        /// <summary>The part of the current project with this name, or null.</summary>
+        public static Project ProjectPart(string name) => CurrentProject?.ProjectParts[name];
+
         public static void CloseProject()
         {
             if (CurrentProject == null)

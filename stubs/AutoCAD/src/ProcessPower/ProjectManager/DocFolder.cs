@@ -2,10 +2,12 @@
 namespace Autodesk.ProcessPower.ProjectManager
 {
     /// <summary>A folder as a document server holds it.</summary>
-    public class DocFolder
+    public class DocFolder : DocItem
     {
-        public string Name { get; set; }
-
         public bool IsLocked { get; set; }
-    }
+
+
+        /// <summary>The folder's path on the server.</summary>
+        public string Path { get; set; }
+}
 }

@@ -17,5 +17,8 @@ namespace Autodesk.ProcessPower.ProjectManager
         public string CheckedOutBy { get; set; }
 
         public DateTime CheckedInTime { get; set; }
+
+        /// <summary>The value of a property of the project by its name (e.g. "Id"); null when it has none.</summary>
+        public string GetProjectProperty(string name) => GetType().GetProperty(name)?.GetValue(this)?.ToString();
     }
 }

@@ -9,6 +9,14 @@ namespace Autodesk.ProcessPower.ProjectManager
         {
         }
 
+        /// <summary>A new Misc part of the owner project: its files in the drawing folder, its data in the linked database file.</summary>
+        public static MiscProject CreateProject(CreateProjectSettings settings)
+        {
+            System.IO.Directory.CreateDirectory(settings.DrawingFolder);
+            string databaseFile = settings.DatabaseLink?.GetParameter("Data Source") as string;
+            return new MiscProject(settings.Owner, "Misc", settings.DrawingFolder, databaseFile);
+        }
+
         /// <summary>Adds a file to the part under the parent folder (null or empty: at the top); returns the global id of its item.</summary>
         public string AddPnPMiscFile(string filePath, string parentGuid, string name, ref bool propagateTimeStamps)
         {

@@ -19,7 +19,8 @@ namespace Autodesk.ProcessPower.ProjectManager
             FileName = Path.GetFullPath(fileName);
             ProjectFolderPath = Path.GetDirectoryName(FileName);
             XElement root = XDocument.Load(FileName).Root;
-            if (root == null || root.Name.LocalName != "PlantProject")
+            // "Project" is the root the settings hub (019) reads the same file with.
+            if (root == null || (root.Name.LocalName != "PlantProject" && root.Name.LocalName != "Project"))
             {
                 throw new InvalidDataException("Not a Plant project file: " + fileName);
             }
@@ -27,9 +28,11 @@ namespace Autodesk.ProcessPower.ProjectManager
             Name = (string)root.Attribute("Name") ?? Path.GetFileName(ProjectFolderPath);
             Description = (string)root.Attribute("Description") ?? string.Empty;
             Version = (string)root.Attribute("Version") ?? string.Empty;
+            VersionMinor = (string)root.Attribute("VersionMinor") ?? "0";
             AcadVersion = (string)root.Attribute("AcadVersion") ?? string.Empty;
             Standard = (string)root.Attribute("Standard") ?? string.Empty;
             Unit = (string)root.Attribute("Unit") ?? string.Empty;
+            DocumentService = ReadDocumentService(ProjectFolderPath);
             foreach (XElement part in root.Elements("ProjectPart"))
             {
                 string database = (string)part.Attribute("Database");
@@ -52,6 +55,9 @@ namespace Autodesk.ProcessPower.ProjectManager
 
         public string Description { get; }
 
+        /// <summary>The SQL Server database of a part: the project's catalog name with the part name appended.</summary>
+        public static string MakeSQLServerDatabaseName(string catalog, string partName) => catalog + "_" + partName;
+
         /// <summary>Version of the project file format.</summary>
         public string Version { get; }
 
@@ -66,6 +72,14 @@ namespace Autodesk.ProcessPower.ProjectManager
 
         public ProjectPartCollection ProjectParts { get; } = new ProjectPartCollection();
 
+        /// <summary>Minor version of the project file format.</summary>
+        public string VersionMinor { get; }
+
+        public string Username => User;
+
+        /// <summary>Folders of the project's parts and file groups, by name.</summary>
+        public System.Collections.Generic.Dictionary<string, FileHelper> ProjectPartDirectories { get; } = new System.Collections.Generic.Dictionary<string, FileHelper>(StringComparer.OrdinalIgnoreCase);
+
         public string User { get; private set; }
 
         public string Password { get; private set; }
@@ -74,8 +88,33 @@ namespace Autodesk.ProcessPower.ProjectManager
 
         private AppStringTableReader _stringTableReader;
 
-        /// <summary>The document server of a project kept under document management; a local project has none (null).</summary>
-        public DocumentServer DocumentService => null;
+        /// <summary>
+        /// The document server of a project kept under document management, named by the first
+        /// line of its DocumentServer.slnk that holds a CloudDocumentService or VaultDocumentServer
+        /// element (a server that no sign-in reaches); a local project has none (null).
+        /// </summary>
+        public DocumentServer DocumentService { get; private set; }
+
+        private static DocumentServer ReadDocumentService(string projectFolder)
+        {
+            string link = Path.Combine(projectFolder, "DocumentServer.slnk");
+            if (!File.Exists(link))
+            {
+                return null;
+            }
+            foreach (string line in File.ReadLines(link))
+            {
+                if (line.IndexOf("<CloudDocumentService ", StringComparison.OrdinalIgnoreCase) >= 0)
+                {
+                    return new DocumentServer("Cloud");
+                }
+                if (line.IndexOf("<VaultDocumentServer ", StringComparison.OrdinalIgnoreCase) >= 0)
+                {
+                    return new DocumentServer("Vault");
+                }
+            }
+            return null;
+        }
 
         /// <summary>The project's localized names (read from its folder on first use).</summary>
         public AppStringTableReader GetStringTableReader() => _stringTableReader ?? (_stringTableReader = new AppStringTableReader(ProjectFolderPath));
@@ -92,8 +131,52 @@ namespace Autodesk.ProcessPower.ProjectManager
             return new PlantProject(fileName) { User = user, Password = password };
         }
 
+        /// <summary>Loads the project signed in to its document server (a local project has none: loaded as it is).</summary>
+        public static PlantProject LoadProject(string fileName, bool connectToDatabase, string user, string password, DocLogIn logIn, string signInUrl) => LoadProject(fileName, connectToDatabase, user, password);
+
+        /// <summary>Copies a server project into a local folder and loads it; the stand-in's servers hold no project (null).</summary>
+        public static PlantProject LoadProjectFromServer(DocumentServer documentServer, DocProject docProject, string localFolder) => null;
+
+        /// <summary>Reads the project's settings from its document server (a local project has none to read).</summary>
+        public void GetSettingsFromDocumentServer(SyncHandler syncHandler = null)
+        {
+        }
+
         public void Close() => IsClosed = true;
 
+        /// <summary>Writes the project's settings back to its project file (its parts stay as they are).</summary>
+        public void Save()
+        {
+            XDocument document = XDocument.Load(FileName);
+            XElement root = document.Root;
+            root.SetAttributeValue("Name", Name);
+            root.SetAttributeValue("Description", Description);
+            root.SetAttributeValue("Version", Version);
+            root.SetAttributeValue("VersionMinor", VersionMinor);
+            root.SetAttributeValue("AcadVersion", AcadVersion);
+            root.SetAttributeValue("Standard", Standard);
+            root.SetAttributeValue("Unit", Unit);
+            document.Save(FileName);
+        }
+
         public override string ToString() => Name;
-    }
+
+
+        /// <summary>The project's id here and on its document server (none until it is put under document management).</summary>
+        public string LocalProjectId { get; set; }
+
+        public string ServerProjectId { get; set; }
+
+        /// <summary>Puts the project under the document management of the server.</summary>
+        public void EnableDocumentManagement(DocumentServer documentServer, string masterDatabase, string documentFolder, object data,
+            System.Collections.Generic.Dictionary<PnPProjectFile, System.Collections.Generic.List<ProjectFileAssociation>> associations,
+            System.Threading.CancellationToken cancellationToken)
+        {
+            DocumentService = documentServer;
+        }
+
+        /// <summary>As LoadProjectFromServer; <paramref name="shallow"/> leaves the files on the server.</summary>
+        public static PlantProject LoadProjectFromServer(DocumentServer documentServer, DocProject docProject, string localFolder, bool shallow) =>
+            LoadProjectFromServer(documentServer, docProject, localFolder);
+}
 }

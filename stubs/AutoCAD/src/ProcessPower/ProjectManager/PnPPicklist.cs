@@ -44,6 +44,8 @@ namespace Autodesk.ProcessPower.ProjectManager
 
         public bool Remove(string value) => _items.Remove(Find(value));
 
+        public bool Remove(PnPPicklistItem item) => _items.Remove(item);
+
         public IEnumerator<PnPPicklistItem> GetEnumerator() => _items.GetEnumerator();
 
         IEnumerator IEnumerable.GetEnumerator() => GetEnumerator();

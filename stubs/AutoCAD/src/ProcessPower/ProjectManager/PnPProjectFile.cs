@@ -28,6 +28,13 @@ namespace Autodesk.ProcessPower.ProjectManager
 
         public string ResolveFileName() => AbsoluteFileName;
 
+        /// <summary>The file's local path; <paramref name="notInCache"/> tells whether the file is missing there.</summary>
+        public string ResolveFileName(ref bool notInCache)
+        {
+            notInCache = !System.IO.File.Exists(AbsoluteFileName);
+            return AbsoluteFileName;
+        }
+
         /// <summary>Takes the name and title from the file name again.</summary>
         public void UpdateProjectItem()
         {

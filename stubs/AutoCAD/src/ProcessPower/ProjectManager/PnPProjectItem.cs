@@ -18,7 +18,10 @@ namespace Autodesk.ProcessPower.ProjectManager
         public Project OwnerProject { get; internal set; }
 
         /// <summary>The folder that holds the item, null at the top of the part.</summary>
-        public PnPProjectFolder Folder { get; internal set; }
+        internal PnPProjectFolder ParentFolder { get; set; }
+
+        /// <summary>The Guid of the folder that holds the item; null at the top of its part.</summary>
+        public string Folder => ParentFolder?.Guid;
 
         public override string ToString() => Name;
     }

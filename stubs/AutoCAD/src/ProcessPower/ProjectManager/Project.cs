@@ -6,6 +6,7 @@ using System.Linq;
 using Autodesk.ProcessPower.Common;
 using Autodesk.ProcessPower.DataLinks;
 using Autodesk.ProcessPower.DataObjects;
+using Autodesk.ProcessPower.ProjectManager.Acquisition;
 
 namespace Autodesk.ProcessPower.ProjectManager
 {
@@ -17,6 +18,9 @@ namespace Autodesk.ProcessPower.ProjectManager
     {
         private DataLinksManager _dataLinksManager;
         private ProjectItemTree _items;
+        private ProjectPropertyStore _properties;
+        private readonly List<PnPAcquisitionDefinition> _acquisitionDefinitions = new List<PnPAcquisitionDefinition>();
+        private readonly Dictionary<string, AcquisitionStatus> _acquisitionStatuses = new Dictionary<string, AcquisitionStatus>(StringComparer.OrdinalIgnoreCase);
 
         internal Project(PlantProject owner, string name, string drawingFolder, string databaseFile)
         {
@@ -54,7 +58,7 @@ namespace Autodesk.ProcessPower.ProjectManager
 
         public string PartName => Name;
 
-        public PlantProject OwnerPlantProject { get; }
+        public PlantProject OwnerPlantProject { get; set; }
 
         public string ProjectName => OwnerPlantProject.Name;
 
@@ -85,6 +89,28 @@ namespace Autodesk.ProcessPower.ProjectManager
 
         /// <summary>The piping connection rules, for a piping part; null for the others.</summary>
         public virtual object ConnectionManager => null;
+
+        /// <summary>The project file.</summary>
+        public string ProjectXmlFile => OwnerPlantProject.FileName;
+
+        /// <summary>The project file (Project.xml) as a document, read on each access.</summary>
+        public System.Xml.XmlDocument ProjectXmlDocument
+        {
+            get
+            {
+                var document = new System.Xml.XmlDocument();
+                document.Load(ProjectXmlFile);
+                return document;
+            }
+        }
+
+        public string ProjectDescription => OwnerPlantProject.Description;
+
+        /// <summary>Where the item's file is on this machine.</summary>
+        public string GetResolvedWorkspaceFilePath(PnPProjectItem item) => GetResolvedWorkspaceFilePath(item, false);
+
+        public string GetResolvedWorkspaceFilePath(PnPProjectItem item, bool download) =>
+            (item as PnPProjectFile)?.AbsoluteFileName ?? (item as PnPProjectFolder)?.AbsoluteFolderPath;
 
         /// <summary>The folder of the project.</summary>
         public string ProjectDirectory => OwnerPlantProject.ProjectFolderPath;
@@ -121,6 +147,103 @@ namespace Autodesk.ProcessPower.ProjectManager
         /// <summary>Writes the part's database to its file.</summary>
         public void Save() => _dataLinksManager?.GetPnPDatabase().Save();
 
+        private ProjectPropertyStore Properties => _properties ?? (_properties = new ProjectPropertyStore(this));
+
+        public List<ProjectCategory> GetProjectCategoryMetadata() =>
+            Properties.Categories(CategoryType.Project).Select(c => new ProjectCategory((string)c.Attribute("Name"), (string)c.Attribute("DisplayName"))).ToList();
+
+        public List<DrawingCategory> GetDrawingCategoryMetadata() =>
+            Properties.Categories(CategoryType.Drawing).Select(c => new DrawingCategory((string)c.Attribute("Name"), (string)c.Attribute("DisplayName"))).ToList();
+
+        public List<ProjectProperty> GetProjectPropertyMetadata(string category) =>
+            PropertyElements(CategoryType.Project, category).Select(p => ProjectPropertyOf(category, p)).ToList();
+
+        /// <summary>The definition of the project property, or null.</summary>
+        public ProjectProperty GetProjectPropertyMetadata(string category, string name)
+        {
+            var element = Properties.Property(CategoryType.Project, category, name);
+            return element == null ? null : ProjectPropertyOf(category, element);
+        }
+
+        public List<DrawingProperty> GetDrawingPropertyMetadata(string category) =>
+            PropertyElements(CategoryType.Drawing, category).Select(p => DrawingPropertyOf(category, p)).ToList();
+
+        /// <summary>The definition of the drawing property, or null.</summary>
+        public DrawingProperty GetDrawingPropertyMetadata(string category, string name)
+        {
+            var element = Properties.Property(CategoryType.Drawing, category, name);
+            return element == null ? null : DrawingPropertyOf(category, element);
+        }
+
+        /// <summary>The properties of a category: name and display name.</summary>
+        public Dictionary<string, string> GetCategoryDetails(CategoryType type, string category) =>
+            PropertyElements(type, category).ToDictionary(p => (string)p.Attribute("Name"), p => (string)p.Attribute("DisplayName"), StringComparer.OrdinalIgnoreCase);
+
+        public bool AddProjectCategory(ProjectCategory category) => Properties.AddCategory(CategoryType.Project, category.Name, category.DisplayName);
+
+        public bool RemoveProjectCategory(ProjectCategory category) => Properties.RemoveCategory(CategoryType.Project, category.Name);
+
+        public bool AddDrawingCategory(DrawingCategory category) => Properties.AddCategory(CategoryType.Drawing, category.Name, category.DisplayName);
+
+        public bool RemoveDrawingCategory(DrawingCategory category) => Properties.RemoveCategory(CategoryType.Drawing, category.Name);
+
+        public bool AddProjectProperty(ProjectProperty property) => Properties.AddProperty(CategoryType.Project, property);
+
+        public bool RemoveProjectProperty(ProjectProperty property) => Properties.RemoveProperty(CategoryType.Project, property);
+
+        public bool AddDrawingProperty(DrawingProperty property) => Properties.AddProperty(CategoryType.Drawing, property);
+
+        public bool RemoveDrawingProperty(DrawingProperty property) => Properties.RemoveProperty(CategoryType.Drawing, property);
+
+        /// <summary>The value of the project property (empty when it has none, null when it is not defined).</summary>
+        public string GetProjectPropertyValue(ProjectProperty property)
+        {
+            var element = property == null ? null : Properties.Property(CategoryType.Project, property.Category, property.Name);
+            return element == null ? null : (string)element.Attribute("Value") ?? string.Empty;
+        }
+
+        /// <summary>The value of a drawing property for the drawing with this global id; false when the property is not defined.</summary>
+        public bool GetDrawingPropertyValue(string drawingGuid, string category, string property, out string value)
+        {
+            var element = Properties.Property(CategoryType.Drawing, category, property);
+            value = (string)element?.Elements("Drawing").FirstOrDefault(d => string.Equals((string)d.Attribute("Guid"), drawingGuid, StringComparison.OrdinalIgnoreCase))?.Attribute("Value") ?? string.Empty;
+            return element != null;
+        }
+
+        private IEnumerable<System.Xml.Linq.XElement> PropertyElements(CategoryType type, string category) =>
+            Properties.Category(type, category)?.Elements("Property") ?? Enumerable.Empty<System.Xml.Linq.XElement>();
+
+        private static ProjectProperty ProjectPropertyOf(string category, System.Xml.Linq.XElement p) =>
+            new ProjectProperty(category, (string)p.Attribute("Name"), (string)p.Attribute("DisplayName"), (string)p.Attribute("Description"));
+
+        private static DrawingProperty DrawingPropertyOf(string category, System.Xml.Linq.XElement p) =>
+            new DrawingProperty(category, (string)p.Attribute("Name"), (string)p.Attribute("DisplayName"), (string)p.Attribute("Description"));
+
+        /// <summary>The acquisition rules of the part (held in memory for the session).</summary>
+        public List<PnPAcquisitionDefinition> GetAcquisitionDefinitions() => _acquisitionDefinitions.ToList();
+
+        /// <summary>Makes the target property take its value from the source property (replacing the target's rule).</summary>
+        public void SetAcquisitionSource(PnPObjectProperty targetProperty, PnPProperty sourceProperty, bool initializeOnly, string relationshipConstraint)
+        {
+            RemoveAcquisitionDefinition(targetProperty);
+            _acquisitionDefinitions.Add(new PnPAcquisitionDefinition(targetProperty, sourceProperty, initializeOnly, relationshipConstraint));
+        }
+
+        public void RemoveAcquisitionDefinition(PnPObjectProperty targetProperty) => _acquisitionDefinitions.RemoveAll(d => d.TargetProperty == targetProperty);
+
+        public bool GetAcquisitionIsInitializeOnly(PnPObjectProperty targetProperty) =>
+            _acquisitionDefinitions.Any(d => d.TargetProperty == targetProperty && d.InitializeOnly);
+
+        /// <summary>True when a rule fills the property of the class.</summary>
+        public bool IsAcquisitionProperty(string className, string propertyName) =>
+            _acquisitionDefinitions.Any(d => d.TargetProperty == new PnPObjectProperty(className, propertyName));
+
+        public void SetAcquisitionStatus(int rowId, string propertyName, AcquisitionStatus status) => _acquisitionStatuses[rowId + "|" + propertyName] = status;
+
+        /// <summary>The acquisition state of the object's property, or null when none was set.</summary>
+        public AcquisitionStatus? GetAcquisitionStatus(int rowId, string propertyName) =>
+            _acquisitionStatuses.TryGetValue(rowId + "|" + propertyName, out AcquisitionStatus status) ? status : (AcquisitionStatus?)null;
+
         /// <summary>Template of new drawings of the part, relative to the project folder.</summary>
         public string DwtTemplateFile { get; set; }
 
@@ -128,7 +251,7 @@ namespace Autodesk.ProcessPower.ProjectManager
         public List<PnPProjectItem> ProjectItems => Items.Roots;
 
         /// <summary>Every file of the part, drawings included.</summary>
-        public IEnumerable<PnPProjectFile> ProjectFiles => Items.All.OfType<PnPProjectFile>().ToList();
+        public List<PnPProjectFile> ProjectFiles => Items.All.OfType<PnPProjectFile>().ToList();
 
         private ProjectItemTree Items => _items ?? (_items = new ProjectItemTree(this));
 
@@ -220,5 +343,27 @@ namespace Autodesk.ProcessPower.ProjectManager
         }
 
         public override string ToString() => Name;
-    }
+
+
+        /// <summary>Renames a file of the part (and on disk when <paramref name="renameOnDisk"/>).</summary>
+        public void RenameFile(PnPProjectFile file, string newName, bool renameOnDisk)
+        {
+            string newPath = Path.Combine(Path.GetDirectoryName(file.AbsoluteFileName), newName);
+            if (renameOnDisk && File.Exists(file.AbsoluteFileName))
+            {
+                File.Move(file.AbsoluteFileName, newPath);
+            }
+
+            file.AbsoluteFileName = newPath;
+            file.RelativeFileName = Items.Relative(newPath);
+            file.UpdateProjectItem();
+        }
+
+        /// <summary>The files related to a file (external references and the like) with the kind of relation; the stand-in tracks none.</summary>
+        public List<Tuple<PnPProjectFile, string>> SelectRelatedProjectFiles(PnPProjectFile file) => new List<Tuple<PnPProjectFile, string>>();
+
+        public PnPProjectItem GetProjectItem(Guid guid) => GetProjectItem(guid.ToString());
+
+        public PnPProjectItem FindProjectItem(string guid) => GetProjectItem(guid);
+}
 }

@@ -16,5 +16,22 @@ namespace Autodesk.ProcessPower.ProjectManager
         public string AssociatedFile { get; }
 
         public bool IsRelative { get; }
-    }
+
+
+        /// <summary>The global ids of the two associated items.</summary>
+        public string ItemGuid1 { get; set; }
+
+        public string ItemGuid2 { get; set; }
+
+        /// <summary>An association of two files of the project (<paramref name="relation"/>: its kind, e.g. "XRef").</summary>
+        public ProjectFileAssociation(PnPProjectFile projectFile, PnPProjectFile associatedFile, string relation)
+            : this(projectFile, associatedFile?.AbsoluteFileName, false)
+        {
+            ItemGuid1 = projectFile?.Guid;
+            ItemGuid2 = associatedFile?.Guid;
+            Relation = relation;
+        }
+
+        public string Relation { get; }
+}
 }

@@ -40,7 +40,7 @@ namespace Autodesk.ProcessPower.ProjectManager
         {
             item.Id = ++_lastId;
             item.OwnerProject = _part;
-            item.Folder = parent;
+            item.ParentFolder = parent;
             if (string.IsNullOrEmpty(item.Guid))
             {
                 item.Guid = GuidOf((item as PnPProjectFolder)?.RelativeFolderPath ?? (item as PnPProjectFile)?.RelativeFileName);
@@ -66,7 +66,7 @@ namespace Autodesk.ProcessPower.ProjectManager
                 }
             }
 
-            (item.Folder == null ? Roots : item.Folder.Children).Remove(item);
+            (item.ParentFolder == null ? Roots : item.ParentFolder.Children).Remove(item);
             return _all.Remove(item);
         }
 

@@ -6,7 +6,7 @@ using System.Collections.Generic;
 namespace Autodesk.ProcessPower.ProjectManager
 {
     /// <summary>The parts of a Plant project, by part name (case-insensitive).</summary>
-    public class ProjectPartCollection : IEnumerable
+    public class ProjectPartCollection : IEnumerable<Project>
     {
         private readonly List<Project> _parts = new List<Project>();
 
@@ -19,6 +19,15 @@ namespace Autodesk.ProcessPower.ProjectManager
 
         internal void Add(Project part) => _parts.Add(part);
 
-        public IEnumerator GetEnumerator() => _parts.GetEnumerator();
+        /// <summary>Adds a part under its name, replacing a part of the same name.</summary>
+        public void Add(string name, Project part)
+        {
+            _parts.RemoveAll(p => string.Equals(p.Name, name, StringComparison.OrdinalIgnoreCase));
+            _parts.Add(part);
+        }
+
+        public IEnumerator<Project> GetEnumerator() => _parts.GetEnumerator();
+
+        IEnumerator IEnumerable.GetEnumerator() => _parts.GetEnumerator();
     }
 }

@@ -40,6 +40,7 @@ namespace DevExpress.Data.Filtering.Helpers
             {
                 case null: return null;
                 case OperandProperty p: return p.PropertyName == "This" || p.PropertyName == "^" ? src : _descriptor.GetPropertyValue(src, new EvaluatorProperty(p.PropertyName));
+                case OperandParameter named when named.Value == null && !string.IsNullOrEmpty(named.ParameterName): return _descriptor.GetPropertyValue(src, new EvaluatorProperty("?" + named.ParameterName));
                 case OperandValue v: return v.Value;
                 case GroupOperator g:
                     if (g.OperatorType == GroupOperatorType.And) { foreach (var o in g.Operands) if (!ToBool(Eval(o, src))) return false; return true; }

@@ -43,7 +43,7 @@ namespace DevExpress.DataAccess.UI.ExpressionEditor
 
         public ExpressionEditorController Controller { get; }
         /// <summary>The layout control holding the editor's controls (the buttons among them).</summary>
-        public object StyleController => _layout;
+        public new IStyleController StyleController => _layout;
         public SimpleButton OkButton { get; }
         public SimpleButton CancelButton { get; }
         public List<string> Errors => Controller.Errors;

@@ -13,6 +13,8 @@ using DevExpress.Data.Filtering;
 using DevExpress.Data.Filtering.Helpers;
 using DevExpress.XtraGrid.Columns;
 using DevExpress.XtraEditors.Repository;
+using DevExpress.XtraGrid.Views.Grid;
+using DevExpress.XtraEditors.Controls;
 
 namespace DevExpress.XtraGrid.Views.Base
 {
@@ -31,10 +33,12 @@ namespace DevExpress.XtraGrid.Views.Base
         private GridColumn _focusedColumn;
         private IBindingList _bindingList;
 
-        public ColumnView() { Columns = new GridColumnCollection(this); SortInfo = new GridColumnSortInfoCollection(this); }
+        public ColumnView() { Columns = CreateColumnCollection(); SortInfo = new GridColumnSortInfoCollection(this); }
         public ColumnView(GridControl grid) : this() { GridControl = grid; }
 
         public GridColumnCollection Columns { get; }
+        protected virtual GridColumnCollection CreateColumnCollection() => new GridColumnCollection(this);
+        protected virtual GridColumn CreateColumn() => new GridColumn();
         public GridColumnSortInfoCollection SortInfo { get; }
         public ColumnViewOptionsFind OptionsFind { get; } = new ColumnViewOptionsFind();
         public ColumnViewOptionsFilter OptionsFilter { get; } = new ColumnViewOptionsFilter();
@@ -108,7 +112,7 @@ namespace DevExpress.XtraGrid.Views.Base
                 Columns.Clear();
                 int i = 0;
                 foreach (PropertyDescriptor p in _props)
-                    if (p.IsBrowsable) Columns.Add(new GridColumn { FieldName = p.Name, Caption = p.DisplayName, Name = "col" + p.Name, VisibleIndex = i++ });
+                    if (p.IsBrowsable) { var c = CreateColumn(); c.FieldName = p.Name; c.Caption = p.DisplayName; c.Name = "col" + p.Name; c.VisibleIndex = i++; Columns.Add(c); }
             }
             finally { EndUpdate(); }
         }

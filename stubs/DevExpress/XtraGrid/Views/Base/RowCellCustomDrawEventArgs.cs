@@ -25,6 +25,8 @@ namespace DevExpress.XtraGrid.Views.Base
         public object CellValue { get; }
         public string DisplayText { get; set; }
         public bool Handled { get; set; }
+        /// <summary>The cell being drawn (a GridCellInfo).</summary>
+        public object Cell { get; set; }
         public void DefaultDraw() { }
     }
 }

@@ -58,7 +58,16 @@ namespace DevExpress.XtraGrid.Views.Grid
         public event CustomRowCellEditEventHandler CustomRowCellEdit;
         public event CustomRowCellEditEventHandler CustomRowCellEditForEditing;
         public event RowCellClickEventHandler RowCellClick;
-        public event EventHandler ColumnWidthChanged;
+        public event DevExpress.XtraGrid.Views.Base.ColumnEventHandler ColumnWidthChanged;
+        public event RowClickEventHandler RowClick;
+        /// <summary>Group-row events: the grid here shows no group rows, so these are never raised.</summary>
+        public event DevExpress.XtraGrid.Views.Base.RowObjectCustomDrawEventHandler CustomDrawGroupRow;
+        public event DevExpress.XtraGrid.Views.Base.RowEventHandler GroupRowExpanded;
+        public event DevExpress.XtraGrid.Views.Base.RowEventHandler GroupRowCollapsed;
+        public event DevExpress.XtraGrid.Views.Base.RowAllowEventHandler GroupRowExpanding;
+        public event DevExpress.XtraGrid.Views.Base.RowAllowEventHandler GroupRowCollapsing;
+        public object GetGroupRowValue(int rowHandle) => null;
+        public string GetGroupRowDisplayText(int rowHandle) => "";
         public event EventHandler ColumnPositionChanged;
         public event EventHandler EndGrouping;
         public event EventHandler TopRowChanged;
@@ -82,7 +91,10 @@ namespace DevExpress.XtraGrid.Views.Grid
                 foreach (var c in VisibleColumns)
                 {
                     bool check = c.ColumnEdit is RepositoryItemCheckEdit || (c.ColumnEdit == null && c.ColumnType == typeof(bool));
-                    DataGridViewColumn dc = check ? (DataGridViewColumn)new DataGridViewCheckBoxColumn { ThreeState = (c.ColumnEdit as RepositoryItemCheckEdit)?.AllowGrayed ?? false } : new DataGridViewTextBoxColumn();
+                    var choices = Choices(c.ColumnEdit);
+                    DataGridViewColumn dc = check ? new DataGridViewCheckBoxColumn { ThreeState = (c.ColumnEdit as RepositoryItemCheckEdit)?.AllowGrayed ?? false }
+                        : choices != null ? new DataGridViewComboBoxColumn { DisplayStyle = DataGridViewComboBoxDisplayStyle.ComboBox, FlatStyle = FlatStyle.Flat, DataSource = choices }
+                        : (DataGridViewColumn)new DataGridViewTextBoxColumn();
                     dc.HeaderText = c.GetCaption();
                     dc.Name = c.Name ?? c.FieldName;
                     dc.Tag = c;
@@ -113,7 +125,7 @@ namespace DevExpress.XtraGrid.Views.Grid
         {
             var dc = Grid?.Columns.Cast<DataGridViewColumn>().FirstOrDefault(d => d.Tag == column);
             if (dc != null && !_syncing) { _syncing = true; try { dc.Width = Math.Max(column.MinWidth, column.Width); } finally { _syncing = false; } }
-            ColumnWidthChanged?.Invoke(this, EventArgs.Empty);
+            ColumnWidthChanged?.Invoke(this, new DevExpress.XtraGrid.Views.Base.ColumnEventArgs(column));
         }
 
         protected override void OnDataChanged()
@@ -210,6 +222,7 @@ namespace DevExpress.XtraGrid.Views.Grid
             if (c == null) return;
             object v = value;
             if (dc is DataGridViewCheckBoxColumn && c.ColumnEdit is RepositoryItemCheckEdit ri) v = ri.GetValue(value is CheckState cs ? cs : value is bool b && b ? CheckState.Checked : CheckState.Unchecked);
+            else if (value is string shown && dc is DataGridViewComboBoxColumn && ValueOfChoice(c.ColumnEdit, shown, out object chosen)) v = chosen;
             else if (value is string s)
             {
                 v = c.ColumnEdit != null ? c.ColumnEdit.ParseText(s) : s;
@@ -223,6 +236,35 @@ namespace DevExpress.XtraGrid.Views.Grid
             EditingValue = v;
             if (!PostValue(rowIndex, c, v)) Grid.Rows[rowIndex].Cells[dc.Index].ErrorText = LastEditorError ?? "Invalid value";
             else Grid.Rows[rowIndex].Cells[dc.Index].ErrorText = "";
+        }
+
+        /// <summary>The texts a cell of a combo-like column may take (items of a combo box, display values of a look-up), else null.</summary>
+        private static List<string> Choices(RepositoryItem item)
+        {
+            switch (item)
+            {
+                case RepositoryItemComboBox cb when cb.TextEditStyle != DevExpress.XtraEditors.Controls.TextEditStyles.Standard || cb is RepositoryItemImageComboBox:
+                    return new[] { "" }.Concat(cb.Items.Cast<object>().Select(i => i is DevExpress.XtraEditors.Controls.ImageComboBoxItem ii ? ii.Description ?? Convert.ToString(ii.Value) : Convert.ToString(i))).Distinct().ToList();
+                case RepositoryItemLookUpEditBase lu:
+                    return new[] { "" }.Concat(lu.GetRows().Cast<object>().Select(r => Convert.ToString(RepositoryItemLookUpEditBase.GetFieldValue(r, lu.DisplayMember)))).Distinct().ToList();
+                default: return null;
+            }
+        }
+
+        /// <summary>The value of the choice shown as the text.</summary>
+        private static bool ValueOfChoice(RepositoryItem item, string shown, out object value)
+        {
+            value = null;
+            if (string.IsNullOrEmpty(shown)) return true;
+            if (item is RepositoryItemComboBox cb)
+                foreach (var i in cb.Items)
+                {
+                    object v = i is DevExpress.XtraEditors.Controls.ComboBoxItem ci ? ci.Value : i;
+                    string text = i is DevExpress.XtraEditors.Controls.ImageComboBoxItem ii ? ii.Description ?? Convert.ToString(ii.Value) : Convert.ToString(i);
+                    if (text == shown) { value = v; return true; }
+                }
+            if (item is RepositoryItemLookUpEditBase lu) { value = lu.GetKeyValueByDisplayValue(shown); return value != null; }
+            return false;
         }
 
         internal void ApplyCellStyle(int rowIndex, DataGridViewColumn dc, DataGridViewCellStyle style)
@@ -264,8 +306,15 @@ namespace DevExpress.XtraGrid.Views.Grid
 
         internal void OnControlCellMouseClick(DataGridViewCellMouseEventArgs e)
         {
-            if (e.RowIndex < 0 || e.ColumnIndex < 0 || RowCellClick == null) return;
+            if (e.RowIndex < 0 || e.ColumnIndex < 0) return;
             var c = Grid.Columns[e.ColumnIndex].Tag as GridColumn;
+            if (RowClick != null)
+            {
+                var cell = Grid.GetCellDisplayRectangle(e.ColumnIndex, e.RowIndex, false);
+                var at = new MouseEventArgs(e.Button, e.Clicks, cell.X + e.X, cell.Y + e.Y, e.Delta);
+                RowClick(this, new RowClickEventArgs(at, e.RowIndex, CalcHitInfo(at.Location)));
+            }
+            if (RowCellClick == null) return;
             var args = new RowCellClickEventArgs(new MouseEventArgs(e.Button, e.Clicks, e.X, e.Y, e.Delta), e.RowIndex, c) { CellValue = GetRowCellValue(e.RowIndex, c) };
             RowCellClick(this, args);
         }
@@ -277,6 +326,37 @@ namespace DevExpress.XtraGrid.Views.Grid
             var args = new RowIndicatorCustomDrawEventArgs(new GraphicsCache(cell.Graphics), cell.RowIndex, cell.CellBounds) { Painter = new DevExpress.XtraGrid.Drawing.IndicatorObjectPainter(cell) };
             CustomDrawRowIndicator(this, args);
             return args.Handled;
+        }
+
+        private readonly HashSet<Tuple<int, int>> _drawnErrors = new HashSet<Tuple<int, int>>();
+        /// <summary>
+        /// Lets CustomDrawCell handlers draw a data cell: true when one drew it. Appearance changes colour the cell;
+        /// a changed DisplayText is drawn in place of the value; an error icon asked for through Cell.ViewInfo shows as the cell's error.
+        /// </summary>
+        internal bool RaiseCustomDrawCell(DataGridViewCellPaintingEventArgs cell)
+        {
+            if (CustomDrawCell == null || !IsValidRowHandle(cell.RowIndex)) return false;
+            var c = Grid.Columns[cell.ColumnIndex].Tag as GridColumn;
+            if (c == null) return false;
+            var app = new AppearanceObject { ForeColor = cell.CellStyle.ForeColor, BackColor = cell.CellStyle.BackColor, Font = cell.CellStyle.Font };
+            string shown = Convert.ToString(cell.FormattedValue);
+            var info = new DevExpress.XtraGrid.Views.Grid.ViewInfo.GridCellInfo(c, cell.RowIndex, cell.CellBounds, GetRowCellEditor(cell.RowIndex, c));
+            var args = new RowCellCustomDrawEventArgs(new GraphicsCache(cell.Graphics), cell.CellBounds, app, cell.RowIndex, c, GetRowCellValue(cell.RowIndex, c), shown) { Cell = info };
+            CustomDrawCell(this, args);
+            var key = Tuple.Create(cell.RowIndex, cell.ColumnIndex);
+            var gridCell = Grid.Rows[cell.RowIndex].Cells[cell.ColumnIndex];
+            if (info.ViewInfo.ShowErrorIcon) { _drawnErrors.Add(key); if (gridCell.ErrorText != (info.ViewInfo.ErrorIconText ?? "")) gridCell.ErrorText = info.ViewInfo.ErrorIconText ?? ""; }
+            else if (_drawnErrors.Remove(key) && gridCell.ErrorText != "") gridCell.ErrorText = "";
+            if (args.Handled) return true;
+            if (!app.ForeColor.IsEmpty) cell.CellStyle.ForeColor = app.ForeColor;
+            if (!app.BackColor.IsEmpty) cell.CellStyle.BackColor = app.BackColor;
+            if (app.Font != null) cell.CellStyle.Font = app.Font;
+            if (args.DisplayText == shown || !(gridCell is DataGridViewTextBoxCell)) return false;
+            cell.PaintBackground(cell.ClipBounds, gridCell.Selected);
+            var fore = gridCell.Selected ? cell.CellStyle.SelectionForeColor : cell.CellStyle.ForeColor;
+            TextRenderer.DrawText(cell.Graphics, args.DisplayText ?? "", cell.CellStyle.Font ?? Grid.Font, cell.CellBounds, fore, TextFormatFlags.VerticalCenter | TextFormatFlags.Left | TextFormatFlags.EndEllipsis);
+            cell.Paint(cell.ClipBounds, DataGridViewPaintParts.ErrorIcon);
+            return true;
         }
 
         internal void RaiseColumnPositionChanged() => ColumnPositionChanged?.Invoke(this, EventArgs.Empty);

@@ -1,3 +1,4 @@
+using FenroNor.PlantProjectConfig.Exceptions;
 using System;
 using System.Collections.Generic;
 using System.Collections.Specialized;
@@ -8,7 +9,6 @@ using System.Xml;
 using System.Xml.Serialization;
 using FenroNor.AcPlant.Database;
 using FenroNor.AcPlant.Extensions;
-using FenroNor.AcPlant.PnP;
 using FenroNor.AcPlant.Project;
 using FenroNor.ElriTor;
 using FenroNor.ElriTor.Enums;
@@ -29,6 +29,24 @@ using StringExtensions = FenroNor.PlantToolsCommon.StringExtensions;
 
 namespace FenroNor.PlantProjectConfig.Configs.SpecDrivenConfig.SpecDrivenLinkConfig.V9
 {
+    using SpecsFilterColumnInfo = FenroNor.PlantProjectConfig.Configs.SpecDrivenConfig.V1.SpecsFilterColumnInfo;
+    using SpecDrivenBaseConfiguration = FenroNor.PlantProjectConfig.Configs.SpecDrivenConfig.V1.SpecDrivenBaseConfiguration;
+    using PropertyPair = FenroNor.PlantProjectConfig.Configs.SpecDrivenConfig.V1.PropertyPair;
+    using PropertyMapping = FenroNor.PlantProjectConfig.Configs.SpecDrivenConfig.V1.PropertyMapping;
+    using PortInfo = FenroNor.PlantProjectConfig.Configs.SpecDrivenConfig.V1.PortInfo;
+    using PortColumnInfo = FenroNor.PlantProjectConfig.Configs.SpecDrivenConfig.V1.PortColumnInfo;
+    using OppositeFlangeInfo = FenroNor.PlantProjectConfig.Configs.SpecDrivenConfig.V1.OppositeFlangeInfo;
+    using MappedColumnInfo = FenroNor.PlantProjectConfig.Configs.SpecDrivenConfig.V1.MappedColumnInfo;
+    using LinkedPortColumnInfo = FenroNor.PlantProjectConfig.Configs.SpecDrivenConfig.V1.LinkedPortColumnInfo;
+    using LinkedColumnInfo = FenroNor.PlantProjectConfig.Configs.SpecDrivenConfig.V1.LinkedColumnInfo;
+    using ClassPropertiesMap = FenroNor.PlantProjectConfig.Configs.SpecDrivenConfig.V1.ClassPropertiesMap;
+    using ClassCatalogPorts = FenroNor.PlantProjectConfig.Configs.SpecDrivenConfig.V1.ClassCatalogPorts;
+    using BranchClass = FenroNor.PlantProjectConfig.Configs.SpecDrivenConfig.V1.BranchClass;
+    using AutopipeNPORule = FenroNor.PlantProjectConfig.Configs.SpecDrivenConfig.V1.AutopipeNPORule;
+    using AttributeFlowUserRuleDefinition = FenroNor.PlantProjectConfig.Configs.SpecDrivenConfig.V1.AttributeFlowUserRuleDefinition;
+    using AttributeFlowUserRule = FenroNor.PlantProjectConfig.Configs.SpecDrivenConfig.V1.AttributeFlowUserRule;
+    using AttributeFlowProperty = FenroNor.PlantProjectConfig.Configs.SpecDrivenConfig.V1.AttributeFlowProperty;
+    using AttributeFlowPortsInfo = FenroNor.PlantProjectConfig.Configs.SpecDrivenConfig.V1.AttributeFlowPortsInfo;
     [XmlRoot(ElementName = "SpecDrivenLinkConfiguration")]
     public class SpecDrivenLinkConfiguration : SpecDrivenBaseConfiguration
     {
@@ -94,7 +112,7 @@ namespace FenroNor.PlantProjectConfig.Configs.SpecDrivenConfig.SpecDrivenLinkCon
             Instance = _settings = this;
             Id = Guid.NewGuid().ToString();
 
-            DataSourceType = DataSourceType.Database;
+            DataSourceType = DataSourceType.Udl;
             ClassSpecColumns = new List<LinkedColumnInfo>();
             FilterColumns = new List<SpecsFilterColumnInfo>();
             MappedColumns = new List<MappedColumnInfo>();
@@ -636,7 +654,7 @@ namespace FenroNor.PlantProjectConfig.Configs.SpecDrivenConfig.SpecDrivenLinkCon
             return GetValidClassName(dataLinksMng, Convert.ToInt32(rowId));
         }
 
-        public string GetValidClassName(DataLinksManager dataLinksMng, int rowId, PlantObjectType plantObjectType = PlantObjectType.Default)
+        public string GetValidClassName(DataLinksManager dataLinksMng, int rowId, PlantObjectType plantObjectType = PlantObjectType.None)
         {
             if (dataLinksMng == null)
             { return null; }
@@ -655,8 +673,8 @@ namespace FenroNor.PlantProjectConfig.Configs.SpecDrivenConfig.SpecDrivenLinkCon
             // their table in the process power database.
             if (string.IsNullOrEmpty(validClassName))
             {
-                if (plantObjectType == PlantObjectType.PnP3D ||
-                    plantObjectType == PlantObjectType.Default)
+                if (plantObjectType == PlantObjectType.P3DObject ||
+                    plantObjectType == PlantObjectType.None)
                 {
                     PnPDatabase acpProjectPart = PlantDatabase.ACPProcessPower;
                     if (acpProjectPart != null)

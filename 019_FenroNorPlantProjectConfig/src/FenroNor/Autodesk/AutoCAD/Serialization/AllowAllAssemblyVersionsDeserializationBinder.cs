@@ -7,7 +7,7 @@ using System.Reflection;
 using System.Runtime.Serialization;
 using System.Text.RegularExpressions;
 
-namespace FenroNor.Autodesk.AutoCAD.Serialization
+namespace FenroNor.PlantProjectConfig.Serialization
 {
     /// <summary>
     /// Maps serialized type names onto this assembly, so data stored under an older assembly

@@ -7,7 +7,7 @@ using System.IO;
 using System.Xml.Serialization;
 
 
-namespace FenroNor.Autodesk.AutoCAD.Serialization
+namespace FenroNor.PlantProjectConfig.Serialization
 {
     /// <summary>
     /// XML helpers that never throw. Failures are written to the debug log only.

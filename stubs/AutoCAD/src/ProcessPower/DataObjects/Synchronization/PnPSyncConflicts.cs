@@ -4,5 +4,14 @@ namespace Autodesk.ProcessPower.DataObjects.Synchronization
     /// <summary>Conflicts met while synchronizing with a document server (none here: a local project has no server).</summary>
     public class PnPSyncConflicts
     {
-    }
+
+
+        private readonly System.Collections.Generic.List<object> _conflicts = new System.Collections.Generic.List<object>();
+
+        public int Count => _conflicts.Count;
+
+        public object this[int index] => _conflicts[index];
+
+        public void Add(object conflict) => _conflicts.Add(conflict);
+}
 }

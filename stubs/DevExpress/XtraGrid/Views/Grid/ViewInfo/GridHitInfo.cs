@@ -27,5 +27,7 @@ namespace DevExpress.XtraGrid.Views.Grid.ViewInfo
         public bool IsValid => true;
         public bool InDataRow => InRow;
         public bool InGroupRow => false;
+        /// <summary>The displayed row under the point (data rows only here).</summary>
+        public GridRowInfo RowInfo => InRow && View is DevExpress.XtraGrid.Views.Grid.GridView v ? v.GetViewInfo().RowsInfo.GetInfoByHandle(RowHandle) : null;
     }
 }

@@ -18,6 +18,25 @@ namespace DevExpress.XtraGrid.Views.Grid.ViewInfo
         public Rectangle Bounds => _view.GridControl?.ClientRectangle ?? Rectangle.Empty;
         public GridViewRects ViewRects => new GridViewRects(_view);
         public GridColumnsInfo ColumnsInfo => new GridColumnsInfo(_view);
+        /// <summary>The rows on screen with their bounds.</summary>
+        public GridRowInfoCollection RowsInfo
+        {
+            get
+            {
+                var rows = new GridRowInfoCollection();
+                var g = _view.GridControl;
+                if (g == null) return rows;
+                foreach (DataGridViewRow r in g.Rows)
+                {
+                    if (!r.Displayed) continue;
+                    var info = new GridDataRowInfo(r.Index, g.GetRowDisplayRectangle(r.Index, false));
+                    foreach (DataGridViewColumn dc in g.Columns)
+                        if (dc.Tag is DevExpress.XtraGrid.Columns.GridColumn c) info.Cells.Add(new GridCellInfo(c, r.Index, g.GetCellDisplayRectangle(dc.Index, r.Index, false), _view.GetRowCellEditor(r.Index, c)));
+                    rows.Add(info);
+                }
+                return rows;
+            }
+        }
         public int CalcRealViewHeight(Rectangle viewRect, bool useMinHeight) => CalcRealViewHeight(viewRect);
         public int CalcRealViewHeight(Rectangle viewRect) => (_view.GridControl?.ColumnHeadersHeight ?? 0) + _view.RowCount * (_view.GridControl?.RowTemplate.Height ?? 22) + 2;
         public GridHitInfo CalcHitInfo(Point pt) => _view.CalcHitInfo(pt);

@@ -1,0 +1,794 @@
+using System;
+using System.Collections.Generic;
+using System.Collections.ObjectModel;
+using System.Collections.Specialized;
+using System.Linq;
+using Autodesk.ProcessPower.DataObjects;
+using FenroNor.AcPlant.Database;
+using FenroNor.AcPlant.Extensions;
+using FenroNor.ElriTor;
+using FenroNor.ElriTor.ACP;
+using FenroNor.PlantToolLogger;
+using FenroNor.PlantToolsCommon;
+
+namespace FenroNor.AcPlant.ACP
+{
+    /// <summary>
+    /// The product's objects of one project part (not placed objects, kept as rows of the part
+    /// database whose PT_ObjectType column tells their kind) and the owner/owned relationships
+    /// between them and the placed objects, one relationship type per pair of classes that the
+    /// part's ACP relationship types allow.
+    /// </summary>
+    public partial class ACPDatabase
+    {
+        public const string ObjectTypeColumn = "PT_ObjectType";
+        public const string OwnerRole = "Owner";
+        public const string OwnedRole = "Owned";
+        private const string MigratedPnpIdsTableOldCol = "OldPnPId";
+        private const string MigratedPnpIdsTableNewCol = "NewPnPId";
+
+        private readonly PnPDatabase _pnpDatabase;
+        private readonly PlantDatabase _mainDb;
+        private IACPRelationshipTypes _relTypes;
+        private Dictionary<PlantObjectId, List<Relationship>> _relationshipsCache;
+        private bool _allRelationshipsLoaded;
+
+        private static log4net.ILog Log => LogHelper.Log();
+
+        /// <summary>Raised when the relationship types of a part were reloaded or changed.</summary>
+        public static event EventHandler<ACPRelationshipTypesChangedArgs> ACPRelationshipTypesChanged;
+
+        public event EventHandler<ACPOperationEventArgs> ACPOperation;
+
+        /// <param name="mainDb">The part the objects belong to.</param>
+        /// <param name="pnpDatabase">The database that holds the objects and their relationships.</param>
+        public ACPDatabase(PlantDatabase mainDb, PnPDatabase pnpDatabase)
+        {
+            _mainDb = mainDb;
+            _pnpDatabase = pnpDatabase;
+            NPOxUtils = mainDb?.NPOxUtils;
+            _relTypes = ACPRelationshipTypes.Instance.Load(mainDb?.PartType ?? ProjectPartType.Unknown, pnpDatabase);
+            UpdatePnpRelationShips(_relTypes);
+            Instance = this;
+        }
+
+        public PnPDatabase PnPDatabase => _pnpDatabase;
+
+        public IACPRelationshipTypes RelationshipTypes => _relTypes;
+
+        public bool HasRelationshipTypesDefined => _relTypes?.HasRelationshipTypes ?? false;
+
+        public INPOUtils NPOxUtils { get; set; }
+
+        public bool NullConvert { get; set; }
+
+        /// <summary>When set, relationships are read once for all objects and then served from memory.</summary>
+        public bool UseCacheForRelationships
+        {
+            get => _useCacheForRelationships;
+            set
+            {
+                _useCacheForRelationships = value;
+                RefreshCachedData();
+            }
+        }
+
+        private bool _useCacheForRelationships;
+
+        public bool HasChanges => _relTypes?.HasChanges() ?? false;
+
+        public static void RaiseACPRelationshipTypesChanged(IACPRelationshipTypes relationshipTypes, ACPRelationshipTypesChangedArgs.CollaborationMode mode, ProjectPartType partType)
+        {
+            ACPRelationshipTypesChanged?.Invoke(null, new ACPRelationshipTypesChangedArgs(relationshipTypes, mode, partType));
+        }
+
+        public void ResetRelationshipTypes()
+        {
+            _relTypes = ACPRelationshipTypes.Instance.Load(_mainDb?.PartType ?? ProjectPartType.Unknown, _pnpDatabase);
+            UpdatePnpRelationShips(_relTypes);
+            RefreshCachedData();
+        }
+
+        public void RefreshCachedData()
+        {
+            _relationshipsCache = null;
+            _allRelationshipsLoaded = false;
+        }
+
+        public void AcceptChanges()
+        {
+            _relTypes?.AcceptChanges();
+            _pnpDatabase.AcceptChanges();
+        }
+
+        public void Dispose()
+        {
+            if (Instance == this)
+            {
+                Instance = null;
+            }
+        }
+
+        #region object types and ids
+
+        /// <summary>
+        /// The kind of the object of the row: the value of its PT_ObjectType column (not placed
+        /// objects; NonGraphicalNotPlaced when unset), Placed for a row of the part database
+        /// (negative row id here, as relationships hold them), None for no row.
+        /// </summary>
+        public PlantObjectType GetObjectType(long rowId)
+        {
+            if (rowId < 0)
+            {
+                return MainRow(rowId) == null ? PlantObjectType.None : PlantObjectType.Placed;
+            }
+
+            PnPRow row = _pnpDatabase?.GetRow(Convert.ToInt32(rowId));
+            if (row == null)
+            {
+                return PlantObjectType.None;
+            }
+
+            if (row.Table.Columns.Contains(ObjectTypeColumn) && row[ObjectTypeColumn] is object value && value != DBNull.Value)
+            {
+                return (PlantObjectType)Convert.ToInt32(value);
+            }
+
+            return PlantObjectType.NonGraphicalNotPlaced;
+        }
+
+        /// <summary>The row of the part database that a negative row id of this database stands for.</summary>
+        private PnPRow MainRow(long rowId) => _mainDb?.PnPDatabase?.GetRow(Convert.ToInt32(-rowId));
+
+        /// <summary>The row id of the object in this database's relationships: negative for placed objects (rows of the part database).</summary>
+        private static int RelationshipRowId(PlantObjectId id) => Convert.ToInt32(id.ObjectType == PlantObjectType.Placed ? -Math.Abs(id.RowId) : id.RowId);
+
+        public PlantObjectType GetObjectType(object rowObj)
+        {
+            return rowObj is PnPRow row ? GetObjectType(row.RowId) : GetObjectType(Convert.ToInt64(rowObj));
+        }
+
+        /// <summary>The id of the object of the row; a negative row id stands for the placed object of that row of the part database.</summary>
+        public PlantObjectId RowIdToPlantObjectId(long rowId)
+        {
+            PnPRow row = rowId < 0 ? MainRow(rowId) : _pnpDatabase?.GetRow(Convert.ToInt32(rowId));
+            return row == null ? PlantObjectId.Null : new PlantObjectId(Math.Abs(rowId), row.RowGuid.ToString(), GetObjectType(rowId), row.Table.Name);
+        }
+
+        public PlantObjectId GenerateId(long rowId) => RowIdToPlantObjectId(rowId);
+
+        /// <summary>The id of the object with this global id; -1 as row id when there is none.</summary>
+        public PlantObjectId GenerateId(string pnpGuid)
+        {
+            int rowId = _pnpDatabase == null || !Guid.TryParse(pnpGuid, out _) ? -1 : (int)_pnpDatabase.GetRowId(pnpGuid);
+            return rowId > 0 ? RowIdToPlantObjectId(rowId) : new PlantObjectId(-1, pnpGuid, PlantObjectType.None);
+        }
+
+        public string GetObjectClassName(long objId) => (objId < 0 ? MainRow(objId) : _pnpDatabase?.GetRow(Convert.ToInt32(objId)))?.Table.Name;
+
+        /// <summary>True when the class (of this database, or else of the part database) is <paramref name="kindOfClassName"/> or derives from it.</summary>
+        public bool IsKindOf(string className, string kindOfClassName)
+        {
+            PnPTable table = className == null ? null : _pnpDatabase?.Tables[className] ?? _mainDb?.PnPDatabase?.Tables[className];
+            return table?.IsKindOf(kindOfClassName) ?? false;
+        }
+
+        private string ClassNameOf(PlantObjectId id) => id.ClassName ?? GetObjectClassName(RelationshipRowId(id));
+
+        public bool HasClassDefined(string className) => _pnpDatabase?.Tables.Contains(className) ?? false;
+
+        public bool HasClassPropertyDefined(string className, string propertyName) =>
+            HasClassDefined(className) && _pnpDatabase.Tables[className].Columns.Contains(propertyName);
+
+        public List<PlantObjectId> GetObjectsOfClassType(string className, object array = null)
+        {
+            var result = new List<PlantObjectId>();
+            PnPTable table = _pnpDatabase?.Tables[className];
+            if (table != null)
+            {
+                foreach (PnPRow row in table.Select())
+                {
+                    result.Add(new PlantObjectId(row.RowId, row.RowGuid.ToString(), GetObjectType(row), row.Table.Name));
+                }
+            }
+
+            return result;
+        }
+
+        /// <summary>The objects of the class (and its derived classes) linked to the drawing (PnPDataLinks, PnPDrawings); all of them for no drawing.</summary>
+        public List<PlantObjectId> GetObjectsOfClassType(string className, string dwgGuid)
+        {
+            List<PlantObjectId> objects = GetObjectsOfClassType(className, (object)null);
+            if (dwgGuid == null)
+            {
+                return objects;
+            }
+
+            PnPTable drawings = _pnpDatabase.Tables["PnPDrawings"];
+            PnPTable links = _pnpDatabase.Tables["PnPDataLinks"];
+            if (drawings == null || links == null)
+            {
+                return new List<PlantObjectId>();
+            }
+
+            var linked = new HashSet<long>();
+            foreach (PnPRow drawing in drawings.Select(DrawingFilter(dwgGuid)))
+            {
+                foreach (PnPRow link in links.Select("DwgId = " + drawing.RowId))
+                {
+                    linked.Add(Convert.ToInt64(link["RowId"]));
+                }
+            }
+
+            return objects.Where(o => linked.Contains(o.RowId)).ToList();
+        }
+
+        public List<PlantObjectId> GetAllObjects() => GetObjectsOfClassType(PnPDatabase.PnPBase, null);
+
+        #endregion object types and ids
+
+        #region properties
+
+        public object GetObjectProperty(PlantObjectId objId, string propName)
+        {
+            PnPRow row = _pnpDatabase?.GetRow(Convert.ToInt32(objId.RowId));
+            object value = row == null ? DBNull.Value : row[propName];
+            return NullConvert && value == DBNull.Value ? null : value;
+        }
+
+        public object[] GetObjectProperties(PlantObjectId objId, StringCollection propertyNames)
+        {
+            return propertyNames.Cast<string>().Select(p => GetObjectProperty(objId, p)).ToArray();
+        }
+
+        public List<KeyValuePair<string, object>> GetObjectProperties(PlantObjectId objectId)
+        {
+            PnPRow row = _pnpDatabase?.GetRow(Convert.ToInt32(objectId.RowId));
+            return row == null
+                ? new List<KeyValuePair<string, object>>()
+                : row.Table.AllColumns.Select(c => new KeyValuePair<string, object>(c.Name, row[c.Name])).ToList();
+        }
+
+        public string GetObjectPropertyAsString(PlantObjectId objId, string propName)
+        {
+            object value = GetObjectProperty(objId, propName);
+            return value == null || value == DBNull.Value ? null : Convert.ToString(value);
+        }
+
+        public void SetObjectProperty(PlantObjectId plantObjectId, string propertyName, object value)
+        {
+            PnPRow row = _pnpDatabase.GetRow(Convert.ToInt32(plantObjectId.RowId)) ?? throw new ArgumentException("No object with row id " + plantObjectId.RowId);
+            row[propertyName] = value;
+            ACPOperation?.Invoke(this, new ACPOperationEventArgs(ACPOperationType.ObjectPropertiesChanged, plantObjectId, propertyName));
+        }
+
+        public void SetObjectProperties(PlantObjectId plantObjectId, List<string> propNames, List<object> values)
+        {
+            for (int i = 0; i < propNames.Count; i++)
+            {
+                SetObjectProperty(plantObjectId, propNames[i], values[i]);
+            }
+        }
+
+        public void SetObjectProperties(PlantObjectId plantObjectId, Dictionary<string, object> propertiesToChange)
+        {
+            SetObjectProperties(plantObjectId, propertiesToChange.Keys.ToList(), propertiesToChange.Values.ToList());
+        }
+
+        #endregion properties
+
+        #region relationships
+
+        /// <summary>The relationships of the object in the role (Any: both roles).</summary>
+        public ReadOnlyCollection<Relationship> GetRelationships(PlantObjectId objId, RelationshipRole objRole, bool getAll = false)
+        {
+            var relations = new List<Relationship>();
+            if (UseCacheForRelationships)
+            {
+                if (!_allRelationshipsLoaded)
+                {
+                    LoadAllRelationships();
+                }
+
+                foreach (KeyValuePair<PlantObjectId, List<Relationship>> cached in _relationshipsCache)
+                {
+                    if (cached.Key.RowId == objId.RowId && cached.Key.IsPlaced == objId.IsPlaced)
+                    {
+                        relations.AddRange(cached.Value.Where(r => objRole == RelationshipRole.Any || r.MainObjectRole == (objRole == RelationshipRole.Main ? OwnerRole : OwnedRole)));
+                    }
+                }
+            }
+            else
+            {
+                foreach (RelationshipRole role in objRole == RelationshipRole.Any ? new[] { RelationshipRole.Main, RelationshipRole.Second } : new[] { objRole })
+                {
+                    GetRelationshipsInternal(objId, role, relations, getAll);
+                }
+            }
+
+            return relations.AsReadOnly();
+        }
+
+        public List<PlantObjectId> GetOwners(PlantObjectId objId, bool onlyNotPlacedObjects = false)
+        {
+            return GetRelationships(objId, RelationshipRole.Second).Select(r => r.RelatedPlantObjectId)
+                .Where(id => !onlyNotPlacedObjects || id.IsNotPlaced).Distinct().ToList();
+        }
+
+        /// <summary>The owners of the object whose class is <paramref name="ownerClassType"/> or derives from it.</summary>
+        public List<PlantObjectId> GetOwners(PlantObjectId objId, string ownerClassType)
+        {
+            return GetOwners(objId).Where(id => IsKindOf(ClassNameOf(id), ownerClassType)).ToList();
+        }
+
+        public List<PlantObjectId> GetOwnedObjects(PlantObjectId objId, bool onlyNotPlacedObjects = false)
+        {
+            return GetRelationships(objId, RelationshipRole.Main).Select(r => r.RelatedPlantObjectId)
+                .Where(id => !onlyNotPlacedObjects || id.IsNotPlaced).Distinct().ToList();
+        }
+
+        public List<PlantObjectId> GetOwnedObjects(PlantObjectId objId, string ownedClassType)
+        {
+            return GetOwnedObjects(objId).Where(id => IsKindOf(ClassNameOf(id), ownedClassType)).ToList();
+        }
+
+        /// <summary>The classes that the part's relationship types allow as owners of <paramref name="className"/> (or of a base class of it).</summary>
+        public StringCollection GetOwnerClassTypes(string className)
+        {
+            var result = new StringCollection();
+            foreach (ACPRelationshipType relType in _relTypes?.RelationshipTypes ?? new List<ACPRelationshipType>())
+            {
+                if (IsKindOf(className, relType.Owned) && !result.Contains(relType.Owner))
+                {
+                    result.Add(relType.Owner);
+                }
+            }
+
+            return result;
+        }
+
+        public bool CanRelateObjects(string ownerClassName, string ownedClassName) =>
+            CanRelateObjects(ownerClassName, ownedClassName, out _, out _, out _);
+
+        public bool CanRelateObjects(string ownerClassName, string ownedClassName, out string relationshipType, out string role1, out string role2)
+        {
+            return GetRelationshipTypeDefinition(ownerClassName, ownedClassName, out relationshipType, out role1, out role2, out _, out _);
+        }
+
+        public bool CanRelateObjects(PlantObjectId ownerId, PlantObjectId ownedId, out string relationshipType, out string role1, out string role2)
+        {
+            return CanRelateObjects(ClassNameOf(ownerId), ClassNameOf(ownedId), out relationshipType, out role1, out role2);
+        }
+
+        /// <summary>Relates the owner to the owned object; false when no relationship type allows it.</summary>
+        public bool AddRelationship(PlantObjectId ownerId, PlantObjectId ownedId)
+        {
+            if (!CanRelateObjects(ownerId, ownedId, out string relationshipType, out string role1, out string role2))
+            {
+                return false;
+            }
+
+            CreatePnpRelationShip(_pnpDatabase, ClassNameOf(ownerId), ClassNameOf(ownedId));
+            return AddRelationshipInternal(relationshipType, ownerId, role1, ownedId, role2, true);
+        }
+
+        public void DeleteRelationshipBetween(PlantObjectId ownerObjId, PlantObjectId ownedObjId)
+        {
+            foreach (Relationship relationship in GetRelationships(ownerObjId, RelationshipRole.Main).Where(r => r.RelatedPlantObjectId.RowId == ownedObjId.RowId))
+            {
+                ACPDataLinksManager.Unrelate(relationship.RelationshipName, relationship.MainObjectRole, RelationshipRowId(ownerObjId), relationship.RelatedObjectRole, RelationshipRowId(ownedObjId));
+            }
+
+            RefreshCachedData();
+            ACPOperation?.Invoke(this, new ACPOperationEventArgs(ACPOperationType.RelationshipDeleted, ownerObjId, ownedObjId));
+        }
+
+        /// <summary>The names of the relationship types of the part's ACP relationship types.</summary>
+        private IEnumerable<string> InternalRelationshipTypeNames
+        {
+            get
+            {
+                var names = new List<string>();
+                foreach (ACPRelationshipType relType in _relTypes?.RelationshipTypes ?? new List<ACPRelationshipType>())
+                {
+                    if (GetRelationshipTypeDefinition(relType.Owner, relType.Owned, out string name, out _, out _, out _, out _) && !names.Contains(name))
+                    {
+                        names.Add(name);
+                    }
+                }
+
+                return names;
+            }
+        }
+
+        /// <summary>
+        /// The relationship type that relates objects of the two classes: the first of the part's ACP
+        /// relationship types whose owner and owned classes the classes are kinds of, named after
+        /// those two classes, with the Owner and Owned roles.
+        /// </summary>
+        private bool GetRelationshipTypeDefinition(string ownerClass, string ownedClass, out string name, out string role1, out string role2, out string class1, out string class2)
+        {
+            ACPRelationshipType relType = (_relTypes?.RelationshipTypes ?? new List<ACPRelationshipType>())
+                .FirstOrDefault(t => (t.Owner == ownerClass || IsKindOf(ownerClass, t.Owner)) && (t.Owned == ownedClass || IsKindOf(ownedClass, t.Owned)));
+            name = relType == null ? null : relType.Owner + relType.Owned + "Ownership";
+            role1 = OwnerRole;
+            role2 = OwnedRole;
+            class1 = relType?.Owner;
+            class2 = relType?.Owned;
+            return relType != null;
+        }
+
+        /// <summary>The roles and classes of a relationship type of the database.</summary>
+        private void GetRelationshipRoles(string relationshipName, out string role1, out string role2, out string class1, out string class2)
+        {
+            PnPRoleTypes roles = _pnpDatabase.RelationshipTypes[relationshipName]?.RoleTypes;
+            role1 = roles == null ? OwnerRole : roles[0].Name;
+            role2 = roles == null ? OwnedRole : roles[1].Name;
+            class1 = roles?[0].ClassName;
+            class2 = roles?[1].ClassName;
+        }
+
+        private bool AddRelationshipInternal(string relationshipName, PlantObjectId objectId1, string role1, PlantObjectId objectId2, string role2, bool acceptChanges)
+        {
+            if (!_pnpDatabase.RelationshipTypes.Contains(relationshipName))
+            {
+                return false;
+            }
+
+            ACPDataLinksManager.Relate(relationshipName, role1, RelationshipRowId(objectId1), role2, RelationshipRowId(objectId2));
+            if (acceptChanges)
+            {
+                _pnpDatabase.AcceptChanges();
+            }
+
+            RefreshCachedData();
+            ACPOperation?.Invoke(this, new ACPOperationEventArgs(ACPOperationType.RelationshipAdded, objectId1, objectId2));
+            return true;
+        }
+
+        #endregion relationships
+
+        #region not placed objects
+
+        /// <summary>
+        /// Adds a not placed object of the class (graphical or not), linked to the drawing when one
+        /// is given. A composite object (both <paramref name="bodyClsDef"/> and
+        /// <paramref name="actClsDef"/>, such as a control valve) also gets its body and actuator,
+        /// owned by it.
+        /// </summary>
+        public PlantObjectId AddNPO(IClassDefinition clsDef, IClassDefinition bodyClsDef, IClassDefinition actClsDef, string dwgGuid, bool addGraphicalObject, User user)
+        {
+            PlantObjectId objId = AddObject(clsDef.Name, dwgGuid, addGraphicalObject);
+            if (bodyClsDef != null && actClsDef != null)
+            {
+                AddRelationship(objId, AddObject(bodyClsDef.Name, dwgGuid, addGraphicalObject));
+                AddRelationship(objId, AddObject(actClsDef.Name, dwgGuid, addGraphicalObject));
+            }
+
+            _pnpDatabase.AcceptChanges();
+            return objId;
+        }
+
+        public List<PlantObjectId> AddNPO(IClassDefinition clsDef, IClassDefinition bodyClsDef, IClassDefinition actClsDef, string dwgGuid, bool addGraphicalObject, User user, decimal count)
+        {
+            var result = new List<PlantObjectId>();
+            for (int i = 0; i < count; i++)
+            {
+                result.Add(AddNPO(clsDef, bodyClsDef, actClsDef, dwgGuid, addGraphicalObject, user));
+            }
+
+            return result;
+        }
+
+        /// <summary>Adds a not placed object (as <see cref="AddNPO(IClassDefinition, IClassDefinition, IClassDefinition, string, bool, User)"/>) owned by <paramref name="ownerId"/>, in the owner's drawing.</summary>
+        public PlantObjectId AddOwnedNPO(PlantObjectId ownerId, IClassDefinition clsDef, IClassDefinition bodyClsDef, IClassDefinition actClsDef, bool addGraphicalObject, User user)
+        {
+            string dwgGuid = ownerId.ObjectType == PlantObjectType.Placed ? null : GetObjectDrawingGuid(ownerId);
+            PlantObjectId objId = AddNPO(clsDef, bodyClsDef, actClsDef, dwgGuid, addGraphicalObject, user);
+            AddRelationship(ownerId, objId);
+            return objId;
+        }
+
+        public List<PlantObjectId> AddOwnedNPO(PlantObjectId ownerId, IClassDefinition clsDef, IClassDefinition bodyClsDef, IClassDefinition actClsDef, bool addGraphicalObject, User user, decimal count)
+        {
+            var result = new List<PlantObjectId>();
+            for (int i = 0; i < count; i++)
+            {
+                result.Add(AddOwnedNPO(ownerId, clsDef, bodyClsDef, actClsDef, addGraphicalObject, user));
+            }
+
+            return result;
+        }
+
+        private PlantObjectId AddObject(string className, string dwgGuid, bool graphical)
+        {
+            PnPTable table = _pnpDatabase.Tables[className] ?? throw new ArgumentException("No class " + className + " in the ACP database.");
+            if (!table.AllColumns.Contains(ObjectTypeColumn))
+            {
+                CheckTableBaseColumns(_pnpDatabase);
+            }
+
+            PnPRow row = table.NewRow();
+            row[ObjectTypeColumn] = (int)(graphical ? PlantObjectType.GraphicalNotPlaced : PlantObjectType.NonGraphicalNotPlaced);
+            table.Rows.Add(row);
+            if (!string.IsNullOrEmpty(dwgGuid) && _pnpDatabase.Tables.Contains("PnPDrawings") && _pnpDatabase.Tables.Contains("PnPDataLinks"))
+            {
+                PnPTable drawings = _pnpDatabase.Tables["PnPDrawings"];
+                PnPRow drawing = drawings.Select(DrawingFilter(dwgGuid)).FirstOrDefault();
+                if (drawing == null)
+                {
+                    drawing = drawings.NewRow();
+                    drawing["PnPDrawingGuid"] = dwgGuid;
+                    drawings.Rows.Add(drawing);
+                }
+
+                PnPTable links = _pnpDatabase.Tables["PnPDataLinks"];
+                PnPRow link = links.NewRow();
+                link["RowId"] = row.RowId;
+                link["DwgId"] = drawing.RowId;
+                links.Rows.Add(link);
+            }
+
+            PlantObjectId objId = RowIdToPlantObjectId(row.RowId);
+            RefreshCachedData();
+            ACPOperation?.Invoke(this, new ACPOperationEventArgs(ACPOperationType.ObjectAdded, objId));
+            return objId;
+        }
+
+        public void DeleteNPO(string objGuid) => DeleteNPO(GenerateId(objGuid));
+
+        public void DeleteNPO(PlantObjectId objId) => DeleteNPO(objId, false);
+
+        /// <summary>Deletes the not placed object with its relationships and drawing links (and, when asked, the not placed objects it owns, down the tree).</summary>
+        public void DeleteNPO(PlantObjectId objId, bool deleteOwnedObjectsTree)
+        {
+            DeleteObject(objId, deleteOwnedObjectsTree);
+            _pnpDatabase.AcceptChanges();
+        }
+
+        public void DeleteNPOs(List<PlantObjectId> objIds, bool acceptChanges)
+        {
+            foreach (PlantObjectId objId in objIds)
+            {
+                DeleteObject(objId, false);
+            }
+
+            if (acceptChanges)
+            {
+                _pnpDatabase.AcceptChanges();
+            }
+        }
+
+        private void DeleteObject(PlantObjectId objId, bool deleteOwnedObjectsTree)
+        {
+            if (objId.RowId <= 0 || _pnpDatabase.GetRow((int)objId.RowId) == null)
+            {
+                return;
+            }
+
+            foreach (Relationship relationship in GetRelationships(objId, RelationshipRole.Any).ToList())
+            {
+                PlantObjectId other = relationship.RelatedPlantObjectId;
+                ACPDataLinksManager.Unrelate(relationship.RelationshipName, relationship.MainObjectRole, RelationshipRowId(objId), relationship.RelatedObjectRole, RelationshipRowId(other));
+                if (deleteOwnedObjectsTree && relationship.MainObjectRole == OwnerRole && other.IsNotPlaced)
+                {
+                    DeleteObject(other, true);
+                }
+            }
+
+            var rowIds = new PnPRowIdArray(new[] { (int)objId.RowId });
+            PnPTable links = _pnpDatabase.Tables["PnPDataLinks"];
+            foreach (PnPRow link in links?.Select("RowId = " + objId.RowId) ?? new PnPRow[0])
+            {
+                rowIds.AddLast(link.RowId);
+            }
+
+            _pnpDatabase.DeleteRows(rowIds);
+            RefreshCachedData();
+            ACPOperation?.Invoke(this, new ACPOperationEventArgs(ACPOperationType.ObjectDeleted, objId));
+        }
+
+        /// <summary>Deletes the not placed objects of the classes that no object owns; how many were deleted.</summary>
+        public int DeleteOrphanNPOs(List<string> nposClasses, bool acceptChanges)
+        {
+            List<PlantObjectId> orphans = nposClasses.SelectMany(c => GetObjectsOfClassType(c, (object)null))
+                .Where(id => id.IsNotPlaced && GetOwners(id).Count == 0).Distinct().ToList();
+            DeleteNPOs(orphans, acceptChanges);
+            return orphans.Count;
+        }
+
+        /// <summary>Makes a graphical not placed object non-graphical and the other way round.</summary>
+        public void ToggleNPOGraphicalProperty(PlantObjectId objId)
+        {
+            PlantObjectType type = GetObjectType(objId.RowId);
+            if (type != PlantObjectType.GraphicalNotPlaced && type != PlantObjectType.NonGraphicalNotPlaced)
+            {
+                return;
+            }
+
+            SetObjectProperty(objId, ObjectTypeColumn, (int)(type == PlantObjectType.GraphicalNotPlaced ? PlantObjectType.NonGraphicalNotPlaced : PlantObjectType.GraphicalNotPlaced));
+            _pnpDatabase.AcceptChanges();
+        }
+
+        /// <summary>Moves the owned object from its old owner to the new one; false when the new owner may not own it.</summary>
+        public bool ChangeRelationship(PlantObjectId ownedObjId, PlantObjectId oldOwnerObjId, PlantObjectId newOwnerObjId)
+        {
+            if (!CanRelateObjects(newOwnerObjId, ownedObjId, out _, out _, out _))
+            {
+                return false;
+            }
+
+            DeleteRelationshipBetween(oldOwnerObjId, ownedObjId);
+            return AddRelationship(newOwnerObjId, ownedObjId);
+        }
+
+        public List<PlantObjectId> GetObjectsInDrawing(string dwgGuid) => GetObjectsOfClassType(PnPDatabase.PnPBase, dwgGuid);
+
+        public string GetObjectDrawingGuid(PlantObjectId plantObjectId) => GetObjectDrawingGuid(plantObjectId.RowId);
+
+        public string GetObjectDrawingGuid(int objectRowId) => GetObjectDrawingGuid((long)objectRowId);
+
+        /// <summary>The drawing the object is linked to (the first one), or null.</summary>
+        public string GetObjectDrawingGuid(long objectRowId) => DrawingGuids(objectRowId).FirstOrDefault();
+
+        public StringCollection GetObjectDrawingGuids(PlantObjectId objId)
+        {
+            var result = new StringCollection();
+            result.AddRange(DrawingGuids(objId.RowId).ToArray());
+            return result;
+        }
+
+        private IEnumerable<string> DrawingGuids(long rowId)
+        {
+            PnPTable drawings = _pnpDatabase.Tables["PnPDrawings"];
+            PnPTable links = _pnpDatabase.Tables["PnPDataLinks"];
+            if (drawings == null || links == null)
+            {
+                yield break;
+            }
+
+            foreach (PnPRow link in links.Select("RowId = " + rowId))
+            {
+                PnPRow drawing = _pnpDatabase.GetRow(Convert.ToInt32(link["DwgId"]));
+                if (drawing != null && drawing["PnPDrawingGuid"] != DBNull.Value)
+                {
+                    yield return Convert.ToString(drawing["PnPDrawingGuid"]);
+                }
+            }
+        }
+
+        private static string DrawingFilter(string dwgGuid) => "PnPDrawingGuid = '" + dwgGuid.Replace("'", "''") + "'";
+
+        /// <summary>Removes the object's entries from the tag registry (PnPTagRegistry) at once.</summary>
+        public void RemoveTagRegistryEntryNow(long rowId)
+        {
+            PnPTable registry = _pnpDatabase.Tables["PnPTagRegistry"];
+            if (registry == null)
+            {
+                return;
+            }
+
+            _pnpDatabase.DeleteRows(new PnPRowIdArray(registry.Select("RowId = " + rowId).Select(r => r.RowId)));
+            _pnpDatabase.AcceptChanges();
+        }
+
+        #endregion not placed objects
+
+        #region migration helpers
+
+        /// <summary>Adds the columns that every object of the product carries (PT_ObjectType) to the root table.</summary>
+        private static void CheckTableBaseColumns(PnPDatabase database)
+        {
+            PnPTable root = database.Tables[PnPDatabase.PnPBase];
+            bool changed = false;
+            foreach (string column in _specialColumns.Where(c => !root.AllColumns.Contains(c)))
+            {
+                root.Columns.Add(new PnPColumn(column, typeof(int)));
+                changed = true;
+            }
+
+            if (changed)
+            {
+                database.AcceptSchemaChanges();
+            }
+        }
+
+        /// <summary>A table like <paramref name="externalTable"/> (with its base tables) in the database migrated into.</summary>
+        private PnPTable CreateNewTable(PnPTable externalTable)
+        {
+            PnPTable existing = _migrateIntoDbPnPDatabase.Tables[externalTable.Name];
+            if (existing != null)
+            {
+                return existing;
+            }
+
+            PnPTable baseTable = externalTable.BaseTable == null ? null : CreateNewTable(externalTable.BaseTable);
+            var table = new PnPTable(externalTable.Name, baseTable, false);
+            _migrateIntoDbPnPDatabase.Tables.Add(table);
+            foreach (PnPColumn column in externalTable.Columns.Where(c => !table.AllColumns.Contains(c.Name)))
+            {
+                table.Columns.Add(column.Clone());
+            }
+
+            return table;
+        }
+
+        /// <summary>Links the object to the drawing in the PnPDataLinks table of the database migrated into; the link's row id.</summary>
+        private int AddDataLinkRecord(int rowId, int dwgId, string className)
+        {
+            PnPTable links = _migrateIntoDbPnPDatabase.Tables["PnPDataLinks"] ?? throw new InvalidOperationException("The database has no PnPDataLinks table.");
+            PnPRow row = links.NewRow();
+            row["RowId"] = rowId;
+            row["DwgId"] = dwgId;
+            links.Rows.Add(row);
+            return row.RowId;
+        }
+
+        /// <summary>Registers the tag of the object in the PnPTagRegistry table of the database migrated into.</summary>
+        private void SetTagRegistryEntry(int rowId, object tag, PnPRowIdArray rowIds)
+        {
+            PnPTable registry = _migrateIntoDbPnPDatabase.Tables["PnPTagRegistry"] ?? throw new InvalidOperationException("The database has no PnPTagRegistry table.");
+            PnPRow row = registry.NewRow();
+            row["RowId"] = rowId;
+            row["Tag"] = tag;
+            registry.Rows.Add(row);
+            rowIds.AddLast(row.RowId);
+        }
+
+        /// <summary>Creates the ACPMigratedPnpIds table (old and new row ids) of the database when it is missing.</summary>
+        private void EnsureMigratedPnpIdsTable()
+        {
+            if (PnPDatabase.Tables.Contains("ACPMigratedPnpIds"))
+            {
+                return;
+            }
+
+            var table = new PnPTable("ACPMigratedPnpIds", PnPDatabase.Tables[PnPDatabase.PnPBase], true);
+            PnPDatabase.Tables.Add(table);
+            table.SetTableAttribute("ISSYSTEM", "TRUE", "String");
+            table.Columns.Add(new PnPColumn(MigratedPnpIdsTableOldCol, typeof(long), -1));
+            table.Columns.Add(new PnPColumn(MigratedPnpIdsTableNewCol, typeof(long), -1));
+            PnPDatabase.AcceptSchemaChanges();
+        }
+
+        #endregion migration helpers
+
+        #region not written yet
+
+        private static NotSupportedException NotWritten(string member) =>
+            new NotSupportedException("ACPDatabase." + member + " is not written yet in this build.");
+
+        public PlantObjectId AddNPO_Xml(IClassDefinition clsDef, IClassDefinition bodyClsDef, IClassDefinition actClsDef, string dwgGuid, bool addGraphicalObject, User user) => throw NotWritten(nameof(AddNPO_Xml));
+        public List<PlantObjectId> AddNPO_Xml(IClassDefinition clsDef, IClassDefinition bodyClsDef, IClassDefinition actClsDef, string dwgGuid, bool addGraphicalObject, User user, decimal count) => throw NotWritten(nameof(AddNPO_Xml));
+        public PlantObjectId AddOwnedNPO_Xml(PlantObjectId ownerId, IClassDefinition clsDef, IClassDefinition bodyClsDef, IClassDefinition actClsDef, bool addGraphicalObject, User user) => throw NotWritten(nameof(AddOwnedNPO_Xml));
+        public List<PlantObjectId> AddOwnedNPO_Xml(PlantObjectId ownerId, IClassDefinition clsDef, IClassDefinition bodyClsDef, IClassDefinition actClsDef, bool addGraphicalObject, User user, decimal count) => throw NotWritten(nameof(AddOwnedNPO_Xml));
+        public void DeleteNPO_Xml(PlantObjectId objId) => throw NotWritten(nameof(DeleteNPO_Xml));
+        public void DeleteNPO_Xml(PlantObjectId objId, bool deleteOwnedObjectsTree) => throw NotWritten(nameof(DeleteNPO_Xml));
+        public void DeleteNPOs_Xml(List<PlantObjectId> objIds) => throw NotWritten(nameof(DeleteNPOs_Xml));
+        public void ToggleNPOGraphicalProperty_Xml(PlantObjectId objId) => throw NotWritten(nameof(ToggleNPOGraphicalProperty_Xml));
+        public void RejectChanges() => throw NotWritten(nameof(RejectChanges));
+        public void AcceptChanges(string dwgGuid) => throw NotWritten(nameof(AcceptChanges));
+        public void RejectChanges(string dwgGuid) => throw NotWritten(nameof(RejectChanges));
+        public void ChangeRelationship_Xml(PlantObjectId ownedObjId, PlantObjectId oldOwnerObjId, PlantObjectId newOwnerObjId) => throw NotWritten(nameof(ChangeRelationship_Xml));
+        public void AddRelationship_Xml(PlantObjectId ownerId, PlantObjectId ownedId) => throw NotWritten(nameof(AddRelationship_Xml));
+        public void DeleteRelationshipBetween_Xml(PlantObjectId ownerObjId, PlantObjectId ownedObjId) => throw NotWritten(nameof(DeleteRelationshipBetween_Xml));
+        public string GetDrawingName(string dwgGuid, out string fullDwgPath) => throw NotWritten(nameof(GetDrawingName));
+        public string GetDrawingNumber(string dwgGuid) => throw NotWritten(nameof(GetDrawingNumber));
+        public Dictionary<string, PlantObjectId> GetObjectsRegistryTags() => throw NotWritten(nameof(GetObjectsRegistryTags));
+        public void SyncDrawing(string dwgGuid) => throw NotWritten(nameof(SyncDrawing));
+        public void HandleGNPOPlaced(string dwgGuid, PlantObjectId gnpoObjId, PlantObjectId poObjId) => throw NotWritten(nameof(HandleGNPOPlaced));
+        public void HandleGNPOControlValvePlaced(string dwgGuid, PlantObjectId gnpoControlValveObjId, PlantObjectId poControlValveObjId, PlantObjectId gnpoActuatorObjId, PlantObjectId poActuatorObjId) => throw NotWritten(nameof(HandleGNPOControlValvePlaced));
+        public void HandleGNPOLinePlaced(string dwgGuid, bool isSignalLine, PlantObjectId gnpoLineObjId, PlantObjectId poLineObjId, PlantObjectId oldGroupObjId, PlantObjectId newGroupObjId) => throw NotWritten(nameof(HandleGNPOLinePlaced));
+        public bool IsDrawingImported(string dwgGuid) => throw NotWritten(nameof(IsDrawingImported));
+        public void AttachDatabase(string partName, IDatabase_ db) => throw NotWritten(nameof(AttachDatabase));
+        public void SetObjectProperty_Xml(PlantObjectId plantObjectId, string propertyName, object value) => throw NotWritten(nameof(SetObjectProperty_Xml));
+        public void SetObjectProperties_Xml(PlantObjectId plantObjectId, List<string> propNames, List<object> values) => throw NotWritten(nameof(SetObjectProperties_Xml));
+        public void SetObjectProperties_Xml(PlantObjectId plantObjectId, Dictionary<string, object> propertiesToChange) => throw NotWritten(nameof(SetObjectProperties_Xml));
+        public AcquisitionMode GetAcquisitionMode(PlantObjectId plantObjId, string propertyName) => throw NotWritten(nameof(GetAcquisitionMode));
+        public AcquisitionMode GetAcquisitionMode_Xml(PlantObjectId plantObjId, string propertyName) => throw NotWritten(nameof(GetAcquisitionMode_Xml));
+        public void SetAcquisitionMode(PlantObjectId plantObjId, string propertyName, AcquisitionMode acqMode) => throw NotWritten(nameof(SetAcquisitionMode));
+        public void SetAcquisitionMode_Xml(PlantObjectId plantObjId, string propertyName, AcquisitionMode newAcquisitionMode) => throw NotWritten(nameof(SetAcquisitionMode_Xml));
+
+        #endregion not written yet
+    }
+}

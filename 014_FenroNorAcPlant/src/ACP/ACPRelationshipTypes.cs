@@ -1,0 +1,128 @@
+using System;
+using System.Collections.Generic;
+using System.IO;
+using System.Linq;
+using System.Xml.Serialization;
+using Autodesk.ProcessPower.DataObjects;
+using FenroNor.ElriTor;
+using FenroNor.ElriTor.ACP;
+
+namespace FenroNor.AcPlant.ACP
+{
+    /// <summary>
+    /// The owner/owned class pairs that a project part allows to relate (XML file
+    /// <see cref="CalcFileName"/>, or the ACPRelationshipTypes table of an ACP database).
+    /// </summary>
+    [XmlRoot("ACPRelationshipTypes")]
+    public class ACPRelationshipTypes : IACPRelationshipTypes
+    {
+        public const string TableName = "ACPRelationshipTypes";
+
+        private List<ACPRelationshipType> _saved = new List<ACPRelationshipType>();
+
+        /// <summary>The shared instance that loads the relationship types of the parts.</summary>
+        public static ACPRelationshipTypes Instance { get; } = new ACPRelationshipTypes();
+
+        public ProjectPartType PartType { get; set; }
+
+        [XmlElement("ACPRelationshipType")]
+        public List<ACPRelationshipType> RelationshipTypes { get; set; } = new List<ACPRelationshipType>();
+
+        [XmlIgnore]
+        public bool HasRelationshipTypes => RelationshipTypes.Count > 0;
+
+        [XmlIgnore]
+        public string CalcFileName { get; set; }
+
+        /// <summary>The relationship types of the part held in the ACPRelationshipTypes table (Owner, Owned, ReadOnly) of the database; none without the table.</summary>
+        public IACPRelationshipTypes Load(ProjectPartType partType, PnPDatabase database)
+        {
+            var result = new ACPRelationshipTypes { PartType = partType };
+            PnPTable table = database?.Tables[TableName];
+            if (table != null)
+            {
+                foreach (PnPRow row in table.Select())
+                {
+                    bool readOnly = table.Columns.Contains("ReadOnly") && row["ReadOnly"] is object value && value != DBNull.Value && Convert.ToBoolean(value);
+                    result.RelationshipTypes.Add(new ACPRelationshipType(Convert.ToString(row["Owner"]), Convert.ToString(row["Owned"]), readOnly, row.RowId));
+                }
+            }
+
+            result.AcceptChanges();
+            return result;
+        }
+
+        public bool HasChanges() => !Same(_saved, RelationshipTypes);
+
+        public bool Save(bool forceSave = false)
+        {
+            if (CalcFileName == null || (!forceSave && !HasChanges()))
+            {
+                return false;
+            }
+
+            using (var stream = File.Create(CalcFileName))
+            {
+                new XmlSerializer(typeof(ACPRelationshipTypes)).Serialize(stream, this);
+            }
+
+            return AcceptChanges();
+        }
+
+        public bool AcceptChanges()
+        {
+            _saved = RelationshipTypes.Select(t => new ACPRelationshipType(t.Owner, t.Owned, t.ReadOnly)).ToList();
+            return true;
+        }
+
+        public void RejectChanges()
+        {
+            RelationshipTypes = _saved.Select(t => new ACPRelationshipType(t.Owner, t.Owned, t.ReadOnly)).ToList();
+        }
+
+        /// <summary>Reads the file <see cref="CalcFileName"/> again (when there is one).</summary>
+        public void Refresh()
+        {
+            if (CalcFileName != null && File.Exists(CalcFileName))
+            {
+                using (var stream = File.OpenRead(CalcFileName))
+                {
+                    RelationshipTypes = ((ACPRelationshipTypes)new XmlSerializer(typeof(ACPRelationshipTypes)).Deserialize(stream)).RelationshipTypes;
+                }
+
+                AcceptChanges();
+            }
+        }
+
+        public bool IsRelationshipTypeDefined(string ownerClass, string ownedClass) => Find(ownerClass, ownedClass) != null;
+
+        public ACPRelationshipType AddRelationshipType(string ownerClass, string ownedClass, bool readOnly)
+        {
+            ACPRelationshipType relType = Find(ownerClass, ownedClass);
+            if (relType == null)
+            {
+                relType = new ACPRelationshipType(ownerClass, ownedClass, readOnly);
+                RelationshipTypes.Add(relType);
+            }
+
+            return relType;
+        }
+
+        public void RemoveRelationshipType(string ownerClass, string ownedClass)
+        {
+            RelationshipTypes.RemoveAll(t => t.Owner == ownerClass && t.Owned == ownedClass);
+        }
+
+        public void EditRelationshipType(ref ACPRelationshipType relType, string newOwnerClass, string newOwnedClass)
+        {
+            relType.Owner = newOwnerClass;
+            relType.Owned = newOwnedClass;
+        }
+
+        private ACPRelationshipType Find(string ownerClass, string ownedClass) =>
+            RelationshipTypes.FirstOrDefault(t => t.Owner == ownerClass && t.Owned == ownedClass);
+
+        private static bool Same(List<ACPRelationshipType> a, List<ACPRelationshipType> b) =>
+            a.Count == b.Count && a.Zip(b, (x, y) => x.Owner == y.Owner && x.Owned == y.Owned && x.ReadOnly == y.ReadOnly).All(s => s);
+    }
+}

@@ -1,0 +1,10 @@
+namespace FenroNor.PlantProjectConfig.Utilities
+{
+    /// <summary>
+    /// Options for CollaborationConfigUtils.CollectChangedSettingFiles.
+    /// </summary>
+    public enum CollectChangedSettingFilesSetting
+    {
+        Default
+    }
+}

@@ -1,0 +1,10 @@
+// Stand-in for the CAD host's Plant add-on API (Autodesk.ProcessPower.ProjectManager): a plain replacement so the plug-ins compile and run without the CAD host; only the members this project calls.
+namespace Autodesk.ProcessPower.ProjectManager
+{
+    /// <summary>Kind of a property category: of the project, or of each drawing.</summary>
+    public enum CategoryType
+    {
+        Project,
+        Drawing,
+    }
+}

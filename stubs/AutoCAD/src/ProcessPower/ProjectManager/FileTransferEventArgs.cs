@@ -1,0 +1,14 @@
+// Stand-in for the CAD host's Plant add-on API (Autodesk.ProcessPower.ProjectManager): a plain replacement so the plug-ins compile and run without the CAD host; only the members this project calls.
+namespace Autodesk.ProcessPower.ProjectManager
+{
+    /// <summary>One file moved to or from a document server.</summary>
+    public class FileTransferEventArgs : System.EventArgs
+    {
+        public FileTransferEventArgs(long fileSize)
+        {
+            FileSize = fileSize;
+        }
+
+        public long FileSize { get; }
+    }
+}

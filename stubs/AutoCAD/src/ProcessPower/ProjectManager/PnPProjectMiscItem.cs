@@ -1,0 +1,12 @@
+// Stand-in for the CAD host's Plant add-on API (Autodesk.ProcessPower.ProjectManager): a plain replacement so the plug-ins compile and run without the CAD host; only the members this project calls.
+namespace Autodesk.ProcessPower.ProjectManager
+{
+    /// <summary>A file of the Misc part (related files, documents).</summary>
+    public class PnPProjectMiscItem : PnPProjectFile
+    {
+        public PnPProjectMiscItem()
+        {
+            ItemType = PnPProjectItemType.Miscellaneous;
+        }
+    }
+}

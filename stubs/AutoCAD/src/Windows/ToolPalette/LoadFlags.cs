@@ -1,0 +1,9 @@
+// Stand-in for the CAD host's API (Autodesk.AutoCAD.Windows.ToolPalette): a plain replacement so the plug-ins compile and run without the CAD host; only the members this project calls.
+namespace Autodesk.AutoCAD.Windows.ToolPalette
+{
+    public enum LoadFlags
+    {
+        None = 0,
+        Insert = 1,
+    }
+}

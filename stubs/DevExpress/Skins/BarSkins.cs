@@ -1,0 +1,18 @@
+// Stands in for the DevExpress WinForms suite (not served by any package registry): only the members this project calls.
+using System;
+using System.Collections;
+using System.Collections.Generic;
+using System.ComponentModel;
+using System.Drawing;
+using System.Linq;
+using System.Windows.Forms;
+
+namespace DevExpress.Skins
+{
+    public static class BarSkins
+    {
+        public const string SkinPopupMenuSeparator = "PopupMenuSeparator";
+        public const string SkinBar = "Bar";
+        public static Skin GetSkin(DevExpress.LookAndFeel.UserLookAndFeel lookAndFeel) => CommonSkins.GetSkin(lookAndFeel);
+    }
+}

@@ -1,0 +1,20 @@
+// Stands in for the DevExpress WinForms suite (not served by any package registry): only the members this project calls.
+using System;
+using System.Collections;
+using System.Collections.Generic;
+using System.ComponentModel;
+using System.Drawing;
+using System.Linq;
+using System.Windows.Forms;
+
+namespace DevExpress.Utils.Layout
+{
+    public class TablePanelColumn
+    {
+        public TablePanelColumn(TablePanelEntityStyle style, float width) { Style = style; Width = width; }
+        public TablePanelEntityStyle Style { get; set; }
+        public float Width { get; set; }
+        public bool Visible { get; set; } = true;
+        internal ColumnStyle ToColumnStyle() => new ColumnStyle(Style == TablePanelEntityStyle.Absolute ? SizeType.Absolute : Style == TablePanelEntityStyle.Relative ? SizeType.Percent : SizeType.AutoSize, Width);
+    }
+}

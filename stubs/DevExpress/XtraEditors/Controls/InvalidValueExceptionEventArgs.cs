@@ -1,0 +1,19 @@
+// Stands in for the DevExpress WinForms suite (not served by any package registry): only the members this project calls.
+using System;
+using System.Collections;
+using System.Collections.Generic;
+using System.ComponentModel;
+using System.Drawing;
+using System.Linq;
+using System.Windows.Forms;
+
+namespace DevExpress.XtraEditors.Controls
+{
+    public class InvalidValueExceptionEventArgs : EventArgs
+    {
+        public InvalidValueExceptionEventArgs(string errorText, object value) { ErrorText = errorText; Value = value; }
+        public string ErrorText { get; set; }
+        public object Value { get; }
+        public ExceptionMode ExceptionMode { get; set; } = ExceptionMode.DisplayError;
+    }
+}

@@ -1,0 +1,19 @@
+// Stands in for the DevExpress WinForms suite (not served by any package registry): only the members this project calls.
+using System;
+using System.Collections;
+using System.Collections.Generic;
+using System.ComponentModel;
+using System.Drawing;
+using System.Linq;
+using System.Windows.Forms;
+
+namespace DevExpress.XtraEditors.Filtering
+{
+    /// <summary>A filter source that offers parameters to the filter editor.</summary>
+    public interface IFilterParametersOwner
+    {
+        bool CanAddParameters { get; }
+        IList<IFilterParameter> Parameters { get; }
+        void AddParameter(string name, Type type);
+    }
+}

@@ -1,0 +1,16 @@
+// Stands in for the DevExpress WinForms suite (not served by any package registry): only the members this project calls.
+using System;
+using System.Collections;
+using System.Collections.Generic;
+using System.ComponentModel;
+using System.Drawing;
+using System.Linq;
+using System.Windows.Forms;
+
+namespace DevExpress.XtraGrid
+{
+    /// <summary>What a grid layout save stores.</summary>
+    public class OptionsLayoutGrid : DevExpress.Utils.OptionsLayoutBase
+    {
+    }
+}

@@ -1,0 +1,13 @@
+// Stands in for the DevExpress WinForms suite (not served by any package registry): only the members this project calls.
+using System;
+using System.Collections;
+using System.Collections.Generic;
+using System.ComponentModel;
+using System.Drawing;
+using System.Linq;
+using System.Windows.Forms;
+
+namespace DevExpress.XtraGrid.Views.Base
+{
+    public delegate void ColumnEventHandler(object sender, ColumnEventArgs e);
+}

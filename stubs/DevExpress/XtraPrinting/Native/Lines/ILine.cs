@@ -1,0 +1,17 @@
+// Stands in for the DevExpress WinForms suite (not served by any package registry): only the members this project calls.
+using System;
+using System.Collections;
+using System.Collections.Generic;
+using System.ComponentModel;
+using System.Drawing;
+using System.Linq;
+using System.Windows.Forms;
+
+namespace DevExpress.XtraPrinting.Native.Lines
+{
+    public interface ILine
+    {
+        string Caption { get; }
+        Control Editor { get; }
+    }
+}

@@ -1,0 +1,18 @@
+// Stands in for the DevExpress WinForms suite (not served by any package registry): only the members this project calls.
+using System;
+using System.Collections;
+using System.Collections.Generic;
+using System.ComponentModel;
+using System.Drawing;
+using System.Linq;
+using System.Windows.Forms;
+using DevExpress.XtraReports.UI;
+
+namespace DevExpress.XtraReports.Configuration
+{
+    public class UserDesignerOptions
+    {
+        public PromptBoolean ConvertBindingsToExpressions { get; set; }
+        public DataBindingMode DataBindingMode { get; set; }
+    }
+}

@@ -1,0 +1,18 @@
+// Stands in for the DevExpress WinForms suite (not served by any package registry): only the members this project calls.
+using System;
+using System.Collections;
+using System.Collections.Generic;
+using System.ComponentModel;
+using System.Drawing;
+using System.Linq;
+using System.Windows.Forms;
+
+namespace DevExpress.XtraReports.Expressions
+{
+    /// <summary>An expression bound to a property of a report control.</summary>
+    public class BasicExpressionBinding
+    {
+        public string PropertyName { get; set; }
+        public string Expression { get; set; }
+    }
+}

@@ -1,0 +1,18 @@
+// Stands in for the DevExpress WinForms suite (not served by any package registry): only the members this project calls.
+using System;
+using System.Collections;
+using System.Collections.Generic;
+using System.ComponentModel;
+using System.Drawing;
+using System.Linq;
+using System.Windows.Forms;
+
+namespace DevExpress.XtraReports.UI
+{
+    public class GroupHeaderBand : Band
+    {
+        public override BandKind BandKind => BandKind.GroupHeader;
+        public GroupFieldCollection GroupFields { get; } = new GroupFieldCollection();
+        public int Level { get; set; }
+    }
+}

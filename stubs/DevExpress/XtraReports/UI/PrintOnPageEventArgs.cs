@@ -1,0 +1,19 @@
+// Stands in for the DevExpress WinForms suite (not served by any package registry): only the members this project calls.
+using System;
+using System.Collections;
+using System.Collections.Generic;
+using System.ComponentModel;
+using System.Drawing;
+using System.Linq;
+using System.Windows.Forms;
+
+namespace DevExpress.XtraReports.UI
+{
+    public class PrintOnPageEventArgs : EventArgs
+    {
+        public PrintOnPageEventArgs(int pageIndex, int pageCount) { PageIndex = pageIndex; PageCount = pageCount; }
+        public int PageIndex { get; }
+        public int PageCount { get; }
+        public bool Cancel { get; set; }
+    }
+}

@@ -1,0 +1,77 @@
+using System.Collections.Generic;
+using System.Data;
+using System.Data.SQLite;
+using System.IO;
+using System.Linq;
+using DocumentFormat.OpenXml.Packaging;
+using DocumentFormat.OpenXml.Spreadsheet;
+using FenroNor.PlantProjectConfig.DataHandler;
+using FenroNor.PlantProjectConfig.Utilities;
+using Xunit;
+
+namespace FenroNor.Tests.Part019
+{
+    public class ExternalDataTests
+    {
+        [Fact]
+        public void TheSQLiteHandlerReadsAndWritesAnExternalTable()
+        {
+            string file = Path.Combine(TestPaths.NewTempDir("sqlite_"), "Bolts.db");
+            using (var connection = new SQLiteConnection("Data Source=" + file))
+            {
+                connection.Open();
+                new SQLiteCommand("CREATE TABLE Bolts (Guid TEXT, Size TEXT, Length REAL); INSERT INTO Bolts VALUES ('{A}', 'M12', 60);", connection).ExecuteNonQuery();
+            }
+
+            var handler = new DataHandlerSQLite(file);
+            Assert.True(handler.TryConnect());
+            Assert.Contains("Bolts", handler.GetTableNames());
+            DataTable bolts = handler.GetValues("Bolts");
+            Assert.Equal("M12", bolts.Rows[0]["Size"]);
+
+            DataRow changed = bolts.Rows[0];
+            changed["Size"] = "M16";
+            DataRow added = bolts.NewRow();
+            added["Guid"] = "{B}";
+            added["Size"] = "M20";
+            added["Length"] = 80.0;
+            Assert.True(handler.UpdateData("Bolts", changed));
+            Assert.True(handler.InsertData("Bolts", added));
+            Assert.True(handler.Commit());
+
+            DataTable reread = new DataHandlerSQLite(file).GetValues("Bolts");
+            Assert.Equal(new[] { "M16", "M20" }, reread.Rows.Cast<DataRow>().Select(r => (string)r["Size"]).OrderBy(s => s));
+        }
+
+        [Fact]
+        public void TheXlsxWriterProducesAWorkbookThatReadsBackWithTheSameCells()
+        {
+            string file = Path.Combine(TestPaths.NewTempDir("xlsx_"), "Export.xlsx");
+            var table = new DataTable("Bolts");
+            table.Columns.Add("Size", typeof(string));
+            table.Columns.Add("Length", typeof(double));
+            table.Rows.Add("M12", 60.5);
+            table.Rows.Add("M16", 80.0);
+
+            new ExcelXlsxUtility(file).SaveDataTablesToExcel(new List<DataTable> { table }, file, new ExportDataSetDefinitions());
+
+            using (SpreadsheetDocument document = SpreadsheetDocument.Open(file, false))
+            {
+                Sheet sheet = document.WorkbookPart.Workbook.Sheets.Elements<Sheet>().Single();
+                Assert.Equal("Bolts", sheet.Name.Value);
+                var worksheet = ((WorksheetPart)document.WorkbookPart.GetPartById(sheet.Id)).Worksheet;
+                string[][] cells = worksheet.Descendants<Row>()
+                    .Select(r => r.Elements<Cell>().Select(c => c.DataType?.Value == CellValues.InlineString ? c.InlineString.InnerText : c.CellValue.Text).ToArray())
+                    .ToArray();
+                Assert.Equal(new[] { "Size", "Length" }, cells[0]);
+                Assert.Equal(new[] { "M12", "60.5" }, cells[1]);
+                Assert.Equal(new[] { "M16", "80" }, cells[2]);
+            }
+
+            var source = new ExcelDataSource(file);
+            DataTable read = source.GetSheetData("Bolts", true);
+            Assert.Equal("M16", read.Rows[1]["Size"]);
+            Assert.Equal("A", source.NameVsAANotation["Size"]);
+        }
+    }
+}

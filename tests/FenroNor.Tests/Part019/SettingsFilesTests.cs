@@ -1,0 +1,78 @@
+using System;
+using System.IO;
+using FenroNor.PlantProjectConfig;
+using FenroNor.PlantProjectConfig.Configs.PETSettings;
+using FenroNor.PlantProjectConfig.Exceptions;
+using FenroNor.PlantToolsCommon;
+using Xunit;
+
+namespace FenroNor.Tests.Part019
+{
+    [Collection("PlantApplication")]
+    public class SettingsFilesTests
+    {
+        [Fact]
+        public void AProjectWithoutSettingsFilesGetsTheDefaults()
+        {
+            string folder = SettingsTestProject.Open();
+            try
+            {
+                var changeLogging = SettingsManager.Instance.ChangeLoggingSettings;
+                Assert.True(changeLogging.LogWhenSavingTheDrawing);
+                Assert.True(changeLogging.ShowHistoryIconsInDataGrid);
+                Assert.Equal(0, changeLogging.ChangeLogOrder);
+                Assert.False(changeLogging.HasChanges());
+                Assert.False(SettingsManager.Instance.ClashSettings.IsClashIgnored(Path.Combine(folder, "A.dwg"), 1, 2));
+            }
+            finally
+            {
+                SettingsTestProject.Close();
+            }
+        }
+
+        [Fact]
+        public void ACorruptSettingsFileRaisesThePlantToolsException()
+        {
+            string folder = SettingsTestProject.Open();
+            try
+            {
+                string file = Path.Combine(folder, "ACPlantTools", "PlantExpressTools", "Renumber", "ObjectRenumber.xml");
+                new PTZipFileManager(folder).AddFileToZip(file, "<Settings><PidDetails>");
+
+                Assert.Throws<PTException>(() => SettingsManager.Instance.ObjectRenumberSettings);
+            }
+            finally
+            {
+                SettingsTestProject.Close();
+            }
+        }
+
+        [Fact]
+        public void AVersion1ExpressToolsFileIsMigratedToTheCurrentVersion()
+        {
+            string file = Path.Combine(Environment.GetFolderPath(Environment.SpecialFolder.CommonApplicationData),
+                "FenroNor", "PlantTools", "PlantExpressTools", "PlantExpressTools.xml");
+            string kept = File.Exists(file) ? File.ReadAllText(file) : null;
+            Directory.CreateDirectory(Path.GetDirectoryName(file));
+            File.WriteAllText(file,
+                "<Settings><SettingsVersion>1</SettingsVersion><RulesFilePath>C:\\Rules\\Cut.cs</RulesFilePath></Settings>");
+            SettingsTestProject.Open();
+            try
+            {
+                PETSettings settings = SettingsManager.Instance.PETSettings;
+
+                Assert.Equal("C:\\Rules\\Cut.cs", settings.RulesFilePath);
+                Assert.True(File.Exists(BaseSettingsRaw.GetBakFileName(file, 1)));
+                Assert.Equal(3, BaseSettingsRaw.GetVersion(file, 3));
+                Assert.False(settings.HasChanges());
+            }
+            finally
+            {
+                SettingsTestProject.Close();
+                File.Delete(BaseSettingsRaw.GetBakFileName(file, 1));
+                File.Delete(file + ".bak");
+                if (kept == null) File.Delete(file); else File.WriteAllText(file, kept);
+            }
+        }
+    }
+}
