@@ -85,6 +85,10 @@ namespace FenroNor.PlantProjectCollaboration
 		public List<DocProject> SelectedDocProjects { get; private set; } = 
 			new List<DocProject>();
 
+		/// <summary>The cloud project of each entry of <see cref="SelectedDocProjects"/>, index for index.</summary>
+		public List<DocA360Project> SelectedA360Projects { get; private set; } =
+			new List<DocA360Project>();
+
 		public SelectCollaborationProjectDialog(DocLogIn login, bool allowMultipleSelection = false)
 		{
 			_login = login;
@@ -554,6 +558,7 @@ namespace FenroNor.PlantProjectCollaboration
 		protected void UpdateSourceProject()
 		{
 			SelectedDocProjects.Clear();
+			SelectedA360Projects.Clear();
 
 			foreach (var index in gridView1.GetSelectedRows())
 			{
@@ -561,6 +566,7 @@ namespace FenroNor.PlantProjectCollaboration
 				if(gridItem != null)
 				{
 					SelectedDocProjects.Add(gridItem.GetDocProject());
+					SelectedA360Projects.Add(gridItem.GetA360Project());
 				}
 			}
 		}

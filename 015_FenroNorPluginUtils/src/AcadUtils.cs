@@ -302,7 +302,7 @@ namespace FenroNor.PluginUtils
       }
 
       // Try to check the color given
-      var cc = new ColorConverter();
+      var cc = new System.Drawing.ColorConverter();
       var index = ColorNameToIndex(value);
 
       if (index != null)

@@ -138,17 +138,17 @@ namespace FenroNor.PluginUtils
         /// The result comes straight from GetRelatedRowIds, so callers should test for null as the
         /// other helpers here do.
         /// </summary>
-        public static PnPRowIdArray GetPipeLineIds(DataLinksManager dlm, int pipeLineGroup)
+        public static PnPRowIdArray GetPipeLineIds(this DataLinksManager dlm, int pipeLineGroup)
         {
             return dlm.GetRelatedRowIds("PipeLineGroupRelationship", "PipeLineGroup", pipeLineGroup, "PipeLine");
         }
 
-        public static PnPRowIdArray GetSignalLineIds(DataLinksManager dlm, int signalLineGroup)
+        public static PnPRowIdArray GetSignalLineIds(this DataLinksManager dlm, int signalLineGroup)
         {
             return dlm.GetRelatedRowIds("SignalLineGroupRelationship", "SignalLineGroup", signalLineGroup, "SignalLine");
         }
 
-        public static PnPRowIdArray GetP3dLineGroupParts(DataLinksManager dlm, int p3DLineGroup)
+        public static PnPRowIdArray GetP3dLineGroupParts(this DataLinksManager dlm, int p3DLineGroup)
         {
             return dlm.GetRelatedRowIds("P3dLineGroupPartRelationship", "LineGroup", p3DLineGroup, "Part");
         }

@@ -16,7 +16,28 @@ namespace FenroNor.PluginUtils
 		/// <summary>
 		/// Occurs when the TagEditor is closed.
 		/// </summary>
-		public static event EventHandler TagDialogClosed;
+		public static event EventHandler<TagEditorMonitorEventArgs> TagDialogClosed;
+
+		// row id -> names of the links whose update waits for the dialog to close
+		private static readonly System.Collections.Generic.Dictionary<int, System.Collections.Generic.List<string>> _objects =
+			new System.Collections.Generic.Dictionary<int, System.Collections.Generic.List<string>>();
+
+		/// <summary>
+		/// Registers an object changed while the TagEditor is open, to be handed to
+		/// <see cref="TagDialogClosed"/> with the links that wait for it.
+		/// </summary>
+		public static void RegisterObject(string linkName, int rowId)
+		{
+			if (!_objects.TryGetValue(rowId, out var linkNames))
+			{
+				_objects[rowId] = linkNames = new System.Collections.Generic.List<string>();
+			}
+
+			if (!linkNames.Contains(linkName))
+			{
+				linkNames.Add(linkName);
+			}
+		}
 
 		/// <summary>
 		/// Determines whether tag editor is open.
@@ -69,8 +90,10 @@ namespace FenroNor.PluginUtils
 				if (TagDialogClosed != null)
 				{
 					Log.Debug("[OnForm_FormClosed] - trigger event");
-					TagDialogClosed.Invoke(null, EventArgs.Empty);
+					TagDialogClosed.Invoke(null, new TagEditorMonitorEventArgs(new System.Collections.Generic.Dictionary<int, System.Collections.Generic.List<string>>(_objects)));
 				}
+
+				_objects.Clear();
 
 				// Cleared so that the next poll attaches to a newly opened dialog. The event is
 				// raised with a null sender.

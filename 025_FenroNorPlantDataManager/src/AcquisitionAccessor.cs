@@ -1,5 +1,4 @@
 using FenroNor.ElriTor;
-using FenroNor.PelberaCore;
 using FenroNor.PlantToolsCommon;
 
 namespace FenroNor.PlantDataManager

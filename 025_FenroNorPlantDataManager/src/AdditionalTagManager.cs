@@ -1,3 +1,4 @@
+using AssignTagPropertiesConfig = FenroNor.PlantProjectConfig.Configs.AssignTagPropertiesConfig;
 using System;
 using System.Collections.Generic;
 using System.Linq;
@@ -41,7 +42,7 @@ namespace FenroNor.PlantDataManager
             _tagPartValueProvider = tagPartValueProvider ?? throw new ArgumentNullException(nameof(tagPartValueProvider));
             _tagManager = tagManager;
             _database = projectPart.Database;
-            _isP3D = projectPart.PartType == ProjectPartType.P3D;
+            _isP3D = projectPart.PartType == ProjectPartType.Piping;
 
             _changesManager.DataChangesEvent += OnChangesManager_DataChangesEvent;
 
@@ -110,7 +111,7 @@ namespace FenroNor.PlantDataManager
 
                             UpdateAdditionalTagsForObject(settings, change.PlantObjectId, proposal.PropertyName);
                         }
-                        else if (change.ChangeType == ChangeType.Add)
+                        else if (change.ChangeType == ChangeType.Added)
                         {
                             var added = (PlantObjectAddedInfo)(object)change;
                             UpdateAdditionalTagsForObject(settings, added.PlantObjectId, null);
@@ -136,7 +137,7 @@ namespace FenroNor.PlantDataManager
             AssignTagPropertiesConfig.UsedClasses settings,
             PlantObjectId objId,
             string changedPropName,
-            ChangeSource changeSource = ChangeSource.PropertyPanelOrOther)
+            ChangeSource changeSource = ChangeSource.User)
         {
             string rowKey = GetRowKey(objId);
 
@@ -175,7 +176,7 @@ namespace FenroNor.PlantDataManager
         /// bad format does not stop the other entries.
         /// </summary>
         private void RecomputeAndWrite(PlantObjectId objId, AdditionalFormatEntry entry,
-            ChangeSource changeSource = ChangeSource.PropertyPanelOrOther)
+            ChangeSource changeSource = ChangeSource.User)
         {
             try
             {
@@ -240,7 +241,7 @@ namespace FenroNor.PlantDataManager
         /// Passing null as the changed property rebuilds every additional format of the object.
         /// </summary>
         public void RecomputeAllForObject(PlantObjectId objId,
-            ChangeSource changeSource = ChangeSource.PropertyPanelOrOther)
+            ChangeSource changeSource = ChangeSource.User)
         {
             var settings = SettingsManager.Instance?.AssignTagPropertiesConfiguration;
             if (settings == null || !settings.OverrideStandardDialog) return;

@@ -18,7 +18,6 @@ using DevExpress.Data;
 using FenroNor.PluginUtils.PlantLink;
 using FenroNor.PlantToolsCommon;
 using DevExpress.XtraGrid.Menu;
-using DevExpress.XtraGrid.Menu.Internal;
 using FenroNor.PlantToolResources;
 using System.Linq;
 using FenroNor.ElriTor.ACP;
@@ -107,7 +106,7 @@ namespace FenroNor.PlantDataManager
                 // the menu Opening handler, which has already cancelled when there is no project
                 // part. Because && binds tighter than ||, drawing data counts only when at least
                 // one drawing is selected, while project data needs no selection.
-                return _view != null && CurrentProjectPart.PartType == ProjectPartType.PID
+                return _view != null && CurrentProjectPart.PartType == ProjectPartType.PnId
                     && (_view.ViewType == DataViewType.ProjectData
                     || _view.ViewType == DataViewType.DrawingData && CurrentProjectPart.SelectedDrawings.Count > 0);
             }
@@ -118,7 +117,7 @@ namespace FenroNor.PlantDataManager
             {
                 // Same rule as IsAddingNGNPOEnabled. The with-graphic and without-graphic menu
                 // items are gated by identical conditions here.
-                return _view != null && CurrentProjectPart.PartType == ProjectPartType.PID
+                return _view != null && CurrentProjectPart.PartType == ProjectPartType.PnId
                     && (_view.ViewType == DataViewType.ProjectData
                     || _view.ViewType == DataViewType.DrawingData && CurrentProjectPart.SelectedDrawings.Count > 0);
             }
@@ -294,7 +293,7 @@ namespace FenroNor.PlantDataManager
             // Int32.MinValue serves as the "no row" handle throughout this class.
             if (_gridView.FocusedRowHandle != Int32.MinValue)
             {
-                AqaDataRow aqaDataRow = _gridView.GetAqaDataRow(_gridView.FocusedRowHandle);
+                PelberaDataRow aqaDataRow = _gridView.GetAqaDataRow(_gridView.FocusedRowHandle);
                 if (aqaDataRow != null)
                     return aqaDataRow.PlantObjectId;
             }
@@ -370,7 +369,7 @@ namespace FenroNor.PlantDataManager
             int rowHandle = Int32.MinValue;
             for (int row = 0; row < _gridView.DataRowCount; row++)
             {
-                AqaDataRow aqaDataRow = _gridView.GetAqaDataRow(row);
+                PelberaDataRow aqaDataRow = _gridView.GetAqaDataRow(row);
 
                 if (aqaDataRow != null && aqaDataRow.RowId == objId.RowId)
                     rowHandle = row;
@@ -380,7 +379,7 @@ namespace FenroNor.PlantDataManager
 
         private PlantObjectId GetObjectId(int rowHandle)
         {
-            AqaDataRow aqaDataRow = _gridView.GetAqaDataRow(rowHandle);
+            PelberaDataRow aqaDataRow = _gridView.GetAqaDataRow(rowHandle);
             if (aqaDataRow != null)
                 return aqaDataRow.PlantObjectId;
 
@@ -405,7 +404,7 @@ namespace FenroNor.PlantDataManager
         }
         /// <summary>
         /// Returns an empty list when there is no focused column, no current object, a column
-        /// without AqaDataColumn metadata, or a related column. Otherwise it returns the link
+        /// without PelberaDataColumn metadata, or a related column. Otherwise it returns the link
         /// configurations that are linked OK, whose class is related to the object's class, and
         /// that link the column's undecorated property name.
         /// </summary>
@@ -421,7 +420,7 @@ namespace FenroNor.PlantDataManager
             if (objectId.IsNull)
                 return linkConfigurations;
 
-            AqaDataColumn column = _gridView.FocusedColumn.Tag as AqaDataColumn;
+            PelberaDataColumn column = _gridView.FocusedColumn.Tag as PelberaDataColumn;
             if (column == null)
                 return linkConfigurations;
 
@@ -435,7 +434,7 @@ namespace FenroNor.PlantDataManager
             {
                 foreach (var linkConfiguration in linkConfigurationsManager.LinkConfigurationHandlers)
                 {
-                    if (linkConfiguration.LinkStatus.Status == Status.OKlinked &&
+                    if (linkConfiguration.LinkStatus.Status == Status.Success &&
                         CurrentProjectPart.Database.AreClassesRelated(linkConfiguration.ClassName, plantClassName) &&
                         linkConfiguration.IsClassPropertyLinked(plantpropName))
                     {
@@ -474,7 +473,7 @@ namespace FenroNor.PlantDataManager
             // and callers such as AddOwnedNPO must check CurrentACPDatabase again afterwards.
             if (CurrentACPDatabase == null)
             {
-                string content = CurrentProjectPart.PartType == ProjectPartType.PID ?
+                string content = CurrentProjectPart.PartType == ProjectPartType.PnId ?
                     PlantToolsResources.Msg_PID_ACPDatabaseCreation :
                     PlantToolsResources.Msg_P3D_ACPDatabaseCreation;
                 string question = PlantToolsResources.Msg_PID_P3D_ACPDatabaseCreation_MainInstruction;
@@ -488,7 +487,7 @@ namespace FenroNor.PlantDataManager
                     }
                     catch (Exception ex)
                     {
-                        string errorText = CurrentProjectPart.PartType == ProjectPartType.PID ?
+                        string errorText = CurrentProjectPart.PartType == ProjectPartType.PnId ?
                             PlantToolsResources.Msg_PID_FailedToCreateACPDatabase :
                             PlantToolsResources.Msg_P3D_FailedToCreateACPDatabase;
                         GenericDialog.ShowError(125, this, PlantToolsResources.ErrorText, errorText, ex);
@@ -707,7 +706,7 @@ namespace FenroNor.PlantDataManager
                 //show only if we are within column&row bounds for the valid columns
                 if (gridHitInfo.InRowCell && gridHitInfo.Column != null && int.MinValue != gridHitInfo.RowHandle)
                 {
-                    var plantColumn = gridHitInfo.Column.Tag as AqaDataColumn;
+                    var plantColumn = gridHitInfo.Column.Tag as PelberaDataColumn;
                     // Related columns get no change-history tooltip.
                     if (plantColumn != null && !plantColumn.IsRelatedColumn)
                     {

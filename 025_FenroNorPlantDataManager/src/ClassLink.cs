@@ -1,7 +1,6 @@
 using FenroNor.ElriTor;
 using FenroNor.ElriTor.Enums;
 using FenroNor.ElriTor.ExternalData;
-using FenroNor.PlantDataManager.Database;
 using FenroNor.PlantProjectConfig.Configs;
 using FenroNor.PlantProjectConfig.Configs.Enums;
 using FenroNor.PlantProjectConfig.Configs.PlantLinkConfig;
@@ -94,7 +93,7 @@ namespace FenroNor.PlantDataManager
 
                 // Extension and mapped columns are added after the linked ones. The result keeps
                 // first-seen order, without duplicates.
-                if (LinkConfig.LinkType == LinkConfigType.ExtensionLink) {
+                if (LinkConfig.LinkType == LinkConfigType.Extension) {
                     // Extension columns
                     foreach (ExtensionColumnInfo extInfo in LinkConfig.ExtensionColumns) {
                         // An extension column shows up in the class under its alias, or under the
@@ -144,7 +143,7 @@ namespace FenroNor.PlantDataManager
                     }
                 }
 
-                if (LinkConfig.LinkType == LinkConfigType.ExtensionLink) {
+                if (LinkConfig.LinkType == LinkConfigType.Extension) {
                     // Extension columns
                     foreach (ExtensionColumnInfo extInfo in LinkConfig.ExtensionColumns) {
                         if (!result.Contains(extInfo.ExternalColumn)) {

@@ -16,6 +16,8 @@ namespace FenroNor.PlantDataManager
         DrawingDataPP,
         ChangeLog,
         QueryView,
-        ProjectQuery
+        ProjectQuery,
+        FirstChoice,
+        PIDObjects,
     }
 }

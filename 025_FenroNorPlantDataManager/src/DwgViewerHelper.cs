@@ -126,7 +126,7 @@ namespace FenroNor.PlantDataManager
 			var contents = new List<string>() { messageContent0, messageContent1 };
 			var messageContents = string.Join("|", contents);
 			Dictionary<GenericDialogButtonKey, string>? buttonsCustomTextValues = null;
-			GenericDialog.ChangeButtonText(GenericDialogButtonKey.DialogBtnSelect, PlantToolsResources.SelectBtn, ref buttonsCustomTextValues);
+			GenericDialog.ChangeButtonText(GenericDialogButtonKey.OK, PlantToolsResources.SelectBtn, ref buttonsCustomTextValues);
 			return GenericDialog.ShowInfo(1339, owner, messageMainInstructiion, messageContents, buttonsCustomTextValues);
 		}
 	}

@@ -227,7 +227,7 @@ namespace FenroNor.PlantDataManager
                     UpdateClassData(true, null);
                 }
 
-                _status.Status = PluginUtils.PlantLink.Status.OK;
+                _status.Status = PluginUtils.PlantLink.Status.Success;
 
             }
             catch (Exception ex)
@@ -460,11 +460,11 @@ namespace FenroNor.PlantDataManager
                     {
                         // Each external value is converted to the class property type before it is
                         // set on the object.
-                        string externalValue = Utils.ExternalValueToString(externalRow[linkInfo.ExternalColumn], GetClassPropertyType(linkInfo.ClassColumn));
+                        string externalValue = FenroNor.PlantToolsCommon.Utils.ExternalValueToString(externalRow[linkInfo.ExternalColumn], GetClassPropertyType(linkInfo.ClassColumn));
                         // Change source Unknown marks these as imported linked values, as distinct
                         // from the ExternalDatabase source used when filling extension properties.
                         ObjectPropertyChangeData propertyChange = new ObjectPropertyChangeData(
-                            objId, linkInfo.ClassColumn, externalValue, ChangeSource.Unknown);
+                            objId, linkInfo.ClassColumn, externalValue, ChangeSource.User);
 
                         changes.Add(propertyChange);
                     }
@@ -839,12 +839,12 @@ namespace FenroNor.PlantDataManager
 
                         // Conversion uses the class property type. When that type is unknown, the
                         // type argument is null.
-                        string newStrValue = Utils.ExternalValueToString(newValue, GetClassPropertyType(classPropertyName));
+                        string newStrValue = FenroNor.PlantToolsCommon.Utils.ExternalValueToString(newValue, GetClassPropertyType(classPropertyName));
 
-                        if (!Utils.AreEqual(oldValue, newStrValue))
+                        if (!FenroNor.PlantToolsCommon.Utils.AreEqual(oldValue, newStrValue))
                         {
                             ObjectPropertyChangeData propertyChange = new ObjectPropertyChangeData(
-                                objId, classPropertyName, newStrValue, ChangeSource.ExternalDatabase);
+                                objId, classPropertyName, newStrValue, ChangeSource.ExtensionLink);
 
                             changes.Add(propertyChange);
                         }

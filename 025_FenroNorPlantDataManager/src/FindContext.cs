@@ -8,7 +8,7 @@ namespace FenroNor.PlantDataManager
     /// </summary>
     internal class FindContext
     {
-        public FindContext(TreeListNode node, int index, string property)
+        public FindContext(TreeListNode node, int index = -1, string property = null)
         {
             TreeNode = node;
             RowIndex = index;

@@ -129,17 +129,17 @@ namespace FenroNor.PlantDataManager
         }
 
         /// <summary>
-        /// Returns the contained AqaDataRow corresponding to the row in a GridView's rowHandle,
+        /// Returns the contained PelberaDataRow corresponding to the row in a GridView's rowHandle,
         /// returns null if there is no such row.
         /// </summary>
         /// <param name="gridView">The gridView whose row we're examining.</param>
         /// <param name="rowHandle">The row identifier of the row.</param>
-        /// <returns>The AqaDataRow contained in the row, or null.</returns>
-        public static AqaDataRow GetAqaDataRow(this DevExpress.XtraGrid.Views.Grid.GridView gridView, int rowHandle)
+        /// <returns>The PelberaDataRow contained in the row, or null.</returns>
+        public static PelberaDataRow GetAqaDataRow(this DevExpress.XtraGrid.Views.Grid.GridView gridView, int rowHandle)
         {
-            // Returns null for group rows, invalid handles, or rows that are not AqaRowView.
-            if (gridView.GetRow(rowHandle) is AqaRowView rowView)
-                return rowView.Row as AqaDataRow;
+            // Returns null for group rows, invalid handles, or rows that are not PelberaRowView.
+            if (gridView.GetRow(rowHandle) is PelberaRowView rowView)
+                return rowView.Row as PelberaDataRow;
 
             return null;
         }
@@ -174,8 +174,8 @@ namespace FenroNor.PlantDataManager
         /// <returns>True if the column is a tag column, false otherwise.</returns>
         public static bool IsTagColumn(this GridView gridView, GridColumn column)
         {
-            // Returns false for a null column or for a column whose Tag is not an AqaDataColumn.
-            return column != null && column.Tag is AqaDataColumn aqaColumn && aqaColumn.IsTagColumn;
+            // Returns false for a null column or for a column whose Tag is not an PelberaDataColumn.
+            return column != null && column.Tag is PelberaDataColumn aqaColumn && aqaColumn.IsTagColumn;
         }
 
         /// <summary>
@@ -378,8 +378,8 @@ namespace FenroNor.PlantDataManager
             if (dataSource is System.Windows.Forms.BindingSource bindingSource)
                 dataSource = bindingSource.List;
 
-            // AqaDataView is tested before DataView so that its own Table is used.
-            if (dataSource is AqaDataView aqaView)
+            // PelberaDataView is tested before DataView so that its own Table is used.
+            if (dataSource is PelberaDataView aqaView)
                 return aqaView.Table;
 
             if (dataSource is DataView dataView)

@@ -452,7 +452,7 @@ namespace FenroNor.PlantDataManager
                 buttons,
                 0,
                 true,
-                SkipReminderFlagDefinition.SkipReminderFlag.DO_NOT_SKIP,
+                SkipReminderFlagDefinition.SkipReminderFlag.None,
                 false,
                 null,
                 true);

@@ -161,7 +161,7 @@ namespace FenroNor.PlantDataManager
 			get
 			{
 				if (_linkConfig != null)
-					return (_linkConfig.LinkType == LinkConfigType.LINK_ACAD_PROPERTIES);
+					return (_linkConfig.LinkType == LinkConfigType.AcadProperties);
 
 				return false;
 			}
@@ -192,7 +192,7 @@ namespace FenroNor.PlantDataManager
 				if (_linkConfig != null)
 					return (_linkConfig.LinkType);
 
-				return LinkConfigType.LINK_EXTERNAL_DB;
+				return LinkConfigType.Source;
 			}
 		}
 
@@ -221,7 +221,7 @@ namespace FenroNor.PlantDataManager
 				// Check link config, if it exists
 				if (_linkConfig == null)
 				{
-					_status.Status = Status.Error;
+					_status.Status = Status.Fail;
 					return;
 				}
 
@@ -264,11 +264,11 @@ namespace FenroNor.PlantDataManager
 				}
 
 				// Create the corresponding handlers
-				if (_linkConfig.LinkType == LinkConfigType.LINK_SOURCE)
+				if (_linkConfig.LinkType == LinkConfigType.Source)
 				{
 					_classLink = new SourceClassLink(this, _linkConfig, GetProjectPartType(_linkConfig.ClassType));
 				}
-				else if (_linkConfig.LinkType == LinkConfigType.LINK_EXTENSION)
+				else if (_linkConfig.LinkType == LinkConfigType.Extension)
 				{
 					// The handler forwards this event as its own ExtensionColumnsUpdated with
 					// itself as sender.
@@ -276,13 +276,13 @@ namespace FenroNor.PlantDataManager
 					extClassLink.ExtensionColumnsUpdated += OnExtensionClassLink_ExtensionColumnsUpdated;
 					_classLink = extClassLink;
 				}
-				else if (_linkConfig.LinkType == LinkConfigType.LINK_ACAD_PROPERTIES)
+				else if (_linkConfig.LinkType == LinkConfigType.AcadProperties)
 				{
 					_status.Status = Status.Disabled;
 					_status.Description = PlantToolResources.Resources.PlantToolsResources.Disabled_AcadProps;
 					return;
 				}
-				else if (_linkConfig.LinkType == LinkConfigType.LINK_DRAWINGS_PROPERTIES)
+				else if (_linkConfig.LinkType == LinkConfigType.DrawingProperties)
 				{
 					_status.Status = Status.Disabled;
 					_status.Description = PlantToolResources.Resources.PlantToolsResources.Disabled_DrawingProps;
@@ -291,7 +291,7 @@ namespace FenroNor.PlantDataManager
 
 				// Reached only for source and extension links; any other link type ends with a
 				// class link still null.
-				_status.Status = Status.Initialized;
+				_status.Status = Status.Success;
 			}
 			catch (Exception exc)
 			{
@@ -307,10 +307,20 @@ namespace FenroNor.PlantDataManager
 		/// The class type argument is not read; the configuration is looked up again by file name
 		/// because CleanUp clears it.
 		/// </summary>
-		public void ReloadLinkConfig(ClassType overrideClassType = ClassType.CLASS_NONE)
+		public void ReloadLinkConfig(ClassType overrideClassType = ClassType.None)
 		{
 			CleanUp();
 			Initialize();
+		}
+
+		/// <summary>
+		/// The class link validates its configuration when it is built; a failure found then is
+		/// rethrown here, so that it reaches the caller.
+		/// </summary>
+		public void Validate()
+		{
+			if (_status.Error != null)
+				throw _status.Error;
 		}
 
 		/// <summary>
@@ -437,7 +447,7 @@ namespace FenroNor.PlantDataManager
 		/// </summary>
 		internal void AcceptChanges()
 		{
-			if (LinkStatus.Status != Status.Initialized)
+			if (LinkStatus.Status != Status.Success)
 				return;
 
 			_classLink.AcceptChanges();
@@ -445,7 +455,7 @@ namespace FenroNor.PlantDataManager
 
 		public void UpdateLink()
 		{
-			if (LinkStatus.Status != Status.Initialized)
+			if (LinkStatus.Status != Status.Success)
 				return;
 
 			_classLink.UpdateLink();
@@ -453,7 +463,7 @@ namespace FenroNor.PlantDataManager
 
 		public void UpdateLink(PlantObjectId poi)
 		{
-			if (LinkStatus.Status != Status.Initialized)
+			if (LinkStatus.Status != Status.Success)
 				return;
 
 			_classLink.UpdateLink(poi);
@@ -461,7 +471,7 @@ namespace FenroNor.PlantDataManager
 
 		internal Boolean HasChanges()
 		{
-			if (LinkStatus.Status != Status.Initialized)
+			if (LinkStatus.Status != Status.Success)
 				return false;
 			if (_classLink == null)
 				return false;
@@ -504,7 +514,7 @@ namespace FenroNor.PlantDataManager
 			}
 
 			_linkConfig = null;
-			_status.Status = Status.UnInitialized;
+			_status.Status = Status.NotInitialized;
 			_initialized = false;
 		}
 
@@ -528,10 +538,10 @@ namespace FenroNor.PlantDataManager
 			switch (classType)
 			{
 				case ClassType.CLASS_EQUIPMENT:
-					projectType = ProjectPartType.Equipment;
+					projectType = ProjectPartType.Unknown;
 					break;
 				case ClassType.CLASS_PIPE:
-					projectType = ProjectPartType.Branch;
+					projectType = ProjectPartType.Unknown;
 					break;
 				default:
 					throw new ArgumentOutOfRangeException("classType");

@@ -97,11 +97,11 @@ namespace FenroNor.PlantDataManager
 
                     // A handler is initialized only when its class type matches the part being
                     // opened; handlers without a class type are never initialized here.
-                    if (partType == ProjectPartType.ProcessPower && linkConfigClass == ClassType.ProcessPower)
+                    if (partType == ProjectPartType.Piping && linkConfigClass == ClassType.P3D)
                     {
                         handler.Initialize();
                     }
-                    else if (partType == ProjectPartType.Piping && linkConfigClass == ClassType.Piping)
+                    else if (partType == ProjectPartType.Piping && linkConfigClass == ClassType.P3D)
                     {
                         handler.Initialize();
                     }
@@ -147,7 +147,7 @@ namespace FenroNor.PlantDataManager
                 {
                     // A link that is not OK is reported rather than updated; only a DATABASE_ERROR
                     // status marks the result as failed.
-                    if (handler.LinkStatus.Status == Status.OK)
+                    if (handler.LinkStatus.Status == Status.Success)
                     {
                         handler.UpdateLink();
                         result.AddResult(handler.Name, PlantToolsResources.LinkUpdateSucceeded);
@@ -155,7 +155,7 @@ namespace FenroNor.PlantDataManager
                     else
                     {
                         //! Indicate that the Generate tool has failed when the connect to database could not be established
-                        result.AddResult(handler.Name, handler.LinkStatus.Description, handler.LinkStatus.Status == Status.DATABASE_ERROR);
+                        result.AddResult(handler.Name, handler.LinkStatus.Description, handler.LinkStatus.Status == Status.Fail);
                     }
                 }
                 catch (Exception ex)
@@ -212,7 +212,7 @@ namespace FenroNor.PlantDataManager
 
                 switch (dsType)
                 {
-                    case DataSourceType.Ole_Db:
+                    case DataSourceType.Udl:
                         extDataSourceImp = new OleDbExternalDataSourceImp(dataSourceFileName);
                         break;
 
@@ -361,7 +361,7 @@ namespace FenroNor.PlantDataManager
                     // Null means no collection is defined, false means at least one link could not
                     // reach its database, and null is also returned when all loaded links are
                     // fine. The result is not read by the callers shown.
-                    if (linkConfigurationHandler.LinkStatus.Status == Status.DATABASE_ERROR)
+                    if (linkConfigurationHandler.LinkStatus.Status == Status.Fail)
                     {
                         returnValue = false;
                     }
@@ -408,7 +408,7 @@ namespace FenroNor.PlantDataManager
                 {
                     // Only links whose status is OK and whose name was registered for this object
                     // are updated; a broken link is skipped silently here, unlike in UpdateLinks.
-                    if (linkHandler.LinkStatus.Status == Status.OK && para.Value.Contains(linkHandler.Name))
+                    if (linkHandler.LinkStatus.Status == Status.Success && para.Value.Contains(linkHandler.Name))
                     {
                         try
                         {
@@ -476,19 +476,19 @@ namespace FenroNor.PlantDataManager
         {
             AddLinkConfigurationHandlerForUpdate(linkHandler);
             // The sender is always null; listeners must take the handler from the event arguments.
-            LinkConfigurationChanged?.Invoke(null, new LinkConfigurationEventEventArgs(linkHandler, LinkConfigurationEventEventArgs.ChangeMode.Delete));
+            LinkConfigurationChanged?.Invoke(null, new LinkConfigurationEventEventArgs(linkHandler, LinkConfigurationEventEventArgs.ChangeMode.Removed));
         }
 
         public void RaiseUpdateHandler(ILinkConfigurationHandler linkHandler)
         {
             AddLinkConfigurationHandlerForUpdate(linkHandler);
-            LinkConfigurationChanged?.Invoke(null, new LinkConfigurationEventEventArgs(linkHandler, LinkConfigurationEventEventArgs.ChangeMode.Update));
+            LinkConfigurationChanged?.Invoke(null, new LinkConfigurationEventEventArgs(linkHandler, LinkConfigurationEventEventArgs.ChangeMode.Updated));
         }
 
         public void RaiseAddHandler(ILinkConfigurationHandler linkHandler)
         {
             AddLinkConfigurationHandlerForUpdate(linkHandler);
-            LinkConfigurationChanged?.Invoke(null, new LinkConfigurationEventEventArgs(linkHandler, LinkConfigurationEventEventArgs.ChangeMode.New));
+            LinkConfigurationChanged?.Invoke(null, new LinkConfigurationEventEventArgs(linkHandler, LinkConfigurationEventEventArgs.ChangeMode.Added));
         }
 
         public string GetCurrentLinkConfigPath()
@@ -538,11 +538,11 @@ namespace FenroNor.PlantDataManager
         internal bool HasExtensionLinks(ProjectPartType partType)
         {
             // Only ProcessPower and Piping are checked; any other part type gives false.
-            if (partType == ProjectPartType.ProcessPower)
+            if (partType == ProjectPartType.Piping)
             {
                 foreach (LinkConfigurationHandler linkHandler in _linkHandlers)
                 {
-                    if (linkHandler.LinkConfigClassType == ClassType.ProcessPower && linkHandler.LinkType == LinkConfigType.Extension)
+                    if (linkHandler.LinkConfigClassType == ClassType.P3D && linkHandler.LinkType == LinkConfigType.Extension)
                     {
                         return true;
                     }
@@ -552,7 +552,7 @@ namespace FenroNor.PlantDataManager
             {
                 foreach (LinkConfigurationHandler linkHandler in _linkHandlers)
                 {
-                    if (linkHandler.LinkConfigClassType == ClassType.Piping && linkHandler.LinkType == LinkConfigType.Extension)
+                    if (linkHandler.LinkConfigClassType == ClassType.P3D && linkHandler.LinkType == LinkConfigType.Extension)
                     {
                         return true;
                     }

@@ -19,43 +19,16 @@ using System.Windows.Forms;
 using log4net;
 using FenroNor.AcPlant;
 using FenroNor.ElriTor;
-using FenroNor.DataCache;
-using FenroNor.DataStorage;
 using FenroNor.DevExpressUtils;
-using FenroNor.PlantDataManager.Common;
-using FenroNor.PlantDataManager.Common.Load;
-using FenroNor.PlantDataManager.Common.Load.CollaborationFolder;
-using FenroNor.PlantDataManager.Common.Load.ContentFolder;
-using FenroNor.PlantDataManager.Compare;
-using FenroNor.PlantDataManager.DataView;
-using FenroNor.PlantDataManager.DataView.AnnotataView;
-using FenroNor.PlantDataManager.DataView.PnIDView;
-using FenroNor.PlantDataManager.DataViewAccess;
-using FenroNor.PlantDataManager.DeleteObjects;
-using FenroNor.PlantDataManager.Editors;
-using FenroNor.PlantDataManager.ExceptionManagement;
-using FenroNor.PlantDataManager.GridHelpers;
-using FenroNor.PlantDataManager.NewView;
-using FenroNor.PlantDataManager.NPO;
-using FenroNor.PlantDataManager.NPOx;
-using FenroNor.PlantDataManager.Properties;
 using FenroNor.PlantDataManager.PropertiesPalette;
 using FenroNor.PlantDataManager.Reports;
-using FenroNor.PlantDataManager.Reports.ReportViewing;
-using FenroNor.PlantDataManager.Summaries;
-using FenroNor.PlantDataManager.Validation;
 
-using Common = FenroNor.PlantDataManager.Common;
-using Relationships = FenroNor.PlantDataManager.Common.Load.Relationships;
-using Utils = FenroNor.PlantDataManager.Common.Utils;
 using FenroNor.PlantToolsCommon;
 using FenroNor.PlantToolsCommon.Cloud;
-using FenroNor.PlantToolsCommon.OpenXmlExcelPrintServices;
 using FenroNor.PlantProjectConfig;
 using FenroNor.PlantProjectConfig.Configs;
 using FenroNor.PlantToolResources.Resources;
 using FenroNor.PlantToolsCommon.Extensions;
-using FenroNor.PlantToolsCommon.ProjectMenu;
 using FenroNor.Swp;
 
 namespace FenroNor.PlantDataManager
@@ -121,7 +94,7 @@ namespace FenroNor.PlantDataManager
 
             // A cloud project also has to mirror the user's cache file on the server. When no
             // changes are left the file is removed there, otherwise it is checked in.
-            if (FenroNor.AcPlant.Utils.IsCollaborationProject(Manager.Instance.CurrentProject.ProjectFolder))
+            if (FenroNor.PlantToolsCommon.Utils.IsCollaborationProject(Manager.Instance.CurrentProject.ProjectFolder))
             {
                 //SHOW THE WAITING DIALOG BOX
                 SplashScreenManager.ShowForm(this, typeof(WaitFormDlg), true, true, ParentFormState.Locked);
@@ -362,7 +335,7 @@ namespace FenroNor.PlantDataManager
                         // marked as open by this process.
                         ActiveProjects.Remove(process.ProcessName, process.Id, CurrentProject.ProjectFilePath);
 
-                        if (FenroNor.AcPlant.Utils.IsCollaborationProject(CurrentProject.ProjectFolder))
+                        if (FenroNor.PlantToolsCommon.Utils.IsCollaborationProject(CurrentProject.ProjectFolder))
                         {
                             CloudCliConsole.Close(process.Id);
                         }

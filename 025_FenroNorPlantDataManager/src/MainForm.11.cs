@@ -11,32 +11,22 @@ using DevExpress.Data;
 using DevExpress.XtraEditors;
 using DevExpress.XtraLayout;
 using DevExpress.XtraLayout.Utils;
-using DevExpress.XtraDataLayout;
-using DevExpress.XtraLayout.Accessibility;
 using DevExpress.XtraBars;
 using DevExpress.XtraGrid;
 using DevExpress.XtraGrid.Columns;
 using DevExpress.XtraGrid.Views.Base;
-using DevExpress.XtraGrid.Views.Layout;
 using DevExpress.XtraGrid.Views.Grid;
 using DevExpress.XtraGrid.Views.BandedGrid;
 using DevExpress.XtraTreeList;
 using DevExpress.XtraTreeList.Nodes;
 using log4net;
 using System.Xml.Serialization;
-using PelberaPluginUtils2027;
-using PelberaPlantProjectConfig2027.Printing;
-using PelberaPlantProjectConfig2027.Schema;
-using PelberaPaths2027;
 using FenroNor.AcPlant;
 using FenroNor.PlantToolsCommon;
-using FenroNor.AcPlant.Printing;
 using FenroNor.ElriTor;
 using FenroNor.PlantCommonUI;
 using FenroNor.PlantDataManager;
 using FenroNor.DataCacheLibrary;
-using FenroNor.PelberaPlantToolResources;
-using DevExpress.XtraDialogs;
 
 namespace FenroNor.PlantDataManager
 {
@@ -99,7 +89,7 @@ namespace FenroNor.PlantDataManager
             // reloading enabled.
             bool reloadCaches = (Manager.Instance.Settings?.ReloadOtherUsersDataCachesForTagConflicts ?? true)
                 && project.ChangesManager != null
-                && (project.ProjectFolder == null || !AcPlant.Utils.IsCollaborationProject(project.ProjectFolder));
+                && (project.ProjectFolder == null || !FenroNor.PlantToolsCommon.Utils.IsCollaborationProject(project.ProjectFolder));
             bool discardChanges = false;
 
             // The save-or-discard prompt is shown only for a plain scan with a reload; when
@@ -272,7 +262,7 @@ namespace FenroNor.PlantDataManager
                 // but a folder is always passed on whole.
                 if (node.Tag is DrawingFileProjectItem drawing)
                 {
-                    if (ActivePart.ChangesManager.GetDrawingChangeStatus(drawing.Id) != ChangeStatus.Unchanged)
+                    if (ActivePart.ChangesManager.GetDrawingChangeStatus(drawing.Id) != ChangeStatus.None)
                         ActivePart.SelectDrawing(drawing, check);
                 }
                 else

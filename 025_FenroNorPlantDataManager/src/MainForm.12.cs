@@ -38,7 +38,7 @@ namespace FenroNor.PlantDataManager
 
         _isSupportedProject = true;
 
-        bool collaborationProject = Utils.IsCollaborationProject(Path.GetDirectoryName(projectFilePath));
+        bool collaborationProject = FenroNor.PlantToolsCommon.Utils.IsCollaborationProject(Path.GetDirectoryName(projectFilePath));
         // A collaboration project cannot be opened without a cloud-capable AutoCAD. This returns
         // before the window is disabled, so the finally that re-enables it is not reached.
         if (collaborationProject && !CloudCliConsole.IsCloudSupportingAutoCADInstalled())
@@ -61,7 +61,7 @@ namespace FenroNor.PlantDataManager
             // project is removed.
             ActiveProjects.Remove(process.ProcessName, process.Id, CurrentProject.ProjectFilePath);
 
-            if (Utils.IsCollaborationProject(CurrentProject.ProjectFolder))
+            if (FenroNor.PlantToolsCommon.Utils.IsCollaborationProject(CurrentProject.ProjectFolder))
             {
               CloudCliConsole.Close(process.Id);
             }
@@ -326,7 +326,7 @@ namespace FenroNor.PlantDataManager
               Manager.RegisterRevisionDatabase(Manager.Instance.CurrentProject, false);
               // Cloud projects get other users' data from the downloads above, so the automatic
               // reload applies only to local projects.
-              if (Manager.Instance.Settings.OthersSettings.AutomaticallyRefreshData && !Utils.IsCollaborationProject(Manager.Instance.CurrentProject.ProjectFolder))
+              if (Manager.Instance.Settings.OthersSettings.AutomaticallyRefreshData && !FenroNor.PlantToolsCommon.Utils.IsCollaborationProject(Manager.Instance.CurrentProject.ProjectFolder))
               {
                 CurrentProject.ChangesManager.ReloadOtherUsers();
                 _viewTreeView.Refresh();

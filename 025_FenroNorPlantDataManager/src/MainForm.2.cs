@@ -12,14 +12,12 @@ using FenroNor.DataCacheLibrary;
 using FenroNor.PlantDataManagerCommon;
 using FenroNor.PlantToolsCommon;
 using System.Linq;
-using FenroNor.PlantDataManager.PalettesForms;
 using log4net;
 using FenroNor.PlantDataManager.Tags;
 using FenroNor.ElriTor.Tag;
 using System.Threading;
 using System.Threading.Tasks;
 using FenroNor.PlantToolResources.Resources;
-using DevExpress.Internal;
 
 namespace FenroNor.PlantDataManager
 {

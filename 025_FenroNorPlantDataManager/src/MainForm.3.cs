@@ -8,32 +8,14 @@ using System.Threading.Tasks;
 using System.Windows.Forms;
 using FenroNor.ElriTor;
 using FenroNor.ElriTor.ACP;
-using FenroNor.AcPlantLinkCommon;
-using FenroNor.PlantLink;
-using FenroNor.PlantLink.CalculationManagerTasks;
-using FenroNor.PlantLink.LinkConfigurations;
-using FenroNor.PlantLink.TaskScheduler;
 using FenroNor.PlantProjectConfig;
 using FenroNor.PlantProjectConfig.Configs.PDMSettings;
 using FenroNor.PlantProjectSetup;
 using FenroNor.PlantToolResources;
 using FenroNor.PlantToolResources.Resources;
 using FenroNor.PlantToolsCommon;
-using FenroNor.PlantDataManager.AboutBox;
-using FenroNor.PlantDataManager.ChangeLog;
-using FenroNor.PlantDataManager.Dialogs;
 using FenroNor.PlantDataManager.DrawingProperties;
-using FenroNor.PlantDataManager.Find_and_Replace;
-using FenroNor.PlantDataManager.Find_and_Replace.Dialog;
-using FenroNor.PlantDataManager.Layout;
-using FenroNor.PlantDataManager.Link;
 using FenroNor.PlantDataManager.PropertiesPalette;
-using FenroNor.PlantDataManager.Queries;
-using FenroNor.PlantDataManager.RelationshipType;
-using FenroNor.PlantDataManager.Startup;
-using FenroNor.PlantDataManager.TagConflicts;
-using FenroNor.PlantDataManager.Views;
-using PelberaPlantLinkCommon.DrawingTemplates;
 using DevExpress.Utils;
 using DevExpress.Utils.Menu;
 using DevExpress.XtraBars;
@@ -45,10 +27,6 @@ using DevExpress.XtraLayout;
 using DevExpress.XtraTreeList.Nodes;
 using DocumentFormat.OpenXml;
 using log4net;
-using PlantDataManagerCommon;
-using PelberaAcPlantCOM = PelberaAcPlant2027.PelberaAcPlantCOM;
-using CalculationType = PelberaPlantLinkCommon.CalculationType;
-using ColumnType = FenroNor.ElriTor.ColumnType;
 using FormStartPosition = System.Windows.Forms.FormStartPosition;
 
 namespace FenroNor.PlantDataManager
@@ -355,7 +333,7 @@ namespace FenroNor.PlantDataManager
         void AutocadVersionChangeForReporterLayoutMigrationRequestedEventHandler(object sender, EventArgs e)
         {
             var settings = SettingsManager.Instance.PDMSettingsEXE;
-            settings.AutoCADVersion = PlantToolsCommon.AutoCADVersion.V2024;
+            settings.AutoCADVersion = PlantToolsCommon.AutoCADVersion.AC2024;
             settings.Save(false);
             RestartApplication(true);
         }
@@ -467,7 +445,7 @@ namespace FenroNor.PlantDataManager
             {
                 ViewHandlerBase view = CurrentView;
                 return (view != null &&
-                    ActivePart.PartType == ProjectPartType.P3d &&
+                    ActivePart.PartType == ProjectPartType.Piping &&
                     (view.ViewType == DataViewType.ProjectData ||
                      view.ViewType == DataViewType.ProjectReports ||
                     (view.ViewType == DataViewType.DrawingData && ActivePart.SelectedDrawings.Count > 0)));
@@ -485,7 +463,7 @@ namespace FenroNor.PlantDataManager
 
                 ViewHandlerBase view = CurrentView;
                 return (view != null &&
-                    ActivePart.PartType == ProjectPartType.P3d &&
+                    ActivePart.PartType == ProjectPartType.Piping &&
                     (view.ViewType == DataViewType.ProjectData ||
                      view.ViewType == DataViewType.ProjectReports ||
                     (view.ViewType == DataViewType.DrawingData && ActivePart.SelectedDrawings.Count > 0)));

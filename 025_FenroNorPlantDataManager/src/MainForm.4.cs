@@ -9,7 +9,6 @@ using System.Windows.Forms;
 using System.Reflection;
 using System.Diagnostics;
 using log4net;
-using DevExpress.XtraBars.Extensions;
 using DevExpress.LookAndFeel;
 using DevExpress.XtraBars;
 using DevExpress.XtraEditors;
@@ -803,7 +802,7 @@ namespace FenroNor.PlantDataManager
 			{
 				// Other users' changes are reloaded only outside project loading, and only for
 				// projects that are not collaboration projects.
-				if (!_isLoadingProject && !Utils.IsCollaborationProject(Manager.Instance.CurrentProject.ProjectFolder))
+				if (!_isLoadingProject && !FenroNor.PlantToolsCommon.Utils.IsCollaborationProject(Manager.Instance.CurrentProject.ProjectFolder))
 				{
 					CurrentProject.ChangesManager.ReloadOtherUsers();
 				}
@@ -832,10 +831,10 @@ namespace FenroNor.PlantDataManager
 			{
 				switch (CurrentProject.ActivePartType)
 				{
-					case ProjectPartType.Pid:
+					case ProjectPartType.PnId:
 						_radioGroup.SelectedIndex = 0;
 						break;
-					case ProjectPartType.Plant3d:
+					case ProjectPartType.Piping:
 						_radioGroup.SelectedIndex = 1;
 						break;
 				}
@@ -843,7 +842,7 @@ namespace FenroNor.PlantDataManager
 				// Both buttons are first turned on, then the 3D button is turned off again if the
 				// project has no Plant 3D part.
 				_pidRadioBtn.Enabled = _p3dRadioBtn.Enabled = true;
-				_p3dRadioBtn.Enabled = CurrentProject.IsPartTypeAvailable(ProjectPartType.Plant3d);
+				_p3dRadioBtn.Enabled = CurrentProject.IsPartTypeAvailable(ProjectPartType.Piping);
 			}
 			else
 			{

@@ -8,15 +8,8 @@ using System.Windows.Forms;
 using log4net;
 using FenroNor.ElriTor;
 using FenroNor.ElriTor.Enums;
-using FenroNor.PelberaPlantGest;
-using FenroNor.PelberaPlantGest.Extensions;
-using FenroNor.PelberaPlantSetup.PlantDataManager.App_Code;
-using FenroNor.PelberaPlantSetup.PlantDataManager.ProjectParts;
 using FenroNor.DataCacheLibrary;
 using FenroNor.DevExpressUtils;
-using FenroNor.PlantDataManager.extensions;
-using FenroNor.PlantDataManager.Extensions;
-using FenroNor.PlantDataManager.ProjectParts;
 using FenroNor.PlantProjectConfig;
 using FenroNor.PlantReporter;
 using FenroNor.PlantToolResources.Resources;
@@ -29,19 +22,14 @@ using DevExpress.XtraEditors;
 using DevExpress.XtraEditors.Controls;
 using DevExpress.XtraEditors.DXErrorProvider;
 using DevExpress.XtraEditors.Repository;
-using DevExpress.XtraExport;
 using DevExpress.XtraGrid;
 using DevExpress.XtraGrid.Columns;
 using DevExpress.XtraGrid.Views.Base;
-using DevExpress.XtraGrid.Views.Layout;
 using DevExpress.XtraLayout;
-using DevExpress.XtraLayout.Customization;
 using DevExpress.XtraSplashScreen;
 using DevExpress.XtraTreeList;
 using DevExpress.XtraTreeList.Columns;
 using DevExpress.XtraTreeList.Nodes;
-using PlantDataManagerAPI;
-using ProjectSetup;
 using static FenroNor.PlantToolsCommon.SkipReminderFlagDefinition;
 
 namespace FenroNor.PlantDataManager
@@ -63,14 +51,14 @@ namespace FenroNor.PlantDataManager
                 // the tree is left empty rather than showing a previous part.
                 this._drawingsTreeView.Nodes.Clear();
 
-                if (this.ActivePart == null)
+                if (ActivePart == null)
                 {
                     // Returning here still runs the finally block, so EndUpdate always pairs with
                     // the BeginUpdate above.
                     return;
                 }
 
-                DrawingsAndFoldersProjectItem? drawingsAndFolders = this.ActivePart.GetDrawingsAndFolders();
+                DrawingsAndFoldersProjectItem? drawingsAndFolders = ActivePart.GetDrawingsAndFolders();
                 if (drawingsAndFolders == null || drawingsAndFolders.ChildItems.Count == 0)
                 {
                     return;
@@ -85,7 +73,7 @@ namespace FenroNor.PlantDataManager
                     if (item is DrawingFileProjectItem dwgFile)
                     {
                         // is a file
-                        string dwgFileDisplayName = this.CurrentProject.GetDrawingDisplayName(dwgFile);
+                        string dwgFileDisplayName = CurrentProject.GetDrawingDisplayName(dwgFile);
                         // Top-level files attach to the dummy root; recursive entries come from
                         // ExploreDwgTreeNode.
                         TreeListNode? node = this._drawingsTreeView.AppendNode(null, dummyDwgNode);
@@ -94,17 +82,12 @@ namespace FenroNor.PlantDataManager
                         // Image index 0 marks a drawing and 1 marks a folder.
                         node.ImageIndex = node.SelectImageIndex = 0;
 
-                        // Npo parts load as npo and NG parts as layouts; any other part type
-                        // passes NotSet.
-                        Enums.ProjectPart projPart = this.CurrentProject.ActivePartType switch
-                        {
-                            ProjectPartType.Npo => Enums.ProjectPart.npo,
-                            ProjectPartType.NG => Enums.ProjectPart.layouts,
-                            _ => Enums.ProjectPart.NotSet
-                        };
+                        // The project parts (P&ID, piping) have no part of their own for the
+                        // not placed objects: the drawing loads with the part left unset.
+                        FenroNor.ElriTor.Enums.ProjectPart projPart = FenroNor.ElriTor.Enums.ProjectPart.Unknown;
 
                         // Called once per top-level drawing file, after its node is added.
-                        this.CurrentProject.NPOxUtils.LoadNPODrawing(dwgFile.Id, projPart);
+                        CurrentProject.NPOxUtils.LoadNPODrawing(dwgFile.Id, projPart);
                     }
                     else if (item is FolderProjectItem)
                     {
@@ -122,7 +105,7 @@ namespace FenroNor.PlantDataManager
 
                 // Passes false so the refresh does not reload the drawings and folders this tree
                 // was just built from.
-                this.ActivePart.RefreshData(loadDrawingsAndFolders: false);
+                ActivePart.RefreshData(loadDrawingsAndFolders: false);
 
                 // Show all nodes by default
                 this._drawingsTreeView.ExpandAll();
@@ -170,7 +153,7 @@ namespace FenroNor.PlantDataManager
 
                             //If "ShowAllObjects" has been set to true a drawing can be hidden without any change
                             if (
-                                this.ActivePart.ChangesManager.GetDrawingChangeStatus(drawingId) != ChangeStatus.Unmodified
+                                ActivePart.ChangesManager.GetDrawingChangeStatus(drawingId) != ChangeStatus.None
                                 &&
                                 !Manager.Instance.Settings.ViewOptions.ShowAllObjects)
                             {
@@ -217,29 +200,29 @@ namespace FenroNor.PlantDataManager
         {
             // Localize runs first, so the texts are current before the enabled states change.
             this.Localize();
-            ViewHandlerBase? vh = this.CurrentView;
+            ViewHandlerBase? vh = CurrentView;
             // Each button starts from a base rule: it needs enable and usually a current view. The
             // view-specific blocks below then only switch buttons off, never on.
-            this._saveToolStripBtn.Enabled = enable && vh != null && this.CurrentProject.HasUnsavedChanges;
+            this._saveToolStripBtn.Enabled = enable && vh != null && CurrentProject.HasUnsavedChanges;
             this._showAllBtn.Enabled = enable && vh != null;
             this._hideEmptyColumnsBtn.Enabled = enable && vh != null;
             this._hideRecordsWithoutChangeHistory.Enabled = enable && vh != null;
-            this._removeUserChanges.Enabled = enable && vh != null && this.CurrentProject.HasCurrentUserChanges();
+            this._removeUserChanges.Enabled = enable && vh != null && CurrentProject.HasCurrentUserChanges();
             this._refreshToolStripBtn.Enabled = enable && vh != null;
             // Find and replace stay off unless the view is a ViewHandler that supports them.
             this._findToolStripBtn.Enabled = false;
             this._replaceToolStripBtn.Enabled = false;
-            this._addNGNPOToolStripBtn.Enabled = enable && this.IsAddingNGNPOEnabled;
-            this._addGNPOToolStripBtn.Enabled = enable && this.IsAddingGNPOEnabled;
+            this._addNGNPOToolStripBtn.Enabled = enable && IsAddingNGNPOEnabled;
+            this._addGNPOToolStripBtn.Enabled = enable && IsAddingGNPOEnabled;
             // Relationship types apply only to NG parts that have a database loaded.
-            this._relTypesToolStripButton.Enabled = enable && this.CurrentDatabase != null && this.ActivePart.PartType == ProjectPartType.NG;
+            this._relTypesToolStripButton.Enabled = enable && CurrentDatabase != null && ActivePart.PartType == ProjectPartType.Unknown;
             this._exportToolStripBtn.Enabled = enable && vh != null;
             this._importToolStripBtn.Enabled = enable && vh != null;
             this._freezePanesToolStripDropDownBtn.Enabled = enable && vh != null;
             this._closeProjectToolStripBtn.Enabled = enable && vh != null;
-            this._updateTagsBtn.Enabled = enable && this.CurrentProject != null;
-            this._updateLinksBtn.Enabled = enable && this.CurrentProject != null;
-            this._updateCalculationsBtn.Enabled = enable && this.CurrentProject != null;
+            this._updateTagsBtn.Enabled = enable && CurrentProject != null;
+            this._updateLinksBtn.Enabled = enable && CurrentProject != null;
+            this._updateCalculationsBtn.Enabled = enable && CurrentProject != null;
 
             if (vh is ViewHandler handler)
             {
@@ -294,14 +277,14 @@ namespace FenroNor.PlantDataManager
             // reset or when no project is loaded. The active part is refreshed in both cases.
             try
             {
-                if (isReset == false && this.CurrentProject != null)
+                if (isReset == false && CurrentProject != null)
                 {
-                    this._projectNameLbl.Text = this.CurrentProject.ProjectName;
-                    this._projectVersionLbl.Text = this.CurrentProject.Version;
-                    this._projectDescriptionLbl.Text = this.CurrentProject.ProjectDescription;
+                    this._projectNameLbl.Text = CurrentProject.ProjectName;
+                    this._projectVersionLbl.Text = CurrentProject.Version;
+                    this._projectDescriptionLbl.Text = CurrentProject.ProjectDescription;
                     this._morePropertiesBtn.Enabled = true;
 
-                    var currentProjectFilePath = this.CurrentProject.ProjectFilePath;
+                    var currentProjectFilePath = CurrentProject.ProjectFilePath;
                     ComboBoxProjectItem? projItemComboBoxEdit = null;
                     try
                     {
@@ -320,9 +303,9 @@ namespace FenroNor.PlantDataManager
                     // Reads the combo's selected item after UpdateMRUProjects, so the project type
                     // lookup follows that selection. It throws if the key is missing from
                     // _projectMruTypes.
-                    int projectType = this._projectMruTypes[((ComboBoxProjectItem)this._prjComboBoxEdit.SelectedItem).Value];
-                    this._isBim360Project = (this._prjBim360Idx == projectType);
-                    this._isVaultProject = (this._prjVaultIdx == projectType);
+                    int projectType = _projectMruTypes[((ComboBoxProjectItem)this._prjComboBoxEdit.SelectedItem).Value];
+                    _isBim360Project = (_prjBim360Idx == projectType);
+                    _isVaultProject = (_prjVaultIdx == projectType);
                 }
                 else
                 {
@@ -355,7 +338,7 @@ namespace FenroNor.PlantDataManager
             _dataViewsContainer.SaveDataGridViewColumnsSettings();
             _dataViewsContainer.ClearDataSource();
             UpdatePropertiesPalette();
-            ViewHandlerBase? vh = this.CurrentView;
+            ViewHandlerBase? vh = CurrentView;
             if (vh == null)
             {
                 this._viewTreeView.Nodes.Clear();
@@ -606,7 +589,7 @@ namespace FenroNor.PlantDataManager
                 // Set before the null project check; the outer finally clears it on every return
                 // path.
                 this._isSaving = true;
-                if (this.CurrentProject == null)
+                if (CurrentProject == null)
                 {
                     return true;
                 }
@@ -616,8 +599,8 @@ namespace FenroNor.PlantDataManager
                 bool hasUserChangesSinceLastSave = CurrentProject.ChangesManager != null &&
                                                    CurrentProject.ChangesManager.HasUnsavedChanges;
 
-                bool hasAcpChanges = this.CurrentProject.HasACPChanges;
-                bool hasLinksChanges = this.CurrentProject.HasLinksChanges;
+                bool hasAcpChanges = CurrentProject.HasACPChanges;
+                bool hasLinksChanges = CurrentProject.HasLinksChanges;
 
                 bool savePDMChanges = hasUserChangesSinceLastSave ||
                                       hasAcpChanges ||
@@ -640,7 +623,7 @@ namespace FenroNor.PlantDataManager
 
                 try
                 {
-                    if (AcPlant.Utils.IsCollaborationProject(Manager.Instance.CurrentProject.ProjectFolder))
+                    if (FenroNor.PlantToolsCommon.Utils.IsCollaborationProject(Manager.Instance.CurrentProject.ProjectFolder))
                     {
                         // Cloud login and the CLI start only happen for an explicit check-in. On
                         // auto-save app stays null, so the cloud-only steps below are skipped.
@@ -748,7 +731,7 @@ namespace FenroNor.PlantDataManager
                     }
                 }
                 //update save toolbar btn visibility
-                this._saveToolStripBtn.Enabled = this.CurrentProject != null && this.CurrentProject.HasUnsavedChanges;
+                this._saveToolStripBtn.Enabled = CurrentProject != null && CurrentProject.HasUnsavedChanges;
                 return continueOperation;
             }
             catch (Exception ex)
@@ -823,7 +806,7 @@ namespace FenroNor.PlantDataManager
                         infoImage: contentIcon,
                         expandedInfoString: expandedInfoString,
                         dbugErrorString: null,
-                        iconType: GenericDialogIcons.Saveconfirmation,
+                        iconType: GenericDialogIcons.Save,
                         allowCancel: false,
                         optionalInfoString: taskStrings,
                         radioSelectedIndex: 0,
@@ -859,9 +842,9 @@ namespace FenroNor.PlantDataManager
                 if (hasUserChangesSinceLastSave && !this._isCurrentCacheLoadedReadOnly)
                 {
                     Log.Debug("Saving Data Cache...");
-                    this.CurrentProject.SaveDataCacheChanges(isReadyForImport);
+                    CurrentProject.SaveDataCacheChanges(isReadyForImport);
                 }
-                this.CurrentProject.DeleteEmptyDataCache();
+                CurrentProject.DeleteEmptyDataCache();
 
                 // Per-user cache file, for example PDMDataCache_<user>.dcf in the project's data
                 // cache directory. A lock is created only when that file exists.
@@ -890,7 +873,7 @@ namespace FenroNor.PlantDataManager
                 {
                     List<string>? emptyDescendantXmls = null;
                     // The empty list comes back through the ref argument. Either list may be null.
-                    List<string>? changedDescendantXmls = this.CurrentProject.SaveACPChanges(app, ref emptyDescendantXmls);
+                    List<string>? changedDescendantXmls = CurrentProject.SaveACPChanges(app, ref emptyDescendantXmls);
 
                     if (app != null && performCheckIn)
                     {
@@ -930,7 +913,7 @@ namespace FenroNor.PlantDataManager
             {
                 if (hasLinksChanges)
                 {
-                    this.CurrentProject.LinksManager.AcceptChanges();
+                    CurrentProject.LinksManager.AcceptChanges();
                 }
             }
             catch (Exception ex)

@@ -15,7 +15,6 @@ using DevExpress.XtraGrid;
 using DevExpress.XtraGrid.Columns;
 using DevExpress.XtraGrid.Views.Base;
 using DevExpress.XtraGrid.Views.Grid;
-using DevExpress.XtraGrid.Views.Layout;
 using DevExpress.XtraLayout;
 using DevExpress.XtraSplashScreen;
 using DevExpress.XtraTreeList;
@@ -201,7 +200,7 @@ namespace FenroNor.PlantDataManager
         {
             if (CurrentACPDatabase == null)
             {
-                string questionText = ActivePart.PartType == ProjectPartType.PID
+                string questionText = ActivePart.PartType == ProjectPartType.PnId
                     ? PlantToolsResources.Msg_PID_ACPDatabaseCreation
                     : PlantToolsResources.Msg_P3D_ACPDatabaseCreation;
 
@@ -218,7 +217,7 @@ namespace FenroNor.PlantDataManager
                 }
                 catch (Exception ex)
                 {
-                    string errorText = ActivePart.PartType == ProjectPartType.PID
+                    string errorText = ActivePart.PartType == ProjectPartType.PnId
                         ? PlantToolsResources.Msg_PID_FailedToCreateACPDatabase
                         : PlantToolsResources.Msg_P3D_FailedToCreateACPDatabase;
 
@@ -243,7 +242,7 @@ namespace FenroNor.PlantDataManager
         {
             if (CurrentACPDatabase == null)
             {
-                string questionText = ActivePart.PartType == ProjectPartType.PID
+                string questionText = ActivePart.PartType == ProjectPartType.PnId
                     ? PlantToolsResources.Msg_PID_ACPDatabaseCreation_RelTypes
                     : PlantToolsResources.Msg_P3D_ACPDatabaseCreation_RelTypes;
 
@@ -259,7 +258,7 @@ namespace FenroNor.PlantDataManager
                 }
                 catch (Exception ex)
                 {
-                    string errorText = ActivePart.PartType == ProjectPartType.PID
+                    string errorText = ActivePart.PartType == ProjectPartType.PnId
                         ? PlantToolsResources.Msg_PID_FailedToCreateACPDatabase
                         : PlantToolsResources.Msg_P3D_FailedToCreateACPDatabase;
 
@@ -473,11 +472,11 @@ namespace FenroNor.PlantDataManager
             }
 
             // Add Part Type
-            if (CurrentProject.ActivePartType == ProjectPartType.PID)
+            if (CurrentProject.ActivePartType == ProjectPartType.PnId)
             {
                 lines.Add("/PID");
             }
-            else if (CurrentProject.ActivePartType == ProjectPartType.P3D)
+            else if (CurrentProject.ActivePartType == ProjectPartType.Piping)
             {
                 lines.Add("/P3D");
             }
@@ -529,7 +528,7 @@ namespace FenroNor.PlantDataManager
             var buttons = GenericDialogButtons.YesNo;
 
             // Build the choice image
-            var showImg = GenericDialogIcons.QuestionIcon;
+            var showImg = GenericDialogIcons.Question;
 
             // Build the expand information with details: Each string is a line
             questionText = PlantToolsResources.PDM_PropertyValueExceedsLengthLimitDialog_ExpandInfo;
@@ -548,7 +547,7 @@ namespace FenroNor.PlantDataManager
                showImg,
                expandInfo,
                null,
-               GenericDialogIcons.WarningIcon);
+               GenericDialogIcons.Warning);
         }
 
         private void CreateIndexes()
@@ -601,7 +600,7 @@ namespace FenroNor.PlantDataManager
                     if (!string.IsNullOrEmpty(CurrentProject.ProjectFilePath))
                     {
                         Process currentProcess = Process.GetCurrentProcess();
-                        if (Utils.IsCollaborationProject(CurrentProject.ProjectFolder))
+                        if (FenroNor.PlantToolsCommon.Utils.IsCollaborationProject(CurrentProject.ProjectFolder))
                         {
                             // The cloud console session is closed only for collaboration projects
                             // and before the project is unregistered from the active projects

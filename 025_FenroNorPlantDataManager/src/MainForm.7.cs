@@ -10,11 +10,6 @@ using FenroNor.PlantDataManagerCommon;
 using FenroNor.PlantToolsCommon;
 using FenroNor.ElriTor.Enums;
 using FenroNor.DataCacheLibrary;
-using FenroNor.AcPlantLinkCommon;
-using FenroNor.PlantCommonUI.Controls;
-using FenroNor.PlantDataManager.ReferenceWarnings;
-using FenroNor.PlantToolsCommon.Controls;
-using FenroNor.ElriTor.PlantObjectsChangesManager;
 using DevExpress.Skins;
 using DevExpress.XtraBars;
 using DevExpress.XtraGrid.Views.Base;
@@ -22,11 +17,9 @@ using DevExpress.XtraGrid.Views.Grid;
 using DevExpress.XtraGrid.Views.Grid.ViewInfo;
 using DevExpress.XtraTreeList;
 using DevExpress.XtraTreeList.Nodes;
-using PlantDataManagerStrings = FenroNor.PlantProjectConfig.Configs.PDMSettings.Utils.PlantDataManagerStrings;
 using FenroNor.PlantProjectConfig;
 using FenroNor.PlantProjectConfig.Configs.PDMSettings;
 using FenroNor.PlantProjectConfig.Configs.PDMSettings.Utils;
-using FenroNor.PlantProjectConfig.Utils;
 using FenroNor.PlantProjectSetup.PlantProjectSetup;
 using StringCollection = System.Collections.Specialized.StringCollection;
 using FenroNor.PlantToolsAllModule;
@@ -303,19 +296,19 @@ namespace FenroNor.PlantDataManager
 
                     while (result != null)
                     {
-                        AqaDataView data = currentView.GetData(result.TreeNode);
+                        PelberaDataView data = currentView.GetData(result.TreeNode);
 
                         if (data != null)
                         {
-                            AqaRowView view = data[result.RowIndex];
+                            PelberaRowView view = data[result.RowIndex];
 
                             if (view != null)
                             {
                                 try
                                 {
-                                    if (view.Row is AqaDataRow dataRow)
+                                    if (view.Row is PelberaDataRow dataRow)
                                     {
-                                        AqaDataColumn column = (AqaDataColumn)data.Table.Columns[result.Property];
+                                        PelberaDataColumn column = (PelberaDataColumn)data.Table.Columns[result.Property];
 
                                         // Values are replaced only in cells the user may edit: not
                                         // read-only, related, tag, To or From columns, and not
@@ -323,7 +316,7 @@ namespace FenroNor.PlantDataManager
                                         // to the column's type; skipped cells are not counted.
                                         if (!column.ReadOnly && !column.IsRelatedColumn && !column.IsTagColumn &&
                                             column.ColumnName != "To" && column.ColumnName != "From" &&
-                                            ActivePart.ChangesManager.GetAcquisitionMode(dataRow.PlantObjectId, column.ColumnName.GetUndecoratedColumnName()) != AcquisitionMode.SystemDefined &&
+                                            ActivePart.ChangesManager.GetAcquisitionMode(dataRow.PlantObjectId, column.ColumnName.GetUndecoratedColumnName()) != AcquisitionMode.None &&
                                             IsDataTypeMatch(findReplaceInfo.ReplaceString, data.Table.Columns[result.Property].DataType))
                                         {
                                             object justCreatedObj = findReplaceInfo.ReplaceString;
@@ -561,14 +554,14 @@ namespace FenroNor.PlantDataManager
                 return;
 
             // Make changed nodes stand out
-            ChangeStatus status = ChangeStatus.Unchanged;
+            ChangeStatus status = ChangeStatus.None;
 
             if (CurrentView is ViewHandler viewHandler)
             {
                 status = viewHandler.GetNodeChangeStatus(e.Node);
             }
 
-            if (status == ChangeStatus.Unchanged)
+            if (status == ChangeStatus.None)
             {
                 e.Appearance.BackColor = Color.Transparent;
             }
@@ -586,7 +579,7 @@ namespace FenroNor.PlantDataManager
                 e.Appearance.BackColor = skin.Colors[CommonColors.Highlight];
                 e.Appearance.ForeColor = skin.Colors[CommonColors.HighlightText];
 
-                if (status != ChangeStatus.Unchanged)
+                if (status != ChangeStatus.None)
                 {
                     e.Appearance.BackColor = Manager.Instance.GetStatusColor(status);
                     e.Appearance.ForeColor = ContrastColor(e.Appearance.BackColor);
@@ -848,7 +841,7 @@ namespace FenroNor.PlantDataManager
 
         private void OnPlantProjectSetupToolMenuItem_Click(object sender, EventArgs e)
         {
-            using (PlantProjectSetup ff = new PlantProjectSetup(ModuleKey.PDM, PlantToolsResources.ApplicationIconPDM))
+            using (PlantProjectSetup ff = new PlantProjectSetup(ModuleKey.PlantDataManagerEXE, PlantToolsResources.ApplicationIconPDM))
             {
                 ff.ShowDialog();
                 UpdateStatusBar();

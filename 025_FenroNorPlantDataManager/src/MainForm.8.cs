@@ -22,7 +22,6 @@ using FenroNor.PlantProjectConfig;
 using FenroNor.PlantToolsCommon;
 using FenroNor.PlantToolsCommon.Cloud;
 using FenroNor.Swp;
-using UACH = FenroNor.PlantToolsCommon.UserNotificationHelper;
 
 namespace FenroNor.PlantDataManager
 {
@@ -125,7 +124,7 @@ namespace FenroNor.PlantDataManager
         catch (SwpException swpExc)
         {
           Log.Error("[OnImportLicenseToolStripMenuItem_Click] - exception caught", swpExc);
-          GenericDialog.ShowError(181, this, Resources.PlantToolsResources.ErrorText, swpExc.Message, swpExc);
+          GenericDialog.ShowError(181, this, PlantToolsResources.ErrorText, swpExc.Message, swpExc);
         }
         finally
         {
@@ -153,7 +152,7 @@ namespace FenroNor.PlantDataManager
         catch (SwpException swpExc)
         {
           Log.Error("[OnExportLicenseToolStripMenuItem_Click] - exception caught", swpExc);
-          GenericDialog.ShowError(182, this, Resources.PlantToolsResources.ErrorText, swpExc.Message, swpExc);
+          GenericDialog.ShowError(182, this, PlantToolsResources.ErrorText, swpExc.Message, swpExc);
         }
       }
     }
@@ -172,7 +171,7 @@ namespace FenroNor.PlantDataManager
       }
       catch (Exception exc)
       {
-        GenericDialog.ShowError(183, this, Resources.PlantToolsResources.ErrorText, exc.Message, exc);
+        GenericDialog.ShowError(183, this, PlantToolsResources.ErrorText, exc.Message, exc);
         Log.Error(exc.Message, exc);
       }
 
@@ -208,7 +207,7 @@ namespace FenroNor.PlantDataManager
       }
       catch (Exception exc)
       {
-        GenericDialog.ShowError(184, this, Resources.PlantToolsResources.ErrorText, exc.Message, exc);
+        GenericDialog.ShowError(184, this, PlantToolsResources.ErrorText, exc.Message, exc);
         Log.Error(exc.Message, exc);
       }
 
@@ -235,9 +234,9 @@ namespace FenroNor.PlantDataManager
     {
       Assembly assembly = Assembly.GetExecutingAssembly();
 
-      string product = Resources.PlantToolsResources.ApplicationPDM_About;
-      string title = Resources.PlantToolsResources.ApplicationPDM_Name;
-      string description = Resources.PlantToolsResources.ApplicationPDM_Description;
+      string product = PlantToolsResources.ApplicationPDM_About;
+      string title = PlantToolsResources.ApplicationPDM_Name;
+      string description = PlantToolsResources.ApplicationPDM_Description;
       string version = assembly.GetName().Version.ToString();
 
       string licenseInfo = string.Empty,
@@ -317,12 +316,12 @@ namespace FenroNor.PlantDataManager
 
       ACPRelationshipTypes acpRelationshipTypes = new ACPRelationshipTypes(CurrentACPDatabase.RelationshipTypes);
       using (RelationshipTypesForm reltypesForm = new RelationshipTypesForm(acpRelationshipTypes,
-        CurrentDatabase.GetRootClassDefiniton(true), Resources.PlantToolsResources.ApplicationPDM_Name, true, true))
+        CurrentDatabase.GetRootClassDefiniton(true), PlantToolsResources.ApplicationPDM_Name, true, true))
       {
         reltypesForm.ShowDialog();
         // Changes are broadcast and the cached relationship types reset after the dialog closes,
         // whatever its result, so later reads see the edited set.
-        ACPDatabase.RaiseACPRelationshipTypesChanged(acpRelationshipTypes, ACPRelationshipTypesChangedArgs.CollaborationMode.GlobalExport, ProjectPartType.Sdb);
+        ACPDatabase.RaiseACPRelationshipTypesChanged(acpRelationshipTypes, ACPRelationshipTypesChangedArgs.CollaborationMode.GlobalExport, ProjectPartType.Unknown);
         CurrentACPDatabase.ResetRelationshipTypes();
       }
     }
@@ -398,7 +397,7 @@ namespace FenroNor.PlantDataManager
         }
         catch (Exception exc)
         {
-          GenericDialog.ShowError(185, this, Resources.PlantToolsResources.ErrorText, exc.Message, exc);
+          GenericDialog.ShowError(185, this, PlantToolsResources.ErrorText, exc.Message, exc);
           Log.Error(exc.Message, exc);
         }
         finally
@@ -464,7 +463,7 @@ namespace FenroNor.PlantDataManager
       catch (Exception exc)
       {
         Log.Error("[OnLinkConfigurationsToolStripMenuItem_Click] - exception", exc);
-        GenericDialog.ShowError(186, this, Resources.PlantToolsResources.ErrorText, exc.Message, exc);
+        GenericDialog.ShowError(186, this, PlantToolsResources.ErrorText, exc.Message, exc);
       }
       finally
       {
@@ -541,9 +540,9 @@ namespace FenroNor.PlantDataManager
         ComboBoxProjectItem selectedItem = _prjComboBoxEdit.SelectedItem as ComboBoxProjectItem;
         if (selectedItem != null)
         {
-          if ((selectedItem.DisplayValue.Equals(Resources.PlantToolsResources.OpenMruProject)) ||
-            (selectedItem.DisplayValue.Equals(Resources.PlantToolsResources.PPM_OpenCollaborationProject)) ||
-            (selectedItem.DisplayValue.Equals(Resources.PlantToolsResources.PPM_OpenVaultProject)) ||
+          if ((selectedItem.DisplayValue.Equals(PlantToolsResources.OpenMruProject)) ||
+            (selectedItem.DisplayValue.Equals(PlantToolsResources.PPM_OpenCollaborationProject)) ||
+            (selectedItem.DisplayValue.Equals(PlantToolsResources.PPM_OpenVaultProject)) ||
             (selectedItem.Value.Equals("-")))
           {
             // Clear the current combobox selection.
@@ -595,13 +594,13 @@ namespace FenroNor.PlantDataManager
         ComboBoxProjectItem item = _prjComboBoxEdit.SelectedItem as ComboBoxProjectItem;
         if (item != null)
         {
-          if (item.DisplayValue.Equals(Resources.PlantToolsResources.OpenMruProject))
+          if (item.DisplayValue.Equals(PlantToolsResources.OpenMruProject))
           {
             _prjComboBoxEdit.ClosePopup();
 
             // Open a project file.
             OpenFileDialog newFileDialog = new OpenFileDialog { Multiselect = false };
-            newFileDialog.Filter = Resources.PlantToolsResources.OpenFileDialogProjectFilter;
+            newFileDialog.Filter = PlantToolsResources.OpenFileDialogProjectFilter;
 
             if (newFileDialog.ShowDialog() == DialogResult.OK)
             {
@@ -618,7 +617,7 @@ namespace FenroNor.PlantDataManager
               _prjComboBoxEdit.SelectedIndex = -1;
             }
           }
-          else if (item.DisplayValue.Equals(Resources.PlantToolsResources.PPM_OpenCollaborationProject))
+          else if (item.DisplayValue.Equals(PlantToolsResources.PPM_OpenCollaborationProject))
           {
             _prjComboBoxEdit.ClosePopup();
 
@@ -651,7 +650,7 @@ namespace FenroNor.PlantDataManager
                     !string.IsNullOrEmpty(dialog.A360ProjectName) &&
                     !string.IsNullOrEmpty(dialog.DocProjectName))
                 {
-                  WaitFormHelper.ShowWaitForm(this, Resources.PlantToolsResources.PlantCloud_DownloaingPlantProject);
+                  WaitFormHelper.ShowWaitForm(this, PlantToolsResources.PlantCloud_DownloaingPlantProject);
                   // WaitFormHelper.CloseWaitForm is not in a finally, so an exception from
                   // DownloadProject leaves the wait form to whatever handles the exception.
                   string path = await CloudCliConsole.DownloadProject(thisProcess.Id, dialog.A360HubName, dialog.A360ProjectName, dialog.DocProjectName);
@@ -685,7 +684,7 @@ namespace FenroNor.PlantDataManager
               EnableWindow(Handle, true);
             }
           }
-          else if (item.DisplayValue.Equals(Resources.PlantToolsResources.PPM_OpenVaultProject))
+          else if (item.DisplayValue.Equals(PlantToolsResources.PPM_OpenVaultProject))
           {
             _prjComboBoxEdit.ClosePopup();
 

@@ -9,14 +9,8 @@ using FenroNor.ElriTor;
 using FenroNor.DataCacheLibrary;
 using FenroNor.PlantDataManager;
 using FenroNor.PlantDataManager.Calculations;
-using FenroNor.PlantDataManager.DataExchange;
 using FenroNor.PlantDataManager.DataImportExport;
 using FenroNor.PlantDataManager.DrawingProperties;
-using FenroNor.PlantDataManager.LinksExplorer;
-using FenroNor.PlantDataManager.Palettes;
-using FenroNor.PlantDataManager.ProjectManaging;
-using FenroNor.PlantDataManager.TagsManager;
-using FenroNor.PlantDataManager.Types;
 using FenroNor.PlantDataManagerCommon;
 using FenroNor.PlantProjectConfig;
 using FenroNor.PlantToolResources.Resources;
@@ -112,7 +106,7 @@ internal partial class MainForm : XtraFormWithHelpButton, IPalettesControler
       {
         e.Appearance.BackColor = Manager.Instance.GetStatusColor(cs);
         // The text color is derived from the background so it stays readable on any status color.
-        e.Appearance.ForeColor = Utils.ContrastColor(e.Appearance.BackColor);
+        e.Appearance.ForeColor = FenroNor.PlantDataManagerCommon.Utils.ContrastColor(e.Appearance.BackColor);
       }
 
       // A focused node takes the skin's highlight colors, but a changed drawing keeps its status
@@ -126,7 +120,7 @@ internal partial class MainForm : XtraFormWithHelpButton, IPalettesControler
         if (cs != ChangeStatus.None)
         {
           e.Appearance.BackColor = Manager.Instance.GetStatusColor(cs);
-          e.Appearance.ForeColor = Utils.ContrastColor(e.Appearance.BackColor);
+          e.Appearance.ForeColor = FenroNor.PlantDataManagerCommon.Utils.ContrastColor(e.Appearance.BackColor);
         }
       }
     }
@@ -298,7 +292,7 @@ internal partial class MainForm : XtraFormWithHelpButton, IPalettesControler
   private void OnPidRadioBtn_CheckedChanged(object sender, EventArgs e)
   {
     _dataViewsContainer.SaveDataGridViewColumnsSettings();
-    ProjectPartType partType = _radioGroup.SelectedIndex == 0 ? ProjectPartType.PID : ProjectPartType.Loop;
+    ProjectPartType partType = _radioGroup.SelectedIndex == 0 ? ProjectPartType.PnId : ProjectPartType.Unknown;
     if (CurrentProject != null && CurrentProject.ActivePartType != partType)
     {
       CurrentProject.SetActivePartType(partType, DataViewType.ProjectData);

@@ -6,7 +6,6 @@ using System.Windows.Forms;
 using DevExpress.Skins;
 using DevExpress.XtraBars;
 using DevExpress.XtraBars.Docking;
-using DevExpress.XtraBars.Localization;
 using DevExpress.XtraEditors;
 using DevExpress.XtraLayout;
 using DevExpress.XtraTreeList;

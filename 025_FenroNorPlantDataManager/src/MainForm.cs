@@ -14,60 +14,26 @@ using DevExpress.XtraEditors.Controls;
 using DevExpress.XtraGrid.Columns;
 using DevExpress.XtraLayout;
 using DevExpress.XtraTreeList.Columns;
-using DevExpress.XtraTreeList.Menu;
 using DevExpress.XtraReports.UI;
 using DevExpress.XtraBars.Docking;
-using DevExpress.Utils.Frames;
 using log4net;
 
 using FenroNor.ElriTor;
 using FenroNor.PlantProjectSetup;
 using FenroNor.PlantToolsCommon;
-using PlantCommonUI.WinForms;
-using FenroNor.PlantProjectReporterCommon;
 using FenroNor.PlantLinkCommon;
-using FenroNor.PlantReporterOutput;
-using FenroNor.SPP2D;
 using FenroNor.DataCacheLibrary;
 using FenroNor.PlantProjectConfig.Configs;
 using FenroNor.PlantProjectConfig.Configs.PlantReporterConfig;
-using FenroNor.PlantProjectReporterCommon.Gui;
 using System.Xml.Linq;
 using FenroNor.PlantProjectConfig.Configs.PDMSettings.Utils;
-using FenroNor.ElriTor.Xml.ReportLayoutXml;
 using System.IO.Compression;
 using FenroNor.PlantDataManagerCommon;
-using FenroNor.LicenseManager;
-using FenroNor.XmlSchemaConversion;
-using FenroNor.ElriTor.Exceptions;
-using FenroNor.PlantLinkCommon.Smap;
-using FenroNor.ElriTor.Logging;
-using FenroNor.PlantPlugin;
 using FenroNor.PlantToolsCommon.Cloud;
-using FenroNor.PlantToolsCommon.Gui;
-using FenroNor.PlantToolsCommon.Helpers;
-using FenroNor.PlantToolsCommon.Logging;
-using FenroNor.ElriTor.Xml;
-using FenroNor.PlantToolsCommon.Permissions;
-using FenroNor.PlantToolsCommon.Util;
 using FenroNor.PlantToolLogger;
-using FenroNor.PlantToolsCommon.Helpers.ProjectFormats;
-using PlantCommonUI.WinForms.Styles;
-using DevExpress.XtraBars.Docking.Helpers;
 using FenroNor.PlantProjectConfig.Configs.PlantLinkConfig;
-using FenroNor.Sage3dXmlProvider;
-using FenroNor.ElriTor.Diagram;
 using FenroNor.ElriTor.Tag;
-using FenroNor.PlantProjectConfig.DTOs;
-using FenroNor.PlantProjectReporterCommon.Licensing;
 using System.Collections.ObjectModel;
-using FenroNor.PlantPluginCommon.Helpers;
-using FenroNor.ElriTor.Xml.TagListXml;
-using FenroNor.PlantDataManager.Linking;
-using FenroNor.PlantDataManager.Linking.Types;
-using FenroNor.PlantProjectReporterCommon.ReportConfig;
-using FenroNor.PlantDataManager.Views;
-using FenroNor.PlantToolsCommon.TagConflicts;
 
 namespace FenroNor.PlantDataManager
 {
@@ -411,7 +377,7 @@ namespace FenroNor.PlantDataManager
                 {
                     string versionDisplayName = AutoCADVersionHelper.GetAutoCADVersionDisplayName(Manager.Instance.Settings.AutoCADVersion);
                     string platform = GetCurrentPlatform();
-                    if (Manager.Instance.Settings.AutoCADVersion != AutoCADVersion.None)
+                    if (Manager.Instance.Settings.AutoCADVersion != AutoCADVersion.Undefined)
                     {
                         // Gives a suffix such as "_<version> (<platform>"; it stays empty when no
                         // AutoCAD version is configured.

@@ -9,35 +9,19 @@ using System.Linq;
 using System.Reflection;
 using System.Windows.Forms;
 using FenroNor.AcPlant;
-using FenroNor.AcPlant.Graphics;
-using FenroNor.AcPlant.Plugins;
 using FenroNor.AcPlant.Project;
-using FenroNor.AcPlant.PropertiesPalette;
 using FenroNor.ElriTor;
 using FenroNor.ElriTor.Enums;
 using FenroNor.DataCacheLibrary;
 using FenroNor.DevExpressUtils;
-using FenroNor.Navigator;
-using FenroNor.PlantDataManager.DockingWindows;
 using FenroNor.PlantDataManager.PropertiesPalette;
-using FenroNor.PlantDataManager.PlantDataManagerConfig;
-using FenroNor.PlantDataManager.PlantDataManagerConfig.V84.ColorScheme;
-using FenroNor.PlantDataManager.Properties;
-using FenroNor.PlantDataManager.Relationships;
-using FenroNor.PlantDataManager.Relationships.Main;
 using FenroNor.PlantDataManager.Tags;
-using FenroNor.PlantDataManager.Tags.Main;
 using FenroNor.PlantDataManagerCommon;
-using FenroNor.PlantDevExpressUtils;
-using FenroNor.PlantDevExpressUtils.PlantDataReports.FilterDialog;
-using FenroNor.PlantLogger;
-using FenroNor.PlantLogger.Internal;
 using FenroNor.PlantProjectConfig;
 using FenroNor.PlantProjectConfig.Configs;
 using FenroNor.PlantProjectConfig.Configs.PDMSettings;
 using FenroNor.PlantProjectConfig.Configs.PlantLinkConfig.V13;
 using FenroNor.PlantProjectConfig.Utilities;
-using FenroNor.PlantToolHelpViewBase;
 using FenroNor.PlantToolLogger;
 using FenroNor.PlantToolResources;
 using FenroNor.PlantToolResources.Resources;
@@ -538,7 +522,7 @@ namespace FenroNor.PlantDataManager
         {
             if (this.LicenseManager == null)
             {
-                return AppReturnCode.ERROR_LICENSE_MANAGER;
+                return AppReturnCode.InvalidLicense;
             }
             _firstStart = RegistrySettings.CheckApplicationFirstStart(RegKey);
 
@@ -556,7 +540,7 @@ namespace FenroNor.PlantDataManager
             {
                 Registry.SetValue(RegKey, StartupProjectRegKey, string.Empty);
                 AppReturnCode retCode = HandleCommandLineArguments(args);
-                if (retCode != AppReturnCode.RUN_OK)
+                if (retCode != AppReturnCode.Success)
                 {
                     return retCode;
                 }
@@ -576,7 +560,7 @@ namespace FenroNor.PlantDataManager
 
             if (_appAboutToRestart)
             {
-                return AppReturnCode.RUN_OK;
+                return AppReturnCode.Success;
             }
 
             return StartMainForm();
@@ -691,7 +675,7 @@ namespace FenroNor.PlantDataManager
                 // disposed, so the new project opens on the same part and view. PID is used when
                 // no project was open.
                 ProjectPartType activePartType = (_currentProjectMng != null) ?
-                        _currentProjectMng.ActivePart.PartType : ProjectPartType.PID;
+                        _currentProjectMng.ActivePart.PartType : ProjectPartType.PnId;
                 string currentDataView = _currentProjectMng?.ActivePart.CurrentDataViewName;
                 // Snapshot taken before DeleteCurrentProjectMng reloads settings from storage,
                 // then restored right after, so in-memory settings survive the project switch.
@@ -703,7 +687,7 @@ namespace FenroNor.PlantDataManager
                 if (!string.IsNullOrEmpty(projectFile))
                 {
                     string projectPath = Path.GetDirectoryName(projectFile);
-                    bool isCollaborationProject = AcPlant.Utils.IsCollaborationProject(projectPath);
+                    bool isCollaborationProject = FenroNor.PlantToolsCommon.Utils.IsCollaborationProject(projectPath);
                     SettingsManager.Instance.CollaborationUtils = new CollaborationUtilsCli(projectFile, isCollaborationProject);
 
                     // Reset per project switch, so RegisterRevisionDatabase can run once for the
@@ -954,22 +938,22 @@ namespace FenroNor.PlantDataManager
 
             switch (this.CurrentAutoCadVersion)
             {
-                case AutoCADVersion.v2027:
+                case AutoCADVersion.AC2027:
                     acadFolder = "2027";
                     break;
-                case AutoCADVersion.v2026:
+                case AutoCADVersion.AC2026:
                     acadFolder = "2026";
                     break;
-                case AutoCADVersion.v2025:
+                case AutoCADVersion.AC2025:
                     acadFolder = "2025";
                     break;
-                case AutoCADVersion.v2024:
+                case AutoCADVersion.AC2024:
                     acadFolder = "2024";
                     break;
-                case AutoCADVersion.v2023:
+                case AutoCADVersion.AC2023:
                     acadFolder = "2023";
                     break;
-                case AutoCADVersion.v2022:
+                case AutoCADVersion.AC2022:
                     acadFolder = "2022";
                     break;
                 default:
@@ -1063,7 +1047,7 @@ namespace FenroNor.PlantDataManager
             var assemblyInfo = Assembly.GetAssembly(GetType());
 
             PathVariablesUtilities.Initialize(this.CurrentAutoCadVersion, AutocadDefinition, AutocadPlantVersions);
-            LanguageManager.Instance.UpdateLanguage(false);
+            FenroNor.AcPlant.LanguageManager.Instance.UpdateLanguage(false);
         }
 
         internal string GetStartupProject()
@@ -1103,7 +1087,7 @@ namespace FenroNor.PlantDataManager
                 this.IsPlantDataManagerEXELoaded = false;
             }
 
-            return AppReturnCode.RUN_OK;
+            return AppReturnCode.Success;
         }
 
         private void OnCurrentSkinChanged(object sender, SkinEventArgs e)
@@ -1169,7 +1153,7 @@ namespace FenroNor.PlantDataManager
                         ex.Message,
                         ex);
                     Log.Error(ex.Message, ex);
-                    return AppReturnCode.ERROR_WRONG_PARAMETERS;
+                    return AppReturnCode.InvalidCmdLineArgs;
                 }
             }
 
@@ -1219,7 +1203,7 @@ namespace FenroNor.PlantDataManager
                         Log.Error(ex.Message, ex);
                     }
 
-                    return AppReturnCode.ERROR_INVALID_PARAMETER;
+                    return AppReturnCode.InvalidCmdLineArgs;
                 }
                 catch (Exception ex)
                 {
@@ -1228,12 +1212,12 @@ namespace FenroNor.PlantDataManager
                         ex.Message,
                         ex);
                     Log.Error(ex.Message, ex);
-                    return AppReturnCode.ERROR_INVALID_PARAMETER;
+                    return AppReturnCode.InvalidCmdLineArgs;
                 }
 
                 if (_appAboutToRestart)
                 {
-                    return AppReturnCode.RUN_OK;
+                    return AppReturnCode.Success;
                 }
 
                 // The part type is always set explicitly: /P3D selects P3D, and anything else
@@ -1244,7 +1228,7 @@ namespace FenroNor.PlantDataManager
                     {
                         try
                         {
-                            this.CurrentProject.SetActivePartType(ProjectPartType.P3D);
+                            this.CurrentProject.SetActivePartType(ProjectPartType.Piping);
                         }
                         catch (PDMException pdmEx)
                         {
@@ -1253,12 +1237,12 @@ namespace FenroNor.PlantDataManager
                                 pdmEx.Message,
                                 pdmEx);
                             Log.Error(pdmEx.Message, pdmEx);
-                            return AppReturnCode.ERROR_NO_REFERENCE_PROJECT;
+                            return AppReturnCode.InvalidProject;
                         }
                     }
                     else
                     {
-                        this.CurrentProject.SetActivePartType(ProjectPartType.PID);
+                        this.CurrentProject.SetActivePartType(ProjectPartType.PnId);
                     }
                 }
 
@@ -1287,7 +1271,7 @@ namespace FenroNor.PlantDataManager
                                 // otherwise German. The finally block restores the culture so
                                 // later resource lookups are not affected.
                                 PlantToolsResources.Culture =
-                                    (LanguageManager.Instance.PreferredLanguage == Language.German) ? new CultureInfo("en") : new CultureInfo("de");
+                                    (FenroNor.AcPlant.LanguageManager.Instance.PreferredLanguage == Language.German) ? new CultureInfo("en") : new CultureInfo("de");
                                 propertiesViewName = PlantToolsResources.ProjectData;
                                 drawingViewName = PlantToolsResources.DrawingData;
                                 reportViewName = PlantToolsResources.ProjectReports;
@@ -1330,7 +1314,7 @@ namespace FenroNor.PlantDataManager
                             mainInstruction,
                             result);
                         Log.Error(result);
-                        return AppReturnCode.ERROR_INVALID_VIEW;
+                        return AppReturnCode.InvalidDataView;
                     }
 
                     this.CurrentProject.ActivePart.CurrentDataView = viewToActivate;
@@ -1374,14 +1358,14 @@ namespace FenroNor.PlantDataManager
                             mainInstruction,
                             result);
                         Log.Error(result);
-                        return AppReturnCode.ERROR_INVALID_ARGUMENT;
+                        return AppReturnCode.InvalidCmdLineArgs;
                     }
 
                     var selDrawings2 = this.CurrentProject.ActivePart.SelectedDrawings;
                 }
             }
 
-            return AppReturnCode.RUN_OK;
+            return AppReturnCode.Success;
         }
 
         private void OnSettings_LanguageChanged(object sender, EventArgs e)

@@ -4,7 +4,6 @@ using System.Windows.Forms;
 using FenroNor.ElriTor;
 using FenroNor.ElriTor.ACP;
 using FenroNor.PlantDataManagerCommon;
-using FenroNor.PlantLogger;
 using FenroNor.PlantProjectConfig;
 using FenroNor.PlantProjectConfig.Configs;
 using log4net;

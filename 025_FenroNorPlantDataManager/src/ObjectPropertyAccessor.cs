@@ -43,5 +43,22 @@ namespace FenroNor.PlantDataManager
 		}
 
 		public bool NullConvert { get; set; }
+
+		/// <summary>
+		/// The value of the property: the preloaded one when there is one, else read from the data
+		/// accessor. With <see cref="NullConvert"/>, a database null is returned as null.
+		/// </summary>
+		public object this[string propertyName]
+		{
+			get
+			{
+				object value;
+				if (_propertyValueMap == null || !_propertyValueMap.TryGetValue(propertyName, out value))
+				{
+					value = _objectDataAccessor.GetObjectProperty(_objId, propertyName);
+				}
+				return NullConvert && value is System.DBNull ? null : value;
+			}
+		}
 	}
 }

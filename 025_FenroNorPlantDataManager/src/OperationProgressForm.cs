@@ -2,7 +2,6 @@ using System;
 using System.ComponentModel;
 using System.Drawing;
 using System.Windows.Forms;
-using FenroNor.PlantLogger;
 using log4net;
 using DevExpress.Utils.Menu;
 using DevExpress.XtraEditors;

@@ -2,7 +2,6 @@ using System;
 using FenroNor.ElriTor;
 using FenroNor.ElriTor.ACP;
 using System.Windows.Forms;
-using FenroNor.PlantLogger;
 using log4net;
 using FenroNor.PlantToolResources.Resources;
 using FenroNor.PlantToolsCommon;

@@ -1,3 +1,4 @@
+using AssignTagPropertiesConfig = FenroNor.PlantProjectConfig.Configs.AssignTagPropertiesConfig;
 using System;
 using System.Collections.Generic;
 using System.Collections.Specialized;

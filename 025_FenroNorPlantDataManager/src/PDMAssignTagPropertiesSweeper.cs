@@ -40,7 +40,7 @@ namespace FenroNor.PlantDataManager
 
                 // Both part types are swept even if the first changes something; |= keeps any
                 // change from either.
-                changed |= SweepClasses(config.PnIdClasses, project.PidProjectPartManager, ProjectPartType.PID, config);
+                changed |= SweepClasses(config.PnIdClasses, project.PidProjectPartManager, ProjectPartType.PnId, config);
                 changed |= SweepClasses(config.P3dClasses, project.PipingProjectPartManager, ProjectPartType.Piping, config);
 
                 // Nothing is written when no pick was removed, so an unchanged config is never

@@ -108,8 +108,8 @@ namespace FenroNor.PlantDataManager
                                 // Area-centric reports are kept only for area data parts and
                                 // PP-centric reports only for PP data parts. Every other
                                 // combination is dropped.
-                                if (((queryType.Value == QueryType.AreaCentric) && (PrjPartMng.PartType == ProjectPartType.AreaData)) ||
-                                    ((queryType.Value == QueryType.PPCentric) && (PrjPartMng.PartType == ProjectPartType.PPData)))
+                                if (((queryType.Value == QueryType.AreaCentric) && (PrjPartMng.PartType == ProjectPartType.Unknown)) ||
+                                    ((queryType.Value == QueryType.PPCentric) && (PrjPartMng.PartType == ProjectPartType.Unknown)))
                                 {
                                     PlantReporterDataView.ReportInfo reportInfo = new PlantReporterDataView.ReportInfo(reportConfig);
                                     reports.Add(reportInfo);

@@ -150,14 +150,14 @@ namespace FenroNor.PlantDataManager
         {
             switch (partType)
             {
-                case ProjectPartType.PID:
+                case ProjectPartType.PnId:
                     // Managers are created lazily on first request and cached. Null is returned
                     // while the part type is unavailable or its database is not open, so callers
                     // must handle null.
-                    if (this._pidMng == null && this.ProjectManager.IsPartTypeAvailable(ProjectPartType.PID) &&
+                    if (this._pidMng == null && this.ProjectManager.IsPartTypeAvailable(ProjectPartType.PnId) &&
                         this.ProjectManager.PidDatabase != null)
                     {
-                        var projectPartManager = this.ProjectManager.GetPartType(ProjectPartType.PID);
+                        var projectPartManager = this.ProjectManager.GetPartType(ProjectPartType.PnId);
                         this._pidMng = new ProjectPartChangesManager(this, this._currentUserDataCache.PIDPartChanges,
                             projectPartManager);
                         this._pidMng.DataChangesEvent += OnProjectPartChanges_DataChangesEvent;
@@ -167,12 +167,12 @@ namespace FenroNor.PlantDataManager
                 // Unlike the PID case, an existing P3D manager is returned only while P3D is still
                 // available and its database is open; otherwise null is returned even if a manager
                 // was created earlier.
-                case ProjectPartType.P3D:
-                    if (this.ProjectManager.IsPartTypeAvailable(ProjectPartType.P3D) &&
+                case ProjectPartType.Piping:
+                    if (this.ProjectManager.IsPartTypeAvailable(ProjectPartType.Piping) &&
                         this.ProjectManager.PipingDatabase != null)
                     {
                         if (this._p3dMng != null) return this._p3dMng;
-                        var projectPartManager = this.ProjectManager.GetPartType(ProjectPartType.P3D);
+                        var projectPartManager = this.ProjectManager.GetPartType(ProjectPartType.Piping);
                         this._p3dMng = new ProjectPartChangesManager(this, this._currentUserDataCache.P3DPartChanges,
                             projectPartManager);
                         this._p3dMng.DataChangesEvent += OnProjectPartChanges_DataChangesEvent;
@@ -394,9 +394,9 @@ namespace FenroNor.PlantDataManager
             {
                 // Other part types are ignored. Exceptions are logged and not rethrown, so the
                 // removal is best effort.
-                if (partType == ProjectPartType.PID || partType == ProjectPartType.P3D)
+                if (partType == ProjectPartType.PnId || partType == ProjectPartType.Piping)
                 {
-                    DataCacheHandlerBase.ProjectPart modelPartType = partType == ProjectPartType.P3D ? DataCacheHandlerBase.ProjectPart.P3D : DataCacheHandlerBase.ProjectPart.PID;
+                    DataCacheHandlerBase.ProjectPart modelPartType = partType == ProjectPartType.Piping ? DataCacheHandlerBase.ProjectPart.Piping : DataCacheHandlerBase.ProjectPart.PnId;
                     this._dataCacheHandler.RemoveObject(modelPartType, objId);
                 }
             }
@@ -417,9 +417,9 @@ namespace FenroNor.PlantDataManager
             {
                 // As with object removal, other part types are ignored and exceptions are only
                 // logged.
-                if (partType == ProjectPartType.PID || partType == ProjectPartType.P3D)
+                if (partType == ProjectPartType.PnId || partType == ProjectPartType.Piping)
                 {
-                    DataCacheHandlerBase.ProjectPart modelPartType = partType == ProjectPartType.P3D ? DataCacheHandlerBase.ProjectPart.P3D : DataCacheHandlerBase.ProjectPart.PID;
+                    DataCacheHandlerBase.ProjectPart modelPartType = partType == ProjectPartType.Piping ? DataCacheHandlerBase.ProjectPart.Piping : DataCacheHandlerBase.ProjectPart.PnId;
                     this._dataCacheHandler.Remove(modelPartType, objId, propertyName);
                 }
             }

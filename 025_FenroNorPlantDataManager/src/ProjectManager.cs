@@ -66,7 +66,7 @@ internal class ProjectManager : IDisposable
             // this handler even when loading throws.
             ProjectPartManager.OperationStatusChanged += OnProjectPartManager_OperationStatusChanged;
 
-            if (!AcPlant.Utils.IsCollaborationProject(Path.GetDirectoryName(projectFile)))
+            if (!FenroNor.PlantToolsCommon.Utils.IsCollaborationProject(Path.GetDirectoryName(projectFile)))
             {
                 RaiseStatusEvent(string.Format(PlantToolsResources.Progress_LoadingProject, projectFile), false);
             }
@@ -76,7 +76,7 @@ internal class ProjectManager : IDisposable
             // later.
             PlantProject.GetSignInData(ref _user, ref _password);
 
-            if (!AcPlant.Utils.IsCollaborationProject(Manager.Instance.CurrentProject.ProjectFolder))
+            if (!FenroNor.PlantToolsCommon.Utils.IsCollaborationProject(Manager.Instance.CurrentProject.ProjectFolder))
             {
                 SettingsManager.Instance.MiscUtils = new MiscUtilsExe(PlantProject);
             }

@@ -1,3 +1,4 @@
+using ACP = FenroNor.ElriTor.ACP;
 using FenroNor.AcPlant.DataViews;
 using FenroNor.ElriTor;
 using FenroNor.ElriTor.ACP;
@@ -79,10 +80,42 @@ namespace FenroNor.PlantDataManager
             SetNewDataInternal(newDataInfos, currentlyTagEditedObject, null);
         }
 
-        public void SetNewData(PlantObjectId plantObjId, string propName, object newValue, ChangeSource changeSource, List<ObjectPropertyPair> changeSourceObjProps)
+        public void SetNewData(PlantObjectId plantObjId, string propName, object newValue, ChangeSource changeSource = ChangeSource.User, List<ObjectPropertyPair> changeSourceObjProps = null)
         {
             SetNewData(plantObjId, propName, newValue, PlantObjectId.Null, changeSource, changeSourceObjProps);
         }
+
+        // IObjectDataAccessor writes: values become pending changes of the user, as SetNewData
+        // records them; the _Xml forms go to the ACP database, as the not placed objects' do.
+        public void SetObjectProperty(PlantObjectId plantObjectId, string propertyName, object value) =>
+            SetNewData(plantObjectId, propertyName, value, ChangeSource.User, null);
+
+        public void SetObjectProperties(PlantObjectId plantObjectId, List<string> propNames, List<object> values)
+        {
+            for (int i = 0; i < propNames.Count; i++)
+                SetObjectProperty(plantObjectId, propNames[i], values[i]);
+        }
+
+        public void SetObjectProperties(PlantObjectId plantObjectId, Dictionary<string, object> propertiesToChange)
+        {
+            foreach (KeyValuePair<string, object> kvp in propertiesToChange)
+                SetObjectProperty(plantObjectId, kvp.Key, kvp.Value);
+        }
+
+        public void SetObjectProperty_Xml(PlantObjectId plantObjectId, string propertyName, object value) =>
+            ((IObjectDataAccessor)_database.ACPDatabase).SetObjectProperty_Xml(plantObjectId, propertyName, value);
+
+        public void SetObjectProperties_Xml(PlantObjectId plantObjectId, List<string> propNames, List<object> values) =>
+            ((IObjectDataAccessor)_database.ACPDatabase).SetObjectProperties_Xml(plantObjectId, propNames, values);
+
+        public void SetObjectProperties_Xml(PlantObjectId plantObjectId, Dictionary<string, object> propertiesToChange) =>
+            ((IObjectDataAccessor)_database.ACPDatabase).SetObjectProperties_Xml(plantObjectId, propertiesToChange);
+
+        public AcquisitionMode GetAcquisitionMode_Xml(PlantObjectId plantObjId, string propertyName) =>
+            ((IObjectDataAccessor)_database.ACPDatabase).GetAcquisitionMode_Xml(plantObjId, propertyName);
+
+        public void SetAcquisitionMode_Xml(PlantObjectId plantObjId, string propertyName, AcquisitionMode newAcquisitionMode) =>
+            ((IObjectDataAccessor)_database.ACPDatabase).SetAcquisitionMode_Xml(plantObjId, propertyName, newAcquisitionMode);
 
         public ChangeStatus GetPropChangeStatus(PlantObjectId objId, string propertyName)
         {
@@ -91,7 +124,7 @@ namespace FenroNor.PlantDataManager
             // only meaningful together with the right cache.
             ProjectPartChanges targetChanges = objId.IsPlaced ? _dataCacheChanges : _acpDataCacheChanges;
             if (targetChanges == null)
-                return ChangeStatus.Unchanged;
+                return ChangeStatus.None;
 
             var raw = targetChanges.GetPropertyChangeStatus((int)objId.RowId, propertyName);
             // The property's status also reflects user or conflict changes on the properties it
@@ -112,9 +145,9 @@ namespace FenroNor.PlantDataManager
         /// </summary>
         private ChangeStatus GetStatusFromChangeSources(PropertyDataChange change, int depth)
         {
-            if (change?.ChangeSourceObjects == null) return ChangeStatus.Unchanged;
-            if (depth >= MaxChangeSourceDepth) return ChangeStatus.Unchanged;
-            var best = ChangeStatus.Unchanged;
+            if (change?.ChangeSourceObjects == null) return ChangeStatus.None;
+            if (depth >= MaxChangeSourceDepth) return ChangeStatus.None;
+            var best = ChangeStatus.None;
             foreach (var src in change.ChangeSourceObjects)
             {
                 if (src == null) continue;
@@ -127,7 +160,7 @@ namespace FenroNor.PlantDataManager
                 // A source that was itself user-changed or in conflict ends that branch. Any other
                 // source status is followed one level further through that source's own sources.
                 if (srcChange.ChangeStatus == ChangeStatus.UserChanged ||
-                    srcChange.ChangeStatus == ChangeStatus.Conflict)
+                    srcChange.ChangeStatus == ChangeStatus.CurrentAndOtherUsersDifferentValues)
                 {
                     best = MergeStatuses(best, srcChange.ChangeStatus);
                 }
@@ -209,15 +242,15 @@ namespace FenroNor.PlantDataManager
             if (_acpDataCacheChanges != null && objId.IsNotPlaced)
                 return MergeStatuses(_acpDataCacheChanges.GetObjectChangeStatus((int)objId.RowId),
                                      GetInheritedStatusForObject(_acpDataCacheChanges, (int)objId.RowId));
-            return ChangeStatus.Unchanged;
+            return ChangeStatus.None;
         }
 
         // Highest status inherited through the change sources of any changed property of the object.
         private ChangeStatus GetInheritedStatusForObject(ProjectPartChanges changes, int rowId)
         {
             var objChange = changes?.GetChange(rowId);
-            if (objChange == null) return ChangeStatus.Unchanged;
-            var best = ChangeStatus.Unchanged;
+            if (objChange == null) return ChangeStatus.None;
+            var best = ChangeStatus.None;
             foreach (var propName in objChange.GetChangedProperties())
             {
                 var propChange = objChange.GetChange(propName);
@@ -282,7 +315,7 @@ namespace FenroNor.PlantDataManager
             // recorded as the old value.
             AcquisitionMode oldMode = ((IObjectDataAccessor)_database).GetAcquisitionMode(plantObjId, propertyName);
 
-            if (acqMode == AcquisitionMode.Master)
+            if (acqMode == AcquisitionMode.Acquire)
             {
                 List<ObjectPropertyPair> sourceObjProps;
                 object acquiredValue = _prjPartMng.AcquisitionManager.GetAcquisitionValue(plantObjId, propertyName, out sourceObjProps);
@@ -291,7 +324,7 @@ namespace FenroNor.PlantDataManager
                 pdmOldValue = pdmNewValue;
                 pdmNewValue = acquiredValue;
 
-                List<ObjectPropertyChangeData> newDataInfos = new List<ObjectPropertyChangeData> { new ObjectPropertyChangeData(plantObjId, propertyName, acquiredValue, ChangeSource.Acquisition, sourceObjProps) };
+                List<ObjectPropertyChangeData> newDataInfos = new List<ObjectPropertyChangeData> { new ObjectPropertyChangeData(plantObjId, propertyName, acquiredValue, ChangeSource.AcquisitionRule, sourceObjProps) };
                 SetNewDataInternal(newDataInfos, PlantObjectId.Null, timeStamp);
             }
 
@@ -462,7 +495,7 @@ namespace FenroNor.PlantDataManager
             SetNewDataInternal(newDataInfos, currentlyTagEditedObject, null);
         }
 
-        internal void SetNewData(AqaDataRow row, string propName, object newValue, ChangeSource changeSource, List<ObjectPropertyPair> changeSourceObjProps)
+        internal void SetNewData(PelberaDataRow row, string propName, object newValue, ChangeSource changeSource, List<ObjectPropertyPair> changeSourceObjProps)
         {
             if (_database == null)
                 return;
@@ -470,7 +503,7 @@ namespace FenroNor.PlantDataManager
             if (!row.Table.Columns.Contains(propName))
                 return;
 
-            AqaDataColumn column = (AqaDataColumn)row.Table.Columns[propName];
+            PelberaDataColumn column = (PelberaDataColumn)row.Table.Columns[propName];
             if (column.IsRelatedColumn)
                 return;
 
@@ -513,11 +546,11 @@ namespace FenroNor.PlantDataManager
             {
                 foreach (var propChange in objChange.Value.Changes.Values)
                 {
-                    if (propChange.ChangeSource == ChangeSource.Acquisition)
+                    if (propChange.ChangeSource == ChangeSource.AcquisitionRule)
                         numberOfAcqChanges++;
                     else if (propChange.ChangeSource == ChangeSource.Tag)
                         numberOfTagChanges++;
-                    else if (propChange.ChangeSource == ChangeSource.FromTo)
+                    else if (propChange.ChangeSource == ChangeSource.ToFrom)
                         numberOfFromToChanges++;
                     else if (propChange.ChangeSource == ChangeSource.User)
                         numberOfUserChanges++;
@@ -624,7 +657,7 @@ namespace FenroNor.PlantDataManager
                             {
                                 foreach (var sourceProp in dataInfo.ChangeSourceObjects)
                                 {
-                                    if (GetPropChangeStatus(sourceProp.ObjectId, sourceProp.PropertyName) != ChangeStatus.Unchanged)
+                                    if (GetPropChangeStatus(sourceProp.ObjectId, sourceProp.PropertyName) != ChangeStatus.None)
                                     {
                                         writeDirectly = false;
                                         break;
@@ -1140,7 +1173,7 @@ namespace FenroNor.PlantDataManager
             }
         }
 
-        private void UpdateDataRow(AqaDataTable dataTable, AqaDataRow aqaRow)
+        private void UpdateDataRow(PelberaDataTable dataTable, PelberaDataRow aqaRow)
         {
             if (aqaRow.PlantObjectId.IsPlaced)
             {
@@ -1163,7 +1196,7 @@ namespace FenroNor.PlantDataManager
 
                 foreach (DataColumn column in dataTable.Columns)
                 {
-                    var aqaColumn = column as AqaDataColumn;
+                    var aqaColumn = column as PelberaDataColumn;
                     if (aqaColumn == null || aqaColumn.IsRelatedColumn || !aqaRow.DoesColumnBelongToPlantObject(aqaColumn))
                         continue;
 
@@ -1228,7 +1261,7 @@ namespace FenroNor.PlantDataManager
             {
                 foreach (DataColumn column in dataTable.Columns)
                 {
-                    var aqaColumn = column as AqaDataColumn;
+                    var aqaColumn = column as PelberaDataColumn;
                     if (aqaColumn == null || aqaColumn.IsRelatedColumn || !aqaRow.DoesColumnBelongToPlantObject(aqaColumn))
                         continue;
 
@@ -1266,13 +1299,13 @@ namespace FenroNor.PlantDataManager
             }
         }
 
-        internal void UpdateTableValues(AqaDataTable dataTable, List<PlantObjectId> objIds)
+        internal void UpdateTableValues(PelberaDataTable dataTable, List<PlantObjectId> objIds)
         {
             if (Log.IsDebugEnabled)
                 Log.Debug($"[SwapFix] UpdateTableValues entry: dataTable={dataTable?.TableName ?? "(null)"} objIds=[{string.Join(",", objIds?.ConvertAll(o => o.RowId.ToString()) ?? new List<string>())}]");
             foreach (var objId in objIds)
             {
-                List<AqaDataRow> aqaRows = dataTable.GetRows(objId);
+                List<PelberaDataRow> aqaRows = dataTable.GetRows(objId);
                 if (aqaRows == null)
                 {
                     if (Log.IsDebugEnabled) Log.Debug($"[SwapFix] UpdateTableValues: GetRows({objId.RowId}) returned null — row skipped");
@@ -1286,15 +1319,15 @@ namespace FenroNor.PlantDataManager
             }
         }
 
-        public void UpdateTableValues(AqaDataTable dataTable)
+        public void UpdateTableValues(PelberaDataTable dataTable)
         {
-            List<AqaDataRow> rowsToDelete = null;
+            List<PelberaDataRow> rowsToDelete = null;
 
             // This runs the database sync first, so current database values are up to date before
             // the rows are rewritten.
             AnalyzeDataCacheChanges();
 
-            foreach (AqaDataRow aqaRow in dataTable.Rows)
+            foreach (PelberaDataRow aqaRow in dataTable.Rows)
             {
                 bool update = true;
                 var plantObjId = aqaRow.PlantObjectId;
@@ -1314,7 +1347,7 @@ namespace FenroNor.PlantDataManager
                 {
                     if (rowsToDelete == null)
                     {
-                        rowsToDelete = new List<AqaDataRow>();
+                        rowsToDelete = new List<PelberaDataRow>();
                     }
                     rowsToDelete.Add(aqaRow);
                 }
@@ -1331,13 +1364,13 @@ namespace FenroNor.PlantDataManager
             }
         }
 
-        internal ChangeStatus GetPropChangeStatus(AqaDataRow row, string propertyName)
+        internal ChangeStatus GetPropChangeStatus(PelberaDataRow row, string propertyName)
         {
             if (!row.Table.Columns.Contains(propertyName))
-                return ChangeStatus.Unchanged;
+                return ChangeStatus.None;
 
-            if (((AqaDataColumn)row.Table.Columns[propertyName]).IsRelatedColumn)
-                return ChangeStatus.Unchanged;
+            if (((PelberaDataColumn)row.Table.Columns[propertyName]).IsRelatedColumn)
+                return ChangeStatus.None;
             return GetPropChangeStatus(row.PlantObjectId, StringUtils.GetUndecoratedColumnName(propertyName));
         }
 
@@ -1359,10 +1392,10 @@ namespace FenroNor.PlantDataManager
                 var objChange = _dataCacheChanges.GetChange(changedObjectId);
 
                 if (objChange != null
-                    && objChange.GetDrawingChangeStatus(drawingGuid) != ChangeStatus.Unchanged)
+                    && objChange.GetDrawingChangeStatus(drawingGuid) != ChangeStatus.None)
                 {
                     var inherited = GetInheritedStatusForObject(_dataCacheChanges, changedObjectId);
-                    if (inherited != ChangeStatus.Unchanged)
+                    if (inherited != ChangeStatus.None)
                         status = MergeStatuses(status, inherited);
                 }
             }
@@ -1445,7 +1478,7 @@ namespace FenroNor.PlantDataManager
         /// <summary>True when the drawing has any DrawingProperties changes (any status but Unchanged).</summary>
         public bool HasDrawingPropertyChanges(string drawingGuid)
         {
-            return GetDrawingPropertyChangeStatus(drawingGuid) != ChangeStatus.Unchanged;
+            return GetDrawingPropertyChangeStatus(drawingGuid) != ChangeStatus.None;
         }
 
         /// <summary>
@@ -1515,7 +1548,7 @@ namespace FenroNor.PlantDataManager
                 return _objectStatusDict[nodeView];
             }
 
-            ChangeStatus status = ChangeStatus.Unchanged;
+            ChangeStatus status = ChangeStatus.None;
 
             List<PlantObjectId> rowIds = nodeView.GetRowIds();
 
@@ -1544,7 +1577,7 @@ namespace FenroNor.PlantDataManager
             // Children are only visited when the node has no hierarchical data and is not yet in
             // conflict. The loop stops at the first conflict, so later children are not evaluated
             // by this call.
-            if (status != ChangeStatus.Conflict && !nodeView.HasHierarchicalData)
+            if (status != ChangeStatus.CurrentAndOtherUsersDifferentValues && !nodeView.HasHierarchicalData)
             {
                 var childNodes = nodeView.GetChildNodes();
 
@@ -1553,7 +1586,7 @@ namespace FenroNor.PlantDataManager
                     var childStatus = GetNodeViewChangeStatus(childNode);
                     status = MergeStatuses(status, childStatus);
 
-                    if (status == ChangeStatus.Conflict)
+                    if (status == ChangeStatus.CurrentAndOtherUsersDifferentValues)
                     {
                         break;
                     }
@@ -1563,12 +1596,12 @@ namespace FenroNor.PlantDataManager
             return status;
         }
 
-        internal string GetTooltipText(AqaDataRow row, string columnName)
+        internal string GetTooltipText(PelberaDataRow row, string columnName)
         {
             if (!row.Table.Columns.Contains(columnName))
                 return string.Empty;
 
-            if (((AqaDataColumn)row.Table.Columns[columnName]).IsRelatedColumn)
+            if (((PelberaDataColumn)row.Table.Columns[columnName]).IsRelatedColumn)
                 return string.Empty;
 
             return GetTooltipText(row.PlantObjectId, columnName);
@@ -1634,7 +1667,7 @@ namespace FenroNor.PlantDataManager
                     // earlier user's value. If the change belongs to another user, or another
                     // user's value was accepted, the lines name that user. Otherwise only the
                     // plain old, database and new values are shown.
-                    if (propDataChange.PrevData.Count > 0 && propDataChange.ChangeStatus != ChangeStatus.ValueAcceptedByOtherUser)
+                    if (propDataChange.PrevData.Count > 0 && propDataChange.ChangeStatus != ChangeStatus.Other)
                     {
                         builder.Append(string.Format(PlantToolResources.Resources.PlantToolsResources.Tooltip_OldValue, oldVal));
                         builder.Append("\n");
@@ -1647,7 +1680,7 @@ namespace FenroNor.PlantDataManager
                             builder.Append(string.Format(PlantToolResources.Resources.PlantToolsResources.ToolTip_NewValueBy, data.User.User, data.PDMNewValue));
                         }
                     }
-                    else if (!LockingInfo.Current.Equals(propDataChange.User) || propDataChange.ChangeStatus == ChangeStatus.ValueAcceptedByOtherUser)
+                    else if (!LockingInfo.Current.Equals(propDataChange.User) || propDataChange.ChangeStatus == ChangeStatus.Other)
                     {
                         builder.Append(string.Format(PlantToolResources.Resources.PlantToolsResources.ToolTip_OldValueBy, propDataChange.User.User, propDataChange.PDMOldValue));
                         builder.Append("\n");
@@ -1681,7 +1714,7 @@ namespace FenroNor.PlantDataManager
                     if (builder.Length > 0)
                         builder.Append("\n\n");
 
-                    if (propDataChange.PrevData.Count > 0 && propDataChange.ChangeStatus != ChangeStatus.ValueAcceptedByOtherUser)
+                    if (propDataChange.PrevData.Count > 0 && propDataChange.ChangeStatus != ChangeStatus.Other)
                     {
                         builder.Append(string.Format(PlantToolResources.Resources.PlantToolsResources.Tooltip_OldAcqMode, oldMode));
                         builder.Append("\n");
@@ -1698,7 +1731,7 @@ namespace FenroNor.PlantDataManager
                             }
                         }
                     }
-                    else if (!LockingInfo.Current.Equals(propDataChange.User) || propDataChange.ChangeStatus == ChangeStatus.ValueAcceptedByOtherUser)
+                    else if (!LockingInfo.Current.Equals(propDataChange.User) || propDataChange.ChangeStatus == ChangeStatus.Other)
                     {
                         builder.Append(string.Format(PlantToolResources.Resources.PlantToolsResources.Tooltip_OldAcqModeByUser, propDataChange.User.User, oldMode));
                         builder.Append("\n");
@@ -1731,9 +1764,9 @@ namespace FenroNor.PlantDataManager
             {
                 // Master and Slave are shown as the localized acquire and override texts. Other
                 // modes show their enum name.
-                case AcquisitionMode.Master:
+                case AcquisitionMode.Acquire:
                     return PlantToolResources.Resources.PlantToolsResources.AcqMode_Acquire;
-                case AcquisitionMode.Slave:
+                case AcquisitionMode.Override:
                     return PlantToolResources.Resources.PlantToolsResources.AcqMode_Override;
                 default:
                     return mode.ToString();
@@ -2044,7 +2077,7 @@ namespace FenroNor.PlantDataManager
             }
 
             Dictionary<PlantObjectId, string> npoRelationships =
-                NPOxUtils.GetRelationships(objId.RowGuid, RelationshipGetRole.Slave);
+                NPOxUtils.GetRelationships(objId.RowGuid, RelationshipGetRole.Child);
             if (npoRelationships != null)
             {
                 foreach (KeyValuePair<PlantObjectId, string> entry in npoRelationships)

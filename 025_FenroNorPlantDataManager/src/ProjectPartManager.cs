@@ -87,8 +87,8 @@ namespace FenroNor.PlantDataManager
         internal string PartTypeUserDisplayName =>
             PartType switch
             {
-                ProjectPartType.ProjectPartTypePiping => "P&ID",
-                ProjectPartType.ProjectPartTypePlant => "Plant 3D",
+                ProjectPartType.Piping => "P&ID",
+                ProjectPartType.Piping => "Plant 3D",
                 _ => PartTypeName
             };
 
@@ -325,7 +325,7 @@ namespace FenroNor.PlantDataManager
         {
             foreach (ViewHandlerBase view in DataViews)
             {
-                if (view.ViewType == DataViewType.Project)
+                if (view.ViewType == DataViewType.ProjectData)
                     return view;
             }
             return null;
@@ -348,11 +348,11 @@ namespace FenroNor.PlantDataManager
         {
             string projectFolder = ProjectManager.ProjectFolder;
 
-            if (ProjectPart.PartType == ProjectPartType.ProjectPartTypePiping)
+            if (ProjectPart.PartType == ProjectPartType.Piping)
             {
                 ProjectPart.Database.CreateACPDatabase(projectFolder, Manager.TemplatePidRelationshipTypesFileName);
             }
-            else if (ProjectPart.PartType == ProjectPartType.ProjectPartTypePlant)
+            else if (ProjectPart.PartType == ProjectPartType.Piping)
             {
                 ProjectPart.Database.CreateACPDatabase(projectFolder, Manager.P3DRelationshipTypesTemplateFile);
             }
@@ -478,10 +478,10 @@ namespace FenroNor.PlantDataManager
             // An empty formats file is treated the same as OK. An unknown status throws.
             switch (Database.TagEditingStatus.EditingStatus)
             {
-                case TagEditingStatus.Status.OK:
-                case TagEditingStatus.Status.EmptyFormatsFile:
+                case TagEditingStatus.Status.Allowed:
+                case TagEditingStatus.Status.IncompletePIDTagFormatsFile:
                     break;
-                case TagEditingStatus.Status.MissingFormatsFile:
+                case TagEditingStatus.Status.MissingPIDTagFormatsFile:
                     {
                         const int ec = 204;
                         string mainInstruction = PlantToolsResources.Msg_Tag_MissingPIDFormatsFile_MainInstruction;
@@ -490,7 +490,7 @@ namespace FenroNor.PlantDataManager
                     }
 
                     break;
-                case TagEditingStatus.Status.InvalidFormatsFile:
+                case TagEditingStatus.Status.InvalidPIDTagFormatsFile:
                     {
                         const int ec = 205;
                         string mainInstruction = PlantToolsResources.Msg_Tag_InvalidPIDFormatsFile_MainInstruction;
@@ -499,7 +499,7 @@ namespace FenroNor.PlantDataManager
                     }
 
                     break;
-                case TagEditingStatus.Status.NoFormatDefined:
+                case TagEditingStatus.Status.NotAllowed:
                     {
                         const int ec = 206;
                         string mainInstruction = PlantToolsResources.Msg_Tag_IncompletePIDTagFormatsFile_MainInstruction;
@@ -511,7 +511,7 @@ namespace FenroNor.PlantDataManager
                     break;
                 // Only a failure to load the 3D formats shows an error. The other problems show
                 // warnings.
-                case TagEditingStatus.Status.FailedToLoadP3DFormats:
+                case TagEditingStatus.Status.FailedToLoadP3DTagFormats:
                     {
                         const int ec = 207;
                         string mainInstruction = PlantToolsResources.Msg_Tag_FailedToLoadP3DTagFormats_MainInstruction;
@@ -595,7 +595,7 @@ namespace FenroNor.PlantDataManager
             view = new DrawingViewHandler(this);
             _dataViews.Add(view);
 
-            if (ProjectPart.PartType == ProjectPartType.ProjectPartTypePlant)
+            if (ProjectPart.PartType == ProjectPartType.Piping)
             {
                 view = new ProjectAreaViewHandler(this);
                 _dataViews.Add(view);
@@ -604,7 +604,7 @@ namespace FenroNor.PlantDataManager
                 _dataViews.Add(view);
             }
 
-            if (ProjectPart.PartType == ProjectPartType.ProjectPartTypePiping)
+            if (ProjectPart.PartType == ProjectPartType.Piping)
             {
                 view = new ProjectReportsViewHandler(this);
                 _dataViews.Add(view);
@@ -635,7 +635,7 @@ namespace FenroNor.PlantDataManager
             view = new DrawingPPViewHandler(this);
             _dataViews.Add(view);
 
-            if (PartType == ProjectPartType.ProjectPartTypePiping)
+            if (PartType == ProjectPartType.Piping)
             {
                 view = new ChangeLogViewHandler(this);
                 _dataViews.Add(view);

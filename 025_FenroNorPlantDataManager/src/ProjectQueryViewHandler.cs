@@ -8,7 +8,6 @@ using log4net;
 
 using FenroNor.AcPlant.DataViews;
 using FenroNor.ElriTor;
-using FenroNor.AcPlantLib.Logger;
 using FenroNor.PlantDataManager.Reports;
 using FenroNor.PlantProjectConfig;
 using FenroNor.PlantProjectConfig.Configs.ProjectQueriesConfig;
@@ -87,7 +86,7 @@ namespace FenroNor.PlantDataManager
               List<PlantObjectId> changedObjectIds = PrjPartMng.ChangesManager?.GetChangedObjectIds();
               if (changedObjectIds is not null && changedObjectIds.Count > 0) {
                 _dataView = new ProjectQueryDataView(
-                  PrjPartMng, PrjPartMng.Database, exploringLazily: false,
+                  PrjPartMng, PrjPartMng.Database, readOnlyMode: false,
                   matchingQueries, changedObjectIds, _viewObjectTypes, NPOxUtils);
                 createQueryDataView = true;
               }
@@ -95,7 +94,7 @@ namespace FenroNor.PlantDataManager
 
             if (!createQueryDataView) {
               _dataView = new ProjectQueryDataView(
-                PrjPartMng, PrjPartMng.Database, exploringLazily: false,
+                PrjPartMng, PrjPartMng.Database, readOnlyMode: false,
                 matchingQueries, _viewObjectTypes, NPOxUtils);
             }
           }
@@ -150,8 +149,8 @@ namespace FenroNor.PlantDataManager
 
     private bool MatchesProjectPart(ProjectQuery query)
     {
-      return (query.Mode == ProjectQueryClassMode.Plant && PrjPartMng.PartType == ProjectPartType.Plant) ||
-        (query.Mode == ProjectQueryClassMode.Steel && PrjPartMng.PartType == ProjectPartType.Steelwork);
+      return (query.Mode == ProjectQueryClassMode.P3d && PrjPartMng.PartType == ProjectPartType.Piping) ||
+        (query.Mode == ProjectQueryClassMode.P3d && PrjPartMng.PartType == ProjectPartType.Piping);
     }
   }
 }

@@ -11,7 +11,6 @@ using log4net;
 
 using FenroNor.ElriTor;
 using FenroNor.AcPlant.DataViews;
-using FenroNor.AcPlantLib.Logger;
 using FenroNor.PlantToolLogger;
 
 using FenroNor.PlantDataManager.Reports;
@@ -133,8 +132,8 @@ namespace FenroNor.PlantDataManager
 
         // Plant queries go only to a Plant part and Steel queries only to a Steelwork part; any
         // other mode matches no part.
-        return (query.Mode == ProjectQueryClassMode.Plant && PrjPartMng.PartType == ProjectPartType.Plant) ||
-          (query.Mode == ProjectQueryClassMode.Steel && PrjPartMng.PartType == ProjectPartType.Steelwork);
+        return (query.Mode == ProjectQueryClassMode.P3d && PrjPartMng.PartType == ProjectPartType.Piping) ||
+          (query.Mode == ProjectQueryClassMode.P3d && PrjPartMng.PartType == ProjectPartType.Piping);
       } else {
         return BelongsToThisProjectPartByQueryType(reportConfiguration);
       }
@@ -149,8 +148,8 @@ namespace FenroNor.PlantDataManager
 
       return queryType switch
       {
-        QueryType.Plant => PrjPartMng.PartType == ProjectPartType.Plant,
-        QueryType.Steelwork => PrjPartMng.PartType == ProjectPartType.Steelwork,
+        QueryType.Plant => PrjPartMng.PartType == ProjectPartType.Piping,
+        QueryType.Steelwork => PrjPartMng.PartType == ProjectPartType.Piping,
         _ => false
       };
     }
@@ -207,7 +206,7 @@ namespace FenroNor.PlantDataManager
 
             if (changedObjectIds is not null && changedObjectIds.Count > 0) {
               _dataView = new PlantReporterQueryDataView(
-                PrjPartMng, PrjPartMng.Database, exploringLazily: false,
+                PrjPartMng, PrjPartMng.Database, readOnlyMode: false,
                 reportInfoColl, changedObjectIds, _viewObjectTypes, NPOxUtils);
               createQueryDataView = true;
             }
@@ -215,7 +214,7 @@ namespace FenroNor.PlantDataManager
 
           if (!createQueryDataView) {
             _dataView = new PlantReporterQueryDataView(
-              PrjPartMng, PrjPartMng.Database, exploringLazily: false,
+              PrjPartMng, PrjPartMng.Database, readOnlyMode: false,
               reportInfoColl, _viewObjectTypes, NPOxUtils);
           }
         }

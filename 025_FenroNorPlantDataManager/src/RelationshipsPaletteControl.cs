@@ -115,7 +115,7 @@ namespace FenroNor.PlantDataManager
 			Dictionary<PlantObjectId, string> result = null;
 			if (includeOwners && objId.IsValid)
 			{
-				RelationshipRole ownerRole = RelationshipRole.Owner;
+				RelationshipRole ownerRole = RelationshipRole.Main;
 				foreach (Relationship item in CleanRelations(_plantDb.GetRelationships(objId, ownerRole)))
 				{
 					PlantObjectId relatedPlantObjectId = item.RelatedPlantObjectId;
@@ -139,7 +139,7 @@ namespace FenroNor.PlantDataManager
 		private Dictionary<PlantObjectId, string> ExploreNodeObjectRelationships_CollectOwned(PlantObjectId objId)
 		{
 			Dictionary<PlantObjectId, string> result = null;
-			RelationshipRole ownedRole = RelationshipRole.Owned;
+			RelationshipRole ownedRole = RelationshipRole.Second;
 			foreach (Relationship item in CleanRelations(_plantDb.GetRelationships(objId, ownedRole)))
 			{
 				PlantObjectId relatedPlantObjectId = item.RelatedPlantObjectId;
@@ -165,7 +165,7 @@ namespace FenroNor.PlantDataManager
 		private void ExploreNodeObjectRelationships_CollectFromXml(bool getOwners, string rowGuid, ref Dictionary<PlantObjectId, string> collectionFromXml)
 		{
 			Dictionary<PlantObjectId, string> dictionary = null;
-			dictionary = (getOwners ? _prjPartMng.NPOxUtils.GetRelationships(rowGuid, AcPlantCommon.ACP.RelationshipGetRole.Owners) : _prjPartMng.NPOxUtils.GetRelationships(rowGuid, AcPlantCommon.ACP.RelationshipGetRole.Owned));
+			dictionary = (getOwners ? _prjPartMng.NPOxUtils.GetRelationships(rowGuid, FenroNor.ElriTor.ACP.RelationshipGetRole.Owner) : _prjPartMng.NPOxUtils.GetRelationships(rowGuid, FenroNor.ElriTor.ACP.RelationshipGetRole.Child));
 			if (dictionary == null)
 			{
 				return;

@@ -7,7 +7,6 @@ using FenroNor.PlantProjectConfig.Configs;
 using FenroNor.PlantToolResources.Resources;
 using FenroNor.PlantToolsCommon;
 using FenroNor.PlantToolsCommon.HelpViewer;
-using DevExpress.XtraDialogs;
 using DevExpress.XtraEditors;
 using DevExpress.XtraEditors.Controls;
 using log4net;
@@ -25,10 +24,10 @@ namespace FenroNor.PlantDataManager
 
             // Block save when user selected AutoCAD 2017 on a 32-bit OS
             if(!Environment.Is64BitOperatingSystem &&
-                GetSelectedAutoCADVersion() == AutoCADVersion.Rel_2017)
+                GetSelectedAutoCADVersion() == AutoCADVersion.AC2017)
             {
-                var notSupportedInstruction = Resources.PlantToolsResources.Msg_2017NotSupportedOn32BitMainInstruction;
-                var notSupportedContent1 = Resources.PlantToolsResources.Msg_2017NotSupportedOn32BitContent1;
+                var notSupportedInstruction = PlantToolsResources.Msg_2017NotSupportedOn32BitMainInstruction;
+                var notSupportedContent1 = PlantToolsResources.Msg_2017NotSupportedOn32BitContent1;
                 // Joining a single value with "|" returns that value unchanged. Sections of the
                 // dialog content are separated by "|", as in the purge question, which passes two
                 // sections.
@@ -49,9 +48,9 @@ namespace FenroNor.PlantDataManager
             // old version, and the rest of the settings are still saved.
             if(settings.AutoCADVersion != selectedAutoCadVersion)
             {
-                var mainInstruction = Resources.PlantToolsResources.AutoCADVersionWarning_MainInstruction;
-                var line0 = Resources.PlantToolsResources.AutoCADVersionWarning_Content0_Line0;
-                var line1 = Resources.PlantToolsResources.AutoCADVersionWarning_Content0_Line1;
+                var mainInstruction = PlantToolsResources.AutoCADVersionWarning_MainInstruction;
+                var line0 = PlantToolsResources.AutoCADVersionWarning_Content0_Line0;
+                var line1 = PlantToolsResources.AutoCADVersionWarning_Content0_Line1;
                 var content0 = string.Join(Environment.NewLine, line0, line1);
                 // There is only one section here, so the content is the two lines joined by a
                 // newline.
@@ -78,8 +77,8 @@ namespace FenroNor.PlantDataManager
             // stays open.
             if(settings.OthersSettings.GroupPLG && string.IsNullOrEmpty(settings.OthersSettings.DrawingNumberDelimiter))
             {
-                GenericDialog.ShowError(223, this, Resources.PlantToolsResources.ErrorText, Resources.PlantToolsResources.SettingsForm_DelimiterEmptyMsg);
-                Log.Error(Resources.PlantToolsResources.SettingsForm_DelimiterEmptyMsg);
+                GenericDialog.ShowError(223, this, PlantToolsResources.ErrorText, PlantToolsResources.SettingsForm_DelimiterEmptyMsg);
+                Log.Error(PlantToolsResources.SettingsForm_DelimiterEmptyMsg);
                 return;
             }
 
@@ -90,8 +89,8 @@ namespace FenroNor.PlantDataManager
             // disabled when grouping is off, so an empty value is accepted in that case.
             if(settings.OthersSettings.GroupSymbols && string.IsNullOrEmpty(settings.OthersSettings.SymbolDrawingNumberDelimiter))
             {
-                GenericDialog.ShowError(1391, this, Resources.PlantToolsResources.ErrorText, Resources.PlantToolsResources.SettingsForm_DelimiterEmptyMsg);
-                Log.Error(Resources.PlantToolsResources.SettingsForm_DelimiterEmptyMsg);
+                GenericDialog.ShowError(1391, this, PlantToolsResources.ErrorText, PlantToolsResources.SettingsForm_DelimiterEmptyMsg);
+                Log.Error(PlantToolsResources.SettingsForm_DelimiterEmptyMsg);
                 return;
             }
 
@@ -127,7 +126,7 @@ namespace FenroNor.PlantDataManager
             }
             catch(SettingsException exception)
             {
-                GenericDialog.ShowError(224, this, Resources.PlantToolsResources.ErrorText, exception.Message, exception);
+                GenericDialog.ShowError(224, this, PlantToolsResources.ErrorText, exception.Message, exception);
                 Log.Error(exception.Message, exception);
                 try
                 {
@@ -256,11 +255,11 @@ namespace FenroNor.PlantDataManager
         {
             if(_purgeLocalDataCacheBox.Checked == false)
             {
-                var mainInstruction = Resources.PlantToolsResources.Msg_DeactivatePurgeMsg_MainInstruction;
-                var line0 = Resources.PlantToolsResources.Msg_DeactivatePurgeMsg_Content0_Line0;
-                var line1 = Resources.PlantToolsResources.Msg_DeactivatePurgeMsg_Content0_Line1;
+                var mainInstruction = PlantToolsResources.Msg_DeactivatePurgeMsg_MainInstruction;
+                var line0 = PlantToolsResources.Msg_DeactivatePurgeMsg_Content0_Line0;
+                var line1 = PlantToolsResources.Msg_DeactivatePurgeMsg_Content0_Line1;
                 var content0 = string.Join(Environment.NewLine, line0, line1);
-                var content1 = Resources.PlantToolsResources.Msg_DeactivatePurgeMsg_Content1;
+                var content1 = PlantToolsResources.Msg_DeactivatePurgeMsg_Content1;
                 var content = string.Join("|", content0, content1);
                 if(GenericDialog.ShowYNQuestion(225, this, mainInstruction, content) == System.Windows.Forms.DialogResult.No)
                 {
@@ -330,7 +329,7 @@ namespace FenroNor.PlantDataManager
         /// </summary>
         private void ShowHelp()
         {
-            var helpLink = Resources.PlantToolsResources.PDMSettingsForm_HelpSource;
+            var helpLink = PlantToolsResources.PDMSettingsForm_HelpSource;
             try
             {
                 HelpViewer.ShowHelp(helpLink);

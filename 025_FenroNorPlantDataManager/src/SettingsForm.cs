@@ -5,9 +5,6 @@ using FenroNor.AcPlant;
 using FenroNor.ElriTor;
 using FenroNor.PlantProjectConfig;
 using FenroNor.PlantProjectConfig.Configs.PDMSettings;
-using FenroNor.PlantProjectConfig.Configs.PlantLinkSettings;
-using FenroNor.PlantProjectConfig.Configs.ReportSettings;
-using FenroNor.PlantResources;
 using FenroNor.PlantToolLogger;
 using FenroNor.PlantToolResources;
 using FenroNor.PlantToolResources.Resources;
@@ -143,8 +140,8 @@ namespace FenroNor.PlantDataManager
             // Removing the handler before adding it keeps this form subscribed at most once. The
             // event is static, so it holds a reference to the form until the finalizer below
             // removes the handler.
-            PlantToolResources.PlantToolsLanguageChanged -= OnCurrentLanguageChanged;
-            PlantToolResources.PlantToolsLanguageChanged += OnCurrentLanguageChanged;
+            FenroNor.PlantToolResources.PlantToolResources.PlantToolsLanguageChanged -= OnCurrentLanguageChanged;
+            FenroNor.PlantToolResources.PlantToolResources.PlantToolsLanguageChanged += OnCurrentLanguageChanged;
 
             InitializeComponent();
 
@@ -162,7 +159,7 @@ namespace FenroNor.PlantDataManager
         {
             // The event is static, so it holds a reference to the form for as long as this handler
             // stays attached.
-            PlantToolResources.PlantToolsLanguageChanged -= OnCurrentLanguageChanged;
+            FenroNor.PlantToolResources.PlantToolResources.PlantToolsLanguageChanged -= OnCurrentLanguageChanged;
         }
 
         private void Localize()

@@ -1,3 +1,4 @@
+using AssignTagPropertiesConfig = FenroNor.PlantProjectConfig.Configs.AssignTagPropertiesConfig;
 using System;
 using System.Collections.Generic;
 using System.Collections.Specialized;
@@ -15,15 +16,11 @@ using DevExpress.Export;
 using DevExpress.Skins;
 using DevExpress.Utils;
 using DevExpress.Utils.Drawing;
-using DevExpress.Utils.Extensions;
-using DevExpress.Utils.Svg;
 using DevExpress.XtraEditors;
 using DevExpress.XtraEditors.Controls;
 using DevExpress.XtraEditors.Repository;
 using DevExpress.XtraGrid;
 using DevExpress.XtraGrid.Columns;
-using DevExpress.XtraGrid.Controls;
-using DevExpress.XtraGrid.Filter;
 using DevExpress.XtraGrid.Views.Base;
 using DevExpress.XtraGrid.Views.Grid;
 using DevExpress.XtraGrid.Views.Grid.ViewInfo;
@@ -35,30 +32,21 @@ using FenroNor.AcPlant.DataViews;
 using FenroNor.ElriTor;
 using FenroNor.ElriTor.ACP;
 using FenroNor.DataCacheLibrary;
-using FenroNor.DevExpressUtils.Editors;
-using FenroNor.PlantCommonUI.Dialogs;
-using FenroNor.PlantCommonUI.Dialogs.NewObjectWizards;
 using FenroNor.PlantDataManagerCommon;
-using FenroNor.PlantLogger;
 using FenroNor.PlantProjectConfig;
-using FenroNor.PlantReporterCommon.App;
 using FenroNor.PlantReporterCommon.Revisions;
-using FenroNor.PlantReporterCommon.Utils;
 using FenroNor.PlantToolLogger;
 using FenroNor.PlantToolResources;
 using FenroNor.PlantToolResources.Resources;
 using FenroNor.PlantToolsCommon;
 using FenroNor.PlantToolsCommon.Cloud;
 using FenroNor.PluginUtils;
-using FenroNor.PluginUtils.IllustratorServices;
 using FenroNor.PluginUtils.PlantLink;
 using FenroNor.PluginUtils.PropertiesPalette;
 using FenroNor.PluginUtils.PropertiesPalette.Editors;
-using FenroNor.PluginUtils.ProjectToolForm;
 using FenroNor.PluginUtils.Properties;
 using FenroNor.PlantProjectConfig.Configs;
 using FenroNor.PlantProjectConfig.Configs.ChangeLoggingConfig;
-using FenroNor.ElriTor.Extensions;
 
 namespace FenroNor.PlantDataManager
 {
@@ -297,9 +285,9 @@ namespace FenroNor.PlantDataManager
                 _selectedNode = selectedNode;
                 _mainForm = mainForm;
 
-                AqaDataView dataView = view.GetData(selectedNode);
+                PelberaDataView dataView = view.GetData(selectedNode);
 
-                AqaDataTable dt = dataView.Table;
+                PelberaDataTable dt = dataView.Table;
 
                 if (dt == null)
                 {
@@ -331,7 +319,7 @@ namespace FenroNor.PlantDataManager
                 // set tag to grid columns
                 foreach (DataColumn col in dt.Columns)
                 {
-                    AqaDataColumn aqaCol = col as AqaDataColumn;
+                    PelberaDataColumn aqaCol = col as PelberaDataColumn;
                     if (aqaCol == null)
                     {
                         continue;
@@ -391,13 +379,13 @@ namespace FenroNor.PlantDataManager
                 }
 
                 // sort columns
-                sortedColumns.Sort((GridColumn a, GridColumn b) => ((AqaDataColumn)a.Tag).DefaultSortIndex.CompareTo(((AqaDataColumn)b.Tag).DefaultSortIndex));
+                sortedColumns.Sort((GridColumn a, GridColumn b) => ((PelberaDataColumn)a.Tag).DefaultSortIndex.CompareTo(((PelberaDataColumn)b.Tag).DefaultSortIndex));
                 // The list was already sorted by DefaultSortIndex. Setting SortOrder in that order
                 // makes each column the next sort level. For example, indices 2, 0 and 1 give the
                 // sort sequence 0, 1, 2.
                 foreach (GridColumn col in sortedColumns)
                 {
-                    col.SortOrder = ((AqaDataColumn)col.Tag).DefaultSortDescending ? ColumnSortOrder.Descending : ColumnSortOrder.Ascending;
+                    col.SortOrder = ((PelberaDataColumn)col.Tag).DefaultSortDescending ? ColumnSortOrder.Descending : ColumnSortOrder.Ascending;
                 }
 
                 // restore datagridview settings
@@ -678,7 +666,7 @@ namespace FenroNor.PlantDataManager
                         col.VisibleIndex = col.AbsoluteIndex; // the column display index is the same as the absolute index
                         // A width of 100 is used unless the view uses a configured layout and the
                         // column has a positive default width.
-                        col.Width = usesConfiguredLayout && col.Tag is AqaDataColumn { DefaultWidth: > 0 } configuredColumn
+                        col.Width = usesConfiguredLayout && col.Tag is PelberaDataColumn { DefaultWidth: > 0 } configuredColumn
                             ? configuredColumn.DefaultWidth
                             : 100;
                     }
@@ -693,7 +681,7 @@ namespace FenroNor.PlantDataManager
                     List<GridColumn> sortedColumns = new List<GridColumn>();
                     foreach (GridColumn col in _gridView.Columns)
                     {
-                        if (col.Tag is AqaDataColumn { DefaultSortIndex: >= 0 })
+                        if (col.Tag is PelberaDataColumn { DefaultSortIndex: >= 0 })
                         {
                             sortedColumns.Add(col);
                         }
@@ -701,14 +689,14 @@ namespace FenroNor.PlantDataManager
 
                     sortedColumns.Sort((GridColumn a, GridColumn b) =>
                     {
-                        var aqaColumnA = (AqaDataColumn)a.Tag;
-                        var aqaColumnB = (AqaDataColumn)b.Tag;
+                        var aqaColumnA = (PelberaDataColumn)a.Tag;
+                        var aqaColumnB = (PelberaDataColumn)b.Tag;
                         return aqaColumnA.DefaultSortIndex.CompareTo(aqaColumnB.DefaultSortIndex);
                     });
 
                     foreach (GridColumn col in sortedColumns)
                     {
-                        AqaDataColumn aqaColumn = (AqaDataColumn)col.Tag;
+                        PelberaDataColumn aqaColumn = (PelberaDataColumn)col.Tag;
                         col.SortOrder = aqaColumn.DefaultSortDescending
                             ? ColumnSortOrder.Descending
                             : ColumnSortOrder.Ascending;
@@ -744,11 +732,11 @@ namespace FenroNor.PlantDataManager
                 _gridView.CopyToClipboard();
                 // Targets are collected before any write. Clearing values raises change updates
                 // that could otherwise alter the selection during the loop.
-                var valuesToDelete = new List<Tuple<AqaDataRow, AqaDataColumn>>();
+                var valuesToDelete = new List<Tuple<PelberaDataRow, PelberaDataColumn>>();
                 GridCell[] selectedCells = _gridView.GetSelectedCells();
                 if (selectedCells.Length > 0)
                 {
-                    AqaDataView dataView = CurrentDataSource;
+                    PelberaDataView dataView = CurrentDataSource;
                     for (int i = 0; i < selectedCells.Length; i++)
                     {
                         if (selectedCells[i].Column.ReadOnly)
@@ -758,10 +746,10 @@ namespace FenroNor.PlantDataManager
 
                         GridCell cell = selectedCells[i];
                         var row = _gridView.GetAqaDataRow(cell.RowHandle);
-                        var column = ((DataTable)dataView.Table).Columns[cell.Column.FieldName] as AqaDataColumn;
+                        var column = ((DataTable)dataView.Table).Columns[cell.Column.FieldName] as PelberaDataColumn;
                         if (row != null && column != null && !IsCellReadOnly(row, column))
                         {
-                            valuesToDelete.Add(new Tuple<AqaDataRow, AqaDataColumn>(row, column));
+                            valuesToDelete.Add(new Tuple<PelberaDataRow, PelberaDataColumn>(row, column));
                         }
                     }
                 }
@@ -769,7 +757,7 @@ namespace FenroNor.PlantDataManager
                 foreach (var item in valuesToDelete)
                 {
                     // Cut writes DBNull one cell at a time, while Delete below uses one batch.
-                    CurrentProject.ActivePart.ChangesManager.SetNewData(item.Item1, item.Item2.ColumnName, DBNull.Value, ChangeSource.LocalUser);
+                    CurrentProject.ActivePart.ChangesManager.SetNewData(item.Item1, item.Item2.ColumnName, DBNull.Value, ChangeSource.User);
                 }
             }
             catch (Exception ex)
@@ -815,7 +803,7 @@ namespace FenroNor.PlantDataManager
                     }
                     var dataView = CurrentDataSource;
 
-                    var valuesToEdit = new List<Tuple<AqaDataRow, AqaDataColumn, string>>();
+                    var valuesToEdit = new List<Tuple<PelberaDataRow, PelberaDataColumn, string>>();
 
                     string clipboardText = Clipboard.GetText();
 
@@ -865,8 +853,8 @@ namespace FenroNor.PlantDataManager
                                                 if (dataColumnIndex != -1 && !IsCellReadOnly(rowHandle, _gridView.Columns[dataColumnIndex]))
                                                 {
                                                     var row = _gridView.GetAqaDataRow(rowHandle);
-                                                    var column = ((DataTable)dataView.Table).Columns[_gridView.Columns[dataColumnIndex].FieldName] as AqaDataColumn;
-                                                    valuesToEdit.Add(new Tuple<AqaDataRow, AqaDataColumn, string>(row, column, cellValues[rowOffset][columnOffset]));
+                                                    var column = ((DataTable)dataView.Table).Columns[_gridView.Columns[dataColumnIndex].FieldName] as PelberaDataColumn;
+                                                    valuesToEdit.Add(new Tuple<PelberaDataRow, PelberaDataColumn, string>(row, column, cellValues[rowOffset][columnOffset]));
                                                 }
                                             }
                                         }
@@ -886,10 +874,10 @@ namespace FenroNor.PlantDataManager
 
                             GridCell cell = cells[i];
                             var row = _gridView.GetAqaDataRow(cell.RowHandle);
-                            var column = ((DataTable)dataView.Table).Columns[cell.Column.FieldName] as AqaDataColumn;
+                            var column = ((DataTable)dataView.Table).Columns[cell.Column.FieldName] as PelberaDataColumn;
                             if (row != null && column != null && !IsCellReadOnly(row, column))
                             {
-                                valuesToEdit.Add(new Tuple<AqaDataRow, AqaDataColumn, string>(row, column, clipboardText));
+                                valuesToEdit.Add(new Tuple<PelberaDataRow, PelberaDataColumn, string>(row, column, clipboardText));
                             }
                         }
                     }
@@ -1098,7 +1086,7 @@ namespace FenroNor.PlantDataManager
             // Row ids are collected in the current visible order, including filtering and sorting.
             for (int i = 0; i < _gridView.RowCount; i++)
             {
-                AqaDataRow row = (_gridView.GetRow(i) as AqaRowView)?.Row as AqaDataRow;
+                PelberaDataRow row = (_gridView.GetRow(i) as PelberaRowView)?.Row as PelberaDataRow;
                 if (row != null)
                 {
                     dataRowIds.Add(row.RowId);
@@ -1132,9 +1120,9 @@ namespace FenroNor.PlantDataManager
 
         private static ProjectPartManager CurrentProjectPart => CurrentProject?.ActivePart;
 
-        private AqaDataView CurrentDataSource
+        private PelberaDataView CurrentDataSource
         {
-            get => _gridControl.DataSource as AqaDataView;
+            get => _gridControl.DataSource as PelberaDataView;
 
             set
             {
@@ -1191,7 +1179,7 @@ namespace FenroNor.PlantDataManager
             {
                 // Adding an owned object needs the PID part and either the PID objects view or the
                 // drawing data view with at least one selected drawing.
-                return _view != null && CurrentProjectPart.PartType == ProjectPartType.PID &&
+                return _view != null && CurrentProjectPart.PartType == ProjectPartType.PnId &&
                        (_view.ViewType == DataViewType.PIDObjects
                         || (_view.ViewType == DataViewType.DrawingData && CurrentProjectPart.SelectedDrawings.Count > 0));
             }
@@ -1201,7 +1189,7 @@ namespace FenroNor.PlantDataManager
         {
             get
             {
-                return _view != null && CurrentProjectPart.PartType == ProjectPartType.PID &&
+                return _view != null && CurrentProjectPart.PartType == ProjectPartType.PnId &&
                        (_view.ViewType == DataViewType.PIDObjects
                         || (_view.ViewType == DataViewType.DrawingData && CurrentProjectPart.SelectedDrawings.Count > 0));
             }
@@ -1343,7 +1331,7 @@ namespace FenroNor.PlantDataManager
                 var row = _gridView.GetAqaDataRow(rowHandle);
                 if (row != null)
                 {
-                    var column = ((DataTable)CurrentDataSource.Table).Columns[gridCol.FieldName] as AqaDataColumn;
+                    var column = ((DataTable)CurrentDataSource.Table).Columns[gridCol.FieldName] as PelberaDataColumn;
                     return IsCellReadOnly(row, column);
                 }
             }
@@ -1358,7 +1346,7 @@ namespace FenroNor.PlantDataManager
         /// related, tag, "To" or "From" column; it is a per-row column with no source property for
         /// this row; or the underlying property is in Acquire mode.
         /// </summary>
-        private bool IsCellReadOnly(AqaDataRow aqaDataRow, AqaDataColumn column)
+        private bool IsCellReadOnly(PelberaDataRow aqaDataRow, PelberaDataColumn column)
         {
             if (aqaDataRow == null || column == null)
             {
@@ -1406,12 +1394,12 @@ namespace FenroNor.PlantDataManager
                     for (int i = 0; i < cells.Length; i++)
                     {
                         var selectedCell = cells[i];
-                        AqaDataView dataView = CurrentDataSource;
+                        PelberaDataView dataView = CurrentDataSource;
                         var row = _gridView.GetAqaDataRow(selectedCell.RowHandle);
                         if (row != null)
                         {
                             string colName = selectedCell.Column.FieldName;
-                            var column = ((DataTable)dataView.Table).Columns[colName] as AqaDataColumn;
+                            var column = ((DataTable)dataView.Table).Columns[colName] as PelberaDataColumn;
                             if (!IsCellReadOnly(row, column))
                             {
                                 if (PlantDataManagerCommon.Utils.IsDataTypeMatch(clipboardText, ((DataTable)dataView.Table).Columns[colName].DataType))
@@ -1483,7 +1471,7 @@ namespace FenroNor.PlantDataManager
             }
 
             // Related columns are never matched to a link configuration.
-            AqaDataColumn col = _gridView.FocusedColumn.Tag as AqaDataColumn;
+            PelberaDataColumn col = _gridView.FocusedColumn.Tag as PelberaDataColumn;
             if (col == null)
             {
                 return linkConfigs;
@@ -1505,7 +1493,7 @@ namespace FenroNor.PlantDataManager
                 {
                     // A link applies only when it is ready for use, its class is related to the
                     // object's class, and it links this property.
-                    if (lc.LinkStatus.Status == FenroNor.PluginUtils.PlantLink.Status.ReadyForUse && CurrentProjectPart.Database.AreClassesRelated(lc.ClassName, className) &&
+                    if (lc.LinkStatus.Status == FenroNor.PluginUtils.PlantLink.Status.Success && CurrentProjectPart.Database.AreClassesRelated(lc.ClassName, className) &&
                         lc.IsClassPropertyLinked(colpropName))
                     {
                         linkConfigs.Add(lc);
@@ -1518,22 +1506,22 @@ namespace FenroNor.PlantDataManager
 
         private void PasteValue(int rowHandle, GridColumn gridColumn, string text)
         {
-            AqaDataView dataView = CurrentDataSource;
+            PelberaDataView dataView = CurrentDataSource;
             var row = _gridView.GetAqaDataRow(rowHandle);
             if (row != null && gridColumn != null)
             {
                 string colName = gridColumn.FieldName;
-                var column = ((DataTable)dataView.Table).Columns[colName] as AqaDataColumn;
+                var column = ((DataTable)dataView.Table).Columns[colName] as PelberaDataColumn;
                 PasteValue(row, column, text);
             }
         }
 
-        public void PasteValues(List<Tuple<AqaDataRow, AqaDataColumn, string>> selectedRowsAndColumnsList)
+        public void PasteValues(List<Tuple<PelberaDataRow, PelberaDataColumn, string>> selectedRowsAndColumnsList)
         {
             var dataView = CurrentDataSource;
             var objectPropertyChangeDataList = new List<ObjectPropertyChangeData>();
 
-            foreach ((AqaDataRow aqaRow, AqaDataColumn aqaColumn, string pasteText) in selectedRowsAndColumnsList)
+            foreach ((PelberaDataRow aqaRow, PelberaDataColumn aqaColumn, string pasteText) in selectedRowsAndColumnsList)
             {
                 if (aqaRow != null && aqaColumn != null)
                 {
@@ -1546,7 +1534,7 @@ namespace FenroNor.PlantDataManager
                         continue;
                     }
 
-                    var column = aqaRow.Table.Columns[colName] as AqaDataColumn;
+                    var column = aqaRow.Table.Columns[colName] as PelberaDataColumn;
 
                     if (column.IsRelatedColumn || !PlantDataManagerCommon.Utils.IsDataTypeMatch(pasteText, ((DataTable)dataView.Table).Columns[colName].DataType))
                     {
@@ -1562,7 +1550,7 @@ namespace FenroNor.PlantDataManager
                     }
 
                     string propertyNameToUpdate = propertyToUpdate.GetUndecoratedColumnName();
-                    objectPropertyChangeDataList.Add(new ObjectPropertyChangeData(aqaRow.PlantObjectId, propertyNameToUpdate, pasteText, ChangeSource.LocalUser));
+                    objectPropertyChangeDataList.Add(new ObjectPropertyChangeData(aqaRow.PlantObjectId, propertyNameToUpdate, pasteText, ChangeSource.User));
                 }
             }
 
@@ -1574,7 +1562,7 @@ namespace FenroNor.PlantDataManager
             }
         }
 
-        private void PasteValue(AqaDataRow aqaDataRow, AqaDataColumn column, string text)
+        private void PasteValue(PelberaDataRow aqaDataRow, PelberaDataColumn column, string text)
         {
             var dataView = CurrentDataSource;
 
@@ -1591,7 +1579,7 @@ namespace FenroNor.PlantDataManager
             }
             if (PlantDataManagerCommon.Utils.IsDataTypeMatch(text, ((DataTable)dataView.Table).Columns[colName].DataType))
             {
-                CurrentProject.ActivePart.ChangesManager.SetNewData(aqaDataRow, colName, text, ChangeSource.LocalUser);
+                CurrentProject.ActivePart.ChangesManager.SetNewData(aqaDataRow, colName, text, ChangeSource.User);
             }
         }
 
@@ -1611,7 +1599,7 @@ namespace FenroNor.PlantDataManager
             // columns that are not per-row these are the same.
             string colName = GetPropertyNameForColumn(_gridView.FocusedColumn);
 
-            CurrentProject.ActivePart.ChangesManager.SetNewData(aqaRow, colName, getValue.Invoke(propChange), ChangeSource.LocalUser);
+            CurrentProject.ActivePart.ChangesManager.SetNewData(aqaRow, colName, getValue.Invoke(propChange), ChangeSource.User);
         }
 
         private void ApplyFilter(string filter)
@@ -1638,7 +1626,7 @@ namespace FenroNor.PlantDataManager
         {
             if (CurrentACPDatabase == null)
             {
-                string content0 = CurrentProjectPart.PartType == ProjectPartType.PID
+                string content0 = CurrentProjectPart.PartType == ProjectPartType.PnId
                                       ? PlantToolsResources.Msg_PID_ACPDatabaseCreation
                                       : PlantToolsResources.Msg_P3D_ACPDatabaseCreation;
                 string mainInstruction = PlantToolsResources.Msg_PID_P3D_ACPDatabaseCreation_MainInstruction;
@@ -1652,7 +1640,7 @@ namespace FenroNor.PlantDataManager
                     }
                     catch (Exception ex)
                     {
-                        string msg = CurrentProjectPart.PartType == ProjectPartType.PID
+                        string msg = CurrentProjectPart.PartType == ProjectPartType.PnId
                                          ? PlantToolsResources.Msg_PID_FailedToCreateACPDatabase
                                          : PlantToolsResources.Msg_P3D_FailedToCreateACPDatabase;
                         const int dialogUniqueErrorCode = 125;
@@ -1725,7 +1713,7 @@ namespace FenroNor.PlantDataManager
                 }
 
                 // In a P3D part every object is checked as not graphical.
-                bool isNgnpo = part.PartType == ProjectPartType.P3D;
+                bool isNgnpo = part.PartType == ProjectPartType.Piping;
                 return AssignTagPropertiesConfig.UsedClasses.IsAdditionalTagProperty(classDef, propName, isNgnpo);
             }
             catch
@@ -1741,7 +1729,7 @@ namespace FenroNor.PlantDataManager
                 return null;
             }
 
-            var aqaCol = gridColumn.Tag as AqaDataColumn;
+            var aqaCol = gridColumn.Tag as PelberaDataColumn;
             if (aqaCol == null)
             {
                 return gridColumn.FieldName;
@@ -1751,11 +1739,11 @@ namespace FenroNor.PlantDataManager
             return !string.IsNullOrEmpty(aqaCol.SourceObjectProperty) ? aqaCol.SourceObjectProperty : gridColumn.FieldName;
         }
 
-        private string GetPropertyNameForColumn(GridColumn gridColumn, AqaDataRow row)
+        private string GetPropertyNameForColumn(GridColumn gridColumn, PelberaDataRow row)
         {
             // A per-row column with no mapping for this row returns null. Callers treat null as
             // "no property", so no status, edit or reset is done.
-            if (row != null && gridColumn?.Tag is AqaDataColumn aqaColumn && aqaColumn.HasPerRowSourceProperties)
+            if (row != null && gridColumn?.Tag is PelberaDataColumn aqaColumn && aqaColumn.HasPerRowSourceProperties)
             {
                 return row.TryGetPerRowSourceProperty(aqaColumn.ColumnName, out string underlyingProperty)
                     ? underlyingProperty
@@ -1786,9 +1774,9 @@ namespace FenroNor.PlantDataManager
                 return;
             }
 
-            var aqaRow = _gridView.GetRow(e.RowHandle) as AqaRowView;
+            var aqaRow = _gridView.GetRow(e.RowHandle) as PelberaRowView;
             
-            var selectedRow = aqaRow?.Row as AqaDataRow;
+            var selectedRow = aqaRow?.Row as PelberaDataRow;
             if (selectedRow == null)
             {
                 return;
@@ -1805,7 +1793,7 @@ namespace FenroNor.PlantDataManager
             }
             else
             {
-                if (e.Column.Tag is AqaDataColumn { HasPerRowSourceProperties: true } dynamicColumn
+                if (e.Column.Tag is PelberaDataColumn { HasPerRowSourceProperties: true } dynamicColumn
                     && !selectedRow.TryGetPerRowSourceProperty(dynamicColumn.ColumnName, out _))
                 {
                     var skin = CommonSkins.GetSkin(_gridControl.LookAndFeel);
@@ -1814,14 +1802,14 @@ namespace FenroNor.PlantDataManager
                 }
             }
 
-            var aqaColumn = e.Column.Tag as AqaDataColumn;
+            var aqaColumn = e.Column.Tag as PelberaDataColumn;
             if (aqaColumn == null || !aqaColumn.IsRelatedColumn)
             {
                 var propName = GetPropertyNameForColumn(e.Column, selectedRow);
 
-                ChangeStatus status = string.IsNullOrEmpty(propName) ? ChangeStatus.NoChange : CurrentProject.ActivePart.ChangesManager.GetPropChangeStatus(selectedRow.PlantObjectId, propName);
+                ChangeStatus status = string.IsNullOrEmpty(propName) ? ChangeStatus.None : CurrentProject.ActivePart.ChangesManager.GetPropChangeStatus(selectedRow.PlantObjectId, propName);
 
-                if (status != ChangeStatus.NoChange)
+                if (status != ChangeStatus.None)
                 {
                     bgColor = Manager.Instance.GetStatusColor(status);
                     // Text colour is set to contrast with the status background.
@@ -1901,7 +1889,7 @@ namespace FenroNor.PlantDataManager
                     // per-cell read-only state. Only read-only columns are skipped.
                     var propertyName = GetPropertyNameForColumn(selectedCell.Column);
 
-                    objectPropertyChangeDataList.Add(new ObjectPropertyChangeData(gridRow.PlantObjectId, propertyName, DBNull.Value, ChangeSource.LocalUser));
+                    objectPropertyChangeDataList.Add(new ObjectPropertyChangeData(gridRow.PlantObjectId, propertyName, DBNull.Value, ChangeSource.User));
                 }
 
                 if (objectPropertyChangeDataList.Count > 0)
@@ -1935,15 +1923,15 @@ namespace FenroNor.PlantDataManager
                 e.Handled = true;
 
                 // look for highest priority change status
-                ChangeStatus status = ChangeStatus.NoChange;
+                ChangeStatus status = ChangeStatus.None;
                 ProjectPartChangesManager changesManager = CurrentProject?.ActivePart?.ChangesManager;
                 for (int i = 0; i < _gridView.Columns.Count; ++i)
                 {
-                    var tempChangeStatus = ChangeStatus.NoChange;
+                    var tempChangeStatus = ChangeStatus.None;
                     try
                     {
                         // determine status for column
-                        var aqaDataColumn = _gridView.Columns[i].Tag as AqaDataColumn;
+                        var aqaDataColumn = _gridView.Columns[i].Tag as PelberaDataColumn;
                         if (aqaDataColumn == null || !aqaDataColumn.IsRelatedColumn)
                         {
                             var propName = GetPropertyNameForColumn(_gridView.Columns[i]);
@@ -1967,7 +1955,7 @@ namespace FenroNor.PlantDataManager
                 }
 
                 Color c = Color.Empty;
-                if (status != ChangeStatus.NoChange)
+                if (status != ChangeStatus.None)
                 {
                     c = Manager.Instance.GetStatusColor(status);
                 }
@@ -1998,7 +1986,7 @@ namespace FenroNor.PlantDataManager
         {
             // Disable editing of per-row source-synchronized cells that have no source property for the row.
             var focusedColIndex = _gridView.FocusedColumn;
-            if (focusedColIndex?.Tag is AqaDataColumn { HasPerRowSourceProperties: true } dynamicCol)
+            if (focusedColIndex?.Tag is PelberaDataColumn { HasPerRowSourceProperties: true } dynamicCol)
             {
                 var aqaRow = _gridView.GetAqaDataRow(_gridView.FocusedRowHandle);
                 if (aqaRow == null || !aqaRow.TryGetPerRowSourceProperty(dynamicCol.ColumnName, out _))
@@ -2058,15 +2046,15 @@ namespace FenroNor.PlantDataManager
                 return; // this may happen when adding a new record
             }
 
-            var aqaColumn = e.Column?.Tag as AqaDataColumn;
+            var aqaColumn = e.Column?.Tag as PelberaDataColumn;
             if (aqaColumn == null || aqaColumn.IsRelatedColumn)
             {
                 return;
             }
 
-            var aqaRow = _gridView.GetRow(e.RowHandle) as AqaRowView;
+            var aqaRow = _gridView.GetRow(e.RowHandle) as PelberaRowView;
 
-            var aqaDataRow = aqaRow?.Row as AqaDataRow;
+            var aqaDataRow = aqaRow?.Row as PelberaDataRow;
             if (aqaDataRow == null)
             {
                 return;
@@ -2097,7 +2085,7 @@ namespace FenroNor.PlantDataManager
 
             try
             {
-                CurrentProject.ActivePart.ChangesManager.SetNewData(aqaDataRow.PlantObjectId, propName, e.Value, ChangeSource.LocalUser);
+                CurrentProject.ActivePart.ChangesManager.SetNewData(aqaDataRow.PlantObjectId, propName, e.Value, ChangeSource.User);
             }
             catch (Exception ex)
             {
@@ -2150,7 +2138,7 @@ namespace FenroNor.PlantDataManager
                 return;
             }
 
-            var aqaColumn = e.Column.Tag as AqaDataColumn;
+            var aqaColumn = e.Column.Tag as PelberaDataColumn;
             if (aqaColumn == null)
             {
                 return;
@@ -2458,10 +2446,10 @@ namespace FenroNor.PlantDataManager
                 return;
             }
 
-            var aqaRow = _gridView.GetRow(rowHandle) as AqaRowView;
+            var aqaRow = _gridView.GetRow(rowHandle) as PelberaRowView;
             
 
-            var selectedRow = aqaRow?.Row as AqaDataRow;
+            var selectedRow = aqaRow?.Row as PelberaDataRow;
 
             if (selectedRow == null)
             {
@@ -2567,7 +2555,7 @@ namespace FenroNor.PlantDataManager
             _gridView.SubstituteNumericAwareFilter(e);
         }
 
-        private void OnDataSource_RowsGenerated(object sender, List<AqaRowView> e)
+        private void OnDataSource_RowsGenerated(object sender, List<PelberaRowView> e)
         {
             // Without a creator, history is disabled: either the grid icon setting is off or there
             // is no revisions database. The caches stay unfilled, and the cell editor handler
@@ -2581,11 +2569,11 @@ namespace FenroNor.PlantDataManager
             // filled for rows in this batch that have history.
             _objectsWithChangeHistory = new HashSet<string>(_propertyChangeInfoCreator.GetRowGuidsWithChangeHistory());
 
-            var rowViews = new List<AqaRowView>();
+            var rowViews = new List<PelberaRowView>();
 
-            foreach (AqaRowView rowView in e)
+            foreach (PelberaRowView rowView in e)
             {
-                var aqaRow = rowView?.Row as AqaDataRow;
+                var aqaRow = rowView?.Row as PelberaDataRow;
                 if (aqaRow != null)
                 {
                     if (_objectsWithChangeHistory.Contains(aqaRow.PlantObjectId.RowGuid))
@@ -2599,7 +2587,7 @@ namespace FenroNor.PlantDataManager
 
             foreach (var r in rowViews)
             {
-                var aqaRow2 = (AqaDataRow)r.Row;
+                var aqaRow2 = (PelberaDataRow)r.Row;
 
                 var id = new PropertiesPaletteObjectId(aqaRow2.PlantObjectId);
 
@@ -2792,7 +2780,7 @@ namespace FenroNor.PlantDataManager
         private string CalcColumnDescription(GridColumn column)
         {
             if (column == null || CurrentProjectPart == null) return null;
-            var aqaColumn = column.Tag as AqaDataColumn;
+            var aqaColumn = column.Tag as PelberaDataColumn;
             if (aqaColumn == null || aqaColumn.IsRelatedColumn) return null;          
             var colName = column.FieldName.GetUndecoratedColumnName();
 
@@ -2836,7 +2824,7 @@ namespace FenroNor.PlantDataManager
                 // cell tooltip
                 else if (hitInfo.InRowCell && hitInfo.Column != null && int.MinValue != hitInfo.RowHandle)
                 {
-                    var aqaDataColumn = hitInfo.Column.Tag as AqaDataColumn;
+                    var aqaDataColumn = hitInfo.Column.Tag as PelberaDataColumn;
                     if (aqaDataColumn != null && !aqaDataColumn.IsRelatedColumn)
                     {
                         var objId = GetObjectId(hitInfo.RowHandle);
@@ -3503,7 +3491,7 @@ namespace FenroNor.PlantDataManager
 
             public bool IsPropertyTag()
             {
-                var aqaColumn = GetFocusedColumn().Tag as AqaDataColumn;
+                var aqaColumn = GetFocusedColumn().Tag as PelberaDataColumn;
                 return aqaColumn != null && aqaColumn.IsTagColumn;
             }
 

@@ -65,7 +65,7 @@ namespace FenroNor.PlantDataManager
                 // Basic mode filters on column equality pairs. Otherwise the complex condition is
                 // used, and it is read without a null check even though ComplexLinkingData is
                 // checked below.
-                if (_linkConfig.LinkingMode == LinkingMode.Basic)
+                if (_linkConfig.LinkingMode == LinkingMode.Simple)
                     filter = new SimpleDataFilter(_linkConfig.LinkedColumns);
                 else
                     filter = new ComplexDataFilter(_linkConfig.ComplexLinkingData.Condition);
@@ -74,7 +74,7 @@ namespace FenroNor.PlantDataManager
 
                 // The linked properties and columns are registered in the same order as the pairs,
                 // so in basic mode each class property lines up with its external column.
-                if (_linkConfig.LinkingMode == LinkingMode.Basic)
+                if (_linkConfig.LinkingMode == LinkingMode.Simple)
                 {
                     foreach (var linkedCol in linkConfig.LinkedColumns)
                     {
@@ -116,7 +116,7 @@ namespace FenroNor.PlantDataManager
 
                 // Reached only when setup succeeds. On failure the error is recorded, resources
                 // are released and the exception is rethrown.
-                _status.Status = Status.Running;
+                _status.Status = Status.Success;
             }
             catch (Exception ex)
             {
@@ -241,7 +241,7 @@ namespace FenroNor.PlantDataManager
                     object val = externalRow[extCol];
                     // Keys are external column names. A column that is both linked and mapped
                     // would be added twice and Add would throw.
-                    propValues.Add(extCol, Utils.ExternalValueToString(val, GetClassPropertyType(GetClassLinkedColumn(extCol))));
+                    propValues.Add(extCol, FenroNor.PlantToolsCommon.Utils.ExternalValueToString(val, GetClassPropertyType(GetClassLinkedColumn(extCol))));
                 }
             }
 
@@ -249,7 +249,7 @@ namespace FenroNor.PlantDataManager
             foreach (var mc in _linkConfig.MappedColumns)
             {
                 object val = externalRow[mc.ExternalColumn];
-                propValues.Add(mc.ExternalColumn, Utils.ExternalValueToString(val, GetClassPropertyType(mc.ClassColumn)));
+                propValues.Add(mc.ExternalColumn, FenroNor.PlantToolsCommon.Utils.ExternalValueToString(val, GetClassPropertyType(mc.ClassColumn)));
             }
 
             var changes = new List<ObjectPropertyChangeData>();
@@ -422,7 +422,7 @@ namespace FenroNor.PlantDataManager
                             // With the popup behaviour, a dialog is shown for each object that
                             // matches several records, so a bulk update can open many dialogs in a
                             // row.
-                            if (_linkConfig.MutipleRecordBehaviorType == MutipleRecordBehaviorConfigType.TriggerPopUp)
+                            if (_linkConfig.MutipleRecordBehaviorType == MutipleRecordBehaviorConfigType.AskUser)
                             {
                                 try
                                 {
@@ -508,7 +508,7 @@ namespace FenroNor.PlantDataManager
                     if (_externalDataSelector.MatchClassRow(poa, dataRows, null))
                         return;
 
-                    if (_linkConfig.MutipleRecordBehaviorType == MutipleRecordBehaviorConfigType.TriggerPopUp)
+                    if (_linkConfig.MutipleRecordBehaviorType == MutipleRecordBehaviorConfigType.AskUser)
                     {
                         // Tag is duplicated - allow user to fix duplicated data
                         using (DataTable tbl = _externalDataSelector.GetExternalDataTableStructure())
@@ -699,14 +699,14 @@ namespace FenroNor.PlantDataManager
                                 {
                                     doSetExternalValue = true;
                                 }
-                                else if (acquisitionMode == AcquisitionMode.Automatic)
+                                else if (acquisitionMode == AcquisitionMode.Acquire)
                                 {
                                     // When overriding an automatic acquisition, the mode is
                                     // switched to Manual and the value is not cleared. Without the
                                     // override, the value is cleared and the mode stays Automatic.
                                     if (mci.OverrideAcquisitionMode)
                                     {
-                                        _prjPartMng.ChangesManager.SetAcquisitionMode(objId, mci.ClassColumn, AcquisitionMode.Manual);
+                                        _prjPartMng.ChangesManager.SetAcquisitionMode(objId, mci.ClassColumn, AcquisitionMode.Override);
                                     }
                                     else
                                     {
@@ -726,7 +726,7 @@ namespace FenroNor.PlantDataManager
                         // The record value is converted with the class property type, so the
                         // comparisons below are made against the same string form that would be
                         // written.
-                        string externalValueString = (externalValue != null) ? Utils.ExternalValueToString(externalValue, GetClassPropertyType(mci.ClassColumn)) : null;
+                        string externalValueString = (externalValue != null) ? FenroNor.PlantToolsCommon.Utils.ExternalValueToString(externalValue, GetClassPropertyType(mci.ClassColumn)) : null;
                         if (acquisitionProperty)
                         {
                             AcquisitionMode acqMode = _prjPartMng.ChangesManager.GetAcquisitionMode(objId, mci.ClassColumn);
@@ -734,7 +734,7 @@ namespace FenroNor.PlantDataManager
                             {
                                 doSetExternalValue = true;
                             }
-                            else if (acqMode == AcquisitionMode.Automatic)
+                            else if (acqMode == AcquisitionMode.Acquire)
                             {
                                 // With override, a record value equal to the acquired value only
                                 // flips the mode to Manual and writes nothing. A different value
@@ -742,9 +742,9 @@ namespace FenroNor.PlantDataManager
                                 if (mci.OverrideAcquisitionMode)
                                 {
                                     object acquisitionValue = _prjPartMng.AcquisitionManager.GetAcquisitionValue(objId, mci.ClassColumn, out var _);
-                                    if (Utils.AreEqual(acquisitionValue?.ToString(), externalValueString))
+                                    if (FenroNor.PlantToolsCommon.Utils.AreEqual(acquisitionValue?.ToString(), externalValueString))
                                     {
-                                        _prjPartMng.ChangesManager.SetAcquisitionMode(objId, mci.ClassColumn, AcquisitionMode.Manual);
+                                        _prjPartMng.ChangesManager.SetAcquisitionMode(objId, mci.ClassColumn, AcquisitionMode.Override);
                                     }
                                     else
                                     {
@@ -756,16 +756,16 @@ namespace FenroNor.PlantDataManager
                                     doSetExternalValue = true;
                                 }
                             }
-                            else if (acqMode == AcquisitionMode.Manual)
+                            else if (acqMode == AcquisitionMode.Override)
                             {
                                 // A manual value is replaced only when override is set and the
                                 // value differs from the record. The mode then returns to
                                 // Automatic. Without override, manual values are never touched.
                                 if (mci.OverrideAcquisitionMode)
                                 {
-                                    if (!Utils.AreEqual(currentValueAsString, externalValueString))
+                                    if (!FenroNor.PlantToolsCommon.Utils.AreEqual(currentValueAsString, externalValueString))
                                     {
-                                        _prjPartMng.ChangesManager.SetAcquisitionMode(objId, mci.ClassColumn, AcquisitionMode.Automatic);
+                                        _prjPartMng.ChangesManager.SetAcquisitionMode(objId, mci.ClassColumn, AcquisitionMode.Acquire);
                                         doSetExternalValue = true;
                                     }
                                 }
@@ -779,10 +779,10 @@ namespace FenroNor.PlantDataManager
 
                     if (doSetExternalValue)
                     {
-                        string valueToSet = Utils.ExternalValueToString(externalValue, GetClassPropertyType(mci.ClassColumn));
+                        string valueToSet = FenroNor.PlantToolsCommon.Utils.ExternalValueToString(externalValue, GetClassPropertyType(mci.ClassColumn));
                         // Unchanged values are dropped, so an object that is already in sync
                         // produces no batch and no change events.
-                        if (!Utils.AreEqual(currentValueAsString, valueToSet))
+                        if (!FenroNor.PlantToolsCommon.Utils.AreEqual(currentValueAsString, valueToSet))
                         {
                             ObjectPropertyChangeData change = new ObjectPropertyChangeData(objId, mci.ClassColumn, valueToSet);
                             changes.Add(change);

@@ -1,30 +1,25 @@
+using FenroNor.PlantToolResources.Resources;
 using System;
 using System.IO;
 using System.Collections.Generic;
 using System.ComponentModel;
 using System.Data;
 using System.Drawing;
-using System.IO.Enumeration;
 using System.Linq;
 using System.Reflection;
 using System.Runtime.InteropServices;
 using System.Windows.Forms;
 using FenroNor.AcPlant.DataViews;
 using FenroNor.AcPlant.Database;
-using FenroNor.AcPlant.ProjectMgmt;
 using FenroNor.ElriTor;
 using FenroNor.ElriTor.ACP;
 using FenroNor.DataCacheLibrary;
-using FenroNor.DevExpressUtils.Editors;
-using FenroNor.PlantDataManager.MSWord;
 using FenroNor.PlantDataManager.PropertiesPalette;
 using FenroNor.PlantDataManagerCommon;
 using FenroNor.PlantProjectConfig;
 using FenroNor.PlantProjectConfig.Configs;
 using FenroNor.PlantProjectConfig.Configs.PropertiesPaletteConfig;
-using FenroNor.PlantReporterCommon.PrintDefinitions;
 using FenroNor.PlantReporterCommon.Revisions;
-using FenroNor.PlantResources;
 using FenroNor.PlantToolLogger;
 using FenroNor.PlantToolsCommon;
 using FenroNor.PlantToolResources;
@@ -36,7 +31,6 @@ using DevExpress.Utils;
 using DevExpress.Utils.Drawing;
 using DevExpress.Utils.Menu;
 using DevExpress.XtraEditors;
-using DevExpress.XtraEditors.Container;
 using DevExpress.XtraEditors.Controls;
 using DevExpress.XtraEditors.Repository;
 using DevExpress.XtraGrid;
@@ -153,26 +147,26 @@ namespace FenroNor.PlantDataManager
     // methods        
     internal void Localize()
     {
-      this._cutMenuItem.Text = Resources.PlantToolsResources.CutText;
-      this._copyMenuItem.Text = Resources.PlantToolsResources.CopyText;
-      this._pasteMenuItem.Text = Resources.PlantToolsResources.PasteText;
-      this._propertiesToolStripMenuItem.Text = Resources.PlantToolsResources.PropertiesContextMenuItem;
-      this._propertiesToolStripMenuItem.ToolTipText = Resources.PlantToolsResources.ContextMenu_OpenPropertiesPalette;
-      this._assignTagToolStripMenuItem.Text = Resources.PlantToolsResources.AssignTagContextMenu;
-      this._deleteNPOToolStripMenuItem.Text = Resources.PlantToolsResources.ContextMenu_DeleteNPO;
-      this._relationshipsToolStripMenuItem.Text = Resources.PlantToolsResources.Relationships;
-      this._relationshipsToolStripMenuItem.ToolTipText = Resources.PlantToolsResources.ContextMenu_OpenRelationshipPanel;
+      this._cutMenuItem.Text = PlantToolsResources.CutText;
+      this._copyMenuItem.Text = PlantToolsResources.CopyText;
+      this._pasteMenuItem.Text = PlantToolsResources.PasteText;
+      this._propertiesToolStripMenuItem.Text = PlantToolsResources.PropertiesContextMenuItem;
+      this._propertiesToolStripMenuItem.ToolTipText = PlantToolsResources.ContextMenu_OpenPropertiesPalette;
+      this._assignTagToolStripMenuItem.Text = PlantToolsResources.AssignTagContextMenu;
+      this._deleteNPOToolStripMenuItem.Text = PlantToolsResources.ContextMenu_DeleteNPO;
+      this._relationshipsToolStripMenuItem.Text = PlantToolsResources.Relationships;
+      this._relationshipsToolStripMenuItem.ToolTipText = PlantToolsResources.ContextMenu_OpenRelationshipPanel;
 
-      this._filterBySelectionMenuItem.Text = Resources.PlantToolsResources.FilterBySelection;
-      this._filterExcludingSelectionMenuItem.Text = Resources.PlantToolsResources.FilterExcludingSelection;
-      this._removeFilterMenuItem.Text = Resources.PlantToolsResources.RemoveFilter;
-      this._addOwnedNGNPOToolStripMenuItem.Text = Resources.PlantToolsResources.ContextMenu_AddOwnedNGNPO;
-      this._addOwnedGNPOToolStripMenuItem.Text = Resources.PlantToolsResources.ContextMenu_AddOwnedGNPO;
-      this._setAsOwnerToolStripMenuItem.Text = Resources.PlantToolsResources.SetAsOwner;
-      this._setAsOwnedToolStripMenuItem.Text = Resources.PlantToolsResources.SetAsOwned;
-      this._linkConfigExtDataToolStripMenuItem.Text = Resources.PlantToolsResources.LinkConfigExternalData;
-      this._convertToGraphicalNPOToolStripMenuItem.Text = Resources.PlantToolsResources.ContextMenu_ConvertToGraphical;
-      this._convertToNonGraphicalNPOToolStripMenuItem.Text = Resources.PlantToolsResources.ContextMenu_ConvertToNonGraphical;
+      this._filterBySelectionMenuItem.Text = PlantToolsResources.FilterBySelection;
+      this._filterExcludingSelectionMenuItem.Text = PlantToolsResources.FilterExcludingSelection;
+      this._removeFilterMenuItem.Text = PlantToolsResources.RemoveFilter;
+      this._addOwnedNGNPOToolStripMenuItem.Text = PlantToolsResources.ContextMenu_AddOwnedNGNPO;
+      this._addOwnedGNPOToolStripMenuItem.Text = PlantToolsResources.ContextMenu_AddOwnedGNPO;
+      this._setAsOwnerToolStripMenuItem.Text = PlantToolsResources.SetAsOwner;
+      this._setAsOwnedToolStripMenuItem.Text = PlantToolsResources.SetAsOwned;
+      this._linkConfigExtDataToolStripMenuItem.Text = PlantToolsResources.LinkConfigExternalData;
+      this._convertToGraphicalNPOToolStripMenuItem.Text = PlantToolsResources.ContextMenu_ConvertToGraphical;
+      this._convertToNonGraphicalNPOToolStripMenuItem.Text = PlantToolsResources.ContextMenu_ConvertToNonGraphical;
 
     }
 
@@ -280,7 +274,7 @@ namespace FenroNor.PlantDataManager
     {
       if (CurrentDataSource != null)
       {
-        AqaDataTable dt = CurrentDataSource.Table;
+        PelberaDataTable dt = CurrentDataSource.Table;
         if (dt != null)
         {
           CurrentProjectPart.ChangesManager.UpdateTableValues(dt, objIds);
@@ -305,38 +299,38 @@ namespace FenroNor.PlantDataManager
 
         // Targets are collected first and written afterwards, so the changes made by SetNewData
         // cannot alter the selection while it is being read.
-        var valuesToRemove = new List<Tuple<AqaDataRow, AqaDataColumn>>();
+        var valuesToRemove = new List<Tuple<PelberaDataRow, PelberaDataColumn>>();
 
         GridCell[] cells = _gridView.GetSelectedCells();
 
         if (cells.Length != 0)
         {
-          AqaDataView dataView = CurrentDataSource;
+          PelberaDataView dataView = CurrentDataSource;
 
           for (int i = 0; i < cells.Length; i++)
           {
             if (!cells[i].Column.ReadOnly)
             {
               var cell = cells[i];
-              AqaDataRow dataRow = _gridView.GetAqaDataRow(cell.RowHandle);
-              var column = (AqaDataColumn)dataView.Table.Columns[cell.Column.FieldName];
+              PelberaDataRow dataRow = _gridView.GetAqaDataRow(cell.RowHandle);
+              var column = (PelberaDataColumn)dataView.Table.Columns[cell.Column.FieldName];
 
               if (dataRow != null && column != null && !IsCellReadOnly(dataRow, column))
               {
-                valuesToRemove.Add(new Tuple<AqaDataRow, AqaDataColumn>(dataRow, column));
+                valuesToRemove.Add(new Tuple<PelberaDataRow, PelberaDataColumn>(dataRow, column));
               }
             }
           }
         }
 
-        foreach (Tuple<AqaDataRow, AqaDataColumn> valueToRemove in valuesToRemove)
+        foreach (Tuple<PelberaDataRow, PelberaDataColumn> valueToRemove in valuesToRemove)
         {
-          CurrentProject.ActivePart.ChangesManager.SetNewData(valueToRemove.Item1, valueToRemove.Item2.ColumnName, DBNull.Value, ChangeSource.PlantTool, null);
+          CurrentProject.ActivePart.ChangesManager.SetNewData(valueToRemove.Item1, valueToRemove.Item2.ColumnName, DBNull.Value, ChangeSource.User, null);
         }
       }
       catch (Exception ex)
       {
-        GenericDialog.ShowError(135, this, Resources.PlantToolsResources.ErrorText,
+        GenericDialog.ShowError(135, this, PlantToolsResources.ErrorText,
           ex.Message, ex);
 
         Log.Error(ex.Message, ex);
@@ -351,7 +345,7 @@ namespace FenroNor.PlantDataManager
       }
       catch (Exception ex)
       {
-        GenericDialog.ShowError(136, this, Resources.PlantToolsResources.ErrorText,
+        GenericDialog.ShowError(136, this, PlantToolsResources.ErrorText,
           ex.Message, ex);
 
         Log.Error(ex.Message, ex);
@@ -377,9 +371,9 @@ namespace FenroNor.PlantDataManager
           {
             if (Clipboard.ContainsText())
             {
-              AqaDataView dataView = CurrentDataSource;
+              PelberaDataView dataView = CurrentDataSource;
 
-              var valuesToUpdate = new List<Tuple<AqaDataRow, AqaDataColumn, string>>();
+              var valuesToUpdate = new List<Tuple<PelberaDataRow, PelberaDataColumn, string>>();
 
               string text = Clipboard.GetText();
 
@@ -429,10 +423,10 @@ namespace FenroNor.PlantDataManager
 
                             if (colAbsIndex != -1 && !IsCellReadOnly(row, _gridView.Columns[colAbsIndex]))
                             {
-                              AqaDataRow dataRow = _gridView.GetAqaDataRow(row);
-                              var column = (AqaDataColumn)dataView.Table.Columns[_gridView.Columns[colAbsIndex].FieldName];
+                              PelberaDataRow dataRow = _gridView.GetAqaDataRow(row);
+                              var column = (PelberaDataColumn)dataView.Table.Columns[_gridView.Columns[colAbsIndex].FieldName];
 
-                              valuesToUpdate.Add(new Tuple<AqaDataRow, AqaDataColumn, string>(dataRow, column, valueList[i][j]));
+                              valuesToUpdate.Add(new Tuple<PelberaDataRow, PelberaDataColumn, string>(dataRow, column, valueList[i][j]));
                             }
                           }
                         }
@@ -448,12 +442,12 @@ namespace FenroNor.PlantDataManager
                   if (!cells[i].Column.ReadOnly)
                   {
                     var cell = cells[i];
-                    AqaDataRow dataRow = _gridView.GetAqaDataRow(cell.RowHandle);
-                    var column = (AqaDataColumn)dataView.Table.Columns[cell.Column.FieldName];
+                    PelberaDataRow dataRow = _gridView.GetAqaDataRow(cell.RowHandle);
+                    var column = (PelberaDataColumn)dataView.Table.Columns[cell.Column.FieldName];
 
                     if (dataRow != null && column != null && !IsCellReadOnly(dataRow, column))
                     {
-                      valuesToUpdate.Add(new Tuple<AqaDataRow, AqaDataColumn, string>(dataRow, column, text));
+                      valuesToUpdate.Add(new Tuple<PelberaDataRow, PelberaDataColumn, string>(dataRow, column, text));
                     }
                   }
                 }
@@ -472,7 +466,7 @@ namespace FenroNor.PlantDataManager
       }
       catch (Exception ex)
       {
-        GenericDialog.ShowError(137, this, Resources.PlantToolsResources.ErrorText,
+        GenericDialog.ShowError(137, this, PlantToolsResources.ErrorText,
           ex.Message, ex);
 
         Log.Error(ex.Message, ex);
@@ -713,7 +707,7 @@ namespace FenroNor.PlantDataManager
     /// source and clears the filter before binding the new view, so no column or filter from the
     /// previous tab survives. Passing null leaves the grid empty.
     /// </summary>
-    private AqaDataView CurrentDataSource
+    private PelberaDataView CurrentDataSource
     {
       set
       {
@@ -744,7 +738,7 @@ namespace FenroNor.PlantDataManager
 
           if (value != null)
           {
-            // Binding through a BindingSource is what lets the getter recover the AqaDataView. Any
+            // Binding through a BindingSource is what lets the getter recover the PelberaDataView. Any
             // other kind of data source reads back as null.
             var bs = new BindingSource(value, null);
             _gridControl.DataSource = bs;
@@ -782,7 +776,7 @@ namespace FenroNor.PlantDataManager
         {
           if (_gridControl.DataSource is BindingSource bs)
           {
-            return bs.DataSource as AqaDataView;
+            return bs.DataSource as PelberaDataView;
           }
         }
 
@@ -794,9 +788,9 @@ namespace FenroNor.PlantDataManager
     /// Adding owned objects needs a P&amp;ID part, and either the project data view or the drawing
     /// data view with at least one drawing selected.
     /// </summary>
-    private bool IsAddingNGNPOEnabled => _tabbedViewHandler != null && CurrentProjectPart.PartType == ProjectPartType.Pid && (_tabbedViewHandler.ViewType == DataViewType.ProjectDataPP || ((_tabbedViewHandler.ViewType == DataViewType.DrawingDataPP) && (CurrentProjectPart.SelectedDrawings.Count > 0)));
+    private bool IsAddingNGNPOEnabled => _tabbedViewHandler != null && CurrentProjectPart.PartType == ProjectPartType.PnId && (_tabbedViewHandler.ViewType == DataViewType.ProjectDataPP || ((_tabbedViewHandler.ViewType == DataViewType.DrawingDataPP) && (CurrentProjectPart.SelectedDrawings.Count > 0)));
 
-    private bool IsAddingGNPOEnabled => _tabbedViewHandler != null && CurrentProjectPart.PartType == ProjectPartType.Pid && (_tabbedViewHandler.ViewType == DataViewType.ProjectDataPP || ((_tabbedViewHandler.ViewType == DataViewType.DrawingDataPP) && (CurrentProjectPart.SelectedDrawings.Count > 0)));
+    private bool IsAddingGNPOEnabled => _tabbedViewHandler != null && CurrentProjectPart.PartType == ProjectPartType.PnId && (_tabbedViewHandler.ViewType == DataViewType.ProjectDataPP || ((_tabbedViewHandler.ViewType == DataViewType.DrawingDataPP) && (CurrentProjectPart.SelectedDrawings.Count > 0)));
 
     // methods
     private static OptionsLayoutGrid CreateSettingsStorageOptions()
@@ -818,7 +812,7 @@ namespace FenroNor.PlantDataManager
       return true;
     }
 
-    public static ChangeLoggingConfig.ChangeLoggingSettings ChangeLoggingSettings =>
+    public static PlantProjectConfig.Configs.ChangeLoggingConfig.ChangeLoggingSettings ChangeLoggingSettings =>
       SettingsManager.Instance.ChangeLoggingSettings;
 
     private static DataTable GetRevisionsTable(ProjectManager project)
@@ -911,7 +905,7 @@ namespace FenroNor.PlantDataManager
 
       // The data comes from the node, not the tab. Every tab shows the same rows and differs only
       // in which columns are grouped into bands.
-      AqaDataView data = _tabbedViewHandler.GetData(_selectedNode);
+      PelberaDataView data = _tabbedViewHandler.GetData(_selectedNode);
 
       CurrentDataSource = data;
 
@@ -1015,15 +1009,15 @@ namespace FenroNor.PlantDataManager
         _gridView.Columns[i].Caption = dt.Columns[i].Caption;
       }
 
-      // now for each column set the various data needed in the tag AqaDataColumn object of the appropriate GridColumn            
+      // now for each column set the various data needed in the tag PelberaDataColumn object of the appropriate GridColumn            
       foreach (DataColumn dc in dt.Columns)
       {
-        if (dc is AqaDataColumn adc)
+        if (dc is PelberaDataColumn adc)
         {
           var col = _gridView.Columns.ColumnByFieldName(adc.ColumnName);
           if (col != null)
           {
-            // The AqaDataColumn in the column tag is what the read-only, history, acquisition and
+            // The PelberaDataColumn in the column tag is what the read-only, history, acquisition and
             // tag logic use to recognise a column. A column without it is skipped by those
             // handlers.
             col.Tag = adc;
@@ -1035,22 +1029,22 @@ namespace FenroNor.PlantDataManager
               Image image = null;
               if (tableColumnType == LinkTypeColumn.Linked)
               {
-                image = Resources.PlantToolsResources.LinkedPropertyImage;
+                image = PlantToolsResources.LinkedPropertyImage;
               }
               else if (tableColumnType == LinkTypeColumn.Mapped)
               {
-                image = Resources.PlantToolsResources.MappedPropertyImage;
+                image = PlantToolsResources.MappedPropertyImage;
               }
               else if (tableColumnType == LinkTypeColumn.Extension)
               {
-                image = Resources.PlantToolsResources.ExtensionPropertyImage;
+                image = PlantToolsResources.ExtensionPropertyImage;
               }
 
               col.ImageOptions.Image = image;
             }
             else if (adc.IsAcquisitionColumn)
             {
-              col.ImageOptions.Image = Resources.PlantToolsResources.AcquisitionPropertyImage;
+              col.ImageOptions.Image = PlantToolsResources.AcquisitionPropertyImage;
             }
           }
         }
@@ -1087,9 +1081,9 @@ namespace FenroNor.PlantDataManager
         var dataRow = _gridView.GetAqaDataRow(rowHandle);
         if (dataRow != null)
         {
-          AqaDataView adv = CurrentDataSource;
+          PelberaDataView adv = CurrentDataSource;
           string columnName = gridCol.FieldName;
-          AqaDataColumn dTableColunm = (AqaDataColumn)adv.Table.Columns[columnName];
+          PelberaDataColumn dTableColunm = (PelberaDataColumn)adv.Table.Columns[columnName];
 
           return IsCellReadOnly(dataRow, dTableColunm);
         }
@@ -1103,7 +1097,7 @@ namespace FenroNor.PlantDataManager
     /// read-only; it is a related, tag, "To" or "From" column; or the property is acquired.
     /// Acquired values change only through the context menu.
     /// </summary>
-    private bool IsCellReadOnly(AqaDataRow aqaDataRow, AqaDataColumn column)
+    private bool IsCellReadOnly(PelberaDataRow aqaDataRow, PelberaDataColumn column)
     {
       if (aqaDataRow == null || column == null)
       {
@@ -1121,7 +1115,7 @@ namespace FenroNor.PlantDataManager
       }
 
       // acquisitions are handled explicitly from the context menu
-      if (CurrentProjectPart.ChangesManager.GetAcquisitionMode(aqaDataRow.PlantObjectId, column.ColumnName.GetUndecoratedColumnName()) == AcquisitionMode.Acquired)
+      if (CurrentProjectPart.ChangesManager.GetAcquisitionMode(aqaDataRow.PlantObjectId, column.ColumnName.GetUndecoratedColumnName()) == AcquisitionMode.Acquire)
       {
         return true;
       }
@@ -1131,20 +1125,20 @@ namespace FenroNor.PlantDataManager
 
     private void PasteValue(int rowHandle, GridColumn gridColumn, string text)
     {
-      AqaDataView adv = CurrentDataSource;
-      AqaDataRow dataRow = _gridView.GetAqaDataRow(rowHandle);
+      PelberaDataView adv = CurrentDataSource;
+      PelberaDataRow dataRow = _gridView.GetAqaDataRow(rowHandle);
       if (dataRow != null && gridColumn != null)
       {
         string columnName = gridColumn.FieldName;
-        AqaDataColumn dTableColunm = (AqaDataColumn)adv.Table.Columns[columnName];
+        PelberaDataColumn dTableColunm = (PelberaDataColumn)adv.Table.Columns[columnName];
 
         PasteValue(dataRow, dTableColunm, text);
       }
     }
 
-    private void PasteValue(AqaDataRow aqaDataRow, AqaDataColumn column, string text)
+    private void PasteValue(PelberaDataRow aqaDataRow, PelberaDataColumn column, string text)
     {
-      AqaDataView adv = CurrentDataSource;
+      PelberaDataView adv = CurrentDataSource;
       if (aqaDataRow != null && column != null)
       {
         string columnName = column.ColumnName;
@@ -1153,7 +1147,7 @@ namespace FenroNor.PlantDataManager
         // the cell is skipped without a message.
         if (IsCellReadOnly(aqaDataRow, column) == false && PlantDataManagerCommon.Utils.IsDataTypeMatch(text, adv.Table.Columns[columnName].DataType))
         {
-          CurrentProject.ActivePart.ChangesManager.SetNewData(aqaDataRow, columnName, text, ChangeSource.PlantTool, null);
+          CurrentProject.ActivePart.ChangesManager.SetNewData(aqaDataRow, columnName, text, ChangeSource.User, null);
         }
       }
     }
@@ -1180,12 +1174,12 @@ namespace FenroNor.PlantDataManager
           {
             GridCell cell = cells[i];
 
-            AqaDataView dataView = CurrentDataSource;
-            AqaDataRow dataRow = _gridView.GetAqaDataRow(cell.RowHandle);
+            PelberaDataView dataView = CurrentDataSource;
+            PelberaDataRow dataRow = _gridView.GetAqaDataRow(cell.RowHandle);
             if (dataRow != null)
             {
               string columnName = cell.Column.FieldName;
-              var column = (AqaDataColumn)dataView.Table.Columns[columnName];
+              var column = (PelberaDataColumn)dataView.Table.Columns[columnName];
 
               if (IsCellReadOnly(dataRow, column) == false && PlantDataManagerCommon.Utils.IsDataTypeMatch(text,
                     dataView.Table.Columns[columnName].DataType))
@@ -1260,7 +1254,7 @@ namespace FenroNor.PlantDataManager
         return linkConfigurations;
       }
 
-      var focusedColumn = _gridView.FocusedColumn.Tag as AqaDataColumn;
+      var focusedColumn = _gridView.FocusedColumn.Tag as PelberaDataColumn;
 
       if (focusedColumn == null)
       {
@@ -1280,7 +1274,7 @@ namespace FenroNor.PlantDataManager
       {
         foreach (ILinkConfigurationHandler lch in linksManager.LinkConfigurationHandlers)
         {
-          if (lch.LinkStatus.Status == Status.Validated && CurrentProjectPart.Database.AreClassesRelated(lch.ClassName, className) && lch.IsClassPropertyLinked(propName))
+          if (lch.LinkStatus.Status == Status.Success && CurrentProjectPart.Database.AreClassesRelated(lch.ClassName, className) && lch.IsClassPropertyLinked(propName))
           {
             linkConfigurations.Add(lch);
           }
@@ -1298,10 +1292,10 @@ namespace FenroNor.PlantDataManager
     {
       if (CurrentACPDatabase == null)
       {
-        string questionMessage = CurrentProjectPart.PartType == ProjectPartType.Pid ? Resources.PlantToolsResources.Msg_PID_ACPDatabaseCreation : Resources.PlantToolsResources.Msg_P3D_ACPDatabaseCreation;
+        string questionMessage = CurrentProjectPart.PartType == ProjectPartType.PnId ? PlantToolsResources.Msg_PID_ACPDatabaseCreation : PlantToolsResources.Msg_P3D_ACPDatabaseCreation;
 
         if (GenericDialog.ShowYNQuestion(138, this,
-              Resources.PlantToolsResources.Msg_PID_P3D_ACPDatabaseCreation_MainInstruction,
+              PlantToolsResources.Msg_PID_P3D_ACPDatabaseCreation_MainInstruction,
               questionMessage) != DialogResult.Yes)
         {
           return;
@@ -1314,8 +1308,8 @@ namespace FenroNor.PlantDataManager
         }
         catch (Exception ex)
         {
-          string mainInstructionMsg = CurrentProjectPart.PartType == ProjectPartType.Pid ? Resources.PlantToolsResources.Msg_PID_FailedToCreateACPDatabase : Resources.PlantToolsResources.Msg_P3D_FailedToCreateACPDatabase;
-          GenericDialog.ShowError(139, this, Resources.PlantToolsResources.ErrorText, mainInstructionMsg, ex);
+          string mainInstructionMsg = CurrentProjectPart.PartType == ProjectPartType.PnId ? PlantToolsResources.Msg_PID_FailedToCreateACPDatabase : PlantToolsResources.Msg_P3D_FailedToCreateACPDatabase;
+          GenericDialog.ShowError(139, this, PlantToolsResources.ErrorText, mainInstructionMsg, ex);
           Log.Error(ex.Message, ex);
         }
         finally
@@ -1348,9 +1342,9 @@ namespace FenroNor.PlantDataManager
     /// Related-property groups keep their own copy of the selected object's values. They are
     /// refreshed only when that object is among the changed ids.
     /// </summary>
-    private void UpdateRelatedObjectsData(AqaDataTable dt, List<PlantObjectId> objIds)
+    private void UpdateRelatedObjectsData(PelberaDataTable dt, List<PlantObjectId> objIds)
     {
-      foreach (AqaDataRow dr in dt.Rows)
+      foreach (PelberaDataRow dr in dt.Rows)
       {
         if (dr.Tag is TabbedViewHandler.RelatedPropertiesInfo obj && obj.Groups.Count > 0)
         {
@@ -1405,7 +1399,7 @@ namespace FenroNor.PlantDataManager
 
       // if column is acquisition column then we need to use the selected object property
       // from the data view to add a new data row in the project part data
-      if (gridColumn.Tag is AqaDataColumn adtc)
+      if (gridColumn.Tag is PelberaDataColumn adtc)
       {
         if (!string.IsNullOrEmpty(adtc.SourceObjectProperty))
         {
@@ -1423,13 +1417,13 @@ namespace FenroNor.PlantDataManager
     private void ResetValue(Func<PropertyDataChange, object> getValue)
     {
       int focusedRowHandle = _gridView.FocusedRowHandle;
-      AqaDataRow dataRow = _gridView.GetAqaDataRow(focusedRowHandle);
+      PelberaDataRow dataRow = _gridView.GetAqaDataRow(focusedRowHandle);
 
       var focusedObjId = GetCurrentObjectId();
       PropertyDataChange pdc = CurrentProjectPart.ChangesManager.GetPropertyDataChange(focusedObjId, GetPropertyNameForColumn(_gridView.FocusedColumn));
 
       var propName = GetPropertyNameForColumn(_gridView.FocusedColumn);
-      CurrentProject.ActivePart.ChangesManager.SetNewData(dataRow, propName, getValue(pdc), ChangeSource.PlantTool, null);
+      CurrentProject.ActivePart.ChangesManager.SetNewData(dataRow, propName, getValue(pdc), ChangeSource.User, null);
     }
 
     private void ApplyFilter(string filter)
@@ -1445,8 +1439,8 @@ namespace FenroNor.PlantDataManager
       {
         Log.Error("[ApplyFilter] - caught exception", ex);
 
-        string mainInstructionMessage = Resources.PlantToolsResources.Msg_InvalidFilter_MainInstruction;
-        string content0 = Resources.PlantToolsResources.Msg_InvalidFilter_Content0;
+        string mainInstructionMessage = PlantToolsResources.Msg_InvalidFilter_MainInstruction;
+        string content0 = PlantToolsResources.Msg_InvalidFilter_Content0;
         string combinedContent = string.Join("|", new List<string> { content0 });
         GenericDialog.ShowError(140, mainInstructionMessage,
           combinedContent, ex);
@@ -1465,7 +1459,7 @@ namespace FenroNor.PlantDataManager
       {
         if (_gridView.FocusedRowHandle != int.MinValue && _gridView.FocusedColumn != null)
         {
-          if (!(_gridView.FocusedColumn.Tag is AqaDataColumn atdc))
+          if (!(_gridView.FocusedColumn.Tag is PelberaDataColumn atdc))
           {
             return;
           }
@@ -1487,7 +1481,7 @@ namespace FenroNor.PlantDataManager
 
           if (atdc.Tag is RelatedClassProperty relClsProp)
           {
-            AqaDataRow dataRow = _gridView.GetAqaDataRow(_gridView.FocusedRowHandle);
+            PelberaDataRow dataRow = _gridView.GetAqaDataRow(_gridView.FocusedRowHandle);
             if (dataRow != null)
             {
               if (dataRow.Tag is TabbedViewHandler.RelatedPropertiesInfo rpi)
@@ -1585,7 +1579,7 @@ namespace FenroNor.PlantDataManager
         return;
       }
 
-      var dataRow = _gridView.GetRow(e.RowHandle) is AqaRowView rowView ? rowView.Row as AqaDataRow : null;
+      var dataRow = _gridView.GetRow(e.RowHandle) is PelberaRowView rowView ? rowView.Row as PelberaDataRow : null;
       if (dataRow == null)
       {
         return;
@@ -1602,7 +1596,7 @@ namespace FenroNor.PlantDataManager
       }
 
       // first set the color according to the status for related class columns looking up the current properties value
-      if (e.Column.Tag is AqaDataColumn atdc && atdc.IsRelatedColumn)
+      if (e.Column.Tag is PelberaDataColumn atdc && atdc.IsRelatedColumn)
       {
         if (atdc.Tag is RelatedClassProperty relClsProp)
         {
@@ -1620,7 +1614,7 @@ namespace FenroNor.PlantDataManager
               else if (group.SelectedId.IsValid)
               {
                 ChangeStatus status = CurrentProject.ActivePart.ChangesManager.GetPropChangeStatus(group.SelectedId, relClsProp.Name);
-                if (status != ChangeStatus.NoChanged)
+                if (status != ChangeStatus.None)
                 {
                   cellBkgColor = Manager.Instance.GetStatusColor(status);
                 }
@@ -1642,7 +1636,7 @@ namespace FenroNor.PlantDataManager
         var propName = GetPropertyNameForColumn(e.Column);
 
         ChangeStatus status = CurrentProject.ActivePart.ChangesManager.GetPropChangeStatus(dataRow.PlantObjectId, propName);
-        if (status != ChangeStatus.NoChanged)
+        if (status != ChangeStatus.None)
         {
           cellBkgColor = Manager.Instance.GetStatusColor(status);
           // Text colour is set to contrast with the status background so it stays readable.
@@ -1713,7 +1707,7 @@ namespace FenroNor.PlantDataManager
                 dataRow.PlantObjectId,
                 propName,
                 DBNull.Value,
-                ChangeSource.PlantTool));
+                ChangeSource.User));
             }
           }
         }
@@ -1751,16 +1745,16 @@ namespace FenroNor.PlantDataManager
 
           Color indColor = Color.Empty;
 
-          ChangeStatus rowStatus = ChangeStatus.NoChanged;
+          ChangeStatus rowStatus = ChangeStatus.None;
           for (int i = 0; i < _gridView.Columns.Count; i++)
           {
             var fieldName = _gridView.Columns[i].FieldName;
-            ChangeStatus colStatus = ChangeStatus.NoChanged;
+            ChangeStatus colStatus = ChangeStatus.None;
 
             try
             {
               // related class columns replicate the data for each object in the same row, hence the code below would result in changing the row color for all rows, not only the one we are drawing the color for
-              if (!(_gridView.Columns[i].Tag is AqaDataColumn atdc && atdc.IsRelatedColumn))
+              if (!(_gridView.Columns[i].Tag is PelberaDataColumn atdc && atdc.IsRelatedColumn))
               {
                 colStatus = CurrentProject.ActivePart.ChangesManager.GetPropChangeStatus(id, fieldName);
               }
@@ -1778,7 +1772,7 @@ namespace FenroNor.PlantDataManager
             }
           }
 
-          if (rowStatus != ChangeStatus.NoChanged)
+          if (rowStatus != ChangeStatus.None)
           {
             indColor = Manager.Instance.GetStatusColor(rowStatus);
           }
@@ -1859,17 +1853,17 @@ namespace FenroNor.PlantDataManager
         return;
       }
 
-      if (!(e.Column.Tag is AqaDataColumn atdc))
+      if (!(e.Column.Tag is PelberaDataColumn atdc))
       {
         return;
       }
 
-      if (!(_gridView.GetRow(e.RowHandle) is AqaRowView rowView))
+      if (!(_gridView.GetRow(e.RowHandle) is PelberaRowView rowView))
       {
         return;
       }
 
-      if (!(rowView.Row is AqaDataRow dataRow))
+      if (!(rowView.Row is PelberaDataRow dataRow))
       {
         return;
       }
@@ -1899,7 +1893,7 @@ namespace FenroNor.PlantDataManager
         object oldValue = CurrentProject.ActivePart.ChangesManager.GetObjectProperty(group.SelectedId, relClsProp.Name);
         try
         {
-          CurrentProject.ActivePart.ChangesManager.SetNewData(group.SelectedId, relClsProp.Name, e.Value, ChangeSource.PlantTool, null);
+          CurrentProject.ActivePart.ChangesManager.SetNewData(group.SelectedId, relClsProp.Name, e.Value, ChangeSource.User, null);
         }
         catch (Exception ex)
         {
@@ -1928,7 +1922,7 @@ namespace FenroNor.PlantDataManager
             errorCode = 143;
           }
 
-          GenericDialog.ShowError(errorCode, this, Resources.PlantToolsResources.ErrorText, ex.Message, ex);
+          GenericDialog.ShowError(errorCode, this, PlantToolsResources.ErrorText, ex.Message, ex);
           Log.Error(ex.Message, ex);
         }
       }
@@ -1940,7 +1934,7 @@ namespace FenroNor.PlantDataManager
         object oldValue = CurrentProject.ActivePart.ChangesManager.GetObjectProperty(dataRow.PlantObjectId, propName);
         try
         {
-          CurrentProject.ActivePart.ChangesManager.SetNewData(dataRow, fieldName, e.Value, ChangeSource.PlantTool, null);
+          CurrentProject.ActivePart.ChangesManager.SetNewData(dataRow, fieldName, e.Value, ChangeSource.User, null);
         }
         catch (Exception ex)
         {
@@ -1959,18 +1953,18 @@ namespace FenroNor.PlantDataManager
           {
             if (pdmProjectException.ErrorType is PDMErrorType.Exception_ReadOnly or PDMErrorType.Exception_Range)
             {
-              GenericDialog.ShowError(144, this, Resources.PlantToolsResources.ErrorText, ex.Message, ex);
+              GenericDialog.ShowError(144, this, PlantToolsResources.ErrorText, ex.Message, ex);
               Log.Error(ex.Message, ex);
             }
             else
             {
-              GenericDialog.ShowError(145, this, Resources.PlantToolsResources.ErrorText, ex.Message, ex);
+              GenericDialog.ShowError(145, this, PlantToolsResources.ErrorText, ex.Message, ex);
               Log.Error(ex.Message, ex);
             }
           }
           else
           {
-            GenericDialog.ShowError(146, this, Resources.PlantToolsResources.ErrorText, ex.Message, ex);
+            GenericDialog.ShowError(146, this, PlantToolsResources.ErrorText, ex.Message, ex);
             Log.Error(ex.Message, ex);
           }
         }
@@ -1985,11 +1979,11 @@ namespace FenroNor.PlantDataManager
     {
       if (_gridView.IsValidFocusedCell())
       {
-        if (_gridView.FocusedColumn.Tag is AqaDataColumn atdc)
+        if (_gridView.FocusedColumn.Tag is PelberaDataColumn atdc)
         {
           if (atdc.Tag is RelatedClassProperty relClsProp)
           {
-            AqaDataRow dataRow = _gridView.GetAqaDataRow(_gridView.FocusedRowHandle);
+            PelberaDataRow dataRow = _gridView.GetAqaDataRow(_gridView.FocusedRowHandle);
             if (dataRow != null)
             {
               if (dataRow.Tag is TabbedViewHandler.RelatedPropertiesInfo rpi)
@@ -2059,7 +2053,7 @@ namespace FenroNor.PlantDataManager
         return;
       }
 
-      if (!(e.Column.Tag is AqaDataColumn atd))
+      if (!(e.Column.Tag is PelberaDataColumn atd))
       {
         return;
       }
@@ -2082,7 +2076,7 @@ namespace FenroNor.PlantDataManager
 
       if (atd.Tag is RelatedClassProperty relClsProp)
       {
-        AqaDataRow dataRow = _gridView.GetAqaDataRow(e.RowHandle);
+        PelberaDataRow dataRow = _gridView.GetAqaDataRow(e.RowHandle);
         if (dataRow == null)
         {
           return;
@@ -2302,8 +2296,8 @@ namespace FenroNor.PlantDataManager
       // A green clock means the cell still shows the value from the last logged change. An orange
       // clock means the value has changed since then.
       var image = e.CellValue as string == lastChange.NewValue
-        ? Resources.PlantToolsResources.history_green16x16
-        : Resources.PlantToolsResources.history_orange16x16;
+        ? PlantToolsResources.history_green16x16
+        : PlantToolsResources.history_orange16x16;
 
       RepositoryItem riBfrTag = e.RepositoryItem;
 
@@ -2311,12 +2305,12 @@ namespace FenroNor.PlantDataManager
       {
         // if still no clock found, add one
         if (riBfrTagBtn.Buttons.All(b =>
-              b.ToolTip != Resources.PlantToolsResources.PropertiesPalette_ShowChangeHistory))
+              b.ToolTip != PlantToolsResources.PropertiesPalette_ShowChangeHistory))
         {
           var editorButtonImageOptions = new EditorButton(ButtonPredefines.Glyph)
           {
             Image = image,
-            ToolTip = Resources.PlantToolsResources.PropertiesPalette_ShowChangeHistory
+            ToolTip = PlantToolsResources.PropertiesPalette_ShowChangeHistory
           };
 
           riBfrTagBtn.Buttons.Add(editorButtonImageOptions);
@@ -2331,7 +2325,7 @@ namespace FenroNor.PlantDataManager
         var clockButton = riButtonEdit.Buttons[0]; // Reuse default image so we can assign a new one
         clockButton.Kind = ButtonPredefines.Glyph;
         clockButton.Image = image;
-        clockButton.ToolTip = Resources.PlantToolsResources.PropertiesPalette_ShowChangeHistory;
+        clockButton.ToolTip = PlantToolsResources.PropertiesPalette_ShowChangeHistory;
 
         AddClickEventToShowChangesHistoryButton(clockButton, selectedObjId, propName);
         e.RepositoryItem = riButtonEdit;
@@ -2467,10 +2461,10 @@ namespace FenroNor.PlantDataManager
 
       if (selObjs.Count > 0)
       {
-        var msg = selObjs.Count == 1 ? Resources.PlantToolsResources.Msg_NPO_ObjectDeleteConfirmation : Resources.PlantToolsResources.Msg_NPO_ObjectsDeleteConfirmation;
+        var msg = selObjs.Count == 1 ? PlantToolsResources.Msg_NPO_ObjectDeleteConfirmation : PlantToolsResources.Msg_NPO_ObjectsDeleteConfirmation;
 
         if (GenericDialog.ShowYNQuestion(147, this,
-              Resources.PlantToolsResources.Msg_NPO_ObjectsDeleteConfirmation_MainInstruction, msg) !=
+              PlantToolsResources.Msg_NPO_ObjectsDeleteConfirmation_MainInstruction, msg) !=
             DialogResult.Yes)
         {
           return;
@@ -2485,9 +2479,9 @@ namespace FenroNor.PlantDataManager
             continue;
           }
 
-          msg = selObjs.Count > 1 ? Resources.PlantToolsResources.Msg_NPO_Object_SubObjectsDeleteConfirmation : Resources.PlantToolsResources.Msg_NPO_Objects_SubObjectsDeleteConfirmation;
+          msg = selObjs.Count > 1 ? PlantToolsResources.Msg_NPO_Object_SubObjectsDeleteConfirmation : PlantToolsResources.Msg_NPO_Objects_SubObjectsDeleteConfirmation;
 
-          var res = GenericDialog.ShowYNCQuestion(148, this, Resources.PlantToolsResources.Msg_NPO_ObjectsDeleteConfirmation_MainInstruction, msg);
+          var res = GenericDialog.ShowYNCQuestion(148, this, PlantToolsResources.Msg_NPO_ObjectsDeleteConfirmation_MainInstruction, msg);
 
           if (res == DialogResult.Yes)
           {
@@ -2544,7 +2538,7 @@ namespace FenroNor.PlantDataManager
       }
       catch (Exception ex)
       {
-        GenericDialog.ShowError(149, this, Resources.PlantToolsResources.ErrorText, ex.Message, ex);
+        GenericDialog.ShowError(149, this, PlantToolsResources.ErrorText, ex.Message, ex);
 
         Log.Error(ex.Message, ex);
       }
@@ -2568,7 +2562,7 @@ namespace FenroNor.PlantDataManager
       }
       catch (Exception ex)
       {
-        GenericDialog.ShowError(150, this, Resources.PlantToolsResources.ErrorText, ex.Message, ex);
+        GenericDialog.ShowError(150, this, PlantToolsResources.ErrorText, ex.Message, ex);
 
         Log.Error(ex.Message, ex);
       }
@@ -2582,7 +2576,7 @@ namespace FenroNor.PlantDataManager
       }
       catch (Exception ex)
       {
-        GenericDialog.ShowError(151, this, Resources.PlantToolsResources.ErrorText, ex.Message, ex);
+        GenericDialog.ShowError(151, this, PlantToolsResources.ErrorText, ex.Message, ex);
 
         Log.Error(ex.Message, ex);
       }
@@ -2607,7 +2601,7 @@ namespace FenroNor.PlantDataManager
           // stays set after an error.
           ClassLink._assignData = true;
 
-          using var extDataViewer = new ExternalDataViewer(Resources.PlantToolsResources.ApplicationPDM_Name, lchs, focusedObjId, null, false);
+          using var extDataViewer = new ExternalDataViewer(PlantToolsResources.ApplicationPDM_Name, lchs, focusedObjId, null, false);
           if (extDataViewer.ShowDialog() == DialogResult.OK && extDataViewer.SelectedLinkConfigurationHandler != null && extDataViewer.SelectedRow != null)
           {
             extDataViewer.SelectedLinkConfigurationHandler.ImportValues(focusedObjId, extDataViewer.SelectedRow);
@@ -2616,7 +2610,7 @@ namespace FenroNor.PlantDataManager
       }
       catch (Exception ex)
       {
-        GenericDialog.ShowError(152, this, Resources.PlantToolsResources.ErrorText, ex.Message, ex);
+        GenericDialog.ShowError(152, this, PlantToolsResources.ErrorText, ex.Message, ex);
         Log.Error(ex.Message, ex);
       }
       finally
@@ -2698,7 +2692,7 @@ namespace FenroNor.PlantDataManager
         get
         {
           ChangeStatus status = _prjPartMng.ChangesManager.GetPropChangeStatus(((PropertiesPaletteObjectId)ObjectId).Id, "Tag");
-          if (status != ChangeStatus.NoChanged)
+          if (status != ChangeStatus.None)
           {
             return Manager.Instance.GetStatusColor(status);
           }
@@ -2717,7 +2711,7 @@ namespace FenroNor.PlantDataManager
     /// This runs each time the data view generates its rows. It rebuilds the set of objects with
     /// history and the per-object change cache that OnGridView_CustomRowCellEdit reads.
     /// </summary>
-    private void OnDataSource_RowsGenerated(object sender, List<AqaRowView> e)
+    private void OnDataSource_RowsGenerated(object sender, List<PelberaRowView> e)
     {
       if (_propertyChangeInfoCreator == null)
       {
@@ -2728,10 +2722,10 @@ namespace FenroNor.PlantDataManager
       _objectsWithChangeHistory = new HashSet<string>(
         _propertyChangeInfoCreator.GetRowGuidsWithChangeHistory());
 
-      var objectsWithHistory = new List<AqaRowView>();
+      var objectsWithHistory = new List<PelberaRowView>();
       foreach (var rowView in e)
       {
-        if (rowView?.Row is not AqaDataRow row)
+        if (rowView?.Row is not PelberaDataRow row)
         {
           continue;
         }
@@ -2748,7 +2742,7 @@ namespace FenroNor.PlantDataManager
       var allIds = new List<IObjectId>();
       foreach (var rowView in objectsWithHistory)
       {
-        var row = (AqaDataRow)rowView.Row;
+        var row = (PelberaDataRow)rowView.Row;
         var objId = new PropertiesPaletteObjectId(row.PlantObjectId);
 
         allIds.Add(objId);
@@ -2890,16 +2884,16 @@ namespace FenroNor.PlantDataManager
 
         if (string.IsNullOrEmpty(propDbValue))
         {
-          propDbValue = Resources.PlantToolsResources.ContextMenu_ChangeValue_EMPTY;
+          propDbValue = PlantToolsResources.ContextMenu_ChangeValue_EMPTY;
         }
 
         if (string.IsNullOrEmpty(propOldValue))
         {
-          propOldValue = Resources.PlantToolsResources.ContextMenu_ChangeValue_EMPTY;
+          propOldValue = PlantToolsResources.ContextMenu_ChangeValue_EMPTY;
         }
 
-        _changeToDbValueToolStripMenuItem.Text = string.Format(Resources.PlantToolsResources.ContextMenu_ChangeToDbValue, propDbValue);
-        _changeToOldValueToolStripMenuItem.Text = string.Format(Resources.PlantToolsResources.ContextMenu_ChangeToOldValue, propOldValue);
+        _changeToDbValueToolStripMenuItem.Text = string.Format(PlantToolsResources.ContextMenu_ChangeToDbValue, propDbValue);
+        _changeToOldValueToolStripMenuItem.Text = string.Format(PlantToolsResources.ContextMenu_ChangeToOldValue, propOldValue);
       }
       else
       {
@@ -3000,7 +2994,7 @@ namespace FenroNor.PlantDataManager
     /// </summary>
     private string CalcColumnDescription(GridColumn column)
     {
-      if (column == null || CurrentProjectPart == null || !(column.Tag is AqaDataColumn adc) || adc.IsRelatedColumn)
+      if (column == null || CurrentProjectPart == null || !(column.Tag is PelberaDataColumn adc) || adc.IsRelatedColumn)
       {
         return null;
       }
@@ -3051,7 +3045,7 @@ namespace FenroNor.PlantDataManager
       }
       else if (hit.InRowCell && hit.Column != null && int.MinValue != hit.RowHandle)
       {
-        if (hit.Column.Tag is AqaDataColumn adc)
+        if (hit.Column.Tag is PelberaDataColumn adc)
         {
           if (!adc.IsRelatedColumn)
           {
@@ -3064,7 +3058,7 @@ namespace FenroNor.PlantDataManager
           }
           else
           {
-            AqaDataRow aqaDataRow = _gridView.GetAqaDataRow(hit.RowHandle);
+            PelberaDataRow aqaDataRow = _gridView.GetAqaDataRow(hit.RowHandle);
             if (aqaDataRow != null)
             {
               if (adc.Tag is RelatedClassProperty rcProperty)
@@ -3361,7 +3355,7 @@ namespace FenroNor.PlantDataManager
       // 
       // _propertiesToolStripMenuItem
       // 
-      _propertiesToolStripMenuItem.Image = Resources.PlantToolsResources.PDMPropertiesPaletteGreen;
+      _propertiesToolStripMenuItem.Image = PlantToolsResources.PDMPropertiesPaletteGreen;
       _propertiesToolStripMenuItem.Name = "_propertiesToolStripMenuItem";
       _propertiesToolStripMenuItem.Size = new Size(258, 22);
       _propertiesToolStripMenuItem.Text = "Properties";
@@ -3369,7 +3363,7 @@ namespace FenroNor.PlantDataManager
       // 
       // _relationshipsToolStripMenuItem
       // 
-      _relationshipsToolStripMenuItem.Image = Resources.PlantToolsResources.RelationshipPanel;
+      _relationshipsToolStripMenuItem.Image = PlantToolsResources.RelationshipPanel;
       _relationshipsToolStripMenuItem.Name = "_relationshipsToolStripMenuItem";
       _relationshipsToolStripMenuItem.Size = new Size(258, 22);
       _relationshipsToolStripMenuItem.Text = "Relationships";
@@ -3425,7 +3419,7 @@ namespace FenroNor.PlantDataManager
       // 
       // _addOwnedNGNPOToolStripMenuItem
       // 
-      _addOwnedNGNPOToolStripMenuItem.Image = Resources.PlantToolsResources.AddNGNPOBmp;
+      _addOwnedNGNPOToolStripMenuItem.Image = PlantToolsResources.AddNGNPOBmp;
       _addOwnedNGNPOToolStripMenuItem.Name = "_addOwnedNGNPOToolStripMenuItem";
       _addOwnedNGNPOToolStripMenuItem.Size = new Size(258, 22);
       _addOwnedNGNPOToolStripMenuItem.Text = "Add owned object without graphic";
@@ -3433,7 +3427,7 @@ namespace FenroNor.PlantDataManager
       // 
       // _addOwnedGNPOToolStripMenuItem
       // 
-      _addOwnedGNPOToolStripMenuItem.Image = Resources.PlantToolsResources.AddGNPOBmp;
+      _addOwnedGNPOToolStripMenuItem.Image = PlantToolsResources.AddGNPOBmp;
       _addOwnedGNPOToolStripMenuItem.Name = "_addOwnedGNPOToolStripMenuItem";
       _addOwnedGNPOToolStripMenuItem.Size = new Size(258, 22);
       _addOwnedGNPOToolStripMenuItem.Text = "Add owned object with graphic";
@@ -3574,7 +3568,7 @@ namespace FenroNor.PlantDataManager
 
       public bool IsPropertyTag()
       {
-        return GetFocusedColumn().Tag is AqaDataColumn col && col.IsTagColumn;
+        return GetFocusedColumn().Tag is PelberaDataColumn col && col.IsTagColumn;
       }
 
       private string GetPropertyName()

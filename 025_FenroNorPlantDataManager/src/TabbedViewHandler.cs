@@ -1,3 +1,4 @@
+using FenroNor.PlantToolsCommon;
 namespace FenroNor.PlantDataManager
 {
     using System;
@@ -51,9 +52,9 @@ namespace FenroNor.PlantDataManager
             string className = tag.NodeView.Name;
 
             // The plant category is the default for every part type except ClassLibrary.
-            PaletteConfigurationCategory paletteConfigCategory = PaletteConfigurationCategory.plant;
-            if (PrjPartMng.PartType == ProjectPartType.ClassLibrary)
-                paletteConfigCategory = PaletteConfigurationCategory.classes;
+            PaletteConfigurationCategory paletteConfigCategory = PaletteConfigurationCategory.P3d;
+            if (PrjPartMng.PartType == ProjectPartType.Unknown)
+                paletteConfigCategory = PaletteConfigurationCategory.P3d;
 
             ClassConfiguration classConfiguration = Manager.Instance.PropertiesPaletteManager.GetCurrentPaletteConfigurationHandler()
                 .GetResolvedClassConfiguration(paletteConfigCategory, className);
@@ -398,10 +399,10 @@ namespace FenroNor.PlantDataManager
             // from GetClassConfig, which falls back to plant.
             PaletteConfigurationCategory paletteConfigurationCategory;
             // Get the class-specific config
-            if (PrjPartMng.PartType == ProjectPartType.ClassLibrary)
-                paletteConfigurationCategory = PaletteConfigurationCategory.classes;
-            else if (PrjPartMng.PartType == ProjectPartType.Plant)
-                paletteConfigurationCategory = PaletteConfigurationCategory.plant;
+            if (PrjPartMng.PartType == ProjectPartType.Unknown)
+                paletteConfigurationCategory = PaletteConfigurationCategory.P3d;
+            else if (PrjPartMng.PartType == ProjectPartType.Piping)
+                paletteConfigurationCategory = PaletteConfigurationCategory.P3d;
             else
                 return selectedProperties;
             var tab = Manager.Instance.PropertiesPaletteManager.GetCurrentPaletteConfigurationHandler()

@@ -16,7 +16,7 @@ namespace FenroNor.PlantDataManager
 {
     /// <summary>
     /// Drives the TagConflictsPaletteControl / DockPanel.
-    /// Uses AcPlantCommon.Tag.TagConflictInfo instead of PlantDataManagerCommon.TagConflictInfo.
+    /// Uses FenroNor.ElriTor.Tag.TagConflictInfo instead of PlantDataManagerCommon.TagConflictInfo.
     /// </summary>
     internal class TagConflictsPaletteManager
     {

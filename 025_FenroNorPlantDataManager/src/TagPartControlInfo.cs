@@ -1,6 +1,5 @@
 using System;
 using FenroNor.ElriTor;
-using FenroNor.ElriTor.DataCache;
 using FenroNor.PlantToolLogger;
 using FenroNor.PlantToolsCommon;
 using DevExpress.XtraEditors;

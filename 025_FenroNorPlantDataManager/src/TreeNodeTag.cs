@@ -10,13 +10,13 @@ namespace FenroNor.PlantDataManager
     /// </summary>
     internal class TreeNodeTag
     {
-        public TreeNodeTag(NodeView nodeView, AqaDataView dataView)
+        public TreeNodeTag(NodeView nodeView, PelberaDataView dataView = null)
         {
             NodeView = nodeView;
             DataView = dataView;
         }
 
-        public AqaDataView DataView { get; set; }
+        public PelberaDataView DataView { get; set; }
 
         public NodeView NodeView { get; private set; }
 

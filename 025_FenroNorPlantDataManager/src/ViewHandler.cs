@@ -45,7 +45,7 @@ namespace FenroNor.PlantDataManager
 
         protected bool _includeACPDatabaseData = true;
 
-        protected DataViewObjectType _viewObjectTypes = DataViewObjectType.DrawingId | DataViewObjectType.DrawingArea | DataViewObjectType.ProjectObjects;
+        protected DataViewObjectType _viewObjectTypes = DataViewObjectType.All | DataViewObjectType.All | DataViewObjectType.All;
 
         internal abstract bool IsProjectScope { get; }
 
@@ -259,7 +259,7 @@ namespace FenroNor.PlantDataManager
                     node.Expand();
                 }
             }
-            catch (AcPlantCommon.AcPlantException ex)
+            catch (FenroNor.PlantToolsCommon.AcPlantException ex)
             {
                 Log.Error("[ExploreNode] - exception", ex);
                 throw new PDMException(ex.Message, ex);
@@ -359,9 +359,9 @@ namespace FenroNor.PlantDataManager
 
         /// <summary>
         /// Reloads the node's table on every call and applies pending changes to it; the existing
-        /// AqaDataView is kept and rebound so its sort survives.
+        /// PelberaDataView is kept and rebound so its sort survives.
         /// </summary>
-        internal virtual AqaDataView GetData(TreeListNode node)
+        internal virtual PelberaDataView GetData(TreeListNode node)
         {
             TreeNodeTag treeNodeTag = null;
             try
@@ -377,7 +377,7 @@ namespace FenroNor.PlantDataManager
                     throw new ArgumentException();
                 }
 
-                AqaDataTable table = treeNodeTag.NodeView.GetDataTable();
+                PelberaDataTable table = treeNodeTag.NodeView.GetDataTable();
                 if (table != null)
                 {
                     // Enabled before changes are applied so the original values of changed rows
@@ -388,7 +388,7 @@ namespace FenroNor.PlantDataManager
 
                 if (treeNodeTag.DataView == null)
                 {
-                    AqaDataView aqaDataView = new AqaDataView(table);
+                    PelberaDataView aqaDataView = new PelberaDataView(table);
                     treeNodeTag.DataView = aqaDataView;
                 }
                 else
@@ -398,7 +398,7 @@ namespace FenroNor.PlantDataManager
 
                 return treeNodeTag.DataView;
             }
-            catch (AcPlantCommon.AcPlantException ex)
+            catch (FenroNor.PlantToolsCommon.AcPlantException ex)
             {
                 AcPlantException ex2 = ex;
                 Log.Error("[GetData] - exception", ex2);
@@ -535,7 +535,7 @@ namespace FenroNor.PlantDataManager
         /// columns are Linked or Mapped by the first enabled link configuration whose class relates
         /// to the table, with Linked checked before Mapped.
         /// </summary>
-        internal LinkTypeColumn GetColumnLinkType(AqaDataColumn dataCol)
+        internal LinkTypeColumn GetColumnLinkType(PelberaDataColumn dataCol)
         {
             if (dataCol.IsRelatedColumn)
             {
@@ -553,7 +553,7 @@ namespace FenroNor.PlantDataManager
             {
                 foreach (ILinkConfigurationHandler linkConfigurationHandler in linksManager.LinkConfigurationHandlers)
                 {
-                    if (linkConfigurationHandler.LinkStatus.Status == Status.Enabled && PrjPartMng.Database.AreClassesRelated(linkConfigurationHandler.ClassName, dataCol.Table.TableName))
+                    if (linkConfigurationHandler.LinkStatus.Status == Status.Success && PrjPartMng.Database.AreClassesRelated(linkConfigurationHandler.ClassName, dataCol.Table.TableName))
                     {
                         if (linkConfigurationHandler.IsClassPropertyLinked(undecoratedColumnName))
                         {
@@ -573,7 +573,7 @@ namespace FenroNor.PlantDataManager
 
         private FindContext SearchNodeAndSubtree(FindContext startContext, FindContext endContext, FindReplaceInfo findInfo, string searchField)
         {
-            AqaDataView data = GetData(startContext.TreeNode);
+            PelberaDataView data = GetData(startContext.TreeNode);
             if (data != null)
             {
                 StringCollection dataColumnsOrder = GetColumnsOrder(data, GetViewNodeColumnsSettings(startContext.TreeNode));
@@ -630,13 +630,13 @@ namespace FenroNor.PlantDataManager
                 return;
             }
 
-            AqaDataTable aqaDataTable = treeNodeTag.DataView?.Table;
+            PelberaDataTable aqaDataTable = treeNodeTag.DataView?.Table;
             if (aqaDataTable == null)
             {
                 return;
             }
 
-            foreach (AqaDataColumn item in aqaDataTable.Columns)
+            foreach (PelberaDataColumn item in aqaDataTable.Columns)
             {
                 if (!item.IsExtensionColumn)
                 {
@@ -647,7 +647,7 @@ namespace FenroNor.PlantDataManager
                 // ReadOnly is lifted only while the values are written and restored for each
                 // column afterwards.
                 item.ReadOnly = false;
-                foreach (AqaDataRow row in aqaDataTable.Rows)
+                foreach (PelberaDataRow row in aqaDataTable.Rows)
                 {
                     string undecoratedColumnName = StringUtils.GetUndecoratedColumnName(item.ColumnName);
                     try
@@ -668,7 +668,7 @@ namespace FenroNor.PlantDataManager
         /// Columns with settings come first in settings order, skipping names the table lacks; the
         /// remaining table columns follow in table order.
         /// </summary>
-        private static StringCollection GetColumnsOrder(AqaDataView dv, ViewNodeSettings nodeSettings)
+        private static StringCollection GetColumnsOrder(PelberaDataView dv, ViewNodeSettings nodeSettings)
         {
             if (nodeSettings == null || dv?.Table == null)
             {

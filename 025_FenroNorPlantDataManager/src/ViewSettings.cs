@@ -1,4 +1,3 @@
-using AQAPlantToolObjectAccess.DataHandling;
 using System;
 using System.Collections.Generic;
 using System.Xml.Serialization;

@@ -408,8 +408,16 @@ namespace FenroNor.DataCacheLibrary
     Other,
     Several,
     CurrentAndOtherUsers,
-    CurrentAndOtherUsersDifferentValues
-  }
+    CurrentAndOtherUsersDifferentValues,
+        Added,
+        Deleted,
+        Modified,
+        BlockSwap,
+        PcfUpdate,
+        TagUpdate,
+        RenumberUpdate,
+        UserChanged,
+    }
 
   public enum DataCacheRowType
   {

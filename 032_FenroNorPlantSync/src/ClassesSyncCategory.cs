@@ -461,19 +461,19 @@ namespace FenroNor.PlantSync
                     if (ClassIsInUse(targetProject, tgtClass))
                     {
                         ClassInfo tag = new ClassInfo(tgtClass.Name, tgtClass.DisplayName, null, tgtClass);
-                        item = new SyncItem(SyncStatus.NotModified, targetProject.GetClassLocalizedName(tgtClass), SyncItemType.Field, tag);
+                        item = new SyncItem(SyncStatus.NotModified, targetProject.GetClassLocalizedName(tgtClass), SyncItemType.Generic, tag);
                         item.Warning = PlantToolsResources.ClassInUse;
                     }
                     else
                     {
                         ClassInfo tag = new ClassInfo(tgtClass.Name, tgtClass.DisplayName, null, tgtClass);
-                        item = new SyncItem(SyncStatus.Deleted, targetProject.GetClassLocalizedName(tgtClass), SyncItemType.Field, tag);
+                        item = new SyncItem(SyncStatus.Deleted, targetProject.GetClassLocalizedName(tgtClass), SyncItemType.Generic, tag);
                     }
                 }
                 else //Target only tgt classes, build element in case we sync  
                 {
                     ClassInfo tag = new ClassInfo(tgtClass.Name, tgtClass.DisplayName, null, tgtClass);
-                    item = new SyncItem(SyncStatus.NotModified, targetProject.GetClassLocalizedName(tgtClass), SyncItemType.Field, tag);
+                    item = new SyncItem(SyncStatus.NotModified, targetProject.GetClassLocalizedName(tgtClass), SyncItemType.Generic, tag);
                     if (classSyncInfo.Classes.Synchronize)
                     {
                         CreateNotModifiedFieldsForClassAttributes(tgtClass, item);
@@ -508,7 +508,7 @@ namespace FenroNor.PlantSync
                     return null;    //do not sync new classes
                 }
                 ClassInfo tag = new ClassInfo(srcClass.Name, srcClass.DisplayName, srcClass, null);
-                item = new SyncItem(SyncStatus.New, sourceProject.GetClassLocalizedName(srcClass), SyncItemType.Field, tag);
+                item = new SyncItem(SyncStatus.New, sourceProject.GetClassLocalizedName(srcClass), SyncItemType.Generic, tag);
                 PresyncNewClassAttributes(srcClass, item);
                 PresyncNewClassProperties(srcClass, item);
                 // When the project symbol style has already been synchronized as a whole, the
@@ -528,7 +528,7 @@ namespace FenroNor.PlantSync
                 // The tag holds only the target definition. The source side is looked up again by
                 // name when the sync runs.
                 ClassInfo tag = new ClassInfo(tgtClass.Name, tgtClass.DisplayName, null, tgtClass);
-                item = new SyncItem(SyncStatus.NotModified, targetProject.GetClassLocalizedName(tgtClass), SyncItemType.Field, tag);
+                item = new SyncItem(SyncStatus.NotModified, targetProject.GetClassLocalizedName(tgtClass), SyncItemType.Generic, tag);
                 if (classSyncInfo.Classes.OverwriteExistingItems)
                 {
                     // Class attributes are compared only when overwriting existing items is

@@ -1,4 +1,3 @@
-using FenroNor.PlantToolsRibbon;
 using FenroNor.PlantToolLogger;
 using System.IO;
 using System.Xml.Serialization;

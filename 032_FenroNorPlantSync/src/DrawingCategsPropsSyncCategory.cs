@@ -225,7 +225,7 @@ namespace FenroNor.PlantSync
                 {
                     // Property changes inside an existing category are only applied for items with
                     // ModifiedFields status; fields the user unchecked in the preview are skipped.
-                    case SyncStatus.ModifiedFields:
+                    case SyncStatus.Modified:
                         foreach (SyncItemField syncField in syncItem.Fields)
                         {
                             if (syncField.DisabledFromPresnc)

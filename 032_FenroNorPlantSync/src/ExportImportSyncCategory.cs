@@ -197,7 +197,7 @@ namespace FenroNor.PlantSync
                     case SyncStatus.NotModified:
                         continue;
 
-                    case SyncStatus.ModifiedFields:
+                    case SyncStatus.Modified:
                         // When both paths point to the same file, copying is skipped, because
                         // deleting the target first would remove the source as well.
                         if (!PathHelper.AreFilePathsEqual(ieTag.SourcePath, ieTag.TargetPath))

@@ -140,7 +140,7 @@ namespace FenroNor.PlantSync
 
                 switch (syncItemField.Status)
                 {
-                    case SyncStatus.Unchanged:
+                    case SyncStatus.NotModified:
                         break;
                     // Copies every field, NameType included, even though AreEqual ignores
                     // NameType. UpdateFileFormatEntry then writes the edited target object back.

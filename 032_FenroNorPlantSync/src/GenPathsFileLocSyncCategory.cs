@@ -85,7 +85,7 @@ namespace FenroNor.PlantSync
                 // Compared with PathHelper.ArePathsEqual rather than string equality, so paths
                 // that PathHelper treats as equal are not flagged.
                 var isModified = !PathHelper.ArePathsEqual(newTgtRelFilesPath, tgtRelFilesPath);
-                var status = isModified ? SyncStatus.Modified : SyncStatus.Unchanged;
+                var status = isModified ? SyncStatus.Modified : SyncStatus.NotModified;
 
                 if (isModified)
                     this._tgtNewRelatedFilesPath = newTgtRelFilesPath;

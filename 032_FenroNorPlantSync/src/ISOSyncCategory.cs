@@ -72,10 +72,10 @@ namespace FenroNor.PlantSync
                     if (!tgtIsoTypes.Contains(isoType, StringComparer.OrdinalIgnoreCase))
                         // ISO style added
                         item.AddField(
-                            field: PlantToolsResources.ISOSyncOptions_AddIsoStyleChkBox,
-                            old: "",
-                            val: isoType,
-                            status: SyncStatus.New);
+                            PlantToolsResources.ISOSyncOptions_AddIsoStyleChkBox,
+                            "",
+                            isoType,
+                            SyncStatus.New);
 
                     // srcIsoType == tgtIsoType => ISO style ignored here ...
 
@@ -95,10 +95,10 @@ namespace FenroNor.PlantSync
                         if (AreDirectoriesDifferent(srcDir, tgtDir))
                         {
                             item.AddField(
-                                field: PlantToolsResources.ISOSyncOptions_OverwriteIsoStyleChkBox,
-                                old: isoType,
-                                val: isoType,
-                                status: SyncStatus.EditValue);
+                                PlantToolsResources.ISOSyncOptions_OverwriteIsoStyleChkBox,
+                                isoType,
+                                isoType,
+                                SyncStatus.Modified);
                         }
                         // srcIsoType == tgtIsoType => ISO style ignored here ...
                     }
@@ -112,10 +112,10 @@ namespace FenroNor.PlantSync
                     if (!srcIsoTypes.Contains(isoType, StringComparer.OrdinalIgnoreCase))
                         // ISO style removed
                         item.AddField(
-                            field: PlantToolsResources.ISOSyncOptions_RemoveIsoStyleChkBox,
-                            old: isoType,
-                            val: "",
-                            status: SyncStatus.Removed);
+                            PlantToolsResources.ISOSyncOptions_RemoveIsoStyleChkBox,
+                            isoType,
+                            "",
+                            SyncStatus.Deleted);
                 }
             }
 
@@ -132,10 +132,10 @@ namespace FenroNor.PlantSync
                     string tgtRelativePath = GetRelativePath(tgtFilePath, targetPrj.ProjectFolderPath);
 
                     item.AddField(
-                        field: PlantToolsResources.ISOSyncOptions_OverwriteBoltSizeMappingsChkBox,
-                        old: tgtRelativePath,
-                        val: srcRelativePath,
-                        status: SyncStatus.EditValue);
+                        PlantToolsResources.ISOSyncOptions_OverwriteBoltSizeMappingsChkBox,
+                        tgtRelativePath,
+                        srcRelativePath,
+                        SyncStatus.Modified);
                 }
             }
 
@@ -153,10 +153,10 @@ namespace FenroNor.PlantSync
                     string tgtRelativePath = GetRelativePath(tgtFilePath, targetPrj.ProjectFolderPath);
 
                     item.AddField(
-                        field: PlantToolsResources.ISOSyncOptions_OverwriteIsoSkeyAcadBlockMapChkBox,
-                        old: tgtRelativePath,
-                        val: srcRelativePath,
-                        status: SyncStatus.EditValue);
+                        PlantToolsResources.ISOSyncOptions_OverwriteIsoSkeyAcadBlockMapChkBox,
+                        tgtRelativePath,
+                        srcRelativePath,
+                        SyncStatus.Modified);
                 }
             }
 
@@ -172,10 +172,10 @@ namespace FenroNor.PlantSync
                     string tgtRelativePath = GetRelativePath(tgtFilePath, targetPrj.ProjectFolderPath);
 
                     item.AddField(
-                        field: PlantToolsResources.ISOSyncOptions_OverwritePropertyTranslationMappingChkBox,
-                        old: tgtRelativePath,
-                        val: srcRelativePath,
-                        status: SyncStatus.EditValue);
+                        PlantToolsResources.ISOSyncOptions_OverwritePropertyTranslationMappingChkBox,
+                        tgtRelativePath,
+                        srcRelativePath,
+                        SyncStatus.Modified);
                 }
             }
 
@@ -191,10 +191,10 @@ namespace FenroNor.PlantSync
                     string tgtRelativePath = GetRelativePath(tgtFilePath, targetPrj.ProjectFolderPath);
 
                     item.AddField(
-                        field: PlantToolsResources.ISOSyncOptions_OverwriteIsoSymbolStylesChkBox,
-                        old: tgtRelativePath,
-                        val: srcRelativePath,
-                        status: SyncStatus.EditValue);
+                        PlantToolsResources.ISOSyncOptions_OverwriteIsoSymbolStylesChkBox,
+                        tgtRelativePath,
+                        srcRelativePath,
+                        SyncStatus.Modified);
                 }
             }
 
@@ -210,10 +210,10 @@ namespace FenroNor.PlantSync
                     string tgtRelativePath = GetRelativePath(tgtFilePath, targetPrj.ProjectFolderPath);
 
                     item.AddField(
-                        field: PlantToolsResources.ISOSyncOptions_OverwritePlant3dIsoSymbolsChkBox,
-                        old: tgtRelativePath,
-                        val: srcRelativePath,
-                        status: SyncStatus.EditValue);
+                        PlantToolsResources.ISOSyncOptions_OverwritePlant3dIsoSymbolsChkBox,
+                        tgtRelativePath,
+                        srcRelativePath,
+                        SyncStatus.Modified);
                 }
             }
 
@@ -273,14 +273,14 @@ namespace FenroNor.PlantSync
                 {
                     // Removed fields carry the style name in the old value, because the new value
                     // is empty for them.
-                    string isoType = field.Status == SyncStatus.Removed ? field.ActualValue! : field.NewValue!;
+                    string isoType = field.Status == SyncStatus.Deleted ? field.ActualValue! : field.NewValue!;
                     string srcIsoTypeDir = Path.Combine(srcIsoPath, isoType);
                     string tgtIsoTypeDir = Path.Combine(tgtIsoPath, isoType);
 
                     switch (field.Status)
                     {
-                        case SyncStatus.Equal: continue;
-                        case SyncStatus.EditValue:
+                        case SyncStatus.NotModified: continue;
+                        case SyncStatus.Modified:
                         case SyncStatus.New:
                             try
                             {
@@ -301,7 +301,7 @@ namespace FenroNor.PlantSync
                                 throw new PlantSyncException(
                                     string.Format(PlantToolsResources.SyncEx_CannotCopySourceToTarget, srcIsoTypeDir, tgtIsoTypeDir), ex);
                             }
-                        case SyncStatus.Removed:
+                        case SyncStatus.Deleted:
                             try
                             {
                                 if (Directory.Exists(tgtIsoTypeDir))
@@ -320,7 +320,7 @@ namespace FenroNor.PlantSync
                 // Any and all code changes for the following if-else structure should apply
                 // also for copying IsoSkeyAcadBlockMapFile & PropertyTranslationMappingFile
                 // below in this method
-                if (field.Status == SyncStatus.EditValue)
+                if (field.Status == SyncStatus.Modified)
                 {
                     string? srcPath = null;
                     string? tgtPath = null;

@@ -182,7 +182,7 @@ namespace FenroNor.PlantSync
                     string newTrgPath = Path.Combine(trgProject, file);
                     if (trgDirEntries.Contains(file) && !FilesHaveSameContent(srcZip, trgPath, tgtZip, newTrgPath))
                     {
-                        item.AddField(PlantToolsResources.LinkFileSettingsText, file, file, SyncStatus.Update);
+                        item.AddField(PlantToolsResources.LinkFileSettingsText, file, file, SyncStatus.Modified);
                         base.AddFileToBackup(file);
                     }
                 }
@@ -204,7 +204,7 @@ namespace FenroNor.PlantSync
                     // are set.
                     if (!sameContent)
                     {
-                        item.AddField(PlantToolsResources.LinkFileSettingsText, file, file, SyncStatus.Update);
+                        item.AddField(PlantToolsResources.LinkFileSettingsText, file, file, SyncStatus.Modified);
                         base.AddFileToBackup(file);
                     }
                 }
@@ -225,7 +225,7 @@ namespace FenroNor.PlantSync
                     }
                     else if (!FilesHaveSameContent(srcZip, trgPath, tgtZip, newTrgPath))
                     {
-                        item.AddField(PlantToolsResources.LinkFileSettingsText, file, file, SyncStatus.Update);
+                        item.AddField(PlantToolsResources.LinkFileSettingsText, file, file, SyncStatus.Modified);
                         base.AddFileToBackup(file);
                     }
                 }
@@ -246,7 +246,7 @@ namespace FenroNor.PlantSync
                     }
                     else if (!FilesHaveSameContent(srcZip, trgPath, tgtZip, newTrgPath))
                     {
-                        item.AddField(PlantToolsResources.LinkFileSettingsText, file, file, SyncStatus.Update);
+                        item.AddField(PlantToolsResources.LinkFileSettingsText, file, file, SyncStatus.Modified);
                         base.AddFileToBackup(file);
                     }
                 }
@@ -266,7 +266,7 @@ namespace FenroNor.PlantSync
                     // same relative form, so comparison is by exact string.
                     if (!srcCfgFiles.Contains(entry) && !srcDSFiles.Contains(entry) && !srcXsdFiles.Contains(entry) && !srcSqlFiles.Contains(entry))
                     {
-                        item.AddField(PlantToolsResources.LinkFileSettingsText, entry, "", SyncStatus.Remove);
+                        item.AddField(PlantToolsResources.LinkFileSettingsText, entry, "", SyncStatus.Deleted);
                         base.AddFileToBackup(entry);
                     }
                 }
@@ -305,10 +305,10 @@ namespace FenroNor.PlantSync
                 
                 switch (field.Status)
                 {
-                    case SyncStatus.NoChange:
+                    case SyncStatus.NotModified:
                         break;
 
-                    case SyncStatus.Update:
+                    case SyncStatus.Modified:
                         
                         try
                         {
@@ -402,7 +402,7 @@ namespace FenroNor.PlantSync
 
                         break;
 
-                    case SyncStatus.Remove:
+                    case SyncStatus.Deleted:
 
                         try
                         {

@@ -1,30 +1,20 @@
 #region Usings
 
 using FenroNor.AcPlant;
-using FenroNor.AcPlant.ColorSchemes;
 using FenroNor.ElriTor;
 using FenroNor.PlantProjectCollaboration;
 using FenroNor.PlantProjectConfig;
-using FenroNor.PlantProjectConfig.Configs.CollaborationSetup;
 using FenroNor.PlantProjectConfig.Configs.PSSettings;
 using FenroNor.PlantSyncCommon;
 using FenroNor.PlantToolLogger;
 using FenroNor.PlantToolResources;
 using FenroNor.PlantToolResources.Resources;
 using FenroNor.PlantToolsAllModule;
-using FenroNor.PlantToolSyncCommon.Localization;
-using FenroNor.PlantToolSyncCommon.Sync;
 using FenroNor.PlantToolsCommon;
 using FenroNor.PlantToolsCommon.Cloud;
-using FenroNor.PlantToolsCommon.Configs.TagAttributeSetup;
-using FenroNor.PlantToolsCommon.Sync;
 using FenroNor.Swp;
 using Autodesk.AutoCAD.Windows;
-using Autodesk.ProcessPower.ProjectBuilder;
 using Autodesk.ProcessPower.ProjectManager;
-using Autodesk.ProcessPower.ProjectUIModel.Localization;
-using Autodesk.ProcessPower.ProjectUIModel.Synchronization.Engine;
-using DevExpress.Helpers;
 using DevExpress.LookAndFeel;
 using DevExpress.Skins;
 using DevExpress.Utils;
@@ -228,6 +218,32 @@ public partial class MainForm : XtraFormWithHelpButton
         UpdateButtons();
     }
 
+    /// <summary>
+    /// Fills the "recently used" submenu of the target list with the recent projects that still
+    /// exist on disk; a click adds the project (OnMRUItem_ItemClick reads its path from Tag).
+    /// </summary>
+    private void PopulateTargetListContextMenuStripWithMRU()
+    {
+        _mruBarSubItem.ClearLinks();
+        StringCollection mruProjects = Manager.Instance.GetMRUProjects();
+        if (mruProjects != null)
+        {
+            foreach (string project in mruProjects)
+            {
+                if (!File.Exists(project))
+                {
+                    continue;
+                }
+
+                var item = new BarButtonItem(_barManager, project) { Tag = project };
+                item.ItemClick += OnMRUItem_ItemClick;
+                _mruBarSubItem.AddItem(item);
+            }
+        }
+
+        _mruBarSubItem.Enabled = _mruBarSubItem.ItemLinks.Count > 0;
+    }
+
     private void SetTopDirectoryInContextMenuStrip()
     {
         PSSettings psSettings = Manager.Instance.Settings;
@@ -323,7 +339,7 @@ public partial class MainForm : XtraFormWithHelpButton
         else
         {
             // in plugin
-            AutoCadColorScheme autoCadColorScheme = AcadColorSchemeUtils.GetAutocadColorScheme();
+            var autoCadColorScheme = AcadColorSchemeUtils.GetAutocadColorScheme();
             skinName = autoCadColorScheme.GetSkinName();
         }
 
@@ -1976,10 +1992,10 @@ public partial class MainForm : XtraFormWithHelpButton
                 Manager.Instance.SetConfiguration(filename);
                 _syncConfigCmbBox.SelectedItem = filename;
             }
-            catch (PlantSyncException e)
+            catch (PlantSyncException ex)
             {
-                GenericDialog.ShowError(785, PlantToolsResources.ErrorText, e.Message, e);
-                Log.Error(e.Message, e);
+                GenericDialog.ShowError(785, PlantToolsResources.ErrorText, ex.Message, ex);
+                Log.Error(ex.Message, ex);
                 _syncConfigCmbBox.SelectedItem = null;
                 Manager.Instance.SetConfiguration(null);
             }

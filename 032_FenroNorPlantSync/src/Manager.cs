@@ -216,7 +216,7 @@ namespace FenroNor.PlantSync
                         string smaDllPath = Path.Combine(Environment.SystemDirectory, "smadev22.dll");
                         // Touched before construction under ConnectionUpdateKey, the same key
                         // OnSettings_ConnectionSettingsChanged checks.
-                        PlantToolsSettings.TouchConnectionUpdateNeeded(ConnectionUpdateKey);
+                        PlantToolsSettings.TouchConnectionUpdateNeeded(ConnectionUpdateKey, false);
 
                         // Owner is the main form at the time of the first access, or null if no
                         // form exists yet.
@@ -568,7 +568,7 @@ namespace FenroNor.PlantSync
                 var project = GetConfigurationPlantProject(configFullFileName);
                 // A project is found only when the configuration file lies under its folder.
                 // GetConfigurationPlantProject tests this with a case-insensitive prefix match.
-                if (project == null || !AcPlant.Utils.IsCollaborationProject(project.ProjectFolderPath))
+                if (project == null || !FenroNor.PlantToolsCommon.Utils.IsCollaborationProject(project.ProjectFolderPath))
                 {
                     // standalone project: there is no change control, the zip just has to be writeable
                     zipFile.EnsureZipWritable();
@@ -620,7 +620,7 @@ namespace FenroNor.PlantSync
                 // configuration file lies. Failures are only logged, and the caller gets no
                 // result.
                 var syncProject = SyncManager?.SourceProject;
-                if (syncProject?.PlantProject == null || !AcPlant.Utils.IsCollaborationProject(syncProject.PlantProject.ProjectFolderPath))
+                if (syncProject?.PlantProject == null || !FenroNor.PlantToolsCommon.Utils.IsCollaborationProject(syncProject.PlantProject.ProjectFolderPath))
                 {
                     // not a collaboration project => there is no change control
                     return;
@@ -749,7 +749,7 @@ namespace FenroNor.PlantSync
                 // TargetProjectPath names a file inside the project, so its directory is tested
                 // for collaboration. One such result is enough to ask about reverting the whole
                 // sync.
-                var shouldAskForRevert = syncResults.Any(r => r.ResultType == SyncResultType.UpdatedCollaborationProject && AcPlant.Utils.IsCollaborationProject(Path.GetDirectoryName(r.TargetProjectPath)));
+                var shouldAskForRevert = syncResults.Any(r => r.ResultType == SyncResultType.Success && FenroNor.PlantToolsCommon.Utils.IsCollaborationProject(Path.GetDirectoryName(r.TargetProjectPath)));
 
 				using (var resultWindow = new SyncResultsForm(syncResults))
 				{
@@ -842,41 +842,41 @@ namespace FenroNor.PlantSync
             // InvalidEnumArgumentException, while a missing module path returns null instead.
             switch (PluginConstants.AutoCADVersion)
             {
-                case AutoCADVersion.V2020:
+                case AutoCADVersion.AC2020:
                     return Path.Combine(modulePath, MainStringTablesFolder2020);
-                case AutoCADVersion.V2019:
+                case AutoCADVersion.AC2019:
                     return Path.Combine(modulePath, MainStringTablesFolder2019);
-                case AutoCADVersion.V2018:
+                case AutoCADVersion.AC2018:
                     return Path.Combine(modulePath, MainStringTablesFolder2018);
-                case AutoCADVersion.V2017:
+                case AutoCADVersion.AC2017:
                     return Path.Combine(modulePath, MainStringTablesFolder2017);
-                case AutoCADVersion.V2016:
+                case AutoCADVersion.AC2016:
                     return Path.Combine(modulePath, MainStringTablesFolder2016);
-                case AutoCADVersion.V2015:
+                case AutoCADVersion.AC2015:
                     return Path.Combine(modulePath, MainStringTablesFolder2015);
-                case AutoCADVersion.V2014:
+                case AutoCADVersion.AC2014:
                     return Path.Combine(modulePath, MainStringTablesFolder2014);
-                case AutoCADVersion.V2013:
+                case AutoCADVersion.AC2013:
                     return Path.Combine(modulePath, MainStringTablesFolder2013);
-                case AutoCADVersion.V2012:
+                case AutoCADVersion.AC2012:
                     return Path.Combine(modulePath, MainStringTablesFolder2012);
-                case AutoCADVersion.V2011:
+                case AutoCADVersion.AC2011:
                     return Path.Combine(modulePath, MainStringTablesFolder2011);
-                case AutoCADVersion.V2010:
+                case AutoCADVersion.AC2010:
                     return Path.Combine(modulePath, MainStringTablesFolder2010);
-                case AutoCADVersion.V2009:
+                case AutoCADVersion.AC2009:
                     return Path.Combine(modulePath, MainStringTablesFolder2009);
-                case AutoCADVersion.V2022:
+                case AutoCADVersion.AC2022:
                     return Path.Combine(modulePath, MainStringTablesFolder2022);
-                case AutoCADVersion.V2023:
+                case AutoCADVersion.AC2023:
                     return Path.Combine(modulePath, MainStringTablesFolder2023);
-                case AutoCADVersion.V2024:
+                case AutoCADVersion.AC2024:
                     return Path.Combine(modulePath, MainStringTablesFolder2024);
-                case AutoCADVersion.V2025:
+                case AutoCADVersion.AC2025:
                     return Path.Combine(modulePath, MainStringTablesFolder2025);
-                case AutoCADVersion.V2026:
+                case AutoCADVersion.AC2026:
                     return Path.Combine(modulePath, MainStringTablesFolder2026);
-                case AutoCADVersion.V2027:
+                case AutoCADVersion.AC2027:
                     return Path.Combine(modulePath, MainStringTablesFolder2027);
                 default:
                     throw new InvalidEnumArgumentException("AutoCAD version not known");
@@ -994,7 +994,7 @@ namespace FenroNor.PlantSync
             
             try
             {
-                AcPlant.Utils.InitDefaultWaitFormLocation();
+                FenroNor.PlantToolsCommon.Extensions.SplashScreenManagerExtension.DefaultWaitFormLocationRectangle = Screen.FromHandle(Autodesk.AutoCAD.ApplicationServices.Application.MainWindow.Handle).WorkingArea;
 
 				PlantSyncExtApp.AddModulDirectory(AutoCADVersionHelper.GetGlobalLibAutoCADVersionSubPath(PlantSyncExtApp.GeneralDllPath));
                 // SetupRibbon is passed as a callback, and RibbonHelper decides when it runs.

@@ -9,14 +9,13 @@ using Autodesk.ProcessPower.Ortho.Config;
 using log4net;
 using Microsoft.Win32;
 using FenroNor.PlantSyncCommon;
-using PlantProjectBase;
 using Autodesk.ProcessPower.ProjectManager;
 using static FenroNor.PlantSyncCommon.SyncCategoryBase;
-using PlantApp.Commands;
 using Autodesk.ProcessPower.P3dProjectParts;
 using FenroNor.PlantToolLogger;
 using System.Collections.ObjectModel;
 using FenroNor.PlantToolResources;
+using Resources = FenroNor.PlantToolResources.Resources;
 
 namespace FenroNor.PlantSync
 {
@@ -144,7 +143,7 @@ namespace FenroNor.PlantSync
                         // Symbol differences show the same file path on both sides with an
                         // overwrite status, because the scheme lists have no single value to
                         // display.
-                        item.AddField(field, displayTgtPath, displayTgtPath, SyncStatus.Overwrite);
+                        item.AddField(field, displayTgtPath, displayTgtPath, SyncStatus.Modified);
                         isDiff = true;
                     }
                     if (!srcTheme.BeUseLayerAsModel.Equals(tgtTheme.BeUseLayerAsModel))
@@ -192,7 +191,7 @@ namespace FenroNor.PlantSync
                     _items.Add(item);
                     string displaySrcBomFile = srcBomFile.StartsWith(srcPrefix, StringComparison.OrdinalIgnoreCase) ? srcBomFile.Substring(srcPrefix.Length) : srcBomFile;
                     string displayTgtBomFile = tgtBomFile.StartsWith(tgtPrefix, StringComparison.OrdinalIgnoreCase) ? tgtBomFile.Substring(tgtPrefix.Length) : tgtBomFile;
-                    item.AddField(Resources.PlantToolsResources.PS_BOMConfigFile, displaySrcBomFile, displayTgtBomFile, SyncStatus.Overwrite);
+                    item.AddField(Resources.PlantToolsResources.PS_BOMConfigFile, displaySrcBomFile, displayTgtBomFile, SyncStatus.Modified);
 
                 }
             }

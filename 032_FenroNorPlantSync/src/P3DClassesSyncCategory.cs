@@ -12,12 +12,12 @@ using Autodesk.AutoCAD.DatabaseServices;
 using log4net;
 using Autodesk.ProcessPower.DataObjects;
 using Autodesk.ProcessPower.ProjectManager;
-using Autodesk.ProcessPower.ProjectManager.SymbolPicklists;
 using Autodesk.ProcessPower.P3dProjectParts;
 using Autodesk.ProcessPower.Styles;
 using Autodesk.AutoCAD.Runtime;
 using Autodesk.ProcessPower.DataLinks;
 using Autodesk.ProcessPower.ProjectManager.Acquisition;
+using Autodesk.ProcessPower.ProjectManager.SymbolPicklists;
 using Autodesk.ProcessPower.Common;
 using System.Collections.Specialized;
 
@@ -188,7 +188,7 @@ namespace FenroNor.PlantSync
                 string displayName = tgtSyncProject.GetClassLocalizedName(tgtClass);
                 // The item starts as Unchanged. Any status change comes from the fields added
                 // below.
-                syncItem = new SyncItem(SyncStatus.Unchanged, displayName, SyncItemType.Normal, classInfoTag);
+                syncItem = new SyncItem(SyncStatus.NotModified, displayName, SyncItemType.Generic, classInfoTag);
 
                 // Class attributes are compared only when overwriting existing items is enabled.
                 // This also fills the tag and annotation maps for this class. Those maps are what
@@ -1540,7 +1540,7 @@ namespace FenroNor.PlantSync
             {
                 var warntext = PlantToolsResources.DifferentPropertyType;
 
-                SyncItemField newField = field.AddSubField(PlantToolsResources.DefaultValueText, tgtPropDef.DefaultValue, srcPropDef.DefaultValue, SyncStatus.Unchanged);
+                SyncItemField newField = field.AddSubField(PlantToolsResources.DefaultValueText, tgtPropDef.DefaultValue, srcPropDef.DefaultValue, SyncStatus.NotModified);
                 newField.Warning = warntext;
                 return;
             }
@@ -1640,7 +1640,7 @@ namespace FenroNor.PlantSync
                 }
                 else
                 {
-                    field.AddSubField(PlantToolsResources.DefaultValueText, tgtAttribute, srcAttribute, SyncStatus.Unchanged);
+                    field.AddSubField(PlantToolsResources.DefaultValueText, tgtAttribute, srcAttribute, SyncStatus.NotModified);
                 }
             }
             else if (srcIsAttributeInherited && !tgtIsAttributeInherited)
@@ -1664,7 +1664,7 @@ namespace FenroNor.PlantSync
                 }
                 else // srcAttribute = tgtAttribute
                 {
-                    field.AddSubField(PlantToolsResources.DefaultValueText, tgtAttribute, srcAttribute, SyncStatus.Unchanged);
+                    field.AddSubField(PlantToolsResources.DefaultValueText, tgtAttribute, srcAttribute, SyncStatus.NotModified);
                 }
             }
         }
@@ -1706,7 +1706,7 @@ namespace FenroNor.PlantSync
                 }
                 else
                 {
-                    field.AddSubField(PlantToolsResources.SelectionList, tgtAttribute, tgtAttribute, SyncStatus.Unchanged);
+                    field.AddSubField(PlantToolsResources.SelectionList, tgtAttribute, tgtAttribute, SyncStatus.NotModified);
                     currentList = tgtAttribute;
                 }
             }
@@ -1728,7 +1728,7 @@ namespace FenroNor.PlantSync
             {
                 if (srcAttribute == tgtAttribute)
                 {
-                    field.AddSubField(PlantToolsResources.SelectionList, tgtAttribute, srcAttribute, SyncStatus.Unchanged);
+                    field.AddSubField(PlantToolsResources.SelectionList, tgtAttribute, srcAttribute, SyncStatus.NotModified);
                     currentList = tgtAttribute;
                 }
                 else
@@ -1782,7 +1782,7 @@ namespace FenroNor.PlantSync
                 }
                 else
                 {
-                    field.AddSubField(PlantToolsResources.DefaultValueText, tgtAttribute, tgtAttribute, SyncStatus.Unchanged);
+                    field.AddSubField(PlantToolsResources.DefaultValueText, tgtAttribute, tgtAttribute, SyncStatus.NotModified);
                     currentDefValue = tgtAttribute;
                 }
             }
@@ -1805,7 +1805,7 @@ namespace FenroNor.PlantSync
                 }
                 else
                 {
-                    field.AddSubField(PlantToolsResources.DefaultValueText, tgtAttribute, tgtAttribute, SyncStatus.Unchanged);
+                    field.AddSubField(PlantToolsResources.DefaultValueText, tgtAttribute, tgtAttribute, SyncStatus.NotModified);
                 }
                 currentDefValue = srcAttribute;
             }
@@ -1814,7 +1814,7 @@ namespace FenroNor.PlantSync
                 if (srcAttribute == tgtAttribute)
                 {
 
-                    field.AddSubField(PlantToolsResources.DefaultValueText, tgtAttribute, srcAttribute, SyncStatus.Unchanged);
+                    field.AddSubField(PlantToolsResources.DefaultValueText, tgtAttribute, srcAttribute, SyncStatus.NotModified);
                     currentDefValue = tgtAttribute;
                 }
                 else
@@ -1848,7 +1848,7 @@ namespace FenroNor.PlantSync
             }
             else // srcAttribute = tgtAttribute
             {
-                field.AddSubField(PlantToolsResources.DisplayNameText, tgtDisplayName, srcDisplayName, SyncStatus.Unchanged);
+                field.AddSubField(PlantToolsResources.DisplayNameText, tgtDisplayName, srcDisplayName, SyncStatus.NotModified);
             }
         }
 
@@ -1877,7 +1877,7 @@ namespace FenroNor.PlantSync
                 }
                 else
                 {
-                    field.AddSubField(PlantToolsResources.ReadOnlyText, tgtTextAttribute, srcTextAttribute, SyncStatus.Unchanged);
+                    field.AddSubField(PlantToolsResources.ReadOnlyText, tgtTextAttribute, srcTextAttribute, SyncStatus.NotModified);
                 }
             }
             else if (srcIsAttributeInherited && !tgtIsAttributeInherited)
@@ -1901,7 +1901,7 @@ namespace FenroNor.PlantSync
                 }
                 else // srcAttribute = tgtAttribute
                 {
-                    field.AddSubField(PlantToolsResources.ReadOnlyText, tgtTextAttribute, srcTextAttribute, SyncStatus.Unchanged);
+                    field.AddSubField(PlantToolsResources.ReadOnlyText, tgtTextAttribute, srcTextAttribute, SyncStatus.NotModified);
                 }
             }
         }
@@ -1933,7 +1933,7 @@ namespace FenroNor.PlantSync
                 }
                 else
                 {
-                    field.AddSubField(PlantToolsResources.VisibleText, tgtTextAttribute, srcTextAttribute, SyncStatus.Unchanged);
+                    field.AddSubField(PlantToolsResources.VisibleText, tgtTextAttribute, srcTextAttribute, SyncStatus.NotModified);
                 }
             }
             else if (srcIsAttributeInherited && !tgtIsAttributeInherited)
@@ -1957,7 +1957,7 @@ namespace FenroNor.PlantSync
                 }
                 else // srcAttribute = tgtAttribute
                 {
-                    field.AddSubField(PlantToolsResources.VisibleText, tgtTextAttribute, srcTextAttribute, SyncStatus.Unchanged);
+                    field.AddSubField(PlantToolsResources.VisibleText, tgtTextAttribute, srcTextAttribute, SyncStatus.NotModified);
                 }
             }
         }
@@ -1985,7 +1985,7 @@ namespace FenroNor.PlantSync
                 }
                 else
                 {
-                    field.AddSubField(PlantToolsResources.DescriptionText, tgtAttribute, srcAttribute, SyncStatus.Unchanged);
+                    field.AddSubField(PlantToolsResources.DescriptionText, tgtAttribute, srcAttribute, SyncStatus.NotModified);
                 }
             }
             else if (srcIsAttributeInherited && !tgtIsAttributeInherited)
@@ -2009,7 +2009,7 @@ namespace FenroNor.PlantSync
                 }
                 else // srcAttribute = tgtAttribute
                 {
-                    field.AddSubField(PlantToolsResources.DescriptionText, tgtAttribute, srcAttribute, SyncStatus.Unchanged);
+                    field.AddSubField(PlantToolsResources.DescriptionText, tgtAttribute, srcAttribute, SyncStatus.NotModified);
                 }
             }
         }

@@ -1,11 +1,11 @@
 using System;
+using Exception = System.Exception;
 using System.Collections.Specialized;
 using System.IO;
 using Autodesk.AutoCAD.DatabaseServices;
 using Autodesk.AutoCAD.Runtime;
 using Autodesk.ProcessPower.Common;
 using Autodesk.ProcessPower.P3dProjectParts;
-using Autodesk.ProcessPower.P3dProjectParts.Data;
 using Autodesk.ProcessPower.ProjectManager;
 using log4net;
 using FenroNor.PlantSyncCommon;

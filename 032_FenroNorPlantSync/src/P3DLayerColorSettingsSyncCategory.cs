@@ -1,6 +1,5 @@
 using Autodesk.AutoCAD.Colors;
 using Autodesk.ProcessPower.P3dProjectParts;
-using Autodesk.ProcessPower.P3dProjectParts.Data;
 using log4net;
 using FenroNor.PlantSyncCommon;
 using FenroNor.PlantToolsCommon;

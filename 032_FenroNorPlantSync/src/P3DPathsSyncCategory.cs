@@ -135,7 +135,7 @@ namespace FenroNor.PlantSync
                 //If they are not equal then there is a difference. Add this to difference object)
                 bool bHasDifference = !PathHelper.ArePathsEqual(value, tgtPipingPrj.SpecSheetsDirectory);
 
-                SyncStatus status = bHasDifference ? SyncStatus.Modified : SyncStatus.Unchanged;
+                SyncStatus status = bHasDifference ? SyncStatus.Modified : SyncStatus.NotModified;
 
                 if (bHasDifference)
                 {
@@ -166,7 +166,7 @@ namespace FenroNor.PlantSync
                 //If they are not equal then there is a difference. Add this to difference object)
                 bool bHasDifference = !PathHelper.ArePathsEqual(value, tgtPipingPrj.EquipmentSnapshotDirectory);
 
-                SyncStatus status = bHasDifference ? SyncStatus.Modified : SyncStatus.Unchanged;
+                SyncStatus status = bHasDifference ? SyncStatus.Modified : SyncStatus.NotModified;
 
                 if (bHasDifference)
                 {
@@ -193,7 +193,7 @@ namespace FenroNor.PlantSync
                 //If they are not equal then there is a difference. Add this to difference object)
                 bool bHasDifference = !PathHelper.ArePathsEqual(value, tgtPipingPrj.ImportExportSettingsDirectory);
 
-                SyncStatus status = bHasDifference ? SyncStatus.Modified : SyncStatus.Unchanged;
+                SyncStatus status = bHasDifference ? SyncStatus.Modified : SyncStatus.NotModified;
 
                 if(bHasDifference)
                 {
@@ -220,7 +220,7 @@ namespace FenroNor.PlantSync
                 //If they are not equal then there is a difference. Add this to difference object)
                 bool bHasDifference = !PathHelper.ArePathsEqual(value, tgtPipingPrj.ProjectDwgDirectory);
 
-                SyncStatus status = bHasDifference ? SyncStatus.Modified : SyncStatus.Unchanged;
+                SyncStatus status = bHasDifference ? SyncStatus.Modified : SyncStatus.NotModified;
 
                 if(bHasDifference)
                 {
@@ -253,7 +253,7 @@ namespace FenroNor.PlantSync
                 //If they are not equal then there is a difference. Add this to difference object)
                 bool bHasDifference = !PathHelper.ArePathsEqual(value, tgtPipingPrj.DwtTemplateFile);
 
-                SyncStatus status = bHasDifference ? SyncStatus.Modified : SyncStatus.Unchanged;
+                SyncStatus status = bHasDifference ? SyncStatus.Modified : SyncStatus.NotModified;
 
                 if(bHasDifference)
                 {

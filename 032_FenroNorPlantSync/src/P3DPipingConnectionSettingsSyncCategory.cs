@@ -244,7 +244,7 @@ namespace FenroNor.PlantSync
 								{
 								}
 							}
-							else if (field.Status == SyncStatus.Removed)
+							else if (field.Status == SyncStatus.Deleted)
 							{
 								var xmlDoc = new XmlDocument();
 								if (!File.Exists(project.DefaultConnectorsConfigFile))
@@ -483,7 +483,7 @@ namespace FenroNor.PlantSync
 			T sourceValue, T targetValue)
 		{
 			SyncStatus status = (object.Equals(sourceValue, targetValue))
-				? SyncStatus.Unchanged : SyncStatus.Modified;
+				? SyncStatus.NotModified : SyncStatus.Modified;
 
 			item.AddField(fieldName, Convert.ToString(targetValue), 
 				Convert.ToString(sourceValue), status, sourceValue);

@@ -108,7 +108,7 @@ namespace FenroNor.PlantSync
 
 								item.AddDeletedField(PlantToolResources.Resources.PlantToolsResources.ValueText, srcItem.Value, tag)
 									.AddSubField(PlantToolResources.Resources.PlantToolsResources.DescriptionText, srcItem.Value, null,
-										SyncStatus.NotPresentInMain);
+										SyncStatus.Deleted);
 							}
 							else
 							{
@@ -136,7 +136,7 @@ namespace FenroNor.PlantSync
 								item.AddNewField(PlantToolResources.Resources.PlantToolsResources.ValueText,
 										 tgtItem.Value, tag)
 									.AddSubField(PlantToolResources.Resources.PlantToolsResources.DescriptionText, null, 
-													   tgtItem.Description, SyncStatus.new_);
+													   tgtItem.Description, SyncStatus.New);
 							}
 						}
 					}
@@ -158,7 +158,7 @@ namespace FenroNor.PlantSync
 						}
 						else
 						{
-							var syncItem = new SyncItem(SyncStatus.NotPresentInMain, srcPickList.Name);
+							var syncItem = new SyncItem(SyncStatus.Deleted, srcPickList.Name);
 							_items.Add(syncItem);
 						}
 					}
@@ -189,7 +189,7 @@ namespace FenroNor.PlantSync
 				// list is recreated with its content.
 				if (tgtPickLists.Contains(tgtPickList.Name) == false)
 				{
-					var syncItem = new SyncItem(SyncStatus.new_, tgtPickList.Name);
+					var syncItem = new SyncItem(SyncStatus.New, tgtPickList.Name);
 					_items.Add(syncItem);
 
 					foreach (APps.PnPPicklistItem tgtItem in tgtPickList)
@@ -200,7 +200,7 @@ namespace FenroNor.PlantSync
 
 						syncItem.AddNewField(PlantToolResources.Resources.PlantToolsResources.ValueText, 
 										 tgtItem.Value, tag)
-								.AddSubField(PlantToolResources.Resources.PlantToolsResources.DescriptionText, null, tgtItem.Description, SyncStatus.new_);
+								.AddSubField(PlantToolResources.Resources.PlantToolsResources.DescriptionText, null, tgtItem.Description, SyncStatus.New);
 					}
 				}
 			}
@@ -246,14 +246,14 @@ namespace FenroNor.PlantSync
 								case SyncStatus.NotModified:
 									continue;
 
-								case SyncStatus.new_:
+								case SyncStatus.New:
 									// Add returns null on failure. This is treated as an error
 									// rather than ignored.
 									if (tag != null && picklist.Add(tag.Value, tag.Description) == null)
 										throw new PlantSyncException(String.Format(PlantToolResources.Resources.PlantToolsResources.SyncEx_CannotAddSelectionListEntry, tag.Value, picklist.Name));
 									continue;
 
-								case SyncStatus.NotPresentInMain:
+								case SyncStatus.Deleted:
 									// A field without a tag has nothing to remove and is passed
 									// over.
 									if (tag == null || picklist.Remove(tag.Value))
@@ -268,7 +268,7 @@ namespace FenroNor.PlantSync
 						}
 						break;
 
-					case SyncStatus.new_:
+					case SyncStatus.New:
 						// The list name is also used as its display name. Entries are added right
 						// after the list is created.
 						picklist = tgtPickLists.Add(item.Name, item.Name, false);
@@ -288,7 +288,7 @@ namespace FenroNor.PlantSync
 						}
 						break;
 
-					case SyncStatus.NotPresentInMain:
+					case SyncStatus.Deleted:
 						// Remove returning false means the list could not be deleted, and the
 						// whole sync stops.
 						if (tgtPickLists.Remove(item.Name) == false)

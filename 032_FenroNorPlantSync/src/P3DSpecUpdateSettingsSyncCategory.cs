@@ -98,7 +98,7 @@ namespace FenroNor.PlantSync
 				{
 					case SyncStatus.NotModified: break;
 
-					case SyncStatus.NotPresentInMain: break;
+					case SyncStatus.Deleted: break;
 
 					case SyncStatus.Modified:
 						try
@@ -123,7 +123,7 @@ namespace FenroNor.PlantSync
 						}
 						break;
 
-					case SyncStatus.new_:
+					case SyncStatus.New:
 						try
 						{
 							String parentPath = Path.GetDirectoryName(tgtPath);

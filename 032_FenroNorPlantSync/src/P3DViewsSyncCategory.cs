@@ -152,7 +152,7 @@ namespace FenroNor.PlantSync
 							tag.TargetDataView.Scope = viewToModify.Scope;
 						}
 						break;
-					case SyncStatus.new_:
+					case SyncStatus.New:
 						{
 							// A clone is added, so the source project's view object is not shared
 							// with the target.
@@ -163,7 +163,7 @@ namespace FenroNor.PlantSync
 							project.Views.Add(view);
 						}
 						break;
-					case SyncStatus.NotPresentInMain:
+					case SyncStatus.Deleted:
 						{
 							// Removes the same view instance that was found during the pre-sync
 							// pass.

@@ -250,7 +250,7 @@ namespace FenroNor.PlantSync
                     // Add never overwrites. Files already present in the target are left to the
                     // overwrite option.
                     if (!setLinkConfigFilesTgt.Contains(strLinkConfigFile))
-                        itemTree.AddField(PlantToolsResources.PlantDataManagerSettings, @"", strLinkConfigFile, SyncStatus.Add);
+                        itemTree.AddField(PlantToolsResources.PlantDataManagerSettings, @"", strLinkConfigFile, SyncStatus.New);
                 }
 
                 // add LinkConfig's LinkSql file if not existent
@@ -262,7 +262,7 @@ namespace FenroNor.PlantSync
                     // The file counts as present if it exists either in the zip store or loose on
                     // disk. Only when it is in neither is it proposed for adding.
                     if (!tgtZip.FileExists(strSom) && !File.Exists(strSom))
-                        itemTree.AddField(PlantToolsResources.PlantDataManagerSettings, @"", strLinkSqlFile, SyncStatus.Add);
+                        itemTree.AddField(PlantToolsResources.PlantDataManagerSettings, @"", strLinkSqlFile, SyncStatus.New);
                 }
             }
 
@@ -285,7 +285,7 @@ namespace FenroNor.PlantSync
 
                     if (!toAdd)
                     {
-                        itemTree.AddField(PlantToolsResources.PlantDataManagerSettings, strLinkSqlFile, strLinkSqlFile, SyncStatus.Update);
+                        itemTree.AddField(PlantToolsResources.PlantDataManagerSettings, strLinkSqlFile, strLinkSqlFile, SyncStatus.Modified);
                         // Every file that will be replaced or removed is registered for backup
                         // under its relative path.
                         AddFileToBackup(strLinkSqlFile);
@@ -309,7 +309,7 @@ namespace FenroNor.PlantSync
 
                     if (toAdd)
                     {
-                        itemTree.AddField(PlantToolsResources.PlantDataManagerSettings, strLinkConfigFile, strLinkConfigFile, SyncStatus.Update);
+                        itemTree.AddField(PlantToolsResources.PlantDataManagerSettings, strLinkConfigFile, strLinkConfigFile, SyncStatus.Modified);
                         AddFileToBackup(strLinkConfigFile);
                     }
                 }
@@ -353,7 +353,7 @@ namespace FenroNor.PlantSync
                     if (listCalcConfigFiles.Contains(strLinkConfigFilePathRel))
                         continue;
 
-                    itemTree.AddField(PlantToolsResources.PlantDataManagerSettings, strLinkConfigFilePathRel, "", SyncStatus.Remove);
+                    itemTree.AddField(PlantToolsResources.PlantDataManagerSettings, strLinkConfigFilePathRel, "", SyncStatus.Deleted);
                     AddFileToBackup(strLinkConfigFilePathRel);
                 }
             }
@@ -377,7 +377,7 @@ namespace FenroNor.PlantSync
                     if (!exists)
                     {
                         // propose to add
-                        itemTree.AddField(PlantToolsResources.PlantDataManagerSettings, @"", filePathRel, SyncStatus.Add);
+                        itemTree.AddField(PlantToolsResources.PlantDataManagerSettings, @"", filePathRel, SyncStatus.New);
                     }
                     else
                     {
@@ -385,7 +385,7 @@ namespace FenroNor.PlantSync
 
                         if (toUpdate)
                         {
-                            itemTree.AddField(PlantToolsResources.PlantDataManagerSettings, filePathRel, filePathRel, SyncStatus.Update);
+                            itemTree.AddField(PlantToolsResources.PlantDataManagerSettings, filePathRel, filePathRel, SyncStatus.Modified);
                             AddFileToBackup(filePathRel);
                         }
                     }
@@ -399,7 +399,7 @@ namespace FenroNor.PlantSync
                 foreach (string strCalcConfigFile in listCalcConfigFiles)
                 {
                     if (!setCalcConfigFilesTgt.Contains(strCalcConfigFile))
-                        itemTree.AddField(PlantToolsResources.PlantDataManagerSettings, @"", strCalcConfigFile, SyncStatus.Add);
+                        itemTree.AddField(PlantToolsResources.PlantDataManagerSettings, @"", strCalcConfigFile, SyncStatus.New);
                 }
             }
 
@@ -421,7 +421,7 @@ namespace FenroNor.PlantSync
 
                         if (toUPdate)
                         {
-                            itemTree.AddField(PlantToolsResources.PlantDataManagerSettings, strCalcConfigFile, strCalcConfigFile, SyncStatus.Update);
+                            itemTree.AddField(PlantToolsResources.PlantDataManagerSettings, strCalcConfigFile, strCalcConfigFile, SyncStatus.Modified);
                             AddFileToBackup(strCalcConfigFile);
                         }
                     }
@@ -438,7 +438,7 @@ namespace FenroNor.PlantSync
                     // removal and backed up first.
                     if (!listCalcConfigFiles.Contains(strCalcConfigFile))
                     {
-                        itemTree.AddField(PlantToolsResources.PlantDataManagerSettings, strCalcConfigFile, "", SyncStatus.Remove);
+                        itemTree.AddField(PlantToolsResources.PlantDataManagerSettings, strCalcConfigFile, "", SyncStatus.Deleted);
                         AddFileToBackup(strCalcConfigFile);
                     }
                 }
@@ -465,7 +465,7 @@ namespace FenroNor.PlantSync
                 {
                     if (!existsInTarget)
                     {
-                        itemTree.AddField(PlantToolsResources.PlantDataManagerSettings, @"", sPropertiesPaletteConfigFile, SyncStatus.Add);
+                        itemTree.AddField(PlantToolsResources.PlantDataManagerSettings, @"", sPropertiesPaletteConfigFile, SyncStatus.New);
                     }
                     else
                     {
@@ -473,7 +473,7 @@ namespace FenroNor.PlantSync
 
                         if (toWrite)
                         {
-                            itemTree.AddField(PlantToolsResources.PlantDataManagerSettings, sPropertiesPaletteConfigFile, sPropertiesPaletteConfigFile, SyncStatus.Update);
+                            itemTree.AddField(PlantToolsResources.PlantDataManagerSettings, sPropertiesPaletteConfigFile, sPropertiesPaletteConfigFile, SyncStatus.Modified);
                             AddFileToBackup(sPropertiesPaletteConfigFile);
                         }
                     }
@@ -555,14 +555,14 @@ namespace FenroNor.PlantSync
                 }
 
                 // Acumulate ACPRelationshipTypes to add (XML)
-                if (field.Status == SyncStatus.Add && field.Name == @"ACPRelationshipTypes (XML)")
+                if (field.Status == SyncStatus.New && field.Name == @"ACPRelationshipTypes (XML)")
                 {
                     if (field.Tag is ACPRelationshipType relType)
                         relationshipTypesToAdd.Add(relType);
                     continue;
                 }
 
-                if (field.Status == SyncStatus.Remove && field.Name == @"ACPRelationshipTypes (XML)")
+                if (field.Status == SyncStatus.Deleted && field.Name == @"ACPRelationshipTypes (XML)")
                 {
                     if (field.Tag is ACPRelationshipType relType)
                         relationshipTypesToRemove.Add(relType);
@@ -576,9 +576,9 @@ namespace FenroNor.PlantSync
 
                 switch (field.Status)
                 {
-                    case SyncStatus.None:
+                    case SyncStatus.NotModified:
                         break;
-                    case SyncStatus.Update:
+                    case SyncStatus.Modified:
                         try
                         {
                             // A target inside the zip store is overwritten from the source zip
@@ -617,7 +617,7 @@ namespace FenroNor.PlantSync
                         }
                         break;
 
-                    case SyncStatus.Add:
+                    case SyncStatus.New:
                         try
                         {
                             // Zip-stored sources are written into the target zip only when the
@@ -670,7 +670,7 @@ namespace FenroNor.PlantSync
                         }
                         break;
 
-                    case SyncStatus.Remove:
+                    case SyncStatus.Deleted:
                         try
                         {
                             // Remove fields carry the path in ActualValue and an empty NewValue,
@@ -842,7 +842,7 @@ namespace FenroNor.PlantSync
                 {
                     // The Tag carries the relationship type object that SynchronizeInternal reads
                     // back to apply it.
-                    item.AddField($"ACPRelationshipTypes {suffix}", @"", fieldName, SyncStatus.Add, srcRelType);
+                    item.AddField($"ACPRelationshipTypes {suffix}", @"", fieldName, SyncStatus.New, srcRelType);
                 }
             }
         }
@@ -870,7 +870,7 @@ namespace FenroNor.PlantSync
                 {
                     // The removed pair goes in the old-value slot with an empty new value,
                     // matching the file Remove fields.
-                    item.AddField($"ACPRelationshipTypes {suffix}", fieldName, @"", SyncStatus.Remove, tgtRelType);
+                    item.AddField($"ACPRelationshipTypes {suffix}", fieldName, @"", SyncStatus.Deleted, tgtRelType);
                 }
             }
         }

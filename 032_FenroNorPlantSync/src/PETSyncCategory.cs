@@ -215,7 +215,7 @@ namespace FenroNor.PlantSync
                             PlantToolsResources.PlantDataManagerSettings,
                             "",
                             srcCalcConfigFile,
-                            SyncStatus.ADD);
+                            SyncStatus.New);
                     }
                 }
             }
@@ -238,7 +238,7 @@ namespace FenroNor.PlantSync
                                 PlantToolsResources.PlantDataManagerSettings,
                                 srcCalcConfigFile,
                                 srcCalcConfigFile,
-                                SyncStatus.UPDATE);
+                                SyncStatus.Modified);
 
                             // The target copy is backed up before it is overwritten. The backup is
                             // registered here, ahead of any write.
@@ -260,7 +260,7 @@ namespace FenroNor.PlantSync
                             PlantToolsResources.PlantDataManagerSettings,
                             tgtCalcConfigFile,
                             "",
-                            SyncStatus.REMOVE);
+                            SyncStatus.Deleted);
 
                         // Files marked for removal are backed up so that the deletion can be
                         // undone.
@@ -281,7 +281,7 @@ namespace FenroNor.PlantSync
                             PlantToolsResources.PlantExpressToolsSettings,
                             "",
                             srcListConfigFile,
-                            SyncStatus.ADD);
+                            SyncStatus.New);
                     }
                 }
             }
@@ -302,7 +302,7 @@ namespace FenroNor.PlantSync
                                 PlantToolsResources.PlantExpressToolsSettings,
                                 srcListConfigFile,
                                 srcListConfigFile,
-                                SyncStatus.UPDATE);
+                                SyncStatus.Modified);
 
                             AddFileToBackup(srcListConfigFile);
                         }
@@ -320,7 +320,7 @@ namespace FenroNor.PlantSync
                             PlantToolsResources.PlantExpressToolsSettings,
                             tgtListConfigFile,
                             "",
-                            SyncStatus.REMOVE);
+                            SyncStatus.Deleted);
 
                         AddFileToBackup(tgtListConfigFile);
                     }
@@ -343,7 +343,7 @@ namespace FenroNor.PlantSync
                             PlantToolsResources.PlantExpressToolsSettings,
                             "",
                             srcListDataSource,
-                            SyncStatus.ADD);
+                            SyncStatus.New);
                     }
                 }
             }
@@ -368,7 +368,7 @@ namespace FenroNor.PlantSync
                             PlantToolsResources.PlantExpressToolsSettings,
                             srcListDataSource,
                             srcListDataSource,
-                            SyncStatus.UPDATE);
+                            SyncStatus.Modified);
 
                         AddFileToBackup(srcListDataSource);
                     }
@@ -385,7 +385,7 @@ namespace FenroNor.PlantSync
                             PlantToolsResources.PlantExpressToolsSettings,
                             "",
                             srcSelListConfigFile,
-                            SyncStatus.ADD);
+                            SyncStatus.New);
                     }
                 }            
             }
@@ -406,7 +406,7 @@ namespace FenroNor.PlantSync
                                 PlantToolsResources.PlantExpressToolsSettings,
                                 srcSelListConfigFile,
                                 srcSelListConfigFile,
-                                SyncStatus.UPDATE);
+                                SyncStatus.Modified);
 
                             AddFileToBackup(srcSelListConfigFile);
                         }
@@ -424,7 +424,7 @@ namespace FenroNor.PlantSync
                             PlantToolsResources.PlantExpressToolsSettings,
                             tgtSelListConfigFile,
                             "",
-                            SyncStatus.REMOVE);
+                            SyncStatus.Deleted);
 
                         AddFileToBackup(tgtSelListConfigFile);
                     }
@@ -445,7 +445,7 @@ namespace FenroNor.PlantSync
                             PlantToolsResources.PlantExpressToolsSettings,
                             "",
                             srcSelListDataSource,
-                            SyncStatus.ADD);
+                            SyncStatus.New);
                     }
                 }
             }
@@ -467,7 +467,7 @@ namespace FenroNor.PlantSync
                             PlantToolsResources.PlantExpressToolsSettings,
                             srcSelListDataSource,
                             srcSelListDataSource,
-                            SyncStatus.UPDATE);
+                            SyncStatus.Modified);
 
                         AddFileToBackup(srcSelListDataSource);
                     }
@@ -589,7 +589,7 @@ namespace FenroNor.PlantSync
                                 PlantToolsResources.PlantExpressToolsSettings,
                                 "",
                                 srcSLSet,
-                                SyncStatus.ADD);
+                                SyncStatus.New);
                         }
                     }
                 }
@@ -610,7 +610,7 @@ namespace FenroNor.PlantSync
                                 PlantToolsResources.PlantExpressToolsSettings,
                                 srcSLSet,
                                 srcSLSet,
-                                SyncStatus.UPDATE);
+                                SyncStatus.Modified);
 
                             AddFileToBackup(srcSLSet);
                         }
@@ -648,7 +648,7 @@ namespace FenroNor.PlantSync
                 }
 
                 string srcBoltCatalogFullPath = PathVariablesUtilities.GetProjectDirectoriesFromFormula(
-                    boltCatalogFormula, CategoryType.Generic);
+                    boltCatalogFormula, CategoryType.None);
                 // The formula is resolved against the currently loaded project. Swapping that root
                 // for the source root makes the resolved path point into the source project. For
                 // example, with "D:\Cur\Bolts\cat.xml", loaded "D:\Cur" and source "E:\Src", the
@@ -683,7 +683,7 @@ namespace FenroNor.PlantSync
                                 PlantToolsResources.PlantExpressToolsSettings,
                                 "",
                                 relSrcBoltCatalog,
-                                SyncStatus.ADD);
+                                SyncStatus.New);
                         }
                         else
                         {
@@ -699,7 +699,7 @@ namespace FenroNor.PlantSync
                                     PlantToolsResources.PlantExpressToolsSettings,
                                     relSrcBoltCatalog,
                                     relSrcBoltCatalog,
-                                    SyncStatus.UPDATE);
+                                    SyncStatus.Modified);
 
                                 AddFileToBackup(relSrcBoltCatalog);
                             }
@@ -787,9 +787,9 @@ namespace FenroNor.PlantSync
 
                 switch (field.Status)
                 {
-                    case SyncStatus.NONE:
+                    case SyncStatus.NotModified:
                         break;
-                    case SyncStatus.UPDATE:
+                    case SyncStatus.Modified:
                         try
                         {
                             // An existing archive entry is overwritten in the archive. Otherwise
@@ -824,7 +824,7 @@ namespace FenroNor.PlantSync
                             throw new PlantSyncException(string.Format(PlantToolsResources.SyncEx_CannotCopySourceToTarget, fromSyncFolder, toSyncFolder), ex);
                         }
                         break;
-                    case SyncStatus.ADD:
+                    case SyncStatus.New:
                         try
                         {
                             // A source archive entry is copied into the target archive only when
@@ -874,7 +874,7 @@ namespace FenroNor.PlantSync
                             throw new PlantSyncException(string.Format(PlantToolsResources.SyncEx_CannotCopySourceToTarget, fromSyncFolder, toSyncFolder), ex);
                         }
                         break;
-                    case SyncStatus.REMOVE:
+                    case SyncStatus.Deleted:
                         try
                         {
                             // REMOVE fields carry their path in ActualValue with an empty
@@ -965,14 +965,14 @@ namespace FenroNor.PlantSync
 
             if (!tgtFileExists)
             {
-                item.AddField(resourceName, "", relativePath, SyncStatus.ADD);
+                item.AddField(resourceName, "", relativePath, SyncStatus.New);
                 return;
             }
 
             bool filesSame = FilesHaveSameContent(srcZipArchiveManager, srcFullPath, tgtZipArchiveManager, tgtFullPath);
             if (!filesSame)
             {
-                item.AddField(resourceName, relativePath, relativePath, SyncStatus.UPDATE);
+                item.AddField(resourceName, relativePath, relativePath, SyncStatus.Modified);
                 AddFileToBackup(relativePath);
             }
         }

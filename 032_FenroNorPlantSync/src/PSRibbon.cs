@@ -4,12 +4,9 @@ using Autodesk.AutoCAD.Runtime;
 using Autodesk.Windows;
 using System.Collections.Generic;
 using FenroNor.AcPlant.AcadRibbon;
-using FenroNor.PlantSyncCommon.Helpers;
-using FenroNor.PlantSyncCommon.Managers;
-using AcPlant.Managers;
+using RibbonButtonStyle = FenroNor.AcPlant.AcadRibbon.RibbonButtonStyle;
 using FenroNor.PlantToolLogger;
 using FenroNor.PlantToolsAllModule;
-using FenroNor.PlantToolsRibbon;
 using FenroNor.PlantToolResources.Resources;
 
 namespace FenroNor.PlantSync

@@ -111,7 +111,7 @@ namespace FenroNor.PlantSync
 				// Only a differing path is stored for SynchronizeInternal; when the paths are
 				// equal the field stays null and the row is still shown with status Same.
 				bool pathsNotEqual = !PathHelper.ArePathsEqual(newReportsPath, targetProject.ReportQueriesDirectory);
-				SyncStatus status = (pathsNotEqual) ? SyncStatus.Different : SyncStatus.Same;
+				SyncStatus status = (pathsNotEqual) ? SyncStatus.Modified : SyncStatus.NotModified;
 
 				if (pathsNotEqual)
 				{
@@ -138,7 +138,7 @@ namespace FenroNor.PlantSync
 				}
 
 				bool pathsNotEqual = !PathHelper.ArePathsEqual(newImpExpPath, targetProject.ImportExportSettingsDirectory);
-				SyncStatus status = (pathsNotEqual) ? SyncStatus.Different : SyncStatus.Same;
+				SyncStatus status = (pathsNotEqual) ? SyncStatus.Modified : SyncStatus.NotModified;
 
 				if (pathsNotEqual)
 				{
@@ -164,7 +164,7 @@ namespace FenroNor.PlantSync
 				}
 
 				bool pathsNotEqual = !PathHelper.ArePathsEqual(newSymStyleFile, targetProject.SymbolAndStyleCacheFile);
-				SyncStatus status = (pathsNotEqual) ? SyncStatus.Different : SyncStatus.Same;
+				SyncStatus status = (pathsNotEqual) ? SyncStatus.Modified : SyncStatus.NotModified;
 				if (pathsNotEqual)
 					_tgtSymbolStyleFile = newSymStyleFile;
 
@@ -187,7 +187,7 @@ namespace FenroNor.PlantSync
 				}
 
 				bool pathsNotEqual = !PathHelper.ArePathsEqual(newDwgDirectory, targetProject.ProjectDwgDirectory);
-				SyncStatus status = (pathsNotEqual) ? SyncStatus.Different : SyncStatus.Same;
+				SyncStatus status = (pathsNotEqual) ? SyncStatus.Modified : SyncStatus.NotModified;
 				if (pathsNotEqual)
 					_tgtNewDWGDirectory = newDwgDirectory;
 
@@ -210,7 +210,7 @@ namespace FenroNor.PlantSync
 				}
 
 				bool pathsNotEqual = !PathHelper.ArePathsEqual(newDwtPath, targetProject.DwtTemplateFile);
-				SyncStatus status = (pathsNotEqual) ? SyncStatus.Different : SyncStatus.Same;
+				SyncStatus status = (pathsNotEqual) ? SyncStatus.Modified : SyncStatus.NotModified;
 				if (pathsNotEqual)
 					_tgtNewDWTPath = newDwtPath;
 
@@ -239,7 +239,7 @@ namespace FenroNor.PlantSync
 				// A field marked Different means PreSyncInternal has already stored the matching
 				// _tgt* value, so the assignments below never write a null path from an unset
 				// field.
-				if (field.Status != SyncStatus.Different)
+				if (field.Status != SyncStatus.Modified)
 					continue;
 
 				// Project reports path

@@ -2,13 +2,11 @@ using System;
 using System.Collections;
 using System.Collections.Generic;
 using System.Linq;
-using PlantSyncAPI;
 using AcApp = Autodesk.AutoCAD.ApplicationServices.Application;
 using AcDb = Autodesk.AutoCAD.DatabaseServices;
 using AcEd = Autodesk.AutoCAD.EditorInput;
 using AcGe = Autodesk.AutoCAD.Geometry;
 using AcGi = Autodesk.AutoCAD.GraphicsInterface;
-using AcGs = Autodesk.AutoCAD.GraphicsSystem;
 using AcWi = Autodesk.AutoCAD.Windows;
 using System.Reflection;
 using System.Windows.Forms;
@@ -17,10 +15,7 @@ using Autodesk.AutoCAD.Runtime;
 
 using FenroNor.PlantToolsCommon;
 using FenroNor.PlantToolResources.Resources;
-using FenroNor.PlantProjectSetup.PlantProjectSetup;
 using FenroNor.PlantToolsAllModule;
-using FenroNor.PlantSyncCommon.Managers;
-using AcPlant.Managers;
 
 using log4net;
 using FenroNor.PlantToolLogger;
@@ -52,7 +47,7 @@ namespace FenroNor.PlantSync
         static public void PSPlantProjectSetup()
         {
             // Disposed after the modal dialog closes.
-            using (PlantProjectSetup form = new PlantProjectSetup(ModuleKey.PlantSync, PlantToolsResources.ApplicationIconPS))
+            using (var form = new FenroNor.PlantProjectSetup.PlantProjectSetup.PlantProjectSetup(ModuleKey.PlantSyncAPI, PlantToolsResources.ApplicationIconPS))
             {
                 form.ShowDialog();
             }

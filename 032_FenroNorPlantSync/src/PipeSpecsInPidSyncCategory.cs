@@ -40,7 +40,7 @@ namespace FenroNor.PlantSync
                 // SynchronizeInternal reads only the field name and status.
                 item.AddField(
                     PlantToolsResources.SyncModeSettings,
-                    srcPrj.IsSpecDrivenProject().ToString(), tgtPrj.IsSpecDrivenProject().ToString(), SyncStatus.EditValue);
+                    srcPrj.IsSpecDrivenProject().ToString(), tgtPrj.IsSpecDrivenProject().ToString(), SyncStatus.Modified);
                 shouldAddItem = true;
             }
 
@@ -59,7 +59,7 @@ namespace FenroNor.PlantSync
                 {
                     item.AddField(
                         PlantToolsResources.SyncObjectMappingSettings,
-                        @"PIDToSpecClassMapping.xml", @"PIDToSpecClassMapping.xml", SyncStatus.EditValue);
+                        @"PIDToSpecClassMapping.xml", @"PIDToSpecClassMapping.xml", SyncStatus.Modified);
                     shouldAddItem = true;
                 }
             }
@@ -85,7 +85,7 @@ namespace FenroNor.PlantSync
                     if (field.DisabledFromPresnc)
                         continue;
 
-                    if (field.Status == SyncStatus.EditValue)
+                    if (field.Status == SyncStatus.Modified)
                     {
                         if (field.Name == PlantToolsResources.SyncModeSettings)
                         {

@@ -87,8 +87,8 @@ namespace FenroNor.PlantSync {
 				if ( os.RemoveItemsNotInSource && !sourceFiles.Contains( file ) ) {
 					// Removed fields keep the relative target path in ActualValue and leave
 					// NewValue empty.
-					item.AddField( PlantToolsResources.PlantReporterFileSettingsText, Path.Combine( ReportConfigurationCollection.ConfigurationCollectionFolder, file ), string.Empty, SyncStatus.Removed );
-					_ = AddFileToBackup( Path.Combine( ReportConfigurationCollection.ConfigurationCollectionFolder, file ) );
+					item.AddField( PlantToolsResources.PlantReporterFileSettingsText, Path.Combine( ReportConfigurationCollection.ConfigurationCollectionFolder, file ), string.Empty, SyncStatus.Deleted );
+					AddFileToBackup( Path.Combine( ReportConfigurationCollection.ConfigurationCollectionFolder, file ) );
 				}
 				// if OptionsSyncInfo.OverwriteExistingItems and the file content is different then replace the file in target
 				if ( os.OverwriteExistingItems && sourceFiles.Contains( file ) ) {
@@ -100,8 +100,8 @@ namespace FenroNor.PlantSync {
 						FilesHaveSameContent( sourceZipManager, sourceFile, targetZipManager, targetFile ) :
 						FilesHaveSameContent( sourceFile, targetFile );
 					if ( !contentSame ) {
-						item.AddField( PlantToolsResources.PlantReporterFileSettingsText, Path.Combine( ReportConfigurationCollection.ConfigurationCollectionFolder, file ), Path.Combine( ReportConfigurationCollection.ConfigurationCollectionFolder, file ), SyncStatus.Updated );
-						_ = AddFileToBackup( Path.Combine( ReportConfigurationCollection.ConfigurationCollectionFolder, file ) );
+						item.AddField( PlantToolsResources.PlantReporterFileSettingsText, Path.Combine( ReportConfigurationCollection.ConfigurationCollectionFolder, file ), Path.Combine( ReportConfigurationCollection.ConfigurationCollectionFolder, file ), SyncStatus.Modified );
+						AddFileToBackup( Path.Combine( ReportConfigurationCollection.ConfigurationCollectionFolder, file ) );
 					}
 				}
 			}
@@ -139,10 +139,10 @@ namespace FenroNor.PlantSync {
 				var targetReportFile = targetProjectPath + Path.DirectorySeparatorChar + field.NewValue;
 
 				switch ( field.Status ) {
-					case SyncStatus.Unsynchronized:
+					case SyncStatus.NotModified:
 						// ignore
 					break;
-					case SyncStatus.Updated:
+					case SyncStatus.Modified:
 						try {
 							if ( targetZipManager.IsPathInZip( targetReportFile ) ) {
 								var bytes = sourceZipManager.ReadFileBytesFromZip( sourceReportFile );
@@ -161,7 +161,7 @@ namespace FenroNor.PlantSync {
 										targetProjectPath + Path.DirectorySeparatorChar + field.NewValue, true );
 							if ( File.Exists( targetReportFile ) ) {
 								if ( bAddedFile ) {
-									_ = _prjSyncer.TargetProject.CheckInFile( targetReportFile, "Misc" );
+									_prjSyncer.TargetProject.CheckInFile( targetReportFile, "Misc" );
 								}
 							}
 						}
@@ -192,10 +192,10 @@ namespace FenroNor.PlantSync {
 								// source lists it as a misc project file.
 								if ( _prjSyncer.SourceProject.ExistsInMiscProject( sourceProjectPath + Path.DirectorySeparatorChar + field.NewValue ) ) {
 									if ( isTargetCollabProject ) {
-										_ = _prjSyncer.TargetProject.AddMiscFileToServer( targetReportFile );
+										_prjSyncer.TargetProject.AddMiscFileToServer( targetReportFile );
 									}
 									else {
-										_ = _prjSyncer.TargetProject.AddMiscFileToProject( targetReportFile );
+										_prjSyncer.TargetProject.AddMiscFileToProject( targetReportFile );
 									}
 								}
 							}
@@ -204,7 +204,7 @@ namespace FenroNor.PlantSync {
 							throw new PlantSyncException( string.Format( PlantToolsResources.SyncEx_CannotCopySourceToTarget, sourceReportFile, targetReportFile ), ex );
 						}
 					break;
-					case SyncStatus.Removed:
+					case SyncStatus.Deleted:
 						// For Removed fields the path is in ActualValue, so the target path built
 						// from NewValue is replaced.
 						targetReportFile = targetProjectPath + Path.DirectorySeparatorChar + field.ActualValue;
@@ -225,10 +225,10 @@ namespace FenroNor.PlantSync {
 									if ( isTargetCollabProject ) {
 										// The file is removed from the project or server before it
 										// is deleted from disk.
-										_ = _prjSyncer.TargetProject.RemoveMiscFileFromServer( targetReportFile );
+										_prjSyncer.TargetProject.RemoveMiscFileFromServer( targetReportFile );
 									}
 									else {
-										_ = _prjSyncer.TargetProject.RemoveMiscFileFromProject( targetReportFile );
+										_prjSyncer.TargetProject.RemoveMiscFileFromProject( targetReportFile );
 									}
 								}
 								File.Delete( targetProjectPath + Path.DirectorySeparatorChar + field.ActualValue );
@@ -270,7 +270,7 @@ namespace FenroNor.PlantSync {
 				if ( targetZipManager.DirectoryExists( targetReportsFolder ) ) {
 					var paths = targetZipManager.GetEntriesInPath( targetReportsFolder, "*.rcf", SearchOption.AllDirectories );
 					foreach ( var path in paths ) {
-						_ = newConfig.Add( path );
+						newConfig.Add( path );
 					}
 				}
 				targetZipManager.WriteXmlToZip( targetReportsConfigFile, newConfig );
@@ -285,22 +285,22 @@ namespace FenroNor.PlantSync {
 				if ( isTargetCollabProject ) {
 					bAddedFile = _prjSyncer.TargetProject.CheckOutFile( targetReportsConfigFile, "Misc" );
 				}
-				_ = config.Save( true );
+				config.Save( true );
 				if ( File.Exists( targetReportsConfigFile ) ) {
 					if ( bAddedFile ) {
-						_ = _prjSyncer.TargetProject.CheckInFile( targetReportsConfigFile, "Misc" );
+						_prjSyncer.TargetProject.CheckInFile( targetReportsConfigFile, "Misc" );
 					}
 				}
 			}
 			else {
 				// A newly created index must be added to the server or the project; otherwise it
 				// exists only on disk.
-				_ = config.Save( true );
+				config.Save( true );
 				if ( isTargetCollabProject ) {
-					_ = _prjSyncer.TargetProject.AddMiscFileToServer( targetReportsConfigFile );
+					_prjSyncer.TargetProject.AddMiscFileToServer( targetReportsConfigFile );
 				}
 				else {
-					_ = _prjSyncer.TargetProject.AddMiscFileToProject( targetReportsConfigFile );
+					_prjSyncer.TargetProject.AddMiscFileToProject( targetReportsConfigFile );
 				}
 			}
 		}

@@ -4,15 +4,12 @@ using System.IO;
 using System.Linq;
 using System.Reflection;
 using System.Threading;
-using FenroNor.PlantSyncCommon.Managers;
 using FenroNor.PlantTools.AssemblyResolution;
 using FenroNor.PlantToolsCommon;
-using AcPlant.Managers;
 using Autodesk.AutoCAD.ApplicationServices;
 using log4net;
 using log4net.Config;
 using log4net.Repository;
-using PlantSyncAPI;
 
 namespace FenroNor.PlantSync
 {

@@ -10,7 +10,7 @@ namespace FenroNor.PlantSync
         /// </summary>
         public static PlantType PlantType
         {
-            get { return PlantType.Plant3D; }
+            get { return PlantType.P3dPlant; }
         }
 
         public static AutoCADVersion AutoCADVersion

@@ -15,8 +15,9 @@ using DevExpress.XtraGrid.Views.Grid;
 using DevExpress.XtraGrid.Views.Grid.ViewInfo;
 using DevExpress.XtraTreeList;
 using DevExpress.XtraTreeList.Columns;
-using DevExpress.XtraTreeList.Drawing;
 using DevExpress.XtraTreeList.Nodes;
+using CellValueChangedEventArgs = DevExpress.XtraGrid.Views.Base.CellValueChangedEventArgs;
+using PopupMenuShowingEventArgs = DevExpress.XtraGrid.Views.Grid.PopupMenuShowingEventArgs;
 using log4net;
 using System;
 using System.IO;
@@ -286,7 +287,7 @@ namespace FenroNor.PlantSync
       {
         // Items with Common status are skipped together with their whole subtree when only changes
         // are shown.
-        if (!this._showAll && item.Status == SyncStatus.Common) continue;
+        if (!this._showAll && item.Status == SyncStatus.NotModified) continue;
 
         // Append warning in parentheses to display name if present
         var displayName = item.Name;
@@ -647,7 +648,7 @@ namespace FenroNor.PlantSync
         {
           if (!this._showAll)
           {
-            if (item.Status == SyncStatus.Common) continue;
+            if (item.Status == SyncStatus.NotModified) continue;
           }
 
           AddFieldToGridData(item, parentItem, null, gridData);

@@ -117,7 +117,7 @@ namespace FenroNor.PlantSync
 						// not modified, so every target category shows up in the result.
 						if (options.RemoveItemsNotInSource)
 						{
-							SyncItem cit = new SyncItem(SyncStatus.ToBeDeleted, tgtCateg.Name);
+							SyncItem cit = new SyncItem(SyncStatus.Deleted, tgtCateg.Name);
 							_items.Add(cit);
 
 							foreach (ProjectProperty pp in tgtPropsMetadata)
@@ -159,7 +159,7 @@ namespace FenroNor.PlantSync
 
 					if (FindCategory(srcCateg.Name, tgtMetadata) == null)
 					{
-						SyncItem cit = new SyncItem(SyncStatus.ToBeAdded, srcCateg.Name);
+						SyncItem cit = new SyncItem(SyncStatus.New, srcCateg.Name);
 						_items.Add(cit);
 
 						List<ProjectProperty> srcPropsMetadata = srcProject.GetProjectPropertyMetadata(srcCateg.Name);
@@ -210,7 +210,7 @@ namespace FenroNor.PlantSync
 							{
 								switch (f.Status)
 								{
-									case SyncStatus.ToBeAdded:		// when syncing options are set to add missing properties
+									case SyncStatus.New:		// when syncing options are set to add missing properties
 										// The property name is used as both its name and its
 										// display name, with an empty default value.
 										ProjectProperty pp = new ProjectProperty(it.Name, f.NewValue, f.NewValue, string.Empty);
@@ -218,7 +218,7 @@ namespace FenroNor.PlantSync
 											throw new PlantSyncException(
 												string.Format(PlantToolsResources.SyncEx_CannotAddProjectProperty, pp.Name));
 										break;
-									case SyncStatus.ToBeDeleted:
+									case SyncStatus.Deleted:
 										List<ProjectProperty> ppList = project.GetProjectPropertyMetadata(it.Name);
 										// The property is looked up again in the live metadata,
 										// because the field keeps only its name.
@@ -231,7 +231,7 @@ namespace FenroNor.PlantSync
 							}
 						}
 						break;
-					case SyncStatus.ToBeAdded:
+					case SyncStatus.New:
 						// The category must be added before its properties, since each property
 						// refers to the category by name.
 						ProjectCategory newCateg = new ProjectCategory(it.Name, it.Name);
@@ -254,7 +254,7 @@ namespace FenroNor.PlantSync
 							}
 						}
 						break;
-					case SyncStatus.ToBeDeleted:
+					case SyncStatus.Deleted:
 						// Removing the category is expected to take its properties with it,
 						// because its fields are not applied one by one.
 						List<ProjectCategory> list = project.GetProjectCategoryMetadata();

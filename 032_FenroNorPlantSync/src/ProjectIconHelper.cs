@@ -91,10 +91,10 @@ namespace FenroNor.PlantSync
             // folder, so its parent is checked instead.
             string projectDirectory = Directory.Exists(projectFileOrFolderPath) ? projectFileOrFolderPath : Path.GetDirectoryName(projectFileOrFolderPath);
 
-            AcPlant.ProjectCollaborationType collaborationType = AcPlant.Utils.GetProjectCollaborationType(projectDirectory);
+            AcPlant.ProjectCollaborationType collaborationType = FenroNor.PlantToolsCommon.Utils.GetProjectCollaborationType(projectDirectory);
             switch(collaborationType)
             {
-                case AcPlant.ProjectCollaborationType.Collaboration:
+                case AcPlant.ProjectCollaborationType.ACCCloud:
                     return CollaborationImageIndex;
 
                 case AcPlant.ProjectCollaborationType.Vault:

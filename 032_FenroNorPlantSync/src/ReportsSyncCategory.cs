@@ -202,7 +202,7 @@ namespace FenroNor.PlantSync
 									}
 								}
 								break;
-							case SyncStatus.ToBeAdded:
+							case SyncStatus.New:
 								if (!PathHelper.AreFilePathsEqual(rt.SourcePath, rt.TargetPath))
 								{
 									try
@@ -224,7 +224,7 @@ namespace FenroNor.PlantSync
 									throw new PlantSyncException(
 										string.Format(PlantToolsResources.SyncEx_CannotAddReport, rt.ReportName));
 								break;
-							case SyncStatus.ToBeDeleted:
+							case SyncStatus.Deleted:
 								// NO deletion of pjt file - only of the prj entity!
 								if (!tgtProject.EraseReport(rt.ReportName))
 									throw new PlantSyncException(

@@ -692,7 +692,7 @@ namespace FenroNor.PlantSync
             // executable the preferred skin is used, or the DevExpress skin when none is set.
             if (!AllModuleSettings.IsInsideExe)
             {
-                skinToSet = GetSkinName(GetAutocadColorScheme());
+                skinToSet = FenroNor.ElriTor.ColorSchemeExtension.GetSkinName(FenroNor.AcPlant.AcadColorSchemeUtils.GetAutocadColorScheme());
             }
             else
             {

@@ -3,13 +3,11 @@ using System.IO;
 using System.Linq;
 using FenroNor.AcPlant.ACP;
 using FenroNor.ElriTor.ACP;
-using FenroNor.PlantLogHandling.Interfaces;
 using FenroNor.PlantSyncCommon;
 using FenroNor.PlantToolLogger;
 using FenroNor.PlantToolResources.Resources;
 using FenroNor.PlantToolsCommon;
 using Autodesk.ProcessPower.PlantInstance;
-using PlantSyncP3D2027.Utils;
 using log4net;
 
 namespace FenroNor.PlantSync
@@ -76,7 +74,7 @@ namespace FenroNor.PlantSync
                         // the application, so that prefix is swapped for the source project path
                         // before it is made relative; a path outside the source folder would give
                         // a wrong relative path after the Substring.
-                        dataPath = dataPath.Replace(PlantInstance.PlantApplication.CurrentProject.ProjectFolderPath, srcPrjPath);
+                        dataPath = dataPath.Replace(PlantApplication.CurrentProject.ProjectFolderPath, srcPrjPath);
                         dataPaths.Add(dataPath.Substring(srcPrjPath.Length + 1));
                     }
                 }
@@ -105,7 +103,7 @@ namespace FenroNor.PlantSync
                     // files present, so one file never gets both statuses.
                     if (syncInfo.AddConfigurationFiles && !trgRelFiles.Contains(rel))
                     {
-                        fileItems.AddField(PlantToolsResources.SpecDrivenFileSettingsText, "", rel, SyncStatus.STS_AddToTarget);
+                        fileItems.AddField(PlantToolsResources.SpecDrivenFileSettingsText, "", rel, SyncStatus.New);
                     }
                     else if (syncInfo.OverwriteConfigurationFiles && trgRelFiles.Contains(rel))
                     {
@@ -115,7 +113,7 @@ namespace FenroNor.PlantSync
                         // up.
                         if (!FilesHaveSameContent(srcZip, srcFile, trgZip, trgFile))
                         {
-                            fileItems.AddField(PlantToolsResources.SpecDrivenFileSettingsText, rel, rel, SyncStatus.STS_Overwrite);
+                            fileItems.AddField(PlantToolsResources.SpecDrivenFileSettingsText, rel, rel, SyncStatus.Modified);
                             AddFileToBackup(rel);
                         }
                     }
@@ -133,7 +131,7 @@ namespace FenroNor.PlantSync
                     bool trgExists = trgZip.IsPathInZip(trgFile) ? trgZip.FileExists(trgFile) : File.Exists(trgFile);
                     if (!trgExists)
                     {
-                        fileItems.AddField(PlantToolsResources.SpecDrivenFileSettingsText, "", rel, SyncStatus.STS_AddToTarget);
+                        fileItems.AddField(PlantToolsResources.SpecDrivenFileSettingsText, "", rel, SyncStatus.New);
                     }
                 }
             }
@@ -151,7 +149,7 @@ namespace FenroNor.PlantSync
                     // are handled by the add step above.
                     if (trgExists && !contentEqual)
                     {
-                        fileItems.AddField(PlantToolsResources.SpecDrivenFileSettingsText, rel, rel, SyncStatus.STS_Overwrite);
+                        fileItems.AddField(PlantToolsResources.SpecDrivenFileSettingsText, rel, rel, SyncStatus.Modified);
                         AddFileToBackup(rel);
                     }
                 }
@@ -174,14 +172,14 @@ namespace FenroNor.PlantSync
                     }
                     if (!trgRelFiles.Contains(rel))
                     {
-                        fileItems.AddField(PlantToolsResources.SpecDrivenFileSettingsText, "", rel, SyncStatus.STS_AddToTarget);
+                        fileItems.AddField(PlantToolsResources.SpecDrivenFileSettingsText, "", rel, SyncStatus.New);
                     }
                     else
                     {
                         string trgFile = Path.Combine(trgPrjPath, rel);
                         if (!FilesHaveSameContent(srcZip, srcFile, trgZip, trgFile))
                         {
-                            fileItems.AddField(PlantToolsResources.SpecDrivenFileSettingsText, rel, rel, SyncStatus.STS_Overwrite);
+                            fileItems.AddField(PlantToolsResources.SpecDrivenFileSettingsText, rel, rel, SyncStatus.Modified);
                             AddFileToBackup(rel);
                         }
                     }
@@ -205,7 +203,7 @@ namespace FenroNor.PlantSync
                     // case-insensitively, the lists use exact matches.
                     if (!paths.Contains(rel) && !dataPaths.Contains(rel) && !string.Equals(rel, srcPaletteSettingsPath, System.StringComparison.OrdinalIgnoreCase) && !string.Equals(rel, srcSdSettingsPath, System.StringComparison.OrdinalIgnoreCase))
                     {
-                        fileItems.AddField(PlantToolsResources.SpecDrivenFileSettingsText, rel, "", SyncStatus.STS_Delete);
+                        fileItems.AddField(PlantToolsResources.SpecDrivenFileSettingsText, rel, "", SyncStatus.Deleted);
                         AddFileToBackup(rel);
                     }
                 }
@@ -268,11 +266,11 @@ namespace FenroNor.PlantSync
                 {
                     if (fieldItem.Tag is ACPRelationshipType relType)
                     {
-                        if (fieldItem.Status == SyncStatus.STS_AddToTarget)
+                        if (fieldItem.Status == SyncStatus.New)
                         {
                             acpRelTypesToAdd.Add(relType);
                         }
-                        else if (fieldItem.Status == SyncStatus.STS_Delete)
+                        else if (fieldItem.Status == SyncStatus.Deleted)
                         {
                             acpRelTypesToRemove.Add(relType);
                         }
@@ -287,7 +285,7 @@ namespace FenroNor.PlantSync
                 string trgFile = Path.Combine(trgPrjPath, fieldItem.NewValue);
                 switch (fieldItem.Status)
                 {
-                    case SyncStatus.STS_Overwrite:
+                    case SyncStatus.Modified:
                         try
                         {
                             // Files inside the project archive are replaced in the archive;
@@ -358,7 +356,7 @@ namespace FenroNor.PlantSync
                         }
                         break;
 
-                    case SyncStatus.STS_AddToTarget:
+                    case SyncStatus.New:
                         // For added files only the new value is set, so both paths are built from
                         // it.
                         srcFile = Path.Combine(srcPrjPath, fieldItem.NewValue);
@@ -436,7 +434,7 @@ namespace FenroNor.PlantSync
 
                         break;
 
-                    case SyncStatus.STS_Delete:
+                    case SyncStatus.Deleted:
                         try
                         {
                             // Deletes use the current value, since the new value is empty for
@@ -637,7 +635,7 @@ namespace FenroNor.PlantSync
                 if (!existsInTarget)
                 {
                     // Add missing relationship type to target
-                    item.AddField($"ACPRelationshipTypes {suffix}", "", relationshipInfo, SyncStatus.STS_AddToTarget, srcRelType);
+                    item.AddField($"ACPRelationshipTypes {suffix}", "", relationshipInfo, SyncStatus.New, srcRelType);
                 }
             }
         }
@@ -665,7 +663,7 @@ namespace FenroNor.PlantSync
                 {
                     // Remove extra relationship type from target
                     // Note: Store the target relationship type reference for removal operation
-                    item.AddField($"ACPRelationshipTypes {suffix}", relationshipInfo, "", SyncStatus.STS_Delete, tgtRelType);
+                    item.AddField($"ACPRelationshipTypes {suffix}", relationshipInfo, "", SyncStatus.Deleted, tgtRelType);
                 }
             }
         }

@@ -5,7 +5,6 @@ using FenroNor.PlantToolLogger;
 using FenroNor.PlantToolResources.Resources;
 using log4net;
 using Autodesk.AutoCAD.DatabaseServices;
-using Autodesk.ProcessPower.PnIDObjects;
 using Autodesk.ProcessPower.Styles;
 using Autodesk.ProcessPower.TagFormats;
 
@@ -528,6 +527,15 @@ namespace FenroNor.PlantSync
                 Log.Error("[GetDictionary] - ex", e);
             }
             return null;
+        }
+
+        /// <summary>Whether the drawing's block table holds a block of that name.</summary>
+        static bool DoesBlockTableRecordExist(Database db, string blockName)
+        {
+            using (Transaction tr = db.TransactionManager.StartTransaction()) {
+                var blockTable = (BlockTable)tr.GetObject(db.BlockTableId, OpenMode.ForRead);
+                return blockTable.Has(blockName);
+            }
         }
 
         static ObjectId CloneDBObject(DBObject obj, ObjectId owner)

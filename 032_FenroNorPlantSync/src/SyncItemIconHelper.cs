@@ -23,28 +23,28 @@ namespace FenroNor.PlantSync
             var images = new Dictionary<string, Image>();
 
             // normal designs
-            images.Add(GenerateSyncItemIconDescription(SyncItemType.Folder, SyncStatus.Deleted, true), GenerateImage(SyncItemType.Folder, SyncStatus.Deleted, true));
-            images.Add(GenerateSyncItemIconDescription(SyncItemType.Folder, SyncStatus.Modified, true), GenerateImage(SyncItemType.Folder, SyncStatus.Modified, true));
-            images.Add(GenerateSyncItemIconDescription(SyncItemType.Folder, SyncStatus.New, true), GenerateImage(SyncItemType.Folder, SyncStatus.New, true));
-            images.Add(GenerateSyncItemIconDescription(SyncItemType.Folder, SyncStatus.Unmodified, true), GenerateImage(SyncItemType.Folder, SyncStatus.Unmodified, true));
+            images.Add(GenerateSyncItemIconDescription(SyncItemType.VirtualFolder, SyncStatus.Deleted, true), GenerateImage(SyncItemType.VirtualFolder, SyncStatus.Deleted, true));
+            images.Add(GenerateSyncItemIconDescription(SyncItemType.VirtualFolder, SyncStatus.Modified, true), GenerateImage(SyncItemType.VirtualFolder, SyncStatus.Modified, true));
+            images.Add(GenerateSyncItemIconDescription(SyncItemType.VirtualFolder, SyncStatus.New, true), GenerateImage(SyncItemType.VirtualFolder, SyncStatus.New, true));
+            images.Add(GenerateSyncItemIconDescription(SyncItemType.VirtualFolder, SyncStatus.NotModified, true), GenerateImage(SyncItemType.VirtualFolder, SyncStatus.NotModified, true));
 
             // normal designs - no warning
-            images.Add(GenerateSyncItemIconDescription(SyncItemType.Folder, SyncStatus.Deleted, false), GenerateImage(SyncItemType.Folder, SyncStatus.Deleted, false));
-            images.Add(GenerateSyncItemIconDescription(SyncItemType.Folder, SyncStatus.Modified, false), GenerateImage(SyncItemType.Folder, SyncStatus.Modified, false));
-            images.Add(GenerateSyncItemIconDescription(SyncItemType.Folder, SyncStatus.New, false), GenerateImage(SyncItemType.Folder, SyncStatus.New, false));
-            images.Add(GenerateSyncItemIconDescription(SyncItemType.Folder, SyncStatus.Unmodified, false), GenerateImage(SyncItemType.Folder, SyncStatus.Unmodified, false));
+            images.Add(GenerateSyncItemIconDescription(SyncItemType.VirtualFolder, SyncStatus.Deleted, false), GenerateImage(SyncItemType.VirtualFolder, SyncStatus.Deleted, false));
+            images.Add(GenerateSyncItemIconDescription(SyncItemType.VirtualFolder, SyncStatus.Modified, false), GenerateImage(SyncItemType.VirtualFolder, SyncStatus.Modified, false));
+            images.Add(GenerateSyncItemIconDescription(SyncItemType.VirtualFolder, SyncStatus.New, false), GenerateImage(SyncItemType.VirtualFolder, SyncStatus.New, false));
+            images.Add(GenerateSyncItemIconDescription(SyncItemType.VirtualFolder, SyncStatus.NotModified, false), GenerateImage(SyncItemType.VirtualFolder, SyncStatus.NotModified, false));
 
             //item designs
-            images.Add(GenerateSyncItemIconDescription(SyncItemType.SyncItem, SyncStatus.Deleted, true), GenerateImage(SyncItemType.SyncItem, SyncStatus.Deleted, true));
-            images.Add(GenerateSyncItemIconDescription(SyncItemType.SyncItem, SyncStatus.Modified, true), GenerateImage(SyncItemType.SyncItem, SyncStatus.Modified, true));
-            images.Add(GenerateSyncItemIconDescription(SyncItemType.SyncItem, SyncStatus.New, true), GenerateImage(SyncItemType.SyncItem, SyncStatus.New, true));
-            images.Add(GenerateSyncItemIconDescription(SyncItemType.SyncItem, SyncStatus.Unmodified, true), GenerateImage(SyncItemType.SyncItem, SyncStatus.Unmodified, true));
+            images.Add(GenerateSyncItemIconDescription(SyncItemType.Generic, SyncStatus.Deleted, true), GenerateImage(SyncItemType.Generic, SyncStatus.Deleted, true));
+            images.Add(GenerateSyncItemIconDescription(SyncItemType.Generic, SyncStatus.Modified, true), GenerateImage(SyncItemType.Generic, SyncStatus.Modified, true));
+            images.Add(GenerateSyncItemIconDescription(SyncItemType.Generic, SyncStatus.New, true), GenerateImage(SyncItemType.Generic, SyncStatus.New, true));
+            images.Add(GenerateSyncItemIconDescription(SyncItemType.Generic, SyncStatus.NotModified, true), GenerateImage(SyncItemType.Generic, SyncStatus.NotModified, true));
 
             //item designs - no warning
-            images.Add(GenerateSyncItemIconDescription(SyncItemType.SyncItem, SyncStatus.Deleted, false), GenerateImage(SyncItemType.SyncItem, SyncStatus.Deleted, false));
-            images.Add(GenerateSyncItemIconDescription(SyncItemType.SyncItem, SyncStatus.Modified, false), GenerateImage(SyncItemType.SyncItem, SyncStatus.Modified, false));
-            images.Add(GenerateSyncItemIconDescription(SyncItemType.SyncItem, SyncStatus.New, false), GenerateImage(SyncItemType.SyncItem, SyncStatus.New, false));
-            images.Add(GenerateSyncItemIconDescription(SyncItemType.SyncItem, SyncStatus.Unmodified, false), GenerateImage(SyncItemType.SyncItem, SyncStatus.Unmodified, false));
+            images.Add(GenerateSyncItemIconDescription(SyncItemType.Generic, SyncStatus.Deleted, false), GenerateImage(SyncItemType.Generic, SyncStatus.Deleted, false));
+            images.Add(GenerateSyncItemIconDescription(SyncItemType.Generic, SyncStatus.Modified, false), GenerateImage(SyncItemType.Generic, SyncStatus.Modified, false));
+            images.Add(GenerateSyncItemIconDescription(SyncItemType.Generic, SyncStatus.New, false), GenerateImage(SyncItemType.Generic, SyncStatus.New, false));
+            images.Add(GenerateSyncItemIconDescription(SyncItemType.Generic, SyncStatus.NotModified, false), GenerateImage(SyncItemType.Generic, SyncStatus.NotModified, false));
 
             return images;
         }
@@ -109,7 +109,7 @@ namespace FenroNor.PlantSync
 
         private static Bitmap GetBaseBitmap(SyncItemType type)
         {
-            if (type == SyncItemType.Folder)
+            if (type == SyncItemType.VirtualFolder)
                 return PlantToolsResources.VirtualFolderIcon.ToBitmap();
 
             return PlantToolsResources.DefaultIcon.ToBitmap();

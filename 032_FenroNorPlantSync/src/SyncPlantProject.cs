@@ -31,9 +31,11 @@ using FenroNor.AcPlant;
 using FenroNor.DevExpressUtils;
 using PlantUtils = FenroNor.ElriTor.PlantUtils;
 using FenroNor.AcPlant.Project;
-using Microsoft.Data.SqlClient;
-using Manager = FenroNor.ElriTor.Manager;
-using Utils = FenroNor.AcPlant.Utils;
+using System.Data.SqlClient;
+using Exception = System.Exception;
+using ProgressDialog = FenroNor.DevExpressUtils.ProgressDialog;
+
+using Utils = FenroNor.PlantToolsCommon.Utils;
 using PlantUtilities = FenroNor.ElriTor.PlantUtils;
 
 namespace FenroNor.PlantSync
@@ -1417,7 +1419,7 @@ namespace FenroNor.PlantSync
 
                         // The head revision is fetched before the cache is cleared and
                         // ProjectFiles is read, so the file list reflects the server state.
-                        docServer.DownloadHeadRevision(part, false, false, null, ref conflicts, default);
+                        docServer.DownloadHeadRevision(part, false, false, null, out conflicts, default);
                         part.ClearCache();
 
                         var files = new List<PnPProjectFile>(part.ProjectFiles);
@@ -1603,8 +1605,8 @@ namespace FenroNor.PlantSync
             var mainSTfile = Manager.GetMainStringTablesPath();
             // Both databases share the standard read from the PnId part and the same main string
             // table path.
-            _database = new PlantDatabase(PnIdProjectPart.DataLinksManager.GetPnPDatabase(), dbStandard, mainSTfile, "PnId");
-            _P3Ddatabase = new PlantDatabase(P3DProjectPart.DataLinksManager.GetPnPDatabase(), dbStandard, mainSTfile, "Piping");
+            _database = new PlantDatabase(PnIdProjectPart.DataLinksManager.GetPnPDatabase(), dbStandard, null, ProjectPartType.PnId);
+            _P3Ddatabase = new PlantDatabase(P3DProjectPart.DataLinksManager.GetPnPDatabase(), dbStandard, null, ProjectPartType.Piping);
             // Captured here so a restore writes reports and maps back to where the project first
             // pointed, even if these paths change later.
             _initialReportsPath = PnIdProjectPart.ReportQueriesDirectory;

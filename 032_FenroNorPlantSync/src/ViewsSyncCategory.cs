@@ -175,10 +175,10 @@ namespace FenroNor.PlantSync
 
                 switch (field.Status)
                 {
-                    case SyncStatus.unchanged: // unchanged DataView -> nothing to do
+                    case SyncStatus.NotModified: // unchanged DataView -> nothing to do
                         break;
 
-                    case SyncStatus.edited: // update DataView in target
+                    case SyncStatus.Modified: // update DataView in target
                         {
                             // An edit keeps the target view object and its name, and copies only
                             // Levels and Scope from a clone of the source. The clone keeps the
@@ -190,7 +190,7 @@ namespace FenroNor.PlantSync
                         }
                         break;
 
-                    case SyncStatus.added: // add DataView to target
+                    case SyncStatus.New: // add DataView to target
                         {
                             ProjectDataView cloned = (ProjectDataView)viewTag.SourceDataView.Clone();
                             if (cloned == null) break;
@@ -200,7 +200,7 @@ namespace FenroNor.PlantSync
                         }
                         break;
 
-                    case SyncStatus.deleted: // remove DataView in target
+                    case SyncStatus.Deleted: // remove DataView in target
                         // Removes the exact target instance recorded in PreSyncInternal, not
                         // whatever currently matches by name.
                         tgtProj.Views.Remove(viewTag.TargetDataView);

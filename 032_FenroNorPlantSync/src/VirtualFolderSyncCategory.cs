@@ -102,7 +102,7 @@ namespace FenroNor.PlantSync {
                         if (opts.AddMissingItems) {
                             // The tag is the source folder; when applying, only its name and
                             // fields are used to create a new target folder.
-                            var itm = new SyncItem(SyncStatus.Added, srcFolder.Name, SyncItemType.VirtualFolder, srcFolder);
+                            var itm = new SyncItem(SyncStatus.New, srcFolder.Name, SyncItemType.VirtualFolder, srcFolder);
                             AddNewFields(itm, srcFolder);
                             AddChildItem(parentSyncItem, itm);
                             var childSrc = GetChildVirtualFolders(srcProject, srcFolder);
@@ -243,7 +243,7 @@ namespace FenroNor.PlantSync {
                         tgtProject.UpdateFolder(GetFolderGuid(folder), folder);
                     }
                     break;
-                case SyncStatus.Added:
+                case SyncStatus.New:
                     // The folder is created with just its name and then re-read, so the properties
                     // written next go to the stored item.
                     folder = AddFolder(tgtProject, parentFolderGuid, currFolderPath, syncItem.Name);
@@ -255,7 +255,7 @@ namespace FenroNor.PlantSync {
                             Log.DebugFormat("SyncItemField: {0} - DisabledFromPresnc == {1}", fld.Name, fld.DisabledFromPresnc);
                             continue;
                         }
-                        if (fld.Status == SyncStatus.Added) {
+                        if (fld.Status == SyncStatus.New) {
                             if (fld.Name == PlantToolsResources.NewDwgFilesLocation) {
                                 var fHlpr = new PPM.FileHelper(tgtProjectPath, fld.NewValue);
                                 folder.RelativeFolderPath = fHlpr.RelativeFileName;

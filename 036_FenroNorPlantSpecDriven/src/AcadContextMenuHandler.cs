@@ -19,6 +19,7 @@ using Autodesk.ProcessPower.PnP3dObjects;
 using log4net;
 using Application = Autodesk.AutoCAD.ApplicationServices.Core.Application;
 using Exception = System.Exception;
+using FenroNor.PlantProjectConfig.Exceptions;
 
 namespace FenroNor.PlantSpecDriven
 {
@@ -387,7 +388,7 @@ namespace FenroNor.PlantSpecDriven
                 var configsMng = currentProjectManager.ConfigsMng;
                 var acPpRowId = dataLinksManager.FindAcPpRowId(selectedObject);
                 // The row id is wrapped as a ModelItem so that the 3D counterpart can be located.
-                configsMng.ZoomCorrespondingP3DObject(new PlantObjectId(acPpRowId, PlantObjectType.ModelItem), false);
+                configsMng.ZoomCorrespondingP3DObject(new PlantObjectId(acPpRowId, PlantObjectType.Placed), false);
             }
             catch (Exception ex)
             {
@@ -431,7 +432,7 @@ namespace FenroNor.PlantSpecDriven
                 var dataLinksManager = currentProjectManager.PipingProjectPartManager.DataLinksManager;
                 var configsMng = currentProjectManager.ConfigsMng;
                 var acPpRowId = dataLinksManager.FindAcPpRowId(selectedObject);
-                configsMng.ZoomCorrespondingPIDObject(new PlantObjectId(acPpRowId, PlantObjectType.ModelItem));
+                configsMng.ZoomCorrespondingPIDObject(new PlantObjectId(acPpRowId, PlantObjectType.Placed));
             }
             catch (Exception ex)
             {

@@ -28,11 +28,12 @@ using FenroNor.PlantToolsCommon;
 using FenroNor.PlantToolsCommon.Extensions;
 using DevExpress.XtraSplashScreen;
 using log4net;
-using CAD = Autodesk.AutoCAD.Interop;
 using Autodesk.ProcessPower.DataLinks;
 using Autodesk.ProcessPower.DataObjects;
 using Autodesk.ProcessPower.P3dProjectParts;
 using static FenroNor.PlantProjectConfig.Configs.SpecDrivenConfig.AttributeFlowTask.AttributeFlowTask;
+using FenroNor.PlantProjectConfig.Exceptions;
+using Resources = FenroNor.PlantToolResources.Resources;
 
 namespace FenroNor.PlantSpecDriven
 {
@@ -1219,7 +1220,7 @@ namespace FenroNor.PlantSpecDriven
 
                 foreach (string className in _specLink.LinkConfig.ClassSelectedSettings.ClassNames)
                 {
-                    List<PlantObjectId> ownedObjects = acpDatabase.GetOwnedObjects(new PlantObjectId(rowId, PlantObjectType.LINE), className);
+                    List<PlantObjectId> ownedObjects = acpDatabase.GetOwnedObjects(new PlantObjectId(rowId, PlantObjectType.Placed), className);
 
                     if (npos == null)
                     {
@@ -1307,7 +1308,7 @@ namespace FenroNor.PlantSpecDriven
                 {
                     int rowId = _dlm.ObjectIdToRowId(objId);
                     PlantObjectId plObjId =
-                        new PlantObjectId(rowId, PlantObjectType.LINE);
+                        new PlantObjectId(rowId, PlantObjectType.Placed);
                     plIds.Add(new KeyValuePair<PlantObjectId, bool>(plObjId, false));
                 }
                 _catalogDataAssigner = new CatalogDataAssigner(Document, _dlm, _specLink,
@@ -1458,7 +1459,7 @@ namespace FenroNor.PlantSpecDriven
             DrawingData dwgData = _connectedDrawings[0];
             _connectedDrawings.RemoveAt(0);
             string dwgName = _prjPartMng.GetDrawingDisplayName(dwgData.DrawingRowId);
-            string groupName = _prjPartMng.GetPipeLineGroupDisplayName(new PlantObjectId(_groupId, PlantObjectType.LINE));
+            string groupName = _prjPartMng.GetPipeLineGroupDisplayName(new PlantObjectId(_groupId, PlantObjectType.Placed));
             bool isOpen = _dlm.IsDrawingOpened(dwgData.DrawingRowId);
             bool openNextDwg = false;
             bool processed = false;

@@ -259,7 +259,7 @@ internal partial class AttributeFlowTaskListForm : XtraFormWithHelpButton
                 {
                     foreach (AttributeFlowTask.LineData lineData in drawing.Lines)
                     {
-                        string? plsTag = this._prjPartMng.GetPipeLineSegmentName(new PlantObjectId(lineData.LineRowId, PlantObjectType.PipeLine));
+                        string? plsTag = this._prjPartMng.GetPipeLineSegmentName(new PlantObjectId(lineData.LineRowId, PlantObjectType.Placed));
                         if (lineData.Properties != null)
                         {
                             foreach (var propertyData in lineData.Properties)

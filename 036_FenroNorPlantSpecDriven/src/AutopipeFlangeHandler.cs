@@ -13,7 +13,6 @@ using Autodesk.AutoCAD.Geometry;
 using Autodesk.ProcessPower.DataLinks;
 using Autodesk.ProcessPower.DataObjects;
 using Autodesk.ProcessPower.PnIDObjects;
-using Autodesk.ProcessPower.PnPCommonDbx;
 using FenroNor.AcPlant;
 using FenroNor.AcPlant.Extensions;
 using FenroNor.AcPlant.Project;
@@ -32,6 +31,7 @@ using FenroNor.PlantToolLogger;
 using FenroNor.PlantToolsCommon;
 using FenroNor.PlantToolResources.Resources;
 using PlantToolsResources = FenroNor.PlantToolResources.Resources.PlantToolsResources;
+using FenroNor.PlantProjectConfig.Exceptions;
 
 namespace FenroNor.PlantSpecDriven
 {
@@ -155,7 +155,7 @@ namespace FenroNor.PlantSpecDriven
                 _insideStartMethod = true;
 
                 int assetRowId = _dlm.FindAcPpRowId(_assetObjId);
-                _assetPlantObjId = new AcPlantCommon.PlantObjectId(assetRowId, AcPlantCommon.PlantObjectType.PnP);
+                _assetPlantObjId = new AcPlantCommon.PlantObjectId(assetRowId, AcPlantCommon.PlantObjectType.Placed);
                 string assetDisplayName = _specLink.PidProjectPartMng.GetObjectDisplayName(
                     _assetPlantObjId);
 
@@ -306,7 +306,7 @@ namespace FenroNor.PlantSpecDriven
                         ProjectUtils.ZoomToObject(_doc, _assetObjId, true, true, -1, true);
                         using (MultiPartSelectionForm mpsf = new MultiPartSelectionForm(usePref))
                         {
-                            AcPlantCommon.PlantObjectId pid = new AcPlantCommon.PlantObjectId(assetRowId, AcPlantCommon.PlantObjectType.PnP);
+                            AcPlantCommon.PlantObjectId pid = new AcPlantCommon.PlantObjectId(assetRowId, AcPlantCommon.PlantObjectType.Placed);
                             mpsf.SetData(_specLink.PidProjectPartMng, _specLink.LinkHandler, pid,
                                 _portFlangeDataList);
                             if (mpsf.ShowDialog() != DialogResult.OK)
@@ -1250,7 +1250,7 @@ namespace FenroNor.PlantSpecDriven
                                     if (pfd.CheckCatalogDataOfExistingFlange)
                                     {
                                         int rowId = _dlm.ObjectIdToRowId(pfd.ExistingFlangeId);
-                                        AcPlantCommon.PlantObjectId pid = new AcPlantCommon.PlantObjectId(rowId, AcPlantCommon.PlantObjectType.PnP);
+                                        AcPlantCommon.PlantObjectId pid = new AcPlantCommon.PlantObjectId(rowId, AcPlantCommon.PlantObjectType.Placed);
 
                                         try
                                         {
@@ -1967,7 +1967,7 @@ namespace FenroNor.PlantSpecDriven
                     {
                         if (_currentFlangeData != null && _specLink.LinkConfig.LinkedFieldsSettings.CatalogDataEnabled)
                         {
-                            AcPlantCommon.PlantObjectId pid = new AcPlantCommon.PlantObjectId(e.RowId, AcPlantCommon.PlantObjectType.PnP);
+                            AcPlantCommon.PlantObjectId pid = new AcPlantCommon.PlantObjectId(e.RowId, AcPlantCommon.PlantObjectType.Placed);
                             if (_currentFlangeData.SelectedRow != null)
                             {
                                 // A row picked from the spec catalog is assigned directly.

@@ -10,7 +10,6 @@ using FenroNor.AcPlant.Extensions;
 using FenroNor.AcPlant.Project;
 using FenroNor.ElriTor;
 using FenroNor.ElriTor.ACP;
-using FenroNor.ElriTor.AutoCAD;
 using FenroNor.PlantProjectConfig.Configs.SpecDrivenConfig;
 using FenroNor.PlantProjectConfig.Utilities;
 using FenroNor.PlantSpecDriven.Utils;
@@ -20,8 +19,7 @@ using FenroNor.PlantToolsCommon;
 using System;
 using System.Collections.Generic;
 using System.ComponentModel.Design;
-using Autodesk.ProcessPower.PnIDInstance.SpecEditor;
-using Autodesk.ProcessPower.PnP3dProjectParts;
+using FenroNor.PlantProjectConfig.Exceptions;
 
 namespace FenroNor.PlantSpecDriven;
 

@@ -4,6 +4,7 @@ using log4net;
 using System;
 using System.Collections.Generic;
 using System.Data;
+using FenroNor.PlantToolsCommon;
 
 namespace FenroNor.PlantSpecDriven
 {

@@ -1,22 +1,14 @@
-using Autodesk.AutoCAD.Interop;
-using Autodesk.AutoCAD.Interop.Common;
 
 using Autodesk.ProcessPower.DataObjects;
 using Autodesk.ProcessPower.DataLinks;
 
-using PlantToolsCommon;
-using PlantCommonUI.Utilities;
 
-using FenroNor.AssignNumberToConnector;
-using FenroNor.PlantProject.Utilities;
 using FenroNor.PlantProjectConfig.Utilities;
 using FenroNor.ElriTor;
 using FenroNor.ElriTor.ACP;
 using FenroNor.PlantSpecDriven.Utils;
 using FenroNor.PlantToolLogger;
 
-using Autodesk.ProcessPower.ObjectDatabase;
-using FenroNor.ElriTor.DataObjectInterface;
 
 
 namespace FenroNor.PlantSpecDriven

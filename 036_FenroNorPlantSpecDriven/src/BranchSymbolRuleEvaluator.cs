@@ -10,6 +10,7 @@ using System.Collections.Generic;
 using System.Data;
 using Application = Autodesk.AutoCAD.ApplicationServices.Core.Application;
 using Enums = FenroNor.PlantProjectConfig.Configs.SpecDrivenConfig.Enums;
+using FenroNor.PlantToolsCommon;
 
 namespace FenroNor.PlantSpecDriven
 {
@@ -274,7 +275,7 @@ namespace FenroNor.PlantSpecDriven
                         return false;
                     }
                     object value = null;
-                    var propName = Enums.AdditionalAcadPropertiesExtension.AdditionalProperty(conditionParameter.PropertyName);
+                    var propName = FenroNor.PlantProjectConfig.Configs.SpecDrivenConfig.Enums.AdditionalAcadPropertiesExtension.AdditionalProperty(conditionParameter.PropertyName);
                     // The document is locked because this code may run outside a command context,
                     // where reading the drawing needs the lock.
                     using (_document.LockDocument())
@@ -303,19 +304,19 @@ namespace FenroNor.PlantSpecDriven
                             {
                                 switch (propName)
                                 {
-                                    case Enums.AdditionalAcadProperties.Color:
+                                    case FenroNor.PlantProjectConfig.Configs.SpecDrivenConfig.Enums.AdditionalAcadProperties.Color:
                                         value = ent.ColorIndex;
                                         break;
-                                    case Enums.AdditionalAcadProperties.Layer:
+                                    case FenroNor.PlantProjectConfig.Configs.SpecDrivenConfig.Enums.AdditionalAcadProperties.Layer:
                                         value = ent.Layer;
                                         break;
-                                    case Enums.AdditionalAcadProperties.LineType:
+                                    case FenroNor.PlantProjectConfig.Configs.SpecDrivenConfig.Enums.AdditionalAcadProperties.LineType:
                                         value = ent.Linetype;
                                         break;
-                                    case Enums.AdditionalAcadProperties.LineWeight:
+                                    case FenroNor.PlantProjectConfig.Configs.SpecDrivenConfig.Enums.AdditionalAcadProperties.LineWeight:
                                         value = ent.LineWeight;
                                         break;
-                                    case Enums.AdditionalAcadProperties.LineTypeScale:
+                                    case FenroNor.PlantProjectConfig.Configs.SpecDrivenConfig.Enums.AdditionalAcadProperties.LineTypeScale:
                                         value = ent.LinetypeScale;
                                         break;
                                     default:
@@ -332,7 +333,7 @@ namespace FenroNor.PlantSpecDriven
                     // the method still returns true, leaving the expression unreplaced.
                     if (value != null)
                     {
-                        var propColumnType = Enums.AdditionalAcadPropertiesExtension.DataType(propName);
+                        var propColumnType = FenroNor.PlantProjectConfig.Configs.SpecDrivenConfig.Enums.AdditionalAcadPropertiesExtension.DataType(propName);
                         if (propColumnType != null)
                         {
                             dt.Columns.Add(conditionParameter.DTPropertyFullName, propColumnType);

@@ -16,10 +16,10 @@ using System.Linq;
 using log4net;
 using FenroNor.PlantProjectConfig.Configs.SpecDrivenConfig;
 using FenroNor.PlantProjectConfig.Utilities;
-using FenroNor.PlantSpec;
 using FenroNor.PlantToolLogger;
 using FenroNor.PlantToolsCommon;
 using FenroNor.PlantToolResources.Resources;
+using FenroNor.PlantProjectConfig.Exceptions;
 
 namespace FenroNor.PlantSpecDriven
 {

@@ -10,12 +10,11 @@ using FenroNor.PlantSpecDrivenCommon;
 using FenroNor.PlantSpecDriven;
 using FenroNor.PlantProjectConfig.Configs.SpecDrivenConfig.SpecDrivenLinkConfig;
 using FenroNor.PlantProjectConfig.Configs.SpecDrivenConfig.NonSpecDrivenLinkConfig;
-using FenroNor.PlantProjectManager;
 using FenroNor.PlantProjectConfig.Configs.SpecDrivenConfig;
 using FenroNor.PlantToolResources.Resources;
 using FenroNor.PlantProjectConfig.Configs.SpecDrivenConfig.Enums;
 using FenroNor.PlantProjectConfig.Configs.SpecDrivenConfig.AttributeFlowTask;
-using FenroNor.PlantSpecDrivenCommon.AttributeFlowTasks;
+using FenroNor.PlantProjectConfig.Exceptions;
 
 namespace FenroNor.PlantSpecDriven
 {
@@ -328,7 +327,7 @@ namespace FenroNor.PlantSpecDriven
 
             _config = null;
             // Between cleanup and a reload the handler reports an error state.
-            _status.Status = Status.Error;
+            _status.Status = Status.Fail;
         }
 
         private void LoadLinkConfig()
@@ -365,7 +364,7 @@ namespace FenroNor.PlantSpecDriven
                                 // A disabled config keeps _config set, so Name and type queries
                                 // work, but no link is made and the status is Error without an
                                 // exception.
-                                _status.Status = Status.Error;
+                                _status.Status = Status.Fail;
                                 return;
                             }
 
@@ -392,7 +391,7 @@ namespace FenroNor.PlantSpecDriven
                             PSDModule.TaskExecutionStarted += OnTaskExecutionStarted;
 
                             // set status 
-                            _status.Status = Status.Valid;
+                            _status.Status = Status.Success;
                         }
                     }
                     else if (configType.Value == ConfigurationType.NonSpecDriven)
@@ -404,7 +403,7 @@ namespace FenroNor.PlantSpecDriven
 
                             if (_config.IsLinkDisabled)
                             {
-                                _status.Status = Status.Error;
+                                _status.Status = Status.Fail;
                                 return;
                             }
 
@@ -429,7 +428,7 @@ namespace FenroNor.PlantSpecDriven
 
                             _baseLink.ObjectLocationChanged += OnBaseLinkObjectLocationChanged;
 
-                            _status.Status = Status.Valid;
+                            _status.Status = Status.Success;
                         }
                         else
                         {

@@ -12,7 +12,6 @@ using FenroNor.AcPlant.Project;
 using FenroNor.AcPlant.Extensions;
 using FenroNor.ElriTor;
 using FenroNor.ElriTor.ExternalData;
-using FenroNor.ElriTor.FileOperationResultInfo;
 using FenroNor.DevExpressUtils;
 using FenroNor.PlantProjectConfig;
 using FenroNor.PlantProjectConfig.Configs.SpecDrivenConfig;
@@ -20,7 +19,6 @@ using FenroNor.PlantProjectConfig.Configs.SpecDrivenConfig.Enums;
 using FenroNor.PlantProjectConfig.Configs.SpecDrivenConfig.SpecDrivenLinkConfig;
 using FenroNor.PlantProjectConfig.Utilities;
 using FenroNor.PlantProjectCollaboration;
-using FenroNor.PlantSpecDrivenCommon.Forms;
 using FenroNor.PlantToolResources.Resources;
 using FenroNor.PlantToolsAllModule;
 using FenroNor.PlantToolsCommon;
@@ -33,6 +31,7 @@ using System.Linq;
 using System.Text.RegularExpressions;
 using System.Windows.Forms;
 using FenroNor.PlantToolLogger;
+using FenroNor.PlantProjectConfig.Exceptions;
 
 namespace FenroNor.PlantSpecDriven
 {
@@ -138,7 +137,7 @@ namespace FenroNor.PlantSpecDriven
 
         foreach( IConfigHandler handler in LinkHandlers )
         {
-          if( handler.ConfigStatus.Status == Status.Valid )
+          if( handler.ConfigStatus.Status == Status.Success )
             return true;
         }
 
@@ -239,7 +238,7 @@ namespace FenroNor.PlantSpecDriven
 
         foreach( IConfigHandler handler in LinkHandlers )
         {
-          if( handler.ConfigStatus.Status == Status.Valid && handler.IsSpecLink )
+          if( handler.ConfigStatus.Status == Status.Success && handler.IsSpecLink )
             return handler;
         }
 
@@ -259,7 +258,7 @@ namespace FenroNor.PlantSpecDriven
 
         foreach( IConfigHandler handler in LinkHandlers )
         {
-          if( handler.ConfigStatus.Status == Status.Valid && handler.IsEquipmentLink )
+          if( handler.ConfigStatus.Status == Status.Success && handler.IsEquipmentLink )
             return handler;
         }
 
@@ -279,7 +278,7 @@ namespace FenroNor.PlantSpecDriven
 
         foreach( IConfigHandler handler in LinkHandlers )
         {
-          if( handler.ConfigStatus.Status == Status.Valid && handler.IsNozzleLink )
+          if( handler.ConfigStatus.Status == Status.Success && handler.IsNozzleLink )
             return handler;
         }
 
@@ -565,7 +564,7 @@ namespace FenroNor.PlantSpecDriven
                 else
                   objIds[currDwgId] = currParts = new List<PlantObjectId>();
 
-                PlantObjectId partId = new PlantObjectId( currP3dObjId, PlantObjectType.PipingPart );
+                PlantObjectId partId = new PlantObjectId( currP3dObjId, PlantObjectType.Placed );
 
                 if( !currParts.Contains( partId ) )
                   currParts.Add( partId );
@@ -579,7 +578,7 @@ namespace FenroNor.PlantSpecDriven
             // In single-object mode only the first corresponding part is zoomed.
             Int32 p3dObjId = ids[0];
 
-            projectManager.ZoomObject( new PlantObjectId( p3dObjId, PlantObjectType.PipingPart ), true, true, true );
+            projectManager.ZoomObject( new PlantObjectId( p3dObjId, PlantObjectType.Placed ), true, true, true );
           }
           return;
         }
@@ -921,7 +920,7 @@ namespace FenroNor.PlantSpecDriven
             // removed. Only valid ones count as active.
             LinkHandlers.Add( handler );
 
-            if( handler.ConfigStatus.Status == Status.Invalid )
+            if( handler.ConfigStatus.Status == Status.Fail )
             {
               invalidConfigsOutputMessage += String.Format( "* <b>{0}</b>: <i>{1}</i>", handler.Name, handler.ConfigStatus.Description ) + Environment.NewLine;
             }
@@ -1000,7 +999,7 @@ namespace FenroNor.PlantSpecDriven
       {
         foreach( IConfigHandler handler in LinkHandlers )
         {
-          if( handler.ConfigStatus.Status == Status.Valid )
+          if( handler.ConfigStatus.Status == Status.Success )
           {
             havePaletteActiveSetting = true;
             break;
@@ -1047,7 +1046,7 @@ namespace FenroNor.PlantSpecDriven
             Boolean containsInvalidLink = false;
             foreach( IConfigHandler handler in LinkHandlers )
             {
-              if( handler.ConfigStatus.Status == Status.Invalid )
+              if( handler.ConfigStatus.Status == Status.Fail )
               {
                 containsInvalidLink = true;
                 break;

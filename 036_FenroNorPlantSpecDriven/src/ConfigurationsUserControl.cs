@@ -199,7 +199,7 @@ namespace FenroNor.PlantSpecDriven
             {
                 handler.ReloadLinkConfig();
 
-                if (handler.ConfigStatus.Status != Status.NotOk && handler.LinkDisabled)
+                if (handler.ConfigStatus.Status != Status.Fail && handler.LinkDisabled)
                 {
                     handler.ConfigStatus.Status = Status.Disabled;
                 }
@@ -1037,7 +1037,7 @@ namespace FenroNor.PlantSpecDriven
             _bbiEditConfig_Menu.Visibility = onlyOneSelected ? BarItemVisibility.Never : BarItemVisibility.Always;
 
             bool showErrorDetails = !onlyOneSelected;
-            if (showErrorDetails) showErrorDetails = config != null && config.Handler.ConfigStatus.Status == Status.NotOk;
+            if (showErrorDetails) showErrorDetails = config != null && config.Handler.ConfigStatus.Status == Status.Fail;
             _bbiErrorDetails_Menu.Visibility = showErrorDetails ? BarItemVisibility.Always : BarItemVisibility.Never;
         }
         #endregion OnConfig_BeforePopup
@@ -1066,7 +1066,7 @@ namespace FenroNor.PlantSpecDriven
             if ((e.Info.IsRowIndicator) && (_gcvConfig.IsValidRowHandle(e.RowHandle)))
             {
                 ConfigurationsUserDisplayClass config = _gcvConfig.GetRow(e.RowHandle) as ConfigurationsUserDisplayClass;
-                if (config.Handler.ConfigStatus.Status == Status.NotOk && config.Handler.ConfigStatus.Error != null)
+                if (config.Handler.ConfigStatus.Status == Status.Fail && config.Handler.ConfigStatus.Error != null)
                 {
                     //Prevent the standard glyph from being displayed
                     e.Info.ImageIndex = -1;
@@ -1096,7 +1096,7 @@ namespace FenroNor.PlantSpecDriven
         {
             ConfigurationsUserDisplayClass configurationsUserDisplayClass = GetFirstSelectedConfig();
 
-            if (configurationsUserDisplayClass.Handler.ConfigStatus.Status == Status.NotOk && configurationsUserDisplayClass.Handler.ConfigStatus.Error != null)
+            if (configurationsUserDisplayClass.Handler.ConfigStatus.Status == Status.Fail && configurationsUserDisplayClass.Handler.ConfigStatus.Error != null)
             {
                 ShowError(configurationsUserDisplayClass.Handler.ConfigStatus.Error.Message);
             }
@@ -1315,14 +1315,14 @@ namespace FenroNor.PlantSpecDriven
 
                 switch (c.Handler.ConfigStatus.Status)
                 {
-                    case Status.New:
-                    case Status.Ok:
+                    case Status.NotInitialized:
+                    case Status.Success:
                         e.Appearance.ForeColor = DevExpress.LookAndFeel.DXSkinColors.ForeColors.Question;
                         break;
                     case Status.Disabled:
                         e.Appearance.ForeColor = DevExpress.LookAndFeel.DXSkinColors.ForeColors.DisabledText;
                         break;
-                    case Status.NotOk:
+                    case Status.Fail:
                         e.Appearance.ForeColor = DevExpress.LookAndFeel.DXSkinColors.ForeColors.Critical;
                         break;
                     default:

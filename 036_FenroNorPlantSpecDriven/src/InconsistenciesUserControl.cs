@@ -278,7 +278,7 @@ namespace FenroNor.PlantSpecDriven
                             if (sdLink != null)
                             {
                                 // проверяем только объекты, у которых локация отмечена как "другое" 
-                                if (sdLink.GetPIDObjectLocation(pidObject, out _, out List<InconsistencyData> inconsistencies) == ObjectLocation.Another 
+                                if (sdLink.GetPIDObjectLocation(pidObject, out _, out List<InconsistencyData> inconsistencies) == ObjectLocation.Inconsistent 
                                     && inconsistencies != null)
                                 {
                                     _inconsistencies.AddRange(inconsistencies);
@@ -288,7 +288,7 @@ namespace FenroNor.PlantSpecDriven
                             if (nsdEquipmentLink != null)
                             {
                                 // проверяем только объекты, у которых локация отмечена как "другое" 
-                                if (nsdEquipmentLink.GetPIDObjectLocation(pidObject, out _, out List<InconsistencyData> inconsistencies) == ObjectLocation.Another 
+                                if (nsdEquipmentLink.GetPIDObjectLocation(pidObject, out _, out List<InconsistencyData> inconsistencies) == ObjectLocation.Inconsistent 
                                     && inconsistencies != null)
                                 {
                                     _inconsistencies.AddRange(inconsistencies);
@@ -298,7 +298,7 @@ namespace FenroNor.PlantSpecDriven
                             if (nsdNozzleLink != null)
                             {
                                 // проверяем только объекты, у которых локация отмечена как "другое" 
-                                if (nsdNozzleLink.GetPIDObjectLocation(pidObject, out _, out List<InconsistencyData> inconsistencies) == ObjectLocation.Another
+                                if (nsdNozzleLink.GetPIDObjectLocation(pidObject, out _, out List<InconsistencyData> inconsistencies) == ObjectLocation.Inconsistent
                                     && inconsistencies != null)
                                 {
                                     _inconsistencies.AddRange(inconsistencies);
@@ -318,7 +318,7 @@ namespace FenroNor.PlantSpecDriven
                             if (sdLink != null)
                             {
                                 // проверяем только объекты, у которых локация отмечена как "другое" 
-                                if (sdLink.GetP3DObjectLocation(p3dObject, out pidObject, out InconsistencyData inconsistency) == ObjectLocation.Another
+                                if (sdLink.GetP3DObjectLocation(p3dObject, out pidObject, out InconsistencyData inconsistency) == ObjectLocation.Inconsistent
                                     && inconsistency != null)
                                 {
                                     _inconsistencies.Add(inconsistency);
@@ -328,7 +328,7 @@ namespace FenroNor.PlantSpecDriven
                             if (nsdEquipmentLink != null)
                             {
                                 // проверяем только объекты, у которых локация отмечена как "другое" 
-                                if (nsdEquipmentLink.GetP3DObjectLocation(p3dObject, out pidObject, out InconsistencyData inconsistency) == ObjectLocation.Another
+                                if (nsdEquipmentLink.GetP3DObjectLocation(p3dObject, out pidObject, out InconsistencyData inconsistency) == ObjectLocation.Inconsistent
                                     && inconsistency != null)
                                 {
                                     _inconsistencies.Add(inconsistency);
@@ -338,7 +338,7 @@ namespace FenroNor.PlantSpecDriven
                             if (nsdNozzleLink != null)
                             {
                                 // проверяем только объекты, у которых локация отмечена как "другое" 
-                                if (nsdNozzleLink.GetP3DObjectLocation(p3dObject, out pidObject, out InconsistencyData inconsistency) == ObjectLocation.Another
+                                if (nsdNozzleLink.GetP3DObjectLocation(p3dObject, out pidObject, out InconsistencyData inconsistency) == ObjectLocation.Inconsistent
                                     && inconsistency != null)
                                 {
                                     _inconsistencies.Add(inconsistency);

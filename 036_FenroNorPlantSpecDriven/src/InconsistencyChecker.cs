@@ -2,15 +2,11 @@ using System;
 using System.Collections.Generic;
 using System.Linq;
 using FenroNor.ElriTor;
-using FenroNor.PlantObjects;
-using FenroNor.PlantObjects.VirtualPipind3D;
 using FenroNor.PlantProjectConfig.Configs.SpecDrivenConfig;
 using FenroNor.PlantProjectConfig.Configs.SpecDrivenConfig.Enums;
 using FenroNor.PlantToolLogger;
 using Autodesk.AutoCAD.DatabaseServices;
 using log4net;
-using PnPData;
-using PnPData.Objects;
 
 namespace FenroNor.PlantSpecDriven
 {

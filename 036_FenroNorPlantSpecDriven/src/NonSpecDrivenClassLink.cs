@@ -7,6 +7,7 @@ using FenroNor.PlantProjectConfig.Configs.SpecDrivenConfig.NonSpecDrivenLinkConf
 using FenroNor.PlantSpecDrivenCommon;
 using Autodesk.ProcessPower.DataLinks;
 using Autodesk.ProcessPower.DataObjects;
+using FenroNor.PlantSpecDriven.Utils;
 
 namespace FenroNor.PlantSpecDriven
 {
@@ -65,7 +66,7 @@ namespace FenroNor.PlantSpecDriven
 
                 // Status becomes Linked only when validation, event hookup and table lookup all
                 // succeed; any failure leaves the error recorded and the status unset.
-                _status.Status = Status.Linked;
+                _status.Status = Status.Success;
             }
             catch(Exception ex)
             {
@@ -148,19 +149,19 @@ namespace FenroNor.PlantSpecDriven
 
             if (!ProjectManager.DoesDocumentBelongToPipingProjectPart(actDoc))
             {
-                throw new PlantProjectConfig.Utilities.PSDException(PlantToolResources.Resources.PlantToolsResources.Msg_DrawingNotpartof3D);
+                throw new PlantProjectConfig.Exceptions.PSDException(PlantToolResources.Resources.PlantToolsResources.Msg_DrawingNotpartof3D);
             }
 
 
             var activeP3DDataLinkManager = this.PipingDataLinksMng;
             if (activeP3DDataLinkManager is null)
             {
-                throw new PlantProjectConfig.Utilities.PSDException(PlantToolResources.Resources.PlantToolsResources.Msg_PipingNotAvailable);
+                throw new PlantProjectConfig.Exceptions.PSDException(PlantToolResources.Resources.PlantToolsResources.Msg_PipingNotAvailable);
             }
 
             if (string.IsNullOrEmpty(_linkConfig.P3D_PIDPnPIDProperty))
             {
-                throw new PlantProjectConfig.Utilities.PSDException(PlantToolResources.Resources.PlantToolsResources.Msg_3DpropForPnPID_notDefined);
+                throw new PlantProjectConfig.Exceptions.PSDException(PlantToolResources.Resources.PlantToolsResources.Msg_3DpropForPnPID_notDefined);
             }
 
             var isEquipment = PidProjectPartMng.IsObjectOfType(pidPoi, "Equipment");
@@ -259,18 +260,18 @@ namespace FenroNor.PlantSpecDriven
 
             if (!ProjectManager.DoesDocumentBelongToPipingProjectPart(actDoc))
             {
-                throw new PlantProjectConfig.Utilities.PSDException(PlantToolResources.Resources.PlantToolsResources.Msg_DrawingNotpartof3D);
+                throw new PlantProjectConfig.Exceptions.PSDException(PlantToolResources.Resources.PlantToolsResources.Msg_DrawingNotpartof3D);
             }
 
             var activeP3DDataLinkManager = this.PipingDataLinksMng;
             if (activeP3DDataLinkManager is null)
             {
-                throw new PlantProjectConfig.Utilities.PSDException(PlantToolResources.Resources.PlantToolsResources.Msg_PipingNotAvailable);
+                throw new PlantProjectConfig.Exceptions.PSDException(PlantToolResources.Resources.PlantToolsResources.Msg_PipingNotAvailable);
             }
 
             if (string.IsNullOrEmpty(_linkConfig.P3D_PIDPnPIDProperty))
             {
-                throw new PlantProjectConfig.Utilities.PSDException(PlantToolResources.Resources.PlantToolsResources.Msg_3DpropForPnPID_notDefined);
+                throw new PlantProjectConfig.Exceptions.PSDException(PlantToolResources.Resources.PlantToolsResources.Msg_3DpropForPnPID_notDefined);
             }
 
             // The P&ID object's PnPGuid is the value searched for in the 3D link property.
@@ -329,16 +330,16 @@ namespace FenroNor.PlantSpecDriven
                 // property comparison is run.
                 if (p3dRowIds is not null && p3dRowIds.Count > 1)
                 {
-                    return ObjectLocation.Collision;
+                    return ObjectLocation.Inconsistent;
                 }
 
                 if (p3dRowIds is not null && p3dRowIds.Count > 0)
                 {
                     foreach (var p3dRowId in p3dRowIds)
                     {
-                        // The 3D row id is wrapped with PlantObjectType.PidObject, the same type
+                        // The 3D row id is wrapped with PlantObjectType.Placed, the same type
                         // the checker then receives as its 3D object.
-                        PlantObjectId p3dObj = new PlantObjectId(p3dRowId, PlantObjectType.PidObject);
+                        PlantObjectId p3dObj = new PlantObjectId(p3dRowId, PlantObjectType.Placed);
                         NonSpecDrivenInconsistencyChecker inconsistencyChecker = new NonSpecDrivenInconsistencyChecker(this, pidObjId, p3dObj);
 
                         var inconsistency = inconsistencyChecker.Check();
@@ -357,23 +358,23 @@ namespace FenroNor.PlantSpecDriven
                     // a collision.
                     if (inconsistencies is not null)
                     {
-                        return ObjectLocation.Collision;
+                        return ObjectLocation.Inconsistent;
                     }
                     else
                     {
-                        return ObjectLocation.InSync;
+                        return ObjectLocation.ObjectInPIDAndP3D;
                     }
                 }
                 else
                 {
-                    return ObjectLocation.NotMapped;
+                    return ObjectLocation.None;
                 }
             }
             catch (Exception ex)
             {
                 Log.Error("[GetPIDObjectLocation] - caught away ex", ex);
             }//if error, then in doubt return NotMapped 
-            return ObjectLocation.NotMapped;
+            return ObjectLocation.None;
         }
 
         public ObjectLocation GetPIDObjectLocation(PlantObjectId pidObjId, out List<int> p3dRowIds)
@@ -400,11 +401,11 @@ namespace FenroNor.PlantSpecDriven
                     inconsistencyData = inconsistencyChecker.Check();
                     if (inconsistencyData is not null)
                     {
-                        return ObjectLocation.Collision;
+                        return ObjectLocation.Inconsistent;
                     }
                     else
                     {
-                        return ObjectLocation.InSync;
+                        return ObjectLocation.ObjectInPIDAndP3D;
                     }
                 }
             }
@@ -412,7 +413,7 @@ namespace FenroNor.PlantSpecDriven
             {
                 Log.Error("[GetP3DObjectLocation] - caught away ex", ex);
             }//if error, then in doubt return NotLinked 
-            return ObjectLocation.NotLinked;
+            return ObjectLocation.None;
         }
 
         public ObjectLocation GetP3DObjectLocation(PlantObjectId p3dObjId, out PlantObjectId pidObjId)
@@ -624,12 +625,12 @@ namespace FenroNor.PlantSpecDriven
                             {
                                 if (string.IsNullOrWhiteSpace(propertyPair.PIDProperty))
                                 {
-                                    throw new PlantProjectConfig.Utilities.PSDException("Empty PIDProperty in PID to P3D property mappings.");
+                                    throw new PlantProjectConfig.Exceptions.PSDException("Empty PIDProperty in PID to P3D property mappings.");
                                 }
 
                                 if (string.IsNullOrWhiteSpace(propertyPair.P3DProperty))
                                 {
-                                    throw new PlantProjectConfig.Utilities.PSDException("Empty P3DProperty in PID to P3D property mappings.");
+                                    throw new PlantProjectConfig.Exceptions.PSDException("Empty P3DProperty in PID to P3D property mappings.");
                                 }
 
                                 // Both sides must have the property; otherwise the pair is skipped
@@ -727,7 +728,7 @@ namespace FenroNor.PlantSpecDriven
                     }
                     else
                     {
-                        return new PlantObjectId(foundPnIdRowId, PlantObjectType.PidObject);
+                        return new PlantObjectId(foundPnIdRowId, PlantObjectType.Placed);
                     }
                 }
             }
@@ -744,7 +745,7 @@ namespace FenroNor.PlantSpecDriven
                 var message = string.Format(PlantToolResources.Resources.PlantToolsResources.ClassMissing, GetClassDisplayName(e.Table));
                 AcPlant.EditorHelper.WriteMessage(_linkConfig.Name, message);
                 // After this the link keeps an error and stops listening for schema changes.
-                _status.Error = new PlantProjectConfig.Utilities.PSDException(message);
+                _status.Error = new PlantProjectConfig.Exceptions.PSDException(message);
                 this.CleanUp();
             }
         }

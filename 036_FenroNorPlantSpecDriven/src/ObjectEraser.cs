@@ -11,8 +11,6 @@ using FenroNor.PlantProjectConfig.Utilities;
 using FenroNor.PlantSpecDrivenCommon;
 using FenroNor.PlantToolLogger;
 
-using static FenroNor.PlantProjectConfig.Utilities.SchemaTablesUtils;
-using static FenroNor.PlantSpecDrivenCommon.Constants;
 
 using FenroNor.PlantToolResources.Resources;
 using Autodesk.AutoCAD.ApplicationServices;

@@ -14,8 +14,6 @@ using FenroNor.PlantProjectConfig.Utilities;
 using FenroNor.PlantSpecDrivenCommon;
 using FenroNor.PlantToolLogger;
 
-using static FenroNor.PlantProjectConfig.Utilities.SchemaTablesUtils;
-using static FenroNor.PlantSpecDrivenCommon.Constants;
 
 using FenroNor.PlantToolResources.Resources;
 using Autodesk.AutoCAD.ApplicationServices;
@@ -287,7 +285,7 @@ namespace FenroNor.PlantSpecDriven
                 Log.Error(ex.Message, ex);
                 // Load failures are wrapped so callers see which symbol failed; a null result from
                 // the cast is returned as null, and Insert then does nothing.
-                throw new PlantProjectConfig.Utilities.PSDException(String.Format("Failed to insert '{0}' symbol. Error while creating tool item: {1}", styleName, ex.Message), ex, false);
+                throw new PlantProjectConfig.Exceptions.PSDException(String.Format("Failed to insert '{0}' symbol. Error while creating tool item: {1}", styleName, ex.Message), ex, false);
             }
             finally
             {
@@ -324,7 +322,7 @@ namespace FenroNor.PlantSpecDriven
             catch (System.Exception ex)
             {
                 Log.Error(ex.Message, ex);
-                throw new PlantProjectConfig.Utilities.PSDException($"Failed to insert '{partType}', '{size}', '{specName}' symbol. Error while creating tool item: {ex.Message}", ex, false);
+                throw new PlantProjectConfig.Exceptions.PSDException($"Failed to insert '{partType}', '{size}', '{specName}' symbol. Error while creating tool item: {ex.Message}", ex, false);
             }
             finally
             {

@@ -5,7 +5,6 @@ using Autodesk.ProcessPower.DataLinks;
 using Autodesk.ProcessPower.PartsRepository;
 using Autodesk.ProcessPower.P3dConnectionManager;
 using Autodesk.ProcessPower.PnP3dObjects;
-using Autodesk.ProcessPower.PnP3dPipeRouting;
 using Autodesk.ProcessPower.ProjectManager;
 using System.Collections.Generic;
 using System;

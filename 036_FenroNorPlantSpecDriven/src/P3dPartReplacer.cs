@@ -3,7 +3,6 @@ using Autodesk.AutoCAD.DatabaseServices;
 using Autodesk.AutoCAD.Geometry;
 using Autodesk.ProcessPower.DataLinks;
 using Autodesk.ProcessPower.PartsRepository;
-using Autodesk.ProcessPower.PnP3dPipeRouting;
 using Autodesk.ProcessPower.PnP3dObjects;
 using log4net;
 using System;

@@ -8,7 +8,6 @@ using Autodesk.AutoCAD.Runtime;
 using Autodesk.AutoCAD.EditorInput;
 
 using Autodesk.ProcessPower.DataLinks;
-using Autodesk.ProcessPower.P3dUI;
 using Autodesk.ProcessPower.PartsRepository;
 using Autodesk.ProcessPower.PnP3dObjects;
 using Autodesk.AutoCAD.Colors;

@@ -1,3 +1,4 @@
+using FenroNor.PlantSpecDriven.Utils;
 namespace FenroNor.PlantSpecDriven
 {
     using System;

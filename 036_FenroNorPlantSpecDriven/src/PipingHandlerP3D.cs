@@ -10,5 +10,10 @@ namespace FenroNor.PlantSpecDriven
         public PipingHandler(ProjectManager prjMng, SpecDrivenClassLink specLink)
         {
         }
+
+        /// <summary>Nothing is held, so there is nothing to release.</summary>
+        public void Dispose()
+        {
+        }
     }
 }

@@ -1,14 +1,7 @@
 using FenroNor.AcPlant.ACP;
 using FenroNor.AcPlant.Extensions;
 using FenroNor.ElriTor;
-using FenroNor.Data;
 using FenroNor.PlantToolLogger;
-using FenroNor.PlantToolResources.DataLinks;
-using FenroNor.PlantToolResources.DataObjects;
-using FenroNor.PlantToolResources.PlantCommonUI;
-using FenroNor.PlantToolResources.Project;
-using FenroNor.PlantToolResources.Project.Part.P3d;
-using FenroNor.PlantToolResources.Project.ProjectPart;
 
 using Autodesk.ProcessPower.DataLinks;
 using Autodesk.ProcessPower.DataObjects;
@@ -36,7 +29,7 @@ namespace FenroNor.PlantSpecDriven
 
         #region Constructors
 
-        public PipingProjectPartManager(FenroNor.PlantToolResources.Project.ProjectManager prjMng, FenroNor.ElriTor.ProjectPartType partType, Autodesk.ProcessPower.ProjectManager.Project project, string partName)
+        public PipingProjectPartManager(ProjectManager prjMng, FenroNor.ElriTor.ProjectPartType partType, Autodesk.ProcessPower.ProjectManager.Project project, string partName)
                : base(prjMng, partType, project, partName)
         {
 

@@ -2,8 +2,6 @@ using System;
 using System.Collections.Generic;
 using System.IO;
 using FenroNor.PlantProjectSetup.PlantProjectSetup;
-using FenroNor.PlantTools.ConfigReport;
-using FenroNor.PlantTools.PlantToolManager;
 
 using FenroNor.PlantToolsAllModule;
 using FenroNor.PlantToolsCommon;
@@ -31,7 +29,7 @@ namespace FenroNor.PlantSpecDriven
         [CommandMethod("AQAPTRemoveDuplicateBelvoViaToolsFolder", CommandFlags.NoActionRecording)]
         public void RemoveDuplicateBelvoViaToolsFolder()
         {
-            FenroNor.PlantProjectCollaboration.CollaborationUtils.RemoveDuplicateBelvoViaToolsFolder();
+            FenroNor.PlantProjectCollaboration.CollaborationUtils.RemoveDuplicateACPlantToolsFolder();
         }
 
         #region  Palette Support

@@ -13,7 +13,6 @@ using Autodesk.ProcessPower.ProjectManager;
 using Autodesk.ProcessPower.P3dProjectParts;
 using Autodesk.ProcessPower.DataObjects;
 using Autodesk.ProcessPower.DataLinks;
-using Autodesk.ProcessPower.PnPCommonUiUtils;
 using FenroNor.AcPlant;
 using FenroNor.AcPlant.ACP;
 using FenroNor.PlantSpecDriven.Utils;
@@ -33,7 +32,6 @@ using FenroNor.AcPlant.Extensions;
 using FenroNor.PlantToolResources;
 using FenroNor.PlantToolResources.Resources;
 using FenroNor.PlantToolLogger;
-using FenroNor.PlantProjectCollaboration.Extensions;
 using DevExpress.XtraSplashScreen;
 
 
@@ -1336,7 +1334,7 @@ namespace FenroNor.PlantSpecDriven
         /// type through the Ortho part; other classes support PnId and Piping only. Null means no
         /// match, and errors are logged and rethrown.
         /// </summary>
-        public IClassDefinition GetConfigClassDefinition(Enums.ClassType classType, string className)
+        public IClassDefinition GetConfigClassDefinition(FenroNor.ElriTor.Enums.ClassType classType, string className)
         {
             IClassDefinition @class = null;
             try
@@ -1345,18 +1343,18 @@ namespace FenroNor.PlantSpecDriven
                 {
                    if (className.Equals("PnPDrawings"))
                     {
-                        if (classType == Enums.ClassType.PnId && PnIdProjectPart != null && PnIdProjectPart.Database != null)
+                        if (classType == FenroNor.ElriTor.Enums.ClassType.PID && PnIdProjectPart != null && PnIdProjectPart.Database != null)
                             @class = PnIdProjectPart.Database.GetDrawingsClassDefinition();
-                        else if (classType == Enums.ClassType.Piping && PipingProjectPart != null && PipingProjectPart.Database != null)
+                        else if (classType == FenroNor.ElriTor.Enums.ClassType.P3D && PipingProjectPart != null && PipingProjectPart.Database != null)
                             @class = PipingProjectPart.Database.GetDrawingsClassDefinition();
-                        else if (classType == Enums.ClassType.Iso && OrthoProjectPart != null && OrthoProjectPart.Database != null)
+                        else if (classType == FenroNor.ElriTor.Enums.ClassType.ORTHO && OrthoProjectPart != null && OrthoProjectPart.Database != null)
                             @class = OrthoProjectPart.Database.GetDrawingsClassDefinition();
                     }
                     else
                     {
-                        if (classType == Enums.ClassType.PnId && PnIdProjectPart != null && PnIdProjectPart.Database != null)
+                        if (classType == FenroNor.ElriTor.Enums.ClassType.PID && PnIdProjectPart != null && PnIdProjectPart.Database != null)
                             @class = PnIdProjectPart.Database.GetClassDefinition(className);
-                        else if (classType == Enums.ClassType.Piping && PipingProjectPart != null && PipingProjectPart.Database != null)
+                        else if (classType == FenroNor.ElriTor.Enums.ClassType.P3D && PipingProjectPart != null && PipingProjectPart.Database != null)
                             @class = PipingProjectPart.Database.GetClassDefinition(className);
                     }
                 }

@@ -259,6 +259,20 @@ namespace FenroNor.PlantSpecDriven {
         /// <summary>
         /// Both null and DBNull map to null, so callers only need to test for null.
         /// </summary>
+        public object[] GetObjectProperties(PlantObjectId objId, System.Collections.Specialized.StringCollection propertyNames) {
+            return _database.GetObjectProperties(objId, propertyNames);
+        }
+
+        // The _Xml store of IObjectDataAccessor is the plant database's; this plug-in does not call it.
+        void IObjectDataAccessor.SetObjectProperty_Xml(PlantObjectId plantObjectId, string propertyName, object value) => _database.SetObjectProperty_Xml(plantObjectId, propertyName, value);
+        void IObjectDataAccessor.SetObjectProperties_Xml(PlantObjectId plantObjectId, List<string> propNames, List<object> values) => _database.SetObjectProperties_Xml(plantObjectId, propNames, values);
+        void IObjectDataAccessor.SetObjectProperties_Xml(PlantObjectId plantObjectId, Dictionary<string, object> propertiesToChange) => _database.SetObjectProperties_Xml(plantObjectId, propertiesToChange);
+        AcquisitionMode IObjectDataAccessor.GetAcquisitionMode_Xml(PlantObjectId plantObjId, string propertyName) => _database.GetAcquisitionMode_Xml(plantObjId, propertyName);
+        void IObjectDataAccessor.SetAcquisitionMode_Xml(PlantObjectId plantObjId, string propertyName, AcquisitionMode newAcquisitionMode) => _database.SetAcquisitionMode_Xml(plantObjId, propertyName, newAcquisitionMode);
+
+        // The project tree of this plug-in is built by its own TreeDataModel; nothing here asks the part for it.
+        DrawingsAndFoldersProjectItem IProjectPart_.GetDrawingsAndFolders() => throw new NotSupportedException(nameof(IProjectPart_.GetDrawingsAndFolders));
+
         public string GetObjectPropertyAsString(PlantObjectId objId, string propName) {
             var propValue = GetObjectProperty(objId, propName);
             if ((null != propValue) && (propValue != DBNull.Value))
@@ -300,13 +314,13 @@ namespace FenroNor.PlantSpecDriven {
                 var st = _project.GetAcquisitionStatus(rowId, propName);
                 if (st is not null) {
                     if (st.Value == Autodesk.ProcessPower.ProjectManager.AcquisitionStatus.No)
-                        return AcquisitionMode.No;
+                        return AcquisitionMode.None;
                     if (st.Value == Autodesk.ProcessPower.ProjectManager.AcquisitionStatus.ByReferenceData)
-                        return AcquisitionMode.ByReferenceData;
+                        return AcquisitionMode.Override;
 
-                    return AcquisitionMode.Yes;
+                    return AcquisitionMode.Acquire;
                 }
-                return AcquisitionMode.No;
+                return AcquisitionMode.None;
             }
             return _database.GetAcquisitionMode(plantObjectId, propName);
         }
@@ -318,9 +332,9 @@ namespace FenroNor.PlantSpecDriven {
         /// </summary>
         public void SetAcquisitionMode(PlantObjectId plantObjId, string propertyName, AcquisitionMode acquisitionMode) {
             if (plantObjId.IsPlaced) {
-                if (acquisitionMode == AcquisitionMode.ByReferenceData) {
+                if (acquisitionMode == AcquisitionMode.Override) {
                     _project.SetAcquisitionStatus((int)plantObjId.RowId, propertyName, Autodesk.ProcessPower.ProjectManager.AcquisitionStatus.ByReferenceData);
-                } else if (acquisitionMode == AcquisitionMode.Yes) {
+                } else if (acquisitionMode == AcquisitionMode.Acquire) {
                     _project.SetAcquisitionStatus((int)plantObjId.RowId, propertyName, Autodesk.ProcessPower.ProjectManager.AcquisitionStatus.Yes);
                 }
                 return;
@@ -1031,7 +1045,7 @@ namespace FenroNor.PlantSpecDriven {
         /// Only Yes counts. ByReferenceData and No both give false.
         /// </summary>
         internal bool IsAcquisition(PlantObjectId plantObjectId, string propName) {
-            return GetAcquisitionMode(plantObjectId, propName) == AcquisitionMode.Yes;
+            return GetAcquisitionMode(plantObjectId, propName) == AcquisitionMode.Acquire;
         }
 
         /// <summary>
@@ -1280,7 +1294,7 @@ namespace FenroNor.PlantSpecDriven {
 
             foreach (int rowId in rowIds) {
                 if (!list.Contains(rowId)) {
-                    if (!String.IsNullOrWhiteSpace(linkConfig.GetValidClassName(_dlm, rowId, PlantObjectType.Unknown)) ||
+                    if (!String.IsNullOrWhiteSpace(linkConfig.GetValidClassName(_dlm, rowId, PlantObjectType.None)) ||
                         _dlm.IsObjectOfType(rowId, "Nozzles"))
                     list.Add(rowId);
                 }

@@ -8,7 +8,6 @@ using log4net;
 
 using FenroNor.ElriTor;
 using FenroNor.PlantProjectConfig.Utilities;
-using FenroNor.PlantProjectConfig.DataDefinitions;
 using FenroNor.PlantSpecDrivenCommon;
 using FenroNor.PlantToolLogger;
 using FenroNor.PlantToolResources.Resources;
@@ -16,8 +15,6 @@ using FenroNor.PlantToolResources.Resources;
 using System;
 using System.Collections.Generic;
 
-using static FenroNor.PlantProjectConfig.Utilities.SchemaTablesUtils;
-using static FenroNor.PlantSpecDrivenCommon.Constants;
 
 namespace FenroNor.PlantSpecDriven
 {
@@ -116,7 +113,7 @@ namespace FenroNor.PlantSpecDriven
                 // not stop the scan.
                 try
                 {
-                    poId = prjMng.PipingProjectPartManager.GetPlantObjectId(rowId, out string _, PlantObjectType.Assets.ToStringFromType());
+                    poId = prjMng.PipingProjectPartManager.GetPlantObjectId(rowId, out string _, PlantObjectType.Placed.ToStringFromType());
                 }
                 catch (Exception ex)
                 {

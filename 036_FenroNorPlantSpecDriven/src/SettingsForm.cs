@@ -8,7 +8,6 @@ using System;
 using System.Drawing;
 using System.Windows.Forms;
 using FenroNor.AcPlant;
-using FenroNor.PersistentObjects;
 using System.Collections.Generic;
 using System.ComponentModel;
 using System.Linq;

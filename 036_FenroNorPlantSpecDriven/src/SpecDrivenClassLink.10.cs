@@ -9,28 +9,27 @@ using FenroNor.AcPlant;
 using FenroNor.ElriTor;
 using FenroNor.ElriTor.ExternalData;
 using FenroNor.AcPlant.Extensions;
-using FenroNor.PlantPluginUtils;
 using FenroNor.PlantProjectConfig.Configs.SpecDrivenConfig;
 using FenroNor.PlantProjectConfig.Configs.SpecDrivenConfig.SpecDrivenLinkConfig;
 using FenroNor.PlantProjectConfig.Utilities;
 using FenroNor.PlantToolsCommon;
 using FenroNor.PlantToolResources.Resources;
-using FenroNor.AcPlant.PlantWindows;
 using FenroNor.PlantSpecDrivenCommon;
 using Autodesk.AutoCAD.DatabaseServices;
 using Autodesk.ProcessPower.DataLinks;
 using Autodesk.ProcessPower.DataObjects;
 using Autodesk.ProcessPower.PartsRepository;
 using Autodesk.ProcessPower.PnP3dObjects;
+using Autodesk.ProcessPower.P3dConnectionManager;
 using Autodesk.ProcessPower.PnIDObjects;
 using Autodesk.ProcessPower.Styles;
 using PlantToolsCommonStrings = FenroNor.PlantToolResources.Resources.PlantToolsResources;
 using Autodesk.AutoCAD.EditorInput;
 using System.Runtime.CompilerServices;
-using Autodesk.P3D.ProjectManagement;
 using log4net;
 using log4net.Appender;
 using Autodesk.AutoCAD.ApplicationServices;
+using FenroNor.PlantProjectConfig.Exceptions;
 
 namespace FenroNor.PlantSpecDriven
 {
@@ -406,7 +405,7 @@ namespace FenroNor.PlantSpecDriven
         {
         }
 
-        private static void TraceConnection(DataLinksManager dlm, Autodesk.ProcessPower.PnP3dObjects.Connection connection)
+        private static void TraceConnection(DataLinksManager dlm, Connection connection)
         {
         }
 

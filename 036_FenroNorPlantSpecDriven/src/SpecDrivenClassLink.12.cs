@@ -7,9 +7,6 @@ using FenroNor.AcPlant.Extensions;
 using FenroNor.PlantProjectConfig;
 using FenroNor.PlantProjectConfig.Configs.SpecDrivenConfig;
 using FenroNor.PlantProjectConfig.Configs.SpecDrivenConfig.SpecDrivenLinkConfig;
-using FenroNor.PlantProjectConfig.Configs.PlantCommon;
-using FenroNor.PlantProjectConfig.Configs.PlantCommon.LoadClasses;
-using FenroNor.PlantProjectConfig.Configs.PlantCommon.StylesClasses;
 using FenroNor.PlantProjectConfig.Utilities;
 using FenroNor.PlantSpecDrivenCommon;
 using log4net;
@@ -17,7 +14,6 @@ using System;
 using System.Collections.Generic;
 using System.Linq;
 using System.Text.RegularExpressions;
-using Xde = FenroNor.PlantProjectConfig.Xde;
 
 namespace FenroNor.PlantSpecDriven
 {
@@ -71,7 +67,7 @@ namespace FenroNor.PlantSpecDriven
                     {
                         foreach (var pnpRow in pnpRows)
                         {
-                            var pid = new PlantObjectId(pnpRow.RowId, PlantObjectType.PID);
+                            var pid = new PlantObjectId(pnpRow.RowId, PlantObjectType.Placed);
                             NominalDiameter? nominalDiameter1 = null;
                             NominalDiameter? nominalDiameter2 = null;
                             NominalDiameter? nominalDiameter3 = null;
@@ -399,7 +395,7 @@ namespace FenroNor.PlantSpecDriven
                         if (!string.IsNullOrEmpty(pidPropertyValue))
                         {
                             var rowId = PSDUtils.GetPnIdRowIdFromPetGuid(PidDataLinksMng, pidPropertyValue, out _);
-                            port1PipePidLink = new PlantObjectId(rowId, pidPropertyValue, PlantObjectType.PID);
+                            port1PipePidLink = new PlantObjectId(rowId, pidPropertyValue, PlantObjectType.Placed);
                         }
                     }
                     else if (port == 2)
@@ -425,7 +421,7 @@ namespace FenroNor.PlantSpecDriven
                         if (!string.IsNullOrEmpty(pidPropertyValue))
                         {
                             var rowId = PSDUtils.GetPnIdRowIdFromPetGuid(PidDataLinksMng, pidPropertyValue, out _);
-                            port2PipePidLink = new PlantObjectId(rowId, pidPropertyValue, PlantObjectType.PID);
+                            port2PipePidLink = new PlantObjectId(rowId, pidPropertyValue, PlantObjectType.Placed);
                         }
                     }
                     else if (port == 3)
@@ -444,7 +440,7 @@ namespace FenroNor.PlantSpecDriven
                         if (!string.IsNullOrEmpty(pidPropertyValue))
                         {
                             var rowId = PSDUtils.GetPnIdRowIdFromPetGuid(PidDataLinksMng, pidPropertyValue, out _);
-                            port3PipePidLink = new PlantObjectId(rowId, pidPropertyValue, PlantObjectType.PID);
+                            port3PipePidLink = new PlantObjectId(rowId, pidPropertyValue, PlantObjectType.Placed);
                         }
                     }
 

@@ -1,10 +1,8 @@
 using FenroNor.AcPlant.Extensions;
-using FenroNor.AcPlant.PDocClasses;
 using FenroNor.AcPlant.Project;
 using FenroNor.ElriTor;
 using FenroNor.PlantProjectConfig.Configs.SpecDrivenConfig;
 using FenroNor.PlantSpecDriven;
-using FenroNor.PlantSpecDriven.Extensions;
 using FenroNor.PlantSpecDrivenCommon;
 using FenroNor.PlantToolResources.Resources;
 using FenroNor.PlantToolsCommon;
@@ -17,6 +15,7 @@ using Autodesk.ProcessPower.DataObjects;
 using Autodesk.ProcessPower.PnIDGUIUtil;
 using Autodesk.ProcessPower.PnIDObjects;
 using Autodesk.ProcessPower.PnP3dObjects;
+using Autodesk.ProcessPower.P3dConnectionManager;
 using DBApp = Autodesk.AutoCAD.ApplicationServices.Core.Application;
 using DocApp = Autodesk.AutoCAD.ApplicationServices;
 using Exception = System.Exception;
@@ -77,13 +76,13 @@ namespace FenroNor.PlantSpecDriven
             HandleModifiedLines();
         }
 
-        public AcPlantCommon.PlantObjectId GetNewPlantObjectId(int pnpId, AcPlantCommon.PlantObjectType plantObjectType)
+        public FenroNor.ElriTor.PlantObjectId GetNewPlantObjectId(int pnpId, FenroNor.ElriTor.PlantObjectType plantObjectType)
         {
             // The int overload only widens the id and forwards it to the long overload.
             return GetNewPlantObjectId((long)pnpId, plantObjectType);
         }
 
-        public AcPlantCommon.PlantObjectId GetNewPlantObjectId(long pnpId, AcPlantCommon.PlantObjectType plantObjectType)
+        public FenroNor.ElriTor.PlantObjectId GetNewPlantObjectId(long pnpId, FenroNor.ElriTor.PlantObjectType plantObjectType)
         {
             string objectKey;
             // The object key returned by the project manager is not used. Only the plant object id
@@ -91,12 +90,12 @@ namespace FenroNor.PlantSpecDriven
             return _prjMng.GetPlantObjectId(pnpId, out objectKey, plantObjectType.ToStringFromType());
         }
 
-        public AcPlantCommon.PlantObjectId GetNewP3dPlantObjectId(int pnpId, AcPlantCommon.PlantObjectType plantObjectType)
+        public FenroNor.ElriTor.PlantObjectId GetNewP3dPlantObjectId(int pnpId, FenroNor.ElriTor.PlantObjectType plantObjectType)
         {
             return GetNewP3dPlantObjectId((long)pnpId, plantObjectType);
         }
 
-        public AcPlantCommon.PlantObjectId GetNewP3dPlantObjectId(long pnpId, AcPlantCommon.PlantObjectType plantObjectType)
+        public FenroNor.ElriTor.PlantObjectId GetNewP3dPlantObjectId(long pnpId, FenroNor.ElriTor.PlantObjectType plantObjectType)
         {
             string objectKey;
             // This resolves the id through the piping (3D) project part manager, while
@@ -107,7 +106,7 @@ namespace FenroNor.PlantSpecDriven
         public event EventHandler BranchSymbolCompleted;
 
         #region Connect 3dPart, BranchSymbol
-        internal PartConnectionInfo GetConnectedParts3d(AcPlantCommon.PlantObjectId base3dRPlantObjectId)
+        internal PartConnectionInfo GetConnectedParts3d(FenroNor.ElriTor.PlantObjectId base3dRPlantObjectId)
         {
             try
             {
@@ -213,7 +212,7 @@ namespace FenroNor.PlantSpecDriven
         {
             try
             {
-                AcPlantCommon.PlantObjectId partPlantObjectId = p3dDlm.ObjectIdToPlantObjectId(objId);
+                FenroNor.ElriTor.PlantObjectId partPlantObjectId = p3dDlm.ObjectIdToPlantObjectId(objId);
 
                 ConnectionCollection connections = cm.GetConnections(objId);
                 foreach (Connection connection in connections)
@@ -248,7 +247,7 @@ namespace FenroNor.PlantSpecDriven
             {
                 if (p3dDlm != null && partConnectionInfo != null && reducerObjectId.IsValid)
                 {
-                    AcPlantCommon.PlantObjectId reducerPlantObjectId = p3dDlm.ObjectIdToPlantObjectId(reducerObjectId);
+                    FenroNor.ElriTor.PlantObjectId reducerPlantObjectId = p3dDlm.ObjectIdToPlantObjectId(reducerObjectId);
                     if (reducerPlantObjectId.IsValid)
                     {
                         // The row id is narrowed to int because relationship keys are int-valued.
@@ -261,7 +260,7 @@ namespace FenroNor.PlantSpecDriven
                             foreach (PnPRelationship relationship in relationships)
                             {
                                 int connectorRowId = (int)relationship["Part2"];
-                                AcPlantCommon.PlantObjectId connectorPlantObjectId = p3dDlm.RowIdToPlantObjectId(connectorRowId);
+                                FenroNor.ElriTor.PlantObjectId connectorPlantObjectId = p3dDlm.RowIdToPlantObjectId(connectorRowId);
 
                                 PnPRelationshipProperties relProperties = partConnectionRelationshipType.Properties;
 
@@ -370,7 +369,7 @@ namespace FenroNor.PlantSpecDriven
             {
                 PnPDatabase pipingPnpDatabase = dlm.GetPnPDatabase();
 
-                AcPlantCommon.PlantObjectId base3dPlantObjectId = partConnectionInfo.Base3dPlantObjectId;
+                FenroNor.ElriTor.PlantObjectId base3dPlantObjectId = partConnectionInfo.Base3dPlantObjectId;
 
                 // Example: mainConnectionNo 2 looks up the base part's port whose name holds 2,
                 // while 1 returns the part row itself.
@@ -396,7 +395,7 @@ namespace FenroNor.PlantSpecDriven
         /// Finds the port row of the base part whose name number matches mainConnectionNo. It
         /// returns null when the part has no PartPort rows or none of them match.
         /// </summary>
-        private PnPRow GetConnectedParts3d_Connection_DataRowFromPartPart(PnPDatabase pipingPnpDatabase, int mainConnectionNo, AcPlantCommon.PlantObjectId base3dPlantObjectId)
+        private PnPRow GetConnectedParts3d_Connection_DataRowFromPartPart(PnPDatabase pipingPnpDatabase, int mainConnectionNo, FenroNor.ElriTor.PlantObjectId base3dPlantObjectId)
         {
             PnPRow dataRow = null;
             try

@@ -16,15 +16,12 @@ using FenroNor.PlantProjectConfig;
 using FenroNor.PlantProjectConfig.Configs;
 using FenroNor.PlantProjectConfig.Configs.SpecDrivenConfig;
 using FenroNor.PlantProjectConfig.Configs.SpecDrivenConfig.SpecDrivenLinkConfig;
-using FenroNor.PlantProjectConfig.Utils;
 using FenroNor.PlantProjectSetup;
 using FenroNor.ElriTor.ACP;
 using FenroNor.ElriTor;
 using FenroNor.PlantToolsCommon;
 using FenroNor.AcPlant;
-using FenroNor.ProjectPartsMgr;
 using FenroNor.PluginUtils;
-using FenroNor.PlantSpecDriven.Properties;
 using FenroNor.PlantSpecDriven.Utils;
 using FenroNor.PlantSpecDriven.Controls;
 using FenroNor.DevExpressUtils;
@@ -33,13 +30,8 @@ using DevExpress.XtraSplashScreen;
 using FenroNor.AcPlant.Project;
 using Autodesk.AutoCAD.GraphicsInterface;
 using Autodesk.AutoCAD.EditorInput;
-using FenroNor.PlantSpecDriven.DataGridViewData;
 using FenroNor.AcPlant.Extensions;
-using FenroNor.PluginUtils.DistanceAttr;
-using FenroNor.PlantSpecDriven.PopupMenu;
 using FenroNor.PlantToolsCommon.Extensions;
-using FenroNor.PluginUtils.AttributeFlowClasses;
-using FenroNor.PluginUtils.Attributes;
 
 namespace FenroNor.PlantSpecDriven
 {
@@ -285,7 +277,7 @@ namespace FenroNor.PlantSpecDriven
                     {
                         _branchSymbolIdsForDataUpdate = new List<KeyValuePair<PlantObjectId, bool>>();
                     }
-                    PlantObjectId plantObjectId = new PlantObjectId(e.RowId, PlantObjectType.DataLinksEntity);
+                    PlantObjectId plantObjectId = new PlantObjectId(e.RowId, PlantObjectType.Placed);
                     _branchSymbolIdsForDataUpdate.Add(new KeyValuePair<PlantObjectId, bool>(plantObjectId, true));
                     if (PidDataLinksMng.HasLinks(e.RowId))
                     {
@@ -570,7 +562,7 @@ namespace FenroNor.PlantSpecDriven
                 {
                     if (PidDataLinksMng.HasLinks(item.RowId))
                     {
-                        PlantObjectId plantObjectId = new PlantObjectId(item.RowId, PlantObjectType.DataLinksEntity);
+                        PlantObjectId plantObjectId = new PlantObjectId(item.RowId, PlantObjectType.Placed);
                         if (!PidProjectPartMng.IsDeleted(plantObjectId))
                         {
                             SpecFlowObjectData specFlowObjectData = new SpecFlowObjectData(plantObjectId, false, true, true);
@@ -665,7 +657,7 @@ namespace FenroNor.PlantSpecDriven
                 string className = _specDrivenLinkConfig.GetValidClassName(PidDataLinksMng, eventInfo.RowId2);
                 if (PidDataLinksMng.IsObjectOfType(eventInfo.RowId1, "PipeLines") && !string.IsNullOrEmpty(className))
                 {
-                    PlantObjectId pipeLinePlantObjId = new PlantObjectId(eventInfo.RowId2, PlantObjectType.DataLinksEntity);
+                    PlantObjectId pipeLinePlantObjId = new PlantObjectId(eventInfo.RowId2, PlantObjectType.Placed);
                     if (PidProjectPartMng.Database.IsObjectValid(pipeLinePlantObjId))
                     {
                         ReadOnlyCollection<Relationship> rels = dbAdapter.GetRelationships(pipeLinePlantObjId, RelationshipRole.Upstream);
@@ -707,7 +699,7 @@ namespace FenroNor.PlantSpecDriven
                                                         if (pipeLineId.IsValid && !pipeLineId.IsErased)
                                                         {
                                                             int pipeLineRowId = PidDataLinksMng.ObjectIdToRowId(pipeLineId);
-                                                            PlantObjectId pipeLinePoid = new PlantObjectId(pipeLineRowId, PlantObjectType.DataLinksEntity);
+                                                            PlantObjectId pipeLinePoid = new PlantObjectId(pipeLineRowId, PlantObjectType.Placed);
                                                             // No owner means the relationship is added. One
                                                             // wrong owner means it is repointed. Several owners
                                                             // are reduced to just the matching segment, which is

@@ -1,12 +1,8 @@
 using Autodesk.ProcessPower.PlantInstance;
-using Autodesk.ProcessPower.P3dPidLink;
 using Autodesk.ProcessPower.ProjectManager;
 using Autodesk.ProcessPower.DataLinks;
-using Autodesk.ProcessPower.PnPDataLinks;
 using Autodesk.ProcessPower.DataObjects;
-using Autodesk.ProcessPower.PerspectiveServer;
 using Autodesk.ProcessPower.PartsRepository;
-using Autodesk.ProcessPower.P3dObjectsPipe;
 
 using Autodesk.AutoCAD.Geometry;
 using Autodesk.AutoCAD.EditorInput;
@@ -18,28 +14,24 @@ using System.Collections.Generic;
 using System.Runtime.InteropServices;
 
 using Autodesk.AutoCAD.ApplicationServices.Core;
-using IApplication = Autodesk.AutoCAD.ApplicationServices.Core.IApplication;
 using Document = Autodesk.AutoCAD.ApplicationServices.Document;
 using AcadApp = Autodesk.AutoCAD.ApplicationServices.Core.Application;
 using Exception = System.Exception;
 using Autodesk.AutoCAD.Runtime;
-using Autodesk.ProcessPower.R25.PnP3dObjectsPipe;
 using FenroNor.AcPlant;
 using FenroNor.AcPlant.Extensions;
 using FenroNor.ElriTor;
 using FenroNor.PlantCommonUI;
 using FenroNor.PlantProjectConfig.Utilities;
-using FenroNor.PlantSpecDriven.Common;
 using FenroNor.PlantToolResources.Resources;
 using FenroNor.PlantToolsCommon;
 using System.Data;
 
 using FenroNor.PlantSpecDrivenCommon;
-using FenroNor.PlantProjectConfig.Configs.SpecDrivenConfig.SpecDrivenCatalogColumnChecker;
-using FenroNor.AcPlantConfig;
 using FenroNor.PlantProjectConfig.Configs.SpecDrivenConfig.SpecDrivenLinkConfig;
 
 using log4net;
+using FenroNor.PlantProjectConfig.Exceptions;
 
 namespace FenroNor.PlantSpecDriven
 {
@@ -104,7 +96,7 @@ namespace FenroNor.PlantSpecDriven
                         // cleared afterwards.
                         if (PidDataLinksMng.HasLinks(rowIdPid))
                         {
-                            tmpPlantObjId = new PlantObjectId(rowIdPid, PlantObjectType.Pid);
+                            tmpPlantObjId = new PlantObjectId(rowIdPid, PlantObjectType.Placed);
                             if (PidProjectPartMng.IsDeleted(tmpPlantObjId))
                             {
                                 continue;
@@ -128,7 +120,7 @@ namespace FenroNor.PlantSpecDriven
 
                         if (hasLinks)
                         {
-                            tmpPlantObjId = new PlantObjectId(rowId, PlantObjectType.Pid);
+                            tmpPlantObjId = new PlantObjectId(rowId, PlantObjectType.Placed);
                             if (PidProjectPartMng.IsDeleted(tmpPlantObjId))
                             {
                                 continue;
@@ -424,7 +416,7 @@ namespace FenroNor.PlantSpecDriven
                     throw new PSDException(PlantToolsResources.Msg_DrawingNotpartof3D);
                 }
 
-                var p3dPlantObjId = new PlantObjectId(p3dRowId, PlantObjectType.Pid);
+                var p3dPlantObjId = new PlantObjectId(p3dRowId, PlantObjectType.Placed);
 
                 if (!pidObjId.IsValid || !p3dPlantObjId.IsValid)
                 {
@@ -548,7 +540,7 @@ namespace FenroNor.PlantSpecDriven
                     }
                     if (lineRowIdPid != -1)
                     {
-                        var plantObjIdLine = GetNewPlantObjectId(lineRowIdPid, PlantObjectType.Pid);
+                        var plantObjIdLine = GetNewPlantObjectId(lineRowIdPid, PlantObjectType.Placed);
                         if (plantObjIdLine.IsValid)
                         {
                             relatedLineIdPid = plantObjIdLine.RowGuid;
@@ -556,7 +548,7 @@ namespace FenroNor.PlantSpecDriven
                     }
                     if (isReducerOrBreaker && secondaryLineRowIdPid != -1)
                     {
-                        var plantObjIdReducerLine = GetNewPlantObjectId(secondaryLineRowIdPid, PlantObjectType.Pid);
+                        var plantObjIdReducerLine = GetNewPlantObjectId(secondaryLineRowIdPid, PlantObjectType.Placed);
                         if (plantObjIdReducerLine.IsValid)
                         {
                             reducerLineIdPid = plantObjIdReducerLine.RowGuid;
@@ -583,7 +575,7 @@ namespace FenroNor.PlantSpecDriven
 
                 if (p3dLine1_RowId != -1)
                 {
-                    var plantObjId = GetNewP3dPlantObjectId(p3dLine1_RowId, PlantObjectType.Pid);
+                    var plantObjId = GetNewP3dPlantObjectId(p3dLine1_RowId, PlantObjectType.Placed);
                     if (plantObjId.IsValid)
                     {
                         var pidPropNameOfPnP3d = CheckP3dPidPnPidProperty(p3dLine1_RowId);
@@ -606,7 +598,7 @@ namespace FenroNor.PlantSpecDriven
                 }
                 if (!isValidInsert && p3dLine2_RowId != -1)
                 {
-                    var plantObjId = GetNewP3dPlantObjectId(p3dLine2_RowId, PlantObjectType.Pid);
+                    var plantObjId = GetNewP3dPlantObjectId(p3dLine2_RowId, PlantObjectType.Placed);
                     if (plantObjId.IsValid)
                     {
                         var pidPropNameOfPnP3d = CheckP3dPidPnPidProperty(p3dLine2_RowId);

@@ -7,11 +7,8 @@ using Autodesk.ProcessPower.ProjectManager;
 using Autodesk.ProcessPower.DataLinks;
 using Autodesk.ProcessPower.DataObjects;
 using Autodesk.ProcessPower.PnP3dObjects;
-using Autodesk.ProcessPower.PnP3dTagUtil;
 using Autodesk.ProcessPower.PartsRepository;
-using Autodesk.ProcessPower.PnP3dProjectParts;
 using List = System.Collections.Generic.List<int>;
-using Autodesk.ProcessPower.P3dUI;
 
 using FenroNor.ElriTor;
 using FenroNor.AcPlant.Extensions;
@@ -23,6 +20,8 @@ using FenroNor.PlantToolResources.Resources;
 using FenroNor.PlantSpecDrivenCommon;
 using log4net;
 using FenroNor.PlantProjectConfig.Utilities;
+using FenroNor.PlantProjectConfig.Exceptions;
+using FenroNor.PlantSpecDriven.Utils;
 
 
 
@@ -119,7 +118,7 @@ namespace FenroNor.PlantSpecDriven
                                     continue;
                                     }
 
-                                pidFlangeObjId = this.GetNewPlantObjectId(pnPDavesPidFlangePlObjId, PlantObjectType.PnPObject);
+                                pidFlangeObjId = this.GetNewPlantObjectId(pnPDavesPidFlangePlObjId, PlantObjectType.Placed);
                                 pidFlangeSizeId = PidProjectPartMng.GetObjectPropertyAsString(pidFlangeObjId, this.SizeRecordIdClassProperty);
                                 Dictionary<string, int> portNumDic = this.GetPIDFlangeForPorts(pidPlObjId);
                                 Dictionary<string, PlantObjectId> pnidDic = null;
@@ -129,7 +128,7 @@ namespace FenroNor.PlantSpecDriven
                                     var rowIdSizeDic = new Dictionary<string, int>();
                                     foreach (var kvp in portNumDic)
                                         {
-                                        PlantObjectId plObjId = this.GetNewPlantObjectId(kvp.Value, PlantObjectType.PnPObject);
+                                        PlantObjectId plObjId = this.GetNewPlantObjectId(kvp.Value, PlantObjectType.Placed);
                                         if (plObjId != PlantObjectId.Null)
                                             {
                                             string size = PidProjectPartMng.GetObjectPropertyAsString(plObjId, "Size");
@@ -163,7 +162,7 @@ namespace FenroNor.PlantSpecDriven
                                         {
                                         if (pnPDavesPidFlangePlObjId == kvp.Value)
                                             {
-                                            PlantObjectId plObjIdFrange = this.GetNewPlantObjectId(kvp.Value, PlantObjectType.PnPObject);
+                                            PlantObjectId plObjIdFrange = this.GetNewPlantObjectId(kvp.Value, PlantObjectType.Placed);
                                             string tmppidFlangeSizeId = PidProjectPartMng.GetObjectPropertyAsString(plObjIdFrange, this.SizeRecordIdClassProperty);
 
                                             if (pnidDic == null)
@@ -488,7 +487,7 @@ namespace FenroNor.PlantSpecDriven
                             if (pnidRowId > -1)
                                 {
                                 int pipeLineGroupRowId = this.PidProjectPartMng.GetPipeLineGroupId(pnidRowId);
-                                replacePlgPlantObjId = this.GetNewPlantObjectId(pipeLineGroupRowId, PlantObjectType.PnPObject);
+                                replacePlgPlantObjId = this.GetNewPlantObjectId(pipeLineGroupRowId, PlantObjectType.Placed);
                                 }
                             }
                         }
@@ -528,7 +527,7 @@ namespace FenroNor.PlantSpecDriven
             if (isPLG == false)
                 {
                 int pnidPipeLineGroupRowId = this.PidProjectPartMng.GetPipeLineGroupId((int)pipePlacer.PnIdObjId.RowId);
-                pidPLGPlObjId = this.GetNewPlantObjectId(pnidPipeLineGroupRowId, PlantObjectType.PnPObject);
+                pidPLGPlObjId = this.GetNewPlantObjectId(pnidPipeLineGroupRowId, PlantObjectType.Placed);
                 }
             else
                 {
@@ -573,7 +572,7 @@ namespace FenroNor.PlantSpecDriven
                     if (pnidRowId > -1)
                         {
                         int pipeLineGroupRowId = this.PidProjectPartMng.GetPipeLineGroupId(pnidRowId);
-                        replacePlgPlantObjId = this.GetNewPlantObjectId(pipeLineGroupRowId, PlantObjectType.PnPObject);
+                        replacePlgPlantObjId = this.GetNewPlantObjectId(pipeLineGroupRowId, PlantObjectType.Placed);
                         }
                     }
                 }
@@ -594,7 +593,7 @@ namespace FenroNor.PlantSpecDriven
                         pnidRowId = PSDUtils.GetPnIdRowIdFromPetGuid(this.PipingDataLinksMng, pnPRowIdStr, out isGuid);
                         if (pnidRowId != -1)
                             {
-                            pnIdAndP3dOverridePlgPlantObjId = this.GetNewP3dPlantObjectId(pnidRowId, PlantObjectType.PnPObject);
+                            pnIdAndP3dOverridePlgPlantObjId = this.GetNewP3dPlantObjectId(pnidRowId, PlantObjectType.Placed);
                             }
                         }
 
@@ -686,7 +685,7 @@ namespace FenroNor.PlantSpecDriven
                                 }
                             if (pipeLineGroupRowId > -1)
                                 {
-                                pipelineGroupPlantObjetId = this.GetNewPlantObjectId(pipeLineGroupRowId, PlantObjectType.PnPObject);
+                                pipelineGroupPlantObjetId = this.GetNewPlantObjectId(pipeLineGroupRowId, PlantObjectType.Placed);
                                 }
                             }
 

@@ -2,23 +2,14 @@ using System;
 using System.Collections.Generic;
 using System.Linq;
 
-using FenroNor.AcPlant.AdWindowsExtensions;
 using FenroNor.AcPlant.Extensions;
-using FenroNor.AcPlant.Mappers;
 using FenroNor.AcPlant.Project;
-using FenroNor.AcPlant.Utils;
 using FenroNor.ElriTor;
-using FenroNor.PlantProjectConfig.Configs.BaseConfig;
-using FenroNor.PlantProjectConfig.Configs.Common;
 using FenroNor.PlantProjectConfig.Configs.SpecDrivenConfig.SpecDrivenLinkConfig;
-using FenroNor.PlantProjectConfig.Core;
-using FenroNor.PlantProjectConfig.Handlers;
 using FenroNor.PlantProjectConfig.Utilities;
 using FenroNor.PlantSpecDriven;
-using FenroNor.PlantSpecDriven.Form.PipingPartMappingSelectorForm;
 using FenroNor.PlantSpecDriven.Utils;
 using FenroNor.PlantSpecDrivenCommon;
-using FenroNor.PlantToolResources.Mappers;
 using FenroNor.PlantToolResources.Resources;
 using FenroNor.PlantToolsCommon;
 
@@ -27,15 +18,12 @@ using Autodesk.AutoCAD.ApplicationServices.Core;
 using Autodesk.AutoCAD.DatabaseServices;
 using Autodesk.AutoCAD.EditorInput;
 using Autodesk.AutoCAD.Geometry;
-using Autodesk.AutoCAD.Internal;
 using Autodesk.ProcessPower.DataLinks;
 using Autodesk.ProcessPower.DataObjects;
 using Autodesk.ProcessPower.PartsRepository;
 using Autodesk.ProcessPower.PnIDObjects;
 using Autodesk.ProcessPower.PnP3dObjects;
 using Autodesk.ProcessPower.ProjectManager;
-using Autodesk.ProcessPower.ProjectParts;
-using Autodesk.ProcessPower.ProjectParts.ProjectParts;
 
 using DevExpress.XtraEditors;
 using DevExpress.XtraEditors.Controls;
@@ -44,8 +32,6 @@ using log4net;
 
 using Application = Autodesk.AutoCAD.ApplicationServices.Application;
 using DataLinksManager = Autodesk.ProcessPower.DataLinks.DataLinksManager;
-using DataType = Autodesk.AutoCAD.DatabaseServices.DataType;
-using EntityJig = FenroNor.PlantProjectConfig.Utilities.EntityJig;
 
 namespace FenroNor.PlantSpecDriven
 {
@@ -128,7 +114,7 @@ namespace FenroNor.PlantSpecDriven
             List<int> allPidConnected;
             List<InconsistencyData> inconsistencyData;
             ObjectLocation res = GetPIDObjectLocation(pidP2DLineGroup, out allPidConnected, out inconsistencyData);
-            if (res != ObjectLocation.NotPlaced)
+            if (res != ObjectLocation.None)
             {
               int lineGroupRowId = ProjectUtils.GetLineGroupRowId(base3dPlantObjectId);
               PlantObjectId lineGroupP3DPlantObject = PipingDataLinksMng.RowIdToPlantObjectId(lineGroupRowId);

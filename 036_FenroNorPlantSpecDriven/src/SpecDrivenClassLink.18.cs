@@ -3,18 +3,12 @@ using FenroNor.AcPlant.Extensions;
 using FenroNor.AcPlant.Project;
 using FenroNor.ElriTor;
 using FenroNor.ElriTor.ACP;
-using FenroNor.AcPlantProjectSetup.ProjectSetup;
-using FenroNor.PelberaPlantToolsAll;
 using FenroNor.PlantProjectConfig.Configs;
 using FenroNor.PlantProjectConfig.Configs.SpecDrivenConfig;
-using FenroNor.PlantProjectConfig.Extensions;
-using FenroNor.PlantProjectConfig.Properties;
-using FenroNor.PlantProjectConfig.Resources;
 using FenroNor.PlantProjectConfig.Utilities;
 using FenroNor.PlantSpecDrivenCommon;
 using FenroNor.PlantToolResources.Resources;
 using FenroNor.PlantToolsCommon;
-using FenroNor.PnPCommonMgd;
 using Autodesk.AutoCAD.ApplicationServices;
 using Autodesk.AutoCAD.DatabaseServices;
 using Autodesk.ProcessPower.DataLinks;
@@ -25,6 +19,7 @@ using log4net;
 using System;
 using System.Collections.Generic;
 using AcAp = Autodesk.AutoCAD.ApplicationServices.Application;
+using FenroNor.PlantProjectConfig.Exceptions;
 
 namespace FenroNor.PlantSpecDriven
 {
@@ -358,7 +353,7 @@ namespace FenroNor.PlantSpecDriven
                                         // Only engineering items with a valid row id count as
                                         // connected parts; both ends of each connection are
                                         // checked, so the connector itself may appear in the list.
-                                        PlantObjectId plObjId = GetNewP3dPlantObjectId(partRowId, PlantObjectType.P3d);
+                                        PlantObjectId plObjId = GetNewP3dPlantObjectId(partRowId, PlantObjectType.Placed);
                                         connectedParts.Add(plObjId);
                                     }
                                 }

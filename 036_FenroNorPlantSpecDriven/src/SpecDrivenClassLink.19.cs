@@ -16,7 +16,7 @@ using Autodesk.ProcessPower.DataLinks;
 using Autodesk.ProcessPower.DataObjects;
 using Autodesk.ProcessPower.PartsRepository;
 using Autodesk.ProcessPower.PnP3dObjects;
-using Autodesk.ProcessPower.PnP3dContentMgd;
+using FenroNor.PlantProjectConfig.Exceptions;
 
 namespace FenroNor.PlantSpecDriven
 {
@@ -896,7 +896,7 @@ namespace FenroNor.PlantSpecDriven
                             {
                             }
 
-                            var objectData = new SpecFlowObjectData(new PlantObjectId(rowId, PlantObjectType.PnId), false, false, true);
+                            var objectData = new SpecFlowObjectData(new PlantObjectId(rowId, PlantObjectType.Placed), false, false, true);
                             list.Add(objectData);
                         }
                     }

@@ -3,17 +3,10 @@ using Autodesk.AutoCAD.ApplicationServices.Core;
 using Autodesk.AutoCAD.DatabaseServices;
 using Autodesk.AutoCAD.EditorInput;
 using Autodesk.AutoCAD.Runtime;
-using Autodesk.ProcessPower.ComponentBroker;
 using Autodesk.ProcessPower.DataLinks;
 using Autodesk.ProcessPower.DataObjects;
-using Autodesk.ProcessPower.PdsProject;
 using Autodesk.ProcessPower.PlantInstance;
-using Autodesk.ProcessPower.PnIDDomainObjects;
-using Autodesk.ProcessPower.PnP3dDataLinksManager.Components;
-using Autodesk.ProcessPower.PnP3dDataLinksManager.Enums;
-using Autodesk.ProcessPower.PnP3dDataLinksManager.Interfaces;
 using Autodesk.ProcessPower.PnP3dObjects;
-using Autodesk.ProcessPower.PnPDataObjects;
 using Autodesk.ProcessPower.ProjectManager;
 using System;
 using System.Collections.Generic;
@@ -29,7 +22,6 @@ using FenroNor.PlantProjectConfig.Configs;
 using FenroNor.PlantProjectConfig.Configs.SpecDrivenConfig;
 using FenroNor.PlantProjectConfig.Configs.SpecDrivenConfig.AttributeFlowTask;
 using FenroNor.PlantProjectConfig.Utilities;
-using FenroNor.PlantProjectConfig.Utilities.Settings;
 using FenroNor.PlantSpecDriven.Utils;
 using FenroNor.PlantSpecDrivenCommon;
 using FenroNor.PlantToolResources.Resources;
@@ -38,6 +30,8 @@ using FenroNor.PlantToolsCommon.Extensions;
 using DevExpress.XtraSplashScreen;
 using log4net;
 using Application = Autodesk.AutoCAD.ApplicationServices.Core.Application;
+using FenroNor.PlantProjectConfig.Exceptions;
+using Exception = System.Exception;
 
 
 namespace FenroNor.PlantSpecDriven
@@ -523,7 +517,7 @@ namespace FenroNor.PlantSpecDriven
                     {
                         // In case we link a pipe we have to use the pipeline group as this is the "parent" of the pipe.
                         int pidPlgRow = PidProjectPartMng.GetPipeLineGroupId((int)pidPoi.RowId);
-                        pidLinkPoi = GetNewPlantObjectId(pidPlgRow, PlantObjectType.PipelineGroup);
+                        pidLinkPoi = GetNewPlantObjectId(pidPlgRow, PlantObjectType.Placed);
                     }
 
                     this.ConnectPIDAndP3DObjects(pidLinkPoi, plgRowId);

@@ -9,12 +9,7 @@ using Autodesk.AutoCAD.EditorInput;
 using Autodesk.AutoCAD.Geometry;
 using Autodesk.ProcessPower.DataLinks;
 using Autodesk.ProcessPower.DataObjects;
-using Autodesk.ProcessPower.PnP3dConnectionManager;
-using Autodesk.ProcessPower.PnP3dContentBase;
 using Autodesk.ProcessPower.PnP3dObjects;
-using Autodesk.ProcessPower.PnP3dProjectParts;
-using Autodesk.ProcessPower.PnPCommon;
-using Autodesk.ProcessPower.PnPProjectManager;
 using log4net;
 using FenroNor.AcPlant;
 using FenroNor.AcPlant.Extensions;
@@ -26,10 +21,9 @@ using FenroNor.PlantProjectConfig.Configs.SpecDrivenConfig.SpecDrivenLinkConfig;
 using FenroNor.PlantProjectConfig.Utilities;
 using FenroNor.PlantSpecDrivenCommon;
 using FenroNor.PlantSpecDriven.Utils;
-using FenroNor.PlantSpecDriven.Utils.DataCache;
 using FenroNor.PlantToolResources.Resources;
-using FenroNor.PlantSpecDriven.Proj.Specs;
 using FenroNor.PlantToolsCommon;
+using FenroNor.PlantProjectConfig.Exceptions;
 
 namespace FenroNor.PlantSpecDriven
 {
@@ -44,7 +38,7 @@ namespace FenroNor.PlantSpecDriven
       // expect empty lists.
       p3dRowIds = (List<int>) null;
       inconsistencies = (List<InconsistencyData>) null;
-      ObjectLocation pidObjectLocation = ObjectLocation.NotFound;
+      ObjectLocation pidObjectLocation = ObjectLocation.None;
       try
       {
         bool flag1 = this.PidProjectPartMng.IsObjectOfType(pidObjId, "PipeLineGroup");
@@ -55,7 +49,7 @@ namespace FenroNor.PlantSpecDriven
         // and the object counts as Disconnected without checking the others.
         if (!flag1 && !flag2 && p3dRowIds != null && p3dRowIds.Count > 1)
         {
-          FenroNor.ElriTor.PlantObjectId id = new FenroNor.ElriTor.PlantObjectId(p3dRowIds[0], FenroNor.ElriTor.PlantObjectType.RowPlus);
+          FenroNor.ElriTor.PlantObjectId id = new FenroNor.ElriTor.PlantObjectId(p3dRowIds[0], FenroNor.ElriTor.PlantObjectType.Placed);
           string objectPropertyAsString1 = this.PipingProjectPartMng.GetObjectPropertyAsString(pidObjId, "Tag");
           string objectClassname1 = this.PidProjectPartMng.GetObjectClassname(pidObjId);
           string objectPropertyAsString2 = this.PipingProjectPartMng.GetObjectPropertyAsString(id, "Tag");
@@ -64,13 +58,13 @@ namespace FenroNor.PlantSpecDriven
           if (inconsistencies == null)
             inconsistencies = new List<InconsistencyData>();
           inconsistencies.Add(inconsistencyData);
-          pidObjectLocation = ObjectLocation.Disconnected;
+          pidObjectLocation = ObjectLocation.Inconsistent;
         }
         else if (p3dRowIds != null && p3dRowIds.Count > 0)
         {
           foreach (int p3dRowId in p3dRowIds)
           {
-            FenroNor.ElriTor.PlantObjectId plantObjectId = this.GetNewP3dPlantObjectId(p3dRowId, FenroNor.ElriTor.PlantObjectType.RowPlus);
+            FenroNor.ElriTor.PlantObjectId plantObjectId = this.GetNewP3dPlantObjectId(p3dRowId, FenroNor.ElriTor.PlantObjectType.Placed);
             InconsistencyData inconsistencyData = new InconsistencyChecker(this, pidObjId, plantObjectId).Check();
             if (inconsistencyData != null)
             {
@@ -81,10 +75,10 @@ namespace FenroNor.PlantSpecDriven
           }
           // Connected only when every matched 3D row passed the inconsistency check; a single
           // finding marks the whole object as Disconnected.
-          pidObjectLocation = inconsistencies == null ? ObjectLocation.SpecDrivenConnected : ObjectLocation.Disconnected;
+          pidObjectLocation = inconsistencies == null ? ObjectLocation.ObjectInPIDAndP3D : ObjectLocation.Inconsistent;
         }
         else
-          pidObjectLocation = ObjectLocation.UnconnectedOnlyInPID;
+          pidObjectLocation = ObjectLocation.ObjectInPID;
         return pidObjectLocation;
       }
       catch (Exception ex)
@@ -112,7 +106,7 @@ namespace FenroNor.PlantSpecDriven
     {
       pidObjId = FenroNor.ElriTor.PlantObjectId.Null;
       inconsistencyData = (InconsistencyData) null;
-      ObjectLocation p3dObjectLocation = ObjectLocation.NotFound;
+      ObjectLocation p3dObjectLocation = ObjectLocation.None;
       try
       {
         // The link is read from the 3D row's configured P&ID-id property; an empty value leaves
@@ -121,10 +115,10 @@ namespace FenroNor.PlantSpecDriven
         if (pidObjId.IsValid)
         {
           inconsistencyData = new InconsistencyChecker(this, pidObjId, p3dObjId).Check();
-          p3dObjectLocation = inconsistencyData == null ? ObjectLocation.SpecDrivenConnected : ObjectLocation.Disconnected;
+          p3dObjectLocation = inconsistencyData == null ? ObjectLocation.ObjectInPIDAndP3D : ObjectLocation.Inconsistent;
         }
         else
-          p3dObjectLocation = ObjectLocation.UnconnectedOnlyInP3D;
+          p3dObjectLocation = ObjectLocation.ObjectInP3D;
         return p3dObjectLocation;
       }
       catch (Exception ex)
@@ -539,7 +533,7 @@ namespace FenroNor.PlantSpecDriven
         else
         {
           int rowId = this.PidDataLinksMng.ObjectIdToRowId(objId);
-          this.AssignCatalogData(this.GetNewPlantObjectId(rowId, FenroNor.ElriTor.PlantObjectType.RowPlus), isNewObject, isUserInitiated, autopipe);
+          this.AssignCatalogData(this.GetNewPlantObjectId(rowId, FenroNor.ElriTor.PlantObjectType.Placed), isNewObject, isUserInitiated, autopipe);
         }
       }
     }
@@ -547,7 +541,7 @@ namespace FenroNor.PlantSpecDriven
     internal string GetSpecName(ObjectId objId, out bool hasSpecColumn)
     {
       int rowId = this.PidDataLinksMng.FindAcPpRowId(objId);
-      return this.GetSpecName(this.GetNewPlantObjectId(rowId, FenroNor.ElriTor.PlantObjectType.RowPlus), out hasSpecColumn);
+      return this.GetSpecName(this.GetNewPlantObjectId(rowId, FenroNor.ElriTor.PlantObjectType.Placed), out hasSpecColumn);
     }
 
     internal string GetSpecName(

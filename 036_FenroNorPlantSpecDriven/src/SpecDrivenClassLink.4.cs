@@ -1,15 +1,10 @@
 using Autodesk.AutoCAD.ApplicationServices;
 using Autodesk.AutoCAD.DatabaseServices;
 using Autodesk.AutoCAD.Runtime;
-using Autodesk.ProcessPower.AcPlantObjects;
 using Autodesk.ProcessPower.DataObjects;
 using Autodesk.ProcessPower.PartsRepository;
-using Autodesk.ProcessPower.PnP3dCatalogAccess;
-using Autodesk.ProcessPower.PnP3dProjectParts;
-using Autodesk.ProcessPower.PnPDataLinks;
 using Autodesk.ProcessPower.PnIDObjects;
 using log4net;
-using PnP3dPipeUI.PipeSettings;
 using System;
 using System.Collections.Generic;
 using System.Data;
@@ -19,14 +14,10 @@ using System.IO;
 using System.Linq;
 using System.Text;
 using System.Windows.Forms;
-using Autodesk.ProcessPower.PnIDProject;
-using AcRb = FenroNor.AcPlantUI.Resources.AcPlantRes;
 using FenroNor.AcPlant;
 using FenroNor.AcPlant.Extensions;
 using FenroNor.ElriTor;
 using FenroNor.ElriTor.ExternalData;
-using FenroNor.ElriTor.NumberValueConvertion;
-using FenroNor.ElriTor.Utils;
 using FenroNor.PlantProjectConfig;
 using FenroNor.PlantProjectConfig.Configs;
 using FenroNor.PlantProjectConfig.Configs.SpecDrivenConfig;
@@ -39,10 +30,11 @@ using FenroNor.PlantToolsAllModule;
 using FenroNor.PlantToolsCommon;
 using FenroNor.PlantToolResources;
 using FenroNor.PlantToolResources.Resources;
-using P3D = Autodesk.ProcessPower.P3dObjects;
 using DataTable = System.Data.DataTable;
 using DataColumn = System.Data.DataColumn;
 using DataRow = System.Data.DataRow;
+using FenroNor.PlantProjectConfig.Exceptions;
+using Resources = FenroNor.PlantToolResources.Resources;
 
 namespace FenroNor.PlantSpecDriven
 {
@@ -265,7 +257,7 @@ namespace FenroNor.PlantSpecDriven
         /// <summary>
         /// Convenience overload for callers that do not need the filter text shown to the user.
         /// </summary>
-        internal System.Data.DataView GenerateCatalogData(AcPlantCommon.PlantObjectId plantObjectId, out bool notSpecRelatesSymbol)
+        internal System.Data.DataView GenerateCatalogData(FenroNor.ElriTor.PlantObjectId plantObjectId, out bool notSpecRelatesSymbol)
         {
             return GenerateCatalogData(plantObjectId, out var userDisplayedFilter, out notSpecRelatesSymbol);
         }
@@ -274,7 +266,7 @@ namespace FenroNor.PlantSpecDriven
         /// relation or its spec property is empty. It also returns null on any exception, which is
         /// logged and not rethrown.
         /// </summary>
-        internal System.Data.DataView GenerateCatalogData(AcPlantCommon.PlantObjectId plantObjectId, out string userDisplayedFilter, out bool notSpecRelatesSymbol)
+        internal System.Data.DataView GenerateCatalogData(FenroNor.ElriTor.PlantObjectId plantObjectId, out string userDisplayedFilter, out bool notSpecRelatesSymbol)
         {
             userDisplayedFilter = null;
             notSpecRelatesSymbol = false;
@@ -362,7 +354,7 @@ namespace FenroNor.PlantSpecDriven
         /// columns used as filters, or under acquisition, are kept. Failures are logged and
         /// rethrown as PSDException.
         /// </summary>
-        internal void RemoveObjectCatalogData(AcPlantCommon.PlantObjectId plantObjectId, bool catalogDataIsAvailable)
+        internal void RemoveObjectCatalogData(FenroNor.ElriTor.PlantObjectId plantObjectId, bool catalogDataIsAvailable)
         {
             List<string> mappedColumns = new List<string>();
             List<object> nilColValues = new List<object>();
@@ -439,7 +431,7 @@ namespace FenroNor.PlantSpecDriven
         /// Returns true as soon as any key-mapped property holds a non-empty value. It returns
         /// false when no key columns are configured.
         /// </summary>
-        internal bool HasAssignedCatalogData(AcPlantCommon.PlantObjectId plantObjId)
+        internal bool HasAssignedCatalogData(FenroNor.ElriTor.PlantObjectId plantObjId)
         {
             bool hasData = false;
             foreach (var propertyMap in this._specDrivenLinkConfig.MappedColumns)
@@ -464,7 +456,7 @@ namespace FenroNor.PlantSpecDriven
         /// Finds the row whose key columns match the object's key property values, joining the
         /// conditions with "and". Returns -1 when no key condition can be built.
         /// </summary>
-        internal int GetObjectAssignedPartRowIndex(System.Data.DataView dv, AcPlantCommon.PlantObjectId plantObjectId)
+        internal int GetObjectAssignedPartRowIndex(System.Data.DataView dv, FenroNor.ElriTor.PlantObjectId plantObjectId)
         {
             var sb = new StringBuilder();
             bool firstConditElem = true;
@@ -498,7 +490,7 @@ namespace FenroNor.PlantSpecDriven
         /// Matches on the part-family property only. Returns -1 when the view is null, the family
         /// properties are not configured, or the object has no family value.
         /// </summary>
-        internal int FindCatalogRecordForPartNumber(System.Data.DataView dv, AcPlantCommon.PlantObjectId plantObjectId)
+        internal int FindCatalogRecordForPartNumber(System.Data.DataView dv, FenroNor.ElriTor.PlantObjectId plantObjectId)
         {
             if (dv != null)
             {
@@ -685,10 +677,10 @@ namespace FenroNor.PlantSpecDriven
                         return userRule.IsSet;
 
                     if (asset.Type == Autodesk.ProcessPower.PnIDObjects.AssetType.Connector)
-                        return aftProp.IsPassCheckPoint(Enums.AttributeFlowCheckPoint.EndsAndReducers);
+                        return aftProp.IsPassCheckPoint(FenroNor.PlantProjectConfig.Configs.SpecDrivenConfig.Enums.AttributeFlowCheckPoint.EndsAndReducers);
                     else
                         if (this.PidProjectPartMng.IsReducer(asset.ObjectId) || this.PidProjectPartMng.IsSegmentBreaker(asset.ObjectId))
-                        return aftProp.IsPassCheckPoint(Enums.AttributeFlowCheckPoint.SegmentBreakers);
+                        return aftProp.IsPassCheckPoint(FenroNor.PlantProjectConfig.Configs.SpecDrivenConfig.Enums.AttributeFlowCheckPoint.SegmentBreakers);
                     else
                         if (asset.AttachmentPoints.Count > 2 && asset.LineSegmentIds.Count > 1) // BRANCHPOINT
                     {
@@ -697,9 +689,9 @@ namespace FenroNor.PlantSpecDriven
 
 
                         if (strPropVal0 == strPropVal1)
-                            return aftProp.IsPassCheckPoint(Enums.AttributeFlowCheckPoint.BranchPointsEqProps);
+                            return aftProp.IsPassCheckPoint(FenroNor.PlantProjectConfig.Configs.SpecDrivenConfig.Enums.AttributeFlowCheckPoint.BranchPointsEqProps);
                         else 
-                            return aftProp.IsPassCheckPoint(Enums.AttributeFlowCheckPoint.BranchPointsDiffProps);
+                            return aftProp.IsPassCheckPoint(FenroNor.PlantProjectConfig.Configs.SpecDrivenConfig.Enums.AttributeFlowCheckPoint.BranchPointsDiffProps);
                     }
                 }
             }
@@ -769,7 +761,7 @@ namespace FenroNor.PlantSpecDriven
                     {
                         
                         int rowId = PidDataLinksMng.ObjectIdToRowId(objId);
-                        var plantObjectId = GetNewPlantObjectId(rowId, PlantObjectType.Asset);
+                        var plantObjectId = GetNewPlantObjectId(rowId, PlantObjectType.Placed);
                         for (int i=0;i< linesSegmentIds.Count;i++)
                         {
                             if (GetAssetPropertyName(i, propertyName, out string assetPropName))
@@ -782,7 +774,7 @@ namespace FenroNor.PlantSpecDriven
                                     this.PidProjectPartMng.GetAcquisitionMode(plantObjectId, assetPropName) == AcquisitionMode.None &&
                                     linesConnectedToObject.LineSegmentIds != null && ArePropertiesDifferent(linesConnectedToObject.LineSegmentIds, propertyName))
 
-                                    this.PidProjectPartMng.SetAcquisitionMode(plantObjectId, assetPropName, AcquisitionMode.Manual);
+                                    this.PidProjectPartMng.SetAcquisitionMode(plantObjectId, assetPropName, AcquisitionMode.Override);
                                 
                                 // An invalid segment id in a connected slot clears that port's
                                 // property instead of copying a value. Every port index below the

@@ -8,8 +8,6 @@ using Autodesk.ProcessPower.ProjectManager;
 using FenroNor.AcPlant;
 using FenroNor.AcPlant.Extensions;
 using FenroNor.ElriTor;
-using FenroNor.ElriTor.AssetProperties;
-using FenroNor.ElriTor.SpecDriven;
 using FenroNor.DevExpressUtils;
 using FenroNor.PlantProjectCollaboration;
 using FenroNor.PlantProjectConfig;
@@ -20,8 +18,6 @@ using FenroNor.PlantSpecDrivenCommon;
 using FenroNor.PlantToolResources.Resources;
 using FenroNor.PlantToolsCommon;
 using FenroNor.PlantToolsCommon.Extensions;
-using FenroNor.PlantToolsCommon.ProjectWrappers;
-using FenroNor.ProcessPower.DataLinks;
 using DevExpress.XtraSplashScreen;
 using log4net;
 using System;
@@ -393,7 +389,7 @@ namespace FenroNor.PlantSpecDriven
             
             PnPRow row;
             int rowId = PidDataLinksMng.ObjectIdToRowId(objId);
-            PlantObjectId plantObjId = GetNewPlantObjectId(rowId, PlantObjectType.Asset);
+            PlantObjectId plantObjId = GetNewPlantObjectId(rowId, PlantObjectType.Placed);
 
             // Reset before reading so a value from a previously processed asset is never kept when
             // this asset is not found.
@@ -450,7 +446,7 @@ namespace FenroNor.PlantSpecDriven
             for (int i = 0; i < attachmentPointCount; i++)
             {
                 var portAcquisitionMode = PidProjectPartMng.GetAcquisitionMode(plantObjId, GeneratePortSizeName(i));
-                sizesAreDefaultSource = sizesAreDefaultSource && portAcquisitionMode == AcquisitionMode.External;
+                sizesAreDefaultSource = sizesAreDefaultSource && portAcquisitionMode == AcquisitionMode.Acquire;
                 if (!sizesAreDefaultSource)
                 {
                     break;
@@ -503,14 +499,14 @@ namespace FenroNor.PlantSpecDriven
                                         // The mode changes to Local only if the linked lines
                                         // really differ in size. A plain mismatch with equal lines
                                         // still gets the new value written but keeps its mode.
-                                        if (PidProjectPartMng.GetAcquisitionMode(plantObjId, portSizePropertyName) == AcquisitionMode.External)
+                                        if (PidProjectPartMng.GetAcquisitionMode(plantObjId, portSizePropertyName) == AcquisitionMode.Acquire)
                                         {
                                             // the size of the connected pipe is different from the Asset.
                                             // if the two pipelines have different sizes this asset may be a reducer;
                                             // hence change acquisition mode of this size property to "local"
                                             if (AreLinesSizeDifferent(lineSegmentIds))
                                             {
-                                                PidProjectPartMng.SetAcquisitionMode(plantObjId, portSizePropertyName, AcquisitionMode.Local);
+                                                PidProjectPartMng.SetAcquisitionMode(plantObjId, portSizePropertyName, AcquisitionMode.Override);
                                             }
                                         }
                                         PidDataLinksMng.SetObjectProperty(objId, portSizePropertyName, portTopSizeValue);
@@ -575,12 +571,12 @@ namespace FenroNor.PlantSpecDriven
                                 // Size is only overwritten once it is Local. External Size stays
                                 // as acquired unless the lines differ, which first switches it to
                                 // Local.
-                                if (sizeAcquisitionMode == AcquisitionMode.External && AreLinesSizeDifferent(lineSegmentIds))
+                                if (sizeAcquisitionMode == AcquisitionMode.Acquire && AreLinesSizeDifferent(lineSegmentIds))
                                 {
-                                    PidProjectPartMng.SetAcquisitionMode(plantObjId, "Size", AcquisitionMode.Local);
-                                    sizeAcquisitionMode = AcquisitionMode.Local;
+                                    PidProjectPartMng.SetAcquisitionMode(plantObjId, "Size", AcquisitionMode.Override);
+                                    sizeAcquisitionMode = AcquisitionMode.Override;
                                 }
-                                if (sizeAcquisitionMode == AcquisitionMode.Local)
+                                if (sizeAcquisitionMode == AcquisitionMode.Override)
                                 {
                                     string assetTopSizeValue = PidDataLinksMng.GetObjectProperty(objId, "Size", out row);
                                     if (topSizeValue != assetTopSizeValue)
@@ -629,12 +625,12 @@ namespace FenroNor.PlantSpecDriven
                                     // With more than one linked line every externally acquired
                                     // port size is switched to Local before the line size is
                                     // written. The sizes are not compared first.
-                                    if (addSpecToList && PidProjectPartMng.GetAcquisitionMode(plantObjId, portSizePropertyName) == AcquisitionMode.External)
+                                    if (addSpecToList && PidProjectPartMng.GetAcquisitionMode(plantObjId, portSizePropertyName) == AcquisitionMode.Acquire)
                                     {
                                         // the size of the connected pipe is different from the Asset.
                                         // if there is more than one line connected to valve the asset may be a reducer;
                                         // hence change acquisition mode of this size property to "local"
-                                        PidProjectPartMng.SetAcquisitionMode(plantObjId, portSizePropertyName, AcquisitionMode.Local);
+                                        PidProjectPartMng.SetAcquisitionMode(plantObjId, portSizePropertyName, AcquisitionMode.Override);
                                     }
                                     string portTopSizeValue = PidDataLinksMng.GetObjectProperty(lineSegmentId, "Size", out row);
                                     PidDataLinksMng.SetObjectProperty(objId, portSizePropertyName, portTopSizeValue);
@@ -677,9 +673,9 @@ namespace FenroNor.PlantSpecDriven
                     {
                         // The spec is switched to Local before it is written, so the value taken
                         // from the lines is kept.
-                        if (PidProjectPartMng.GetAcquisitionMode(plantObjId, _specDrivenLinkConfig.LinkedFieldsSettings.SpecColumn) == AcquisitionMode.External)
+                        if (PidProjectPartMng.GetAcquisitionMode(plantObjId, _specDrivenLinkConfig.LinkedFieldsSettings.SpecColumn) == AcquisitionMode.Acquire)
                         {
-                            PidProjectPartMng.SetAcquisitionMode(plantObjId, _specDrivenLinkConfig.LinkedFieldsSettings.SpecColumn, AcquisitionMode.Local);
+                            PidProjectPartMng.SetAcquisitionMode(plantObjId, _specDrivenLinkConfig.LinkedFieldsSettings.SpecColumn, AcquisitionMode.Override);
                         }
                         // The first port's spec wins. If it is empty, the second port's is used,
                         // and this may itself be null or empty.

@@ -22,6 +22,7 @@ using FenroNor.PlantToolResources.Resources;
 using Application = Autodesk.AutoCAD.ApplicationServices.Core.Application;
 using DataObjects = Autodesk.ProcessPower.DataObjects;
 using AcPlantCommon = FenroNor.ElriTor;
+using FenroNor.PlantProjectConfig.Exceptions;
 
 namespace FenroNor.PlantSpecDriven
 {
@@ -202,7 +203,7 @@ namespace FenroNor.PlantSpecDriven
                     // throws; the outer finally only stops the meter.
                     foreach (int rowId in objRowIdsArray)
                     {
-                        var plantObjid = GetNewPlantObjectId(rowId, PlantObjectType.DataLinks);
+                        var plantObjid = GetNewPlantObjectId(rowId, PlantObjectType.Placed);
                         objectsToBeUpdatedList.Add(plantObjid);
                     }
 

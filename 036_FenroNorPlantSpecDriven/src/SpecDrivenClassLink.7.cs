@@ -3,7 +3,6 @@ using Autodesk.AutoCAD.Geometry;
 using Autodesk.ProcessPower.Common;
 using Autodesk.ProcessPower.DataLinks;
 using Autodesk.ProcessPower.DataObjects;
-using Autodesk.ProcessPower.P3dDataLinks;
 using Autodesk.ProcessPower.P3dProjectParts;
 using Autodesk.ProcessPower.PartsRepository;
 using log4net;
@@ -26,11 +25,10 @@ using FenroNor.PlantSpecDrivenCommon;
 using FenroNor.PlantToolResources.Resources;
 using FenroNor.PlantToolsAllModule;
 using FenroNor.PlantToolsCommon;
-using FenroNor.PlantToolsCommon.Utilities;
-using FenroNor.PlantToolsCommon.Settings;
 using DataTable = System.Data.DataTable;
 using DataColumn = System.Data.DataColumn;
 using ObjectId = Autodesk.AutoCAD.DatabaseServices.ObjectId;
+using FenroNor.PlantProjectConfig.Exceptions;
 
 namespace FenroNor.PlantSpecDriven
 {
@@ -350,7 +348,7 @@ namespace FenroNor.PlantSpecDriven
                             }
                             else
                             {
-                                externalColumnSQL = SpecDrivenLinkConfig.SpecDrivenLinkConfiguration.AssemblePortColumnName(portColumn.PortName, linkedPortColumn.ExternalColumn, false);
+                                externalColumnSQL = FenroNor.PlantProjectConfig.Configs.SpecDrivenConfig.SpecDrivenLinkConfig.SpecDrivenLinkConfiguration.AssemblePortColumnName(portColumn.PortName, linkedPortColumn.ExternalColumn, false);
                                 // The port column must exist in the data table, because the
                                 // indexer returns null for a missing column and reading its
                                 // DataType would then throw.
@@ -540,7 +538,7 @@ namespace FenroNor.PlantSpecDriven
                         // column. The raw column keeps whatever position is left over.
                         if (columnName.EndsWith("NominalDiameter", StringComparison.InvariantCultureIgnoreCase))
                         {
-                            string addColumnName = SpecDrivenLinkConfig.SpecDrivenLinkConfiguration.AssembleColumnName(columnName, true);
+                            string addColumnName = FenroNor.PlantProjectConfig.Configs.SpecDrivenConfig.SpecDrivenLinkConfig.SpecDrivenLinkConfiguration.AssembleColumnName(columnName, true);
                             if (dt.Columns.Contains(addColumnName))
                             {
                                 dt.Columns[addColumnName].SetOrdinal(columnOrder++);
@@ -571,7 +569,7 @@ namespace FenroNor.PlantSpecDriven
                 // visibility reflects the rows currently in the table.
                 EnumerableRowCollection<DataRow> dataRows = dt.AsEnumerable();
 
-                string columnNameImage = SpecDrivenLinkConfig.SpecDrivenLinkConfiguration.AssembleColumnName("Image", false);
+                string columnNameImage = FenroNor.PlantProjectConfig.Configs.SpecDrivenConfig.SpecDrivenLinkConfig.SpecDrivenLinkConfiguration.AssembleColumnName("Image", false);
 
                 // Passing "Image" as the property name still leaves the Image column visible,
                 // because only NominalDiameter and NominalUnit are forced hidden in the overload.
@@ -579,16 +577,16 @@ namespace FenroNor.PlantSpecDriven
 
                 foreach (LinkedColumnInfo item in _specDrivenLinkConfig.LinkedFieldsSettings.ClassSpecColumns)
                 {
-                    string columnName = SpecDrivenLinkConfig.SpecDrivenLinkConfiguration.AssembleColumnName(item.ExternalColumn, false);
+                    string columnName = FenroNor.PlantProjectConfig.Configs.SpecDrivenConfig.SpecDrivenLinkConfig.SpecDrivenLinkConfiguration.AssembleColumnName(item.ExternalColumn, false);
                     EstablishColumnsVisibility(dt, columnName, item.ExternalColumn, item.Visible);
 
                     //Is the column the NominalDiameter?
                     if (item.ExternalColumn.Equals("NominalDiameter"))
                     {
-                        string nominalUnitColumnName = SpecDrivenLinkConfig.SpecDrivenLinkConfiguration.AssembleColumnName("NominalUnit", false);
+                        string nominalUnitColumnName = FenroNor.PlantProjectConfig.Configs.SpecDrivenConfig.SpecDrivenLinkConfig.SpecDrivenLinkConfiguration.AssembleColumnName("NominalUnit", false);
                         EstablishColumnsVisibility(dt, nominalUnitColumnName, "NominalUnit", item.Visible);
 
-                        string displayColumnName = SpecDrivenLinkConfig.SpecDrivenLinkConfiguration.AssembleColumnName(item.ExternalColumn, true);
+                        string displayColumnName = FenroNor.PlantProjectConfig.Configs.SpecDrivenConfig.SpecDrivenLinkConfig.SpecDrivenLinkConfiguration.AssembleColumnName(item.ExternalColumn, true);
                         // A null property name stops the overload from forcing the column hidden,
                         // so only the display column of a nominal pair follows the configured
                         // Visible value.
@@ -598,16 +596,16 @@ namespace FenroNor.PlantSpecDriven
 
                 foreach (MappedColumnInfo item in _specDrivenLinkConfig.MappedColumns)
                 {
-                    string columnName = SpecDrivenLinkConfig.SpecDrivenLinkConfiguration.AssembleColumnName(item.ExternalColumn, false);
+                    string columnName = FenroNor.PlantProjectConfig.Configs.SpecDrivenConfig.SpecDrivenLinkConfig.SpecDrivenLinkConfiguration.AssembleColumnName(item.ExternalColumn, false);
                     EstablishColumnsVisibility(dt, columnName, item.ExternalColumn, item.Visible);
 
                     //Is the column the NominalDiameter?
                     if (item.ExternalColumn.Equals("NominalDiameter"))
                     {
-                        string nominalUnitColumnName = SpecDrivenLinkConfig.SpecDrivenLinkConfiguration.AssembleColumnName("NominalUnit", false);
+                        string nominalUnitColumnName = FenroNor.PlantProjectConfig.Configs.SpecDrivenConfig.SpecDrivenLinkConfig.SpecDrivenLinkConfiguration.AssembleColumnName("NominalUnit", false);
                         EstablishColumnsVisibility(dt, nominalUnitColumnName, "NominalUnit", item.Visible);
 
-                        string displayColumnName = SpecDrivenLinkConfig.SpecDrivenLinkConfiguration.AssembleColumnName(item.ExternalColumn, true);
+                        string displayColumnName = FenroNor.PlantProjectConfig.Configs.SpecDrivenConfig.SpecDrivenLinkConfig.SpecDrivenLinkConfiguration.AssembleColumnName(item.ExternalColumn, true);
                         EstablishColumnsVisibility(dt, displayColumnName, null, item.Visible);
                     }
                 }
@@ -623,13 +621,13 @@ namespace FenroNor.PlantSpecDriven
                             string checkPortColumnName = null;
                             if (mci.ExternalColumn.Equals("NominalDiameter"))
                             {
-                                checkbaseColumnName = SpecDrivenLinkConfig.SpecDrivenLinkConfiguration.AssembleColumnName(mci.ExternalColumn, true);
-                                checkPortColumnName = SpecDrivenLinkConfig.SpecDrivenLinkConfiguration.AssemblePortColumnName(pci.PortName, mci.ExternalColumn, true);
+                                checkbaseColumnName = FenroNor.PlantProjectConfig.Configs.SpecDrivenConfig.SpecDrivenLinkConfig.SpecDrivenLinkConfiguration.AssembleColumnName(mci.ExternalColumn, true);
+                                checkPortColumnName = FenroNor.PlantProjectConfig.Configs.SpecDrivenConfig.SpecDrivenLinkConfig.SpecDrivenLinkConfiguration.AssemblePortColumnName(pci.PortName, mci.ExternalColumn, true);
                             }
                             else
                             {
-                                checkbaseColumnName = SpecDrivenLinkConfig.SpecDrivenLinkConfiguration.AssembleColumnName(mci.ExternalColumn, false);
-                                checkPortColumnName = SpecDrivenLinkConfig.SpecDrivenLinkConfiguration.AssemblePortColumnName(pci.PortName, mci.ExternalColumn, false);
+                                checkbaseColumnName = FenroNor.PlantProjectConfig.Configs.SpecDrivenConfig.SpecDrivenLinkConfig.SpecDrivenLinkConfiguration.AssembleColumnName(mci.ExternalColumn, false);
+                                checkPortColumnName = FenroNor.PlantProjectConfig.Configs.SpecDrivenConfig.SpecDrivenLinkConfig.SpecDrivenLinkConfiguration.AssemblePortColumnName(pci.PortName, mci.ExternalColumn, false);
                             }
 
                             // A port column is hidden when it holds no values or when it repeats
@@ -671,7 +669,7 @@ namespace FenroNor.PlantSpecDriven
                             // Visible value.
                             bool visible = isVisible ? mci.Visible : false;
 
-                            string columnName = SpecDrivenLinkConfig.SpecDrivenLinkConfiguration.AssemblePortColumnName(
+                            string columnName = FenroNor.PlantProjectConfig.Configs.SpecDrivenConfig.SpecDrivenLinkConfig.SpecDrivenLinkConfiguration.AssemblePortColumnName(
                                         pci.PortName, mci.ExternalColumn, false);
                             EstablishColumnsVisibility(dt, columnName, mci.ExternalColumn, visible);
 
@@ -684,11 +682,11 @@ namespace FenroNor.PlantSpecDriven
                                 // hidden either way.
                                 EstablishColumnsVisibility(dt, columnName, mci.ExternalColumn, visible);
 
-                                string nominalUnitColumnName = SpecDrivenLinkConfig.SpecDrivenLinkConfiguration.AssemblePortColumnName(
+                                string nominalUnitColumnName = FenroNor.PlantProjectConfig.Configs.SpecDrivenConfig.SpecDrivenLinkConfig.SpecDrivenLinkConfiguration.AssemblePortColumnName(
                                                                     pci.PortName, "NominalUnit", false);
                                 EstablishColumnsVisibility(dt, nominalUnitColumnName, "NominalUnit", visible);
 
-                                string displayColumnName = SpecDrivenLinkConfig.SpecDrivenLinkConfiguration.AssemblePortColumnName(
+                                string displayColumnName = FenroNor.PlantProjectConfig.Configs.SpecDrivenConfig.SpecDrivenLinkConfig.SpecDrivenLinkConfiguration.AssemblePortColumnName(
                                                                 pci.PortName, mci.ExternalColumn, true);
                                 EstablishColumnsVisibility(dt, displayColumnName, null, visible);
                             }

@@ -2,44 +2,30 @@ using System;
 using System.Collections.Generic;
 using System.Diagnostics;
 using System.Linq;
-using System.Windows.Media.Media3D;
 using FenroNor.AcPlant;
 using FenroNor.AcPlant.Extensions;
 using FenroNor.ElriTor;
 using FenroNor.PlantProjectConfig.Configs.SpecDrivenConfig;
 using FenroNor.PlantProjectConfig.Configs.SpecDrivenConfig.SpecDrivenLinkConfig;
-using FenroNor.PlantProjectConfig.Contents;
-using FenroNor.PlantProjectConfig.Contents.Metadata;
 using FenroNor.PlantProjectConfig.Utilities;
 using FenroNor.PlantSpecDriven.Utils;
 using FenroNor.PlantSpecDrivenCommon;
-using FenroNor.PlantSpecDrivenCommon.Export;
-using FenroNor.PlantSpecDrivenCommon.Export.Impl;
-using FenroNor.PlantSpecDrivenCommon.Utils;
-using FenroNor.StatusBarConscious.StatusBarProgressor;
 using Autodesk.AutoCAD.ApplicationServices;
 using Autodesk.AutoCAD.DatabaseServices;
-using Autodesk.AutoCAD.DatabaseServices.Filters;
 using Autodesk.AutoCAD.Geometry;
 using Autodesk.ProcessPower.DataLinks;
 using Autodesk.ProcessPower.DataObjects;
-using Autodesk.ProcessPower.Drawing;
 using Autodesk.ProcessPower.P3dConnectionManager;
-using Autodesk.ProcessPower.P3dObjects;
-using Autodesk.ProcessPower.P3dPartsRepository;
 using Autodesk.ProcessPower.P3dProjectParts;
-using Autodesk.ProcessPower.PlantProject;
-using Autodesk.ProcessPower.PnIDDataLinksManager;
 using Autodesk.ProcessPower.PnIDObjects;
 using Autodesk.ProcessPower.PnP3dObjects;
-using Autodesk.ProcessPower.PnPCommon;
-using PelberaPlantSpecDrivenCommon2027;
 using log4net;
 using Point3d = Autodesk.AutoCAD.Geometry.Point3d;
 using Polyline = Autodesk.AutoCAD.DatabaseServices.Polyline;
 using Tolerance = Autodesk.AutoCAD.Geometry.Tolerance;
 using TransactionManager = Autodesk.AutoCAD.DatabaseServices.TransactionManager;
 using Vector3d = Autodesk.AutoCAD.Geometry.Vector3d;
+using FenroNor.PlantProjectConfig.Exceptions;
 
 namespace FenroNor.PlantSpecDriven;
 
@@ -445,7 +431,7 @@ internal partial class SpecDrivenClassLink : ISpecLink
                 }
                 else if (foundNpos.Count >= 1)
                 {
-                    GetNewPlantObjectId(subPartRowId, PlantObjectType.Line);
+                    GetNewPlantObjectId(subPartRowId, PlantObjectType.Placed);
                     if (subPartInfoConnectedParts.TryGetValue(subPartRowId, out var p3dConnectedFlanges))
                     {
                         foreach (var p3dConnectedFlange in p3dConnectedFlanges)
@@ -557,14 +543,14 @@ internal partial class SpecDrivenClassLink : ISpecLink
                 
                 foreach (int lineOnAssetRowId in pidStartEndLineOnAssets)
                 {
-                    var pidPnPId = (GetNewP3dPlantObjectId(lineOnAssetRowId, PlantObjectType.Asset)).FormatPnPID(PidProjectPartMng);
+                    var pidPnPId = (GetNewP3dPlantObjectId(lineOnAssetRowId, PlantObjectType.Placed)).FormatPnPID(PidProjectPartMng);
 
                     // An empty PnPID on either side is never treated as a match.
                     if (!string.IsNullOrWhiteSpace(pidPnPId) && !string.IsNullOrWhiteSpace(p3dPnPID))
                     {
                         if (pidPnPId.Equals(p3dPnPID, StringComparison.InvariantCultureIgnoreCase))
                         {
-                            p3dPartPlantObjectId = GetNewP3dPlantObjectId(lineOnAssetRowId, PlantObjectType.Asset);
+                            p3dPartPlantObjectId = GetNewP3dPlantObjectId(lineOnAssetRowId, PlantObjectType.Placed);
                             break;
                         }
                     }
@@ -607,7 +593,7 @@ internal partial class SpecDrivenClassLink : ISpecLink
         {
             var pidNozzleOwner =
                 PidProjectPartMng.Database.GetNozzleOwner(GetNewPlantObjectId(pidNozzleRowId,
-                    PlantObjectType.Asset));
+                    PlantObjectType.Placed));
             if (pidNozzleOwner.IsValid)
             {
                 pidNozzleRowIdsOwners.Add((int)pidNozzleOwner.RowId);
@@ -661,8 +647,8 @@ internal partial class SpecDrivenClassLink : ISpecLink
                         var flangeRowIdPID = GetPIDFlangeForEquipment(pidEqRowId.Value, pidNozzleRowToUse, plsPlObjId);
                         if (flangeRowIdPID != -1)
                         {
-                            var pidPlantObjectIdNozzleToUse = GetNewPlantObjectId(pidNozzleRowToUse, PlantObjectType.Asset);
-                            var pidPlantObjectIdSecondFlange = GetNewPlantObjectId(flangeRowIdPID, PlantObjectType.Asset);
+                            var pidPlantObjectIdNozzleToUse = GetNewPlantObjectId(pidNozzleRowToUse, PlantObjectType.Placed);
+                            var pidPlantObjectIdSecondFlange = GetNewPlantObjectId(flangeRowIdPID, PlantObjectType.Placed);
                             var pidFlangeSizeRecordId = PidProjectPartMng.GetObjectPropertyAsString(pidPlantObjectIdSecondFlange,
                                 SizeRecordIdClassProperty);
 

@@ -7,7 +7,6 @@ using Autodesk.ProcessPower.DataLinks;
 using Autodesk.ProcessPower.DataObjects;
 using Autodesk.ProcessPower.PartsRepository;
 using Autodesk.ProcessPower.PnIDObjects;
-using Autodesk.ProcessPower.PnP3dContentMgd;
 using Autodesk.ProcessPower.PnP3dObjects;
 using Autodesk.ProcessPower.ProjectManager;
 using DevExpress.Data;

@@ -6,7 +6,6 @@ using System.Drawing;
 using System.Drawing.Drawing2D;
 using System.IO;
 using System.Linq;
-using System.Runtime.Loader;
 using System.Text;
 using System.Text.RegularExpressions;
 using System.Windows;
@@ -15,69 +14,40 @@ using Autodesk.AutoCAD.ApplicationServices;
 using FenroNor.AcPlant.Extensions;
 using FenroNor.ElriTor;
 using FenroNor.ElriTor.ACP;
-using FenroNor.ElriTor.Diagnostics;
 using FenroNor.ElriTor.ExternalData;
-using CustomDocument = FenroNor.PlantToolsCommon.Models.CustomDocument;
 using FenroNor.DevExpressUtils;
-using FenroNor.DevExpressUtils.Models;
 using FenroNor.PlantProjectCollaboration;
 using FenroNor.PlantProjectConfig;
 using FenroNor.PlantProjectConfig.Configs;
 using FenroNor.PlantProjectConfig.Configs.SpecDrivenConfig;
 using FenroNor.PlantProjectConfig.Configs.SpecDrivenConfig.SpecDrivenLinkConfig;
 using FenroNor.PlantProjectConfig.Utilities;
-using FenroNor.PlantProjectConfig.Utilities.CatalogSpec.Data;
-using FenroNor.PlantProjectConfig.Utilities.DataCollection.G3d;
 using FenroNor.PlantSpecDriven.Controls;
 using FenroNor.PlantSpecDriven.Utils;
-using FenroNor.PlantSpecDriven.Utils.Templates;
 using FenroNor.PlantSpecDrivenCommon;
-using FenroNor.PlantSpecDrivenCommon.Queries;
 using FenroNor.PlantToolLogger;
 using FenroNor.PlantToolResources.Resources;
-using FenroNor.PlantToolsCommon.Exceptions;
 using Autodesk.AutoCAD.DatabaseServices;
 using Autodesk.AutoCAD.Geometry;
 using Autodesk.AutoCAD.Runtime;
-using Autodesk.AutoCAD.Interop.Common;
 using Autodesk.ProcessPower.DataLinks;
 using Autodesk.ProcessPower.DataObjects;
-using Autodesk.ProcessPower.P3dObjectsBase;
 using Autodesk.ProcessPower.P3dProjectParts;
-using Autodesk.ProcessPower.P3dProjectParts.Placer;
 using Autodesk.ProcessPower.PlantInstance;
 using Autodesk.ProcessPower.ProjectManager;
-using Autodesk.ProcessPower.ProjectPartsManager;
-using Autodesk.ProcessPower.ProjectSetup;
-using Autodesk.ProcessPower.Specification;
-using Autodesk.ProcessPower.PnPMath;
-using FenroNor.PlantSpecDriven.Utils.WorkAssignSheet;
-using PelberaPlantProjectConfig.PlantProjectConfig;
-using PDA = FenroNor.PlantSpecDrivenCommon.AttributeData;
-using PP = FenroNor.PlantSpecDriven.PipesPlacer;
-using SS = FenroNor.PlantSpecDrivenCommon.SpecSheets;
-using Matrix2d = Autodesk.AutoCAD.Geometry.Matrix2d;
 using Matrix3d = Autodesk.AutoCAD.Geometry.Matrix3d;
-using PnPInsertRow = Autodesk.ProcessPower.PartDataManager.PnPInsertRow;
 using Vector2d = Autodesk.AutoCAD.Geometry.Vector2d;
 using Vector3d = Autodesk.AutoCAD.Geometry.Vector3d;
 using FenroNor.PlantToolsCommon.Extensions;
-using System.Windows.Documents;
 using DevExpress.XtraSplashScreen;
-using Autodesk.AutoCAD.Interop;
-using FenroNor.PlantProjectCollaboration.SplashScreen;
 using Application = Autodesk.AutoCAD.ApplicationServices.Core.Application;
 using Autodesk.AutoCAD.ApplicationServices;
-using PropertyValue = Autodesk.AutoCAD.Runtime.PropertyValue;
 using PlantObjectId = FenroNor.ElriTor.PlantObjectId;
-using ProjectPlantObjectId = Autodesk.ProcessPower.ProjectManager.PlantObjectId;
 using ExternalDataSource = FenroNor.ElriTor.ExternalData.ExternalDataSource;
-using FenroNor.PlantProjectConfig.Command;
-using FenroNor.PlantToolsCommon.Models;
-using PlantProjectPartConfig2027.PlantProjectConfig;
 using Document = Autodesk.AutoCAD.ApplicationServices.Document;
 using Exception = System.Exception;
 using DataTable = System.Data.DataTable;
+using FenroNor.PlantProjectConfig.Exceptions;
 
 namespace FenroNor.PlantSpecDriven
 {
@@ -475,7 +445,7 @@ namespace FenroNor.PlantSpecDriven
 
                 // Only a fully completed setup marks the link valid; any exception above leaves
                 // the status without Valid and sets its Error.
-                _status.Status = Status.Valid;
+                _status.Status = Status.Success;
             }
             catch (Exception exc)
             {
@@ -741,7 +711,7 @@ namespace FenroNor.PlantSpecDriven
                 throw new Exception("Not a valid P3D object.");
             }
 
-            var pidPlantId = GetCorrespondingPIDObject(GetNewP3dPlantObjectId(acppRowId, PlantObjectType.PlantP3dObject));
+            var pidPlantId = GetCorrespondingPIDObject(GetNewP3dPlantObjectId(acppRowId, PlantObjectType.Placed));
             if (pidPlantId.IsNull)
             {
                 throw new Exception("P3D object is not connected with a PID object.");

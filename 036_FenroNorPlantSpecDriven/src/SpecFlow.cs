@@ -13,6 +13,8 @@ using FenroNor.PlantToolsCommon;
 using FenroNor.PlantProjectConfig.Utilities;
 using FenroNor.PlantToolLogger;
 using FenroNor.PlantSpecDriven.Utils;
+using FenroNor.PlantProjectConfig.Exceptions;
+using Exception = System.Exception;
 
 namespace FenroNor.PlantSpecDriven
 {
@@ -524,7 +526,7 @@ namespace FenroNor.PlantSpecDriven
 							{
 								// get the row id of the new object
 								// which is replacing the old object
-								obj.PlantObjectId = new AcPlantCommon.PlantObjectId(e.ReplacedObjects[(int)obj.PlantObjectId.RowId], AcPlantCommon.PlantObjectType.Placed);
+								obj.PlantObjectId = new FenroNor.ElriTor.PlantObjectId(e.ReplacedObjects[(int)obj.PlantObjectId.RowId], FenroNor.ElriTor.PlantObjectType.Placed);
 							}
 						}
 					}

@@ -1,32 +1,19 @@
 using FenroNor.AcPlant.Extensions;
 using FenroNor.ElriTor;
 using FenroNor.ElriTor.ACP;
-using FenroNor.ElriTor.Model;
-using FenroNor.PlantPipeUI.Utils;
-using FenroNor.PlantProjectConfig.Configs.AttributeFlow;
 using FenroNor.PlantProjectConfig.Configs.SpecDrivenConfig.SpecDrivenLinkConfig;
-using FenroNor.PlantProjectConfig.ProjectConfig;
 using FenroNor.PlantProjectConfig.Utilities;
-using FenroNor.PlantSpecDriven.ClassChange;
 using FenroNor.PlantSpecDriven.Utils;
 using FenroNor.PlantSpecDrivenCommon;
 using FenroNor.PlantToolsAllModule;
 using FenroNor.PlantToolsCommon;
 using FenroNor.PluginUtils;
-using FenroNor.PnIDMigration.Utils;
-using FenroNor.PnIDMigration.Utils.Model;
-using FenroNor.PnIDMigration.Utils.Pids.Model;
 using Autodesk.AutoCAD.ApplicationServices;
 using Autodesk.AutoCAD.DatabaseServices;
-using Autodesk.P3d.DataLinkManager;
-using Autodesk.P3d.DataLinkManager.P3dData;
 using Autodesk.ProcessPower.DataLinks;
 using Autodesk.ProcessPower.DataObjects;
-using Autodesk.ProcessPower.P3dObjects;
 using Autodesk.ProcessPower.PartsRepository;
-using Autodesk.ProcessPower.PnP3dConnectionManager;
 using Autodesk.ProcessPower.PnP3dObjects;
-using Autodesk.ProcessPower.PnPProjectManager;
 using log4net;
 using System;
 using System.Collections.Generic;
@@ -574,7 +561,7 @@ namespace FenroNor.PlantSpecDriven
                     if (row != null && (pnpDatabase.Tables[row.ClassName]).IsKindOf("Reducers"))
                     {
                         result = row;
-                        var po = new PlantObjectId(result.RowId, PlantObjectType.ModelEntity);
+                        var po = new PlantObjectId(result.RowId, PlantObjectType.Placed);
                         var strSize = PidProjectPartMng.GetObjectPropertyAsString(po, "Size");
                         if (!string.IsNullOrEmpty(strSize))
                         {
@@ -800,7 +787,7 @@ namespace FenroNor.PlantSpecDriven
                             var rowId =
                                 PSDUtils.GetPnIdRowIdFromPetGuid(PidDataLinksMng, strRowId,
                                                                  out bool isPlant3dOrtho);
-                            portPipePidLink = new PlantObjectId(rowId, strRowId, PlantObjectType.ModelEntity, pnPRow.ClassName);
+                            portPipePidLink = new PlantObjectId(rowId, strRowId, PlantObjectType.Placed, pnPRow.ClassName);
                         }
                     }
                 }
@@ -866,7 +853,7 @@ namespace FenroNor.PlantSpecDriven
 
             if (tefFound > -1)
             {
-                result = new PlantObjectId(tefFound, PlantObjectType.ModelEntity);
+                result = new PlantObjectId(tefFound, PlantObjectType.Placed);
                 bypassUsedTees.Add(tefFound);
             }
 

@@ -207,7 +207,7 @@ namespace FenroNor.PlantSpecDriven
 					if (!AllModuleSettings.IsInsideExe)
 					{
 						// uses the default skin, according to the AutoCAD color scheme
-						skinName = AcPlantCommon.ColorSchemeExtension.GetSkinName(AcPlant.AcadColorSchemeUtils.GetAutocadColorScheme());
+						skinName = FenroNor.ElriTor.ColorSchemeExtension.GetSkinName(AcPlant.AcadColorSchemeUtils.GetAutocadColorScheme());
 					}
 					else
 					{

@@ -1,3 +1,4 @@
+using Autodesk.ProcessPower.PnIDObjects;
 using System;
 using System.Collections.Generic;
 using System.Collections.Specialized;
@@ -15,23 +16,19 @@ using Autodesk.AutoCAD.Colors;
 using Autodesk.ProcessPower.DataLinks;
 using Autodesk.ProcessPower.DataObjects;
 using Autodesk.ProcessPower.ProjectManager;
-using Autodesk.ProcessPower.PnIDObjects;
 using Autodesk.ProcessPower.Styles;
 using log4net;
 using FenroNor.AcPlant;
 using FenroNor.AcPlant.Database;
 using FenroNor.AcPlant.ExternalData;
 using FenroNor.AcPlant.Project;
-using FenroNor.AcPlant.StyleTag;
 using FenroNor.ElriTor;
 using FenroNor.ElriTor.Enums;
 using FenroNor.ElriTor.ExternalData;
 using FenroNor.PlantProjectConfig.Configs.Enums;
 using FenroNor.PlantProjectConfig.Configs;
 using FenroNor.PlantProjectConfig.Configs.PlantLinkConfig;
-using FenroNor.PlantProjectConfig.Log;
 using FenroNor.PlantLinkCommon;
-using FenroNor.PlantProjectSetup.AppConfig;
 using FenroNor.PlantToolResources;
 using FenroNor.PlantToolResources.Resources;
 using FenroNor.PluginUtils.PlantLink;
@@ -104,7 +101,7 @@ namespace FenroNor.PlantLink
 
         _pnpTable = _pnpDb.Tables[_linkConfig.ClassName];
 
-        if (_linkConfig.LinkingMode == LinkingMode.SimpleFilterKeys)
+        if (_linkConfig.LinkingMode == LinkingMode.Simple)
         {
           dataFilter = new SimpleDataFilter(_linkConfig.LinkedColumns);
         }
@@ -118,8 +115,8 @@ namespace FenroNor.PlantLink
           dataFilter,
           linkConfig.DataSource.ExternalTableName);
 
-        // used when LinkingMode.SimpleFilterKeys
-        if (_linkConfig.LinkingMode == LinkingMode.SimpleFilterKeys)
+        // used when LinkingMode.Simple
+        if (_linkConfig.LinkingMode == LinkingMode.Simple)
         {
           foreach (var linkedColumnInfo in linkConfig.LinkedColumns)
           {
@@ -181,7 +178,7 @@ namespace FenroNor.PlantLink
 
         AnalyzeFormattedLayerValues();
 
-        if (_linkConfig.ClassType == ClassType.Line)
+        if (_linkConfig.ClassType == ClassType.P3D)
         {
           bool bHandleLayerOrColor = false;
 
@@ -189,7 +186,7 @@ namespace FenroNor.PlantLink
           {
             // For piping lines that map layer or colour, the project's automatic layer and colour
             // is turned off, so it does not override the linked values.
-            if (mappedAcadProp.AcProperty == AcProperty.Layer || mappedAcadProp.AcProperty == AcProperty.Color ||
+            if (mappedAcadProp.AcProperty == AcProperty.Layer || mappedAcadProp.AcProperty == AcProperty.ColorIndex ||
                 mappedAcadProp.AcProperty == AcProperty.ColorRgb)
             {
               bHandleLayerOrColor = true;
@@ -227,7 +224,7 @@ namespace FenroNor.PlantLink
           }
         }
 
-        _status.Status = Status.HasProps;
+        _status.Status = Status.Success;
       }
       catch (Exception ex)
       {
@@ -404,7 +401,7 @@ namespace FenroNor.PlantLink
         return;
       }
 
-      if (!IsSyncModeUsed(SyncMode.DrawingSave))
+      if (!IsSyncModeUsed(SyncMode.OnDrawingSave))
       {
         return;
       }
@@ -439,7 +436,7 @@ namespace FenroNor.PlantLink
       }
 
       // On save, only the mappings configured with the DrawingSave sync mode are applied.
-      this.UpdateInternal(rows, GetMappedAcadPropertiesWithSyncMode(SyncMode.DrawingSave), true);
+      this.UpdateInternal(rows, GetMappedAcadPropertiesWithSyncMode(SyncMode.OnDrawingSave), true);
     }
 
     public void UpdateObject(int rowId, bool isP3D)
@@ -983,7 +980,7 @@ namespace FenroNor.PlantLink
                         // do nothing
                         break;
 
-                      case AcProperty.Color:
+                      case AcProperty.ColorIndex:
                         // int.Parse throws on an empty or non-numeric value, including a null
                         // extValueString. The outer catch then logs the error, and the method
                         // returns null as if no row matched.
@@ -1226,7 +1223,7 @@ namespace FenroNor.PlantLink
 
                         break;
 
-                      case AcProperty.HyperlinkDescription:
+                      case AcProperty.HyperlinkText:
                         strValue = extValueString;
                         string hyperLinkDescription = strValue;
                         if (ent.Hyperlinks != null && ent.Hyperlinks.Count > 0)
@@ -1291,7 +1288,7 @@ namespace FenroNor.PlantLink
                         }
                         break;
 
-                      case AcProperty.LinetypeScale:
+                      case AcProperty.LineTypeScale:
                         if (!string.IsNullOrEmpty(extValueString))
                         {
                           // The value is compared against the entity's linetype scale, even though
@@ -1370,8 +1367,8 @@ namespace FenroNor.PlantLink
         // The symbol's graphical style is used as a fallback only for symbol classes whose config
         // asks for symbol-name defaults. When symbolName stays null, every setter skips its
         // fallback.
-        if (_linkConfig.AcadPropertyDefaultValue == AcadPropertyDefaultValue.SymbolName &&
-            _linkConfig.ClassType == ClassType.Symbol)
+        if (_linkConfig.AcadPropertyDefaultValue == AcadPropertyDefaultValue.ClassSymbol &&
+            _linkConfig.ClassType == ClassType.PID)
         {
           string classname = _dlm.GetObjectClassname(rowId);
           PnPDatabase dbProject = _dlm.GetPnPDatabase();
@@ -1449,7 +1446,7 @@ namespace FenroNor.PlantLink
 
           if (matchingRow == null)
           {
-            if (_linkConfig.MutipleRecordBehaviorType == MutipleRecordBehaviorConfigType.ShowList)
+            if (_linkConfig.MutipleRecordBehaviorType == MutipleRecordBehaviorConfigType.AskUser)
             {
               // No selection dialog is shown during a data manager import, and the object is left
               // unchanged.
@@ -1486,7 +1483,7 @@ namespace FenroNor.PlantLink
                 extViewerTable.Rows.Add(row1.ItemArray);
               }
 
-              PlantObjectId objectId = new PlantObjectId(rowId, PlantObjectType.AcadEntity);
+              PlantObjectId objectId = new PlantObjectId(rowId, PlantObjectType.Placed);
 
               using (ExternalDataViewer dataViewer = new ExternalDataViewer(PlantToolsResources.ApplicationPL_Name, _linkHandler, objectId, extViewerTable, propertyValues))
               {
@@ -1507,7 +1504,7 @@ namespace FenroNor.PlantLink
         {
           // HyperlinkDescription is not applied on its own. It is read inside the HyperlinkUrl
           // case, so a description mapped without a URL is never written.
-          if (mappedAcadProp.AcProperty != AcProperty.None && mappedAcadProp.AcProperty != AcProperty.HyperlinkDescription)
+          if (mappedAcadProp.AcProperty != AcProperty.None && mappedAcadProp.AcProperty != AcProperty.HyperlinkText)
           {
             object extValue = null;
 
@@ -1525,7 +1522,7 @@ namespace FenroNor.PlantLink
 
             // With the Blank default, an empty external value leaves the property untouched. Other
             // defaults continue on, so the setters can fall back to the symbol style or a reset.
-            if (string.IsNullOrEmpty(extValueString) && _linkConfig.AcadPropertyDefaultValue == AcadPropertyDefaultValue.Blank)
+            if (string.IsNullOrEmpty(extValueString) && _linkConfig.AcadPropertyDefaultValue == AcadPropertyDefaultValue.None)
             {
               continue;
             }
@@ -1570,15 +1567,15 @@ namespace FenroNor.PlantLink
                           case AcProperty.None:
                             break;
 
-                          case AcProperty.HyperlinkDescription:
+                          case AcProperty.HyperlinkText:
                             // if mapped together with hyperlinks, it's managed within the hyperlink
                             break;
 
-                          case AcProperty.SLineType:
+                          case AcProperty.SlineType:
                             SetObjectSlineType(db, tr, ent, extValueString, symbolName);
                             break;
 
-                          case AcProperty.Color:
+                          case AcProperty.ColorIndex:
                             SetObjectColor(db, ent, extValueString, symbolName);
                             break;
 
@@ -1590,23 +1587,23 @@ namespace FenroNor.PlantLink
                             SetObjectLayer(db, tr, ent, extValueString, rowId, symbolName);
                             break;
 
-                          case AcProperty.LayerColor:
+                          case AcProperty.Layer_ColorIndex:
                             SetObjectLayerColor(db, tr, ent, extValueString, rowId, symbolName);
                             break;
 
-                          case AcProperty.LayerColorRgb:
+                          case AcProperty.Layer_ColorRgb:
                             SetObjectLayerColorRgb(db, tr, ent, extValueString, rowId, symbolName);
                             break;
 
-                          case AcProperty.LayerLinetype:
+                          case AcProperty.Layer_Linetype:
                             SetObjectLayerLinetype(db, tr, ent, extValueString, rowId, symbolName);
                             break;
 
-                          case AcProperty.LayerLineWeight:
+                          case AcProperty.Layer_LineWeight:
                             SetObjectLayerLineWeight(db, tr, ent, extValueString, rowId, symbolName);
                             break;
 
-                          case AcProperty.LayerTransparency:
+                          case AcProperty.Layer_Transparency:
                             SetObjectLayerTransparency(db, tr, ent, extValueString, rowId);
                             break;
 
@@ -1614,7 +1611,7 @@ namespace FenroNor.PlantLink
                             SetObjectLinetype(db, tr, ent, extValueString, symbolName);
                             break;
 
-                          case AcProperty.LinetypeScale:
+                          case AcProperty.LineTypeScale:
                             SetObjectLineTypeScale(db, tr, ent, extValueString, symbolName);
                             break;
 
@@ -1623,19 +1620,19 @@ namespace FenroNor.PlantLink
                             break;
                           case AcProperty.ScaleX:
                             // Scale is never applied to line classes.
-                            if (LinkConfig.ClassType != ClassType.Line)
+                            if (LinkConfig.ClassType != ClassType.P3D)
                             {
                               SetObjectScaleX(db, tr, ent, extValueString, symbolName);
                             }
                             break;
                           case AcProperty.ScaleY:
-                            if (LinkConfig.ClassType != ClassType.Line)
+                            if (LinkConfig.ClassType != ClassType.P3D)
                             {
                               SetObjectScaleY(db, tr, ent, extValueString, symbolName);
                             }
                             break;
                           case AcProperty.ScaleZ:
-                            if (LinkConfig.ClassType != ClassType.Line)
+                            if (LinkConfig.ClassType != ClassType.P3D)
                             {
                               SetObjectScaleZ(db, tr, ent, extValueString, symbolName);
                             }
@@ -1644,7 +1641,7 @@ namespace FenroNor.PlantLink
                             string hyperLinkDescription = null;
                             foreach (MappedAcadPropertyInfo mappedAcadProp2 in mappedAcadProperties)
                             {
-                              if (mappedAcadProp2.AcProperty == AcProperty.HyperlinkDescription)
+                              if (mappedAcadProp2.AcProperty == AcProperty.HyperlinkText)
                               {
                                 object extValue2 = null;
                                 // If there is no matched row or no description column, the
@@ -3219,7 +3216,7 @@ namespace FenroNor.PlantLink
         }
         else
         {
-          bool isP3D = (_linkConfig.ClassType == ClassType.Line);
+          bool isP3D = (_linkConfig.ClassType == ClassType.P3D);
 
           // Update objects
           RaiseObjectLinkedPropertiesValueChanged(e.Row.RowId, isP3D);
@@ -3292,7 +3289,7 @@ namespace FenroNor.PlantLink
         {
           // Only properties configured for drawing-open sync are applied, and external data is
           // reloaded first.
-          this.UpdateInternal(rows, GetMappedAcadPropertiesWithSyncMode(SyncMode.DrawingOpen), true);
+          this.UpdateInternal(rows, GetMappedAcadPropertiesWithSyncMode(SyncMode.OnDrawingOpen), true);
         }
       }
       catch (Exception ex)

@@ -20,7 +20,6 @@ using FenroNor.ElriTor.ExternalData;
 using FenroNor.AcPlant.Database;
 using FenroNor.PluginUtils.PlantLink;
 using FenroNor.PlantProjectConfig;
-using FenroNor.PlantLink.ProjectPart;
 using FenroNor.PlantToolsCommon;
 using FenroNor.PlantProjectConfig.Configs.PlantLinkConfig;
 namespace FenroNor.PlantLink
@@ -161,7 +160,7 @@ namespace FenroNor.PlantLink
             {
                 var result = new StringCollection();
 
-                if (this.LinkConfig.LinkingMode == LinkingMode.QueryBuilder)
+                if (this.LinkConfig.LinkingMode == LinkingMode.Complex)
                 {
                     foreach (LinkedColumnInfo col in this.LinkConfig.LinkedColumns)
                     {
@@ -180,7 +179,7 @@ namespace FenroNor.PlantLink
                             }
                 }
 
-                if (this.LinkConfig.LinkType == LinkConfigType.ExtensionTableLink)
+                if (this.LinkConfig.LinkType == LinkConfigType.Extension)
                 {
                     foreach (ExtensionColumnInfo col in this.LinkConfig.ExtensionColumns)
                     {
@@ -192,7 +191,7 @@ namespace FenroNor.PlantLink
                             result.Add(PlantpropertyName);
                     }
                 }
-                else if (this.LinkConfig.LinkType == LinkConfigType.TableLink ||
+                else if (this.LinkConfig.LinkType == LinkConfigType.Source ||
                          this.LinkConfig.LinkType == LinkConfigType.MultipleLinksWithMappedTableRows)
                 {
                     foreach (MappedColumnInfo col in this.LinkConfig.MappedColumns)
@@ -201,7 +200,7 @@ namespace FenroNor.PlantLink
                             result.Add(col.ClassColumn);
                     }
                 }
-                else if (this.LinkConfig.LinkType != LinkConfigType.AcadPropertyLink)
+                else if (this.LinkConfig.LinkType != LinkConfigType.AcadProperties)
                 {
                     throw new ArgumentOutOfRangeException("Unknown link configuration type: " + _linkConfig.LinkType.ToString());
                 }
@@ -221,7 +220,7 @@ namespace FenroNor.PlantLink
             {
                 var result = new StringCollection();
 
-                if (this.LinkConfig.LinkingMode == LinkingMode.QueryBuilder)
+                if (this.LinkConfig.LinkingMode == LinkingMode.Complex)
                 {
                     foreach (LinkedColumnInfo col in this.LinkConfig.LinkedColumns)
                     {
@@ -240,7 +239,7 @@ namespace FenroNor.PlantLink
                             }
                 }
 
-                if (this.LinkConfig.LinkType == LinkConfigType.ExtensionTableLink)
+                if (this.LinkConfig.LinkType == LinkConfigType.Extension)
                 {
                     foreach (ExtensionColumnInfo col in this.LinkConfig.ExtensionColumns)
                     {
@@ -248,7 +247,7 @@ namespace FenroNor.PlantLink
                             result.Add(col.ExternalColumn);
                     }
                 }
-                else if (this.LinkConfig.LinkType == LinkConfigType.TableLink ||
+                else if (this.LinkConfig.LinkType == LinkConfigType.Source ||
                          this.LinkConfig.LinkType == LinkConfigType.MultipleLinksWithMappedTableRows)
                 {
                     foreach (MappedColumnInfo col in this.LinkConfig.MappedColumns)
@@ -257,7 +256,7 @@ namespace FenroNor.PlantLink
                             result.Add(col.ExternalColumn);
                     }
                 }
-                else if (this.LinkConfig.LinkType == LinkConfigType.AcadPropertyLink)
+                else if (this.LinkConfig.LinkType == LinkConfigType.AcadProperties)
                 {
                     foreach (var col in this.LinkConfig.MappedAcadProperties)
                     {
@@ -285,7 +284,7 @@ namespace FenroNor.PlantLink
             {
                 var result = new StringCollection();
 
-                if (this.LinkConfig.LinkingMode == LinkingMode.QueryBuilder)
+                if (this.LinkConfig.LinkingMode == LinkingMode.Complex)
                 {
                     foreach (LinkedColumnInfo col in this.LinkConfig.LinkedColumns)
                     {
@@ -317,7 +316,7 @@ namespace FenroNor.PlantLink
             {
                 var result = new StringCollection();
 
-                if (this.LinkConfig.LinkingMode == LinkingMode.QueryBuilder)
+                if (this.LinkConfig.LinkingMode == LinkingMode.Complex)
                 {
                     foreach (LinkedColumnInfo col in this.LinkConfig.LinkedColumns)
                     {
@@ -349,7 +348,7 @@ namespace FenroNor.PlantLink
             {
                 var dict = new Dictionary<string, string>();
 
-                if (this.LinkConfig.LinkingMode == LinkingMode.QueryBuilder)
+                if (this.LinkConfig.LinkingMode == LinkingMode.Complex)
                 {
                     foreach (var col in this.LinkConfig.LinkedColumns)
                     {
@@ -486,7 +485,7 @@ namespace FenroNor.PlantLink
             if (pnpRow == null)
                 return null;
 
-            return new PropertyAccessor(pnpRow);
+            return new RowDataPropertyAccessor(pnpRow);
         }
 
         /// <summary>
@@ -591,11 +590,11 @@ namespace FenroNor.PlantLink
                 return false;
             }
 
-            if (this._linkConfig.ClassType == ClassType.P_Id)
+            if (this._linkConfig.ClassType == ClassType.PID)
                 return projPart == "PnId";
-            else if (this._linkConfig.ClassType == ClassType.PnP3d)
+            else if (this._linkConfig.ClassType == ClassType.P3D)
                 return projPart == "Piping";
-            else if (this._linkConfig.ClassType == ClassType.PnP3d_Ortho)
+            else if (this._linkConfig.ClassType == ClassType.ORTHO)
                 return projPart == "Ortho";
 
             return false;
@@ -631,7 +630,7 @@ namespace FenroNor.PlantLink
         {
             // The boolean argument is true only for PnP3d. Ortho classes therefore resolve names
             // the same way as P&ID.
-            return this._linkHandler.ProjectLinksManager.ProjectManager.GetTableDisplayName(table, this._linkConfig.ClassType == ClassType.PnP3d);
+            return this._linkHandler.ProjectLinksManager.ProjectManager.GetTableDisplayName(table, this._linkConfig.ClassType == ClassType.P3D);
         }
 
         /// <summary>
@@ -639,7 +638,7 @@ namespace FenroNor.PlantLink
         /// </summary>
         protected string GetClassPropertyDisplayName(string className, string propertyName)
         {
-            return this._linkHandler.ProjectLinksManager.ProjectManager.GetClassPropertyDisplayName(className, propertyName, this._linkConfig.ClassType == ClassType.PnP3d);
+            return this._linkHandler.ProjectLinksManager.ProjectManager.GetClassPropertyDisplayName(className, propertyName, this._linkConfig.ClassType == ClassType.P3D);
         }
 
         #endregion protected methods
@@ -671,7 +670,7 @@ namespace FenroNor.PlantLink
                 throw new ValidationException(string.Format(PlantToolsResources.ExternalTableMissing, this._linkConfig.DataSource.ExternalTableName));
             }
 
-            if (_linkConfig.LinkingMode == LinkingMode.QueryBuilder)
+            if (_linkConfig.LinkingMode == LinkingMode.Complex)
             {
                 if (_linkConfig.LinkedColumns == null || _linkConfig.LinkedColumns.Count == 0)
                 {
@@ -741,7 +740,7 @@ namespace FenroNor.PlantLink
             /*
              * Validate mapped columns in the external table are there and the link class properties are there,
              */
-            if (_linkConfig.LinkType == LinkConfigType.TableLink ||
+            if (_linkConfig.LinkType == LinkConfigType.Source ||
                 _linkConfig.LinkType == LinkConfigType.MultipleLinksWithMappedTableRows)
             {
 
@@ -782,7 +781,7 @@ namespace FenroNor.PlantLink
             /*
              * Validate extension column in the external table are there and the link class properties are not used in this DB
              */
-            else if (_linkConfig.LinkType == LinkConfigType.ExtensionTableLink)
+            else if (_linkConfig.LinkType == LinkConfigType.Extension)
             {
                 if (_linkConfig.ExtensionColumns == null || _linkConfig.ExtensionColumns.Count == 0)
                 {
@@ -867,7 +866,7 @@ namespace FenroNor.PlantLink
             /*
              * Validate mapped records are there.
              */
-            else if (_linkConfig.LinkType == LinkConfigType.AcadPropertyLink)
+            else if (_linkConfig.LinkType == LinkConfigType.AcadProperties)
             {
                 if (_linkConfig.MappedAcadProperties == null || _linkConfig.MappedAcadProperties.Count == 0)
                 {

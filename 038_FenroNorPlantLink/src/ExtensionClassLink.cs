@@ -2,14 +2,11 @@ using FenroNor.AcPlant;
 using FenroNor.AcPlant.Database;
 using FenroNor.AcPlant.ExternalData;
 using FenroNor.ElriTor;
-using FenroNor.ElriTor.Database;
 using FenroNor.ElriTor.Enums;
 using FenroNor.ElriTor.ExternalData;
 using FenroNor.PlantLinkCommon;
 using FenroNor.PlantProjectConfig.Configs.PlantLinkConfig;
 using FenroNor.PlantProjectConfig.Utilities;
-using FenroNor.PlantProjectSetup;
-using FenroNor.PlantProjectSetup.Property;
 using FenroNor.PlantToolLogger;
 using FenroNor.PlantToolResources.Resources;
 using FenroNor.PlantToolsAllModule;
@@ -17,9 +14,7 @@ using FenroNor.PlantToolsCommon;
 using FenroNor.PluginUtils;
 using FenroNor.PluginUtils.PlantLink.DataFilters;
 using Autodesk.AutoCAD.ApplicationServices.Core;
-using Autodesk.ProcessPower.DatalinksManager;
 using Autodesk.ProcessPower.DataObjects;
-using Autodesk.ProcessPower.P3DProjectParts;
 using System;
 using System.Collections.Generic;
 using System.Collections.Specialized;
@@ -27,7 +22,6 @@ using System.Data;
 using System.IO;
 using System.Linq;
 using System.Reflection;
-using static FenroNor.ElriTor.Utils;
 
 namespace FenroNor.PlantLink
 {
@@ -656,7 +650,7 @@ namespace FenroNor.PlantLink
         {
           // One DocumentCreated subscription covers all OneRecord references. The flag stops it
           // from being added more than once.
-          if (refInfo.SyncMode is SyncMode.OneRecord && !_drawingOpenEventConnected)
+          if (refInfo.SyncMode is SyncMode.OnDrawingOpen && !_drawingOpenEventConnected)
           {
             Application.DocumentManager.DocumentCreated += OnDocumentManager_DocumentCreated;
             _drawingOpenEventConnected = true;
@@ -665,7 +659,7 @@ namespace FenroNor.PlantLink
 
         // A disabled link still ends up with its references registered; only its status is
         // Disabled.
-        _status.Status = linkConfig.LinkDisabled ? Status.Disabled : Status.Valid;
+        _status.Status = linkConfig.LinkDisabled ? PluginUtils.PlantLink.Status.Disabled : PluginUtils.PlantLink.Status.Success;
       }
       catch(Exception e)
       {
@@ -703,7 +697,7 @@ namespace FenroNor.PlantLink
 
         foreach(var refInfo in references)
         {
-          if(refInfo.SyncMode is SyncMode.OneRecord && !_drawingOpenEventConnected)
+          if(refInfo.SyncMode is SyncMode.OnDrawingOpen && !_drawingOpenEventConnected)
           {
             Application.DocumentManager.DocumentCreated += OnDocumentManager_DocumentCreated;
             _drawingOpenEventConnected = true;
@@ -1662,7 +1656,7 @@ namespace FenroNor.PlantLink
         return;
       }
 
-      if (!IsSyncModeUsed(SyncMode.OneRecord))
+      if (!IsSyncModeUsed(SyncMode.OnDrawingOpen))
       {
         return;
       }
@@ -1694,7 +1688,7 @@ namespace FenroNor.PlantLink
       {
         // When a drawing is opened, only OneRecord references are refreshed. A failure in one
         // reference is reported and does not stop the others.
-        if (refInfo.SyncMode is SyncMode.OneRecord)
+        if (refInfo.SyncMode is SyncMode.OnDrawingOpen)
         {
           try
           {

@@ -124,7 +124,7 @@ namespace FenroNor.PlantLink
                         var linkers = new List<ILinkConfigurationHandler>();
                         foreach (var linkOffl in linksManager.LinkConfigurationHandlers)
                         {
-                            if (linkOffl.LinkStatus.Status == Status.Online)
+                            if (linkOffl.LinkStatus.Status == Status.Success)
                             {
                                 if (linkOffl.IsClassPropertyLinked(e.Column.Name))
                                 {
@@ -157,7 +157,7 @@ namespace FenroNor.PlantLink
                             /// 
                             /// Dialog will be blocking the host until user
                             /// accept a row or close the form, button CLOSE.
-                            var id = new PlantObjectId(e.Row.RowId, PlantObjectType.PnPDataSymbol);
+                            var id = new PlantObjectId(e.Row.RowId, PlantObjectType.Placed);
 
                             SpecialPropertyAccessor ssa = null;
                             try

@@ -275,7 +275,7 @@ namespace FenroNor.PlantLink
 
             // After cleanup the local status reads Cancelled, and with no class link LinkStatus
             // returns it, so a disposed handler reports a cancelled link.
-            _status.Status = Status.Cancelled;
+            _status.Status = Status.Disabled;
         }
 
         private void RaiseObjectLinkedPropertiesValueChanged(int rowId, bool isP3D)
@@ -295,13 +295,13 @@ namespace FenroNor.PlantLink
             // LoadLinkConfig turns into a status error.
             switch (classType)
             {
-                case ClassType.PnID:
+                case ClassType.PID:
                     prjPartManager = this.ProjectLinksManager.ProjectManager.PnIdProjectPart as ProjectPartManager;
                     break;
-                case ClassType.Piping:
+                case ClassType.P3D:
                     prjPartManager = this.ProjectLinksManager.ProjectManager.PipingProjectPart as ProjectPartManager;
                     break;
-                case ClassType.Ortho:
+                case ClassType.ORTHO:
                     prjPartManager = this.ProjectLinksManager.ProjectManager.OrthoProjectPart as ProjectPartManager;
                     break;
                 default:
@@ -343,15 +343,15 @@ namespace FenroNor.PlantLink
                 // Piping links are only loaded when running in Plant 3D AutoCAD; elsewhere the
                 // link ends up Cancelled without building a class link, so every query on this
                 // handler falls back to its null-class-link default.
-                if (!Manager.IsP3DAutoCAD() && LinkConfig.ClassType == ClassType.Piping)
+                if (!Manager.IsP3DAutoCAD() && LinkConfig.ClassType == ClassType.P3D)
                 {
-                    _status.Status = Status.Cancelled;
+                    _status.Status = Status.Disabled;
                     return;
                 }
 
                 if (LinkConfig.LinkDisabled)
                 {
-                    _status.Status = Status.Cancelled;
+                    _status.Status = Status.Disabled;
                     return;
                 }
 
@@ -387,7 +387,7 @@ namespace FenroNor.PlantLink
 
                 // A link type outside these four leaves _classLink null while the status still
                 // becomes Executed, so the handler reports success but acts as an inert link.
-                if (LinkConfig.LinkType == LinkConfigType.External)
+                if (LinkConfig.LinkType == LinkConfigType.Extension)
                 {
                     _classLink = new ExtensionClassLink(this, LinkConfig, prjPartManager);
                 }
@@ -396,7 +396,7 @@ namespace FenroNor.PlantLink
                     _classLink = new SourceClassLink(this, LinkConfig, prjPartManager);
                 }
                 // acad properties
-                else if (LinkConfig.LinkType == LinkConfigType.Dwg)
+                else if (LinkConfig.LinkType == LinkConfigType.AcadProperties)
                 {
                     _classLink = new AcadPropertiesClassLink(this, LinkConfig, prjPartManager);
                     // Only the Dwg link is subscribed here, and CleanUp unsubscribes under the
@@ -407,7 +407,7 @@ namespace FenroNor.PlantLink
 
                 // Executed is set before Validate, so a validation exception replaces nothing but
                 // adds Error to a status already marked Executed.
-                _status.Status = Status.Executed;
+                _status.Status = Status.Success;
                 
                 Validate();
             }

@@ -1,3 +1,4 @@
+using Autodesk.ProcessPower.PnIDObjects;
 using System;
 using System.Collections.Generic;
 using System.Drawing;
@@ -13,7 +14,6 @@ using Autodesk.AutoCAD.Windows;
 using Autodesk.ProcessPower.ProjectManager;
 using Autodesk.ProcessPower.P3dProjectParts;
 using Autodesk.ProcessPower.PlantInstance;
-using Autodesk.ProcessPower.PnIDObjects;
 using Autodesk.ProcessPower.PnP3dObjects;
 using DevExpress.XtraSplashScreen;
 using FenroNor.AcPlant;
@@ -38,8 +38,8 @@ using Core = Autodesk.AutoCAD.ApplicationServices.Core;
 using Exception = System.Exception;
 using EditorHelper = FenroNor.AcPlant.EditorHelper;
 using LanguageManager = FenroNor.AcPlant.LanguageManager;
-using Utils = FenroNor.AcPlant.Utils;
 using GenericDialog = FenroNor.PlantToolsCommon.GenericDialog;
+using ProgressDialog = FenroNor.DevExpressUtils.ProgressDialog;
 
 namespace FenroNor.PlantLink
 {
@@ -281,7 +281,7 @@ namespace FenroNor.PlantLink
                 // BaseInit runs before the settings are loaded. It sets the wait-form location,
                 // the module directory and the collaboration helpers, and it registers the ribbon
                 // setup to run once the ribbon is found.
-                Utils.InitDefaultWaitFormLocation();
+                FenroNor.PlantToolsCommon.Extensions.SplashScreenManagerExtension.DefaultWaitFormLocationRectangle = System.Windows.Forms.Screen.FromHandle(Autodesk.AutoCAD.ApplicationServices.Application.MainWindow.Handle).WorkingArea;
 
                 //
                 // Jetzt noch die Verzeichnisse der entsprechenden AutoCAD-Versionen einfuegen.

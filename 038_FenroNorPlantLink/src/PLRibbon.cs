@@ -1,8 +1,9 @@
 using System.Collections.Generic;
 using log4net;
 using FenroNor.AcPlant.AcadRibbon;
-using FenroNor.PlantLink.Properties;
 using Autodesk.Windows;
+using RibbonButtonStyle = FenroNor.AcPlant.AcadRibbon.RibbonButtonStyle;
+using RibbonRowPanelResizeStyle = FenroNor.AcPlant.AcadRibbon.RibbonRowPanelResizeStyle;
 using FenroNor.PlantToolLogger;
 using FenroNor.PlantToolResources.Resources;
 

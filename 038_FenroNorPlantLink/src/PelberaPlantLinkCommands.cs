@@ -151,7 +151,7 @@ namespace FenroNor.PlantLink
         {
             // The same setup dialog type is used by several modules; the module key and icon pick
             // this module's variant.
-            using (PlantProjectSetup.PlantProjectSetup.PlantProjectSetup projectSetup = new PlantProjectSetup.PlantProjectSetup.PlantProjectSetup(ModuleKey.PlantLink,
+            using (PlantProjectSetup.PlantProjectSetup.PlantProjectSetup projectSetup = new PlantProjectSetup.PlantProjectSetup.PlantProjectSetup(ModuleKey.PlantLinkAPI,
                 PlantToolsResources.ApplicationIconPL))
             {
                 projectSetup.ShowDialog();

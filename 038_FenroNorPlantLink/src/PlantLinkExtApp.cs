@@ -6,14 +6,13 @@ using System.Reflection;
 using System.Threading;
 using log4net;
 using log4net.Config;
-using FenroNor.AcPlant.Logging;
-using FenroNor.PlantLink.Properties;
 using FenroNor.PlantTools.AssemblyResolution;
 using Autodesk.AutoCAD.ApplicationServices.Core;
 using Autodesk.AutoCAD.DatabaseServices;
 using Autodesk.AutoCAD.Geometry;
 using Autodesk.AutoCAD.Runtime;
 using FenroNor.PlantToolLogger;
+using Exception = System.Exception;
 
 namespace FenroNor.PlantLink
 {

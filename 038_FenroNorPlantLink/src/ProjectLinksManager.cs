@@ -1,4 +1,3 @@
-using Autodesk.ProcessPower.AcPPPDataLinksManager;
 using System;
 using System.Collections.Generic;
 using System.Diagnostics;
@@ -8,17 +7,18 @@ using Autodesk.AutoCAD.ApplicationServices;
 using Autodesk.AutoCAD.DatabaseServices;
 using Autodesk.ProcessPower.DataLinks;
 using AcadApp = Autodesk.AutoCAD.ApplicationServices.Core.Application ;
+using FenroNor.PluginUtils;
 using FenroNor.PluginUtils.PlantLink;
 using System.Windows.Forms;
 using Autodesk.AutoCAD.Runtime;
 using FenroNor.PlantProjectCollaboration;
 using FenroNor.PlantProjectConfig.Configs;
-using FenroNor.PlantProjectConfig.Configs.ZipFileStructure;
 using Autodesk.ProcessPower.ProjectManager;
 using GenericDialogIcons = FenroNor.PlantToolsCommon.GenericDialogIcons;
 using FenroNor.PlantLinkCommon;
 using FenroNor.PlantProjectConfig.Configs.PLSettings;
 using FenroNor.ElriTor.ExternalData;
+using PlantLinkConfig = FenroNor.PlantProjectConfig.Configs.PlantLinkConfig;
 
 namespace FenroNor.PlantLink
 {
@@ -38,7 +38,7 @@ namespace FenroNor.PlantLink
 
         //Multi properties handling.
         bool _updateDwgProps;
-        AcPlantCommon.Enums.ClassType? _updateScope;
+        ElriTor.Enums.ClassType? _updateScope;
         List<ILinkConfigurationHandler> _linkConfigurationHandlerForUpdate;
 
         #endregion
@@ -166,7 +166,7 @@ namespace FenroNor.PlantLink
                 ExternalDataSourceImp imp = null;
                 switch (dsType)
                 {
-                    case DataSourceType.OleDbDataSource:
+                    case DataSourceType.Udl:
                         imp = new AcPlant.ExternalData.OleDbExternalDataSourceImp(dataSourceFileName);
                         break;
                     case DataSourceType.SQLite:
@@ -234,7 +234,7 @@ namespace FenroNor.PlantLink
 
         public void ReloadLinkHandler(ILinkConfigurationHandler linkHandler)
         {
-            linkHandler.ReloadLinkConfig(AcPlantCommon.Enums.ClassType.Drawing);
+            linkHandler.ReloadLinkConfig(ElriTor.Enums.ClassType.Drawing);
             ConnectOrDisconnectDrawingEvents();
         }
 
@@ -278,14 +278,14 @@ namespace FenroNor.PlantLink
             }
         }
 
-        AcPlantCommon.Enums.ClassType? AskUpdateScope(bool updateDwgProps)
+        ElriTor.Enums.ClassType? AskUpdateScope(bool updateDwgProps)
         {
             // Outside Plant 3D there is no piping part to choose, so the P&ID scope is used
             // without asking.
             if(!Manager.IsP3DAutoCAD())
             {
                 //This is static showing in PnID mode so just return.
-                return AcPlantCommon.Enums.ClassType.PnId;
+                return ElriTor.Enums.ClassType.PID;
             }
             var buttons = string.Join("|", new List<string>
             {
@@ -296,11 +296,11 @@ namespace FenroNor.PlantLink
             switch (PlantToolsCommon.GenericDialog.ShowTaskBox(updateDwgProps ? 1400 : 1399, (short)-1, null, null,
                         updateDwgProps ? PlantToolResources.Resources.PlantToolsResources.UpdateDwgPropertyLinksDialog_MainInstruction : PlantToolResources.Resources.PlantToolsResources.UpdateLinksDialog_MainInstruction,
                         updateDwgProps ? PlantToolResources.Resources.PlantToolsResources.UpdateDwgPropertyLinksDialog_Content : PlantToolResources.Resources.PlantToolsResources.UpdateLinksDialog_Content,
-                            icon: GenericDialogIcons.Update, verificationText: null, flagName: null, iconTaskButton0: GenericDialogIcons.PnIDProject, buttonList: buttons))
+                            mainIcon: GenericDialogIcons.Update, expandedInfo: null, footerText: null, footerIcon: GenericDialogIcons.None, expandedInfoExpanded: false, taskButtons: buttons, defaultTaskButton: 0, allowCancel: true))
 
             {
-                case 0: return AcPlantCommon.Enums.ClassType.PnId;
-                case 1: return AcPlantCommon.Enums.ClassType.Piping;
+                case 0: return ElriTor.Enums.ClassType.PID;
+                case 1: return ElriTor.Enums.ClassType.P3D;
                 // Closing the dialog or choosing anything other than the two task buttons returns
                 // null, which the caller treats as cancel.
                 default: 
@@ -416,17 +416,17 @@ namespace FenroNor.PlantLink
 
             foreach (var linkHandler in _linkHandlers)
             {
-                List<AcPlantCommon.Enums.ClassType> updateScopeTypes;
+                List<ElriTor.Enums.ClassType> updateScopeTypes;
                 // A handler updates per class type only when all of these hold: it is enabled,
                 // property mode is on, it is a drawing-property link, and it lists class types.
                 // Every other case runs once with the Drawing scope, which lets
                 // IsLinkConfigForUpdateAssigned derive the type from the drawing.
                 if (linkHandler.LinkConfig.LinkDisabled
                     || !_updateDwgProps
-                    || linkHandler.LinkConfig.LinkType != PlantProjectConfig.Configs.Enums.LinkConfigType.DwgPropertyLink
+                    || linkHandler.LinkConfig.LinkType != PlantProjectConfig.Configs.Enums.LinkConfigType.DrawingProperties
                     || linkHandler.LinkConfig.MultiplyClassTypes.Count <= 0)
                 {
-                    updateScopeTypes = new List<AcPlantCommon.Enums.ClassType> { AcPlantCommon.Enums.ClassType.Drawing };
+                    updateScopeTypes = new List<ElriTor.Enums.ClassType> { ElriTor.Enums.ClassType.Drawing };
                 }
                 else
                 {
@@ -459,7 +459,7 @@ namespace FenroNor.PlantLink
                         try
                         {
                             linkHandler.UpdateLink();
-                            if (updateScopeType == AcPlantCommon.Enums.ClassType.Drawing)
+                            if (updateScopeType == ElriTor.Enums.ClassType.Drawing)
                             {
                                 AcPlant.EditorHelper.WriteMessage(linkHandler.Name, PlantToolResources.Resources.PlantToolsResources.LinkUpdateSucceeded);
                             }
@@ -583,11 +583,11 @@ namespace FenroNor.PlantLink
             ProjectPartManager[] ppms;
             // The scope chosen in the dialog limits which project parts are walked. A null scope,
             // when no dialog ran, walks P&ID, Piping and Ortho.
-            if(_updateScope == AcPlantCommon.Enums.ClassType.PnId)
+            if(_updateScope == ElriTor.Enums.ClassType.PID)
             {
                 ppms = new ProjectPartManager[] { ProjectManager.PnIdProjectPart as ProjectPartManager };
             }
-            else if (_updateScope == AcPlantCommon.Enums.ClassType.Piping)
+            else if (_updateScope == ElriTor.Enums.ClassType.P3D)
             {
                 ppms = new ProjectPartManager[] { ProjectManager.PipingProjectPart as ProjectPartManager };
             }
@@ -650,7 +650,7 @@ namespace FenroNor.PlantLink
         {
             // P&ID data assignment offers only P&ID-class links with an OK status whose class
             // matches the selected object's class.
-            if ((ProjectManager.GetProjectPart(AcPlantCommon.ProjectPartType.PnIdProjectPart) is ProjectPartManager projectPartManager) == false)
+            if ((ProjectManager.GetProjectPart(ElriTor.ProjectPartType.PnId) is ProjectPartManager projectPartManager) == false)
             {
                 return;
             }
@@ -660,8 +660,8 @@ namespace FenroNor.PlantLink
             {
                 if (linkHandler.LinkConfigClassType != null)
                 {
-                    if (linkHandler.LinkConfigClassType.Value == AcPlantCommon.Enums.ClassType.PnId &&
-                        linkHandler.LinkStatus.Status == Status.Ok &&
+                    if (linkHandler.LinkConfigClassType.Value == ElriTor.Enums.ClassType.PID &&
+                        linkHandler.LinkStatus.Status == Status.Success &&
                         projectPartManager.IsObjectOfClassType(objId, linkHandler.ClassName))
                     {
                         visibleLinks.Add(linkHandler);
@@ -677,8 +677,8 @@ namespace FenroNor.PlantLink
                     ClassLink.AssigningData = true;
                     // The row id is wrapped as P3DObjectId even on the P&ID path, the same as in
                     // AssignP3DObjectData.
-                    var poid = new AcPlantCommon.PlantObjectId(rowId, AcPlantCommon.PlantObjectType.P3DObjectId);
-                    using (var dataViewer = new ExternalDataViewer(PlantToolResources.Resources.PlantToolsResources.ApplicationPL_Name, visibleLinks, poid, null))
+                    var poid = new ElriTor.PlantObjectId(rowId, ElriTor.PlantObjectType.P3DObject);
+                    using (var dataViewer = new ExternalDataViewer(PlantToolResources.Resources.PlantToolsResources.ApplicationPL_Name, visibleLinks, poid, null, false))
                     {
                         if (dataViewer.ShowDialog() != DialogResult.OK)
                         {
@@ -705,7 +705,7 @@ namespace FenroNor.PlantLink
         internal void AssignP3DObjectData(ObjectId objId)
         {
             // This mirrors AssignPIDObjectData but uses the piping part and Piping-class links.
-            if ((ProjectManager.GetProjectPart(AcPlantCommon.ProjectPartType.P3DProjectPart) is ProjectPartManager projectPartManager) == false)
+            if ((ProjectManager.GetProjectPart(ElriTor.ProjectPartType.Piping) is ProjectPartManager projectPartManager) == false)
             {
                 return;
             }
@@ -715,8 +715,8 @@ namespace FenroNor.PlantLink
             {
                 if (linkHandler.LinkConfigClassType != null)
                 {
-                    if (linkHandler.LinkConfigClassType.Value == AcPlantCommon.Enums.ClassType.Piping &&
-                        linkHandler.LinkStatus.Status == Status.Ok &&
+                    if (linkHandler.LinkConfigClassType.Value == ElriTor.Enums.ClassType.P3D &&
+                        linkHandler.LinkStatus.Status == Status.Success &&
                         projectPartManager.IsObjectOfClassType(objId, linkHandler.ClassName))
                     {
                         visibleLinks.Add(linkHandler);
@@ -728,8 +728,8 @@ namespace FenroNor.PlantLink
                 try
                 {
                     ClassLink.AssigningData = true;
-                    var poid = new AcPlantCommon.PlantObjectId(rowId, AcPlantCommon.PlantObjectType.P3DObjectId);
-                    using (var dataViewer = new ExternalDataViewer(PlantToolResources.Resources.PlantToolsResources.ApplicationPL_Name, visibleLinks, poid, null))
+                    var poid = new ElriTor.PlantObjectId(rowId, ElriTor.PlantObjectType.P3DObject);
+                    using (var dataViewer = new ExternalDataViewer(PlantToolResources.Resources.PlantToolsResources.ApplicationPL_Name, visibleLinks, poid, null, false))
                     {
                         if (dataViewer.ShowDialog() != DialogResult.OK)
                         {
@@ -765,18 +765,18 @@ namespace FenroNor.PlantLink
         /// <param name="doc">Check doc. If null, mdi doc is used</param>
         /// <param name="linkHandler">Link config to analyze</param>
         /// <returns></returns>
-        private bool IsLinkConfigForUpdateAssigned(Document doc, ILinkConfigurationHandler linkHandler, AcPlantCommon.Enums.ClassType useClassType = AcPlantCommon.Enums.ClassType.Drawing)
+        private bool IsLinkConfigForUpdateAssigned(Document doc, ILinkConfigurationHandler linkHandler, ElriTor.Enums.ClassType useClassType = ElriTor.Enums.ClassType.Drawing)
         {
             if (linkHandler == null)
             {
                 return false;
             }
-            if (linkHandler.LinkStatus.Status != Status.Ok)
+            if (linkHandler.LinkStatus.Status != Status.Success)
             {
                 return false;
             }
             //If the link is not of dwg prop link...
-            if(linkHandler.LinkConfig.LinkType != PlantProjectConfig.Configs.Enums.LinkConfigType.DwgPropertyLink)
+            if(linkHandler.LinkConfig.LinkType != PlantProjectConfig.Configs.Enums.LinkConfigType.DrawingProperties)
             {
                 //It should be not updated if we are in the dwg properties update mode. Consider reversed logic - assert
                 if (_updateDwgProps)
@@ -816,7 +816,7 @@ namespace FenroNor.PlantLink
             // With the default Drawing scope, the class type must come from the drawing, so a
             // drawing outside the current project cannot qualify. An explicit class type from the
             // caller bypasses this and uses that type as is.
-            if (IsDocumentInCurrentProject(doc, out var projectPartName) == false && useClassType == AcPlantCommon.Enums.ClassType.Drawing)
+            if (IsDocumentInCurrentProject(doc, out var projectPartName) == false && useClassType == ElriTor.Enums.ClassType.Drawing)
             {
                 //Consider the drawing is from some other project at this point if not specified explicitly with call parametrics. Then don't take class type from drawing but the use forced.
                 return false;
@@ -824,19 +824,19 @@ namespace FenroNor.PlantLink
 
             // Any part name other than PnId, Piping or Ortho leaves usedType as Drawing. That
             // value then fails the MultiplyClassTypes check unless Drawing is listed there.
-            if (useClassType == AcPlantCommon.Enums.ClassType.Drawing)
+            if (useClassType == ElriTor.Enums.ClassType.Drawing)
             {
                 //Take the class type from the drawing.
                 switch (projectPartName)
                 {
                     case "PnId":
-                        usedType = AcPlantCommon.Enums.ClassType.PnId;
+                        usedType = ElriTor.Enums.ClassType.PID;
                         break;
                     case "Piping":
-                        usedType = AcPlantCommon.Enums.ClassType.Piping;
+                        usedType = ElriTor.Enums.ClassType.P3D;
                         break;
                     case "Ortho":
-                        usedType = AcPlantCommon.Enums.ClassType.Ortho;
+                        usedType = ElriTor.Enums.ClassType.ORTHO;
                         break;
                 }
             }
@@ -922,7 +922,7 @@ namespace FenroNor.PlantLink
                         }
 
                         // BUG fix 26246: Replication: The tag's emoved from the Equipment tagClass, on load, when the status is Warning for the link config. (The Tag Class doesn't exist in the database)
-                        if (linkConfig != null && CreateAddLinkConfigHandler(linkConfig).LinkStatus.Status == Status.Fatal)
+                        if (linkConfig != null && CreateAddLinkConfigHandler(linkConfig).LinkStatus.Status == Status.Fail)
                         {
                             success = false;
                         }
@@ -949,11 +949,11 @@ namespace FenroNor.PlantLink
             ConnectOrDisconnectDrawingEvents();
         }
 
-        private void OnLinkHandler_ObjectLinkedPropertiesValueChanged(object sender, AcPlantCommon.ObjecRowIdEventArg e)
+        private void OnLinkHandler_ObjectLinkedPropertiesValueChanged(object sender, ElriTor.ObjecRowIdEventArg e)
         {
             foreach (var linkHandler in _linkHandlers)
             {
-                if (linkHandler.LinkStatus.Status == Status.Ok && linkHandler.IsAcadPropertiesLink)
+                if (linkHandler.LinkStatus.Status == Status.Success && linkHandler.IsAcadPropertiesLink)
                 {
                     linkHandler.UpdateObject(e.RowId, e.IsP3D);
                 }
@@ -969,7 +969,7 @@ namespace FenroNor.PlantLink
             bool eventNeeded = false;
             foreach (var linkHandler in _linkHandlers)
             {
-                if (linkHandler.LinkStatus.Status == Status.Ok && linkHandler.IsSyncModeUsed(AcPlantCommon.Enums.SyncMode.OnDrawingSave))
+                if (linkHandler.LinkStatus.Status == Status.Success && linkHandler.IsSyncModeUsed(ElriTor.Enums.SyncMode.OnDrawingSave))
                 {
                     eventNeeded = true;
                     break;
@@ -1043,13 +1043,13 @@ namespace FenroNor.PlantLink
                     // The nested checks skip a link whose class type is P&ID, Piping or Ortho when
                     // the drawing belongs to a different project part. Any other class type always
                     // passes.
-                    if (linkHandler.LinkConfig.ClassType != AcPlantCommon.Enums.ClassType.PnId
+                    if (linkHandler.LinkConfig.ClassType != ElriTor.Enums.ClassType.PID
                         || projectPartName == "PnId")
                     {
-                        if (linkHandler.LinkConfig.ClassType != AcPlantCommon.Enums.ClassType.Piping
+                        if (linkHandler.LinkConfig.ClassType != ElriTor.Enums.ClassType.P3D
                             || projectPartName == "Piping")
                         {
-                            if (linkHandler.LinkConfig.ClassType != AcPlantCommon.Enums.ClassType.Ortho
+                            if (linkHandler.LinkConfig.ClassType != ElriTor.Enums.ClassType.ORTHO
                                 || projectPartName == "Ortho")
                             {
                                 try
@@ -1096,14 +1096,14 @@ namespace FenroNor.PlantLink
 
                 foreach (LinkConfigHandler linkHandler in _linkHandlers)
                 {
-                    if (IsLinkConfigForUpdateAssigned(doc, linkHandler) && linkHandler.IsSyncModeUsed(AcPlantCommon.Enums.SyncMode.OnDrawingSave))
+                    if (IsLinkConfigForUpdateAssigned(doc, linkHandler) && linkHandler.IsSyncModeUsed(ElriTor.Enums.SyncMode.OnDrawingSave))
                     {
                         // Unlike UpdateLinksInternal, there is no Ortho filter here, so
                         // Ortho-class links also run on drawings from other parts.
-                        if (linkHandler.LinkConfig.ClassType != AcPlantCommon.Enums.ClassType.PnId
+                        if (linkHandler.LinkConfig.ClassType != ElriTor.Enums.ClassType.PID
                             || projectPartName == "PnId")
                         {
-                            if (linkHandler.LinkConfig.ClassType != AcPlantCommon.Enums.ClassType.Piping
+                            if (linkHandler.LinkConfig.ClassType != ElriTor.Enums.ClassType.P3D
                                 || projectPartName == "Piping")
                             {
                                 try
@@ -1361,18 +1361,18 @@ namespace FenroNor.PlantLink
         {
             AddLinkConfigurationHandlerForUpdate(linkHandler);
             // The sender is passed as null, not this manager.
-            LinkConfigurationChanged?.Invoke(null, new LinkConfigurationEventEventArgs(linkHandler, LinkConfigurationEventEventArgs.ChangeMode.Delete ));
+            LinkConfigurationChanged?.Invoke(null, new LinkConfigurationEventEventArgs(linkHandler, LinkConfigurationEventEventArgs.ChangeMode.Removed ));
         }
 
         public void RaiseUpdateHandler(ILinkConfigurationHandler linkHandler)
         {
             AddLinkConfigurationHandlerForUpdate(linkHandler);
-            LinkConfigurationChanged?.Invoke(null, new LinkConfigurationEventEventArgs(linkHandler, LinkConfigurationEventEventArgs.ChangeMode.Update));
+            LinkConfigurationChanged?.Invoke(null, new LinkConfigurationEventEventArgs(linkHandler, LinkConfigurationEventEventArgs.ChangeMode.Updated));
         }
         public void RaiseAddHandler(ILinkConfigurationHandler linkHandler)
         {
             AddLinkConfigurationHandlerForUpdate(linkHandler);
-            LinkConfigurationChanged?.Invoke(null, new LinkConfigurationEventEventArgs(linkHandler, LinkConfigurationEventEventArgs.ChangeMode.Add));
+            LinkConfigurationChanged?.Invoke(null, new LinkConfigurationEventEventArgs(linkHandler, LinkConfigurationEventEventArgs.ChangeMode.Added));
         }
         #endregion
 

@@ -8,25 +8,18 @@ using FenroNor.AcPlant.Project;
 using FenroNor.ElriTor;
 using FenroNor.ElriTor.ACP;
 using FenroNor.PlantLink;
-using FenroNor.PlantLink.CommonDatabase;
-using FenroNor.PlantLink.P3D.Database;
-using FenroNor.PlantLink.PnIdDatabase;
 using FenroNor.PlantProjectConfig;
 using FenroNor.PlantProjectConfig.Configs.PDMSettings.NPO;
 using FenroNor.PlantToolLogger;
 using FenroNor.PlantToolsCommon;
 using FenroNor.PlantToolsCommon.Cloud;
 using Autodesk.ProcessPower;
-using Autodesk.ProcessPower.DataAccess;
 using Autodesk.ProcessPower.DataObjects;
 using Autodesk.ProcessPower.PlantInstance;
-using Autodesk.ProcessPower.PnPDataLinks;
-using Autodesk.ProcessPower.PnPDataLinks.Models;
-using Autodesk.ProcessPower.PnPProjectManager;
 using Autodesk.ProcessPower.ProjectManager;
-using Autodesk.ProcessPower.ProjectManager.P3D;
 using IProjectLocalizationManager = FenroNor.ElriTor.IProjectLocalizationManager;
 using Document = Autodesk.AutoCAD.ApplicationServices.Document;
+using Enums = FenroNor.ElriTor.Enums;
 
 namespace FenroNor.PlantLink
 {
@@ -157,7 +150,7 @@ namespace FenroNor.PlantLink
         public IProjectPart_ GetProjectPart(string name)
         {
             var projPartType = PlantUtils.GetPartTypeFromName(name);
-            if (projPartType == ProjectPartType.Invalid) return null;
+            if (projPartType == ProjectPartType.Unknown) return null;
             return GetProjectPartManager(projPartType);
         }
 
@@ -468,16 +461,16 @@ namespace FenroNor.PlantLink
                 {
                     if (className.Equals("PnPDrawings"))
                     {
-                        if (classType == Enums.ClassType.PnId && PnIdProjectPart != null && PnIdProjectPart.Database != null)
+                        if (classType == Enums.ClassType.PID && PnIdProjectPart != null && PnIdProjectPart.Database != null)
                             classDef = PnIdProjectPart.Database.GetDrawingsClassDefinition();
-                        else if (classType == Enums.ClassType.P3d && PipingProjectPart != null && PipingProjectPart.Database != null)
+                        else if (classType == Enums.ClassType.P3D && PipingProjectPart != null && PipingProjectPart.Database != null)
                             classDef = PipingProjectPart.Database.GetDrawingsClassDefinition();
-                        else if (classType == Enums.ClassType.Ortho && OrthoProjectPart != null && OrthoProjectPart.Database != null)
+                        else if (classType == Enums.ClassType.ORTHO && OrthoProjectPart != null && OrthoProjectPart.Database != null)
                             classDef = OrthoProjectPart.Database.GetDrawingsClassDefinition();
                     }
-                    else if (classType == Enums.ClassType.PnId && PnIdProjectPart != null && PnIdProjectPart.Database != null)
+                    else if (classType == Enums.ClassType.PID && PnIdProjectPart != null && PnIdProjectPart.Database != null)
                         classDef = PnIdProjectPart.Database.GetClassDefinition(className);
-                    else if (classType == Enums.ClassType.P3d && PipingProjectPart != null && PipingProjectPart.Database != null)
+                    else if (classType == Enums.ClassType.P3D && PipingProjectPart != null && PipingProjectPart.Database != null)
                         classDef = PipingProjectPart.Database.GetClassDefinition(className);
                 }
                 return classDef;

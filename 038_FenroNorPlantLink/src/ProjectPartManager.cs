@@ -5,10 +5,8 @@ using System.Collections.Specialized;
 using Autodesk.AutoCAD.DatabaseServices;
 using Autodesk.ProcessPower.DataLinks;
 using Autodesk.ProcessPower.DataObjects;
-using Autodesk.ProcessPower.PnPObjects;
 using Autodesk.ProcessPower.ProjectManager;
 using FenroNor.AcPlant.Database;
-using FenroNor.AcPlant.Plant;
 using FenroNor.ElriTor;
 using FenroNor.ElriTor.ACP;
 using FenroNor.PlantLinkCommon;
@@ -298,7 +296,7 @@ namespace FenroNor.PlantLink
         {
             if (!plantObjId.IsPlaced)
             {
-                return AcquisitionMode.NotSet;
+                return AcquisitionMode.None;
             }
             // The status is nullable; null is treated differently from None below, so the two
             // checks must stay separate and in this order.
@@ -307,13 +305,13 @@ namespace FenroNor.PlantLink
             // status says the value came from a source.
             if (acqStatus == AcquisitionStatus.None)
             {
-                return AcquisitionMode.NotSet;
+                return AcquisitionMode.None;
             }
 
             // The Acquisition Status flags do not exist but still the property cannot be overridden manually, thus it should be handled as acquired.
             if (acqStatus == null)
             {
-                return AcquisitionMode.Acquired;
+                return AcquisitionMode.Acquire;
             }
 
             // A set PropertySourceDisabled bit wins over any other bits, so a mixed status reads
@@ -323,7 +321,7 @@ namespace FenroNor.PlantLink
                 return AcquisitionMode.Override;
             }
 
-            return AcquisitionMode.Acquired;
+            return AcquisitionMode.Acquire;
         }
 
         public void SetAcquisitionMode(PlantObjectId plantObjId, string propertyName, AcquisitionMode acquisitionMode)
@@ -340,7 +338,7 @@ namespace FenroNor.PlantLink
 
             // Any mode other than Override or Acquired, such as NotSet, falls through and leaves
             // the stored status untouched.
-            if (acquisitionMode == AcquisitionMode.Acquired)
+            if (acquisitionMode == AcquisitionMode.Acquire)
             {
                 // Setting ValueAcquired alone leaves the stored value as it was; the refresh that
                 // follows pulls the value from its source again, so it must come after the status
@@ -478,7 +476,7 @@ namespace FenroNor.PlantLink
         {
             dwgGuid = null;
             PlantObjectId id = PlantObjectId.Null;
-            return Database.GetPlantObjectId(objGuid, ref dwgGuid, objTypeString);
+            return Database.GetPlantObjectId(objGuid, out dwgGuid, objTypeString);
         }
 
         public PlantObjectId GetPlantObjectId(long pnpId, out string dwgGuid, string objTypeString)
@@ -497,7 +495,7 @@ namespace FenroNor.PlantLink
             // The row id is turned into its object guid first, and the guid overload of the
             // database lookup then fills in the drawing guid.
             string objectGuid = GetObjectGuid(pnpId);
-            return Database.GetPlantObjectId(objectGuid, ref dwgGuid, objTypeString);
+            return Database.GetPlantObjectId(objectGuid, out dwgGuid, objTypeString);
         }
 	}
 }

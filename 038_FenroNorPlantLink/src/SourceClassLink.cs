@@ -15,6 +15,7 @@ using FenroNor.ElriTor.Enums;
 using FenroNor.ElriTor.ExternalData;
 using FenroNor.DevExpressUtils;
 using FenroNor.PlantLinkCommon;
+using FenroNor.PluginUtils;
 using FenroNor.PlantProjectCollaboration;
 using FenroNor.PlantProjectConfig.Configs;
 using FenroNor.PlantProjectConfig.Configs.Enums;
@@ -95,7 +96,7 @@ namespace FenroNor.PlantLink
           ColumnDescriptorCollection extCols = _extDataSource.GetTableColumns(_linkConfig.DataSource.ExternalTableName, false);
 
           IDataFilter filter;
-          if (_linkConfig.LinkingMode == LinkingMode.SimpleEqualOperator)
+          if (_linkConfig.LinkingMode == LinkingMode.Simple)
           {
             filter = new PluginUtils.PlantLink.DataFilters.SimpleDataFilter(_linkConfig.LinkedColumns);
           }
@@ -108,7 +109,7 @@ namespace FenroNor.PlantLink
                                                            filter,
                                                            linkConfig.DataSource.ExternalTableName);
 
-          if (_linkConfig.LinkingMode == LinkingMode.SimpleEqualOperator)
+          if (_linkConfig.LinkingMode == LinkingMode.Simple)
           {
             foreach (LinkedColumnInfo lcInfo in linkConfig.LinkedColumns)
             {
@@ -245,7 +246,7 @@ namespace FenroNor.PlantLink
           }
           _drawingCreatedEventConnected = true;
 
-          _status.Status = PluginUtils.PlantLink.Status.Ok;
+          _status.Status = PluginUtils.PlantLink.Status.Success;
         }
       }
       catch (Exception ex)
@@ -470,7 +471,7 @@ namespace FenroNor.PlantLink
       if (IsDisposed)
         return;
 
-      if (!(IsSyncModeUsed(SyncMode.Save)))
+      if (!(IsSyncModeUsed(SyncMode.OnDrawingSave)))
         return;
 
       if (!DoesDocumentBelongToCurrentProject(doc))
@@ -483,7 +484,7 @@ namespace FenroNor.PlantLink
 
       // On save, only the columns mapped with the Save sync mode are updated, after the data is
       // reloaded.
-      UpdateInternal(idArray, GetClassColumnsWithSyncMode(SyncMode.Save), true);
+      UpdateInternal(idArray, GetClassColumnsWithSyncMode(SyncMode.OnDrawingSave), true);
     }
 
     public override void ImportValues(PlantObjectId objId, DataRow externalRow)
@@ -540,7 +541,7 @@ namespace FenroNor.PlantLink
           if (accessor == null)
             return;
 
-          if (_linkConfig.LinkingMode != LinkingMode.ComplexCondition)
+          if (_linkConfig.LinkingMode != LinkingMode.Complex)
           {
             // In simple mode without equality-only links, the object must already have all linked
             // values filled in before values are imported.
@@ -697,14 +698,14 @@ namespace FenroNor.PlantLink
 
         if (columnsToUpdate != null)
         {
-          if (UpdateClassData(columnsToUpdate, (_linkConfig.MutipleRecordBehaviorType == MutipleRecordBehaviorConfigType.ShowSelectionDialog), zoomer))
+          if (UpdateClassData(columnsToUpdate, (_linkConfig.MutipleRecordBehaviorType == MutipleRecordBehaviorConfigType.AskUser), zoomer))
           {
             IsUpdated = true;
           }
         }
         else
         {
-          if (UpdateClassData(null, (_linkConfig.MutipleRecordBehaviorType == MutipleRecordBehaviorConfigType.ShowSelectionDialog), zoomer))
+          if (UpdateClassData(null, (_linkConfig.MutipleRecordBehaviorType == MutipleRecordBehaviorConfigType.AskUser), zoomer))
           {
             IsUpdated = true;
           }
@@ -729,7 +730,7 @@ namespace FenroNor.PlantLink
         UpdatingInternalId_Add(rowIds);
 
         ZoomObject zoomer = new ZoomObject(_dlm);
-        var askUser = (_linkConfig.MutipleRecordBehaviorType == MutipleRecordBehaviorConfigType.ShowSelectionDialog);
+        var askUser = (_linkConfig.MutipleRecordBehaviorType == MutipleRecordBehaviorConfigType.AskUser);
 
         if (UpdateClassData(rowIds, columnsToUpdate, reloadData, askUser, zoomer))
         {
@@ -767,7 +768,7 @@ namespace FenroNor.PlantLink
 
         // For a new row, lookup waits until every linked value is filled in, except in
         // complex-condition mode, where the condition decides.
-        if ((isNewRow) && (_linkConfig.LinkingMode != LinkingMode.ComplexCondition))
+        if ((isNewRow) && (_linkConfig.LinkingMode != LinkingMode.Complex))
         {
           if (!_externalDataSelector.AreAllLinkedValuesPresent(accessor))
             return;
@@ -816,7 +817,7 @@ namespace FenroNor.PlantLink
             return; // finish, class matches one of db rows
 
           if (_linkConfig.MutipleRecordBehaviorType
-              == MutipleRecordBehaviorConfigType.ShowSelectionDialog)
+              == MutipleRecordBehaviorConfigType.AskUser)
           {
             // ask user, display selection dialog
             if (AllModuleStaticVariableStorage.IsPlantDataManagerImportInProgress)
@@ -842,7 +843,7 @@ namespace FenroNor.PlantLink
 
             try
             {
-              PlantObjectId objectId = new PlantObjectId(rowId, PlantObjectType.ClassObject);
+              PlantObjectId objectId = new PlantObjectId(rowId, PlantObjectType.Placed);
               ObjectPropertyValueProvider vp = new ObjectPropertyValueProvider(db, rowId, propertyName, value);
 
               // Primarily intended to be displayed with DataRowPropertyAccessor
@@ -874,7 +875,7 @@ namespace FenroNor.PlantLink
             }
           }
           else if (_linkConfig.MutipleRecordBehaviorType
-                   == MutipleRecordBehaviorConfigType.UpdateFromFirst)
+                   == MutipleRecordBehaviorConfigType.SelectFirst)
           {
             // use first match : action: fill in data with first external row
             UpdateClassData(rowId, foundRows[0]);
@@ -967,7 +968,7 @@ namespace FenroNor.PlantLink
       {
         DataRow foundExtRow = null;
 
-        IPropertyAccessor accessor = new PropertyAccessor(classRow);
+        IPropertyAccessor accessor = new RowDataPropertyAccessor(classRow);
 
         DataRow[] foundExtRows = _externalDataSelector.GetMatchingExternalRows(accessor, true);
         if (foundExtRows == null || foundExtRows.Length == 0)
@@ -1046,7 +1047,7 @@ namespace FenroNor.PlantLink
                   foreach (DataRow row in foundExtRows)
                     extTable.Rows.Add(row.ItemArray);
 
-                  PlantObjectId objId = new PlantObjectId(classRow.RowId, PlantObjectType.ClassObject);
+                  PlantObjectId objId = new PlantObjectId(classRow.RowId, PlantObjectType.Placed);
 
                   using (PluginUtils.PlantLink.ExternalDataViewer fDataViewer = new PluginUtils.PlantLink.ExternalDataViewer(PlantToolsResources.ApplicationPL_Name, _linkHandler,
                                                                                                                          objId, extTable, accessor))
@@ -1124,7 +1125,7 @@ namespace FenroNor.PlantLink
         {
           DataRow foundExtRow = null;
 
-          IPropertyAccessor accessor = new PropertyAccessor(classRow);
+          IPropertyAccessor accessor = new RowDataPropertyAccessor(classRow);
 
           DataRow[] foundExtRows = _externalDataSelector.GetMatchingExternalRows(accessor, true);
           if (foundExtRows == null || foundExtRows.Length == 0)
@@ -1165,7 +1166,7 @@ namespace FenroNor.PlantLink
                     foreach (DataRow row in foundExtRows)
                       extTable.Rows.Add(row.ItemArray);
 
-                    PlantObjectId objId = new PlantObjectId(classRow.RowId, PlantObjectType.ClassObject);
+                    PlantObjectId objId = new PlantObjectId(classRow.RowId, PlantObjectType.Placed);
 
                     using (PluginUtils.PlantLink.ExternalDataViewer fDataViewer = new PluginUtils.PlantLink.ExternalDataViewer(PlantToolsResources.ApplicationPL_Name, _linkHandler,
                                                                                                                            objId, extTable, accessor))
@@ -1324,13 +1325,13 @@ namespace FenroNor.PlantLink
           if (_mappedAcquisitionProperties.Contains(mappedColumn.ClassColumn))
           {
             // make PlantObjectId for acquisitions
-            PlantObjectId plantObjId = new PlantObjectId(classRow.RowId, PlantObjectType.ClassObject);
+            PlantObjectId plantObjId = new PlantObjectId(classRow.RowId, PlantObjectType.Placed);
 
             AcquisitionMode currentMode = _prjPartMng.GetAcquisitionMode(plantObjId, mappedColumn.ClassColumn);
 
             // Undefined mode acts like an unacquired property: the value is written only when it
             // differs.
-            if (currentMode == AcquisitionMode.Undefined)
+            if (currentMode == AcquisitionMode.Unknown)
             {
               // Undefined acquisition mode -> the acquisition mode has to be set according to the real value
               if (!Utils.AreEqual(currentValueString, extValueString, currentValType))
@@ -1339,7 +1340,7 @@ namespace FenroNor.PlantLink
                 newValues.Add(extValueString);
               }
             }
-            else if (currentMode == AcquisitionMode.Acquired)
+            else if (currentMode == AcquisitionMode.Acquire)
             {
               // Acquired acquisition mode -> if the value should be overridden then overwrite it if outdated otherwise do nothing
               if (mappedColumn.OverrideAcquisitionMode)
@@ -1348,16 +1349,16 @@ namespace FenroNor.PlantLink
                 {
                   classColumns.Add(mappedColumn.ClassColumn);
                   newValues.Add(extValueString);
-                  _prjPartMng.SetAcquisitionMode(plantObjId, mappedColumn.ClassColumn, AcquisitionMode.Manual);
+                  _prjPartMng.SetAcquisitionMode(plantObjId, mappedColumn.ClassColumn, AcquisitionMode.Override);
                 }
               }
             }
-            else if (currentMode == AcquisitionMode.Manual)
+            else if (currentMode == AcquisitionMode.Override)
             {
               // Manual acquisition mode -> if the value should be overridden then check if the value was changed manually if yes then retain it otherwise overwrite it
               if (mappedColumn.OverrideAcquisitionMode)
               {
-                _prjPartMng.SetAcquisitionMode(plantObjId, mappedColumn.ClassColumn, AcquisitionMode.Acquired);
+                _prjPartMng.SetAcquisitionMode(plantObjId, mappedColumn.ClassColumn, AcquisitionMode.Acquire);
 
                 // read the value directly from database
                 StringCollection propName = new StringCollection { mappedColumn.ClassColumn };
@@ -1371,7 +1372,7 @@ namespace FenroNor.PlantLink
                 // check if real current value (not the ones from cache) is not the same as external value then retain manually acquired
                 if (!Utils.AreEqual(dbCurrValue, extValueString, currentValType))
                 {
-                  _prjPartMng.SetAcquisitionMode(plantObjId, mappedColumn.ClassColumn, AcquisitionMode.Manual);
+                  _prjPartMng.SetAcquisitionMode(plantObjId, mappedColumn.ClassColumn, AcquisitionMode.Override);
                   classColumns.Add(mappedColumn.ClassColumn);
                   newValues.Add(extValueString);
                 }
@@ -1447,11 +1448,11 @@ namespace FenroNor.PlantLink
             if (_mappedAcquisitionProperties.Contains(mappedColumn.ClassColumn))
             {
               // make PlantObjectId for acquisitions
-              PlantObjectId plantObjId = new PlantObjectId(classRow.RowId, PlantObjectType.ClassObject);
+              PlantObjectId plantObjId = new PlantObjectId(classRow.RowId, PlantObjectType.Placed);
 
               AcquisitionMode currentMode = _prjPartMng.GetAcquisitionMode(plantObjId, mappedColumn.ClassColumn);
 
-              if (currentMode == AcquisitionMode.Undefined)
+              if (currentMode == AcquisitionMode.Unknown)
               {
                 // Undefined acquisition mode -> the acquisition mode has to be set according to the real value
                 if (!Utils.AreEqual(currentValueString, dbNullStr, currentValType))
@@ -1460,12 +1461,12 @@ namespace FenroNor.PlantLink
                   newValues.Add(String.Empty);
                 }
               }
-              else if (currentMode == AcquisitionMode.Manual)
+              else if (currentMode == AcquisitionMode.Override)
               {
                 // Manual acquisition mode -> if the value should be overridden (cleared) then set it back to original acquired value if outdated otherwise do nothing
                 if (mappedColumn.OverrideAcquisitionMode)
                 {
-                  _prjPartMng.SetAcquisitionMode(plantObjId, mappedColumn.ClassColumn, AcquisitionMode.Acquired);
+                  _prjPartMng.SetAcquisitionMode(plantObjId, mappedColumn.ClassColumn, AcquisitionMode.Acquire);
                 }
                 else
                 {
@@ -1476,7 +1477,7 @@ namespace FenroNor.PlantLink
                   }
                 }
               }
-              else if (currentMode == AcquisitionMode.Acquired)
+              else if (currentMode == AcquisitionMode.Acquire)
               {
                 // ok
               }
@@ -1590,7 +1591,7 @@ namespace FenroNor.PlantLink
             IPropertyAccessor accessor;
 
             if (e.Row.Table != null && e.Row.Table.Name == _pnpTable.Name)
-              accessor = new PropertyAccessor(e.Row);
+              accessor = new RowDataPropertyAccessor(e.Row);
             else
               accessor = CreatePropertyAccessor(e.Row.RowId);
 
@@ -1670,7 +1671,7 @@ namespace FenroNor.PlantLink
         Log.Error("[OnDocumentManager_DocumentCreated]: " + _linkConfig.Name, ex);
       }
 
-      if (!(IsSyncModeUsed(SyncMode.Open)))
+      if (!(IsSyncModeUsed(SyncMode.OnDrawingOpen)))
         return;
 
       try
@@ -1688,7 +1689,7 @@ namespace FenroNor.PlantLink
             IsUpdated = false;
 
             // load values from external db and set class props
-            UpdateInternal(idArray, GetClassColumnsWithSyncMode(SyncMode.Open), true);
+            UpdateInternal(idArray, GetClassColumnsWithSyncMode(SyncMode.OnDrawingOpen), true);
 
             if (!IsUpdated || i >= sharedSettings.LinkUpdate.MaximumNumberOfLoops)
               break;
@@ -1702,7 +1703,7 @@ namespace FenroNor.PlantLink
           // With loops disabled, the while loop never runs, so exactly one update pass is made
           // here.
           if (!sharedSettings.LinkUpdate.AllowUpdateLoops)
-            UpdateInternal(idArray, GetClassColumnsWithSyncMode(SyncMode.Open), true);
+            UpdateInternal(idArray, GetClassColumnsWithSyncMode(SyncMode.OnDrawingOpen), true);
         }
       }
       catch (Exception ex)

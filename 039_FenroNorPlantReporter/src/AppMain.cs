@@ -1,5 +1,3 @@
-using FenroNor.PlantReporterCommon2024.Managers;
-using FenroNor.PlantReporterCommon2024.Managers.Interface;
 using FenroNor.PlantToolLogger;
 using FenroNor.PlantToolResources.Resources;
 using FenroNor.PlantToolsAllModule;

@@ -10,6 +10,16 @@ namespace FenroNor.PlantReporter
         private readonly string _tooltip;
         private readonly int _imageIndex;
 
+        /// <summary>A fixed entry of the list (a command or a group header) with no tooltip.</summary>
+        public ComboBoxProjectItem(string value, string displayValue) : this(value, displayValue, null)
+        {
+        }
+
+        /// <summary>A fixed entry of the list with its icon and no tooltip.</summary>
+        public ComboBoxProjectItem(string value, string displayValue, int image) : this(value, displayValue, null, image)
+        {
+        }
+
         public ComboBoxProjectItem(string value, string displayValue, string tooltip, int imageIndex = -1) : base(displayValue, value, imageIndex)
         {
             _value = value;

@@ -1,7 +1,5 @@
 using System.Windows.Forms;
 
-using DevExpress.Xpo.DB;
-using DevExpress.Xpo;
 using DevExpress.XtraReports.UI;
 using log4net;
 

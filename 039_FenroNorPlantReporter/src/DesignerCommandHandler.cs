@@ -4,9 +4,7 @@ using log4net;
 using System;
 using System.Collections.Generic;
 using System.Windows.Forms;
-using FenroNor.PlantLink.PlantReporterInit;
 using FenroNor.PlantProjectConfig.Configs.PlantReporterConfig;
-using FenroNor.PlantReporter.Extensions.ReportControls;
 
 
 namespace FenroNor.PlantReporter
@@ -34,13 +32,13 @@ namespace FenroNor.PlantReporter
 				case ReportCommand.CloseReport:
 					if (_panel.ReportState == ReportState.Changed)
 					{
-						string instruction = PlantToolResources.Resources.PlantToolsResources.Msg_SaveReportLayout_MainInstruction;
+						string instruction = FenroNor.PlantToolResources.Resources.PlantToolsResources.Msg_SaveReportLayout_MainInstruction;
 
-						string content0Line0 = PlantToolResources.Resources.PlantToolsResources.Msg_SaveReportLayout_Content0_Line0;
-						string content0Line1 = PlantToolResources.Resources.PlantToolsResources.Msg_SaveReportLayout_Content0_Line1;
+						string content0Line0 = FenroNor.PlantToolResources.Resources.PlantToolsResources.Msg_SaveReportLayout_Content0_Line0;
+						string content0Line1 = FenroNor.PlantToolResources.Resources.PlantToolsResources.Msg_SaveReportLayout_Content0_Line1;
 						string content0 = string.Join(Environment.NewLine, new List<string> { content0Line0, content0Line1 });
 
-						string content1 = PlantToolResources.Resources.PlantToolsResources.Msg_SaveReportLayout_Content1;
+						string content1 = FenroNor.PlantToolResources.Resources.PlantToolsResources.Msg_SaveReportLayout_Content1;
 
 						// The two content parts are joined with "|", which the dialog takes as its
 						// section separator; the first part spans two lines.

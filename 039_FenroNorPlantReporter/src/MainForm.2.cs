@@ -1,22 +1,18 @@
 using FenroNor.AcPlant;
 using FenroNor.ElriTor;
 using FenroNor.DevExpressUtils;
-using FenroNor.DevExpressUtils.SvgImages;
 using FenroNor.PlantProjectConfig;
 using FenroNor.PlantProjectConfig.Configs.PlantReporterConfig;
 using FenroNor.PlantProjectConfig.Configs.PlantReporterConfig.Enums;
 using FenroNor.PlantProjectConfig.Configs.PlantReporterConfig.Query;
 using FenroNor.PlantProjectConfig.Configs.PlantReporterConfig.Revisions;
-using FenroNor.PlantProjectConfig.Settings;
 using FenroNor.PlantProjectSetup.PlantProjectSetup;
 using FenroNor.PlantReporter.Revisions;
 using FenroNor.PlantReporterCommon;
-using FenroNor.PlantReporterSettingsManager;
 using FenroNor.PlantToolResources.Resources;
 using FenroNor.PlantToolsAllModule;
 using FenroNor.PlantToolsCommon;
 using FenroNor.PlantToolsCommon.Cloud;
-using FenroNor.PlantToolsCommon.Utils;
 using FenroNor.Swp;
 using DevExpress.Utils;
 using DevExpress.XtraBars;
@@ -24,7 +20,6 @@ using DevExpress.XtraEditors;
 using DevExpress.XtraEditors.Drawing;
 using DevExpress.XtraEditors.ViewInfo;
 using DevExpress.XtraGrid.Columns;
-using DevExpress.XtraGrid.Views.Layout.ViewInfo;
 using DevExpress.XtraLayout.Utils;
 using DevExpress.XtraTab;
 using DevExpress.XtraTreeList;
@@ -43,7 +38,6 @@ using System.Windows.Forms;
 using DevExpress.LookAndFeel;
 using DevExpress.Skins;
 using DevExpress.Utils.Drawing;
-using DevExpress.Utils.Svg;
 
 namespace FenroNor.PlantReporter
 {
@@ -473,8 +467,8 @@ namespace FenroNor.PlantReporter
                 // run query now but do not show it if user cancels
 
                 bool queryClassCountIsAvailable =
-                    qd.QueryType == QueryType.CompleteProject ||
-                    qd.QueryType == QueryType.SelectedDrawingsAndItsSubdirectories;
+                    qd.QueryType == QueryType.PIDClasses ||
+                    qd.QueryType == QueryType.Plant3DClasses;
 
                 ProgressDialog progressDialog = null;
                 try
@@ -559,7 +553,7 @@ namespace FenroNor.PlantReporter
                         // The query table is handed back for reuse by every non-Excel output, and
                         // by Excel output only when the table carries a drawing guid column.
                         // Otherwise the caller gets null.
-                        if (Manager.Instance.CurrentReportConfiguration.OutputType != OutputType.Excel ||
+                        if (Manager.Instance.CurrentReportConfiguration.OutputType != OutputType.OneReportPerDrawing ||
                             ReportDataGenerator.HasDrawingGuidColumn(queryTable))
                         {
                             reusableQueryTable = queryTable;
@@ -655,7 +649,7 @@ namespace FenroNor.PlantReporter
                     clu.Start(Manager.Instance.CurrentAutoCADVersion); // init cloud cli only when needed
                 }
                 
-                using (var psDialog = new PlantProjectSetup.PlantProjectSetup.PlantProjectSetup(ModuleKey.PlantReporter, PlantToolsResources.ApplicationIconPR))
+                using (var psDialog = new PlantProjectSetup.PlantProjectSetup.PlantProjectSetup(ModuleKey.PlantReporterEXE, PlantToolsResources.ApplicationIconPR))
                 {
                     psDialog.ShowDialog();
                     

@@ -1,3 +1,4 @@
+using FenroNor.PlantProjectConfig.Exceptions;
 using System;
 using System.Collections.Generic;
 using System.ComponentModel;
@@ -7,18 +8,13 @@ using System.Linq;
 using System.Windows.Forms;
 using FenroNor.AcPlant;
 using FenroNor.ElriTor;
-using FenroNor.PelberaACAutoCAD.Interface;
-using FenroNor.PelberaACPlant.Prefs;
 using FenroNor.DataCacheLibrary;
-using FenroNor.PelberaPlantToolDevExpressUtils;
 using FenroNor.DevExpressUtils;
 using FenroNor.PlantProjectConfig;
 using FenroNor.PlantProjectConfig.Configs.PlantReporterConfig;
 using FenroNor.PlantProjectConfig.Configs.PlantReporterConfig.Enums;
-using FenroNor.PlantProjectConfig.Pm;
 using FenroNor.PlantProjectConfig.Utilities;
 using FenroNor.PlantProjectSetup;
-using FenroNor.PlantProjectSetup.Projects;
 using FenroNor.PlantReporter.Util;
 using FenroNor.PlantToolResources;
 using FenroNor.PlantToolResources.Resources;
@@ -27,20 +23,12 @@ using FenroNor.PlantToolsCommon.Cloud;
 using DevExpress.Utils;
 using DevExpress.XtraEditors;
 using DevExpress.XtraEditors.Controls;
-using DevExpress.XtraPrintingLinks;
 using DevExpress.XtraSplashScreen;
 using DevExpress.XtraTab;
 using DevExpress.XtraTreeList.Nodes;
 using log4net;
-using PlantReporter.FrameWork.Vault;
-using FenroNor.DevExpressUtils.UserControl;
-using FenroNor.PlantReporter.Genders;
-using FenroNor.PlantReporter.Reporter;
-using FenroNor.PlantReporter.Util.AutoCAD;
-using FenroNor.PlantToolsCommon.CFExtractor;
 using Environment = System.Environment;
 using FenroNor.PlantToolsCommon.Extensions;
-using DevExpress.Xpo;
 using DevExpress.XtraPrinting;
 using DevExpress.XtraReports.UserDesigner;
 
@@ -317,12 +305,12 @@ namespace FenroNor.PlantReporter
                 // A configuration whose output type is Off has to be migrated before it can be
                 // used. If the user declines, the selection is cleared so that no unusable config
                 // stays current.
-                if (config != null && config.OutputType == OutputType.Off)
+                if (config != null && config.OutputType == OutputType.OneReport)
                 {
                     if (ShowMigrateOneReportOutputTypeDialog(config.Name) ==
                         DialogResult.OK)
                     {
-                        config.OutputType = OutputType.PlantDraw;
+                        config.OutputType = OutputType.OneReportPerProject;
                         // The label shows the enum's converter text, so it matches how OutputType
                         // is displayed elsewhere.
                         _repConfigOutputTypeLbl.Text = TypeDescriptor.GetConverter(typeof(OutputType))
@@ -421,7 +409,7 @@ namespace FenroNor.PlantReporter
                         _prjComboBoxEdit.SelectedIndex = -1;
                         if (!CloudCliConsole.IsCloudSupportingAutoCADInstalled())
                         {
-                            Dialogs.ShowAutoCADNotInstalledDialog();
+                            FenroNor.PlantToolsCommon.Cloud.Dialogs.ShowAutoCADNotInstalledDialog();
                             return;
                         }
                         // The main window is disabled by hand for the whole dialog and download
@@ -488,7 +476,7 @@ namespace FenroNor.PlantReporter
                         _prjComboBoxEdit.SelectedIndex = -1;
                         if (!CloudCliConsole.IsCloudSupportingAutoCADInstalled())
                         {
-                            Dialogs.ShowAutoCADNotInstalledDialog();
+                            FenroNor.PlantToolsCommon.Cloud.Dialogs.ShowAutoCADNotInstalledDialog();
                             return;
                         }
                         EnableWindow(Handle, false);

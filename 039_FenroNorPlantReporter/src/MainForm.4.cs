@@ -1,33 +1,21 @@
-using AcPlant.Tools.ReportConfigurator;
-using DevExpress.Xpo;
+using FenroNor.PlantProjectConfig.Exceptions;
 using System;
 using System.Collections.Generic;
 using System.IO;
 using System.Linq;
 using System.Threading.Tasks;
 using System.Windows.Forms;
-using static AcPlant.Tools.ReportConfigurator.Manager;
 using FenroNor.AcPlant;
-using FenroNor.AcPlant.Database.Main;
 using FenroNor.AcPlant.Project;
-using FenroNor.AcPlant.Projects;
 using FenroNor.PlantProjectConfig;
 using FenroNor.PlantProjectConfig.Configs.PlantReporterConfig;
 using FenroNor.PlantProjectConfig.Configs.PRSettings.Enums;
 using FenroNor.PlantProjectConfig.Configs.VersionsRevisionsConfig;
 using FenroNor.PlantProjectConfig.Interfaces;
-using FenroNor.PlantReporterCommon.Extensions;
 using FenroNor.PlantReporterCommon.Revisions;
-using FenroNor.PlantReporterCommon.Utils;
-using FenroNor.PlantReporterCommon.Utils.DataTable;
-using FenroNor.PlantReporterCommon.Utils.PlantZip;
-using FenroNor.PlantReporterCommon.Utils.Xmls;
 using FenroNor.PlantToolResources.Resources;
 using FenroNor.PlantToolsCommon;
 using FenroNor.PlantToolsCommon.Cloud;
-using FenroNor.PlantToolsCommon.Menu;
-using FenroNor.PlantToolsCommon.Utilities;
-using FenroNor.PlantToolsCommon.Zip;
 using FenroNor.DevExpressUtils;
 using FenroNor.PlantToolsCommon.Extensions;
 using log4net;
@@ -38,7 +26,6 @@ using DevExpress.XtraGrid.Columns;
 using DevExpress.XtraBars;
 using DevExpress.XtraPrinting;
 using DevExpress.LookAndFeel;
-using FenroNor.PlantToolsCommon.ExceptionHandling;
 
 namespace FenroNor.PlantReporter
 {
@@ -51,7 +38,7 @@ namespace FenroNor.PlantReporter
             {
                 // Checked before any UI or state change, so a collaboration project without the
                 // supporting AutoCAD install leaves the form exactly as it was.
-                bool hasCollabProject = projectFilePaths.Any(o => AcPlant.Utils.IsCollaborationProject(Path.GetDirectoryName(o)));
+                bool hasCollabProject = projectFilePaths.Any(o => Utils.IsCollaborationProject(Path.GetDirectoryName(o)));
                 if (hasCollabProject)
                 {
                     FenroNor.PlantToolsCommon.Cloud.Dialogs.ShowAutoCADNotInstalledDialog();
@@ -88,7 +75,7 @@ namespace FenroNor.PlantReporter
                     HideRefreshBtn();
                     foreach (var projectFilePath in projectFilePaths)
                     {
-                        bool isCollaborate = AcPlant.Utils.IsCollaborationProject(Path.GetDirectoryName(projectFilePath));
+                        bool isCollaborate = Utils.IsCollaborationProject(Path.GetDirectoryName(projectFilePath));
                         // CollaborationUtils is a shared singleton slot and is overwritten per
                         // project; anything that reads it must run before the next iteration
                         // replaces it.
@@ -198,7 +185,7 @@ namespace FenroNor.PlantReporter
                     foreach (string projectFilePath in projectFilePaths)
                     {
                         /// Downloading revisions database file (last one)
-                        bool isCollaborate = AcPlant.Utils.IsCollaborationProject(Path.GetDirectoryName(projectFilePath));
+                        bool isCollaborate = Utils.IsCollaborationProject(Path.GetDirectoryName(projectFilePath));
                         SettingsManager.Instance.CollaborationUtils = new CollaborationUtilsCli(Path.GetDirectoryName(projectFilePath), isCollaborate);
                         // First throws if SetCurrentProjects did not create a manager for this
                         // path, and that exception is not caught by the inner try.
@@ -299,26 +286,26 @@ namespace FenroNor.PlantReporter
                 // A failed cloud login only logs a warning, with no dialog.
                 Log.Warn(ex.Message);
             }
-            catch (FenroNor.PlantProjectConfig.Utilities.PRException ex)
+            catch (FenroNor.PlantProjectConfig.Exceptions.PRException ex)
             {
                 if (ex.ErrorType == PlantProjectConfig.Utilities.ErrorType.FileAccessException)
                 {
                     FenroNor.PlantToolsCommon.GenericDialog.ShowInfo(PlantToolsResources.Msg_FileInUse, ex.Message);
                     Log.Error(ex.Message, ex);
                 }
-                else if (ex.ErrorType != PlantProjectConfig.Utilities.ErrorType.NoErrorType &&
-                     ex.ErrorType != PlantProjectConfig.Utilities.ErrorType.MigrationCancelled)
+                else if (ex.ErrorType != PlantProjectConfig.Utilities.ErrorType.None &&
+                     ex.ErrorType != PlantProjectConfig.Utilities.ErrorType.Cancel)
                 {
                     FenroNor.PlantToolsCommon.GenericDialog.ShowError(PlantToolsResources.Msg_Unexpected_Error_MainInstruction,
                                               PlantToolsResources.ErrorText, ex);
                     Log.Error(ex.Message, ex);
                 }
             }
-            catch (AcPlantCommon.AcPlantException ex)
+            catch (FenroNor.PlantToolsCommon.AcPlantException ex)
             {
                 FenroNor.PlantToolsCommon.GenericDialog.ShowError(PlantToolsResources.Msg_Unexpected_Error_MainInstruction,
                                             PlantToolsResources.ErrorText,
-                                            ex.Message);
+                                            ex);
                 Log.Error(ex.Message, ex);
             }
             catch (MigrationCancelledException)
@@ -364,13 +351,13 @@ namespace FenroNor.PlantReporter
             bool hasZipStarted = false;
             // For project-stored layouts the first current project decides collaboration mode;
             // with no valid project folder the command does nothing.
-            if (currentLocationType == LocationType.PlantProject)
+            if (currentLocationType == LocationType.Project)
             {
                 var projectFolder = PlantProject_.ProjectFolderPath;
                 if (!string.IsNullOrEmpty(projectFolder) && Directory.Exists(projectFolder))
                 {
                     string projectFilePath = Manager.Instance.CurrentProjectManagers[0].FilePath;
-                    isCollaborate = AcPlant.Utils.IsCollaborationProject(Path.GetDirectoryName(projectFilePath));
+                    isCollaborate = Utils.IsCollaborationProject(Path.GetDirectoryName(projectFilePath));
                     SettingsManager.Instance.CollaborationUtils = new CollaborationUtilsCli(Path.GetDirectoryName(projectFilePath), isCollaborate);
 
                 }
@@ -380,7 +367,7 @@ namespace FenroNor.PlantReporter
                 }
             }
 
-            if (currentLocationType == LocationType.PlantProject)
+            if (currentLocationType == LocationType.Project)
             {
                 // Report files live inside the project zip, so it must be open while the dialog
                 // edits them; if opening fails the dialog is never shown.
@@ -417,7 +404,7 @@ namespace FenroNor.PlantReporter
                     EnableLayoutActionButtons(Manager.Instance.SetCurrentReportConfig(reportConfigName));
                 }
             }
-            catch (PlantProjectConfig.Utilities.PRException ex)
+            catch (PlantProjectConfig.Exceptions.PRException ex)
             {
                 Log.Error($"[OnRepConfigComboBox_SelectionChangeCommitted] - exception", ex);
                 FenroNor.PlantToolsCommon.GenericDialog.ShowError(PlantToolsResources.Msg_Unexpected_Error_MainInstruction,
@@ -470,13 +457,13 @@ namespace FenroNor.PlantReporter
                         bool isCollaborate = false;
                         LocationType currentLocationType = SettingsManager.Instance.PRSharedSettings.PlantDataSettings.ReportFilesLocationType;
                         ICollaborationUtils collabUtilCli = null;
-                        if (currentLocationType == LocationType.PlantProject)
+                        if (currentLocationType == LocationType.Project)
                         {
                             var projectFolder = PlantProject_.ProjectFolderPath;
                             if (!string.IsNullOrEmpty(projectFolder) && Directory.Exists(projectFolder))
                             {
                                 string projectFilePath = Manager.Instance.CurrentProjectManagers[0].FilePath;
-                                isCollaborate = AcPlant.Utils.IsCollaborationProject(Path.GetDirectoryName(projectFilePath));
+                                isCollaborate = Utils.IsCollaborationProject(Path.GetDirectoryName(projectFilePath));
                                 SettingsManager.Instance.CollaborationUtils = new CollaborationUtilsCli(Path.GetDirectoryName(projectFilePath), isCollaborate);
                                 collabUtilCli = SettingsManager.Instance.CollaborationUtils;
                             }
@@ -490,14 +477,14 @@ namespace FenroNor.PlantReporter
                         try
                         {
                             var repConfigColl = SettingsManager.Instance.ReportConfigurationCollection;
-                            if (currentLocationType == LocationType.PlantProject && isCollaborate)
+                            if (currentLocationType == LocationType.Project && isCollaborate)
                             {
 
                                 // The collaboration CLI is started before the zip is opened; the
                                 // finally closes it only when the zip was opened.
                                 collabUtilCli.Start(Manager.Instance.CurrentAutoCADVersion);
                             }
-                            if (currentLocationType == LocationType.PlantProject)
+                            if (currentLocationType == LocationType.Project)
                             {
                                 hasZipStarted = SettingsManager.Instance.OpenZipFile();
                                 if (!hasZipStarted)
@@ -513,7 +500,7 @@ namespace FenroNor.PlantReporter
                             string revFileName = Path.GetFileNameWithoutExtension(repConfigName) + ".revlayout.*";
 
                             string[] existingLayouts;
-                            if (currentLocationType == LocationType.PlantProject)
+                            if (currentLocationType == LocationType.Project)
                             {
                                 var zipManager = new PTZipFileManager(PlantProject_.ProjectFolderPath);
                                 string[] entries = zipManager.GetEntriesInPath(projectDir, "*", System.IO.SearchOption.TopDirectoryOnly);
@@ -529,7 +516,7 @@ namespace FenroNor.PlantReporter
                                 var zipManager = new PTZipFileManager(PlantProject_.ProjectFolderPath);
                                 foreach (var existingLayout in existingLayouts)
                                 {
-                                    if (currentLocationType == LocationType.PlantProject)
+                                    if (currentLocationType == LocationType.Project)
                                     {
                                         // Within the zip, entries are removed directly; outside it
                                         // only the misc registration is dropped, and the files go
@@ -543,7 +530,7 @@ namespace FenroNor.PlantReporter
                                 }
                             }
 
-                            if (currentLocationType == LocationType.PlantProject)
+                            if (currentLocationType == LocationType.Project)
                             {
                                 // Removing the entry and saving together keeps the collection file
                                 // in step with the deleted layouts.
@@ -568,7 +555,7 @@ namespace FenroNor.PlantReporter
                                 }
                             }
                         }
-                        if (currentLocationType != LocationType.PlantProject)
+                        if (currentLocationType != LocationType.Project)
                         {
                             // Recycles every file named after the configuration under its folder,
                             // including subfolders; this is done only for files outside the

@@ -1,3 +1,5 @@
+using System.Linq;
+using FenroNor.PlantProjectConfig.Exceptions;
 #region
 
 using FenroNor.AcPlant.Project;
@@ -56,7 +58,7 @@ namespace FenroNor.PlantReporter
 
             var cloudProject = false;
             var locationType = SettingsManager.Instance.PRSharedSettings.PlantDataSettings.ReportFilesLocationType;
-            if (locationType == LocationType.CloudServer)
+            if (locationType == LocationType.Project)
             {
                 var projectFolderPath = PlantProject_.ProjectFolderPath;
                 if (!string.IsNullOrEmpty(projectFolderPath) && Directory.Exists(projectFolderPath))
@@ -65,7 +67,7 @@ namespace FenroNor.PlantReporter
                     // The collaboration check uses the folder of the first loaded project file, so
                     // CurrentProjectManagers must hold at least one entry when cloud storage is
                     // configured.
-                    cloudProject = AcPlant.Utils.IsCollaborationProject(Path.GetDirectoryName(projectFilePath));
+                    cloudProject = Utils.IsCollaborationProject(Path.GetDirectoryName(projectFilePath));
                     SettingsManager.Instance.CollaborationUtils = new CollaborationUtilsCli(Path.GetDirectoryName(projectFilePath), cloudProject);
                 }
                 else
@@ -84,7 +86,7 @@ namespace FenroNor.PlantReporter
             {
                 var reportFilesDirectory = Manager.Instance.GetCurrentReportFilesDirectory();
                 var configurations = SettingsManager.Instance.ReportConfigurationCollection;
-                if (locationType == LocationType.CloudServer)
+                if (locationType == LocationType.Project)
                 {
                     if (cloudProject)
                     {
@@ -98,7 +100,7 @@ namespace FenroNor.PlantReporter
                 }
                 // The set is built once before the loop, so two selected files with the same name
                 // in one import do not prompt against each other.
-                var reportConfigs = new HashSet<string>(Manager.Instance.GetAvailableReportConfigs(),
+                var reportConfigs = new HashSet<string>(Manager.Instance.GetAvailableReportConfigs().Cast<string>(),
                     StringComparer.OrdinalIgnoreCase);
                 foreach (var sourceFilePath in sourceFilePaths)
                 {
@@ -116,7 +118,7 @@ namespace FenroNor.PlantReporter
                     }
 
                     var destinationFilePath = Path.Combine(reportFilesDirectory, fileNameWithExtension);
-                    if (locationType == LocationType.CloudServer)
+                    if (locationType == LocationType.Project)
                     {
                         // In cloud storage the files are written into the opened zip at the
                         // destination path instead of being copied to disk; the text is read as
@@ -149,7 +151,7 @@ namespace FenroNor.PlantReporter
                         layoutDestinationFilePath = layoutDestinationFilePath.Replace($".{layoutDestinationFileName}",
                             $".{layoutSourceFileName}");
 
-                        if (locationType == LocationType.CloudServer)
+                        if (locationType == LocationType.Project)
                         {
                             updateRequired = true;
                             new PTZipFileManager(PlantProject_.ProjectFolderPath).AddFileToZip(
@@ -175,7 +177,7 @@ namespace FenroNor.PlantReporter
                         revLayoutDestinationFilePath = revLayoutDestinationFilePath.Replace($".{revLayoutDestinationFileName}",
                             $".{revLayoutSourceFileName}");
 
-                        if (locationType == LocationType.CloudServer)
+                        if (locationType == LocationType.Project)
                         {
                             updateRequired = true;
                             new PTZipFileManager(PlantProject_.ProjectFolderPath).AddFileToZip(
@@ -256,13 +258,13 @@ namespace FenroNor.PlantReporter
 
             var cloudProject = false;
             var locationType = SettingsManager.Instance.PRSharedSettings.PlantDataSettings.ReportFilesLocationType;
-            if (locationType == LocationType.CloudServer)
+            if (locationType == LocationType.Project)
             {
                 var projectFolderPath = PlantProject_.ProjectFolderPath;
                 if (!string.IsNullOrEmpty(projectFolderPath) && Directory.Exists(projectFolderPath))
                 {
                     var projectFilePath = CurrentProjectManagers[0].FilePath;
-                    cloudProject = AcPlant.Utils.IsCollaborationProject(Path.GetDirectoryName(projectFilePath));
+                    cloudProject = Utils.IsCollaborationProject(Path.GetDirectoryName(projectFilePath));
                     SettingsManager.Instance.CollaborationUtils = new CollaborationUtilsCli(Path.GetDirectoryName(projectFilePath), cloudProject);
                 }
                 else
@@ -273,7 +275,7 @@ namespace FenroNor.PlantReporter
 
             var zipFileOpened = false;
             var collaborationUtils = SettingsManager.Instance.CollaborationUtils;
-            if (locationType == LocationType.CloudServer)
+            if (locationType == LocationType.Project)
             {
                 if (cloudProject)
                 {

@@ -12,15 +12,10 @@ using FenroNor.ElriTor;
 using FenroNor.PlantProjectConfig.Configs.PlantReporterConfig;
 using FenroNor.PlantProjectConfig.Configs.PlantReporterConfig.Enums;
 using FenroNor.PlantProjectConfig.Configs.PlantReporterConfig.Query;
-using FenroNor.PlantProjectConfig.Configs.PlantReporterConfig.Runnables;
-using FenroNor.PlantProjectConfig.Configs.PlantReporterConfig.ShadowObjects;
 using FenroNor.PlantToolsCommon;
-using DevExpress.Printing;
-using DevExpress.Printing.Core;
 using DevExpress.Utils;
 using DevExpress.Utils.Menu;
 using DevExpress.XtraEditors;
-using DevExpress.XtraEditors.Container;
 using DevExpress.XtraEditors.Controls;
 using DevExpress.XtraEditors.Mask;
 using DevExpress.XtraEditors.Repository;
@@ -36,7 +31,6 @@ using DevExpress.XtraTreeList;
 using DevExpress.XtraTreeList.Columns;
 using DevExpress.XtraTreeList.Nodes;
 using log4net;
-using AboutBox = FenroNor.PlantToolsCommon.AboutBox;
 
 namespace FenroNor.PlantReporter;
 
@@ -152,7 +146,7 @@ public partial class MainForm : XtraFormWithHelpButton
             _reportsGridView.OptionsView.ShowGroupPanel = false;
             _reportsGridView.OptionsFind.AlwaysVisible = true;
             _reportsGridView.OptionsFind.Behavior = FindPanelBehavior.Filter;
-            _reportsGridView.OptionsFind.FindPanelLocation = GridFindPanelLocation.GroupPanel;
+            _reportsGridView.OptionsFind.FindPanelLocation = FindPanelLocation.GroupPanel;
             _reportsGridView.OptionsFind.ShowCloseButton = false;
             _reportsGridView.OptionsFind.ShowFindButton = false;
             _reportsGridView.OptionsSelection.MultiSelect = true;
@@ -267,21 +261,21 @@ public partial class MainForm : XtraFormWithHelpButton
 
                 switch (queryType.Value)
                 {
-                    case QueryType.PIDDrawing:
+                    case QueryType.PIDClasses:
                         pidReports.Add(reportName);
                         break;
 
-                    case QueryType.PipingDrawing:
+                    case QueryType.Plant3DClasses:
                         pipingReports.Add(reportName);
                         break;
 
-                    case QueryType.MultipleDrawing:
+                    case QueryType.Drawings:
                         drawingReports.Add(reportName);
                         break;
 
                     // Property queries are not tied to drawings, so these reports are left out of
                     // the tree entirely rather than being listed as unknown.
-                    case QueryType.Properties:
+                    case QueryType.Revisions:
                         break;
 
                     // A query type with no case here is treated the same as a report whose
@@ -553,7 +547,7 @@ public partial class MainForm : XtraFormWithHelpButton
             string projectFolder = managers != null && managers.Count > 0 ? managers[0].ProjectFolder : null;
             if (!string.IsNullOrEmpty(projectFolder))
             {
-                FenroNor.AcPlant.ProjectCollaborationType type = FenroNor.AcPlant.Utils.GetProjectCollaborationType(projectFolder);
+                FenroNor.AcPlant.ProjectCollaborationType type = FenroNor.PlantToolsCommon.Utils.GetProjectCollaborationType(projectFolder);
                 switch (type)
                 {
                     case FenroNor.AcPlant.ProjectCollaborationType.ACCCloud:

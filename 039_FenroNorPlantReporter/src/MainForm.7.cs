@@ -7,34 +7,20 @@ using System.Linq;
 using System.Runtime.InteropServices;
 using System.Windows.Forms;
 using FenroNor.ElriTor.Enums;
-using FenroNor.PelberaAcPlant.UI.Utils;
 using DevExpress.XtraEditors;
 using DevExpress.XtraEditors.Controls;
 using DevExpress.XtraPrinting;
 using DevExpress.XtraTreeList;
 using DevExpress.XtraTreeList.Nodes;
-using DevExpress.XtraTreeList.StyleFormatConditions;
 using FenroNor.PlantProjectConfig;
 using FenroNor.PlantProjectConfig.Configs;
 using FenroNor.PlantProjectConfig.Configs.PlantReporterConfig;
-using FenroNor.PlantProjectConfig.Configs.PlantReporterConfig.ColorCoding;
-using FenroNor.PlantProjectConfig.Configs.PlantReporterConfig.ElementFilter;
-using FenroNor.PlantProjectConfig.Configs.PlantReporterConfig.Report;
 using FenroNor.PlantProjectConfig.Configs.PlantReporterConfig.Revisions;
 using FenroNor.PlantProjectConfig.Configs.PlantReporterConfig.Revisions.Enums;
-using FenroNor.PlantProjectConfig.Configs.PlantReporterConfig.TableColumnsExtensionAttribute;
-using FenroNor.PlantProjectConfig.Configs.ProjectConfig;
-using FenroNor.PlantProjectConfig.Configs.ProjectConfig.LocalizedProjectSetting;
-using FenroNor.PlantReporter.Controls;
 using FenroNor.PlantReporter.Revisions;
-using FenroNor.PlantReporter.UI;
-using FenroNor.PlantReporterCommon.ColorCoding;
-using FenroNor.PlantReporterCommon.GlobalSettings;
 using FenroNor.PlantReporterCommon.Revisions;
 using FenroNor.PlantToolResources.Resources;
 using FenroNor.PlantToolsCommon;
-using FenroNor.PlantToolsCommon.MessageBox.Buttons;
-using FenroNor.PlantToolsCommon.SkipReminderFlagDefinition;
 
 namespace FenroNor.PlantReporter
 {
@@ -58,15 +44,15 @@ namespace FenroNor.PlantReporter
                     string caption = null;
                     bool allowEdit = false;
 
-                    if (fieldName.Equals(RevisionsTableColumns.Type.Name(), StringComparison.CurrentCultureIgnoreCase))
+                    if (fieldName.Equals(RevisionsTableColumns.VersionType.Name(), StringComparison.CurrentCultureIgnoreCase))
                     {
                         caption = PlantToolsResources.Revisons_Type;
                     }
-                    else if (fieldName.Equals(RevisionsTableColumns.Number.Name(), StringComparison.CurrentCultureIgnoreCase))
+                    else if (fieldName.Equals(RevisionsTableColumns.VersionNumber.Name(), StringComparison.CurrentCultureIgnoreCase))
                     {
                         caption = PlantToolsResources.Revisons_Number;
                     }
-                    else if (fieldName.Equals(RevisionsTableColumns.Date.Name(), StringComparison.CurrentCultureIgnoreCase))
+                    else if (fieldName.Equals(RevisionsTableColumns.DateTime.Name(), StringComparison.CurrentCultureIgnoreCase))
                     {
                         caption = PlantToolsResources.Revisons_Date;
                         // Sorting is custom because dates are stored as text, and
@@ -75,11 +61,11 @@ namespace FenroNor.PlantReporter
                         column.SortMode = DevExpress.XtraGrid.ColumnSortMode.Custom;
                         column.SortOrder = DevExpress.Data.ColumnSortOrder.Descending;
                     }
-                    else if (fieldName.Equals(RevisionsTableColumns.User.Name(), StringComparison.CurrentCultureIgnoreCase))
+                    else if (fieldName.Equals(RevisionsTableColumns.UserName.Name(), StringComparison.CurrentCultureIgnoreCase))
                     {
                         caption = PlantToolsResources.Revisons_User;
                     }
-                    else if (fieldName.Equals(RevisionsTableColumns.Description.Name(), StringComparison.CurrentCultureIgnoreCase))
+                    else if (fieldName.Equals(RevisionsTableColumns.ChangeDescription.Name(), StringComparison.CurrentCultureIgnoreCase))
                     {
                         caption = PlantToolsResources.Revisons_Description;
                         allowEdit = true;
@@ -103,7 +89,7 @@ namespace FenroNor.PlantReporter
                         // A blank display name falls back to the raw field name, so the header is
                         // never empty.
                         caption = string.IsNullOrWhiteSpace(prop.DisplayName) ? fieldName : prop.DisplayName;
-                        if (!prop.IsSystem || fieldName.Equals(RevisionsTableColumns.Description.Name(), StringComparison.CurrentCultureIgnoreCase))
+                        if (!prop.IsSystem || fieldName.Equals(RevisionsTableColumns.ChangeDescription.Name(), StringComparison.CurrentCultureIgnoreCase))
                         {
                             visible = true;
                             allowEdit = true;
@@ -142,7 +128,7 @@ namespace FenroNor.PlantReporter
         {
             try
             {
-                if (e.Column.FieldName.Equals(RevisionsTableColumns.Type.Name(), StringComparison.CurrentCultureIgnoreCase))
+                if (e.Column.FieldName.Equals(RevisionsTableColumns.VersionType.Name(), StringComparison.CurrentCultureIgnoreCase))
                 {
                     if (e.Value != null)
                     {
@@ -163,7 +149,7 @@ namespace FenroNor.PlantReporter
                     if (prop != null && prop.Type == typeof(DateTime))
                         isDateColumn = true;
 
-                    if (isDateColumn || fieldName.Equals(RevisionsTableColumns.Date.Name(), StringComparison.CurrentCultureIgnoreCase))
+                    if (isDateColumn || fieldName.Equals(RevisionsTableColumns.DateTime.Name(), StringComparison.CurrentCultureIgnoreCase))
                     {
                         // Only string values are reformatted. Values that are not strings, or do
                         // not parse, keep the grid's default text.
@@ -184,7 +170,7 @@ namespace FenroNor.PlantReporter
             {
                 // Only the Date column gets custom sorting; every other column returns here with
                 // e.Handled left false, so the grid sorts it normally.
-                if (!e.Column.FieldName.Equals(RevisionsTableColumns.Date.Name(), StringComparison.CurrentCultureIgnoreCase))
+                if (!e.Column.FieldName.Equals(RevisionsTableColumns.DateTime.Name(), StringComparison.CurrentCultureIgnoreCase))
                     return;
 
                 // Custom date format is stored as text, so compare the parsed date explicitly
@@ -435,7 +421,7 @@ namespace FenroNor.PlantReporter
                 DataTable snapshot = Manager.Instance.RevisionsHandler.GetRevisionData(reportName,
                     selectedRevision.RevisionType,
                     selectedRevision.Number,
-                    ReportTableTypes.Snapshot,
+                    ReportTableTypes.Source,
                     GetFocusedEntityGuid(),
                     selectedRevision.RecordGuid);
 
@@ -519,7 +505,7 @@ namespace FenroNor.PlantReporter
                 Revision oldRevision = BuildRevisionFromRow(selectedRows[0]);
                 Revision newRevision = BuildRevisionFromRow(selectedRows[1]);
                 string scopeGuid = GetFocusedEntityGuid();
-                ReportTableTypes snapshotMode = ReportTableTypes.Snapshot;
+                ReportTableTypes snapshotMode = ReportTableTypes.Source;
 
                 DataTable oldSnapshot = Manager.Instance.RevisionsHandler.GetRevisionData(reportName,
                     oldRevision.RevisionType, oldRevision.Number, snapshotMode, scopeGuid, oldRevision.RecordGuid);
@@ -581,10 +567,10 @@ namespace FenroNor.PlantReporter
             // Any Type value other than "Revision", including an empty one, is treated as a
             // Version.
             var revision = new Revision(
-                string.Equals(GetRowString(row, RevisionsTableColumns.Type.Name()), RevisionTypes.Revision.Name(), StringComparison.OrdinalIgnoreCase)
+                string.Equals(GetRowString(row, RevisionsTableColumns.VersionType.Name()), RevisionTypes.Revision.Name(), StringComparison.OrdinalIgnoreCase)
                     ? RevisionTypes.Revision
                     : RevisionTypes.Version,
-                GetRowString(row, RevisionsTableColumns.Number.Name()))
+                GetRowString(row, RevisionsTableColumns.VersionNumber.Name()))
             {
                 RecordGuid = GetRowString(row, "Guid")
             };
@@ -646,7 +632,7 @@ namespace FenroNor.PlantReporter
         {
             GenericDialog.ShowGenericDialog(ReportsNoDataDialogId, -1, this,
                 null, PlantToolsResources.Msg_QueryTableNoData_MainInstruction, PlantToolsResources.Msg_NoData,
-                GenericDialogButtons.OK, GenericDialogIcons.Info);
+                GenericDialogButtons.OK, GenericDialogIcons.Information);
         }
 
         private void ShowReportsActionErrorDialog(Exception ex)
@@ -787,8 +773,8 @@ namespace FenroNor.PlantReporter
                     if (!u.ExistsInMisc(dbPath))
                         u.CreateProjectFile(dbPath);
 
-                    u.AddFileToServer(dbPath, isMisc: false);
-                    u.CheckIn(dbPath, comment: string.Empty, syncProjectFile: false);
+                    u.AddFileToServer(dbPath);
+                    u.CheckIn(dbPath, comment: string.Empty);
                 }
                 finally
                 {
@@ -816,7 +802,7 @@ namespace FenroNor.PlantReporter
                 mainInstruction,
                 content,
                 GenericDialogButtons.OK,
-                GenericDialogIcons.Info);
+                GenericDialogIcons.Information);
         }
 
         protected override void Dispose(bool disposing)

@@ -1,3 +1,5 @@
+using FenroNor.PlantProjectConfig.Configs.PlantReporterConfig.Enums;
+using FenroNor.PlantProjectConfig.Exceptions;
 using System;
 using System.Collections.Generic;
 using System.Collections.ObjectModel;
@@ -103,7 +105,7 @@ namespace FenroNor.PlantReporter {
         /// it. Having no project manager at all then disables new and edit regardless.
         /// </summary>
         private void UpdateReportUIAvailability() {
-            var dataLocation = PlantProjectConfig.Configs.PRSettings.Enums.LocationType.Local;
+            var dataLocation = PlantProjectConfig.Configs.PRSettings.Enums.LocationType.General;
             if (Manager.Instance.IsCurrentProjectValid) {
                 //init collaboration utils for the current project
                 if (SettingsManager.Instance.CollaborationUtils == null) {
@@ -111,7 +113,7 @@ namespace FenroNor.PlantReporter {
                     // manager's folder. This call needs at least one manager whenever the project
                     // is valid.
                     string projectFilePath = Manager.Instance.CurrentProjectManagers[0].FilePath;
-                    bool isCollaborationProject = AcPlant.Utils.IsCollaborationProject(Path.GetDirectoryName(projectFilePath));
+                    bool isCollaborationProject = Utils.IsCollaborationProject(Path.GetDirectoryName(projectFilePath));
                     SettingsManager.Instance.CollaborationUtils = new CollaborationUtilsCli(Path.GetDirectoryName(projectFilePath), isCollaborationProject);
                 }
                 //get report files location type
@@ -119,7 +121,7 @@ namespace FenroNor.PlantReporter {
             }
 
             //check project folder mode
-            if (dataLocation == PlantProjectConfig.Configs.PRSettings.Enums.LocationType.ProjectFolder) {
+            if (dataLocation == PlantProjectConfig.Configs.PRSettings.Enums.LocationType.Project) {
                 //check if PlantProject folder creation allowed
                 string projectDir = AcPlant.Project.PlantProject_.ProjectFolderPath;
                 // Import and New follow the combo's state, so all three switch together.
@@ -138,12 +140,12 @@ namespace FenroNor.PlantReporter {
             }
         }
 
-        private void AddCategoryItems(TreeListNode parentNode, AcPlantCommon.DrawingsAndFoldersProjectItem dwgs, ProjectManager projectManager) {
+        private void AddCategoryItems(TreeListNode parentNode, FenroNor.ElriTor.DrawingsAndFoldersProjectItem dwgs, ProjectManager projectManager) {
             if (dwgs == null) {
                 return;
             }
 
-            foreach (AcPlantCommon.ProjectItem item in dwgs.ChildItems) {
+            foreach (FenroNor.ElriTor.ProjectItem item in dwgs.ChildItems) {
                 AppendItemNode(parentNode, item, projectManager);
             }
         }
@@ -152,9 +154,9 @@ namespace FenroNor.PlantReporter {
         /// Recursive. Drawings become leaves with image 0, and folders become branches with image 1
         /// whose children are appended beneath them. Items of any other type are skipped.
         /// </summary>
-        private void AppendItemNode(TreeListNode parentNode, AcPlantCommon.ProjectItem item, ProjectManager projectManager) {
+        private void AppendItemNode(TreeListNode parentNode, FenroNor.ElriTor.ProjectItem item, ProjectManager projectManager) {
             //drawing item
-            var dwg = item as AcPlantCommon.DrawingFileProjectItem;
+            var dwg = item as FenroNor.ElriTor.DrawingFileProjectItem;
             if (dwg != null) {
                 string title = projectManager.GetDrawingDisplayName(dwg);
                 TreeListNode node = _dwgsTreeView.AppendNode(null, parentNode);
@@ -165,13 +167,13 @@ namespace FenroNor.PlantReporter {
             }
 
             //folder proj. item
-            var folder = item as AcPlantCommon.FolderProjectItem;
+            var folder = item as FenroNor.ElriTor.FolderProjectItem;
             if (folder != null) {
                 TreeListNode subNode = _dwgsTreeView.AppendNode(null, parentNode);
                 subNode.SetValue(_dwgsTreeView.Columns[0], folder.Name);
                 subNode.Tag = folder;
                 subNode.SelectImageIndex = subNode.ImageIndex = 1;
-                foreach (AcPlantCommon.ProjectItem subItem in folder.ChildItems) {
+                foreach (FenroNor.ElriTor.ProjectItem subItem in folder.ChildItems) {
                     AppendItemNode(subNode, subItem, projectManager);
                 }
             }
@@ -252,7 +254,7 @@ namespace FenroNor.PlantReporter {
             ReportConfiguration currConfig = Manager.Instance.CurrentReportConfiguration;
             List<Revisions.ComparisonData> reportData = Revisions.ComparisonDataGenerator.GetReportData(currConfig, model, projectFolder);
             if ((reportData == null) || (reportData.Count == 0)) {
-                throw new PlantProjectConfig.Utilities.PRException(PlantToolsResources.Msg_NoData);
+                throw new PlantProjectConfig.Exceptions.PRException(PlantToolsResources.Msg_NoData);
             }
 
             bool useColorHighlighting = model.Settings.UseColors;
@@ -394,7 +396,7 @@ namespace FenroNor.PlantReporter {
                     // The collaboration icon depends on the AutoCAD version. From 2027 on it
                     // follows the light or dark color scheme, taken from the skin when running
                     // standalone and from AutoCAD otherwise.
-                    _prjComboBoxEdit_ImageList.Images.Add("BIM360", (int)Manager.Instance.CurrentAutoCADVersion >= 2027 ? (AllModuleSettings.IsInsideExe ? AcPlantCommon.ColorSchemeExtension.GetColorSchemeFromSkinName(SkinStyleManager.Instance.PreferedSkin) : AcPlant.AcadColorSchemeUtils.GetAutocadColorScheme()) == AcPlantCommon.ColorScheme.Light ? PlantToolsResources.Forma_16x16 : PlantToolsResources.Forma_16x16_Dark : PlantToolsResources.AutodeskCollaborationCloud_16x16);
+                    _prjComboBoxEdit_ImageList.Images.Add("BIM360", (int)Manager.Instance.CurrentAutoCADVersion >= 2027 ? (AllModuleSettings.IsInsideExe ? FenroNor.ElriTor.ColorSchemeExtension.GetColorSchemeFromSkinName(SkinStyleManager.Instance.PreferedSkin) : AcPlant.AcadColorSchemeUtils.GetAutocadColorScheme()) == FenroNor.ElriTor.ColorScheme.Light ? PlantToolsResources.Forma_16x16 : PlantToolsResources.Forma_16x16_Dark : PlantToolsResources.AutodeskCollaborationCloud_16x16);
                     _prjComboBoxEdit_ImageList.Images.Add("VAULT", PlantToolsResources.PrjVault);
                 }
 
@@ -538,7 +540,7 @@ namespace FenroNor.PlantReporter {
                 var converter = TypeDescriptor.GetConverter(currConfig.OutputType);
                 var outputTypeString = converter.ConvertToString(currConfig.OutputType);
                 _repConfigOutputTypeLbl.Text = outputTypeString;
-                if (currConfig.TargetType == Enums.TargetType.Default) {
+                if (currConfig.TargetType == TargetType.Printer) {
                     var converter2 = TypeDescriptor.GetConverter(currConfig.TargetType);
                     var targetString = converter2.ConvertToString(currConfig.TargetType);
                     _repConfigTargetLbl.Text = targetString;

@@ -1,3 +1,4 @@
+using FenroNor.PlantProjectConfig.Exceptions;
 using FenroNor.AcPlant;
 using FenroNor.AcPlant.Project;
 using FenroNor.ElriTor;
@@ -47,7 +48,6 @@ namespace FenroNor.PlantReporter
 
     using Form = System.Windows.Forms.Form;
     using PlantToolsCommon.Cloud;
-    using DevExpress.Drawing.Internal.Fonts;
     using System.Xml;
 
     /// <summary>
@@ -480,11 +480,11 @@ namespace FenroNor.PlantReporter
                 }
                 catch (VersionRevisionArgumentException)
                 {
-                    return AppReturnCode.VersionRevisionError;
+                    return AppReturnCode.InvalidVersionRevisionArguments;
                 }
                 catch (ArgumentException)
                 {
-                    return AppReturnCode.CommandLineError;
+                    return AppReturnCode.InvalidCmdLineArgs;
                 }
             }
             else if (File.Exists(MainForm.TempCommandLineArgsFile))
@@ -514,7 +514,7 @@ namespace FenroNor.PlantReporter
                     GenericDialog.ShowError(GenericDialogId.ID_693, exception, PlantToolsResources.ErrorText);
                 }
 
-                return AppReturnCode.SetupError;
+                return AppReturnCode.InvalidAppSettings;
             }
 
             try
@@ -535,7 +535,7 @@ namespace FenroNor.PlantReporter
             {
                 GenericDialog.ShowError(GenericDialogId.ID_694, swpEx, PlantToolsResources.ErrorText);
                 Log.Error(swpEx.Message, swpEx);
-                return AppReturnCode.LicenseError;
+                return AppReturnCode.InvalidLicense;
             }
 
             // Runs after the license manager exists but before any form is created, so
@@ -574,7 +574,7 @@ namespace FenroNor.PlantReporter
                 {
                     if (cmdLineArgs.Quiet)
                     {
-                        return AppReturnCode.OpenProjecError;
+                        return AppReturnCode.InvalidProject;
                     }
 
                     if (prException.ErrorType == ErrorType.UserInteractionRequired)
@@ -582,17 +582,17 @@ namespace FenroNor.PlantReporter
                         GenericDialog.ShowInfo(GenericDialogId.ID_695, prException.Message);
                         Log.Error(prException.Message, prException);
                     }
-                    else if (prException.ErrorType != ErrorType.ShowInformation)
+                    else if (prException.ErrorType != ErrorType.Info)
                     {
                         GenericDialog.ShowError(GenericDialogId.ID_696, prException, PlantToolsResources.ErrorText);
                         Log.Error(prException.Message, prException);
                     }
 
-                    return AppReturnCode.OpenProjecError;
+                    return AppReturnCode.InvalidProject;
                 }
                 catch (UserCancelException)
                 {
-                    return AppReturnCode.OpenProjecError;
+                    return AppReturnCode.InvalidProject;
                 }
                 catch (AcPlantException exception)
                 {
@@ -602,7 +602,7 @@ namespace FenroNor.PlantReporter
                         Log.Error(exception.Message, exception);
                     }
 
-                    return AppReturnCode.OpenProjecError;
+                    return AppReturnCode.InvalidProject;
                 }
                 catch (Exception ex)
                 {
@@ -612,7 +612,7 @@ namespace FenroNor.PlantReporter
                         GenericDialog.ShowError(GenericDialogId.ID_698, ex, PlantToolsResources.ErrorText);
                     }
 
-                    return AppReturnCode.OpenProjecError;
+                    return AppReturnCode.InvalidProject;
                 }
 
                 // user wants to restart because of missing license
@@ -620,7 +620,7 @@ namespace FenroNor.PlantReporter
                 {
                     // A restart was requested while the project was opened, so no further command
                     // line work is done in this process.
-                    return AppReturnCode.Ok;
+                    return AppReturnCode.Success;
                 }
 
                 // Set drawings and folders.
@@ -647,7 +647,7 @@ namespace FenroNor.PlantReporter
                                 "/DWG",
                                 unknownDrawingName,
                                 GenericDialogId.ID_699,
-                                AppReturnCode.SelectionArgumentError);
+                                AppReturnCode.InvalidDrawingArgs);
                         }
 
                         drawings.AddRange(drawingsInArgs);
@@ -668,7 +668,7 @@ namespace FenroNor.PlantReporter
                                 "/FOLDER",
                                 unknownFolderName,
                                 GenericDialogId.ID_1428,
-                                AppReturnCode.FolderSelectionArgumentError);
+                                AppReturnCode.InvalidFolderArgs);
                         }
 
                         foreach (DrawingFileProjectItem drawingFileProjectItem in drawingsInFolders)
@@ -703,7 +703,7 @@ namespace FenroNor.PlantReporter
                     Log.Error("[StartApplication] - SetCurrentReportConfig ", exception);
                     // An unknown configuration name is shown even with /QUIET. Other configuration
                     // errors are suppressed by /QUIET.
-                    if (exception.ErrorType == ErrorType.ReportConfigurationName)
+                    if (exception.ErrorType == ErrorType.InvalidReportConfigurationName)
                     {
                         IWin32Window owner = null;
                         string display = PlantToolsResources.Msg_InvalidReportConfigurationName_MainInstruction;
@@ -716,7 +716,7 @@ namespace FenroNor.PlantReporter
                         GenericDialog.ShowError(GenericDialogId.ID_700, exception, PlantToolsResources.ErrorText);
                     }
 
-                    return AppReturnCode.ConfigurationArgumentError;
+                    return AppReturnCode.InvalidCmdLineArgs;
                 }
 
                 PreviewOnStartup = cmdLineArgs.Preview;
@@ -741,7 +741,7 @@ namespace FenroNor.PlantReporter
                         // Carries on to printing only for /VERSION or /REVISION with /PRINT that
                         // succeeded. A compare, a failed creation or a creation without /PRINT
                         // returns its code here.
-                        if (!(cmdLineArgs.PrintAfterCreate && versionRevisionResult == AppReturnCode.Ok && cmdLineArgs.CompareOldId == null))
+                        if (!(cmdLineArgs.PrintAfterCreate && versionRevisionResult == AppReturnCode.Success && cmdLineArgs.CompareOldId == null))
                         {
                             return versionRevisionResult;
                         }
@@ -810,7 +810,7 @@ namespace FenroNor.PlantReporter
                 Application.Run(_mainForm);
             }
 
-            return AppReturnCode.Ok;
+            return AppReturnCode.Success;
         }
 
         private static AppReturnCode ReportInvalidSelectionArgument(
@@ -846,7 +846,7 @@ namespace FenroNor.PlantReporter
         {
             // Query data is fetched only for a query or a project query. Otherwise the designer
             // opens without data.
-            bool needToGetQueryData = reportConfig.Query != null || reportConfig.QueryMode == QuerySourceMode.ProjectQuery;
+            bool needToGetQueryData = reportConfig.Query != null || reportConfig.QueryMode == QuerySourceMode.Project;
 
             DataTable queryData = null;
             if (needToGetQueryData)
@@ -906,13 +906,13 @@ namespace FenroNor.PlantReporter
                 // Only project-specific and custom locations are seeded. The general location is
                 // itself the source.
                 PlantProjectConfig.Configs.PRSettings.Enums.LocationType locationType = PRSharedSettings.PlantDataSettings.ReportFilesLocationType;
-                if (locationType != PlantProjectConfig.Configs.PRSettings.Enums.LocationType.ProjectSpecific
+                if (locationType != PlantProjectConfig.Configs.PRSettings.Enums.LocationType.Project
                     && locationType != PlantProjectConfig.Configs.PRSettings.Enums.LocationType.Custom)
                 {
                     return;
                 }
 
-                bool toZip = locationType == PlantProjectConfig.Configs.PRSettings.Enums.LocationType.ProjectSpecific;
+                bool toZip = locationType == PlantProjectConfig.Configs.PRSettings.Enums.LocationType.Project;
                 string targetDir = toZip ? ReportFilesProjectPath() : ReportFilesCustomPath();
                 string generalDir = ReportFilesGeneralPath();
                 if (string.IsNullOrEmpty(targetDir) || string.IsNullOrEmpty(generalDir))
@@ -1125,7 +1125,7 @@ namespace FenroNor.PlantReporter
             {
                 return false;
             }
-            if (plantData.ReportFilesLocationType != PlantProjectConfig.Configs.PRSettings.Enums.LocationType.ProjectSpecific ||
+            if (plantData.ReportFilesLocationType != PlantProjectConfig.Configs.PRSettings.Enums.LocationType.Project ||
                 !string.Equals(plantData.ReportFilesProjectRelativePath, LegacyReportFilesRelativePath, StringComparison.OrdinalIgnoreCase))
             {
                 return false;
@@ -1420,7 +1420,7 @@ namespace FenroNor.PlantReporter
                 genericDialogIconType,
                 extendedToolTip,
                 null,
-                GenericDialogIcons.WarningAdmin,
+                GenericDialogIcons.Warning,
                 false,
                 buttons,
                 defaultBtn,
@@ -1568,7 +1568,7 @@ namespace FenroNor.PlantReporter
 
             // Only the project-specific location is read from the zip. General and custom
             // locations are read from the file system.
-            return GetAvailableReportConfigs(reportFilesDir, locationType == PlantProjectConfig.Configs.PRSettings.Enums.LocationType.ProjectSpecific);
+            return GetAvailableReportConfigs(reportFilesDir, locationType == PlantProjectConfig.Configs.PRSettings.Enums.LocationType.Project);
         }
 
         /// <summary>
@@ -1677,7 +1677,7 @@ namespace FenroNor.PlantReporter
                 {
                     if (projectManagers[i] == null)
                     {
-                        PlantProject_.GetProjectVersionInfo(projectFiles[i], ref projectVersion, ref currentAutocadVersion);
+                        PlantProject_.GetProjectVersionInfo(projectFiles[i], out projectVersion, out currentAutocadVersion);
                         AutoCADVersion plantVersion = AutoCADVersionHelper.GetProjectVersion(projectVersion, currentAutocadVersion);
 
                         // projectSupported reflects the last project checked. The first
@@ -1795,14 +1795,14 @@ namespace FenroNor.PlantReporter
             ProjectQuery projectQuery = ReportDataGenerator.ResolveProjectQuery(CurrentReportConfiguration);
             if (projectQuery == null)
             {
-                return ProjectPartType.None;
+                return ProjectPartType.Unknown;
             }
 
             // Assembly-mode project queries report piping drawings; every other mode reports P&ID
             // drawings.
-            return projectQuery.Mode == ProjectQueryClassMode.Assembly
+            return projectQuery.Mode == ProjectQueryClassMode.P3d
                 ? ProjectPartType.Piping
-                : ProjectPartType.PID;
+                : ProjectPartType.PnId;
         }
 
         /// <summary>
@@ -1817,22 +1817,22 @@ namespace FenroNor.PlantReporter
                 return false;
             }
 
-            ProjectPartType projectPartsToSync = ProjectPartType.None;
+            ProjectPartType projectPartsToSync = ProjectPartType.Unknown;
             projectPartsToSync = ResolveProjectQueryPartType();
 
-            if (projectPartsToSync == ProjectPartType.None)
+            if (projectPartsToSync == ProjectPartType.Unknown)
             {
-                if (CurrentReportConfiguration.Query?.QueryType == QueryType.Database)
+                if (CurrentReportConfiguration.Query?.QueryType == QueryType.PIDClasses)
                 {
-                    projectPartsToSync = ProjectPartType.PID;
+                    projectPartsToSync = ProjectPartType.PnId;
                 }
-                else if (CurrentReportConfiguration.Query?.QueryType == QueryType.DatabaseRevision)
+                else if (CurrentReportConfiguration.Query?.QueryType == QueryType.Plant3DClasses)
                 {
                     projectPartsToSync = ProjectPartType.Piping;
                 }
             }
 
-            if (projectPartsToSync == ProjectPartType.None)
+            if (projectPartsToSync == ProjectPartType.Unknown)
             {
                 return false;
             }
@@ -1978,7 +1978,7 @@ namespace FenroNor.PlantReporter
                 bool recollect = false;
                 // recollect is set when the layout had to be updated. The collection is then
                 // rebuilt and saved below.
-                configCollection.UpdateLayoutIfNeeded(ref reportConfigInstance, ref recollect, _mainForm, false);
+                configCollection.UpdateLayoutIfNeeded(ref reportConfigInstance, out recollect, _mainForm, false);
 
                 CurrentReportConfiguration = reportConfigInstance;
 
@@ -2004,7 +2004,7 @@ namespace FenroNor.PlantReporter
                                     locationType = SettingsManager.Instance.PRSharedSettings.PlantDataSettings.ReportFilesLocationType;
                                 }
 
-                                if (locationType == PlantProjectConfig.Configs.PRSettings.Enums.LocationType.ProjectSpecific)
+                                if (locationType == PlantProjectConfig.Configs.PRSettings.Enums.LocationType.Project)
                                 {
                                     // Collaboration is started here only when the cloud CLI is not
                                     // already running for this process. The finally block closes
@@ -2090,7 +2090,7 @@ namespace FenroNor.PlantReporter
                 {
                     case PlantProjectConfig.Configs.PRSettings.Enums.LocationType.General:
                         return ReportFilesGeneralPath();
-                    case PlantProjectConfig.Configs.PRSettings.Enums.LocationType.ProjectSpecific:
+                    case PlantProjectConfig.Configs.PRSettings.Enums.LocationType.Project:
                         return ReportFilesProjectPath();
                     case PlantProjectConfig.Configs.PRSettings.Enums.LocationType.Custom:
                         return ReportFilesCustomPath();
@@ -2195,27 +2195,27 @@ namespace FenroNor.PlantReporter
 
             switch (_currentAutoCADVersion)
             {
-                case AutoCADVersion.Autocad2026:
+                case AutoCADVersion.AC2026:
                     version = "2026";
                     break;
 
-                case AutoCADVersion.Autocad2025:
+                case AutoCADVersion.AC2025:
                     version = "2025";
                     break;
 
-                case AutoCADVersion.Autocad2024:
+                case AutoCADVersion.AC2024:
                     version = "2024";
                     break;
 
-                case AutoCADVersion.Autocad2023:
+                case AutoCADVersion.AC2023:
                     version = "2023";
                     break;
 
-                case AutoCADVersion.Autocad2022:
+                case AutoCADVersion.AC2022:
                     version = "2022";
                     break;
 
-                case AutoCADVersion.Autocad2027:
+                case AutoCADVersion.AC2027:
                     version = "2027";
                     break;
 
@@ -2232,7 +2232,7 @@ namespace FenroNor.PlantReporter
 
             // The definition is looked up for the German language entry. Only its folders are used
             // here, as module directories.
-            AutocadDefinition = Manager.AutocadPlantVersions[_currentAutoCADVersion, PlantToolResources.Language.German];
+            AutocadDefinition = Manager.AutocadPlantVersions[_currentAutoCADVersion, FenroNor.PlantToolResources.Language.German];
             if (Manager.AutocadDefinition != null)
             {
                 List<string> list = new List<string>();
@@ -2269,7 +2269,7 @@ namespace FenroNor.PlantReporter
             Assembly fileManagerAssembly = Assembly.GetAssembly(this.GetType());
             PathVariablesUtilities.Initialize(_currentAutoCADVersion, AutocadDefinition, AutocadPlantVersions);
 
-            LanguageManager.Instance.UpdateLanguage(false);
+            PlantToolsCommon.LanguageManager.Instance.UpdateLanguage(false);
 
             // Project setting handlers are attached only when a project is already open.
             if (Instance.IsCurrentProjectValid)
@@ -2471,7 +2471,7 @@ namespace FenroNor.PlantReporter
             int projectSelectedDrawingsCount = 0;
 
             ProjectPartType projectPartsToReport = ResolveProjectQueryPartType();
-            if (projectPartsToReport != ProjectPartType.None)
+            if (projectPartsToReport != ProjectPartType.Unknown)
             {
                 foreach (ProjectManager projectManager in CurrentProjectManagers)
                 {
@@ -2493,7 +2493,7 @@ namespace FenroNor.PlantReporter
 
             switch (CurrentReportConfiguration.Query.QueryType)
             {
-                case QueryType.Database:
+                case QueryType.PIDClasses:
                     foreach (ProjectManager projectManager in CurrentProjectManagers)
                     {
                         projectDrawingsForPartsCount += projectManager.GetPnIdDrawings().Count();
@@ -2502,7 +2502,7 @@ namespace FenroNor.PlantReporter
 
                     break;
 
-                case QueryType.DatabaseRevision:
+                case QueryType.Plant3DClasses:
                     foreach (ProjectManager projectManager in CurrentProjectManagers)
                     {
                         projectDrawingsForPartsCount += projectManager.GetPipingDrawings().Count();
@@ -2511,7 +2511,7 @@ namespace FenroNor.PlantReporter
 
                     break;
 
-                case QueryType.Both:
+                case QueryType.Drawings:
                     foreach (ProjectManager projectManager in CurrentProjectManagers)
                     {
                         projectDrawingsForPartsCount += projectManager.GetPnIdDrawings().Count() + projectManager.GetPipingDrawings().Count();
@@ -2520,7 +2520,7 @@ namespace FenroNor.PlantReporter
 
                     break;
 
-                case QueryType.PlantReporterShared:
+                case QueryType.Revisions:
                 default:
                     break;
             }
@@ -2536,7 +2536,7 @@ namespace FenroNor.PlantReporter
 
         private void OnSettings_ReportFilesProjectPathChangedEv(object sender, EventArgs e)
         {
-            if (PRSharedSettings.PlantDataSettings.ReportFilesLocationType != PlantProjectConfig.Configs.PRSettings.Enums.LocationType.ProjectSpecific)
+            if (PRSharedSettings.PlantDataSettings.ReportFilesLocationType != PlantProjectConfig.Configs.PRSettings.Enums.LocationType.Project)
                 return; // no change
 
             if (ReportFilesLocationChanged != null)
@@ -2655,7 +2655,7 @@ namespace FenroNor.PlantReporter
                     GenericDialog.ShowError(GenericDialogId.ID_1416, exception, PlantToolsResources.ErrorText);
                 }
 
-                return AppReturnCode.VersionRevisionError;
+                return AppReturnCode.InvalidVersionRevisionArguments;
             }
         }
 
@@ -2669,7 +2669,7 @@ namespace FenroNor.PlantReporter
             createdQueryTable = null;
 
             bool makeVersion = cmdLineArgs.VersionNumber != null;
-            RevisionTypes revisionType = makeVersion ? RevisionTypes.MakeVersion : RevisionTypes.Revision;
+            RevisionTypes revisionType = makeVersion ? RevisionTypes.Revision : RevisionTypes.Revision;
             // Validation guarantees the chosen number is non-empty. Surrounding spaces are trimmed
             // before the duplicate check.
             string requestedNumber = (makeVersion ? cmdLineArgs.VersionNumber : cmdLineArgs.RevisionNumber).Trim();
@@ -2803,7 +2803,7 @@ namespace FenroNor.PlantReporter
                     CurrentReportConfiguration.Revision2 = null;
 
                     // For drawing revision output the queried data is only reused when it has a drawing guid column.
-                    bool useQueryTableAsImportTable = CurrentReportConfiguration.OutputType != OutputType.DrawingRevision
+                    bool useQueryTableAsImportTable = CurrentReportConfiguration.OutputType != OutputType.OneReportPerDrawing
                         || ReportDataGenerator.HasDrawingGuidColumn(queryTable);
                     createdQueryTable = useQueryTableAsImportTable ? queryTable : null;
 
@@ -2811,7 +2811,7 @@ namespace FenroNor.PlantReporter
                         "/PRINT", reportName, revisionType, versionRevisionNumber));
                 }
 
-                return AppReturnCode.Ok;
+                return AppReturnCode.Success;
             }
             finally
             {
@@ -2830,7 +2830,7 @@ namespace FenroNor.PlantReporter
             bool isCreated = false;
             string reportName = CurrentReportConfiguration.Name;
 
-            bool collaborationProject = CurrentProjectManagers[0].ProjectFolder.IsCollaborationProject();
+            bool collaborationProject = Utils.IsCollaborationProject(CurrentProjectManagers[0].ProjectFolder);
             if (collaborationProject && SettingsManager.Instance.CollaborationUtils != null)
             {
                 ICollaborationUtils collaborationUtils = SettingsManager.Instance.CollaborationUtils;
@@ -2847,7 +2847,7 @@ namespace FenroNor.PlantReporter
                     if (collaborationUtils.IsFileCheckedOutByMe(projectDb))
                     {
                         revisionsHandler.LoadRevisionsDatabase();
-                        isCreated = revisionsHandler.AddRevisionBatch(revision.RevisionType.Name(), reportName, units, ref failedUnitName);
+                        isCreated = revisionsHandler.AddRevisionBatch(revision.RevisionType.Name(), reportName, units, out failedUnitName);
                         if (isCreated)
                         {
                             collaborationUtils.CreateProjectFile(projectDb);
@@ -2866,7 +2866,7 @@ namespace FenroNor.PlantReporter
                         checkedOutFile = projectDb; // from now on the db has to be checked in again
 
                         revisionsHandler.LoadRevisionsDatabase();
-                        isCreated = revisionsHandler.AddRevisionBatch(revision.RevisionType.Name(), reportName, units, ref failedUnitName);
+                        isCreated = revisionsHandler.AddRevisionBatch(revision.RevisionType.Name(), reportName, units, out failedUnitName);
                         if (isCreated)
                         {
                             collaborationUtils.CreateProjectFile(projectDb);
@@ -2903,7 +2903,7 @@ namespace FenroNor.PlantReporter
             }
             else
             {
-                isCreated = revisionsHandler.AddRevisionBatch(revision.RevisionType.Name(), reportName, units, ref failedUnitName);
+                isCreated = revisionsHandler.AddRevisionBatch(revision.RevisionType.Name(), reportName, units, out failedUnitName);
                 if (isCreated)
                 {
                     string projectDbInstrKey = Path.Combine(GetRevisionsDatabaseFolderForAutocad(), "ACProject.db");
@@ -2932,7 +2932,7 @@ namespace FenroNor.PlantReporter
             {
                 // Returns Ok with no output. A compare without a /SHOW: filter is not an error.
                 Log.Warn("No /SHOW: filter specified - compare skipped.");
-                return AppReturnCode.Ok;
+                return AppReturnCode.Success;
             }
 
             RevisionTypes oldType;
@@ -2972,8 +2972,8 @@ namespace FenroNor.PlantReporter
                         PlantToolsResources.Msg_InvalidCommandLineArgument, "/COMPARE " + cmdLineArgs.CompareOldId + " " + cmdLineArgs.CompareNewId));
                 }
 
-                DataTable oldRevisionData = revisionsHandler.GetRevisionData(reportName, oldRevision.RevisionType, oldRevision.Number, ReportTableTypes.Query, null);
-                DataTable newRevisionData = revisionsHandler.GetRevisionData(reportName, newRevision.RevisionType, newRevision.Number, ReportTableTypes.Query, null);
+                DataTable oldRevisionData = revisionsHandler.GetRevisionData(reportName, oldRevision.RevisionType, oldRevision.Number, ReportTableTypes.Source, null);
+                DataTable newRevisionData = revisionsHandler.GetRevisionData(reportName, newRevision.RevisionType, newRevision.Number, ReportTableTypes.Source, null);
 
                 // populate the old/new revision columns for the compare
                 Revision.PopulateOldAndNewRevisionColumns(oldRevision, newRevision, oldRevisionData);
@@ -3010,7 +3010,7 @@ namespace FenroNor.PlantReporter
                     }
                 }
 
-                return AppReturnCode.Ok;
+                return AppReturnCode.Success;
             }
             finally
             {
@@ -3090,7 +3090,7 @@ namespace FenroNor.PlantReporter
                 GenericDialog.ShowError(GenericDialogId.ID_1415, PlantToolsResources.ErrorText, content);
             }
 
-            return AppReturnCode.VersionRevisionError;
+            return AppReturnCode.InvalidVersionRevisionArguments;
         }
 
         /// <summary>
@@ -3098,7 +3098,7 @@ namespace FenroNor.PlantReporter
         /// </summary>
         private static bool TryParseCompareId(string compareId, out RevisionTypes revisionType, out string number)
         {
-            revisionType = RevisionTypes.MakeVersion;
+            revisionType = RevisionTypes.Revision;
             number = null;
 
             // An id needs a type character plus at least one number character. For example "X12"
@@ -3112,7 +3112,7 @@ namespace FenroNor.PlantReporter
             {
                 // An unknown type character makes GetRevisionType throw, which is reported as
                 // false.
-                revisionType = compareId.Substring(0, 1).ToUpperInvariant().GetRevisionType();
+                revisionType = RevisonTypesExtension.GetRevisionType(compareId.Substring(0, 1).ToUpperInvariant());
             }
             catch (Exception)
             {
@@ -3181,13 +3181,13 @@ namespace FenroNor.PlantReporter
             {
                 if (args == null || args.Length == 0)
                 {
-                    throw new ArgumentException(PlantToolResources.Resources.PlantToolsResources.NullOrEmptyParameter, "args");
+                    throw new ArgumentException(FenroNor.PlantToolResources.Resources.PlantToolsResources.NullOrEmptyParameter, "args");
                 }
 
                 Log.Debug("\n" + String.Join("\n", args));
 
                 CompareSettings = new PrePrintSettings();
-                CompareSettings.CompareMode = CompareMode.Default;
+                CompareSettings.CompareMode = CompareMode.None;
                 CompareSettings.ValuesLineBreak = false;
                 CompareSettings.UseColors = false;
 
@@ -3383,51 +3383,51 @@ namespace FenroNor.PlantReporter
                         case "/SHOW:NOCHANGES":
                             // The /SHOW: switches combine as flags. Giving several shows every
                             // selected category.
-                            CompareSettings.CompareMode |= CompareMode.ShowNoChanges;
+                            CompareSettings.CompareMode |= CompareMode.NoChanges;
                             HasCompareShowFilter = true;
                             _compareSubOptionSwitches.Add("/SHOW:NOCHANGES");
                             break;
 
                         case "/SHOW:CHANGES":
-                            CompareSettings.CompareMode |= CompareMode.ShowChanges;
+                            CompareSettings.CompareMode |= CompareMode.Changes;
                             HasCompareShowFilter = true;
                             _compareSubOptionSwitches.Add("/SHOW:CHANGES");
                             break;
 
                         case "/SHOW:ADDITIONS":
-                            CompareSettings.CompareMode |= CompareMode.ShowAdditions;
+                            CompareSettings.CompareMode |= CompareMode.Additions;
                             HasCompareShowFilter = true;
                             _compareSubOptionSwitches.Add("/SHOW:ADDITIONS");
                             break;
 
                         case "/SHOW:DELETIONS":
-                            CompareSettings.CompareMode |= CompareMode.ShowDeletions;
+                            CompareSettings.CompareMode |= CompareMode.Deletions;
                             HasCompareShowFilter = true;
                             _compareSubOptionSwitches.Add("/SHOW:DELETIONS");
                             break;
 
                         case "/FIELDS:REPORT":
-                            CompareSettings.FieldsSelectionMode = FieldsSelectionModes.Report;
+                            CompareSettings.FieldsSelectionMode = FieldsSelectionModes.FieldsInReport;
                             _compareSubOptionSwitches.Add("/FIELDS:REPORT");
                             break;
 
                         case "/FIELDS:QUERY":
-                            CompareSettings.FieldsSelectionMode = FieldsSelectionModes.Query;
+                            CompareSettings.FieldsSelectionMode = FieldsSelectionModes.FieldsInQuery;
                             _compareSubOptionSwitches.Add("/FIELDS:QUERY");
                             break;
 
                         case "/VALUES:OLDANDNEW":
-                            CompareSettings.ValuesShowMode = ValuesShowModes.OldAndNew;
+                            CompareSettings.ValuesShowMode = ValuesShowModes.ShowOldAndNew;
                             _compareSubOptionSwitches.Add("/VALUES:OLDANDNEW");
                             break;
 
                         case "/VALUES:NEWONLY":
-                            CompareSettings.ValuesShowMode = ValuesShowModes.NewOnly;
+                            CompareSettings.ValuesShowMode = ValuesShowModes.ShowOnlyNew;
                             _compareSubOptionSwitches.Add("/VALUES:NEWONLY");
                             break;
 
                         case "/VALUES:OLDONLY":
-                            CompareSettings.ValuesShowMode = ValuesShowModes.OldOnly;
+                            CompareSettings.ValuesShowMode = ValuesShowModes.ShowOnlyOld;
                             _compareSubOptionSwitches.Add("/VALUES:OLDONLY");
                             break;
 
@@ -3453,7 +3453,7 @@ namespace FenroNor.PlantReporter
                 // count as empty.
                 if (string.IsNullOrEmpty(ProjectFileName) && !hasStartArgument)
                 {
-                    throw new ArgumentException(PlantToolResources.Resources.PlantToolsResources.NullOrEmptyParameter, "args");
+                    throw new ArgumentException(FenroNor.PlantToolResources.Resources.PlantToolsResources.NullOrEmptyParameter, "args");
                 }
 
                 if (!ShowUI)
@@ -3461,7 +3461,7 @@ namespace FenroNor.PlantReporter
                     // Hidden mode needs both /PROJECT and /CONFIG, because no UI can ask for them.
                     if (string.IsNullOrEmpty(ProjectFileName) || string.IsNullOrEmpty(ReportConfigurationName))
                     {
-                        throw new ArgumentException(PlantToolResources.Resources.PlantToolsResources.NullOrEmptyParameter, "args");
+                        throw new ArgumentException(FenroNor.PlantToolResources.Resources.PlantToolsResources.NullOrEmptyParameter, "args");
                     }
                 }
 
@@ -3701,7 +3701,7 @@ namespace FenroNor.PlantReporter
 
         /// <summary>
         /// Thrown when the version/revision/compare command line arguments cannot be used together - mapped to
-        /// <see cref="AppReturnCode.VersionRevisionError"/> by the start up (PT-5408).
+        /// <see cref="AppReturnCode.InvalidVersionRevisionArguments"/> by the start up (PT-5408).
         /// </summary>
         internal class VersionRevisionArgumentException : ArgumentException
         {

@@ -9,11 +9,7 @@ using FenroNor.PlantToolsCommon.HelpViewer;
 using FenroNor.PlantToolLogger;
 using DevExpress.XtraPrinting;
 using DevExpress.LookAndFeel;
-using FenroNor.PelberaAcPlant;
 using System.Linq;
-using DevExpress.XtraPrinting.Export.Pdf;
-using FenroNor.PlantReporter.Framework;
-using FenroNor.PlantReporter.Framework.FileExport;
 
 namespace FenroNor.PlantReporter
 {

@@ -10,7 +10,6 @@ using log4net;
 using log4net.Repository;
 using log4net.Config;
 using FenroNor.PlantTools;
-using AqaPlant.StorageLocation;
 using System.Linq;
 using System.Diagnostics;
 

@@ -358,7 +358,7 @@ namespace FenroNor.PlantReporter
 
                 // Part types other than PnId and Piping always report no changes.
                 if (partType == ProjectPartType.PnId)
-                    return driver.HasChanges(DataCacheHandlerBase.ProjectPart.Pid, true);
+                    return driver.HasChanges(DataCacheHandlerBase.ProjectPart.PnId, true);
                 else if (partType == ProjectPartType.Piping)
                     return driver.HasChanges(DataCacheHandlerBase.ProjectPart.Piping, true);
             }

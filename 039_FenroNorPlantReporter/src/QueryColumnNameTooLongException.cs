@@ -1,3 +1,4 @@
+using FenroNor.PlantProjectConfig.Exceptions;
 using FenroNor.PlantProjectConfig.Utilities;
 using System;
 using System.Collections.Generic;

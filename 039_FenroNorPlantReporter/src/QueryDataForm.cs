@@ -80,10 +80,10 @@ namespace FenroNor.PlantReporter
                     // Rows of any other object type keep the default fore colour.
                     switch (dataRow.PlantObjectType)
                     {
-                        case PlantObjectType.NgnPo:
+                        case PlantObjectType.NonGraphicalNotPlaced:
                             e.Appearance.ForeColor = _ngnpoColor;
                             break;
-                        case PlantObjectType.GnPo:
+                        case PlantObjectType.GraphicalNotPlaced:
                             e.Appearance.ForeColor = _gnpoColor;
                             break;
                     }

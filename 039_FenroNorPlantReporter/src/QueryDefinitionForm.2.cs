@@ -1,3 +1,4 @@
+using ColumnInfo = FenroNor.PlantProjectConfig.Configs.PlantReporterConfig.Query.ColumnInfo;
 using DevExpress.Data;
 using DevExpress.Utils;
 using DevExpress.XtraBars;
@@ -72,7 +73,7 @@ namespace FenroNor.PlantReporter
         {
             // Adding classes is not allowed when the query type is Drawings, where the only
             // included class is Drawings, or when the query type is a table source
-            if (m_queryDef.QueryType == QueryType.DWG ||
+            if (m_queryDef.QueryType == QueryType.Drawings ||
                 m_queryDef.QueryType.IsTableSource())
             {
                 m_addBtn.Enabled = false;
@@ -131,7 +132,7 @@ namespace FenroNor.PlantReporter
             m_removeBtn.Enabled = (
                 m_queryDef != null &&
                 m_includedClassesGridView.FocusedRowHandle >= 0 &&
-                m_queryDef.QueryType != QueryType.DWG &&
+                m_queryDef.QueryType != QueryType.Drawings &&
                 !m_queryDef.QueryType.IsTableSource());
         }
 
@@ -211,20 +212,20 @@ namespace FenroNor.PlantReporter
         {
             if (m_pidClassesRadioBtn.Checked)
             {
-                return QueryType.Pid;
+                return QueryType.PIDClasses;
             }
 
             if (m_plant3DRadioBtn.Checked)
             {
-                return QueryType.Pipe;
+                return QueryType.Plant3DClasses;
             }
 
             if (m_drawingsRadioBtn.Checked)
             {
-                return QueryType.DWG;
+                return QueryType.Drawings;
             }
 
-            return QueryType.Revision;
+            return QueryType.Revisions;
         }
 
         private void HandleQueryTypeChanged()
@@ -244,14 +245,14 @@ namespace FenroNor.PlantReporter
                 // in the query is the DRAWING class. The DRAWING class definition is
                 // automatically added to the query definition for ease for the user. 
                 // The user cannot remove it or add anything else.
-                if (m_queryDef.QueryType == QueryType.DWG)
+                if (m_queryDef.QueryType == QueryType.Drawings)
                 {
                     // Drawing queries always hold the DRAWING class, and revision queries always
                     // hold the revision class. Both are added here automatically.
                     IClassDefinition qryClassDef = GetDrawingsClassDefinition();
                     m_queryDef.AddClassDefinition(qryClassDef.Name);
                 }
-                else if (m_queryDef.QueryType == QueryType.Pipe)
+                else if (m_queryDef.QueryType == QueryType.Plant3DClasses)
                 {
                     // Plant 3D queries cover only placed objects. The object type boxes are then
                     // disabled below, so this setting cannot be changed.
@@ -259,24 +260,24 @@ namespace FenroNor.PlantReporter
                     m_ngnpoCheckBox.Checked = false;
                     m_gnpoCheckBox.Checked = false;
                 }
-                else if (m_queryDef.QueryType == QueryType.Revision)
+                else if (m_queryDef.QueryType == QueryType.Revisions)
                 {
                     m_queryDef.AddClassDefinition(AxaResources.Resources.PlantToolsResources.RevisionInformation);
                 }
 
                 // The related properties and grouping options apply only to P&ID queries. For
                 // other types they are cleared as well as disabled.
-                m_relatedPropertiesCheckBox.Enabled = queryType == QueryType.Pid;
-                m_relatedPropertiesCheckBox.Checked = queryType == QueryType.Pid && m_queryDef.IncludeRelatedProperties;
-                m_groupLineGroupsCheckBox.Enabled = queryType == QueryType.Pid;
-                m_groupLineGroupsCheckBox.Checked = queryType == QueryType.Pid && m_queryDef.GroupLineGroups;
-                m_groupSymbolsCheckBox.Enabled = queryType == QueryType.Pid;
-                m_groupSymbolsCheckBox.Checked = queryType == QueryType.Pid && m_queryDef.GroupSymbols;
+                m_relatedPropertiesCheckBox.Enabled = queryType == QueryType.PIDClasses;
+                m_relatedPropertiesCheckBox.Checked = queryType == QueryType.PIDClasses && m_queryDef.IncludeRelatedProperties;
+                m_groupLineGroupsCheckBox.Enabled = queryType == QueryType.PIDClasses;
+                m_groupLineGroupsCheckBox.Checked = queryType == QueryType.PIDClasses && m_queryDef.GroupLineGroups;
+                m_groupSymbolsCheckBox.Enabled = queryType == QueryType.PIDClasses;
+                m_groupSymbolsCheckBox.Checked = queryType == QueryType.PIDClasses && m_queryDef.GroupSymbols;
                 UpdateGroupRowsDelimiterState();
 
-                m_poCheckBox.Enabled = queryType == QueryType.Pid;
-                m_ngnpoCheckBox.Enabled = queryType == QueryType.Pid;
-                m_gnpoCheckBox.Enabled = queryType == QueryType.Pid;
+                m_poCheckBox.Enabled = queryType == QueryType.PIDClasses;
+                m_ngnpoCheckBox.Enabled = queryType == QueryType.PIDClasses;
+                m_gnpoCheckBox.Enabled = queryType == QueryType.PIDClasses;
 
                 UpdateIncludedClassesList();
                 UpdatePropertyGrid();
@@ -314,7 +315,7 @@ namespace FenroNor.PlantReporter
             m_sortIndex = -1;
             m_sortColumns.Clear();
             bool success;
-            if (m_queryDef.QueryType != QueryType.Revision) success = AddPropertiesForClass(dt, qryDefItem);
+            if (m_queryDef.QueryType != QueryType.Revisions) success = AddPropertiesForClass(dt, qryDefItem);
             else success = AddPropertiesForRevisions(dt, qryDefItem);
             if (!success)
             {
@@ -441,11 +442,11 @@ namespace FenroNor.PlantReporter
         {
             switch (m_queryDef.QueryType)
             {
-                case QueryType.Pid:
+                case QueryType.PIDClasses:
                     return GetPidClassDefinition(className);
-                case QueryType.Pipe:
+                case QueryType.Plant3DClasses:
                     return GetPipingClassDefinition(className);
-                case QueryType.Revision:
+                case QueryType.Revisions:
                     // Revision queries have no class definition, so AddPropertiesForClass fails
                     // for them and AddPropertiesForRevisions is used instead.
                     return null;
@@ -769,10 +770,10 @@ namespace FenroNor.PlantReporter
                     string colSort = string.Empty;
                     switch (sortOrderType)
                     {
-                        case SortOrderType.Asc:
+                        case SortOrderType.Ascending:
                             colSort = qryDefItem.ClassName + "." + shortName + " A-Z";
                             break;
-                        case SortOrderType.Desc:
+                        case SortOrderType.Descending:
                             colSort = qryDefItem.ClassName + "." + shortName + " Z-A";
                             break;
                     }
@@ -800,10 +801,10 @@ namespace FenroNor.PlantReporter
                 string colSort = string.Empty;
                 switch (colInfo.SortOrder)
                 {
-                    case SortOrderType.Asc:
+                    case SortOrderType.Ascending:
                         colSort = qryDefItem.ClassName + "." + colInfo.ColumnName + " A-Z";
                         break;
-                    case SortOrderType.Desc:
+                    case SortOrderType.Descending:
                         colSort = qryDefItem.ClassName + "." + colInfo.ColumnName + " Z-A";
                         break;
                 }
@@ -866,10 +867,10 @@ namespace FenroNor.PlantReporter
                     string colSort = string.Empty;
                     switch (colInfo.SortOrder)
                     {
-                        case SortOrderType.Asc:
+                        case SortOrderType.Ascending:
                             colSort = clInfo.ClassName + "." + colInfo.ColumnName + " A-Z";
                             break;
-                        case SortOrderType.Desc:
+                        case SortOrderType.Descending:
                             colSort = clInfo.ClassName + "." + colInfo.ColumnName + " Z-A";
                             break;
                     }

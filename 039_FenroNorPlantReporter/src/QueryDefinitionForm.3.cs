@@ -1,3 +1,5 @@
+using ColumnInfo = FenroNor.PlantProjectConfig.Configs.PlantReporterConfig.Query.ColumnInfo;
+using FenroNor.PlantProjectConfig.Exceptions;
 using System;
 using System.Collections.Generic;
 using System.ComponentModel;
@@ -7,7 +9,6 @@ using System.Windows.Forms;
 using System.Xml;
 using System.Xml.Serialization;
 
-using FenroNor.AcAp;
 
 using FenroNor.ElriTor;
 
@@ -57,7 +58,7 @@ namespace FenroNor.PlantReporter
 			IClassDefinition classDefinition = null;
 			// Table-source queries have no class definition, so the display name falls back to the
 			// raw class name.
-			if (m_queryDef.QueryType == QueryType.Piping)
+			if (m_queryDef.QueryType == QueryType.Plant3DClasses)
 			{
 				// Piping.
 				classDefinition = GetPipingClassDefinition(qryDefItem.ClassName);
@@ -981,7 +982,7 @@ namespace FenroNor.PlantReporter
 					{
 						// The property name and the filter are joined with one space, the same
 						// form AssembleClassFilters shows to the user.
-						filterValid = CurrentProjectManagers[0].IsValidFilter(item.ClassName, propertyName + " " + filter, m_queryDef.QueryType == QueryType.Piping);
+						filterValid = CurrentProjectManagers[0].IsValidFilter(item.ClassName, propertyName + " " + filter, m_queryDef.QueryType == QueryType.Plant3DClasses);
 					}
 					if (!filterValid)
 					{

@@ -14,7 +14,6 @@ using FenroNor.PlantToolsCommon;
 using FenroNor.PlantToolsCommon.HelpViewer;
 using DevExpress.XtraEditors;
 using DevExpress.XtraGrid.Columns;
-using DevExpress.XtraGrid.Helpers;
 using DevExpress.XtraGrid.Views.Base;
 using DevExpress.XtraGrid.Views.Grid;
 using log4net;

@@ -9,9 +9,7 @@ namespace FenroNor.PlantReporter
     using System.Collections.Generic;
     using System.Drawing;
     using FenroNor.PlantToolsCommon;
-    using FenroNor.PlantReporter.Common;
 
-    using FenroNor.PlantReporter.FrameWork;
     using DevExpress.XtraEditors.Controls;
 
     

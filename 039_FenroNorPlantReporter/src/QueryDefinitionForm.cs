@@ -9,20 +9,15 @@ using FenroNor.ElriTor;
 
 using log4net;
 
-using DevExpress.Xpo;
 using DevExpress.Skins;
 using DevExpress.XtraEditors;
 using DevExpress.XtraGrid.Views.Grid;
-using DevExpress.XtraGrid.Views.Layout;
 using DevExpress.XtraTreeList.Nodes;
 using DevExpress.XtraTreeList.Columns;
 
 using FenroNor.PlantToolsCommon;
 using FenroNor.PlantToolsCommon.Sort;
-using FenroNor.PlantWalkSP.Controls;
-using FenroNor.PlantReporterError;
 using FenroNor.PlantToolLogger;
-using FenroNor.ExceptionHandling;
 using FenroNor.PlantToolResources;
 using FenroNor.PlantToolResources.Resources;
 using FenroNor.PlantProjectConfig.Configs.PlantReporterConfig.Enums;
@@ -46,58 +41,6 @@ namespace FenroNor.PlantReporter
         private const string RelatedPropertiesFile = "RelatedProperties.xml";
 
         private IContainer components;
-        private DevExpress.XtraTreeList.TreeList m_classDefinitionsTreeList;
-        private TreeListColumn m_classDefinitionsTreeListColumn;
-        private DevExpress.XtraGrid.GridControl m_includedClassesGrid;
-        private GridView m_includedClassesGridView;
-        private LabelControl m_availableClassesLbl;
-        private LabelControl m_includedClassesLbl;
-        private SimpleButton m_upBtn;
-        private SimpleButton m_downBtn;
-        private SimpleButton m_addBtn;
-        private SimpleButton m_removeBtn;
-        private SimpleButton m_okBtn;
-        private SimpleButton m_cancelBtn;
-        private CheckEdit m_pidClassesRadioBtn;
-        private CheckEdit m_drawingsRadioBtn;
-        private ToolTip m_toolTip;
-        private DevExpress.XtraGrid.GridControl m_propertiesGridControl;
-        private GridView m_propertiesGridView;
-        private DBufferedTableLayoutPanel m_filterExamplesTableLayoutPanel;
-        private SimpleButton m_showHideBtn;
-        private LabelControl m_operators1Lbl;
-        private LabelControl m_operatorsDescription1Lbl;
-        private LabelControl m_operators2Lbl;
-        private LabelControl m_operatorsDescription2Lbl;
-        private LabelControl m_examples2Lbl;
-        private LabelControl m_helpLbl;
-        private SimpleButton m_propertyUpBtn;
-        private SimpleButton m_propertyDownBtn;
-        private SimpleButton m_executeQueryBtn;
-        private DBufferedSplitContainer m_mainDBufferedSplitContainer;
-        private DBufferedSplitContainer m_secDBufferedSplitContainer;
-        private DBufferedTableLayoutPanel m_mainDBufferedTableLayoutPanel;
-        private DBufferedPanel m_okCancelBtnsPanel;
-        private CheckEdit m_plant3DRadioBtn;
-        private CheckEdit m_relatedPropertiesCheckBox;
-        private DBufferedTableLayoutPanel m_queryTypeTableLayoutPanel;
-        private DBufferedTableLayoutPanel dBufferedTableLayoutPanel1;
-        private DBufferedTableLayoutPanel dBufferedTableLayoutPanel2;
-        private DBufferedTableLayoutPanel dBufferedTableLayoutPanel3;
-        private DBufferedTableLayoutPanel m_objectTypeTableLayoutPanel;
-        private CheckEdit m_poCheckBox;
-        private CheckEdit m_ngnpoCheckBox;
-        private LabelControl m_optionsLbl;
-        private CheckEdit m_gnpoCheckBox;
-        private CheckEdit m_revisionsRadioBtn;
-        private LabelControl m_examples1Lbl;
-        private DBufferedTableLayoutPanel m_groupRowsTableLayoutPanel;
-        private CheckEdit m_groupLineGroupsCheckBox;
-        private LabelControl m_lineGroupDelimiterLbl;
-        private TextEdit m_lineGroupDelimiterTextBox;
-        private CheckEdit m_groupSymbolsCheckBox;
-        private LabelControl m_symbolDelimiterLbl;
-        private TextEdit m_symbolDelimiterTextBox;
 
         private static ILog Log => PlantToolLogger.LogHelper.Log();
 
@@ -220,9 +163,9 @@ namespace FenroNor.PlantReporter
 
             // Older AutoCAD versions get the first example set and every other version gets the
             // second, because filter syntax shown in the examples differs between them.
-            if (Manager.Instance.PRSettings.PlantDataSettings.AutoCADVersion == AutoCADVersion.AutoCAD2009 ||
-                Manager.Instance.PRSettings.PlantDataSettings.AutoCADVersion == AutoCADVersion.AutoCAD2010 ||
-                Manager.Instance.PRSettings.PlantDataSettings.AutoCADVersion == AutoCADVersion.AutoCAD2011)
+            if (Manager.Instance.PRSettings.PlantDataSettings.AutoCADVersion == AutoCADVersion.AC2009 ||
+                Manager.Instance.PRSettings.PlantDataSettings.AutoCADVersion == AutoCADVersion.AC2010 ||
+                Manager.Instance.PRSettings.PlantDataSettings.AutoCADVersion == AutoCADVersion.AC2011)
             {
                 this.m_examples2Lbl.Text = PlantToolsResources.Filter_Examples2_V1;
             }
@@ -322,7 +265,7 @@ namespace FenroNor.PlantReporter
 
             string propertyCaption = dataRow[1] as string;
 
-            SortOrderType sortOrder = SortOrderType.NoSort;
+            SortOrderType sortOrder = SortOrderType.None;
 
             TypeConverter converter = TypeDescriptor.GetConverter(typeof(SortOrderType));
 
@@ -346,7 +289,7 @@ namespace FenroNor.PlantReporter
             {
                 // A property newly given a sort order takes m_sortIndex. One that already has an
                 // index keeps it, even if its order was just set to NoSort.
-                if (queryDefItem.GetSortIndex(propertyName) == -1 && sortOrder != SortOrderType.NoSort)
+                if (queryDefItem.GetSortIndex(propertyName) == -1 && sortOrder != SortOrderType.None)
                 {
                     queryDefItem.SetColumnInfo(propertyName, propertyCaption, sortOrder, m_sortIndex);
                 }

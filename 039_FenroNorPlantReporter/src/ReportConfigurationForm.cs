@@ -1,3 +1,4 @@
+using FenroNor.PlantProjectConfig.Exceptions;
 using FenroNor.AcPlant;
 using FenroNor.AcPlant.Project;
 using FenroNor.PlantProjectConfig;
@@ -8,12 +9,9 @@ using FenroNor.PlantProjectConfig.Configs.PlantReporterConfig.Query;
 using FenroNor.PlantProjectConfig.Configs.PRSettings.Enums;
 using FenroNor.PlantProjectConfig.Configs.ProjectQueriesConfig;
 using FenroNor.PlantProjectConfig.Utilities;
-using FenroNor.PlantReporter.FrameWork;
-using FenroNor.PlantReporter.FrameWork.Utils;
 using FenroNor.PlantToolsCommon;
 using FenroNor.PlantToolsCommon.Cloud;
 using FenroNor.PlantToolsCommon.HelpViewer;
-using FenroNor.PlantToolsCommon.Interfaces;
 using FenroNor.PlantToolResources;
 using FenroNor.PlantToolResources.Resources;
 using FenroNor.PlantToolLogger;
@@ -251,14 +249,14 @@ namespace FenroNor.PlantReporter
                 // touching the radios stores it back as One_Report_Project.
                 switch (_currentReportConfig.OutputType)
                 {
-                    case OutputType.One_Report_Project:
-                    case OutputType.One_Report:
+                    case OutputType.OneReportPerProject:
+                    case OutputType.OneReport:
                         m_oneReportProjectRadioBtn.Checked = true;
                         break;
-                    case OutputType.One_Report_Drawing:
+                    case OutputType.OneReportPerDrawing:
                         m_oneReportDrawingRadioBtn.Checked = true;
                         break;
-                    case OutputType.One_Report_Object:
+                    case OutputType.OneReportPerObject:
                         m_oneReportObjectRadioBtn.Checked = true;
                         break;
                 }
@@ -460,7 +458,7 @@ namespace FenroNor.PlantReporter
         private void Sync()
         {
             bool isProjectPathPseudonymized = false;
-            if (SettingsManager.Instance.PRSharedSettings.PlantDataSettings.ReportFilesLocationType == LocationType.ProjectRelative)
+            if (SettingsManager.Instance.PRSharedSettings.PlantDataSettings.ReportFilesLocationType == LocationType.Project)
             {
                 var projectDir = PlantProject_.ProjectFolderPath;
                 // Without an existing project folder, the method returns before the collection is
@@ -468,7 +466,7 @@ namespace FenroNor.PlantReporter
                 if (String.IsNullOrEmpty(projectDir) || !Directory.Exists(projectDir)) return;
                 // Assumes at least one project manager is loaded; an empty list throws here.
                 var projectFolder = Manager.Instance.CurrentProjectManagers[0].FilePath;
-                isProjectPathPseudonymized = FenroNor.AcPlant.Utils.IsCollaborationProject(Path.GetDirectoryName(projectFolder));
+                isProjectPathPseudonymized = Utils.IsCollaborationProject(Path.GetDirectoryName(projectFolder));
                 SettingsManager.Instance.CollaborationUtils = new CollaborationUtilsCli(Path.GetDirectoryName(projectFolder), isProjectPathPseudonymized);
             }
 
@@ -489,14 +487,14 @@ namespace FenroNor.PlantReporter
             UpdateAvailableRepConfigs();
             TypeConverter converter = TypeDescriptor.GetConverter(typeof(OutputType));
 
-            m_oneReportProjectRadioBtn.Tag = OutputType.One_Report_Project;
-            m_oneReportProjectRadioBtn.Text = converter.ConvertToString(OutputType.One_Report_Project);
+            m_oneReportProjectRadioBtn.Tag = OutputType.OneReportPerProject;
+            m_oneReportProjectRadioBtn.Text = converter.ConvertToString(OutputType.OneReportPerProject);
 
-            m_oneReportDrawingRadioBtn.Tag = OutputType.One_Report_Drawing;
-            m_oneReportDrawingRadioBtn.Text = converter.ConvertToString(OutputType.One_Report_Drawing);
+            m_oneReportDrawingRadioBtn.Tag = OutputType.OneReportPerDrawing;
+            m_oneReportDrawingRadioBtn.Text = converter.ConvertToString(OutputType.OneReportPerDrawing);
 
-            m_oneReportObjectRadioBtn.Tag = OutputType.One_Report_Object;
-            m_oneReportObjectRadioBtn.Text = converter.ConvertToString(OutputType.One_Report_Object);
+            m_oneReportObjectRadioBtn.Tag = OutputType.OneReportPerObject;
+            m_oneReportObjectRadioBtn.Text = converter.ConvertToString(OutputType.OneReportPerObject);
 
             m_targetCmbBox.SelectedIndex = -1;
 
@@ -632,7 +630,7 @@ namespace FenroNor.PlantReporter
                 if (ptFileMgr.ShowImportDialog(".revlayout.*",
                         PlantToolsResources.FileExtension_RevLayout_Description,
                         SettingsManager.Instance.PRSharedSettings.PlantDataSettings.ReportFilesProjectRelativePath,
-                        ref selectedPath, ref sTempFolder, false) == DialogResult.OK)
+                        out selectedPath, out sTempFolder, false) == DialogResult.OK)
                 {
                     if (selectedPath != null && selectedPath.Length > 0)
                     {
@@ -660,7 +658,7 @@ namespace FenroNor.PlantReporter
         {
             // The designer opens only when there is a standard query or project-query mode is
             // chosen; otherwise the click does nothing.
-            if (_currentReportConfig.Query != null || _currentReportConfig.QueryMode == QuerySourceMode.ProjectQuery)
+            if (_currentReportConfig.Query != null || _currentReportConfig.QueryMode == QuerySourceMode.Project)
             {
                 try
                 {
@@ -877,7 +875,7 @@ namespace FenroNor.PlantReporter
         {
             string message = null;
             bool enabled = true;
-            if (_currentReportConfig.TargetType == TargetType.XLSX)
+            if (_currentReportConfig.TargetType == TargetType.Xlsx)
             {
                 enabled = true;
                 _errorProvider.SetError(_exportFilePathTxtBox, null);
@@ -1041,7 +1039,7 @@ namespace FenroNor.PlantReporter
         {
             if (_currentReportConfig != null && m_oneReportProjectRadioBtn.Checked)
             {
-                _currentReportConfig.OutputType = OutputType.One_Report_Project;
+                _currentReportConfig.OutputType = OutputType.OneReportPerProject;
                 UpdateSaveDeleteOkBtnState();
             }
         }
@@ -1050,7 +1048,7 @@ namespace FenroNor.PlantReporter
         {
             if (_currentReportConfig != null && m_oneReportDrawingRadioBtn.Checked)
             {
-                _currentReportConfig.OutputType = OutputType.One_Report_Drawing;
+                _currentReportConfig.OutputType = OutputType.OneReportPerDrawing;
                 UpdateSaveDeleteOkBtnState();
             }
         }
@@ -1059,7 +1057,7 @@ namespace FenroNor.PlantReporter
         {
             if (_currentReportConfig != null && m_oneReportObjectRadioBtn.Checked)
             {
-                _currentReportConfig.OutputType = OutputType.One_Report_Object;
+                _currentReportConfig.OutputType = OutputType.OneReportPerObject;
                 UpdateSaveDeleteOkBtnState();
             }
         }
@@ -1254,7 +1252,7 @@ namespace FenroNor.PlantReporter
             m_standardQueryRadioBtn.Enabled = true;
             m_projectQueryRadioBtn.Enabled = true;
 
-            bool project = _currentReportConfig.QueryMode == QuerySourceMode.ProjectQuery;
+            bool project = _currentReportConfig.QueryMode == QuerySourceMode.Project;
             m_standardQueryRadioBtn.Checked = !project;
             m_projectQueryRadioBtn.Checked = project;
             m_projectQueryCmbBox.EditValue = _currentReportConfig.ProjectQueryName;
@@ -1297,7 +1295,7 @@ namespace FenroNor.PlantReporter
         {
             if (_currentReportConfig != null && m_standardQueryRadioBtn.Checked)
             {
-                _currentReportConfig.QueryMode = QuerySourceMode.StandardQuery;
+                _currentReportConfig.QueryMode = QuerySourceMode.Standard;
                 UpdateQuerySourceEnablement();
                 UpdateSaveDeleteOkBtnState();
             }
@@ -1307,7 +1305,7 @@ namespace FenroNor.PlantReporter
         {
             if (_currentReportConfig != null && m_projectQueryRadioBtn.Checked)
             {
-                _currentReportConfig.QueryMode = QuerySourceMode.ProjectQuery;
+                _currentReportConfig.QueryMode = QuerySourceMode.Project;
                 UpdateQuerySourceEnablement();
                 UpdateSaveDeleteOkBtnState();
             }

@@ -1,3 +1,4 @@
+using FenroNor.PlantProjectConfig.Exceptions;
 using FenroNor.AcPlant.DataViews;
 using FenroNor.ElriTor;
 using FenroNor.ElriTor.Enums;
@@ -20,6 +21,7 @@ using System.Collections.ObjectModel;
 using System.Collections.Specialized;
 using System.Data;
 using System.IO;
+using PathVariables = FenroNor.PlantProjectConfig.Configs.PlantReporterConfig.Utils.PathVariables;
 using ColumnInfo = FenroNor.PlantProjectConfig.Configs.PlantReporterConfig.Query.ColumnInfo;
 
 namespace FenroNor.PlantReporter
@@ -81,7 +83,7 @@ namespace FenroNor.PlantReporter
                     Collection<DrawingFileProjectItem> dwgs = useProjectData ? null : prjMng.SelectedDrawings;// drawings are select in the interface using a treeview
                  
                     // Getting the query
-                    AqaDataTable dtTemp = GetQueryData(prjMng, queryDef, dwgs, ref errList, progressCallback, repConfig);
+                    PelberaDataTable dtTemp = GetQueryData(prjMng, queryDef, dwgs, ref errList, progressCallback, repConfig);
                     if (dtTemp != null)
                     {
                         if (dt == null)
@@ -138,7 +140,7 @@ namespace FenroNor.PlantReporter
             // Do multiple queries only if required.
 
             Collection<DrawingFileProjectItem> dwgs = null;
-            AqaDataTable dtQueryData = null;
+            PelberaDataTable dtQueryData = null;
 
             PathVariables generalVars;
 
@@ -164,7 +166,7 @@ namespace FenroNor.PlantReporter
             switch (repConfig.OutputType)
             {
                 // One report for all selected projects
-                case OutputType.Single:
+                case OutputType.OneReport:
                     // No per-drawing progress applies here: one report covers every
                     // selected drawing, so a per-drawing "reading..." marquee would
                     // have no drawing to attribute the query cost to.
@@ -183,7 +185,7 @@ namespace FenroNor.PlantReporter
 
                             // Some configurations don't need to get records per project. The query returns info for all
                             // drawings simultaneously. Get the data
-                            AqaDataTable dt = GetQueryData(prjMng, repConfig.Query, dwgs, ref errList, progressCallback, repConfig);
+                            PelberaDataTable dt = GetQueryData(prjMng, repConfig.Query, dwgs, ref errList, progressCallback, repConfig);
                             if (dt != null)
                             {
                                 // The first non-null table becomes the accumulator and later
@@ -207,7 +209,7 @@ namespace FenroNor.PlantReporter
                     break;
 
                 // One report per project
-                case OutputType.PerProject:
+                case OutputType.OneReportPerProject:
                     if (preloadedQueryTable != null)
                     {
                         foreach (KeyValuePair<ProjectManager, DataTable> kvp
@@ -248,7 +250,7 @@ namespace FenroNor.PlantReporter
                     break;
 
                 // One report per drawing
-                case OutputType.PerDrawing:
+                case OutputType.OneReportPerDrawing:
                     // When the caller has already run the query, split the loaded table
                     // up by drawing GUID instead of running the query again once per
                     // drawing. The GUID slice is in-memory through GetDrawingGuidColumn
@@ -278,7 +280,7 @@ namespace FenroNor.PlantReporter
                             {
                                 // With project data, a stored project query selects the P&ID or
                                 // the piping drawings according to its mode.
-                                dwgs = (projectQuery.Mode == ProjectQueryClassMode.PnId)
+                                dwgs = (projectQuery.Mode == ProjectQueryClassMode.Pid)
                                     ? prjMng.GetPnIdDrawings()
                                     : prjMng.GetPipingDrawings();
                             }
@@ -288,10 +290,10 @@ namespace FenroNor.PlantReporter
                                 // previous project, or null on the first pass.
                                 switch (repConfig.Query.QueryType)
                                 {
-                                    case QueryType.PnPObjects:
+                                    case QueryType.PIDClasses:
                                         dwgs = prjMng.GetPnIdDrawings();
                                         break;
-                                    case QueryType.PipingObjects:
+                                    case QueryType.Plant3DClasses:
                                         dwgs = prjMng.GetPipingDrawings();
                                         break;
                                     case QueryType.Drawings:
@@ -345,8 +347,8 @@ namespace FenroNor.PlantReporter
                                 // ArgumentException for invalid path characters. A null or empty
                                 // ResolvedFileName produces null here.
                                 string drawingFolderPath = System.IO.Path.GetDirectoryName(resolvedDrawingPath);
-                                generalVars.SetVariable(Variables.DrawingObjectPath, drawingFolderPath);
-                                generalVars.SetVariable(Variables.DrawingFileName,
+                                generalVars.SetVariable(Variables.DrawingPath, drawingFolderPath);
+                                generalVars.SetVariable(Variables.DrawingName,
                                     System.IO.Path.GetFileNameWithoutExtension(resolvedDrawingPath));
                                 generalVars.SetVariable(Variables.DrawingTitle, dwg.Title);
                                 // The drawing GUID is normalized so that these records match the
@@ -359,7 +361,7 @@ namespace FenroNor.PlantReporter
                     break;
 
                 // One report per object in the project
-                case OutputType.PerObject:
+                case OutputType.OneReportPerObject:
                     if (preloadedQueryTable != null)
                     {
                         foreach (KeyValuePair<ProjectManager, DataTable> kvp
@@ -468,32 +470,32 @@ namespace FenroNor.PlantReporter
             bool setProjectPathAndName)
         {
             PathVariables pv = new PathVariables();
-            pv.SetVariable(Variables.ReportID, reportConfig.Name);
+            pv.SetVariable(Variables.ReportConfigurationName, reportConfig.Name);
             // GetProjectNumber returns null when the number cannot be read, and the variable is
             // then set to null.
-            pv.SetVariable(Variables.ProjectNo, GetProjectNumber(prjMng));
+            pv.SetVariable(Variables.ProjectNumber, GetProjectNumber(prjMng));
 
             // Revision variables are always set, to null when no revision is configured, so every
             // variable has a defined value in each record.
             if (reportConfig.Revision1 != null)
             {
-                pv.SetVariable(Variables.Revision1No, reportConfig.Revision1.Number);
-                pv.SetVariable(Variables.Revision1Type, FenroNor.PlantProjectConfig.Configs.PlantReporterConfig.Revisions.Enums.RevisonTypesExtension.Name(reportConfig.Revision1.RevisionType));
+                pv.SetVariable(Variables.RevisionNumber1, reportConfig.Revision1.Number);
+                pv.SetVariable(Variables.RevisionType1, FenroNor.PlantProjectConfig.Configs.PlantReporterConfig.Revisions.Enums.RevisonTypesExtension.Name(reportConfig.Revision1.RevisionType));
             }
             else
             {
-                pv.SetVariable(Variables.Revision1No, null);
-                pv.SetVariable(Variables.Revision1Type, null);
+                pv.SetVariable(Variables.RevisionNumber1, null);
+                pv.SetVariable(Variables.RevisionType1, null);
             }
             if (reportConfig.Revision2 != null)
             {
-                pv.SetVariable(Variables.Revision2No, reportConfig.Revision2.Number);
-                pv.SetVariable(Variables.Revision2Type, FenroNor.PlantProjectConfig.Configs.PlantReporterConfig.Revisions.Enums.RevisonTypesExtension.Name(reportConfig.Revision2.RevisionType));
+                pv.SetVariable(Variables.RevisionNumber2, reportConfig.Revision2.Number);
+                pv.SetVariable(Variables.RevisionType2, FenroNor.PlantProjectConfig.Configs.PlantReporterConfig.Revisions.Enums.RevisonTypesExtension.Name(reportConfig.Revision2.RevisionType));
             }
             else
             {
-                pv.SetVariable(Variables.Revision2No, null);
-                pv.SetVariable(Variables.Revision2Type, null);
+                pv.SetVariable(Variables.RevisionNumber2, null);
+                pv.SetVariable(Variables.RevisionType2, null);
             }
 
             return pv;
@@ -633,7 +635,7 @@ namespace FenroNor.PlantReporter
             if (dt == null)
                 return;
 
-            DataView dv = dt.DefaultView;
+            System.Data.DataView dv = dt.DefaultView;
             // Setting Sort on the table's DefaultView changes the shared default view, so other
             // users of dt.DefaultView see the PnPID order too.
             dv.Sort = "PnPID";
@@ -661,7 +663,7 @@ namespace FenroNor.PlantReporter
                             dt2.Rows.Add(drv.Row.ItemArray);
                         }
                         PathVariables generalVars = CreateGeneralVariables(projectManager, repConfig, true);
-                        generalVars.SetVariable(Variables.PnPID, pnpId);
+                        generalVars.SetVariable(Variables.ObjectPID, pnpId);
                         string tmp2 = null;
                         string tmp3 = null;
                         reportDataCollection.Add(CreateReportData(dt2, generalVars, null, projectManager, ReportScope.Object, tmp2, tmp3));
@@ -749,7 +751,7 @@ namespace FenroNor.PlantReporter
             foreach (string folderName in order)
             {
                 PathVariables vars = CreateGeneralVariables(prjMng, repConfig, true);
-                vars.SetVariable(Variables.FolderName,
+                vars.SetVariable(Variables.Folder,
                     string.IsNullOrEmpty(folderName) ? null : folderName);
 
                 string folderGuid = null;
@@ -914,8 +916,8 @@ namespace FenroNor.PlantReporter
                 {
                     // Drawing variables are resolved from the computed drawing columns added by
                     // AddDrawingIdentityColumns.
-                    vars.SetVariable(Variables.DrawingObjectPath, GetColumnValue(firstRow, DrawingPathColumnName));
-                    vars.SetVariable(Variables.DrawingFileName, GetColumnValue(firstRow, DrawingNameColumnName));
+                    vars.SetVariable(Variables.DrawingPath, GetColumnValue(firstRow, DrawingPathColumnName));
+                    vars.SetVariable(Variables.DrawingName, GetColumnValue(firstRow, DrawingNameColumnName));
                     vars.SetVariable(Variables.DrawingTitle, GetColumnValue(firstRow, DrawingTitleColumnName));
                 }
 
@@ -977,12 +979,12 @@ namespace FenroNor.PlantReporter
             }
         }
 
-        private static AqaDataTable GetQueryData(ProjectManager prjMng,
+        private static PelberaDataTable GetQueryData(ProjectManager prjMng,
             QueryDefinition queryDef, Collection<DrawingFileProjectItem> dwgs,
             ref List<string> errList, Action<int, int, string> progressCallback = null,
             ReportConfiguration repConfig = null)
         {
-            AqaDataTable dt = null;
+            PelberaDataTable dt = null;
 
             // If a project query is specified, use it instead of the query definition contained in the report configuration
             ProjectQuery projectQuery = ResolveProjectQuery(repConfig);
@@ -993,7 +995,7 @@ namespace FenroNor.PlantReporter
             {
                 try
                 {
-                    IDatabase_ database = projectQuery.Mode == FenroNor.PlantProjectConfig.Configs.ProjectQueriesConfig.ProjectQueryClassMode.PnId
+                    IDatabase_ database = projectQuery.Mode == FenroNor.PlantProjectConfig.Configs.ProjectQueriesConfig.ProjectQueryClassMode.Pid
                         ? prjMng.PidDatabase
                         : prjMng.PipingDatabase;
 
@@ -1009,7 +1011,7 @@ namespace FenroNor.PlantReporter
                         prjMng.NPOxUtils, true, projectQuery.ObjectTypes, ToDrawingGuids(dwgs),
                         progressCallback, null,
                         // Cross-entity side: the piping database for a P&ID query, none otherwise.
-                        projectQuery.Mode == FenroNor.PlantProjectConfig.Configs.ProjectQueriesConfig.ProjectQueryClassMode.PnId
+                        projectQuery.Mode == FenroNor.PlantProjectConfig.Configs.ProjectQueriesConfig.ProjectQueryClassMode.Pid
                             ? prjMng.PipingDatabase
                             : null);
                     // The project and data-source columns are added before the result is returned.
@@ -1047,7 +1049,7 @@ namespace FenroNor.PlantReporter
             // Obtaining the data
             try
             {
-                if (queryDef.QueryType == QueryType.PnPObjects)
+                if (queryDef.QueryType == QueryType.PIDClasses)
                 {
                     // Merged into a single result. The query is restricted to P&Ids drawings.
                     IDatabase_ db = prjMng.PidDatabase;
@@ -1056,7 +1058,7 @@ namespace FenroNor.PlantReporter
                    
                     dt = mcView.GetDataTable();
                 }
-                else if (queryDef.QueryType == QueryType.PipingObjects)
+                else if (queryDef.QueryType == QueryType.Plant3DClasses)
                 {
                     // Merged into a single result. The query is restricted to piping drawings.
                     IDatabase_ db = prjMng.PipingDatabase;
@@ -1113,7 +1115,7 @@ namespace FenroNor.PlantReporter
                         var pipingRowsToRemove = new List<DataRow>();
                         DrawingsDataView drDataViewPiping = PrepareDrawingsDataView(queryDef, pipingDb, dwgs);
     
-                        AqaDataTable pipingTable = drDataViewPiping.GetDataTable();
+                        PelberaDataTable pipingTable = drDataViewPiping.GetDataTable();
                         DataColumn dcPiping = pipingTable.Columns.Add("DrawingType", typeof(string));
                         dcPiping.Caption = PlantToolsResources.DrawingType;
 
@@ -1140,7 +1142,7 @@ namespace FenroNor.PlantReporter
                     if (isoDb != null)
                     {
                         DrawingsDataView drDataViewIso = PrepareDrawingsDataView(queryDef, isoDb, dwgs);
-                        AqaDataTable isoTable = drDataViewIso.GetDataTable();
+                        PelberaDataTable isoTable = drDataViewIso.GetDataTable();
                         DataColumn dcIso = isoTable.Columns.Add("DrawingType", typeof(string));
                         dcIso.Caption = PlantToolsResources.DrawingType;
                         // Iso and Ortho tables are not filtered on PnPType, so every row they
@@ -1158,7 +1160,7 @@ namespace FenroNor.PlantReporter
                     {
                         DrawingsDataView drDataViewO = PrepareDrawingsDataView(queryDef, orthoDb, dwgs);
                        
-                        AqaDataTable orthoTable = drDataViewO.GetDataTable();
+                        PelberaDataTable orthoTable = drDataViewO.GetDataTable();
                         DataColumn dcO = orthoTable.Columns.Add("DrawingType", typeof(string));
                         dcO.Caption = PlantToolsResources.DrawingType;
                         foreach (DataRow row in orthoTable.Rows)
@@ -1180,7 +1182,7 @@ namespace FenroNor.PlantReporter
 
             return dt;
         }
-        private static void AddProjectAndDataSourceColumns(AqaDataTable dt, ProjectManager prjMng)
+        private static void AddProjectAndDataSourceColumns(PelberaDataTable dt, ProjectManager prjMng)
         {
             if (dt == null)
                 return;
@@ -1262,7 +1264,7 @@ namespace FenroNor.PlantReporter
             if (repConfig == null)
                 return null;
 
-            if (repConfig.QueryMode != QuerySourceMode.StoredProject)
+            if (repConfig.QueryMode != QuerySourceMode.Project)
                 return null;
 
             // A whitespace-only name counts as no name, so the embedded query definition is used.
@@ -1331,74 +1333,74 @@ namespace FenroNor.PlantReporter
                         // The AcPlantException handler does not catch it.
                         switch (Manager.Instance.PRSettings.PlantDataSettings.AutoCADVersion)
                         {
-                            case AutoCADVersion.Acad2009:
+                            case AutoCADVersion.AC2009:
                                 autoCadExtension = "2009";
                                 break;
-                            case AutoCADVersion.Acad2010:
+                            case AutoCADVersion.AC2010:
                                 autoCadExtension = "2010";
                                 break;
 
-                            case AutoCADVersion.Acad2011:
+                            case AutoCADVersion.AC2011:
                                 autoCadExtension = "2011";
                                 break;
 
-                            case AutoCADVersion.Acad2012:
+                            case AutoCADVersion.AC2012:
                                 autoCadExtension = "2012";
                                 break;
 
-                            case AutoCADVersion.Acad2013:
+                            case AutoCADVersion.AC2013:
                                 autoCadExtension = "2013";
                                 break;
 
-                            case AutoCADVersion.Acad2014:
+                            case AutoCADVersion.AC2014:
                                 autoCadExtension = "2014";
                                 break;
 
-                            case AutoCADVersion.Acad2015:
+                            case AutoCADVersion.AC2015:
                                 autoCadExtension = "2015";
                                 break;
 
-                            case AutoCADVersion.Acad2016:
+                            case AutoCADVersion.AC2016:
                                 autoCadExtension = "2016";
                                 break;
 
-                            case AutoCADVersion.Acad2017:
+                            case AutoCADVersion.AC2017:
                                 autoCadExtension = "2017";
                                 break;
 
-                            case AutoCADVersion.Acad2018:
+                            case AutoCADVersion.AC2018:
                                 autoCadExtension = "2018";
                                 break;
 
-                            case AutoCADVersion.Acad2019:
+                            case AutoCADVersion.AC2019:
                                 autoCadExtension = "2019";
                                 break;
 
-                            case AutoCADVersion.Acad2020:
+                            case AutoCADVersion.AC2020:
                                 autoCadExtension = "2020";
                                 break;
 
-                            case AutoCADVersion.Acad2022:
+                            case AutoCADVersion.AC2022:
                                 autoCadExtension = "2022";
                                 break;
 
-                            case AutoCADVersion.Acad2023:
+                            case AutoCADVersion.AC2023:
                                 autoCadExtension = "2023";
                                 break;
 
-                            case AutoCADVersion.Acad2024:
+                            case AutoCADVersion.AC2024:
                                 autoCadExtension = "2024";
                                 break;
 
-                            case AutoCADVersion.Acad2025:
+                            case AutoCADVersion.AC2025:
                                 autoCadExtension = "2025";
                                 break;
 
-                            case AutoCADVersion.Acad2026:
+                            case AutoCADVersion.AC2026:
                                 autoCadExtension = "2026";
                                 break;
 
-                            case AutoCADVersion.Acad2027:
+                            case AutoCADVersion.AC2027:
                                 autoCadExtension = "2027";
                                 break;
                                
@@ -1415,13 +1417,13 @@ namespace FenroNor.PlantReporter
                             // classes in the P&ID class definitions.
                             switch (qryDef.QueryType)
                             {
-                                case QueryType.PnPObjects:
+                                case QueryType.PIDClasses:
                                     cross = prjMng.GetPidClassDefinition(rel.ClassName);
                                     break;
-                                case QueryType.RevisionsDb:
+                                case QueryType.Revisions:
                                     cross = null;
                                     break;
-                                case QueryType.PipingObjects:
+                                case QueryType.Plant3DClasses:
                                     cross = prjMng.GetPipingClassDefinition(rel.ClassName);
                                     break;
                                 default:
@@ -1497,7 +1499,7 @@ namespace FenroNor.PlantReporter
             return mcView;
         }
 
-        private static AcPlantCommon.Enums.DataViewObjectType FromQueryObjectTypeToDataViewObjectType(ObjectTypeFlag objectTypeFlag)
+        private static FenroNor.ElriTor.Enums.DataViewObjectType FromQueryObjectTypeToDataViewObjectType(ObjectTypeFlag objectTypeFlag)
         {
             int r = 0;
 
@@ -1505,18 +1507,18 @@ namespace FenroNor.PlantReporter
 
             // Each query flag is mapped on its own and the results are OR-ed into one mask. A flag
             // with none of the three bits gives 0, which is an empty object type set.
-            if ((val & ObjectTypeFlag.DrawingOnly) == ObjectTypeFlag.DrawingOnly)
-                r |= (int)AcPlantCommon.Enums.DataViewObjectType.Drawing;
+            if ((val & ObjectTypeFlag.Placed) == ObjectTypeFlag.Placed)
+                r |= (int)FenroNor.ElriTor.Enums.DataViewObjectType.Placed;
 
-            if ((val & ObjectTypeFlag.EquipmentNozzleOnly) == ObjectTypeFlag.EquipmentNozzleOnly)
-                r |= (int)AcPlantCommon.Enums.DataViewObjectType.EquipmentNozzle;
+            if ((val & ObjectTypeFlag.GraphicalNotPlaced) == ObjectTypeFlag.GraphicalNotPlaced)
+                r |= (int)FenroNor.ElriTor.Enums.DataViewObjectType.GraphicalNotPlaced;
 
-            if ((val & ObjectTypeFlag.OthersOnly) == ObjectTypeFlag.OthersOnly)
-                r |= (int)AcPlantCommon.Enums.DataViewObjectType.Others;
+            if ((val & ObjectTypeFlag.NonGraphicalNotPlaced) == ObjectTypeFlag.NonGraphicalNotPlaced)
+                r |= (int)FenroNor.ElriTor.Enums.DataViewObjectType.NonGraphicalNotPlaced;
 
             // The cast from the int mask assumes that the DataViewObjectType members are bit
             // values that can be combined.
-            return (AcPlantCommon.Enums.DataViewObjectType)r;
+            return (FenroNor.ElriTor.Enums.DataViewObjectType)r;
         }
 
         private static DrawingsDataView PrepareDrawingsDataView(QueryDefinition qryDef, IDatabase_ db,
@@ -1525,7 +1527,7 @@ namespace FenroNor.PlantReporter
             DrawingsDataView dView = new DrawingsDataView(db, db.NPOxUtils);
             // A drawings query reads its columns only from the first item, so any other items are
             // ignored. An empty Items list throws here.
-            List<AcPlantCommon.ColumnInfo> colDefList = qryDef.Items[0]
+            List<FenroNor.ElriTor.ColumnInfo> colDefList = qryDef.Items[0]
                 .ColumnInfosAsAcPlantCommon;
             dView.AddColumnsInfo(colDefList);
 
@@ -1544,7 +1546,7 @@ namespace FenroNor.PlantReporter
         private static DataTable GetRevisionsTable2(QueryDefinition queryDef)
         {
             // Check
-            if ((queryDef == null) || (queryDef.QueryType != QueryType.RevisionsDb))
+            if ((queryDef == null) || (queryDef.QueryType != QueryType.Revisions))
                 return null;
 
             // Checking input data
@@ -1576,7 +1578,7 @@ namespace FenroNor.PlantReporter
                 return new List<string>();
 
             // Only object queries are checked.
-            if (queryDef.QueryType != QueryType.PnPObjects && queryDef.QueryType != QueryType.PipingObjects)
+            if (queryDef.QueryType != QueryType.PIDClasses && queryDef.QueryType != QueryType.Plant3DClasses)
                 return new List<string>();
 
             foreach (FenroNor.PlantProjectConfig.Configs.PlantReporterConfig.Query.QueryDefinitionItem item
@@ -1606,13 +1608,13 @@ namespace FenroNor.PlantReporter
             if (item == null || string.IsNullOrEmpty(item.ClassName))
                 return;
 
-            AcPlantCommon.IClassDefinition classDef;
+            FenroNor.ElriTor.IClassDefinition classDef;
             switch (queryType)
             {
-                case FenroNor.PlantProjectConfig.Configs.PlantReporterConfig.Enums.QueryType.PnPObjects:
+                case FenroNor.PlantProjectConfig.Configs.PlantReporterConfig.Enums.QueryType.PIDClasses:
                     classDef = prjMng.GetPidClassDefinition(item.ClassName);
                     break;
-                case FenroNor.PlantProjectConfig.Configs.PlantReporterConfig.Enums.QueryType.PipingObjects:
+                case FenroNor.PlantProjectConfig.Configs.PlantReporterConfig.Enums.QueryType.Plant3DClasses:
                     classDef = prjMng.GetPipingClassDefinition(item.ClassName);
                     break;
                 default:
@@ -1624,7 +1626,7 @@ namespace FenroNor.PlantReporter
             if (classDef?.AllProperties == null)
                 return;
 
-            foreach (AcPlantCommon.IClassPropertyDefinition propDef in classDef.AllProperties)
+            foreach (FenroNor.ElriTor.IClassPropertyDefinition propDef in classDef.AllProperties)
             {
                 if (propDef == null || string.IsNullOrEmpty(propDef.Name))
                     continue;

@@ -1,3 +1,4 @@
+using FenroNor.PlantProjectConfig.Exceptions;
 using System;
 using System.Collections.ObjectModel;
 using System.ComponentModel;
@@ -23,8 +24,8 @@ using DevExpress.XtraReports.Security;
 using DevExpress.XtraReports.UI;
 using DevExpress.XtraReports.UserDesigner;
 using log4net;
-using ReportData = FenroNor.PlantReporterCommon.ReportData;
 using Resources = FenroNor.PlantToolResources.Resources.PlantToolsResources;
+using PathVariables = FenroNor.PlantProjectConfig.Configs.PlantReporterConfig.Utils.PathVariables;
 
 namespace FenroNor.PlantReporter
 {
@@ -89,7 +90,7 @@ namespace FenroNor.PlantReporter
             _report.PrintingSystem.ProgressReflector = null;
 
             //Create memory stream for creating clone reports for other document types
-            if (_repConfig.OutputType == OutputType.Excel || _repConfig.OutputType == OutputType.Word)
+            if (_repConfig.TargetType == TargetType.Xls || _repConfig.TargetType == TargetType.Docx)
             {
                 _reportLayoutStream = new MemoryStream();
                 _report.SaveLayoutToXml(_reportLayoutStream);
@@ -155,7 +156,7 @@ namespace FenroNor.PlantReporter
 
                 //create designer form
                 XRDesignFormExBase designerForm;
-                if (Manager.Instance.PRSettings.GeneralSettings.ReportDesigner == PlantProjectConfig.Configs.PRSettings.Enums.ReportDesigner.Classic)
+                if (Manager.Instance.PRSettings.GeneralSettings.ReportDesigner == PlantProjectConfig.Configs.PRSettings.Enums.ReportDesigner.Normal)
                 {
                     designerForm = new XRDesignFormEx();
                 }
@@ -241,7 +242,7 @@ namespace FenroNor.PlantReporter
                 }
 
                 XRDesignFormExBase designerForm;
-                if (Manager.Instance.PRSettings.GeneralSettings.ReportDesigner == PlantProjectConfig.Configs.PRSettings.Enums.ReportDesigner.Classic)
+                if (Manager.Instance.PRSettings.GeneralSettings.ReportDesigner == PlantProjectConfig.Configs.PRSettings.Enums.ReportDesigner.Normal)
                 {
                     designerForm = new XRDesignFormEx();
                 }
@@ -337,7 +338,7 @@ namespace FenroNor.PlantReporter
             // The options dialog is skipped for the Print target. For unlisted targets
             // ShowExportOptionsDialog returns None, which never cancels.
             if (_repConfig.ShowPrintOptions
-                && _repConfig.TargetType != TargetType.Print
+                && _repConfig.TargetType != TargetType.Printer
                 && ShowExportOptionsDialog() == DialogResult.Cancel)
             {
                 return null;
@@ -361,7 +362,7 @@ namespace FenroNor.PlantReporter
                     // continuous numbering.
                     _report.PrintingSystem.ContinuousPageNumbering = true;
                 }
-                if (_repConfig.TargetType == TargetType.Print)
+                if (_repConfig.TargetType == TargetType.Printer)
                 {
                     PrintData(_repConfig.ShowPrintOptions);
                     return String.Empty;
@@ -391,7 +392,7 @@ namespace FenroNor.PlantReporter
                 _report.DataSource = _repDataCol[i].DataTable;
                 BindRevisionSubreport(_report, _repDataCol[i].ScopeGuid);
                 _report.CreateDocument();
-                if (_repConfig.TargetType == TargetType.Print)
+                if (_repConfig.TargetType == TargetType.Printer)
                 {
                     // The print dialog is offered only for the first document. Later ones go to
                     // the printer chosen in the system, with no prompt.
@@ -463,7 +464,7 @@ namespace FenroNor.PlantReporter
         {
             #region Export file does not exist 
 
-            if (_repConfig.TargetType == TargetType.Print)
+            if (_repConfig.TargetType == TargetType.Printer)
             {
                 return String.Empty;
             }
@@ -520,7 +521,7 @@ namespace FenroNor.PlantReporter
         internal string PrintComparison(System.Collections.Generic.List<ComparisonData> comparisonDataList, System.Collections.Generic.List<string> primaryKeyColumns, FormattingOptions formatting)
         {
             if (_repConfig.ShowPrintOptions
-                && _repConfig.TargetType != TargetType.Print
+                && _repConfig.TargetType != TargetType.Printer
                 && ShowExportOptionsDialog() == DialogResult.Cancel)
             {
                 return null;
@@ -528,7 +529,7 @@ namespace FenroNor.PlantReporter
 
             // Xls and Xlsx cells are exported as text, so compared values keep their displayed
             // form instead of being converted to numbers or dates.
-            if (_repConfig.TargetType == TargetType.Excel)
+            if (_repConfig.TargetType == TargetType.Xls)
             {
                 _report.ExportOptions.Xls.TextExportMode = TextExportMode.Text;
             }
@@ -556,7 +557,7 @@ namespace FenroNor.PlantReporter
                     }
                     _report.PrintingSystem.ContinuousPageNumbering = true;
                 }
-                if (_repConfig.TargetType == TargetType.Print)
+                if (_repConfig.TargetType == TargetType.Printer)
                 {
                     PrintData(_repConfig.ShowPrintOptions);
                     return String.Empty;
@@ -598,7 +599,7 @@ namespace FenroNor.PlantReporter
                 {
                     Manager.SetScriptPermission(new ScriptPermissionManager(ExecutionMode.Deny));
                 }
-                if (_repConfig.TargetType == TargetType.Print)
+                if (_repConfig.TargetType == TargetType.Printer)
                 {
                     PrintData(_repConfig.ShowPrintOptions && (i == 0));
                     continue;
@@ -754,13 +755,13 @@ namespace FenroNor.PlantReporter
                 return revisionTable;
             }
 
-            string changeTypeColumn = revisionsHandler.GetRevisionsTableColumnKey(RevisionsTableColumns.RevisionChangeType);
+            string changeTypeColumn = revisionsHandler.GetRevisionsTableColumnKey(RevisionsTableColumns.PTStatus);
             if (string.IsNullOrEmpty(changeTypeColumn) || !revisionTable.Columns.Contains(changeTypeColumn))
             {
                 return revisionTable;
             }
 
-            string versionName = RevisonTypesExtension.Name(RevisionTypes.VersionSave);
+            string versionName = RevisonTypesExtension.Name(RevisionTypes.Version);
             var filtered = revisionTable.Clone();
             foreach (DataRow row in revisionTable.Rows)
             {
@@ -787,8 +788,8 @@ namespace FenroNor.PlantReporter
                 return revisionTable;
             }
 
-            string recordGuidColumn = revisionsHandler.GetRevisionsTableColumnKey(RevisionsTableColumns.RecordGuid);
-            string dateColumn = revisionsHandler.GetRevisionsTableColumnKey(RevisionsTableColumns.RevisionModificationDate);
+            string recordGuidColumn = revisionsHandler.GetRevisionsTableColumnKey(RevisionsTableColumns.Guid);
+            string dateColumn = revisionsHandler.GetRevisionsTableColumnKey(RevisionsTableColumns.DateTime);
             if (string.IsNullOrEmpty(recordGuidColumn) || string.IsNullOrEmpty(dateColumn)
                 || !revisionTable.Columns.Contains(recordGuidColumn) || !revisionTable.Columns.Contains(dateColumn))
             {
@@ -875,7 +876,7 @@ namespace FenroNor.PlantReporter
                 case TargetType.Csv:
                     var csvController = new CsvExportOptionsControllerEx();
                     return csvController.ShowOptionsDialog(_report.ExportOptions.Csv);
-                case TargetType.Excel:
+                case TargetType.Xls:
                     var xlsController = new XlsExportOptionsControllerEx();
                     return xlsController.ShowOptionsDialog(_report.ExportOptions.Xls);
                 case TargetType.Rtf:
@@ -887,7 +888,7 @@ namespace FenroNor.PlantReporter
                 case TargetType.Xlsx:
                     var xlsxController = new XlsxExportOptionsControllerEx();
                     return xlsxController.ShowOptionsDialog(_report.ExportOptions.Xlsx);
-                case TargetType.Word:
+                case TargetType.Docx:
                     var docxController = new DocxExportOptionsControllerEx();
                     return docxController.ShowOptionsDialog(_report.ExportOptions.Docx);
             }
@@ -902,7 +903,7 @@ namespace FenroNor.PlantReporter
         /// </summary>
         private void ExportData(ref String exportFilePath)
         {
-            if (_repConfig.TargetType == TargetType.Print)
+            if (_repConfig.TargetType == TargetType.Printer)
             {
                 return;
             }
@@ -958,7 +959,7 @@ namespace FenroNor.PlantReporter
                     case TargetType.Csv:
                         _report.ExportToCsv(exportFilePath);
                         break;
-                    case TargetType.Excel:
+                    case TargetType.Xls:
                         _report.ExportToXls(exportFilePath);
                         break;
                     case TargetType.Rtf:
@@ -970,7 +971,7 @@ namespace FenroNor.PlantReporter
                     case TargetType.Xlsx:
                         _report.ExportToXlsx(exportFilePath);
                         break;
-                    case TargetType.Word:
+                    case TargetType.Docx:
                         _report.ExportToDocx(exportFilePath);
                         break;
                 }
@@ -990,7 +991,7 @@ namespace FenroNor.PlantReporter
         {
             #region Check if prerequisites are fulfilled
 
-            if (_repConfig.TargetType != TargetType.Print)
+            if (_repConfig.TargetType != TargetType.Printer)
             {
                 return;
             }
@@ -1030,10 +1031,10 @@ namespace FenroNor.PlantReporter
                 case TargetType.Mht:
                 case TargetType.Text:
                 case TargetType.Csv:
-                case TargetType.Excel:
+                case TargetType.Xls:
                 case TargetType.Rtf:
                 case TargetType.Xlsx:
-                case TargetType.Word:
+                case TargetType.Docx:
                     String ext = TargetTypeUtils.GetTargetExtension(_repConfig.TargetType, null);
                     // The converter is looked up from the TargetType type. The Pdf value here only
                     // supplies that type and does not affect which name is produced.

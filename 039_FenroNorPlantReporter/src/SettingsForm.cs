@@ -1,3 +1,4 @@
+using FenroNor.PlantProjectConfig.Exceptions;
 namespace FenroNor.PlantReporter
 {
 	#region Using Directives
@@ -464,27 +465,27 @@ namespace FenroNor.PlantReporter
 			// is checked, e.g. a stored version outside 2022–2027 saves as 2026 if the user
 			// confirms the change.
 			if (_v2026RadioBtn.Checked)
-				return AutoCADVersion._2026;
+				return AutoCADVersion.AC2026;
 			if (_v2025RadioBtn.Checked)
-				return AutoCADVersion._2025;
+				return AutoCADVersion.AC2025;
 			if (_v2024RadioBtn.Checked)
-				return AutoCADVersion._2024;
+				return AutoCADVersion.AC2024;
 			if (_v2023RadioBtn.Checked)
-				return AutoCADVersion._2023;
+				return AutoCADVersion.AC2023;
 			if (_v2022RadioBtn.Checked)
-				return AutoCADVersion._2022;
+				return AutoCADVersion.AC2022;
 			if (_v2027RadioBtn.Checked)
-				return AutoCADVersion._2027;
-			return AutoCADVersion._2026;
+				return AutoCADVersion.AC2027;
+			return AutoCADVersion.AC2026;
 		}
 
 		private Configuration.PRSettings.Enums.ReportDesigner GetSelectedReportDesigner()
 		{
 			if (_normalDesignerRadioBtn.Checked)
 			{
-				return Configuration.PRSettings.Enums.ReportDesigner.NormalDesigner;
+				return Configuration.PRSettings.Enums.ReportDesigner.Normal;
 			}
-			return Configuration.PRSettings.Enums.ReportDesigner.RibbonDesigner;
+			return Configuration.PRSettings.Enums.ReportDesigner.WithRibbon;
 		}
 
 		private void SetVisualStyle()
@@ -557,8 +558,8 @@ namespace FenroNor.PlantReporter
 			_v2026RadioBtn.Checked = (int)reportSettings.PlantDataSettings.AutoCADVersion == 2026;
 
 			// Report Designer
-			_normalDesignerRadioBtn.Checked = reportSettings.GeneralSettings.ReportDesigner == Configuration.PRSettings.Enums.ReportDesigner.NormalDesigner;
-			_ribbonDesignerRadioBtn.Checked = reportSettings.GeneralSettings.ReportDesigner == Configuration.PRSettings.Enums.ReportDesigner.RibbonDesigner;
+			_normalDesignerRadioBtn.Checked = reportSettings.GeneralSettings.ReportDesigner == Configuration.PRSettings.Enums.ReportDesigner.Normal;
+			_ribbonDesignerRadioBtn.Checked = reportSettings.GeneralSettings.ReportDesigner == Configuration.PRSettings.Enums.ReportDesigner.WithRibbon;
 
 			// Colors
 			_ngnpoColorCpe.Properties.AutomaticColor = Color.FromArgb(Configuration.BaseData.SettingsColors.DefaultStatus006Color);
@@ -817,7 +818,7 @@ namespace FenroNor.PlantReporter
 			// Uses the directory of the first project manager's file, so at least one project
 			// manager must be loaded when the target is the project folder.
 			var projectFilePath = Path.GetDirectoryName(Manager.Instance.CurrentProjectManagers[0].FilePath);
-			var isCollaborationProject = AcPlant.Utils.IsCollaborationProject(projectFilePath);
+			var isCollaborationProject = Utils.IsCollaborationProject(projectFilePath);
 			if (isCollaborationProject)
 			{
 				PlantProjectConfig.SettingsManager.Instance.CollaborationUtils = new CollaborationUtilsCli(projectFilePath, true);
@@ -1157,7 +1158,7 @@ namespace FenroNor.PlantReporter
 					content0Line2
 				});
 
-			var icons = GenericDialogIcons.Warning32;
+			var icons = GenericDialogIcons.Warning;
 			var expInfo = PlantToolsResources.RCFCopy_DuplicateFilesDialog_ExpandedInfo;
 			var taskButTitle0Line0 = PlantToolsResources.RCFCopy_DuplicateFilesDialog_TaskButtons0Line0;
 			var taskButTitle0Line1 = PlantToolsResources.RCFCopy_DuplicateFilesDialog_TaskButtons0Line1;
@@ -1221,7 +1222,7 @@ namespace FenroNor.PlantReporter
 				icons,
 				expInfo,
 				null,
-				GenericDialogIcons.Information16,
+				GenericDialogIcons.Information,
 				false,
 				taskButtonTexts,
 				defaultRadio,

@@ -2,6 +2,7 @@
 using FenroNor.PlantToolLogger;
 using FenroNor.PlantToolResources;
 using FenroNor.PlantToolResources.Resources;
+using Resources = FenroNor.PlantToolResources.Resources;
 using FenroNor.PlantToolsCommon;
 using FenroNor.PlantToolsCommon.HelpViewer;
 

@@ -30,6 +30,10 @@ namespace FenroNor.ElriTor
 		PipingNetwork,
 		PlantPipeRun,
 		P3DObject,
-		Other
-	}
+		Other,
+        Any,
+        ProjectPlantObject,
+        NotProjectPlantObject,
+        GenericNotProjectPlantObject,
+    }
 }

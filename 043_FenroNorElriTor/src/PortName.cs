@@ -22,6 +22,10 @@ namespace FenroNor.ElriTor
 		/// </summary>
 		S4,
 		S5,
-		S6
+		S6,
+		/// <summary>
+		/// Not a pipe end: a port for private use.
+		/// </summary>
+		PRIVATE
 	}
 }

@@ -15,7 +15,6 @@ using FenroNor.PlantToolResources;
 using FenroNor.PlantToolResources.Resources;
 using FenroNor.PlantToolsCommon;
 using FenroNor.PlantToolsCommon.HelpViewer;
-using DevExpress.Utils.Extensions;
 using DevExpress.XtraEditors;
 using DevExpress.XtraEditors.Filtering;
 using DevExpress.XtraEditors.Repository;
@@ -147,7 +146,7 @@ namespace FenroNor.PlantSpecDrivenCommon
                         // Exclusions here follow the project part's type, while ExploreNode and
                         // GetClassCheckState follow the radio button; the two agree only while the
                         // shown part matches the button.
-                        if (projectPart.PartType == ProjectPartType.PidPart)
+                        if (projectPart.PartType == ProjectPartType.PnId)
                         {
                             if (PidClassesToExclude.Contains(clsDef.Name, StringComparer.OrdinalIgnoreCase))
                             {
@@ -1751,6 +1750,11 @@ namespace FenroNor.PlantSpecDrivenCommon
             {
                 return _columnCollection;
             }
+
+            // The palette filter offers columns only, no parameters.
+            public bool CanAddParameters => false;
+
+            public IList<IFilterParameter> Parameters { get; } = new List<IFilterParameter>();
 
             public event EventHandler PropertiesChanged;
             public event EventHandler RowFilterChanged;

@@ -30,7 +30,7 @@ namespace FenroNor.PlantDataManager
         /// other values the union. Cancellation stops gathering and filling and returns the rows
         /// built so far, while any other exception returns null.
         /// </summary>
-        public DataTable GetExistingTagsTable(int mode, IProgress<(int done, int total)> progress, CancellationToken cancellationToken)
+        public DataTable GetExistingTagsTable(int mode, IProgress<(int current, int total)> progress, CancellationToken cancellationToken)
         {
             Log.Debug($"[ExTags] PDMAssignTagDataProvider.GetExistingTagsTable ENTRY: mode={mode} className={_className} progressNull={progress==null}");
             try

@@ -273,7 +273,7 @@ namespace FenroNor.PlantDataManager
             {
                 var settings = SettingsManager.Instance?.AssignTagPropertiesConfiguration;
                 if (settings == null) return PickerPropertyState.Cleared;
-                var classes = projectType == PickerProjectType.P3D ? settings.P3dClasses : settings.PnIdClasses;
+                var classes = projectType == PickerProjectType.P3d ? settings.P3dClasses : settings.PnIdClasses;
                 if (classes == null) return PickerPropertyState.Cleared;
                 foreach (var uc in classes)
                 {
@@ -348,7 +348,7 @@ namespace FenroNor.PlantDataManager
                 IClassDefinition cls0 = _ppm?.Database?.GetClassDefinition(className);
                 if (cls0 == null) return null;
                 var settings = SettingsManager.Instance?.AssignTagPropertiesConfiguration; // PT-5560: committed config is the baseline under any session Formats entries
-                var classes = projectType == PickerProjectType.P3D ? settings?.P3dClasses : settings?.PnIdClasses;
+                var classes = projectType == PickerProjectType.P3d ? settings?.P3dClasses : settings?.PnIdClasses;
                 // Walks from the leaf up. At each class, a session entry is checked before the
                 // config.
                 for (IClassDefinition cur = cls0; cur != null; cur = cur.BaseClass)
@@ -417,7 +417,7 @@ namespace FenroNor.PlantDataManager
         {
             var settings = SettingsManager.Instance?.AssignTagPropertiesConfiguration;
             if (settings == null) return null;
-            var classes = (pt == PickerProjectType.P3D) ? settings.P3dClasses : settings.PnIdClasses;
+            var classes = (pt == PickerProjectType.P3d) ? settings.P3dClasses : settings.PnIdClasses;
             if (classes == null) return null;
             foreach (var uc in classes)
             {
@@ -439,11 +439,11 @@ namespace FenroNor.PlantDataManager
             {
                 var settings = SettingsManager.Instance?.AssignTagPropertiesConfiguration;
                 if (settings == null) return;
-                var classes = (pt == PickerProjectType.P3D) ? settings.P3dClasses : settings.PnIdClasses;
+                var classes = (pt == PickerProjectType.P3d) ? settings.P3dClasses : settings.PnIdClasses;
                 if (classes == null)
                 {
                     classes = new List<Configs.AssignTagPropertiesConfig.UsedClass>();
-                    if (pt == PickerProjectType.P3D) settings.P3dClasses = classes; else settings.PnIdClasses = classes;
+                    if (pt == PickerProjectType.P3d) settings.P3dClasses = classes; else settings.PnIdClasses = classes;
                 }
                 Configs.AssignTagPropertiesConfig.UsedClass uc = null;
                 foreach (var c in classes) if (string.Equals(c.Name, containerClass, StringComparison.Ordinal)) { uc = c; break; }
@@ -559,7 +559,7 @@ namespace FenroNor.PlantDataManager
             }
 
             var settings = SettingsManager.Instance?.AssignTagPropertiesConfiguration;
-            var classes = projectType == PickerProjectType.P3D ? settings?.P3dClasses : settings?.PnIdClasses;
+            var classes = projectType == PickerProjectType.P3d ? settings?.P3dClasses : settings?.PnIdClasses;
 
             foreach (var owner in hierarchy)
             {
@@ -714,7 +714,7 @@ namespace FenroNor.PlantDataManager
 
         private static List<Configs.AssignTagPropertiesConfig.UsedClass> GetListForType(Configs.AssignTagPropertiesConfig.UsedClasses config, PickerProjectType pt)
         {
-            return pt == PickerProjectType.P3D ? config?.P3dClasses : config?.PnIdClasses;
+            return pt == PickerProjectType.P3d ? config?.P3dClasses : config?.PnIdClasses;
         }
 
         private static Configs.AssignTagPropertiesConfig.UsedClass FindOrAddClass(List<Configs.AssignTagPropertiesConfig.UsedClass> list, string className)

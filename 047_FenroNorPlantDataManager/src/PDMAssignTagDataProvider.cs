@@ -118,7 +118,7 @@ namespace FenroNor.PlantDataManager
                 if (cfg == null) return result;
                 // Each config list is per project type, so the 3D part reads P3dClasses and every
                 // other part type reads PnIdClasses.
-                var classes = _ppm.PartType == ProjectPartType.PID3D ? cfg.P3dClasses : cfg.PnIdClasses;
+                var classes = _ppm.PartType == ProjectPartType.Piping ? cfg.P3dClasses : cfg.PnIdClasses;
                 if (classes == null) return result;
 
                 HashSet<string> seenFormatNames = new HashSet<string>();
@@ -186,7 +186,7 @@ namespace FenroNor.PlantDataManager
                 var cfg = SettingsManager.Instance?.AssignTagPropertiesConfiguration;
                 if (cfg != null)
                 {
-                    var classes = _ppm.PartType == ProjectPartType.PID3D ? cfg.P3dClasses : cfg.PnIdClasses;
+                    var classes = _ppm.PartType == ProjectPartType.Piping ? cfg.P3dClasses : cfg.PnIdClasses;
                     if (classes != null)
                     {
                         for (IClassDefinition cur = rootClassDef; cur != null; cur = cur.BaseClass)
@@ -233,7 +233,7 @@ namespace FenroNor.PlantDataManager
                 if (rootClassDef == null) return names;
                 var cfg = SettingsManager.Instance?.AssignTagPropertiesConfiguration;
                 if (cfg == null) return names;
-                var classes = _ppm.PartType == ProjectPartType.PID3D ? cfg.P3dClasses : cfg.PnIdClasses;
+                var classes = _ppm.PartType == ProjectPartType.Piping ? cfg.P3dClasses : cfg.PnIdClasses;
                 if (classes == null) return names;
                 for (IClassDefinition cur = rootClassDef; cur != null; cur = cur.BaseClass)
                 {
@@ -538,8 +538,8 @@ namespace FenroNor.PlantDataManager
             switch (value)
             {
                 case Configs.AssignTagPropertiesConfig.GroupVisibility.Hidden: return AssignTagGroupVisibility.Hidden;
-                case Configs.AssignTagPropertiesConfig.GroupVisibility.Insert: return AssignTagGroupVisibility.Insert;
-                case Configs.AssignTagPropertiesConfig.GroupVisibility.Edit: return AssignTagGroupVisibility.Edit;
+                case Configs.AssignTagPropertiesConfig.GroupVisibility.Visible: return AssignTagGroupVisibility.Insert;
+                case Configs.AssignTagPropertiesConfig.GroupVisibility.Visible: return AssignTagGroupVisibility.Edit;
                 // Every unmapped value is shown in both modes.
                 default: return AssignTagGroupVisibility.Both;
             }
@@ -644,7 +644,7 @@ namespace FenroNor.PlantDataManager
 
                 var settings = SettingsManager.Instance.AssignTagPropertiesConfiguration;
                 if (settings == null) return names;
-                var classes = _ppm.PartType == ProjectPartType.PID3D ? settings.P3dClasses : settings.PnIdClasses;
+                var classes = _ppm.PartType == ProjectPartType.Piping ? settings.P3dClasses : settings.PnIdClasses;
                 if (classes == null) return names;
 
                 HashSet<string> seenFromConfig = new HashSet<string>();
@@ -740,7 +740,7 @@ namespace FenroNor.PlantDataManager
             {
                 var settings = SettingsManager.Instance.AssignTagPropertiesConfiguration;
                 if (settings == null) return names;
-                var classes = _ppm.PartType == ProjectPartType.PID3D ? settings.P3dClasses : settings.PnIdClasses;
+                var classes = _ppm.PartType == ProjectPartType.Piping ? settings.P3dClasses : settings.PnIdClasses;
                 if (classes == null) return names;
 
                 HashSet<string> seen = new HashSet<string>();
@@ -822,7 +822,7 @@ namespace FenroNor.PlantDataManager
                 List<Configs.AssignTagPropertiesConfig.UsedClass> classesG;
                 // The project type picks the config list. Note this compares against P3D, while
                 // other methods compare the part type.
-                if (ptG == PickerProjectType.P3D) classesG = settingsG?.P3dClasses; else classesG = settingsG?.PnIdClasses;
+                if (ptG == PickerProjectType.P3d) classesG = settingsG?.P3dClasses; else classesG = settingsG?.PnIdClasses;
                 List<string> hierarchyNames = new List<string>();
                 HashSet<string> seenHier = new HashSet<string>(StringComparer.Ordinal);
                 try
@@ -1188,7 +1188,7 @@ namespace FenroNor.PlantDataManager
             try
             {
                 var cfg = SettingsManager.Instance.AssignTagPropertiesConfiguration;
-                var classes = cfg == null ? null : (_ppm.PartType == ProjectPartType.PID3D ? cfg.P3dClasses : cfg.PnIdClasses);
+                var classes = cfg == null ? null : (_ppm.PartType == ProjectPartType.Piping ? cfg.P3dClasses : cfg.PnIdClasses);
                 if (classes != null)
                     foreach (var uc in classes)
                     {
@@ -1257,7 +1257,7 @@ namespace FenroNor.PlantDataManager
                 INPOUtils npoUtils = _ppm?.NPOxUtils;
                 IACPDatabase acpDb = _ppm?.Database?.ACPDatabase;
                 var cfg = SettingsManager.Instance.AssignTagPropertiesConfiguration;
-                var classes = cfg == null ? null : (_ppm.PartType == ProjectPartType.PID3D ? cfg.P3dClasses : cfg.PnIdClasses);
+                var classes = cfg == null ? null : (_ppm.PartType == ProjectPartType.Piping ? cfg.P3dClasses : cfg.PnIdClasses);
                 if (npoUtils != null && acpDb != null && classes != null)
                 {
                     foreach (var usedClass in classes)
@@ -1684,7 +1684,7 @@ namespace FenroNor.PlantDataManager
                         dependents.Add(new ObjectPropertyPair(_objectId, kv.Key));
                     }
                 if (!string.IsNullOrEmpty(primaryTagValue))
-                    changes.Add(new ObjectPropertyChangeData(_objectId, "Tag", primaryTagValue, ChangeSource.TagFormat, dependents.Count > 0 ? dependents : null));
+                    changes.Add(new ObjectPropertyChangeData(_objectId, "Tag", primaryTagValue, ChangeSource.Tag, dependents.Count > 0 ? dependents : null));
                 _ppm.ChangesManager.SetNewDataBatch(changes, PlantObjectId.Null);
             }
             catch (Exception ex) { Log.Error("SetPropertyValuesBatch: " + ex.Message, ex); }
@@ -1722,7 +1722,7 @@ namespace FenroNor.PlantDataManager
                         dependents.Add(new ObjectPropertyPair(target, write.PropertyName));
                     }
                 if (!string.IsNullOrEmpty(primaryTagValue))
-                    changes.Add(new ObjectPropertyChangeData(_objectId, "Tag", primaryTagValue, ChangeSource.TagFormat, dependents.Count > 0 ? dependents : null));
+                    changes.Add(new ObjectPropertyChangeData(_objectId, "Tag", primaryTagValue, ChangeSource.Tag, dependents.Count > 0 ? dependents : null));
                 // Returns early when every write was skipped and there is no tag, so no empty
                 // batch is sent.
                 if (changes.Count == 0) return;
@@ -1772,8 +1772,8 @@ namespace FenroNor.PlantDataManager
             get
             {
                 // Every part type other than the 3D part maps to PnId.
-                if (_ppm == null || _ppm.PartType != ProjectPartType.PID3D) return PickerProjectType.PnId;
-                return PickerProjectType.P3D;
+                if (_ppm == null || _ppm.PartType != ProjectPartType.Piping) return PickerProjectType.PnId;
+                return PickerProjectType.P3d;
             }
         }
     }

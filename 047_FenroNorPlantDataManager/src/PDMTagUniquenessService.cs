@@ -1,3 +1,4 @@
+using AssignTagPropertiesConfig = FenroNor.PlantProjectConfig.Configs.AssignTagPropertiesConfig;
 using System;
 using System.Collections.Generic;
 using System.Diagnostics;
@@ -623,7 +624,7 @@ namespace FenroNor.PlantDataManager
                 // In P&ID parts the configured tag formats define the primary tag classes. The
                 // class-hierarchy walk is only a fallback when none are configured. Other part
                 // types always walk the hierarchy.
-                if (_projectPart.PartType == ProjectPartType.PNID)
+                if (_projectPart.PartType == ProjectPartType.PnId)
                 {
                     var formats = PIDTagFormats.Instance?.TagFormats;
                     if (formats != null && formats.Count > 0)
@@ -968,7 +969,7 @@ namespace FenroNor.PlantDataManager
                     var dbA = _projectPart?.Database?.ACPDatabase;
                     if (npoxA != null && dbA != null && classList != null)
                     {
-                        DataViewObjectType viewType = DataViewObjectType.PlantObjects;
+                        DataViewObjectType viewType = DataViewObjectType.All;
                         foreach (var usedClassSnap in classList)
                         {
                             var uc = usedClassSnap;
@@ -1569,14 +1570,14 @@ namespace FenroNor.PlantDataManager
             // connector, that pair's line segment, and finally the segment's group.
             foreach (int segment in RelatedRowIds(
                 group,
-                RelationshipRole.Member,
+                RelationshipRole.Second,
                 "PipeLineGroupRelationship", "SignalLineGroupRelationship"))
             foreach (int connector in RelatedRowIds(
-                segment, RelationshipRole.Member, "LineOffPageConnector"))
+                segment, RelationshipRole.Second, "LineOffPageConnector"))
             foreach (int partner in RelatedRowIds(
-                connector, RelationshipRole.Owner, "ConnectorsRelationship"))
+                connector, RelationshipRole.Main, "ConnectorsRelationship"))
             foreach (int end in RelatedRowIds(
-                partner, RelationshipRole.Dependent, "LineOffPageConnector"))
+                partner, RelationshipRole.Second, "LineOffPageConnector"))
             {
                 var partnerGroup = _projectPart.Database.GetLineGroupOwner(
                     new PlantObjectId(end, PlantObjectType.Any));

@@ -5,7 +5,8 @@ namespace FenroNor.PlantDataManagerPlugin
 
     using Autodesk.ProcessPower.ProjectManager;
 
-    using AcPlantCommon;
+    using FenroNor.ElriTor;
+    using RuleOperator = FenroNor.ElriTor.RuleOperator;
 
     using AcPlant.Project;
 

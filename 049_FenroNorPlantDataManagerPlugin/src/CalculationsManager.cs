@@ -100,19 +100,19 @@ namespace FenroNor.PlantDataManagerPlugin
       {
         if (_calcConfig != null && IsValid)
         {
-          if (_calcConfig.ClassType == Enums.ClassType.Pipe)
+          if (_calcConfig.ClassType == FenroNor.PlantProjectConfig.Configs.CalculationConfig.Enums.ClassType.LineClass)
           {
-            return ProjectPartType.Pipework;
+            return ProjectPartType.Piping;
           }
-          else if (_calcConfig.ClassType == Enums.ClassType.Equipment)
+          else if (_calcConfig.ClassType == FenroNor.PlantProjectConfig.Configs.CalculationConfig.Enums.ClassType.InstanceClass)
           {
-            return ProjectPartType.EquipmentArrangement;
+            return ProjectPartType.Piping;
           }
         }
 
-        // Class types other than pipe and equipment, as well as invalid handlers, map to Invalid,
+        // Class types other than pipe and equipment, as well as invalid handlers, map to Unknown,
         // which matches no real part type in GetUsedProperties.
-        return ProjectPartType.Invalid;
+        return ProjectPartType.Unknown;
       }
     }
 

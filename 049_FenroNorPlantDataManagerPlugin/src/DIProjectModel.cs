@@ -10,12 +10,10 @@ using FenroNor.AcPlant;
 using FenroNor.ElriTor;
 using FenroNor.ElriTor.ACP;
 using FenroNor.PlantDataManagerCommon;
-using FenroNor.PlantDataManagerCommon.Queries;
 using FenroNor.PlantToolLogger;
 using FenroNor.PlantToolsCommon;
 using FenroNor.PlantToolResources.Resources;
 
-using DataCacheLibrary;
 
 
 namespace FenroNor.PlantDataManagerPlugin
@@ -58,10 +56,10 @@ namespace FenroNor.PlantDataManagerPlugin
             _prjMng = prjMng;
 
             // Zweig erstellen                                   
-            ProjectPartType activePartType = ProjectPartType.None;
+            ProjectPartType activePartType = ProjectPartType.Unknown;
             DIProjectPartModel pidProjectPartModel = null;
 
-            if (_prjMng.IsPartTypeAvailable(ProjectPartType.Pid))
+            if (_prjMng.IsPartTypeAvailable(ProjectPartType.PnId))
             {
                 // Each part model gets this model as its owner. Its events are re-raised from here
                 // with this model as sender.
@@ -72,7 +70,7 @@ namespace FenroNor.PlantDataManagerPlugin
                 pidProjectPartModel.SelectedDrawingsChanged += OnPartModel_SelectedDrawingsChanged;
                 pidProjectPartModel.ActiveDataViewChanged += OnPartModel_ActiveDataViewChanged;
                 pidProjectPartModel.ActiveNodeViewChanged += OnPartModel_ActiveNodeViewChanged;
-                activePartType = ProjectPartType.Pid;
+                activePartType = ProjectPartType.PnId;
             }
 
             // A Piping part is created only in 3D mode, even when the project offers the Piping
@@ -89,7 +87,7 @@ namespace FenroNor.PlantDataManagerPlugin
 
                 // P&ID wins when both parts exist. Piping becomes the default only when no P&ID
                 // part was created.
-                if (activePartType == ProjectPartType.None)
+                if (activePartType == ProjectPartType.Unknown)
                 {
 				    activePartType = ProjectPartType.Piping;
                 }
@@ -127,7 +125,7 @@ namespace FenroNor.PlantDataManagerPlugin
             if (lockedFiles.Length > 0)
             {
                 // isCollaborationProject bestimmen
-                bool isCollaborationProject = Utils.IsCollaborationProject(_prjMng.PlantProject.ProjectFolderPath);
+                bool isCollaborationProject = FenroNor.PlantToolsCommon.Utils.IsCollaborationProject(_prjMng.PlantProject.ProjectFolderPath);
 
                 // Only files with a non-empty LockedOrCheckedOutBy are listed. A collaboration
                 // project switches the title and texts to the checked-out wording.
@@ -143,12 +141,12 @@ namespace FenroNor.PlantDataManagerPlugin
             _changesManager.DataCacheDeleted += OnChangesManager_DataCacheDeleted;
 
             // Setzen des aktuellen Buches
-            if (activePartType == ProjectPartType.None)
+            if (activePartType == ProjectPartType.Unknown)
             {
                 // If neither part was created, this falls back to Pid. The ActivePartType setter
                 // at the end then throws, unless the field already holds that value, so
                 // construction fails.
-                activePartType = ProjectPartType.Pid;
+                activePartType = ProjectPartType.PnId;
             }
 
             // Wenn nur 3D-Änderungen vorliegen, den Piping-Bereich aktivieren
@@ -236,7 +234,7 @@ namespace FenroNor.PlantDataManagerPlugin
         /// <summary>
         /// This is null when the project has no part model of this type.
         /// </summary>
-        internal DIProjectPartModel PidProjectPartManagerDi => GetProjectPartManager(ProjectPartType.Pid);
+        internal DIProjectPartModel PidProjectPartManagerDi => GetProjectPartManager(ProjectPartType.PnId);
 
         internal DIProjectPartModel PipingProjectPartManagerDi => GetProjectPartManager(ProjectPartType.Piping);
 
@@ -511,7 +509,7 @@ namespace FenroNor.PlantDataManagerPlugin
                     po.HandleDocument_LockModeChanged(e.Document);
                 }
             }
-            catch (Exception ex)
+            catch (System.Exception ex)
             {
                 Log.Error("[OnDocumentManager_DocumentLockModeChanged]", ex);
             }
@@ -526,7 +524,7 @@ namespace FenroNor.PlantDataManagerPlugin
                     po.HandleDocument_ToBeDestroyed(e.Document);
                 }
             }
-            catch (Exception ex)
+            catch (System.Exception ex)
             {
                 Log.Error("[OnDocumentManager_DocumentToBeDestroyed]", ex);
             }
@@ -541,7 +539,7 @@ namespace FenroNor.PlantDataManagerPlugin
                     po.HandleDocument_Created(e.Document);
                 }
             }
-            catch (Exception ex)
+            catch (System.Exception ex)
             {
                 Log.Error("[OnDocumentManager_DocumentCreated]", ex);
             }
@@ -559,7 +557,7 @@ namespace FenroNor.PlantDataManagerPlugin
                     po.HandleDocument_Activated(e.Document);
                 }
             }
-            catch (Exception ex)
+            catch (System.Exception ex)
             {
                 Log.Error("[OnDocumentManager_DocumentActivated]", ex);
             }

@@ -14,14 +14,11 @@ using Autodesk.AutoCAD.EditorInput;
 using Autodesk.AutoCAD.Geometry;
 using Autodesk.AutoCAD.GraphicsInterface;
 
-using Autodesk.ProcessPower.PnPCommonDbx;
 using Autodesk.ProcessPower.DataLinks;
 using Autodesk.ProcessPower.DataObjects;
 using Autodesk.ProcessPower.DataObjects.Synchronization;
 using Autodesk.ProcessPower.ProjectManager;
 
-using Plant_Data_Manager;
-using Plant_Data_Manager.DataViews;
 
 using FenroNor.ElriTor;
 using FenroNor.ElriTor.ACP;
@@ -320,7 +317,7 @@ namespace FenroNor.PlantDataManagerPlugin
 
                 // In P&ID, any object other than a line group that has no links is dropped. It is
                 // never added to the skipped list.
-                if ( _projectPart.PartType == ProjectPartType.PID && objType != "PipeLineGroup" && objType != "SignalLineGroup" && !_dlm.HasLinks( rowId ) )
+                if ( _projectPart.PartType == ProjectPartType.PnId && objType != "PipeLineGroup" && objType != "SignalLineGroup" && !_dlm.HasLinks( rowId ) )
                 {
                     Log.WarnFormat( "Object {0} does not have links", rowId );
                     continue;
@@ -742,7 +739,7 @@ namespace FenroNor.PlantDataManagerPlugin
         {
             List<int> rowIds = new List<int>();
             PnPDatabase db = _dlm.GetPnPDatabase();
-            if ( this.PartType == ProjectPartType.PID )
+            if ( this.PartType == ProjectPartType.PnId )
             { // P&ID
                 // Each line group id is kept once, even when several relationships refer to it.
                 // Values that do not parse as integers are ignored.
@@ -764,7 +761,7 @@ namespace FenroNor.PlantDataManagerPlugin
                     }
                 }
             }
-            else if ( this.PartType == ProjectPartType.P3D ) // P3D
+            else if ( this.PartType == ProjectPartType.Piping ) // P3D
             {
                 foreach ( PnPRelationship rel in db.RelationshipTypes["P3dLineGroupPartRelationship"].Select() )
                 {
@@ -880,7 +877,7 @@ namespace FenroNor.PlantDataManagerPlugin
         {
             try
             {
-                if ( _projectPart.PartType != ProjectPartType.PID )
+                if ( _projectPart.PartType != ProjectPartType.PnId )
                 {
                     return;
                 }
@@ -1150,24 +1147,24 @@ namespace FenroNor.PlantDataManagerPlugin
             viewHandlers.Add( new ProjectViewHandler( _projectPart, ChangesManager, objType ) );
             viewHandlers.Add( new DrawingViewHandler( _projectPart, ChangesManager, objType ) );
             //P3D specific
-            if ( _projectPart.PartType == ProjectPartType.P3D )
+            if ( _projectPart.PartType == ProjectPartType.Piping )
             {
                 viewHandlers.Add( new ProjectAreaViewHandler( _projectPart, ChangesManager, objType ) );
                 viewHandlers.Add( new DrawingAreaViewHandler( _projectPart, ChangesManager, objType ) );
             }
-            if ( _projectPart.PartType == ProjectPartType.PID )
+            if ( _projectPart.PartType == ProjectPartType.PnId )
             {
                 //P&ID specific
                 viewHandlers.Add( new ProjectReportsViewHandler( _projectPart, ChangesManager, objType, _projectPart.GetReports() ) );
             }
             //Both
             var customViews = _projectPart.GetCustomViews();
-            foreach ( AcPlantCommon.CustomViewItem cvi in customViews )
+            foreach ( FenroNor.ElriTor.CustomViewItem cvi in customViews )
             {
                 // A drawing-scope custom view becomes a drawing view, and any other one becomes a
                 // project view. Levels are added in the order they are stored.
                 CustomDataView.CustomViewInfo cdvi = new CustomDataView.CustomViewInfo( cvi.IsDrawingScope ? DataViewScope.Drawing : DataViewScope.Project, cvi.Name );
-                foreach ( AcPlantCommon.CustomViewItem.Level level in cvi.Levels )
+                foreach ( FenroNor.ElriTor.CustomViewItem.Level level in cvi.Levels )
                 {
                     cdvi.AddLevel( level.Object, level.Property );
                 }
@@ -1184,9 +1181,9 @@ namespace FenroNor.PlantDataManagerPlugin
             {
                 switch ( _projectPart.PartType )
                 {
-                    case ProjectPartType.PID:
+                    case ProjectPartType.PnId:
                         return "PID";
-                    case ProjectPartType.P3D:
+                    case ProjectPartType.Piping:
                         return "P3D";
                     default:
                         return null;

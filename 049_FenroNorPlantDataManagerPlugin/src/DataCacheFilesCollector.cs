@@ -16,13 +16,11 @@ using FenroNor.AcPlant;
 using FenroNor.AcPlant.Project;
 using FenroNor.ElriTor;
 using FenroNor.DataCacheLibrary;
-using FenroNor.PlantDataManagerPlugin.DataExport.Data_.Logger;
-using FenroNor.PlantDataManagerPlugin.DataExport.Data_;
 using FenroNor.PlantDataManagerPlugin.DataImport;
-using FenroNor.PlantDataManagerPlugin.DataPickers;
 using FenroNor.PlantProjectCollaboration;
 using FenroNor.PlantProjectConfig;
 using FenroNor.PlantToolResources.Resources;
+using FenroNor.PlantToolsCommon;
 using log4net;
 
 using Application = Autodesk.AutoCAD.ApplicationServices.Core.Application;

@@ -16,7 +16,7 @@ namespace FenroNor.PlantDataManagerPlugin
    {
       private static ILog Log => LogHelper.Log();
 
-      internal DrawingViewHandler( IProjectPart_ prjPart, PlantDataManagerCommon.IProjectPartChangesManager partChangesMng, Enums.DataViewObjectType viewObjectTypes )
+      internal DrawingViewHandler( IProjectPart_ prjPart, PlantDataManagerCommon.IProjectPartChangesManager partChangesMng, FenroNor.ElriTor.Enums.DataViewObjectType viewObjectTypes )
          : base( prjPart, partChangesMng, DataViewType.DrawingData, viewObjectTypes )
       {
       }

@@ -20,10 +20,8 @@ namespace FenroNor.PlantDataManagerPlugin
     using FenroNor.PlantProjectConfig;
     using FenroNor.PlantProjectConfig.Configs.PDMSettings;
     using FenroNor.PlantProjectConfig.Configs.PDMSettings.Utils;
-    using FenroNor.PlantProjectConfig.Configs.ProjectSettings;
     using FenroNor.PlantProjectConfig.Utilities;
     using FenroNor.PlantToolsCommon;
-    using FenroNor.PlantToolsCommon.Configs.Settings;
     using FenroNor.PlantToolsCommon.Cloud;
     using FenroNor.PlantToolsCommon.HelpViewer;
     using FenroNor.PlantToolLogger;

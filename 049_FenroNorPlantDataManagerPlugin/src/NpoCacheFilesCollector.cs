@@ -17,14 +17,11 @@ using FenroNor.ElriTor;
 using FenroNor.ElriTor.ACP;
 using FenroNor.ElriTor.Enums;
 using FenroNor.DevExpressUtils;
-using FenroNor.PlantDbCommon;
-using FenroNor.PlantDbCommon.Extensions;
 using FenroNor.PlantProjectCollaboration;
 using FenroNor.PlantProjectConfig;
 using FenroNor.PlantProjectConfig.Configs.PDMSettings.NPO;
 using FenroNor.PlantToolLogger;
 using FenroNor.PlantToolResources.Resources;
-using FenroNor.PlantToolSetup.ProjectHelpers;
 using FenroNor.PlantToolsCommon;
 using FenroNor.PlantToolsCommon.Extensions;
 using Application = Autodesk.AutoCAD.ApplicationServices.Core.Application;
@@ -1340,7 +1337,7 @@ namespace FenroNor.PlantDataManagerPlugin
 			try
 			{
 				DocumentServer docSvr = plantProject.DocumentService;
-				if (docSvr != null && FenroNor.AcPlant.Utils.IsCollaborationProject(plantProject.ProjectFolderPath))
+				if (docSvr != null && FenroNor.PlantToolsCommon.Utils.IsCollaborationProject(plantProject.ProjectFolderPath))
 				{
 					docSvr.DocProgressEventHandler += DsOnDocProgressEventHandler;
 

@@ -14,7 +14,6 @@ using Autodesk.AutoCAD.ApplicationServices;
 using Autodesk.AutoCAD.DatabaseServices;
 using Autodesk.AutoCAD.Windows.ToolPalette;
 using Autodesk.ProcessPower.DataObjects;
-using Autodesk.ProcessPower.PnPCommonDbx;
 using Autodesk.ProcessPower.ProjectManager;
 using log4net;
 

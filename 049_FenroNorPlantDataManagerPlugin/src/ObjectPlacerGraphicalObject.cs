@@ -18,10 +18,8 @@ using Autodesk.ProcessPower.Styles;
 using log4net;
 
 using FenroNor.PlantDataManagerCommon;
-using Autodesk.ProcessPower.PnPCommonDbx;
 using Autodesk.ProcessPower.DataObjects;
 using FenroNor.AcPlant.Extensions;
-using Autodesk.ProcessPower.PnIDGlobal;
 using System.Windows.Interop;
 
 namespace FenroNor.PlantDataManagerPlugin

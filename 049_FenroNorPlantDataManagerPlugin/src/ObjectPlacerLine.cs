@@ -4,7 +4,6 @@ using Autodesk.AutoCAD.DatabaseServices;
 using Autodesk.AutoCAD.Windows.ToolPalette;
 using Autodesk.ProcessPower.DataObjects;
 using Autodesk.ProcessPower.PnIDGUIUtil;
-using Autodesk.ProcessPower.PnIDProjectPartManager;
 using Autodesk.ProcessPower.ProjectManager;
 using Autodesk.ProcessPower.Styles;
 using FenroNor.PlantDataManagerCommon;

@@ -3,6 +3,7 @@ using FenroNor.AcPlant.AcadRibbon;
 using FenroNor.PlantProjectConfig.Configs.PDMSettings;
 using FenroNor.PlantToolResources.Resources;
 using Autodesk.Windows;
+using RibbonButtonStyle = FenroNor.AcPlant.AcadRibbon.RibbonButtonStyle;
 using log4net;
 using System.Collections.Generic;
 

@@ -68,7 +68,7 @@ namespace FenroNor.PlantDataManagerPlugin
     [CommandMethod("PelberaPDMPlantProjectSetup", CommandFlags.Session | CommandFlags.NoHistory | CommandFlags.NoUndoMarker)]
     public static void PDMPlantProjectSetup()
     {
-      using (var plantProjectSetup = new PlantProjectSetup.PlantProjectSetup.PlantProjectSetup(ModuleKey.PlantDataManager, PlantToolsResources.ApplicationIconPDM))
+      using (var plantProjectSetup = new PlantProjectSetup.PlantProjectSetup.PlantProjectSetup(ModuleKey.PlantDataManagerAPI, PlantToolsResources.ApplicationIconPDM))
       {
         plantProjectSetup.ShowDialog();
       }

@@ -17,7 +17,7 @@ namespace FenroNor.PlantDataManagerPlugin
    {
       private static ILog Log => LogHelper.Log();
 
-      public ProjectAreaViewHandler( IProjectPart_ prjPart, PlantDataManagerCommon.IProjectPartChangesManager partChangesMng, Enums.DataViewObjectType viewObjectTypes )
+      public ProjectAreaViewHandler( IProjectPart_ prjPart, PlantDataManagerCommon.IProjectPartChangesManager partChangesMng, FenroNor.ElriTor.Enums.DataViewObjectType viewObjectTypes )
          : base( prjPart, partChangesMng, DataViewType.ProjectAreaData, viewObjectTypes )
       {
       }

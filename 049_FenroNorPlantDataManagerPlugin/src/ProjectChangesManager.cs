@@ -48,9 +48,9 @@ namespace FenroNor.PlantDataManagerPlugin
             }
         }
 
-        internal bool HasPIDChanges => _dataCacheHandler.HasChanges(DataCacheHandlerBase.ProjectPart.PID, true);
+        internal bool HasPIDChanges => _dataCacheHandler.HasChanges(DataCacheHandlerBase.ProjectPart.PnId, true);
 
-        internal bool HasP3DChanges => _dataCacheHandler.HasChanges(DataCacheHandlerBase.ProjectPart.P3D, true);
+        internal bool HasP3DChanges => _dataCacheHandler.HasChanges(DataCacheHandlerBase.ProjectPart.Piping, true);
 
         internal event EventHandler DataCacheDeleted;
 
@@ -64,7 +64,7 @@ namespace FenroNor.PlantDataManagerPlugin
         /// </summary>
         internal ProjectPartChangesManager GetPartChangesManager(ProjectPartType partType)
         {
-            if (partType == ProjectPartType.P3D)
+            if (partType == ProjectPartType.Piping)
             {
                 if (m_p3dChangesMng == null && m_projectMng.PipingProjectPartManagerDi!=null)
                 {
@@ -77,7 +77,7 @@ namespace FenroNor.PlantDataManagerPlugin
                 }
                 return m_p3dChangesMng;
             }
-            else if (partType == ProjectPartType.PID)
+            else if (partType == ProjectPartType.PnId)
             {
                 if (m_pidChangesMng == null && m_projectMng.PidProjectPartManagerDi != null)
                 {
@@ -320,10 +320,10 @@ namespace FenroNor.PlantDataManagerPlugin
 
         internal void RemovePropertyChangeFromDataCache(ProjectPartType partType, int objId, PropertyDataChange property)
         {
-            if (partType == ProjectPartType.PID || partType == ProjectPartType.P3D)
+            if (partType == ProjectPartType.PnId || partType == ProjectPartType.Piping)
             {
-                DataCacheHandlerBase.ProjectPart part = partType == ProjectPartType.P3D ?
-                    DataCacheHandlerBase.ProjectPart.P3D : DataCacheHandlerBase.ProjectPart.PID;
+                DataCacheHandlerBase.ProjectPart part = partType == ProjectPartType.Piping ?
+                    DataCacheHandlerBase.ProjectPart.Piping : DataCacheHandlerBase.ProjectPart.PnId;
                 _dataCacheHandler.MarkForDeletion(part, objId, property.PropertyName, property.User.User);
                 // The earlier values of the property are queued for deletion too, each under the
                 // user who made that change.
@@ -336,10 +336,10 @@ namespace FenroNor.PlantDataManagerPlugin
 
         internal void RemovePropertyChangeFromDataCache(ProjectPartType partType, int objId, String propName, string userName)
         {
-            if (partType == ProjectPartType.PID || partType == ProjectPartType.P3D)
+            if (partType == ProjectPartType.PnId || partType == ProjectPartType.Piping)
             {
-                DataCacheHandlerBase.ProjectPart part = partType == ProjectPartType.P3D ?
-                    DataCacheHandlerBase.ProjectPart.P3D : DataCacheHandlerBase.ProjectPart.PID;
+                DataCacheHandlerBase.ProjectPart part = partType == ProjectPartType.Piping ?
+                    DataCacheHandlerBase.ProjectPart.Piping : DataCacheHandlerBase.ProjectPart.PnId;
                 // Deletions are only queued here; they take effect when CommitDataCacheDeletions
                 // runs.
                 _dataCacheHandler.MarkForDeletion(part, objId, propName, userName);
@@ -376,10 +376,10 @@ namespace FenroNor.PlantDataManagerPlugin
         {
             try
             {
-                if (partType == ProjectPartType.PID || partType == ProjectPartType.P3D)
+                if (partType == ProjectPartType.PnId || partType == ProjectPartType.Piping)
                 {
-                    DataCacheHandlerBase.ProjectPart part = partType == ProjectPartType.P3D ?
-                        DataCacheHandlerBase.ProjectPart.P3D : DataCacheHandlerBase.ProjectPart.PID;
+                    DataCacheHandlerBase.ProjectPart part = partType == ProjectPartType.Piping ?
+                        DataCacheHandlerBase.ProjectPart.Piping : DataCacheHandlerBase.ProjectPart.PnId;
                     // Failures here are logged and swallowed, so the caller cannot tell whether
                     // the object was removed.
                     _dataCacheHandler.RemoveObject(part, objId);
@@ -396,10 +396,10 @@ namespace FenroNor.PlantDataManagerPlugin
         {
             try
             {
-                if (partType == ProjectPartType.PID || partType == ProjectPartType.P3D)
+                if (partType == ProjectPartType.PnId || partType == ProjectPartType.Piping)
                 {
-                    DataCacheHandlerBase.ProjectPart part = partType == ProjectPartType.P3D ?
-                        DataCacheHandlerBase.ProjectPart.P3D : DataCacheHandlerBase.ProjectPart.PID;
+                    DataCacheHandlerBase.ProjectPart part = partType == ProjectPartType.Piping ?
+                        DataCacheHandlerBase.ProjectPart.Piping : DataCacheHandlerBase.ProjectPart.PnId;
                     _dataCacheHandler.Remove(part, objId, propertyName);
                 }
             }

@@ -3,7 +3,6 @@ using System.IO;
 using System.Reflection;
 using System.Collections.Generic;
 using log4net;
-using Autodesk.ProcessPower.PnPDataLinks;
 using Autodesk.ProcessPower.ProjectManager;
 using FenroNor.AcPlant;
 using FenroNor.AcPlant.ACP;
@@ -73,7 +72,7 @@ namespace FenroNor.PlantDataManagerPlugin
                 {
                     // The PnId part is added first, so lookups that walk the part list in order
                     // (GetObjectId, GetObjectGuid, GetPlantObjectId) check PnId before Piping.
-                    pidPartMng = new ProjectPartManager(this, ProjectPartType.Pid, partProject, "PnId");
+                    pidPartMng = new ProjectPartManager(this, ProjectPartType.PnId, partProject, "PnId");
                     _projectParts.Add(pidPartMng);
                 }
             }
@@ -111,7 +110,7 @@ namespace FenroNor.PlantDataManagerPlugin
             string projectPath = Path.GetDirectoryName(_plantProject.FileName);
             // Collaboration projects skip the data cache move check and its message box. Local
             // projects may show a blocking dialog during construction.
-            if (!Utils.IsCollaborationProject(plantProject.ProjectFolderPath)) // no need to check when opened a collaboration project
+            if (!FenroNor.PlantToolsCommon.Utils.IsCollaborationProject(plantProject.ProjectFolderPath)) // no need to check when opened a collaboration project
             {
                 CheckNotifyNewDataCacheFolder(projectPath);
             }
@@ -141,11 +140,11 @@ namespace FenroNor.PlantDataManagerPlugin
 
         public IProjectPart_ PipingProjectPart => PipingProjectPartManager;
 
-        public IProjectPart_ IsoProjectPart => GetProjectPartManager(ProjectPartType.Isometric);
+        public IProjectPart_ IsoProjectPart => GetProjectPartManager(ProjectPartType.Iso);
 
         public IProjectPart_ OrthoProjectPart => GetProjectPartManager(ProjectPartType.Ortho);
 
-        public IProjectPart_ MiscProjectPart => GetProjectPartManager(ProjectPartType.Miscellaneous);
+        public IProjectPart_ MiscProjectPart => GetProjectPartManager(ProjectPartType.Misc);
 
         /// <summary>
         /// Project folder path (without trailing backslash)
@@ -342,7 +341,7 @@ namespace FenroNor.PlantDataManagerPlugin
         {
             get
             {
-                return GetProjectPartManager(ProjectPartType.Pid);
+                return GetProjectPartManager(ProjectPartType.PnId);
             }
         }
 
@@ -839,25 +838,25 @@ namespace FenroNor.PlantDataManagerPlugin
                     // P&ID project, always return the same generic class name for it.
                     if (className.Equals("PnPDrawings"))
                     {
-                        if (classType == ClassType.Pid && PnIdProjectPart != null && PnIdProjectPart.Database != null)
+                        if (classType == ClassType.PID && PnIdProjectPart != null && PnIdProjectPart.Database != null)
                         {
                             classDef = PnIdProjectPart.Database.GetDrawingsClassDefinition();
                         }
-                        else if (classType == ClassType.Piping && PipingProjectPart != null && PipingProjectPart.Database != null)
+                        else if (classType == ClassType.P3D && PipingProjectPart != null && PipingProjectPart.Database != null)
                         {
                             classDef = PipingProjectPart.Database.GetDrawingsClassDefinition();
                         }
-                        else if (classType == ClassType.Ortho && OrthoProjectPart != null && OrthoProjectPart.Database != null)
+                        else if (classType == ClassType.ORTHO && OrthoProjectPart != null && OrthoProjectPart.Database != null)
                         {
                             classDef = OrthoProjectPart.Database.GetDrawingsClassDefinition();
                         }
                     }
                     // other class type
-                    else if (classType == ClassType.Pid && PnIdProjectPart != null && PnIdProjectPart.Database != null)
+                    else if (classType == ClassType.PID && PnIdProjectPart != null && PnIdProjectPart.Database != null)
                     {
                         classDef = PnIdProjectPart.Database.GetClassDefinition(className);
                     }
-                    else if (classType == ClassType.Piping && PipingProjectPart != null && PipingProjectPart.Database != null)
+                    else if (classType == ClassType.P3D && PipingProjectPart != null && PipingProjectPart.Database != null)
                     {
                         classDef = PipingProjectPart.Database.GetClassDefinition(className);
                     }

@@ -203,7 +203,7 @@ namespace FenroNor.PlantDataManagerPlugin
         private void AttachChangeSources(int rowId, string propertyName, ObjectPropertyChangeData changeData)
         {
             if (_dataCacheChanges == null || changeData == null ||
-                changeData.ChangeSource == ChangeSource.ChangedByUser ||
+                changeData.ChangeSource == ChangeSource.User ||
                 changeData.ChangeSourceObjects == null ||
                 changeData.ChangeSourceObjects.Count == 0)
                 return;
@@ -413,6 +413,38 @@ namespace FenroNor.PlantDataManagerPlugin
             return null;
         }
 
+        // IObjectDataAccessor writes: values become pending changes of the user, as SetNewData
+        // records them; the _Xml forms go to the ACP database, as the not placed objects' do.
+        public void SetObjectProperty(PlantObjectId plantObjectId, string propertyName, object value) =>
+            SetNewData(plantObjectId, propertyName, value, ChangeSource.User, null);
+
+        public void SetObjectProperties(PlantObjectId plantObjectId, List<string> propNames, List<object> values)
+        {
+            for (int i = 0; i < propNames.Count; i++)
+                SetObjectProperty(plantObjectId, propNames[i], values[i]);
+        }
+
+        public void SetObjectProperties(PlantObjectId plantObjectId, Dictionary<string, object> propertiesToChange)
+        {
+            foreach (KeyValuePair<string, object> kvp in propertiesToChange)
+                SetObjectProperty(plantObjectId, kvp.Key, kvp.Value);
+        }
+
+        public void SetObjectProperty_Xml(PlantObjectId plantObjectId, string propertyName, object value) =>
+            ((IObjectDataAccessor)_database.ACPDatabase).SetObjectProperty_Xml(plantObjectId, propertyName, value);
+
+        public void SetObjectProperties_Xml(PlantObjectId plantObjectId, List<string> propNames, List<object> values) =>
+            ((IObjectDataAccessor)_database.ACPDatabase).SetObjectProperties_Xml(plantObjectId, propNames, values);
+
+        public void SetObjectProperties_Xml(PlantObjectId plantObjectId, Dictionary<string, object> propertiesToChange) =>
+            ((IObjectDataAccessor)_database.ACPDatabase).SetObjectProperties_Xml(plantObjectId, propertiesToChange);
+
+        public AcquisitionMode GetAcquisitionMode_Xml(PlantObjectId plantObjId, string propertyName) =>
+            ((IObjectDataAccessor)_database.ACPDatabase).GetAcquisitionMode_Xml(plantObjId, propertyName);
+
+        public void SetAcquisitionMode_Xml(PlantObjectId plantObjId, string propertyName, AcquisitionMode newAcquisitionMode) =>
+            ((IObjectDataAccessor)_database.ACPDatabase).SetAcquisitionMode_Xml(plantObjId, propertyName, newAcquisitionMode);
+
         /// <summary>
         /// Get the acquisition mode of an arbitrary property of an object
         /// </summary>
@@ -479,7 +511,7 @@ namespace FenroNor.PlantDataManagerPlugin
                 currentDbValue = acqValue;
 
                 var newDataInfos = new List<ObjectPropertyChangeData>();
-                var ndid = new ObjectPropertyChangeData(plantObjId, propertyName, acqValue, ChangeSource.DbAcquisitionsChange, acqObjPropPairs);
+                var ndid = new ObjectPropertyChangeData(plantObjId, propertyName, acqValue, ChangeSource.AcquisitionRule, acqObjPropPairs);
                 newDataInfos.Add(ndid);
 
                 SetNewDataInternal(newDataInfos, PlantObjectId.Null, group, timestamp, user);
@@ -493,7 +525,7 @@ namespace FenroNor.PlantDataManagerPlugin
 
             // The mode change joins the group as a user change, so accepting or rejecting it also
             // brings in the value change made above.
-            group?.Add(plantObjId, propertyName, ChangeSource.ChangedByUser);
+            group?.Add(plantObjId, propertyName, ChangeSource.User);
 
             // Any recorded change makes cached statuses stale.
             _objectStatusDict.Clear();
@@ -1606,7 +1638,7 @@ namespace FenroNor.PlantDataManagerPlugin
                 ObjectDataChange dataChange = _dataCacheChanges.GetChange(objId);
 
                 bool objInProject = true;
-                if (_prjPartMng.PartType == ProjectPartType.PipeLine)
+                if (_prjPartMng.PartType == ProjectPartType.PnId)
                 {
                     if (_prjPartMng.IsObjectOfClassType(objId, "PipeLineGroup"))
                     {
@@ -1620,7 +1652,7 @@ namespace FenroNor.PlantDataManagerPlugin
                         objInProject = projPnPGroups.Contains(objId);
                     }
                 }
-                else if (_prjPartMng.PartType == ProjectPartType.P3dProject)
+                else if (_prjPartMng.PartType == ProjectPartType.Piping)
                 {
                     if (_prjPartMng.IsObjectOfClassType(objId, "P3dLineGroup"))
                     {
@@ -2114,7 +2146,7 @@ namespace FenroNor.PlantDataManagerPlugin
                     {
                         // The original user change is passed along, so its old values and previous
                         // users survive the replay.
-                        var propData = new ObjectPropertyChangeData(pnpId, userPropChange.PropertyName, userPropChange.PDMNewValue, ChangeSource.ChangedByUser, null, pair.Value);
+                        var propData = new ObjectPropertyChangeData(pnpId, userPropChange.PropertyName, userPropChange.PDMNewValue, ChangeSource.User, null, pair.Value);
                         var pdatas = new List<ObjectPropertyChangeData>{propData};
                         SetNewDataInternal(pdatas, PlantObjectId.Null, modifiedGroup, userPropChange.Timestamp, userPropChange.User);
                     }
@@ -2125,7 +2157,7 @@ namespace FenroNor.PlantDataManagerPlugin
                 {
                     //should be placed in groups since it will appear in next 
                     var modifiedGroup = new ChangesGroup();
-                    var propData = new ObjectPropertyChangeData(pnpId, userPropChange.PropertyName, userPropChange.PDMNewValue, ChangeSource.ChangedByUser, null, pair.Value);
+                    var propData = new ObjectPropertyChangeData(pnpId, userPropChange.PropertyName, userPropChange.PDMNewValue, ChangeSource.User, null, pair.Value);
                     var pdatas = new List<ObjectPropertyChangeData>{propData};
                     SetNewDataInternal(pdatas, PlantObjectId.Null, modifiedGroup, userPropChange.Timestamp, userPropChange.User);
 
@@ -2171,7 +2203,7 @@ namespace FenroNor.PlantDataManagerPlugin
 
                     //should be placed in groups since it will appear in next time
                     var modifiedGroup = new ChangesGroup();
-                    modifiedGroup.Add(pnpId, userPropChange.PropertyName, ChangeSource.ChangedByUser);
+                    modifiedGroup.Add(pnpId, userPropChange.PropertyName, ChangeSource.User);
                     _groups.Add(modifiedGroup);
                 }
             }
@@ -2189,7 +2221,7 @@ namespace FenroNor.PlantDataManagerPlugin
                     if (_dataCacheChanges.IsChanged(item, "Tag"))
                     {
                         // To update Tag field for changes happened on TagValueExports.
-                        _prjPartMng.TagManager.UpdateObjectTag(new PlantObjectId(item, PlantObjectType.PO), ChangeSource.ChangedByTagMapConversion);
+                        _prjPartMng.TagManager.UpdateObjectTag(new PlantObjectId(item, PlantObjectType.PO), ChangeSource.Tag);
                     }
                 }
                 catch (Exception ex)

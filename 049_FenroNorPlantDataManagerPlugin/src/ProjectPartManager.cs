@@ -37,7 +37,7 @@ namespace FenroNor.PlantDataManagerPlugin
         /// <param name="partType"></param>
         /// <param name="project"></param>
         /// <param name="partName"></param>
-        public ProjectPartManager(ProjectManager prjMng, AcPlantCommon.ProjectPartType partType,
+        public ProjectPartManager(ProjectManager prjMng, FenroNor.ElriTor.ProjectPartType partType,
                                   Project project, string partName)
         {
             this._prjMng = prjMng;
@@ -104,11 +104,11 @@ namespace FenroNor.PlantDataManagerPlugin
         /// <summary>
         /// Return the project standard .
         /// </summary>
-        public AcPlantCommon.StandardType ProjectStandard
+        public FenroNor.ElriTor.StandardType ProjectStandard
         {
             get
             {
-                return AcPlantCommon.PlantUtils.GetStandardTypeFromString(_project.ProjectStandardAsString);
+                return FenroNor.ElriTor.PlantUtils.GetStandardTypeFromString(_project.ProjectStandardAsString);
             }
         }
 
@@ -184,7 +184,7 @@ namespace FenroNor.PlantDataManagerPlugin
         /// Get a collection of drawings belonging to the project.
         /// </summary>
         /// <returns></returns>
-        public Collection<AcPlantCommon.DrawingFileProjectItem> GetDrawings()
+        public Collection<FenroNor.ElriTor.DrawingFileProjectItem> GetDrawings()
         {
             // The drawing list is built once and reused; drawings added to the project afterwards
             // are not seen by this instance.
@@ -193,7 +193,7 @@ namespace FenroNor.PlantDataManagerPlugin
                 return _dwgsCollection;
             }
 
-            _dwgsCollection = new Collection<AcPlantCommon.DrawingFileProjectItem>();
+            _dwgsCollection = new Collection<FenroNor.ElriTor.DrawingFileProjectItem>();
 
             // Folders are walked depth-first, so drawings come out in project tree order.
             foreach (var item in _project.ProjectItems)
@@ -205,12 +205,49 @@ namespace FenroNor.PlantDataManagerPlugin
         }
 
         /// <summary>
+        /// The drawings of the part in their project folders, as a tree.
+        /// </summary>
+        public FenroNor.ElriTor.DrawingsAndFoldersProjectItem GetDrawingsAndFolders()
+        {
+            var childItems = new Collection<FenroNor.ElriTor.ProjectItem>();
+            foreach (var item in _project.ProjectItems)
+            {
+                CollectDrawingsAndFolders(item, childItems);
+            }
+
+            return new FenroNor.ElriTor.DrawingsAndFoldersProjectItem(this, childItems);
+        }
+
+        private void CollectDrawingsAndFolders(PnPProjectItem prjItem, Collection<FenroNor.ElriTor.ProjectItem> childItems)
+        {
+            if (prjItem.ItemType == PnPProjectItemType.Drawing && prjItem is PnPProjectDrawing dwg)
+            {
+                childItems.Add(new FenroNor.ElriTor.DrawingFileProjectItem(
+                    this, dwg.ResolvedFilePath, dwg.RelativeFileName,
+                    dwg.UniversalFileName, dwg.ResolvedFilePath,
+                    dwg.Guid,
+                    dwg.Title, dwg.Name));
+            }
+            else if (prjItem.ItemType == PnPProjectItemType.Folder && prjItem is PnPProjectFolder folder)
+            {
+                var folderItem = new FenroNor.ElriTor.FolderProjectItem(this, folder.Name, folder.ResolvedFolderPath,
+                    folder.RelativeFolderPath, folder.UniversalFileName);
+                foreach (var item in folder.Children ?? new List<PnPProjectItem>())
+                {
+                    CollectDrawingsAndFolders(item, folderItem.ChildItems);
+                }
+
+                childItems.Add(folderItem);
+            }
+        }
+
+        /// <summary>
         /// Collect drawings recursively
         /// </summary>
         /// <param name="prjItem"></param>
         /// <param name="dwgsCollection"></param>
         private void CollectDrawings(PnPProjectItem prjItem, 
-                        Collection<AcPlantCommon.DrawingFileProjectItem> dwgsCollection)
+                        Collection<FenroNor.ElriTor.DrawingFileProjectItem> dwgsCollection)
         {
             // Items that are neither drawings nor folders are skipped. A drawing-typed item that
             // does not cast to PnPProjectDrawing is skipped as well.
@@ -219,7 +256,7 @@ namespace FenroNor.PlantDataManagerPlugin
                 PnPProjectDrawing dwg = prjItem as PnPProjectDrawing;
                 if (dwg != null)
                 {
-                    var drawingProjectItem = new AcPlantCommon.DrawingFileProjectItem(
+                    var drawingProjectItem = new FenroNor.ElriTor.DrawingFileProjectItem(
                         this, dwg.ResolvedFilePath, dwg.RelativeFileName,
                         dwg.UniversalFileName, dwg.ResolvedFilePath,
                         dwg.Guid,
@@ -249,9 +286,9 @@ namespace FenroNor.PlantDataManagerPlugin
         /// A collection of report files.
         /// </summary>
         /// <returns></returns>
-        public Collection<AcPlantCommon.ReportFileProjectItem> GetReports()
+        public Collection<FenroNor.ElriTor.ReportFileProjectItem> GetReports()
         {
-            var reports = new Collection<AcPlantCommon.ReportFileProjectItem>();
+            var reports = new Collection<FenroNor.ElriTor.ReportFileProjectItem>();
 
             // A fresh collection is built on every call, unlike GetDrawings, so reports reflect
             // the current project.
@@ -259,7 +296,7 @@ namespace FenroNor.PlantDataManagerPlugin
             foreach (var item in nmbrs)
             {
                 string fullName = _project.GetReportResolvedPathName(item);
-                var rpt = new AcPlantCommon.ReportFileProjectItem(
+                var rpt = new FenroNor.ElriTor.ReportFileProjectItem(
                     this, fullName, item, _project.IsReportSystem(item));
                 reports.Add(rpt);
             }
@@ -369,7 +406,7 @@ namespace FenroNor.PlantDataManagerPlugin
         #region IProjectPart_ Members
 
 
-        AcPlantCommon.ACP.INPOUtils IProjectPart_.NPOxUtils
+        FenroNor.ElriTor.ACP.INPOUtils IProjectPart_.NPOxUtils
         {
             get
             {

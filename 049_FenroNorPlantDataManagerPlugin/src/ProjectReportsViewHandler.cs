@@ -16,7 +16,7 @@ namespace FenroNor.PlantDataManagerPlugin
    {
       private static ILog Log => LogHelper.Log();
 
-      internal ProjectReportsViewHandler( IProjectPart_ prjPart, PlantDataManagerCommon.IProjectPartChangesManager partChangesMng, Enums.DataViewObjectType viewObjectTypes,
+      internal ProjectReportsViewHandler( IProjectPart_ prjPart, PlantDataManagerCommon.IProjectPartChangesManager partChangesMng, FenroNor.ElriTor.Enums.DataViewObjectType viewObjectTypes,
                                           Collection<ReportFileProjectItem> reports ) : base( prjPart, partChangesMng, DataViewType.ProjectReports, viewObjectTypes )
       {
          // A null report collection leaves the list empty, and the tree then returns no root.

@@ -15,7 +15,7 @@ namespace FenroNor.PlantDataManagerPlugin
    {
       private static ILog Log => LogHelper.Log();
 
-      internal ProjectViewHandler( IProjectPart_ prjPart, PlantDataManagerCommon.IProjectPartChangesManager partChangesMng, Enums.DataViewObjectType viewObjectTypes )
+      internal ProjectViewHandler( IProjectPart_ prjPart, PlantDataManagerCommon.IProjectPartChangesManager partChangesMng, FenroNor.ElriTor.Enums.DataViewObjectType viewObjectTypes )
          : base( prjPart, partChangesMng, DataViewType.ProjectData, viewObjectTypes )
       {
       }

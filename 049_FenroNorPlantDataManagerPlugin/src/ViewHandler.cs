@@ -242,7 +242,7 @@ namespace FenroNor.PlantDataManagerPlugin
             _nodeViewsStatus.Clear();
         }
 
-        internal AqaDataView GetData(TreeListNode node)
+        internal PelberaDataView GetData(TreeListNode node)
         {
             NodeViewTag nodeInfo = null;
             try
@@ -262,7 +262,7 @@ namespace FenroNor.PlantDataManagerPlugin
                 // Refresh the data table
                 if (nodeInfo.DataView == null)
                 {
-                    var dataView = new AqaDataView(aqaDataTable);
+                    var dataView = new PelberaDataView(aqaDataTable);
                     nodeInfo.DataView = dataView;
                 }
                 else

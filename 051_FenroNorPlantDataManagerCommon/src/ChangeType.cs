@@ -15,7 +15,11 @@ namespace FenroNor.PlantDataManagerCommon
         Deleted,
         RelationshipAdded,
         RelationshipDeleted,
-        NPOTypeChanged
+        NPOTypeChanged,
+        Reset,
+        AddModify,
+        AddNew,
+        Delete,
     }
 
 }

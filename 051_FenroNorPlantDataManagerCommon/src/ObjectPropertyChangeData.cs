@@ -12,7 +12,7 @@ namespace FenroNor.PlantDataManagerCommon
     public class ObjectPropertyChangeData
     {
         public ObjectPropertyChangeData(PlantObjectId objId, string propName, object value,
-                                        ChangeSource changeSource, List<ObjectPropertyPair> changeSourceObjProps)
+                                        ChangeSource changeSource = ChangeSource.User, List<ObjectPropertyPair> changeSourceObjProps = null)
         {
             ObjectId = objId;
             PropertyName = propName;

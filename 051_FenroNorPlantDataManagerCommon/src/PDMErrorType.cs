@@ -12,7 +12,20 @@ namespace FenroNor.PlantDataManagerCommon
         TagAlreadyInUse = 2,
         TagValueNotAcceptableForPipeLineGroup = 3,
         FailedToLoadProject = 4,
-        FileAccessconflict = 5
+        FileAccessconflict = 5,
+        FileNotFound = 6,
+        Exception_ReadOnly = 7,
+        Exception_Range = 8,
+        PDMNoPropertiesFound = 9,
+        PDMDataCacheVersionisUnsupported = 10,
+        PDMDataCacheVersionisOld = 11,
+        PDMDataCacheVersionisMissing = 12,
+        PDMDataCacheVersionisDifferent = 13,
+        PDMCacheNotFound = 14,
+        NoProjectSpecified = 15,
+        InvalidVersion = 16,
+        ERR_NOTIFICATION_VALUE_NOT_SENT = 17,
+        ERR_ERROR_CELL_VALUE_NOT_SET = 18
     }
 
 

@@ -12,7 +12,7 @@ namespace FenroNor.PlantToolsCommon
         /// Switches double buffering on for a control whose DoubleBuffered property is protected
         /// (panels, table layouts), so that it redraws without flicker.
         /// </summary>
-        public static void SetControlDoubleBuffer(Control control)
+        public static void SetControlDoubleBuffer(this Control control)
         {
             if (control == null)
             {

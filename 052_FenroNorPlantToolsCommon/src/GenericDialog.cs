@@ -73,6 +73,11 @@ namespace FenroNor.PlantToolsCommon
             return ShowError(0, null, instruction, content, null);
         }
 
+        public static DialogResult ShowError(string instruction, string content, Exception ex)
+        {
+            return ShowError(0, null, instruction, content, ex);
+        }
+
         public static DialogResult ShowError(int dialogId, string title, string description)
         {
             return ShowError(dialogId, null, title, description, null);
@@ -152,6 +157,11 @@ namespace FenroNor.PlantToolsCommon
         public static DialogResult ShowInfo(string content)
         {
             return ShowInfo(0, null, null, content);
+        }
+
+        public static DialogResult ShowInfo(string instruction, string content)
+        {
+            return ShowInfo(0, null, instruction, content);
         }
 
         public static DialogResult ShowInfo(int dialogId, string content)

@@ -49,6 +49,19 @@ namespace FenroNor.PlantToolsCommon
         /// Whether two values are equal: both empty (null, DBNull or ""), both numbers of equal
         /// value, or equal texts (ignoring case).
         /// </summary>
+        /// <summary>
+        /// <see cref="AreEqual(object, object)"/> for a value of a class property of
+        /// <paramref name="type"/>: the values are compared as texts or numbers, whatever the type.
+        /// </summary>
+        public static bool AreEqual(object left, object right, Type type) => AreEqual(left, right);
+
+        /// <summary>
+        /// The text of an external value for a class property (of <paramref name="type"/>): empty for
+        /// null and DBNull, else the value in the invariant culture.
+        /// </summary>
+        public static string ExternalValueToString(this object value, Type type = null) =>
+            value == null || value == DBNull.Value ? string.Empty : Convert.ToString(value, System.Globalization.CultureInfo.InvariantCulture);
+
         public static bool AreEqual(object left, object right)
         {
             string leftText = left == null || left == DBNull.Value ? string.Empty : Convert.ToString(left, System.Globalization.CultureInfo.InvariantCulture);
@@ -86,11 +99,22 @@ namespace FenroNor.PlantToolsCommon
         }
 
         /// <summary>Whether the project in the folder is kept on a document server (cloud or Vault).</summary>
-        public static bool IsCollaborationProject(string projectFolder) =>
+        public static bool IsCollaborationProject(this string projectFolder) =>
             GetProjectCollaborationType(projectFolder) != FenroNor.AcPlant.ProjectCollaborationType.None;
 
         public static bool IsVaultProject(string projectFolder) =>
             GetProjectCollaborationType(projectFolder) == FenroNor.AcPlant.ProjectCollaborationType.Vault;
 
+        /// <summary>Copies a file, creating the target folder when it is missing.</summary>
+        public static void FileCopy(string sourceFilePath, string destinationFilePath, bool overwrite)
+        {
+            string folder = Path.GetDirectoryName(destinationFilePath);
+            if (!string.IsNullOrEmpty(folder))
+            {
+                Directory.CreateDirectory(folder);
+            }
+
+            File.Copy(sourceFilePath, destinationFilePath, overwrite);
+        }
 }
 }

@@ -16,4 +16,7 @@ public enum AssignTagGroupVisibility
 
     /// <summary>Always hidden.</summary>
     Hidden,
-}
+        Insert,
+        Edit,
+        Both,
+    }

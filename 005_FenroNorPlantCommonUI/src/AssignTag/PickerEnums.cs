@@ -25,4 +25,6 @@ public enum PickerPropertyState
 
     /// <summary>Inherited from a parent class.</summary>
     Inherited,
-}
+        Mandatory,
+        Cleared,
+    }

@@ -23,6 +23,33 @@ namespace FenroNor.AcPlant.ACP
         /// <summary>The shared instance that loads the relationship types of the parts.</summary>
         public static ACPRelationshipTypes Instance { get; } = new ACPRelationshipTypes();
 
+        public ACPRelationshipTypes()
+        {
+        }
+
+        public ACPRelationshipTypes(ProjectPartType partType)
+        {
+            PartType = partType;
+        }
+
+        /// <summary>The folder of the project whose relationship types file is read or saved (set around each use).</summary>
+        [XmlIgnore]
+        public static string ProjectFolderPath { get; set; }
+
+        /// <summary>The P&amp;ID relationship types file of the project in <see cref="ProjectFolderPath"/>.</summary>
+        [XmlIgnore]
+        public string ProjectPIidRelationshipTypesFileName => Path.Combine(ProjectFolderPath ?? string.Empty, "PnIdRelationshipTypes.xml");
+
+        /// <summary>The relationship types file of a part of the project in <see cref="ProjectFolderPath"/> (<c>&lt;part&gt;RelationshipTypes.xml</c>).</summary>
+        public string ProjectRelationshipTypesFileName(ProjectPartType partType) => Path.Combine(ProjectFolderPath ?? string.Empty, partType + "RelationshipTypes.xml");
+
+        /// <summary>Takes the current relationship types as the saved state, so that Save writes them to the current project's file.</summary>
+        public void MakeSaveCopy()
+        {
+            CalcFileName = ProjectPIidRelationshipTypesFileName;
+            AcceptChanges();
+        }
+
         public ProjectPartType PartType { get; set; }
 
         [XmlElement("ACPRelationshipType")]

@@ -35,6 +35,14 @@ namespace FenroNor.AcPlant.Database
             return !string.IsNullOrEmpty(lineTypeName) && linetypes.Has(lineTypeName) ? linetypes[lineTypeName] : ObjectId.Null;
         }
 
+        /// <summary>The name of the layer <paramref name="layerId"/>, or null when it is no layer.</summary>
+        public static string GetLayerName(Autodesk.AutoCAD.DatabaseServices.Database db, Transaction tr, ObjectId layerId) =>
+            layerId.IsNull ? null : (tr.GetObject(layerId, OpenMode.ForRead) as LayerTableRecord)?.Name;
+
+        /// <summary>The name of the linetype <paramref name="lineTypeId"/>, or null when it is no linetype.</summary>
+        public static string GetLineTypeName(Autodesk.AutoCAD.DatabaseServices.Database db, Transaction tr, ObjectId lineTypeId) =>
+            lineTypeId.IsNull ? null : (tr.GetObject(lineTypeId, OpenMode.ForRead) as LinetypeTableRecord)?.Name;
+
         /// <summary>
         /// Starts editing many rows at once: the changes are kept until
         /// <see cref="PnPDatabaseMultiEditEnd"/>. The returned list collects the ids of the rows

@@ -24,6 +24,13 @@ namespace FenroNor.AcPlant.Extensions
             return new PlantObjectId(rowId, row.RowGuid.ToString(), PlantObjectType.Placed, row.Table.Name);
         }
 
+        /// <summary>The id of the placed object for the drawing object's row, or null when the object is not linked.</summary>
+        public static PlantObjectId? ObjectIdToPlantObjectId(this DataLinksManager dlm, ObjectId objectId)
+        {
+            int rowId = dlm.ObjectIdToRowId(objectId);
+            return rowId < 0 ? (PlantObjectId?)null : dlm.RowIdToPlantObjectId(rowId);
+        }
+
         /// <summary>True when the object's class is <paramref name="className"/> or derives from it.</summary>
         public static bool IsObjectOfType(this DataLinksManager dlm, int rowId, string className) => dlm.IsObjectOfType(rowId, className);
 

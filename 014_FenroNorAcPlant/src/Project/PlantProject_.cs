@@ -5,6 +5,7 @@ using System.Xml;
 using System.Xml.Linq;
 using Autodesk.ProcessPower.PlantInstance;
 using Autodesk.ProcessPower.ProjectManager;
+using FenroNor.ElriTor;
 using FenroNor.PlantToolLogger;
 using FenroNor.PlantToolsCommon;
 using log4net;
@@ -16,7 +17,7 @@ namespace FenroNor.AcPlant.Project
     /// outside the CAD host): name, folder, version, parts and the credentials of their databases.
     /// The static members tell about the host's current project.
     /// </summary>
-    public class PlantProject_ : IDisposable
+    public partial class PlantProject_ : IDisposable, IPlantProject_
     {
         private static ILog Log => LogHelper.Log();
 
@@ -50,6 +51,9 @@ namespace FenroNor.AcPlant.Project
                 _project.Close();
                 _project = PlantProject.LoadProject(projectFile, true, user, password);
             }
+
+            // A program (outside the host) works on the project it opened.
+            ProjectFolderPath = _project.ProjectFolderPath;
         }
 
         private static string _projectFolderPath;
@@ -173,6 +177,11 @@ namespace FenroNor.AcPlant.Project
 
         public void Dispose()
         {
+            if (_project != null && _projectFolderPath == _project.ProjectFolderPath)
+            {
+                _projectFolderPath = null;
+            }
+
             _project?.Close();
             _project = null;
         }

@@ -173,5 +173,40 @@ namespace FenroNor.AcPlant.Project
         /// <summary>A drawing property is stored as "Category_Property", which must stay within the same length.</summary>
         public static bool IsValidCatPropertyNameLength(string categoryName, string propertyName)
             => (categoryName ?? string.Empty).Length + 1 + (propertyName ?? string.Empty).Length <= MaxPropertyNameLength;
+
+        /// <summary>
+        /// The drawing properties of a project part (the current project's P&amp;ID part when null):
+        /// property name to display name, of one category when <paramref name="categoryName"/> is
+        /// given, of one property when <paramref name="propertyName"/> is given; with
+        /// <paramref name="qualifiedNames"/> the names are "Category_Property" as the drawings table
+        /// stores them. Null when there is no project part.
+        /// </summary>
+        public static System.Collections.Generic.Dictionary<string, string> GetDrawingPropertyNames(Autodesk.ProcessPower.ProjectManager.Project projectPart, string categoryName, string propertyName, bool qualifiedNames)
+        {
+            projectPart = projectPart ?? GetCurrentProjectPnIdPart();
+            if (projectPart == null)
+            {
+                return null;
+            }
+
+            var names = new System.Collections.Generic.Dictionary<string, string>(StringComparer.OrdinalIgnoreCase);
+            foreach (DrawingCategory category in projectPart.GetDrawingCategoryMetadata())
+            {
+                if (categoryName != null && !string.Equals(category.Name, categoryName, StringComparison.OrdinalIgnoreCase))
+                {
+                    continue;
+                }
+                foreach (DrawingProperty property in projectPart.GetDrawingPropertyMetadata(category.Name))
+                {
+                    if (propertyName != null && !string.Equals(property.Name, propertyName, StringComparison.OrdinalIgnoreCase))
+                    {
+                        continue;
+                    }
+                    string name = qualifiedNames ? category.Name + "_" + property.Name : property.Name;
+                    names[name] = string.IsNullOrEmpty(property.DisplayName) ? property.Name : property.DisplayName;
+                }
+            }
+            return names;
+        }
     }
 }

@@ -1,3 +1,4 @@
+using FenroNor.PlantProjectConfig.Configs.CalculationConfig.Enums;
 using System;
 using System.Collections.Generic;
 using System.Text.RegularExpressions;

@@ -1,3 +1,4 @@
+using FenroNor.PlantProjectConfig.Exceptions;
 using System;
 using System.ComponentModel;
 using System.Collections.Generic;
@@ -1006,11 +1007,11 @@ namespace FenroNor.PluginUtils.Calculations
                     string msg = _dxErrorProvider.GetError(_mebExpression);
                     if (!string.IsNullOrWhiteSpace(msg))
                     {
-                        _dxErrorProvider.SetError(_mebExpression, msg + Environment.NewLine + PlantToolResources.Resources.PlantToolsResources.Calculations_CircularReference_Warning, ErrorType.Warning);
+                        _dxErrorProvider.SetError(_mebExpression, msg + Environment.NewLine + PlantToolResources.Resources.PlantToolsResources.Calculations_CircularReference_Warning, DevExpress.XtraEditors.DXErrorProvider.ErrorType.Warning);
                     }
                     else
                     {
-                        _dxErrorProvider.SetError(_mebExpression, PlantToolResources.Resources.PlantToolsResources.Calculations_CircularReference_Warning, ErrorType.Warning);
+                        _dxErrorProvider.SetError(_mebExpression, PlantToolResources.Resources.PlantToolsResources.Calculations_CircularReference_Warning, DevExpress.XtraEditors.DXErrorProvider.ErrorType.Warning);
                     }
                 }
                 return ok;
@@ -1197,12 +1198,12 @@ namespace FenroNor.PluginUtils.Calculations
                                 if (checkEdit == _pidClassesRadioBtn)
                                 {
                                     _config.ClassType = ClassType.PidDb;
-                                    _config.PropertyType = PropertyType.Object;
+                                    _config.PropertyType = PropertyType.Property;
                                 }
                                 else if (checkEdit == _p3dClassesRadioBtn)
                                 {
                                     _config.ClassType = ClassType.PipingDb;
-                                    _config.PropertyType = PropertyType.Object;
+                                    _config.PropertyType = PropertyType.Property;
                                 }
                                 else if (checkEdit == _pidDrawingRadioBtn)
                                 {

@@ -10,6 +10,10 @@ namespace FenroNor.PluginUtils.Calculations
         Success,
         Disabled,
         Fail,
-        Duplicate
+        Duplicate,
+        Running,
+        ScriptCompilationSuccess,
+        ScriptCompilationWarning,
+        WrongPlantProjectId,
     }
 }

@@ -8,17 +8,12 @@ using System.Linq;
 using System.Windows.Forms;
 using FenroNor.ElriTor;
 using FenroNor.ElriTor.Enums;
-using FenroNor.ElriTor.Settings;
-using FenroNor.PelberaAcPlant2024.Common;
-using FenroNor.PlantDataLinks.PnPDrawings;
 using FenroNor.PlantProjectConfig;
 using FenroNor.PlantProjectConfig.Configs;
 using FenroNor.PlantProjectConfig.Configs.CalculationConfig;
 using FenroNor.PlantProjectConfig.Configs.CalculationConfig.Enums;
-using FenroNor.PlantProjectConfig.SettingEnums;
 using FenroNor.PlantProjectConfig.Utilities;
 using FenroNor.PlantToolResources;
-using FenroNor.PlantToolResources.Images;
 using FenroNor.PlantToolResources.Resources;
 using FenroNor.PlantToolsAllModule;
 using FenroNor.PlantToolsCommon;
@@ -291,7 +286,7 @@ namespace FenroNor.PluginUtils.Calculations
         return null;
       }
 
-      return handler.Configuration.ClassType == ClassType.PnID
+      return handler.Configuration.ClassType == PlantProjectConfig.Configs.CalculationConfig.Enums.ClassType.InstanceClass
         ? _project.PnIdProjectPart.Database.GetClassDefinition(handler.Configuration.ClassName)
         : _project.PipingProjectPart?.Database?.GetClassDefinition(handler.Configuration.ClassName);
     }
@@ -639,7 +634,7 @@ namespace FenroNor.PluginUtils.Calculations
 
           if (calcCfg != null)
           {
-            if (!IsInsideExe || calcCfg.PropertyType != PropertyType.ColumnData)
+            if (!IsInsideExe || calcCfg.PropertyType != PropertyType.Property)
             {
 
               calcCfg.Project = _project;
@@ -902,7 +897,7 @@ namespace FenroNor.PluginUtils.Calculations
       _bbiEditConfig_Menu.Visibility = isMultiSelect ? BarItemVisibility.Never : BarItemVisibility.Always;
       if (IsInsideExe && handler != null)
       {
-        if (handler.ConfigurationPropertyType == PropertyType.ColumnData)
+        if (handler.ConfigurationPropertyType == PropertyType.Property)
         {
           _bbiDisableConfig_Menu.Enabled = false;
           _bbiEnableConfig_Menu.Enabled = false;
@@ -1157,7 +1152,7 @@ namespace FenroNor.PluginUtils.Calculations
       _bbiEditConfig.Enabled = indexes.Length > 0 && indexes.Length == 1;
       if (IsInsideExe && _bbiEditConfig.Enabled)
       {
-        if (((ICalculationHandler)_gcvConfig.GetRow(indexes[0])).ConfigurationPropertyType == PropertyType.ColumnData)
+        if (((ICalculationHandler)_gcvConfig.GetRow(indexes[0])).ConfigurationPropertyType == PropertyType.Property)
         {
           _bbiEditConfig.Enabled = false;
         }

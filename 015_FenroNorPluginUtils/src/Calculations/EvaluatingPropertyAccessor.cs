@@ -5,7 +5,6 @@ using Autodesk.ProcessPower.DataLinks;
 using Autodesk.ProcessPower.DataObjects;
 using Autodesk.ProcessPower.PnP3dObjects;
 using Autodesk.ProcessPower.ProjectManager;
-using Autodesk.ProcessPower.SpecDB.Specs;
 using FenroNor.AcPlant.Database;
 using FenroNor.AcPlant.Extensions;
 using FenroNor.ElriTor;

@@ -35,14 +35,14 @@ namespace FenroNor.PluginUtils.Calculations {
         }
 
         /// <summary>
-        /// TemplateOrigin and default-value properties are not read from the entity; for them this
+        /// GraphicalStyleName and default-value properties are not read from the entity; for them this
         /// logs an error and returns null instead of throwing.
         /// </summary>
         public static object GetProperty(Project project, Document document, int rowId, ExtraProperties property)
         {
             object result = null;
             var dataLinksManager = project.DataLinksManager;
-            if (property != ExtraProperties.TemplateOrigin &&
+            if (property != ExtraProperties.GraphicalStyleName &&
                 !property.IsDefaultValueProperty())
             {
                 result = GetProperty_FromEntity(project, document, rowId, property);
@@ -110,10 +110,10 @@ namespace FenroNor.PluginUtils.Calculations {
                                 // All four layer flags share one lookup of the layer table record;
                                 // a blank layer name or a name not in the table leaves the result
                                 // null.
-                                case ExtraProperties.LayerOn:
-                                case ExtraProperties.LayerOff:
-                                case ExtraProperties.LayerFrozen:
-                                case ExtraProperties.LayerLocked:
+                                case ExtraProperties.LayerIsVisible:
+                                case ExtraProperties.LayerIsOff:
+                                case ExtraProperties.LayerIsFrozen:
+                                case ExtraProperties.LayerIsLocked:
                                     LayerTableRecord layerTableRecord = null;
                                     var layerName = entity.Layer;
                                     if (!string.IsNullOrWhiteSpace(layerName))
@@ -133,7 +133,7 @@ namespace FenroNor.PluginUtils.Calculations {
                                     {
                                         switch (property)
                                         {
-                                            case ExtraProperties.LayerOn:
+                                            case ExtraProperties.LayerIsVisible:
                                                 // "On" here means visible: a layer that is off,
                                                 // frozen or hidden all count as not on, so LayerOn
                                                 // is not simply the inverse of LayerOff.
@@ -141,20 +141,20 @@ namespace FenroNor.PluginUtils.Calculations {
                                                          && !layerTableRecord.IsFrozen
                                                          && !layerTableRecord.IsHidden;
                                                 break;
-                                            case ExtraProperties.LayerOff:
+                                            case ExtraProperties.LayerIsOff:
                                                 result = layerTableRecord.IsOff;
                                                 break;
-                                            case ExtraProperties.LayerFrozen:
+                                            case ExtraProperties.LayerIsFrozen:
                                                 result = layerTableRecord.IsFrozen;
                                                 break;
-                                            case ExtraProperties.LayerLocked:
+                                            case ExtraProperties.LayerIsLocked:
                                                 result = layerTableRecord.IsLocked;
                                                 break;
                                         }
                                     }
 
                                     break;
-                                case ExtraProperties.Linetype:
+                                case ExtraProperties.LineType:
                                     result = entity.Linetype;
                                     break;
                                 case ExtraProperties.LineWeight:
@@ -162,9 +162,9 @@ namespace FenroNor.PluginUtils.Calculations {
                                     break;
                                 // Only block references and Assets carry scale factors; for any
                                 // other entity type all three scale properties return null.
-                                case ExtraProperties.ScaleFactorX:
-                                case ExtraProperties.ScaleFactorY:
-                                case ExtraProperties.ScaleFactorZ:
+                                case ExtraProperties.ScaleX:
+                                case ExtraProperties.ScaleY:
+                                case ExtraProperties.ScaleZ:
                                 {
                                     Scale3d? scale3D = null;
                                     if (entity is BlockReference br)
@@ -178,15 +178,15 @@ namespace FenroNor.PluginUtils.Calculations {
 
                                     if (scale3D != null)
                                     {
-                                        if (property == ExtraProperties.ScaleFactorX)
+                                        if (property == ExtraProperties.ScaleX)
                                         {
                                             result = scale3D.Value.X;
                                         }
-                                        else if (property == ExtraProperties.ScaleFactorY)
+                                        else if (property == ExtraProperties.ScaleY)
                                         {
                                             result = scale3D.Value.Y;
                                         }
-                                        else if (property == ExtraProperties.ScaleFactorZ)
+                                        else if (property == ExtraProperties.ScaleZ)
                                         {
                                             result = scale3D.Value.Z;
                                         }
@@ -196,14 +196,14 @@ namespace FenroNor.PluginUtils.Calculations {
                                 }
                                 // Only the first hyperlink is reported; an entity without
                                 // hyperlinks yields null rather than an empty string.
-                                case ExtraProperties.HyperlinkAddress:
+                                case ExtraProperties.HyperlinkUrl:
                                     if (entity.Hyperlinks.Count > 0)
                                     {
                                         result = entity.Hyperlinks[0].Name;
                                     }
 
                                     break;
-                                case ExtraProperties.HyperlinkDescription:
+                                case ExtraProperties.HyperlinkText:
                                     if (entity.Hyperlinks.Count > 0)
                                     {
                                         result = entity.Hyperlinks[0].Description;
@@ -213,7 +213,7 @@ namespace FenroNor.PluginUtils.Calculations {
                                 case ExtraProperties.Transparency:
                                     result = entity.Transparency;
                                     break;
-                                case ExtraProperties.LinetypeScale:
+                                case ExtraProperties.LineTypeScale:
                                     result = entity.LinetypeScale;
                                     break;
                                 // Reached for enum members not handled above; the exception

@@ -1,6 +1,6 @@
+using FenroNor.PlantToolResources.Resources;
 using System;
 using DevExpress.Data.Filtering;
-using PlantToolResources.Resources;
 using FenroNor.AcPlant;
 
 namespace FenroNor.PluginUtils.Calculations

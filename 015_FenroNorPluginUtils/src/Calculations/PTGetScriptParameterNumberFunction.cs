@@ -1,7 +1,7 @@
+using FenroNor.PlantToolResources.Resources;
 using System;
 using System.Globalization;
 using DevExpress.Data.Filtering;
-using PlantToolResources.Resources;
 
 namespace FenroNor.PluginUtils.Calculations
 {

@@ -4,10 +4,9 @@ namespace FenroNor.PluginUtils.Calculations
     using System.Linq;
     using System.Collections.Generic;
     using AcPlant;
+    using ElriTor;
     using AcPlant.Database;
     using AcPlant.Project;
-    using AcPlant.Runtime;
-    using AcPlantCommon;
     using Autodesk.AutoCAD.ApplicationServices;
 	using Autodesk.ProcessPower.PlantInstance;
 	using Autodesk.ProcessPower.DataLinks;
@@ -67,13 +66,13 @@ namespace FenroNor.PluginUtils.Calculations
 
             // Duplicate qualified names are collapsed by keeping the first, since ToDictionary
             // would throw on a repeated key.
-            _drawingProperties = projectPart
-              .GetDrawingCategorizedProperties()
+            _drawingProperties = CalculationsUtils
+              .GetDrawingCategorizedProperties(projectPart)
               .GroupBy(o => o.QualifiedName)
               .ToDictionary(o => o.Key, o => o.First());
 
-            _projectProperties = projectPart.PlantProject
-                .GetProjectCategorizedProperties()
+            _projectProperties = CalculationsUtils
+                .GetProjectCategorizedProperties(projectPart.PlantProject)
                 .GroupBy(o => o.QualifiedName)
                 .ToDictionary(o => o.Key, o => o.First());
         }

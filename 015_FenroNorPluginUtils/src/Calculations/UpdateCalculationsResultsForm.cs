@@ -333,7 +333,7 @@ namespace FenroNor.PluginUtils.Calculations
                         // the indicator border.
                         r.Inflate(-1, -1);
 
-                        Image image = DXErrorProvider.GetErrorIconInternal(ErrorType.Critical);
+                        Image image = DXErrorProvider.GetErrorIconInternal(DevExpress.XtraEditors.DXErrorProvider.ErrorType.Critical);
                         // Centers the icon. For a 20 px wide area and a 16 px icon, x = r.X + (20
                         // - 16) / 2 = r.X + 2.
                         int x = r.X + ((r.Width - image.Width) / 2);

@@ -50,7 +50,7 @@ namespace FenroNor.PluginUtils.Legend
                     // no message.
                     if (!string.IsNullOrWhiteSpace(expression) && iPlantProject != null)
                     {
-                        var evaluator = new CalculatedExpressionEvaluator(
+                        var evaluator = new DevExpressUtils.CalculatedExpressionEvaluator(
                             LegendConfiguration.GetExpressionProperties(iPlantProject, false), expression);
                         var drawProjectPart = LegendConfiguration.GetCurrentDrawingProjectPart(iPlantProject);
                         // Without a current drawing part the P&ID part is used, so a filter can
@@ -108,7 +108,7 @@ namespace FenroNor.PluginUtils.Legend
                         // The accessor is scoped to the class, so the expression may use only that
                         // class's properties.
                         var accessor = new EvaluatingPropertyAccessor(className, drawProjectPart, drawProjectPart.PartType, true);
-                        var evaluator = new CalculatedExpressionEvaluator(accessor.CategorizedProperties, expression);
+                        var evaluator = new DevExpressUtils.CalculatedExpressionEvaluator(accessor.CategorizedProperties, expression);
                         var result = evaluator.Evaluate(accessor);
                         _ = evaluator.FieldNamesInExpression;
                         if (result.GetType() != typeof(bool))

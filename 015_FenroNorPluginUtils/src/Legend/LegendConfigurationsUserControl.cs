@@ -411,8 +411,8 @@ namespace FenroNor.PluginUtils.Legend
                 var result = unzipManager.ShowImportDialog(".lgdcf",
                                     PlantToolsResources.FileExtension_Lgdcf_Description,
                                     "PlantExpressTools\\ListConfigurations",
-                                    ref fullFileNames,
-                                    ref tempZipFile,
+                                    out fullFileNames,
+                                    out tempZipFile,
                                     true);
                 if (result != DialogResult.OK) return;
 

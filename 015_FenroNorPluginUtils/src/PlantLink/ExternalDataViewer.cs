@@ -7,7 +7,6 @@ using System.Drawing;
 using System.Windows.Forms;
 using FenroNor.AcPlant;
 using FenroNor.ElriTor;
-using FenroNor.PlantLinkDef;
 using FenroNor.PlantToolLogger;
 using FenroNor.PlantToolResources;
 using FenroNor.PlantToolResources.Resources;

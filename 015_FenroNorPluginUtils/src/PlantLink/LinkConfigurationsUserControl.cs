@@ -29,12 +29,8 @@ using System.IO;
 using System.Linq;
 using System.Windows.Forms;
 using FenroNor.AcPlant;
-using FenroNor.PlantLink.Link.Handlers;
 using FenroNor.PlantToolLogger;
 using FenroNor.PluginUtils.PlantLink.Wizard;
-using FenroNor.PlantProjectConfig.Handlers;
-using FenroNor.PlantProjectConfig.LinkConfig;
-using Status = FenroNor.PluginUtils.PlantLink.LinkConfigurationsUserDisplayClass.Status;
 
 
 namespace FenroNor.PluginUtils.PlantLink
@@ -749,7 +745,7 @@ namespace FenroNor.PluginUtils.PlantLink
 				using (var wizard = new LinkConfigWizard(_project, _linkConfigsMng, config, null, _allowAddingNewPropertiesForMappedFields,
 						   false))
 				{
-					var skin = AllModuleSettings.IsInsideExe ? SkinStyleManager.Instance.PreferedSkin : AcPlantCommon.ColorSchemeExtension.GetSkinName(AcadColorSchemeUtils.GetAutocadColorScheme());
+					var skin = AllModuleSettings.IsInsideExe ? SkinStyleManager.Instance.PreferedSkin : FenroNor.ElriTor.ColorSchemeExtension.GetSkinName(AcadColorSchemeUtils.GetAutocadColorScheme());
 					var dlg = new WizardForm(wizard, skin, PlantToolsResources.PLLinkConfigWizard_HelpSource)
 					{MinimumSize = _wizardMinSize };
 					
@@ -993,7 +989,7 @@ namespace FenroNor.PluginUtils.PlantLink
 				using (var wizard = new LinkConfigWizard(_project, _linkConfigsMng, destinationLinkConfig, editHandler.AllClassColumns, _allowAddingNewPropertiesForMappedFields,
 						   true))
 				{
-					var skin = AllModuleSettings.IsInsideExe ? SkinStyleManager.Instance.PreferedSkin : AcPlantCommon.ColorSchemeExtension.GetSkinName(AcadColorSchemeUtils.GetAutocadColorScheme());
+					var skin = AllModuleSettings.IsInsideExe ? SkinStyleManager.Instance.PreferedSkin : FenroNor.ElriTor.ColorSchemeExtension.GetSkinName(AcadColorSchemeUtils.GetAutocadColorScheme());
 					var dlg = new WizardForm(wizard, skin, PlantToolsResources.PLLinkConfigWizard_HelpSource)
 					{ MinimumSize = _wizardMinSize };
 					

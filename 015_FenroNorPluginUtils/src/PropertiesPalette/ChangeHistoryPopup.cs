@@ -271,7 +271,7 @@ namespace FenroNor.PluginUtils.PropertiesPalette
             // drawing, with no icon.
             if (dataRow[1] is string acquisitionMode && !string.IsNullOrEmpty(acquisitionMode))
             {
-                if (acquisitionMode == $"{AcquisitionMode.Acquiring}")
+                if (acquisitionMode == $"{AcquisitionMode.Acquire}")
                 {
                     e.Cache.DrawImage(Resources.PlantToolsResources.AcquiringMode_Icon_16x16, e.Bounds.X, e.Bounds.Y);
                 }
@@ -345,10 +345,10 @@ namespace FenroNor.PluginUtils.PropertiesPalette
             // Each branch compares enum names as text. A history mode that matches neither
             // Acquiring nor Override does nothing inside the Acquiring and Override branches. A
             // current mode that matches neither sets the value directly, with no dialog.
-            if (currentAcquisitionMode == $"{AcquisitionMode.Acquiring}")
+            if (currentAcquisitionMode == $"{AcquisitionMode.Acquire}")
             {
                 // currently in acquiring mode
-                if (restoreAcquisitionMode == $"{AcquisitionMode.Acquiring}")
+                if (restoreAcquisitionMode == $"{AcquisitionMode.Acquire}")
                 {
                     // restore in acquiring mode
                     if (currentPropertyValue != restorePropertyValue)
@@ -383,7 +383,7 @@ namespace FenroNor.PluginUtils.PropertiesPalette
             else if (currentAcquisitionMode == $"{AcquisitionMode.Override}")
             {
                 // currently in override mode
-                if (restoreAcquisitionMode == $"{AcquisitionMode.Acquiring}")
+                if (restoreAcquisitionMode == $"{AcquisitionMode.Acquire}")
                 {
                     // restore in acquiring mode
                     if (currentPropertyValue == restorePropertyValue)
@@ -391,11 +391,11 @@ namespace FenroNor.PluginUtils.PropertiesPalette
                         // acquiring mode must be set to that value
                         if (ShowAcquisitionModeChangeDialog(restorePropertyValue, currentPropertyValue,
                                 currentPropertyValue, restoreAcquisitionMode, currentAcquisitionMode,
-                                $"{AcquisitionMode.Acquiring}") == DialogResult.Yes)
+                                $"{AcquisitionMode.Acquire}") == DialogResult.Yes)
                         {
                             // Only the mode changes here because the value already equals the
                             // restored one. The dialog gets the current value as the new value.
-                            this.SetPropertyAcquisitionMode(AcquisitionMode.Acquiring);
+                            this.SetPropertyAcquisitionMode(AcquisitionMode.Acquire);
                         }
                     }
                     else

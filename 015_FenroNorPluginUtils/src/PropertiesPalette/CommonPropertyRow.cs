@@ -9,7 +9,7 @@ namespace FenroNor.PluginUtils.PropertiesPalette
         /// RelatedPidEnabled starts false, and IsHistoryTabProperty and OwnerClass stay at their
         /// defaults until set.
         /// </summary>
-        public CommonPropertyRow(string name, string displayName, RowTypes rowType, bool isClassRelated, string className)
+        public CommonPropertyRow(string name, string displayName, RowTypes rowType, bool isClassRelated = false, string className = null)
         {
             Name = name;
             DisplayName = displayName;

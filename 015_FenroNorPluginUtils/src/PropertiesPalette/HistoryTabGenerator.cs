@@ -16,7 +16,7 @@ namespace FenroNor.PluginUtils.PropertiesPalette
                 TabName = PlantToolsResources.ChangeLog_PP_HistoryTab,
             };
 
-            var row = new CommonPropertyRow(name: PlantToolsResources.CategoryDisplayName_Created, displayName: PlantToolsResources.CategoryDisplayName_Created, rowType: RowTypes.Group, isHistoryTabProperty: false,tooltip:string.Empty);
+            var row = new CommonPropertyRow(name: PlantToolsResources.CategoryDisplayName_Created, displayName: PlantToolsResources.CategoryDisplayName_Created, rowType: RowTypes.Group, isClassRelated: false, className: string.Empty);
             historyTab.Rows.Add(row);
             
             // The constructor argument passes isHistoryTabProperty false, but the object
@@ -25,14 +25,14 @@ namespace FenroNor.PluginUtils.PropertiesPalette
             var row1 = new CommonPropertyRow(
                 name: string.Format("{0}", ChangeLoggingHistoryProperty.CreatedAt),
                 displayName: PlantToolsResources.PropertyDisplayName_CcreatedAt,
-                rowType: RowTypes.Property, isHistoryTabProperty: false,tooltip:string.Empty)
+                rowType: RowTypes.Property, isClassRelated: false, className: string.Empty)
             {
                 IsHistoryTabProperty = true
             };
             var row2 = new CommonPropertyRow(
                 name: string.Format("{0}", ChangeLoggingHistoryProperty.CreatedBy),
                 displayName: PlantToolsResources.PropertyDisplayName_CreatedBy,
-                rowType: RowTypes.Property, isHistoryTabProperty: false,tooltip:string.Empty)
+                rowType: RowTypes.Property, isClassRelated: false, className: string.Empty)
             {
                 IsHistoryTabProperty = true
             };
@@ -41,20 +41,20 @@ namespace FenroNor.PluginUtils.PropertiesPalette
             historyTab.Rows.Add(row1);
             historyTab.Rows.Add(row2);
             
-            var row3 = new CommonPropertyRow(name: PlantToolsResources.CategoryDisplayName_Modified, displayName: PlantToolsResources.CategoryDisplayName_Modified, rowType: RowTypes.Group, isHistoryTabProperty: false,tooltip:string.Empty);
+            var row3 = new CommonPropertyRow(name: PlantToolsResources.CategoryDisplayName_Modified, displayName: PlantToolsResources.CategoryDisplayName_Modified, rowType: RowTypes.Group, isClassRelated: false, className: string.Empty);
             historyTab.Rows.Add(row3);
             
             var row4 = new CommonPropertyRow(
                 name: string.Format("{0}", ChangeLoggingHistoryProperty.ModifiedAt),
                 displayName: PlantToolsResources.PropertyDisplayName_ModifiedAt,
-                rowType: RowTypes.Property, isHistoryTabProperty: false,tooltip:string.Empty)
+                rowType: RowTypes.Property, isClassRelated: false, className: string.Empty)
             {
                 IsHistoryTabProperty = true
             };
             var row5 = new CommonPropertyRow(
                 name: string.Format("{0}", ChangeLoggingHistoryProperty.ModifiedBy),
                 displayName: PlantToolsResources.PropertyDisplayName_ModifiedBy,
-                rowType: RowTypes.Property, isHistoryTabProperty: false,tooltip:string.Empty)
+                rowType: RowTypes.Property, isClassRelated: false, className: string.Empty)
             {
                 IsHistoryTabProperty = true
             };

@@ -132,15 +132,15 @@ namespace FenroNor.PluginUtils.PropertiesPalette
             var lastChange     = objectChanges.LastOrDefault();
             var guid           = lastChange == null ? "" : lastChange.PnPGuid;
 
-            if (propertyName == $"{ChangeLoggingHistoryProperty.CreationDate}"
-             || propertyName == $"{ChangeLoggingHistoryProperty.CreationUser}")
+            if (propertyName == $"{ChangeLoggingHistoryProperty.CreatedAt}"
+             || propertyName == $"{ChangeLoggingHistoryProperty.CreatedBy}")
             {
                 // A null PnPGuid is compared as empty here, so creation can still be found when
                 // the object has no PnPGuid.
                 var changeLogRow = objectChanges.LastOrDefault(o => (o.PnPGuid ?? "") == guid && o.Status == "Created");
                 if (changeLogRow != null)
                 {
-                    propertyValue = propertyName == $"{ChangeLoggingHistoryProperty.CreationDate}"
+                    propertyValue = propertyName == $"{ChangeLoggingHistoryProperty.CreatedAt}"
                         ? GetLocalizeDateTimeString(changeLogRow.TimeStamp)
                         : changeLogRow.ChangeUser;
                 }
@@ -152,7 +152,7 @@ namespace FenroNor.PluginUtils.PropertiesPalette
             else
             {
                 // Any property name other than the creation ones is treated as a modification
-                // request. ModificationDate returns the time, and anything else returns the user.
+                // request. ModifiedAt returns the time, and anything else returns the user.
                 var changeLogRow = objectChanges.LastOrDefault(o => o.PnPGuid == guid && RowRepresentsAModifiedProperty(o));
                 if (changeLogRow == null)
                 {
@@ -160,7 +160,7 @@ namespace FenroNor.PluginUtils.PropertiesPalette
                 }
                 else
                 {
-                    propertyValue = propertyName == $"{ChangeLoggingHistoryProperty.ModificationDate}"
+                    propertyValue = propertyName == $"{ChangeLoggingHistoryProperty.ModifiedAt}"
                         ? GetLocalizeDateTimeString(changeLogRow.TimeStamp )
                         : changeLogRow.ChangeUser;
                 }

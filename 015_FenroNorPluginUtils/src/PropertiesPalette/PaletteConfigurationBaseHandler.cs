@@ -1,9 +1,10 @@
+using FenroNor.PlantProjectConfig.Exceptions;
+using FenroNor.PlantToolResources.Resources;
 using FenroNor.ElriTor;
 using FenroNor.PlantProjectConfig;
 using FenroNor.PlantProjectConfig.Configs;
 using FenroNor.PlantProjectConfig.Configs.Enums;
 using FenroNor.PlantProjectConfig.Configs.PropertiesPaletteConfig;
-using FenroNor.PlantProjectConfig.SettingsMgr;
 using FenroNor.PlantProjectConfig.Utilities;
 using FenroNor.PlantToolLogger;
 using FenroNor.PlantToolResources;
@@ -71,7 +72,7 @@ namespace FenroNor.PluginUtils.PropertiesPalette
             ClassConfiguration resolvedClsSettings = GetResolvedClassConfiguration(category, className);
             if (resolvedClsSettings.FindTabByName(tabName) != null)
             {
-                throw new PTException(string.Format(Resources.PlantToolsResources.PropertiesPalette_TabAlreadyExists, clsDef.LocalizedDisplayName));
+                throw new PTException(string.Format(PlantToolsResources.PropertiesPalette_TabAlreadyExists, clsDef.LocalizedDisplayName));
             }
 
             IClassDefinition found;
@@ -79,7 +80,7 @@ namespace FenroNor.PluginUtils.PropertiesPalette
             // that a subclass already defines.
             if (IsTabAddedInClassOrDerivedClasses(category, clsDef, tabName, out found))
             {
-                throw new PTException(string.Format(Resources.PlantToolsResources.PropertiesPalette_TabAlreadyExists, found.LocalizedDisplayName));
+                throw new PTException(string.Format(PlantToolsResources.PropertiesPalette_TabAlreadyExists, found.LocalizedDisplayName));
             }
         }
         /// <summary>
@@ -89,8 +90,8 @@ namespace FenroNor.PluginUtils.PropertiesPalette
         /// </summary>
         public void ValidateNewGroup(PaletteConfigurationCategory category, string className, string tabName, string groupName)
         {
-            if (category == PaletteConfigurationCategory.PnIDProject ||
-                category == PaletteConfigurationCategory.PlantProject)
+            if (category == PaletteConfigurationCategory.PnId ||
+                category == PaletteConfigurationCategory.P3d)
             {
                 IClassDefinition clsDef = GetClassDefinition(category, className);
                 if (clsDef == null) return;
@@ -101,13 +102,13 @@ namespace FenroNor.PluginUtils.PropertiesPalette
                 {
                     if (tabDef.FindGroupByName(groupName) != null)
                     {
-                        throw new PTException(string.Format(Resources.PlantToolsResources.PropertiesPalette_GroupAlreadyExists, clsDef.LocalizedDisplayName));
+                        throw new PTException(string.Format(PlantToolsResources.PropertiesPalette_GroupAlreadyExists, clsDef.LocalizedDisplayName));
                     }
 
                     IClassDefinition found;
                     if (IsGroupDefinitionAddedInClassOrDerivedClasses(category, clsDef, tabName, groupName, out found))
                     {
-                        throw new PTException(string.Format(Resources.PlantToolsResources.PropertiesPalette_GroupAlreadyExists, found.LocalizedDisplayName));
+                        throw new PTException(string.Format(PlantToolsResources.PropertiesPalette_GroupAlreadyExists, found.LocalizedDisplayName));
                     }
                 }
             }
@@ -141,12 +142,12 @@ namespace FenroNor.PluginUtils.PropertiesPalette
             AvailableAcadTab.Groups.Add(AvailableAcadGroup);
             AvailableProperties.Tabs.Add(AvailableAcadTab);
 
-            if (category == PaletteConfigurationCategory.PnIDProject ||
-                category == PaletteConfigurationCategory.PlantProject)
+            if (category == PaletteConfigurationCategory.PnId ||
+                category == PaletteConfigurationCategory.P3d)
             {
                 TabDefinition AvailableTab = new TabDefinition()
                 {
-                    Name = category == PaletteConfigurationCategory.PnIDProject ? "P&ID" : "P3D",
+                    Name = category == PaletteConfigurationCategory.PnId ? "P&ID" : "P3D",
                     IsInherited = false,
                     Groups = new List<GroupDefinition>()
                 };
@@ -167,13 +168,13 @@ namespace FenroNor.PluginUtils.PropertiesPalette
                     bool isRootCls = IsRootClass(category, classDefinition.Name);
 
                     // Special properties
-                    if (category == PaletteConfigurationCategory.PnIDProject)
+                    if (category == PaletteConfigurationCategory.PnId)
                     {
                         avGroup.Properties.Add(SpecialClassProperty.CreateClassNameProperty(!isRootCls));
                         avGroup.Properties.Add(SpecialClassProperty.CreateGraphicalStyleProperty(!isRootCls));
                         avGroup.Properties.Add(SpecialClassProperty.CreateSymbolNameProperty(!isRootCls));
                     }
-                    else if (category == PaletteConfigurationCategory.PlantProject)
+                    else if (category == PaletteConfigurationCategory.P3d)
                     {
                         avGroup.Properties.Add(SpecialClassProperty.CreateClassNameProperty(!isRootCls));
                     }
@@ -268,8 +269,8 @@ namespace FenroNor.PluginUtils.PropertiesPalette
             {
                 return null;
             }
-            if (category == PaletteConfigurationCategory.PnIDProject ||
-                category == PaletteConfigurationCategory.PlantProject)
+            if (category == PaletteConfigurationCategory.PnId ||
+                category == PaletteConfigurationCategory.P3d)
             {
                 IClassDefinition cls = GetClassDefinition(category, className);
                 if (cls == null)
@@ -608,8 +609,8 @@ namespace FenroNor.PluginUtils.PropertiesPalette
             ValidateNewTab(category, className, tabName);
             try
             {
-                if (category == PaletteConfigurationCategory.PnIDProject ||
-                    category == PaletteConfigurationCategory.PlantProject)
+                if (category == PaletteConfigurationCategory.PnId ||
+                    category == PaletteConfigurationCategory.P3d)
                 {
                     // Empty class configuration for the root
                     ClassConfiguration clsConfig = PaletteConfig.GetClassConfiguration(category, className);
@@ -653,8 +654,8 @@ namespace FenroNor.PluginUtils.PropertiesPalette
             {
                 return;
             }
-            if (category == PaletteConfigurationCategory.PnIDProject ||
-                category == PaletteConfigurationCategory.PlantProject)
+            if (category == PaletteConfigurationCategory.PnId ||
+                category == PaletteConfigurationCategory.P3d)
             {
                 if (GetProjectPartForCategory(category) == null) return;
                 // Validation runs before the class lookup. ValidateNewGroup itself returns early
@@ -710,7 +711,7 @@ namespace FenroNor.PluginUtils.PropertiesPalette
                 }
                 else
                 {
-                    throw new PTException(string.Format(Resources.PlantToolsResources.PropertiesPalette_InvalidTab, tabName, clsDef.LocalizedDisplayName));
+                    throw new PTException(string.Format(PlantToolsResources.PropertiesPalette_InvalidTab, tabName, clsDef.LocalizedDisplayName));
                 }
             }
         }
@@ -726,8 +727,8 @@ namespace FenroNor.PluginUtils.PropertiesPalette
             {
                 return;
             }
-            if (category == PaletteConfigurationCategory.PnIDProject ||
-               category == PaletteConfigurationCategory.PlantProject)
+            if (category == PaletteConfigurationCategory.PnId ||
+               category == PaletteConfigurationCategory.P3d)
             {
                 // Assumes the class resolves. A null resolved configuration (unknown class or
                 // missing project) throws NullReferenceException here.
@@ -739,12 +740,12 @@ namespace FenroNor.PluginUtils.PropertiesPalette
                     {
                         if (resGrpDef.Properties.FindProperty(property) != null)
                         {
-                            throw new PTException(string.Format(Resources.PlantToolsResources.PropertiesPalette_PropertyAlreadyAdded, property.DisplayName));
+                            throw new PTException(string.Format(PlantToolsResources.PropertiesPalette_PropertyAlreadyAdded, property.DisplayName));
                         }
                         IClassDefinition clsDef;
                         if (IsPropertyAddedInDerivedClasses(category, className, tabName, groupName, property, out clsDef))
                         {
-                            throw new PTException(string.Format(Resources.PlantToolsResources.PropertiesPalette_PropertyAlreadyAddedInSubclass, property.DisplayName, clsDef.LocalizedDisplayName));
+                            throw new PTException(string.Format(PlantToolsResources.PropertiesPalette_PropertyAlreadyAddedInSubclass, property.DisplayName, clsDef.LocalizedDisplayName));
                         }
                         // The class in question
                         ClassConfiguration clsConfig = PaletteConfig.GetClassConfiguration(category, className);
@@ -844,8 +845,8 @@ namespace FenroNor.PluginUtils.PropertiesPalette
             subClassDef = null;
             if (GetProjectPartForCategory(category) != null)
             {
-                if (category == PaletteConfigurationCategory.PnIDProject ||
-                    category == PaletteConfigurationCategory.PlantProject)
+                if (category == PaletteConfigurationCategory.PnId ||
+                    category == PaletteConfigurationCategory.P3d)
                 {
                     IClassDefinition clsDef = GetClassDefinition(category, className);
                     if (clsDef != null)
@@ -870,8 +871,8 @@ namespace FenroNor.PluginUtils.PropertiesPalette
             }
             try
             {
-                if (category == PaletteConfigurationCategory.PnIDProject ||
-                    category == PaletteConfigurationCategory.PlantProject)
+                if (category == PaletteConfigurationCategory.PnId ||
+                    category == PaletteConfigurationCategory.P3d)
                 {
                     ClassConfiguration clsConfig = PaletteConfig.GetClassConfiguration(category, className);
                     if (clsConfig != null)
@@ -959,8 +960,8 @@ namespace FenroNor.PluginUtils.PropertiesPalette
             }
             try
             {
-                if (category == PaletteConfigurationCategory.PnIDProject ||
-                    category == PaletteConfigurationCategory.PlantProject)
+                if (category == PaletteConfigurationCategory.PnId ||
+                    category == PaletteConfigurationCategory.P3d)
                 {
                     ClassConfiguration clsConfig = PaletteConfig.GetClassConfiguration(category, className);
                     if (clsConfig != null)
@@ -1061,8 +1062,8 @@ namespace FenroNor.PluginUtils.PropertiesPalette
             }
             try
             {
-                if (category == PaletteConfigurationCategory.PnIDProject ||
-                   category == PaletteConfigurationCategory.PlantProject)
+                if (category == PaletteConfigurationCategory.PnId ||
+                   category == PaletteConfigurationCategory.P3d)
                 {
                     ClassConfiguration clsConfig = GetResolvedClassConfiguration(category, className);
                     if (clsConfig == null)
@@ -1156,8 +1157,8 @@ namespace FenroNor.PluginUtils.PropertiesPalette
             }
             try
             {
-                if (category == PaletteConfigurationCategory.PnIDProject ||
-                    category == PaletteConfigurationCategory.PlantProject)
+                if (category == PaletteConfigurationCategory.PnId ||
+                    category == PaletteConfigurationCategory.P3d)
                 {
                     // The class in question
                     ClassConfiguration clsConfig = PaletteConfig.GetClassConfiguration(category, className);
@@ -1207,8 +1208,8 @@ namespace FenroNor.PluginUtils.PropertiesPalette
             }
             try
             {
-                if (category == PaletteConfigurationCategory.PnIDProject ||
-                   category == PaletteConfigurationCategory.PlantProject)
+                if (category == PaletteConfigurationCategory.PnId ||
+                   category == PaletteConfigurationCategory.P3d)
                 {
                     ClassConfiguration clsConfig = GetResolvedClassConfiguration(category, className);
                     if (clsConfig == null)
@@ -1286,8 +1287,8 @@ namespace FenroNor.PluginUtils.PropertiesPalette
             }
             try
             {
-                if (category == PaletteConfigurationCategory.PnIDProject ||
-                    category == PaletteConfigurationCategory.PlantProject)
+                if (category == PaletteConfigurationCategory.PnId ||
+                    category == PaletteConfigurationCategory.P3d)
                 {
                     // The class in question
                     ClassConfiguration clsConfig = PaletteConfig.GetClassConfiguration(category, className);
@@ -1339,8 +1340,8 @@ namespace FenroNor.PluginUtils.PropertiesPalette
             }
             try
             {
-                if (category == PaletteConfigurationCategory.PnIDProject ||
-                    category == PaletteConfigurationCategory.PlantProject)
+                if (category == PaletteConfigurationCategory.PnId ||
+                    category == PaletteConfigurationCategory.P3d)
                 {
                     // The class in question
                     ClassConfiguration clsConfig = PaletteConfig.GetClassConfiguration(category, className);
@@ -1389,8 +1390,8 @@ namespace FenroNor.PluginUtils.PropertiesPalette
             }
             try
             {
-                if (category == PaletteConfigurationCategory.PnIDProject ||
-                    category == PaletteConfigurationCategory.PlantProject)
+                if (category == PaletteConfigurationCategory.PnId ||
+                    category == PaletteConfigurationCategory.P3d)
                 {
                     // The class in question
                     ClassConfiguration clsConfig = PaletteConfig.GetClassConfiguration(category, className);
@@ -1435,8 +1436,8 @@ namespace FenroNor.PluginUtils.PropertiesPalette
             }
             try
             {
-                if (category == PaletteConfigurationCategory.PnIDProject ||
-                    category == PaletteConfigurationCategory.PlantProject)
+                if (category == PaletteConfigurationCategory.PnId ||
+                    category == PaletteConfigurationCategory.P3d)
                 {
                     // The class in question
                     ClassConfiguration clsConfig = PaletteConfig.GetClassConfiguration(category, className);
@@ -1477,8 +1478,8 @@ namespace FenroNor.PluginUtils.PropertiesPalette
             }
             try
             {
-                if (category == PaletteConfigurationCategory.PnIDProject ||
-                    category == PaletteConfigurationCategory.PlantProject)
+                if (category == PaletteConfigurationCategory.PnId ||
+                    category == PaletteConfigurationCategory.P3d)
                 {
                     // The class in question
                     ClassConfiguration clsConfig = PaletteConfig.GetClassConfiguration(category, className);
@@ -1523,12 +1524,12 @@ namespace FenroNor.PluginUtils.PropertiesPalette
         /// </summary>
         public void ClearCache(PaletteConfigurationCategory category)
         {
-            if (category == PaletteConfigurationCategory.PnIDProject)
+            if (category == PaletteConfigurationCategory.PnId)
             {
                 _pnIdClassConfigurations.Clear();
                 _pnIdClassConfigurationsCaseInSensitive.Clear();
             }
-            else if (category == PaletteConfigurationCategory.PlantProject)
+            else if (category == PaletteConfigurationCategory.P3d)
             {
                 _p3dClassConfigurations.Clear();
                 _p3dClassConfigurationsCaseInSensitive.Clear();
@@ -1552,7 +1553,7 @@ namespace FenroNor.PluginUtils.PropertiesPalette
 
             HashSet<string> ret = new HashSet<string>();
             string name = classDefinition.Name;
-            if (category == PaletteConfigurationCategory.PnIDProject)
+            if (category == PaletteConfigurationCategory.PnId)
             {
                 // Simple related
                 if (string.Equals(name, "PipeLines") || IsClassDerived(classDefinition, "PipeLines"))
@@ -1580,7 +1581,7 @@ namespace FenroNor.PluginUtils.PropertiesPalette
                     ret.Add("ControlValve");
             }
 
-            if (category == PaletteConfigurationCategory.PlantProject)
+            if (category == PaletteConfigurationCategory.P3d)
             {
                 // Simple related
                 if (string.Equals(name, "Equipment") || IsClassDerived(classDefinition, "Equipment"))
@@ -1711,8 +1712,8 @@ namespace FenroNor.PluginUtils.PropertiesPalette
         private bool IsGroupDefinitionAddedInClassOrDerivedClasses(PaletteConfigurationCategory category, IClassDefinition clsDef, string tabName, string groupName, out IClassDefinition foundClsDef)
         {
             foundClsDef = null;
-            if (category == PaletteConfigurationCategory.PnIDProject ||
-                category == PaletteConfigurationCategory.PlantProject)
+            if (category == PaletteConfigurationCategory.PnId ||
+                category == PaletteConfigurationCategory.P3d)
             {
                 // Check if tab is defined at the class level
                 ClassConfiguration clsConfig = PaletteConfig.GetClassConfiguration(category, clsDef.Name);
@@ -1745,8 +1746,8 @@ namespace FenroNor.PluginUtils.PropertiesPalette
         private bool IsTabAddedInClassOrDerivedClasses(PaletteConfigurationCategory category, IClassDefinition clsDef, string tabName, out IClassDefinition foundClsDef)
         {
             foundClsDef = null;
-            if (category == PaletteConfigurationCategory.PnIDProject ||
-                category == PaletteConfigurationCategory.PlantProject)
+            if (category == PaletteConfigurationCategory.PnId ||
+                category == PaletteConfigurationCategory.P3d)
             {
                 // Check if tab is defined at the class level
                 ClassConfiguration clsConfig = PaletteConfig.GetClassConfiguration(category, clsDef.Name);
@@ -1827,11 +1828,11 @@ namespace FenroNor.PluginUtils.PropertiesPalette
         }
         private ClassConfiguration GetClassConfigurationFromCache(PaletteConfigurationCategory category, string className)
         {
-            if (category == PaletteConfigurationCategory.PnIDProject)
+            if (category == PaletteConfigurationCategory.PnId)
             {
                 return GetClassConfigurationFromCache(className, _pnIdClassConfigurations, _pnIdClassConfigurationsCaseInSensitive);
             }
-            else if (category == PaletteConfigurationCategory.PlantProject)
+            else if (category == PaletteConfigurationCategory.P3d)
             {
                 return GetClassConfigurationFromCache(className, _p3dClassConfigurations, _p3dClassConfigurationsCaseInSensitive);
             }
@@ -1858,12 +1859,12 @@ namespace FenroNor.PluginUtils.PropertiesPalette
         private void StoreClassConfigurationInCache(PaletteConfigurationCategory category, ClassConfiguration clsConfig)
         {
             if (clsConfig == null) return;
-            if (category == PaletteConfigurationCategory.PnIDProject)
+            if (category == PaletteConfigurationCategory.PnId)
             {
                 _pnIdClassConfigurations[clsConfig.ClassName] = clsConfig;
                 _pnIdClassConfigurationsCaseInSensitive[clsConfig.ClassName.ToUpper()] = clsConfig.ClassName;
             }
-            else if (category == PaletteConfigurationCategory.PlantProject)
+            else if (category == PaletteConfigurationCategory.P3d)
             {
                 _p3dClassConfigurations[clsConfig.ClassName] = clsConfig;
                 _p3dClassConfigurationsCaseInSensitive[clsConfig.ClassName.ToUpper()] = clsConfig.ClassName;
@@ -2308,8 +2309,8 @@ namespace FenroNor.PluginUtils.PropertiesPalette
                     PaletteConfiguration palettConfig = SettingsManager.Instance.PropertyPaletteConfiguration;
                     List<PaletteConfigurationCategory> categories = new List<PaletteConfigurationCategory>
                                                                     {
-                                                                        PaletteConfigurationCategory.PnIDProject,
-                                                                        PaletteConfigurationCategory.PlantProject
+                                                                        PaletteConfigurationCategory.PnId,
+                                                                        PaletteConfigurationCategory.P3d
                                                                     };
                     
                     // Collect from all categories
@@ -2355,15 +2356,15 @@ namespace FenroNor.PluginUtils.PropertiesPalette
                 {
                     _removeMissingClassesAndPropertiesInProgress = true;
                     IWin32Window parentDlg = null;
-                    string mainInstruction = Resources.PlantToolsResources.RemoveMissingClassesAndPropertieCheck_MainInstruction;
-                    string description = Resources.PlantToolsResources.RemoveMissingClassesAndPropertieCheck_Description;
-                    string fileName = string.Format(Resources.PlantToolsResources.RemoveMissingClassesAndPropertieCheck_Detail, palettConfig.SettingsFullFileName);
+                    string mainInstruction = PlantToolsResources.RemoveMissingClassesAndPropertieCheck_MainInstruction;
+                    string description = PlantToolsResources.RemoveMissingClassesAndPropertieCheck_Description;
+                    string fileName = string.Format(PlantToolsResources.RemoveMissingClassesAndPropertieCheck_Detail, palettConfig.SettingsFullFileName);
                     string content = string.Join("|", new List<string>{description, fileName});
                     short lineSkip = 650;
                     Dictionary<GenericDialogButtonKey, string> customButtonNames = null;
-                    GenericDialog.ChangeButtonText(GenericDialogButtonKey.YesButton, Resources.PlantToolsResources.RemoveBtn, ref customButtonNames);
-                    GenericDialog.ChangeButtonText(GenericDialogButtonKey.NoButton, Resources.PlantToolsResources.KeepBtn, ref customButtonNames);
-                    GenericDialog.ChangeButtonText(GenericDialogButtonKey.VerificationCheckbox, Resources.PlantToolsResources.RemoveMissingClassesAndPropertieCheck_VerificationText, ref customButtonNames);
+                    GenericDialog.ChangeButtonText(GenericDialogButtonKey.Yes, PlantToolsResources.RemoveBtn, ref customButtonNames);
+                    GenericDialog.ChangeButtonText(GenericDialogButtonKey.No, PlantToolsResources.KeepBtn, ref customButtonNames);
+                    GenericDialog.ChangeButtonText(GenericDialogButtonKey.VerificationCheckbox, PlantToolsResources.RemoveMissingClassesAndPropertieCheck_VerificationText, ref customButtonNames);
                     bool showVerificationCheckbox = true;
                     // Width = 1250
                     int width = (int)FormFactory.WidthMultiplier() * 250;
@@ -2384,8 +2385,8 @@ namespace FenroNor.PluginUtils.PropertiesPalette
         private bool IsPropertyAddedInClassOrDerivedClasses(PaletteConfigurationCategory category, IClassDefinition clsDef, string tabName, string groupName, Property property, out IClassDefinition foundClsDef)
         {
             foundClsDef = null;
-            if (category == PaletteConfigurationCategory.PnIDProject ||
-                category == PaletteConfigurationCategory.PlantProject)
+            if (category == PaletteConfigurationCategory.PnId ||
+                category == PaletteConfigurationCategory.P3d)
             {
                 // Check if tab is defined at the class level
                 ClassConfiguration clsConfig = PaletteConfig.GetClassConfiguration(category, clsDef.Name);
@@ -2424,8 +2425,8 @@ namespace FenroNor.PluginUtils.PropertiesPalette
             {
                 return;
             }
-            if (category == PaletteConfigurationCategory.PnIDProject ||
-                category == PaletteConfigurationCategory.PlantProject)
+            if (category == PaletteConfigurationCategory.PnId ||
+                category == PaletteConfigurationCategory.P3d)
             {
                 // The class in question
                 ClassConfiguration clsConfig = PaletteConfig.GetClassConfiguration(category, className);
@@ -2457,8 +2458,8 @@ namespace FenroNor.PluginUtils.PropertiesPalette
             {
                 return;
             }
-            if (category == PaletteConfigurationCategory.PnIDProject ||
-                category == PaletteConfigurationCategory.PlantProject)
+            if (category == PaletteConfigurationCategory.PnId ||
+                category == PaletteConfigurationCategory.P3d)
             {
                 IClassDefinition cls = GetClassDefinition(category, className);
                 if (cls != null)
@@ -2476,14 +2477,14 @@ namespace FenroNor.PluginUtils.PropertiesPalette
         /// </summary>
         private static bool IsRootClass(PaletteConfigurationCategory category, string className)
         {
-            if (category == PaletteConfigurationCategory.PnIDProject)
+            if (category == PaletteConfigurationCategory.PnId)
             {
                 return className == "EngineeringItems" ||
                        className == "NonEngineeringItems" ||
                        className == "PipeLineGroup" ||
                        className == "SignalLineGroup";
             }
-            else if (category == PaletteConfigurationCategory.PlantProject)
+            else if (category == PaletteConfigurationCategory.P3d)
             {
                 return className == "EngineeringItems" ||
                        className == "SteelStructure" ||

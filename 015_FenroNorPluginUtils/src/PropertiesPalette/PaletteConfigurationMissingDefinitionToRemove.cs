@@ -17,7 +17,7 @@ namespace FenroNor.PluginUtils.PropertiesPalette
             Property            = property;
         }
 
-        public PaletteConfigurationCategory Category { get; set; } = PaletteConfigurationCategory.Undefined;
+        public PaletteConfigurationCategory Category { get; set; } = PaletteConfigurationCategory.None;
         public ClassConfiguration ClassConfiguration { get; set; }
         public TabDefinition TabDefinition { get; set; }
         public GroupDefinition GroupDefinition { get; set; }

@@ -199,7 +199,7 @@ namespace FenroNor.PluginUtils.PropertiesPalette
         /// </summary>
         /// <param name="sender"></param>
         /// <param name="e"></param>
-        private void OnPropertyDescriptor_PropertyChanged(object sender, PropertyChangedEventArgs e)
+        private void OnPropertyDescriptor_PropertyChanged(object sender, System.ComponentModel.PropertyChangedEventArgs e)
         {
             // Re-raised with this object as sender. The arguments carry the descriptor's generated
             // Name, not the class property name.

@@ -360,7 +360,7 @@ namespace FenroNor.PluginUtils.PropertiesPalette
             CommonPropInfo = new CommonPropertyInfo(tmpPropInfoList);
 
             // Raised with the generated Name rather than ClassPropertyName.
-            this.PropertyChanged?.Invoke(this, new PropertyChangedEventArgs(this.Name));
+            this.PropertyChanged?.Invoke(this, new System.ComponentModel.PropertyChangedEventArgs(this.Name));
         }
 
         #endregion

@@ -1,3 +1,4 @@
+using FenroNor.PlantProjectConfig.Exceptions;
 namespace FenroNor.PluginUtils.PropertiesPalette
 {
     using System;
@@ -764,16 +765,16 @@ namespace FenroNor.PluginUtils.PropertiesPalette
         {
             if (this._classesPnIdRadioButton.Checked)
             {
-                return PaletteConfigurationCategory.PnIdCategory;
+                return PaletteConfigurationCategory.PnId;
             }
             else if (this._classesP3dRadioButton.Checked)
             {
-                return PaletteConfigurationCategory.P3DCategory;
+                return PaletteConfigurationCategory.P3d;
             }
             else
             {
                 // The drawing category applies whenever neither class radio button is checked.
-                return PaletteConfigurationCategory.DrawingCategory;
+                return PaletteConfigurationCategory.DrawingProject;
             }
         }
 

@@ -1,3 +1,4 @@
+using FenroNor.PlantProjectConfig.Exceptions;
 using System;
 using System.Collections.Generic;
 using System.ComponentModel;
@@ -1514,7 +1515,7 @@ namespace FenroNor.PluginUtils.PropertiesPalette
 
             Color bgColor = Color.Empty, fgColor = Color.Empty, propGroupBgColor = Color.Empty;
             // When no skin colours are available, the defaults are white, light grey and black.
-            bool hasSkinColors = SkinColorHelper.TryGetSkinColors(ref bgColor, ref fgColor, ref propGroupBgColor);
+            bool hasSkinColors = SkinColorHelper.TryGetSkinColors(out bgColor, out fgColor, out propGroupBgColor);
             var plainConfigColor = hasSkinColors && !bgColor.IsEmpty ? bgColor : Color.White;
             var propGroupConfigColor = hasSkinColors && !propGroupBgColor.IsEmpty ? propGroupBgColor : Color.LightGray;
             var plainConfigFontColor = hasSkinColors && !fgColor.IsEmpty ? fgColor : Color.Black;
@@ -1764,7 +1765,7 @@ namespace FenroNor.PluginUtils.PropertiesPalette
             if (sender is Label label)
             {
                 Color bgColor = Color.Empty, fgColor = Color.Empty, btnColor = Color.Empty;
-                label.BackColor = SkinColorHelper.TryGetSkinColors(ref bgColor, ref fgColor, ref btnColor) && !btnColor.IsEmpty
+                label.BackColor = SkinColorHelper.TryGetSkinColors(out bgColor, out fgColor, out btnColor) && !btnColor.IsEmpty
                     ? btnColor
                     : SystemColors.GradientActiveCaption;
             }
@@ -1775,7 +1776,7 @@ namespace FenroNor.PluginUtils.PropertiesPalette
             if (sender is Label label)
             {
                 Color defaultColor = Color.Empty, fgColor = Color.Empty, btnColor = Color.Empty;
-                label.BackColor = SkinColorHelper.TryGetSkinColors(ref defaultColor, ref fgColor, ref btnColor) && !defaultColor.IsEmpty
+                label.BackColor = SkinColorHelper.TryGetSkinColors(out defaultColor, out fgColor, out btnColor) && !defaultColor.IsEmpty
                     ? defaultColor
                     : SystemColors.Control;
             }

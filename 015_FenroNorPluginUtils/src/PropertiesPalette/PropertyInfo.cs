@@ -32,7 +32,7 @@ namespace FenroNor.PluginUtils.PropertiesPalette
         {
             PropertyName = string.Empty;
             PropertyValue = string.Empty;
-            AcquisitionMode = AcquisitionMode.Inherit;
+            AcquisitionMode = AcquisitionMode.None;
             AcquisitionSource = string.Empty;
             IsReadOnly = false;
             IsTag = false;

@@ -306,7 +306,7 @@ namespace FenroNor.PluginUtils.PropertiesPalette
             while (true)
             {
                 var parent = cls.BaseClass;
-                if (parent == null || !parent.HasProperty(property.Name, withBaseClasses: false))
+                if (parent == null || !parent.HasProperty(property.Name))
                     break;
 
                 cls = parent;

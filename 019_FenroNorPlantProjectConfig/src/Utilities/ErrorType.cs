@@ -23,5 +23,25 @@ public enum ErrorType
     /// <summary>
     /// Report configuration does not exist.
     /// </summary>
-    InvalidReportConfigurationName
+    InvalidReportConfigurationName,
+
+    /// <summary>
+    /// The message is information for the user, not an error (PlantReporter).
+    /// </summary>
+    Info,
+
+    /// <summary>
+    /// The user cancelled the operation (PlantReporter).
+    /// </summary>
+    Cancel,
+
+    /// <summary>
+    /// A file could not be read or written (PlantReporter).
+    /// </summary>
+    FileAccessException,
+
+    /// <summary>
+    /// The operation needs the user to act before it can go on (PlantReporter).
+    /// </summary>
+    UserInteractionRequired
 }

@@ -124,6 +124,26 @@ namespace FenroNor.PlantProjectSetup.ConfigurationSelectorUtils
       }
     }
 
+    /// <summary>
+    /// When the list drops down, the configuration tooltips are hooked to its list box.
+    /// </summary>
+    private void ConfigurationSelector_Popup(object sender, EventArgs e)
+    {
+      DevExpress.XtraEditors.Popup.PopupListBoxForm popupForm = (sender as ComboBoxEdit)?.GetPopupEditForm();
+      if (popupForm == null)
+      {
+        return;
+      }
+
+      foreach (DevExpress.XtraEditors.Popup.PopupListBox popupListBox in popupForm.Controls.OfType<DevExpress.XtraEditors.Popup.PopupListBox>())
+      {
+        popupListBox.MouseMove -= ConfigurationSelector_Popup_MouseMove;
+        popupListBox.MouseMove += ConfigurationSelector_Popup_MouseMove;
+        popupListBox.MouseLeave -= ConfigurationSelector_Popup_MouseLeave;
+        popupListBox.MouseLeave += ConfigurationSelector_Popup_MouseLeave;
+      }
+    }
+
     private void ConfigurationSelector_Popup_MouseLeave(object sender, EventArgs e)
     {
       _toolTipController.HideHint();

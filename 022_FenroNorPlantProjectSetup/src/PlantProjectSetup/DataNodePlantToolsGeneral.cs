@@ -41,8 +41,18 @@ namespace FenroNor.PlantProjectSetup.PlantProjectSetup
                 return false;
             }
 
+            // The stored settings take the edits only when they could be written.
+            PlantToolsSettings stored = settings.Clone();
             settings.AssignFrom(PlantToolsSettingsWorkData);
-            settings.Save();
+            try
+            {
+                settings.Save();
+            }
+            catch
+            {
+                settings.AssignFrom(stored);
+                throw;
+            }
             _isChanged = false;
             return true;
         }

@@ -1,3 +1,5 @@
+using FenroNor.PlantProjectConfig.Exceptions;
+using ClassType = FenroNor.ElriTor.Enums.ClassType;
 using System;
 using System.Collections.Generic;
 using System.IO;
@@ -210,7 +212,7 @@ namespace FenroNor.PlantDataManager.Calculations
         /// <summary> Sets an error state </summary>
         public void SetErrorState(Exception ex)
         {
-            _status.Status = CalculationStatus.Error;
+            _status.Status = CalculationStatus.Fail;
             _status.Error  = ex;
 
             // Disposing the updater makes StatusDetails fall back to the handler's own status, so
@@ -297,7 +299,7 @@ namespace FenroNor.PlantDataManager.Calculations
 
             // Pid classes come from the Pid database and all other class types from the piping
             // database. The piping database may be absent, which yields null.
-            if (Configuration.ClassType == ClassType.Pid)
+            if (Configuration.ClassType == ClassType.PID)
             {
                 return CalculationsMng.ProjectManager.PidDatabase.GetClassDefinition(Configuration.ClassName);
             }
@@ -319,7 +321,7 @@ namespace FenroNor.PlantDataManager.Calculations
 
             // Dropping the updater makes the handler's own status current again, and it is set to
             // Invalid until the next load.
-            _status.Status = CalculationStatus.Invalid;
+            _status.Status = CalculationStatus.NotInitialized;
         }
 
         /// <summary> Gets the project part manager for the given class type </summary>
@@ -330,16 +332,16 @@ namespace FenroNor.PlantDataManager.Calculations
                 ProjectPartType partType;
                 switch (classType)
                 {
-                    case ClassType.Piping:
+                    case ClassType.P3D:
                         partType = ProjectPartType.Piping;
                         break;
 
-                    case ClassType.Pid:
-                        partType = ProjectPartType.Pid;
+                    case ClassType.PID:
+                        partType = ProjectPartType.PnId;
                         break;
 
-                    case ClassType.Function:
-                        partType = ProjectPartType.Function;
+                    case ClassType.None:
+                        partType = ProjectPartType.Unknown;
                         break;
 
                     // Any class type other than Piping, Pid or Function is rejected; the exception
@@ -391,20 +393,20 @@ namespace FenroNor.PlantDataManager.Calculations
                 // no updater, so the calculation cannot update anything.
                 if (Configuration.Disabled)
                 {
-                    _status.Status = CalculationStatus.Invalid;
+                    _status.Status = CalculationStatus.NotInitialized;
                     return;
                 }
 
                 if (ConfigurationPropertyContainsAcadProperties(Configuration))
                 {
-                    _status.Status = CalculationStatus.Invalid;
+                    _status.Status = CalculationStatus.NotInitialized;
                     _status.Description = PlantToolsResources.Calculations_AcadPropertiesCannotBeEdited;
                     return;
                 }
 
                 if (ConfigurationExpressionContainsAcadProperties(Configuration))
                 {
-                    _status.Status = CalculationStatus.Invalid;
+                    _status.Status = CalculationStatus.NotInitialized;
                     _status.Description = PlantToolsResources.Calculations_AcadPropertiesNotSupported;
                     return;
                 }
@@ -413,14 +415,14 @@ namespace FenroNor.PlantDataManager.Calculations
                 // functions is rejected as invalid.
                 if (Configuration.Expression.StartsWith("PTGetAllScriptParameters") || Configuration.Expression.StartsWith("PTGetScriptParameter"))
                 {
-                    _status.Status = CalculationStatus.Invalid;
+                    _status.Status = CalculationStatus.NotInitialized;
                     _status.Description = string.Format(PlantToolsResources.Calculations_ConfigNotValid_InvalidExpression, Configuration.Expression);
                     return;
                 }
 
                 if (Configuration.PropertyType == PropertyType.Drawing)
                 {
-                    _status.Status = CalculationStatus.Invalid;
+                    _status.Status = CalculationStatus.NotInitialized;
                     _status.Description = PlantToolsResources.Calculations_DrawingPropertiesCannotBeEdited;
                     return;
                 }
@@ -436,7 +438,7 @@ namespace FenroNor.PlantDataManager.Calculations
 
                 _calcUpdater = new CalculationUpdater(this, partManager);
                 // OK is set before the conflict check, so a conflict overrides it.
-                _status.Status = CalculationStatus.OK;
+                _status.Status = CalculationStatus.Success;
                 if (!isRekoad)
                 {
                     //Check for conflicts
@@ -448,10 +450,10 @@ namespace FenroNor.PlantDataManager.Calculations
                     // have a loaded configuration with non-null class and property names.
                     if (c.Count > 0)
                     {
-                        ChangeStatus(CalculationStatus.Conflict);
+                        ChangeStatus(CalculationStatus.Duplicate);
                         foreach (var conflictCalc in c)
                         {
-                            ((CalculationHandler)conflictCalc).ChangeStatus(CalculationStatus.Conflict);
+                            ((CalculationHandler)conflictCalc).ChangeStatus(CalculationStatus.Duplicate);
                         }
                     }
                 }

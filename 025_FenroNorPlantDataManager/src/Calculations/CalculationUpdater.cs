@@ -1,13 +1,12 @@
+using FenroNor.PlantProjectConfig.Exceptions;
+using System;
+using System.Collections.Generic;
 using FenroNor.ElriTor;
-using FenroNor.ElriTor.Core.ClassDefinitions;
-using FenroNor.ElriTor.Extensions;
 using FenroNor.PlantDataManagerCommon;
-using FenroNor.PlantProjectConfig.CategoriesConfig.Enumerations;
 using FenroNor.PlantProjectConfig.Configs.CalculationConfig;
 using FenroNor.PlantProjectConfig.Configs.CalculationConfig.Utilities;
 using FenroNor.PlantProjectConfig.Utilities;
 using FenroNor.PluginUtils.Calculations;
-using FenroNor.PluginUtils.UserProperties;
 using FenroNor.PlantToolResources.Resources;
 using FenroNor.PlantToolLogger;
 using FenroNor.PlantDataManager.Calculations;
@@ -228,7 +227,7 @@ internal class CalculationUpdater : IDisposable
         if (this._isAcquisitionProperty)
         {
             // Manual or other acquisition modes keep the user's value untouched.
-            if(this._projectPart.ChangesManager.GetAcquisitionMode(poi, this._handler.Configuration.PropertyName) == PlantToolsCommon.AcquisitionMode.Automatic)
+            if(this._projectPart.ChangesManager.GetAcquisitionMode(poi, this._handler.Configuration.PropertyName) == PlantToolsCommon.AcquisitionMode.Acquire)
             {
                 this._projectPart.ChangesManager.SetNewData(poi, this._handler.Configuration.PropertyName, result);
             }
@@ -330,7 +329,7 @@ internal class CalculationUpdater : IDisposable
         {
             // IsKindOf also matches subclasses of the configured class; only edits are considered,
             // not inserts or deletes.
-            if (change.ObjClassDefinition.IsKindOf(this._handler.Configuration.ClassName) && change.ChangeType == ChangeType.Edit)
+            if (change.ObjClassDefinition.IsKindOf(this._handler.Configuration.ClassName) && change.ChangeType == ChangeType.EditProposal)
             {
                 if (change is PlantObjectEditProposalInfo propChange && 
                     this._handler.Configuration.UsedClassProperties != null && 

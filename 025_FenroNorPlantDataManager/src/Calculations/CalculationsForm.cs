@@ -46,8 +46,8 @@ public class CalculationsForm : XtraFormWithHelpButton, IXtraSerializable
     public CalculationsForm(IPlantProject_ project, ICalculationsManager calculationsMng)
     {
         // Unsubscribing first keeps a second subscription from being added for the same handler.
-        PlantToolResources.PlantToolsLanguageChanged -= OnCurrentLanguageChanged;
-        PlantToolResources.PlantToolsLanguageChanged += OnCurrentLanguageChanged;
+        FenroNor.PlantToolResources.PlantToolResources.PlantToolsLanguageChanged -= OnCurrentLanguageChanged;
+        FenroNor.PlantToolResources.PlantToolResources.PlantToolsLanguageChanged += OnCurrentLanguageChanged;
 
         InitializeComponent();
 
@@ -65,8 +65,8 @@ public class CalculationsForm : XtraFormWithHelpButton, IXtraSerializable
 
     private void Localize()
     {
-        Text = Resources.PlantToolsResources.Calculations;
-        _closeBtn.Text = Resources.PlantToolsResources.Close;
+        Text = PlantToolsResources.Calculations;
+        _closeBtn.Text = PlantToolsResources.Close;
 
         _calculationsUserControl.Localize();
     }
@@ -229,7 +229,7 @@ public class CalculationsForm : XtraFormWithHelpButton, IXtraSerializable
 
     private void ShowHelp()
     {
-        string helpSourceParam = Resources.PlantToolsResources.PDMCalculations_HelpSource;
+        string helpSourceParam = PlantToolsResources.PDMCalculations_HelpSource;
 
         // If the help viewer fails, the help source is opened through the shell; if that fails
         // too, the error is ignored and no help is shown.

@@ -36,9 +36,9 @@ internal class CalculationsManager : IDisposable, ICalculationsManager
         var duplicateCalcs = _calcHandlers.Where(o => o.StatusDetails.Status == CalculationStatus.WrongPlantProjectId).ToList();
         if (duplicateCalcs is { Count: > 0 })
         {
-            var title = Resources.PlantToolsResources.Calculation_Duplicate_Instruction;
-            var content0 = Resources.PlantToolsResources.Calculation_Duplicate_Content0;
-            var content1 = Resources.PlantToolsResources.Calculation_Duplicate_Content1;
+            var title = PlantToolsResources.Calculation_Duplicate_Instruction;
+            var content0 = PlantToolsResources.Calculation_Duplicate_Content0;
+            var content1 = PlantToolsResources.Calculation_Duplicate_Content1;
 
             // The two content strings are joined with '|' into one message string for the dialog.
             var msg = string.Join('|', new List<string>() { content0, content1 });
@@ -111,7 +111,7 @@ internal class CalculationsManager : IDisposable, ICalculationsManager
         // With no handlers, the result carries only a message and no rows.
         if (_calcHandlers.Count == 0)
         {
-            result.Message = Resources.PlantToolsResources.Msg_NoCalculationsInProject;
+            result.Message = PlantToolsResources.Msg_NoCalculationsInProject;
             return result;
         }
 
@@ -137,7 +137,7 @@ internal class CalculationsManager : IDisposable, ICalculationsManager
                     // success row for this calculation.
                     if (failedObjects == null || failedObjects.Count == 0)
                     {
-                        result.AddResult(projectNameVer, calculationName, ver, Resources.PlantToolsResources.UpdateSucceeded, false);
+                        result.AddResult(projectNameVer, calculationName, ver, PlantToolsResources.UpdateSucceeded, false);
                         continue;
                     }
 
@@ -149,7 +149,7 @@ internal class CalculationsManager : IDisposable, ICalculationsManager
                         string strAnalysoData = item.text;
                         string info = item.additionalInfo;
 
-                        string sError = string.Format(Resources.PlantToolsResources.Calculations_ObjectUpdateFailed, id, strAnalysoData);
+                        string sError = string.Format(PlantToolsResources.Calculations_ObjectUpdateFailed, id, strAnalysoData);
                         if (!string.IsNullOrEmpty(info))
                             sError += $"\n{info}";
                         result.AddResult(projectNameVer, calculationName, ver, sError, true);
@@ -162,7 +162,7 @@ internal class CalculationsManager : IDisposable, ICalculationsManager
             }
             catch (Exception ex)
             {
-                string errorMsg = string.Format(Resources.PlantToolsResources.UpdateFailed, ex.Message);
+                string errorMsg = string.Format(PlantToolsResources.UpdateFailed, ex.Message);
                 result.AddResult(projectNameVer, calculationName, ver, new Exception(errorMsg, ex));
             }
         }
@@ -171,7 +171,7 @@ internal class CalculationsManager : IDisposable, ICalculationsManager
         // are still returned with the message.
         if (!hasValidCalculation)   // All existing calcs are not valid
         {
-            result.Message = Resources.PlantToolsResources.Msg_NoActiveCalculationsInProject;
+            result.Message = PlantToolsResources.Msg_NoActiveCalculationsInProject;
             return result;
         }
 

@@ -149,7 +149,7 @@ namespace FenroNor.PlantDataManager.DataImportExport
       {
         // The preferred skin is stored before the global DevExpress default changes, so both agree
         // on the same name.
-        AcPlant.SkinStyleManager.Instance.PreferedSkin = skinNameFromRegistry;
+        FenroNor.PlantToolsCommon.SkinStyleManager.Instance.PreferedSkin = skinNameFromRegistry;
         DevExpress.LookAndFeel.UserLookAndFeel.Default.SetSkinStyle(skinNameFromRegistry);
         this.Refresh();
       }

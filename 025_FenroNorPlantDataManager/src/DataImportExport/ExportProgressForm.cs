@@ -68,9 +68,9 @@ internal partial class ExportProgressForm : XtraForm
 
         Localize();
 
-        if (!string.IsNullOrEmpty(AcPlant.SkinStyleManager.Instance.PreferedSkin))
+        if (!string.IsNullOrEmpty(FenroNor.PlantToolsCommon.SkinStyleManager.Instance.PreferedSkin))
         {
-            UserLookAndFeel.Default.SetSkinStyle(AcPlant.SkinStyleManager.Instance.PreferedSkin);
+            UserLookAndFeel.Default.SetSkinStyle(FenroNor.PlantToolsCommon.SkinStyleManager.Instance.PreferedSkin);
         }
         ProgressBar.LookAndFeel.SetSkinStyle(SkinStyle.DevExpress);
     }

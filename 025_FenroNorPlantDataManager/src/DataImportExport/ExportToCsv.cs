@@ -231,7 +231,7 @@ internal class ExportToCsv
                 }
             }
 
-            var tagRow = (AqaDataRow)dataTable.Rows[i];
+            var tagRow = (PelberaDataRow)dataTable.Rows[i];
 
             var tagId = tagRow.PlantObjectId;
             string objectType = tagId.ObjectType.ToDescStringFromType();

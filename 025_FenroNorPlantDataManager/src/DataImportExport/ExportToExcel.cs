@@ -11,13 +11,10 @@ using FenroNor.PlantProjectConfig;
 using FenroNor.PlantProjectConfig.Configs;
 using FenroNor.PlantProjectConfig.Configs.AssignTagPropertiesConfig;
 using log4net;
-using FenroNor.PlantDataManager.ADAInterface;
 using FenroNor.PlantToolResources.Resources;
 using FenroNor.PlantToolLogger;
 using FenroNor.ElriTor;
 using FenroNor.ElriTor.Tag;
-using PlantCommonUI;
-using FenroNor.PlantDataManager.Views;
 using DevExpress.XtraTreeList.Nodes;
 #endregion
 
@@ -192,7 +189,7 @@ namespace FenroNor.PlantDataManager.DataImportExport
 			int processedRowCount = 0;
 			int updatedUiCounter = 0;
 
-			foreach (AqaDataRow rowData in dt.Rows)
+			foreach (PelberaDataRow rowData in dt.Rows)
 			{
 				rowCounter++;
 				updatedUiCounter++;
@@ -285,7 +282,7 @@ namespace FenroNor.PlantDataManager.DataImportExport
 
 				for (int colIndx = 0; colIndx < dt.Columns.Count; colIndx++)
 				{
-					AqaDataColumn dataCol = (AqaDataColumn)dt.Columns[colIndx];
+					PelberaDataColumn dataCol = (PelberaDataColumn)dt.Columns[colIndx];
 					var colIndex = GetColIndex(dataCol, colIndx, colIndices);
 					if (!colIndex.HasValue)
 					{
@@ -333,19 +330,19 @@ namespace FenroNor.PlantDataManager.DataImportExport
 							style = 4;
 						}
 						
-						dataRow.AddCell(mColumn, cellValue, style: style, formula: "");
+						dataRow.AddCell(mColumn, cellValue, styleIndex: style, cellFormula: "");
 					}
 					else
 					{
-						dataRow.AddCell(mColumn, cellValue, formula: cellFormula);
+						dataRow.AddCell(mColumn, cellValue, cellFormula: cellFormula);
 					}
 				}
 
 				var objType = rowData.PlantObjectId.ObjectType.ToDescStringFromType();
-				dataRow.AddCell(objectTypeColumn, objType, style: 4, formula: "");
+				dataRow.AddCell(objectTypeColumn, objType, styleIndex: 4, cellFormula: "");
 
 				var guid = ExportProgressForm.CurrentProject.PlantProject.GetObjectGuid(rowData.PlantObjectId);
-				dataRow.AddCell(guidColumn, guid, style: 4, formula: "");
+				dataRow.AddCell(guidColumn, guid, styleIndex: 4, cellFormula: "");
 
 				rowIndex++;
 			}
@@ -449,7 +446,7 @@ namespace FenroNor.PlantDataManager.DataImportExport
 			uint colIndex = 0, lastColIndex = 0;
 			var headerRow = mSheet.AddRow(1);
 			var columnSourceRow = mSheet.AddRow(2);
-			foreach (AqaDataColumn col in dt.Columns)
+			foreach (PelberaDataColumn col in dt.Columns)
 			{
 				var skipColumn = IsExcludedColumn(col.ColumnName);
 				if (!skipColumn)
@@ -470,8 +467,8 @@ namespace FenroNor.PlantDataManager.DataImportExport
 					}
 
 					var column = mSheet.AddColumn(Convert.ToInt32(colIndex), col.ColumnName, 15);
-					headerRow.AddCell(column, col.ColumnName, style: 5, formula: "");
-					columnSourceRow.AddCell(column, col.Caption, style: 5, formula: "");
+					headerRow.AddCell(column, col.ColumnName, styleIndex: 5, cellFormula: "");
+					columnSourceRow.AddCell(column, col.Caption, styleIndex: 5, cellFormula: "");
 
 					if (col.ColumnName == "PnPID")
 					{
@@ -491,12 +488,12 @@ namespace FenroNor.PlantDataManager.DataImportExport
 
 			colIndex++;
 			objectTypeColumn = mSheet.AddColumn(Convert.ToInt32(colIndex), "PT_ObjectType", 15);
-			headerRow.AddCell(objectTypeColumn, "PT_ObjectType", style: 5, formula: "");
-			columnSourceRow.AddCell(objectTypeColumn, "PT_ObjectType", style: 5, formula: "");
+			headerRow.AddCell(objectTypeColumn, "PT_ObjectType", styleIndex: 5, cellFormula: "");
+			columnSourceRow.AddCell(objectTypeColumn, "PT_ObjectType", styleIndex: 5, cellFormula: "");
 			colIndex++;
 			guidColumn = mSheet.AddColumn(Convert.ToInt32(colIndex), "PnPGuid", 40);
-			headerRow.AddCell(guidColumn, "PnPGuid", style: 5, formula: "");
-			columnSourceRow.AddCell(guidColumn, "PnPGuid", style: 5, formula: "");
+			headerRow.AddCell(guidColumn, "PnPGuid", styleIndex: 5, cellFormula: "");
+			columnSourceRow.AddCell(guidColumn, "PnPGuid", styleIndex: 5, cellFormula: "");
 			return lastColIndex;
 		}
 
@@ -623,7 +620,7 @@ namespace FenroNor.PlantDataManager.DataImportExport
 			
 			var allRowIndices = new Dictionary<int, int>();
 			var finalIndices = new Dictionary<int, int>();
-			foreach (AqaDataRow row in dt.Rows)
+			foreach (PelberaDataRow row in dt.Rows)
 			{
 				var rowId = row.RowId;
 				int rowIndex = _exportProgressForm.ViewConfiguration.GetRowIndex(rowId);
@@ -918,7 +915,7 @@ namespace FenroNor.PlantDataManager.DataImportExport
 			}
 			var database = ExportProgressForm.ActivePart.Database;
 			// P3D parts read the P3D class list; every other part type uses the P&ID list.
-			var usedClasses = ExportProgressForm.ActivePart.PartType == ProjectPartType.P3D ? assignConfig.P3dClasses : assignConfig.PnIdClasses;
+			var usedClasses = ExportProgressForm.ActivePart.PartType == ProjectPartType.Piping ? assignConfig.P3dClasses : assignConfig.PnIdClasses;
 			if (usedClasses == null || usedClasses.Count == 0)
 			{
 				return null;

@@ -256,8 +256,8 @@ namespace FenroNor.PlantDataManager.DataImportExport
                                         if (!ValueComparer.AreValuesEqual(currentValueInPdl, value))
                                         {
                                             // Import, step 5
-                                            if (ImportProgressForm.CurrentProject.ActivePart.ChangesManager.GetAcquisitionMode(s, colName) == AcquisitionMode.InheritFromProjectOrClass)
-                                                ImportProgressForm.CurrentProject.ActivePart.ChangesManager.SetAcquisitionMode(s, colName, AcquisitionMode.InheritFromObjectOrGeneral);
+                                            if (ImportProgressForm.CurrentProject.ActivePart.ChangesManager.GetAcquisitionMode(s, colName) == AcquisitionMode.None)
+                                                ImportProgressForm.CurrentProject.ActivePart.ChangesManager.SetAcquisitionMode(s, colName, AcquisitionMode.None);
 
                                             try
                                             {
@@ -266,13 +266,13 @@ namespace FenroNor.PlantDataManager.DataImportExport
                                                 // map empty text to DBNull instead.
                                                 if (property.DataType == typeof(string))
                                                 {
-                                                    ImportProgressForm.CurrentProject.ActivePart.ChangesManager.SetNewData(s, colName, value, ChangeSource.Direct);
+                                                    ImportProgressForm.CurrentProject.ActivePart.ChangesManager.SetNewData(s, colName, value, ChangeSource.User);
                                                 }
                                                 else if (property.DataType == typeof(double))
                                                 {
                                                     if (value == null || string.IsNullOrEmpty(value.ToString()))
                                                     {
-                                                        ImportProgressForm.CurrentProject.ActivePart.ChangesManager.SetNewData(s, colName, DBNull.Value, ChangeSource.Direct);
+                                                        ImportProgressForm.CurrentProject.ActivePart.ChangesManager.SetNewData(s, colName, DBNull.Value, ChangeSource.User);
                                                     }
                                                     else
                                                     {
@@ -281,7 +281,7 @@ namespace FenroNor.PlantDataManager.DataImportExport
                                                         // follow the regional settings.
                                                         if (double.TryParse(value.ToString(), out double res))
                                                         {
-                                                            ImportProgressForm.CurrentProject.ActivePart.ChangesManager.SetNewData(s, colName, res, ChangeSource.Direct);
+                                                            ImportProgressForm.CurrentProject.ActivePart.ChangesManager.SetNewData(s, colName, res, ChangeSource.User);
                                                         }
                                                         else
                                                         {
@@ -293,7 +293,7 @@ namespace FenroNor.PlantDataManager.DataImportExport
                                                 {
                                                     if (value == null || string.IsNullOrEmpty(value.ToString()))
                                                     {
-                                                        ImportProgressForm.CurrentProject.ActivePart.ChangesManager.SetNewData(s, colName, DBNull.Value, ChangeSource.Direct);
+                                                        ImportProgressForm.CurrentProject.ActivePart.ChangesManager.SetNewData(s, colName, DBNull.Value, ChangeSource.User);
                                                     }
                                                     else
                                                     {
@@ -317,7 +317,7 @@ namespace FenroNor.PlantDataManager.DataImportExport
 
                                                         if (boolParsed || bool.TryParse(value.ToString(), out res))
                                                         {
-                                                            ImportProgressForm.CurrentProject.ActivePart.ChangesManager.SetNewData(s, colName, res, ChangeSource.Direct);
+                                                            ImportProgressForm.CurrentProject.ActivePart.ChangesManager.SetNewData(s, colName, res, ChangeSource.User);
                                                         }
                                                         else
                                                         {
@@ -334,7 +334,7 @@ namespace FenroNor.PlantDataManager.DataImportExport
                                                 {
                                                     if (value == null || string.IsNullOrEmpty(value.ToString()))
                                                     {
-                                                        ImportProgressForm.CurrentProject.ActivePart.ChangesManager.SetNewData(s, colName, DBNull.Value, ChangeSource.Direct);
+                                                        ImportProgressForm.CurrentProject.ActivePart.ChangesManager.SetNewData(s, colName, DBNull.Value, ChangeSource.User);
                                                     }
                                                     else
                                                     {
@@ -345,7 +345,7 @@ namespace FenroNor.PlantDataManager.DataImportExport
                                                             // as a numeric error rather than wrapping.
                                                             if (Int16.TryParse(value.ToString(), out Int16 res))
                                                             {
-                                                                ImportProgressForm.CurrentProject.ActivePart.ChangesManager.SetNewData(s, colName, res, ChangeSource.Direct);
+                                                                ImportProgressForm.CurrentProject.ActivePart.ChangesManager.SetNewData(s, colName, res, ChangeSource.User);
                                                             }
                                                             else
                                                             {
@@ -356,7 +356,7 @@ namespace FenroNor.PlantDataManager.DataImportExport
                                                         {
                                                             if (Int32.TryParse(value.ToString(), out Int32 res))
                                                             {
-                                                                ImportProgressForm.CurrentProject.ActivePart.ChangesManager.SetNewData(s, colName, res, ChangeSource.Direct);
+                                                                ImportProgressForm.CurrentProject.ActivePart.ChangesManager.SetNewData(s, colName, res, ChangeSource.User);
                                                             }
                                                             else
                                                             {
@@ -367,7 +367,7 @@ namespace FenroNor.PlantDataManager.DataImportExport
                                                         {
                                                             if (Int64.TryParse(value.ToString(), out Int64 res))
                                                             {
-                                                                ImportProgressForm.CurrentProject.ActivePart.ChangesManager.SetNewData(s, colName, res, ChangeSource.Direct);
+                                                                ImportProgressForm.CurrentProject.ActivePart.ChangesManager.SetNewData(s, colName, res, ChangeSource.User);
                                                             }
                                                             else
                                                             {
@@ -378,7 +378,7 @@ namespace FenroNor.PlantDataManager.DataImportExport
                                                         {
                                                             if (UInt16.TryParse(value.ToString(), out UInt16 res))
                                                             {
-                                                                ImportProgressForm.CurrentProject.ActivePart.ChangesManager.SetNewData(s, colName, res, ChangeSource.Direct);
+                                                                ImportProgressForm.CurrentProject.ActivePart.ChangesManager.SetNewData(s, colName, res, ChangeSource.User);
                                                             }
                                                             else
                                                             {
@@ -389,7 +389,7 @@ namespace FenroNor.PlantDataManager.DataImportExport
                                                         {
                                                             if (UInt32.TryParse(value.ToString(), out UInt32 res))
                                                             {
-                                                                ImportProgressForm.CurrentProject.ActivePart.ChangesManager.SetNewData(s, colName, res, ChangeSource.Direct);
+                                                                ImportProgressForm.CurrentProject.ActivePart.ChangesManager.SetNewData(s, colName, res, ChangeSource.User);
                                                             }
                                                             else
                                                             {
@@ -400,7 +400,7 @@ namespace FenroNor.PlantDataManager.DataImportExport
                                                         {
                                                             if (UInt64.TryParse(value.ToString(), out UInt64 res))
                                                             {
-                                                                ImportProgressForm.CurrentProject.ActivePart.ChangesManager.SetNewData(s, colName, res, ChangeSource.Direct);
+                                                                ImportProgressForm.CurrentProject.ActivePart.ChangesManager.SetNewData(s, colName, res, ChangeSource.User);
                                                             }
                                                             else
                                                             {
@@ -412,7 +412,7 @@ namespace FenroNor.PlantDataManager.DataImportExport
                                                 else
                                                 {
                                                     // This includes DateOnly and DateTimeOffset
-                                                    ImportProgressForm.CurrentProject.ActivePart.ChangesManager.SetNewData(s, colName, value, ChangeSource.Direct);
+                                                    ImportProgressForm.CurrentProject.ActivePart.ChangesManager.SetNewData(s, colName, value, ChangeSource.User);
                                                 }
                                             }
                                             catch (Exception ex)

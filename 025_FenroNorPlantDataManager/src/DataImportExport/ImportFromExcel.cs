@@ -109,7 +109,7 @@ namespace FenroNor.PlantDataManager.DataImportExport
                         {
                             // This throws on the UI thread inside the posted callback, not inside
                             // this method's try block.
-                            if (selectedSheets == null) throw new Exception(Resources.PlantToolsResources.DataImport_Excel_NoWorksheetSelected);
+                            if (selectedSheets == null) throw new Exception(PlantToolsResources.DataImport_Excel_NoWorksheetSelected);
 
                             _importProgressForm.ProgressBar.Properties.Maximum = selectedSheets.Count * 2 + 1; // Reading + Importing + 1 (to import)
                         }
@@ -129,7 +129,7 @@ namespace FenroNor.PlantDataManager.DataImportExport
                 {
                     if (importAllSheets || selectedSheets.Contains(sheet.Name))
                     {
-                        _importProgressForm.Step(string.Format(Resources.PlantToolsResources.DataImport_Excel_Reading, sheet.Name));
+                        _importProgressForm.Step(string.Format(PlantToolsResources.DataImport_Excel_Reading, sheet.Name));
                         var importData = ReadFromWorksheet(spreadsheet, sheet, objIdColumnChanges, ref dwgGuids);
                         allImportData.Add(new KeyValuePair<string, List<ExcelCellInfo>>(sheet.Name, importData));
                     }
@@ -152,7 +152,7 @@ namespace FenroNor.PlantDataManager.DataImportExport
                 {
                     foreach (var importData in allImportData)
                     {
-                        _importProgressForm.Step(string.Format(Resources.PlantToolsResources.DataImport_Excel_Importing, importData.Key));
+                        _importProgressForm.Step(string.Format(PlantToolsResources.DataImport_Excel_Importing, importData.Key));
 
                         ImportData(importData.Value);
                     }
@@ -166,23 +166,23 @@ namespace FenroNor.PlantDataManager.DataImportExport
 
                 if (DataImportResult.HasErrors)
                 {
-                    _importProgressForm.Step(Resources.PlantToolsResources.MSG_FailedToImport);
+                    _importProgressForm.Step(PlantToolsResources.MSG_FailedToImport);
                 }
                 else
                 {
-                    _importProgressForm.Step(Resources.PlantToolsResources.MSG_ImportComplete);
+                    _importProgressForm.Step(PlantToolsResources.MSG_ImportComplete);
                 }
             }
             catch (NullReferenceException nullRefError)
             {
                 // A NullReferenceException is caught first so it is reported with its own error
                 // number. Both handlers show a dialog owned by the progress form.
-                GenericDialog.ShowError(114, _importProgressForm, Resources.PlantToolsResources.ErrorText, Resources.PlantToolsResources.MSG_FailedToImport, nullRefError);
+                GenericDialog.ShowError(114, _importProgressForm, PlantToolsResources.ErrorText, PlantToolsResources.MSG_FailedToImport, nullRefError);
                 Log.Error(nullRefError.Message, nullRefError);
             }
             catch (Exception ex)
             {
-                GenericDialog.ShowError(115, _importProgressForm, Resources.PlantToolsResources.ErrorText, Resources.PlantToolsResources.MSG_FailedToImport + ex.Message, ex);
+                GenericDialog.ShowError(115, _importProgressForm, PlantToolsResources.ErrorText, PlantToolsResources.MSG_FailedToImport + ex.Message, ex);
                 Log.Error(ex.Message, ex);
             }
             finally
@@ -336,7 +336,7 @@ namespace FenroNor.PlantDataManager.DataImportExport
         {
             if (colIndex == -1)
             {
-                throw new Exception(string.Format(Resources.PlantToolsResources.DataImport_Excel_ObjectIdentifyingColumnMissing, colName));
+                throw new Exception(string.Format(PlantToolsResources.DataImport_Excel_ObjectIdentifyingColumnMissing, colName));
             }
         }
 
@@ -504,7 +504,7 @@ namespace FenroNor.PlantDataManager.DataImportExport
                                                 }
                                                 else
                                                 {
-                                                    throw new PDMException(string.Format(Resources.PlantToolsResources.DataImport_NumericValueError, (string)newValue));
+                                                    throw new PDMException(string.Format(PlantToolsResources.DataImport_NumericValueError, (string)newValue));
                                                 }
                                             }
                                         }
@@ -540,7 +540,7 @@ namespace FenroNor.PlantDataManager.DataImportExport
                                                 }
                                                 else
                                                 {
-                                                    throw new PDMException(string.Format(Resources.PlantToolsResources.DataImport_BooleanValueError, (string)newValue));
+                                                    throw new PDMException(string.Format(PlantToolsResources.DataImport_BooleanValueError, (string)newValue));
                                                 }
                                             }
                                         }
@@ -565,7 +565,7 @@ namespace FenroNor.PlantDataManager.DataImportExport
                                                     }
                                                     else
                                                     {
-                                                        throw new PDMException(string.Format(Resources.PlantToolsResources.DataImport_NumericValueError, (string)newValue));
+                                                        throw new PDMException(string.Format(PlantToolsResources.DataImport_NumericValueError, (string)newValue));
                                                     }
                                                 }
                                                 else if (prop.DataType == typeof(Int32))
@@ -576,7 +576,7 @@ namespace FenroNor.PlantDataManager.DataImportExport
                                                     }
                                                     else
                                                     {
-                                                        throw new PDMException(string.Format(Resources.PlantToolsResources.DataImport_NumericValueError, (string)newValue));
+                                                        throw new PDMException(string.Format(PlantToolsResources.DataImport_NumericValueError, (string)newValue));
                                                     }
                                                 }
                                                 else if (prop.DataType == typeof(Int64))
@@ -587,7 +587,7 @@ namespace FenroNor.PlantDataManager.DataImportExport
                                                     }
                                                     else
                                                     {
-                                                        throw new PDMException(string.Format(Resources.PlantToolsResources.DataImport_NumericValueError, (string)newValue));
+                                                        throw new PDMException(string.Format(PlantToolsResources.DataImport_NumericValueError, (string)newValue));
                                                     }
                                                 }
                                                 else if (prop.DataType == typeof(UInt16))
@@ -598,7 +598,7 @@ namespace FenroNor.PlantDataManager.DataImportExport
                                                     }
                                                     else
                                                     {
-                                                        throw new PDMException(string.Format(Resources.PlantToolsResources.DataImport_NumericValueError, (string)newValue));
+                                                        throw new PDMException(string.Format(PlantToolsResources.DataImport_NumericValueError, (string)newValue));
                                                     }
                                                 }
                                                 else if (prop.DataType == typeof(UInt32))
@@ -609,7 +609,7 @@ namespace FenroNor.PlantDataManager.DataImportExport
                                                     }
                                                     else
                                                     {
-                                                        throw new PDMException(string.Format(Resources.PlantToolsResources.DataImport_NumericValueError, (string)newValue));
+                                                        throw new PDMException(string.Format(PlantToolsResources.DataImport_NumericValueError, (string)newValue));
                                                     }
                                                 }
                                                 else if (prop.DataType == typeof(UInt64))
@@ -620,7 +620,7 @@ namespace FenroNor.PlantDataManager.DataImportExport
                                                     }
                                                     else
                                                     {
-                                                        throw new PDMException(string.Format(Resources.PlantToolsResources.DataImport_NumericValueError, (string)newValue));
+                                                        throw new PDMException(string.Format(PlantToolsResources.DataImport_NumericValueError, (string)newValue));
                                                     }
                                                 }
                                             }
@@ -771,12 +771,12 @@ namespace FenroNor.PlantDataManager.DataImportExport
                     // written. Modes that are already set are left unchanged.
                     if (ImportProgressForm.CurrentProject.ActivePart.ChangesManager.GetAcquisitionMode(item.ObjectId, item.ExcelColumn) == AcquisitionMode.None)
                     {
-                        ImportProgressForm.CurrentProject.ActivePart.ChangesManager.SetAcquisitionMode(item.ObjectId, item.ExcelColumn, AcquisitionMode.Manual);
+                        ImportProgressForm.CurrentProject.ActivePart.ChangesManager.SetAcquisitionMode(item.ObjectId, item.ExcelColumn, AcquisitionMode.Override);
                     }
 
                     // Each queued change is applied on its own. A failure records a field error
                     // for that cell and the loop carries on, so an import can be partly applied.
-                    ImportProgressForm.CurrentProject.ActivePart.ChangesManager.SetNewData(item.ObjectId, item.PropertyName, item.NewValue, ChangeSource.External, null);
+                    ImportProgressForm.CurrentProject.ActivePart.ChangesManager.SetNewData(item.ObjectId, item.PropertyName, item.NewValue, ChangeSource.ExtensionLink, null);
                 }
                 catch (Exception ex)
                 {

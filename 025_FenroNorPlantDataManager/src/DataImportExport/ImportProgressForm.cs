@@ -6,11 +6,8 @@ using FenroNor.PlantToolResources.Resources;
 using FenroNor.PlantToolsCommon;
 using DevExpress.LookAndFeel;
 using DevExpress.Utils;
-using DevExpress.Utils.Extensions;
 using DevExpress.XtraBars;
 using DevExpress.XtraBars.Docking;
-using DevExpress.XtraBars.Navigation;
-using DevExpress.XtraDataLayout;
 using DevExpress.XtraEditors;
 using DevExpress.XtraGrid;
 using DevExpress.XtraGrid.Columns;
@@ -88,9 +85,9 @@ namespace FenroNor.PlantDataManager.DataImportExport
 
             Localize();
 
-            if (!string.IsNullOrEmpty(AcPlant.SkinStyleManager.Instance.PreferedSkin))
+            if (!string.IsNullOrEmpty(FenroNor.PlantToolsCommon.SkinStyleManager.Instance.PreferedSkin))
             {
-                UserLookAndFeel.Default.SetSkinStyle(AcPlant.SkinStyleManager.Instance.PreferedSkin);
+                UserLookAndFeel.Default.SetSkinStyle(FenroNor.PlantToolsCommon.SkinStyleManager.Instance.PreferedSkin);
             }
 
             ProgressBar.LookAndFeel.SetSkinStyle(SkinStyle.DevExpress);

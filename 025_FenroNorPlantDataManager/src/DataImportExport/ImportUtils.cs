@@ -8,7 +8,6 @@ using DevExpress.XtraTreeList;
 using DocumentFormat.OpenXml.Packaging;
 using DocumentFormat.OpenXml.Spreadsheet;
 using log4net;
-using PlantDataManagerCommon;
 using System;
 using System.Collections.Generic;
 using System.Data;
@@ -99,7 +98,7 @@ namespace FenroNor.PlantDataManager.DataImportExport
             var strContent1 = PlantToolsResources.PDMImport_PropertyValueExceedsLengthLimitDialog_Content1;
             var content = string.Join(Environment.NewLine, new List<string> { strContent0, strContent1 });
 
-            var buttons = GenericDialogButtons.Ok;
+            var buttons = GenericDialogButtons.OK;
             var icon = GenericDialogIcons.Warning;
 
             var strExpand0 = PlantToolsResources.PDMImport_PropertyValueExceedsLengthLimitDialog_Expand0;

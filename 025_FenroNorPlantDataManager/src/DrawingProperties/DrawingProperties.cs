@@ -63,9 +63,9 @@ namespace FenroNor.PlantDataManager.DrawingProperties
 
             // A schema reason already set on a read-only property is kept ahead of every rule
             // below.
-            if (property.ReadOnly && property.ReadOnlyReason == ReadOnlyReason.Schema)
+            if (property.ReadOnly && property.ReadOnlyReason == ReadOnlyReason.SystemProperty)
             {
-                return ReadOnlyReason.Schema;
+                return ReadOnlyReason.SystemProperty;
             }
 
             // The name is normalised before comparing, so variant spellings of a column still
@@ -73,7 +73,7 @@ namespace FenroNor.PlantDataManager.DrawingProperties
             string normalizedColumnName = PropertyUtils.SolvePropertyNameInconsistency(property.ColumnName);
             if (string.Equals(normalizedColumnName, "Title", StringComparison.OrdinalIgnoreCase))
             {
-                return ReadOnlyReason.Title;
+                return ReadOnlyReason.DrawingTitle;
             }
 
             // Everything in the PlantTools category counts as managed by the project manager, even
@@ -81,7 +81,7 @@ namespace FenroNor.PlantDataManager.DrawingProperties
             if (_projectManagerManagedNames.Contains(property.QualifiedName) ||
                 string.Equals(property.Category, "PlantTools", StringComparison.OrdinalIgnoreCase))
             {
-                return ReadOnlyReason.ProjectManager;
+                return ReadOnlyReason.ManagedByProjectManager;
             }
 
             // Expression columns may be given either as a bare column name or as a qualified name,
@@ -94,12 +94,12 @@ namespace FenroNor.PlantDataManager.DrawingProperties
 
             if (!PropertyUtils.IsCategorizedPropertyVisibleToUser("PnPDrawings", property.Category, property.Name))
             {
-                return ReadOnlyReason.Schema;
+                return ReadOnlyReason.SystemProperty;
             }
 
             // Reaching this point means no rule applied. A property that is still read-only is
             // reported as Strategy, not None.
-            return property.ReadOnly ? ReadOnlyReason.Strategy : ReadOnlyReason.None;
+            return property.ReadOnly ? ReadOnlyReason.FileNameExpression : ReadOnlyReason.None;
         }
 
         /// <summary>

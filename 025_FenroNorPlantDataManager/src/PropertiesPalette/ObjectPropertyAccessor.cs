@@ -115,7 +115,7 @@ namespace FenroNor.PlantDataManager.PropertiesPalette
         public void SetAcquisitionMode(IObjectId item, string propertyName, AcquisitionMode acqMode, bool raiseDataChanged = true)
         {
             // Undefinded means no mode was chosen, so the stored mode is left unchanged.
-            if (acqMode == AcquisitionMode.Undefinded)
+            if (acqMode == AcquisitionMode.Unknown)
             {
                 return;
             }

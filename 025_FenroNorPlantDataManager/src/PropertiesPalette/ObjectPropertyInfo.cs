@@ -1,3 +1,4 @@
+using AssignTagPropertiesConfig = FenroNor.PlantProjectConfig.Configs.AssignTagPropertiesConfig;
 using FenroNor.ElriTor;
 using FenroNor.DataCacheLibrary;
 using FenroNor.PlantDataManagerCommon;
@@ -71,7 +72,7 @@ namespace FenroNor.PlantDataManager.PropertiesPalette
             {
                 result.PropertyName = PropertyName;
                 result.PropertyValue = PlantToolsResources.NotAvailable;
-                result.AcquisitionMode = AcquisitionMode.Undefinded;
+                result.AcquisitionMode = AcquisitionMode.Unknown;
                 result.IsTag = false;
                 result.IsPickList = false;
                 result.IsReadOnly = true;
@@ -194,7 +195,7 @@ namespace FenroNor.PlantDataManager.PropertiesPalette
             {
                 // The metalwork flag is passed on because the tag configuration depends on the
                 // project part type.
-                var isMetalWorkPart = projectPart.PartType == ProjectPartType.MetalwWork;
+                var isMetalWorkPart = projectPart.PartType == ProjectPartType.Piping;
 
                 // Get the class definition using the database from the project part
                 var classDefinition = projectPart.Database

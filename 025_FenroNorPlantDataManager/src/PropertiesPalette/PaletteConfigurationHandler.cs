@@ -24,13 +24,13 @@ namespace FenroNor.PlantDataManager.PropertiesPalette
 
             if (project != null)
             {
-                if (category == PaletteConfigurationCategory.PlantProjectData)
+                if (category == PaletteConfigurationCategory.DrawingProject)
                 {
-                    return project.GetPartType(ProjectPartType.Graphical).ProjectPart;
+                    return project.GetPartType(ProjectPartType.Unknown).ProjectPart;
                 }
-                else if (category == PaletteConfigurationCategory.MetalwWork)
+                else if (category == PaletteConfigurationCategory.P3d)
                 {
-                    return project.GetPartType(ProjectPartType.MetalwWork).ProjectPart;
+                    return project.GetPartType(ProjectPartType.Piping).ProjectPart;
                 }
             }
 

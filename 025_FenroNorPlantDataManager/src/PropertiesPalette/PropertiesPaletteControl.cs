@@ -168,13 +168,13 @@ namespace FenroNor.PlantDataManager.PropertiesPalette
             }
 
             PaletteConfigurationCategory paletteConfigurationCategory =
-                    PaletteConfigurationCategory.Part;
+                    PaletteConfigurationCategory.P3d;
 
             // Catalogue parts are read with the PartsList configuration and every other part type
             // with the Part configuration.
-            if(Manager.Instance.CurrentProject.ActivePart.PartType == AcPlantCommon.ProjectPartType.Catalogue)
+            if(Manager.Instance.CurrentProject.ActivePart.PartType == FenroNor.ElriTor.ProjectPartType.Unknown)
             {
-                paletteConfigurationCategory = PaletteConfigurationCategory.PartsList;
+                paletteConfigurationCategory = PaletteConfigurationCategory.P3d;
             }
 
             List<PlantProjectConfig.Configs.PropertiesPaletteConfig.ClassConfiguration> retrievedClassConfigs = new List<PlantProjectConfig.Configs.PropertiesPaletteConfig.ClassConfiguration>();
@@ -437,12 +437,12 @@ namespace FenroNor.PlantDataManager.PropertiesPalette
 
         public static PlantProjectConfig.Configs.ChangeLoggingConfig.ChangeLoggingSettings ChangeLoggingSettings => PlantProjectConfig.SettingsManager.Instance.ChangeLoggingSettings;
 
-        private AcPlantCommon.ColorScheme ColorScheme()
+        private FenroNor.ElriTor.ColorScheme ColorScheme()
         {
             // The palette colors follow the current skin: a light "Control" color picks the white
             // scheme, otherwise the grey one.
             var SkinPaletteControl = CommonSkins.GetSkin(LookAndFeel).Colors["Control"];
-            return Utils.IsLight(SkinPaletteControl) ? AcPlantCommon.ColorScheme.Color_White : AcPlantCommon.ColorScheme.Color_Grey;
+            return FenroNor.PlantDataManagerCommon.Utils.IsLight(SkinPaletteControl) ? FenroNor.ElriTor.ColorScheme.Light : FenroNor.ElriTor.ColorScheme.Dark;
         }
 
         private static string EscapeText(string text)

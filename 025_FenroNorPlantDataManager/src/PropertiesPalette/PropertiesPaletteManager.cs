@@ -1,3 +1,4 @@
+using FenroNor.PlantProjectConfig.Exceptions;
 using FenroNor.AcPlant.Database;
 using FenroNor.ElriTor;
 using FenroNor.PlantProjectConfig.Configs.PropertiesPaletteConfig;
@@ -171,14 +172,14 @@ namespace FenroNor.PlantDataManager.PropertiesPalette
             // PnpCategory, or no class definition is found.
             if ( Manager.Instance.CurrentProject != null )
             {
-                if ( categories == PaletteConfigurationCategory.PidCategory )
+                if ( categories == PaletteConfigurationCategory.PnId )
                 {
                     var ppm = Manager.Instance.CurrentProject.PidProjectPartManager;
                     var classDef = ppm.Database.GetClassDefinition(className);
                     if ( classDef != null )
                         return PaletteConfigurationBaseHandler.CreateAvailableSettings(ppm.ProjectPart, categories, classDef);
                 }
-                else if ( categories == PaletteConfigurationCategory.PnpCategory )
+                else if ( categories == PaletteConfigurationCategory.PnId )
                 {
                     var ppm = Manager.Instance.CurrentProject.PipingProjectPartManager;
                     if ( ppm != null )

@@ -174,7 +174,7 @@ namespace FenroNor.PlantDataManager.PropertiesPalette
             List<PlantObjectId> relatedObjIds = new List<PlantObjectId>();
 
             List<Relationship> lstRelationships = _prjPartMng.Database.GetRelationships(
-                id, RelationshipRole.Related, false);
+                id, RelationshipRole.Any, false);
             foreach (var rel in lstRelationships)
             {
                 if (rel.RelationshipName == "P3dLineGroupPartRelationship"
@@ -217,7 +217,7 @@ namespace FenroNor.PlantDataManager.PropertiesPalette
             List<PlantObjectId> relatedObjIds = new List<PlantObjectId>();
 
             List<Relationship> lstRelationships = _prjPartMng.Database.GetRelationships(
-                id, RelationshipRole.Related, false);
+                id, RelationshipRole.Any, false);
             foreach (var rel in lstRelationships)
             {
                 if (rel.RelationshipName == "AssetNonEngineeringRelationship"
@@ -325,7 +325,7 @@ namespace FenroNor.PlantDataManager.PropertiesPalette
             List<PlantObjectId> relatedObjIds = new List<PlantObjectId>();
 
             List<Relationship> lstRelationships = _prjPartMng.Database.GetRelationships(
-                lineId, RelationshipRole.Related, false);
+                lineId, RelationshipRole.Any, false);
             foreach (var rel in lstRelationships)
             {
                 // Both pipe and signal group relationships are accepted here. The class check
@@ -377,7 +377,7 @@ namespace FenroNor.PlantDataManager.PropertiesPalette
             List<PlantObjectId> relatedObjIds = new List<PlantObjectId>();
 
             List<Relationship> lstRelationships = _prjPartMng.Database.GetRelationships(
-                assetId, RelationshipRole.Related, false);
+                assetId, RelationshipRole.Any, false);
             foreach (var rel in lstRelationships)
             {
                 if ((rel.RelationshipName == "LineStartAsset"
@@ -427,7 +427,7 @@ namespace FenroNor.PlantDataManager.PropertiesPalette
             List<PlantObjectId> relatedObjIds = new List<PlantObjectId>();
 
             List<Relationship> lstRelationships = _prjPartMng.Database.GetRelationships(
-                nozzleId, RelationshipRole.Related, false);
+                nozzleId, RelationshipRole.Any, false);
             foreach (var rel in lstRelationships)
             {
                 if (rel.RelationshipName == "AssetOwnership"
@@ -466,7 +466,7 @@ namespace FenroNor.PlantDataManager.PropertiesPalette
             // The nozzle class name differs by project part: "Nozzle" in Units parts and "Nozzles"
             // everywhere else. Without this, the class filter would drop every nozzle in one of
             // the two part types.
-            string className = this._prjPartMng.PartType == ProjectPartType.Units ? "Nozzle" : "Nozzles";
+            string className = this._prjPartMng.PartType == ProjectPartType.Unknown ? "Nozzle" : "Nozzles";
             List<Relationship> lstRelationships = _prjPartMng.Database.GetRelationships(
                 id, RelationshipRole.Main, false);
             foreach (var rel in lstRelationships)

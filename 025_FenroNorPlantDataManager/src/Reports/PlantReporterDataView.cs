@@ -86,7 +86,7 @@ namespace FenroNor.PlantDataManager.Reports
 			if (ReferenceEquals(parentNodeView, this._rootNode)) {
 				foreach (ReportInfo reportInfo in this._reports) {
 					// Left null so no query runs while the tree is listed.
-					AqaDataTable dataTable = null;
+					PelberaDataTable dataTable = null;
 
 					PlantReporterNodeView node = new PlantReporterNodeView(this, thisNode, dataTable, reportInfo);
 					nodes.Add(node);
@@ -96,7 +96,7 @@ namespace FenroNor.PlantDataManager.Reports
 			return nodes;
 		}
 
-		public override AqaDataTable PrepareDataTable(NodeView nodeView)
+		public override PelberaDataTable PrepareDataTable(NodeView nodeView)
 		{
 			if (!this.IncludePOs) { return null; }
 
@@ -131,9 +131,9 @@ namespace FenroNor.PlantDataManager.Reports
 		/// Looks the configuration up by file path in the shared collection and loads and caches it
 		/// on a miss, so later calls reuse the loaded instance.
 		/// </summary>
-		private AqaDataTable PrepareDataTable(ReportInfo repInfo)
+		private PelberaDataTable PrepareDataTable(ReportInfo repInfo)
 		{
-			AqaDataTable dataTable = null;
+			PelberaDataTable dataTable = null;
 
 			if (repInfo != null) {
 

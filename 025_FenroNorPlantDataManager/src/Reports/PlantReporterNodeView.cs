@@ -1,4 +1,3 @@
-using FenroNor.PlantLink.Common;
 using System.Collections.Generic;
 using FenroNor.AcPlant.DataViews;
 using FenroNor.AcPlant;

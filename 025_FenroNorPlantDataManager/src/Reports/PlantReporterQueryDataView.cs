@@ -39,7 +39,7 @@ namespace FenroNor.PlantDataManager.Reports
 		private static log4net.ILog Log => FenroNor.PlantToolLogger.LogHelper.Log();
 
 		private readonly List<MultiClassDataView> _queryViews = new List<MultiClassDataView>();
-		private readonly List<AqaDataTable> _mergedTables = new List<AqaDataTable>();
+		private readonly List<PelberaDataTable> _mergedTables = new List<PelberaDataTable>();
 
 		public PlantReporterQueryDataView(ProjectPartManager prjPartManager, IDatabase_ database, bool readOnlyMode, Collection<PlantReporterDataView.ReportInfo> reports, List<PlantObjectId> filteredObjectIds, DataViewObjectType dataViewObjectType, ACP.INPOUtils npoxUtils)
 			: base(database, readOnlyMode, filteredObjectIds, dataViewObjectType, false, null, npoxUtils)
@@ -83,7 +83,7 @@ namespace FenroNor.PlantDataManager.Reports
 				foreach (PlantReporterDataView.ReportInfo reportInfo in this._reports) {
 					// Unlike PlantReporterDataView, each child gets its table built now, so
 					// listing the tree runs every report's query.
-					AqaDataTable dataTable = null;
+					PelberaDataTable dataTable = null;
 
 					// Build the table for the row count
 					try {
@@ -102,7 +102,7 @@ namespace FenroNor.PlantDataManager.Reports
 			return nodes;
 		}
 
-		public override AqaDataTable PrepareDataTable(NodeView nodeView)
+		public override PelberaDataTable PrepareDataTable(NodeView nodeView)
 		{
 			if (!this.IncludePOs) { return null; }
 
@@ -136,7 +136,7 @@ namespace FenroNor.PlantDataManager.Reports
 		/// Every call builds a new view or table and tracks it, so repeated calls for the same node
 		/// add more objects until Dispose.
 		/// </summary>
-		private AqaDataTable PrepareDataTable(PlantReporterDataView.ReportInfo repInfo)
+		private PelberaDataTable PrepareDataTable(PlantReporterDataView.ReportInfo repInfo)
 		{
 			if (repInfo == null) { return null; }
 
@@ -157,7 +157,7 @@ namespace FenroNor.PlantDataManager.Reports
 
 			// Project Query mode ignores the report's own Query and uses the named Project Query
 			// instead.
-			if (reportConfiguration.QueryMode == PlantReporterConfig.Enums.QuerySourceMode.ProjectQuery) {
+			if (reportConfiguration.QueryMode == PlantReporterConfig.Enums.QuerySourceMode.Project) {
 				return this.PrepareProjectQueryDataTable(reportConfiguration);
 			}
 
@@ -170,7 +170,7 @@ namespace FenroNor.PlantDataManager.Reports
 			// throws.
 			this._queryViews.Add(resultObjectsView);
 
-			AqaDataTable dataTable = resultObjectsView.GetDataTable();
+			PelberaDataTable dataTable = resultObjectsView.GetDataTable();
 
 			if (dataTable != null && this._prjPartManager.ChangesManager != null) {
 				// Unlike the merged-table path, an exception here is not caught and reaches the
@@ -185,7 +185,7 @@ namespace FenroNor.PlantDataManager.Reports
 		/// Resolves the report's referenced Project Query and builds its merged table
 		/// via the MergedTableBuilder.
 		/// </summary>
-		private AqaDataTable PrepareProjectQueryDataTable(PlantReporterConfig.ReportConfiguration reportConfiguration)
+		private PelberaDataTable PrepareProjectQueryDataTable(PlantReporterConfig.ReportConfiguration reportConfiguration)
 		{
 			// A missing query collection or an unknown name both end in a logged warning and a
 			// null table.
@@ -197,7 +197,7 @@ namespace FenroNor.PlantDataManager.Reports
 				return null;
 			}
 
-			AqaDataTable dataTable = MergedTableBuilder.BuildMergedTable(
+			PelberaDataTable dataTable = MergedTableBuilder.BuildMergedTable(
 				query,
 				this._prjPartManager.Database,
 				this._prjPartManager.NPOxUtils,
@@ -242,7 +242,7 @@ namespace FenroNor.PlantDataManager.Reports
 			}
 			this._queryViews.Clear();
 
-			foreach (AqaDataTable mergedTable in this._mergedTables) {
+			foreach (PelberaDataTable mergedTable in this._mergedTables) {
 				mergedTable?.Dispose();
 			}
 			this._mergedTables.Clear();

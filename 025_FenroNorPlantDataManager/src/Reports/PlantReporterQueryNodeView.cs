@@ -11,7 +11,7 @@ namespace FenroNor.PlantDataManager.Reports
 		private const string RootDisplayName = "PR Report Data";
 		private readonly PlantReporterDataView.ReportInfo _reportInfo;
 
-		internal PlantReporterQueryNodeView(HierarchicalDataView parentDataView, PlantReporterQueryNodeView baseView, AqaDataTable aqaDataTable, PlantReporterDataView.ReportInfo reportInfo)
+		internal PlantReporterQueryNodeView(HierarchicalDataView parentDataView, PlantReporterQueryNodeView baseView, PelberaDataTable aqaDataTable, PlantReporterDataView.ReportInfo reportInfo)
 			: base(parentDataView, baseView, aqaDataTable)
 		{
 			this._reportInfo = reportInfo;

@@ -35,7 +35,7 @@ namespace FenroNor.PlantDataManager.Reports
 
 		private static log4net.ILog Log => FenroNor.PlantToolLogger.LogHelper.Log();
 
-		private readonly List<AqaDataTable> _mergedTables = new List<AqaDataTable>();
+		private readonly List<PelberaDataTable> _mergedTables = new List<PelberaDataTable>();
 
 		public ProjectQueryDataView(ProjectPartManager prjPartManager, IDatabase_ database, bool readOnlyMode, List<ProjectQuery> queries, List<PlantObjectId> filteredObjectIds, DataViewObjectType dataViewObjectType, ACP.INPOUtils npoxUtils)
 			: base(database, readOnlyMode, filteredObjectIds, dataViewObjectType, false, null, npoxUtils)
@@ -77,7 +77,7 @@ namespace FenroNor.PlantDataManager.Reports
 				// Every query's merged table is built while the list is produced, so listing costs
 				// one build per query.
 				foreach (ProjectQuery query in this._queries) {
-					AqaDataTable dataTable = null;
+					PelberaDataTable dataTable = null;
 
 					// Build the merged table to give the node its row data.
 					try {
@@ -96,7 +96,7 @@ namespace FenroNor.PlantDataManager.Reports
 			return nodes;
 		}
 
-		public override AqaDataTable PrepareDataTable(NodeView nodeView)
+		public override PelberaDataTable PrepareDataTable(NodeView nodeView)
 		{
 			if (!this.IncludePOs) { return null; }
 
@@ -127,13 +127,13 @@ namespace FenroNor.PlantDataManager.Reports
 		/// <summary>
 		/// Builds the merged table for one configured query via the MergedTableBuilder.
 		/// </summary>
-		private AqaDataTable PrepareDataTable(ProjectQuery query)
+		private PelberaDataTable PrepareDataTable(ProjectQuery query)
 		{
 			// Each call builds and tracks a new table; repeated calls for one node keep adding
 			// tables until Dispose.
 			if (query == null) { return null; }
 
-			AqaDataTable dataTable = MergedTableBuilder.BuildMergedTable(
+			PelberaDataTable dataTable = MergedTableBuilder.BuildMergedTable(
 				query,
 				this._prjPartManager.Database,
 				this._prjPartManager.NPOxUtils,
@@ -170,7 +170,7 @@ namespace FenroNor.PlantDataManager.Reports
 		/// </summary>
 		public override void Dispose()
 		{
-			foreach (AqaDataTable mergedTable in this._mergedTables) {
+			foreach (PelberaDataTable mergedTable in this._mergedTables) {
 				mergedTable?.Dispose();
 			}
 			this._mergedTables.Clear();

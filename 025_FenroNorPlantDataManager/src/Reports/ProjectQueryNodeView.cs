@@ -12,7 +12,7 @@ namespace FenroNor.PlantDataManager.Reports
 		private const string RootDisplayName = "Data Views";
 		private readonly ProjectQuery _query;
 
-		internal ProjectQueryNodeView(HierarchicalDataView parentDataView, ProjectQueryNodeView baseView, AqaDataTable aqaDataTable, ProjectQuery query)
+		internal ProjectQueryNodeView(HierarchicalDataView parentDataView, ProjectQueryNodeView baseView, PelberaDataTable aqaDataTable, ProjectQuery query)
 			: base(parentDataView, baseView, aqaDataTable)
 		{
 			this._query = query;

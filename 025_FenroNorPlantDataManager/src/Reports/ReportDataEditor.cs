@@ -1,5 +1,4 @@
 using System;
-using FenroNor.PlantLink.Common;
 using FenroNor.PlantToolLogger;
 using System.Windows.Forms;
 using DevExpress.XtraEditors.DXErrorProvider;
@@ -31,9 +30,9 @@ namespace FenroNor.PlantDataManager.Reports
             Localize();
 
             // Set the skin.
-            if (!string.IsNullOrEmpty(AcPlant.SkinStyleManager.Instance.PreferedSkin))
+            if (!string.IsNullOrEmpty(PlantToolsCommon.SkinStyleManager.Instance.PreferedSkin))
             {
-                UserLookAndFeel.Default.SetSkinStyle(AcPlant.SkinStyleManager.Instance.PreferedSkin);
+                UserLookAndFeel.Default.SetSkinStyle(PlantToolsCommon.SkinStyleManager.Instance.PreferedSkin);
             }
 
             // Set the controls.

@@ -1,3 +1,5 @@
+using FenroNor.PlantToolsCommon;
+using FenroNor.PlantProjectConfig.Exceptions;
 using FenroNor.ElriTor;
 using FenroNor.PlantProjectConfig.Utilities;
 using FenroNor.AcPlant.DataViews;
@@ -7,9 +9,7 @@ using FenroNor.PlantProjectConfig.Configs.PlantReporterConfig;
 using FenroNor.PlantProjectConfig.Configs.PlantReporterConfig.Enums;
 using FenroNor.PlantProjectConfig.Configs.PlantReporterConfig.Query;
 using FenroNor.PlantProjectConfig.Configs.PlantReporterConfig.Utils;
-using FenroNor.PlantDataManager.Reports.Dialogs;
 using FenroNor.PlantProjectConfig.Configs.PlantReporterConfig.Revisions;
-using FenroNor.PluginUtils.Utilities;
 using System;
 using System.Collections.Generic;
 using System.Collections.ObjectModel;
@@ -47,7 +47,7 @@ namespace FenroNor.PlantDataManager.Reports
                 return reportDatas;
             }
 
-            var queryVariables = new PathVariables();
+            var queryVariables = new FenroNor.PlantProjectConfig.Configs.PlantReporterConfig.Utils.PathVariables();
 
             if (repConfig.Query.QueryType.IsTableSource())
             {
@@ -73,7 +73,7 @@ namespace FenroNor.PlantDataManager.Reports
         /// <param name="prjMng">The project manager.</param>
         /// <param name="queryDef">The query definition.</param>
         /// <exception cref="PDMException"></exception>
-        internal static AqaDataTable GetQueryData(ProjectManager prjMng, QueryDefinition queryDef, bool useProjectData)
+        internal static PelberaDataTable GetQueryData(ProjectManager prjMng, QueryDefinition queryDef, bool useProjectData)
         {
             // Sanity check.
             if (queryDef == null)
@@ -81,7 +81,7 @@ namespace FenroNor.PlantDataManager.Reports
                 throw new PDMException();
             }
 
-            AqaDataTable queryData = null;
+            PelberaDataTable queryData = null;
 
             if (!queryDef.QueryType.IsTableSource())
             {
@@ -112,10 +112,10 @@ namespace FenroNor.PlantDataManager.Reports
         /// </summary>
         /// <param name="prjMng">The project manager.</param>
         /// <param name="queryDef">The query definition.</param>
-        private static AqaDataTable GetQueryDataInternal(ProjectManager prjMng, QueryDefinition queryDef, Collection<DrawingFileProjectItem> dwgs)
+        private static PelberaDataTable GetQueryDataInternal(ProjectManager prjMng, QueryDefinition queryDef, Collection<DrawingFileProjectItem> dwgs)
         {
             // Sanity check.
-            AqaDataTable queryData = null;
+            PelberaDataTable queryData = null;
 
             if (queryDef == null)
             {
@@ -159,28 +159,28 @@ namespace FenroNor.PlantDataManager.Reports
         /// Combines the matching data view flags for each set query flag. If no query flag is set,
         /// the result is 0.
         /// </summary>
-        private static AcPlantCommon.Enums.DataViewObjectType FromQueryObjectTypeToDataViewObjectType(ObjectTypeFlag objectTypeFlag)
+        private static FenroNor.ElriTor.Enums.DataViewObjectType FromQueryObjectTypeToDataViewObjectType(ObjectTypeFlag objectTypeFlag)
         {
             var objectType = 0;
 
             // Class, if found, has been obtained from imported drawings.
-            if ((objectTypeFlag & ObjectTypeFlag.Imported) == ObjectTypeFlag.Imported)
+            if ((objectTypeFlag & ObjectTypeFlag.Placed) == ObjectTypeFlag.Placed)
             {
-                objectType |= (int)AcPlantCommon.Enums.DataViewObjectType.ImportedSymbols;
+                objectType |= (int)FenroNor.ElriTor.Enums.DataViewObjectType.Placed;
             }
 
             // Class definition for imported symbols would exist, but actual objects not necessarilly found.
-            if ((objectTypeFlag & ObjectTypeFlag.NewDocType) == ObjectTypeFlag.NewDocType)
+            if ((objectTypeFlag & ObjectTypeFlag.NonGraphicalNotPlaced) == ObjectTypeFlag.NonGraphicalNotPlaced)
             {
-                objectType |= (int)AcPlantCommon.Enums.DataViewObjectType.NewSymbols;
+                objectType |= (int)FenroNor.ElriTor.Enums.DataViewObjectType.NonGraphicalNotPlaced;
             }
 
-            if ((objectTypeFlag & ObjectTypeFlag.OutsideDoc) == ObjectTypeFlag.OutsideDoc)
+            if ((objectTypeFlag & ObjectTypeFlag.GraphicalNotPlaced) == ObjectTypeFlag.GraphicalNotPlaced)
             {
-                objectType |= (int)AcPlantCommon.Enums.DataViewObjectType.OutsideDocumentTypes;
+                objectType |= (int)FenroNor.ElriTor.Enums.DataViewObjectType.GraphicalNotPlaced;
             }
 
-            return (AcPlantCommon.Enums.DataViewObjectType)objectType;
+            return (FenroNor.ElriTor.Enums.DataViewObjectType)objectType;
         }
 
         /// <summary>
@@ -265,58 +265,58 @@ namespace FenroNor.PlantDataManager.Reports
                         // be used.
                         switch (Manager.Instance.Settings.AutoCADVersion)
                         {
-                            case PlantToolsCommon.AutoCADVersion.LT2009:
+                            case PlantToolsCommon.AutoCADVersion.AC2009:
                                 appVersion = "2009";
                                 break;
-                            case PlantToolsCommon.AutoCADVersion.LT2010:
+                            case PlantToolsCommon.AutoCADVersion.AC2010:
                                 appVersion = "2010";
                                 break;
-                            case PlantToolsCommon.AutoCADVersion.LT2011:
+                            case PlantToolsCommon.AutoCADVersion.AC2011:
                                 appVersion = "2011";
                                 break;
-                            case PlantToolsCommon.AutoCADVersion.LT2012:
+                            case PlantToolsCommon.AutoCADVersion.AC2012:
                                 appVersion = "2012";
                                 break;
-                            case PlantToolsCommon.AutoCADVersion.LT2013:
+                            case PlantToolsCommon.AutoCADVersion.AC2013:
                                 appVersion = "2013";
                                 break;
-                            case PlantToolsCommon.AutoCADVersion.LT2014:
+                            case PlantToolsCommon.AutoCADVersion.AC2014:
                                 appVersion = "2014";
                                 break;
-                            case PlantToolsCommon.AutoCADVersion.LT2015:
+                            case PlantToolsCommon.AutoCADVersion.AC2015:
                                 appVersion = "2015";
                                 break;
-                            case PlantToolsCommon.AutoCADVersion.LT2016:
+                            case PlantToolsCommon.AutoCADVersion.AC2016:
                                 appVersion = "2016";
                                 break;
-                            case PlantToolsCommon.AutoCADVersion.LT2017:
+                            case PlantToolsCommon.AutoCADVersion.AC2017:
                                 appVersion = "2017";
                                 break;
-                            case PlantToolsCommon.AutoCADVersion.LT2018:
+                            case PlantToolsCommon.AutoCADVersion.AC2018:
                                 appVersion = "2018";
                                 break;
-                            case PlantToolsCommon.AutoCADVersion.LT2019:
+                            case PlantToolsCommon.AutoCADVersion.AC2019:
                                 appVersion = "2019";
                                 break;
-                            case PlantToolsCommon.AutoCADVersion.LT2020:
+                            case PlantToolsCommon.AutoCADVersion.AC2020:
                                 appVersion = "2020";
                                 break;
-                            case PlantToolsCommon.AutoCADVersion.LT2022:
+                            case PlantToolsCommon.AutoCADVersion.AC2022:
                                 appVersion = "2022";
                                 break;
-                            case PlantToolsCommon.AutoCADVersion.LT2023:
+                            case PlantToolsCommon.AutoCADVersion.AC2023:
                                 appVersion = "2023";
                                 break;
-                            case PlantToolsCommon.AutoCADVersion.LT2024:
+                            case PlantToolsCommon.AutoCADVersion.AC2024:
                                 appVersion = "2024";
                                 break;
-                            case PlantToolsCommon.AutoCADVersion.LT2025:
+                            case PlantToolsCommon.AutoCADVersion.AC2025:
                                 appVersion = "2025";
                                 break;
-                            case PlantToolsCommon.AutoCADVersion.LT2026:
+                            case PlantToolsCommon.AutoCADVersion.AC2026:
                                 appVersion = "2026";
                                 break;
-                            case PlantToolsCommon.AutoCADVersion.LT2027:
+                            case PlantToolsCommon.AutoCADVersion.AC2027:
                                 appVersion = "2027";
                                 break;
                             default:

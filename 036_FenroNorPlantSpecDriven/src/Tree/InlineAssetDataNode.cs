@@ -9,14 +9,14 @@ namespace FenroNor.PlantSpecDriven.Tree
    {
       #region Public Constructors
 
-      public InlineAssetDataNode(TreeDataModel dataModel, DataNode parentNode, string id, string name, AcPlantCommon.PlantObjectId objId, CatalogDataStatus? catalogDataStatus, DataNodeType type = DataNodeType.InlineAsset) : base(dataModel, parentNode, id, name, objId, catalogDataStatus, type)
+      public InlineAssetDataNode(TreeDataModel dataModel, DataNode parentNode, string id, string name, FenroNor.ElriTor.PlantObjectId objId, CatalogDataStatus? catalogDataStatus, DataNodeType type = DataNodeType.InlineAsset) : base(dataModel, parentNode, id, name, objId, catalogDataStatus, type)
       {
       }
 
       /// <summary>
       /// Passes a null status so the catalog data status is looked up on first access.
       /// </summary>
-      public InlineAssetDataNode(TreeDataModel dataModel, DataNode parentNode, string id, string name, AcPlantCommon.PlantObjectId objId, DataNodeType type = DataNodeType.InlineAsset) : this(dataModel, parentNode, id, name, objId, null, type)
+      public InlineAssetDataNode(TreeDataModel dataModel, DataNode parentNode, string id, string name, FenroNor.ElriTor.PlantObjectId objId, DataNodeType type = DataNodeType.InlineAsset) : this(dataModel, parentNode, id, name, objId, null, type)
       {
 
       }

@@ -16,7 +16,7 @@ namespace FenroNor.PlantSpecDriven.Tree
 
       #region Public Constructors
 
-      public InlineObjectDataNode(TreeDataModel dataModel, DataNode parentNode, string id, string name, AcPlantCommon.PlantObjectId objId, CatalogDataStatus? catalogDataStatus, DataNodeType type) : base(dataModel, parentNode, type, id, name, objId)
+      public InlineObjectDataNode(TreeDataModel dataModel, DataNode parentNode, string id, string name, FenroNor.ElriTor.PlantObjectId objId, CatalogDataStatus? catalogDataStatus, DataNodeType type) : base(dataModel, parentNode, type, id, name, objId)
       {
          _catalogDataStatus = catalogDataStatus;
       }

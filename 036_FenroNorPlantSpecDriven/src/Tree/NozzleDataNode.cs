@@ -7,7 +7,7 @@ namespace FenroNor.PlantSpecDriven.Tree
    {
       #region Public Constructors
 
-      public NozzleDataNode(TreeDataModel dataModel, DataNode parentNode, string id, string name, AcPlantCommon.PlantObjectId objId) : base(dataModel, parentNode, DataNodeType.Nozzle, id, name, objId)
+      public NozzleDataNode(TreeDataModel dataModel, DataNode parentNode, string id, string name, FenroNor.ElriTor.PlantObjectId objId) : base(dataModel, parentNode, DataNodeType.Nozzle, id, name, objId)
       {
       }
 

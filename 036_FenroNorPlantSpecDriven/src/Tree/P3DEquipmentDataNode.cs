@@ -7,7 +7,7 @@ namespace FenroNor.PlantSpecDriven.Tree
    {
       #region Public Constructors
 
-      public P3DEquipmentDataNode(TreeDataModel dataModel, DataNode parentNode, string id, string name, AcPlantCommon.PlantObjectId objId) : base(dataModel, parentNode, DataNodeType.P3DEquipment, id, name, objId)
+      public P3DEquipmentDataNode(TreeDataModel dataModel, DataNode parentNode, string id, string name, FenroNor.ElriTor.PlantObjectId objId) : base(dataModel, parentNode, DataNodeType.P3DEquipment, id, name, objId)
       {
       }
 

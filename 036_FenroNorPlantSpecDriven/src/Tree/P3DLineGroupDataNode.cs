@@ -15,7 +15,7 @@ namespace FenroNor.PlantSpecDriven.Tree
 
       #region Public Constructors
 
-      public P3DLineGroupDataNode(TreeDataModel dataModel, DataNode parentNode, string id, string name, AcPlantCommon.PlantObjectId objId, int? dwgId) : base(dataModel, parentNode, DataNodeType.P3DPipeLineGroup, id, name, objId)
+      public P3DLineGroupDataNode(TreeDataModel dataModel, DataNode parentNode, string id, string name, FenroNor.ElriTor.PlantObjectId objId, int? dwgId) : base(dataModel, parentNode, DataNodeType.P3DPipeLineGroup, id, name, objId)
       {
          this._dwgId = dwgId;
       }

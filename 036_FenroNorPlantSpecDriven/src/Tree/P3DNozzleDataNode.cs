@@ -7,7 +7,7 @@ namespace FenroNor.PlantSpecDriven.Tree
    {
       #region Public Constructors
 
-      public P3DNozzleDataNode(TreeDataModel dataModel, DataNode parentNode, string id, string name, AcPlantCommon.PlantObjectId objId) : base(dataModel, parentNode, DataNodeType.P3DNozzle, id, name, objId)
+      public P3DNozzleDataNode(TreeDataModel dataModel, DataNode parentNode, string id, string name, FenroNor.ElriTor.PlantObjectId objId) : base(dataModel, parentNode, DataNodeType.P3DNozzle, id, name, objId)
       {
       }
 

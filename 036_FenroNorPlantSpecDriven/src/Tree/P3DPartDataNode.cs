@@ -11,7 +11,7 @@ namespace FenroNor.PlantSpecDriven.Tree
    {
       #region Public Constructors
 
-      public P3DPartDataNode(TreeDataModel dataModel, DataNode parentNode, string id, string name, AcPlantCommon.PlantObjectId objId) : base(dataModel, parentNode, DataNodeType.P3DPart, id, name, objId)
+      public P3DPartDataNode(TreeDataModel dataModel, DataNode parentNode, string id, string name, FenroNor.ElriTor.PlantObjectId objId) : base(dataModel, parentNode, DataNodeType.P3DPart, id, name, objId)
       {
       }
 

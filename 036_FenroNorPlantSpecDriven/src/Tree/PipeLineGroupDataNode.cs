@@ -13,7 +13,7 @@ namespace FenroNor.PlantSpecDriven.Tree
 
       #region Public Constructors
 
-      public PipeLineGroupDataNode(TreeDataModel dataModel, DataNode parentNode, string id, string name, AcPlantCommon.PlantObjectId objId, int? dwgId) : base(dataModel, parentNode, DataNodeType.PipeLineGroup, id, name, objId)
+      public PipeLineGroupDataNode(TreeDataModel dataModel, DataNode parentNode, string id, string name, FenroNor.ElriTor.PlantObjectId objId, int? dwgId) : base(dataModel, parentNode, DataNodeType.PipeLineGroup, id, name, objId)
       {
          this._dwgId = dwgId;
       }

@@ -7,7 +7,7 @@ namespace FenroNor.PlantSpecDriven.Tree
    {
       #region Public Constructors
 
-      public PipeLineSegmentDataNode(TreeDataModel dataModel, DataNode parentNode, string id, string name, AcPlantCommon.PlantObjectId objId) : base(dataModel, parentNode, DataNodeType.PipeLineSegment, id, name, objId)
+      public PipeLineSegmentDataNode(TreeDataModel dataModel, DataNode parentNode, string id, string name, FenroNor.ElriTor.PlantObjectId objId) : base(dataModel, parentNode, DataNodeType.PipeLineSegment, id, name, objId)
       {
       }
 

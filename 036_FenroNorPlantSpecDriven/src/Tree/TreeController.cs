@@ -1,6 +1,5 @@
 using System;
 using System.Collections.Generic;
-using FenroNor.PlantSpecDriven.Forms;
 using FenroNor.PlantSpecDrivenCommon;
 using FenroNor.ElriTor;
 using FenroNor.PlantToolLogger;
@@ -9,6 +8,7 @@ using FenroNor.PlantToolsCommon;
 using FenroNor.PlantProjectConfig.Configs.PSDSettings.Enums;
 using Autodesk.AutoCAD.DatabaseServices;
 using Autodesk.ProcessPower.DataLinks;
+using Resources = FenroNor.PlantToolResources.Resources;
 
 namespace FenroNor.PlantSpecDriven.Tree
 {
@@ -341,7 +341,7 @@ namespace FenroNor.PlantSpecDriven.Tree
 
             // Inconsistencies apply only to objects present in both P&ID and 3D. The object's own
             // id is passed on its side and PlantObjectId.Null on the other.
-            if (objDataNode.ObjectLocation != ObjectLocation.Both)
+            if (objDataNode.ObjectLocation != ObjectLocation.ObjectInPIDAndP3D)
             {
                 return;
             }
@@ -715,21 +715,21 @@ namespace FenroNor.PlantSpecDriven.Tree
                     break;
                 }
                 // P3D mode (active dwg is always P3D dwg)
-                case TreeDataModelSource.Plant3D:
+                case TreeDataModelSource.P3d:
                 {
                     View.EnableShowDrawingsInTreeFlag(true);
                     View.EnableShowPLSInTreeFlag(false);
                     break;
                 }
                 // P&ID mode with project active dwg
-                case TreeDataModelSource.PidInActiveDwg:
+                case TreeDataModelSource.Project:
                 {
                     View.EnableShowDrawingsInTreeFlag(false);
                     View.EnableShowPLSInTreeFlag(false);
                     break;
                 }
                 // P3D mode with project active dwg
-                case TreeDataModelSource.Plant3DInActiveDwg:
+                case TreeDataModelSource.CurrentDrawing:
                 {
                     View.EnableShowDrawingsInTreeFlag(false);
                     View.EnableShowPLSInTreeFlag(Model.IsCurrentDrawingPID);

@@ -3,10 +3,7 @@ using Autodesk.ProcessPower.ProjectManager;
 using FenroNor.AcPlant.Extensions;
 using FenroNor.AcPlant.Project;
 using FenroNor.ElriTor;
-using FenroNor.Acp2d.Managers;
-using FenroNor.DataLinks;
 using FenroNor.DevExpressUtils;
-using FenroNor.PlantCommon;
 using FenroNor.PlantProjectCollaboration;
 using FenroNor.PlantProjectConfig;
 using FenroNor.PlantProjectConfig.Configs.PSDSettings.Enums;
@@ -20,6 +17,7 @@ using System.Collections.Generic;
 using System.Linq;
 using Forms = System.Windows.Forms;
 using Resources = FenroNor.PlantToolResources.Resources;
+using FenroNor.PlantProjectConfig.Exceptions;
 
 namespace FenroNor.PlantSpecDriven.Tree
 {
@@ -712,7 +710,7 @@ namespace FenroNor.PlantSpecDriven.Tree
                     PlantObjectId p3dEqpPlantObjId;
                     return GetP3dNozzleObjectLocation(objDataNode.PlantObjectId, out p3dEqpPlantObjId, out inconsistencies);
                 default:
-                    return ObjectLocation.Unavailable;
+                    return ObjectLocation.None;
             }
         }
     }

@@ -4,7 +4,6 @@ using FenroNor.ElriTor.ACP;
 using FenroNor.ElriTor.Enums;
 using FenroNor.PlantProjectConfig;
 using FenroNor.PlantProjectConfig.Configs.PSDSettings.Enums;
-using FenroNor.PlantSpecDriven.Schedules;
 using FenroNor.PlantSpecDrivenCommon;
 using FenroNor.PlantToolsCommon;
 using FenroNor.PlantToolsCommon.Cloud;
@@ -19,7 +18,7 @@ namespace FenroNor.PlantSpecDriven.Tree
     using System;
     using System.Collections.Generic;
     using System.Drawing;
-    using AcPlantCommon.Enums;
+    using FenroNor.ElriTor.Enums;
     using Autodesk.AutoCAD.ApplicationServices;
     using Autodesk.AutoCAD.DatabaseServices;
     using log4net;
@@ -30,23 +29,23 @@ namespace FenroNor.PlantSpecDriven.Tree
 
         private bool ShowDrawingsInModel => _modelDataSource switch
         {
-            TreeDataModelSource.Equipment => IncludeDrawingsInModel,
-            TreeDataModelSource.Nozzle => IncludeDrawingsInModel,
-            TreeDataModelSource.P3DDocument => false,
-            TreeDataModelSource.P3DDrawingFilter => false,
+            TreeDataModelSource.Pid => IncludeDrawingsInModel,
+            TreeDataModelSource.P3d => IncludeDrawingsInModel,
+            TreeDataModelSource.Project => false,
+            TreeDataModelSource.CurrentDrawing => false,
             _ => throw new ArgumentOutOfRangeException()
         };
 
         private bool MustShowPLS => _modelDataSource switch
         {
-            TreeDataModelSource.Equipment => ShowPLSInTree,
-            TreeDataModelSource.Nozzle => false,
-            TreeDataModelSource.P3DDocument => false,
-            TreeDataModelSource.P3DDrawingFilter => IsCurrentDrawingPID && ShowPLSInTree,
+            TreeDataModelSource.Pid => ShowPLSInTree,
+            TreeDataModelSource.P3d => false,
+            TreeDataModelSource.Project => false,
+            TreeDataModelSource.CurrentDrawing => IsCurrentDrawingPID && ShowPLSInTree,
             _ => throw new ArgumentOutOfRangeException()
         };
 
-        private bool PLGFilteredByDwg => _modelDataSource == TreeDataModelSource.P3DDrawingFilter ||
+        private bool PLGFilteredByDwg => _modelDataSource == TreeDataModelSource.CurrentDrawing ||
                                          ShowDrawingsInModel;
 
         private DataLinksManager PidDlm => _prjMng.PidProjectPartManager.DataLinksManager;
@@ -59,15 +58,15 @@ namespace FenroNor.PlantSpecDriven.Tree
 
         #region Private methods
 
-        private static string GenerateIdentifierForDrawingOrFolderNode(int rowId, bool isP3d) =>
+        private static string GenerateIdentifierForDrawingOrFolderNode(int rowId, bool isP3d = false) =>
             isP3d ? $"{rowId}_P3D" : $"{rowId}";
 
-        private static string GenerateIdentifierForObject(PlantObjectId plantObjectId, bool isP3d) =>
+        private static string GenerateIdentifierForObject(PlantObjectId plantObjectId, bool isP3d = false) =>
             isP3d
                 ? $"P3D_{plantObjectId.RowId}_{plantObjectId.ObjectType}"
                 : $"{plantObjectId.RowId}_{plantObjectId.ObjectType}";
 
-        private string GenerateIdentifierForPLG(PlantObjectId plantObjectId, int? dwgId, bool isP3d)
+        private string GenerateIdentifierForPLG(PlantObjectId plantObjectId, int? dwgId, bool isP3d = false)
         {
             if (PLGFilteredByDwg)
             {
@@ -140,7 +139,7 @@ namespace FenroNor.PlantSpecDriven.Tree
         private DataNode FindLoadInlineObject(int rowId)
         {
             var pidDlm = PidDlm;
-            var plantObjectId = GeneratePlantObjectId(rowId, PlantObjectType.Rows, ClassType.EngineeringItem);
+            var plantObjectId = GeneratePlantObjectId(rowId, PlantObjectType.Placed, ClassType.PID);
             var idFromInlineObject = GenerateIdentifierForObject(plantObjectId, false);
 
             if (_idToNodeDict.ContainsKey(idFromInlineObject))
@@ -260,7 +259,7 @@ namespace FenroNor.PlantSpecDriven.Tree
         /// </summary>
         private DataNode FindPIDPlacedObject(int rowId, int dwgId)
         {
-            var pidObjId = GeneratePlantObjectId(rowId, PlantObjectType.Rows, ClassType.EngineeringItem);
+            var pidObjId = GeneratePlantObjectId(rowId, PlantObjectType.Placed, ClassType.PID);
             var objType = GetPIDObjectType(pidObjId);
 
             if (objType == PidObjectType.NotSet)
@@ -309,9 +308,9 @@ namespace FenroNor.PlantSpecDriven.Tree
         /// </summary>
         private DataNode FindLoadPipeRunComponent(PlantObjectId poi, int dwgId)
         {
-            if (_modelDataSource == TreeDataModelSource.Equipment)
+            if (_modelDataSource == TreeDataModelSource.Pid)
             {
-                SetModelDataSource(TreeDataModelSource.Nozzle);
+                SetModelDataSource(TreeDataModelSource.P3d);
             }
 
             if (poi.IsNotPlaced)
@@ -330,11 +329,11 @@ namespace FenroNor.PlantSpecDriven.Tree
 
             // In a P3DDocument model, an object whose drawing is offline is shown through its P&ID
             // counterpart. The counterpart is found as a placed or unplaced P&ID object.
-            if (_modelDataSource == TreeDataModelSource.P3DDocument)
+            if (_modelDataSource == TreeDataModelSource.Project)
             {
                 var objLocation = GetP3dObjectLocation(poi, P3dObjectType.PipeRunComponent, out var pidObjId);
 
-                if (objLocation == ObjectLocation.OfflineDrawing)
+                if (objLocation == ObjectLocation.None)
                 {
                     if (pidObjId.IsPlaced)
                     {
@@ -374,7 +373,7 @@ namespace FenroNor.PlantSpecDriven.Tree
                 _idToNodeDict[idFromDwgIdOrFolder].Explore();
             }
 
-            var plantObjectId = GeneratePlantObjectId(pid, PlantObjectType.Rows, ClassType.Engineering);
+            var plantObjectId = GeneratePlantObjectId(pid, PlantObjectType.Placed, ClassType.PID);
             // The group identifier depends on the drawing when groups are filtered by drawing. For
             // example, row 12 in drawing 5 gives an identifier ending in "_12_<type>_5".
             var idPlantObject = GenerateIdentifierForPLG(plantObjectId, dwgId, true);
@@ -410,7 +409,7 @@ namespace FenroNor.PlantSpecDriven.Tree
 
             switch (_modelDataSource)
             {
-                case TreeDataModelSource.Equipment:
+                case TreeDataModelSource.Pid:
                     if (isP3DDrawing)
                     {
                         return null;
@@ -470,7 +469,7 @@ namespace FenroNor.PlantSpecDriven.Tree
 
                     break;
 
-                case TreeDataModelSource.Nozzle:
+                case TreeDataModelSource.P3d:
                     if (!isP3DDrawing)
                     {
                         return null;
@@ -525,7 +524,7 @@ namespace FenroNor.PlantSpecDriven.Tree
                     }
 
                     break;
-                case TreeDataModelSource.P3DDocument:
+                case TreeDataModelSource.Project:
                 {
                     Log.Debug("----------------------------------------------------------------");
                     _rootNode.Explore();
@@ -538,7 +537,7 @@ namespace FenroNor.PlantSpecDriven.Tree
 
                     break;
                 }
-                case TreeDataModelSource.P3DDrawingFilter:
+                case TreeDataModelSource.CurrentDrawing:
                 {
                     _rootNode.Explore();
                     var idPids = GenerateIdentifierForEquipmentGroup(_rootNode);
@@ -581,7 +580,7 @@ namespace FenroNor.PlantSpecDriven.Tree
                 return null;
             }
 
-            var equipmentId = GeneratePlantObjectId(equipmentRowId, PlantObjectType.Rows, ClassType.Engineering);
+            var equipmentId = GeneratePlantObjectId(equipmentRowId, PlantObjectType.Placed, ClassType.PID);
             var equipmentNode = FindLoadP3DEquipment(equipmentId, dwgId);
 
             if (equipmentNode == null)
@@ -603,11 +602,11 @@ namespace FenroNor.PlantSpecDriven.Tree
             
             // This offline-drawing fallback is reached only after the nozzle was not found under
             // its equipment.
-            if (_modelDataSource == TreeDataModelSource.P3DDocument)
+            if (_modelDataSource == TreeDataModelSource.Project)
             {
                 var objLocation = GetP3dObjectLocation(poi, P3dObjectType.Nozzle, out var pidObjId);
 
-                if (objLocation == ObjectLocation.OfflineDrawing)
+                if (objLocation == ObjectLocation.None)
                 {
                     if (pidObjId.IsPlaced)
                     {
@@ -648,11 +647,11 @@ namespace FenroNor.PlantSpecDriven.Tree
                 return _idToNodeDict[idFromP3dPlantObject];
             }
             
-            if (_modelDataSource == TreeDataModelSource.P3DDocument)
+            if (_modelDataSource == TreeDataModelSource.Project)
             {
                 var objLocation = GetP3dObjectLocation(poi, P3dObjectType.Equipment, out var pidObjId);
 
-                if (objLocation == ObjectLocation.OfflineDrawing)
+                if (objLocation == ObjectLocation.None)
                 {
                     if (pidObjId.IsPlaced)
                     {
@@ -678,12 +677,12 @@ namespace FenroNor.PlantSpecDriven.Tree
         /// </summary>
         private DataNode FindLoadP3DObject(int rowId, int dwgId)
         {
-            if (_modelDataSource == TreeDataModelSource.Equipment)
+            if (_modelDataSource == TreeDataModelSource.Pid)
             {
-                SetModelDataSource(TreeDataModelSource.Nozzle);
+                SetModelDataSource(TreeDataModelSource.P3d);
             }
             
-            var poi = GeneratePlantObjectId(rowId, PlantObjectType.Rows, ClassType.Engineering);
+            var poi = GeneratePlantObjectId(rowId, PlantObjectType.Placed, ClassType.PID);
             var p3dObjectType = GetP3dObjectType(poi);
 
             if (p3dObjectType == P3dObjectType.PipeRunComponent)
@@ -715,7 +714,7 @@ namespace FenroNor.PlantSpecDriven.Tree
                 _rootNode.Explore();
             }
 
-            var plgObjId = GeneratePlantObjectId(plgId, PlantObjectType.Rows, ClassType.EngineeringItem);
+            var plgObjId = GeneratePlantObjectId(plgId, PlantObjectType.Placed, ClassType.PID);
             // The identifier includes dwgId only when groups are filtered by drawing. In that case
             // the same group has one node per drawing.
             var idFromPlgRowId = GenerateIdentifierForPLG(plgObjId, dwgId, false);
@@ -758,7 +757,7 @@ namespace FenroNor.PlantSpecDriven.Tree
         /// </summary>
         private DataNode FindLoadPipeLineSegment(int plsId)
         {
-            var plsObjId = GeneratePlantObjectId(plsId, PlantObjectType.Rows, ClassType.EngineeringItem);
+            var plsObjId = GeneratePlantObjectId(plsId, PlantObjectType.Placed, ClassType.PID);
             var idFromPlsRowId = GenerateIdentifierForObject(plsObjId, false);
 
             if (_idToNodeDict.ContainsKey(idFromPlsRowId))
@@ -824,7 +823,7 @@ namespace FenroNor.PlantSpecDriven.Tree
                 equipmentNode.Explore();
             }
             
-            var idFromPidPlantObject = GenerateIdentifierForObject(GeneratePlantObjectId(rowId, PlantObjectType.Rows, ClassType.EngineeringItem), false);
+            var idFromPidPlantObject = GenerateIdentifierForObject(GeneratePlantObjectId(rowId, PlantObjectType.Placed, ClassType.PID), false);
 
             if (_idToNodeDict.ContainsKey(idFromPidPlantObject))
             {

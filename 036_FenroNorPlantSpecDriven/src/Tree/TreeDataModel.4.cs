@@ -7,27 +7,16 @@ using FenroNor.AcPlant;
 using FenroNor.AcPlant.Extensions;
 using FenroNor.ElriTor;
 using FenroNor.ElriTor.Enums;
-using FenroNor.PlantObjects;
-using FenroNor.PlantObjects.Extensions;
 using FenroNor.PlantSpecDrivenCommon;
 using FenroNor.PlantProjectConfig;
 using FenroNor.PlantSpecDriven;
-using FenroNor.PlantSpecDriven.Reports.DrawingReport;
 using Autodesk.ProcessPower.DataLinks;
 using Autodesk.ProcessPower.P3dProjectParts;
-using FenroNor.PlantSpecDriven.PartsList;
 using FenroNor.PlantProjectConfig.Configs.PSDSettings.Enums;
 
 using Autodesk.ProcessPower.PnP3dObjects;
 using Autodesk.ProcessPower.PartsRepository;
-using ACPlantToolsAll.DataObjectsCache;
-using Autodesk.ProcessPower.PnPDataLinks;
-using FenroNor.PlantProjectConfig.FormatConfigurations;
-using FenroNor.PlantSpecDriven.TextFormat;
 using Autodesk.ProcessPower.DataObjects;
-using FenroNor.PlantSpecDrivenCommon.Enums;
-using FenroNor.PlantProjectConfig.ProjectConfig.Settings;
-using FenroNor.PlantProjectConfig.PartAssign;
 
 namespace FenroNor.PlantSpecDriven.Tree
 {
@@ -50,7 +39,7 @@ namespace FenroNor.PlantSpecDriven.Tree
 			// before the search.
 			pid_eqgroupnode.Explore();
 
-			PlantObjectId poi = GeneratePlantObjectId(rowId, PlantObjectType.Part, ClassType.PID);
+			PlantObjectId poi = GeneratePlantObjectId(rowId, PlantObjectType.Placed, ClassType.PID);
 			var eqnodeId = GenerateIdentifierForObject(poi, false);
 
 			if (_idToNodeDict.ContainsKey(eqnodeId))
@@ -240,10 +229,10 @@ namespace FenroNor.PlantSpecDriven.Tree
 			{
 				if (info.ObjType1 == PidObjectType.PipeLineGroup && info.ObjType2 == PidObjectType.PipeLineSegment)
 				{
-					PlantObjectId segmentPoi = GeneratePlantObjectId(info.RowId2, PlantObjectType.Part, ClassType.PID);
+					PlantObjectId segmentPoi = GeneratePlantObjectId(info.RowId2, PlantObjectType.Placed, ClassType.PID);
 					string segmentNodeId = GenerateIdentifierForObject(segmentPoi, false);
 
-					PlantObjectId plgPoi = GeneratePlantObjectId(info.RowId1, PlantObjectType.Part, ClassType.PID);
+					PlantObjectId plgPoi = GeneratePlantObjectId(info.RowId1, PlantObjectType.Placed, ClassType.PID);
 					string plgNodeId = GenerateIdentifierForPLG(plgPoi, info.DwgId, false);
 
 					// Events for groups that have no node in the tree are ignored.
@@ -267,7 +256,7 @@ namespace FenroNor.PlantSpecDriven.Tree
 							List<int> allGroupLineSegments;
 							// In design-file view only segments on this event's drawing count as
 							// members; other views use every segment of the group.
-							if (_modelDataSource != TreeDataModelSource.DesignFiles)
+							if (_modelDataSource != TreeDataModelSource.CurrentDrawing)
 								allGroupLineSegments = PidPrjMng.GetAllGroupLineSegments(info.RowId1);
 							else
 								allGroupLineSegments = PidPrjMng.GetGroupLineSegmentsInDrawing(info.RowId1, info.DwgId);
@@ -302,10 +291,10 @@ namespace FenroNor.PlantSpecDriven.Tree
 					#region Inline objects
 
 					DataLinksManager dlm = PidDlm;
-					PlantObjectId pipelinesegmentPoi = GeneratePlantObjectId(info.RowId1, PlantObjectType.Part, ClassType.PID);
+					PlantObjectId pipelinesegmentPoi = GeneratePlantObjectId(info.RowId1, PlantObjectType.Placed, ClassType.PID);
 					string pipelinesegmentNodeId = GenerateIdentifierForObject(pipelinesegmentPoi, false);
 
-					PlantObjectId inlineobjectPoi = GeneratePlantObjectId(info.RowId2, PlantObjectType.Part, ClassType.PID);
+					PlantObjectId inlineobjectPoi = GeneratePlantObjectId(info.RowId2, PlantObjectType.Placed, ClassType.PID);
 					string inlineobjectNodeId = GenerateIdentifierForObject(inlineobjectPoi, false);
 
 					if (!_idToNodeDict.ContainsKey(pipelinesegmentNodeId))
@@ -368,10 +357,10 @@ namespace FenroNor.PlantSpecDriven.Tree
 				{
 					#region Nozzles
 
-					PlantObjectId equipmentPoi = GeneratePlantObjectId(info.RowId1, PlantObjectType.Part, ClassType.PID);
+					PlantObjectId equipmentPoi = GeneratePlantObjectId(info.RowId1, PlantObjectType.Placed, ClassType.PID);
 					string equipmentNodeId = GenerateIdentifierForObject(equipmentPoi, false);
 
-					PlantObjectId nozzlePoi = GeneratePlantObjectId(info.RowId2, PlantObjectType.Part, ClassType.PID);
+					PlantObjectId nozzlePoi = GeneratePlantObjectId(info.RowId2, PlantObjectType.Placed, ClassType.PID);
 					string nozzleNodeId = GenerateIdentifierForObject(nozzlePoi, false);
 
 					if (!_idToNodeDict.ContainsKey(equipmentNodeId))
@@ -485,14 +474,14 @@ namespace FenroNor.PlantSpecDriven.Tree
 				return;
 
 			DataLinksManager dlm = P3dDlm;
-			PlantObjectId prcPoi = GeneratePlantObjectId(info.RowId, PlantObjectType.Part, ClassType.P3dModel);
+			PlantObjectId prcPoi = GeneratePlantObjectId(info.RowId, PlantObjectType.Placed, ClassType.P3D);
 			string prcNodeId = GenerateIdentifierForObject(prcPoi, true);
 
 			// In model, database or 3D design-file views the event updates the 3D node itself. In
 			// schematic views it refreshes the schematic node linked to this part instead.
-			if (_modelDataSource == TreeDataModelSource.Model ||
-				(_modelDataSource == TreeDataModelSource.DesignFiles && IsCurrentDrawingP3D) ||
-				_modelDataSource == TreeDataModelSource.Database)
+			if (_modelDataSource == TreeDataModelSource.P3d ||
+				(_modelDataSource == TreeDataModelSource.CurrentDrawing && IsCurrentDrawingP3D) ||
+				_modelDataSource == TreeDataModelSource.Project)
 			{
 				#region all change is handled in P3D
 
@@ -554,12 +543,12 @@ namespace FenroNor.PlantSpecDriven.Tree
 				return;
 
 			DataLinksManager dlm = P3dDlm;
-			PlantObjectId equPoi = GeneratePlantObjectId(info.RowId, PlantObjectType.Part, ClassType.P3dModel);
+			PlantObjectId equPoi = GeneratePlantObjectId(info.RowId, PlantObjectType.Placed, ClassType.P3D);
 			string equNodeId = GenerateIdentifierForObject(equPoi, true);
 
-			if (_modelDataSource == TreeDataModelSource.Model ||
-				(_modelDataSource == TreeDataModelSource.DesignFiles && IsCurrentDrawingP3D) ||
-				_modelDataSource == TreeDataModelSource.Database)
+			if (_modelDataSource == TreeDataModelSource.P3d ||
+				(_modelDataSource == TreeDataModelSource.CurrentDrawing && IsCurrentDrawingP3D) ||
+				_modelDataSource == TreeDataModelSource.Project)
 			{
 				#region all change is handled in P3D
 
@@ -637,12 +626,12 @@ namespace FenroNor.PlantSpecDriven.Tree
 			if (dlm == null)
 				return;
 
-			PlantObjectId nozzlePoi = GeneratePlantObjectId(info.RowId, PlantObjectType.Part, ClassType.P3dModel);
+			PlantObjectId nozzlePoi = GeneratePlantObjectId(info.RowId, PlantObjectType.Placed, ClassType.P3D);
 			string nozzleNodeId = GenerateIdentifierForObject(nozzlePoi, true);
 
-			if (_modelDataSource == TreeDataModelSource.Model ||
-				(_modelDataSource == TreeDataModelSource.DesignFiles && IsCurrentDrawingP3D) ||
-				_modelDataSource == TreeDataModelSource.Database)
+			if (_modelDataSource == TreeDataModelSource.P3d ||
+				(_modelDataSource == TreeDataModelSource.CurrentDrawing && IsCurrentDrawingP3D) ||
+				_modelDataSource == TreeDataModelSource.Project)
 			{
 				if (dlm.IsDeleted(info.RowId))
 				{
@@ -670,7 +659,7 @@ namespace FenroNor.PlantSpecDriven.Tree
 
 							if (nozzleEquipment != -1)
 							{
-								PlantObjectId equPoi = GeneratePlantObjectId(nozzleEquipment, PlantObjectType.Part, ClassType.P3dModel);
+								PlantObjectId equPoi = GeneratePlantObjectId(nozzleEquipment, PlantObjectType.Placed, ClassType.P3D);
 								string equNodeId = GenerateIdentifierForObject(equPoi, true);
 
 								if (_idToNodeDict.ContainsKey(equNodeId))
@@ -692,7 +681,7 @@ namespace FenroNor.PlantSpecDriven.Tree
 					{
 						if (nozzleEquipment != -1)
 						{
-							PlantObjectId equPoi = GeneratePlantObjectId(nozzleEquipment, PlantObjectType.Part, ClassType.P3dModel);
+							PlantObjectId equPoi = GeneratePlantObjectId(nozzleEquipment, PlantObjectType.Placed, ClassType.P3D);
 							string equNodeId = GenerateIdentifierForObject(equPoi, true);
 
 							if (!_idToNodeDict.ContainsKey(equNodeId))
@@ -791,12 +780,12 @@ namespace FenroNor.PlantSpecDriven.Tree
 			try
 			{
 				DataLinksManager dlm = P3dDlm;
-				PlantObjectId plgPoi = GeneratePlantObjectId(info.RowId, PlantObjectType.Part, ClassType.P3dModel);
+				PlantObjectId plgPoi = GeneratePlantObjectId(info.RowId, PlantObjectType.Placed, ClassType.P3D);
 				string plgNodeId;
 
-				if (_modelDataSource == TreeDataModelSource.Model ||
-					(_modelDataSource == TreeDataModelSource.DesignFiles && IsCurrentDrawingP3D) ||
-					_modelDataSource == TreeDataModelSource.Database)
+				if (_modelDataSource == TreeDataModelSource.P3d ||
+					(_modelDataSource == TreeDataModelSource.CurrentDrawing && IsCurrentDrawingP3D) ||
+					_modelDataSource == TreeDataModelSource.Project)
 				{
 					#region all change is handled in P3D
 

@@ -26,9 +26,9 @@ internal partial class TreeDataModel : IDisposable
         string identifier = GenerateIdentifierForObject(objId);
 
         if (
-            _modelDataSource == TreeDataModelSource.PID ||
-            _modelDataSource == TreeDataModelSource.AssignedDrawing && IsCurrentDrawingPID ||
-            _modelDataSource == TreeDataModelSource.PIDp3d
+            _modelDataSource == TreeDataModelSource.Pid ||
+            _modelDataSource == TreeDataModelSource.CurrentDrawing && IsCurrentDrawingPID ||
+            _modelDataSource == TreeDataModelSource.Project
         )
         {
             if (pidDlm.IsDeleted(info.RowId))
@@ -182,9 +182,9 @@ internal partial class TreeDataModel : IDisposable
 
         string identifier = GenerateIdentifierForObject(objId);
         if (
-            _modelDataSource == TreeDataModelSource.PID ||
-            _modelDataSource == TreeDataModelSource.AssignedDrawing && IsCurrentDrawingPID ||
-            _modelDataSource == TreeDataModelSource.PIDp3d
+            _modelDataSource == TreeDataModelSource.Pid ||
+            _modelDataSource == TreeDataModelSource.CurrentDrawing && IsCurrentDrawingPID ||
+            _modelDataSource == TreeDataModelSource.Project
         )
         {
             if (pidDlm.IsDeleted(info.RowId))
@@ -265,9 +265,9 @@ internal partial class TreeDataModel : IDisposable
 
         string identifier = GenerateIdentifierForObject(objId);
         if (
-            _modelDataSource == TreeDataModelSource.PID ||
-            _modelDataSource == TreeDataModelSource.AssignedDrawing && IsCurrentDrawingPID ||
-            _modelDataSource == TreeDataModelSource.PIDp3d
+            _modelDataSource == TreeDataModelSource.Pid ||
+            _modelDataSource == TreeDataModelSource.CurrentDrawing && IsCurrentDrawingPID ||
+            _modelDataSource == TreeDataModelSource.Project
         )
         {
             if (pidDlm.IsDeleted(info.RowId))
@@ -991,7 +991,7 @@ internal partial class TreeDataModel : IDisposable
     {
         // In the assigned-drawing mode the tree holds only the active document's drawing, and only
         // if its project part matches the source.
-        if (_modelDataSource == TreeDataModelSource.AssignedDrawing)
+        if (_modelDataSource == TreeDataModelSource.CurrentDrawing)
         {
             var doc = Application.DocumentManager.MdiActiveDocument;
             if (doc is null)
@@ -1007,12 +1007,12 @@ internal partial class TreeDataModel : IDisposable
                 
                 // A 3D document is not shown when the source is schematic only, and a schematic
                 // document is not shown when the source is 3D only.
-                if (docType == ProjectPartType.P3d && ModelDataSource == TreeDataModelSource.PID)
+                if (docType == ProjectPartType.P3d && ModelDataSource == TreeDataModelSource.Pid)
                 {
                     return;
                 }
             }
-            else if (ModelDataSource == TreeDataModelSource.P3D)
+            else if (ModelDataSource == TreeDataModelSource.P3d)
             {
                 return;
             }
@@ -1039,7 +1039,7 @@ internal partial class TreeDataModel : IDisposable
                 Log.Error(ex);
             }
         }
-        else if (ModelDataSource == TreeDataModelSource.PID)
+        else if (ModelDataSource == TreeDataModelSource.Pid)
         {
             if (ShowDrawingsInModel)
             {
@@ -1052,7 +1052,7 @@ internal partial class TreeDataModel : IDisposable
                 ExplorePidEquipmentGroup(_rootNode);
             }
         }
-        else if (ModelDataSource == TreeDataModelSource.P3D)
+        else if (ModelDataSource == TreeDataModelSource.P3d)
         {
             if (ShowDrawingsInModel)
             {
@@ -1065,7 +1065,7 @@ internal partial class TreeDataModel : IDisposable
                 ExploreP3dEquipmentGroup(_rootNode);
             }
         }
-        else if (ModelDataSource == TreeDataModelSource.PIDp3d)
+        else if (ModelDataSource == TreeDataModelSource.Project)
         {
             ExploreProjectPLGs(_rootNode);
 

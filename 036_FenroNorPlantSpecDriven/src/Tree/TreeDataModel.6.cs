@@ -105,7 +105,7 @@ namespace FenroNor.PlantSpecDriven.Tree
                     List<int> eqpIds = PidPrjMng.GetEquipmentInDrawing(dwgId);
                     foreach (int eqpId in eqpIds)
                     {
-                        PlantObjectId       plantObjJId  = GeneratePlantObjectId(eqpId, PlantObjectType.RowId, ClassType.Project);
+                        PlantObjectId       plantObjJId  = GeneratePlantObjectId(eqpId, PlantObjectType.Placed, ClassType.PID);
                         string              uniqId       = GenerateIdentifierForObject(plantObjJId, false);
                         CreateEquipmentDataNode(eqpGroup, uniqId, plantObjJId, false);
                     }
@@ -113,7 +113,7 @@ namespace FenroNor.PlantSpecDriven.Tree
                 List<int> plgIds = PidPrjMng.GetPipeLineGroupsInDrawing(dwgId);
                 foreach (int plgId in plgIds)
                 {
-                    PlantObjectId       plantObjJId  = GeneratePlantObjectId(plgId, PlantObjectType.RowId, ClassType.Project);
+                    PlantObjectId       plantObjJId  = GeneratePlantObjectId(plgId, PlantObjectType.Placed, ClassType.PID);
                     // The drawing id is part of the identifier, so the same line group under two
                     // drawings gives two distinct nodes.
                     string              uniqId       = GenerateIdentifierForPLG(plantObjJId, dwgId, false);
@@ -128,7 +128,7 @@ namespace FenroNor.PlantSpecDriven.Tree
                     List<int> eqpIds = P3dPrjMng.GetEquipmentInDrawing(dwgId);
                     foreach (int eqpId in eqpIds)
                     {
-                        PlantObjectId       plantObjJId  = GeneratePlantObjectId(eqpId, PlantObjectType.RowId, ClassType.Model);
+                        PlantObjectId       plantObjJId  = GeneratePlantObjectId(eqpId, PlantObjectType.Placed, ClassType.P3D);
                         string              uniqId       = GenerateIdentifierForObject(plantObjJId, true);
                         CreateP3dEquipmentDataNode(eqpGroup, uniqId, plantObjJId, false);
                     }
@@ -137,7 +137,7 @@ namespace FenroNor.PlantSpecDriven.Tree
                 List<int> plgIds = P3dPrjMng.GetPipeLineGroupsInDrawing(dwgId);
                 foreach (int plgId in plgIds)
                 {
-                    PlantObjectId       plantObjJId = GeneratePlantObjectId(plgId, PlantObjectType.RowId, ClassType.Model);
+                    PlantObjectId       plantObjJId = GeneratePlantObjectId(plgId, PlantObjectType.Placed, ClassType.P3D);
                     string              uniqId      = GenerateIdentifierForPLG(plantObjJId, dwgId, true);
                     CreateP3DPipeLineGroupNode(parentNode, uniqId, plantObjJId, dwgId, false);
                 }
@@ -149,7 +149,7 @@ namespace FenroNor.PlantSpecDriven.Tree
             List<int> plgIds = PidPrjMng.GetPipeLineGroupsInProject();
             foreach (int plgId in plgIds)
             {
-                PlantObjectId       plantObjJId  = GeneratePlantObjectId(plgId, PlantObjectType.RowId, ClassType.Project);
+                PlantObjectId       plantObjJId  = GeneratePlantObjectId(plgId, PlantObjectType.Placed, ClassType.PID);
                 // A null drawing id means the group is listed project-wide, and its segments are
                 // later read across all drawings.
                 string              uniqId       = GenerateIdentifierForPLG(plantObjJId, null, false);
@@ -164,7 +164,7 @@ namespace FenroNor.PlantSpecDriven.Tree
             List<int> equipments = PidPrjMng.GetAllEquipmentInProject();
             foreach (int eqpId in equipments)
             {
-                PlantObjectId       plantObjJId  = GeneratePlantObjectId(eqpId, PlantObjectType.RowId, ClassType.Project);
+                PlantObjectId       plantObjJId  = GeneratePlantObjectId(eqpId, PlantObjectType.Placed, ClassType.PID);
                 string              uniqId       = GenerateIdentifierForObject(plantObjJId, false);
                 CreateEquipmentDataNode(eqpGroup, uniqId, plantObjJId, false);
             }
@@ -177,7 +177,7 @@ namespace FenroNor.PlantSpecDriven.Tree
             List<int> plgIds = P3dPrjMng.GetPipeLineGroupsInProject();
             foreach (int plgId in plgIds)
             {
-                PlantObjectId       plantObjJId  = GeneratePlantObjectId(plgId, PlantObjectType.RowId, ClassType.Model);
+                PlantObjectId       plantObjJId  = GeneratePlantObjectId(plgId, PlantObjectType.Placed, ClassType.P3D);
                 string              uniqId       = GenerateIdentifierForPLG(plantObjJId, null, true);
                 CreateP3DPipeLineGroupNode(parentNode, uniqId, plantObjJId, null, false);
             }
@@ -193,7 +193,7 @@ namespace FenroNor.PlantSpecDriven.Tree
             List<int> equipments = P3dPrjMng.GetAllEquipmentInProject();
             foreach (int eqpId in equipments)
             {
-                PlantObjectId       plantObjJId  = GeneratePlantObjectId(eqpId, PlantObjectType.RowId, ClassType.Model);
+                PlantObjectId       plantObjJId  = GeneratePlantObjectId(eqpId, PlantObjectType.Placed, ClassType.P3D);
                 string              uniqId       = GenerateIdentifierForObject(plantObjJId, true);
                 CreateP3dEquipmentDataNode(eqpGroup, uniqId, plantObjJId, false);
 
@@ -211,7 +211,7 @@ namespace FenroNor.PlantSpecDriven.Tree
                 List<int> plgIds = PidPrjMng.GetPipeLineGroupsInProject();
                 foreach (int plgId in plgIds)
                 {
-                    PlantObjectId       plantObjJId  = GeneratePlantObjectId(plgId, PlantObjectType.RowId, ClassType.Project);
+                    PlantObjectId       plantObjJId  = GeneratePlantObjectId(plgId, PlantObjectType.Placed, ClassType.PID);
                     string              uniqId       = GenerateIdentifierForPLG(plantObjJId, null, false);
                     CreatePipeLineGroupNode(parentNode, uniqId, plantObjJId, null, false);
                 }
@@ -221,7 +221,7 @@ namespace FenroNor.PlantSpecDriven.Tree
                 plgIds = P3dPrjMng.GetPipeLineGroupsInProject();
                 foreach (int plgId in plgIds)
                 {
-                    PlantObjectId       plantObjJId             = GeneratePlantObjectId(plgId, PlantObjectType.RowId, ClassType.Model);
+                    PlantObjectId       plantObjJId             = GeneratePlantObjectId(plgId, PlantObjectType.Placed, ClassType.P3D);
                     // pidObjId receives the P&ID counterpart of the 3D group, when there is one.
                     ObjectLocation      objLocation             = GetP3dObjectLocation(plantObjJId, P3dObjectType.P3DLineGroup, out PlantObjectId pidObjId);
                     bool                displayInRunTimeTree    = false;
@@ -229,9 +229,9 @@ namespace FenroNor.PlantSpecDriven.Tree
                     // A 3D group is shown when it exists only in the model. It is also shown when
                     // it is linked to a P&ID object that the tree does not already include.
                     // Otherwise the P&ID node above already stands for it.
-                    if (objLocation == ObjectLocation.OnlyPlacedInModel)
+                    if (objLocation == ObjectLocation.ObjectInP3D)
                         displayInRunTimeTree = true;
-                    else if (objLocation == ObjectLocation.PlacedInDrawingAndInModel)
+                    else if (objLocation == ObjectLocation.ObjectInPIDAndP3D)
                     {
                         if (pidObjId.IsValid && !IsObjectIncluded(pidObjId, false))
                             displayInRunTimeTree = true;
@@ -261,7 +261,7 @@ namespace FenroNor.PlantSpecDriven.Tree
             List<int> equipments = PidPrjMng.GetAllEquipmentInProject();
             foreach (int eqpId in equipments)
             {
-                PlantObjectId       plantObjJId  = GeneratePlantObjectId(eqpId, PlantObjectType.RowId, ClassType.Project);
+                PlantObjectId       plantObjJId  = GeneratePlantObjectId(eqpId, PlantObjectType.Placed, ClassType.PID);
                 string              uniqId       = GenerateIdentifierForObject(plantObjJId, false);
                 CreateEquipmentDataNode(eqpGroup, uniqId, plantObjJId, false);
             }
@@ -270,15 +270,15 @@ namespace FenroNor.PlantSpecDriven.Tree
             equipments = P3dPrjMng.GetAllEquipmentInProject();
             foreach (int eqpId in equipments)
             {
-                PlantObjectId       plantObjJId             = GeneratePlantObjectId(eqpId, PlantObjectType.RowId, ClassType.Model);
+                PlantObjectId       plantObjJId             = GeneratePlantObjectId(eqpId, PlantObjectType.Placed, ClassType.P3D);
                 ObjectLocation      objLocation             = GetP3dObjectLocation(plantObjJId, P3dObjectType.Equipment, out PlantObjectId pidObjId);
                 bool                displayInRunTimeTree    = false;
 
                 // Only-in-model equipment is always shown. Linked equipment is shown only when its
                 // P&ID counterpart is not already in the tree.
-                if (objLocation == ObjectLocation.OnlyPlacedInModel)
+                if (objLocation == ObjectLocation.ObjectInP3D)
                     displayInRunTimeTree = true;
-                else if (objLocation == ObjectLocation.PlacedInDrawingAndInModel)
+                else if (objLocation == ObjectLocation.ObjectInPIDAndP3D)
                 {
                     if (pidObjId.IsValid && !IsObjectIncluded(pidObjId, false))
                         displayInRunTimeTree = true;
@@ -496,7 +496,7 @@ namespace FenroNor.PlantSpecDriven.Tree
             {
                 foreach (int plsId in plsIds)
                 {
-                    PlantObjectId       plantObjJId         = GeneratePlantObjectId(plsId, PlantObjectType.RowId, ClassType.Project);
+                    PlantObjectId       plantObjJId         = GeneratePlantObjectId(plsId, PlantObjectType.Placed, ClassType.PID);
                     string              uniqId              = GenerateIdentifierForObject(plantObjJId, false);
                     CreatePipeLineSegmentNode(node, uniqId, plantObjJId, false, 0);
                 }
@@ -524,7 +524,7 @@ namespace FenroNor.PlantSpecDriven.Tree
 
             // In a merged tree, 3D-only pipe run components of the linked 3D groups are added
             // under the P&ID group, so items modelled but not drawn still appear.
-            if (_modelDataSource == TreeDataModelSource.Merge && !ShowDrawingsInModel)
+            if (_modelDataSource == TreeDataModelSource.Project && !ShowDrawingsInModel)
             {
                 if (P3dPrjMng == null)
                     return;
@@ -537,11 +537,11 @@ namespace FenroNor.PlantSpecDriven.Tree
                     List<int> partIds3D = new List<int>();
                     foreach (int partId in parts)
                     {
-                        PlantObjectId partObjectId = GeneratePlantObjectId(partId, PlantObjectType.RowId, ClassType.Model);
+                        PlantObjectId partObjectId = GeneratePlantObjectId(partId, PlantObjectType.Placed, ClassType.P3D);
                         ObjectLocation loc = GetP3dObjectLocation(partObjectId, P3dObjectType.PipeRunComponent, out PlantObjectId _);
                         // Only parts placed solely in the model are added. Parts also on a P&ID
                         // are already reachable through its segments.
-                        if (loc == ObjectLocation.OnlyPlacedInModel)
+                        if (loc == ObjectLocation.ObjectInP3D)
                             partIds3D.Add(partId);
                     }
                     ExplorePipeRunComponents(aNode, partIds3D);
@@ -561,7 +561,7 @@ namespace FenroNor.PlantSpecDriven.Tree
             Dictionary<int, DataNode> p3DPartIdToNode = new Dictionary<int, DataNode>();
             foreach (int partId in partIds)
             {
-                PlantObjectId       partObjId            = GeneratePlantObjectId(partId, PlantObjectType.RowId, ClassType.Model);
+                PlantObjectId       partObjId            = GeneratePlantObjectId(partId, PlantObjectType.Placed, ClassType.P3D);
                 string              uniqId               = GenerateIdentifierForObject(partObjId, true);
                 DataNode            partNode             = CreatePipeRunComponentDataNode(parentNode, uniqId, partObjId, false);
                 // A part whose node could not be created is left out of both connector passes.
@@ -575,7 +575,7 @@ namespace FenroNor.PlantSpecDriven.Tree
             {
                 if (p3DPartIdToNode.ContainsKey(partId))
                 {
-                    PlantObjectId partObjId = GeneratePlantObjectId(partId, PlantObjectType.RowId, ClassType.Model);
+                    PlantObjectId partObjId = GeneratePlantObjectId(partId, PlantObjectType.Placed, ClassType.P3D);
                     if (P3dPrjMng.IsObjectOfType(partObjId, "Flange"))
                     {
                         flanges.Add(partId);
@@ -583,7 +583,7 @@ namespace FenroNor.PlantSpecDriven.Tree
                         {
                             foreach (int subObjId in P3dPrjMng.GetConnectorSubIds(connectorId))
                             {
-                                PlantObjectId connectorObjId    = GeneratePlantObjectId(subObjId, PlantObjectType.RowId, ClassType.Model);
+                                PlantObjectId connectorObjId    = GeneratePlantObjectId(subObjId, PlantObjectType.Placed, ClassType.P3D);
                                 string        uniqId            = GenerateIdentifierForObject(connectorObjId, true);
                                 if (!_idToNodeDict.ContainsKey(uniqId))
                                 {
@@ -604,7 +604,7 @@ namespace FenroNor.PlantSpecDriven.Tree
                     {
                         foreach (int subconnectorId in P3dPrjMng.GetConnectorSubIds(connectorId))
                         {
-                            PlantObjectId connectorObjId    = GeneratePlantObjectId(subconnectorId, PlantObjectType.RowId, ClassType.Model);
+                            PlantObjectId connectorObjId    = GeneratePlantObjectId(subconnectorId, PlantObjectType.Placed, ClassType.P3D);
                             string        uniqId            = GenerateIdentifierForObject(connectorObjId, true);
                             if (!_idToNodeDict.ContainsKey(uniqId))
                             {
@@ -662,7 +662,7 @@ namespace FenroNor.PlantSpecDriven.Tree
             List<int> eqpNozzles = PidPrjMng.GetEquipmentNozzles(pidEqpId);
             foreach (int nozzleId in eqpNozzles)
             {
-                PlantObjectId       nozzleObjId = GeneratePlantObjectId(nozzleId, PlantObjectType.RowId, ClassType.Project);
+                PlantObjectId       nozzleObjId = GeneratePlantObjectId(nozzleId, PlantObjectType.Placed, ClassType.PID);
                 string              uniqId      = GenerateIdentifierForObject(nozzleObjId, false);
                 // A nozzle already in the tree, under any node, is not added again.
                 if (!_idToNodeDict.ContainsKey(uniqId))
@@ -671,7 +671,7 @@ namespace FenroNor.PlantSpecDriven.Tree
                 }
             }
 
-            if (_modelDataSource == TreeDataModelSource.Merge && !ShowDrawingsInModel)
+            if (_modelDataSource == TreeDataModelSource.Project && !ShowDrawingsInModel)
             {
                 if (P3dPrjMng == null)
                     return;
@@ -684,13 +684,13 @@ namespace FenroNor.PlantSpecDriven.Tree
                 List<int> nozzleIds3D = new List<int>();
                 foreach (int nozzleId in nozzles)
                 {
-                    PlantObjectId nozzleObjId = GeneratePlantObjectId(nozzleId, PlantObjectType.RowId, ClassType.Model);
+                    PlantObjectId nozzleObjId = GeneratePlantObjectId(nozzleId, PlantObjectType.Placed, ClassType.P3D);
                     ObjectLocation nozzleLocation = GetP3dObjectLocation(nozzleObjId, P3dObjectType.Nozzle, out PlantObjectId plantObjectId);
                     bool displayInRunTimeTree = false;
 
-                    if (nozzleLocation == ObjectLocation.OnlyPlacedInModel)
+                    if (nozzleLocation == ObjectLocation.ObjectInP3D)
                         displayInRunTimeTree = true;
-                    else if (nozzleLocation == ObjectLocation.PlacedInDrawingAndInModel)
+                    else if (nozzleLocation == ObjectLocation.ObjectInPIDAndP3D)
                     {
                         if (plantObjectId.IsValid && !IsObjectIncluded(plantObjectId, false))
                             displayInRunTimeTree = true;
@@ -700,7 +700,7 @@ namespace FenroNor.PlantSpecDriven.Tree
                 }
                 foreach (int nozzleId3D in nozzleIds3D)
                 {
-                    PlantObjectId nozzleObjId = GeneratePlantObjectId(nozzleId3D, PlantObjectType.RowId, ClassType.Model);
+                    PlantObjectId nozzleObjId = GeneratePlantObjectId(nozzleId3D, PlantObjectType.Placed, ClassType.P3D);
                     string uniqId = GenerateIdentifierForObject(nozzleObjId, true);
                     CreateP3dNozzleDataNode(aNode, uniqId, nozzleObjId, false);
                 }
@@ -722,7 +722,7 @@ namespace FenroNor.PlantSpecDriven.Tree
             List<int> eqpNozzles = P3dPrjMng.GetEquipmentNozzles(p3dEqpId);
             foreach (int nozzleId in eqpNozzles)
             {
-                PlantObjectId nozzleObjId = GeneratePlantObjectId(nozzleId, PlantObjectType.RowId, ClassType.Model);
+                PlantObjectId nozzleObjId = GeneratePlantObjectId(nozzleId, PlantObjectType.Placed, ClassType.P3D);
                 string uniqId = GenerateIdentifierForObject(nozzleObjId, true);
                 if (!_idToNodeDict.ContainsKey(uniqId))
                 {

@@ -5,7 +5,6 @@ using DevExpress.XtraEditors;
 
 using log4net;
 
-using PlantToolsCommon;
 
 using System;
 using System.Collections.Generic;
@@ -17,7 +16,6 @@ using FenroNor.PlantProjectConfig.Configs.PSDSettings.Enums;
 using FenroNor.PlantProjectConfig.Configs.SpecDrivenConfig;
 using FenroNor.PlantSpecDriven.Utils;
 using FenroNor.PlantSpecDrivenCommon;
-using FenroNor.BusinessLogic.Utils;
 
 namespace FenroNor.PlantSpecDriven.Tree;
 
@@ -116,7 +114,7 @@ internal partial class TreeDataModel: IDisposable
 
             if (isInlineAsset || isInlineInstr)
             {
-                var plantObjId = GeneratePlantObjectId(rowId, PlantObjectType.InLineObject, ClassType.Unknown);
+                var plantObjId = GeneratePlantObjectId(rowId, PlantObjectType.Placed, ClassType.PID);
                 var identif = GenerateIdentifierForObject(plantObjId, false);
                 var isReducer = dlm.IsObjectOfType(rowId, "Reducers");
                 // An identifier already present in the tree is skipped, so the same row reached
@@ -246,7 +244,7 @@ internal partial class TreeDataModel: IDisposable
     /// <param name="plantObjectId"></param>
     /// <param name="isP3D"></param>
     /// <returns></returns>
-    private bool IsObjectIncluded(PlantObjectId plantObjectId, bool isP3D)
+    private bool IsObjectIncluded(PlantObjectId plantObjectId, bool isP3D = false)
     {
         // When no settings or class definition are available the object is treated as included. An
         // invalid id, a class exclusion or a filter that fails to evaluate makes it excluded.
@@ -477,7 +475,7 @@ internal partial class TreeDataModel: IDisposable
     private ObjectLocation GetPidObjectLocation(PlantObjectId plantObjId, PidObjectType pidObjType, out List<int>? p3dRowIds)
     {
         p3dRowIds = null;
-        ObjectLocation res = ObjectLocation.Unknown;
+        ObjectLocation res = ObjectLocation.None;
 
         if (pidObjType == PidObjectType.Equipment)
         {
@@ -517,7 +515,7 @@ internal partial class TreeDataModel: IDisposable
     {
         p3dRowIds = null;
         inconsistencies = null;
-        ObjectLocation res = ObjectLocation.Unknown;
+        ObjectLocation res = ObjectLocation.None;
 
         var specHandler = _prjMng.ConfigsMng.ActiveSpecConfigHandler;
         if (specHandler == null)
@@ -534,7 +532,7 @@ internal partial class TreeDataModel: IDisposable
     {
         p3dRowIds = null;
         inconsistencies = null;
-        ObjectLocation res = ObjectLocation.Unknown;
+        ObjectLocation res = ObjectLocation.None;
 
         var eqpConfigHandler = _prjMng.ConfigsMng.ActiveEquipmentConfigHandler;
         if (eqpConfigHandler == null)
@@ -551,7 +549,7 @@ internal partial class TreeDataModel: IDisposable
     {
         p3dRowIds = null;
         inconsistencies = null;
-        ObjectLocation res = ObjectLocation.Unknown;
+        ObjectLocation res = ObjectLocation.None;
 
         var nzlConfigHandler = _prjMng.ConfigsMng.ActiveNozzleConfigHandler;
         if (nzlConfigHandler == null)
@@ -567,7 +565,7 @@ internal partial class TreeDataModel: IDisposable
     private ObjectLocation GetP3dObjectLocation(PlantObjectId plantObjId, P3dObjectType p3dObjType, out PlantObjectId pidIObjId)
     {
         pidIObjId = PlantObjectId.Null;
-        ObjectLocation res = ObjectLocation.NotYetPlaced;
+        ObjectLocation res = ObjectLocation.None;
 
         // Pipe run components and 3D line groups share the spec handler. Any other 3D type keeps
         // NotYetPlaced.
@@ -613,7 +611,7 @@ internal partial class TreeDataModel: IDisposable
     {
         pidIObjId = PlantObjectId.Null;
         inconsistencies = null;
-        ObjectLocation res = ObjectLocation.NotYetPlaced;
+        ObjectLocation res = ObjectLocation.None;
 
         if (p3dObjType == P3dObjectType.PipeRunComponent || p3dObjType == P3dObjectType.P3DLineGroup)
         {
@@ -650,7 +648,7 @@ internal partial class TreeDataModel: IDisposable
     {
         pidIObjId = PlantObjectId.Null;
         inconsistencies = null;
-        ObjectLocation res = ObjectLocation.NotYetPlaced;
+        ObjectLocation res = ObjectLocation.None;
 
         var eqpConfigHandler = _prjMng.ConfigsMng.ActiveEquipmentConfigHandler;
         if (eqpConfigHandler == null)
@@ -674,7 +672,7 @@ internal partial class TreeDataModel: IDisposable
     {
         pidIObjId = PlantObjectId.Null;
         inconsistencies = null;
-        ObjectLocation res = ObjectLocation.NotYetPlaced;
+        ObjectLocation res = ObjectLocation.None;
 
         var nzlConfigHandler = _prjMng.ConfigsMng.ActiveNozzleConfigHandler;
         if (nzlConfigHandler == null)

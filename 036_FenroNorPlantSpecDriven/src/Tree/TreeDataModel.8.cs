@@ -2,12 +2,6 @@ using Autodesk.AutoCAD.ApplicationServices;
 using Autodesk.AutoCAD.DatabaseServices;
 using Autodesk.ProcessPower.DataLinks;
 using Autodesk.ProcessPower.DataObjects;
-using Autodesk.ProcessPower.P3dDataLinkManager;
-using Autodesk.ProcessPower.P3dObjectsDataAccess;
-using Autodesk.ProcessPower.P3dObjectsManager;
-using Autodesk.ProcessPower.PidDataLinkManager;
-using Autodesk.ProcessPower.PidObjects;
-using Autodesk.ProcessPower.PlantIdDataAccess;
 using Autodesk.ProcessPower.ProjectManager;
 using log4net;
 using System;
@@ -18,45 +12,12 @@ using FenroNor.AcPlant.Extensions;
 using FenroNor.ElriTor;
 using FenroNor.ElriTor.ACP;
 using FenroNor.ElriTor.Enums;
-using FenroNor.PlantProjectConfig.Configs.PnPWrapers;
 using FenroNor.PlantProjectConfig.Configs.PSDSettings;
 using FenroNor.PlantProjectConfig.Configs.PSDSettings.Enums;
-using FenroNor.PlantProjectConfig.Configs.PSDSettings.Tables;
-using FenroNor.PlantProjectSetup2027.Common.Enums;
-using FenroNor.PlantSpecDriven.Commands;
-using FenroNor.PlantSpecDriven.Tables;
 using FenroNor.PlantSpecDrivenCommon;
 using FenroNor.PlantToolResources.Resources;
 using FenroNor.PlantToolsCommon;
 using FenroNor.PluginUtils;
-using ObjectCardsData;
-using PlantUIComponents.Commands;
-using PnIDGUIUtilMgd.Extensions;
-using PnP3d.ConnectionManager.Managers;
-using PnP3d.DataLinks.Wrappers;
-using PnP3d.DataObjects.Managers;
-using PnP3dMain;
-using PnP3dProjectPartsMgd;
-using PnPAcPlant2027;
-using PnPCommonMgd;
-using PnPCommonMgd.Extensions;
-using PnPDataLinks;
-using PnPDataObjects;
-using PnPProjectManager;
-using PnPProjectManager.ProjectManagers;
-using PnPProjectManagerMgd;
-using PnPProjectManagerMgd.ConduitRack.PartsRepository;
-using PnPProjectManagerMgd.Equipment;
-using PnPProjectManagerMgd.Extensions;
-using PnPProjectManagerMgd.Extensions.OdbcConnectionExtensions;
-using PnPRenumbererObjectsMgd;
-using PnPStorageMgd;
-using PnPToolsCommon.Commands;
-using PnPToolsCommon.Dialogs;
-using PnPWrappers.ConduitRack.PartsRepository;
-using PnPWrappers.Equipment;
-using PnPWrappers.Utilities.Extensions;
-using PnPXMLUtils;
 
 namespace FenroNor.PlantSpecDriven.Tree
 {
@@ -83,7 +44,7 @@ namespace FenroNor.PlantSpecDriven.Tree
             string className = null;
 
             // The sort index is read only for the P1d source; every other source keeps 0.
-            if (ModelDataSource == TreeDataModelSource.P1d)
+            if (ModelDataSource == TreeDataModelSource.Pid)
             {
                 className = GetObjectClassName(plantObjId);
                 sortIndex = _prjMng.PidProjectPartManager.GetParamOnline(plantObjId);
@@ -440,13 +401,13 @@ namespace FenroNor.PlantSpecDriven.Tree
             {
                 if (e.Document == null)
                 {
-                    if (_modelDataSource == TreeDataModelSource.ADocument)
+                    if (_modelDataSource == TreeDataModelSource.CurrentDrawing)
                         Refresh();
 
                     return;
                 }
 
-                if (_modelDataSource == TreeDataModelSource.ADocument)
+                if (_modelDataSource == TreeDataModelSource.CurrentDrawing)
                 {
                     if (e.Document.IsActive && !e.Document.Name.Equals(_currentDocName, StringComparison.InvariantCultureIgnoreCase))
                     {
@@ -469,7 +430,7 @@ namespace FenroNor.PlantSpecDriven.Tree
         {
             try
             {
-                if (_modelDataSource == TreeDataModelSource.ADocument)
+                if (_modelDataSource == TreeDataModelSource.CurrentDrawing)
                 {
                     Refresh();
                 }
@@ -540,7 +501,7 @@ namespace FenroNor.PlantSpecDriven.Tree
                     case DataLinkAction.BeforeUnlink:
                     case DataLinkAction.BeforeModify:
                         {
-                            var plantObjId = GeneratePlantObjectId(e.RowId, PlantObjectType.DLM, ClassType.Pid);
+                            var plantObjId = GeneratePlantObjectId(e.RowId, PlantObjectType.Placed, ClassType.PID);
                             var objToProc = GetPIDObjectType(plantObjId);
 
                             if (objToProc == PidObjectType.InlineAsset || objToProc == PidObjectType.InlineInstrument ||
@@ -588,10 +549,10 @@ namespace FenroNor.PlantSpecDriven.Tree
                         {
                             var rel = e.Relationship;
 
-                            var plantObjId1 = GeneratePlantObjectId(rel.RowId1, PlantObjectType.DLM, ClassType.Pid);
+                            var plantObjId1 = GeneratePlantObjectId(rel.RowId1, PlantObjectType.Placed, ClassType.PID);
                             var objToProc1 = GetPIDObjectType(plantObjId1);
 
-                            var plantObjId2 = GeneratePlantObjectId(rel.RowId2, PlantObjectType.DLM, ClassType.Pid);
+                            var plantObjId2 = GeneratePlantObjectId(rel.RowId2, PlantObjectType.Placed, ClassType.PID);
                             var objToProc2 = GetPIDObjectType(plantObjId2);
 
                             // A relationship is cached only when both ends are known P&ID types.
@@ -696,7 +657,7 @@ namespace FenroNor.PlantSpecDriven.Tree
                                     // CorrespondingPIDObject left unset.
                                     try
                                     {
-                                        GetP3dObjectLocation(GeneratePlantObjectId(e.RowId, PlantObjectType.DLM, ClassType.P3D), P3dObjectType.PipeRunComponent, out var plntObjId,
+                                        GetP3dObjectLocation(GeneratePlantObjectId(e.RowId, PlantObjectType.Placed, ClassType.P3D), P3dObjectType.PipeRunComponent, out var plntObjId,
                                             out var _);
 
                                         eventInfo.CorrespondingPIDObject = plntObjId;
@@ -990,11 +951,11 @@ namespace FenroNor.PlantSpecDriven.Tree
         /// Returns PlantObjectId.Null when the lookup throws or when classType is neither Pid nor
         /// P3D. Callers must treat Null as "not resolvable".
         /// </summary>
-        private PlantObjectId GeneratePlantObjectId(int rowId, PlantObjectType plantObjectType, ClassType classType)
+        private PlantObjectId GeneratePlantObjectId(int rowId, PlantObjectType plantObjectType = PlantObjectType.Placed, ClassType classType = ClassType.PID)
         {
             var rez = PlantObjectId.Null;
 
-            if (classType == ClassType.Pid)
+            if (classType == ClassType.PID)
             {
                 try
                 { 

@@ -5,7 +5,6 @@ using FenroNor.ElriTor;
 using FenroNor.DevExpressUtils;
 using FenroNor.PlantSpecDrivenCommon;
 using FenroNor.PlantToolLogger;
-using FenroNor.Resources;
 using Autodesk.AutoCAD.EditorInput;
 using log4net;
 

@@ -14,7 +14,6 @@ using System.Windows.Forms;
 using FenroNor.AcPlant;
 using FenroNor.AcPlant.Extensions;
 using FenroNor.AcPlant.Project;
-using FenroNor.AcPlant.ProjectTreeInfo;
 using FenroNor.ElriTor;
 using FenroNor.ElriTor.ACP;
 using FenroNor.DevExpressUtils;
@@ -28,9 +27,8 @@ using FenroNor.PlantToolResources.Resources;
 using FenroNor.PlantToolsCommon;
 using FenroNor.PlantToolsCommon.Extensions;
 using FenroNor.PlantSpecDrivenCommon;
-using FenroNor.PlantSpecDrivenCommon.Plugin;
-using PelberaPlantSpecDriven;
 using AcadApplication = Autodesk.AutoCAD.ApplicationServices.Core.Application;
+using FenroNor.PlantProjectConfig.Exceptions;
 
 namespace FenroNor.PlantSpecDriven.Tree
 {
@@ -636,9 +634,9 @@ namespace FenroNor.PlantSpecDriven.Tree
         {
             // Finding a schematic object switches the tree to the PID source first. That switch
             // may rebuild the tree before the search runs.
-            if (_modelDataSource == TreeDataModelSource.P3D)
+            if (_modelDataSource == TreeDataModelSource.P3d)
             {
-                SetModelDataSource(TreeDataModelSource.PID);
+                SetModelDataSource(TreeDataModelSource.Pid);
             }
             return FindNodeForPIDObject(objId);
         }
@@ -646,9 +644,9 @@ namespace FenroNor.PlantSpecDriven.Tree
         
         internal DataNode ShowPIDNotPlacedObjectInTree(PlantObjectId pidObjId)
         {
-            if (_modelDataSource == TreeDataModelSource.P3D)
+            if (_modelDataSource == TreeDataModelSource.P3d)
             {
-                SetModelDataSource(TreeDataModelSource.PID);
+                SetModelDataSource(TreeDataModelSource.Pid);
             }
             return FindNodeForPIDNotPlacedObject(pidObjId);
         }
@@ -663,9 +661,9 @@ namespace FenroNor.PlantSpecDriven.Tree
         {
             // The mirror of the schematic case: a 3D lookup switches the tree to the P3D source
             // first.
-            if (_modelDataSource == TreeDataModelSource.PID)
+            if (_modelDataSource == TreeDataModelSource.Pid)
             {
-               SetModelDataSource(TreeDataModelSource.P3D);
+               SetModelDataSource(TreeDataModelSource.P3d);
             }
             return FindNodeForP3DObject(objId);
         }
@@ -733,9 +731,9 @@ namespace FenroNor.PlantSpecDriven.Tree
         /// </summary>
         internal DataNode FindNodeForPIDObject(ObjectId objId)
         {
-            if (_modelDataSource == TreeDataModelSource.P3D)
+            if (_modelDataSource == TreeDataModelSource.P3d)
             {
-                SetModelDataSource(TreeDataModelSource.PID);
+                SetModelDataSource(TreeDataModelSource.Pid);
             }
             var valDlm = PidDlm;
             // The row id and the drawing id are both taken from the same document object id, and
@@ -748,9 +746,9 @@ namespace FenroNor.PlantSpecDriven.Tree
 
         internal DataNode FindNodeForPIDNotPlacedObject(PlantObjectId pidObjId)
         {
-            if (_modelDataSource == TreeDataModelSource.P3D)
+            if (_modelDataSource == TreeDataModelSource.P3d)
             {
-                SetModelDataSource(TreeDataModelSource.PID);
+                SetModelDataSource(TreeDataModelSource.Pid);
             }
             
             return FindPIDNotPlacedObject(pidObjId);
@@ -761,9 +759,9 @@ namespace FenroNor.PlantSpecDriven.Tree
         /// </summary>
         internal DataNode FindNodeForP3DObject(ObjectId objId)
         {
-            if (_modelDataSource == TreeDataModelSource.PID)
+            if (_modelDataSource == TreeDataModelSource.Pid)
             {
-                SetModelDataSource(TreeDataModelSource.P3D);
+                SetModelDataSource(TreeDataModelSource.P3d);
             }
             
             var valDlm = P3dDlm;

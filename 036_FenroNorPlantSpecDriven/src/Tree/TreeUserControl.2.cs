@@ -4,8 +4,6 @@ using System.Timers;
 using System.Windows.Forms;
 using FenroNor.AcPlant;
 using FenroNor.ElriTor;
-using FenroNor.PlantCommonUI.Database;
-using FenroNor.PlantPIDUI.Preview;
 using FenroNor.PlantSpecDrivenCommon;
 using FenroNor.PlantToolResources.Resources;
 using FenroNor.PlantToolsCommon;
@@ -17,7 +15,6 @@ using DevExpress.XtraTreeList.Nodes;
 using DevExpress.XtraTreeList.Nodes.Operations;
 using DevExpress.Utils;
 using System.Collections.Generic;
-using Log4NetForCaddWorx;
 
 namespace FenroNor.PlantSpecDriven.Tree
 {
@@ -430,16 +427,16 @@ namespace FenroNor.PlantSpecDriven.Tree
 					return true;
 
 				case TreeObjectLocationFilter.ObjectsInPidOnly:
-					return objLocation == ObjectLocation.ObjectInPid;
+					return objLocation == ObjectLocation.ObjectInPID;
 
 				case TreeObjectLocationFilter.ObjectsInP3dOnly:
-					return objLocation == ObjectLocation.ObjectInP3d;
+					return objLocation == ObjectLocation.ObjectInP3D;
 
 				case TreeObjectLocationFilter.ObjectsInPidAndP3d:
-					return objLocation == ObjectLocation.ObjectInPidAndP3d;
+					return objLocation == ObjectLocation.ObjectInPIDAndP3D;
 
 				case TreeObjectLocationFilter.ObjectsWithInconsistencies:
-					return objLocation == ObjectLocation.ObjectInPidAndP3dWithInconsistencies;
+					return objLocation == ObjectLocation.Inconsistent;
 
 				default:
 					throw new ArgumentOutOfRangeException();
@@ -669,16 +666,16 @@ namespace FenroNor.PlantSpecDriven.Tree
 
 			switch (curObjectNode.ObjectLocation)
 			{
-				case ObjectLocation.ObjectInPid:
+				case ObjectLocation.ObjectInPID:
 					return _objectLocationPIDBmp;
 
-				case ObjectLocation.ObjectInP3d:
+				case ObjectLocation.ObjectInP3D:
 					return _objectLocationP3DBmp;
 
-				case ObjectLocation.ObjectInPidAndP3d:
+				case ObjectLocation.ObjectInPIDAndP3D:
 					return _objectLocationPIDP3DBmp;
 
-				case ObjectLocation.ObjectInPidAndP3dWithInconsistencies:
+				case ObjectLocation.Inconsistent:
 					return _objectLocationInconsistentBmp;
 
 				default:

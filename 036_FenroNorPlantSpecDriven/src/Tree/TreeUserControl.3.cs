@@ -4,14 +4,11 @@ using System.Drawing;
 using System.Drawing.Imaging;
 using System.Windows.Forms;
 using FenroNor.ElriTor;
-using FenroNor.ElriTor.Colors;
 using FenroNor.DevExpressUtils;
 using FenroNor.PlantProjectConfig;
 using FenroNor.PlantProjectConfig.Configs;
 using FenroNor.PlantProjectConfig.Configs.PSDSettings.Enums;
-using FenroNor.PlantProjectConfig.Configs.SpecDrivenConfigData;
 using FenroNor.PlantSpecDrivenCommon;
-using FenroNor.PlantSpecDrivenCommon.ClassLinkData;
 using FenroNor.PlantToolResources.Resources;
 using FenroNor.PlantToolsCommon;
 using FenroNor.PlantToolsCommon.Extensions;
@@ -288,7 +285,7 @@ namespace FenroNor.PlantSpecDriven.Tree
                                     || node.NodeType == DataNodeType.PipeLineSegment;
 
                 // Anything except a P3D-only object counts here, including inconsistent and both.
-                bool isInRealWorld = !(objectDataNode.ObjectLocation == ObjectLocation.p3d);
+                bool isInRealWorld = !(objectDataNode.ObjectLocation == ObjectLocation.ObjectInP3D);
                 if (objectDataNode.PlantObjectId.IsPlaced && isInlinePipe && isInRealWorld)
                 {
                     menuPlaceEnabled = true;
@@ -331,7 +328,7 @@ namespace FenroNor.PlantSpecDriven.Tree
                         // An object that already exists in both PID and P3D shows Place disabled
                         // and enables Unlink. This does not apply to pipeline segments or P3D
                         // pipeline groups.
-                        if (objectDataNode.ObjectLocation.Equals(ObjectLocation.both))
+                        if (objectDataNode.ObjectLocation.Equals(ObjectLocation.ObjectInPIDAndP3D))
                         {
                             menuPlaceEnabled = true;
                             placeEnabled = false;
@@ -350,7 +347,7 @@ namespace FenroNor.PlantSpecDriven.Tree
             }
 
             //set Show inconsistenies
-            if (objectDataNode != null && objectDataNode.ObjectLocation == ObjectLocation.inconsistent)
+            if (objectDataNode != null && objectDataNode.ObjectLocation == ObjectLocation.Inconsistent)
             {
                 menuShowInconsistenciesEnabled = true;
                 showAnything = true;
@@ -375,7 +372,7 @@ namespace FenroNor.PlantSpecDriven.Tree
                     menuUnlinkFrom3DObjectEnabled = true;
                     showAnything = true;
 
-                    if (objectDataNode.ObjectLocation == ObjectLocation.pid)
+                    if (objectDataNode.ObjectLocation == ObjectLocation.ObjectInPID)
                     {
                         _linkWith3DObjectToolStripMenuItem.Enabled = true;
                         _unlinkFrom3DObjectToolStripMenuItem.Enabled = false;
@@ -457,8 +454,8 @@ namespace FenroNor.PlantSpecDriven.Tree
                 menuPropertiesEnabled = false;
                 menuPlaceEnabled = false;
                 menuLinkWith3DObjectEnabled = true;
-                if (objectDataNode.ObjectLocation == ObjectLocation.inconsistent ||
-                    objectDataNode.ObjectLocation == ObjectLocation.both)
+                if (objectDataNode.ObjectLocation == ObjectLocation.Inconsistent ||
+                    objectDataNode.ObjectLocation == ObjectLocation.ObjectInPIDAndP3D)
                 {
                     _linkWith3DObjectToolStripMenuItem.Enabled = false;
                     menuUnlinkFrom3DObjectEnabled = true;
@@ -499,7 +496,7 @@ namespace FenroNor.PlantSpecDriven.Tree
                 menuPropertiesEnabled = false;
                 menuPlaceEnabled = false;
 
-                if (objectDataNode1.ObjectLocation != ObjectLocation.both)
+                if (objectDataNode1.ObjectLocation != ObjectLocation.ObjectInPIDAndP3D)
                 {
                     menuLinkWith3DObjectEnabled = true;
                     _linkWith3DObjectToolStripMenuItem.Enabled = false;
@@ -512,8 +509,8 @@ namespace FenroNor.PlantSpecDriven.Tree
                     _unlinkFrom3DObjectToolStripMenuItem.Enabled = false;
                 }
 
-                if (objectDataNode.ObjectLocation == ObjectLocation.inconsistent ||
-                    objectDataNode.ObjectLocation == ObjectLocation.both)
+                if (objectDataNode.ObjectLocation == ObjectLocation.Inconsistent ||
+                    objectDataNode.ObjectLocation == ObjectLocation.ObjectInPIDAndP3D)
                 {
                     _linkWith3DObjectToolStripMenuItem.Enabled = false;
                     menuUnlinkFrom3DObjectEnabled = true;
@@ -540,7 +537,7 @@ namespace FenroNor.PlantSpecDriven.Tree
                 menuPropertiesEnabled = false;
                 menuPlaceEnabled = false;
 
-                if (objectDataNode1.ObjectLocation != ObjectLocation.both)
+                if (objectDataNode1.ObjectLocation != ObjectLocation.ObjectInPIDAndP3D)
                 {
                     menuLinkWith3DObjectEnabled = false;
                     menuUnlinkFrom3DObjectEnabled = false;
@@ -604,20 +601,20 @@ namespace FenroNor.PlantSpecDriven.Tree
                 // excludes pipeline segments.
                 bool zoomToInP3dObjectCurrentDrawingEnabledBasedOnNodeType = (zoomBasedOnNodeP3D || zoomBasedOnNode) && (node.NodeType != DataNodeType.PipeLineSegment && _controller.Model.IsCurrentDrawingP3D);
 
-                if (_controller.Model.ModelDataSource == TreeDataModelSource.PnidReferenceData)
+                if (_controller.Model.ModelDataSource == TreeDataModelSource.Pid)
                 {
                     zoomOntoPidObjectEnabled = zoomBasedOnNode;
                     zoomOntoP3dObjectEnabled = false;
                     zoomOntoP3dObjectCurrentDrawingEnabled = zoomToInP3dObjectCurrentDrawingEnabledBasedOnNodeType;
                 }
-                else if (_controller.Model.ModelDataSource == TreeDataModelSource.PlantReferenceData)
+                else if (_controller.Model.ModelDataSource == TreeDataModelSource.P3d)
                 {
                     zoomOntoP3dObjectEnabled = zoomBasedOnNodeP3D;
                     zoomOntoPidObjectEnabled = false;
                     zoomOntoP3dObjectCurrentDrawingEnabled = zoomToInP3dObjectCurrentDrawingEnabledBasedOnNodeType;
 
                 }
-                else if (_controller.Model.ModelDataSource == TreeDataModelSource.PnidAndPlantReferenceData)
+                else if (_controller.Model.ModelDataSource == TreeDataModelSource.Project)
                 {
                     if (_controller.Model.IsCurrentDrawingPID)
                     {
@@ -632,7 +629,7 @@ namespace FenroNor.PlantSpecDriven.Tree
 
                     zoomOntoP3dObjectCurrentDrawingEnabled = zoomToInP3dObjectCurrentDrawingEnabledBasedOnNodeType;
                 }
-                else if (_controller.Model.ModelDataSource == TreeDataModelSource.SchematicTreeDataModel)
+                else if (_controller.Model.ModelDataSource == TreeDataModelSource.CurrentDrawing)
                 {
                     zoomOntoP3dObjectEnabled = zoomBasedOnNode || zoomBasedOnNodeP3D;
                     zoomOntoPidObjectEnabled = zoomBasedOnNode || zoomBasedOnNodeP3D;
@@ -640,8 +637,8 @@ namespace FenroNor.PlantSpecDriven.Tree
                 }
 
                 // it is disabled if the object is not shown in 3D IProject3D
-                if (objectDataNode.ObjectLocation == ObjectLocation.both ||
-                    objectDataNode.ObjectLocation == ObjectLocation.inconsistent)
+                if (objectDataNode.ObjectLocation == ObjectLocation.ObjectInPIDAndP3D ||
+                    objectDataNode.ObjectLocation == ObjectLocation.Inconsistent)
                 {
                     _zoomOntoP3DObject.Enabled = true;
                     _zoomOntoPIDObject.Enabled = true;
@@ -749,7 +746,7 @@ namespace FenroNor.PlantSpecDriven.Tree
             // model whenever the menu reaches this point.
             bool zoomControlIsEnabled = (isSubNodeExpandable || cutOpenLinkControlIsEnabled || cutOrLinkIsEnabled ||
                                          openIsEnabled) && zoomOntoIsEnabled &&
-                                        !(_controller.Model.ModelDataSource == TreeDataModelSource.PlantReferenceData);
+                                        !(_controller.Model.ModelDataSource == TreeDataModelSource.P3d);
             _nodeExpandToolStripMenuItem.Visible = menuNodeExpandEnabledTemp;
             _nodeExpandAllToolStripMenuItem.Visible = menuNodeExpandSubEnabled;
             _nodeCollapseToolStripMenuItem.Visible = menuNodeCollapseEnabled;

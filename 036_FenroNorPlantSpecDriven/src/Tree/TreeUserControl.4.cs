@@ -5,7 +5,6 @@ using FenroNor.PlantToolResources.Resources;
 using FenroNor.PlantToolsCommon;
 using FenroNor.PlantSpecDriven.Utils;
 using FenroNor.PlantSpecDrivenCommon;
-using AdWindows;
 using Autodesk.ProcessPower.DataLinks;
 using DevExpress.XtraTreeList;
 using System;
@@ -16,6 +15,7 @@ using System.Collections.Generic;
 using FenroNor.PlantProjectConfig.Configs.SpecDrivenConfig;
 using FenroNor.DevExpressUtils;
 using log4net;
+using FenroNor.PlantProjectConfig.Exceptions;
 
 namespace FenroNor.PlantSpecDriven.Tree
 {
@@ -724,7 +724,7 @@ namespace FenroNor.PlantSpecDriven.Tree
             try
             {
                 Cursor.Current = Cursors.WaitCursor;
-                _controller.SetModelDataSource(TreeDataModelSource.P3D);
+                _controller.SetModelDataSource(TreeDataModelSource.P3d);
             }
             catch (Exception ex)
             {

@@ -2,17 +2,8 @@ using FenroNor.AcPlant.Extensions;
 using FenroNor.ElriTor;
 using FenroNor.DevExpressUtils;
 using FenroNor.PlantProjectConfig.Configs.PSDSettings.Enums;
-using FenroNor.PlantProjectConfig.Helper;
-using FenroNor.PlantSpecDriven.AcPlant;
-using FenroNor.PlantSpecDriven.Common;
-using FenroNor.PlantSpecDriven.Common.Enums;
-using FenroNor.PlantSpecDriven.Common.PnIDObjects;
-using FenroNor.PlantSpecDriven.Common.PnP3dObjects;
-using FenroNor.PlantSpecDriven.SpecData;
-using FenroNor.PlantSpecDriven.Utility;
 using FenroNor.PlantToolResources.Resources;
 using FenroNor.PlantToolsCommon;
-using FenroNor.PlantToolsCommon.ShortCuts;
 using Autodesk.AutoCAD.Runtime;
 using Autodesk.ProcessPower.DataObjects;
 using Autodesk.ProcessPower.PnIDObjects;
@@ -21,6 +12,7 @@ using System;
 using System.Collections.Generic;
 using System.IO;
 using System.Windows.Forms;
+using Exception = System.Exception;
 
 namespace FenroNor.PlantSpecDriven.Tree
 {
@@ -32,7 +24,7 @@ namespace FenroNor.PlantSpecDriven.Tree
             try
             {
                 Cursor.Current = Cursors.WaitCursor;
-                _controller.SetModelDataSource(TreeDataModelSource.CurrentDwg);
+                _controller.SetModelDataSource(TreeDataModelSource.CurrentDrawing);
             }
             catch (Exception ex)
             {
@@ -569,7 +561,7 @@ namespace FenroNor.PlantSpecDriven.Tree
             {
                 _controller.UpdateSpecDataInActiveDwgClicked();
             }
-            catch (FenroNor.PlantProjectConfig.Utilities.PSDException unEx)
+            catch (FenroNor.PlantProjectConfig.Exceptions.PSDException unEx)
             {
                 GenericDialog.ShowError(1025, PlantToolsResources.ErrorText, unEx.Message);
                 Log.Error(unEx.Message, unEx);
@@ -587,7 +579,7 @@ namespace FenroNor.PlantSpecDriven.Tree
             {
                 _controller.UpdateSpecDataInProjectClicked();
             }
-            catch (FenroNor.PlantProjectConfig.Utilities.PSDException unEx)
+            catch (FenroNor.PlantProjectConfig.Exceptions.PSDException unEx)
             {
                 GenericDialog.ShowError(1027, PlantToolsResources.ErrorText, unEx.Message);
                 Log.Error(unEx.Message, unEx);

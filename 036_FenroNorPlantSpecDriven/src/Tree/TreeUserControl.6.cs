@@ -4,7 +4,6 @@ using DevExpress.Utils;
 using DevExpress.XtraBars;
 using DevExpress.XtraGrid.Views.Grid;
 using DevExpress.XtraTreeList;
-using DevExpress.XtraTreeList.Menu;
 using DevExpress.XtraTreeList.Nodes;
 using log4net;
 using System;

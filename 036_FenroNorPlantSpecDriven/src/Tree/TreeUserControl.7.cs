@@ -7,7 +7,6 @@ using Autodesk.AutoCAD.DatabaseServices;
 using DevExpress.XtraBars;
 using DevExpress.XtraEditors;
 using DevExpress.XtraGrid.Columns;
-using DevExpress.XtraGrid.Views.Layout;
 using DevExpress.XtraTreeList;
 
 namespace FenroNor.PlantSpecDriven.Tree

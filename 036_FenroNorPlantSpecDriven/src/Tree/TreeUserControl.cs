@@ -8,32 +8,19 @@ using FenroNor.AcPlant;
 using FenroNor.ElriTor;
 using FenroNor.DevExpressUtils;
 using FenroNor.PlantExpressTools;
-using FenroNor.PlantPipeAttributeEditor;
 using FenroNor.PlantProjectConfig;
 using FenroNor.PlantProjectConfig.Configs.PSDSettings.Enums;
 using FenroNor.PlantProjectSetup;
-using FenroNor.PlantSpecDriven.Configs.Settings;
-using FenroNor.PlantSpecDriven.Export.Helper;
-using FenroNor.PlantSpecDriven.Structures;
-using FenroNor.PlantSpecDriven2027.Tree;
 using FenroNor.PlantToolResources;
-using FenroNor.PlantToolResources.CadWrapper;
 using FenroNor.PlantToolResources.Resources;
 using FenroNor.PlantToolsCommon;
-using FenroNor.PlantToolsCommon.EngineeringSpecData;
-using FenroNor.PlantToolsCommon.FeatureStatus;
-using FenroNor.PlantToolsCommon.PlantModel;
-using FenroNor.PlantToolsCommon.PlantXrefTool.Enums;
-using FenroNor.PlantToolsCommon.PlantXrefTool.Utils;
-using FenroNor.PlantToolsCommon.Tree.Enums;
 using DevExpress.Utils;
 using DevExpress.XtraEditors;
 using DevExpress.XtraGrid;
-using DevExpress.XtraLayout.Customization.Controls;
 using DevExpress.XtraSplashScreen;
 using DevExpress.XtraTreeList.Nodes;
 using log4net;
-using AcadColorSchemeChangedEventArgs = FenroNor.AcPlant.AcadColorSchemeChangedEventArgs;
+using Resources = FenroNor.PlantToolResources.Resources;
 
 namespace FenroNor.PlantSpecDriven.Tree
 {
@@ -268,7 +255,7 @@ namespace FenroNor.PlantSpecDriven.Tree
 
             // The model source button always starts on PID, whatever the model holds. Callers that
             // need another source have to call SetModelDataSourceType after construction.
-            SetModelDataSourceType(TreeDataModelSource.PID);
+            SetModelDataSourceType(TreeDataModelSource.Pid);
 
             // Skin colors are applied last, after all images and check states are set, so they
             // cover the final state of every control.
@@ -368,7 +355,7 @@ namespace FenroNor.PlantSpecDriven.Tree
             // image. Any value outside the four handled sources throws.
             switch (treeDataModelSource)
             {
-                case TreeDataModelSource.PID:
+                case TreeDataModelSource.Pid:
                     _pidToolStripMenuItem.Checked = true;
                     _p3dToolStripMenuItem.Checked = false;
                     _projectToolStripMenuItem.Checked = false;
@@ -377,7 +364,7 @@ namespace FenroNor.PlantSpecDriven.Tree
                     _modelSourceToolStripDropDownBtn.Image = Resources.PlantToolsResources.Tree_PIDModel;
                     break;
 
-                case TreeDataModelSource.P3D:
+                case TreeDataModelSource.P3d:
                     _pidToolStripMenuItem.Checked = false;
                     _p3dToolStripMenuItem.Checked = true;
                     _projectToolStripMenuItem.Checked = false;
@@ -395,7 +382,7 @@ namespace FenroNor.PlantSpecDriven.Tree
                     _modelSourceToolStripDropDownBtn.Image = Resources.PlantToolsResources.Tree_PIDP3DModel;
                     break;
 
-                case TreeDataModelSource.Drawing:
+                case TreeDataModelSource.CurrentDrawing:
                     _pidToolStripMenuItem.Checked = false;
                     _p3dToolStripMenuItem.Checked = false;
                     _projectToolStripMenuItem.Checked = false;

@@ -7,17 +7,11 @@ namespace FenroNor.PlantSpecDriven.Utils
     using FenroNor.ElriTor;
     using FenroNor.ElriTor.RuleOperator;
     using FenroNor.ElriTor.ACP;
-    using Autodesk.AutoCAD.Internal.Utility;
     using PlantToolsCommon;
     using System.Collections.Specialized;
-    using Autodesk.ProcessPower.ObjectDatabase;
     using Autodesk.ProcessPower.PartsRepository;
-    using Autodesk.ProcessPower.P3dSpecEditor;
     using Autodesk.ProcessPower.DataLinks;
     using Autodesk.ProcessPower.DataObjects;
-    using Autodesk.ProcessPower.PnP3dPartsSpecifications;
-    using Autodesk.ProcessPower.PnP3dProjectParts;
-    using Autodesk.ProcessPower.Part;
     using Autodesk.AutoCAD.ApplicationServices;
     using Autodesk.AutoCAD.DatabaseServices;
 
@@ -193,7 +187,7 @@ namespace FenroNor.PlantSpecDriven.Utils
                         // edits.
                         if (acqRule.InitializeOnly && !acqRule.NotOverridable)
                         {
-                            _objDataAccessor.SetAcquisitionMode(objectId, prop.Name, AcquisitionMode.Manual);
+                            _objDataAccessor.SetAcquisitionMode(objectId, prop.Name, AcquisitionMode.Override);
                         }
                     }
                 }
@@ -214,7 +208,7 @@ namespace FenroNor.PlantSpecDriven.Utils
             if (!ignoreAcquisitionMode)
             {
                 AcquisitionMode acqMode = _objDataAccessor.GetAcquisitionMode(objectId, acqRule.ColumnName);
-                if (acqMode == AcquisitionMode.Manual)
+                if (acqMode == AcquisitionMode.Override)
                 {
                     return;
                 }

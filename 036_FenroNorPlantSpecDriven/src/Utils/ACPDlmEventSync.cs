@@ -223,7 +223,7 @@ namespace FenroNor.PlantSpecDriven.Utils {
                     return;
                 }
 
-                PlantObjectId plantObjId = new PlantObjectId(objectEvent.RowId, PlantObjectType.PnIdObject);
+                PlantObjectId plantObjId = new PlantObjectId(objectEvent.RowId, PlantObjectType.Placed);
                 // Relationships are read before the validity check so the owned objects can still
                 // be found when the row is gone.
                 var relationships = acpDatabase.GetRelationships(plantObjId, RelationshipRole.Owner, true);

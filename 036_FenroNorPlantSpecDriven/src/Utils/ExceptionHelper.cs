@@ -9,7 +9,7 @@ namespace FenroNor.PlantSpecDriven.Utils;
 /// </summary>
 public static class ExceptionHelper
 {
-    public static string GetExceptionMessage ( Exception ex )
+    public static string GetExceptionMessage ( this Exception ex )
     {
         var exceptionMessage = ex.Message;
         // The message is kept whenever it has text; only a data-link exception with a null or

@@ -1,3 +1,4 @@
+using PlantLinkConfig = FenroNor.PlantProjectConfig.Configs.PlantLinkConfig;
 using FenroNor.ElriTor;
 using FenroNor.PlantProjectConfig.Configs;
 using FenroNor.PlantProjectConfig.Configs.Enums;
@@ -68,7 +69,7 @@ namespace FenroNor.PlantReporter.Links
 
                 linksMng.AddExternalExtensionLink(linkInfo);
 
-                _status.Status = Status.Ok;
+                _status.Status = Status.Success;
             }
             catch (Exception e)
             {
@@ -90,7 +91,7 @@ namespace FenroNor.PlantReporter.Links
         {
             try
             {
-                if (_status.Status == Status.Ok)
+                if (_status.Status == Status.Success)
                 {
                     _db.ExternalLinksManager.RemoveExternalExtensionLink(_linkConfig.Name);
                 }

@@ -1,3 +1,4 @@
+using PlantLinkConfig = FenroNor.PlantProjectConfig.Configs.PlantLinkConfig;
 using FenroNor.ElriTor;
 using FenroNor.ElriTor.Enums;
 using FenroNor.PlantProjectConfig;
@@ -49,7 +50,7 @@ namespace FenroNor.PlantReporter.Links
                 _classLink = null;
             }
 
-            _status.Status = Status.Undefined;
+            _status.Status = Status.NotInitialized;
         }
 
         /// <summary>
@@ -60,10 +61,10 @@ namespace FenroNor.PlantReporter.Links
         {
             switch (classType)
             {
-                case ClassType.Pid:
+                case ClassType.PID:
                     return _prjMng.PidDatabase;
 
-                case ClassType.Piping:
+                case ClassType.P3D:
                     return _prjMng.PipingDatabase;
 
                 default:
@@ -109,18 +110,18 @@ namespace FenroNor.PlantReporter.Links
 
                     if (db == null)
                     {
-                        _status.Status = PluginUtils.PlantLink.Status.Error;
+                        _status.Status = PluginUtils.PlantLink.Status.Fail;
                     }
                     else
                     {
                         _classLink = new ExtensionClassLink(_linkConfig, db);
-                        _status.Status = PluginUtils.PlantLink.Status.Ok;
+                        _status.Status = PluginUtils.PlantLink.Status.Success;
                     }
 
                 }
                 else
                 {
-                    _status.Status = PluginUtils.PlantLink.Status.Error;
+                    _status.Status = PluginUtils.PlantLink.Status.Fail;
                 }
             }
             catch(Exception e)

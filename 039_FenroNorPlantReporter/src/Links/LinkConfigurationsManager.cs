@@ -1,7 +1,6 @@
 using FenroNor.ElriTor;
 using FenroNor.PlantProjectConfig;
 using FenroNor.PlantProjectConfig.Configs;
-using FenroNor.PlantProjectConfig.Configs.Utilities;
 using FenroNor.PlantToolLogger;
 using FenroNor.PlantToolsCommon;
 using log4net;
@@ -92,7 +91,7 @@ namespace FenroNor.PlantReporter.Links
                     foreach (var item in missing)
                     {
                         // Passing null content adds an entry under the script's name.
-                        zip.AddFileToZip(item, null);
+                        zip.AddFileToZip(item, (string)null);
                     }
                     SettingsManager.Instance.NotifyZipContentModified();
                 }

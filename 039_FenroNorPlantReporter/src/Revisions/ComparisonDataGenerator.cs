@@ -84,11 +84,11 @@ namespace FenroNor.PlantReporter.Revisions
              // An OutputType with no case here yields an empty list.
              switch(repConfig.OutputType)
              {
-                 case OutputType.SingleOutput:
+                 case OutputType.OneReport:
                       vars = CreateGeneralVariables(repConfig);
                       reportList.Add(new ComparisonData(oldTable, newTable, vars));
                     break;
-                case OutputType.SeparateByProjectName:
+                case OutputType.OneReportPerProject:
                     primaryKeys = new List<string> { ColumnProjectName };
                     
                     // Each pair holds the old part at index 0 and the new part at index 1; a key
@@ -109,12 +109,12 @@ namespace FenroNor.PlantReporter.Revisions
                         if (projectName != null)
                             vars.SetVariable(Variables.ProjectName, projectName);
                         if (projectFolder != null)
-                            vars.SetVariable(Variables.ProjectFolder, projectFolder);
+                            vars.SetVariable(Variables.ProjectPath, projectFolder);
 
                         reportList.Add(new ComparisonData(old, @new, vars));
                     }
                     break;
-                case OutputType.SeparateByDrawings:
+                case OutputType.OneReportPerDrawing:
                     primaryKeys = new List<string>();
 
                     // Either naming of the drawing guid column is accepted; when both exist, both
@@ -157,7 +157,7 @@ namespace FenroNor.PlantReporter.Revisions
                         if (projectName != null)
                             vars.SetVariable(Variables.ProjectName, projectName);
                         if (projectFolder != null)
-                            vars.SetVariable(Variables.ProjectFolder, projectFolder);
+                            vars.SetVariable(Variables.ProjectPath, projectFolder);
                         if (dwgName != null)
                             vars.SetVariable(Variables.DrawingName, System.IO.Path.GetFileNameWithoutExtension(dwgName));
                         if (dwgPath != null)
@@ -168,7 +168,7 @@ namespace FenroNor.PlantReporter.Revisions
                         reportList.Add(new ComparisonData(old, @new, vars));
                     }
                     break;
-                case OutputType.SeparateByObjectData:
+                case OutputType.OneReportPerObject:
                     primaryKeys = new List<string> { ColumnObjectId, ColumnProjectName };
                     
                     var tblPairsO = SplitTables(dataTables, primaryKeys);
@@ -188,9 +188,9 @@ namespace FenroNor.PlantReporter.Revisions
                         if (projectName != null)
                             vars.SetVariable(Variables.ProjectName, projectName);
                         if (projectFolder != null)
-                            vars.SetVariable(Variables.ProjectFolder, projectFolder);
+                            vars.SetVariable(Variables.ProjectPath, projectFolder);
                         if (objId != null)
-                            vars.SetVariable(Variables.ObjectId, objId);
+                            vars.SetVariable(Variables.ObjectPID, objId);
 
                         reportList.Add(new ComparisonData(old, @new, vars));
                     }
@@ -223,11 +223,11 @@ namespace FenroNor.PlantReporter.Revisions
 
             switch (repConfig.OutputType)
             {
-                case OutputType.SingleOutput:
+                case OutputType.OneReport:
                     vars = CreateGeneralVariables(repConfig);
                     reportList.Add(CreateReportData(table, vars, ReportScope.Project, null, null));
                     break;
-                case OutputType.SeparateByProjectName:
+                case OutputType.OneReportPerProject:
                     primaryKeys = new List<string> { ColumnProjectName };
 
                     var singlePairs = SplitTables(dataTables, primaryKeys);
@@ -241,12 +241,12 @@ namespace FenroNor.PlantReporter.Revisions
                         if (projectName != null)
                             vars.SetVariable(Variables.ProjectName, projectName);
                         if (projectFolder != null)
-                            vars.SetVariable(Variables.ProjectFolder, projectFolder);
+                            vars.SetVariable(Variables.ProjectPath, projectFolder);
 
                         reportList.Add(CreateReportData(dt, vars, ReportScope.Project, projectName, null));
                     }
                     break;
-                case OutputType.SeparateByDrawings:
+                case OutputType.OneReportPerDrawing:
                     primaryKeys = new List<string>();
                     if (cols.Contains(ColumnDrawingGuid1))
                         primaryKeys.Add(ColumnDrawingGuid1);
@@ -279,7 +279,7 @@ namespace FenroNor.PlantReporter.Revisions
                         if (projectName != null)
                             vars.SetVariable(Variables.ProjectName, projectName);
                         if (projectFolder != null)
-                            vars.SetVariable(Variables.ProjectFolder, projectFolder);
+                            vars.SetVariable(Variables.ProjectPath, projectFolder);
                         if (dwgName != null)
                             vars.SetVariable(Variables.DrawingName, System.IO.Path.GetFileNameWithoutExtension(dwgName));
                         if (dwgPath != null)
@@ -292,7 +292,7 @@ namespace FenroNor.PlantReporter.Revisions
                         reportList.Add(CreateReportData(dt, vars, ReportScope.Drawing, projectName, GetColumnFirstValue(dt, dt, ColumnDrawingGuid1) ?? GetColumnFirstValue(dt, dt, ColumnDrawingGuid2)));
                     }
                     break;
-                case OutputType.SeparateByObjectData:
+                case OutputType.OneReportPerObject:
                     primaryKeys = new List<string> { ColumnObjectId, ColumnProjectName };
                     var singlePairsO = SplitTables(dataTables, primaryKeys);
 
@@ -309,9 +309,9 @@ namespace FenroNor.PlantReporter.Revisions
                         if (projectName != null)
                             vars.SetVariable(Variables.ProjectName, projectName);
                         if (projectFolder != null)
-                            vars.SetVariable(Variables.ProjectFolder, projectFolder);
+                            vars.SetVariable(Variables.ProjectPath, projectFolder);
                         if (objId != null)
-                            vars.SetVariable(Variables.ObjectId, objId);
+                            vars.SetVariable(Variables.ObjectPID, objId);
 
                         reportList.Add(CreateReportData(dt, vars, ReportScope.Object, projectName, objId));
                     }
@@ -482,31 +482,31 @@ namespace FenroNor.PlantReporter.Revisions
             // A fresh instance per report, so variables set for one group never carry over to the
             // next.
             var vars = new PathVariables();
-            vars.SetVariable(Variables.ReportName, reportConfig.Name);
-            vars.SetVariable(Variables.ProjectNr, ReportDataGenerator.GetCurrentProjectNumber());
+            vars.SetVariable(Variables.ReportConfigurationName, reportConfig.Name);
+            vars.SetVariable(Variables.ProjectNumber, ReportDataGenerator.GetCurrentProjectNumber());
 
             if (reportConfig.Revision1 != null)
             {
-                vars.SetVariable(Variables.RevisionOld, reportConfig.Revision1.Number);
-                vars.SetVariable(Variables.RevisionTypeOld, reportConfig.Revision1.RevisionType.Name());
+                vars.SetVariable(Variables.RevisionNumber1, reportConfig.Revision1.Number);
+                vars.SetVariable(Variables.RevisionType1, reportConfig.Revision1.RevisionType.Name());
             }
             else
             {
                 // Revision variables are always set, to null when there is no revision, so both
                 // keys are present in every report.
-                vars.SetVariable(Variables.RevisionOld, null);
-                vars.SetVariable(Variables.RevisionTypeOld, null);
+                vars.SetVariable(Variables.RevisionNumber1, null);
+                vars.SetVariable(Variables.RevisionType1, null);
             }
 
             if (reportConfig.Revision2 != null)
             {
-                vars.SetVariable(Variables.RevisionNew, reportConfig.Revision2.Number);
-                vars.SetVariable(Variables.RevisionTypeNew, reportConfig.Revision2.RevisionType.Name());
+                vars.SetVariable(Variables.RevisionNumber2, reportConfig.Revision2.Number);
+                vars.SetVariable(Variables.RevisionType2, reportConfig.Revision2.RevisionType.Name());
             }              
             else
             {
-                vars.SetVariable(Variables.RevisionNew, null);
-                vars.SetVariable(Variables.RevisionTypeNew, null);
+                vars.SetVariable(Variables.RevisionNumber2, null);
+                vars.SetVariable(Variables.RevisionType2, null);
             }
 
             return vars;

@@ -100,7 +100,7 @@ namespace FenroNor.PlantReporter.Revisions
 
                 // Get the used fields in the report
                 HashSet<string> usedFields = null;
-                if (_formatting.FieldsSelectionMode == FieldsSelectionModes.All)
+                if (_formatting.FieldsSelectionMode == FieldsSelectionModes.FieldsInQuery)
                 {
                     usedFields = CollectAllUsedFields();
                 }

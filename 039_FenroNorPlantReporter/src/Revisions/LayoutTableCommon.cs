@@ -60,7 +60,7 @@ namespace FenroNor.PlantReporter.Revisions
 		/// <summary>
 		/// Get the current value of group fields in a report. We simply concatenate values with underscore.
 		/// </summary>
-		public string GetGroupingFieldsCurrentValues(XtraReport report, int minBandLevel)
+		public string GetGroupingFieldsCurrentValues(XtraReport report, int minBandLevel = 0)
 		{
 			// Each group field adds "_" and then its value, with null and DBNull written as
 			// "NULL". For example, fields Area=A1 and Unit=null give "_A1_NULL". An empty string
@@ -234,17 +234,17 @@ namespace FenroNor.PlantReporter.Revisions
 			if (controlText == null)
 			{
 				ShowValueParameters valueParameters = formatting.Parameters;
-				if (valueParameters.Mode == ValuesShowModes.BothOldAndNewValues)
+				if (valueParameters.Mode == ValuesShowModes.ShowOldAndNew)
 				{
 					controlText = valueParameters.PrefixOldValue + oldValue + valueParameters.SuffixOldValue +
 						valueParameters.Delimiter +
 						valueParameters.PrefixNewValue + newValue + valueParameters.SuffixNewValue;
 				}
-				else if (valueParameters.Mode == ValuesShowModes.OldValue)
+				else if (valueParameters.Mode == ValuesShowModes.ShowOnlyOld)
 				{
 					controlText = oldValue;
 				}
-				else if (valueParameters.Mode == ValuesShowModes.NewValue)
+				else if (valueParameters.Mode == ValuesShowModes.ShowOnlyNew)
 				{
 					controlText = newValue;
 				}
@@ -406,7 +406,7 @@ namespace FenroNor.PlantReporter.Revisions
 			}
 
 			DataTable compareTable = null;
-			if (datasetsShowMode == DatasetsShowModes.UnionAll)
+			if (datasetsShowMode == DatasetsShowModes.ShowAll)
 			{
 				// UnionAll copies every row of both tables. Rows are not paired here, and Merge
 				// may combine rows if the table has a primary key.
@@ -421,7 +421,7 @@ namespace FenroNor.PlantReporter.Revisions
 				DataTable table2 = newTable;
 				// This mode swaps the roles, so new rows drive the outer loop and old rows are
 				// searched.
-				if (datasetsShowMode == DatasetsShowModes.OnlyNewValuesPlusAllOldOnDiffrentTows)
+				if (datasetsShowMode == DatasetsShowModes.ShowOnlyChanges)
 				{
 					table1 = newTable;
 					table2 = oldTable;
@@ -449,7 +449,7 @@ namespace FenroNor.PlantReporter.Revisions
 
 						if (allEqual)
 						{
-							if (datasetsShowMode == DatasetsShowModes.OnlyNewValuesPlusChangedOld)
+							if (datasetsShowMode == DatasetsShowModes.ShowOnlyChanges)
 							{
 								// When only new values are shown, only check changed values.
 								bool changed = false;
@@ -480,7 +480,7 @@ namespace FenroNor.PlantReporter.Revisions
 					// An unmatched table1 row is added in the modes other than
 					// OnlyNewValuesPlusChangedOld. table2 rows without a partner are never added
 					// here.
-					if (!noMatch && datasetsShowMode != DatasetsShowModes.OnlyNewValuesPlusChangedOld)
+					if (!noMatch && datasetsShowMode != DatasetsShowModes.ShowOnlyChanges)
 					{
 						// In cases of no match records from the old table are shown
 						// in all modes.
@@ -602,13 +602,13 @@ namespace FenroNor.PlantReporter.Revisions
 						// Add the row if conditions are satisfied.
 						// Note that a row may be changed but not changed in the
 						// comparable fields. In this case we don't add the row to the comparison
-						// table when the mode is CompareMode.Changed.
+						// table when the mode is CompareMode.Changes.
 						bool addedChangedRows = false;
-						if ((compareMode & CompareMode.Changed) != 0 && hasChanged)
+						if ((compareMode & CompareMode.Changes) != 0 && hasChanged)
 						{
 							addedChangedRows = true;
 						}
-						if ((compareMode & CompareMode.Unchanged) != 0 && !hasChanged)
+						if ((compareMode & CompareMode.NoChanges) != 0 && !hasChanged)
 						{
 							addedChangedRows = true;
 						}
@@ -621,7 +621,7 @@ namespace FenroNor.PlantReporter.Revisions
 							compareTable.Rows.Add(newRow.ItemArray);
 						}
 					}
-					else if ((compareMode & CompareMode.Deleted) != 0)
+					else if ((compareMode & CompareMode.Deletions) != 0)
 					{
 						// Old record not found in new table.
 						compareTable.Rows.Add(oldRow.ItemArray);
@@ -631,7 +631,7 @@ namespace FenroNor.PlantReporter.Revisions
 				// Inserted rows are added after all old-table rows, in new-table order. A second
 				// dictionary is built because newTableRecords cannot detect keys that exist only
 				// in the new table.
-				if ((compareMode & CompareMode.Inserted) != 0)
+				if ((compareMode & CompareMode.Additions) != 0)
 				{
 					// Make a dictionary of records in the old table mapping the primary key
 					// value string to the DataRow value.

@@ -1,20 +1,14 @@
 using FenroNor.AcPlant;
-using FenroNor.AqaPlantLinkCommon.XlinkFrameWork;
 using FenroNor.DevExpressUtils;
 using FenroNor.PlantProjectConfig;
 using FenroNor.PlantProjectConfig.Configs;
 using FenroNor.PlantProjectConfig.Configs.PlantReporterConfig;
-using FenroNor.PlantProjectConfig.Configs.PlantReporterConfig.Datasets;
 using FenroNor.PlantProjectConfig.Configs.PlantReporterConfig.Revisions;
 using FenroNor.PlantProjectConfig.Configs.RevisionSettings;
-using FenroNor.PlantReporter.Plugins.Base;
 using FenroNor.PlantReporterCommon.Revisions;
 using FenroNor.PlantToolResources.Resources;
 using FenroNor.PlantToolsCommon;
 using FenroNor.PlantToolsCommon.Cloud;
-using FenroNor.PlantToolsCommon.PlantLinkData;
-using FenroNor.PlantToolsCommon.SimpleDisposal;
-using FenroNor.PlantReporter.FrameWork;
 using DevExpress.Data;
 using DevExpress.Utils;
 using DevExpress.Utils.Menu;
@@ -26,7 +20,6 @@ using DevExpress.XtraGrid;
 using DevExpress.XtraGrid.Columns;
 using DevExpress.XtraGrid.Views.Base;
 using DevExpress.XtraGrid.Views.Grid;
-using DevExpress.XtraGrid.Views.Layout;
 using DevExpress.XtraLayout;
 using log4net;
 using System;
@@ -169,11 +162,11 @@ namespace FenroNor.PlantReporter.Revisions {
                 _changesCheckBox.Checked = prePrintSettings.CompareMode.HasFlag(CompareMode.Changes);
                 _additionsCheckBox.Checked = prePrintSettings.CompareMode.HasFlag(CompareMode.Additions);
                 _deletionsCheckBox.Checked = prePrintSettings.CompareMode.HasFlag(CompareMode.Deletions);
-                _fieldsInReportRadioButton.Checked = prePrintSettings.FieldsSelectionMode == FieldsSelectionModes.InReport;
-                _fieldsInQueryRadioButton.Checked = prePrintSettings.FieldsSelectionMode == FieldsSelectionModes.InQuery;
-                _valuesShowOldAndNewRadioButton.Checked = prePrintSettings.ValuesShowMode == ValuesShowModes.Old_And_New;
-                _valuesShowOnlyNewRadioButton.Checked = prePrintSettings.ValuesShowMode == ValuesShowModes.Only_New;
-                _valuesShowOnlyOldRadioButton.Checked = prePrintSettings.ValuesShowMode == ValuesShowModes.Only_Old;
+                _fieldsInReportRadioButton.Checked = prePrintSettings.FieldsSelectionMode == FieldsSelectionModes.FieldsInReport;
+                _fieldsInQueryRadioButton.Checked = prePrintSettings.FieldsSelectionMode == FieldsSelectionModes.FieldsInQuery;
+                _valuesShowOldAndNewRadioButton.Checked = prePrintSettings.ValuesShowMode == ValuesShowModes.ShowOldAndNew;
+                _valuesShowOnlyNewRadioButton.Checked = prePrintSettings.ValuesShowMode == ValuesShowModes.ShowOnlyNew;
+                _valuesShowOnlyOldRadioButton.Checked = prePrintSettings.ValuesShowMode == ValuesShowModes.ShowOnlyOld;
                 // Line break and delimiter are kept as a single flag, so exactly one of the two
                 // radio buttons ends up checked.
                 _valuesLineBreakRadioButton.Checked = prePrintSettings.ValuesLineBreak;
@@ -275,23 +268,23 @@ namespace FenroNor.PlantReporter.Revisions {
             // default of a new PrePrintSettings object.
             if (_valuesShowOldAndNewRadioButton.Checked)
             {
-                settings.ValuesShowMode = ValuesShowModes.Old_And_New;
+                settings.ValuesShowMode = ValuesShowModes.ShowOldAndNew;
             }
             else if (_valuesShowOnlyNewRadioButton.Checked)
             {
-                settings.ValuesShowMode = ValuesShowModes.Only_New;
+                settings.ValuesShowMode = ValuesShowModes.ShowOnlyNew;
             }
             else if (_valuesShowOnlyOldRadioButton.Checked)
             {
-                settings.ValuesShowMode = ValuesShowModes.Only_Old;
+                settings.ValuesShowMode = ValuesShowModes.ShowOnlyOld;
             }
             if (_fieldsInReportRadioButton.Checked)
             {
-                settings.FieldsSelectionMode = FieldsSelectionModes.InReport;
+                settings.FieldsSelectionMode = FieldsSelectionModes.FieldsInReport;
             }
             else if (_fieldsInQueryRadioButton.Checked)
             {
-                settings.FieldsSelectionMode = FieldsSelectionModes.InQuery;
+                settings.FieldsSelectionMode = FieldsSelectionModes.FieldsInQuery;
             }
             settings.ValuesLineBreak = _valuesLineBreakRadioButton.Checked;
             settings.ValuesDelimiter = _valuesDelimiterTextBox.Text;
@@ -379,7 +372,7 @@ namespace FenroNor.PlantReporter.Revisions {
             // revision records are stored there under a check out. A local project stores
             // directly into the database on disk.
             bool success = false;
-            bool isCollaborationProject = AcPlant.Utils.IsCollaborationProject(_projectFolder);
+            bool isCollaborationProject = Utils.IsCollaborationProject(_projectFolder);
             var collaborationUtils = PlantProjectConfig.SettingsManager.Instance.CollaborationUtils;
             if (isCollaborationProject && collaborationUtils != null)
             {
@@ -461,7 +454,7 @@ namespace FenroNor.PlantReporter.Revisions {
                                 // on the copy just taken from the server rather than on one loaded
                                 // earlier.
                                 RevisionsHandler.LoadRevisionsDatabase();
-                                success = RevisionsHandler.AddRevisionUnitsBatch(_reportName, units, ref storeFailureReason, onRowsStored);
+                                success = RevisionsHandler.AddRevisionUnitsBatch(_reportName, units, out storeFailureReason, onRowsStored);
                                 if (success)
                                 {
                                     collaborationUtils.CreateProjectFile(revisionsDatabaseServerFilePath);
@@ -495,7 +488,7 @@ namespace FenroNor.PlantReporter.Revisions {
                         {
                             // We already have the file checked out - just store on it.
                             RevisionsHandler.LoadRevisionsDatabase();
-                            success = RevisionsHandler.AddRevisionUnitsBatch(_reportName, units, ref storeFailureReason, onRowsStored);
+                            success = RevisionsHandler.AddRevisionUnitsBatch(_reportName, units, out storeFailureReason, onRowsStored);
                             if (success)
                             {
                                 collaborationUtils.CreateProjectFile(revisionsDatabaseServerFilePath);
@@ -565,7 +558,7 @@ namespace FenroNor.PlantReporter.Revisions {
                             pd.UpdateProgress(shown, string.Format(PlantToolsResources.PrePrintForm_StoreProgress, shown, totalStoreRows));
                         };
                     }
-                    success = RevisionsHandler.AddRevisionUnitsBatch(_reportName, units, ref storeFailureReason, onRowsStored);
+                    success = RevisionsHandler.AddRevisionUnitsBatch(_reportName, units, out storeFailureReason, onRowsStored);
                 }
                 finally
                 {
@@ -634,14 +627,14 @@ namespace FenroNor.PlantReporter.Revisions {
                             _reportName,
                             oldRevision.RevisionType,
                             oldRevision.Number,
-                            ReportTableTypes.Query,
+                            ReportTableTypes.Source,
                             tableGuid,
                             oldRevision.RecordGuid);
                         DataTable newDataTable = RevisionsHandler.GetRevisionData(
                             _reportName,
                             newRevision.RevisionType,
                             newRevision.Number,
-                            ReportTableTypes.Query,
+                            ReportTableTypes.Source,
                             tableGuid,
                             newRevision.RecordGuid);
                         // Both tables are filled with the same old and new revision pair, so rows
@@ -695,7 +688,7 @@ namespace FenroNor.PlantReporter.Revisions {
             Dictionary<GenericDialogButtonKey, string> genericDialogButtonsText = null;
             // The retry button gets its own caption, and the dialog result tells the caller
             // whether to try the check out again.
-            GenericDialog.ChangeButtonText(GenericDialogButtonKey.RetryBtnKey, PlantToolsResources.PR_VersionRevision_CannotCheckOut_Button_Retry, ref genericDialogButtonsText);
+            GenericDialog.ChangeButtonText(GenericDialogButtonKey.Retry, PlantToolsResources.PR_VersionRevision_CannotCheckOut_Button_Retry, ref genericDialogButtonsText);
             return GenericDialog.ShowOkCancelInfo(
                 1289,
                 null,

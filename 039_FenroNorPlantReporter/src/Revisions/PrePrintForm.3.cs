@@ -4,9 +4,6 @@ using System.Data;
 using System.Linq;
 using System.Windows.Forms;
 using FenroNor.ElriTor;
-using FenroNor.ElriTor.AutoCADMessaging;
-using FenroNor.ElriTor.Startup;
-using FenroNor.ElriTor.Utils;
 using FenroNor.PlantProjectConfig;
 using FenroNor.PlantProjectConfig.Configs;
 using FenroNor.PlantProjectConfig.Configs.PlantReporterConfig.Enums;
@@ -18,8 +15,6 @@ using FenroNor.PlantReporterCommon.Revisions;
 using FenroNor.PlantToolResources.Resources;
 using FenroNor.PlantToolsCommon;
 using DevExpress.XtraTreeList.Nodes;
-using PlantReporterResources.PlantReporter.Resources;
-using PlantReporterResources.PlantReporter.Resources.Forms;
 using Security = DevExpress.XtraReports.Security;
 
 namespace FenroNor.PlantReporter.Revisions
@@ -285,8 +280,8 @@ namespace FenroNor.PlantReporter.Revisions
 
             // In per-drawing PDF modes every checked drawing is its own unit even when its whole
             // folder is checked, since each drawing prints separately.
-            bool perPdfMode = OutputType == OutputType.PdfEachDrawing
-                              || OutputType == OutputType.PdfEachDrawingRevision;
+            bool perPdfMode = OutputType == OutputType.OneReportPerDrawing
+                              || OutputType == OutputType.OneReportPerObject;
             // Shared between folder and drawing units so a GUID reached twice, for example through
             // nested complete folders, yields one unit.
             HashSet<string> seen = new HashSet<string>();

@@ -8,15 +8,6 @@ using System.Windows.Forms;
 using FenroNor.PlantProjectConfig.Configs;
 using FenroNor.PlantProjectConfig.Configs.PlantReporterConfig.Revisions;
 using FenroNor.PlantProjectConfig.Configs.PlantReporterConfig.Revisions.Enums;
-using FenroNor.PlantProjectConfig.Contants;
-using FenroNor.PlantProjectConfig.Json;
-using FenroNor.PlantProjectConfig.Setup;
-using FenroNor.PlantReporter.Reports.RevisionReport;
-using FenroNor.PlantReporter.Revisions.CustomReport;
-using FenroNor.PlantReporter.Revisions.Export;
-using FenroNor.PlantReporterCommon.Config.Content;
-using FenroNor.PlantReporterCommon.Config.Definition;
-using FenroNor.PlantReporterCommon.Extensions;
 using FenroNor.PlantReporterCommon.Revisions;
 using FenroNor.PlantToolResources.Resources;
 using FenroNor.PlantToolsCommon;
@@ -31,8 +22,6 @@ using DevExpress.XtraGrid.Views.Grid;
 using DevExpress.XtraPrinting;
 using DevExpress.XtraReports.UI;
 using log4net;
-using PlantReporterCommon.Revisions.Export;
-using Utils;
 using XReport = DevExpress.XtraReports.UI.XtraReport;
 
 namespace FenroNor.PlantReporter.Revisions
@@ -130,10 +119,10 @@ namespace FenroNor.PlantReporter.Revisions
 
                 if (string.IsNullOrEmpty(nextIdentifier))
                 {
-                    string instruction = revisionType == RevisionTypes.VERSION
+                    string instruction = revisionType == RevisionTypes.Version
                         ? PlantToolsResources.Msg_NextVersionEmpty_MainInstruction
                         : PlantToolsResources.Msg_NextRevisionEmpty_MainInstruction;
-                    string message = revisionType == RevisionTypes.VERSION
+                    string message = revisionType == RevisionTypes.Version
                         ? PlantToolsResources.Msg_NextVersionEmpty_Content0
                         : PlantToolsResources.Msg_NextRevisionEmpty_Content0;
 
@@ -151,10 +140,10 @@ namespace FenroNor.PlantReporter.Revisions
                     // identifiers. Only stored entries of the same RevisionType clash.
                     if (!string.Equals(stored.Number, nextIdentifier)) continue;
 
-                    string instruction = revisionType == RevisionTypes.VERSION
+                    string instruction = revisionType == RevisionTypes.Version
                         ? PlantToolsResources.Msg_VersionAlreadyExists_MainInstruction
                         : PlantToolsResources.Msg_RevisionAlreadyExists_MainInstruction;
-                    string message = revisionType == RevisionTypes.VERSION
+                    string message = revisionType == RevisionTypes.Version
                         ? PlantToolsResources.Msg_VersionAlreadyExists_Content0
                         : PlantToolsResources.Msg_RevisionAlreadyExists_Content0;
 
@@ -245,7 +234,7 @@ namespace FenroNor.PlantReporter.Revisions
             var activeDefinition = GetActiveRevisionDefinition();
             // A sister version is only made when a REVISION is created and the active definition
             // has RevisionIsVersionMaster set. Creating a VERSION never produces one.
-            bool createSisterVersion = revisionType == RevisionTypes.REVISION
+            bool createSisterVersion = revisionType == RevisionTypes.Revision
                                        && activeDefinition != null
                                        && activeDefinition.RevisionIsVersionMaster;
             string sisterVersionNumber = createSisterVersion
@@ -322,7 +311,7 @@ namespace FenroNor.PlantReporter.Revisions
 
                     // The sister version is numbered with the reset number computed once before
                     // the loop. Every row's sister therefore shares one number.
-                    var sisterRevision = new Revision(RevisionTypes.VERSION, sisterVersionNumber)
+                    var sisterRevision = new Revision(RevisionTypes.Version, sisterVersionNumber)
                     {
                         FieldValues = customValues,
                     };
@@ -335,7 +324,7 @@ namespace FenroNor.PlantReporter.Revisions
 
                     var sisterUnit = new RevisionCreationUnit
                     {
-                        RevisionType = RevisionTypes.VERSION,
+                        RevisionType = RevisionTypes.Version,
                         Number = sisterVersionNumber,
                         PnPDrawingGuid = unitOut.PnPDrawingGuid,
                         Name = unitOut.Name,

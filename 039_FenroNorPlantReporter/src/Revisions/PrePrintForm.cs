@@ -119,7 +119,7 @@ namespace FenroNor.PlantReporter.Revisions
         [DesignerSerializationVisibility(DesignerSerializationVisibility.Hidden)]
         public TreeListNodes TreeNodes { private get; set; }
         [DesignerSerializationVisibility(DesignerSerializationVisibility.Hidden)]
-        public PlantProjectConfig.Configs.PlantReporterConfig.Enums.OutputType OutputType { private get; set; } = PlantProjectConfig.Configs.PlantReporterConfig.Enums.OutputType.Print;
+        public PlantProjectConfig.Configs.PlantReporterConfig.Enums.OutputType OutputType { private get; set; } = PlantProjectConfig.Configs.PlantReporterConfig.Enums.OutputType.OneReport;
         [DesignerSerializationVisibility(DesignerSerializationVisibility.Hidden)]
         public bool UseProjectData { private get; set; } = true;
 
@@ -193,8 +193,8 @@ namespace FenroNor.PlantReporter.Revisions
                 List<string> projectIds = null;
 
                 // Show a progress overlay while the query executes.
-                bool wantProgress = _queryDefinition.QueryType == PlantProjectConfig.Configs.PlantReporterConfig.Enums.QueryType.PlantProject
-                                 || _queryDefinition.QueryType == PlantProjectConfig.Configs.PlantReporterConfig.Enums.QueryType.MultiProject;
+                bool wantProgress = _queryDefinition.QueryType == PlantProjectConfig.Configs.PlantReporterConfig.Enums.QueryType.PIDClasses
+                                 || _queryDefinition.QueryType == PlantProjectConfig.Configs.PlantReporterConfig.Enums.QueryType.Plant3DClasses;
 
                 ProgressDialog progress = null;
                 try
@@ -207,11 +207,11 @@ namespace FenroNor.PlantReporter.Revisions
                         int totalClasses = Math.Max(1, Manager.Instance.CurrentProjectManagers.Count * _queryDefinition.Items.Count);
                         progress = new ProgressDialog(
                             PlantToolsResources.PrePrintForm_CreateProgress_Header,
-                            continueInfo: null,
+                            description: null,
                             progressComment: PlantToolsResources.ProgressBar_Comment,
-                            lastComment: null,
-                            totalClasses: totalClasses,
-                            isPartOfChunk: true);
+                            progressMessage: null,
+                            maximum: totalClasses,
+                            showPercentage: true);
                         // The dialog is positioned after Show, so Location is set on a dialog that
                         // is already open.
                         progress.Show(this, false);

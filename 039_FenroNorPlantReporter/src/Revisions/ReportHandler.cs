@@ -3,9 +3,6 @@ using DevExpress.XtraReports.Parameters;
 using DevExpress.XtraReports.UI;
 using DevExpress.XtraPrinting;
 using DevExpress.XtraReports.UserDesigner;
-using DevExpress.Data.Linq.Helpers;
-using FenroNor.PlantTools.Helpers;
-using DevExpress.XtraReports.Expressions.Errors;
 using DevExpress.Data.Filtering;
 using DevExpress.XtraEditors.Filtering;
 using DevExpress.XtraPrinting.Native;
@@ -324,7 +321,7 @@ namespace FenroNor.PlantReporter.Revisions
         /// objects because the parameters loaded with the layout are cleared first. The data source
         /// is copied only when asked for.
         /// </summary>
-        public static XtraReport CloneReport(XtraReport report, bool setDataSource)
+        public static XtraReport CloneReport(XtraReport report, bool setDataSource = false)
         {
             if (report == null)return null;
 

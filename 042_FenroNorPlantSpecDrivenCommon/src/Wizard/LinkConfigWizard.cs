@@ -8,6 +8,9 @@ using FenroNor.PlantToolLogger;
 using FenroNor.PlantToolsCommon.Wizard;
 using log4net;
 using System.Windows.Forms;
+using Enums = FenroNor.PlantProjectConfig.Configs.SpecDrivenConfig.Enums;
+using SpecDrivenLinkConfig = FenroNor.PlantProjectConfig.Configs.SpecDrivenConfig.SpecDrivenLinkConfig;
+using NonSpecDrivenLinkConfig = FenroNor.PlantProjectConfig.Configs.SpecDrivenConfig.NonSpecDrivenLinkConfig;
 
 namespace FenroNor.PlantSpecDrivenCommon.Wizard
 {
@@ -70,7 +73,7 @@ namespace FenroNor.PlantSpecDrivenCommon.Wizard
 
         #region ctor
 
-        public LinkConfigWizard(AcPlantCommon.IPlantProject_ project, IConfigsManager configsMng, SpecDrivenBaseConfiguration config, bool allowAddingNewPropertiesForMappedFields, bool isNewConfiguration)
+        public LinkConfigWizard(FenroNor.ElriTor.IPlantProject_ project, IConfigsManager configsMng, SpecDrivenBaseConfiguration config, bool allowAddingNewPropertiesForMappedFields, bool isNewConfiguration)
         {
             // set members
             _project = project;
@@ -375,7 +378,7 @@ namespace FenroNor.PlantSpecDrivenCommon.Wizard
                 {
                     _extDataSource = null;
                 }
-                else if (_config != null && _config.LinkConfigType == Enums.ConfigurationType.Sdc)
+                else if (_config != null && _config.LinkConfigType == Enums.ConfigurationType.SpecDriven)
                 {
                     // Runs only when the cached source's path no longer matches the configured
                     // file, so the old registration is released before a new one is taken. Without
@@ -404,7 +407,7 @@ namespace FenroNor.PlantSpecDrivenCommon.Wizard
             }
         }
 
-        internal AcPlantCommon.IPlantProject_ Project
+        internal FenroNor.ElriTor.IPlantProject_ Project
         {
             get { return _project; }
         }
@@ -457,11 +460,11 @@ namespace FenroNor.PlantSpecDrivenCommon.Wizard
             }
         }
 
-        internal AcPlantCommon.IClassDefinition LinkConfigValveClassDefinition
+        internal FenroNor.ElriTor.IClassDefinition LinkConfigValveClassDefinition
         {
             get
             {
-                AcPlantCommon.IClassDefinition result = null;
+                FenroNor.ElriTor.IClassDefinition result = null;
 
                 if (_project != null &&
                     _project.PnIdProjectPart != null &&
@@ -475,11 +478,11 @@ namespace FenroNor.PlantSpecDrivenCommon.Wizard
             }
         }
 
-        internal AcPlantCommon.IClassDefinition LinkConfigPartFamilySpecDefinition
+        internal FenroNor.ElriTor.IClassDefinition LinkConfigPartFamilySpecDefinition
         {
             get
             {
-                AcPlantCommon.IClassDefinition result = null;
+                FenroNor.ElriTor.IClassDefinition result = null;
 
                 if (_project != null &&
                     !string.IsNullOrEmpty(SpecDrivenConfig.ExternalTableSettings.ExternalTableName) &&
@@ -493,11 +496,11 @@ namespace FenroNor.PlantSpecDrivenCommon.Wizard
             }
         }
 
-        internal AcPlantCommon.IClassDefinition PipeLinesClassDefinition
+        internal FenroNor.ElriTor.IClassDefinition PipeLinesClassDefinition
         {
             get
             {
-                AcPlantCommon.IClassDefinition result = null;
+                FenroNor.ElriTor.IClassDefinition result = null;
 
                 if (_project != null &&
                     _project.PnIdProjectPart != null &&
@@ -530,7 +533,7 @@ namespace FenroNor.PlantSpecDrivenCommon.Wizard
         /// </summary>
         internal void CreateNewConfiguration(Enums.ConfigurationType configType)
         {
-            if(configType == Enums.ConfigurationType.Sdc)
+            if(configType == Enums.ConfigurationType.SpecDriven)
             {
                 _config = SpecDrivenLinkConfig.SpecDrivenLinkConfiguration.CreateNew();
                 return;

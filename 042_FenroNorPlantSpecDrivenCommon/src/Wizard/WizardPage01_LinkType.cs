@@ -4,7 +4,6 @@ namespace FenroNor.PlantSpecDrivenCommon.Wizard
     using FenroNor.PlantToolResources;
     using FenroNor.PlantToolResources.Resources;
     using FenroNor.PlantToolsCommon;
-    using FenroNor.PlantToolsCommon.Controls;
     using log4net;
     using System;
     using System.Windows.Forms;
@@ -122,12 +121,12 @@ namespace FenroNor.PlantSpecDrivenCommon.Wizard
                     // A configuration is created only on the first leave with none selected. Later
                     // leaves reuse it, so the type choice cannot change after that.
                     Wizard.CreateNewConfiguration(PlantProjectConfig.Configs.SpecDrivenConfig.Enums.ConfigurationType
-                        .SdcLinkConfig);
+                        .SpecDriven);
                 }
                 else
                 {
                     Wizard.CreateNewConfiguration(PlantProjectConfig.Configs.SpecDrivenConfig.Enums.ConfigurationType
-                        .NonSdcLinkConfig);
+                        .NonSpecDriven);
                 }
             }
             // Leaving is never refused; the radio pair always has a selection.
@@ -164,14 +163,14 @@ namespace FenroNor.PlantSpecDrivenCommon.Wizard
                 _sdcRadioBtn.Checked =
                     (Wizard.Configuration.LinkConfigType ==
                      PlantProjectConfig.Configs.SpecDrivenConfig.Enums.ConfigurationType
-                         .SdcLinkConfig);
+                         .SpecDriven);
 
                 // Each button is set from its own comparison. If LinkConfigType matches neither
                 // value, both stay unchecked.
                 _nsdcRadioBtn.Checked =
                     (Wizard.Configuration.LinkConfigType ==
                      PlantProjectConfig.Configs.SpecDrivenConfig.Enums.ConfigurationType
-                         .NonSdcLinkConfig);
+                         .NonSpecDriven);
                 // An existing configuration fixes the link type, so both choices are locked.
                 _sdcRadioBtn.Enabled = false;
                 _nsdcRadioBtn.Enabled = false;

@@ -16,6 +16,7 @@ namespace FenroNor.ElriTor.Enums
         InvalidDrawingArgs = -7,
         InvalidLicense = -8,
         InvalidVersionRevisionArguments = -9,
-        InvalidFolderArgs = -10
+        InvalidFolderArgs = -10,
+        PrintError = -11
     }
 }

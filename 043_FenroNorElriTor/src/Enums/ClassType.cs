@@ -5,7 +5,9 @@ namespace FenroNor.ElriTor.Enums
         None,
         PID,
         P3D,
-        ORTHO
+        ORTHO,
+        /// <summary>The drawings' own properties (drawing-property links).</summary>
+        Drawing
     }
 
     /// <summary>

@@ -16,6 +16,8 @@ namespace FenroNor.ElriTor.Enums
         Equipment = 8,
         Pipeline = 16,
         PipingNetwork = 32,
-        None = 0
+        None = 0,
+        // Every kind of object: placed and not placed ones.
+        All = Placed | NonGraphicalNotPlaced | GraphicalNotPlaced
     }
 }

@@ -22,6 +22,8 @@ namespace FenroNor.ElriTor.Enums
         /// <summary>The external value leads; differences are shown in a dialog.</summary>
         ExternalMasterSyncWithDialog,
         /// <summary>Synchronised by the synchronise command.</summary>
-        SyncWithAcCommand
+        SyncWithAcCommand,
+        Local,
+        Global,
     }
 }

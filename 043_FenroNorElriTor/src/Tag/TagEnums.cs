@@ -17,6 +17,10 @@ namespace FenroNor.ElriTor.Tag
         TargetObject,
         OtherObject,
         Project,
-        Drawing
+        Drawing,
+        Property,
+        Input,
+        AutogenProperty,
+        ITEMTAG1Prop,
     }
 }

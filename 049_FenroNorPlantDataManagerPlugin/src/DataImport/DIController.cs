@@ -1,10 +1,7 @@
 using FenroNor.AcPlant;
 using FenroNor.ElriTor.Enums;
-using FenroNor.PlantDataManager.Core;
-using FenroNor.PlantDataManager.UI.Dialogs;
 using FenroNor.PlantProjectConfig.Configs.PDMSettings.Utils;
 using FenroNor.PlantToolLogger;
-using FenroNor.PlantToolsCommon.Interfaces;
 using System;
 using System.Windows.Forms;
 

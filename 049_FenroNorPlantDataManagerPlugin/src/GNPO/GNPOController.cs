@@ -215,7 +215,7 @@ namespace FenroNor.PlantDataManagerPlugin.GNPO
       {
          get
          {
-            if (this._activePartType == ProjectPartType.Drawings)
+            if (this._activePartType == ProjectPartType.PnId)
             {
                return _pidModel;
             }
@@ -228,7 +228,7 @@ namespace FenroNor.PlantDataManagerPlugin.GNPO
 
       internal bool IsPartTypeAvailable( ProjectPartType prjPartType )
       {
-         return (prjPartType == ProjectPartType.Drawings);
+         return (prjPartType == ProjectPartType.PnId);
       }
 
       internal string GetProjectItemDisplayName( PnPProjectItem item )
@@ -254,7 +254,7 @@ namespace FenroNor.PlantDataManagerPlugin.GNPO
          _currentProject = ProjectManager.GetCurrentProject();
          if (_currentProject != null)
          {
-            ProjectPartManager prjPidManager = _currentProject.GetProjectPartManager( ProjectPartType.Drawings );
+            ProjectPartManager prjPidManager = _currentProject.GetProjectPartManager( ProjectPartType.PnId );
             if (prjPidManager != null)
             {
                _pidModel = new GNPOProjectPartModel( prjPidManager );
@@ -263,7 +263,7 @@ namespace FenroNor.PlantDataManagerPlugin.GNPO
                ConnectCurrentProjectEvents();
                // The active part is set directly rather than through the property, which avoids an
                // extra ActivePartChanged update; the ActiveProjectChanged update below covers it.
-               _activePartType = ProjectPartType.Drawings;
+               _activePartType = ProjectPartType.PnId;
             }
          }
 

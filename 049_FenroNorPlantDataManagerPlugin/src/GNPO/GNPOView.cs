@@ -12,7 +12,6 @@ using FenroNor.PlantToolLogger;
 using FenroNor.PlantToolResources.Resources;
 using FenroNor.PluginUtils;
 using Autodesk.AutoCAD.ApplicationServices;
-using Autodesk.ProcessPower.PnP3dProject;
 using Autodesk.ProcessPower.ProjectManager;
 using DevExpress.Utils;
 using DevExpress.XtraEditors;
@@ -380,10 +379,10 @@ namespace FenroNor.PlantDataManagerPlugin.GNPO
 
                 var partType = _controller.ActiveProjectPartType;
                 // Any part type other than PINP selects the second (P3D) button.
-                radioGroupParts.SelectedIndex = (partType == ProjectPartType.PINP) ? 0 : 1;
+                radioGroupParts.SelectedIndex = (partType == ProjectPartType.PnId) ? 0 : 1;
 
-                _pidClassesRadioBtn.Enabled = _controller.IsPartTypeAvailable(ProjectPartType.PINP);
-                _p3dClassesRadioBtn.Enabled = _controller.IsPartTypeAvailable(ProjectPartType.MODL);
+                _pidClassesRadioBtn.Enabled = _controller.IsPartTypeAvailable(ProjectPartType.PnId);
+                _p3dClassesRadioBtn.Enabled = _controller.IsPartTypeAvailable(ProjectPartType.Piping);
             }
             else
             {
@@ -1227,7 +1226,7 @@ namespace FenroNor.PlantDataManagerPlugin.GNPO
         {
             // Index 0 maps to PINP and any other index to MODL. This mirrors the mapping in
             // UpdateActivePartType.
-            ProjectPartType receivedPartType = radioGroupParts.SelectedIndex == 0 ? ProjectPartType.PINP : ProjectPartType.MODL;
+            ProjectPartType receivedPartType = radioGroupParts.SelectedIndex == 0 ? ProjectPartType.PnId : ProjectPartType.Piping;
 
             // The controller is written only on a real change. When UpdateActivePartType sets
             // SelectedIndex from the controller's own value, this handler fires but does not push

@@ -38,7 +38,7 @@ namespace FenroNor.PlantToolsCommon.Cloud
 
         void CheckIn(string[] filePathsOrGuids, string comment, bool keepCheckedOut);
 
-        void AddOrCheckIn(string[] filePathsOrGuids, string comment, bool keepCheckedOut);
+        void AddOrCheckIn(string[] filePathsOrGuids, string comment, bool keepCheckedOut = false);
 
         bool IsFileCheckedOutByMe(string filePathOrGuid);
 

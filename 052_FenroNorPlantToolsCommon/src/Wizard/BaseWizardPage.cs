@@ -73,6 +73,12 @@ namespace FenroNor.PlantToolsCommon.Wizard
             return true;
         }
 
+        /// <summary>Tells the wizard that <see cref="IsCompleted"/> may have changed.</summary>
+        protected void RaiseCompletedStatusChangedEvent()
+        {
+            CompletedStatusChanged?.Invoke(this, EventArgs.Empty);
+        }
+
         #endregion
     }
 }

@@ -21,8 +21,16 @@ namespace DevExpress.Drawing
         public static DXImageFormat Tiff { get; } = new DXImageFormat(ImageFormat.Tiff);
         public static DXImageFormat Wmf { get; } = new DXImageFormat(ImageFormat.Wmf);
 
+        public static bool operator ==(DXImageFormat left, DXImageFormat right) => ReferenceEquals(left, right);
+
+        public static bool operator !=(DXImageFormat left, DXImageFormat right) => !ReferenceEquals(left, right);
+
+        public override bool Equals(object obj) => ReferenceEquals(this, obj);
+
+        public override int GetHashCode() => Format.Guid.GetHashCode();
+
         /// <summary>The shared instance for a System.Drawing format (by its Guid), or null.</summary>
-        public static explicit operator DXImageFormat(ImageFormat format)
+        public static implicit operator DXImageFormat(ImageFormat format)
         {
             foreach (DXImageFormat candidate in new[] { Bmp, Emf, Gif, Jpeg, Png, Tiff, Wmf })
             {

@@ -10,6 +10,9 @@ namespace DevExpress.LookAndFeel
         public static class ForeColors
         {
             public static Color Critical => Color.Red;
+            public static Color Warning => Color.DarkOrange;
+            public static Color Question => Color.RoyalBlue;
+            public static Color DisabledText => SystemColors.GrayText;
         }
     }
 }

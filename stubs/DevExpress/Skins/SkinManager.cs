@@ -20,7 +20,8 @@ namespace DevExpress.Skins
         public static void EnableMdiFormSkins() { }
         public static void DisableFormSkins() { AllowFormSkins = false; }
         public static bool AllowFormSkins { get; private set; }
-        public void RegisterAssembly(System.Reflection.Assembly assembly) { }
+        /// <summary>Registers the skins of an assembly; true when there is an assembly to take them from.</summary>
+        public bool RegisterAssembly(System.Reflection.Assembly assembly) => assembly != null;
         public SkinContainer GetSkin(string name) => _skins.FirstOrDefault(s => s.SkinName == name);
     }
 }

@@ -17,6 +17,13 @@ namespace DevExpress.Utils
         private Color _foreColor = Color.Empty, _backColor = Color.Empty;
 
         public AppearanceObject() { Options = new AppearanceOptions(); TextOptions = new TextOptions(); }
+        /// <summary>Fills the bounds with the back colour (the control's window colour when none is set).</summary>
+        public void DrawBackground(DevExpress.Utils.Drawing.GraphicsCache cache, Rectangle bounds)
+        {
+            using (var brush = new SolidBrush(BackColor.IsEmpty ? SystemColors.Window : BackColor)) cache.Graphics.FillRectangle(brush, bounds);
+        }
+        /// <summary>The string format of the text options: one line, vertically centred, trimmed with an ellipsis.</summary>
+        public StringFormat GetStringFormat() => new StringFormat(StringFormatFlags.NoWrap) { LineAlignment = StringAlignment.Center, Trimming = StringTrimming.EllipsisCharacter };
 
         public event EventHandler Changed;
 
@@ -33,6 +40,8 @@ namespace DevExpress.Utils
         public TextOptions TextOptions { get; }
 
         public Font GetFont() => _font ?? Control.DefaultFont;
+        public Brush GetForeBrush(DevExpress.Utils.Drawing.GraphicsCache cache) => new SolidBrush(GetForeColor());
+
         public Color GetForeColor() => _foreColor.IsEmpty ? SystemColors.ControlText : _foreColor;
         public Color GetBackColor() => _backColor.IsEmpty ? SystemColors.Control : _backColor;
 

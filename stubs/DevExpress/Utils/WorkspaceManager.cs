@@ -35,7 +35,7 @@ namespace DevExpress.Utils
             if (TargetControl == null) return;
             var serializable = TargetControl as IXtraSerializable;
             serializable?.OnStartSerializing();
-            _workspaces[name] = LayoutProperties().ToDictionary(p => p.Name, p => TypeDescriptor.GetConverter(p.PropertyType).ConvertToInvariantString(p.GetValue(TargetControl)));
+            _workspaces[name] = LayoutProperties().Where(p => !SerializingCancelled(p.Name)).ToDictionary(p => p.Name, p => TypeDescriptor.GetConverter(p.PropertyType).ConvertToInvariantString(p.GetValue(TargetControl)));
             serializable?.OnEndSerializing();
         }
 
@@ -95,5 +95,12 @@ namespace DevExpress.Utils
 
         /// <summary>Raised for each property a workspace is about to save; Cancel leaves it out.</summary>
         public event PropertyCancelEventHandler PropertySerializing;
+
+        private bool SerializingCancelled(string propertyName)
+        {
+            var args = new PropertyCancelEventArgs(TargetControl, propertyName);
+            PropertySerializing?.Invoke(this, args);
+            return args.Cancel;
+        }
 }
 }

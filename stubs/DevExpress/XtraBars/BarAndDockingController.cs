@@ -10,11 +10,13 @@ using DevExpress.LookAndFeel;
 
 namespace DevExpress.XtraBars
 {
-    public class BarAndDockingController : Component
+    public class BarAndDockingController : Component, ISupportInitialize
     {
         public BarAndDockingController() { }
         public BarAndDockingController(IContainer container) { container?.Add(this); }
         public UserLookAndFeel LookAndFeel { get; } = new UserLookAndFeel(null);
         public BarManagerProperties PropertiesBar { get; } = new BarManagerProperties();
+        public void BeginInit() { }
+        public void EndInit() { }
     }
 }

@@ -12,7 +12,7 @@ namespace DevExpress.XtraBars
 {
     public class BarManagerProperties
     {
-        public DefaultBoolean AllowLinkLighting { get; set; }
+        public bool AllowLinkLighting { get; set; } = true;
         public bool LargeIcons { get; set; }
         public Size DefaultGlyphSize { get; set; }
         public Size DefaultLargeGlyphSize { get; set; }

@@ -15,6 +15,8 @@ namespace DevExpress.XtraBars
         public StringAlignment TextAlignment { get; set; }
         public bool AutoSize { get; set; } = true;
         public bool AllowRightClickInMenu { get; set; }
+        /// <summary>Repaints the item now.</summary>
+        public void Refresh() { Manager?.Form?.Update(); }
         protected override ToolStripItem CreateViewCore(BarItemLink link, bool inMenu) => new ToolStripLabel();
         protected override void UpdateView(ToolStripItem v) { base.UpdateView(v); v.DisplayStyle = v.Image != null ? ToolStripItemDisplayStyle.ImageAndText : ToolStripItemDisplayStyle.Text; }
     }

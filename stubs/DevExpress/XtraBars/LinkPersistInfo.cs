@@ -19,6 +19,7 @@ namespace DevExpress.XtraBars
         public LinkPersistInfo(BarLinkUserDefines userDefine, BarItem item, string caption, bool beginGroup, bool mostRecentlyUsed, bool visible, int width, BarItemPaintStyle paintStyle) : this(item, beginGroup) { PaintStyle = paintStyle; }
         public LinkPersistInfo(BarLinkUserDefines userDefine, BarItem item, bool beginGroup, string caption, string keyTip, string dropDownKeyTip, bool mostRecentlyUsed, bool visible, int width, Image image, BarItemPaintStyle paintStyle) : this(item, beginGroup) { PaintStyle = paintStyle; }
         public LinkPersistInfo(BarItem item, bool beginGroup, bool mostRecentlyUsed) : this(item, beginGroup) { }
+        public LinkPersistInfo(BarLinkUserDefines userDefine, BarItem item, string caption, bool beginGroup, bool mostRecentlyUsed, bool visible, int width) : this(item, beginGroup) { }
         public BarItem Item { get; }
         public bool BeginGroup { get; }
         public BarItemPaintStyle PaintStyle { get; }

@@ -26,7 +26,7 @@ namespace DevExpress.XtraBars
         public bool ShowCaption { get; set; }
         public DevExpress.XtraBars.Ribbon.RibbonControl Ribbon { get; set; }
         public bool Visible => _strip != null && _strip.Visible;
-        public event EventHandler BeforePopup;
+        public event CancelEventHandler BeforePopup;
         public event CancelEventHandler Popup;
         public event EventHandler CloseUp;
         public BarItemLink AddItem(BarItem item) => ItemLinks.Add(item);
@@ -35,7 +35,9 @@ namespace DevExpress.XtraBars
         public void ShowPopup(Point screenPoint) => ShowPopup(Manager, screenPoint);
         public void ShowPopup(BarManager manager, Point screenPoint)
         {
-            BeforePopup?.Invoke(this, EventArgs.Empty);
+            var before = new CancelEventArgs();
+            BeforePopup?.Invoke(this, before);
+            if (before.Cancel) return;
             var e = new CancelEventArgs();
             Popup?.Invoke(this, e);
             if (e.Cancel) return;

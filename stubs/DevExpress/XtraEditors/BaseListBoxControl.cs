@@ -25,6 +25,30 @@ namespace DevExpress.XtraEditors
         public DevExpress.XtraEditors.ViewInfo.BaseControlViewInfo GetViewInfo() => new DevExpress.XtraEditors.ViewInfo.BaseListBoxViewInfo(this);
         public event CustomItemDisplayTextEventHandler CustomItemDisplayText;
         public event ListBoxDrawItemEventHandler DrawItemEx;
+        private ListBoxDrawItemEventHandler _drawItem;
+        /// <summary>Draws an item: attaching a handler makes the list owner-drawn; an item the handler leaves unhandled is drawn as usual.</summary>
+        public new event ListBoxDrawItemEventHandler DrawItem
+        {
+            add { _drawItem += value; DrawMode = DrawMode.OwnerDrawFixed; }
+            remove { _drawItem -= value; if (_drawItem == null) DrawMode = DrawMode.Normal; }
+        }
+        protected override void OnDrawItem(DrawItemEventArgs e)
+        {
+            if (_drawItem != null && e.Index >= 0 && e.Index < Items.Count)
+            {
+                var appearance = new AppearanceObject { Font = e.Font, ForeColor = e.ForeColor, BackColor = e.BackColor };
+                var args = new ListBoxDrawItemEventArgs(new DevExpress.Utils.Drawing.GraphicsCache(e.Graphics), appearance, e.Bounds, Items[e.Index], e.Index, e.State);
+                _drawItem(this, args);
+                if (args.Handled) return;
+                e.DrawBackground();
+                TextRenderer.DrawText(e.Graphics, GetItemText(Items[e.Index]), e.Font, e.Bounds, e.ForeColor, TextFormatFlags.VerticalCenter | TextFormatFlags.Left);
+                e.DrawFocusRectangle();
+                return;
+            }
+            base.OnDrawItem(e);
+        }
+        /// <summary>Makes the list take its items from the data source now (WinForms binds at once; nothing is left to do).</summary>
+        public void ForceInitialize() { }
         public object GetItem(int index) => index >= 0 && index < Items.Count ? Items[index] : null;
         public object GetItemValue(int index) => GetItem(index) is DevExpress.XtraEditors.Controls.ListBoxItem li ? li.Value : GetItem(index);
         public string GetItemText(int index) => GetItemText(GetItem(index));

@@ -27,9 +27,23 @@ namespace DevExpress.XtraEditors
         {
             base.OnItemCheck(ice);
             if (BaseItems[ice.Index] is DevExpress.XtraEditors.Controls.CheckedListBoxItem item) item.CheckState = ice.NewValue;
+            if (!_applyingCheckMember && !string.IsNullOrEmpty(_checkMember) && BaseItems[ice.Index] is System.Data.DataRowView row && row.Row.Table.Columns.Contains(_checkMember))
+                row.Row[_checkMember] = ice.NewValue == CheckState.Checked;
             int index = ice.Index; var state = ice.NewValue;
             if (IsHandleCreated) BeginInvoke(new Action(() => ItemCheck?.Invoke(this, new DevExpress.XtraEditors.Controls.ItemCheckEventArgs(index, state))));
             else ItemCheck?.Invoke(this, new DevExpress.XtraEditors.Controls.ItemCheckEventArgs(index, state));
+        }
+        private string _checkMember;
+        private bool _applyingCheckMember;
+        /// <summary>The data source field that holds each item's check state (a bool); checking an item writes it back.</summary>
+        public string CheckMember { get => _checkMember; set { _checkMember = value; ApplyCheckMember(); } }
+        protected override void OnDataSourceChanged(EventArgs e) { base.OnDataSourceChanged(e); ApplyCheckMember(); }
+        private void ApplyCheckMember()
+        {
+            if (string.IsNullOrEmpty(_checkMember) || DataSource == null) return;
+            _applyingCheckMember = true;
+            try { for (int i = 0; i < BaseItems.Count; i++) SetItemChecked(i, FilterItemOnProperty(BaseItems[i], _checkMember) is bool b && b); }
+            finally { _applyingCheckMember = false; }
         }
         public new CheckedListBoxItemCollection Items => _items ?? (_items = new CheckedListBoxItemCollection(this));
         private CheckedListBoxItemCollection _items;

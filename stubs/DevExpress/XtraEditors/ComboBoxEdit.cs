@@ -35,6 +35,8 @@ namespace DevExpress.XtraEditors
         protected override RepositoryItem CreateRepositoryItem() => new RepositoryItemComboBox();
         [DesignerSerializationVisibility(DesignerSerializationVisibility.Content)]
         public new RepositoryItemComboBox Properties => (RepositoryItemComboBox)base.Properties;
+        /// <summary>Draws an item of the list (the Properties' event).</summary>
+        public event ListBoxDrawItemEventHandler DrawItem { add => Properties.DrawItem += value; remove => Properties.DrawItem -= value; }
         protected override bool IsDrawnByInner(EditorButton button) => button.Kind == ButtonPredefines.Combo || button.Kind == ButtonPredefines.DropDown;
 
         public event EventHandler SelectedIndexChanged;

@@ -14,6 +14,7 @@ namespace DevExpress.XtraEditors
     /// <summary>A captioned group box: a WinForms group box.</summary>
     public class GroupControl : GroupBox, ISupportInitialize
     {
+        public DevExpress.Utils.ToolTipController ToolTipController { get; set; }
         public GroupControl()
         {
             Appearance = new AppearanceObject();

@@ -43,6 +43,8 @@ namespace DevExpress.XtraEditors
         private DevExpress.XtraEditors.Popup.PopupLookUpEditForm _popupForm;
         /// <summary>The popup window (its width sets the drop-down width of the list).</summary>
         public Control PopupWindow => _popupForm ?? (_popupForm = new DevExpress.XtraEditors.Popup.PopupLookUpEditForm(this));
+        /// <summary>The drop-down form of the editor.</summary>
+        public DevExpress.XtraEditors.Popup.PopupLookUpEditForm GetPopupEditForm() => (DevExpress.XtraEditors.Popup.PopupLookUpEditForm)PopupWindow;
         public int ItemIndex { get => IndexOfValue(EditValue); set { var rows = Properties.GetRows(); EditValue = value >= 0 && value < rows.Count ? RepositoryItemLookUpEditBase.GetFieldValue(rows[value], Properties.ValueMember) : null; } }
         /// <summary>The data source row of the current value.</summary>
         public object GetSelectedDataRow() => Properties.GetDataSourceRowByKeyValue(EditValue);

@@ -20,7 +20,10 @@ namespace DevExpress.XtraEditors
             Spin.ValueChanged += (s, e) => { if (!UpdatingInner) SetEditValue(Spin.Value, true); };
             Spin.TextChanged += (s, e) => RaiseTextChanged();
             base.EditValue = 0m;
+            EditValueChanged += (s, e) => ValueChanged?.Invoke(this, e);
         }
+        /// <summary>Raised with EditValueChanged: the number changed.</summary>
+        public event EventHandler ValueChanged;
         private NumericUpDown Spin => (NumericUpDown)InnerControl;
         protected override Control CreateInnerControl() => new NumericUpDown { Minimum = decimal.MinValue, Maximum = decimal.MaxValue, DecimalPlaces = 0 };
         protected override RepositoryItem CreateRepositoryItem() => new RepositoryItemSpinEdit();

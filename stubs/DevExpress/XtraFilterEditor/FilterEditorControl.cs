@@ -29,6 +29,7 @@ namespace DevExpress.XtraFilterEditor
         }
 
         public object SourceControl { get; set; }
+        public new DevExpress.XtraEditors.Controls.BorderStyles BorderStyle { get; set; }
         /// <summary>Set when the user edited the filter text; the owner resets it.</summary>
         public bool IsModified { get; set; }
         public DevExpress.XtraEditors.FilterControlAllowAggregateEditing AllowAggregateEditing { get; set; }
@@ -60,6 +61,21 @@ namespace DevExpress.XtraFilterEditor
 
         /// <summary>The fields the filter may name: the source's columns, else FilterColumns.</summary>
         public IEnumerable<string> FieldNames => (SourceControl as IFilteredComponent)?.CreateFilterColumnCollection().OfType<FilterColumn>().Select(c => c.FieldName) ?? FilterColumns.Select(c => c.FieldName);
+
+        /// <summary>The filter control inside the editor: here the editor itself.</summary>
+        public FilterEditorControl FilterControl => this;
+
+        /// <summary>Takes the typed text as the filter, as if the user had confirmed it.</summary>
+        public void ApplyFilter()
+        {
+            if ((_text.Text ?? "") != _filter) OnTextEdited();
+        }
+
+        /// <summary>Raises FilterTextChanged for the current filter text.</summary>
+        protected void RaiseFilterTextChanged()
+        {
+            FilterTextChanged?.Invoke(this, new FilterTextChangedEventArgs(_filter, true));
+        }
 
         private void OnTextEdited()
         {

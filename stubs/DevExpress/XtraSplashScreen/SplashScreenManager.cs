@@ -18,6 +18,8 @@ namespace DevExpress.XtraSplashScreen
         private Form _form;
 
         public SplashScreenManager() { }
+        /// <summary>The skin the splash screens are drawn with.</summary>
+        public static string SkinName { get; set; }
         public SplashScreenManager(IContainer container) { container?.Add(this); }
         public SplashScreenManager(Form parentForm, Type splashFormType, bool useFadeIn, bool useFadeOut) { _parent = parentForm; _formType = splashFormType; }
         public SplashScreenManager(Form parentForm, Type splashFormType, bool useFadeIn, bool useFadeOut, bool allowGlowEffect) : this(parentForm, splashFormType, useFadeIn, useFadeOut) { }

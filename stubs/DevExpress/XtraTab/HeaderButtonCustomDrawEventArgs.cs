@@ -11,6 +11,12 @@ namespace DevExpress.XtraTab
 {
     public class HeaderButtonCustomDrawEventArgs : EventArgs
     {
+        public HeaderButtonCustomDrawEventArgs() { }
+        public HeaderButtonCustomDrawEventArgs(DevExpress.XtraTab.Buttons.CustomHeaderButton button, Graphics graphics, Rectangle bounds) { Button = button; Graphics = graphics; Bounds = bounds; }
         public bool Handled { get; set; }
+        /// <summary>The header button being drawn.</summary>
+        public DevExpress.XtraTab.Buttons.CustomHeaderButton Button { get; }
+        public Graphics Graphics { get; }
+        public Rectangle Bounds { get; }
     }
 }

@@ -14,6 +14,8 @@ namespace DevExpress.XtraTab
     /// <summary>A tab control over a WinForms tab control; its TabPages hold hidden pages too.</summary>
     public class XtraTabControl : TabControl, ISupportInitialize
     {
+        /// <summary>The space around the tab pages.</summary>
+        public new System.Windows.Forms.Padding Padding { get; set; }
         private XtraTabPage _lastSelected;
         private bool _updating;
 

@@ -26,6 +26,25 @@ namespace DevExpress.XtraTreeList
         private bool _checkSync;
         private ToolTipController _toolTipController;
 
+        /// <summary>Sorts the nodes on the level of <paramref name="node"/> by the comparer; with <paramref name="recursive"/> every level below them too.</summary>
+        public void Sort(TreeListNode node, IComparer<TreeListNode> comparer, bool recursive)
+        {
+            if (node == null || comparer == null) return;
+            BeginUpdate();
+            try { SortLevel(((TreeNode)node).Parent?.Nodes ?? base.Nodes, comparer, recursive); }
+            finally { EndUpdate(); }
+        }
+        private static void SortLevel(TreeNodeCollection nodes, IComparer<TreeListNode> comparer, bool recursive)
+        {
+            List<TreeListNode> sorted = nodes.OfType<TreeListNode>().ToList();
+            List<TreeListNode> ordered = sorted.Select((n, i) => new { n, i }).OrderBy(x => x.n, comparer).ThenBy(x => x.i).Select(x => x.n).ToList();
+            if (!ordered.SequenceEqual(sorted))
+            {
+                foreach (TreeListNode n in sorted) n.Remove();
+                foreach (TreeListNode n in ordered) nodes.Add(n);
+            }
+            if (recursive) foreach (TreeListNode n in ordered) SortLevel(((TreeNode)n).Nodes, comparer, true);
+        }
         public TreeList()
         {
             Columns = new TreeListColumnCollection(this);

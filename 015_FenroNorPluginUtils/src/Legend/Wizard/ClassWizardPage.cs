@@ -4,7 +4,6 @@ using FenroNor.DevExpressUtils;
 using FenroNor.PlantProjectConfig.Configs;
 using FenroNor.PlantProjectConfig.Configs.CalculationConfig.Enums;
 using FenroNor.PlantProjectConfig.Configs.LegendConfig;
-using FenroNor.PlantToolLoggerData;
 using FenroNor.PlantToolResources;
 using FenroNor.PlantToolResources.Resources;
 using FenroNor.PlantToolsCommon;

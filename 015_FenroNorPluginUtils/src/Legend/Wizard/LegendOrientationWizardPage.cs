@@ -129,35 +129,35 @@ namespace FenroNor.PluginUtils.Legend.Wizard
            
             m_gapTextBox.Text = LegendConfig.LegendOrientation.Gap.ToString();
 
-            if (LegendConfig.LegendOrientation.Type == LegendOrientationType.Type3)
+            if (LegendConfig.LegendOrientation.Type == LegendOrientationType.LowerLeftToUpperRight_Horizontal)
             {
                 m_LLToUR_H_rd.Checked = true;
             }
-            else if (LegendConfig.LegendOrientation.Type == LegendOrientationType.Type1)
+            else if (LegendConfig.LegendOrientation.Type == LegendOrientationType.UpperLeftToLowerRight_Horizontal)
             {
                 m_ULToLR_H_rd.Checked = true;
             }
-            else if (LegendConfig.LegendOrientation.Type == LegendOrientationType.Type2)
+            else if (LegendConfig.LegendOrientation.Type == LegendOrientationType.LowerRightToUpperLeft_Horizontal)
             {
                 m_LRToUL_H_rd.Checked = true;
             }
-            else if (LegendConfig.LegendOrientation.Type == LegendOrientationType.Type0)
+            else if (LegendConfig.LegendOrientation.Type == LegendOrientationType.UpperRightToLowerLeft_Horizontal)
             {
                 m_URToLL_H_rd.Checked = true;
             }
-            else if (LegendConfig.LegendOrientation.Type == LegendOrientationType.Type7)
+            else if (LegendConfig.LegendOrientation.Type == LegendOrientationType.LowerLeftToUpperRight_Vartical)
             {
                 m_LLToUR_V_rd.Checked = true;
             }
-            else if (LegendConfig.LegendOrientation.Type == LegendOrientationType.Type5)
+            else if (LegendConfig.LegendOrientation.Type == LegendOrientationType.UpperLeftToLowerRight_Vertical)
             {
                 m_ULToLR_V_rd.Checked = true;
             }
-            else if (LegendConfig.LegendOrientation.Type == LegendOrientationType.Type6)
+            else if (LegendConfig.LegendOrientation.Type == LegendOrientationType.LowerRightToUpperLeft_Vartical)
             {
                 m_LRToUL_V_rd.Checked = true;
             }
-            else if (LegendConfig.LegendOrientation.Type == LegendOrientationType.Type4)
+            else if (LegendConfig.LegendOrientation.Type == LegendOrientationType.UpperRightToLowerLeft_Vertical)
             {
                 m_URToLL_V_rd.Checked = true;
             }
@@ -179,35 +179,35 @@ namespace FenroNor.PluginUtils.Legend.Wizard
         {
             if (m_LLToUR_H_rd.Checked == true)
             {
-                LegendConfig.LegendOrientation.Type = LegendOrientationType.Type3;
+                LegendConfig.LegendOrientation.Type = LegendOrientationType.LowerLeftToUpperRight_Horizontal;
             }
             else if (m_ULToLR_H_rd.Checked == true)
             {
-                LegendConfig.LegendOrientation.Type = LegendOrientationType.Type1;
+                LegendConfig.LegendOrientation.Type = LegendOrientationType.UpperLeftToLowerRight_Horizontal;
             }
             else if (m_LRToUL_H_rd.Checked == true)
             {
-                LegendConfig.LegendOrientation.Type = LegendOrientationType.Type2;
+                LegendConfig.LegendOrientation.Type = LegendOrientationType.LowerRightToUpperLeft_Horizontal;
             }
             else if (m_URToLL_H_rd.Checked == true)
             {
-                LegendConfig.LegendOrientation.Type = LegendOrientationType.Type0;
+                LegendConfig.LegendOrientation.Type = LegendOrientationType.UpperRightToLowerLeft_Horizontal;
             }
             else if (m_LLToUR_V_rd.Checked == true)
             {
-                LegendConfig.LegendOrientation.Type = LegendOrientationType.Type7;
+                LegendConfig.LegendOrientation.Type = LegendOrientationType.LowerLeftToUpperRight_Vartical;
             }
             else if (m_ULToLR_V_rd.Checked == true)
             {
-                LegendConfig.LegendOrientation.Type = LegendOrientationType.Type5;
+                LegendConfig.LegendOrientation.Type = LegendOrientationType.UpperLeftToLowerRight_Vertical;
             }
             else if (m_LRToUL_V_rd.Checked == true)
             {
-                LegendConfig.LegendOrientation.Type = LegendOrientationType.Type6;
+                LegendConfig.LegendOrientation.Type = LegendOrientationType.LowerRightToUpperLeft_Vartical;
             }
             else if (m_URToLL_V_rd.Checked == true)
             {
-                LegendConfig.LegendOrientation.Type = LegendOrientationType.Type4;
+                LegendConfig.LegendOrientation.Type = LegendOrientationType.UpperRightToLowerLeft_Vertical;
             }
         }
 

@@ -58,8 +58,8 @@ namespace FenroNor.PluginUtils.Legend.Wizard
       // Unsubscribing before subscribing keeps the static event from holding two handlers for this
       // page if the constructor path runs again; the static event keeps the page reachable while
       // subscribed.
-      PlantToolResources.PlantToolsLanguageChanged -= this.OnCurrentLanguageChanged;
-      PlantToolResources.PlantToolsLanguageChanged += this.OnCurrentLanguageChanged;
+      PlantToolResources.PlantToolResources.PlantToolsLanguageChanged -= this.OnCurrentLanguageChanged;
+      PlantToolResources.PlantToolResources.PlantToolsLanguageChanged += this.OnCurrentLanguageChanged;
       this.InitializeComponent();
       SkinColorHelper.ApplySkinColors(this);
 
@@ -80,7 +80,7 @@ namespace FenroNor.PluginUtils.Legend.Wizard
       {
         // Block source needs both an existing file and a chosen block name; Dwg needs only the
         // file; None is always complete.
-        if (LegendConfig.TitleBlock.SourceType == TitleBlockSource.Block)
+        if (LegendConfig.TitleBlock.SourceType == TitleBlockSource.FromBlock)
         {
           if (string.IsNullOrEmpty(LegendConfig.TitleBlock.FileNameInternal) || !File.Exists(LegendConfig.TitleBlock.FileNameInternal))
           {
@@ -93,7 +93,7 @@ namespace FenroNor.PluginUtils.Legend.Wizard
           }
         }
 
-        if (LegendConfig.TitleBlock.SourceType == TitleBlockSource.Dwg)
+        if (LegendConfig.TitleBlock.SourceType == TitleBlockSource.FromDrawing)
         {
           if (string.IsNullOrEmpty(LegendConfig.TitleBlock.FileNameInternal) || !File.Exists(LegendConfig.TitleBlock.FileNameInternal))
           {
@@ -238,8 +238,8 @@ namespace FenroNor.PluginUtils.Legend.Wizard
       this._rdNone.Checked = this.LegendConfig.TitleBlock.SourceType == TitleBlockSource.None;
       // The chained assignment ties the text box's enabled state to the source type before the
       // radio's CheckedChanged handler enables the other dependent controls.
-      this._rdFromDrawing.Checked = this._txtDwg.Enabled = this.LegendConfig.TitleBlock.SourceType == TitleBlockSource.Dwg;
-      this._rdFromBlock.Checked = this._txtblock.Enabled = this.LegendConfig.TitleBlock.SourceType == TitleBlockSource.Block;
+      this._rdFromDrawing.Checked = this._txtDwg.Enabled = this.LegendConfig.TitleBlock.SourceType == TitleBlockSource.FromDrawing;
+      this._rdFromBlock.Checked = this._txtblock.Enabled = this.LegendConfig.TitleBlock.SourceType == TitleBlockSource.FromBlock;
 
       this._repeatHederCheckBox.Checked = this.LegendConfig.TitleBlock.RepeatHeader;
       if (this._txtDwg.Enabled)
@@ -285,11 +285,11 @@ namespace FenroNor.PluginUtils.Legend.Wizard
       }
       else if (this._rdFromDrawing.Checked)
       {
-        this.LegendConfig.TitleBlock.SourceType = TitleBlockSource.Dwg;
+        this.LegendConfig.TitleBlock.SourceType = TitleBlockSource.FromDrawing;
       }
       else if (this._rdFromBlock.Checked)
       {
-        this.LegendConfig.TitleBlock.SourceType = TitleBlockSource.Block;
+        this.LegendConfig.TitleBlock.SourceType = TitleBlockSource.FromBlock;
       }
     }
 
@@ -355,14 +355,14 @@ namespace FenroNor.PluginUtils.Legend.Wizard
     private bool ValidateDwgFilePath()
     {
       this._TitleBlockSourcePath = this._txtDwg.Text;
-      var conf = new OpenFileDialogConfiguration("Dwg", "dwg", "DWG", TitleBlockSource.Dwg);
+      var conf = new OpenFileDialogConfiguration("Dwg", "dwg", "DWG", TitleBlockSource.FromDrawing);
       return this.ValidateFilePath(conf, this._txtDwg.Text);
     }
 
     private bool ValidateBlockFilePath()
     {
       this._TitleBlockSourcePath = this._txtblock.Text;
-      var conf = new OpenFileDialogConfiguration("Dwg", "dwg", "DWG", TitleBlockSource.Block);
+      var conf = new OpenFileDialogConfiguration("Dwg", "dwg", "DWG", TitleBlockSource.FromBlock);
       return this.ValidateFilePath(conf, this._txtblock.Text);
     }
 
@@ -434,13 +434,13 @@ namespace FenroNor.PluginUtils.Legend.Wizard
     {
       // The argument order differs from the validate paths; only FileType and FileExtension feed
       // the filter and title here.
-      var conf = new OpenFileDialogConfiguration("DWG", "Dwg", "dwg", TitleBlockSource.Dwg);
+      var conf = new OpenFileDialogConfiguration("DWG", "Dwg", "dwg", TitleBlockSource.FromDrawing);
       this.OnBrowseFile(conf);
     }
 
     private void OnBlockBrowseBtn_Click(object sender, EventArgs e)
     {
-      var conf = new OpenFileDialogConfiguration("DWG", "Dwg", "dwg", TitleBlockSource.Block);
+      var conf = new OpenFileDialogConfiguration("DWG", "Dwg", "dwg", TitleBlockSource.FromBlock);
       this.OnBrowseFile(conf);
     }
 
@@ -476,7 +476,7 @@ namespace FenroNor.PluginUtils.Legend.Wizard
           // The browsed file bypasses variable resolution, so it is stored as an absolute path.
           this.InitialLegendConfigSetup(fileDialog.FileName, conf.TitleBlockSourceType, string.Empty);
 
-          if (conf.TitleBlockSourceType == TitleBlockSource.Block)
+          if (conf.TitleBlockSourceType == TitleBlockSource.FromBlock)
           {
             this._blockNames = this.Wizard.ExpressToolsUtils.ExtractObjectsFromFile(fileDialog.FileName);
           }

@@ -69,17 +69,17 @@ namespace FenroNor.PluginUtils.PlantLink.DataFilters
         {
             switch (op)
             {
-                case Operator.Equals:
+                case Operator.Equal:
                     return AreValuesEqual(obj1, obj2);
-                case Operator.NotEquals:
+                case Operator.NotEqual:
                     return !AreValuesEqual(obj1, obj2);
                 case Operator.Greater:
                     return IsGreater(obj1, obj2);
-                case Operator.GreaterEquals:
+                case Operator.GreaterOrEqual:
                     return IsGreaterOrEqual(obj1, obj2);
                 case Operator.Less:
                     return IsLess(obj1, obj2);
-                case Operator.LessEquals:
+                case Operator.LessOrEqual:
                     return IsLessOrEqual(obj1, obj2);
                 default:
                     // An operator value without a case here throws rather than matching silently.

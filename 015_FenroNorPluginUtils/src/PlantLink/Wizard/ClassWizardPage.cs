@@ -116,7 +116,7 @@ namespace FenroNor.PluginUtils.PlantLink.Wizard
                 // overwrite the stored configuration.
                 _loading = true;
 
-                _isDwgClass = LinkConfig.LinkType == LinkConfigType.Drawings;
+                _isDwgClass = LinkConfig.LinkType == LinkConfigType.DrawingProperties;
 
                 if (Wizard.Project == null)
                     return;
@@ -133,7 +133,7 @@ namespace FenroNor.PluginUtils.PlantLink.Wizard
                 // opens with a tree to pick from rather than an empty list.
                 if (_isDwgClass && LinkConfig.MultiplyClassTypes.Count == 0)
                 {
-                    LinkConfig.MultiplyClassTypes.Add(ClassType.PnIdClass);
+                    LinkConfig.MultiplyClassTypes.Add(ClassType.PID);
                     LinkConfig.ClassType = LinkConfig.MultiplyClassTypes[0];
                 }
 
@@ -261,11 +261,11 @@ namespace FenroNor.PluginUtils.PlantLink.Wizard
                 // ticked kind, whatever name is stored.
                 if (_isDwgClass)
                 {
-                    if (LinkConfig.MultiplyClassTypes.Contains(ClassType.PnIdClass))
+                    if (LinkConfig.MultiplyClassTypes.Contains(ClassType.PID))
                     {
                         cls = Wizard.Project.PnIdProjectPart.Database.GetDrawingsClassDefinition();
                     }
-                    else if (LinkConfig.MultiplyClassTypes.Contains(ClassType.P3DClass))
+                    else if (LinkConfig.MultiplyClassTypes.Contains(ClassType.P3D))
                     {
                         if (Wizard.Project.PipingProjectPart != null &&
                             Wizard.Project.PipingProjectPart.Database != null)
@@ -273,7 +273,7 @@ namespace FenroNor.PluginUtils.PlantLink.Wizard
                             cls = Wizard.Project.PipingProjectPart.Database.GetDrawingsClassDefinition();
                         }
                     }
-                    else if (LinkConfig.MultiplyClassTypes.Contains(ClassType.OrthoClass))
+                    else if (LinkConfig.MultiplyClassTypes.Contains(ClassType.ORTHO))
                     {
                         if (Wizard.Project.OrthoProjectPart != null &&
                             Wizard.Project.OrthoProjectPart.Database != null)
@@ -282,11 +282,11 @@ namespace FenroNor.PluginUtils.PlantLink.Wizard
                         }
                     }
                 }
-                else if (LinkConfig.ClassType == ClassType.PnIdClass)
+                else if (LinkConfig.ClassType == ClassType.PID)
                 {
                     cls = Wizard.Project.PnIdProjectPart.Database.GetClassDefinition(LinkConfig.ClassName);
                 }
-                else if (LinkConfig.ClassType == ClassType.P3DClass)
+                else if (LinkConfig.ClassType == ClassType.P3D)
                 {
                     if (Wizard.Project.PipingProjectPart != null &&
                         Wizard.Project.PipingProjectPart.Database != null)
@@ -319,9 +319,9 @@ namespace FenroNor.PluginUtils.PlantLink.Wizard
         {
             if (_isDwgClass)
             {
-                _pidDwgCheckBox.Checked = LinkConfig.MultiplyClassTypes.Contains(ClassType.PnIdClass);
-                _p3dDwgCheckBox.Checked = LinkConfig.MultiplyClassTypes.Contains(ClassType.P3DClass);
-                _orthoDwgCheckBox.Checked = LinkConfig.MultiplyClassTypes.Contains(ClassType.OrthoClass);
+                _pidDwgCheckBox.Checked = LinkConfig.MultiplyClassTypes.Contains(ClassType.PID);
+                _p3dDwgCheckBox.Checked = LinkConfig.MultiplyClassTypes.Contains(ClassType.P3D);
+                _orthoDwgCheckBox.Checked = LinkConfig.MultiplyClassTypes.Contains(ClassType.ORTHO);
             }
             else
             {
@@ -329,11 +329,11 @@ namespace FenroNor.PluginUtils.PlantLink.Wizard
                 // back to the configuration.
                 if (LinkConfig.ClassType == ClassType.None)
                 {
-                    LinkConfig.ClassType = ClassType.PnIdClass;
+                    LinkConfig.ClassType = ClassType.PID;
                 }
 
-                _pidClassesRadioBtn.Checked = LinkConfig.ClassType == ClassType.PnIdClass;
-                _p3dClassesRadioBtn.Checked = LinkConfig.ClassType == ClassType.P3DClass;
+                _pidClassesRadioBtn.Checked = LinkConfig.ClassType == ClassType.PID;
+                _p3dClassesRadioBtn.Checked = LinkConfig.ClassType == ClassType.P3D;
 
             }
         }
@@ -433,7 +433,7 @@ namespace FenroNor.PluginUtils.PlantLink.Wizard
             // Only the P&ID radio button has this handler; in a two-button group its
             // CheckedChanged fires on every switch, so one handler covers both choices and the P3D
             // button needs none.
-            LinkConfig.ClassType = _pidClassesRadioBtn.Checked ? ClassType.PnIdClass : ClassType.P3DClass;
+            LinkConfig.ClassType = _pidClassesRadioBtn.Checked ? ClassType.PID : ClassType.P3D;
             // Clearing the class name on a type switch keeps a name from one class tree from being
             // looked up in the other tree's database.
             LinkConfig.ClassName = null;
@@ -454,10 +454,10 @@ namespace FenroNor.PluginUtils.PlantLink.Wizard
 
             var type =
                 control == _pidDwgCheckBox ?
-                ClassType.PnIdClass :
+                ClassType.PID :
                     control == _p3dDwgCheckBox ?
-                    ClassType.P3DClass :
-                    ClassType.OrthoClass;
+                    ClassType.P3D :
+                    ClassType.ORTHO;
 
             if (control.Checked)
             {

@@ -12,7 +12,6 @@ using FenroNor.PlantToolResources;
 using FenroNor.PlantToolResources.Resources;
 using FenroNor.PlantToolsCommon;
 using FenroNor.PlantToolsCommon.Cloud;
-using FenroNor.PlantToolsCommon.Events;
 using FenroNor.PlantToolsCommon.Extensions;
 using DevExpress.XtraSplashScreen;
 using log4net;
@@ -68,7 +67,7 @@ namespace FenroNor.PluginUtils.PlantLink.Wizard
 
         public override string PageName
         {
-            get { return Resources.PlantToolsResources.DataSourcePage_Title; }
+            get { return PlantToolsResources.DataSourcePage_Title; }
         }
 
         public override string PageNumber
@@ -78,7 +77,7 @@ namespace FenroNor.PluginUtils.PlantLink.Wizard
 
         public override string PageDescription
         {
-            get { return Resources.PlantToolsResources.DataSourcePage_Description; }
+            get { return PlantToolsResources.DataSourcePage_Description; }
         }
 
         #endregion
@@ -138,17 +137,17 @@ namespace FenroNor.PluginUtils.PlantLink.Wizard
 
         private void Localize()
         {
-            _rdOleDb.Text = Resources.PlantToolsResources.DataSourcePage_ExternalDataSourceUdl;
-            _rdSQLite.Text = Resources.PlantToolsResources.DataSourcePage_ExternalDataSourceSQLite;
-            _btnSQLiteBrowse.Text = Resources.PlantToolsResources.DataSourcePage_Browse;
-            _btnUdlBrowse.Text = Resources.PlantToolsResources.DataSourcePage_Browse;
-            _btnUdlEdit.Text = Resources.PlantToolsResources.DataSourcePage_Edit;
-            _btnUdlNew.Text = Resources.PlantToolsResources.DataSourcePage_New;
+            _rdOleDb.Text = PlantToolsResources.DataSourcePage_ExternalDataSourceUdl;
+            _rdSQLite.Text = PlantToolsResources.DataSourcePage_ExternalDataSourceSQLite;
+            _btnSQLiteBrowse.Text = PlantToolsResources.DataSourcePage_Browse;
+            _btnUdlBrowse.Text = PlantToolsResources.DataSourcePage_Browse;
+            _btnUdlEdit.Text = PlantToolsResources.DataSourcePage_Edit;
+            _btnUdlNew.Text = PlantToolsResources.DataSourcePage_New;
 
-            _variablesGroupBox.Text = Resources.PlantToolsResources.Variables;
-            _projectPathLbl.Text = Resources.PlantToolsResources.ProjectPath;
-            _projectNameLbl.Text = Resources.PlantToolsResources.ProjectName;
-            _exampleLbl.Text = string.Format("{0}: [PP]\\ProcessPower.dcf", Resources.PlantToolsResources.Example);
+            _variablesGroupBox.Text = PlantToolsResources.Variables;
+            _projectPathLbl.Text = PlantToolsResources.ProjectPath;
+            _projectNameLbl.Text = PlantToolsResources.ProjectName;
+            _exampleLbl.Text = string.Format("{0}: [PP]\\ProcessPower.dcf", PlantToolsResources.Example);
         }
         #endregion
 
@@ -327,11 +326,11 @@ namespace FenroNor.PluginUtils.PlantLink.Wizard
         {
             SaveFileDialog saveFileDialog = new SaveFileDialog
                                             {
-                                                Filter = string.Format(Resources.PlantToolsResources.ExternalDataSource_FileDialog_Filter, "Udl", "udl"),
+                                                Filter = string.Format(PlantToolsResources.ExternalDataSource_FileDialog_Filter, "Udl", "udl"),
                                                 FilterIndex = 1,
                                                 RestoreDirectory = true,
                                                 CheckFileExists = false,
-                                                Title = Resources.PlantToolsResources.ExternalDataSource_UdlFileSaveDialog_Title
+                                                Title = PlantToolsResources.ExternalDataSource_UdlFileSaveDialog_Title
                                             };
             if (saveFileDialog.ShowDialog() == DialogResult.OK)
             {
@@ -384,8 +383,8 @@ namespace FenroNor.PluginUtils.PlantLink.Wizard
                 SplashScreenManager.ShowForm(this, typeof(WaitFormDlg), true, true, ParentFormState.Locked);
                 SplashScreenManager checkOutSplash = SplashScreenManager.Default;
                 SplashScreenManagerExtension.SetWaitFormLocation(checkOutSplash, Bounds);
-                checkOutSplash.SetWaitFormCaption(Resources.PlantToolsResources.WaitForm_PleaseWait);
-                checkOutSplash.SetWaitFormDescription(Resources.PlantToolsResources.PlantCloud_Msg_CheckingOut);
+                checkOutSplash.SetWaitFormCaption(PlantToolsResources.WaitForm_PleaseWait);
+                checkOutSplash.SetWaitFormDescription(PlantToolsResources.PlantCloud_Msg_CheckingOut);
 
                 try
                 {
@@ -429,8 +428,8 @@ namespace FenroNor.PluginUtils.PlantLink.Wizard
                     SplashScreenManager.ShowForm(ParentForm, typeof(WaitFormDlg), true, true, ParentFormState.Locked);
                     SplashScreenManager checkInSplash = SplashScreenManager.Default;
                     SplashScreenManagerExtension.SetWaitFormLocation(checkInSplash, ParentForm);
-                    checkInSplash.SetWaitFormCaption(Resources.PlantToolsResources.WaitForm_PleaseWait);
-                    checkInSplash.SetWaitFormDescription(Resources.PlantToolsResources.PlantCloud_Msg_CheckingIn);
+                    checkInSplash.SetWaitFormCaption(PlantToolsResources.WaitForm_PleaseWait);
+                    checkInSplash.SetWaitFormDescription(PlantToolsResources.PlantCloud_Msg_CheckingIn);
 
                     // check in UDL file and DCF file
                     checkoutUtils.CheckIn(udlPath, "", false);
@@ -517,11 +516,11 @@ namespace FenroNor.PluginUtils.PlantLink.Wizard
         {
             OpenFileDialog openFileDialog = new OpenFileDialog
             {
-                Filter = string.Format(Resources.PlantToolsResources.ExternalDataSource_FileDialog_Filter, conf.FileType, conf.FileExtension),
+                Filter = string.Format(PlantToolsResources.ExternalDataSource_FileDialog_Filter, conf.FileType, conf.FileExtension),
                 FilterIndex = 1,
                 Multiselect = false,
                 CheckFileExists = true,
-                Title = string.Format(Resources.PlantToolsResources.ExternalDataSource_FileDialog_Title, conf.DialogTitle)
+                Title = string.Format(PlantToolsResources.ExternalDataSource_FileDialog_Title, conf.DialogTitle)
             };
 
             //// Set dialogue path, if file path where already available in our config

@@ -105,19 +105,19 @@ namespace FenroNor.PluginUtils.PlantLink.Wizard
                 case DataSourceType.P3dPnid:
                     _extensionRadioBtn.Checked = this.LinkConfig.LinkType == LinkConfigType.Extension;
                     _sourceRadioBtn.Checked = this.LinkConfig.LinkType == LinkConfigType.Source;
-                    _acadPropsRadioBtn.Checked = this.LinkConfig.LinkType == LinkConfigType.AcadProps;
-                    _dwgPropsRadioBtn.Checked = this.LinkConfig.LinkType == LinkConfigType.DrawingProps;
+                    _acadPropsRadioBtn.Checked = this.LinkConfig.LinkType == LinkConfigType.AcadProperties;
+                    _dwgPropsRadioBtn.Checked = this.LinkConfig.LinkType == LinkConfigType.DrawingProperties;
                     break;
 
                 case DataSourceType.Excel:
                     // Spreadsheet sources cannot use the extension link type, so any other stored
                     // type that is not AcadProps or DrawingProps falls back to Source here.
                     _extensionRadioBtn.Enabled = false;
-                    if (this.LinkConfig.LinkType == LinkConfigType.AcadProps)
+                    if (this.LinkConfig.LinkType == LinkConfigType.AcadProperties)
                     {
                         _acadPropsRadioBtn.Checked = true;
                     }
-                    else if (this.LinkConfig.LinkType == LinkConfigType.DrawingProps)
+                    else if (this.LinkConfig.LinkType == LinkConfigType.DrawingProperties)
                     {
                         _dwgPropsRadioBtn.Checked = true;
                     }
@@ -148,11 +148,11 @@ namespace FenroNor.PluginUtils.PlantLink.Wizard
             }
             else if (_acadPropsRadioBtn.Checked)
             {
-                linkConfigType = LinkConfigType.AcadProps;
+                linkConfigType = LinkConfigType.AcadProperties;
             }
             else if (_dwgPropsRadioBtn.Checked)
             {
-                linkConfigType = LinkConfigType.DrawingProps;
+                linkConfigType = LinkConfigType.DrawingProperties;
             }
 
             // The stored type is written only when it differs, so repeated CheckedChanged events

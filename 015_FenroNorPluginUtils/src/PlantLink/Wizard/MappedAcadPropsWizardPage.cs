@@ -5,11 +5,6 @@ using System.Drawing;
 using System.Windows.Forms;
 using FenroNor.ElriTor;
 using FenroNor.ElriTor.Enums;
-using FenroNor.PlantLinkConfig.DAL;
-using FenroNor.PlantLinkConfig.DAL.Configs;
-using FenroNor.PlantLinkConfig.Dialogs;
-using FenroNor.PlantLinkConfig.ExternalDataSource;
-using FenroNor.PlantLinkConfig.StringFormatting;
 using FenroNor.PlantToolResources;
 using FenroNor.PlantProjectConfig.Configs.Enums;
 using FenroNor.PlantToolResources.Resources;
@@ -309,8 +304,8 @@ namespace FenroNor.PluginUtils.PlantLink.Wizard
 
                 _formattedLayerCheckBox.Checked = LinkConfig.LayerIsFormatted;
 
-                _defaultValueNoneRadioBtn.Checked = LinkConfig.AcadPropertyDefaultValue == AcadPropertyDefaultValue.DoNotUpdate;
-                _defaultValueClassSymbolRadioBtn.Checked = LinkConfig.AcadPropertyDefaultValue == AcadPropertyDefaultValue.ClassSymbolValue;
+                _defaultValueNoneRadioBtn.Checked = LinkConfig.AcadPropertyDefaultValue == AcadPropertyDefaultValue.None;
+                _defaultValueClassSymbolRadioBtn.Checked = LinkConfig.AcadPropertyDefaultValue == AcadPropertyDefaultValue.ClassSymbol;
 
                 // This runs after the radio buttons were set from the config, so it overrides that
                 // state. _updatingControls is still true, so the radio handlers leave
@@ -508,9 +503,9 @@ namespace FenroNor.PluginUtils.PlantLink.Wizard
                 return;
             }
 
-            if (_defaultValueNoneRadioBtn.Checked && LinkConfig.AcadPropertyDefaultValue != AcadPropertyDefaultValue.DoNotUpdate)
+            if (_defaultValueNoneRadioBtn.Checked && LinkConfig.AcadPropertyDefaultValue != AcadPropertyDefaultValue.None)
             {
-                LinkConfig.AcadPropertyDefaultValue = AcadPropertyDefaultValue.DoNotUpdate;
+                LinkConfig.AcadPropertyDefaultValue = AcadPropertyDefaultValue.None;
             }
         }
 
@@ -521,9 +516,9 @@ namespace FenroNor.PluginUtils.PlantLink.Wizard
                 return;
             }
 
-            if (_defaultValueClassSymbolRadioBtn.Checked && LinkConfig.AcadPropertyDefaultValue != AcadPropertyDefaultValue.ClassSymbolValue)
+            if (_defaultValueClassSymbolRadioBtn.Checked && LinkConfig.AcadPropertyDefaultValue != AcadPropertyDefaultValue.ClassSymbol)
             {
-                LinkConfig.AcadPropertyDefaultValue = AcadPropertyDefaultValue.ClassSymbolValue;
+                LinkConfig.AcadPropertyDefaultValue = AcadPropertyDefaultValue.ClassSymbol;
             }
         }
 

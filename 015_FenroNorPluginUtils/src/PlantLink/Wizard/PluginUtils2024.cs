@@ -179,10 +179,10 @@ namespace FenroNor.PluginUtils.PlantLink.Wizard
                 // Both buttons are set from the stored type; the list is filled from views
                 // whenever the tables button is not checked.
                 _tablesRadioBtn.Checked = LinkConfig.DataSource.ExternalDbEntityType ==
-                    AcPlantCommon.Enums.DataSourceEntityType.Table;
+                    FenroNor.ElriTor.Enums.DataSourceEntityType.Table;
 
                 _viewsRadioBtn.Checked = LinkConfig.DataSource.ExternalDbEntityType ==
-                    AcPlantCommon.Enums.DataSourceEntityType.View;
+                    FenroNor.ElriTor.Enums.DataSourceEntityType.View;
 
                 FillExternalEntityListBox();
                 // Clears the first item that binding selected, so only the stored name or the
@@ -221,7 +221,7 @@ namespace FenroNor.PluginUtils.PlantLink.Wizard
         private void UpdateLinkConfig()
         {
             LinkConfig.DataSource.ExternalDbEntityType = _tablesRadioBtn.Checked ? 
-                AcPlantCommon.Enums.DataSourceEntityType.Table : AcPlantCommon.Enums.DataSourceEntityType.View;
+                FenroNor.ElriTor.Enums.DataSourceEntityType.Table : FenroNor.ElriTor.Enums.DataSourceEntityType.View;
 
             string selectedTable = _externalTablesListBox.SelectedItem as string;
             // The completion event is raised only when the name actually changes; the entity type
@@ -506,7 +506,7 @@ namespace FenroNor.PluginUtils.PlantLink.Wizard
                 {
                     return _linkConfigWizardPages_Extension;
                 }
-                else if (_linkConfig.LinkType == LinkConfigType.AcadProperty)
+                else if (_linkConfig.LinkType == LinkConfigType.AcadProperties)
                 {
                     return _linkConfigWizardPages_AcadProperties;
                 }
@@ -701,7 +701,7 @@ namespace FenroNor.PluginUtils.PlantLink.Wizard
 
                 if (_project != null && !string.IsNullOrEmpty(LinkConfig.ClassName))
                 {
-                    if (LinkConfig.ClassType == AcPlantCommon.Enums.ClassType.PnidObject)
+                    if (LinkConfig.ClassType == FenroNor.ElriTor.Enums.ClassType.PnidObject)
                     {
                         if (_project.PnIdProjectPart != null &&
                           _project.PnIdProjectPart.Database != null)

@@ -111,7 +111,7 @@ namespace FenroNor.PluginUtils.PropertiesPalette.Editors
 			ReadOnly = _acquisitionAccessor.IsPropertyReadOnly;
 			Enabled = !_acquisitionAccessor.IsPropertyReadOnly;
 
-			if (currentAcquisitionMode == AcquisitionMode.Acquiring)
+			if (currentAcquisitionMode == AcquisitionMode.Acquire)
 			{
 				var acquisitionSource = _acquisitionAccessor.GetAcquisitionSource();
 				// With no source name the menu item keeps its plain text.
@@ -253,7 +253,7 @@ namespace FenroNor.PluginUtils.PropertiesPalette.Editors
 			var tagInfo = _acquisitionContextMenu.Tag as TagInfo;
 			if (tagInfo != null)
 			{
-				tagInfo.ButtonEdit.Properties.AcquisitionAccessor.SetAcquisitionMode(AcquisitionMode.Acquiring);
+				tagInfo.ButtonEdit.Properties.AcquisitionAccessor.SetAcquisitionMode(AcquisitionMode.Acquire);
 				Buttons[1].Image = _acquiringImage;
 				Buttons[1].ToolTip = _acquiringToolTip;
 				TextEditStyle = TextEditStyles.DisableTextEditor;

@@ -169,7 +169,7 @@ namespace FenroNor.PluginUtils.PropertiesPalette.Editors
             if (tagInfo != null &&
                 tagInfo.ButtonEdit.Properties.AcquisitionAccessor != null)
             {
-                tagInfo.ButtonEdit.Properties.AcquisitionAccessor.SetAcquisitionMode(AcquisitionMode.Acquiring);
+                tagInfo.ButtonEdit.Properties.AcquisitionAccessor.SetAcquisitionMode(AcquisitionMode.Acquire);
             }
         }
         #endregion

@@ -12,9 +12,6 @@ using DevExpress.XtraEditors.Registrator;
 using DevExpress.XtraEditors.Repository;
 using DevExpress.XtraEditors.ViewInfo;
 
-using PropertiesPaletteObjectPropertyDescriptor = FenroNor.PlantToolAddInsCommon.Managed_PlantTools.PropertiesPalette.PropertiesPaletteObjectPropertyDescriptor;
-using ITagOrIdListAccessor = FenroNor.PlantToolAddInsCommon.Managed_PlantTools.PropertiesPalette.ITagOrIdListAccessor;
-using IOpenTag = FenroNor.PlantToolAddInsCommon.Managed_PlantTools.PropertiesPalette.IOpenTag;
 
 using FenroNor.PlantToolResources.Resources;
 
@@ -35,7 +32,7 @@ namespace FenroNor.PluginUtils.PropertiesPalette.Editors
         private IOpenTag _openTag;
         private PropertiesPaletteObjectPropertyDescriptor _propertyDescriptor;
 
-        private PlantToolAddInsCommon.Managed_PlantTools.PropertiesPalette.ITagEditInfo _tagEditInfo;
+        private ITagEditInfo _tagEditInfo;
 
         /// <summary>
         /// Registration runs from the static constructors of both this class and TagListEdit, so
@@ -122,7 +119,7 @@ namespace FenroNor.PluginUtils.PropertiesPalette.Editors
         public void SetData(
             ITagOrIdListAccessor tagOrIdListAccessor,
             IOpenTag openTag,
-            PlantToolAddInsCommon.Managed_PlantTools.PropertiesPalette.ITagEditInfo tagEditInfo)
+            ITagEditInfo tagEditInfo)
         {
             _tagOrIdListAccessor = tagOrIdListAccessor;
             _openTag = openTag;

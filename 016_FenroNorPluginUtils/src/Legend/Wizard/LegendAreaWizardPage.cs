@@ -2,7 +2,6 @@ using System;
 using System.Data;
 using System.Windows.Forms;
 using FenroNor.PlantProjectConfig.Configs.Enums;
-using FenroNor.PlantResource.Equipment.Configs;
 using DevExpress.XtraEditors;
 
 namespace FenroNor.PluginUtils.Legend.Wizard

@@ -110,7 +110,7 @@ namespace FenroNor.PluginUtils.PropertiesPalette.Editors
             ReadOnly = _acqAccessor.IsPropertyReadOnly;
             Enabled = !_acqAccessor.IsPropertyReadOnly;
 
-            if (acqMode == AcquisitionMode.Acquired)
+            if (acqMode == AcquisitionMode.Acquire)
             {
                 string acqSource = _acqAccessor.GetAcquisitionSource();
                 // An empty source keeps the plain menu text.
@@ -125,7 +125,7 @@ namespace FenroNor.PluginUtils.PropertiesPalette.Editors
                 _acqToolStripMenuItem.Checked = true;
                 _overrideToolStripMenuItem.Checked = false;
             }
-            else if (acqMode == AcquisitionMode.Overridden)
+            else if (acqMode == AcquisitionMode.Override)
             {
                 Buttons[0].Image = _overrideImage;
                 Buttons[0].ToolTip = _overrideToolTip;
@@ -212,7 +212,7 @@ namespace FenroNor.PluginUtils.PropertiesPalette.Editors
             TagInfo tagInfo = _acqContextMenu.Tag as TagInfo;
             if (tagInfo != null && tagInfo.ButtonEdit.Properties.AcquisitionAccessor != null)
             {
-                tagInfo.ButtonEdit.Properties.AcquisitionAccessor.SetAcquisitionMode(AcquisitionMode.Overridden);
+                tagInfo.ButtonEdit.Properties.AcquisitionAccessor.SetAcquisitionMode(AcquisitionMode.Override);
 
                 // Both this item and the clicked editor's own Properties are updated, since they
                 // can be different objects.
@@ -242,7 +242,7 @@ namespace FenroNor.PluginUtils.PropertiesPalette.Editors
             TagInfo tagInfo = _acqContextMenu.Tag as TagInfo;
             if (tagInfo != null && tagInfo.ButtonEdit.Properties.AcquisitionAccessor != null)
             {
-                tagInfo.ButtonEdit.Properties.AcquisitionAccessor.SetAcquisitionMode(AcquisitionMode.Acquired);
+                tagInfo.ButtonEdit.Properties.AcquisitionAccessor.SetAcquisitionMode(AcquisitionMode.Acquire);
 
                 this.Buttons[0].Image = _acquiringImage;
                 this.Buttons[0].ToolTip = _acquiringToolTip;

@@ -23,5 +23,7 @@ public enum GroupVisibility
     /// <summary>
     /// Not visible in the PreviousPropertiesView.
     /// </summary>
-    Hidden
-}
+    Hidden,
+        Insert,
+        Edit,
+    }

@@ -45,5 +45,7 @@ public enum PropertyStates
     /// Precedence is in a parent object, but as "unchecked in parent object".
     /// Used in the <see cref="AssignTagPropertiesForm"/>.
     /// </summary>
-    UncheckedInParent
-}
+    UncheckedInParent,
+        Mandatory,
+        Cleared,
+    }

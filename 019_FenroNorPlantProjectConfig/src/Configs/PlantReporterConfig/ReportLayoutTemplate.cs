@@ -218,6 +218,52 @@ namespace FenroNor.PlantProjectConfig.Configs.PlantReporterConfig
             }
         }
 
+        /// <summary>
+        /// False when the layout file found was written by a newer designer: saving it here would
+        /// lose what that designer added, so it must not be edited.
+        /// </summary>
+        public bool IsUpgradedAfterSave()
+        {
+            return !NewerVersionFound;
+        }
+
+        /// <summary>
+        /// The layout file beside a configuration file: with <paramref name="currentVersion"/> the
+        /// file of the current designer version, else the newest one found (null when there is
+        /// none). <paramref name="layoutFileName"/> is its part after the configuration name, e.g.
+        /// "layout.23.2".
+        /// </summary>
+        public static string GetLayoutFilePath(string configFilePath, out string layoutFileName, bool currentVersion, string baseExtension = DefaultBaseExtension)
+        {
+            layoutFileName = null;
+            if (string.IsNullOrEmpty(configFilePath))
+            {
+                return null;
+            }
+            string folder = Path.GetDirectoryName(configFilePath) ?? string.Empty;
+            string prefix = Path.GetFileNameWithoutExtension(configFilePath) + baseExtension;
+            string version = CurrentDevExpressVersion;
+            if (!currentVersion)
+            {
+                if (!Directory.Exists(folder))
+                {
+                    return null;
+                }
+                Regex versionRegex = BuildFileVersionRegex(baseExtension);
+                version = Directory.GetFiles(folder, prefix + "*")
+                    .Select(file => versionRegex.Match(file).Groups["version"].Value)
+                    .Where(v => VersionMayorMinor(v) != null)
+                    .OrderByDescending(VersionMayorMinor)
+                    .FirstOrDefault();
+                if (version == null)
+                {
+                    return null;
+                }
+            }
+            layoutFileName = baseExtension.Trim('.') + "." + version;
+            return Path.Combine(folder, prefix + version);
+        }
+
         private string GetLayoutFileName(string configFile, string version)
         {
             return Path.Combine(Path.GetDirectoryName(configFile) ?? string.Empty,

@@ -13,5 +13,6 @@ public enum ProjectQueryClassMode
     /// <summary>
     /// Plant 3D classes.
     /// </summary>
-    P3d
-}
+    P3d,
+        FilteredObjects,
+    }

@@ -1570,7 +1570,7 @@ namespace FenroNor.PlantProjectSetup.PlantProjectSetup.Controls
             gridView2.OptionsBehavior.AllowDeleteRows = DefaultBoolean.True;
             gridView2.OptionsBehavior.EditorShowMode = EditorShowMode.MouseDown;
             gridView2.OptionsView.NewItemRowPosition = NewItemRowPosition.Bottom;
-            gridView2.OptionsView.ShowButtonMode = ShowButtonModeEnum.ShowAlways;
+            gridView2.OptionsView.ShowButtonMode = DevExpress.XtraGrid.Views.Base.ShowButtonModeEnum.ShowAlways;
             gridView2.OptionsView.ShowGroupPanel = false;
             gridView2.ShowingEditor += OnColorsGrid_ShowingEditor;
             gridView2.RowDeleted += OnColorsGrid_RowDeleted;
@@ -1809,7 +1809,7 @@ namespace FenroNor.PlantProjectSetup.PlantProjectSetup.Controls
             gridView1.OptionsBehavior.EditorShowMode = EditorShowMode.MouseDown;
             gridView1.OptionsView.ColumnHeaderAutoHeight = DefaultBoolean.True;
             gridView1.OptionsView.NewItemRowPosition = NewItemRowPosition.Bottom;
-            gridView1.OptionsView.ShowButtonMode = ShowButtonModeEnum.ShowAlways;
+            gridView1.OptionsView.ShowButtonMode = DevExpress.XtraGrid.Views.Base.ShowButtonModeEnum.ShowAlways;
             gridView1.OptionsView.ShowGroupPanel = false;
             gridView1.CustomDrawCell += OnMappingsGrid_CustomDrawCell;
             gridView1.RowCellStyle += OnMappingsGrid_RowCellStyle;

@@ -2134,7 +2134,7 @@ namespace FenroNor.PlantProjectSetup.PlantProjectSetup.Controls
             itemRulesEditor.Name = "itemRulesEditor";
             itemRulesEditor.Size = new System.Drawing.Size(310, 132);
             itemRulesEditor.Text = "Conditions";
-            itemRulesEditor.TextLocation = DevExpress.Utils.Locations.Top;
+            itemRulesEditor.TextLocation = DevExpress.XtraLayout.Utils.Locations.Top;
             itemRulesEditor.TextSize = new System.Drawing.Size(50, 13);
             // 
             // buttonEditRulesPath

@@ -63,8 +63,8 @@ namespace FenroNor.PlantReporter
 			_report.RequestParameters = false;
             _report.PrintingSystem.ContinuousPageNumbering = _repConfig.AllInOne;
 
-            if (_repConfig.OutputType == Enums.OutputType.Pdf ||
-                _repConfig.OutputType == Enums.OutputType.Html)
+            if (_repConfig.OutputType == FenroNor.PlantProjectConfig.Configs.PlantReporterConfig.Enums.OutputType.Pdf ||
+                _repConfig.OutputType == FenroNor.PlantProjectConfig.Configs.PlantReporterConfig.Enums.OutputType.Html)
             {
                 _reportLayoutStream = new MemoryStream();
                 _report.SaveLayoutToXml(_reportLayoutStream);

@@ -85,7 +85,7 @@ namespace FenroNor.PlantSpecDriven
         /// This default is always overwritten by the constructor, so it only documents the expected
         /// usual side.
         /// </summary>
-        private readonly InconsistencyUpdateType _updateType = InconsistencyUpdateType.Pid;
+        private readonly InconsistencyUpdateType _updateType = InconsistencyUpdateType.PIDToP3DCopy;
 
         /// <summary>
         /// Starts empty and is filled by callers through the getter; the list itself is shared, not

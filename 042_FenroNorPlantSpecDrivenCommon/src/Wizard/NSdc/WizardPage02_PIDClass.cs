@@ -6,7 +6,6 @@ using FenroNor.PlantToolsCommon;
 using FenroNor.PlantToolResources;
 using FenroNor.PlantToolResources.Resources;
 using FenroNor.ElriTor;
-using FenroNor.PlantProjectConfig.Configs.LinkConfig;
 using FenroNor.PlantProjectConfig.Configs.SpecDrivenConfig;
 
 namespace FenroNor.PlantSpecDrivenCommon.Wizard.NSdc

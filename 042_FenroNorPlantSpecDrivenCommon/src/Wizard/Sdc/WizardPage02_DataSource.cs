@@ -1,6 +1,4 @@
 using FenroNor.ElriTor.ExternalData;
-using FenroNor.PlantProjectConfig.Illustration;
-using FenroNor.PlantProjectConfig.Illustration.Common;
 using FenroNor.PlantProjectConfig.Utilities;
 using FenroNor.PlantProjectSetup.ImportExport;
 using FenroNor.PlantToolLogger;
@@ -263,7 +261,7 @@ namespace FenroNor.PlantSpecDrivenCommon.Wizard.Sdc
                 // This overwrites _dataSourcePath through the out parameter, so the caller must
                 // load it from the text box beforehand. An exception is shown to the user and
                 // counts as a failed check rather than being rethrown.
-                PathVariablesUtilities.SetFileNameFormats(_dataSourcePath, true, out tmpSQLiteFile, out _dataSourcePath, out checkProjectDataFormat);
+                PathVariablesUtilities.SetFileNameFormats(_dataSourcePath, true, out tmpSQLiteFile, out _dataSourcePath, ref checkProjectDataFormat);
             }
             catch (Exception ex)
             {

@@ -2,12 +2,10 @@ using System;
 using System.Collections;
 using System.Windows.Forms;
 using FenroNor.ElriTor.Enums;
-using FenroNor.ElriTor.Interfaces;
 using FenroNor.PlantToolLogger;
 using FenroNor.PlantToolResources;
 using FenroNor.PlantToolResources.Resources;
 using FenroNor.PlantToolsCommon;
-using FenroNor.PlantToolsCommon.Wizard.Sdc;
 using log4net;
 
 namespace FenroNor.PlantSpecDrivenCommon.Wizard.Sdc

@@ -1,3 +1,4 @@
+using FenroNor.PlantProjectConfig.Exceptions;
 using System;
 using System.Collections.Generic;
 using System.ComponentModel;

@@ -1,10 +1,9 @@
 using System.Collections.Specialized;
 using System.Windows.Forms;
-using FenroNor.PlantSpecDrivenCommon.Helper;
-using FenroNor.PlantSpecDrivenCommon.XmlConfig;
 using FenroNor.PlantToolLogger;
 using FenroNor.PlantToolResources;
 using FenroNor.PlantToolResources.Resources;
+using Resources = FenroNor.PlantToolResources.Resources;
 using FenroNor.PlantToolsCommon;
 using log4net;
 

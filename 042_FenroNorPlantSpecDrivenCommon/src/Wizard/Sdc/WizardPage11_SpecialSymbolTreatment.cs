@@ -1,3 +1,4 @@
+using SpecDrivenConfig = FenroNor.PlantProjectConfig.Configs.SpecDrivenConfig;
 using System;
 using System.Collections.Generic;
 using System.ComponentModel;

@@ -1,3 +1,4 @@
+using FenroNor.PlantProjectConfig.Exceptions;
 using FenroNor.PlantToolsCommon;
 using DevExpress.Utils;
 

@@ -1,3 +1,4 @@
+using SpecDrivenConfig = FenroNor.PlantProjectConfig.Configs.SpecDrivenConfig;
 using FenroNor.ElriTor;
 using FenroNor.PlantProjectConfig.Configs;
 using FenroNor.PlantProjectConfig.Utilities;

@@ -5,7 +5,6 @@ using FenroNor.PlantToolLogger;
 using FenroNor.PlantToolsCommon;
 using FenroNor.PlantToolResources;
 using FenroNor.PlantToolResources.Resources;
-using FenroNor.PlantProjectConfig.Configs.LinkConfig;
 using FenroNor.PlantProjectConfig.Configs.SpecDrivenConfig;
 
 namespace FenroNor.PlantSpecDrivenCommon.Wizard.Sdc

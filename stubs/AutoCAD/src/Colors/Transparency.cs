@@ -25,5 +25,13 @@ namespace Autodesk.AutoCAD.Colors
         public bool IsByBlock => TransparencyMethod == TransparencyMethod.ByBlock;
 
         public bool IsByAlpha => TransparencyMethod == TransparencyMethod.ByAlpha;
+
+        public static bool operator ==(Transparency left, Transparency right) => left.TransparencyMethod == right.TransparencyMethod && left.Alpha == right.Alpha;
+
+        public static bool operator !=(Transparency left, Transparency right) => !(left == right);
+
+        public override bool Equals(object obj) => obj is Transparency other && this == other;
+
+        public override int GetHashCode() => ((int)TransparencyMethod << 8) | Alpha;
     }
 }

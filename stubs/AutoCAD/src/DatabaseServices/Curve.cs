@@ -67,6 +67,38 @@ namespace Autodesk.AutoCAD.DatabaseServices
             }
         }
 
+        /// <summary>
+        /// Adds to <paramref name="points"/> the points where the segments of this curve cross those
+        /// of the other (in the XY plane, at this curve's height); no curve is extended.
+        /// </summary>
+        public void IntersectWith(Entity entityPointer, Intersect intersectType, Point3dCollection points, IntPtr thisGraphicSystemMarker, IntPtr otherGraphicSystemMarker)
+        {
+            if (!(entityPointer is Curve other))
+            {
+                return;
+            }
+
+            for (int i = 1; i < Vertices.Count; i++)
+            {
+                for (int j = 1; j < other.Vertices.Count; j++)
+                {
+                    Point3d a = Vertices[i - 1], b = Vertices[i], c = other.Vertices[j - 1], d = other.Vertices[j];
+                    double denominator = (b.X - a.X) * (d.Y - c.Y) - (b.Y - a.Y) * (d.X - c.X);
+                    if (Math.Abs(denominator) < 1e-12)
+                    {
+                        continue;
+                    }
+
+                    double t = ((c.X - a.X) * (d.Y - c.Y) - (c.Y - a.Y) * (d.X - c.X)) / denominator;
+                    double u = ((c.X - a.X) * (b.Y - a.Y) - (c.Y - a.Y) * (b.X - a.X)) / denominator;
+                    if (t >= 0 && t <= 1 && u >= 0 && u <= 1)
+                    {
+                        points.Add(new Point3d(a.X + t * (b.X - a.X), a.Y + t * (b.Y - a.Y), a.Z + t * (b.Z - a.Z)));
+                    }
+                }
+            }
+        }
+
         private static Point3d ClosestOnSegment(Point3d a, Point3d b, Point3d p)
         {
             Vector3d ab = b - a;

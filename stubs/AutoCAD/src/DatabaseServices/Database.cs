@@ -14,6 +14,9 @@ namespace Autodesk.AutoCAD.DatabaseServices
     public class Database : IDisposable
     {
         private readonly Dictionary<long, DBObject> _objects = new Dictionary<long, DBObject>();
+
+        /// <summary>The objects the drawing holds.</summary>
+        internal IEnumerable<DBObject> Objects => _objects.Values;
         private long _nextHandle = 1;
 
         public Database(bool buildDefaultDrawing, bool noDocument)
@@ -120,6 +123,17 @@ namespace Autodesk.AutoCAD.DatabaseServices
         public System.Drawing.Bitmap ThumbnailBitmap => null;
 #endif
 
+        /// <summary>The key under which the object stands in its owner dictionary (kept by the copy), or null.</summary>
+        private static string KeyInOwnerDictionary(ObjectId source, DBObject original)
+        {
+            if (original.OwnerId.IsNull || !(source.Database.Lookup(original.OwnerId) is DBDictionary ownerDictionary))
+                return null;
+            foreach (DBDictionaryEntry entry in ownerDictionary)
+                if (entry.Value == source)
+                    return entry.Key;
+            return null;
+        }
+
         /// <summary>
         /// Copies the objects into the owner (a symbol table, a block or a dictionary) of the
         /// destination database of the mapping, or of this one. A record whose name the
@@ -149,7 +163,7 @@ namespace Autodesk.AutoCAD.DatabaseServices
                 DBObject copy = original.CloneDetached();
                 ObjectId copyId = owner is SymbolTable symbolTable && copy is SymbolTableRecord copyRecord ? symbolTable.Add(copyRecord)
                     : owner is BlockTableRecord block && copy is Entity entity ? block.AppendEntity(entity)
-                    : owner is DBDictionary dictionary ? dictionary.SetAt(record?.Name ?? source.Handle.ToString(), copy)
+                    : owner is DBDictionary dictionary ? dictionary.SetAt(record?.Name ?? KeyInOwnerDictionary(source, original) ?? source.Handle.ToString(), copy)
                     : destination.AddObject(copy, id);
                 mapping.Add(new IdPair(source, copyId, true));
             }

@@ -8,7 +8,7 @@ namespace Autodesk.AutoCAD.DatabaseServices
     {
         private readonly Dictionary<ObjectId, IdPair> _pairs = new Dictionary<ObjectId, IdPair>();
 
-        public Database DestinationDatabase { get; internal set; }
+        public Database DestinationDatabase { get; set; }
 
         public IdPair Lookup(ObjectId key) => _pairs.TryGetValue(key, out IdPair pair) ? pair : new IdPair(key, ObjectId.Null, false);
 

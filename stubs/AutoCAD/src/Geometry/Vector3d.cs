@@ -38,6 +38,14 @@ namespace Autodesk.AutoCAD.Geometry
 
         public static Vector3d operator *(double s, Vector3d v) => new Vector3d(s * v.X, s * v.Y, s * v.Z);
 
+        public static bool operator ==(Vector3d a, Vector3d b) => a.X == b.X && a.Y == b.Y && a.Z == b.Z;
+
+        public static bool operator !=(Vector3d a, Vector3d b) => !(a == b);
+
+        public override bool Equals(object obj) => obj is Vector3d v && this == v;
+
+        public override int GetHashCode() => X.GetHashCode() ^ Y.GetHashCode() ^ Z.GetHashCode();
+
         public override string ToString() => "(" + X + "," + Y + "," + Z + ")";
     }
 }

@@ -4,5 +4,6 @@ namespace DevExpress.Utils.Animation
     /// <summary>The push animation between two layouts; the stand-in switches layouts without animating.</summary>
     public class PushTransition
     {
+        public System.TimeSpan Duration { get; set; }
     }
 }

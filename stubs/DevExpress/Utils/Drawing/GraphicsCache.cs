@@ -19,6 +19,7 @@ namespace DevExpress.Utils.Drawing
         public void FillRectangle(Color color, Rectangle r) { using (var b = new SolidBrush(color)) Graphics.FillRectangle(b, r); }
         public void DrawRectangle(Pen pen, Rectangle r) => Graphics.DrawRectangle(pen, r);
         public void DrawImage(Image image, Rectangle r) { if (image != null) Graphics.DrawImage(image, r); }
+        public void DrawImage(Image image, int x, int y) { if (image != null) Graphics.DrawImage(image, x, y); }
         public void DrawImageUnscaled(Image image, int x, int y) { if (image != null) Graphics.DrawImageUnscaled(image, x, y); }
         public void DrawString(string s, Font font, Brush brush, Rectangle r, StringFormat f) => Graphics.DrawString(s, font, brush, r, f);
         public Brush GetSolidBrush(Color color) => new SolidBrush(color);

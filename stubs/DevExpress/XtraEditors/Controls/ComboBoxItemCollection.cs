@@ -10,8 +10,9 @@ using System.Windows.Forms;
 namespace DevExpress.XtraEditors.Controls
 {
     /// <summary>Items of a combo box; the owner edit mirrors them into its WinForms combo box.</summary>
-    public class ComboBoxItemCollection : CollectionBase
+    public class ComboBoxItemCollection : CollectionBase, IEnumerable<object>
     {
+        IEnumerator<object> IEnumerable<object>.GetEnumerator() { foreach (var item in List) yield return item; }
         private int _updates;
         public event CollectionChangeEventHandler CollectionChanged;
         public object this[int index] { get => List[index]; set => List[index] = value; }

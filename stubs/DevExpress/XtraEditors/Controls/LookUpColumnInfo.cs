@@ -18,7 +18,14 @@ namespace DevExpress.XtraEditors.Controls
         public LookUpColumnInfo(string fieldName, string caption, int width) { FieldName = fieldName; Caption = caption; Width = width; }
         public LookUpColumnInfo(string fieldName, int width) { FieldName = fieldName; Width = width; }
         public LookUpColumnInfo(string fieldName, int width, string caption) { FieldName = fieldName; Width = width; Caption = caption; }
+        public LookUpColumnInfo(string fieldName, string caption, int width, DevExpress.Utils.FormatType formatType, string formatString, bool visible, DevExpress.Utils.HorzAlignment alignment, DevExpress.Data.ColumnSortOrder sortOrder, DevExpress.Utils.DefaultBoolean allowSort)
+        {
+            FieldName = fieldName; Caption = caption; Width = width; FormatType = formatType; FormatString = formatString;
+            Visible = visible; Alignment = alignment; SortOrder = sortOrder; AllowSort = allowSort;
+        }
         public string FieldName { get; set; }
+        public DevExpress.Utils.HorzAlignment Alignment { get; set; }
+        public DevExpress.Utils.DefaultBoolean AllowSort { get; set; }
         public string Caption { get; set; }
         public int Width { get; set; }
         public bool Visible { get; set; } = true;

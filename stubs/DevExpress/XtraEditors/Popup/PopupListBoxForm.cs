@@ -16,5 +16,7 @@ namespace DevExpress.XtraEditors.Popup
         public PopupListBoxForm(ComboBoxEdit ownerEdit) : base(ownerEdit) { }
         public new ComboBoxEdit OwnerEdit => (ComboBoxEdit)base.OwnerEdit;
         public RepositoryItemComboBox Properties => OwnerEdit.Properties;
+        /// <summary>The list the form shows.</summary>
+        public ListBoxControl ListBox { get; } = new ListBoxControl();
     }
 }

@@ -43,6 +43,8 @@ namespace DevExpress.XtraEditors.Repository
         public string Name { get; set; }
         public object Tag { get; set; }
         public bool ReadOnly { get => _readOnly; set { _readOnly = value; OnPropertiesChanged(); } }
+        /// <summary>Whether the edit that uses these settings takes input.</summary>
+        public bool Enabled { get; set; } = true;
         public bool AutoHeight { get; set; } = true;
         public bool AllowFocused { get; set; } = true;
         public bool AllowMouseWheel { get; set; } = true;

@@ -25,6 +25,7 @@ namespace DevExpress.XtraEditors.Repository
         public bool UseCtrlScroll { get; set; }
         public bool ImmediatePopup { get; set; }
         public HighlightedItemStyle HighlightedItemStyle { get; set; }
+        public DevExpress.XtraEditors.Controls.BorderStyles ButtonsStyle { get; set; }
         public event EventHandler SelectedIndexChanged;
         public event EventHandler SelectedValueChanged;
         public event ListBoxDrawItemEventHandler DrawItem;

@@ -18,6 +18,10 @@ namespace DevExpress.XtraEditors.Repository
         public DateTime NullDate { get; set; } = DateTime.MinValue;
         public bool ShowToday { get; set; } = true;
         public bool ShowClear { get; set; } = true;
+        /// <summary>Whether the calendar also edits the time.</summary>
+        public DevExpress.Utils.DefaultBoolean CalendarTimeEditing { get; set; }
+        /// <summary>The time editor of the calendar.</summary>
+        public RepositoryItemButtonEdit CalendarTimeProperties { get; } = new RepositoryItemButtonEdit();
         public override BaseEdit CreateEditor() { var e = new DateEdit(); e.Properties.Assign(this); return e; }
     }
 }

@@ -15,6 +15,8 @@ namespace DevExpress.XtraEditors.Repository
     public class RepositoryItemLookUpEdit : RepositoryItemLookUpEditBase
     {
         public LookUpColumnInfoCollection Columns { get; } = new LookUpColumnInfoCollection();
+        /// <summary>The column the drop-down list is sorted by (-1: none).</summary>
+        public int SortColumnIndex { get; set; } = -1;
         public bool ShowLines { get; set; } = true;
         public BestFitMode BestFitMode { get; set; }
         public int BestFitRowCount { get; set; }

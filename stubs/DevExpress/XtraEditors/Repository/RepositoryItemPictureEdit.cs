@@ -18,7 +18,7 @@ namespace DevExpress.XtraEditors.Repository
         public PictureSizeMode SizeMode { get => _sizeMode; set { _sizeMode = value; OnPropertiesChanged(); } }
         public ContentAlignment PictureAlignment { get; set; } = ContentAlignment.MiddleCenter;
         public bool ShowMenu { get; set; } = true;
-        public DevExpress.Utils.DefaultBoolean ShowCameraMenuItem { get; set; }
+        public DevExpress.XtraEditors.Controls.CameraMenuItemVisibility ShowCameraMenuItem { get; set; }
         public DevExpress.Utils.DefaultBoolean ShowZoomSubMenu { get; set; }
         public double ZoomPercent { get; set; } = 100;
         public PictureStoreMode PictureStoreMode { get; set; }

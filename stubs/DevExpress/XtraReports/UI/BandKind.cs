@@ -9,5 +9,5 @@ using System.Windows.Forms;
 
 namespace DevExpress.XtraReports.UI
 {
-    public enum BandKind { TopMargin, ReportHeader, PageHeader, GroupHeader, Detail, DetailReport, GroupFooter, ReportFooter, PageFooter, BottomMargin, SubBand, None }
+    public enum BandKind { TopMargin, ReportHeader, PageHeader, GroupHeader, Detail, DetailReport, GroupFooter, ReportFooter, PageFooter, BottomMargin, SubBand, None, ControlBand }
 }

@@ -9,9 +9,8 @@ using System.Windows.Forms;
 
 namespace DevExpress.XtraReports.UI
 {
-    public class GroupFooterBand : Band
+    public class GroupFooterBand : GroupBand
     {
         public override BandKind BandKind => BandKind.GroupFooter;
-        public int Level { get; set; }
     }
 }

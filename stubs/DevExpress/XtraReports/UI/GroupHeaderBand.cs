@@ -9,10 +9,9 @@ using System.Windows.Forms;
 
 namespace DevExpress.XtraReports.UI
 {
-    public class GroupHeaderBand : Band
+    public class GroupHeaderBand : GroupBand
     {
         public override BandKind BandKind => BandKind.GroupHeader;
         public GroupFieldCollection GroupFields { get; } = new GroupFieldCollection();
-        public int Level { get; set; }
     }
 }

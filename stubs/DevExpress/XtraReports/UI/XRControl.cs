@@ -52,7 +52,7 @@ namespace DevExpress.XtraReports.UI
         public XRControlStylePriority StylePriority { get; } = new XRControlStylePriority();
         public ExpressionBindingCollection ExpressionBindings { get; } = new ExpressionBindingCollection();
         public XRBindingCollection DataBindings { get; } = new XRBindingCollection();
-        public event CancelEventHandler BeforePrint;
+        public event BeforePrintEventHandler BeforePrint;
         public event EventHandler AfterPrint;
         public event PrintOnPageEventHandler PrintOnPage;
 

@@ -12,5 +12,7 @@ namespace DevExpress.XtraReports.UI
     public class XRTableCell : XRLabel
     {
         public double Weight { get; set; } = 1;
+        /// <summary>The row that holds the cell.</summary>
+        public XRTableRow Row => Parent as XRTableRow;
     }
 }

@@ -11,6 +11,8 @@ namespace DevExpress.XtraReports.UI
 {
     public class XRTableRow : XRControl
     {
+        /// <summary>The table that holds the row.</summary>
+        public XRTable Table => Parent as XRTable;
         public XRTableCellCollection Cells => new XRTableCellCollection(this);
         public double Weight { get; set; } = 1;
     }

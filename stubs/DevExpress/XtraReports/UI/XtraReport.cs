@@ -158,6 +158,9 @@ namespace DevExpress.XtraReports.UI
         private static float AbsoluteX(XRControl c) { float x = 0; for (var p = c; p != null && !(p is Band); p = p.Parent) x += p.LocationF.X; return x; }
 
         /// <summary>Prints the report into pages: report header, page header, a row of the detail band per data row, report and page footers.</summary>
+        /// <summary>Prints the report into pages; the stand-in always builds the whole document at once.</summary>
+        public void CreateDocument(bool buildPagesInBackground) => CreateDocument();
+
         public void CreateDocument()
         {
             Pages.Clear();
@@ -229,6 +232,8 @@ namespace DevExpress.XtraReports.UI
         public void ShowPreviewDialog() => CreateDocument();
         public void ShowPreview() => CreateDocument();
         public void Print() => CreateDocument();
+        /// <summary>Prints on the named printer (the default one when empty); the stand-in prints into the pages of text.</summary>
+        public void Print(string printerName) => CreateDocument();
         public bool? PrintDialog() { CreateDocument(); return false; }
 
         // ----- layout -----

@@ -13,6 +13,8 @@ namespace DevExpress.XtraTreeList.Nodes
     /// <summary>A node of a tree list: a WinForms tree node holding one value per column.</summary>
     public class TreeListNode : TreeNode
     {
+        /// <summary>The next node shown in the tree (expanded levels included), or null.</summary>
+        public new TreeListNode NextVisibleNode => base.NextVisibleNode as TreeListNode;
         private static int _nextId;
         private readonly Dictionary<object, object> _values = new Dictionary<object, object>();
         private bool _visible = true;
@@ -117,6 +119,8 @@ namespace DevExpress.XtraTreeList.Nodes
         public TreeListNode[] GetChildNodes() => Nodes.ToArray();
         public bool IsChildOf(TreeListNode node) { for (var p = ParentNode; p != null; p = p.ParentNode) if (p == node) return true; return false; }
         public void ExpandAll() { base.ExpandAll(); }
+        /// <summary>Expands the node; with <paramref name="recursive"/> also every node below it.</summary>
+        public void Expand(bool recursive) { if (recursive) base.ExpandAll(); else base.Expand(); }
         public void CollapseAll() { Collapse(false); }
     }
 }

@@ -29,7 +29,13 @@ namespace FenroNor.PlantProjectConfig.Configs.PlantReporterConfig.Enums
         History,
         PIDClasses,
         Drawings,
-        Plant3DClasses
+        Plant3DClasses,
+        PidInstrument,
+        PipingInstrument,
+        Plant,
+        Steelwork,
+        AreaCentric,
+        PPCentric,
     }
 
     /// <summary>

@@ -75,6 +75,16 @@ namespace Autodesk.ProcessPower.Common
             return true;
         }
 
+        /// <summary>Adds the localized string of a name; false when the name has one already.</summary>
+        public bool AddLocalizedString(StringTableType type, string name, string value)
+        {
+            string key = type + "|" + name;
+            if (_strings.ContainsKey(key))
+                return false;
+            _strings[key] = value;
+            return true;
+        }
+
         public bool RemoveLocalizedString(StringTableType type, string key) => _strings.Remove(type + "|" + key);
 
         public void SaveStringTables()

@@ -16,6 +16,7 @@ namespace Autodesk.ProcessPower.DataLinks
     {
         private readonly PnPDatabase _database;
         private readonly Dictionary<ObjectId, int> _rowIdsByObject = new Dictionary<ObjectId, int>();
+        private readonly Dictionary<ObjectId, int> _dwgIdsByObject = new Dictionary<ObjectId, int>();
 
         internal DataLinksManager(Project project, PnPDatabase database)
         {
@@ -25,10 +26,197 @@ namespace Autodesk.ProcessPower.DataLinks
 
         public Project Project { get; }
 
+        private readonly HashSet<string> _tagRegistry = new HashSet<string>(StringComparer.OrdinalIgnoreCase);
+
+        /// <summary>Enlists a column of a table in a tag registry, whose values must then be unique; false when it is enlisted already.</summary>
+        public bool EnlistColumnInTagRegistry(string registryName, string tableName, string columnName) =>
+            _tagRegistry.Add(registryName + "|" + tableName + "." + columnName);
+
+        /// <summary>Raised when a project drawing is saved, closed or checked in.</summary>
+        public event DrawingEventHandler DrawingEventOccurred;
+
+        /// <summary>Raised after a data link operation (a link created …).</summary>
+        public event EventHandler<DataLinkEventArgs> DataLinkOperationOccurred;
+
+        /// <summary>Reports a drawing event of the project drawing <paramref name="dwgId"/> to the subscribers.</summary>
+        public void RaiseDrawingEvent(DrawingEventType type, int dwgId) => DrawingEventOccurred?.Invoke(this, new DrawingEventArgs(type, dwgId));
+
         public PnPDatabase GetPnPDatabase() => _database;
 
         /// <summary>Links a drawing object to the row it shows.</summary>
-        public void Link(ObjectId objectId, int rowId) => _rowIdsByObject[objectId] = rowId;
+        public void Link(ObjectId objectId, int rowId)
+        {
+            _rowIdsByObject[objectId] = rowId;
+            DataLinkOperationOccurred?.Invoke(this, new DataLinkEventArgs(DataLinkAction.Created));
+        }
+
+        /// <summary>Links a drawing object of the project drawing <paramref name="dwgId"/> to the row it shows.</summary>
+        public void Link(ObjectId objectId, int rowId, int dwgId)
+        {
+            _rowIdsByObject[objectId] = rowId;
+            _dwgIdsByObject[objectId] = dwgId;
+        }
+
+        /// <summary>The values (as text) of the properties of the row, in the order asked.</summary>
+        public System.Collections.Specialized.StringCollection GetProperties(int rowId, System.Collections.Specialized.StringCollection propertyNames, bool convertNull)
+        {
+            var values = new System.Collections.Specialized.StringCollection();
+            PnPRow row = _database.GetRow(rowId);
+            foreach (string name in propertyNames)
+            {
+                object value = row == null || !HasProperty(rowId, name) ? null : row[name];
+                values.Add(value == null || value == DBNull.Value ? (convertNull ? string.Empty : null) : Convert.ToString(value, System.Globalization.CultureInfo.InvariantCulture));
+            }
+
+            return values;
+        }
+
+        /// <summary>Sets the properties of the row to the values (same order).</summary>
+        public void SetProperties(int rowId, System.Collections.Specialized.StringCollection propertyNames, System.Collections.Specialized.StringCollection values)
+        {
+            PnPRow row = _database.GetRow(rowId) ?? throw new ArgumentException("No row " + rowId, nameof(rowId));
+            for (int i = 0; i < propertyNames.Count; i++)
+            {
+                row[propertyNames[i]] = values[i];
+            }
+
+            DataLinkOperationOccurred?.Invoke(this, new DataLinkEventArgs(DataLinkAction.PropertiesUpdated));
+        }
+
+        /// <summary>Whether the class table of the row has a property (column) of that name.</summary>
+        public bool HasProperty(int rowId, string propertyName) => _database.GetRow(rowId)?.Table.DataTable.Columns.Contains(propertyName) ?? false;
+
+        /// <summary>All rows are held in memory here, so they are loaded already.</summary>
+        public void EnsureRowsLoaded(PnPRowIdArray rowIds)
+        {
+        }
+
+        public void AcceptChanges() => _database.AcceptChanges();
+
+        /// <summary>Accepts the changes made through the drawing <paramref name="dwgId"/> (the changes of all drawings here).</summary>
+        public void AcceptChanges(int dwgId) => _database.AcceptChanges();
+
+        public void RejectChanges() => _database.DataSet.RejectChanges();
+
+        /// <summary>Rejects the changes made through the drawing <paramref name="dwgId"/> (the changes of all drawings here).</summary>
+        public void RejectChanges(int dwgId) => _database.DataSet.RejectChanges();
+
+        /// <summary>The objects linked to the row; <paramref name="includeErased"/> makes no difference here (erased objects are unlinked).</summary>
+        public PpObjectIdArray FindAcPpObjectIds(int rowId, bool includeErased) => FindAcPpObjectIds(rowId);
+
+        /// <summary>Id of the project drawing that the drawing database was read from, or -1.</summary>
+        public int GetDrawingId(Database database)
+        {
+            string fileName = database?.Filename;
+            PnPProjectDrawing drawing = string.IsNullOrEmpty(fileName) ? null : Project.GetDwgFileByName(fileName);
+            return drawing?.Id ?? -1;
+        }
+
+        /// <summary>Guid of the project drawing <paramref name="dwgId"/>, or null.</summary>
+        public string GetDrawingGuid(int dwgId) => Project.GetDwgFile(dwgId)?.Guid;
+
+        /// <summary>The properties of the project drawing <paramref name="dwgId"/> (its guid and its path relative to the project folder); empty for an unknown drawing.</summary>
+        public List<KeyValuePair<string, string>> GetDrawingProperties(int dwgId)
+        {
+            var properties = new List<KeyValuePair<string, string>>();
+            PnPProjectDrawing drawing = Project.GetDwgFile(dwgId);
+            if (drawing != null)
+            {
+                properties.Add(new KeyValuePair<string, string>("PnPDrawingGuid", drawing.Guid));
+                properties.Add(new KeyValuePair<string, string>("PnPRelativePath", drawing.RelativeFileName));
+            }
+
+            return properties;
+        }
+
+        /// <summary>The database of the project drawing <paramref name="dwgId"/> when it is open in the host, else null.</summary>
+        public Database GetDrawing(int dwgId)
+        {
+            PnPProjectDrawing drawing = Project.GetDwgFile(dwgId);
+            if (drawing == null)
+            {
+                return null;
+            }
+
+            foreach (Autodesk.AutoCAD.ApplicationServices.Document document in Autodesk.AutoCAD.ApplicationServices.Core.Application.DocumentManager)
+            {
+                if (GetDrawingId(document.Database) == dwgId)
+                {
+                    return document.Database;
+                }
+            }
+
+            return null;
+        }
+
+        /// <summary>Whether any drawing object is linked to the row.</summary>
+        public bool HasLinks(int rowId) => AllLinks().Any(l => l.RowId == rowId);
+
+        /// <summary>The drawing objects linked to the row, in the order they were linked.</summary>
+        public PpObjectIdArray FindAcPpObjectIds(int rowId)
+        {
+            var ids = new PpObjectIdArray();
+            foreach (var link in AllLinks().Where(l => l.RowId == rowId))
+            {
+                ids.AddLast(new PpObjectId(link.DwgId, link.Handle));
+            }
+
+            return ids;
+        }
+
+        /// <summary>The linked drawing object that <paramref name="ppObjectId"/> names, or ObjectId.Null.</summary>
+        public ObjectId MakeAcDbObjectId(PpObjectId ppObjectId)
+        {
+            return _rowIdsByObject.Keys.FirstOrDefault(id => id.Handle.Value == ppObjectId.dbHandle && DwgIdOf(id) == ppObjectId.DwgId);
+        }
+
+        /// <summary>Rows of the class (or a class derived from it) linked to objects of the project drawing <paramref name="dwgId"/>.</summary>
+        public PnPRowIdArray SelectAcPpRowIds(int dwgId, string className)
+        {
+            return new PnPRowIdArray(AllLinks().Where(l => l.DwgId == dwgId && IsObjectOfType(l.RowId, className)).Select(l => l.RowId).Distinct().ToArray());
+        }
+
+        /// <summary>
+        /// The links: those made in this session (Link), then the rows of the part database's
+        /// PnPDataLinks table (RowId, DwgId; a drawing object handle where the table has one).
+        /// </summary>
+        private IEnumerable<(int RowId, int DwgId, long Handle)> AllLinks()
+        {
+            foreach (KeyValuePair<ObjectId, int> link in _rowIdsByObject)
+            {
+                yield return (link.Value, DwgIdOf(link.Key), link.Key.Handle.Value);
+            }
+
+            PnPTable table = _database.Tables[PnP3dDatabase.PnPDataLinks];
+            if (table == null)
+            {
+                yield break;
+            }
+
+            bool hasHandle = table.Columns.Any(c => c.Name == "DwgHandleLow");
+            foreach (PnPRow row in table.Select())
+            {
+                if (row["RowId"] is object rowId && rowId != DBNull.Value && row["DwgId"] is object dwgId && dwgId != DBNull.Value)
+                {
+                    object handle = hasHandle ? row["DwgHandleLow"] : null;
+                    yield return (Convert.ToInt32(rowId), Convert.ToInt32(dwgId), handle == null || handle == DBNull.Value ? 0L : Convert.ToInt64(handle));
+                }
+            }
+        }
+
+        /// <summary>Rows of the class linked to objects of the drawing database <paramref name="database"/>.</summary>
+        public PnPRowIdArray SelectAcPpRowIds(Database database, string className) => SelectAcPpRowIds(GetDrawingId(database), className);
+
+        /// <summary>The row id linked to the drawing object, or -1.</summary>
+        public int FindAcPpRowId(ObjectId objectId) => ObjectIdToRowId(objectId);
+
+        /// <summary>Whether an undo is being replayed; the stand-in has no undo, so never.</summary>
+        public bool IsUndoing => false;
+
+        /// <summary>Name of the class table of the row linked to the drawing object, or null.</summary>
+        public string GetObjectClassname(ObjectId objectId) => GetObjectClassname(ObjectIdToRowId(objectId));
+
+        private int DwgIdOf(ObjectId objectId) => _dwgIdsByObject.TryGetValue(objectId, out int dwgId) ? dwgId : -1;
 
         /// <summary>The row id linked to the drawing object, or -1.</summary>
         public int ObjectIdToRowId(ObjectId objectId) => _rowIdsByObject.TryGetValue(objectId, out int rowId) ? rowId : -1;
@@ -103,5 +291,17 @@ namespace Autodesk.ProcessPower.DataLinks
                 }
             }
         }
+
+        /// <summary>The first drawing object linked to the row, or ObjectId.Null.</summary>
+        public ObjectId RowIdToObjectId(int rowId) => _rowIdsByObject.Where(l => l.Value == rowId).Select(l => l.Key).FirstOrDefault();
+
+        /// <summary>The project-wide id (drawing id and handle) of the drawing object.</summary>
+        public PpObjectId MakeAcPpObjectId(ObjectId objectId) => new PpObjectId(DwgIdOf(objectId), objectId.Handle.Value);
+
+        /// <summary>Whether the row is gone from the part database.</summary>
+        public bool IsDeleted(int rowId) => _database.GetRow(rowId) == null;
+
+        /// <summary>Whether the project drawing is open in the host.</summary>
+        public bool IsDrawingOpened(int dwgId) => GetDrawing(dwgId) != null;
     }
 }

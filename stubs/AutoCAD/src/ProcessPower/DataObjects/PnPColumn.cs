@@ -26,6 +26,9 @@ namespace Autodesk.ProcessPower.DataObjects
 
         internal DataColumn DataColumn { get; }
 
+        /// <summary>The table the column was taken from; null for a new column not yet added.</summary>
+        public PnPTable Table { get; internal set; }
+
         public string Name { get; }
 
         public Type DataType { get; }

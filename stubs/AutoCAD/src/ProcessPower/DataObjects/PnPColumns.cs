@@ -2,6 +2,7 @@
 using System.Collections;
 using System.Collections.Generic;
 using System.Data;
+using System.Linq;
 
 namespace Autodesk.ProcessPower.DataObjects
 {
@@ -22,7 +23,7 @@ namespace Autodesk.ProcessPower.DataObjects
             get
             {
                 DataColumn column = _table.DataTable.Columns[name];
-                return column == null ? null : new PnPColumn(column);
+                return column == null ? null : new PnPColumn(column) { Table = _table };
             }
         }
 
@@ -31,11 +32,28 @@ namespace Autodesk.ProcessPower.DataObjects
         /// <summary>Adds the column to the table and to the tables derived from it.</summary>
         public void Add(PnPColumn column) => _table.AddColumn(column);
 
+        /// <summary>Removes the column, with its values, from the table and the tables derived from it.</summary>
+        public void Remove(PnPColumn column)
+        {
+            foreach (PnPTable table in new[] { _table }.Concat(_table.Descendants))
+            {
+                if (column != null && table.DataTable.Columns.Contains(column.Name))
+                {
+                    table.DataTable.Columns.Remove(column.Name);
+                }
+            }
+
+            if (column != null)
+            {
+                _table.Database?.RaiseSchemaChanged(new PnPSchemaChangedEventArgs(PnPDatabaseAction.Modify, PnPTableAction.RemoveColumn, _table, column));
+            }
+        }
+
         public IEnumerator<PnPColumn> GetEnumerator()
         {
             foreach (DataColumn column in _table.DataTable.Columns)
             {
-                yield return new PnPColumn(column);
+                yield return new PnPColumn(column) { Table = _table };
             }
         }
 

@@ -18,6 +18,9 @@ namespace Autodesk.ProcessPower.DataObjects
     {
         public const string PnPID = "PnPID";
         public const string PnPGuid = "PnPGuid";
+
+        /// <summary>The length of a new string column.</summary>
+        public const int DefaultStringValueLength = 255;
         public const string PnPBase = "PnPBase";
 
         /// <summary>Name of the column attribute that holds a column's display name.</summary>
@@ -40,11 +43,40 @@ namespace Autodesk.ProcessPower.DataObjects
 
         public PnPTables Tables { get; }
 
+        /// <summary>Raised when a table or a column of the schema changes.</summary>
+        public event PnPSchemaChangedEventHandler SchemaChanged;
+
+        internal void RaiseSchemaChanged(PnPSchemaChangedEventArgs e) => SchemaChanged?.Invoke(this, e);
+
+        private PnPXDbReferenceManager _xDbReferenceManager;
+
+        /// <summary>The external-data references (XDb) of this database: data sources and the references that extend its tables.</summary>
+        public PnPXDbReferenceManager XDbReferenceManager => _xDbReferenceManager ?? (_xDbReferenceManager = new PnPXDbReferenceManager(this));
+
         public PnPDbEngine DBEngine { get; }
 
         public PnPRelationshipTypes RelationshipTypes => _relationshipTypes ?? (_relationshipTypes = new PnPRelationshipTypes(this));
 
         private PnPRelationshipTypes _relationshipTypes;
+
+        /// <summary>The relationships (of every type) that the row takes part in, each as the row ids of its roles.</summary>
+        public List<int[]> SelectRowRelationships(int rowId)
+        {
+            var result = new List<int[]>();
+            foreach (PnPRelationshipType type in RelationshipTypes)
+            {
+                foreach (PnPRelationship relationship in type.Select())
+                {
+                    int[] ids = type.RoleTypes.ConvertAll(role => relationship[role.Name]).ToArray();
+                    if (Array.IndexOf(ids, rowId) >= 0)
+                    {
+                        result.Add(ids);
+                    }
+                }
+            }
+
+            return result;
+        }
 
         /// <summary>File the database was read from or last saved to (null while only in memory).</summary>
         public string FileName { get; private set; }
@@ -153,8 +185,10 @@ namespace Autodesk.ProcessPower.DataObjects
             {
                 if (_rowsById.TryGetValue(rowId, out DataRow row))
                 {
+                    PnPTable table = Tables[row.Table.TableName];
                     row.Table.Rows.Remove(row);
                     _rowsById.Remove(rowId);
+                    table?.RaiseRowDeleted(rowId);
                 }
             }
         }

@@ -35,5 +35,30 @@ namespace Autodesk.ProcessPower.DataObjects
             }
             return clone;
         }
-    }
+    
+
+        /// <summary>Whether the link holds a connection parameter of that name.</summary>
+        public bool Contains(string name) => _parameters.ContainsKey(name);
+
+        /// <summary>A connection parameter as a name/value pair (a missing one has a null value).</summary>
+        public System.Collections.DictionaryEntry this[string name] => new System.Collections.DictionaryEntry(name, GetParameter(name));
+
+        /// <summary>
+        /// Reads a link file: the root element's DatabaseEngine attribute and one child element a
+        /// parameter (its Name attribute, else its element name; its Value attribute, else its text;
+        /// "true"/"false" are read as booleans).
+        /// </summary>
+        public static PnPDatabaseLink FromXmlFile(string path)
+        {
+            var doc = System.Xml.Linq.XDocument.Load(path);
+            var link = new PnPDatabaseLink((string)doc.Root.Attribute("DatabaseEngine"));
+            foreach (var element in doc.Root.Elements())
+            {
+                string name = (string)element.Attribute("Name") ?? element.Name.LocalName;
+                string text = (string)element.Attribute("Value") ?? element.Value;
+                link.Add(name, bool.TryParse(text, out bool flag) ? (object)flag : text);
+            }
+            return link;
+        }
+}
 }

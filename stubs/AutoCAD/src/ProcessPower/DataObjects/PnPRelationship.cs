@@ -17,5 +17,20 @@ namespace Autodesk.ProcessPower.DataObjects
 
         /// <summary>Row id of the row playing the role.</summary>
         public int this[string roleName] => (int)_row[roleName];
+
+        /// <summary>The relationship's values by column name (its role row ids among them); null for an unknown name.</summary>
+        public System.Collections.Hashtable PropertyValues
+        {
+            get
+            {
+                var values = new System.Collections.Hashtable();
+                foreach (DataColumn column in _row.Table.Columns)
+                {
+                    values[column.ColumnName] = _row[column] == System.DBNull.Value ? null : _row[column];
+                }
+
+                return values;
+            }
+        }
     }
 }

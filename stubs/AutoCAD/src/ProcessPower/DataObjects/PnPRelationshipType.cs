@@ -29,6 +29,10 @@ namespace Autodesk.ProcessPower.DataObjects
 
         public bool HasRelationships => Table != null && Table.Rows.Count > 0;
 
+        /// <summary>The relationships in which the row plays the role (Key: role name, Value: row id).</summary>
+        public PnPRelationship[] GetRelationships(System.Collections.Generic.KeyValuePair<string, int> roleAndRowId) =>
+            Select().Where(r => Table.Columns.Contains(roleAndRowId.Key) && r[roleAndRowId.Key] == roleAndRowId.Value).ToArray();
+
         public PnPRelationship[] Select() => Table == null ? new PnPRelationship[0] : Table.Rows.Cast<DataRow>().Select(r => new PnPRelationship(r)).ToArray();
 
         /// <summary>Row ids playing <paramref name="resultRole"/> in relationships where one of <paramref name="rowIds"/> plays <paramref name="givenRole"/>.</summary>

@@ -25,7 +25,24 @@ namespace Autodesk.ProcessPower.DataObjects
         public object this[string columnName]
         {
             get => DataRow[columnName];
-            set => DataRow[columnName] = value ?? DBNull.Value;
+            set
+            {
+                object current = DataRow[columnName];
+                if (!Equals(current, value ?? DBNull.Value))
+                {
+                    Table.RaiseColumnChanged(this, columnName, value, current);
+                }
+
+                DataRow[columnName] = value ?? DBNull.Value;
+            }
+        }
+
+        public DataRowState RowState => DataRow.RowState;
+
+        public object this[PnPColumn column]
+        {
+            get => this[column.Name];
+            set => this[column.Name] = value;
         }
 
         /// <summary>Name of the class table of the row.</summary>

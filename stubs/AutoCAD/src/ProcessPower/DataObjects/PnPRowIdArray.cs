@@ -4,8 +4,11 @@ using System.Collections.Generic;
 namespace Autodesk.ProcessPower.DataObjects
 {
     /// <summary>A list of row ids, added at the end.</summary>
-    public class PnPRowIdArray : LinkedList<int>
+    public class PnPRowIdArray : LinkedList<int>, System.IDisposable
     {
+        /// <summary>Empties the list.</summary>
+        public void Dispose() => Clear();
+
         public PnPRowIdArray()
         {
         }

@@ -30,6 +30,7 @@ namespace Autodesk.ProcessPower.DataObjects
         {
             _table.Database.Register(row.DataRow);
             _table.DataTable.Rows.Add(row.DataRow);
+            _table.RaiseTableNewRow(row);
         }
 
 

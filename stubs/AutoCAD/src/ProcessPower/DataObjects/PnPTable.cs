@@ -82,9 +82,34 @@ namespace Autodesk.ProcessPower.DataObjects
         public void SetTableAttribute(string name, string value, string type)
         {
             DataTable.ExtendedProperties["Attr." + name] = value;
+            DataTable.ExtendedProperties["AttrType." + name] = type;
         }
 
+        /// <summary>The names of the table's attributes.</summary>
+        public System.Collections.Specialized.StringCollection GetTableAttributeNames()
+        {
+            var names = new System.Collections.Specialized.StringCollection();
+            foreach (object key in DataTable.ExtendedProperties.Keys)
+                if (key is string k && k.StartsWith("Attr.", System.StringComparison.Ordinal))
+                    names.Add(k.Substring("Attr.".Length));
+            return names;
+        }
+
+        /// <summary>The type of an attribute of the table (as set with it), or null.</summary>
+        public string GetTableAttributeType(string name) => DataTable.ExtendedProperties["AttrType." + name] as string;
+
         /// <summary>The value of an attribute of the table (e.g. DISPLAYNAME, ISSYSTEM), or null.</summary>
+        public string GetTableAttributeValue(string name) => GetTableAttribute(name);
+
+        /// <summary>Throws when the column cannot be added: it has no name or the table (or its chain) has one of that name.</summary>
+        public void CheckColumnAdd(PnPColumn column)
+        {
+            if (string.IsNullOrEmpty(column?.Name) || DataTable.Columns.Contains(column.Name))
+            {
+                throw new PnPException(PnPCompletionStatus.ColumnAlreadyDefinedInDerivedTable, "Column cannot be added: " + column?.Name);
+            }
+        }
+
         public string GetTableAttribute(string name) => DataTable.ExtendedProperties["Attr." + name] as string;
 
         /// <summary>Key prefix of a column attribute in the column's extended properties.</summary>
@@ -119,6 +144,46 @@ namespace Autodesk.ProcessPower.DataObjects
         }
 
         public PnPRow NewRow() => new PnPRow(this, DataTable.NewRow());
+
+        /// <summary>Raised after a row has been added to this table.</summary>
+        public event PnPTableNewRowEventHandler TableNewRow;
+
+        internal void RaiseTableNewRow(PnPRow row) => TableNewRow?.Invoke(this, new PnPTableNewRowEventArgs(row));
+
+        /// <summary>Raised after a row of this table (or of a table derived from it) has been deleted.</summary>
+        public event System.EventHandler<PnPRowChangeEventArgs> RowDeleted;
+
+        internal void RaiseRowDeleted(int rowId)
+        {
+            for (PnPTable table = this; table != null; table = table.BaseTable)
+            {
+                table.RowDeleted?.Invoke(table, new PnPRowChangeEventArgs(rowId));
+            }
+        }
+
+        /// <summary>Raised before a value of a row of this table (or of a table derived from it) changes.</summary>
+        public event PnPColumnChangeEventHandler ColumnChanged;
+
+        internal void RaiseColumnChanged(PnPRow row, string columnName, object proposedValue, object currentValue)
+        {
+            for (PnPTable table = this; table != null; table = table.BaseTable)
+            {
+                table.ColumnChanged?.Invoke(table, new PnPColumnChangeEventArgs(row, Columns[columnName], proposedValue, currentValue));
+            }
+        }
+
+        /// <summary>Names of the external-data references (XDb) whose columns extend this table at run time.</summary>
+        public StringCollection RuntimeExtensions { get; } = new StringCollection();
+
+        public void AddRuntimeExtension(string referenceName)
+        {
+            if (!RuntimeExtensions.Contains(referenceName))
+            {
+                RuntimeExtensions.Add(referenceName);
+            }
+        }
+
+        public void RemoveRuntimeExtension(string referenceName) => RuntimeExtensions.Remove(referenceName);
 
         public PnPRow[] Select() => Select(null);
 

@@ -1,5 +1,9 @@
 // Stand-in for the CAD host's Plant add-on API (Autodesk.ProcessPower.P3dConnectionManager): a plain replacement so the plug-ins compile and run without the CAD host; only the members this project calls.
+using System.Collections.Generic;
 using System.IO;
+using System.Linq;
+using Autodesk.AutoCAD.DatabaseServices;
+using Autodesk.ProcessPower.PnP3dObjects;
 using System.Xml.Linq;
 using System.Xml.Serialization;
 
@@ -37,5 +41,54 @@ namespace Autodesk.ProcessPower.P3dConnectionManager
         }
 
         public P3dConnectorsConfiguration Config { get; } = new P3dConnectorsConfiguration();
+
+        /// <summary>The connections between ports, kept for the whole session (the host keeps them in the drawings).</summary>
+        private static readonly List<Connection> _connections = new List<Connection>();
+
+        /// <summary>A manager of the connections between the piping parts (no joint rules read).</summary>
+        public ConnectionManager()
+        {
+        }
+
+        /// <summary>The connections of the part.</summary>
+        public List<Connection> GetConnections(ObjectId objectId)
+        {
+            lock (_connections)
+            {
+                return _connections.Where(c => c.ObjectId1 == objectId || c.ObjectId2 == objectId).ToList();
+            }
+        }
+
+        /// <summary>The port connected to the given one, or null.</summary>
+        public Pair GetConnectedPairAt(Pair pair)
+        {
+            lock (_connections)
+            {
+                foreach (Connection connection in _connections)
+                {
+                    if (connection.Pair1.IsSame(pair)) return connection.Pair2;
+                    if (connection.Pair2.IsSame(pair)) return connection.Pair1;
+                }
+            }
+            return null;
+        }
+
+        /// <summary>Connects two ports.</summary>
+        public void Connect(Pair pair1, Pair pair2)
+        {
+            lock (_connections)
+            {
+                _connections.Add(new Connection(pair1, pair2));
+            }
+        }
+
+        /// <summary>Removes the connections between the two parts.</summary>
+        public void Disconnect(ObjectId objectId1, ObjectId objectId2)
+        {
+            lock (_connections)
+            {
+                _connections.RemoveAll(c => (c.ObjectId1 == objectId1 && c.ObjectId2 == objectId2) || (c.ObjectId1 == objectId2 && c.ObjectId2 == objectId1));
+            }
+        }
     }
 }

@@ -10,5 +10,19 @@ namespace Autodesk.ProcessPower.P3dProjectParts
             : base(owner, name, drawingFolder, databaseFile)
         {
         }
-    }
+    
+
+        public const string DefaultStyleName = "Default";
+
+        private readonly System.Collections.Generic.Dictionary<string, string> _variables =
+            new System.Collections.Generic.Dictionary<string, string>(System.StringComparer.OrdinalIgnoreCase);
+
+        public string GetOrthoStyleConfigFile(string styleName) => System.IO.Path.Combine(ProjectFolderPath, "Orthos", "Styles", styleName + ".xml");
+
+        public string GetOrthoBOMConfigFile(string styleName) => System.IO.Path.Combine(ProjectFolderPath, "Orthos", "Styles", styleName + ".BOM.xml");
+
+        public void GetProjectVariable(string name, out string value) => _variables.TryGetValue(name, out value);
+
+        public void SetProjectVariable(string name, string value) => _variables[name] = value;
+}
 }

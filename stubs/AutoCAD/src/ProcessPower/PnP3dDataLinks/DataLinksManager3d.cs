@@ -14,12 +14,18 @@ namespace Autodesk.ProcessPower.PnP3dDataLinks
             _database = database;
         }
 
+        /// <summary>The 3D data links manager of a part's data links manager (its database).</summary>
+        public static DataLinksManager3d Get3dManager(Autodesk.ProcessPower.DataLinks.DataLinksManager dlm) => new DataLinksManager3d(dlm.GetPnPDatabase());
+
+        /// <summary>The database of the piping part.</summary>
+        public PnPDatabase Database => _database;
+
         /// <summary>The line groups, by their LineNumberTag (rows without one left out unless <paramref name="includeEmpty"/>).</summary>
         public PipeLineGroupData[] GetLineGroups(bool includeEmpty)
         {
             var result = new List<PipeLineGroupData>();
             PnPTable table = _database?.Tables["P3dLineGroup"];
-            if (table == null)
+            if (table == null || !table.Columns.Contains("LineNumberTag"))
             {
                 return result.ToArray();
             }

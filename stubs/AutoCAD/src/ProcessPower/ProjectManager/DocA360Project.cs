@@ -6,6 +6,9 @@ namespace Autodesk.ProcessPower.ProjectManager
     {
         public string Name { get; set; }
 
+        /// <summary>The data region the cloud project is kept in.</summary>
+        public string Region { get; set; } = string.Empty;
+
         public string HubName { get; set; }
 
 

@@ -14,6 +14,9 @@ namespace Autodesk.ProcessPower.ProjectManager
 
         public string UserId { get; set; }
 
+        /// <summary>The server connection of this login, as name=value pairs (empty when not known).</summary>
+        public string ConnectionString { get; set; } = string.Empty;
+
         public List<DocA360Hub> SelectA360Hubs(string filter = "", CancellationToken cancellationToken = default) => new List<DocA360Hub>();
 
         public List<DocA360Project> SelectA360ProjectsFromHub(DocA360Hub hub, CancellationToken cancellationToken = default) => new List<DocA360Project>();

@@ -12,6 +12,13 @@ namespace Autodesk.ProcessPower.ProjectManager
 
         public string Name { get; set; }
 
+        public string Description { get; set; }
+
+        /// <summary>The server folder that holds the project.</summary>
+        public DocFolder ProjectFolder { get; set; }
+
+        public string CheckedInBy { get; set; }
+
         public bool CheckedOut { get; set; }
 
         public string CheckedOutBy { get; set; }

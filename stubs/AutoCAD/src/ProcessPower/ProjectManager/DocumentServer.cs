@@ -1,4 +1,5 @@
 // Stand-in for the CAD host's Plant add-on API (Autodesk.ProcessPower.ProjectManager): a plain replacement so the plug-ins compile and run without the CAD host; only the members this project calls.
+using System;
 using System.Collections.Generic;
 using System.Collections.Specialized;
 using Autodesk.ProcessPower.DataObjects.Synchronization;
@@ -25,6 +26,9 @@ namespace Autodesk.ProcessPower.ProjectManager
         }
 
         public string Name => _name;
+
+        /// <summary>Raised while a file is transferred to or from the server.</summary>
+        public event EventHandler<NotifyDocumentActivityProgressEventArgs> DocProgressEventHandler;
 
         public bool SignedIn => false;
 

@@ -26,6 +26,15 @@ namespace Autodesk.ProcessPower.ProjectManager
 
 
         /// <summary>The relative path of a file under the base folder, as the project keeps it; null when it cannot be resolved.</summary>
+        /// <summary>The full path of the file that a project settings node names (its path attribute, else its text), taken against the base folder when relative.</summary>
+        public static string ResolveFileName(string baseFolder, System.Xml.XmlNode node)
+        {
+            string path = node?.Attributes?.GetNamedItem("path")?.Value ?? node?.InnerText;
+            if (string.IsNullOrEmpty(path))
+                return null;
+            return System.IO.Path.IsPathRooted(path) ? path : System.IO.Path.GetFullPath(System.IO.Path.Combine(baseFolder, path));
+        }
+
         public static string ResolveRelativeFileName(string baseFolder, string relativePath, ref bool adjust)
         {
             if (string.IsNullOrEmpty(relativePath))

@@ -95,6 +95,14 @@ namespace Autodesk.ProcessPower.ProjectManager
         /// </summary>
         public DocumentServer DocumentService { get; private set; }
 
+        /// <summary>Raised when the host starts and ends adding a drawing to the project (the stand-in adds none).</summary>
+        public event EventHandler<DrawingBeginAddEventArgs> DrawingBeginAdd;
+
+        public event EventHandler<DrawingEndAddEventArgs> DrawingEndAdd;
+
+        /// <summary>Whether the project is kept on the cloud document service.</summary>
+        public bool IsCloudProject() => string.Equals(DocumentService?.Name, "Cloud", StringComparison.OrdinalIgnoreCase);
+
         private static DocumentServer ReadDocumentService(string projectFolder)
         {
             string link = Path.Combine(projectFolder, "DocumentServer.slnk");

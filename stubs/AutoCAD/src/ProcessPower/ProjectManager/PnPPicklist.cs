@@ -29,6 +29,9 @@ namespace Autodesk.ProcessPower.ProjectManager
 
         public bool Contains(string value) => Find(value) != null;
 
+        /// <summary>The item of that value, or null.</summary>
+        public PnPPicklistItem this[string value] => Find(value);
+
         /// <summary>Adds the value; null when the list already has it.</summary>
         public PnPPicklistItem Add(string value, string description)
         {
@@ -37,10 +40,13 @@ namespace Autodesk.ProcessPower.ProjectManager
                 return null;
             }
 
-            var item = new PnPPicklistItem(value, description);
+            var item = CreateItem(value, description);
             _items.Add(item);
             return item;
         }
+
+        /// <summary>The item that <see cref="Add"/> puts in the list.</summary>
+        protected virtual PnPPicklistItem CreateItem(string value, string description) => new PnPPicklistItem(value, description);
 
         public bool Remove(string value) => _items.Remove(Find(value));
 

@@ -30,6 +30,17 @@ namespace Autodesk.ProcessPower.ProjectManager
             return list;
         }
 
+        /// <summary>Adds the symbol pick list of a class's column (named by <see cref="SymbolPicklists.PnPSymbolPicklistHelper.GetPicklistName"/>); the one already there when the name is taken.</summary>
+        public PnPSymbolPicklist Add(string className, string columnName, string style)
+        {
+            string name = SymbolPicklists.PnPSymbolPicklistHelper.GetPicklistName(className, columnName);
+            if (this[name] is PnPSymbolPicklist existing)
+                return existing;
+            var list = new PnPSymbolPicklist(name, style);
+            _lists.Add(list);
+            return list;
+        }
+
         public bool Remove(string name) => _lists.Remove(this[name]);
 
         public IEnumerator<PnPPicklist> GetEnumerator() => _lists.GetEnumerator();

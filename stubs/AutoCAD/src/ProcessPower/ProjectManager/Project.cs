@@ -65,7 +65,7 @@ namespace Autodesk.ProcessPower.ProjectManager
         public string ProjectFolderPath => OwnerPlantProject.ProjectFolderPath;
 
         /// <summary>Full path of the part's drawing folder.</summary>
-        public string ProjectDwgDirectory { get; }
+        public string ProjectDwgDirectory { get; set; }
 
         /// <summary>Full path of the file that holds (or describes the connection to) the part's database.</summary>
         public string DataCacheFile { get; }
@@ -208,6 +208,16 @@ namespace Autodesk.ProcessPower.ProjectManager
             var element = Properties.Property(CategoryType.Drawing, category, property);
             value = (string)element?.Elements("Drawing").FirstOrDefault(d => string.Equals((string)d.Attribute("Guid"), drawingGuid, StringComparison.OrdinalIgnoreCase))?.Attribute("Value") ?? string.Empty;
             return element != null;
+        }
+
+        /// <summary>The values of the drawing's properties of one category, by property name (empty when unset).</summary>
+        public List<KeyValuePair<string, string>> GetDrawingProperties(string drawingGuid, string category)
+        {
+            return PropertyElements(CategoryType.Drawing, category)
+                .Select(p => new KeyValuePair<string, string>(
+                    (string)p.Attribute("Name"),
+                    (string)p.Elements("Drawing").FirstOrDefault(d => string.Equals((string)d.Attribute("Guid"), drawingGuid, StringComparison.OrdinalIgnoreCase))?.Attribute("Value") ?? string.Empty))
+                .ToList();
         }
 
         private IEnumerable<System.Xml.Linq.XElement> PropertyElements(CategoryType type, string category) =>
@@ -365,5 +375,106 @@ namespace Autodesk.ProcessPower.ProjectManager
         public PnPProjectItem GetProjectItem(Guid guid) => GetProjectItem(guid.ToString());
 
         public PnPProjectItem FindProjectItem(string guid) => GetProjectItem(guid);
+
+        // Project settings that PlantSync reads and writes, held in memory for the session.
+        private readonly Dictionary<string, string> _reports = new Dictionary<string, string>(StringComparer.OrdinalIgnoreCase);
+        private readonly HashSet<string> _systemReports = new HashSet<string>(StringComparer.OrdinalIgnoreCase);
+        private readonly Dictionary<ProjectDbClasses.ValidationState, bool> _validationStates = new Dictionary<ProjectDbClasses.ValidationState, bool>();
+        private readonly Dictionary<string, bool> _reportErrorStates = new Dictionary<string, bool>(StringComparer.OrdinalIgnoreCase);
+
+        public List<DrawingHistoryStatus> DrawingHistoryStatuses { get; } = new List<DrawingHistoryStatus>();
+
+        public void AddDrawingHistoryStatus(string name) => DrawingHistoryStatuses.Add(new DrawingHistoryStatus(name));
+
+        public void ClearDrawingHistoryStatuses() => DrawingHistoryStatuses.Clear();
+
+        /// <summary>A status is in use when a drawing of this part carries it as its history status.</summary>
+        public bool IsDrawingHistoryStatusInUse(string name) => false;
+
+        public bool GetValidationState(ProjectDbClasses.ValidationState state) => _validationStates.TryGetValue(state, out bool value) && value;
+
+        public bool SetValidationState(ProjectDbClasses.ValidationState state, bool value)
+        {
+            _validationStates[state] = value;
+            return true;
+        }
+
+        public bool GetReportErrorStateString(string errorName) => _reportErrorStates.TryGetValue(errorName, out bool value) && value;
+
+        public bool SetReportErrorStateString(string errorName, bool value)
+        {
+            _reportErrorStates[errorName] = value;
+            return true;
+        }
+
+        public List<ProjectDataView> Views { get; } = new List<ProjectDataView>();
+
+        public PnPMapCollection ImportExportMaps { get; } = new PnPMapCollection();
+
+        private string _reportQueriesDirectory, _importExportSettingsDirectory, _symbolAndStyleCacheFile;
+
+        public string ReportQueriesDirectory
+        {
+            get => _reportQueriesDirectory ?? Path.Combine(ProjectFolderPath, "Report Queries");
+            set => _reportQueriesDirectory = value;
+        }
+
+        public string ImportExportSettingsDirectory
+        {
+            get => _importExportSettingsDirectory ?? Path.Combine(ProjectFolderPath, "ImportExportSettings");
+            set => _importExportSettingsDirectory = value;
+        }
+
+        public string SymbolAndStyleCacheFile
+        {
+            get => _symbolAndStyleCacheFile ?? Path.Combine(ProjectFolderPath, Name + "ProjSymbolStyle.dwg");
+            set => _symbolAndStyleCacheFile = value;
+        }
+
+        public System.Xml.XmlElement DocumentElement => ProjectXmlDocument?.DocumentElement;
+
+        public System.Xml.XmlNode SelectSingleNode(string xpath) => ProjectXmlDocument?.SelectSingleNode(xpath);
+
+        public bool Isloaded() => OwnerPlantProject != null;
+
+        public void Close() => _dataLinksManager = null;
+
+        public System.Collections.Specialized.StringCollection GetReportNames()
+        {
+            var names = new System.Collections.Specialized.StringCollection();
+            foreach (string name in _reports.Keys)
+                names.Add(name);
+            return names;
+        }
+
+        public string GetReportFileName(string name) => _reports.TryGetValue(name, out string path) ? Path.GetFileName(path) : null;
+
+        public string GetReportResolvedPathName(string name) =>
+            _reports.TryGetValue(name, out string path) ? (Path.IsPathRooted(path) ? path : Path.Combine(ReportQueriesDirectory, path)) : null;
+
+        public bool IsReportSystem(string name) => _systemReports.Contains(name);
+
+        public bool AddReport(string name, string path, bool isSystem)
+        {
+            if (string.IsNullOrEmpty(name) || _reports.ContainsKey(name))
+                return false;
+            _reports[name] = path;
+            if (isSystem)
+                _systemReports.Add(name);
+            return true;
+        }
+
+        public bool EraseReport(string name)
+        {
+            _systemReports.Remove(name);
+            return _reports.Remove(name);
+        }
+
+        public System.Collections.Specialized.StringCollection GetTagFormats(string className, bool includeInherited) => new System.Collections.Specialized.StringCollection();
+
+        public string GetTagRegistryName(string tableName, string columnName) => tableName + "." + columnName;
+
+        /// <summary>Moves a project file within the project tree; the stand-in keeps its tree in place.</summary>
+        public bool MoveProjectFile(int id, int targetFolderId, string targetFolderGuid, bool keepLocal, bool updateTree) => GetProjectItem(id) != null;
 }
 }

@@ -25,6 +25,6 @@ namespace Autodesk.ProcessPower.Styles
         public bool UseDatabaseLinetypeScale { get; set; }
         public bool UseDatabasePlotStyle { get; set; }
         public bool UseDatabaseLineWeight { get; set; }
-        public string TagType { get; set; }
+        public TagType TagType { get; set; }
     }
 }

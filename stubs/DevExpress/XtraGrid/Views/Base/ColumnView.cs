@@ -293,6 +293,8 @@ namespace DevExpress.XtraGrid.Views.Base
         public int GetRowHandle(int listSourceRowIndex) { int i = _rows.IndexOf(listSourceRowIndex); return i >= 0 ? i : GridControl.InvalidRowHandle; }
         public int GetVisibleIndex(int rowHandle) => IsValidRowHandle(rowHandle) ? rowHandle : -1;
         public int GetVisibleRowHandle(int rowVisibleIndex) => IsValidRowHandle(rowVisibleIndex) ? rowVisibleIndex : GridControl.InvalidRowHandle;
+        /// <summary>The handle of the row showing the object, or InvalidRowHandle.</summary>
+        public int FindRow(object row) { for (int h = 0; h < _rows.Count; h++) if (Equals(GetRow(h), row)) return h; return GridControl.InvalidRowHandle; }
         public object GetRow(int rowHandle) => IsValidRowHandle(rowHandle) ? _list[_rows[rowHandle]] : null;
         public DataRow GetDataRow(int rowHandle) => (GetRow(rowHandle) as DataRowView)?.Row ?? GetRow(rowHandle) as DataRow;
         public object GetFocusedRow() => GetRow(FocusedRowHandle);

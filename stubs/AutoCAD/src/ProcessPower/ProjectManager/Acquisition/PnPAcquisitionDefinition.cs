@@ -29,6 +29,6 @@ namespace Autodesk.ProcessPower.ProjectManager.Acquisition
 
         public bool InitializeOnly { get; }
 
-        public string RelationshipConstraint { get; }
+        public PnPRelationshipConstraint RelationshipConstraint { get; }
     }
 }

@@ -9,5 +9,5 @@ using System.Windows.Forms;
 
 namespace DevExpress.XtraGrid.Views.Grid.ViewInfo
 {
-    public enum GridHitTest { None, Row, RowCell, RowIndicator, Column, ColumnEdge, ColumnButton, EmptyRow, GroupPanel, GroupPanelColumn, FilterPanel, Footer, RowFooter, RowDetail, RowEdge, RowPreview, HScrollBar, VScrollBar, MasterTabPageHeader, ViewCaption, CustomizationForm, FixedLeftDiv, FixedRightDiv, RowGroupButton, RowGroupCheckSelector, ColumnFilterButton, RowIndicatorCheckSelector }
+    public enum GridHitTest { None, Row, RowCell, RowIndicator, Column, ColumnEdge, ColumnButton, EmptyRow, GroupPanel, GroupPanelColumn, FilterPanel, Footer, RowFooter, RowDetail, RowEdge, RowPreview, HScrollBar, VScrollBar, MasterTabPageHeader, ViewCaption, CustomizationForm, FixedLeftDiv, FixedRightDiv, RowGroupButton, RowGroupCheckSelector, ColumnFilterButton, RowIndicatorCheckSelector, RowCellButton, Indicator, IndicatorRow }
 }

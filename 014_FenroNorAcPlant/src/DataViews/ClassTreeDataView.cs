@@ -1,0 +1,91 @@
+using System.Collections.Generic;
+using System.Collections.Specialized;
+using System.Linq;
+using FenroNor.ElriTor;
+using FenroNor.ElriTor.ACP;
+using FenroNor.ElriTor.Enums;
+
+namespace FenroNor.AcPlant.DataViews
+{
+    /// <summary>
+    /// A hierarchical view along the class tree of the part database: the root node is the root
+    /// class, the child nodes of a class are its derived classes, and the table of a node lists the
+    /// objects of the class (and of its derived classes) placed in the selected drawings, or in the
+    /// whole project when none are selected. With filtered object ids, only those rows stay.
+    /// </summary>
+    public abstract class ClassTreeDataView : HierarchicalDataView
+    {
+        private readonly IDatabase_ _database;
+        private ClassNodeView _rootNode;
+
+        protected ClassTreeDataView(IDatabase_ database, bool readOnlyMode, StringCollection selectedDrawings, List<PlantObjectId> filteredObjectIds, DataViewObjectType dataViewObjectTypeFlag, INPOUtils npoxUtils)
+            : base(database, readOnlyMode, filteredObjectIds, dataViewObjectTypeFlag, false, selectedDrawings, npoxUtils)
+        {
+            _database = database;
+        }
+
+        public override NodeView GetRootNode()
+        {
+            if (_rootNode == null)
+            {
+                IClassDefinition root = _database.GetRootClassDefinition();
+                if (root != null)
+                    _rootNode = new ClassNodeView(this, null, root);
+            }
+            return _rootNode;
+        }
+
+        public override NodeViewCollection GetChildNodes(NodeView parentNodeView)
+        {
+            var nodes = new NodeViewCollection();
+            if (parentNodeView is ClassNodeView classNode && classNode.ClassDefinition.HasDerivedClasses)
+            {
+                foreach (IClassDefinition derived in classNode.ClassDefinition.GetDerivedClasses())
+                    nodes.Add(new ClassNodeView(this, parentNodeView, derived));
+            }
+            return nodes;
+        }
+
+        public override PelberaDataTable PrepareDataTable(NodeView nodeView)
+        {
+            if (!(nodeView is ClassNodeView classNode)) return null;
+
+            var view = new MultiClassDataView(_database, SelectedDrawings, ReadOnlyMode, DataViewObjectTypeFlag, false, NPOxUtils);
+            AddClassAndDerived(view, classNode.ClassDefinition);
+            PelberaDataTable table = view.GetDataTable();
+            if (table != null && FilteredObjectIds != null)
+            {
+                var keep = new HashSet<PlantObjectId>(FilteredObjectIds);
+                foreach (PelberaDataRow row in table.Rows.Cast<PelberaDataRow>().Where(r => !keep.Contains(r.PlantObjectId)).ToList())
+                    table.Rows.Remove(row);
+                table.AcceptChanges();
+            }
+            return table;
+        }
+
+        private static void AddClassAndDerived(MultiClassDataView view, IClassDefinition classDefinition)
+        {
+            view.AddClassDefinition(classDefinition.Name);
+            if (!classDefinition.HasDerivedClasses) return;
+            foreach (IClassDefinition derived in classDefinition.GetDerivedClasses())
+                AddClassAndDerived(view, derived);
+        }
+
+        public override List<PlantObjectId> GetNodeRowIds(NodeView nodeView)
+        {
+            PelberaDataTable table = nodeView.GetDataTable();
+            return table?.Rows.Cast<PelberaDataRow>().Select(r => r.PlantObjectId).Distinct().ToList() ?? new List<PlantObjectId>();
+        }
+
+        /// <summary>The derived classes of a class do not change while the view lives.</summary>
+        public override void RefreshChildNodes(NodeView nodeView, NodeViewCollection childNodes)
+        {
+        }
+
+        public override void Dispose()
+        {
+            _rootNode?.Dispose();
+            _rootNode = null;
+        }
+    }
+}

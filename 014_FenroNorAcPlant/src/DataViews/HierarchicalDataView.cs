@@ -1,0 +1,46 @@
+using System.Collections.Generic;
+using System.Collections.Specialized;
+using FenroNor.ElriTor;
+using FenroNor.ElriTor.ACP;
+using FenroNor.ElriTor.Enums;
+
+namespace FenroNor.AcPlant.DataViews
+{
+    /// <summary>
+    /// A data view whose rows are shown as a tree of <see cref="NodeView"/>s: a root node, child
+    /// nodes and a table per node, which the derived view builds.
+    /// </summary>
+    public abstract class HierarchicalDataView : SimpleDataView
+    {
+        protected HierarchicalDataView(IDatabase_ database, bool readOnlyMode, List<PlantObjectId> filteredObjectIds, DataViewObjectType dataViewObjectTypeFlag, bool mergeRows, StringCollection selectedDrawings, INPOUtils npoxUtils)
+            : base(database, readOnlyMode, dataViewObjectTypeFlag, npoxUtils)
+        {
+            FilteredObjectIds = filteredObjectIds;
+            MergeRows = mergeRows;
+            SelectedDrawings = selectedDrawings;
+        }
+
+        /// <summary>When set, only these objects are shown.</summary>
+        public List<PlantObjectId> FilteredObjectIds { get; }
+
+        public bool MergeRows { get; }
+
+        public StringCollection SelectedDrawings { get; }
+
+        /// <summary>Whether the view shows placed objects.</summary>
+        public bool IncludePOs => (DataViewObjectTypeFlag & DataViewObjectType.Placed) != 0;
+
+        public abstract NodeView GetRootNode();
+
+        public abstract NodeViewCollection GetChildNodes(NodeView parentNodeView);
+
+        public abstract PelberaDataTable PrepareDataTable(NodeView nodeView);
+
+        public abstract List<PlantObjectId> GetNodeRowIds(NodeView nodeView);
+
+        public abstract void RefreshChildNodes(NodeView nodeView, NodeViewCollection childNodes);
+
+        /// <summary>The table of the root node.</summary>
+        public override PelberaDataTable GetDataTable() => GetRootNode()?.GetDataTable();
+    }
+}

@@ -1,0 +1,25 @@
+using System.Collections.Generic;
+using FenroNor.ElriTor;
+using FenroNor.ElriTor.ACP;
+using FenroNor.ElriTor.Enums;
+
+namespace FenroNor.AcPlant.DataViews
+{
+    /// <summary>
+    /// The objects of the whole project part along its class tree (see <see cref="ClassTreeDataView"/>).
+    /// </summary>
+    public class ProjectDataView : ClassTreeDataView
+    {
+        public ProjectDataView(IDatabase_ database, bool readOnlyMode, DataViewObjectType dataViewObjectTypeFlag,
+            bool groupPipeLineGroups, string drawingNumberDelimiter, bool groupSymbols, string symbolDrawingNumberDelimiter, INPOUtils npoxUtils)
+            : this(database, readOnlyMode, null, dataViewObjectTypeFlag, groupPipeLineGroups, drawingNumberDelimiter, groupSymbols, symbolDrawingNumberDelimiter, npoxUtils)
+        {
+        }
+
+        public ProjectDataView(IDatabase_ database, bool readOnlyMode, List<PlantObjectId> filteredObjectIds, DataViewObjectType dataViewObjectTypeFlag,
+            bool groupPipeLineGroups, string drawingNumberDelimiter, bool groupSymbols, string symbolDrawingNumberDelimiter, INPOUtils npoxUtils)
+            : base(database, readOnlyMode, null, filteredObjectIds, dataViewObjectTypeFlag, npoxUtils)
+        {
+        }
+    }
+}

@@ -1,0 +1,4 @@
+namespace FenroNor.PlantSpecDriven
+{
+    public delegate void EnabledStateEventHandler(object sender, PaletteSetEnabledStateEventArgs e);
+}

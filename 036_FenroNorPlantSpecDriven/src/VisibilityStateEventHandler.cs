@@ -1,0 +1,4 @@
+namespace FenroNor.PlantSpecDriven
+{
+    public delegate void VisibilityStateEventHandler(object sender, PaletteSetVisibilityStateEventArgs e);
+}

@@ -1,0 +1,13 @@
+// Stand-in for the CAD host's Plant add-on API (Autodesk.ProcessPower.ProjectManager): a plain replacement so the plug-ins compile and run without the CAD host; only the members this project calls.
+namespace Autodesk.ProcessPower.ProjectManager
+{
+    /// <summary>When the project prompts for a work history entry.</summary>
+    public enum WorkHistoryPromptType
+    {
+        NotSet,
+        GlobalOverride,
+        OnPrjDwgsOpen,
+        OnPrjDwgsClose,
+        Never
+    }
+}

@@ -1,0 +1,120 @@
+using System.Collections.Generic;
+using System.IO;
+using Autodesk.ProcessPower.PlantInstance;
+using FenroNor.PlantProjectCollaboration;
+using FenroNor.PlantToolsCommon.Cloud;
+using Xunit;
+
+namespace FenroNor.Tests.Part001
+{
+    /// <summary>
+    /// The collaboration layer over the host's current project, as the plug-ins hand it to the
+    /// settings hub (SettingsManager.Instance.CollaborationUtils = new CollaborationUtils()).
+    /// </summary>
+    [Collection("PlantApplication")]
+    public class CollaborationUtilsTests
+    {
+        private const string CloudLink = "<DocumentServer>\n<CloudDocumentService Region=\"US\" />\n</DocumentServer>";
+        private const string VaultLink = "<DocumentServer>\n<VaultDocumentServer Server=\"vault\" />\n</DocumentServer>";
+
+        /// <summary>A project with a P&amp;ID part and a Misc part ("Related Files"); a server link when given.</summary>
+        private static string OpenProject(string serverLink)
+        {
+            string folder = TestPaths.NewTempDir("collab_");
+            Directory.CreateDirectory(Path.Combine(folder, "PID DWG"));
+            Directory.CreateDirectory(Path.Combine(folder, "Related Files", "Config"));
+            File.WriteAllText(Path.Combine(folder, "Project.xml"),
+                "<PlantProject Name=\"Collab\" Version=\"8.0\" Unit=\"mm\">" +
+                "<ProjectPart Name=\"PnId\" Folder=\"PID DWG\" />" +
+                "<ProjectPart Name=\"Misc\" Folder=\"Related Files\" />" +
+                "</PlantProject>");
+            if (serverLink != null)
+            {
+                File.WriteAllText(Path.Combine(folder, "DocumentServer.slnk"), serverLink);
+            }
+
+            PlantApplication.OpenProject(Path.Combine(folder, "Project.xml"));
+            return folder;
+        }
+
+        [Fact]
+        public void TellsALocalProjectFromACloudProject()
+        {
+            OpenProject(null);
+            ICollaborationUtils local = new CollaborationUtils();
+            Assert.False(local.IsCollaborationProject());
+
+            OpenProject(CloudLink);
+            ICollaborationUtils cloud = new CollaborationUtils();
+            Assert.True(cloud.IsCollaborationProject());
+            PlantApplication.CloseProject();
+        }
+
+        [Fact]
+        public void AVaultProjectCountsOnlyOnceItsServerProjectIsKnown()
+        {
+            OpenProject(VaultLink);
+            var utils = new CollaborationUtils();
+            Assert.False(utils.IsCollaborationProject());
+
+            PlantApplication.CurrentProject.DocumentService.ProjectId = "vault-project-7";
+            Assert.True(utils.IsCollaborationProject());
+            PlantApplication.CloseProject();
+        }
+
+        [Fact]
+        public void FindsWhichFilesTheMiscPartHolds()
+        {
+            string folder = OpenProject(CloudLink);
+            string inMisc = Path.Combine(folder, "Related Files", "Config", "Links.xml");
+            File.WriteAllText(inMisc, "<Links />");
+            string outside = Path.Combine(folder, "notes.txt");
+            File.WriteAllText(outside, "x");
+            PlantApplication.OpenProject(Path.Combine(folder, "Project.xml"));
+
+            ICollaborationUtils utils = new CollaborationUtils();
+            Assert.True(utils.ExistsInMisc(inMisc));
+            Assert.False(utils.ExistsInMisc(outside));
+            Assert.False(utils.ExistsInMisc(string.Empty));
+            PlantApplication.CloseProject();
+        }
+
+        [Fact]
+        public void ListsTheFilesOfAMiscFolderThatMatchTheFilter()
+        {
+            string folder = OpenProject(CloudLink);
+            string config = Path.Combine(folder, "Related Files", "Config");
+            foreach (string name in new[] { "b.xml", "a.xml", "readme.txt" })
+            {
+                File.WriteAllText(Path.Combine(config, name), name);
+            }
+            PlantApplication.OpenProject(Path.Combine(folder, "Project.xml"));
+
+            List<string> files = new CollaborationUtils().GetFileNamesFromCollaborationFolder(config, "*.xml");
+
+            Assert.Equal(new[] { Path.Combine(config, "a.xml"), Path.Combine(config, "b.xml") }, files);
+            Assert.Equal(3, new CollaborationUtils().GetFileNamesFromCollaborationFolder(config).Count);
+            PlantApplication.CloseProject();
+        }
+
+        [Fact]
+        public void ListsNothingForALocalProjectAnUnknownFolderOrNoMatch()
+        {
+            string folder = OpenProject(null);
+            string config = Path.Combine(folder, "Related Files", "Config");
+            File.WriteAllText(Path.Combine(config, "a.xml"), "a");
+            PlantApplication.OpenProject(Path.Combine(folder, "Project.xml"));
+            Assert.Null(new CollaborationUtils().GetFileNamesFromCollaborationFolder(config));
+
+            folder = OpenProject(CloudLink);
+            config = Path.Combine(folder, "Related Files", "Config");
+            File.WriteAllText(Path.Combine(config, "a.xml"), "a");
+            PlantApplication.OpenProject(Path.Combine(folder, "Project.xml"));
+            var utils = new CollaborationUtils();
+            Assert.Null(utils.GetFileNamesFromCollaborationFolder(Path.Combine(folder, "PID DWG")));
+            Assert.Null(utils.GetFileNamesFromCollaborationFolder(config, "*.dwg"));
+            Assert.Null(utils.GetFileNamesFromCollaborationFolder("  "));
+            PlantApplication.CloseProject();
+        }
+    }
+}

@@ -1,0 +1,52 @@
+using System;
+using System.Linq;
+using System.Windows.Forms;
+using FenroNor.PlantToolsCommon;
+using FenroNor.PluginUtils.PropertiesPalette;
+using Xunit;
+
+namespace FenroNor.Tests.Part015
+{
+    /// <summary>The properties palette: its History tab and its vertical tab headers (under Xvfb).</summary>
+    public class PropertiesPaletteTests
+    {
+        [Fact]
+        public void TheHistoryTabListsCreatedAndModifiedUnderTheNamesTheChangeLogReaderAnswers()
+        {
+            CommonPropertyTab tab = HistoryTabGenerator.Generate();
+
+            Assert.Equal(new[] { RowTypes.Group, RowTypes.Property, RowTypes.Property, RowTypes.Group, RowTypes.Property, RowTypes.Property },
+                tab.Rows.Select(r => r.RowType).ToArray());
+            Assert.Equal(
+                new[] { ChangeLoggingHistoryProperty.CreatedAt, ChangeLoggingHistoryProperty.CreatedBy, ChangeLoggingHistoryProperty.ModifiedAt, ChangeLoggingHistoryProperty.ModifiedBy }.Select(p => p.ToString()).ToArray(),
+                tab.Rows.Where(r => r.RowType == RowTypes.Property).Select(r => r.Name).ToArray());
+            Assert.All(tab.Rows, r => Assert.Equal(r.RowType == RowTypes.Property, r.IsHistoryTabProperty));
+        }
+
+        [Fact]
+        public void ATabHeaderIsAsWideAsTheStripAndAsTallAsItsText()
+        {
+            using (var form = new Form())
+            {
+                var header = new VerticalTabHeaderControl("General", 20, false, true);
+                form.Controls.Add(header);
+                form.Show();
+
+                Assert.Equal("General", header.TabName);
+                Assert.True(header.IsInherited);
+                Assert.Equal(20, header.Width);
+                Assert.True(header.Height > 2 * header.Width);
+                var longer = new VerticalTabHeaderControl("General properties", 20, false, true);
+                form.Controls.Add(longer);
+                Assert.True(longer.Height > header.Height);
+            }
+        }
+
+        [Fact]
+        public void ATabHeaderNeedsAName()
+        {
+            Assert.Throws<ArgumentNullException>(() => new VerticalTabHeaderControl("", 20, false, false));
+            Assert.Throws<ArgumentNullException>(() => new VerticalTabHeaderControl(null, 20, false, false));
+        }
+    }
+}
