@@ -319,7 +319,7 @@ namespace FenroNor.PlantDataManager
             string guid = dataRowView["GUID"] as string;
             int pnpId = _view.GetPnpId(guid);
 
-            PlantObjectId plantObjectId = new PlantObjectId(pnpId, PlantObjectType.ObjectType);
+            PlantObjectId plantObjectId = new PlantObjectId(pnpId, PlantObjectType.Placed);
             if (!CurrentDatabase.IsObjectValid(plantObjectId))
             {
                 return new List<PlantObjectId>();

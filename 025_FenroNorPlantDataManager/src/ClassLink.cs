@@ -104,7 +104,7 @@ namespace FenroNor.PlantDataManager
                             result.Add(extFieldName);
                         }
                     }
-                } else if (LinkConfig.LinkType == LinkConfigType.MappedLink || LinkConfig.LinkType == LinkConfigType.MultivaluedLink) {
+                } else if (LinkConfig.LinkType == LinkConfigType.Source || LinkConfig.LinkType == LinkConfigType.MultivaluedLink) {
                     // Mapped columns
                     foreach (MappedColumnInfo mapInfo in LinkConfig.MappedColumns) {
                         if (!result.Contains(mapInfo.ClassColumn)) {
@@ -150,7 +150,7 @@ namespace FenroNor.PlantDataManager
                             result.Add(extInfo.ExternalColumn);
                         }
                     }
-                } else if (LinkConfig.LinkType == LinkConfigType.MappedLink || LinkConfig.LinkType == LinkConfigType.MultivaluedLink) {
+                } else if (LinkConfig.LinkType == LinkConfigType.Source || LinkConfig.LinkType == LinkConfigType.MultivaluedLink) {
                     // Mapped columns
                     foreach (MappedColumnInfo mapInfo in LinkConfig.MappedColumns) {
                         if (!result.Contains(mapInfo.ExternalColumn)) {
@@ -565,7 +565,7 @@ namespace FenroNor.PlantDataManager
 
             #region MappedLinks
 
-            if (_linkConfig.LinkType == LinkConfigType.MappedLink || _linkConfig.LinkType == LinkConfigType.MultivaluedLink) {
+            if (_linkConfig.LinkType == LinkConfigType.Source || _linkConfig.LinkType == LinkConfigType.MultivaluedLink) {
                 //validate mapped columns
                 if (_linkConfig.MappedColumns == null || _linkConfig.MappedColumns.Count == 0) {
                     throw new ValidationException(PlantToolsResources.NoMappedColumnsDefined);
@@ -618,12 +618,12 @@ namespace FenroNor.PlantDataManager
                     // The name checked is the one the extension will take in the class: the alias,
                     // or else the external column name.
                     if (string.IsNullOrEmpty(col.Alias)) {
-                        if (IsPropertyNameInUse(classDefinition, col.ExternalColumn, true)) {
+                        if (classDefinition.IsPropertyNameInUse(col.ExternalColumn, true)) {
                             throw new ValidationException(string.Format(PlantToolsResources.ExtPropNameUsedInClassOrDerivedClasses, col.ExternalColumn, classDefinition.LocalizedDisplayName));
                         }
                     }
                     else {
-                        if (IsPropertyNameInUse(classDefinition, col.Alias, true)) {
+                        if (classDefinition.IsPropertyNameInUse(col.Alias, true)) {
                             throw new ValidationException(string.Format(PlantToolsResources.AliasNameUsedInClassOrDerivedClasses, col.Alias, classDefinition.LocalizedDisplayName));
                         }
                     }

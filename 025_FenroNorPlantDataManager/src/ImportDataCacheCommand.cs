@@ -387,7 +387,7 @@ namespace FenroNor.PlantDataManager
                 {
                     { DataCacheUserColumn, newUser }
                 };
-                dbProcessor.Update(DataCacheTableName, updateParams);
+                dbProcessor.Update(DataCacheTableName, updateParams, null);
                 dbProcessor.Close();
             }
         }

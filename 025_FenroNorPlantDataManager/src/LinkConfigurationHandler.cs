@@ -537,11 +537,11 @@ namespace FenroNor.PlantDataManager
 			ProjectPartType projectType;
 			switch (classType)
 			{
-				case ClassType.CLASS_EQUIPMENT:
-					projectType = ProjectPartType.Unknown;
+				case ClassType.PID:
+					projectType = ProjectPartType.PnId;
 					break;
-				case ClassType.CLASS_PIPE:
-					projectType = ProjectPartType.Unknown;
+				case ClassType.P3D:
+					projectType = ProjectPartType.Piping;
 					break;
 				default:
 					throw new ArgumentOutOfRangeException("classType");

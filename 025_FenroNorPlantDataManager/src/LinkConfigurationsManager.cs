@@ -150,7 +150,7 @@ namespace FenroNor.PlantDataManager
                     if (handler.LinkStatus.Status == Status.Success)
                     {
                         handler.UpdateLink();
-                        result.AddResult(handler.Name, PlantToolsResources.LinkUpdateSucceeded);
+                        result.AddResult(handler.Name, PlantToolsResources.LinkUpdateSucceeded, false);
                     }
                     else
                     {
@@ -314,7 +314,7 @@ namespace FenroNor.PlantDataManager
             {
                 foreach (var scriptPath in missingFile)
                 {
-                    zipFileManager.AddFileToZip(scriptPath, null);
+                    zipFileManager.AddFileToZip(scriptPath, (string)null);
                 }
             }
             finally

@@ -47,7 +47,6 @@ namespace FenroNor.PlantDataManager
                 catch (Exception ex)
                 {
                     GenericDialog.ShowError(
-                        typeof(MainForm),
                         this,
                         PlantToolsResources.ErrorText,
                         ex.Message,

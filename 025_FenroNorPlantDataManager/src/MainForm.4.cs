@@ -638,6 +638,27 @@ namespace FenroNor.PlantDataManager
 			}
 		}
 
+		/// <summary>
+		/// Checks the drawing's node (or, with <paramref name="inverse"/>, flips it) and selects or
+		/// deselects the drawing in the active part to match.
+		/// </summary>
+		private void UpdateDwgSelectedStatus(DrawingFileProjectItem dwg, TreeListNode node, bool check, bool inverse)
+		{
+			bool selected = inverse ? !node.Checked : check;
+			try
+			{
+				_updatingSelectedDwgs = true;
+				node.Checked = selected;
+				UpdateParentNodeCheckState(node);
+			}
+			finally
+			{
+				_updatingSelectedDwgs = false;
+			}
+
+			CurrentProject.ActivePart.SelectDrawing(dwg, selected);
+		}
+
 		private void Initialize()
 		{
 			_initialized = true;

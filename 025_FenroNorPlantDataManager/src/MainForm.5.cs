@@ -99,13 +99,13 @@ namespace FenroNor.PlantDataManager
                         node.ImageIndex = node.SelectImageIndex = 1;
 
                         //recursively explore..
-                        this.ExploreDwgTreeNode(node);
+                        ExploreDwgTreeNode(node);
                     }
                 }
 
                 // Passes false so the refresh does not reload the drawings and folders this tree
                 // was just built from.
-                ActivePart.RefreshData(loadDrawingsAndFolders: false);
+                ActivePart.RefreshData(raiseDataViewChanged: false);
 
                 // Show all nodes by default
                 this._drawingsTreeView.ExpandAll();
@@ -149,7 +149,7 @@ namespace FenroNor.PlantDataManager
 
                         if (node.Tag is DrawingFileProjectItem drawingItem)
                         {
-                            Guid drawingId = drawingItem.Id;
+                            string drawingId = drawingItem.Id;
 
                             //If "ShowAllObjects" has been set to true a drawing can be hidden without any change
                             if (
@@ -489,7 +489,7 @@ namespace FenroNor.PlantDataManager
                         }
                         else
                         {
-                            cloudUtils.Download(dwgPath, overwrite: true);
+                            cloudUtils.Download(dwgPath);
                         }
                     }
                     catch (Exception ce)
@@ -553,7 +553,7 @@ namespace FenroNor.PlantDataManager
             Manager.Instance.Settings.ViewOptions.HideRecordsWithoutChangeHistory = false;
             try
             {
-                Manager.Instance.Settings.Save(profileMode: false);
+                Manager.Instance.Settings.Save();
             }
             catch (Exception ex)
             {
@@ -799,20 +799,21 @@ namespace FenroNor.PlantDataManager
                     string taskStrings = string.Join("|",
                         new List<string> { task0String, task1String, task2String, task3String });
 
-                    int selectedButtonId = GenericDialog.ShowTaskBox(owner: null, errorFlag: 162,
-                        ownerFlag: (short)-1,
-                        instruction: mainInstruction,
-                        infoString: content,
-                        infoImage: contentIcon,
-                        expandedInfoString: expandedInfoString,
-                        dbugErrorString: null,
-                        iconType: GenericDialogIcons.Save,
+                    int selectedButtonId = GenericDialog.ShowTaskBox(dialogId: 162,
+                        width: -1,
+                        owner: null,
+                        title: null,
+                        mainInstruction: mainInstruction,
+                        content: content,
+                        mainIcon: contentIcon,
+                        expandedInfo: expandedInfoString,
+                        footerText: null,
+                        footerIcon: GenericDialogIcons.Save,
+                        expandedInfoExpanded: false,
+                        taskButtons: taskStrings,
+                        defaultTaskButton: 0,
                         allowCancel: false,
-                        optionalInfoString: taskStrings,
-                        radioSelectedIndex: 0,
-                        toggleCheckStatus: false,
-                        flag: default(SkipReminderFlag), addCloseButton: false,
-                        customDict: null, isExActLink: true);
+                        skipReminderFlags: default(SkipReminderFlag));
 
                     // Buttons 0 and 1 save, and only 0 marks the cache ready for import. Button 2
                     // continues without saving; any other result cancels.

@@ -562,6 +562,22 @@ namespace FenroNor.PlantDataManager
         }
 
         /// <summary>
+        /// Closing the window runs <see cref="HandleClose"/> first (saving, releasing the cache):
+        /// the close is held back until it succeeds, and then the form closes. A forced close
+        /// (the data cache could not be used) closes at once.
+        /// </summary>
+        private async void OnMainForm_FormClosing(object sender, FormClosingEventArgs e)
+        {
+            if (_mainFormClosed || _forceClosePDM)
+                return;
+
+            e.Cancel = true;
+            _mainFormClosed = await HandleClose();
+            if (_mainFormClosed)
+                Close();
+        }
+
+        /// <summary>
         /// Returns false when the save is cancelled or any step throws, which keeps the form open.
         /// A second call after the form has closed returns true at once.
         /// </summary>
@@ -572,12 +588,12 @@ namespace FenroNor.PlantDataManager
 
             try
             {
-                // forceRelease is passed as true so that checked-out cloud files are handled
+                // performCheckIn is passed as true so that checked-out cloud files are handled
                 // before the data cache is closed.
                 if (!await SaveCurrentProjectChanges(
-                        showHint: true, 
-                        saveOnlyUserCache: false, 
-                        forceRelease: true) )
+                        askConfirmation: true, 
+                        keepCheckedOut: false, 
+                        performCheckIn: true) )
                 {
                     return false;
                 }
@@ -760,7 +776,7 @@ namespace FenroNor.PlantDataManager
                     // and the project change has finished.
                     BeginInvoke((Action)(() =>
                     {
-                        BeginBackgroundTagConflictScan(explicitRequest: true);
+                        BeginBackgroundTagConflictScan(resolveOnComplete: true);
                     }));
                 }
                 else if (Manager.Instance.CurrentProject != null)

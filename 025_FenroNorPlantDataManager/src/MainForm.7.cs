@@ -320,7 +320,7 @@ namespace FenroNor.PlantDataManager
                                             IsDataTypeMatch(findReplaceInfo.ReplaceString, data.Table.Columns[result.Property].DataType))
                                         {
                                             object justCreatedObj = findReplaceInfo.ReplaceString;
-                                            CurrentProject.ActivePart.ChangesManager.SetNewData(dataRow, result.Property, justCreatedObj);
+                                            CurrentProject.ActivePart.ChangesManager.SetNewData(dataRow.PlantObjectId, result.Property, justCreatedObj);
                                             count++;
                                         }
                                     }
@@ -841,7 +841,7 @@ namespace FenroNor.PlantDataManager
 
         private void OnPlantProjectSetupToolMenuItem_Click(object sender, EventArgs e)
         {
-            using (PlantProjectSetup ff = new PlantProjectSetup(ModuleKey.PlantDataManagerEXE, PlantToolsResources.ApplicationIconPDM))
+            using (FenroNor.PlantProjectSetup.PlantProjectSetup.PlantProjectSetup ff = new FenroNor.PlantProjectSetup.PlantProjectSetup.PlantProjectSetup(ModuleKey.PlantDataManagerEXE, PlantToolsResources.ApplicationIconPDM))
             {
                 ff.ShowDialog();
                 UpdateStatusBar();

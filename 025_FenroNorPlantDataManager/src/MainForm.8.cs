@@ -278,7 +278,7 @@ namespace FenroNor.PlantDataManager
 
       // Execute the data cache import
       var importCommand = new ImportDataCacheCommand(CurrentProject, this);
-      bool? result = await importCommand.ExecuteAsync();
+      string result = await importCommand.ExecuteAsync();
 
       // If user cancelled or no files were imported, return early
       if (result == null)

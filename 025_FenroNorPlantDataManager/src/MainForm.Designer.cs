@@ -463,7 +463,7 @@ namespace FenroNor.PlantDataManager
             this._drawingsLbl.Padding = new DevExpress.XtraLayout.Utils.Padding(0, 0, 0, 0);
             this._drawingsLbl.Size = new System.Drawing.Size(244, 197);
             this._drawingsLbl.Text = "Drawings";
-            this._drawingsLbl.TextLocation = DevExpress.Utils.Locations.Top;
+            this._drawingsLbl.TextLocation = DevExpress.XtraLayout.Utils.Locations.Top;
             this._drawingsLbl.TextSize = new System.Drawing.Size(52, 13);
             // 
             // _morePropertiesBtn
@@ -590,7 +590,7 @@ namespace FenroNor.PlantDataManager
             this._projectLbl.Name = "_projectLbl";
             this._projectLbl.Size = new System.Drawing.Size(248, 40);
             this._projectLbl.Text = "Project";
-            this._projectLbl.TextLocation = DevExpress.Utils.Locations.Top;
+            this._projectLbl.TextLocation = DevExpress.XtraLayout.Utils.Locations.Top;
             this._projectLbl.TextSize = new System.Drawing.Size(94, 13);
             // 
             // _projectNameAttributeLbl
@@ -632,7 +632,7 @@ namespace FenroNor.PlantDataManager
             this._viewsLbl.Size = new System.Drawing.Size(248, 51);
             this._viewsLbl.SizeConstraintsType = DevExpress.XtraLayout.SizeConstraintsType.Custom;
             this._viewsLbl.Text = "Views";
-            this._viewsLbl.TextLocation = DevExpress.Utils.Locations.Top;
+            this._viewsLbl.TextLocation = DevExpress.XtraLayout.Utils.Locations.Top;
             this._viewsLbl.TextSize = new System.Drawing.Size(94, 13);
             // 
             // _viewComboBoxLayout
@@ -642,7 +642,7 @@ namespace FenroNor.PlantDataManager
             this._viewComboBoxLayout.Name = "_viewComboBoxLayout";
             this._viewComboBoxLayout.Size = new System.Drawing.Size(248, 24);
             this._viewComboBoxLayout.Text = "Views";
-            this._viewComboBoxLayout.TextLocation = DevExpress.Utils.Locations.Top;
+            this._viewComboBoxLayout.TextLocation = DevExpress.XtraLayout.Utils.Locations.Top;
             this._viewComboBoxLayout.TextVisible = false;
             // 
             // layoutControlItem2

@@ -229,7 +229,7 @@ namespace FenroNor.PlantDataManager
 			}
 			else
 			{
-				SplashScreenManager.ShowForm(null, typeof(WaitFormDlg), true, true, ParentFormState.Default);
+				SplashScreenManager.ShowForm(null, typeof(WaitFormDlg), true, true, ParentFormState.Unlocked);
 				SplashScreenManager splashScreenMgr = SplashScreenManager.Default;
 				splashScreenMgr.SetWaitFormLocation();
 				splashScreenMgr.SetWaitFormCaption(PlantToolsResources.WaitForm_PleaseWait);
@@ -269,7 +269,7 @@ namespace FenroNor.PlantDataManager
 						//se la checkout non e` una checkout cancellabile la rendo cancellabile
 						fileUtils.MarkForUndoCheckOut(dwgGuid);
 
-						var pnpidCacheFileGuid = PDMSettings.NPO.NPODrawing.GetNPOPCacheFileName(dwgGuid);
+						var pnpidCacheFileGuid = FenroNor.PlantProjectConfig.Configs.PDMSettings.NPO.NPODrawing.GetNPOPCacheFileName(dwgGuid);
 						if (fileUtils.FileExistsOnServer(pnpidCacheFileGuid))
 						{
 							if (fileUtils.IsFileCheckedOutByMe(pnpidCacheFileGuid))

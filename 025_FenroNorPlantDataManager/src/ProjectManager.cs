@@ -82,7 +82,7 @@ internal class ProjectManager : IDisposable
             }
 
             DataManagerLocationUpdater.CheckMovePIDTagFormatsFile(Path.GetDirectoryName(PlantProject.FilePath));
-            PlantProject.NPOxUtils = NPOxUtils = new NPOUtils();
+            PlantProject.NPOxUtils = NPOxUtils = new FenroNor.PlantProjectConfig.Configs.PDMSettings.NPO.NPOUtils();
 
             SplashScreenManager migrationWaitForm = null;
             try
@@ -750,7 +750,7 @@ internal class ProjectManager : IDisposable
     /// loaded. A view is set from initialDataView only if the part has no current view after
     /// Initialize.
     /// </summary>
-    internal void SetActivePartType(ProjectPartType partType, DataViewType? initialDataView)
+    internal void SetActivePartType(ProjectPartType partType, DataViewType? initialDataView = null)
     {
         if (ActivePartType == partType)
         {

@@ -386,7 +386,7 @@ namespace FenroNor.PlantDataManager
             bool handled = false;
             // NPOxUtils can report a property as handled even when its value is null. The database
             // is asked only when the value is null and NPOxUtils did not handle it.
-            object value = NPOxUtils?.GetObjectProperty(objId, propName, ref handled);
+            object value = NPOxUtils?.GetObjectProperty(objId, propName, out handled);
             if (value == null && !handled)
                 value = ((IObjectDataAccessor)_database).GetObjectProperty(objId, propName);
             return value;
@@ -1427,7 +1427,7 @@ namespace FenroNor.PlantDataManager
             // The old value is the project value at the time of the change. It is null when the
             // lookup fails.
             var oldValue = GetDrawingPropertyProjectValue(drawingGuid, propertyName);
-            _dataCacheChanges.AddDrawingChange(drawingRowId, drawingGuid, propertyName, oldValue, newValue);
+            _dataCacheChanges.AddDrawingChange(drawingRowId, drawingGuid, propertyName, oldValue, newValue, ChangeSource.User, null);
             InvalidateDrawingPropertyStatus();
         }
 

@@ -87,7 +87,7 @@ namespace FenroNor.PlantDataManager
         internal string PartTypeUserDisplayName =>
             PartType switch
             {
-                ProjectPartType.Piping => "P&ID",
+                ProjectPartType.PnId => "P&ID",
                 ProjectPartType.Piping => "Plant 3D",
                 _ => PartTypeName
             };
@@ -614,7 +614,7 @@ namespace FenroNor.PlantDataManager
 
             foreach (CustomViewItem item in customViews)
             {
-                bool isAcp09 = ProjectManager.PlantProject.AutoCADVersion == AutoCADVersionVer.VC_2009;
+                bool isAcp09 = ProjectManager.PlantProject.AutoCADVersion == FenroNor.PlantToolsCommon.AutoCADVersion.AC2009;
                 
                 view = new CustomViewHandler(this, item, isAcp09);
                 _dataViews.Add(view);

@@ -417,7 +417,7 @@ namespace FenroNor.PlantDataManager
 		private bool HasObjectChildren(PlantObjectId plantObjectId)
 		{
 			bool flag = false;
-			List<PlantObjectId> ownedObjects = _plantDb.ACPDatabase.GetOwnedObjects(plantObjectId, includeInacitive: false);
+			List<PlantObjectId> ownedObjects = _plantDb.ACPDatabase.GetOwnedObjects(plantObjectId);
 			List<PlantObjectId> objectsInTree = ObjectsInTree;
 			if (ownedObjects != null && ownedObjects.Count > 0 && objectsInTree != null && objectsInTree.Count > 0)
 			{
@@ -482,7 +482,7 @@ namespace FenroNor.PlantDataManager
 			List<PlantObjectId> result = null;
 			if (_plantDb.ACPDatabase != null)
 			{
-				List<PlantObjectId> owners = _plantDb.ACPDatabase.GetOwners(plantObjectId, includeInacitive: false);
+				List<PlantObjectId> owners = _plantDb.ACPDatabase.GetOwners(plantObjectId);
 				List<PlantObjectId> objectsInTree = ObjectsInTree;
 				if (owners != null && owners.Count > 0 && objectsInTree != null && objectsInTree.Count > 0)
 				{
@@ -719,7 +719,7 @@ namespace FenroNor.PlantDataManager
 				PlantObjectId plantObjectId = ((NodeTag)node.Tag).ObjectId;
 				if (plantObjectId.IsValid)
 				{
-					List<PlantObjectId> owners = _plantDb.ACPDatabase.GetOwners(plantObjectId, includeInacitive: false);
+					List<PlantObjectId> owners = _plantDb.ACPDatabase.GetOwners(plantObjectId);
 					if (owners != null && owners.Count > 0)
 					{
 						return true;

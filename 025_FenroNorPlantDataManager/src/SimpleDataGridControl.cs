@@ -757,7 +757,7 @@ namespace FenroNor.PlantDataManager
                 foreach (var item in valuesToDelete)
                 {
                     // Cut writes DBNull one cell at a time, while Delete below uses one batch.
-                    CurrentProject.ActivePart.ChangesManager.SetNewData(item.Item1, item.Item2.ColumnName, DBNull.Value, ChangeSource.User);
+                    CurrentProject.ActivePart.ChangesManager.SetNewData(item.Item1.PlantObjectId, item.Item2.ColumnName, DBNull.Value, ChangeSource.User);
                 }
             }
             catch (Exception ex)
@@ -1579,7 +1579,7 @@ namespace FenroNor.PlantDataManager
             }
             if (PlantDataManagerCommon.Utils.IsDataTypeMatch(text, ((DataTable)dataView.Table).Columns[colName].DataType))
             {
-                CurrentProject.ActivePart.ChangesManager.SetNewData(aqaDataRow, colName, text, ChangeSource.User);
+                CurrentProject.ActivePart.ChangesManager.SetNewData(aqaDataRow.PlantObjectId, colName, text, ChangeSource.User);
             }
         }
 
@@ -1599,7 +1599,7 @@ namespace FenroNor.PlantDataManager
             // columns that are not per-row these are the same.
             string colName = GetPropertyNameForColumn(_gridView.FocusedColumn);
 
-            CurrentProject.ActivePart.ChangesManager.SetNewData(aqaRow, colName, getValue.Invoke(propChange), ChangeSource.User);
+            CurrentProject.ActivePart.ChangesManager.SetNewData(aqaRow.PlantObjectId, colName, getValue.Invoke(propChange), ChangeSource.User);
         }
 
         private void ApplyFilter(string filter)
@@ -1813,7 +1813,7 @@ namespace FenroNor.PlantDataManager
                 {
                     bgColor = Manager.Instance.GetStatusColor(status);
                     // Text colour is set to contrast with the status background.
-                    e.Appearance.ForeColor = bgColor.ContrastColor();
+                    e.Appearance.ForeColor = FenroNor.PlantDataManagerCommon.Utils.ContrastColor(bgColor);
                 }
             }
 

@@ -845,7 +845,7 @@ namespace FenroNor.PlantDataManager
           project.User,
           project.Password);
 
-        Manager.RegisterRevisionDatabase(project, registerDataLinks: true);
+        Manager.RegisterRevisionDatabase(project);
 
         return handler;
       }
@@ -1024,7 +1024,7 @@ namespace FenroNor.PlantDataManager
 
             // set the link, mapping or extension image
             LinkTypeColumn tableColumnType = _tabbedViewHandler.GetColumnLinkType(adc);
-            if (tableColumnType != LinkTypeColumn.NotLinked)
+            if (tableColumnType != LinkTypeColumn.None)
             {
               Image image = null;
               if (tableColumnType == LinkTypeColumn.Linked)
@@ -1640,7 +1640,7 @@ namespace FenroNor.PlantDataManager
         {
           cellBkgColor = Manager.Instance.GetStatusColor(status);
           // Text colour is set to contrast with the status background so it stays readable.
-          e.Appearance.ForeColor = cellBkgColor.ContrastColor();
+          e.Appearance.ForeColor = FenroNor.PlantDataManagerCommon.Utils.ContrastColor(cellBkgColor);
         }
       }
 

@@ -270,7 +270,7 @@ namespace FenroNor.PlantDataManager
                                                             // just below, and its cell is filled directly from
                                                             // ChangesManager.
                                                             relatedPropertiesGroup = new RelatedPropertiesGroup(row,
-                                                                            new ObjectPropertyAccessor(PrjPartMng), relatedProperty.RelatedClassName)
+                                                                            new PropertiesPalette.ObjectPropertyAccessor(PrjPartMng), relatedProperty.RelatedClassName)
                                                                             {
                                                                                 Ids = relatedIds,
                                                                                 RelatedIdsPerBaseId = relatedIdsPerBaseId,

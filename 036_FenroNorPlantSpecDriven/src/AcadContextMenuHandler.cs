@@ -476,7 +476,7 @@ namespace FenroNor.PlantSpecDriven
                 var amyPlantSpecDrivenMenu = cm.MenuItems[0];
                 var editor = activeDoc.Editor;
                 
-                if (editor == null || amyPlantSpecDrivenMenu?.Items == null)
+                if (editor == null || amyPlantSpecDrivenMenu?.MenuItems == null)
                 {
                     return;
                 }
@@ -488,7 +488,7 @@ namespace FenroNor.PlantSpecDriven
                     return;
                 }
 
-                foreach (var menu in amyPlantSpecDrivenMenu.Items)
+                foreach (var menu in amyPlantSpecDrivenMenu.MenuItems)
                 {
                     if (menu == null)
                     {
@@ -547,7 +547,7 @@ namespace FenroNor.PlantSpecDriven
                 // message and not logged as an error. Every other exception is logged and shown as
                 // an error.
                 var psdException = ex as PSDException;
-                if(psdException != null && psdException.ErrorType == PSDErrorType.ObjectNotVisibleInTree)
+                if(psdException != null && psdException.ErrorType == PSDErrorType.ObjectNotContainedInTree)
                 {
                     var mainInstruction = PlantToolsResources.Msg_ObjectNotVisibleInTree_MainInstruction;
                     var content0Line0 = PlantToolsResources.Msg_ObjectNotVisibleInTree_Content0_Line0;
@@ -605,7 +605,7 @@ namespace FenroNor.PlantSpecDriven
             catch(Exception ex)
             {
                 var psdException = ex as PSDException;
-                if(psdException != null && psdException.ErrorType == PSDErrorType.ObjectNotVisibleInTree)
+                if(psdException != null && psdException.ErrorType == PSDErrorType.ObjectNotContainedInTree)
                 {
                     var mainInstruction = PlantToolsResources.Msg_ObjectNotVisibleInTree_MainInstruction;
                     var content0Line0 = PlantToolsResources.Msg_ObjectNotVisibleInTree_Content0_Line0;

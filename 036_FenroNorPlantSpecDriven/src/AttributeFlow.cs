@@ -843,7 +843,7 @@ namespace FenroNor.PlantSpecDriven
                 // handled from the line on the other side of the weld.
                 if (_specLink.IsWeldingPoint(asset.ObjectId))
                 {
-                    if (!propertyConfig.IsPassCheckPoint(AttributeFlowCheckPoint.OPC))
+                    if (!propertyConfig.IsPassCheckPoint(AttributeFlowCheckPoint.OffPageConnector))
                     {
                         //this check point will be processed
                         //from the other side of the weld
@@ -860,7 +860,7 @@ namespace FenroNor.PlantSpecDriven
                 {
                     //For vessels we are not iterating through connected lines.
                     //Instead, the property is stored for the off-page connector propagation.
-                    if (propertyConfig.IsPassCheckPoint(AttributeFlowCheckPoint.VesselAsset))
+                    if (propertyConfig.IsPassCheckPoint(AttributeFlowCheckPoint.OffPageConnector))
                     {
                         AddOpcForProperty(propertyData.PropertyName,
                             propertyData.NewValue,
@@ -880,7 +880,7 @@ namespace FenroNor.PlantSpecDriven
                         {
 
                             //CASE 2
-                            if (propertyConfig.IsPassCheckPoint(AttributeFlowCheckPoint.PipingComponentInline))
+                            if (propertyConfig.IsPassCheckPoint(AttributeFlowCheckPoint.WeldingPoint))
                             {
                                 directlyConnectedLines.Add(otherLine);
                             }
@@ -890,7 +890,7 @@ namespace FenroNor.PlantSpecDriven
                             if (identifiedBreakerOrReducer)
                             {
                                 //CASE 2
-                                if (propertyConfig.IsPassCheckPoint(AttributeFlowCheckPoint.BreakerOrReducerInlineDifferentSizeValues))
+                                if (propertyConfig.IsPassCheckPoint(AttributeFlowCheckPoint.DifferentValue))
                                 {
                                     directlyConnectedLines.Add(otherLine);
                                     // When the reducer or breaker ends up with equal sizes on both
@@ -911,7 +911,7 @@ namespace FenroNor.PlantSpecDriven
                                     directlyConnectedLines.Add(otherLine);
                                 }
                                 //CASE 2
-                                else if (propertyConfig.IsPassCheckPoint(AttributeFlowCheckPoint.IdentifyNonBreakerOrReducerAssetOrNozzle))
+                                else if (propertyConfig.IsPassCheckPoint(AttributeFlowCheckPoint.DifferentValue))
                                 {
                                     directlyConnectedLines.Add(otherLine);
                                 }
@@ -920,7 +920,7 @@ namespace FenroNor.PlantSpecDriven
                         //CASE 3
                         else if (identifiedBreakerOrReducer)
                         {
-                            if (propertyConfig.IsPassCheckPoint(AttributeFlowCheckPoint.BreakerOrReducerInlineDifferentSizeValues))
+                            if (propertyConfig.IsPassCheckPoint(AttributeFlowCheckPoint.DifferentValue))
                             {
                                 directlyConnectedLines.Add(otherLine);
                             }
@@ -931,7 +931,7 @@ namespace FenroNor.PlantSpecDriven
                             directlyConnectedLines.Add(otherLine);
                         }
                         //CASE 2
-                        else if (propertyConfig.IsPassCheckPoint(AttributeFlowCheckPoint.IdentifyNonBreakerOrReducerAssetOrNozzle))
+                        else if (propertyConfig.IsPassCheckPoint(AttributeFlowCheckPoint.DifferentValue))
                         {
                             directlyConnectedLines.Add(otherLine);
                         }
@@ -958,7 +958,7 @@ namespace FenroNor.PlantSpecDriven
                     directlyConnectedLines.Add(lineId);
                 }
                 //CASE 3
-                else if (propertyConfig.IsPassCheckPoint(AttributeFlowCheckPoint.IdentifyNonBreakerOrReducerAssetOrNozzle))
+                else if (propertyConfig.IsPassCheckPoint(AttributeFlowCheckPoint.DifferentValue))
                 {
                     directlyConnectedLines.Add(lineId);
                 }
@@ -994,7 +994,7 @@ namespace FenroNor.PlantSpecDriven
                 {
                     if (_specLink.IsWeldingPoint(ie.ObjectId))
                     {
-                        if (!propertyConfig.IsPassCheckPoint(AttributeFlowCheckPoint.OPC))
+                        if (!propertyConfig.IsPassCheckPoint(AttributeFlowCheckPoint.OffPageConnector))
                         {
                             //this check point will be processed from the other side of the weld	
                             return;
@@ -1020,13 +1020,13 @@ namespace FenroNor.PlantSpecDriven
                                 //CASE 5
                                 if (PnIdObjectUtils.AreSizesEqual(propertyData.PreviousValue, otherLinePropertyValue))
                                 {
-                                    if (propertyConfig.IsPassCheckPoint(AttributeFlowCheckPoint.IdentifySameInline))
+                                    if (propertyConfig.IsPassCheckPoint(AttributeFlowCheckPoint.BranchSameValue))
                                     {
                                         directlyConnectedLines.Add(otherLine);
                                     }
                                 }
                                 //CASE 2
-                                else if (propertyConfig.IsPassCheckPoint(AttributeFlowCheckPoint.IdentifyDifferentInline))
+                                else if (propertyConfig.IsPassCheckPoint(AttributeFlowCheckPoint.DifferentValue))
                                 {
                                     directlyConnectedLines.Add(otherLine);
                                 }
@@ -1035,13 +1035,13 @@ namespace FenroNor.PlantSpecDriven
                         //CASE 4
                         else if (propertyData.PreviousValue == otherLinePropertyValue)
                         {
-                            if (propertyConfig.IsPassCheckPoint(AttributeFlowCheckPoint.IdentifySameInline))
+                            if (propertyConfig.IsPassCheckPoint(AttributeFlowCheckPoint.BranchSameValue))
                             {
                                 directlyConnectedLines.Add(otherLine);
                             }
                         }
                         //CASE 3
-                        else if (propertyConfig.IsPassCheckPoint(AttributeFlowCheckPoint.IdentifyDifferentInline))
+                        else if (propertyConfig.IsPassCheckPoint(AttributeFlowCheckPoint.DifferentValue))
                         {
                             directlyConnectedLines.Add(otherLine);
                         }
@@ -1056,12 +1056,12 @@ namespace FenroNor.PlantSpecDriven
                     _dlm.GetObjectProperty(inlineObject.ObjectId, propertyData.PropertyName, out PnPRow lineRow);
                 if (propertyData.PreviousValue == lineSegPropertyValue)
                 {
-                    if (propertyConfig.IsPassCheckPoint(AttributeFlowCheckPoint.IdentifySameInline))
+                    if (propertyConfig.IsPassCheckPoint(AttributeFlowCheckPoint.BranchSameValue))
                     {
                         directlyConnectedLines.Add(inlineObject.ObjectId);
                     }
                 }
-                else if (propertyConfig.IsPassCheckPoint(AttributeFlowCheckPoint.IdentifyDifferentInline))
+                else if (propertyConfig.IsPassCheckPoint(AttributeFlowCheckPoint.DifferentValue))
                 {
                     directlyConnectedLines.Add(inlineObject.ObjectId);
                 }

@@ -29,6 +29,7 @@ using DevExpress.LookAndFeel;
 using DevExpress.XtraEditors;
 using DevExpress.XtraSplashScreen;
 using log4net;
+using FenroNor.PlantToolsCommon.HelpViewer;
 
 namespace FenroNor.PlantSpecDriven;
 
@@ -53,7 +54,7 @@ internal partial class AttributeFlowTaskListForm : XtraFormWithHelpButton
 
     private readonly int _dwgIdFilter = -1;
 
-    public AttributeFlowTaskListForm(ProjectPartManager prjPartMng, AttributeFlowTaskList taskList, int dwgIdFilter)
+    public AttributeFlowTaskListForm(ProjectPartManager prjPartMng, AttributeFlowTaskList taskList, int dwgIdFilter = -1)
     {
         // Unsubscribing before subscribing keeps the handler attached only once for this instance.
         PlantToolResources.PlantToolResources.PlantToolsLanguageChanged -= OnCurrentLanguageChanged;
@@ -650,7 +651,7 @@ internal partial class AttributeFlowTaskListForm : XtraFormWithHelpButton
         {
             // If the help viewer fails, the URL is handed to the shell. A failure there is
             // swallowed, so asking for help never throws.
-            HelpViewer.HelpViewer.ShowHelp(url);
+            HelpViewer.ShowHelp(url);
         }
         catch (System.Exception)
         {

@@ -1865,7 +1865,7 @@ namespace FenroNor.PlantSpecDriven
                 {
                     if (_isNozzle || _isLeftFlange)
                     {
-                        propName = _specLink.GeneratePortEndTypeName(AcPlantCommon.PortName.Port1);
+                        propName = _specLink.GeneratePortEndTypeName(AcPlantCommon.PortName.S1);
                     }
                     else
                     {
@@ -1961,7 +1961,7 @@ namespace FenroNor.PlantSpecDriven
             bool wasError = false;
             try
             {
-                if (e.Status == PlacingStatus.Ready)
+                if (e.Status == PlacingStatus.Success)
                 {
                     try
                     {

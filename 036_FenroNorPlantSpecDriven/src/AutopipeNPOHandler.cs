@@ -20,6 +20,7 @@ using System;
 using System.Collections.Generic;
 using System.ComponentModel.Design;
 using FenroNor.PlantProjectConfig.Exceptions;
+using ErrorType = FenroNor.PlantToolsCommon.ErrorType;
 
 namespace FenroNor.PlantSpecDriven;
 
@@ -54,7 +55,7 @@ internal class AutopipeNPOHandler : IDisposable
             return;
         }
 
-        _assetPlantObjId = _dlm.ObjectIdToPlantObjectId(_assetObjId);
+        _assetPlantObjId = _dlm.ObjectIdToPlantObjectId(_assetObjId) ?? PlantObjectId.Null;
 
         if (_specLink.PidProjectPartMng.Database.ACPDatabase == null)
         {
@@ -214,11 +215,11 @@ internal class AutopipeNPOHandler : IDisposable
             return;
         }
 
-        var lineSegmentPlantObjectId = _dlm.ObjectIdToPlantObjectId(lineSegmentObjectId);
-        var oppositeObjPlantObjId = _dlm.ObjectIdToPlantObjectId(oppositePipingObjId);
+        var lineSegmentPlantObjectId = _dlm.ObjectIdToPlantObjectId(lineSegmentObjectId) ?? PlantObjectId.Null;
+        var oppositeObjPlantObjId = _dlm.ObjectIdToPlantObjectId(oppositePipingObjId) ?? PlantObjectId.Null;
         // The opposite side's NPOs are owned by the second segment, which can differ from the
         // asset's segment when the line is split.
-        var se2lypePlantObjId = _dlm.ObjectIdToPlantObjectId(secondLineSegmentId);
+        var se2lypePlantObjId = _dlm.ObjectIdToPlantObjectId(secondLineSegmentId) ?? PlantObjectId.Null;
 
         //We cannot get opposite port number fro secondLineSegmentId, because if line segment is split, than the port will be always 0
         var oppositePortName = GetOppositeObjectPortNumber(tr, oppositePipingObjId, assetAttachmentPoint);
@@ -408,7 +409,7 @@ internal class AutopipeNPOHandler : IDisposable
 
 
                         //Get objects connected to Object 
-                        var relationships = acpDb.GetRelationships(objId, RelationshipRole.DownStream, false);
+                        var relationships = acpDb.GetRelationships(objId, RelationshipRole.Second, false);
 
                         // Only the first related NPO of this class with a matching port is
                         // examined, because every branch below breaks. If that NPO is stale it is
@@ -572,7 +573,7 @@ internal class AutopipeNPOHandler : IDisposable
                 //Try to delete existing NPOs for this object
                 if (!isAnyRuleForObjFulfilled)
                 {
-                    var relatedObjects = _prjPartMng.ACPDatabase.GetRelationships(objId, RelationshipRole.DownStream, false);
+                    var relatedObjects = _prjPartMng.ACPDatabase.GetRelationships(objId, RelationshipRole.Second, false);
                     if (relatedObjects is not null)
                     {
                         foreach (var relatedObject in relatedObjects)
@@ -592,7 +593,7 @@ internal class AutopipeNPOHandler : IDisposable
             Log.Error("[CheckAddNPO] - ex", ex);
             // A user error is shown only once per _specLink, using the missing port end type flag.
             // Other PSD errors are shown every time.
-            if (ex.ErrorType == PSDErrorType.UserError)
+            if (ex.ErrorType == PSDErrorType.NotSpecified)
             {
                 if (!_specLink.NotifiedAboutMissingPortEndTypeProperty)
                 {

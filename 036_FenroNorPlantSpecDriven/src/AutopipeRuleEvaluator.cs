@@ -111,7 +111,7 @@ namespace FenroNor.PlantSpecDriven
                     }
                     #endregion
                     #region opposite catalog
-                    else if (conditionParameter.ParameterType == ConditionParameterType.OppositeCatalog)
+                    else if (conditionParameter.ParameterType == ConditionParameterType.OppositeObjectCatalog)
                     {
                         // With no spec link, catalog and port parameters add no column, so their
                         // expression stays unreplaced in the query.
@@ -139,7 +139,7 @@ namespace FenroNor.PlantSpecDriven
                     }
                     #endregion
                     #region port endtype
-                    else if (conditionParameter.ParameterType == ConditionParameterType.PortEndType)
+                    else if (conditionParameter.ParameterType == ConditionParameterType.ObjectPortEndType)
                     {
                         if (_specLink != null)
                         {
@@ -151,7 +151,7 @@ namespace FenroNor.PlantSpecDriven
                     }
                     #endregion
                     #region port size
-                    else if (conditionParameter.ParameterType == ConditionParameterType.PortSize)
+                    else if (conditionParameter.ParameterType == ConditionParameterType.ObjectPortSize)
                     {
                         if (_specLink != null)
                         {
@@ -161,7 +161,7 @@ namespace FenroNor.PlantSpecDriven
                     }
                     #endregion
                     #region port
-                    else if (conditionParameter.ParameterType == ConditionParameterType.Port)
+                    else if (conditionParameter.ParameterType == ConditionParameterType.ObjectPort)
                     {
                         if (_specLink != null)
                         {
@@ -171,7 +171,7 @@ namespace FenroNor.PlantSpecDriven
                     }
                     #endregion
                     #region opposite endtype
-                    else if (conditionParameter.ParameterType == ConditionParameterType.OppositePortEndType)
+                    else if (conditionParameter.ParameterType == ConditionParameterType.OppositeObjectPortEndType)
                     {
                         if (_specLink != null)
                         {
@@ -184,7 +184,7 @@ namespace FenroNor.PlantSpecDriven
                     }
                     #endregion
                     #region opposite port size
-                    else if (conditionParameter.ParameterType == ConditionParameterType.OppositePortSize)
+                    else if (conditionParameter.ParameterType == ConditionParameterType.OppositeObjectPortSize)
                     {
                         if (_specLink != null)
                         {
@@ -194,7 +194,7 @@ namespace FenroNor.PlantSpecDriven
                     }
                     #endregion
                     #region opposite port
-                    else if (conditionParameter.ParameterType == ConditionParameterType.OppositePort)
+                    else if (conditionParameter.ParameterType == ConditionParameterType.OppositeObjectPort)
                     {
                         if (_specLink != null)
                         {

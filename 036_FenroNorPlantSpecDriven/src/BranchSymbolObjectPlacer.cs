@@ -87,7 +87,7 @@ namespace FenroNor.PlantSpecDriven
             if (!e.GlobalCommandName.Equals("EXECUTETOOL", System.StringComparison.InvariantCultureIgnoreCase))
             {
                 _tool.Execute(0,
-                  (System.Windows.Interop.IWin32Window)_doc.Window,
+                  (System.Windows.Forms.IWin32Window)_doc.Window,
                   new System.Drawing.Point(0, 0),
                   0);
                 return;

@@ -304,7 +304,7 @@ namespace FenroNor.PlantSpecDriven
                             {
                                 switch (propName)
                                 {
-                                    case FenroNor.PlantProjectConfig.Configs.SpecDrivenConfig.Enums.AdditionalAcadProperties.Color:
+                                    case FenroNor.PlantProjectConfig.Configs.SpecDrivenConfig.Enums.AdditionalAcadProperties.ColorIndex:
                                         value = ent.ColorIndex;
                                         break;
                                     case FenroNor.PlantProjectConfig.Configs.SpecDrivenConfig.Enums.AdditionalAcadProperties.Layer:

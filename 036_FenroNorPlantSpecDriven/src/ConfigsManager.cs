@@ -345,7 +345,7 @@ namespace FenroNor.PlantSpecDriven
 
         switch( dsType )
         {
-          case DataSourceType.OleDb:
+          case DataSourceType.Udl:
             dataSourceImp = new AcPlant.ExternalData.OleDbExternalDataSourceImp( dataSourceFileName );
             break;
           case DataSourceType.SQLite:
@@ -760,7 +760,7 @@ namespace FenroNor.PlantSpecDriven
 
       OperationDrawingResult result = link.UpdateSpecDataInDrawing( doc );
 
-      OperationProjectPartResult opppInfo = new OperationProjectPartResult( ProjectPartType.P3D );
+      OperationProjectPartResult opppInfo = new OperationProjectPartResult( ProjectPartType.Piping );
       opppInfo.AddDrawingInfo( result );
 
       using( OperationResultForm dlg = new OperationResultForm( new OperationResult( opppInfo ), PlantToolsResources.UpdateSpecDataResultForm_Title ) )
@@ -810,7 +810,7 @@ namespace FenroNor.PlantSpecDriven
           openDrawings.Add( doc.Database.Filename );
       }
 
-      OperationProjectPartResult opppInfo = new OperationProjectPartResult( ProjectPartType.P3D );
+      OperationProjectPartResult opppInfo = new OperationProjectPartResult( ProjectPartType.Piping );
 
       Boolean isCollaborationProject = PlantProjectConfig.SettingsManager.Instance.CollaborationUtils.IsCollaborationProject();
 

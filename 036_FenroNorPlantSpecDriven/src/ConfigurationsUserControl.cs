@@ -32,6 +32,7 @@ using FenroNor.PlantToolResources;
 using FenroNor.PlantToolResources.Resources;
 using FenroNor.PlantToolsCommon;
 using FenroNor.PlantToolsCommon.Wizard;
+using ErrorType = DevExpress.XtraEditors.DXErrorProvider.ErrorType;
 
 namespace FenroNor.PlantSpecDriven
 {
@@ -521,7 +522,7 @@ namespace FenroNor.PlantSpecDriven
             {
                 PTZipFileManager zipFileManager = new PTZipFileManager(_project?.ProjectFolder);
 
-                DialogResult dlgResult = zipFileManager.ShowImportDialog(".sdc", PlantToolsResources.FileExtension_Sdc_Description, "PlantSpecDriven", ref sdcFiles, ref tmpInFolder, true);
+                DialogResult dlgResult = zipFileManager.ShowImportDialog(".sdc", PlantToolsResources.FileExtension_Sdc_Description, "PlantSpecDriven", out sdcFiles, out tmpInFolder, true);
                 if (dlgResult != DialogResult.OK) return;
 
                 if (sdcFiles == null || sdcFiles.Length == 0) return;

@@ -800,37 +800,37 @@ namespace FenroNor.PlantSpecDriven
                     {
                         // A row with no update type, including a general reason row, disables
                         // every edit item for the whole selection.
-                        case InconsistencyUpdateType.None:
+                        case InconsistencyUpdateType.NoUpdate:
                             enableCopyPIDTo3D = enableCopyPIDTo3D && false;
                             enableCopyP3DToPID = enableCopyP3DToPID && false;
                             enableRemovePnPID = enableRemovePnPID && false;
                             enableDelete3DObject = enableDelete3DObject && false;
                             break;
-                        case InconsistencyUpdateType.SyncInBoth:
+                        case InconsistencyUpdateType.BiDirectionalCopy:
                             enableCopyPIDTo3D = enableCopyPIDTo3D && true;
                             enableCopyP3DToPID = enableCopyP3DToPID && true;
                             enableRemovePnPID = enableRemovePnPID && false;
                             enableDelete3DObject = enableDelete3DObject && false;
                             break;
-                        case InconsistencyUpdateType.SyncInPID:
+                        case InconsistencyUpdateType.P3DToPIDCopy:
                             enableCopyPIDTo3D = enableCopyPIDTo3D && false;
                             enableCopyP3DToPID = enableCopyP3DToPID && true;
                             enableRemovePnPID = enableRemovePnPID && false;
                             enableDelete3DObject = enableDelete3DObject && false;
                             break;
-                        case InconsistencyUpdateType.SyncIn3D:
+                        case InconsistencyUpdateType.PIDToP3DCopy:
                             enableCopyPIDTo3D = enableCopyPIDTo3D && true;
                             enableCopyP3DToPID = enableCopyP3DToPID && false;
                             enableRemovePnPID = enableRemovePnPID && false;
                             enableDelete3DObject = enableDelete3DObject && false;
                             break;
-                        case InconsistencyUpdateType.CanRemovePnPID:
+                        case InconsistencyUpdateType.RemovePnPIDFromP3DObject:
                             enableCopyPIDTo3D = enableCopyPIDTo3D && false;
                             enableCopyP3DToPID = enableCopyP3DToPID && false;
                             enableRemovePnPID = enableRemovePnPID && true;
                             enableDelete3DObject = enableDelete3DObject && false;
                             break;
-                        case InconsistencyUpdateType.CanDelete3DObject:
+                        case InconsistencyUpdateType.Delete3DObject:
                             enableCopyPIDTo3D = enableCopyPIDTo3D && false;
                             enableCopyP3DToPID = enableCopyP3DToPID && false;
                             enableRemovePnPID = enableRemovePnPID && false;
@@ -930,7 +930,7 @@ namespace FenroNor.PlantSpecDriven
                     // Rows are filtered again here because several rows can be selected and the
                     // menu state does not stop a mixed selection from reaching this handler;
                     // unsuitable rows are skipped silently.
-                    if (updateType != InconsistencyUpdateType.SyncInBoth && updateType != InconsistencyUpdateType.SyncIn3D)
+                    if (updateType != InconsistencyUpdateType.BiDirectionalCopy && updateType != InconsistencyUpdateType.PIDToP3DCopy)
                         continue;
 
                     var pidObject = GetPidObject(row);
@@ -984,7 +984,7 @@ namespace FenroNor.PlantSpecDriven
                                 projectManager.CopyPidToP3d(pidObject, p3dObject, pidProp, p3dProp);
 
                                 // форсируем изменения в документе
-                                Acad.Utils.ForceTouchedDrawingChanged(doc, isDocAdded);
+                                Acad.Database.DatabaseUtils.ForceTouchedDrawingChanged(doc, isDocAdded);
                             }
 
                             somethingChanged = true;
@@ -1023,7 +1023,7 @@ namespace FenroNor.PlantSpecDriven
                 foreach (DataRow row in rows)
                 {
                     InconsistencyUpdateType updateType = GetUpdateType(row);
-                    if (updateType != InconsistencyUpdateType.SyncInBoth && updateType != InconsistencyUpdateType.SyncInPID)
+                    if (updateType != InconsistencyUpdateType.BiDirectionalCopy && updateType != InconsistencyUpdateType.P3DToPIDCopy)
                         continue;
 
                     var pidObject = GetPidObject(row);
@@ -1070,7 +1070,7 @@ namespace FenroNor.PlantSpecDriven
                                 projectManager.CopyP3dToPid(pidObject, p3dObject, pidProp, p3dProp);
 
                                 // форсируем изменения в документе
-                                Acad.Utils.ForceTouchedDrawingChanged(doc, isDocAdded);
+                                Acad.Database.DatabaseUtils.ForceTouchedDrawingChanged(doc, isDocAdded);
                             }
 
                             somethingChanged = true;
@@ -1108,7 +1108,7 @@ namespace FenroNor.PlantSpecDriven
                     InconsistencyUpdateType updateType = GetUpdateType(row);
                     // Only rows marked CanRemovePnPID are processed; any other rows in a
                     // multi-selection are skipped.
-                    if (updateType != InconsistencyUpdateType.CanRemovePnPID)
+                    if (updateType != InconsistencyUpdateType.RemovePnPIDFromP3DObject)
                         continue;
 
                     // объект P3D у которого надо удалить свойство с номером линии
@@ -1155,7 +1155,7 @@ namespace FenroNor.PlantSpecDriven
                         if (docChanged)
                         {
                             // форсируем изменения в документе
-                            Acad.Utils.ForceTouchedDrawingChanged(doc, isDocAdded);
+                            Acad.Database.DatabaseUtils.ForceTouchedDrawingChanged(doc, isDocAdded);
                         }
                     }
                 }
@@ -1189,7 +1189,7 @@ namespace FenroNor.PlantSpecDriven
                 foreach (DataRow row in rows)
                 {
                     InconsistencyUpdateType updateType = GetUpdateType(row);
-                    if (updateType != InconsistencyUpdateType.CanDelete3DObject)
+                    if (updateType != InconsistencyUpdateType.Delete3DObject)
                         continue;
 
                     // объект PID у которого нужно удалить свойство Pid Object Guid
@@ -1220,7 +1220,7 @@ namespace FenroNor.PlantSpecDriven
                     // форсируем изменения в документе, в котором находится PID объект (чтобы если что, было видно "грязный" DWG)
                     using (pidDoc.LockDocument())
                     {
-                        Acad.Utils.ForceTouchedDrawingChanged(pidDoc, isPidDocAdded);
+                        Acad.Database.DatabaseUtils.ForceTouchedDrawingChanged(pidDoc, isPidDocAdded);
 
                         // открываем базу, в которой находится 3D объект
                         var p3dDatabase = projectManager.OpenDrawingForObjectId(p3dObject, true, true);
@@ -1233,7 +1233,7 @@ namespace FenroNor.PlantSpecDriven
                         using (p3dDoc.LockDocument())
                         {
                             // форсируем изменения в документе, в котором находится 3D объект (чтобы если что, было видно "грязный" DWG)
-                            Acad.Utils.ForceTouchedDrawingChanged(p3dDoc, isP3dDocAdded);
+                            Acad.Database.DatabaseUtils.ForceTouchedDrawingChanged(p3dDoc, isP3dDocAdded);
 
                             // удаляем p3d-объект
                             sdLink.DeleteP3DObject(pidObject, p3dObject);
@@ -1248,7 +1248,7 @@ namespace FenroNor.PlantSpecDriven
             }
             catch (Exception ex)
             {
-                GenericDialog.ShowError(888, -1, this, PlantToolResources.Resources.PlantToolsResources.ApplicationPSD_Name, ex.Message, PlantToolResources.Resources.PlantToolsResources.ErrorText, null, GenericDialogIcons.Error, false, SkipReminderFlagDefinition.SkipReminderFlag.DialogShowReminderSkipDefNo, false, null, true);
+                GenericDialog.ShowError(888, -1, this, PlantToolResources.Resources.PlantToolsResources.ApplicationPSD_Name, ex.Message, PlantToolResources.Resources.PlantToolsResources.ErrorText, null, GenericDialogIcons.Error, false, SkipReminderFlagDefinition.SkipReminderFlag.None, false, null, true);
                 Log.Error(ex.Message, ex);
             }
         }

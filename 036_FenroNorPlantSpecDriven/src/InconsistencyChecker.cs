@@ -68,7 +68,7 @@ namespace FenroNor.PlantSpecDriven
                             pid,
                             c3d,
                             null,
-                            InconsistencyReason.DeletedPid, InconsistencyUpdateType.ToBeDeleted);
+                            InconsistencyReason.PidObjectDeleted, InconsistencyUpdateType.Delete3DObject);
                     return result;
                 }
 
@@ -128,12 +128,12 @@ namespace FenroNor.PlantSpecDriven
                             InconsistencyUpdateType updateType = propertyPair.InconsistencyUpdateType;
                             if (replacePid)
                             {
-                                reason = InconsistencyReason.ChangedTagPid;
-                                updateType = InconsistencyUpdateType.Update;
+                                reason = InconsistencyReason.TagsDiffer;
+                                updateType = InconsistencyUpdateType.PIDToP3DCopy;
                             }
                             else
                             {
-                                reason = InconsistencyReason.EmptyValueInPid;
+                                reason = InconsistencyReason.PropertiesDiffer;
                             }
                             var propertyData = new InconsistencyData.PairPropertiesData(propertyPair.PIDProperty,
                                                     pidPropertyValueString,
@@ -149,7 +149,7 @@ namespace FenroNor.PlantSpecDriven
                                 var pidTag = _specLink.PidProjectPartMng.GetObjectPropertyAsString(_pidObj, "Tag");
                                 var p3dTag = _specLink.PipingProjectPartMng.GetObjectPropertyAsString(_p3dObj, "Tag");
                                 var lineTag = _specLink.PidProjectPartMng.GetObjectLineTag(_pidObj);
-                                result = new InconsistencyData(PidObj, pidObjClassname, P3DObj, p3dObjClassname, pidTag, p3dTag, lineTag, null, InconsistencyUpdateType.Update);
+                                result = new InconsistencyData(PidObj, pidObjClassname, P3DObj, p3dObjClassname, pidTag, p3dTag, lineTag, null, InconsistencyUpdateType.PIDToP3DCopy);
                             }
                             result.PropertiesList.Add(propertyData);
                         }

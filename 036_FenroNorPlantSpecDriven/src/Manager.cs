@@ -28,6 +28,7 @@ using System.IO;
 using System.Linq;
 using System.Reflection;
 using System.Windows.Forms;
+using ProgressDialog = FenroNor.DevExpressUtils.ProgressDialog;
 
 namespace FenroNor.PlantSpecDriven
 {
@@ -155,7 +156,7 @@ namespace FenroNor.PlantSpecDriven
 
                         // This marks the connection as needing an update before the licence
                         // manager is built with the current connection settings.
-                        PlantToolsSettings.TouchConnectionUpdateNeeded(ConnectionUpdateKey);
+                        PlantToolsSettings.TouchConnectionUpdateNeeded(ConnectionUpdateKey, false);
                         _licenseManager = new LicenseManager(AppConfig.ServerURL, AssemblyKey, AssemblyVersion.ToString(), licFile, SettingsManager.Instance.PlantToolsSettings.ConnectionSettings);
                         _licenseManager.NetworkLicenseLost += OnLicenseMng_NetworkLicenseLost;
                         _licenseManager.ProductStatusChanged += OnProductStatusChanged;

@@ -58,8 +58,8 @@ namespace FenroNor.PlantSpecDriven
                         this._p3dObj, _classLink.PipingProjectPartMng.GetObjectClassname(this.P3DObj),
                         pidObjLine, p3dObjLine,
                         null,
-                        InconsistencyReason.PidObjSoftDeleted,
-                        PlantProjectConfig.Configs.SpecDrivenConfig.Enums.InconsistencyUpdateType.PIDAndP3DObject);
+                        InconsistencyReason.PidObjectDeleted,
+                        PlantProjectConfig.Configs.SpecDrivenConfig.Enums.InconsistencyUpdateType.BiDirectionalCopy);
                     return ret;
                 }
 
@@ -108,7 +108,7 @@ namespace FenroNor.PlantSpecDriven
                                     bool isLineProp = (propertyPair.PIDProperty.Equals("Tag", StringComparison.InvariantCultureIgnoreCase) &&
                                                         propertyPair.P3DProperty.Equals("Tag", StringComparison.InvariantCultureIgnoreCase));
 
-                                    var reason = isLineProp ? InconsistencyReason.LineTag : InconsistencyReason.PropertyValue;
+                                    var reason = isLineProp ? InconsistencyReason.TagsDiffer : InconsistencyReason.PropertiesDiffer;
                                     var updType = propertyPair.InconsistencyUpdateType;
 
                                     var propData = new InconsistencyData.PairPropertiesData(propertyPair.PIDProperty, pidPropValue, propertyPair.P3DProperty,
@@ -129,7 +129,7 @@ namespace FenroNor.PlantSpecDriven
                                                                     tag_PIDObj, tag_P3dObj,
                                                                     lineTag_PIDObj,
                                                                     null,
-                                                                    PlantProjectConfig.Configs.SpecDrivenConfig.Enums.InconsistencyUpdateType.PidProperties);
+                                                                    PlantProjectConfig.Configs.SpecDrivenConfig.Enums.InconsistencyUpdateType.P3DToPIDCopy);
                                     }
                                     ret.PropertiesList.Add(propData);
                                 }

@@ -163,6 +163,12 @@ namespace FenroNor.PlantSpecDriven
 
     internal class OperationResult
     {
+        /// <summary>The result of one part: the P&amp;ID or the Piping result, by its part type.</summary>
+        public OperationResult(OperationProjectPartResult partResult)
+            : this(partResult?.PartType == ProjectPartType.Piping ? null : partResult, partResult?.PartType == ProjectPartType.Piping ? partResult : null)
+        {
+        }
+
         public OperationResult(OperationProjectPartResult pidResult, OperationProjectPartResult p3dResult)
         {
             _pidResult = pidResult;

@@ -5,6 +5,8 @@ using FenroNor.PlantToolLogger;
 using FenroNor.PlantToolResources.Resources;
 
 using Autodesk.Windows;
+using RibbonButtonStyle = FenroNor.AcPlant.AcadRibbon.RibbonButtonStyle;
+using RibbonRowPanelResizeStyle = FenroNor.AcPlant.AcadRibbon.RibbonRowPanelResizeStyle;
 
 namespace FenroNor.PlantSpecDriven
 {

@@ -523,7 +523,7 @@ namespace FenroNor.PlantSpecDriven
             // set and the start and end handlers are called directly. This applies and later
             // restores the current spec and size in the same way as a real command.
             _currentCommandName = CommandName_Internal;
-            OnDoc_CommandWillStart(this, new CommandEventArgs());
+            OnDoc_CommandWillStart(this, new CommandEventArgs(string.Empty));
 
             // The document must be locked while it is changed from an Idle handler rather than
             // from a command.
@@ -548,7 +548,7 @@ namespace FenroNor.PlantSpecDriven
             }
             // This handler does not subscribe to CommandFailed, so an exception from InsertInModel
             // is not reported through Completed by this path.
-            OnDoc_CommandEnded(this, new CommandEventArgs());
+            OnDoc_CommandEnded(this, new CommandEventArgs(string.Empty));
 
             _currentCommandName = null;
         }

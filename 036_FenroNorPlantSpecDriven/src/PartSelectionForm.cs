@@ -14,6 +14,7 @@ using System.Drawing;
 using System.Windows.Forms;
 using DevExpress.LookAndFeel;
 using log4net;
+using FenroNor.PlantToolsCommon.HelpViewer;
 
 
 namespace FenroNor.PlantSpecDriven
@@ -351,7 +352,7 @@ namespace FenroNor.PlantSpecDriven
         {
             try
             {
-                HelpViewer.HelpViewer.ShowHelp(url);
+                HelpViewer.ShowHelp(url);
             }
             catch (Exception)
             {

@@ -64,7 +64,7 @@ namespace FenroNor.PlantSpecDriven
 
             dwgJn.RightJoinColumns.Add(PnPDatabase.PnPID);
             dwgJn.LeftJoinColumns = new System.Collections.Specialized.StringCollection() { "DwgId" };
-            dwgJn.JoinOperation = JoinType.InnerJoin;
+            dwgJn.JoinOperation = JoinType.Inner;
 
             // The outer join matches PipeLines.PnPID to the link RowId, so each result row is one
             // placed line paired with the drawing it is placed in.
@@ -81,7 +81,7 @@ namespace FenroNor.PlantSpecDriven
 
             joinSpec.LeftQuerySpecification = specPlg;
             joinSpec.RightQuerySpecification = dwgJn;
-            joinSpec.JoinOperation = JoinType.InnerJoin;
+            joinSpec.JoinOperation = JoinType.Inner;
 
             var drawings = new List<int>();
 
@@ -772,7 +772,7 @@ namespace FenroNor.PlantSpecDriven
         {
             get
             {
-                string result = ACPRelationshipTypes.Instance.ProjectRelationshipTypesTemplateFile(FenroNor.ElriTor.ProjectPartType.PID);
+                string result = ACPRelationshipTypes.Instance.ProjectRelationshipTypesTemplateFile(FenroNor.ElriTor.ProjectPartType.PnId);
 
                 if (!String.IsNullOrWhiteSpace(result))
                 {

@@ -522,7 +522,7 @@ namespace FenroNor.PlantSpecDriven
             w1.LeftQuerySpecification = new PnPTableQuerySpecification("PnPDataLinks");
             w1.LeftJoinColumns = new System.Collections.Specialized.StringCollection();
             w1.LeftJoinColumns.Add("DwgId");
-            w1.JoinOperation = JoinType.RightOuterJoin;
+            w1.JoinOperation = JoinType.Left;
             // 
             //          Query Drawings where Drawing.PnPId=DataLinks.DwgId
             //               and 
@@ -537,7 +537,7 @@ namespace FenroNor.PlantSpecDriven
             w.RightQuerySpecification = w1;
             w.LeftJoinColumns = new System.Collections.Specialized.StringCollection();
             w.LeftJoinColumns.Add(PnPDatabase.PnPID);
-            w.JoinOperation = JoinType.RightOuterJoin;
+            w.JoinOperation = JoinType.Left;
 
             var rowIds = new List<int>();
 

@@ -134,7 +134,7 @@ namespace FenroNor.PlantSpecDriven
         public static void PDSPlantProjectSetup()
         {
             // The setup object is disposed as soon as the modal dialog returns.
-            using (FenroNor.PlantProjectSetup.PlantProjectSetup.PlantProjectSetup plantProjectSetup = new FenroNor.PlantProjectSetup.PlantProjectSetup.PlantProjectSetup(ModuleKey.PSD, 
+            using (FenroNor.PlantProjectSetup.PlantProjectSetup.PlantProjectSetup plantProjectSetup = new FenroNor.PlantProjectSetup.PlantProjectSetup.PlantProjectSetup(ModuleKey.PlantSpecDrivenAPI, 
                                                                                FenroNor.PlantToolResources.Resources.PlantToolsResources.ApplicationIconPSD))
             {
                 plantProjectSetup.ShowDialog();

@@ -216,9 +216,9 @@ namespace FenroNor.PlantSpecDriven
             {
                 // Both the missing key and a null entry map to Undefined, so callers never have to
                 // handle a project with no PnId part.
-                if (!PlantProject.ProjectParts.Contains(PnIdPart)) return StandardType.Undefined;
+                if (!PlantProject.ProjectParts.Contains(PnIdPart)) return StandardType.Unknown;
                 PnPP.Project pidProjectPart = PlantProject.ProjectParts[PnIdPart];
-                if (pidProjectPart == null) return StandardType.Undefined;
+                if (pidProjectPart == null) return StandardType.Unknown;
 
                 var standType = ProjectUtils.GetProjectStandardType(pidProjectPart);
                 return PlantUtils.GetStandardTypeFromString(standType);
@@ -245,7 +245,7 @@ namespace FenroNor.PlantSpecDriven
         public IProjectPart_ GetProjectPart(string name)
         {
             var partType = PlantUtils.GetPartTypeFromName(name);
-            if (partType == ProjectPartType.Invalid) return null;
+            if (partType == ProjectPartType.Unknown) return null;
 
             return GetProjectPartManager(partType);
         }
@@ -342,7 +342,7 @@ namespace FenroNor.PlantSpecDriven
             // empty one, gives Invalid.
             if (Enum.TryParse(doc.GetDocumentProjectPartType(), true, out ProjectPartType partType))
                 return partType;
-            return ProjectPartType.Invalid;
+            return ProjectPartType.Unknown;
         }
 
         /// <summary>
@@ -441,7 +441,7 @@ namespace FenroNor.PlantSpecDriven
                 if (!PlantProject.ProjectParts.Contains(PnIdPart)) return _pidPrjPartMng;
 
                 var projPart = PlantProject.ProjectParts[PnIdPart];
-                _pidPrjPartMng = new PidProjectPartManager(this, ProjectPartType.P_ID, projPart, PnIdPart);
+                _pidPrjPartMng = new PidProjectPartManager(this, ProjectPartType.PnId, projPart, PnIdPart);
 
                 return _pidPrjPartMng;
             }
@@ -1194,7 +1194,7 @@ namespace FenroNor.PlantSpecDriven
         {
             switch (partType)
             {
-                case ProjectPartType.P_ID:
+                case ProjectPartType.PnId:
                     return PnIdProjectPart;
                 case ProjectPartType.Piping:
                     return PipingProjectPart;
@@ -1291,7 +1291,7 @@ namespace FenroNor.PlantSpecDriven
                         coll.Download(relTypesFilename, true);
                     }
                     break;
-                case ACPRelationshipTypesChangedArgs.CollaborationMode.Merge:
+                case ACPRelationshipTypesChangedArgs.CollaborationMode.CheckOutCheckInAfterChanges:
                     if (e.RelationshipTypes != null && e.RelationshipTypes.HasChanges())
                     {
                         if (doCloudOps)
@@ -1306,18 +1306,18 @@ namespace FenroNor.PlantSpecDriven
                         if (doCloudOps)
                         {
                             string[] files = { relTypesFilename };
-                            coll.AddOrCheckIn(files);
+                            coll.AddOrCheckIn(files, null);
                         }
                     }
                     break;
-                case ACPRelationshipTypesChangedArgs.CollaborationMode.CheckIn:
+                case ACPRelationshipTypesChangedArgs.CollaborationMode.CloudAddOrCheckIn:
                     if (doCloudOps)
                     {
                         string[] files = { relTypesFilename };
-                        coll.AddOrCheckIn(files);
+                        coll.AddOrCheckIn(files, null);
                     }
                     break;
-                case ACPRelationshipTypesChangedArgs.CollaborationMode.CheckOut:
+                case ACPRelationshipTypesChangedArgs.CollaborationMode.CloudCheckOut:
                     if (doCloudOps)
                     {
                         coll.CheckOut(relTypesFilename);

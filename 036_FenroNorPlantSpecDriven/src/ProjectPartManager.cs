@@ -46,8 +46,8 @@ namespace FenroNor.PlantSpecDriven {
             // Only project and project-part types get object database support for non-placed
             // objects. Any other part type passes false, so ACPDatabase can be null and every
             // write path below checks for that.
-            var isProjectDatabase = (partType == ProjectPartType.PARTTYPE_PROJECT);
-            var isPartDatabase = (partType == ProjectPartType.PARTTYPE_PROJECT_PART);
+            var isProjectDatabase = (partType == ProjectPartType.PnId);
+            var isPartDatabase = (partType == ProjectPartType.Piping);
             var supportsPartACP = isProjectDatabase || isPartDatabase;
             var pnpDb = _dlm.GetPnPDatabase();
             _database = new PlantDatabase(pnpDb, _prjMng.ProjectLocalizationManager, partName, _prjMng.ProjectFolder, supportsPartACP, projectPartRules, false);
@@ -1317,7 +1317,7 @@ namespace FenroNor.PlantSpecDriven {
             try {
                 var acpDb = _database.ACPDatabase;
                 if (null != acpDb) {
-                    if (e.Type == Autodesk.ProcessPower.DataLinks.DrawingEventType.SavingDrawing) {
+                    if (e.Type == Autodesk.ProcessPower.DataLinks.DrawingEventType.Save) {
                         Log.Debug("[ePpDwgAcceptingChanges]");
 
                         // The object database is keyed by drawing GUID, while the event carries
@@ -1325,7 +1325,7 @@ namespace FenroNor.PlantSpecDriven {
                         var drawingGuid = _dlm.GetDrawingGuid(e.DwgId);
                         acpDb.AcceptChanges(drawingGuid);
                         isSave = true;
-                    } else if (e.Type == Autodesk.ProcessPower.DataLinks.DrawingEventType.ClosingDrawing) {
+                    } else if (e.Type == Autodesk.ProcessPower.DataLinks.DrawingEventType.Close) {
                         Log.Debug("[ePpDwgRejectingChanges]");
 
                         var drawingGuid = _dlm.GetDrawingGuid(e.DwgId);

@@ -170,7 +170,7 @@ namespace FenroNor.PlantSpecDriven
 
                     ConnectionManager cm = new ConnectionManager();
 
-                    var baseObjectPlantId = p3dDlm.ObjectIdToPlantObjectId(baseObjectId);
+                    var baseObjectPlantId = p3dDlm.ObjectIdToPlantObjectId(baseObjectId) ?? PlantObjectId.Null;
 
                     ConnectionCollection connections = cm.GetConnections(baseObjectId);
 
@@ -212,7 +212,7 @@ namespace FenroNor.PlantSpecDriven
         {
             try
             {
-                FenroNor.ElriTor.PlantObjectId partPlantObjectId = p3dDlm.ObjectIdToPlantObjectId(objId);
+                FenroNor.ElriTor.PlantObjectId partPlantObjectId = p3dDlm.ObjectIdToPlantObjectId(objId) ?? PlantObjectId.Null;
 
                 ConnectionCollection connections = cm.GetConnections(objId);
                 foreach (Connection connection in connections)
@@ -247,7 +247,7 @@ namespace FenroNor.PlantSpecDriven
             {
                 if (p3dDlm != null && partConnectionInfo != null && reducerObjectId.IsValid)
                 {
-                    FenroNor.ElriTor.PlantObjectId reducerPlantObjectId = p3dDlm.ObjectIdToPlantObjectId(reducerObjectId);
+                    FenroNor.ElriTor.PlantObjectId reducerPlantObjectId = p3dDlm.ObjectIdToPlantObjectId(reducerObjectId) ?? PlantObjectId.Null;
                     if (reducerPlantObjectId.IsValid)
                     {
                         // The row id is narrowed to int because relationship keys are int-valued.
@@ -325,7 +325,7 @@ namespace FenroNor.PlantSpecDriven
                 // here and relies on the later calls to add it.
                 partConnectionInfo.AddConnectionPart(port1PortNo, mainConnectionNo, null);
                 bool isConnector = dlm.IsObjectOfType(connection.Pair1.ObjectId, "P3dConnector");
-                PortConnectionInfo port1 = new PortConnectionInfo(connection.Pair1.ObjectId, dlm.ObjectIdToPlantObjectId(connection.Pair1.ObjectId));
+                PortConnectionInfo port1 = new PortConnectionInfo(connection.Pair1.ObjectId, dlm.ObjectIdToPlantObjectId(connection.Pair1.ObjectId) ?? PlantObjectId.Null);
                 if (isConnector)
                 {
                     partConnectionInfo.AddConnectionConnector(port1PortNo, mainConnectionNo, port1);
@@ -339,7 +339,7 @@ namespace FenroNor.PlantSpecDriven
 
                 int port2PortNo = GetPortNumber(connection.Port2.Name);
                 bool isConnector2 = dlm.IsObjectOfType(connection.Pair2.ObjectId, "P3dConnector");
-                PortConnectionInfo port2 = new PortConnectionInfo(connection.Pair2.ObjectId, dlm.ObjectIdToPlantObjectId(connection.Pair2.ObjectId));
+                PortConnectionInfo port2 = new PortConnectionInfo(connection.Pair2.ObjectId, dlm.ObjectIdToPlantObjectId(connection.Pair2.ObjectId) ?? PlantObjectId.Null);
                 if (isConnector2)
                 {
                     partConnectionInfo.AddConnectionConnector(port2PortNo, mainConnectionNo, port2);

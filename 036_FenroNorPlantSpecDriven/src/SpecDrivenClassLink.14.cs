@@ -271,7 +271,7 @@ namespace FenroNor.PlantSpecDriven
             {
                 // Every other status, including failure, still queues a port update for the row
                 // and goes on to the next symbol.
-                if (e.Status == PlacementStatus.Success && e.AssignCatalogData)
+                if (e.Status == PlacingStatus.Success && e.AssignCatalogData)
                 {
                     if (_branchSymbolIdsForDataUpdate == null)
                     {
@@ -660,7 +660,7 @@ namespace FenroNor.PlantSpecDriven
                     PlantObjectId pipeLinePlantObjId = new PlantObjectId(eventInfo.RowId2, PlantObjectType.Placed);
                     if (PidProjectPartMng.Database.IsObjectValid(pipeLinePlantObjId))
                     {
-                        ReadOnlyCollection<Relationship> rels = dbAdapter.GetRelationships(pipeLinePlantObjId, RelationshipRole.Upstream);
+                        ReadOnlyCollection<Relationship> rels = dbAdapter.GetRelationships(pipeLinePlantObjId, RelationshipRole.Main);
                         if (rels.Count > 0)
                         {
                             foreach (Relationship rel in rels)

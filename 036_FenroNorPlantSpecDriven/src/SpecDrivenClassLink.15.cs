@@ -251,7 +251,7 @@ namespace FenroNor.PlantSpecDriven
                     }
                     // Any catalog status other than Valid, a missing view or no matching row means
                     // no placement.
-                    if (GetObjectCatalogStatus(dv, plantObjId, out rowIndex) != CatalogDataStatus.Valid || dv == null || rowIndex == -1)
+                    if (GetObjectCatalogStatus(dv, plantObjId, out rowIndex) != CatalogDataStatus.CatalogDataAssigned || dv == null || rowIndex == -1)
                     {
                         throw new Exception(PlantToolsResources.Msg_Obj_NoCatalogDataAssigned);
                     }
@@ -355,7 +355,7 @@ namespace FenroNor.PlantSpecDriven
             bool rollbackCompletely = false;
             try
             {
-                if (e.Status != PlacingCompletedStatus.Completed)
+                if (e.Status != PlacingStatus.Success)
                 { return; }
 
                 // Only the first inserted base object is checked and linked; other base objects
@@ -488,23 +488,21 @@ namespace FenroNor.PlantSpecDriven
                 var taskBoxButtonCancel = 1;
                 var taskBoxExpandInfoExpanded = false;
                 rollbackCompletely = GenericDialog.ShowTaskBox(
-                    hintCode: 1269,
+                    dialogId: 1269,
+                    width: 0,
                     owner: null,
                     title: null,
                     mainInstruction: taskBoxMainInstruction,
                     content: taskBoxContent,
                     mainIcon: mainIcon,
                     expandedInfo: taskBoxExpandInfo,
-                    customFooterIcon: null,
+                    footerText: null,
                     footerIcon: GenericDialogIcons.Information,
                     expandedInfoExpanded: taskBoxExpandInfoExpanded,
-                    buttonsCaptions: taskBoxButtons,
-                    buttonCancel: taskBoxButtonCancel,
-                    hideBorders: false,
-                    skipReminderFlag: SkipReminderFlagDefinition.SkipReminderFlag.ToBeReviewed,
-                    saveSkipReminderState: false,
-                    customButtons: null,
-                    hideSkipReminder: true) == 1;
+                    taskButtons: taskBoxButtons,
+                    defaultTaskButton: taskBoxButtonCancel,
+                    allowCancel: true,
+                    skipReminderFlags: SkipReminderFlagDefinition.SkipReminderFlag.None) == 1;
             }
 
             return rollbackCompletely;

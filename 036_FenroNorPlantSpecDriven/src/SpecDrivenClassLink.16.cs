@@ -22,6 +22,7 @@ using log4net;
 using FenroNor.PlantProjectConfig.Utilities;
 using FenroNor.PlantProjectConfig.Exceptions;
 using FenroNor.PlantSpecDriven.Utils;
+using Autodesk.ProcessPower.P3dConnectionManager;
 
 
 
@@ -345,7 +346,7 @@ namespace FenroNor.PlantSpecDriven
                 // may also be needed by the insert pipe dialog to placing pipe lines
                 // and for the place the pipe lines interface which may need all pnid
                 // docs to be loaded. this also opens the pid document
-                this.OpenPidDrawingIfNeeded(this.PidProjectPartMng, plantObjId, out pidDoc, p3dDoc, this.IsCtrlActivation);
+                OpenPidDrawingIfNeeded(this.PidProjectPartMng, plantObjId, out pidDoc, p3dDoc, this.IsCtrlActivation);
                 }
 
             string lineNumber = null;
@@ -452,7 +453,7 @@ namespace FenroNor.PlantSpecDriven
                 {
                 // Any status other than Inserted skips linking. The finally block still cleans up
                 // the placer.
-                if (args.Status != PlacingStatus.Inserted)
+                if (args.Status != PlacingStatus.Success)
                     {
                     return;
                     }

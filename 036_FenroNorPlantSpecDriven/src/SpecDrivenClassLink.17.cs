@@ -317,7 +317,7 @@ namespace FenroNor.PlantSpecDriven
 
         foreach (PlantObjectId pipelineGroupPlantObjetId in pipelineGroupPlantObjetIdCollection)
         {
-          int[] pidRelated = PidProjectPartMng.GetInLineAssets(pipelineGroupPlantObjetId);
+          int[] pidRelated = PidProjectPartMng.GetInLineAssets(pipelineGroupPlantObjetId).ToArray();
 
           // In-line, start and end assets are merged with Union, so an asset that is both a start
           // and an end asset appears once.

@@ -20,6 +20,7 @@ using System;
 using System.Collections.Generic;
 using AcAp = Autodesk.AutoCAD.ApplicationServices.Application;
 using FenroNor.PlantProjectConfig.Exceptions;
+using Autodesk.ProcessPower.P3dConnectionManager;
 
 namespace FenroNor.PlantSpecDriven
 {

@@ -136,7 +136,7 @@ namespace FenroNor.PlantSpecDriven
                 CatalogDataStatus catalogStatus = GetObjectCatalogStatus(catalogData, plantObjId, out int rowNr);
                 // Null is returned unless the object's catalog data is up to date and a matching
                 // row was found, so a stale object never reports a class name.
-                if (catalogStatus != CatalogDataStatus.UpToDate || catalogData == null || rowNr == -1)
+                if (catalogStatus != CatalogDataStatus.CatalogDataAssigned || catalogData == null || rowNr == -1)
                     return null;
 
                 // The class name comes from the catalog row that matched this object, found by the
@@ -633,7 +633,7 @@ namespace FenroNor.PlantSpecDriven
 
         public void ShowAttributeFlowTaskList()
         {
-            AttributeFlowTaskList? taskList = GetAttributeFlowTaskListManger().GetAttributeFlowTaskList();
+            AttributeFlowTaskList? taskList = GetAttributeFlowTaskListManger().GetAttributeFlowTaskList(false);
             if (taskList is null)
             {
                 string taskListNotFound = PlantToolsResources.Msg_AttribFlow_NoTask_MainInstruction;

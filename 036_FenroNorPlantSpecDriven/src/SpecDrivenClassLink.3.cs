@@ -54,7 +54,7 @@ namespace FenroNor.PlantSpecDriven
           string objectClassname1 = this.PidProjectPartMng.GetObjectClassname(pidObjId);
           string objectPropertyAsString2 = this.PipingProjectPartMng.GetObjectPropertyAsString(id, "Tag");
           string objectClassname2 = this.PipingProjectPartMng.GetObjectClassname(id);
-          InconsistencyData inconsistencyData = new InconsistencyData(pidObjId, objectClassname1, id, objectClassname2, objectPropertyAsString1, objectPropertyAsString2, (string) null, new InconsistencyReason?(InconsistencyReason.PIDObjectIsConnectedToMultipleP3DObjects), InconsistencyUpdateType.Replace);
+          InconsistencyData inconsistencyData = new InconsistencyData(pidObjId, objectClassname1, id, objectClassname2, objectPropertyAsString1, objectPropertyAsString2, (string) null, new InconsistencyReason?(InconsistencyReason.MultipleLinked3DObject), InconsistencyUpdateType.PIDToP3DCopy);
           if (inconsistencies == null)
             inconsistencies = new List<InconsistencyData>();
           inconsistencies.Add(inconsistencyData);
@@ -234,7 +234,7 @@ namespace FenroNor.PlantSpecDriven
           {
             foreach (FenroNor.ElriTor.PlantObjectId plantObjectId1 in plantObjectIdList)
             {
-              string pnPid = this.PSDUtils.FormatPnPID(plantObjectId1, this.PidProjectPartMng);
+              string pnPid = PSDUtils.FormatPnPID(plantObjectId1, this.PidProjectPartMng);
               // The P&ID id is matched as a quoted literal in the row filter, so single quotes are
               // doubled to keep an id containing an apostrophe from breaking the filter
               // expression.
@@ -660,7 +660,7 @@ namespace FenroNor.PlantSpecDriven
         // The object being written is recorded for the duration of the write and reset in finally,
         // even when setting properties fails.
         this._currentlySettingObjectProperties = plantObjectId;
-        this.PidProjectPartMng.SetObjectProperties(plantObjectId, (IEnumerable<string>) columnList, (IEnumerable<object>) objList);
+        this.PidProjectPartMng.SetObjectProperties(plantObjectId, ((IEnumerable<string>) columnList).ToList(), ((IEnumerable<object>) objList).ToList());
       }
       catch (Exception ex)
       {

@@ -182,7 +182,7 @@ namespace FenroNor.PlantSpecDriven
                     // One port query runs per mapped port for every part row. Only the first
                     // returned port row is used, and parts with no matching port keep empty port
                     // columns.
-                    string query = this.GeneratePortQuery(extDs, portColInfo, partPnpId);
+                    string query = GeneratePortQuery(extDs, portColInfo, partPnpId);
 
                     var portDataTable = GetDataTable(extDs, query, tableColumnsUsed);
                     if (portDataTable.Rows.Count > 0)
@@ -313,12 +313,12 @@ namespace FenroNor.PlantSpecDriven
                 dataSource = _configHandler.ConfigsManager.GetDataSourceAndRegisterUser(this, pspcFile, _specDrivenLinkConfig.DataSourceSettings.DataSourceType);
                 var isSizeBased = PidProjectPartMng.IsReducer(plantObjectId) || PidProjectPartMng.IsSegmentBreaker(plantObjectId);
 
-                var dataTable = GenerateCatalogDataInternal(specName, dataSource, plantObjectId, useSize: true, out userDisplayedFilter);
+                var dataTable = GenerateCatalogDataInternal(specName, dataSource, plantObjectId, useHighestSizeForReducers: true, out userDisplayedFilter);
 
                 // If size based part and no NominalDiameter2 / Size2 associated, get SIZE2 rows as well
                 if (isSizeBased && !PidProjectPartMng.AreSizeAndSize2Equal(plantObjectId))
                 {
-                    var dataTableSize2 = GenerateCatalogDataInternal(specName, dataSource, plantObjectId, useSize: false, out var userDisplayedFilterSize2);
+                    var dataTableSize2 = GenerateCatalogDataInternal(specName, dataSource, plantObjectId, useHighestSizeForReducers: false, out var userDisplayedFilterSize2);
 
                     if (dataTableSize2 != null)
                     {
@@ -415,7 +415,7 @@ namespace FenroNor.PlantSpecDriven
             // remove ENDTYPE npo object if no other relationships exist
             if (this.PidProjectPartMng.ACPDatabase != null && plantObjectId.IsPlaced)
             {
-                var relationships = this.PidProjectPartMng.ACPDatabase.GetRelationships(plantObjectId, RelationshipRole.Source, false);
+                var relationships = this.PidProjectPartMng.ACPDatabase.GetRelationships(plantObjectId, RelationshipRole.Main, false);
                 if (relationships != null)
                 {
                     foreach (var relationship in relationships)
@@ -677,10 +677,10 @@ namespace FenroNor.PlantSpecDriven
                         return userRule.IsSet;
 
                     if (asset.Type == Autodesk.ProcessPower.PnIDObjects.AssetType.Connector)
-                        return aftProp.IsPassCheckPoint(FenroNor.PlantProjectConfig.Configs.SpecDrivenConfig.Enums.AttributeFlowCheckPoint.EndsAndReducers);
+                        return aftProp.IsPassCheckPoint(FenroNor.PlantProjectConfig.Configs.SpecDrivenConfig.Enums.AttributeFlowCheckPoint.ReducerSymbol);
                     else
                         if (this.PidProjectPartMng.IsReducer(asset.ObjectId) || this.PidProjectPartMng.IsSegmentBreaker(asset.ObjectId))
-                        return aftProp.IsPassCheckPoint(FenroNor.PlantProjectConfig.Configs.SpecDrivenConfig.Enums.AttributeFlowCheckPoint.SegmentBreakers);
+                        return aftProp.IsPassCheckPoint(FenroNor.PlantProjectConfig.Configs.SpecDrivenConfig.Enums.AttributeFlowCheckPoint.SpecBreakSymbol);
                     else
                         if (asset.AttachmentPoints.Count > 2 && asset.LineSegmentIds.Count > 1) // BRANCHPOINT
                     {
@@ -689,9 +689,9 @@ namespace FenroNor.PlantSpecDriven
 
 
                         if (strPropVal0 == strPropVal1)
-                            return aftProp.IsPassCheckPoint(FenroNor.PlantProjectConfig.Configs.SpecDrivenConfig.Enums.AttributeFlowCheckPoint.BranchPointsEqProps);
+                            return aftProp.IsPassCheckPoint(FenroNor.PlantProjectConfig.Configs.SpecDrivenConfig.Enums.AttributeFlowCheckPoint.BranchSameValue);
                         else 
-                            return aftProp.IsPassCheckPoint(FenroNor.PlantProjectConfig.Configs.SpecDrivenConfig.Enums.AttributeFlowCheckPoint.BranchPointsDiffProps);
+                            return aftProp.IsPassCheckPoint(FenroNor.PlantProjectConfig.Configs.SpecDrivenConfig.Enums.AttributeFlowCheckPoint.BranchDifferentValue);
                     }
                 }
             }

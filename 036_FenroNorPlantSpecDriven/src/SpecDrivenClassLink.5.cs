@@ -462,7 +462,7 @@ namespace FenroNor.PlantSpecDriven
                     // takes that line's size.
                     if (lineSegmentIds.Count == 1)
                     {
-                        string oppositePortSizePropertyName = GeneratePortSizeName(PortName.Port2);
+                        string oppositePortSizePropertyName = GeneratePortSizeName(PortName.S2);
                         if (PidDataLinksMng.HasProperty(objId, oppositePortSizePropertyName))
                         {
                             try
@@ -487,7 +487,7 @@ namespace FenroNor.PlantSpecDriven
                         var lineSegmentId = PnIdObjectUtils.GetAssetLineSegmentForAttachmentPoint(doc, objId, attachPt, this.Tolerance);
                         if (lineSegmentId.IsValid)
                         {
-                            string portSizePropertyName =GeneratePortSizeName(PortName.Port1);
+                            string portSizePropertyName =GeneratePortSizeName(PortName.S1);
                             if (PidDataLinksMng.HasProperty(objId, portSizePropertyName))
                             {
                                 try
@@ -527,7 +527,7 @@ namespace FenroNor.PlantSpecDriven
                         var lineSegmentId2 = PnIdObjectUtils.GetAssetLineSegmentForAttachmentPoint(doc, objId, attachPt2, this.Tolerance);
                         if (lineSegmentId2.IsValid)
                         {
-                            string portSizePropertyName = GeneratePortSizeName(PortName.Port2);
+                            string portSizePropertyName = GeneratePortSizeName(PortName.S2);
                             if (PidDataLinksMng.HasProperty(objId, portSizePropertyName))
                             {
                                 try

@@ -80,7 +80,7 @@ namespace FenroNor.PlantSpecDriven
             if (acpDb == null)
                 return retList;
 
-            var npoList = acpDb.GetOwnedObjects(plantObjId, onlyDirectOwnedObjects: false);
+            var npoList = acpDb.GetOwnedObjects(plantObjId, onlyNotPlacedObjects: false);
             foreach (var ownedObj in npoList)
             {
                 if (ownedObj.IsNotPlaced)
@@ -104,7 +104,7 @@ namespace FenroNor.PlantSpecDriven
             {
                 throw new System.Exception(PlantToolsResources.Msg_NPOOwnerPort_NoSpecifiedInWizard);
             }
-            var npoList = acpDb.GetOwnedObjects(plantObjId, onlyDirectOwnedObjects: false);
+            var npoList = acpDb.GetOwnedObjects(plantObjId, onlyNotPlacedObjects: false);
             foreach (var ownedObj in npoList)
             {
                 if (ownedObj.IsNotPlaced)
@@ -139,7 +139,7 @@ namespace FenroNor.PlantSpecDriven
                 using (var tran = doc.TransactionManager.StartTransaction())
                 {
                     var p3dDLM = PipingDataLinksMng;
-                    var connMng = new Autodesk.ProcessPower.PnP3dObjects.ConnectionManager();
+                    var connMng = new Autodesk.ProcessPower.P3dConnectionManager.ConnectionManager();
                     var className = p3dDLM.GetObjectClassname(startObjId);
 
                     var connColl = connMng.GetConnections(startObjId);
@@ -559,7 +559,7 @@ namespace FenroNor.PlantSpecDriven
             {
                 dataViewRowIndex = GetObjectAssignedPartRowIndex(dv, plantObjId);
                 if (dataViewRowIndex == -1)
-                    catalogDataStatus = FenroNor.PlantSpecDrivenCommon.CatalogDataStatus.Different;
+                    catalogDataStatus = FenroNor.PlantSpecDrivenCommon.CatalogDataStatus.CatalogDataAssigned;
                 else
                 {
                     var srcProperty = PartFamilyClassProperty;
@@ -608,16 +608,16 @@ namespace FenroNor.PlantSpecDriven
 
                     if (objectCatalogDataMatches)
                     {
-                        catalogDataStatus = FenroNor.PlantSpecDrivenCommon.CatalogDataStatus.FullMatch;
+                        catalogDataStatus = FenroNor.PlantSpecDrivenCommon.CatalogDataStatus.CatalogDataAssigned;
                     }
                     else
                     {
-                        catalogDataStatus = FenroNor.PlantSpecDrivenCommon.CatalogDataStatus.Different;
+                        catalogDataStatus = FenroNor.PlantSpecDrivenCommon.CatalogDataStatus.CatalogDataAssigned;
                     }
                 }
             }
             else
-                catalogDataStatus = FenroNor.PlantSpecDrivenCommon.CatalogDataStatus.Empty;
+                catalogDataStatus = FenroNor.PlantSpecDrivenCommon.CatalogDataStatus.NoCatalogDataAssigned;
             return catalogDataStatus;
         }
 

@@ -441,7 +441,7 @@ namespace FenroNor.PlantSpecDriven
                     //Handle port related columns which have '°X' somewhere in the name to know which port each column relates to
                     if (columnName.Contains("°"))
                     {
-                        var sCol = columnName.Split("°", StringSplitOptions.None);
+                        var sCol = columnName.Split(new[] { "°" }, StringSplitOptions.None);
                         var colName = sCol[0];
                         classColumnName = sCol[1];
                         // The _Display suffix is stripped so that a display-value column gets the
@@ -1074,7 +1074,7 @@ namespace FenroNor.PlantSpecDriven
                     return false;
                 }
 
-                int[] ownerLineRowIds = PidProjectPartMng.GetAssetLines(rowId);
+                int[] ownerLineRowIds = PidProjectPartMng.GetAssetLines(rowId).ToArray();
                 foreach (int lineRowId in ownerLineRowIds)
                 {
                     foreach (LineSegmentInfo cachedLineSegmentInfo in _modifiedLines)

@@ -543,7 +543,7 @@ internal partial class SpecDrivenClassLink : ISpecLink
                 
                 foreach (int lineOnAssetRowId in pidStartEndLineOnAssets)
                 {
-                    var pidPnPId = (GetNewP3dPlantObjectId(lineOnAssetRowId, PlantObjectType.Placed)).FormatPnPID(PidProjectPartMng);
+                    var pidPnPId = PSDUtils.FormatPnPID(GetNewP3dPlantObjectId(lineOnAssetRowId, PlantObjectType.Placed), PidProjectPartMng);
 
                     // An empty PnPID on either side is never treated as a match.
                     if (!string.IsNullOrWhiteSpace(pidPnPId) && !string.IsNullOrWhiteSpace(p3dPnPID))

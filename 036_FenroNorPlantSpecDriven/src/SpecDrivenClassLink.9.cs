@@ -751,7 +751,7 @@ namespace FenroNor.PlantSpecDriven
                                                                                , null
                                                                                , GenericDialogIcons.WhatSHelpBlue
                                                                            , false, taskButtonsJoined,
-                                                                           selectedButtonIndex, false, SkipReminderFlagDefinition.SkipReminderFlag.NoReminder, false, null, true);
+                                                                           selectedButtonIndex, false, SkipReminderFlagDefinition.SkipReminderFlag.None, false, null, true);
 
                         lineSegIdCol = [lineSegmentInId, lineSegmentOutId];
 

@@ -287,7 +287,7 @@ namespace FenroNor.PlantSpecDriven
 
             // Only SetProperties operations matter here. Other ACP operations and events with a
             // null property list are ignored.
-            if (e.OperationType != ACPOperationType.SetProperties)
+            if (e.OperationType != ACPOperationType.ObjectPropertiesChanged)
             {
                 return;
             }
@@ -401,7 +401,7 @@ namespace FenroNor.PlantSpecDriven
                         {
                             var pnidDb = PidProjectPartMng.Database.ACPDatabase;
                             var po = pnidDb.GenerateId(objId);
-                            var npRelationships = pnidDb.GetRelationships(po, RelationshipRole.RelatedToThisObject, true);
+                            var npRelationships = pnidDb.GetRelationships(po, RelationshipRole.Any, true);
                             // checkedObjects makes sure each not-placed object is deleted only
                             // once, even when several relationships point to it.
                             List<long> checkedObjects = new List<long>();

@@ -1012,7 +1012,7 @@ namespace FenroNor.PlantLink
                 // Assign-data entries are enabled only with a valid licence and exactly one
                 // selected object. The click handlers then use only the first id.
                 var isEnabled = Instance.IsValidLicense() && ids.Length == 1;
-                foreach (IMenuItem subItem in menuItem.Items)
+                foreach (MenuItem subItem in menuItem.MenuItems)
                 {
                     subItem.Enabled = isEnabled;
                 }

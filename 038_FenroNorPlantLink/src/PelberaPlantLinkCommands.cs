@@ -12,6 +12,7 @@ using log4net;
 using System;
 using System.Collections.Generic;
 using System.Reflection;
+using Autodesk.ProcessPower.ProjectManagerUI;
 using Application = Autodesk.AutoCAD.ApplicationServices.Core.Application;
 using Exception = System.Exception;
 

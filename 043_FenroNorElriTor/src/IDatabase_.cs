@@ -70,7 +70,7 @@ namespace FenroNor.ElriTor
       /// The sort flag requests the relationships in sorted order.
       /// </summary>
       System.Collections.ObjectModel.ReadOnlyCollection<Relationship> GetRelationships(PlantObjectId objId,
-                     RelationshipRole objIdRole, bool sort);
+                     RelationshipRole objIdRole = RelationshipRole.Any, bool sort = false);
       bool AreClassesRelated(string baseClass, string derivedClass);
       StringCollection GetObjectDrawingGuids(PlantObjectId objId);
       bool IsClassPropertyDefined(string className, string propertyName);

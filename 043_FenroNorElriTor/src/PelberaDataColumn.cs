@@ -52,6 +52,9 @@ namespace FenroNor.ElriTor
 
         public bool IsTagColumn { get; private set; }
 
+        /// <summary>The column shows an extension property (one that an extension link adds to the class).</summary>
+        public bool IsExtensionColumn { get; set; }
+
         public bool IsAcquisitionColumn { get; private set; }
 
         public bool IsPicklistColumn { get; private set; }

@@ -152,6 +152,57 @@ namespace FenroNor.ElriTor
             ListChanged?.Invoke(this, new ListChangedEventArgs(ListChangedType.PropertyDescriptorChanged, -1));
         }
 
+        /// <summary>
+        /// The first cell after (<paramref name="startRow"/>, <paramref name="startColumn"/>) whose text matches
+        /// <paramref name="findInfo"/>, as (row index, column name), or null. Rows are searched in view order, the
+        /// columns of a row in <paramref name="columnsOrder"/> (or the table's order); only
+        /// <paramref name="searchField"/> is searched unless all fields are. A start row below 0 starts at the
+        /// first cell.
+        /// </summary>
+        public Pair<int, string> Find(int startRow, string startColumn, FenroNor.PlantToolsCommon.FindReplaceInfo findInfo, string searchField,
+            System.Collections.Specialized.StringCollection columnsOrder = null) =>
+            Find(startRow, startColumn, int.MaxValue, null, findInfo, searchField, columnsOrder);
+
+        /// <summary>As the other Find, stopping at (<paramref name="endRow"/>, <paramref name="endColumn"/>), which is searched last.</summary>
+        public Pair<int, string> Find(int startRow, string startColumn, int endRow, string endColumn, FenroNor.PlantToolsCommon.FindReplaceInfo findInfo,
+            string searchField, System.Collections.Specialized.StringCollection columnsOrder = null)
+        {
+            if (findInfo == null || string.IsNullOrEmpty(findInfo.FindString) || _table == null) return null;
+            var columns = new List<string>();
+            if (!findInfo.SearchAllFields)
+            {
+                if (!string.IsNullOrEmpty(searchField) && _table.Columns.Contains(searchField)) columns.Add(searchField);
+            }
+            else if (columnsOrder != null)
+            {
+                foreach (string name in columnsOrder) if (_table.Columns.Contains(name)) columns.Add(name);
+            }
+            else
+            {
+                foreach (DataColumn column in _table.Columns) columns.Add(column.ColumnName);
+            }
+            if (columns.Count == 0) return null;
+
+            bool matchCase = (findInfo.Options & FenroNor.PlantToolsCommon.FindOptions.MatchCase) != 0;
+            bool wholeField = (findInfo.Options & FenroNor.PlantToolsCommon.FindOptions.MatchWholeField) != 0;
+            StringComparison comparison = matchCase ? StringComparison.Ordinal : StringComparison.OrdinalIgnoreCase;
+            int row = Math.Max(startRow, 0);
+            int col = startRow < 0 ? 0 : columns.IndexOf(startColumn) + 1;
+            for (; row < _rows.Count && row <= endRow; row++, col = 0)
+            {
+                for (; col < columns.Count; col++)
+                {
+                    object value = _rows[row][columns[col]];
+                    string text = value == null || value == DBNull.Value ? null : Convert.ToString(value);
+                    bool match = text != null && (wholeField ? string.Equals(text, findInfo.FindString, comparison)
+                                                             : text.IndexOf(findInfo.FindString, comparison) >= 0);
+                    if (match) return new Pair<int, string>(row, columns[col]);
+                    if (row == endRow && columns[col] == endColumn) return null;
+                }
+            }
+            return null;
+        }
+
         public void Dispose()
         {
             Table = null;

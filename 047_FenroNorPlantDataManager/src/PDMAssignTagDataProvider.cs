@@ -538,8 +538,8 @@ namespace FenroNor.PlantDataManager
             switch (value)
             {
                 case Configs.AssignTagPropertiesConfig.GroupVisibility.Hidden: return AssignTagGroupVisibility.Hidden;
-                case Configs.AssignTagPropertiesConfig.GroupVisibility.Visible: return AssignTagGroupVisibility.Insert;
-                case Configs.AssignTagPropertiesConfig.GroupVisibility.Visible: return AssignTagGroupVisibility.Edit;
+                case Configs.AssignTagPropertiesConfig.GroupVisibility.Insert: return AssignTagGroupVisibility.Insert;
+                case Configs.AssignTagPropertiesConfig.GroupVisibility.Edit: return AssignTagGroupVisibility.Edit;
                 // Every unmapped value is shown in both modes.
                 default: return AssignTagGroupVisibility.Both;
             }
@@ -899,7 +899,7 @@ namespace FenroNor.PlantDataManager
 
         public string GetClassDefaultAnnotationStyleName() => null;
 
-        public AnnotationAutoInsertMode GetAnnotationAutoInsertMode(string annotationStyleName) => AnnotationAutoInsertMode.None;
+        public AnnotationAutoInsertMode GetAnnotationAutoInsertMode(string annotationStyleName) => AnnotationAutoInsertMode.NoAutoInsert;
 
         public AnnotationStylePreviewBase CreateAnnotationStylePreview() => null;
 

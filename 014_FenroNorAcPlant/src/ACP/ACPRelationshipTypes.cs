@@ -32,6 +32,15 @@ namespace FenroNor.AcPlant.ACP
             PartType = partType;
         }
 
+        /// <summary>A copy of <paramref name="source"/> (its part, file and types) to edit apart from it.</summary>
+        public ACPRelationshipTypes(IACPRelationshipTypes source)
+        {
+            PartType = source.PartType;
+            CalcFileName = source.CalcFileName;
+            RelationshipTypes = new List<ACPRelationshipType>(source.RelationshipTypes);
+            AcceptChanges();
+        }
+
         /// <summary>The folder of the project whose relationship types file is read or saved (set around each use).</summary>
         [XmlIgnore]
         public static string ProjectFolderPath { get; set; }

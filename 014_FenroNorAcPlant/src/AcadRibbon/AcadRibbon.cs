@@ -125,6 +125,33 @@ namespace FenroNor.AcPlant.AcadRibbon
             }
         }
 
+        /// <summary>Sets the checked state of the toggle button <paramref name="itemId"/> of the tab's panels.</summary>
+        protected static void SetToggledState(RibbonControl ribbonControl, MenuMacroRibbonTab tab, string itemId, bool isChecked)
+        {
+            foreach (RibbonItem item in TabItems(ribbonControl, tab).Where(i => i.Id == itemId))
+            {
+                if (item is RibbonToggleButton toggle)
+                {
+                    toggle.IsChecked = isChecked;
+                }
+            }
+        }
+
+        /// <summary>Enables or disables the item <paramref name="itemId"/> of the tab's panels.</summary>
+        protected static void SetEnabledState(RibbonControl ribbonControl, MenuMacroRibbonTab tab, string itemId, bool isEnabled)
+        {
+            foreach (RibbonItem item in TabItems(ribbonControl, tab).Where(i => i.Id == itemId))
+            {
+                item.IsEnabled = isEnabled;
+            }
+        }
+
+        private static IEnumerable<RibbonItem> TabItems(RibbonControl ribbonControl, MenuMacroRibbonTab tab)
+        {
+            RibbonTab ribbonTab = ribbonControl == null || tab == null ? null : ribbonControl.FindTab(tab.Id);
+            return ribbonTab == null ? Enumerable.Empty<RibbonItem>() : ribbonTab.Panels.Where(p => p.Source != null).SelectMany(p => AllItems(p.Source.Items));
+        }
+
         private static IEnumerable<RibbonItem> AllItems(IEnumerable<RibbonItem> items)
         {
             foreach (RibbonItem item in items)

@@ -24,6 +24,16 @@ namespace FenroNor.AcPlant.DataViews
             _database = database;
         }
 
+        /// <summary>Rows of one pipe or signal line group in several drawings are merged into one row.</summary>
+        public bool MergeLineGroupRows { get; protected set; }
+
+        public string LineGroupDrawingNumberDelimiter { get; protected set; }
+
+        /// <summary>Rows of one symbol in several drawings are merged into one row.</summary>
+        public bool MergeSymbolRows { get; protected set; }
+
+        public string SymbolRowsDrawingNumberDelimiter { get; protected set; }
+
         public override NodeView GetRootNode()
         {
             if (_rootNode == null)
@@ -50,9 +60,23 @@ namespace FenroNor.AcPlant.DataViews
         {
             if (!(nodeView is ClassNodeView classNode)) return null;
 
-            var view = new MultiClassDataView(_database, SelectedDrawings, ReadOnlyMode, DataViewObjectTypeFlag, false, NPOxUtils);
+            var view = new MultiClassDataView(_database, SelectedDrawings, ReadOnlyMode, DataViewObjectTypeFlag, false, NPOxUtils)
+            {
+                MergePipeAndSignalLineGroupRows = MergeLineGroupRows,
+                LineGroupDrawingNumberDelimiter = LineGroupDrawingNumberDelimiter,
+                MergeSymbolRows = MergeSymbolRows,
+                SymbolRowsDrawingNumberDelimiter = SymbolRowsDrawingNumberDelimiter,
+            };
             AddClassAndDerived(view, classNode.ClassDefinition);
             PelberaDataTable table = view.GetDataTable();
+            if (table != null && _database is Database.PlantDatabase plantDatabase)
+            {
+                foreach (System.Data.DataColumn column in table.Columns)
+                {
+                    if (column is PelberaDataColumn dataColumn)
+                        dataColumn.IsExtensionColumn = plantDatabase.IsExtensionColumn(classNode.ClassDefinition.Name, dataColumn.ColumnName);
+                }
+            }
             if (table != null && FilteredObjectIds != null)
             {
                 var keep = new HashSet<PlantObjectId>(FilteredObjectIds);

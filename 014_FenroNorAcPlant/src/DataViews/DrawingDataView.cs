@@ -21,6 +21,10 @@ namespace FenroNor.AcPlant.DataViews
             bool groupPipeLineGroups, string drawingNumberDelimiter, bool groupSymbols, string symbolDrawingNumberDelimiter, INPOUtils npoxUtils)
             : base(database, readOnlyMode, drawingIds, filteredObjectIds, dataViewObjectTypeFlag, npoxUtils)
         {
+            MergeLineGroupRows = groupPipeLineGroups;
+            LineGroupDrawingNumberDelimiter = drawingNumberDelimiter;
+            MergeSymbolRows = groupSymbols;
+            SymbolRowsDrawingNumberDelimiter = symbolDrawingNumberDelimiter;
         }
     }
 }

@@ -20,6 +20,10 @@ namespace FenroNor.AcPlant.DataViews
             bool groupPipeLineGroups, string drawingNumberDelimiter, bool groupSymbols, string symbolDrawingNumberDelimiter, INPOUtils npoxUtils)
             : base(database, readOnlyMode, null, filteredObjectIds, dataViewObjectTypeFlag, npoxUtils)
         {
+            MergeLineGroupRows = groupPipeLineGroups;
+            LineGroupDrawingNumberDelimiter = drawingNumberDelimiter;
+            MergeSymbolRows = groupSymbols;
+            SymbolRowsDrawingNumberDelimiter = symbolDrawingNumberDelimiter;
         }
     }
 }

@@ -96,5 +96,20 @@ namespace FenroNor.AcPlant.Database
             changed = false;
             return value;
         }
+
+        /// <summary>
+        /// Makes sure that a drawing a tool wrote to counts as changed, so that it is saved: its
+        /// model space is opened for write inside a transaction, which marks the drawing modified.
+        /// </summary>
+        public static void ForceTouchedDrawingChanged(Autodesk.AutoCAD.ApplicationServices.Document doc, bool isDocAdded)
+        {
+            if (doc?.Database == null) return;
+            using (Transaction tr = doc.Database.TransactionManager.StartTransaction())
+            {
+                var blockTable = (BlockTable)tr.GetObject(doc.Database.BlockTableId, OpenMode.ForRead);
+                tr.GetObject(blockTable[BlockTableRecord.ModelSpace], OpenMode.ForWrite);
+                tr.Commit();
+            }
+        }
     }
 }

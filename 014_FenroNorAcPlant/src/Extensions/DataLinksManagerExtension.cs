@@ -71,5 +71,31 @@ namespace FenroNor.AcPlant.Extensions
         {
             return dlm.GetPnPDatabase().GetRow(rowId) ?? throw new ArgumentException("No object with row id " + rowId, nameof(rowId));
         }
+
+        /// <summary>Id of the project drawing that holds the row's first linked object, or -1.</summary>
+        public static int GetObjectDrawing(this int rowId, DataLinksManager dlm) => dlm.GetObjectDrawing(rowId);
+
+        /// <summary>The property value of a row already read, as text (null when it has no value).</summary>
+        public static string GetObjectProperty(this DataLinksManager dlm, PnPRow row, string propertyName)
+        {
+            object value = row[propertyName];
+            return value == null || value == DBNull.Value ? null : Convert.ToString(value);
+        }
+
+        /// <summary>True when the object's row class is <paramref name="className"/> or derives from it.</summary>
+        public static bool IsObjectOfType(this DataLinksManager dlm, PlantObjectId plantObjectId, string className) =>
+            dlm.IsObjectOfType((int)plantObjectId.RowId, className);
+
+        /// <summary>The drawing object linked to the plant object's row, or ObjectId.Null.</summary>
+        public static ObjectId PlantObjectIdToObjectId(this DataLinksManager dlm, PlantObjectId plantObjectId) =>
+            dlm.RowIdToObjectId((int)plantObjectId.RowId);
+
+        /// <summary>The row's Size as a number, or null when it has none or it is not numeric.</summary>
+        public static double? GetSizeProperty(this DataLinksManager dlm, int rowId)
+        {
+            if (!dlm.HasProperty(rowId, "Size")) return null;
+            object value = GetRow(dlm, rowId)["Size"];
+            return value != null && value != DBNull.Value && double.TryParse(Convert.ToString(value, System.Globalization.CultureInfo.InvariantCulture), System.Globalization.NumberStyles.Float, System.Globalization.CultureInfo.InvariantCulture, out double size) ? size : (double?)null;
+        }
     }
 }

@@ -159,18 +159,26 @@ namespace FenroNor.AcPlant.ExternalData
             return rows.Any(row => columns.All(m => row.Table.Columns.Contains(m.Value) && ValueText(propertyAccessor[m.Key]) == ValueText(row[m.Value])));
         }
 
-        /// <summary>Writes the new value of a mapped write-back class column to the object's external row (kept until saved).</summary>
-        public void SetExternalColumnValue(IPropertyAccessor propertyAccessor, string classColumn, object proposedValue, object currentValue)
+        /// <summary>
+        /// Writes the new value of a mapped write-back class column to the object's external row (kept until saved).
+        /// False when the column is not written back or the object has no external row.
+        /// </summary>
+        public bool SetExternalColumnValue(IPropertyAccessor propertyAccessor, string classColumn, object proposedValue, object currentValue)
         {
             if (!_writeBackColumns.Contains(classColumn) || !_mappedColumns.TryGetValue(classColumn, out string externalColumn))
             {
-                return;
+                return false;
             }
 
             DataRow row = GetMappedDataRow(propertyAccessor);
-            if (row == null || Equals(row[externalColumn], proposedValue ?? DBNull.Value))
+            if (row == null)
             {
-                return;
+                return false;
+            }
+
+            if (Equals(row[externalColumn], proposedValue ?? DBNull.Value))
+            {
+                return true;
             }
 
             row[externalColumn] = proposedValue ?? DBNull.Value;
@@ -183,7 +191,12 @@ namespace FenroNor.AcPlant.ExternalData
             {
                 changed.Add(externalColumn);
             }
+
+            return true;
         }
+
+        /// <summary>True while written values wait to be saved (see <see cref="SaveExternalDataChanges"/>).</summary>
+        public bool HasChanges() => _changedRows.Count > 0;
 
         /// <summary>Writes the kept changes to the external table, the linked columns naming the rows.</summary>
         public void SaveExternalDataChanges()

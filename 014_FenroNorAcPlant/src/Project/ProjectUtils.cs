@@ -208,5 +208,156 @@ namespace FenroNor.AcPlant.Project
             }
             return names;
         }
+
+        // The view and highlight state of each drawing that the tools zoomed to (the host keeps the view).
+        private static readonly System.Collections.Generic.Dictionary<Document, (Autodesk.AutoCAD.Geometry.Point3d Center, double Height)> _storedViews =
+            new System.Collections.Generic.Dictionary<Document, (Autodesk.AutoCAD.Geometry.Point3d, double)>();
+        private static readonly System.Collections.Generic.Dictionary<Document, (Autodesk.AutoCAD.Geometry.Point3d Center, double Height)> _currentViews =
+            new System.Collections.Generic.Dictionary<Document, (Autodesk.AutoCAD.Geometry.Point3d, double)>();
+        private static readonly System.Collections.Generic.Dictionary<Document, (Autodesk.AutoCAD.DatabaseServices.ObjectId Id, int SubIndex)> _lastHighlighted =
+            new System.Collections.Generic.Dictionary<Document, (Autodesk.AutoCAD.DatabaseServices.ObjectId, int)>();
+
+        /// <summary>Zooms to the object (its extents) and/or highlights it (selects it); storeView keeps the view to go back to.</summary>
+        public static void ZoomToObject(Document doc, Autodesk.AutoCAD.DatabaseServices.ObjectId objId, bool zoom, bool highlight, int subIndex = -1, bool storeView = false)
+        {
+            ZoomObjects(doc, objId, zoom, highlight, subIndex, storeView, 1.0);
+        }
+
+        /// <summary>As ZoomToObject, the view height being the object's extents times zoomScaleFact.</summary>
+        public static void ZoomObjects(Document doc, Autodesk.AutoCAD.DatabaseServices.ObjectId objId, bool zoom, bool highlight, int subIndex, bool storeView, double zoomScaleFact)
+        {
+            if (doc == null || objId.IsNull) return;
+            if (zoom)
+            {
+                using (var tr = doc.Database.TransactionManager.StartTransaction())
+                {
+                    if (tr.GetObject(objId, Autodesk.AutoCAD.DatabaseServices.OpenMode.ForRead) is Autodesk.AutoCAD.DatabaseServices.Entity entity)
+                    {
+                        var ext = entity.GeometricExtents;
+                        var center = new Autodesk.AutoCAD.Geometry.Point3d((ext.MinPoint.X + ext.MaxPoint.X) / 2, (ext.MinPoint.Y + ext.MaxPoint.Y) / 2, 0);
+                        double height = Math.Max(ext.MaxPoint.Y - ext.MinPoint.Y, ext.MaxPoint.X - ext.MinPoint.X) * (zoomScaleFact <= 0 ? 1.0 : zoomScaleFact);
+                        SetView(doc, center, height, storeView);
+                    }
+                    tr.Commit();
+                }
+            }
+            if (highlight)
+            {
+                doc.Editor.SetImpliedSelection(new[] { objId });
+                StoreLastHighlightedEntity(doc, objId, subIndex);
+            }
+        }
+
+        /// <summary>Zooms to the point, the view being zoomLength high.</summary>
+        public static void ZoomToPoint(Document doc, Autodesk.AutoCAD.Geometry.Point3d point, double zoomLength, int subIndex = -1, bool storeView = false)
+        {
+            if (doc == null) return;
+            SetView(doc, point, zoomLength, storeView);
+        }
+
+        private static void SetView(Document doc, Autodesk.AutoCAD.Geometry.Point3d center, double height, bool storeView)
+        {
+            if (storeView && _currentViews.TryGetValue(doc, out var previous) && !_storedViews.ContainsKey(doc))
+            {
+                _storedViews[doc] = previous;
+            }
+            _currentViews[doc] = (center, height);
+        }
+
+        /// <summary>Keeps the drawing's current view to go back to with <see cref="RestoreView"/>; a view kept already is replaced only with <paramref name="overwrite"/>.</summary>
+        public static void StoreCurrentView(Document doc, bool overwrite)
+        {
+            if (doc != null && _currentViews.TryGetValue(doc, out var current) && (overwrite || !_storedViews.ContainsKey(doc)))
+            {
+                _storedViews[doc] = current;
+            }
+        }
+
+        /// <summary>Goes back to the view stored by the last zoom that stored one, and ends the highlight.</summary>
+        public static void RestoreView(Document doc)
+        {
+            if (doc == null) return;
+            if (_storedViews.TryGetValue(doc, out var view))
+            {
+                _currentViews[doc] = view;
+                _storedViews.Remove(doc);
+            }
+            UnhighlightPreviousObjects(doc);
+        }
+
+        /// <summary>Remembers the object highlighted last in the drawing, to unhighlight it later.</summary>
+        public static void StoreLastHighlightedEntity(Document doc, Autodesk.AutoCAD.DatabaseServices.ObjectId objId, int subIndex)
+        {
+            if (doc == null) return;
+            _lastHighlighted[doc] = (objId, subIndex);
+        }
+
+        /// <summary>Ends the highlight of the object highlighted last in the drawing.</summary>
+        public static void UnhighlightPreviousObjects(Document doc)
+        {
+            if (doc == null || !_lastHighlighted.ContainsKey(doc)) return;
+            _lastHighlighted.Remove(doc);
+            doc.Editor.SetImpliedSelection(new Autodesk.AutoCAD.DatabaseServices.ObjectId[0]);
+        }
+
+        /// <summary>Name of the symbol style of a P&amp;ID asset, or null.</summary>
+        public static string GetAssetSymbolName(Document doc, Autodesk.AutoCAD.DatabaseServices.ObjectId assetId)
+        {
+            if (doc == null) return null;
+            using (var tr = doc.Database.TransactionManager.StartTransaction())
+            {
+                string name = GetAssetSymbolName(tr, assetId);
+                tr.Commit();
+                return name;
+            }
+        }
+
+        public static string GetAssetSymbolName(Autodesk.AutoCAD.DatabaseServices.Transaction tr, Autodesk.AutoCAD.DatabaseServices.ObjectId assetId)
+        {
+            if (assetId.IsNull || !(tr.GetObject(assetId, Autodesk.AutoCAD.DatabaseServices.OpenMode.ForRead) is Autodesk.ProcessPower.PnIDObjects.Asset asset) || asset.StyleId.IsNull) return null;
+            return (tr.GetObject(asset.StyleId, Autodesk.AutoCAD.DatabaseServices.OpenMode.ForRead) as Autodesk.ProcessPower.Styles.Style)?.Name;
+        }
+
+        /// <summary>Position and block transform of a P&amp;ID asset; false when the object is no asset.</summary>
+        public static bool GetAssetInfo(Document doc, Autodesk.AutoCAD.DatabaseServices.ObjectId assetId, ref Autodesk.AutoCAD.Geometry.Point3d position, ref Autodesk.AutoCAD.Geometry.Matrix3d blockTransform)
+        {
+            if (doc == null || assetId.IsNull) return false;
+            using (var tr = doc.Database.TransactionManager.StartTransaction())
+            {
+                bool found = tr.GetObject(assetId, Autodesk.AutoCAD.DatabaseServices.OpenMode.ForRead) is Autodesk.ProcessPower.PnIDObjects.Asset asset;
+                if (found)
+                {
+                    var a = (Autodesk.ProcessPower.PnIDObjects.Asset)tr.GetObject(assetId, Autodesk.AutoCAD.DatabaseServices.OpenMode.ForRead);
+                    position = a.Position;
+                    blockTransform = a.BlockTransform;
+                }
+                tr.Commit();
+                return found;
+            }
+        }
+
+        /// <summary>Number of the points where lines attach to a P&amp;ID asset (0 for other objects).</summary>
+        public static int GetAssetPortCount(Document doc, Autodesk.AutoCAD.DatabaseServices.ObjectId assetId)
+        {
+            if (doc == null || assetId.IsNull) return 0;
+            using (var tr = doc.Database.TransactionManager.StartTransaction())
+            {
+                int count = (tr.GetObject(assetId, Autodesk.AutoCAD.DatabaseServices.OpenMode.ForRead) as Autodesk.ProcessPower.PnIDObjects.Asset)?.AttachmentPoints.Count ?? 0;
+                tr.Commit();
+                return count;
+            }
+        }
+
+        /// <summary>Whether the P&amp;ID asset breaks a line segment (a spec break or a reducer-like segment breaker).</summary>
+        public static bool IsSegmentBreaker(Document doc, Autodesk.AutoCAD.DatabaseServices.ObjectId assetId)
+        {
+            if (doc == null || assetId.IsNull) return false;
+            using (var tr = doc.Database.TransactionManager.StartTransaction())
+            {
+                var asset = tr.GetObject(assetId, Autodesk.AutoCAD.DatabaseServices.OpenMode.ForRead) as Autodesk.ProcessPower.PnIDObjects.Asset;
+                tr.Commit();
+                return asset != null && (asset.Type == Autodesk.ProcessPower.PnIDObjects.AssetType.PipingSpecBreak || asset.Type == Autodesk.ProcessPower.PnIDObjects.AssetType.SpecificationBreak);
+            }
+        }
     }
 }

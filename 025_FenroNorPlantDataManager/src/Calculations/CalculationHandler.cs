@@ -111,7 +111,7 @@ namespace FenroNor.PlantDataManager.Calculations
                 {
                     // An AutoCAD-property configuration reports the AutoCAD properties type name,
                     // whatever its PropertyType holds.
-                    retval = Configuration.IsAcadProperty ? PropertyType.AcadProperties.LocalizedName() : Configuration.PropertyType.LocalizedName();
+                    retval = Configuration.IsAcadProperty ? PropertyType.Autocad.LocalizedName() : Configuration.PropertyType.LocalizedName();
                 }
 
                 return retval;
@@ -174,8 +174,13 @@ namespace FenroNor.PlantDataManager.Calculations
         /// <summary> Returns the configuration's property type </summary>
         public PropertyType? ConfigurationPropertyType => Configuration?.PropertyType;
 
-        /// <summary> Returns the configuration's class type </summary>
-        public ClassType? ConfigurationClassType => Configuration?.ClassType;
+        /// <summary>
+        /// The project part of the configuration's class: P&amp;ID when the P&amp;ID database defines
+        /// the class, else Plant 3D.
+        /// </summary>
+        public ClassType? ConfigurationClassType =>
+            Configuration == null ? (ClassType?)null
+            : CalculationsMng.ProjectManager.PidDatabase?.HasClassDefinition(Configuration.ClassName) == true ? ClassType.PID : ClassType.P3D;
 
         /// <summary> Reference to the calculations manager</summary>
         public CalculationsManager CalculationsMng { get; }
@@ -299,7 +304,7 @@ namespace FenroNor.PlantDataManager.Calculations
 
             // Pid classes come from the Pid database and all other class types from the piping
             // database. The piping database may be absent, which yields null.
-            if (Configuration.ClassType == ClassType.PID)
+            if (ConfigurationClassType == ClassType.PID)
             {
                 return CalculationsMng.ProjectManager.PidDatabase.GetClassDefinition(Configuration.ClassName);
             }
@@ -427,7 +432,7 @@ namespace FenroNor.PlantDataManager.Calculations
                     return;
                 }
 
-                ProjectPartManager partManager = GetProjectPartForClassType(Configuration.ClassType);
+                ProjectPartManager partManager = GetProjectPartForClassType(ConfigurationClassType.Value);
 
                 if (partManager == null)
                 {

@@ -155,7 +155,7 @@ internal class CalculationUpdater : IDisposable
                     // reported with empty property text.
                     try
                     {
-                        ObjectPropertyAccessor accessor = new ObjectPropertyAccessor(this._projectPart.ChangesManager, oi);
+                        ObjectPropertyAccessor accessor = new ObjectPropertyAccessor(oi, this._projectPart.ChangesManager);
                         propsText = this._evaluator.GetUsedPropertiesValuesText(accessor);
                     }
                     catch (Exception) { }
@@ -215,10 +215,10 @@ internal class CalculationUpdater : IDisposable
     /// </summary>
     private void UpdateCalculationForObject (PlantObjectId poi)
     {
-        ObjectPropertyAccessor objectPropertyAccessor = new ObjectPropertyAccessor(this._projectPart.ChangesManager, poi);
+        ObjectPropertyAccessor objectPropertyAccessor = new ObjectPropertyAccessor(poi, this._projectPart.ChangesManager);
 
         // Missing used properties do not throw here; the evaluator's result is taken as returned.
-        object? result = this._evaluator.Evaluate(objectPropertyAccessor, throwOnMissing: false);
+        object? result = this._evaluator.Evaluate(objectPropertyAccessor);
         result = CoerceToPropertyType(result);
 
         // A null result clears the stored value rather than leaving the old one.

@@ -41,7 +41,7 @@ internal class CalculationsManager : IDisposable, ICalculationsManager
             var content1 = PlantToolsResources.Calculation_Duplicate_Content1;
 
             // The two content strings are joined with '|' into one message string for the dialog.
-            var msg = string.Join('|', new List<string>() { content0, content1 });
+            var msg = string.Join("|", new List<string>() { content0, content1 });
             GenericDialog.ShowWarning(1182, null, title, msg);
         }
     }

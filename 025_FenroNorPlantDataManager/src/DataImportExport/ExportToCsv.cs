@@ -92,7 +92,7 @@ internal class ExportToCsv
             // "C:\out\area.csv" and child "P-1" the file is "C:\out\area-P-1.csv", and a
             // grandchild "V-2" gives "C:\out\area-V-2.csv". Children with the same name write to
             // the same file.
-            csvFilePath = rootFilePath[..rootFilePath.LastIndexOf(".", StringComparison.Ordinal)];
+            csvFilePath = rootFilePath.Substring(0, rootFilePath.LastIndexOf(".", StringComparison.Ordinal));
             csvFilePath = $"{csvFilePath}-{node[0]}.csv";
             // The result of the child call is ignored, so a failing child does not change the
             // value returned for its parent.

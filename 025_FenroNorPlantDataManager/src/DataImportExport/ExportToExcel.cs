@@ -263,7 +263,8 @@ namespace FenroNor.PlantDataManager.DataImportExport
 							tagValue,
 							ExportProgressForm.ActivePart.TagPartValueProvider,
 							ExportProgressForm.ActivePart.ProjectPart,
-							ExportProgressForm.ActivePart.ObjectDataAccessor);
+							ExportProgressForm.ActivePart.ObjectDataAccessor,
+							(IAutogenPropertyProvider)null);
 						
 						_tagValueBuilders[(int)plantObjId.RowId] = tagValueBuilder;
 					}
@@ -872,7 +873,7 @@ namespace FenroNor.PlantDataManager.DataImportExport
 				var cacheKey = objId.RowId + "|" + info.PropertyName;
 				if (!_secondaryTagValueBuilders.TryGetValue(cacheKey, out var builder))
 				{
-					builder = new TagValueBuilder(objId, format, tagValue, ExportProgressForm.ActivePart.TagPartValueProvider, ExportProgressForm.ActivePart.ProjectPart, ExportProgressForm.ActivePart.ObjectDataAccessor);
+					builder = new TagValueBuilder(objId, format, tagValue, ExportProgressForm.ActivePart.TagPartValueProvider, ExportProgressForm.ActivePart.ProjectPart, ExportProgressForm.ActivePart.ObjectDataAccessor, (IAutogenPropertyProvider)null);
 					_secondaryTagValueBuilders[cacheKey] = builder;
 				}
 				for (int i = 0; i < partsCount; i++)

@@ -210,7 +210,7 @@ namespace FenroNor.PlantDataManager.DataImportExport
             _chkAllWorkSheets.Name = "_chkAllWorkSheets";
             _chkAllWorkSheets.Properties.AutoWidth = true;
             _chkAllWorkSheets.Properties.Caption = "ResXX:Import all worksheets";
-            _chkAllWorkSheets.Properties.CheckBoxOptions.Style = DevExpress.XtraEditors.Controls.CheckBoxStyle.SvgRadioButton;
+            _chkAllWorkSheets.Properties.CheckBoxOptions.Style = DevExpress.XtraEditors.Controls.CheckBoxStyle.SvgRadio;
             _chkAllWorkSheets.Properties.RadioGroupIndex = 10002;
             _chkAllWorkSheets.Size = new System.Drawing.Size(160, 20);
             _chkAllWorkSheets.TabIndex = 10;
@@ -225,7 +225,7 @@ namespace FenroNor.PlantDataManager.DataImportExport
             _chkSelectedWorksheets.Name = "_chkSelectedWorksheets";
             _chkSelectedWorksheets.Properties.AutoWidth = true;
             _chkSelectedWorksheets.Properties.Caption = "ResXX:Import selected worksheets";
-            _chkSelectedWorksheets.Properties.CheckBoxOptions.Style = DevExpress.XtraEditors.Controls.CheckBoxStyle.SvgRadioButton;
+            _chkSelectedWorksheets.Properties.CheckBoxOptions.Style = DevExpress.XtraEditors.Controls.CheckBoxStyle.SvgRadio;
             _chkSelectedWorksheets.Properties.RadioGroupIndex = 10002;
             _chkSelectedWorksheets.Size = new System.Drawing.Size(190, 20);
             _chkSelectedWorksheets.TabIndex = 11;

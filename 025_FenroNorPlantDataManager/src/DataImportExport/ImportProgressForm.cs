@@ -184,8 +184,8 @@ namespace FenroNor.PlantDataManager.DataImportExport
             // runs both imports one after the other.
             if (_importFilePath.Contains(".xlsx"))
             {
-                var importFromExcel = new ImportFromExcel(CurrentProject, _importFilePath, _importAllSheets, this,
-                                                          _spreadsheet, _selectedSheets, _sheetCount);
+                var importFromExcel = new ImportFromExcel(this, _importFilePath, _spreadsheet, _selectedSheets,
+                                                          _importAllSheets, _sheetCount);
                 await Task.Run(() =>
                 {
                     // The drawing GUID list is filled by the import but is not used after it
@@ -197,7 +197,7 @@ namespace FenroNor.PlantDataManager.DataImportExport
             /* Import from CSV */
             if (_importFilePath.Contains(".csv"))
             {
-                var importFromCsv = new ImportFromCsv(CurrentProject, _importFilePath, this);
+                var importFromCsv = new ImportFromCsv(this, _importFilePath);
                 await Task.Run(() =>
                 {
                     importFromCsv.Import(ref dwgGuids);

@@ -42,7 +42,7 @@ namespace FenroNor.PlantDataManager.DataImportExport
                 return PlantObjectId.Null;
             }
 
-            return ImportProgressForm.CurrentProject.PlantProject.GetPlantObjectId(objGuid, ref dwgGuid, objTypeString);
+            return ImportProgressForm.CurrentProject.PlantProject.GetPlantObjectId(objGuid, out dwgGuid, objTypeString);
         }
 
         /// <summary>
@@ -108,10 +108,10 @@ namespace FenroNor.PlantDataManager.DataImportExport
 
             return
                 GenericDialog.
-                ShowGenericDialog(DialogBoxId: 1166, DefaultButtonID: -1, OwnerWindow: null, AppTitle: appTitle,
-                                  MainInstruction: mainInstruction, Content: content,
-                                  Buttons: buttons,
-                                  Icon: icon, ExpandInfo: expandInfo);
+                ShowGenericDialog(dialogId: 1166, width: -1, owner: null, title: appTitle,
+                                  mainInstruction: mainInstruction, content: content,
+                                  buttons: buttons,
+                                  icon: icon, expandedInfo: expandInfo);
         }
 
         /// <summary>

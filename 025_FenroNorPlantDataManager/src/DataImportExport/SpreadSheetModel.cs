@@ -73,7 +73,7 @@ namespace FenroNor.PlantDataManager.DataImportExport
                     var lengthDiff = sheetName.Length + appendix.Length - Excels.MaxSheetNameLength;
                     // The suffix is always added to the original name, never to an earlier
                     // candidate, so suffixes never pile up.
-                    uniqueNameWithoutAppendix = sheetName[..^lengthDiff];
+                    uniqueNameWithoutAppendix = sheetName.Substring(0, sheetName.Length - lengthDiff);
                 }
 
                 uniqueName = $"{uniqueNameWithoutAppendix}{appendix}";

@@ -79,7 +79,7 @@ namespace FenroNor.PlantDataManager.PropertiesPalette
                 dataChangeData.Add(data);
             }
 
-            _projectPartManager.ChangesManager.SetNewDataBatch(dataChangeData);
+            _projectPartManager.ChangesManager.SetNewDataBatch(dataChangeData, PlantObjectId.Null);
         }
 
         public AcquisitionMode GetAcquisitionMode(IObjectId objId, string propertyName)

@@ -68,7 +68,7 @@ namespace FenroNor.PlantDataManager.PropertiesPalette
 
             // General drawing properties have no project data, so they show as not available and
             // read-only, with no acquisition mode and no tag or pick list.
-            if (PropertiesPaletteConfig.AcadPropertiesExtension.CheckIfPropertyIsGeneral(PropertyName) != null)
+            if (FenroNor.PlantProjectConfig.Configs.PropertiesPaletteConfig.AcadPropertiesExtension.CheckIfPropertyIsGeneral(PropertyName) != null)
             {
                 result.PropertyName = PropertyName;
                 result.PropertyValue = PlantToolsResources.NotAvailable;

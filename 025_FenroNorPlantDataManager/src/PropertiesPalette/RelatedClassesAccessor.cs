@@ -173,7 +173,7 @@ namespace FenroNor.PlantDataManager.PropertiesPalette
         {
             List<PlantObjectId> relatedObjIds = new List<PlantObjectId>();
 
-            List<Relationship> lstRelationships = _prjPartMng.Database.GetRelationships(
+            var lstRelationships = _prjPartMng.Database.GetRelationships(
                 id, RelationshipRole.Any, false);
             foreach (var rel in lstRelationships)
             {
@@ -216,7 +216,7 @@ namespace FenroNor.PlantDataManager.PropertiesPalette
         {
             List<PlantObjectId> relatedObjIds = new List<PlantObjectId>();
 
-            List<Relationship> lstRelationships = _prjPartMng.Database.GetRelationships(
+            var lstRelationships = _prjPartMng.Database.GetRelationships(
                 id, RelationshipRole.Any, false);
             foreach (var rel in lstRelationships)
             {
@@ -259,7 +259,7 @@ namespace FenroNor.PlantDataManager.PropertiesPalette
         {
             List<PlantObjectId> relatedObjIds = new List<PlantObjectId>();
 
-            List<Relationship> lstRelationships = _prjPartMng.Database.GetRelationships(
+            var lstRelationships = _prjPartMng.Database.GetRelationships(
                 id, RelationshipRole.Main, false);
             foreach (var rel in lstRelationships)
             {
@@ -324,7 +324,7 @@ namespace FenroNor.PlantDataManager.PropertiesPalette
         {
             List<PlantObjectId> relatedObjIds = new List<PlantObjectId>();
 
-            List<Relationship> lstRelationships = _prjPartMng.Database.GetRelationships(
+            var lstRelationships = _prjPartMng.Database.GetRelationships(
                 lineId, RelationshipRole.Any, false);
             foreach (var rel in lstRelationships)
             {
@@ -376,7 +376,7 @@ namespace FenroNor.PlantDataManager.PropertiesPalette
         {
             List<PlantObjectId> relatedObjIds = new List<PlantObjectId>();
 
-            List<Relationship> lstRelationships = _prjPartMng.Database.GetRelationships(
+            var lstRelationships = _prjPartMng.Database.GetRelationships(
                 assetId, RelationshipRole.Any, false);
             foreach (var rel in lstRelationships)
             {
@@ -426,7 +426,7 @@ namespace FenroNor.PlantDataManager.PropertiesPalette
         {
             List<PlantObjectId> relatedObjIds = new List<PlantObjectId>();
 
-            List<Relationship> lstRelationships = _prjPartMng.Database.GetRelationships(
+            var lstRelationships = _prjPartMng.Database.GetRelationships(
                 nozzleId, RelationshipRole.Any, false);
             foreach (var rel in lstRelationships)
             {
@@ -467,7 +467,7 @@ namespace FenroNor.PlantDataManager.PropertiesPalette
             // everywhere else. Without this, the class filter would drop every nozzle in one of
             // the two part types.
             string className = this._prjPartMng.PartType == ProjectPartType.Unknown ? "Nozzle" : "Nozzles";
-            List<Relationship> lstRelationships = _prjPartMng.Database.GetRelationships(
+            var lstRelationships = _prjPartMng.Database.GetRelationships(
                 id, RelationshipRole.Main, false);
             foreach (var rel in lstRelationships)
             {

@@ -189,7 +189,7 @@ namespace FenroNor.PlantDataManager.Reports
 		{
 			// A missing query collection or an unknown name both end in a logged warning and a
 			// null table.
-			ProjectQueryConfiguration queries = SettingsManager.Instance.Queries;
+			var queries = SettingsManager.Instance.Queries;
 			ProjectQuery query = queries?.Get(reportConfiguration.ProjectQueryName);
 			if (query == null) {
 				Log.Warn(
@@ -201,13 +201,13 @@ namespace FenroNor.PlantDataManager.Reports
 				query,
 				this._prjPartManager.Database,
 				this._prjPartManager.NPOxUtils,
-				addAlternativeObjects: false,
-				objectTypes: query.ObjectTypes,
-				classNameFilter: null,
-				progressCallback: null,
-				pipingRevisionFilter: null,
+				readOnly: false,
+				objectType: query.ObjectTypes,
+				dwgGuids: null,
+				progress: null,
+				filterErrors: null,
 				// The piping database is passed only for filtered-object queries.
-				pipingDatabase: query.Mode == ProjectQueryClassMode.FilteredObjects ? this._prjPartManager.ProjectManager.PipingDatabase : null);
+				linkedDatabase: query.Mode == ProjectQueryClassMode.FilteredObjects ? this._prjPartManager.ProjectManager.PipingDatabase : null);
 
 			// Tracked before UpdateTableValues so the table is released even if that call fails.
 			if (dataTable != null) {

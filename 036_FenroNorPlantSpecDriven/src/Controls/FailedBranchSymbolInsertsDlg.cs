@@ -43,8 +43,8 @@ public class FailedBranchSymbolInsertsDlg : XtraFormWithHelpButton
     {
         // Unsubscribing before subscribing keeps the language handler from being attached twice to
         // the static event.
-        PlantToolResources.PlantToolsLanguageChanged -= OnCurrentLanguageChanged;
-        PlantToolResources.PlantToolsLanguageChanged += OnCurrentLanguageChanged;
+        PlantToolResources.PlantToolResources.PlantToolsLanguageChanged -= OnCurrentLanguageChanged;
+        PlantToolResources.PlantToolResources.PlantToolsLanguageChanged += OnCurrentLanguageChanged;
         _currentActiveDocument = currentActiveDocument;
         InitializeComponent();
 

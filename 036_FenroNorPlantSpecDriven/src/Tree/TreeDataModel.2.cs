@@ -222,7 +222,7 @@ namespace FenroNor.PlantSpecDriven.Tree
 
             if (previousNode != null && dwg != null)
             {
-                dwg.RestoreView();
+                ProjectUtils.RestoreView(dwg);
             }
             // The deleted node is normally no longer valid, so selection falls back to the
             // previous node and then climbs its parents until a valid one is found. If none is
@@ -348,7 +348,7 @@ namespace FenroNor.PlantSpecDriven.Tree
             {
                 return 0;
             }
-            PidPrjMng.ACPDatabase.DeleteNPOs(orphanNPOIds);
+            PidPrjMng.ACPDatabase.DeleteNPOs(orphanNPOIds, true);
 
             // Returns the number of ids passed to the delete, which is reported as the number of
             // objects removed.
@@ -407,7 +407,7 @@ namespace FenroNor.PlantSpecDriven.Tree
             // The class hierarchy is refreshed before the editor is built, so the root class
             // definition handed to it is current.
             PidPrjMng.Database.RefreshClassHierarchy();
-            using (var editor = new PlantCommonUI.RelationshipTypesForm(PidPrjMng.ACPDatabase.RelationshipTypes, PidPrjMng.Database.GetRootClassDefiniton(), Resources.PlantToolsResources.ApplicationPSD_Name))
+            using (var editor = new PlantCommonUI.RelationshipTypesForm(PidPrjMng.ACPDatabase.RelationshipTypes, PidPrjMng.Database.GetRootClassDefiniton(false), Resources.PlantToolsResources.ApplicationPSD_Name))
             {
                 editor.ShowDialog();
             }
@@ -457,7 +457,7 @@ namespace FenroNor.PlantSpecDriven.Tree
             _view.SetTreeExpandedAndSelectedNodes(data[0], data[1]);
         }
 
-        internal void OpenDrawing(DrawingDataNode dwgDataNode, bool forReadOnly, bool ignoreDwgModeIfAlreadyOpened)
+        internal void OpenDrawing(DrawingDataNode dwgDataNode, bool forReadOnly, bool ignoreDwgModeIfAlreadyOpened = false)
         {
 
             // P3D drawings cannot be handled when no P3D drawing manager is loaded; any drawing
@@ -540,12 +540,12 @@ namespace FenroNor.PlantSpecDriven.Tree
                 {
                     var result = DrawingOpenModeForm.Show(Resources.PlantToolsResources.ApplicationPSD_Name);
 
-                    if (result == DrawingOpenModeForm.Result.AlreadyOpenInAutoCAD)
+                    if (result == DrawingOpenModeForm.Result.Switch)
                     {
                         Autodesk.AutoCAD.ApplicationServices.Application.DocumentManager.MdiActiveDocument = dwg;
                         return;
                     }
-                    else if (result == DrawingOpenModeForm.Result.CloseAndOpenReadOnly)
+                    else if (result == DrawingOpenModeForm.Result.OpenReadonly)
                     {
                         Autodesk.AutoCAD.ApplicationServices.Application.DocumentManager.MdiActiveDocument = dwg;
                         dwg.CloseAndSave(dwg.Name);
@@ -674,10 +674,10 @@ namespace FenroNor.PlantSpecDriven.Tree
 
         internal CatalogDataStatus GetInlineObjectCatalogStatus(InlineObjectDataNode dataNode)
         {
-            // A null node gives CatalogDataStatus.None instead of throwing.
+            // A null node gives CatalogDataStatus.Unknown instead of throwing.
             if (dataNode == null)
             {
-                return CatalogDataStatus.None;
+                return CatalogDataStatus.Unknown;
             }
             return GetInlineObjectCatalogStatus(dataNode.PlantObjectId);
         }

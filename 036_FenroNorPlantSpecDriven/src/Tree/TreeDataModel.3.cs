@@ -120,7 +120,7 @@ namespace FenroNor.PlantSpecDriven.Tree
 
         private DataLinksManager GetProjectPartDlm(ProjectPartType prjPartType)
         {
-            if (prjPartType == ProjectPartType.Pid)
+            if (prjPartType == ProjectPartType.PnId)
             {
                 return _prjMng.PidProjectPartManager.DataLinksManager;
             }
@@ -262,7 +262,7 @@ namespace FenroNor.PlantSpecDriven.Tree
             var pidObjId = GeneratePlantObjectId(rowId, PlantObjectType.Placed, ClassType.PID);
             var objType = GetPIDObjectType(pidObjId);
 
-            if (objType == PidObjectType.NotSet)
+            if (objType == PidObjectType.None)
             {
                 return null;
             }
@@ -1008,7 +1008,7 @@ namespace FenroNor.PlantSpecDriven.Tree
             }
         }
 
-        internal string GetObjectClassName(PlantObjectId plantObjectId, bool isP3D)
+        internal string GetObjectClassName(PlantObjectId plantObjectId, bool isP3D = false)
         {
             if (isP3D)
             {

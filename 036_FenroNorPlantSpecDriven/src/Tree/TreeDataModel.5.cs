@@ -998,16 +998,16 @@ internal partial class TreeDataModel : IDisposable
                 return;
 
             ProjectPartType docType = ProjectManager.GetDocumentProjectPart(doc);
-            if (docType != ProjectPartType.Pid)
+            if (docType != ProjectPartType.PnId)
             {
-                if (docType != ProjectPartType.P3d)
+                if (docType != ProjectPartType.Piping)
                 {
                     return;
                 }
                 
                 // A 3D document is not shown when the source is schematic only, and a schematic
                 // document is not shown when the source is 3D only.
-                if (docType == ProjectPartType.P3d && ModelDataSource == TreeDataModelSource.Pid)
+                if (docType == ProjectPartType.Piping && ModelDataSource == TreeDataModelSource.Pid)
                 {
                     return;
                 }
@@ -1028,8 +1028,8 @@ internal partial class TreeDataModel : IDisposable
 
                 _currentDocName = doc.Name;
 
-                var drwType = docType == ProjectPartType.Pid ? 
-                    Tree.DrawingDataNode.DrawingType.PID 
+                var drwType = docType == ProjectPartType.PnId ? 
+                    Tree.DrawingDataNode.DrawingType.Pid 
                     : Tree.DrawingDataNode.DrawingType.P3d;
 
                 ExploreDrawing(drwId, drwType, _rootNode);

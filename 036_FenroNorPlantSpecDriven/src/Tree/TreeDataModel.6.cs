@@ -747,7 +747,7 @@ namespace FenroNor.PlantSpecDriven.Tree
                 return;
             // Child relationships from the ACP database become nested inline asset nodes. Each of
             // those nodes can be explored in turn.
-            foreach (Relationship rel in acpDb.GetRelationships(aNode.PlantObjectId, RelationshipRole.Child, false))
+            foreach (Relationship rel in acpDb.GetRelationships(aNode.PlantObjectId, RelationshipRole.Second, false))
             {
                 string uniqId = GenerateIdentifierForObject(rel.RelatedPlantObjectId, false);
                 CreateInlineAssetDataNode(node, uniqId, rel.RelatedPlantObjectId, false, false);

@@ -40,7 +40,7 @@ internal partial class TreeDataModel: IDisposable
 
         // Each object related to this instrument in the parent role becomes a child instrument
         // node. Added events are not raised here, so the caller is expected to refresh the view.
-        var relationships = plantDataAccessor.GetRelationships(instrDataNode.PlantObjectId, RelationshipRole.ParentRole, false);
+        var relationships = plantDataAccessor.GetRelationships(instrDataNode.PlantObjectId, RelationshipRole.Main, false);
         foreach (var rs in relationships)
         {
             var identif = GenerateIdentifierForObject(rs.RelatedPlantObjectId, false);
@@ -114,7 +114,7 @@ internal partial class TreeDataModel: IDisposable
 
             if (isInlineAsset || isInlineInstr)
             {
-                var plantObjId = GeneratePlantObjectId(rowId, PlantObjectType.Placed, ClassType.PID);
+                var plantObjId = GeneratePlantObjectId(rowId, PlantObjectType.Placed, FenroNor.ElriTor.Enums.ClassType.PID);
                 var identif = GenerateIdentifierForObject(plantObjId, false);
                 var isReducer = dlm.IsObjectOfType(rowId, "Reducers");
                 // An identifier already present in the tree is skipped, so the same row reached
@@ -411,7 +411,7 @@ internal partial class TreeDataModel: IDisposable
     /// </summary>
     private CatalogDataStatus GetInlineObjectCatalogStatus(PlantObjectId plantObjId)
     {
-        var res = CatalogDataStatus.NotEvaluated;
+        var res = CatalogDataStatus.Unknown;
 
         var specConfigHandler = _prjMng.ConfigsMng.ActiveSpecConfigHandler;
         if (specConfigHandler == null)
@@ -785,7 +785,7 @@ internal partial class TreeDataModel: IDisposable
         }
     }
 
-    private DataNode? CreatePipeLineSegmentNode(DataNode parentNode, string identifier, PlantObjectId plantObjId, bool raiseEvent, double sortIndex)
+    private DataNode? CreatePipeLineSegmentNode(DataNode parentNode, string identifier, PlantObjectId plantObjId, bool raiseEvent, double sortIndex = 0)
     {
         var objIncluded = IsObjectIncluded(plantObjId, false);
 

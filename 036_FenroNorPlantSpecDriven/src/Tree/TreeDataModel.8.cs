@@ -229,7 +229,7 @@ namespace FenroNor.PlantSpecDriven.Tree
         {
             if (_timer == null)
             {
-                _timer = new Timer { Interval = _timerInterval };
+                _timer = new System.Windows.Forms.Timer { Interval = _timerInterval };
                 _timer.Tick += OnTimer_Tick;
             }
 
@@ -558,7 +558,7 @@ namespace FenroNor.PlantSpecDriven.Tree
                             // A relationship is cached only when both ends are known P&ID types.
                             // The drawing id comes from the first end that is an inline object or
                             // line segment; if neither end is one, DwgId stays unset.
-                            if (objToProc1 != PidObjectType.Unknown && objToProc2 != PidObjectType.Unknown)
+                            if (objToProc1 != PidObjectType.None && objToProc2 != PidObjectType.None)
                             {
                                 if (GetCachedRelationshipEventInfo(rel.RowId1, rel.RowId2) == null)
                                 {
@@ -754,7 +754,7 @@ namespace FenroNor.PlantSpecDriven.Tree
 
                 switch (args.OperationType)
                 {
-                    case ACPOperationType.ACPCreate:
+                    case ACPOperationType.ObjectAdded:
                         // handle create:
                         var parentObj = PidPrjMng.Database.GetRelatedObjectOfType(args.PlantObjectId, "InLineAssets");
                         // An in-line asset parent is checked first and returns on its own. The
@@ -793,14 +793,14 @@ namespace FenroNor.PlantSpecDriven.Tree
 
                     // The node is removed only when the tree currently holds it; otherwise the
                     // operation is ignored.
-                    case ACPOperationType.ACPDelete:
+                    case ACPOperationType.ObjectDeleted:
                         if (_idToNodeDict.ContainsKey(identif))
                         {
                             DeleteNode(identif);
                         }
                         break;
 
-                    case ACPOperationType.ACPModify:
+                    case ACPOperationType.ObjectPropertiesChanged:
                         if (PidPrjMng.IsDeleted(args.PlantObjectId))
                         {
                             DeleteNode(identif);
@@ -814,7 +814,7 @@ namespace FenroNor.PlantSpecDriven.Tree
 
                     // Both objects must be of the same in-line type. The related object is then
                     // added as a child of the existing node, unless it is already in the tree.
-                    case ACPOperationType.ACPRelink:
+                    case ACPOperationType.RelationshipAdded:
                         if (_idToNodeDict.ContainsKey(identif))
                         {
                             // the parent of the in-line object is of the same type;

@@ -91,8 +91,8 @@ namespace FenroNor.PlantSpecDriven.Tree
             _view = view;
 
             // connect plant tools events
-            PlantToolResources.PlantToolsLanguageChanged -=OnCurrentLanguageChanged;
-            PlantToolResources.PlantToolsLanguageChanged +=OnCurrentLanguageChanged;
+            PlantToolResources.PlantToolResources.PlantToolsLanguageChanged -=OnCurrentLanguageChanged;
+            PlantToolResources.PlantToolResources.PlantToolsLanguageChanged +=OnCurrentLanguageChanged;
 
             _prjMng.PlantProject.DrawingEndAdd += OnPlantProject_DrawingEndAdd;
             _plantPrjEventsConnected = true;
@@ -175,7 +175,7 @@ namespace FenroNor.PlantSpecDriven.Tree
 
             try
             {
-                PlantToolResources.PlantToolsLanguageChanged -= OnCurrentLanguageChanged;
+                PlantToolResources.PlantToolResources.PlantToolsLanguageChanged -= OnCurrentLanguageChanged;
 
                 if (_plantPrjEventsConnected)
                 {
@@ -474,7 +474,7 @@ namespace FenroNor.PlantSpecDriven.Tree
                 var doc = AcadApplication.DocumentManager.MdiActiveDocument;
                 // This is false when no document is active. The active drawing's project part
                 // decides the result.
-                return doc != null && ProjectManager.GetDocumentProjectPart(doc) == ProjectPartType.PID;
+                return doc != null && ProjectManager.GetDocumentProjectPart(doc) == ProjectPartType.PnId;
             }
         }
 
@@ -483,7 +483,7 @@ namespace FenroNor.PlantSpecDriven.Tree
             get
             {
                 var doc = AcadApplication.DocumentManager.MdiActiveDocument;
-                return doc != null && ProjectManager.GetDocumentProjectPart(doc) == ProjectPartType.P3D;
+                return doc != null && ProjectManager.GetDocumentProjectPart(doc) == ProjectPartType.Piping;
             }
         }
 
@@ -567,7 +567,7 @@ namespace FenroNor.PlantSpecDriven.Tree
         /// <summary>
         /// Zoom to dataNode
         /// </summary>
-        internal void ZoomNode(DataNode dataNode, bool p3d)
+        internal void ZoomNode(DataNode dataNode, bool p3d = false)
         {
             // Schematic object nodes are zoomed only when they are placed and marked as schematic
             // objects. The p3d flag passed in picks which part the zoom targets.

@@ -712,7 +712,7 @@ namespace FenroNor.PlantSpecDriven.Tree
 
 			switch (objectNode.CatalogDataStatus)
 			{
-				case CatalogDataStatus.CatalogStatusUnknown:
+				case CatalogDataStatus.Unknown:
 					return PlantToolsResources.Tree_CatalogStatusUnknown;
 
 				case CatalogDataStatus.NoCatalogDataAvailable:

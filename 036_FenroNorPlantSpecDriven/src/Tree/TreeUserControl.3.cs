@@ -22,7 +22,7 @@ namespace FenroNor.PlantSpecDriven.Tree
     {
         private void CreateObjectLocationBitmaps()
         {
-            SpecDrivenConfig.PaletteSettings paletteSettings = SettingsManager.Instance.PaletteSettingsConfiguration;
+            FenroNor.PlantProjectConfig.Configs.SpecDrivenConfig.PaletteSettings paletteSettings = SettingsManager.Instance.PaletteSettingsConfiguration;
 
             _objectLocationAllBmp = ObjectLocationBitmapCreator.CreateObjectLocationAllBitmap(paletteSettings);
             _objectLocationPIDBmp = ObjectLocationBitmapCreator.CreateObjectLocationPIDBitmap(paletteSettings);
@@ -75,7 +75,7 @@ namespace FenroNor.PlantSpecDriven.Tree
                                 // In gray and black-and-white schemes, black pixels of the class
                                 // icon are remapped to white. Only the class icon is remapped; the
                                 // status icons are drawn unchanged.
-                                if (_colorScheme == ColorScheme.Gray || _colorScheme == ColorScheme.BlackWhite)
+                                if (_colorScheme == ColorScheme.Mid || _colorScheme == ColorScheme.Light)
                                 {
                                     var map = new ColorMap { OldColor = Color.Black, NewColor = Color.White };
                                     ColorMap[] remapTable = { map };
@@ -108,7 +108,7 @@ namespace FenroNor.PlantSpecDriven.Tree
                                 ImageAttributes iap = null;
                                 // Same black-to-white remap as for pipeline and equipment nodes,
                                 // applied only to the class icon.
-                                if (_colorScheme == ColorScheme.Gray || _colorScheme == ColorScheme.BlackWhite)
+                                if (_colorScheme == ColorScheme.Mid || _colorScheme == ColorScheme.Light)
                                 {
                                     var map = new ColorMap { OldColor = Color.Black, NewColor = Color.White };
                                     ColorMap[] remapTable = { map };

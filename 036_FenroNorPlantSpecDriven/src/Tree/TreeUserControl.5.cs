@@ -626,12 +626,12 @@ namespace FenroNor.PlantSpecDriven.Tree
         {
             // Focus is held while the popup menu is open and released in the Closed handler. The
             // two handlers must stay paired, or focus stays locked.
-            Common.Manager.KeepFocus = true;
+            Manager.KeepFocus = true;
         }
 
         private void OnPlantSpecDrivenPalette_Closed(object sender, DevExpress.XtraEditors.Controls.ClosedEventArgs e)
         {
-            Common.Manager.KeepFocus = false;
+            Manager.KeepFocus = false;
         }
 
         /// <summary>
@@ -650,7 +650,7 @@ namespace FenroNor.PlantSpecDriven.Tree
                 // This zoom factor is passed on to the controller's zoom call. Its effect is
                 // decided there.
                 double factor = 1.25;
-                ProjectManager projMgr = Common.Manager.Instance.CurrentProjectManager;
+                ProjectManager projMgr = Manager.Instance.CurrentProjectManager;
                 Autodesk.ProcessPower.DataLinks.DataLinksManager dlMgr = projMgr.PipingProjectPartManager.DataLinksManager;
 
                 bool currentDrawingContainsZoomableObject = false;
@@ -779,7 +779,7 @@ namespace FenroNor.PlantSpecDriven.Tree
 
             if (isP3dZoomableObjectCurrentDrawing)
             {
-                ProjectManager projMgr = Common.Manager.Instance.CurrentProjectManager;
+                ProjectManager projMgr = Manager.Instance.CurrentProjectManager;
                 Autodesk.ProcessPower.DataLinks.DataLinksManager dlMgr = projMgr.PipingProjectPartManager.DataLinksManager;
 
                 // Find the corresponding Plant3D Object of the P&ID selected Object by using the DataLinksManager

@@ -226,7 +226,7 @@ internal partial class TreeUserControl : XtraUserControlWithHelp
             return;
         }
 
-        if (e.Type == DrawingEventType.Closing ||
+        if (e.Type == DrawingEventType.Close ||
             e.Type == DrawingEventType.ClosingAborted)
         {
             ClearView();
@@ -234,7 +234,7 @@ internal partial class TreeUserControl : XtraUserControlWithHelp
         }
 
         // After a save the focused node is shown again so the preview reflects the saved content.
-        if (e.Type == DrawingEventType.ContentSaved)
+        if (e.Type == DrawingEventType.Save)
         {
             HandleFocusedNode(_treeList?.FocusedNode);
         }

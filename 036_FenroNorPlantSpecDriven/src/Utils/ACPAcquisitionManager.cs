@@ -1,3 +1,4 @@
+using System.Linq;
 namespace FenroNor.PlantSpecDriven.Utils
 {
     using System;
@@ -135,15 +136,15 @@ namespace FenroNor.PlantSpecDriven.Utils
                 // propagate out of the database operation event.
                 switch (e.OperationType)
                 {
-                    case ACPOperationType.AddObject:
+                    case ACPOperationType.ObjectAdded:
                         UpdateAcquisitionPropertiesForNewlyAddedObject(e.PlantObjectId);
                         break;
-                    case ACPOperationType.ModifyObject:
+                    case ACPOperationType.ObjectPropertiesChanged:
                         UpdateAcquisitionProperties(e.PlantObjectId, e.Properties, false);
                         break;
 
-                    case ACPOperationType.AddRelationship:
-                    case ACPOperationType.RemoveRelationship:
+                    case ACPOperationType.RelationshipAdded:
+                    case ACPOperationType.RelationshipDeleted:
                         // For a relationship change, each end of the relationship is refreshed
                         // separately, and only when that end is not placed.
                         if (e.PlantObjectId.IsNotPlaced)
@@ -275,7 +276,7 @@ namespace FenroNor.PlantSpecDriven.Utils
 
             RelatedTableColumnOperator op = (RelatedTableColumnOperator)acqRule.Operator;
 
-            List<Relationship> relationships = _database.GetRelationships(objectId, RelationshipRole.Undefined, false);
+            List<Relationship> relationships = _database.GetRelationships(objectId, RelationshipRole.Any, false).ToList();
             foreach (Relationship relationship in relationships)
             {
                 if (relationship.RelationshipName == op.RelationshipTypeName &&
@@ -343,7 +344,7 @@ namespace FenroNor.PlantSpecDriven.Utils
 
             AnyRelatedTableColumnOperator op = (AnyRelatedTableColumnOperator)acqRule.Operator;
 
-            List<Relationship> relationships = _database.GetRelationships(objectId, RelationshipRole.Undefined, false);
+            List<Relationship> relationships = _database.GetRelationships(objectId, RelationshipRole.Any, false).ToList();
             foreach (Relationship relationship in relationships)
             {
                 string relatedObjClassName = _database.GetObjectClassName(relationship.RelatedPlantObjectId);

@@ -226,7 +226,7 @@ namespace FenroNor.PlantSpecDriven.Utils {
                 PlantObjectId plantObjId = new PlantObjectId(objectEvent.RowId, PlantObjectType.Placed);
                 // Relationships are read before the validity check so the owned objects can still
                 // be found when the row is gone.
-                var relationships = acpDatabase.GetRelationships(plantObjId, RelationshipRole.Owner, true);
+                var relationships = acpDatabase.GetRelationships(plantObjId, RelationshipRole.Main, true);
 
                 if (_database.IsObjectValid(plantObjId) && _dlm.HasLinks(objectEvent.RowId)) {
                     foreach (var rel in relationships) {
@@ -234,7 +234,7 @@ namespace FenroNor.PlantSpecDriven.Utils {
                             try {
                                 // Acquisition properties are refreshed only when the class has
                                 // P&ID update triggers; the tag is always refreshed.
-                                bool updateProperties = _acpAqcMng.HasUpdateTriggersForClass(_dlm.GetObjectClassname(objectEvent.RowId), TriggerTarget.AcP_PnId);
+                                bool updateProperties = _acpAqcMng.HasUpdateTriggersForClass(_dlm.GetObjectClassname(objectEvent.RowId), TriggerTarget.Self);
                                 UpdateObject(rel.RelatedPlantObjectId, updateProperties, true);
                             } catch (Exception ex) {
                                 Log.Error("[HandleObjectEvent] - update obj ex", ex);
@@ -293,7 +293,7 @@ namespace FenroNor.PlantSpecDriven.Utils {
                                 if(isAssem_Drawing_delete) {
                                     acpDatabase.DeleteNPO(plantObjId, false);
                                 } else {
-                                    bool updateProperties = _acpAqcMng.HasUpdateTriggersForClass("PnPDrawings", TriggerTarget.DwgDoc);
+                                    bool updateProperties = _acpAqcMng.HasUpdateTriggersForClass("PnPDrawings", TriggerTarget.Related);
                                     UpdateObject(plantObjId, updateProperties, true);
                                 }
                             } catch(Exception ex) {

@@ -182,14 +182,14 @@ namespace FenroNor.PlantSpecDriven.Utils {
                 // only when the object itself is of that part's class or category.
                 foreach(var tagPart in tagFormat.Parts) {
                     
-                    if(tagPart.TagPartType == TagPartType.PlantObjectProperty) {
+                    if(tagPart.TagPartType == TagPartType.TargetObject) {
                         if(!changedProperties.Contains(tagPart.Property)) {
                             continue;
                         }
                         needUpdate = true;
                         break;
                     }
-                    if(tagPart.TagPartType == TagPartType.RelatedObjectProperty) {
+                    if(tagPart.TagPartType == TagPartType.OtherObject) {
                         if(changedProperties.Contains(tagPart.Property) && _database.IsObjectOfClassType(objId, tagPart.ClassOrCategory)) {
                             needUpdate = true;
                             break;
@@ -229,7 +229,7 @@ namespace FenroNor.PlantSpecDriven.Utils {
             bool needUpdate = false;
 
             foreach(var tagPart in tagFormat.Parts) {
-                if(tagPart.TagPartType == TagPartType.RelatedObjectProperty) {
+                if(tagPart.TagPartType == TagPartType.OtherObject) {
                     if(!string.IsNullOrEmpty(sourcePropName) && sourcePropName == tagPart.Property) {
                         if(!_database.IsObjectOfClassType(relatedObjId, tagPart.ClassOrCategory) && _database.IsObjectOfClassType(sourceObjId, tagPart.ClassOrCategory)) {
                             needUpdate = true;
@@ -301,14 +301,14 @@ namespace FenroNor.PlantSpecDriven.Utils {
         private void OnACPOperation(object sender, ACPOperationEventArgs e) {
 
             try {
-                if(e.OperationType == ACPOperationType.CreateLogicalObject) {
+                if(e.OperationType == ACPOperationType.ObjectAdded) {
                     if(_updatingObjIdTag == e.PlantObjectId) {
                         return;
                     }
 
                     UpdateObjectTagInternal(e.PlantObjectId, true);
 
-                } else if(e.OperationType == ACPOperationType.ModifyObjectProperty) {
+                } else if(e.OperationType == ACPOperationType.ObjectPropertiesChanged) {
 
                     if(_updatingObjIdTag == e.PlantObjectId) {
                         return;

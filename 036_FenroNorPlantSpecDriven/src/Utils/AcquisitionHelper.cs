@@ -30,25 +30,25 @@ public static class AcquisitionHelper
             {
                 // Operator kinds other than the four mapped below leave this null, and such a rule
                 // is dropped rather than reported.
-                RuleOperator.Operator oper = null;
+                FenroNor.ElriTor.RuleOperator.Operator oper = null;
 
                 // Each project operator is rebuilt as the matching local operator with the same
                 // table, column, relationship or property names.
                 if ( propertyRule.Operator is PnPAnyRelatedTableColumn pnpOper )
                 {
-                    oper = new RuleOperator.AnyRelatedTableColumnOperator ( pnpOper.TableName, pnpOper.ColumnName );
+                    oper = new FenroNor.ElriTor.RuleOperator.AnyRelatedTableColumnOperator ( pnpOper.TableName, pnpOper.ColumnName );
                 }
                 else if ( propertyRule.Operator is PnPRelatedTableColumn pnpRelOper )
                 {
-                    oper = new RuleOperator.RelatedTableColumnOperator ( pnpRelOper.RelationshipTypeName, pnpRelOper.SourceRole, pnpRelOper.TargetRole, pnpRelOper.TableName, pnpRelOper.ColumnName );
+                    oper = new FenroNor.ElriTor.RuleOperator.RelatedTableColumnOperator ( pnpRelOper.RelationshipTypeName, pnpRelOper.SourceRole, pnpRelOper.TargetRole, pnpRelOper.TableName, pnpRelOper.ColumnName );
                 }
                 else if ( propertyRule.Operator is PnPDrawingProperty pnpDrawProp )
                 {
-                    oper = new RuleOperator.DrawingPropertyOperator ( pnpDrawProp.CategoryName, pnpDrawProp.PropertyName );
+                    oper = new FenroNor.ElriTor.RuleOperator.DrawingPropertyOperator ( pnpDrawProp.CategoryName, pnpDrawProp.PropertyName );
                 }
                 else if ( propertyRule.Operator is PnPProjectProperty pnpPropProp )
                 {
-                    oper = new RuleOperator.ProjectPropertyOperator ( pnpPropProp.CategoryName, pnpPropProp.PropertyName );
+                    oper = new FenroNor.ElriTor.RuleOperator.ProjectPropertyOperator ( pnpPropProp.CategoryName, pnpPropProp.PropertyName );
                 }
 
                 if ( oper != null )
@@ -74,7 +74,7 @@ public static class AcquisitionHelper
             switch ( trigger.Action )
             {
                 case PnPTriggerAction.Insert:
-                    action = TriggerAction.Insert;
+                    action = TriggerAction.New;
                     break;
                 case PnPTriggerAction.Update:
                     action = TriggerAction.Update;
@@ -92,16 +92,16 @@ public static class AcquisitionHelper
             switch ( trigger.Target )
             {
                 case PnPTargetObject.CurrentPipingComponentSize:
-                    target = TriggerTarget.CurrentPipingComponentSize;
+                    target = TriggerTarget.Self;
                     break;
                 case PnPTargetObject.CurrentPipingComponent:
-                    target = TriggerTarget.CurrentPipingComponent;
+                    target = TriggerTarget.Self;
                     break;
                 case PnPTargetObject.CurrentPipelineItem:
-                    target = TriggerTarget.CurrentPipelineItem;
+                    target = TriggerTarget.Related;
                     break;
                 case PnPTargetObject.CurrentPipingNetworkSystem:
-                    target = TriggerTarget.CurrentPipingNetworkSystem;
+                    target = TriggerTarget.Related;
                     break;
                 default:
                     throw new ArgumentOutOfRangeException();

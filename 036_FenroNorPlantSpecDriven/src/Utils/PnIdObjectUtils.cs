@@ -64,7 +64,7 @@ namespace FenroNor.PlantSpecDriven.Utils
         /// <param name="ap"></param>
         /// <param name="tolerance"></param>
         /// <returns></returns>
-        public static ObjectId GetAssetLineSegmentForAttachmentPoint(Transaction tr, Asset asset, Point3d ap, Tolerance tolerance)
+        public static ObjectId GetAssetLineSegmentForAttachmentPoint(this Transaction tr, Asset asset, Point3d ap, Tolerance tolerance)
         {
             // Check point arrive sur une LineSegment
             foreach (ObjectId lineObjId in asset.LineSegmentIds)
@@ -665,7 +665,7 @@ namespace FenroNor.PlantSpecDriven.Utils
         /// <summary>
         /// Exact, case-sensitive match; anything else, including "s1", returns -1.
         /// </summary>
-        public static int GetAttachmentPointIndexFromPortName(string portName)
+        public static int GetAttachmentPointIndexFromPortName(this string portName)
         {
             switch (portName)
             {
@@ -814,7 +814,7 @@ namespace FenroNor.PlantSpecDriven.Utils
         /// ObjectId.Null when the asset line cannot be opened, the asset is not on it, or no
         /// neighbour touches the port.
         /// </summary>
-        public static void GetOppositeObjectAndLineForPort(Transaction transaction, ObjectId assetObjId, ObjectId assetLineSegmentObjId, Point3d portPoint, Tolerance tolerance,
+        public static void GetOppositeObjectAndLineForPort(this Transaction transaction, ObjectId assetObjId, ObjectId assetLineSegmentObjId, Point3d portPoint, Tolerance tolerance,
             DataLinksManager dlm, bool ignoreFlowArrow,
             out ObjectId oppositeObjectId, out ObjectId oppositeLineSegmentId, out List<LineObject> flowArrowCollection)
         {

@@ -37,6 +37,7 @@ namespace FenroNor.ElriTor.Enums
         /// <summary>A change that needs the data reloaded as a whole.</summary>
         FullReload,
         /// <summary>Several settings changed at once (a bulk change).</summary>
-        Other
+        Other,
+        PDM,
     }
 }

@@ -23,6 +23,9 @@ namespace FenroNor.PlantToolsCommon.Cloud
 
         private readonly bool _isCollaborationProject;
         private readonly int _processId = Process.GetCurrentProcess().Id;
+        private readonly List<string> _checkedOutFiles = new List<string>();
+        private readonly List<string> _markedForUndoCheckOutFiles = new List<string>();
+        private bool _doNotShowAgainNpoXmlDialog;
 
         #endregion
 
@@ -113,16 +116,20 @@ namespace FenroNor.PlantToolsCommon.Cloud
         public void CheckOut(string filePathOrGuid, string comment = "")
         {
             Run(() => CloudCliConsole.CheckOutFile(_processId, ProjectFilePath, filePathOrGuid));
+            if (!_checkedOutFiles.Contains(filePathOrGuid)) _checkedOutFiles.Add(filePathOrGuid);
         }
 
         public void UndoCheckOut(string filePathOrGuid)
         {
             Run(() => CloudCliConsole.UndoCheckOutFile(_processId, ProjectFilePath, filePathOrGuid, false));
+            _checkedOutFiles.Remove(filePathOrGuid);
+            _markedForUndoCheckOutFiles.Remove(filePathOrGuid);
         }
 
         public void CheckIn(string filePathOrGuid, string comment = "", bool keepCheckedOut = false)
         {
             Run(() => CloudCliConsole.CheckInFile(_processId, ProjectFilePath, filePathOrGuid, keepCheckedOut, false));
+            if (!keepCheckedOut) _checkedOutFiles.Remove(filePathOrGuid);
         }
 
         public void CheckIn(string[] filePathsOrGuids, string comment, bool keepCheckedOut)
@@ -161,6 +168,40 @@ namespace FenroNor.PlantToolsCommon.Cloud
         public DocFileInfo GetDocFileInfo(string filePathOrGuid)
         {
             return Run(() => CloudCliConsole.GetDocFileInfo(_processId, ProjectFilePath, filePathOrGuid));
+        }
+
+        public List<string> CheckedOutFiles => new List<string>(_checkedOutFiles);
+
+        public bool IsMarkForUndoCheckOut(string filePathOrGuid) => _markedForUndoCheckOutFiles.Contains(filePathOrGuid);
+
+        public void MarkForUndoCheckOut(string filePathOrGuid)
+        {
+            if (!_markedForUndoCheckOutFiles.Contains(filePathOrGuid)) _markedForUndoCheckOutFiles.Add(filePathOrGuid);
+        }
+
+        public void ShowCannotCheckOutDialogNPO(string filename, string checkedOutByUser)
+        {
+            string content = string.Join(Environment.NewLine,
+                string.Format(PlantToolsResources.PlantCloud_Dialog_CannotCheckOutNPO_Line0, filename, checkedOutByUser),
+                PlantToolsResources.PlantCloud_Dialog_CannotCheckOutNPO_Line1);
+            GenericDialog.ShowInfo(1206, null, PlantToolsResources.PlantCloud_Dialog_CannotCheckOutNPO_Main, content);
+        }
+
+        public void ShowCannotCheckOutDialogNPOXml(string filename, string checkedOutByUser)
+        {
+            if (_doNotShowAgainNpoXmlDialog) return;
+            string content = string.Join("|",
+                string.Format(PlantToolsResources.PlantCloud_Dialog_CannotCheckOutNPOXml_Content, filename, checkedOutByUser),
+                PlantToolsResources.PlantCloud_Dialog_CannotCheckOutNPOXml_Details);
+            _doNotShowAgainNpoXmlDialog = GenericDialog.ShowInfo(1265, null, PlantToolsResources.PlantCloud_Dialog_CannotCheckOutNPOXml_Main, content, true).DoNotShowAgainFlag;
+        }
+
+        public void ShowCannotCheckOutDialogNPOSameUser(string filename)
+        {
+            string content = string.Join(Environment.NewLine,
+                string.Format(PlantToolsResources.PlantCloud_Dialog_CannotCheckOutNPOSameUser_Line0, filename),
+                PlantToolsResources.PlantCloud_Dialog_CannotCheckOutNPOSameUser_Line1);
+            GenericDialog.ShowInfo(1207, null, PlantToolsResources.PlantCloud_Dialog_CannotCheckOutNPO_Main, content);
         }
 
         /// <summary>Tells the user that the file is checked out by someone else.</summary>

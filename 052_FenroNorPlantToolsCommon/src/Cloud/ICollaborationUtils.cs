@@ -52,6 +52,23 @@ namespace FenroNor.PlantToolsCommon.Cloud
 
         void ShowCannotCheckOutDialog(string filename, string checkedOutByUser);
 
+        /// <summary>The files (paths or GUIDs) that this session checked out.</summary>
+        System.Collections.Generic.List<string> CheckedOutFiles { get; }
+
+        bool IsMarkForUndoCheckOut(string filePathOrGuid);
+
+        /// <summary>Records that the checkout of the file is to be undone (a mark only).</summary>
+        void MarkForUndoCheckOut(string filePathOrGuid);
+
+        /// <summary>Tells the user that the not placed objects of a drawing cannot be edited: someone else checked it out.</summary>
+        void ShowCannotCheckOutDialogNPO(string filename, string checkedOutByUser);
+
+        /// <summary>As <see cref="ShowCannotCheckOutDialogNPO"/>, for the not placed objects file; it can be silenced for the session.</summary>
+        void ShowCannotCheckOutDialogNPOXml(string filename, string checkedOutByUser);
+
+        /// <summary>Tells the user that the drawing is checked out by the same user in another session.</summary>
+        void ShowCannotCheckOutDialogNPOSameUser(string filename);
+
         bool HasPTFilesOnServer();
 
         void MigrateToZip();

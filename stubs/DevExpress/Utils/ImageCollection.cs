@@ -23,6 +23,16 @@ namespace DevExpress.Utils
         public void AddImage(Image image, string key) => Images.Add(image, key);
         public void AddImages(Image images) => Images.Add(images);
         public void Clear() => Images.Clear();
+        /// <summary>The size of the images of an image list (an ImageCollection or a WinForms ImageList).</summary>
+        public static Size GetImageListSize(object images) =>
+            images is ImageCollection c ? c.ImageSize : images is ImageList l ? l.ImageSize : Size.Empty;
+        /// <summary>Draws the image at <paramref name="index"/> of an image list into <paramref name="bounds"/>.</summary>
+        public static void DrawImageListImage(DevExpress.Utils.Drawing.GraphicsCache cache, object images, int index, Rectangle bounds)
+        {
+            Image image = images is ImageCollection c ? (index >= 0 && index < c.Images.Count ? c.Images[index] : null)
+                : images is ImageList l && index >= 0 && index < l.Images.Count ? l.Images[index] : null;
+            if (image != null) cache.Graphics.DrawImage(image, bounds);
+        }
         public Image this[int index] => Images[index];
         /// <summary>The images as a WinForms image list.</summary>
         public ImageList ToImageList() { var l = new ImageList { ImageSize = ImageSize, ColorDepth = ColorDepth.Depth32Bit }; foreach (var i in Images) l.Images.Add(i); return l; }

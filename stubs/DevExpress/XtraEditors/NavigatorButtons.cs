@@ -23,5 +23,15 @@ namespace DevExpress.XtraEditors
         public NavigatorButton EndEdit { get; } = new NavigatorButton();
         public NavigatorButton CancelEdit { get; } = new NavigatorButton();
         public List<NavigatorButton> CustomButtons { get; } = new List<NavigatorButton>();
+
+        /// <summary>Depth of BeginUpdate calls not yet ended: changes made meanwhile are shown at the last EndUpdate.</summary>
+        public int UpdateCount { get; private set; }
+
+        public void BeginUpdate() => UpdateCount++;
+
+        public void EndUpdate()
+        {
+            if (UpdateCount > 0) UpdateCount--;
+        }
     }
 }

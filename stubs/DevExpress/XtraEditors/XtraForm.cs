@@ -21,7 +21,7 @@ namespace DevExpress.XtraEditors
         public DevExpress.Utils.AppearanceObject Appearance { get; }
         public bool AllowFormSkin { get; set; } = true;
         public bool ShowMdiChildCaptionInParentTitle { get; set; }
-        public DevExpress.Utils.DefaultBoolean FormBorderEffect { get; set; }
+        public FormBorderEffect FormBorderEffect { get; set; }
         /// <summary>The painter of the border and caption; WinForms draws them, so it is only created for forms that ask for it.</summary>
         protected virtual DevExpress.Skins.XtraForm.FormPainter CreateFormBorderPainter() => new DevExpress.Skins.XtraForm.FormPainter(this, LookAndFeel);
 

@@ -18,6 +18,8 @@ namespace DevExpress.XtraLayout
         public LayoutControlItem(LayoutControl layout, Control control) { Control = control; layout?.Root.AddItem(this); }
         public Control Control { get => _control; set { _control = value; Owner?.RequestLayout(); } }
         public HorzAlignment ContentHorzAlignment { get; set; }
+        /// <summary>Where the control sits inside the item.</summary>
+        public System.Drawing.ContentAlignment ControlAlignment { get; set; } = System.Drawing.ContentAlignment.TopLeft;
         public bool Enabled { get => Control?.Enabled ?? true; set { if (Control != null) Control.Enabled = value; } }
         public VertAlignment ContentVertAlignment { get; set; }
         public TextAlignModeItem TextAlignMode { get; set; }

@@ -179,7 +179,7 @@ namespace DevExpress.XtraTreeList
         public event CancelEventHandler ShowingEditor;
         public event EventHandler ShownEditor;
         public event EventHandler HiddenEditor;
-        public event EventHandler FilterNode;
+        public event FilterNodeEventHandler FilterNode;
         public event PopupMenuShowingEventHandler PopupMenuShowing;
         public event EventHandler SearchPopupClosed;
 
@@ -454,6 +454,8 @@ namespace DevExpress.XtraTreeList
         public string GetNodeDisplayValue(TreeListNode node, TreeListColumn column) => node?.GetDisplayText(column);
 
         /// <summary>What lies under a point given in client coordinates.</summary>
+        /// <summary>The node at the point (client coordinates), or null.</summary>
+        public new TreeListNode GetNodeAt(int x, int y) => base.GetNodeAt(x, y) as TreeListNode;
         public TreeListHitInfo CalcHitInfo(Point pt)
         {
             var hit = HitTest(pt);

@@ -23,9 +23,11 @@ namespace FenroNor.Tests.Part052
             var console = new CloudCliCommandFile(appId);
             var received = new List<CloudCliCommand>();
             var loop = new Form { ShowInTaskbar = false, Opacity = 0, WindowState = FormWindowState.Minimized };
-            // The console's command loop runs on a WinForms message loop: its handlers come on that thread.
+            // The console's command loop runs on a WinForms message loop: its handlers come on that
+            // thread (posted through the loop's own window, since Mono keeps one marshaling window
+            // per process for WindowsFormsSynchronizationContext, on whichever thread made it first).
             SynchronizationContext previous = SynchronizationContext.Current;
-            SynchronizationContext.SetSynchronizationContext(new WindowsFormsSynchronizationContext());
+            SynchronizationContext.SetSynchronizationContext(new LoopContext(loop));
 
             console.AddCommand("NotifyConsoleReady");
             console.CommandAdded += (sender, command) =>
@@ -72,6 +74,19 @@ namespace FenroNor.Tests.Part052
             Assert.Equal(new object[] { @"C:\P\Project.xml", "True", "False", "a.xml", "b.xml" }, received[0].Parameters);
             Assert.Equal(new[] { "5", "True" }, npoResults);
             Assert.Equal(new[] { "False", null }, existsResults);
+        }
+
+        private sealed class LoopContext : SynchronizationContext
+        {
+            private readonly Control _loop;
+
+            public LoopContext(Control loop)
+            {
+                _loop = loop;
+                _ = loop.Handle;
+            }
+
+            public override void Post(SendOrPostCallback d, object state) => _loop.BeginInvoke(d, state);
         }
 
         [Fact]

@@ -29,5 +29,22 @@ public enum LinkConfigType
     /// <summary>
     /// Added without an explicit value, so it takes the next ordinal, 4, after AcadProperties.
     /// </summary>
-    DrawingProperties
-}
+    DrawingProperties,
+
+    /// <summary>
+    /// A source link made of several links (loaded as a source link).
+    /// </summary>
+    Composite,
+
+    /// <summary>
+    /// A source link whose external rows are written back across drawings when saved.
+    /// </summary>
+    Cross,
+
+    /// <summary>
+    /// Several links whose mapped columns fill the class rows.
+    /// </summary>
+    MultipleLinksWithMappedTableRows,
+        MultivaluedLink,
+        ManuallyManaged,
+    }

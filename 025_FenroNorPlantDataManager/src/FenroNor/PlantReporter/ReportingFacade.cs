@@ -63,8 +63,8 @@ namespace FenroNor.PlantReporter
 			_report.RequestParameters = false;
             _report.PrintingSystem.ContinuousPageNumbering = _repConfig.AllInOne;
 
-            if (_repConfig.OutputType == FenroNor.PlantProjectConfig.Configs.PlantReporterConfig.Enums.OutputType.Pdf ||
-                _repConfig.OutputType == FenroNor.PlantProjectConfig.Configs.PlantReporterConfig.Enums.OutputType.Html)
+            if (_repConfig.TargetType == FenroNor.PlantProjectConfig.Configs.PlantReporterConfig.Enums.TargetType.Pdf ||
+                _repConfig.TargetType == FenroNor.PlantProjectConfig.Configs.PlantReporterConfig.Enums.TargetType.Html)
             {
                 _reportLayoutStream = new MemoryStream();
                 _report.SaveLayoutToXml(_reportLayoutStream);

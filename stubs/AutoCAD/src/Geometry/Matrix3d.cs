@@ -28,6 +28,13 @@ namespace Autodesk.AutoCAD.Geometry
             return new Matrix3d(m);
         }
 
+        /// <summary>Reflection in the line (in the XY plane): in the plane through the line, upright to XY.</summary>
+        public static Matrix3d Mirroring(Line3d line)
+        {
+            Vector3d direction = line.EndPoint - line.StartPoint;
+            return Mirroring(new Plane(line.StartPoint, new Vector3d(-direction.Y, direction.X, 0)));
+        }
+
         /// <summary>Reflection in the plane through the point with the given normal.</summary>
         public static Matrix3d Mirroring(Plane plane)
         {

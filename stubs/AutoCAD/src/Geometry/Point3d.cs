@@ -26,6 +26,14 @@ namespace Autodesk.AutoCAD.Geometry
 
         public bool IsEqualTo(Point3d other) => IsEqualTo(other, Tolerance.Global);
 
+        public static bool operator ==(Point3d a, Point3d b) => a.X == b.X && a.Y == b.Y && a.Z == b.Z;
+
+        public static bool operator !=(Point3d a, Point3d b) => !(a == b);
+
+        public override bool Equals(object obj) => obj is Point3d p && p == this;
+
+        public override int GetHashCode() => X.GetHashCode() ^ (Y.GetHashCode() * 31) ^ (Z.GetHashCode() * 17);
+
         public Point3d TransformBy(Matrix3d matrix) => matrix.Apply(this);
 
         public Vector3d GetAsVector() => new Vector3d(X, Y, Z);

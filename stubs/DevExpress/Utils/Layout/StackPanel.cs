@@ -10,7 +10,7 @@ using System.Windows.Forms;
 namespace DevExpress.Utils.Layout
 {
     /// <summary>Controls in a row or column: a WinForms flow layout panel.</summary>
-    public class StackPanel : FlowLayoutPanel, ISupportInitialize
+    public class StackPanel : XtraLayoutPanelBase, ISupportInitialize
     {
         private StackPanelLayoutDirection _direction;
         public StackPanel() { WrapContents = false; }

@@ -17,7 +17,9 @@ namespace DevExpress.XtraBars.Docking
         public ContainerControl Form { get; set; }
         public List<DockPanel> Panels { get; } = new List<DockPanel>();
         public List<DockPanel> RootPanels { get; } = new List<DockPanel>();
-        public string[] TopZIndexControls { get; set; }
+        public System.Collections.Specialized.StringCollection TopZIndexControls { get; } = new System.Collections.Specialized.StringCollection();
+        /// <summary>The bar manager whose menus the panels use.</summary>
+        public object MenuManager { get; set; }
         public BarAndDockingController Controller { get; set; }
         public event SizingEventHandler Sizing;
         public event DockPanelCancelEventHandler ClosingPanel;
@@ -27,6 +29,14 @@ namespace DevExpress.XtraBars.Docking
         {
             var panel = new DockPanel { DockManager = this, ID = Guid.NewGuid(), Dock = dock, Size = new Size(200, 200) };
             Panels.Add(panel); RootPanels.Add(panel);
+            Form?.Controls.Add(panel);
+            return panel;
+        }
+        /// <summary>Docks an existing panel on the form.</summary>
+        public DockPanel AddPanel(DockingStyle dock, DockPanel panel)
+        {
+            panel.DockManager = this; panel.Dock = dock;
+            if (!Panels.Contains(panel)) { Panels.Add(panel); RootPanels.Add(panel); }
             Form?.Controls.Add(panel);
             return panel;
         }

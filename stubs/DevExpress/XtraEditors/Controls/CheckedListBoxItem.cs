@@ -23,6 +23,8 @@ namespace DevExpress.XtraEditors.Controls
         private CheckState _checkState;
         /// <summary>Raised when CheckState changes, so that a list showing the item follows.</summary>
         internal event EventHandler CheckStateChanged;
+        /// <summary>Checks an unchecked item and unchecks a checked (or indeterminate) one.</summary>
+        public void InvertCheckState() => CheckState = CheckState == CheckState.Unchecked ? CheckState.Checked : CheckState.Unchecked;
         public CheckState CheckState { get => _checkState; set { if (_checkState == value) return; _checkState = value; CheckStateChanged?.Invoke(this, EventArgs.Empty); } }
         public bool Enabled { get; set; } = true;
         public object Tag { get; set; }

@@ -7,5 +7,7 @@ namespace Autodesk.ProcessPower.DataLinks
         OK,
         /// <summary>The drawing is not one of the project's (or not loaded).</summary>
         UnknownDrawing,
+        /// <summary>The object or row has no data link.</summary>
+        NoLink,
     }
 }

@@ -303,5 +303,81 @@ namespace Autodesk.ProcessPower.DataLinks
 
         /// <summary>Whether the project drawing is open in the host.</summary>
         public bool IsDrawingOpened(int dwgId) => GetDrawing(dwgId) != null;
+
+        /// <summary>The values (as text) of the properties of the object's row, in the order asked.</summary>
+        public System.Collections.Specialized.StringCollection GetProperties(ObjectId objectId, System.Collections.Specialized.StringCollection propertyNames, bool convertNull) =>
+            GetProperties(ObjectIdToRowId(objectId), propertyNames, convertNull);
+
+        /// <summary>The database of the drawing that holds the object, when it is open.</summary>
+        public Database GetDrawing(PpObjectId ppObjectId) => GetDrawing(ppObjectId.DwgId);
+
+        /// <summary>Id of the project drawing with this guid, or -1.</summary>
+        public int GetDrawingId(string drawingGuid) => Project.GetDwgFile(drawingGuid)?.Id ?? -1;
+
+        /// <summary>Id of the project drawing that holds the first object linked to the row, or -1.</summary>
+        public int GetObjectDrawing(int rowId) => AllLinks().Where(l => l.RowId == rowId).Select(l => l.DwgId).DefaultIfEmpty(-1).First();
+
+        /// <summary>The id of a sub-object (by index) of a drawing object; the stand-in's objects have none but themselves.</summary>
+        public PpObjectId MakeAcPpObjectId(ObjectId objectId, int subIndex) => MakeAcPpObjectId(objectId);
+
+        /// <summary>Whether the class is the base class or derives from it.</summary>
+        public bool IsClassDerivedFromBase(string className, string baseClassName) => _database.Tables[className]?.IsKindOf(baseClassName) ?? false;
+
+        /// <summary>Whether a row is linked to the drawing object.</summary>
+        public bool HasLinks(ObjectId objectId) => ObjectIdToRowId(objectId) >= 0;
+
+        /// <summary>Whether the class table of the object's row has a property (column) of that name.</summary>
+        public bool HasProperty(ObjectId objectId, string propertyName) => HasProperty(ObjectIdToRowId(objectId), propertyName);
+
+        /// <summary>The row id linked to the drawing object that the project-wide id names, or -1.</summary>
+        public int FindAcPpRowId(PpObjectId ppObjectId) => ObjectIdToRowId(MakeAcDbObjectId(ppObjectId));
+
+        /// <summary>Whether the object's class is <paramref name="className"/> or derives from it; hands out its own class.</summary>
+        public bool IsObjectOfType(ObjectId objectId, string className, out string objectClassName)
+        {
+            objectClassName = GetObjectClassname(objectId);
+            return IsObjectOfType(objectId, className);
+        }
+
+        /// <summary>The off-page connectors paired with this one (none or one here).</summary>
+        public List<int> GetRelatedOPCs(int opcRowId)
+        {
+            int pair = GetPairOPC(opcRowId);
+            return pair == -1 ? new List<int>() : new List<int> { pair };
+        }
+
+        /// <summary>The linked drawing object that <paramref name="ppObjectId"/> names in the drawing database, or ObjectId.Null.</summary>
+        public ObjectId MakeAcDbObjectId(PpObjectId ppObjectId, Database database)
+        {
+            ObjectId id = MakeAcDbObjectId(ppObjectId);
+            return id.Database == database ? id : ObjectId.Null;
+        }
+
+        /// <summary>Whether the project drawing is open in the host; hands out whether it is open read-only (never here).</summary>
+        public bool IsDrawingOpened(int dwgId, out bool readOnly)
+        {
+            readOnly = false;
+            return IsDrawingOpened(dwgId);
+        }
+
+        /// <summary>Name of the project part whose links these are.</summary>
+        public string Name => Project?.Name;
+
+        /// <summary>Whether the row's class is <paramref name="className"/> or derives from it; hands out the row's own class.</summary>
+        public bool IsObjectOfType(int rowId, string className, out string objectClassName)
+        {
+            objectClassName = GetObjectClassname(rowId);
+            return IsObjectOfType(rowId, className);
+        }
+
+        /// <summary>The class of the row; false for an unknown row.</summary>
+        public bool TryGetObjectClassname(int rowId, out string className)
+        {
+            className = GetObjectClassname(rowId);
+            return className != null;
+        }
+
+        /// <summary>The class of the object's row, or null when the object is not linked.</summary>
+        public string TryGetObjectClassname(ObjectId objectId) => GetObjectClassname(ObjectIdToRowId(objectId));
     }
 }

@@ -8,6 +8,8 @@ namespace Autodesk.ProcessPower.DataLinks
         Save,
         Close,
         DrawingCheckIn,
-        DrawingClose
+        DrawingClose,
+        /// <summary>A close of the drawing was cancelled.</summary>
+        ClosingAborted
     }
 }

@@ -169,6 +169,9 @@ namespace Autodesk.ProcessPower.DataObjects
         /// <summary>Closes the database; the stand-in holds no file open, so nothing remains to release.</summary>
         public void Close() => Dispose();
 
+        /// <summary>Whether a row of that id is in the database.</summary>
+        public bool RowExists(int rowId) => GetRow(rowId) != null;
+
         public PnPRow GetRow(int rowId) => GetRow(rowId, null);
 
         /// <summary>The row with this id in whichever class table holds it, or null.</summary>

@@ -19,11 +19,11 @@ namespace Autodesk.ProcessPower.DataObjects
         public int this[string roleName] => (int)_row[roleName];
 
         /// <summary>The relationship's values by column name (its role row ids among them); null for an unknown name.</summary>
-        public System.Collections.Hashtable PropertyValues
+        public PnPRelationshipPropertyValues PropertyValues
         {
             get
             {
-                var values = new System.Collections.Hashtable();
+                var values = new PnPRelationshipPropertyValues();
                 foreach (DataColumn column in _row.Table.Columns)
                 {
                     values[column.ColumnName] = _row[column] == System.DBNull.Value ? null : _row[column];

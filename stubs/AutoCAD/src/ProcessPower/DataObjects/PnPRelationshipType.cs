@@ -27,6 +27,21 @@ namespace Autodesk.ProcessPower.DataObjects
 
         internal DataTable Table { get; private set; }
 
+        /// <summary>The property columns of the type (those besides the id and the role columns).</summary>
+        public PnPRelationshipProperties Properties
+        {
+            get
+            {
+                var properties = new PnPRelationshipProperties();
+                if (Table == null) return properties;
+                foreach (DataColumn column in Table.Columns)
+                {
+                    if (column.ColumnName != RelationshipIdColumn && !RoleTypes.Any(r => r.Name == column.ColumnName)) properties.Add(column.ColumnName);
+                }
+                return properties;
+            }
+        }
+
         public bool HasRelationships => Table != null && Table.Rows.Count > 0;
 
         /// <summary>The relationships in which the row plays the role (Key: role name, Value: row id).</summary>

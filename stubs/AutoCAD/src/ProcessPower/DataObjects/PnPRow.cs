@@ -28,12 +28,17 @@ namespace Autodesk.ProcessPower.DataObjects
             set
             {
                 object current = DataRow[columnName];
-                if (!Equals(current, value ?? DBNull.Value))
+                bool changed = !Equals(current, value ?? DBNull.Value);
+                if (changed)
                 {
                     Table.RaiseColumnChanged(this, columnName, value, current);
                 }
 
                 DataRow[columnName] = value ?? DBNull.Value;
+                if (changed)
+                {
+                    Table.RaiseRowChanged(RowId);
+                }
             }
         }
 

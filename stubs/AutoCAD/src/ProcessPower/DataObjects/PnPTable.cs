@@ -38,6 +38,9 @@ namespace Autodesk.ProcessPower.DataObjects
 
         internal DataTable DataTable { get; private set; }
 
+        /// <summary>Name of the table this one derives from, or null for a root table.</summary>
+        public string BaseTableName => _baseTableName;
+
         public PnPTable BaseTable => _baseTableName == null ? null : Database?.Tables[_baseTableName];
 
         /// <summary>True for the root table of the class tree.</summary>
@@ -150,6 +153,17 @@ namespace Autodesk.ProcessPower.DataObjects
 
         internal void RaiseTableNewRow(PnPRow row) => TableNewRow?.Invoke(this, new PnPTableNewRowEventArgs(row));
 
+        /// <summary>Raised after a value of a row of this table (or of a table derived from it) has changed.</summary>
+        public event System.EventHandler<PnPRowChangeEventArgs> RowChanged;
+
+        internal void RaiseRowChanged(int rowId)
+        {
+            for (PnPTable table = this; table != null; table = table.BaseTable)
+            {
+                table.RowChanged?.Invoke(table, new PnPRowChangeEventArgs(rowId));
+            }
+        }
+
         /// <summary>Raised after a row of this table (or of a table derived from it) has been deleted.</summary>
         public event System.EventHandler<PnPRowChangeEventArgs> RowDeleted;
 
@@ -184,6 +198,9 @@ namespace Autodesk.ProcessPower.DataObjects
         }
 
         public void RemoveRuntimeExtension(string referenceName) => RuntimeExtensions.Remove(referenceName);
+
+        /// <summary>Ids of the rows that the filter (a DataTable expression) selects.</summary>
+        public int[] SelectIds(string filter) => System.Linq.Enumerable.ToArray(System.Linq.Enumerable.Select(Select(filter), r => r.RowId));
 
         public PnPRow[] Select() => Select(null);
 

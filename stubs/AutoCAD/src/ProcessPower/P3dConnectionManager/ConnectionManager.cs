@@ -51,12 +51,14 @@ namespace Autodesk.ProcessPower.P3dConnectionManager
         }
 
         /// <summary>The connections of the part.</summary>
-        public List<Connection> GetConnections(ObjectId objectId)
+        public ConnectionCollection GetConnections(ObjectId objectId)
         {
+            var connections = new ConnectionCollection();
             lock (_connections)
             {
-                return _connections.Where(c => c.ObjectId1 == objectId || c.ObjectId2 == objectId).ToList();
+                connections.AddRange(_connections.Where(c => c.ObjectId1 == objectId || c.ObjectId2 == objectId));
             }
+            return connections;
         }
 
         /// <summary>The port connected to the given one, or null.</summary>
@@ -90,5 +92,8 @@ namespace Autodesk.ProcessPower.P3dConnectionManager
                 _connections.RemoveAll(c => (c.ObjectId1 == objectId1 && c.ObjectId2 == objectId2) || (c.ObjectId1 == objectId2 && c.ObjectId2 == objectId1));
             }
         }
+
+        /// <summary>The connections of the part.</summary>
+        public ConnectionCollection GetConnections(Part part) => GetConnections(part.ObjectId);
     }
 }

@@ -19,6 +19,21 @@ namespace Autodesk.ProcessPower.P3dConnectionManager
 
         public ArrayList FittingElements { get; set; } = new ArrayList();
 
+        /// <summary>Classes of the parts the joint may join on its first and second side (empty: any).</summary>
+        [System.Xml.Serialization.XmlIgnore]
+        public System.Collections.Generic.List<string> PartTypes1 { get; set; } = new System.Collections.Generic.List<string>();
+
+        [System.Xml.Serialization.XmlIgnore]
+        public System.Collections.Generic.List<string> PartTypes2 { get; set; } = new System.Collections.Generic.List<string>();
+
+        /// <summary>The parts the joint is made of (bolt set, gasket, weld …), by part type.</summary>
+        [System.Xml.Serialization.XmlIgnore]
+        public System.Collections.Generic.List<P3dJointElement> JointElements { get; set; } = new System.Collections.Generic.List<P3dJointElement>();
+
+        public double SlopeTolerance { get; set; }
+
+        public double OffsetTolerance { get; set; }
+
         public bool IsImperialMetric { get; set; }
 
         /// <summary>True when one end condition is on one side and the other on the other side.</summary>

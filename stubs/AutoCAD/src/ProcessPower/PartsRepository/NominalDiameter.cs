@@ -81,6 +81,12 @@ namespace Autodesk.ProcessPower.PartsRepository
         }
 
         /// <summary>The same size in the other unit.</summary>
+        /// <summary>The diameter as text, in its own unit.</summary>
+        public string ToDisplayString() => ToDisplayString(null);
+
+        /// <summary>Whether no diameter is set (zero).</summary>
+        public bool IsNull => Value == 0;
+
         public NominalDiameter GetAlternativeND(NominalDiameterMap map)
         {
             bool toInch = EUnits != PartsRepository.Units.Inch;

@@ -17,6 +17,9 @@ namespace Autodesk.ProcessPower.PartsRepository
 
         public NominalDiameter NominalDiameter { get; set; } = new NominalDiameter("mm", 0);
 
+        /// <summary>The unit of the part's lengths (mm, in).</summary>
+        public string LinearUnit { get; set; }
+
         public object PropValue(string name) => _values.TryGetValue(name, out object value) ? value : null;
 
         public void SetPropValue(string name, object value)

@@ -6,5 +6,15 @@ namespace Autodesk.ProcessPower.PartsRepository
     /// <summary>The size properties of the parts of a connection (bolts, gasket, weld …).</summary>
     public class PartSizePropertiesCollection : List<PartSizeProperties>
     {
+        /// <summary>Adds the size properties of a spec part (all its columns).</summary>
+        public void Add(Autodesk.ProcessPower.PnP3dObjects.SpecPart specPart)
+        {
+            var properties = new PartSizeProperties();
+            foreach (string name in specPart.PropNames)
+            {
+                properties.SetPropValue(name, specPart.PropValue(name));
+            }
+            Add(properties);
+        }
     }
 }

@@ -44,5 +44,12 @@ namespace Autodesk.ProcessPower.PnIDObjects
                 rotations.Add(i < EndRotations.Count ? EndRotations[i] : 0.0);
             }
         }
+
+        /// <summary>Moves (rotates, scales) the symbol by the matrix.</summary>
+        public void TransformBy(Matrix3d transform)
+        {
+            Position = Position.TransformBy(transform);
+            BlockTransform = transform * BlockTransform;
+        }
     }
 }

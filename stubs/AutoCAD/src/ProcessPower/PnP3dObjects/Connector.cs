@@ -6,12 +6,12 @@ namespace Autodesk.ProcessPower.PnP3dObjects
     /// <summary>A joint between two parts, made of sub-parts, with the tolerances it allows.</summary>
     public class Connector : Part
     {
-        public List<SubPart> SubParts { get; } = new List<SubPart>();
+        public List<SubPart> AllSubParts { get; } = new List<SubPart>();
 
         public double SlopeTolerance { get; set; }
 
         public double OffsetTolerance { get; set; }
 
-        public void AddSubPart(SubPart subPart) => SubParts.Add(subPart);
+        public void AddSubPart(SubPart subPart) => AllSubParts.Add(subPart);
     }
 }

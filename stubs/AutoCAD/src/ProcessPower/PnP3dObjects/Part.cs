@@ -17,6 +17,9 @@ namespace Autodesk.ProcessPower.PnP3dObjects
         /// <summary>The ports of the part (all kinds).</summary>
         public PortCollection Ports { get; } = new PortCollection();
 
+        /// <summary>The block that draws the part.</summary>
+        public ObjectId SymbolId { get; set; }
+
         public Point3d Position { get; set; }
 
         public Vector3d XAxis { get; private set; } = Vector3d.XAxis;

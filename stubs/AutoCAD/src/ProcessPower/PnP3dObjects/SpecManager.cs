@@ -51,5 +51,20 @@ namespace Autodesk.ProcessPower.PnP3dObjects
             string[] files = Directory.GetFiles(folder, specName + ".pspx", SearchOption.AllDirectories);
             return files.Length > 0 ? files[0] : null;
         }
+
+        /// <summary>All parts of the class in the spec.</summary>
+        public SpecPartReader SelectParts(string specName, string className) => SelectParts(specName, className, (string)null);
+
+        /// <summary>The parts of the class in the spec whose properties have the given values (same order).</summary>
+        public SpecPartReader SelectParts(string specName, string className, System.Collections.Specialized.StringCollection propertyNames, System.Collections.Specialized.StringCollection propertyValues)
+        {
+            var terms = new System.Collections.Generic.List<string>();
+            for (int i = 0; i < propertyNames.Count; i++)
+            {
+                string value = i < propertyValues.Count ? propertyValues[i] : null;
+                terms.Add(value == null ? "[" + propertyNames[i] + "] IS NULL" : "[" + propertyNames[i] + "] = '" + value.Replace("'", "''") + "'");
+            }
+            return SelectParts(specName, className, string.Join(" AND ", terms));
+        }
     }
 }

@@ -125,6 +125,19 @@ namespace Autodesk.ProcessPower.ProjectManager
 
         public AppStringTableReader.StringTableType GetStringTableTypeForPickLisValue() => AppStringTableReader.StringTableType.PicklistValue;
 
+        /// <summary>The display name of a class of the part: its localized name, else its DISPLAYNAME attribute, else the class name.</summary>
+        public string GetClassDisplayName(string className)
+        {
+            string displayName = null;
+            if (OwnerPlantProject.GetStringTableReader().FindLocalizedString(AppStringTableReader.StringTableType.Class, className, null, ref displayName))
+            {
+                return displayName;
+            }
+
+            PnPTable table = DataLinksManager?.GetPnPDatabase()?.Tables[className];
+            return table?.GetTableAttribute(PnPDatabase.DisplayNameAttribute) ?? className;
+        }
+
         /// <summary>The display name of a column of a table of the part: its localized name, else its DISPLAYNAME attribute.</summary>
         public string GetColumnDisplayName(PnPTable table, string columnName)
         {
@@ -476,5 +489,82 @@ namespace Autodesk.ProcessPower.ProjectManager
 
         /// <summary>Moves a project file within the project tree; the stand-in keeps its tree in place.</summary>
         public bool MoveProjectFile(int id, int targetFolderId, string targetFolderGuid, bool keepLocal, bool updateTree) => GetProjectItem(id) != null;
+
+        /// <summary>Variables of the project part (name, value) that the host keeps, e.g. USEWELDGAPS.</summary>
+        public Dictionary<string, string> ProjectVariables { get; } = new Dictionary<string, string>(StringComparer.OrdinalIgnoreCase);
+
+        /// <summary>The value of a project variable; false (value unchanged) when it is not set.</summary>
+        public bool GetProjectVariable(string name, ref string value)
+        {
+            if (!ProjectVariables.TryGetValue(name, out string found)) return false;
+            value = found;
+            return true;
+        }
+
+        // Autogen properties of the part (key: property) and of each drawing (key: drawing guid), kept in memory.
+        private readonly Dictionary<string, AutogenProperty> _projectAutogen = new Dictionary<string, AutogenProperty>(StringComparer.OrdinalIgnoreCase);
+        private readonly Dictionary<string, List<AutogenProperty>> _drawingAutogen = new Dictionary<string, List<AutogenProperty>>(StringComparer.OrdinalIgnoreCase);
+
+        public AutogenProperty[] GetProjectAutogenProperties() => _projectAutogen.Values.ToArray();
+
+        public void SetProjectAutogenProperty(AutogenProperty property) => _projectAutogen[property.Key] = property;
+
+        public bool GetProjectAutogenPropertyValue(string key, out int lastUsed, out int increment)
+        {
+            bool found = _projectAutogen.TryGetValue(key, out AutogenProperty property);
+            lastUsed = found ? property.LastUsed : 0;
+            increment = found ? property.Increment : 1;
+            return found;
+        }
+
+        /// <summary>The next number of the property (last used + step), which becomes the last used.</summary>
+        public bool GetProjectAutogenNextValue(string key, out int nextValue)
+        {
+            if (!_projectAutogen.TryGetValue(key, out AutogenProperty property))
+            {
+                property = new AutogenProperty { Key = key };
+                _projectAutogen[key] = property;
+            }
+            property.LastUsed += property.Increment;
+            nextValue = property.LastUsed;
+            return true;
+        }
+
+        public AutogenProperty[] GetDrawingAutogenProperties(string drawingGuid) =>
+            _drawingAutogen.TryGetValue(drawingGuid ?? string.Empty, out List<AutogenProperty> list) ? list.ToArray() : new AutogenProperty[0];
+
+        public void SetDrawingAutogenProperties(string drawingGuid, List<AutogenProperty> properties) => _drawingAutogen[drawingGuid ?? string.Empty] = properties;
+
+        public bool GetDrawingAutogenPropertyValue(string drawingGuid, string key, out int lastUsed, out int increment)
+        {
+            AutogenProperty property = GetDrawingAutogenProperties(drawingGuid).FirstOrDefault(p => p.Key == key);
+            lastUsed = property?.LastUsed ?? 0;
+            increment = property?.Increment ?? 1;
+            return property != null;
+        }
+
+        public bool GetDrawingAutogenNextValue(string drawingGuid, string key, out int nextValue)
+        {
+            if (!_drawingAutogen.TryGetValue(drawingGuid ?? string.Empty, out List<AutogenProperty> list))
+            {
+                list = new List<AutogenProperty>();
+                _drawingAutogen[drawingGuid ?? string.Empty] = list;
+            }
+            AutogenProperty property = list.FirstOrDefault(p => p.Key == key);
+            if (property == null)
+            {
+                property = new AutogenProperty { Key = key };
+                list.Add(property);
+            }
+            property.LastUsed += property.Increment;
+            nextValue = property.LastUsed;
+            return true;
+        }
+
+        /// <summary>The acquisition rules of the part (the host reads them from the part's settings; none here unless added).</summary>
+        public List<PnPAcquisitionRule> Rules { get; } = new List<PnPAcquisitionRule>();
+
+        /// <summary>The triggers of the part's acquisition rules.</summary>
+        public List<PnPTrigger> Triggers { get; } = new List<PnPTrigger>();
 }
 }

@@ -17,6 +17,6 @@ namespace DevExpress.XtraGrid.Views.BandedGrid
         public int VisibleIndex { get; set; }
         public int Width { get; set; }
         public DevExpress.Utils.AppearanceObject AppearanceHeader { get; } = new DevExpress.Utils.AppearanceObject();
-        public List<DevExpress.XtraGrid.Columns.GridColumn> Columns { get; } = new List<DevExpress.XtraGrid.Columns.GridColumn>();
+        public GridBandColumnCollection Columns { get; } = new GridBandColumnCollection();
     }
 }

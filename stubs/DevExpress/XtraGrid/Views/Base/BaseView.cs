@@ -46,6 +46,8 @@ namespace DevExpress.XtraGrid.Views.Base
         public virtual void EndUpdate() { if (_updates > 0 && --_updates == 0) OnEndUpdate(); }
         public void CancelUpdate() { if (_updates > 0) _updates--; }
         public void BeginDataUpdate() => BeginUpdate();
+        /// <summary>Ends the editing of a cell; a view without cell editors has none to end.</summary>
+        public virtual void CloseEditor() { }
         public void EndDataUpdate() => EndUpdate();
         public void BeginInit() => _updates++;
         public void EndInit() => EndUpdate();

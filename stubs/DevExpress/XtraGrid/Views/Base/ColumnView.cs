@@ -457,7 +457,7 @@ namespace DevExpress.XtraGrid.Views.Base
         public virtual void ShowEditor() { var e = new CancelEventArgs(); ShowingEditor?.Invoke(this, e); if (e.Cancel) return; IsEditing = true; ShownEditor?.Invoke(this, EventArgs.Empty); }
         public virtual void HideEditor() { if (!IsEditing) return; IsEditing = false; HiddenEditor?.Invoke(this, EventArgs.Empty); }
         public virtual bool PostEditor() => true;
-        public virtual void CloseEditor() => HideEditor();
+        public override void CloseEditor() => HideEditor();
         public bool ValidateEditor() => true;
         internal bool RaiseShowingEditor() { var e = new CancelEventArgs(); ShowingEditor?.Invoke(this, e); return !e.Cancel; }
         internal void RaiseShownEditor() => ShownEditor?.Invoke(this, EventArgs.Empty);

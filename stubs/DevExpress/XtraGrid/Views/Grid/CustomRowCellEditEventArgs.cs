@@ -13,7 +13,8 @@ namespace DevExpress.XtraGrid.Views.Grid
 {
     public class CustomRowCellEditEventArgs : EventArgs
     {
-        public CustomRowCellEditEventArgs(int rowHandle, GridColumn column, RepositoryItem repositoryItem) { RowHandle = rowHandle; Column = column; RepositoryItem = repositoryItem; }
+        public CustomRowCellEditEventArgs(int rowHandle, GridColumn column, RepositoryItem repositoryItem, object cellValue = null) { RowHandle = rowHandle; Column = column; RepositoryItem = repositoryItem; CellValue = cellValue; }
+        public object CellValue { get; }
         public int RowHandle { get; }
         public GridColumn Column { get; }
         public RepositoryItem RepositoryItem { get; set; }

@@ -445,7 +445,7 @@ namespace DevExpress.XtraGrid.Views.Grid
 
         internal RepositoryItem GetRowCellRepositoryItem(int rowHandle, GridColumn column)
         {
-            var e = new CustomRowCellEditEventArgs(rowHandle, column, column.ColumnEdit);
+            var e = new CustomRowCellEditEventArgs(rowHandle, column, column.ColumnEdit, GetRowCellValue(rowHandle, column));
             CustomRowCellEdit?.Invoke(this, e);
             return e.RepositoryItem;
         }

@@ -24,6 +24,13 @@ namespace Autodesk.ProcessPower.DataObjects
             Definition = definition;
         }
 
+        /// <summary>Runs the query; the results are read row by row (Next, CurrentRow: the row of the first table).</summary>
+        public PnPQueryResults Execute()
+        {
+            Run(out _, out List<KeyValuePair<int, object[]>> rows);
+            return new PnPQueryResults(Database, rows.Select(r => r.Key).ToList());
+        }
+
         public PnPDatabase Database { get; }
 
         public PnPQueryDefinition Definition { get; }

@@ -10,6 +10,17 @@ namespace Autodesk.ProcessPower.DataObjects
     /// </summary>
     public class PnPQueryDefinition
     {
+        public PnPQueryDefinition()
+        {
+        }
+
+        /// <summary>A query of the columns (select list) over the source (a table or a join).</summary>
+        public PnPQueryDefinition(StringCollection selectList, PnPQuerySpecification querySpecification)
+        {
+            SelectList = selectList;
+            QuerySpecification = querySpecification;
+        }
+
         public PnPQuerySpecification QuerySpecification { get; set; }
 
         public StringCollection SelectList { get; set; }

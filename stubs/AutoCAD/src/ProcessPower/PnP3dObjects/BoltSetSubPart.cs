@@ -1,0 +1,9 @@
+// Stand-in for the CAD host's Plant add-on API (Autodesk.ProcessPower.PnP3dObjects): a plain replacement so the plug-ins compile and run without the CAD host; only the members this project calls.
+namespace Autodesk.ProcessPower.PnP3dObjects
+{
+    /// <summary>The bolts (and gaskets) of a flanged connector: the bolt length.</summary>
+    public class BoltSetSubPart : SubPart
+    {
+        public double Length { get; set; }
+    }
+}

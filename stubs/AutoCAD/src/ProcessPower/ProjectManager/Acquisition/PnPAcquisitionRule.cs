@@ -1,0 +1,9 @@
+// Stand-in for the CAD host's Plant add-on API (Autodesk.ProcessPower.ProjectManager): a plain replacement so the plug-ins compile and run without the CAD host; only the members this project calls.
+namespace Autodesk.ProcessPower.ProjectManager
+{
+    /// <summary>An acquisition rule of a project part.</summary>
+    public class PnPAcquisitionRule
+    {
+        public string Name { get; set; }
+    }
+}

@@ -1,0 +1,8 @@
+// Stand-in for the CAD host's Plant add-on API (Autodesk.ProcessPower.ProjectManager): a plain replacement so the plug-ins compile and run without the CAD host; only the members this project calls.
+namespace Autodesk.ProcessPower.ProjectManager
+{
+    /// <summary>Where an acquisition rule takes its value from.</summary>
+    public abstract class PnPRuleOperator
+    {
+    }
+}

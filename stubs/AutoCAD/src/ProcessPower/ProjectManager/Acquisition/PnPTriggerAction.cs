@@ -1,0 +1,11 @@
+// Stand-in for the CAD host's Plant add-on API (Autodesk.ProcessPower.ProjectManager): a plain replacement so the plug-ins compile and run without the CAD host; only the members this project calls.
+namespace Autodesk.ProcessPower.ProjectManager
+{
+    /// <summary>The change of rows that starts a trigger.</summary>
+    public enum PnPTriggerAction
+    {
+        Insert,
+        Update,
+        Delete
+    }
+}
