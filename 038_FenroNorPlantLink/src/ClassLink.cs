@@ -585,7 +585,7 @@ namespace FenroNor.PlantLink
         /// </summary>
         protected bool DoesDocumentBelongToCurrentProject(Document doc)
         {
-            if (PnPProjectUtils.DoesDocumentBelongToCurrentProject(doc, out string projPart, out string itemPath) != DwgProject.Current)
+            if (PnPProjectUtils.DoesDocumentBelongToCurrentProject(doc, out string projPart, out string itemPath) != DwgProject.CurrentProject)
             {
                 return false;
             }

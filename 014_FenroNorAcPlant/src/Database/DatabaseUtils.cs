@@ -111,5 +111,51 @@ namespace FenroNor.AcPlant.Database
                 tr.Commit();
             }
         }
+
+        /// <summary>
+        /// The names of the line styles (slines) of the active drawing's P&amp;ID styles; with
+        /// <paramref name="writeToCommandLine"/>, each is also written to its command line.
+        /// </summary>
+        public static System.Collections.Specialized.StringCollection GetSLines(bool writeToCommandLine)
+        {
+            var names = new System.Collections.Specialized.StringCollection();
+            Autodesk.AutoCAD.DatabaseServices.Database db = Autodesk.AutoCAD.ApplicationServices.Core.Application.DocumentManager.MdiActiveDocument?.Database;
+            if (db == null)
+            {
+                return names;
+            }
+
+            using (Transaction tr = db.TransactionManager.StartTransaction())
+            {
+                var namedObjects = (DBDictionary)tr.GetObject(db.NamedObjectsDictionaryId, OpenMode.ForRead);
+                if (namedObjects.Contains("Autodesk_PNP"))
+                {
+                    var pnpDict = (DBDictionary)tr.GetObject(namedObjects.GetAt("Autodesk_PNP"), OpenMode.ForRead);
+                    if (pnpDict.Contains("PNP_STYLES"))
+                    {
+                        var styles = (DBDictionary)tr.GetObject(pnpDict.GetAt("PNP_STYLES"), OpenMode.ForRead);
+                        foreach (DBDictionaryEntry entry in styles)
+                        {
+                            if (tr.GetObject(entry.Value, OpenMode.ForRead) is Autodesk.ProcessPower.Styles.LineStyle lineStyle)
+                            {
+                                names.Add(lineStyle.Name);
+                            }
+                        }
+                    }
+                }
+
+                tr.Commit();
+            }
+
+            if (writeToCommandLine)
+            {
+                foreach (string name in names)
+                {
+                    EditorHelper.WriteMessage(name);
+                }
+            }
+
+            return names;
+        }
     }
 }

@@ -38,6 +38,17 @@ namespace FenroNor.AcPlant.Database
         }
 
         /// <summary>
+        /// The database of the part whose name is <paramref name="tablePrefix"/> (see
+        /// <see cref="PlantUtils.GetPartName"/>), with the current project's standard and the given
+        /// localization manager.
+        /// </summary>
+        public PlantDatabase(PnPDatabase pnpDatabase, IProjectLocalizationManager localizationManager, string tablePrefix)
+            : this(pnpDatabase, PlantUtils.GetStandardTypeFromString(ProjectUtils.GetCurrentPlantProject()?.Standard), null, PlantUtils.GetPartTypeFromName(tablePrefix))
+        {
+            ProjectLocalizationManager = localizationManager;
+        }
+
+        /// <summary>
         /// The ACP database of the host's current project, opened on first use (or once the file is
         /// there) and kept while that project stays current; null when no project is open or the
         /// project has none yet.

@@ -16,6 +16,12 @@ namespace FenroNor.AcPlant.Project
         private readonly Collection<Category> _categories = new Collection<Category>();
         private readonly Collection<CategorizedProperty> _properties = new Collection<CategorizedProperty>();
 
+        /// <summary>The project properties of the current project's part whose database is <paramref name="database"/> (a <see cref="FenroNor.AcPlant.Database.PlantDatabase"/>).</summary>
+        public ProjectProperties(IDatabase_ database)
+            : this(ProjectUtils.GetCurrentPlantProject().ProjectParts.First(part => part.DataLinksManager.GetPnPDatabase() == ((FenroNor.AcPlant.Database.PlantDatabase)database).PnPDatabase))
+        {
+        }
+
         public ProjectProperties(Autodesk.ProcessPower.ProjectManager.Project part)
         {
             _part = part;

@@ -40,6 +40,7 @@ using FenroNor.PlantToolsCommon.HelpViewer;
 using FenroNor.PlantProjectConfig.Configs.CalculationConfig;
 using FenroNor.PlantToolLogger;
 using FenroNor.PlantToolResources;
+using CalcClassType = FenroNor.PlantProjectConfig.Configs.CalculationConfig.Enums.ClassType;
 
 namespace FenroNor.PluginUtils.Calculations
 {
@@ -256,7 +257,7 @@ namespace FenroNor.PluginUtils.Calculations
                 this.UpdateClassesTree();
 
                 // get class definition
-                IClassDefinition definition = _project.GetConfigClassDefinition(_config.ClassType, _config.ClassName);
+                IClassDefinition definition = _project.GetConfigClassDefinition(ToPartClassType(_config.ClassType), _config.ClassName);
                 // When the configured class is missing, as with a new object-type configuration,
                 // the focused node or else the first root node is adopted. The properties combo
                 // box then has something to list.
@@ -349,7 +350,7 @@ namespace FenroNor.PluginUtils.Calculations
                     // back to _config.
                     if (_config.UsedClassProperties != null && _config.UsedClassProperties.Count > 0)
                     {
-                        IClassDefinition classDefinition = _project.GetConfigClassDefinition(_config.ClassType, _config.ClassName);
+                        IClassDefinition classDefinition = _project.GetConfigClassDefinition(ToPartClassType(_config.ClassType), _config.ClassName);
                         if (classDefinition != null)
                         {
                             foreach (string propName in _config.UsedClassProperties)
@@ -675,6 +676,23 @@ namespace FenroNor.PluginUtils.Calculations
         }
 
         /// <summary>
+        /// The project part class type of a configuration: line classes are the piping part's,
+        /// ortho classes the ortho part's, all others the P&amp;ID part's.
+        /// </summary>
+        private static FenroNor.ElriTor.Enums.ClassType ToPartClassType(CalcClassType classType)
+        {
+            switch (classType)
+            {
+                case CalcClassType.LineClass:
+                    return FenroNor.ElriTor.Enums.ClassType.P3D;
+                case CalcClassType.OrthoClass:
+                    return FenroNor.ElriTor.Enums.ClassType.ORTHO;
+                default:
+                    return FenroNor.ElriTor.Enums.ClassType.PID;
+            }
+        }
+
+        /// <summary>
         /// Updates the class and drawings radio buttons
         /// </summary>
         private void UpdateClassTypeRadioButtons()
@@ -691,10 +709,10 @@ namespace FenroNor.PluginUtils.Calculations
                                 // other than ortho or piping falls back to P&ID drawings.
                                 switch (_config.ClassType)
                                 {
-                                    case ClassType.OrthoDb:
+                                    case CalcClassType.OrthoClass:
                                         _orthoDrawingRadioBtn.Checked = true;
                                         break;
-                                    case ClassType.PipingDb:
+                                    case CalcClassType.LineClass:
                                         _p3dDrawingRadioBtn.Checked = true;
                                         break;
                                     default:
@@ -710,7 +728,7 @@ namespace FenroNor.PluginUtils.Calculations
                                 // P&ID classes.
                                 switch (_config.ClassType)
                                 {
-                                    case ClassType.PipingDb:
+                                    case CalcClassType.LineClass:
                                         _p3dClassesRadioBtn.Checked = true;
                                         break;
                                     default:
@@ -856,7 +874,7 @@ namespace FenroNor.PluginUtils.Calculations
                     throw new PTException(PlantToolResources.Resources.PlantToolsResources.Calculations_ConfigNotValid_EmptyExpression);
                 }
 
-                IClassDefinition definition = _project.GetConfigClassDefinition(_config.ClassType, _config.ClassName);
+                IClassDefinition definition = _project.GetConfigClassDefinition(ToPartClassType(_config.ClassType), _config.ClassName);
                 ValidateExpression(definition, _config.Expression);
             }
             catch (Exception e)
@@ -905,7 +923,7 @@ namespace FenroNor.PluginUtils.Calculations
                     errorMsgList.Add(PlantToolResources.Resources.PlantToolsResources.Calculations_ConfigNotValid_EmptyExpression);
                 }
 
-                IClassDefinition definition = _project.GetConfigClassDefinition(_config.ClassType, _config.ClassName);
+                IClassDefinition definition = _project.GetConfigClassDefinition(ToPartClassType(_config.ClassType), _config.ClassName);
 
                 // The short-circuit skips evaluation for a blank expression, so an empty formula
                 // gives only the empty-expression message and not a parse error too.
@@ -1062,7 +1080,7 @@ namespace FenroNor.PluginUtils.Calculations
         {
             try
             {
-                IClassDefinition definition = _project.GetConfigClassDefinition(_config.ClassType, _config.ClassName);
+                IClassDefinition definition = _project.GetConfigClassDefinition(ToPartClassType(_config.ClassType), _config.ClassName);
 
                 if (definition != null)
                 {
@@ -1127,7 +1145,7 @@ namespace FenroNor.PluginUtils.Calculations
             {
                 // The drawing part is chosen from the P&ID-classes radio alone. Every other
                 // selection uses the piping drawings part.
-                ProjectPartType projectPartType = _pidClassesRadioBtn.Checked ? ProjectPartType.DrawingsPnIDPart : ProjectPartType.DrawingsPipingPart;
+                ProjectPartType projectPartType = _pidClassesRadioBtn.Checked ? ProjectPartType.PnId : ProjectPartType.Piping;
                 return CalculationsUtils.GetDrawingCategorizedProperties(_project.GetProjectPart(projectPartType));
             }
             catch (Exception e)
@@ -1197,29 +1215,29 @@ namespace FenroNor.PluginUtils.Calculations
 
                                 if (checkEdit == _pidClassesRadioBtn)
                                 {
-                                    _config.ClassType = ClassType.PidDb;
+                                    _config.ClassType = CalcClassType.InstanceClass;
                                     _config.PropertyType = PropertyType.Property;
                                 }
                                 else if (checkEdit == _p3dClassesRadioBtn)
                                 {
-                                    _config.ClassType = ClassType.PipingDb;
+                                    _config.ClassType = CalcClassType.LineClass;
                                     _config.PropertyType = PropertyType.Property;
                                 }
                                 else if (checkEdit == _pidDrawingRadioBtn)
                                 {
-                                    _config.ClassType = ClassType.PidDb;
+                                    _config.ClassType = CalcClassType.InstanceClass;
                                     _config.ClassName = "PnPDrawings";
                                     _config.PropertyType = PropertyType.Drawing;
                                 }
                                 else if (checkEdit == _p3dDrawingRadioBtn)
                                 {
-                                    _config.ClassType = ClassType.PipingDb;
+                                    _config.ClassType = CalcClassType.LineClass;
                                     _config.ClassName = "PnPDrawings";
                                     _config.PropertyType = PropertyType.Drawing;
                                 }
                                 else if (checkEdit == _orthoDrawingRadioBtn)
                                 {
-                                    _config.ClassType = ClassType.OrthoDb;
+                                    _config.ClassType = CalcClassType.OrthoClass;
                                     _config.ClassName = "PnPDrawings";
                                     _config.PropertyType = PropertyType.Drawing;
                                 }
@@ -1235,7 +1253,7 @@ namespace FenroNor.PluginUtils.Calculations
                                 this.PopulateTree();
                                 this.UpdateClassesTree();
 
-                                IClassDefinition definition = _project.GetConfigClassDefinition(_config.ClassType, _config.ClassName);
+                                IClassDefinition definition = _project.GetConfigClassDefinition(ToPartClassType(_config.ClassType), _config.ClassName);
                                 this.PopulatePropertiesComboBox(definition);
                                 this.UpdatePropertiesComboBox();
                                 this.UpdateExpressionTextBox();

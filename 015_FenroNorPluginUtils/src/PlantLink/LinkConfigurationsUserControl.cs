@@ -818,7 +818,7 @@ namespace FenroNor.PluginUtils.PlantLink
 			{
 				var ptdbZipFileManager = new PTZipFileManager(_project?.ProjectFolder);
 
-				if (ptdbZipFileManager.ShowImportDialog(Resource.FileExtension_Lcf, PlantToolsResources.FileExtension_Lcf_Description, Path.Combine("PlantLink", "LinkConfigurations"),
+				if (ptdbZipFileManager.ShowImportDialog(".lcf", PlantToolsResources.FileExtension_Lcf_Description, Path.Combine("PlantLink", "LinkConfigurations"),
 					out files, out tempFolder, true) != DialogResult.OK)
 				{
 					return;

@@ -314,7 +314,9 @@ namespace FenroNor.ElriTor.ExternalData
     {
         Udl,
         SQLite,
-        Excel
+        Excel,
+        /// <summary>The P&amp;ID / Plant 3D project itself as the data source.</summary>
+        P3dPnid
     }
 
     public interface IDataFilter

@@ -7,7 +7,9 @@ namespace FenroNor.ElriTor.Enums
         P3D,
         ORTHO,
         /// <summary>The drawings' own properties (drawing-property links).</summary>
-        Drawing
+        Drawing,
+        /// <summary>The off-page connector classes (no colour or class symbol default).</summary>
+        OPCIP
     }
 
     /// <summary>

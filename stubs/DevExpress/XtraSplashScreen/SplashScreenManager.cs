@@ -70,6 +70,8 @@ namespace DevExpress.XtraSplashScreen
             _default.ShowWaitForm();
         }
         public static void ShowForm(Form parentForm, Type type, bool useFadeIn, bool useFadeOut, ParentFormState parentFormState) => ShowForm(parentForm, type, useFadeIn, useFadeOut, false);
+        /// <summary>Shown over the form that holds the control.</summary>
+        public static void ShowForm(Control parentControl, Type type, bool useFadeIn, bool useFadeOut, ParentFormState parentFormState) => ShowForm(parentControl?.FindForm(), type, useFadeIn, useFadeOut, false);
         public static void ShowForm(Form parentForm, Type type, bool useFadeIn, bool useFadeOut, bool throwExceptionIfAlreadyOpened, ParentFormState parentFormState) => ShowForm(parentForm, type, useFadeIn, useFadeOut, throwExceptionIfAlreadyOpened);
         public static void ShowForm(Form parentForm, Type type, bool useFadeIn, bool useFadeOut, SplashFormStartPosition startPos, Point location, ParentFormState parentFormState) => ShowForm(parentForm, type, useFadeIn, useFadeOut, false);
         public static void ShowDefaultWaitForm() => ShowForm(null, typeof(DemoWaitForm), false, false, false);

@@ -149,7 +149,7 @@ namespace DevExpress.XtraTreeList
         public string CheckBoxFieldName { get; set; }
         public string ChildListFieldName { get; set; }
         public Rectangle CustomizationFormBounds { get; set; }
-        public bool AutoFillColumn { get; set; }
+        public DevExpress.XtraTreeList.Columns.TreeListColumn AutoFillColumn { get; set; }
 
         /// <summary>Asks GetStateImage and GetSelectImage for the images of a node that was added.</summary>
         internal void OnNodeAdded(TreeListNode node)

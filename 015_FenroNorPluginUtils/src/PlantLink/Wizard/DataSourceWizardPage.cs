@@ -165,7 +165,7 @@ namespace FenroNor.PluginUtils.PlantLink.Wizard
         {
             // The chained assignment gives the radio button and its text box the same value, so
             // only the box for the configured type is enabled.
-            _rdOleDb.Checked = _txtUdl.Enabled = LinkConfig.DataSource.DataSourceType == DataSourceType.OleDb;
+            _rdOleDb.Checked = _txtUdl.Enabled = LinkConfig.DataSource.DataSourceType == DataSourceType.Udl;
             _rdSQLite.Checked = _txtSQLite.Enabled = LinkConfig.DataSource.DataSourceType == DataSourceType.SQLite;
             if (_txtUdl.Enabled)
             {
@@ -189,7 +189,7 @@ namespace FenroNor.PluginUtils.PlantLink.Wizard
         {
             // Anything other than OleDb is treated as SQLite, so this relies on exactly one of the
             // two radio buttons being checked.
-            DataSourceType type = _rdOleDb.Checked ? DataSourceType.OleDb : DataSourceType.SQLite;
+            DataSourceType type = _rdOleDb.Checked ? DataSourceType.Udl : DataSourceType.SQLite;
             LinkConfig.DataSource.DataSourceType = type;
         }
 
@@ -274,7 +274,7 @@ namespace FenroNor.PluginUtils.PlantLink.Wizard
         private bool ValidateUDLFilePath()
         {
             _dataSourcePath = _txtUdl.Text;
-            OpenFileDialogConfiguration conf = new OpenFileDialogConfiguration("Udl", "udl", "UDL", DataSourceType.OleDb);
+            OpenFileDialogConfiguration conf = new OpenFileDialogConfiguration("Udl", "udl", "UDL", DataSourceType.Udl);
             return ValidateFilePath(conf, _txtUdl.Text);    
         }
 
@@ -338,7 +338,7 @@ namespace FenroNor.PluginUtils.PlantLink.Wizard
                 {
                     // The config is pointed at the new file before it exists; the empty file is
                     // created on the next line so the UDL properties dialog can open it.
-                    InitialLinkConfigSetup(saveFileDialog.FileName, DataSourceType.OleDb);
+                    InitialLinkConfigSetup(saveFileDialog.FileName, DataSourceType.Udl);
                     // OpenFile creates or truncates the chosen file, and the stream is closed at
                     // once so the dialog is not blocked by an open handle.
                     saveFileDialog.OpenFile().Close();
@@ -500,7 +500,7 @@ namespace FenroNor.PluginUtils.PlantLink.Wizard
 
         private void OnBrowseBtnUdl_Click(object sender, EventArgs e)
         {
-            OpenFileDialogConfiguration conf = new OpenFileDialogConfiguration("Udl", "udl", "UDL", DataSourceType.OleDb);
+            OpenFileDialogConfiguration conf = new OpenFileDialogConfiguration("Udl", "udl", "UDL", DataSourceType.Udl);
             OnBrowseFile(conf);
         }
 
@@ -528,7 +528,7 @@ namespace FenroNor.PluginUtils.PlantLink.Wizard
             string resolvedFilePath = null;
             // The dialog opens at the file that is currently typed, with its variables resolved,
             // so the user starts from the existing selection.
-            if (conf.DataSourceType == DataSourceType.OleDb)
+            if (conf.DataSourceType == DataSourceType.Udl)
             {
                resolvedFilePath =  PathVariablesUtilities.GetProjectDirectoryFromFormula(_txtUdl.Text);
             }

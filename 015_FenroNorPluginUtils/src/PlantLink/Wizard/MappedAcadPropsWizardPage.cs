@@ -152,7 +152,7 @@ namespace FenroNor.PluginUtils.PlantLink.Wizard
             // Hypelinkbase should be mandatory mapped if hyperlink adress is mapped
             for (int i = 0; i < LinkConfig.MappedAcadProperties.Count; ++i)
             {
-                if(LinkConfig.MappedAcadProperties[i].AcProperty == AcProperty.HyperLinkAdress)
+                if(LinkConfig.MappedAcadProperties[i].AcProperty == AcProperty.HyperlinkUrl)
                 {
                     bool hyperlinkbaseFound = false;
                     foreach (MappedAcadPropertyInfo map in LinkConfig.MappedAcadProperties)
@@ -242,7 +242,7 @@ namespace FenroNor.PluginUtils.PlantLink.Wizard
 
             _dataGridView.Enabled = true;
 
-            IPlantLinkConfigDatasource dataSource = Wizard.ExternalDataSource;
+            FenroNor.ElriTor.ExternalData.ExternalDataSource dataSource = Wizard.ExternalDataSource;
             // The grid stays enabled but empty when there is no external data source.
             if (dataSource == null)
             {
@@ -376,7 +376,7 @@ namespace FenroNor.PluginUtils.PlantLink.Wizard
                     // Only show PrimaryLength if the class is line class and from the lines kind. 
                     showColumn = false;
 
-                    if(LinkConfig.ClassType == ClassType.SimplePart)
+                    if(LinkConfig.ClassType == ClassType.P3D)
                     {
                         IClassDefinition clsDef = Wizard.LinkConfigClassDefinition;
 
@@ -388,7 +388,7 @@ namespace FenroNor.PluginUtils.PlantLink.Wizard
 
                 // For OPCIP classes, Color, OIDNumber and HyperLinkCollection are not offered.
                 if (LinkConfig.ClassType == ClassType.OPCIP && (
-                    acadProperty == AcProperty.Color ||
+                    acadProperty == AcProperty.ColorIndex ||
                     acadProperty == AcProperty.OIDNumber ||
                     acadProperty == AcProperty.HyperLinkCollection
                     ))

@@ -13,6 +13,7 @@ using FenroNor.PlantToolResources.Resources;
 using FenroNor.PlantToolsCommon;
 using FenroNor.ElriTor;
 using FenroNor.ElriTor.Enums;
+using PlantLinkConfig = FenroNor.PlantProjectConfig.Configs.PlantLinkConfig;
 
 namespace FenroNor.PluginUtils.PlantLink.Wizard
 {

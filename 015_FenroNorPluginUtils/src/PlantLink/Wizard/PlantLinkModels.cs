@@ -86,7 +86,7 @@ namespace FenroNor.PluginUtils.PlantLink.Wizard
                         return PlantToolsResources.AcProperty_Linetype;
                     case AcProperty.LineTypeScale:
                         return PlantToolsResources.AcProperty_LineTypeScale;
-                    case AcProperty.Lineweight:
+                    case AcProperty.LineWeight:
                         return PlantToolsResources.AcProperty_Lineweight;
                     case AcProperty.ScaleX:
                         return PlantToolsResources.AcProperty_ScaleX;
@@ -100,17 +100,17 @@ namespace FenroNor.PluginUtils.PlantLink.Wizard
                         return PlantToolsResources.AcProperty_HyperlinkText;
                     case AcProperty.Transparency:
                         return PlantToolsResources.AcProperty_Transparency;
-                    case AcProperty.LayerColorIndex:
+                    case AcProperty.Layer_ColorIndex:
                         // The layer variants reuse the entity property texts behind the localized
                         // word for layer, for example "Layer" plus " " plus the color index text.
                         return PlantToolsResources.Layer + " " + PlantToolsResources.AcProperty_ColorIndex;
-                    case AcProperty.LayerColorRgb:
+                    case AcProperty.Layer_ColorRgb:
                         return PlantToolsResources.Layer + " " + PlantToolsResources.AcProperty_ColorRgb;
-                    case AcProperty.LayerLinetype:
+                    case AcProperty.Layer_Linetype:
                         return PlantToolsResources.Layer + " " + PlantToolsResources.AcProperty_Linetype;
-                    case AcProperty.LayerLineweight:
+                    case AcProperty.Layer_LineWeight:
                         return PlantToolsResources.Layer + " " + PlantToolsResources.AcProperty_Lineweight;
-                    case AcProperty.LayerTransparency:
+                    case AcProperty.Layer_Transparency:
                         return PlantToolsResources.Layer + " " + PlantToolsResources.AcProperty_Transparency;
                 }
             }

@@ -701,7 +701,7 @@ namespace FenroNor.PluginUtils.PlantLink.Wizard
 
                 if (_project != null && !string.IsNullOrEmpty(LinkConfig.ClassName))
                 {
-                    if (LinkConfig.ClassType == FenroNor.ElriTor.Enums.ClassType.PnidObject)
+                    if (LinkConfig.ClassType == FenroNor.ElriTor.Enums.ClassType.PID)
                     {
                         if (_project.PnIdProjectPart != null &&
                           _project.PnIdProjectPart.Database != null)

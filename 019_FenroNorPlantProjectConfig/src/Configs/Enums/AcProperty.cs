@@ -101,5 +101,25 @@ public enum AcProperty
     /// <summary>
     /// Transparency property.
     /// </summary>
-    Transparency = 131072
+    Transparency = 131072,
+
+    /// <summary>
+    /// OIDNumber property (the object's id number).
+    /// </summary>
+    OIDNumber = 262144,
+
+    /// <summary>
+    /// PrimaryLength property (the length of a line part).
+    /// </summary>
+    PrimaryLength = 524288,
+
+    /// <summary>
+    /// HyperLinkCollection property (all hyperlinks of the object).
+    /// </summary>
+    HyperLinkCollection = 1048576,
+
+    /// <summary>
+    /// HyperLinkBase property (the base a hyperlink address is relative to).
+    /// </summary>
+    HyperLinkBase = 2097152
 }

@@ -47,4 +47,19 @@ public enum LinkConfigType
     MultipleLinksWithMappedTableRows,
         MultivaluedLink,
         ManuallyManaged,
+
+    /// <summary>
+    /// A link reading the external data straight from its connection (simple linking only).
+    /// </summary>
+    DirectConnection,
+
+    /// <summary>
+    /// A link whose external table is a lookup table (no acquisition mode override).
+    /// </summary>
+    ExternalLookupTable,
+
+    /// <summary>
+    /// A source link over several plant documents (takes the source link's wizard pages).
+    /// </summary>
+    MultiPlantDocSource,
     }

@@ -21,7 +21,7 @@ namespace DevExpress.XtraEditors.Repository
         public BestFitMode BestFitMode { get; set; }
         public int BestFitRowCount { get; set; }
         public PopupFilterMode PopupFilterMode { get; set; }
-        public bool ShowPopupButtons { get; set; }
+        public DevExpress.Utils.DefaultBoolean ShowPopupButtons { get; set; }
         public SearchMode SearchMode { get; set; }
         public int AutoSearchColumnIndex { get; set; }
         public bool HeaderClickMode { get; set; }

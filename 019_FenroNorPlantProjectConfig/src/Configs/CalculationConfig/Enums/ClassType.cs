@@ -8,6 +8,8 @@ namespace FenroNor.PlantProjectConfig.Configs.CalculationConfig.Enums
     {
         InstanceClass,
         LineClass,
-        MixedClass
+        MixedClass,
+        /// <summary>The ortho drawings' class (drawing properties of the ortho part).</summary>
+        OrthoClass
     }
 }

@@ -267,6 +267,43 @@ namespace Autodesk.ProcessPower.ProjectManager
         public AcquisitionStatus? GetAcquisitionStatus(int rowId, string propertyName) =>
             _acquisitionStatuses.TryGetValue(rowId + "|" + propertyName, out AcquisitionStatus status) ? status : (AcquisitionStatus?)null;
 
+        /// <summary>
+        /// Takes the object's property from its source again: the rule that fills the property of the
+        /// object's class names the source property, read from the object itself, or, when the rule
+        /// has a relationship constraint, from the first object related to it that way. Without a
+        /// rule or a source object nothing changes.
+        /// </summary>
+        public void RefreshAcquisitionValue(int rowId, string propertyName)
+        {
+            PnPDatabase database = DataLinksManager.GetPnPDatabase();
+            PnPRow row = database.GetRow(rowId);
+            PnPAcquisitionDefinition definition = row == null ? null : _acquisitionDefinitions.FirstOrDefault(d =>
+                string.Equals(d.TargetProperty.PropertyName, propertyName, StringComparison.OrdinalIgnoreCase) && row.Table.IsKindOf(d.TargetProperty.ClassName));
+            if (definition?.SourceProperty == null)
+            {
+                return;
+            }
+
+            int sourceRowId = rowId;
+            PnPRelationshipConstraint constraint = definition.RelationshipConstraint;
+            if (!string.IsNullOrEmpty(constraint?.RelationshipTypeName))
+            {
+                PnPRowIdArray related = DataLinksManager.GetRelatedRowIds(constraint.RelationshipTypeName, constraint.TargetRoleName, rowId, constraint.SourceRoleName);
+                if (related.Count == 0)
+                {
+                    return;
+                }
+
+                sourceRowId = related.First.Value;
+            }
+
+            PnPRow sourceRow = database.GetRow(sourceRowId);
+            if (sourceRow != null && sourceRow.Table.DataTable.Columns.Contains(definition.SourceProperty.PropertyName))
+            {
+                row[propertyName] = sourceRow[definition.SourceProperty.PropertyName];
+            }
+        }
+
         /// <summary>Template of new drawings of the part, relative to the project folder.</summary>
         public string DwtTemplateFile { get; set; }
 

@@ -1,10 +1,11 @@
 // Stand-in for the CAD host's Plant add-on API (Autodesk.ProcessPower.ProjectManager): a plain replacement so the plug-ins compile and run without the CAD host; only the members this project calls.
 using System;
-using System.Collections.Specialized;
+using System.Collections.Generic;
+using System.Linq;
 
 namespace Autodesk.ProcessPower.ProjectManager
 {
-    /// <summary>A named data view of a project part: the class levels it shows and its scope.</summary>
+    /// <summary>A named data view of a project part: its id, the class levels it shows and its scope.</summary>
     public class ProjectDataView : ICloneable
     {
         public ProjectDataView(string name)
@@ -12,16 +13,15 @@ namespace Autodesk.ProcessPower.ProjectManager
             Name = name;
         }
 
+        public string Id { get; set; } = Guid.NewGuid().ToString();
         public string Name { get; set; }
-        public StringCollection Levels { get; set; } = new StringCollection();
-        public string Scope { get; set; }
+        public List<ProjectDataViewLevel> Levels { get; set; } = new List<ProjectDataViewLevel>();
+        public ProjectDataViewScope Scope { get; set; }
 
         public object Clone()
         {
-            var levels = new StringCollection();
-            foreach (string level in Levels)
-                levels.Add(level);
-            return new ProjectDataView(Name) { Levels = levels, Scope = Scope };
+            var levels = Levels.Select(l => new ProjectDataViewLevel(l.Object, l.Property)).ToList();
+            return new ProjectDataView(Name) { Id = Id, Levels = levels, Scope = Scope };
         }
     }
 }
