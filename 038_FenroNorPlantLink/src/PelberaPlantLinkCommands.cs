@@ -167,7 +167,7 @@ namespace FenroNor.PlantLink
 
         /// <summary>
         /// Returns null when the license is valid. Otherwise it returns the upper-cased names of
-        /// the Commands class's command methods, excluding the ones always available.
+        /// this class's command methods, excluding the ones always available.
         /// </summary>
         public static List<string> GetACPCommandsList(List<string> commandsAlwaysAvailable, bool isValidLicense)
         {
@@ -180,8 +180,8 @@ namespace FenroNor.PlantLink
             // always-available list.
             if (_acpCommandsList == null)
             {
-                // Get all static methods in class Commands
-                MethodInfo[] infos = typeof(Commands).GetMethods(BindingFlags.Public | BindingFlags.Static);
+                // Get all static methods of this commands class
+                MethodInfo[] infos = typeof(PelberaPlantLinkCommands).GetMethods(BindingFlags.Public | BindingFlags.Static);
                 foreach (MethodInfo m in infos)
                 {
                     foreach (CustomAttributeData attr in m.CustomAttributes)

@@ -25,5 +25,11 @@ namespace FenroNor.AcPlant.DataViews
             MergeSymbolRows = groupSymbols;
             SymbolRowsDrawingNumberDelimiter = symbolDrawingNumberDelimiter;
         }
+
+        /// <summary>
+        /// Whether the tables get a drawing number column of their own; the class tree tables carry
+        /// the drawing columns of their query only, which is what the data manager asks for (false).
+        /// </summary>
+        public bool AddDrawingNumberColumnFlag { get; set; }
     }
 }

@@ -136,6 +136,20 @@ namespace FenroNor.AcPlant.Database
 
         public IClassDefinition GetDrawingsClassDefinition() => GetClassDefinition(PnP3dDatabase.PnPDrawings);
 
+        /// <summary>The class of the piping connectors (P3dConnector) of the part's database; null when it has none.</summary>
+        public IClassDefinition CreateP3DConnectorClassDefinition() => GetClassDefinition("P3dConnector");
+
+        /// <summary>Where the P&amp;ID tag formats of the current project are kept (set by <see cref="AssemblePIDTagFormatsFilePath"/>).</summary>
+        public static string PIDTagFormatsFilePath { get; private set; }
+
+        /// <summary>Points <see cref="PIDTagFormatsFilePath"/> at PIDTagFormats.xml in the ACPlantTools folder of the project.</summary>
+        public static void AssemblePIDTagFormatsFilePath(string projectFolder)
+        {
+            PIDTagFormatsFilePath = string.IsNullOrEmpty(projectFolder)
+                ? null
+                : Path.Combine(projectFolder, StringConstants.ACPlantToolsFolderName, "PIDTagFormats.xml");
+        }
+
         public bool AreClassesRelated(string baseClass, string derivedClass) => PnPDatabase.Tables[derivedClass]?.IsKindOf(baseClass) ?? false;
 
         public bool IsClassPropertyDefined(string className, string propertyName) => PnPDatabase.Tables[className]?.Columns.Contains(propertyName) ?? false;

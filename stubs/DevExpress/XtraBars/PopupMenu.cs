@@ -11,12 +11,14 @@ using DevExpress.Utils;
 namespace DevExpress.XtraBars
 {
     /// <summary>A context menu of bar items, shown through a WinForms context menu strip.</summary>
-    public class PopupMenu : Component
+    public class PopupMenu : Component, ISupportInitialize
     {
         private ContextMenuStrip _strip;
         public PopupMenu() { ItemLinks = new BarItemLinkCollection(this); LinksPersistInfo = new LinksInfo(ItemLinks); }
         public PopupMenu(IContainer container) : this() { container?.Add(this); }
         public PopupMenu(BarManager manager) : this() { Manager = manager; }
+        public void BeginInit() { }
+        public void EndInit() { }
         public BarManager Manager { get; set; }
         public string Name { get; set; }
         public BarItemLinkCollection ItemLinks { get; }

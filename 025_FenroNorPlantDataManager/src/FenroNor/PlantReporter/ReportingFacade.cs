@@ -330,6 +330,35 @@ namespace FenroNor.PlantReporter
             }
         }
 
+        /// <summary>
+        /// Lets the user edit the value of a bound, writable property of the row that the control
+        /// last printed; the new value goes to the changes manager and the preview is built again.
+        /// </summary>
+        private void OnBoundCtrl_PreviewDoubleClick(object sender, EventArgs e)
+        {
+            XRControl control = sender as XRControl;
+            ControlInfo controlInfo = control?.Tag as ControlInfo;
+            PelberaDataRow dataRow = controlInfo?.DataRow;
+            if (dataRow == null)
+                return;
+
+            if (!GetControlBoundPropertyInfo(control, dataRow, out string propertyName, out bool isReadOnly, out bool isRelatedColumn)
+                || string.IsNullOrEmpty(propertyName) || isReadOnly || isRelatedColumn)
+                return;
+
+            var changesManager = Manager.Instance.CurrentProject.ActivePart.ChangesManager;
+            object oldValue = changesManager.GetObjectProperty(dataRow.PlantObjectId, propertyName);
+            using (var editor = new ReportDataEditor(dataRow.PlantObjectId, propertyName, propertyName, oldValue?.ToString() ?? string.Empty))
+            {
+                if (editor.ShowDialog() != System.Windows.Forms.DialogResult.OK)
+                    return;
+                if (Equals(editor.NewValue, oldValue?.ToString() ?? string.Empty))
+                    return;
+                changesManager.SetNewData(dataRow.PlantObjectId, propertyName, editor.NewValue);
+            }
+            Preview();
+        }
+
         void OnDocViewer_Scroll(object sender, System.Windows.Forms.ScrollEventArgs e)
         {
             _previousScrollPosition = e.NewValue;

@@ -55,6 +55,8 @@ namespace DevExpress.XtraReports.UI
         public event BeforePrintEventHandler BeforePrint;
         public event EventHandler AfterPrint;
         public event PrintOnPageEventHandler PrintOnPage;
+        /// <summary>Raised when the printed control is double-clicked in a document preview.</summary>
+        public event EventHandler PreviewDoubleClick;
 
         /// <summary>This control and all controls inside it.</summary>
         public IEnumerable<T> AllControls<T>() where T : XRControl
@@ -71,5 +73,6 @@ namespace DevExpress.XtraReports.UI
         internal bool RaiseBeforePrint() { var e = new CancelEventArgs(); BeforePrint?.Invoke(this, e); return !e.Cancel; }
         internal void RaiseAfterPrint() => AfterPrint?.Invoke(this, EventArgs.Empty);
         internal void RaisePrintOnPage(int page, int count) => PrintOnPage?.Invoke(this, new PrintOnPageEventArgs(page, count));
+        internal void RaisePreviewDoubleClick() => PreviewDoubleClick?.Invoke(this, EventArgs.Empty);
     }
 }

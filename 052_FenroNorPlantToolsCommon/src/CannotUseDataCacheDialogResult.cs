@@ -1,3 +1,5 @@
+// Kept in FenroNor.PlantToolsCommon (the lowest assembly that its callers and Cloud.Dialogs reach)
+// under the namespace of the data cache library, which its callers import.
 namespace FenroNor.DataCacheLibrary
 {
     /// <summary>
