@@ -22,11 +22,13 @@ namespace FenroNor.AcPlant.DataViews
 
             public CustomViewInfo(DataViewScope scope, string name)
             {
-                Scope = scope;
+                ViewScope = scope;
                 Name = name;
             }
 
-            public DataViewScope Scope { get; }
+            public DataViewScope ViewScope { get; }
+
+            public bool IsDrawingScope => ViewScope == DataViewScope.Drawing;
 
             public string Name { get; }
 
@@ -50,7 +52,7 @@ namespace FenroNor.AcPlant.DataViews
         public CustomDataView(IDatabase_ database, bool readOnlyMode, CustomViewInfo customViewInfo, StringCollection drawingIds, bool is2009,
             List<PlantObjectId> filteredObjectIds, DataViewObjectType dataViewObjectTypeFlag, INPOUtils npoxUtils)
             : base(database, readOnlyMode, filteredObjectIds, dataViewObjectTypeFlag, false,
-                  customViewInfo.Scope == DataViewScope.Drawing ? drawingIds : null, npoxUtils)
+                  customViewInfo.IsDrawingScope ? drawingIds : null, npoxUtils)
         {
             _info = customViewInfo;
         }
