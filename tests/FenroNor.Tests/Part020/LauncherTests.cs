@@ -20,8 +20,7 @@ namespace FenroNor.Tests.Part020
             public Launcher(string module, string settingsFileName)
             {
                 Module = module;
-                Dir = Path.Combine(Path.GetTempPath(), "launch_" + Guid.NewGuid().ToString("N"));
-                Directory.CreateDirectory(Dir);
+                Dir = TestPaths.NewTempDir("launch_");
                 File.Copy(Path.Combine(TestPaths.BinDir, module + ".exe"), Path.Combine(Dir, module + ".exe"));
                 foreach (string mode in new[] { "FrameWork", "NetCore" })
                 {

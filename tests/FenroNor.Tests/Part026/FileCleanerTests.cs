@@ -14,8 +14,7 @@ namespace FenroNor.Tests.Part026
 
         private static string NewFolder(params string[] files)
         {
-            string dir = Path.Combine(Path.GetTempPath(), "fc_" + Guid.NewGuid().ToString("N"));
-            Directory.CreateDirectory(dir);
+            string dir = TestPaths.NewTempDir("fc_");
             foreach (string f in files) File.WriteAllText(Path.Combine(dir, f), "x");
             return dir;
         }
