@@ -214,8 +214,8 @@ namespace FenroNor.PlantDataManager
             this._replaceToolStripBtn.Enabled = false;
             this._addNGNPOToolStripBtn.Enabled = enable && IsAddingNGNPOEnabled;
             this._addGNPOToolStripBtn.Enabled = enable && IsAddingGNPOEnabled;
-            // Relationship types apply only to NG parts that have a database loaded.
-            this._relTypesToolStripButton.Enabled = enable && CurrentDatabase != null && ActivePart.PartType == ProjectPartType.Unknown;
+            // Relationship types apply only to the P&ID part, when it has a database loaded.
+            this._relTypesToolStripButton.Enabled = enable && CurrentDatabase != null && ActivePart.PartType == ProjectPartType.PnId;
             this._exportToolStripBtn.Enabled = enable && vh != null;
             this._importToolStripBtn.Enabled = enable && vh != null;
             this._freezePanesToolStripDropDownBtn.Enabled = enable && vh != null;

@@ -292,7 +292,7 @@ internal partial class MainForm : XtraFormWithHelpButton, IPalettesControler
   private void OnPidRadioBtn_CheckedChanged(object sender, EventArgs e)
   {
     _dataViewsContainer.SaveDataGridViewColumnsSettings();
-    ProjectPartType partType = _radioGroup.SelectedIndex == 0 ? ProjectPartType.PnId : ProjectPartType.Unknown;
+    ProjectPartType partType = _radioGroup.SelectedIndex == 0 ? ProjectPartType.PnId : ProjectPartType.Piping;
     if (CurrentProject != null && CurrentProject.ActivePartType != partType)
     {
       CurrentProject.SetActivePartType(partType, DataViewType.ProjectData);

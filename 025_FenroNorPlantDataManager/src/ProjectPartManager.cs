@@ -341,14 +341,14 @@ namespace FenroNor.PlantDataManager
         internal CategorizedProperties GetDrawingProperties(string dwgGuid) => ProjectPart.GetDrawingProperties(dwgGuid);
 
         /// <summary>
-        /// Only piping and plant parts get a relationship-types template. Other part types do
+        /// The P&amp;ID and piping parts get their relationship-types templates. Other part types do
         /// nothing.
         /// </summary>
         internal void CreateACPDatabase()
         {
             string projectFolder = ProjectManager.ProjectFolder;
 
-            if (ProjectPart.PartType == ProjectPartType.Piping)
+            if (ProjectPart.PartType == ProjectPartType.PnId)
             {
                 ProjectPart.Database.CreateACPDatabase(projectFolder, Manager.TemplatePidRelationshipTypesFileName);
             }

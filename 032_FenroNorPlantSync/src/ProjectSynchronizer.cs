@@ -489,17 +489,18 @@ namespace FenroNor.PlantSync
         /// <returns>the synchronization result of the target project</returns>
         internal ProjectSyncResult Synchronize(string backupFileNameFormat, bool archiveBackupFile, int currentProjectIndex, int totalProjects)
         {
-            var syncRes = new ProjectSyncResult(TargetProject.Name, TargetProject.ProjectPath);
+            // A target that could not be loaded has no project: its result names the path given.
+            var syncRes = IsErrorState ? new ProjectSyncResult(GetTargetProjectName(), _tgtProjectPath) : new ProjectSyncResult(TargetProject.Name, TargetProject.ProjectPath);
+            if (IsErrorState)
+            {
+                syncRes.SetErrorState(Error);
+                return syncRes;
+            }
 
             //First we have to obtain write privilege
             if (!TargetProject.CheckOutProject(currentProjectIndex, totalProjects))
             {
                 syncRes.SetErrorState(new PlantSyncException(PlantToolsResources.SyncEx_CannotCheckOutTargetProject));
-                return syncRes;
-            }
-            if (IsErrorState)
-            {
-                syncRes.SetErrorState(Error);
                 return syncRes;
             }
             // With no pending changes, nothing is backed up, synchronized or saved. An empty,
@@ -652,7 +653,7 @@ namespace FenroNor.PlantSync
                 }
                 Log.Error("[Synchronize] - exception", ex);
                 syncRes.SetErrorState(new PlantSyncException(
-                    string.Format(PlantToolsResources.SyncEx_CannotSaveModifiedTargetProject,ex.Message), ex));
+                    string.Format(PlantToolsResources.SyncEx_CannotSaveModifiedTargetProject, TargetProject.Name, TargetProject.PnIdProjectPart.DataCacheFile, ex.Message), ex));
             }
             finally
             {

@@ -209,7 +209,7 @@ namespace FenroNor.PlantSpecDriven
             {
                 // This throws when no project manager is loaded. Any standard that names neither
                 // Metric nor Imperial counts as not metric.
-                var standardAsString = CurrentProjectManager.PnIdProjectPart.Project.ProjectStandardAsString;
+                var standardAsString = CurrentProjectManager.PidProjectPartManager.Project.ProjectStandardAsString;
                 if (standardAsString.Contains("Metric"))
                 {
                     return true;
@@ -283,7 +283,7 @@ namespace FenroNor.PlantSpecDriven
         {
             try
             {
-                Utils.InitDefaultWaitFormLocation();
+                PlantToolsCommon.Utils.InitDefaultWaitFormLocation();
                 PlantSpecDrivenExtApp.AddModulDirectory(AutoCADVersionHelper.GetGlobalLibAutoCADVersionSubPath(PlantSpecDrivenExtApp.GeneralDllPath));
                 SettingsManager.Instance.CollaborationUtils = new CollaborationUtils();
                 SettingsManager.Instance.MiscUtils = new MiscUtils();

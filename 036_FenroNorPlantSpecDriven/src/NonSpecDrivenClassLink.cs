@@ -14,7 +14,7 @@ namespace FenroNor.PlantSpecDriven
     /// <summary>
     /// A pair of a specificly configured P&amp;ID class and a specificly configured P&amp;ID objects class.
     /// </summary>
-    internal partial class NonSpecDrivenClassLink : INonSpecLink
+    internal partial class NonSpecDrivenClassLink : INonSpecLink, IBaseLink
     {
         #region Fields
 
@@ -233,6 +233,46 @@ namespace FenroNor.PlantSpecDriven
                 this.LinkNozzles(actDoc, activeP3DDataLinkManager, pidPoi);
 
             }
+        }
+
+        /// <summary>
+        /// Links a P&amp;ID nozzle to the 3D nozzle the user picks, as equipment is linked to picked
+        /// 3D equipment: a pick that is no 3D nozzle is refused with an info dialog.
+        /// </summary>
+        private void LinkNozzles(Autodesk.AutoCAD.ApplicationServices.Document actDoc, DataLinksManager activeP3DDataLinkManager, PlantObjectId pidPoi)
+        {
+            actDoc.Editor.SetImpliedSelection(Array.Empty<Autodesk.AutoCAD.DatabaseServices.ObjectId>());
+
+            var opts = new Autodesk.AutoCAD.EditorInput.PromptSelectionOptions
+            {
+                AllowDuplicates = false,
+                AllowSubSelections = true,
+                SingleOnly = true,
+                MessageForAdding = "\nSelect 3D Nozzle:",
+            };
+
+            var selRes = actDoc.Editor.GetSelection(opts);
+            if (selRes.Status != Autodesk.AutoCAD.EditorInput.PromptStatus.OK)
+            {
+                return;
+            }
+
+            var activeP3DRowId = activeP3DDataLinkManager.ObjectIdToRowId(selRes.Value[0].ObjectId);
+            if (activeP3DRowId == -1)
+            {
+                return;
+            }
+
+            if (!activeP3DDataLinkManager.IsObjectOfType(activeP3DRowId, "Nozzle"))
+            {
+                PlantToolsCommon.GenericDialog.ShowInfo(900,
+                    PlantToolResources.Resources.PlantToolsResources.Msg_ConnectNozzleToNozzle_MainContruction,
+                    PlantToolResources.Resources.PlantToolsResources.Msg_ConnectNozzleToNozzle_Content0);
+                return;
+            }
+
+            this.ConnectPIDAndP3DObjects(pidPoi, activeP3DRowId);
+            this.TransferPropertiesFromPIDToP3D(pidPoi, activeP3DRowId);
         }
 
         /// <summary>
@@ -566,7 +606,7 @@ namespace FenroNor.PlantSpecDriven
 
             // Throws when the 3D object lacks the link property, before any value is written.
             SpecDrivenClassLink.CheckForExistingPropertyForObject(p3dRowId, PipingDataLinksMng, p3D_PIDPnPIDProperty,
-                                                                  throwException: true);
+                                                                  baseTablesFirst: true);
             return p3D_PIDPnPIDProperty;
         }
 

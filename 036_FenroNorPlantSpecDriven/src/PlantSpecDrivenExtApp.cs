@@ -20,7 +20,7 @@ using log4net.Repository;
 
 using FenroNor.PlantToolLogger;
 
-[assembly: CommandClass(typeof(PlantSpecDrivenExtApp))]
+[assembly: CommandClass(typeof(PlantSpecDrivenCommands))]
 [assembly: ExtensionApplication(typeof(PlantSpecDrivenExtApp))]
 namespace FenroNor.PlantSpecDriven
 {

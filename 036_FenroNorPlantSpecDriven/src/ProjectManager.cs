@@ -340,7 +340,7 @@ namespace FenroNor.PlantSpecDriven
         {
             // Matching is case-insensitive; a part-type string that does not parse, including an
             // empty one, gives Invalid.
-            if (Enum.TryParse(doc.GetDocumentProjectPartType(), true, out ProjectPartType partType))
+            if (Enum.TryParse(PnPProjectUtils.GetDocumentProjectPartType(doc), true, out ProjectPartType partType))
                 return partType;
             return ProjectPartType.Unknown;
         }
@@ -352,7 +352,7 @@ namespace FenroNor.PlantSpecDriven
         {
             // Both conditions are needed: a drawing of another project with a matching prefix must
             // not count.
-            return doc.DoesDocumentBelongToCurrentProject(out string prefix, out _) == DwgProject.CURRENT_PROJECT && prefix == PnIdPart;
+            return PnPProjectUtils.DoesDocumentBelongToCurrentProject(doc, out string prefix, out _) == DwgProject.CurrentProject && prefix == PnIdPart;
         }
 
         /// <summary>
@@ -360,7 +360,7 @@ namespace FenroNor.PlantSpecDriven
         /// <param name="doc">The document to query.</param>
         public static bool DoesDocumentBelongToPipingProjectPart(Document doc)
         {
-             return doc.DoesDocumentBelongToCurrentProject(out string prefix, out _) == DwgProject.CURRENT_PROJECT && prefix == PipingPart;
+             return PnPProjectUtils.DoesDocumentBelongToCurrentProject(doc, out string prefix, out _) == DwgProject.CurrentProject && prefix == PipingPart;
         }
 
         #endregion

@@ -50,7 +50,7 @@ namespace FenroNor.PlantSpecDriven {
             var isPartDatabase = (partType == ProjectPartType.Piping);
             var supportsPartACP = isProjectDatabase || isPartDatabase;
             var pnpDb = _dlm.GetPnPDatabase();
-            _database = new PlantDatabase(pnpDb, _prjMng.ProjectLocalizationManager, partName, _prjMng.ProjectFolder, supportsPartACP, projectPartRules, false);
+            _database = new PlantDatabase(pnpDb, _prjMng.ProjectLocalizationManager, partName);
             _database.NPOxUtils = prjMng.NPOxUtils;
 
             // Event sync, tagging and acquisition are wired up only for the whole-project part,
@@ -214,7 +214,7 @@ namespace FenroNor.PlantSpecDriven {
                     var viL = new CustomViewItem.Level(PnPCustomViewLevel.Object, PnPCustomViewLevel.Property);
                     levels.Add(viL);
                 }
-                var isProjectScope = PnPCustomView.Scope == Autodesk.ProcessPower.ProjectManager.ProjectDataViewScope.ProjectScope;
+                var isProjectScope = PnPCustomView.Scope == Autodesk.ProcessPower.ProjectManager.ProjectDataViewScope.Project;
                 var viewItem = new CustomViewItem(this, PnPCustomView.Name, isProjectScope, PnPCustomView.Id, levels);
                 pnpViews.Add(viewItem);
             }
@@ -270,8 +270,35 @@ namespace FenroNor.PlantSpecDriven {
         AcquisitionMode IObjectDataAccessor.GetAcquisitionMode_Xml(PlantObjectId plantObjId, string propertyName) => _database.GetAcquisitionMode_Xml(plantObjId, propertyName);
         void IObjectDataAccessor.SetAcquisitionMode_Xml(PlantObjectId plantObjId, string propertyName, AcquisitionMode newAcquisitionMode) => _database.SetAcquisitionMode_Xml(plantObjId, propertyName, newAcquisitionMode);
 
-        // The project tree of this plug-in is built by its own TreeDataModel; nothing here asks the part for it.
-        DrawingsAndFoldersProjectItem IProjectPart_.GetDrawingsAndFolders() => throw new NotSupportedException(nameof(IProjectPart_.GetDrawingsAndFolders));
+        /// <summary>The drawings of the part in their project folders, as a tree.</summary>
+        DrawingsAndFoldersProjectItem IProjectPart_.GetDrawingsAndFolders()
+        {
+            var childItems = new Collection<ProjectItem>();
+            foreach (Autodesk.ProcessPower.ProjectManager.PnPProjectItem item in _project.ProjectItems)
+            {
+                CollectDrawingsAndFolders(item, childItems);
+            }
+
+            return new DrawingsAndFoldersProjectItem(this, childItems);
+        }
+
+        private void CollectDrawingsAndFolders(Autodesk.ProcessPower.ProjectManager.PnPProjectItem prjItem, Collection<ProjectItem> childItems)
+        {
+            if (prjItem is Autodesk.ProcessPower.ProjectManager.PnPProjectDrawing dwg)
+            {
+                childItems.Add(new DrawingFileProjectItem(this, dwg.ResolvedFilePath, dwg.RelativeFileName, dwg.UniversalFileName, dwg.ResolvedFilePath, dwg.Guid, dwg.Title, dwg.Name));
+            }
+            else if (prjItem is Autodesk.ProcessPower.ProjectManager.PnPProjectFolder folder)
+            {
+                var folderItem = new FolderProjectItem(this, folder.Name, folder.ResolvedFolderPath, folder.RelativeFolderPath, folder.UniversalFileName);
+                foreach (Autodesk.ProcessPower.ProjectManager.PnPProjectItem child in folder.Children ?? new List<Autodesk.ProcessPower.ProjectManager.PnPProjectItem>())
+                {
+                    CollectDrawingsAndFolders(child, folderItem.ChildItems);
+                }
+
+                childItems.Add(folderItem);
+            }
+        }
 
         public string GetObjectPropertyAsString(PlantObjectId objId, string propName) {
             var propValue = GetObjectProperty(objId, propName);

@@ -495,7 +495,7 @@ namespace FenroNor.PlantSpecDriven
                                                 // Only assets whose style marks them as segment
                                                 // breakers are passed on; other erased objects do
                                                 // not trigger the attribute flow.
-                                                if (assetStyle.JoinType == JoinType.SegmentBreaker)
+                                                if (assetStyle.JoinType == Autodesk.ProcessPower.Styles.JoinType.SegmentBreaker)
                                                     assetsFromSelSet.Add(obj);
                                             }
                                         }

@@ -537,7 +537,7 @@ namespace FenroNor.PlantSpecDriven
         {
             StringCollection classList = new StringCollection() { className };
             StringCollection styleNames;
-            StyleUtil.GetStylesForClassName(out styleNames, classList, StyleType.GraphicalStyle, false);
+            StyleUtil.GetStylesForClassName(out styleNames, classList, Autodesk.ProcessPower.Styles.StyleType.GraphicalStyle, false);
             // A null result from StyleUtil is passed straight through. Only an empty collection
             // triggers the derived-class fallback.
             if (styleNames != null && styleNames.Count < 1)

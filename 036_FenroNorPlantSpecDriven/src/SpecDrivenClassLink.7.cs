@@ -414,6 +414,24 @@ namespace FenroNor.PlantSpecDriven
         }
 
         /// <summary>
+        /// The caption of a column of the table from the first string table (in the given order)
+        /// that has one; null when none has.
+        /// </summary>
+        private static string GetDisplayName(AppStringTableReader stringTableReader, PnPTable table, string columnName, List<AppStringTableReader.StringTableType> types)
+        {
+            foreach (var type in types)
+            {
+                string displayName = null;
+                if (stringTableReader.FindLocalizedString(type, table.Name, columnName, ref displayName) && !string.IsNullOrWhiteSpace(displayName))
+                {
+                    return displayName;
+                }
+            }
+
+            return null;
+        }
+
+        /// <summary>
         /// Provide caption for the database table columns.
         /// </summary>
         /// <param name="dt">the "DataTable" instance.</param>

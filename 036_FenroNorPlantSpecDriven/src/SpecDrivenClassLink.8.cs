@@ -758,4 +758,107 @@ internal partial class SpecDrivenClassLink : ISpecLink
         p3MainObjectId = ObjectId.Null;
         return IsPartConnectedWithOtherPart(doc, pipeObjId, port, out p3dFlangeObjId, out p3dEqObjId, out p3dEqPort, out p3MainObjectId, false);
     }
+
+    /// <summary>
+    /// Follows the pipe's connection at the port, through a connector (gasket, bolts) if there is
+    /// one, to the part joined there. Without <paramref name="equipmentOnly"/> that part is the
+    /// flange and the main object. With it, the answer is true only when that part, or the part
+    /// joined to its other end, is equipment: then the equipment is the main object and its port
+    /// the equipment port, and a part in between is the flange.
+    /// </summary>
+    private bool IsPartConnectedWithOtherPart(Document doc, ObjectId pipeObjId, Port port, out ObjectId p3dFlangeObjId, out ObjectId p3dEqObjId, out Port p3dEqPort, out ObjectId p3MainObjectId, bool equipmentOnly)
+    {
+        p3dFlangeObjId = ObjectId.Null;
+        p3dEqObjId = ObjectId.Null;
+        p3dEqPort = null;
+        p3MainObjectId = ObjectId.Null;
+
+        var connectionManager = new ConnectionManager();
+        Pair joined;
+        using (var tr = doc.TransactionManager.StartOpenCloseTransaction())
+        {
+            joined = GetPartJoinedAt(tr, connectionManager, pipeObjId, port?.Name);
+            tr.Commit();
+        }
+
+        if (joined == null)
+        {
+            return false;
+        }
+
+        if (!equipmentOnly)
+        {
+            p3dFlangeObjId = joined.ObjectId;
+            p3MainObjectId = joined.ObjectId;
+            return true;
+        }
+
+        if (PipingDataLinksMng.IsObjectOfType(joined.ObjectId, "Equipment"))
+        {
+            p3dEqObjId = joined.ObjectId;
+            p3dEqPort = joined.Port;
+            p3MainObjectId = joined.ObjectId;
+            return true;
+        }
+
+        using (var tr = doc.TransactionManager.StartOpenCloseTransaction())
+        {
+            foreach (Connection connection in connectionManager.GetConnections(joined.ObjectId))
+            {
+                Pair mine = connection.ObjectId1 == joined.ObjectId ? connection.Pair1 : connection.Pair2;
+                if (mine.Port?.Name == joined.Port?.Name)
+                {
+                    continue;
+                }
+
+                Pair beyond = GetPartJoinedAt(tr, connectionManager, joined.ObjectId, mine.Port?.Name);
+                if (beyond != null && PipingDataLinksMng.IsObjectOfType(beyond.ObjectId, "Equipment"))
+                {
+                    p3dFlangeObjId = joined.ObjectId;
+                    p3dEqObjId = beyond.ObjectId;
+                    p3dEqPort = beyond.Port;
+                    p3MainObjectId = beyond.ObjectId;
+                    tr.Commit();
+                    return true;
+                }
+            }
+
+            tr.Commit();
+        }
+
+        return false;
+    }
+
+    /// <summary>The part (and its port) joined to the object at its port, looking through a connector; null when there is none.</summary>
+    private static Pair GetPartJoinedAt(Transaction tr, ConnectionManager connectionManager, ObjectId objectId, string portName)
+    {
+        foreach (Connection connection in connectionManager.GetConnections(objectId))
+        {
+            bool first = connection.ObjectId1 == objectId;
+            Pair mine = first ? connection.Pair1 : connection.Pair2;
+            Pair other = first ? connection.Pair2 : connection.Pair1;
+            if (mine.Port?.Name != portName)
+            {
+                continue;
+            }
+
+            if (tr.GetObject(other.ObjectId, OpenMode.ForRead) is Connector)
+            {
+                foreach (Connection through in connectionManager.GetConnections(other.ObjectId))
+                {
+                    Pair beyond = through.ObjectId1 == other.ObjectId ? through.Pair2 : through.Pair1;
+                    if (beyond.ObjectId != objectId)
+                    {
+                        return beyond;
+                    }
+                }
+
+                return null;
+            }
+
+            return other;
+        }
+
+        return null;
+    }
 }

@@ -23,7 +23,7 @@ namespace FenroNor.PlantDataManagerPlugin
 
             // Only property acquisition rules are converted; every other PnPRule kind in
             // project.Rules is skipped without notice.
-            foreach (PnPRule rule in project.Rules)
+            foreach (PnPAcquisitionRule rule in project.Rules)
             {
                 if (rule is PnPPropertyAcquisitionRule acquisitionRule)
                 {
@@ -82,13 +82,13 @@ namespace FenroNor.PlantDataManagerPlugin
                 TriggerAction triggerAction;
                 switch (trigger.Action)
                 {
-                    case PnPTriggerAction.triggerActionInsert:
-                        triggerAction = TriggerAction.Insert;
+                    case PnPTriggerAction.Insert:
+                        triggerAction = TriggerAction.New;
                         break;
-                    case PnPTriggerAction.triggerActionUpdate:
+                    case PnPTriggerAction.Update:
                         triggerAction = TriggerAction.Update;
                         break;
-                    case PnPTriggerAction.triggerActionDelete:
+                    case PnPTriggerAction.Delete:
                         triggerAction = TriggerAction.Delete;
                         break;
                     default:
@@ -100,19 +100,19 @@ namespace FenroNor.PlantDataManagerPlugin
                 TriggerTarget triggerTarget;
                 switch (trigger.Target)
                 {
-                    // Plant target names differ from the internal ones: attributes map to Table,
-                    // attribute column to Column, tag to Object, and tag attribute to Property.
+                    // The P&ID targets all concern the triggering object itself: its attributes, attribute
+                    // column, tag and tag attribute all map to Self.
                     case PnPTargetObject.triggerTargetAttributes:
-                        triggerTarget = TriggerTarget.Table;
+                        triggerTarget = TriggerTarget.Self;
                         break;
                     case PnPTargetObject.triggerTargetAttributeColumn:
-                        triggerTarget = TriggerTarget.Column;
+                        triggerTarget = TriggerTarget.Self;
                         break;
                     case PnPTargetObject.triggerTargetTag:
-                        triggerTarget = TriggerTarget.Object;
+                        triggerTarget = TriggerTarget.Self;
                         break;
                     case PnPTargetObject.triggerTargetTagAttribute:
-                        triggerTarget = TriggerTarget.Property;
+                        triggerTarget = TriggerTarget.Self;
                         break;
                     default:
                         throw new ArgumentOutOfRangeException();

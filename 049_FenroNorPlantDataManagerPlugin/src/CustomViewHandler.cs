@@ -54,7 +54,7 @@ namespace FenroNor.PlantDataManagerPlugin
         {
             get
             {
-                return (_customViewDefinition.ViewScope == DataViewScope.ProjectScope);
+                return (_customViewDefinition.ViewScope == DataViewScope.Project);
             }
         }
 

@@ -108,12 +108,12 @@ namespace FenroNor.PlantDataManagerPlugin
             // 1) Liste der Dateien vom DataCacheFilesCollector abholen
             _dataCacheFiles = DataCacheFilesCollector.Collect(
                 plantProject:      _prjMng.PlantProject,
-                userName:          _prjMng.User,
+                user:              _prjMng.User,
                 password:          _prjMng.Password,
-                projectManager:    _prjMng,
-                includeUsers: true,
-                includeGlobalIgnore: false,
-                includeCurrent:      true
+                plantProject_:    _prjMng,
+                useDataCaches: true,
+                downloadDataCaches: false,
+                purge:      true
             );
 
             // 2) Wir prüfen, ob für *irgendein* DataCache bereits LockedOrCheckedOutBy != null ist:
@@ -327,12 +327,12 @@ namespace FenroNor.PlantDataManagerPlugin
             // entries.
             _dataCacheFiles = DataCacheFilesCollector.Collect(
                 plantProject:      _prjMng.PlantProject,
-                userName:          _prjMng.User,
+                user:              _prjMng.User,
                 password:          _prjMng.Password,
-                projectManager:    _prjMng,
-                includeUsers:      false,
-                includeGlobalIgnore: false,
-                includeCurrent:      true
+                plantProject_:    _prjMng,
+                useDataCaches:      false,
+                downloadDataCaches: false,
+                purge:      true
             );
 
             DataCacheFilesChanged?.Invoke(this, EventArgs.Empty);
@@ -573,12 +573,12 @@ namespace FenroNor.PlantDataManagerPlugin
             // Here includeCurrent is false, unlike the constructor and RefreshDataCacheFiles.
             _dataCacheFiles = DataCacheFilesCollector.Collect(
                 plantProject:      _prjMng.PlantProject,
-                userName:          _prjMng.User,
+                user:              _prjMng.User,
                 password:          _prjMng.Password,
-                projectManager:    _prjMng,
-                includeUsers:      false,
-                includeGlobalIgnore: false,
-                includeCurrent:      false
+                plantProject_:    _prjMng,
+                useDataCaches:      false,
+                downloadDataCaches: false,
+                purge:      false
             );
 
             DataCacheFilesChanged?.Invoke(this, EventArgs.Empty);

@@ -327,7 +327,7 @@ namespace FenroNor.PlantDataManagerPlugin
                 // through the LineGroup object id instead of FindAcPpObjectIds.
                 if ( objType == "PipeLineGroup" || objType == "SignalLineGroup" || objType == "P3dLineGroup" )
                 {
-                    List<int> dwgIds = Database.GetObjectDrawingIds( new PlantObjectId( rowId, PlantObjectType.LineGroup ) );
+                    List<int> dwgIds = Database.GetObjectDrawingIds( new PlantObjectId( rowId, PlantObjectType.Pipeline ) );
                     if ( dwgIds == null )
                         continue;
                     foreach ( int dwgId in dwgIds )
@@ -553,7 +553,7 @@ namespace FenroNor.PlantDataManagerPlugin
                                     // held back in tagChanges until every drawing is done. In that
                                     // later loop, AssignProperty failures are ignored.
                                     if ( TagUtils.IsComplete( tagPropChange.PDMNewValue.ToString() ) &&
-                                        !IsTagUnique( tagPropChange.PDMNewValue.ToString(), rowIdBeingProcessed ) )
+                                        !TagManager.IsTagUnique( new PlantObjectId( rowIdBeingProcessed, PlantObjectType.Placed ), tagPropChange.PDMNewValue.ToString() ) )
                                     {
                                         if ( !tagChanges.ContainsKey( dwgId ) )
                                         {
@@ -570,11 +570,11 @@ namespace FenroNor.PlantDataManagerPlugin
 
                                 if ( change.IsAcquisitionModeChanged )
                                 {
-                                    if ( change.AcquisitionModeNewValue == AcquisitionMode.ManualChangeApplied )
+                                    if ( change.AcquisitionModeNewValue == AcquisitionMode.Override )
                                     {
                                         _projectPart.Project.SetAcquisitionStatus( rowIdBeingProcessed, change.PropertyName, AcquisitionStatus.ManualChangeApplied );
                                     }
-                                    else if ( change.AcquisitionModeNewValue == AcquisitionMode.ManualChangeOnGoing )
+                                    else if ( change.AcquisitionModeNewValue == AcquisitionMode.Acquire )
                                     {
                                         _projectPart.Project.SetAcquisitionStatus( rowIdBeingProcessed, change.PropertyName, AcquisitionStatus.ManualChangeOnGoing );
                                     }
@@ -869,7 +869,7 @@ namespace FenroNor.PlantDataManagerPlugin
             {
                 Document doc = OpenDrawing( acadObjId.DwgId, true );
                 ObjectId objId = _dlm.MakeAcDbObjectId( acadObjId );
-                ZoomToObject( acadObjId, objId, doc, _projectPart.Project );
+                FenroNor.AcPlant.Project.ProjectUtils.ZoomToObject( doc, objId, true, true );
             }
         }
 
@@ -1067,7 +1067,7 @@ namespace FenroNor.PlantDataManagerPlugin
                 {
                     if ( acqStatus.Value == AcquisitionStatus.ManualChangeOnGoing )
                     {
-                        return AcquisitionMode.ManualChangeOnGoing;
+                        return AcquisitionMode.Acquire;
                     }
                     else if ( acqStatus.Value == AcquisitionStatus.Software )
                     {
@@ -1075,7 +1075,7 @@ namespace FenroNor.PlantDataManagerPlugin
                     }
                     else
                     {
-                        return AcquisitionMode.ManualChangeApplied;
+                        return AcquisitionMode.Override;
                     }
                 }
             }
@@ -1143,7 +1143,7 @@ namespace FenroNor.PlantDataManagerPlugin
             List<ViewHandler> viewHandlers = new List<ViewHandler>();
             // Every handler gets the Pipe object type. P3D adds the area views, P&ID adds the
             // reports view, and custom views are added for both.
-            DataViewObjectType objType = DataViewObjectType.Pipe;
+            DataViewObjectType objType = DataViewObjectType.Placed;
             viewHandlers.Add( new ProjectViewHandler( _projectPart, ChangesManager, objType ) );
             viewHandlers.Add( new DrawingViewHandler( _projectPart, ChangesManager, objType ) );
             //P3D specific
@@ -1323,7 +1323,7 @@ namespace FenroNor.PlantDataManagerPlugin
         {
             get
             {
-                return AcPlant.Utils.IsCollaborationProject( _projectPart.PlantProject.ProjectFolder );
+                return PlantToolsCommon.Utils.IsCollaborationProject( _projectPart.PlantProject.ProjectFolder );
             }
         }
 
@@ -1355,7 +1355,7 @@ namespace FenroNor.PlantDataManagerPlugin
             }
 
             // Mark the drawing as changed so that saving it actually writes it.
-            AcPlant.Utils.ForceTouchedDrawingChanged( doc, true );
+            AcPlant.Database.DatabaseUtils.ForceTouchedDrawingChanged( doc, true );
 
             SaveDrawing( dwgId );
             return true;
@@ -1455,12 +1455,12 @@ namespace FenroNor.PlantDataManagerPlugin
             var fileStatus = VaultFileStatusMethods.GetVaultFileStatus( documentServer, file );
             // Check-out is allowed only for a known status that is not plain checked-in and has
             // none of the blocking flag bits set.
-            if ( fileStatus == CollaborationDataNodeBase.VaultFileStatus.NotDetermined ) return false;
-            if ( fileStatus == CollaborationDataNodeBase.VaultFileStatus.Checked_In ) return false;//(File is not checked out)
-            if ( ( fileStatus & CollaborationDataNodeBase.VaultFileStatus.Checked_Out_To_Another_User ) != 0 ) return false;
-            if ( ( fileStatus & CollaborationDataNodeBase.VaultFileStatus.Deleted_From_Server ) != 0 ) return false;
-            if ( ( fileStatus & CollaborationDataNodeBase.VaultFileStatus.Baseline_File_Not_In_Vault ) != 0 ) return false;
-            if ( ( fileStatus & CollaborationDataNodeBase.VaultFileStatus.Local_File_Deleted ) != 0 ) return false;
+            if ( fileStatus == CollaborationDataNodeBase.VaultFileStatus.None ) return false;
+            if ( fileStatus == CollaborationDataNodeBase.VaultFileStatus.NotCheckout ) return false;//(File is not checked out)
+            if ( ( fileStatus & CollaborationDataNodeBase.VaultFileStatus.CheckoutByOther ) != 0 ) return false;
+            if ( ( fileStatus & CollaborationDataNodeBase.VaultFileStatus.DeletedByServer ) != 0 ) return false;
+            if ( ( fileStatus & CollaborationDataNodeBase.VaultFileStatus.NoDocControl ) != 0 ) return false;
+            if ( ( fileStatus & CollaborationDataNodeBase.VaultFileStatus.OutOfSync_t ) != 0 ) return false;
             return true;
         }
 

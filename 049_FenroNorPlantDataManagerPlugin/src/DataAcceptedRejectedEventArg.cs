@@ -8,7 +8,8 @@ namespace FenroNor.PlantDataManagerPlugin
         internal enum OperationType
         {
             Accept,
-            Reject
+            Reject,
+            Undefined
         }
 
         private readonly OperationType m_opType;

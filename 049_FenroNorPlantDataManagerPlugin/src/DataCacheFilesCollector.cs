@@ -109,7 +109,7 @@ namespace FenroNor.PlantDataManagerPlugin
                         // A lock file that is already in use means the cache is open in online
                         // mode. The file is reported as updated so Collect shows it as locked, and
                         // no lock is created for it.
-                        if (DataCacheLock.IsDataCacheInUse(DataCacheLock.GetLockFilePath(file.ResolvedFilePath)))
+                        if (DataCacheLock.IsDataCacheInUse(DataCacheLock.GetLockFilePath(file.ResolvedFilePath), false))
                         {
                             // Don't use file. It is in use in online mode by PDM.
                             updatedItems.Add(file);
@@ -254,7 +254,7 @@ namespace FenroNor.PlantDataManagerPlugin
                     // A file that cannot be checked out is held by someone else in the cloud. If
                     // its local lock is not actively in use, the lock is taken over by deleting it
                     // and creating it anew. Otherwise the file is reported back as busy.
-                    if (!file.AvailableForCheckOut())
+                    if (!file.AvailableForCheckOut)
                     {
                         if (!DataCacheLock.IsDataCacheInUse(DataCacheLock.GetLockFilePath(file.AbsoluteFileName), true))
                         {
@@ -312,7 +312,7 @@ namespace FenroNor.PlantDataManagerPlugin
 
                     // Files that cannot be downloaded are returned so the caller can treat their
                     // users as having unavailable changes.
-                    if (!file.AvailableForDownload())
+                    if (!file.AvailableForDownload)
                     {
                         updatedItems.Add(file);
                         continue;
@@ -331,6 +331,25 @@ namespace FenroNor.PlantDataManagerPlugin
                 Log.Error(ex.Message, ex);
                 throw;
             }
+        }
+
+        /// <summary>
+        /// A handler over the project's user caches as they are on disk (orphan caches set aside),
+        /// each opened with the given credentials.
+        /// </summary>
+        private static DataCacheHandlerBase GetDataCacheHandler(string user, string password, IPlantProject_ plantProject_, PlantProject plantProject)
+        {
+            var dcDir = MultipleDataCacheHandler.GetDataCacheDirectory(plantProject.ProjectFolderPath);
+            var processors = new List<IADBProcessor>();
+            if (Directory.Exists(dcDir))
+            {
+                foreach (var file in OrphanDataCaches.Split(dcDir, SettingsManager.Instance.MiscUtils, out _))
+                {
+                    processors.Add(ADBProcessor.GetProcessor(file, user, password));
+                }
+            }
+
+            return new MultipleDataCacheHandler(processors, plantProject_, SettingsManager.Instance.CollaborationUtils, SettingsManager.Instance.MiscUtils);
         }
 
         internal static List<DataCacheFileInfo> Collect(PlantProject plantProject, string user, string password, IPlantProject_ plantProject_, bool useDataCaches, bool downloadDataCaches, bool purge)
@@ -689,7 +708,7 @@ namespace FenroNor.PlantDataManagerPlugin
                     return;
                 }
 
-                if (PnPProjectUtils.DoesDocumentBelongToCurrentProject(doc, out var projectPartName, out _) != DwgProject.Project)
+                if (PnPProjectUtils.DoesDocumentBelongToCurrentProject(doc, out var projectPartName, out _) != DwgProject.CurrentProject)
                 {
                     return;
                 }
@@ -989,7 +1008,7 @@ namespace FenroNor.PlantDataManagerPlugin
                     // A file that is not yet on the server is added as a new item and linked to
                     // the returned doc file instead of being checked in.
                     var newDocFile = documentServer.AddProjectItem(file, "Added by PDM Plugin", false, true, null, null, out _);
-                    file.UpdateProjectItem(newDocFile);
+                    CollaborationUtils.UpdateProjectItem(file, newDocFile);
                     return;
                 }
 
@@ -1037,7 +1056,7 @@ namespace FenroNor.PlantDataManagerPlugin
                         addDoCheckIn = true;
                     }
 
-                    pnPProjectFolder.UpdateProjectItem(myDocFolder);
+                    CollaborationUtils.UpdateProjectItem(pnPProjectFolder, myDocFolder);
 
                     if (addDoCheckIn)
                     {

@@ -76,7 +76,7 @@ namespace FenroNor.PlantDataManagerPlugin
 					PlantToolsResources.PDMImport_Progress_Phase,
 					PlantToolsResources.ImportProgress_Prepare,
 					_total,
-					showBar: true)
+					showPercentage: true)
 				{
 					AllowCancel = true,
 					StartPosition = FormStartPosition.CenterScreen

@@ -237,7 +237,7 @@ namespace FenroNor.PlantDataManagerPlugin
         {
             try
             {
-                AcPlant.Utils.InitDefaultWaitFormLocation();
+                PlantToolsCommon.Utils.InitDefaultWaitFormLocation();
                 PlantDataManagerExtApp.ModuleDirectories.Add(AutoCADVersionHelper.GetGlobalLibAutoCADVersionSubPath(PlantDataManagerExtApp.GeneralDllPath));
                 SettingsManager.Instance.CollaborationUtils = new PlantProjectCollaboration.CollaborationUtils();
                 SettingsManager.Instance.MiscUtils = new PlantProjectCollaboration.MiscUtils();
@@ -289,22 +289,22 @@ namespace FenroNor.PlantDataManagerPlugin
         {
             switch (status)
             {
-                case ChangeStatus.CsInserted:   // Inserted
+                case ChangeStatus.Added:   // Inserted
                     // Status colours are stored as packed ARGB integers; for example 0xFFFF0000
                     // gives opaque red.
                     return System.Drawing.Color.FromArgb(Settings.ColorSettings.Status001Color);
-                case ChangeStatus.CsDeleted:   // Deleted
+                case ChangeStatus.Deleted:   // Deleted
                     return System.Drawing.Color.FromArgb(Settings.ColorSettings.Status002Color);
-                case ChangeStatus.CsDataUpdated:   // Data updated
+                case ChangeStatus.Modified:   // Data updated
                     return System.Drawing.Color.FromArgb(Settings.ColorSettings.Status003Color);
-                case ChangeStatus.CsErased:
+                case ChangeStatus.BlockSwap:
                     return System.Drawing.Color.FromArgb(Settings.ColorSettings.Status004Color);
-                case ChangeStatus.CsFormatUpdated:
+                case ChangeStatus.PcfUpdate:
                 // Format-updated and out-of-sync share one colour slot, and slots 005 and 006 are
                 // not used here.
-                case ChangeStatus.CsOutOfSync:
+                case ChangeStatus.TagUpdate:
                     return System.Drawing.Color.FromArgb(Settings.ColorSettings.Status007Color);
-                case ChangeStatus.CsFormatConversionUpdated:
+                case ChangeStatus.RenumberUpdate:
                     return System.Drawing.Color.FromArgb(Settings.ColorSettings.Status008Color);
                 default:
                     // Color.Empty tells callers that no status colour applies, rather than giving

@@ -14,7 +14,7 @@ namespace FenroNor.PlantDataManagerPlugin
    {
       private static ILog Log => LogHelper.Log();
 
-      public NodeViewTag( NodeView nodeView, PelberaDataView dataView )
+      public NodeViewTag( NodeView nodeView, PelberaDataView dataView = null )
       {
          NodeView = nodeView;
          DataView = dataView;

@@ -151,7 +151,7 @@ namespace FenroNor.PlantDataManagerPlugin
                     // index 1 skips them.
                     int selectedIndex = Manager.Instance.Settings.ImportSettings.ExecutePendingNpoTasksOnProjectLoad ? 0 : 1;
                     int num = GenericDialog.ShowTaskBox(1266, -1, owner, null, text, header, icon, message, null, 
-                        GenericDialogIcons.Megaphone, alwaysOnTop, buttonLabels, selectedIndex, cached: false, SkipReminderFlagDefinition.SkipReminderFlag.Unset, large: false, null, true);
+                        GenericDialogIcons.Megaphone, alwaysOnTop, buttonLabels, selectedIndex, allowCancel: false, SkipReminderFlagDefinition.SkipReminderFlag.None, verificationChecked: false, null, true);
                     bool verificationChecked = GenericDialog.VerificationChecked;
                     executePendingTasksOnProjectOpen = (num == 0);
 
@@ -321,7 +321,7 @@ namespace FenroNor.PlantDataManagerPlugin
                     return dwgGuid;
                 }
 
-                if (PnPProjectUtils.DoesDocumentBelongToCurrentProject(doc, out string projectPartName, out _) != default(DwgProject)
+                if (PnPProjectUtils.DoesDocumentBelongToCurrentProject(doc, out string projectPartName, out _) != DwgProject.CurrentProject
                     || (projectPartName != "PnId" && projectPartName != "Piping"))
                 {
                     return dwgGuid;
@@ -404,7 +404,7 @@ namespace FenroNor.PlantDataManagerPlugin
             // save is queued.
             doc.CommandEnded -= OnDocument_CommandEnded;
 
-            if (PnPProjectUtils.DoesDocumentBelongToCurrentProject(doc, out string projectPartName, out _) != default(DwgProject)
+            if (PnPProjectUtils.DoesDocumentBelongToCurrentProject(doc, out string projectPartName, out _) != DwgProject.CurrentProject
                 || (projectPartName != "PnId" && projectPartName != "Piping"))
             {
                 return;
@@ -420,7 +420,7 @@ namespace FenroNor.PlantDataManagerPlugin
                 dwgGuid = OnDocumentCreate(doc);
             }
 
-            SettingsManager.Instance.PDMSettingsAPI?.RaiseSettingsChanged(SettingsChangeType.NpoTasks);
+            SettingsManager.Instance.PDMSettingsAPI?.RaiseSettingsChanged(SettingsChangeType.DataUpdateFromXmlNPOs);
         }
 
         /// <summary>
@@ -551,9 +551,9 @@ namespace FenroNor.PlantDataManagerPlugin
 
 				if (nPODrawing != null && nPODrawing.HasNPOTasks && nPODrawing.NPOTasks.Count > 0 && doc != null)
 				{
-					int currentMaxFromWidth = ProgressDialog.MaxFormWidth;
-					ProgressDialog.MaxFormWidth = 500;
-					ProgressDialog progressDialog = null;
+					int currentMaxFromWidth = FenroNor.DevExpressUtils.ProgressDialog.MaxFormWidth;
+					FenroNor.DevExpressUtils.ProgressDialog.MaxFormWidth = 500;
+					FenroNor.DevExpressUtils.ProgressDialog progressDialog = null;
 					// Snapshot without tasks; Add handlers rewrite owned ids in it so the pass-1
 					// backup refers to the newly created object ids.
 					phase1NPOx = nPODrawing.Clone(cloneTasks: false);
@@ -568,8 +568,8 @@ namespace FenroNor.PlantDataManagerPlugin
 						// final bookkeeping steps; e.g. 5 tasks give 12 steps.
 						int steps = nPODrawing.NPOTasks.Count * 2 + 2;
 
-						using (progressDialog = new ProgressDialog(header, description, marqueeDescription, hint, steps,
-							       supportCancel: true))
+						using (progressDialog = new FenroNor.DevExpressUtils.ProgressDialog(header, description, marqueeDescription, hint, steps)
+							       { AllowCancel = true })
 						{
 							progressDialog.Show(null, true);
 							progressDialog.BringToFront();
@@ -699,13 +699,13 @@ namespace FenroNor.PlantDataManagerPlugin
 						// Restores the global progress form width even if execution throws, since
 						// ProgressDialog.MaxFormWidth is static and shared with other dialogs.
 						progressDialog?.Close();
-						ProgressDialog.MaxFormWidth = currentMaxFromWidth;
+						FenroNor.DevExpressUtils.ProgressDialog.MaxFormWidth = currentMaxFromWidth;
 					}
 				}
 
 				if (hasChanges)
 				{
-					FenroNor.AcPlant.Utils.ForceTouchedDrawingChanged(doc, true);
+					FenroNor.AcPlant.Database.DatabaseUtils.ForceTouchedDrawingChanged(doc, true);
 
                     // A drawing with relationship tasks alongside other tasks is treated as pass
                     // 1: the non-relationship work is saved now and relationships run on a later
@@ -796,7 +796,7 @@ namespace FenroNor.PlantDataManagerPlugin
                 {
                     switch (npoTask.Action)
                     {
-                        case NPOTaskAction.Delete:
+                        case NPOTaskAction.Remove:
                             isValidExecuted = ExecutePendingTask_Remove(npoTask, activeAcpDatabase, pnpDatabase);
                             break;
 
@@ -876,7 +876,7 @@ namespace FenroNor.PlantDataManagerPlugin
                 if (clsDef != null)
                 {
                     PlantObjectId oldTaskPlantObjectId = npoTask.PlantObjectId.Clone();
-                    bool useAecId = (npoTask.PlantObjectType != PlantObjectType.OkData);
+                    bool useAecId = (npoTask.PlantObjectType != PlantObjectType.NonGraphicalNotPlaced);
                     taskPlantObjectId = activeAcpDatabase.AddNPO(clsDef, null, clsDef.ParentDefinition, dwgGuid, useAecId, User.CurrentUser);
 
                     if (taskPlantObjectId.IsValid)
@@ -914,7 +914,7 @@ namespace FenroNor.PlantDataManagerPlugin
                 if (clsDef != null)
                 {
                     
-                    bool useAecId = (npoTask.PlantObjectType != PlantObjectType.OkData);
+                    bool useAecId = (npoTask.PlantObjectType != PlantObjectType.NonGraphicalNotPlaced);
 
                     PlantObjectId oldTaskPlantObjectId = npoTask.PlantObjectId.Clone();
                     IACPDatabase activeAcpDatabase = activeDatabase.ACPDatabase;
@@ -1378,7 +1378,7 @@ namespace FenroNor.PlantDataManagerPlugin
 			}
 
 			downloadResult = new List<PnPProjectFile>();
-			IEnumerable<PnPProjectItem> projectItems = FenroNor.AcPlant.Utils.CollectAllItems(project.ProjectItems).ToList();
+			IEnumerable<PnPProjectItem> projectItems = project.ProjectItems.CollectAllItems().ToList();
 			foreach (PnPProjectItem item in projectItems)
 			{
 				PnPProjectFile file = item as PnPProjectFile;

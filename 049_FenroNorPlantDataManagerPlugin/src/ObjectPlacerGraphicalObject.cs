@@ -469,7 +469,7 @@ namespace FenroNor.PlantDataManagerPlugin
                     // The new row is tagged as a P&ID object before the source is marked as placed
                     // in this drawing.
                     PlantObjectId newObjId = _database.ACPDatabase.GenerateId(newRowId);
-                    newObjId.ObjectType = PlantObjectType.PnID;
+                    newObjId.ObjectType = PlantObjectType.Placed;
 
                     _database.ACPDatabase.HandleGNPOPlaced(_dwgGuid, _objectId, newObjId);
 

@@ -491,7 +491,7 @@ namespace FenroNor.PlantDataManagerPlugin
 
                 TransferProperties(_project, _database, _controlValveTable, _controlValveObjectId, _insertedControlValveRowId, propertiesToIgnore);
 
-                PlantObjectId controlValveId = new PlantObjectId(_insertedControlValveRowId, PlantObjectType.DataObject);
+                PlantObjectId controlValveId = new PlantObjectId(_insertedControlValveRowId, PlantObjectType.Placed);
 
                 // The actuator row is taken as the first related row whose class is a kind of
                 // Actuators. Rows whose class is missing from the project are skipped.
@@ -523,7 +523,7 @@ namespace FenroNor.PlantDataManagerPlugin
                 {
                     TransferProperties(_project, _database, actuatorTableObject, _actuatorObjectId, relatedActuatorRowId, null);
 
-                    PlantObjectId actuatorId = new PlantObjectId(relatedActuatorRowId, PlantObjectType.DataObject);
+                    PlantObjectId actuatorId = new PlantObjectId(relatedActuatorRowId, PlantObjectType.Placed);
 
                     _database.ACPDatabase.HandleGNPOControlValvePlaced(_dwgGuid, _controlValveObjectId, controlValveId, _actuatorObjectId, actuatorId);
                 }

@@ -371,7 +371,7 @@ namespace FenroNor.PlantDataManagerPlugin
         // -1 is the sentinel for no row seen; nothing is transferred or reported in that case.
         if (_newRowId != -1)
         {
-          PlantObjectId lineId = new PlantObjectId(_newRowId, PlantObjectType.ObjectClass);
+          PlantObjectId lineId = new PlantObjectId(_newRowId, PlantObjectType.Placed);
 
           // Transfer the selected line properties.
           TransferProperties(_project, _database, _table, _lineObjectId,
@@ -409,7 +409,7 @@ namespace FenroNor.PlantDataManagerPlugin
               String className = _project.DataLinksManager.GetObjectClassname(groupRowId);
               PnPTable table = _project.DataLinksManager.GetPnPDatabase().Tables[className];
 
-              groupId = new PlantObjectId(groupRowId, PlantObjectType.ObjectClass);
+              groupId = new PlantObjectId(groupRowId, PlantObjectType.Placed);
 
               // Group properties are copied only when the recorded group is itself not yet placed,
               // so an existing drawn group is not overwritten.

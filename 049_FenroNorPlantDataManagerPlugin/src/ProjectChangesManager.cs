@@ -195,7 +195,7 @@ namespace FenroNor.PlantDataManagerPlugin
             var projCurrent = ProjectManager.GetCurrentProject();
             // Collaboration projects hand cache files to the document server, while local projects
             // only release the file locks; both then delete caches that hold no changes.
-            if (AcPlant.Utils.IsCollaborationProject(projCurrent.PlantProject.ProjectFolderPath))
+            if (PlantToolsCommon.Utils.IsCollaborationProject(projCurrent.PlantProject.ProjectFolderPath))
             {
                 var allUsers = _dataCacheHandler.GetUsers();
                 // Users are split once up front, so a user whose changes arrive during the
@@ -251,7 +251,7 @@ namespace FenroNor.PlantDataManagerPlugin
             // once.
             if (part.PartName != "Misc")
                 return;
-            var allItems = AcPlant.Utils.CollectAllItems(part.ProjectItems).ToList();
+            var allItems = part.ProjectItems.CollectAllItems().ToList();
             List<Autodesk.ProcessPower.ProjectManager.PnPProjectFile> filesToCheckIn = new List<Autodesk.ProcessPower.ProjectManager.PnPProjectFile>();
             List<Autodesk.ProcessPower.ProjectManager.PnPProjectFile> filesToDelete = new List<Autodesk.ProcessPower.ProjectManager.PnPProjectFile>();
             foreach (var item in allItems)

@@ -356,7 +356,7 @@ namespace FenroNor.PlantDataManagerPlugin
         /// <summary>
         /// check if current project is a 2009 project
         /// </summary>
-        internal bool Is2009 => AutoCADVersionHelper.GetProjectVersion(_plantProject.Version, _plantProject.VersionMinor) == AutoCADVersion.AutoCAD2009;
+        internal bool Is2009 => AutoCADVersionHelper.GetProjectVersion(_plantProject.Version, _plantProject.VersionMinor) == AutoCADVersion.AC2009;
 
         /// <summary>
         /// returns the project file name
@@ -807,7 +807,7 @@ namespace FenroNor.PlantDataManagerPlugin
 
                     break;
 
-                case ACPRelationshipTypesChangedArgs.CollaborationMode.AddOrCheckInIfChanges:
+                case ACPRelationshipTypesChangedArgs.CollaborationMode.CloudAddOrCheckIn:
                     if (inCollaborationMode)
                     {
                         collaborationUtils.AddOrCheckIn(new string[] { resourceName }, null, false);
@@ -815,7 +815,7 @@ namespace FenroNor.PlantDataManagerPlugin
 
                     break;
 
-                case ACPRelationshipTypesChangedArgs.CollaborationMode.CheckOut:
+                case ACPRelationshipTypesChangedArgs.CollaborationMode.CloudCheckOut:
                     if (inCollaborationMode)
                     {
                         collaborationUtils.CheckOut(resourceName, null);

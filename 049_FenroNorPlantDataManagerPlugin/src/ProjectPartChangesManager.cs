@@ -161,8 +161,8 @@ namespace FenroNor.PlantDataManagerPlugin
                 // Only import statuses are taken from a source. Any other source status is skipped
                 // and the search goes one level further up the chain, so one propagation hop
                 // cannot hide an import further back.
-                if (srcChange2.ChangeStatus == ChangeStatus.ImportNewData ||
-                    srcChange2.ChangeStatus == ChangeStatus.ImportNewDBValue)
+                if (srcChange2.ChangeStatus == ChangeStatus.UserChanged ||
+                    srcChange2.ChangeStatus == ChangeStatus.CurrentAndOtherUsersDifferentValues)
                 {
                     result = MergeStatuses(result, srcChange2.ChangeStatus);
                 }
@@ -281,7 +281,7 @@ namespace FenroNor.PlantDataManagerPlugin
 
                         // Every cached change is reported as a PO id. This manager has no NPO tag
                         // changes (see GetNPOTagDataCacheChanges).
-                        var plantObjId = new PlantObjectId(objId, PlantObjectType.PO);
+                        var plantObjId = new PlantObjectId(objId, PlantObjectType.Placed);
                         if (changedTagObjIds.ContainsKey(plantObjId))
                         {
                             changedTagObjIds[plantObjId] = taxString;
@@ -349,7 +349,7 @@ namespace FenroNor.PlantDataManagerPlugin
 
             List<PlantObjectId> keyList = new List<PlantObjectId>();
             foreach (int pnpId in _dataCacheChanges.GetChangedObjectIds())
-                keyList.Add(new PlantObjectId(pnpId, PlantObjectType.PO));
+                keyList.Add(new PlantObjectId(pnpId, PlantObjectType.Placed));
 
             return keyList;
         }
@@ -1017,7 +1017,7 @@ namespace FenroNor.PlantDataManagerPlugin
             bool dataCacheModified = false;
             foreach (int id in objIds)
             {
-                List<PelberaDataRow> rows = dataTable.GetRows(new PlantObjectId(id, PlantObjectType.PO));
+                List<PelberaDataRow> rows = dataTable.GetRows(new PlantObjectId(id, PlantObjectType.Placed));
                 if (rows != null)
                 {
                     foreach (PelberaDataRow pelberaRow in rows)
@@ -1157,7 +1157,7 @@ namespace FenroNor.PlantDataManagerPlugin
             // The database value at the time of the edit becomes the old value of the change.
             object oldProjectValue = GetDrawingPropertyProjectValue(drawingGuid, propertyName);
 
-            _dataCacheChanges.AddDrawingChange(drawingRowId, drawingGuid, propertyName, oldProjectValue, newValue);
+            _dataCacheChanges.AddDrawingChange(drawingRowId, drawingGuid, propertyName, oldProjectValue, newValue, ChangeSource.User, null);
             InvalidateDrawingPropertyStatus();
         }
 
@@ -1334,7 +1334,7 @@ namespace FenroNor.PlantDataManagerPlugin
                     // When other users edited the property too, their values are listed after the
                     // current one. An overwritten change instead uses the "by user" layout of the
                     // next branch.
-                    if (propDataChange.PrevData.Count > 0 && propDataChange.ChangeStatus != ChangeStatus.Overwritten)
+                    if (propDataChange.PrevData.Count > 0 && propDataChange.ChangeStatus != ChangeStatus.Other)
                     {
                         sb.Append(string.Format(PlantToolsResources.Tooltip_OldValue, oldValue));
                         sb.Append("\n");
@@ -1349,7 +1349,7 @@ namespace FenroNor.PlantDataManagerPlugin
                             sb.Append(string.Format(PlantToolsResources.ToolTip_NewValueBy, prev.User.User, prev.PDMNewValue));
                         }
                     }
-                    else if (!LockingInfo.Current.Equals(propDataChange.User) || propDataChange.ChangeStatus == ChangeStatus.Overwritten)
+                    else if (!LockingInfo.Current.Equals(propDataChange.User) || propDataChange.ChangeStatus == ChangeStatus.Other)
                     {
                         sb.Append(string.Format(PlantToolsResources.ToolTip_OldValueBy, propDataChange.User.User, propDataChange.PDMOldValue));
                         sb.Append("\n");
@@ -1387,7 +1387,7 @@ namespace FenroNor.PlantDataManagerPlugin
                         sb.Append("\n\n");
                     }
 
-                    if (propDataChange.PrevData.Count > 0 && propDataChange.ChangeStatus != ChangeStatus.Overwritten)
+                    if (propDataChange.PrevData.Count > 0 && propDataChange.ChangeStatus != ChangeStatus.Other)
                     {
                         sb.Append(string.Format(PlantToolsResources.Tooltip_OldAcqMode, oldValue));
                         sb.Append("\n");
@@ -1405,7 +1405,7 @@ namespace FenroNor.PlantDataManagerPlugin
                             }
                         }
                     }
-                    else if (!LockingInfo.Current.Equals(propDataChange.User) || propDataChange.ChangeStatus == ChangeStatus.Overwritten)
+                    else if (!LockingInfo.Current.Equals(propDataChange.User) || propDataChange.ChangeStatus == ChangeStatus.Other)
                     {
                         sb.Append(string.Format(PlantToolsResources.Tooltip_OldAcqModeByUser, propDataChange.User.User, oldValue));
                         sb.Append("\n");
@@ -1717,7 +1717,7 @@ namespace FenroNor.PlantDataManagerPlugin
                     }
                     else
                     {
-                        AcquisitionMode currDbAcqMode = _prjPartMng.GetCurrentDbAcquisitionMode(new PlantObjectId(objId, PlantObjectType.PO), currPropName);
+                        AcquisitionMode currDbAcqMode = _prjPartMng.GetCurrentDbAcquisitionMode(new PlantObjectId(objId, PlantObjectType.Placed), currPropName);
 
                         // set the current db value
                         dataChange.SetPropertyCurrentDbValue(currPropName, currDbValue, currDbAcqMode);
@@ -2130,7 +2130,7 @@ namespace FenroNor.PlantDataManagerPlugin
                 // through object propagation.
                 if (objChangeData.IsDrawingChange) continue;
 
-                var pnpId = new PlantObjectId(objChangeData.ObjectId, PlantObjectType.PO);
+                var pnpId = new PlantObjectId(objChangeData.ObjectId, PlantObjectType.Placed);
                 PropertyDataChange userPropChange = pair.Value;
                 // An acquisition mode change is replayed first, because Acquire overwrites the
                 // value with the acquisition value. A value change by the same user is then
@@ -2221,7 +2221,7 @@ namespace FenroNor.PlantDataManagerPlugin
                     if (_dataCacheChanges.IsChanged(item, "Tag"))
                     {
                         // To update Tag field for changes happened on TagValueExports.
-                        _prjPartMng.TagManager.UpdateObjectTag(new PlantObjectId(item, PlantObjectType.PO), ChangeSource.Tag);
+                        _prjPartMng.TagManager.UpdateObjectTag(new PlantObjectId(item, PlantObjectType.Placed), ChangeSource.Tag);
                     }
                 }
                 catch (Exception ex)

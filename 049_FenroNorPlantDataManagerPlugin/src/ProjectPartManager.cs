@@ -47,14 +47,8 @@ namespace FenroNor.PlantDataManagerPlugin
             this._dlm = project.DataLinksManager;
             var prjPartRules = AcquisitionHelper.CreateProjectPartRules(project);
 
-            // Only the two drawing-manager part types set fromDwgMgr; every other part type builds
-            // the database as not coming from the drawing manager.
-            bool fromDwgMgr = partType == ProjectPartType.drawingsAndFolders ||
-                              partType == ProjectPartType.drawingsSetFolder;
-
             this._database = new PlantDatabase(this._dlm.GetPnPDatabase(), _prjMng.ProjectLocalizationMng,
-                partName, _prjMng.ProjectFolder, fromDwgMgr,
-                prjPartRules, true);
+                partName) { ProjectRules = prjPartRules };
             // The database takes the same NPOx utilities as the project manager, so both see one
             // instance.
             _database.NPOxUtils = prjMng.NPOxUtils;
@@ -326,7 +320,7 @@ namespace FenroNor.PlantDataManagerPlugin
 
                 // Only views with report-set scope are treated as writeable; all other scopes give
                 // read-only views.
-                bool isWriteable = (item.Scope == ProjectDataViewScope.reportset);
+                bool isWriteable = (item.Scope == ProjectDataViewScope.ReportSet);
 
                 var cvItem = new CustomViewItem(
                                 this, item.Name, isWriteable, 
@@ -603,7 +597,7 @@ namespace FenroNor.PlantDataManagerPlugin
             dwgGuid = null;
             PlantObjectId objId = PlantObjectId.Null;
 
-            return this.Database.GetPlantObjectId(objGuid, ref dwgGuid, objTypeString);
+            return this.Database.GetPlantObjectId(objGuid, out dwgGuid, objTypeString);
         }
 
         public PlantObjectId
@@ -625,7 +619,7 @@ namespace FenroNor.PlantDataManagerPlugin
 
             // The row id is first turned into a GUID, so this takes the same path as the GUID
             // overload and fills dwgGuid the same way.
-            return this.Database.GetPlantObjectId(this.GetObjectGuid(pnpId), ref dwgGuid, objTypeString);
+            return this.Database.GetPlantObjectId(this.GetObjectGuid(pnpId), out dwgGuid, objTypeString);
         }
 
         public Type GetDataType(int rowId, string propertyName)

@@ -329,14 +329,14 @@ namespace FenroNor.PlantDataManagerPlugin
 
                 // If the node doesn't have its own items calculated it based
                 // on the status of internal nodes.
-                if (nodeStatus != ChangeStatus.Inserted && !nodeView.HasHierarchicalData)
+                if (nodeStatus != ChangeStatus.CurrentAndOtherUsersDifferentValues && !nodeView.HasHierarchicalData)
                 {
                     var childrenNodes = nodeView.GetChildNodes();
                     foreach (NodeView childNode in childrenNodes)
                     {
                         var childrenStatus = GetNodeViewChangeStatus(childNode);
                         nodeStatus = ChangeStatusUtils.MergeStatuses(nodeStatus, childrenStatus);
-                        if (nodeStatus == ChangeStatus.Inserted)
+                        if (nodeStatus == ChangeStatus.CurrentAndOtherUsersDifferentValues)
                         {
                             break;
                         }
@@ -378,7 +378,7 @@ namespace FenroNor.PlantDataManagerPlugin
                     status = idStatus;
 
                 // If some item is inserted no need to continue.
-                if (status == ChangeStatus.Inserted)
+                if (status == ChangeStatus.CurrentAndOtherUsersDifferentValues)
                     break;
             }
 

@@ -25,7 +25,8 @@ namespace FenroNor.PlantDataManagerCommon
         NoProjectSpecified = 15,
         InvalidVersion = 16,
         ERR_NOTIFICATION_VALUE_NOT_SENT = 17,
-        ERR_ERROR_CELL_VALUE_NOT_SET = 18
+        ERR_ERROR_CELL_VALUE_NOT_SET = 18,
+        DATACACHE_GENERAL_ERROR = 19
     }
 
 

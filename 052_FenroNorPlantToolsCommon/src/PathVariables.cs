@@ -104,7 +104,7 @@ namespace FenroNor.PlantToolsCommon
             string result = VariableRegex.Replace(path, match =>
             {
                 string name = match.Groups[1].Value;
-                if (!_values.TryGetValue(name, out string value))
+                if (!_values.TryGetValue(name, out string value) && !TryGetDateTime(name, out value))
                 {
                     throw new ArgumentException($"Unknown variable [{name}] in <{path}>.", nameof(path));
                 }
@@ -131,6 +131,32 @@ namespace FenroNor.PlantToolsCommon
                 }
             }
             return result;
+        }
+
+        /// <summary>
+        /// [D:format] and [T:format]: the current date (YYYY or YY, MM, DD) or time (HH, MM, SS)
+        /// in the format; other characters are kept, e.g. [D:YYMMDD]-[T:HHMM] gives 240131-0905.
+        /// </summary>
+        private static bool TryGetDateTime(string name, out string value)
+        {
+            value = null;
+            if (name.Length < 3 || name[1] != ':' || (name[0] != 'D' && name[0] != 'T'))
+            {
+                return false;
+            }
+
+            string[] tokens = name[0] == 'D' ? new[] { "YYYY", "YY", "MM", "DD" } : new[] { "HH", "MM", "SS" };
+            string[] formats = name[0] == 'D' ? new[] { "yyyy", "yy", "MM", "dd" } : new[] { "HH", "mm", "ss" };
+            DateTime now = DateTime.Now;
+            var text = new System.Text.StringBuilder();
+            for (int i = 2; i < name.Length;)
+            {
+                int k = Array.FindIndex(tokens, t => string.CompareOrdinal(name, i, t, 0, t.Length) == 0);
+                text.Append(k < 0 ? name[i].ToString() : now.ToString(formats[k], System.Globalization.CultureInfo.InvariantCulture));
+                i += k < 0 ? 1 : tokens[k].Length;
+            }
+            value = text.ToString();
+            return true;
         }
     }
 }

@@ -116,5 +116,16 @@ namespace FenroNor.PlantToolsCommon
 
             File.Copy(sourceFilePath, destinationFilePath, overwrite);
         }
+
+        /// <summary>
+        /// Wait forms shown without an owner are centred on the screen that holds the calling
+        /// program's active window (the primary screen when it has none).
+        /// </summary>
+        public static void InitDefaultWaitFormLocation()
+        {
+            System.Windows.Forms.Form active = System.Windows.Forms.Form.ActiveForm;
+            Extensions.SplashScreenManagerExtension.DefaultWaitFormLocationRectangle =
+                (active != null ? System.Windows.Forms.Screen.FromControl(active) : System.Windows.Forms.Screen.PrimaryScreen).WorkingArea;
+        }
 }
 }

@@ -155,7 +155,9 @@ namespace FenroNor.AcPlant.ACP
             return row == null ? PlantObjectId.Null : new PlantObjectId(Math.Abs(rowId), row.RowGuid.ToString(), GetObjectType(rowId), row.Table.Name);
         }
 
-        public PlantObjectId GenerateId(long rowId) => RowIdToPlantObjectId(rowId);
+        /// <summary>The id of the object with this row id: a row of this database, else the placed object of that row of the part database (as the data cache and the plug-ins pass them).</summary>
+        public PlantObjectId GenerateId(long rowId) =>
+            rowId > 0 && _pnpDatabase?.GetRow(Convert.ToInt32(rowId)) == null ? RowIdToPlantObjectId(-rowId) : RowIdToPlantObjectId(rowId);
 
         /// <summary>The id of the object with this global id; -1 as row id when there is none.</summary>
         public PlantObjectId GenerateId(string pnpGuid)
@@ -753,27 +755,103 @@ namespace FenroNor.AcPlant.ACP
 
         #endregion migration helpers
 
+        #region the data manager's edits (_Xml)
+
+        // The data manager's edits of not placed objects go into the ACP database, where this
+        // build keeps them (the drawings' NPO task files are not written).
+
+        public PlantObjectId AddNPO_Xml(IClassDefinition clsDef, IClassDefinition bodyClsDef, IClassDefinition actClsDef, string dwgGuid, bool addGraphicalObject, User user) =>
+            AddNPO(clsDef, bodyClsDef, actClsDef, dwgGuid, addGraphicalObject, user);
+
+        public List<PlantObjectId> AddNPO_Xml(IClassDefinition clsDef, IClassDefinition bodyClsDef, IClassDefinition actClsDef, string dwgGuid, bool addGraphicalObject, User user, decimal count) =>
+            AddNPO(clsDef, bodyClsDef, actClsDef, dwgGuid, addGraphicalObject, user, count);
+
+        public PlantObjectId AddOwnedNPO_Xml(PlantObjectId ownerId, IClassDefinition clsDef, IClassDefinition bodyClsDef, IClassDefinition actClsDef, bool addGraphicalObject, User user) =>
+            AddOwnedNPO(ownerId, clsDef, bodyClsDef, actClsDef, addGraphicalObject, user);
+
+        public List<PlantObjectId> AddOwnedNPO_Xml(PlantObjectId ownerId, IClassDefinition clsDef, IClassDefinition bodyClsDef, IClassDefinition actClsDef, bool addGraphicalObject, User user, decimal count) =>
+            AddOwnedNPO(ownerId, clsDef, bodyClsDef, actClsDef, addGraphicalObject, user, count);
+
+        public void DeleteNPO_Xml(PlantObjectId objId) => DeleteNPO(objId);
+
+        public void DeleteNPO_Xml(PlantObjectId objId, bool deleteOwnedObjectsTree) => DeleteNPO(objId, deleteOwnedObjectsTree);
+
+        public void DeleteNPOs_Xml(List<PlantObjectId> objIds) => DeleteNPOs(objIds, true);
+
+        /// <summary>Relates the owner to the owned object (nothing when no relationship type allows it).</summary>
+        public void AddRelationship_Xml(PlantObjectId ownerId, PlantObjectId ownedId)
+        {
+            if (AddRelationship(ownerId, ownedId))
+            {
+                _pnpDatabase.AcceptChanges();
+            }
+        }
+
+        public void DeleteRelationshipBetween_Xml(PlantObjectId ownerObjId, PlantObjectId ownedObjId)
+        {
+            DeleteRelationshipBetween(ownerObjId, ownedObjId);
+            _pnpDatabase.AcceptChanges();
+        }
+
+        public void SetObjectProperty_Xml(PlantObjectId plantObjectId, string propertyName, object value)
+        {
+            SetObjectProperty(plantObjectId, propertyName, value);
+            _pnpDatabase.AcceptChanges();
+        }
+
+        public void SetObjectProperties_Xml(PlantObjectId plantObjectId, List<string> propNames, List<object> values)
+        {
+            SetObjectProperties(plantObjectId, propNames, values);
+            _pnpDatabase.AcceptChanges();
+        }
+
+        public void SetObjectProperties_Xml(PlantObjectId plantObjectId, Dictionary<string, object> propertiesToChange) =>
+            SetObjectProperties_Xml(plantObjectId, propertiesToChange.Keys.ToList(), propertiesToChange.Values.ToList());
+
+        /// <summary>The name of the drawing of this part (in the current project) with this Guid, and its file; null when the part has none.</summary>
+        public string GetDrawingName(string dwgGuid, out string fullDwgPath)
+        {
+            Autodesk.ProcessPower.ProjectManager.Project part = _mainDb == null ? null
+                : Project.ProjectUtils.GetCurrentProjectPart(_mainDb.PartType.AsProjectPart());
+            Autodesk.ProcessPower.ProjectManager.PnPProjectDrawing drawing = string.IsNullOrEmpty(dwgGuid) ? null
+                : part?.GetPnPDrawingFiles().FirstOrDefault(d => string.Equals(d.Guid, dwgGuid, StringComparison.OrdinalIgnoreCase));
+            fullDwgPath = drawing?.ResolvedFilePath;
+            return drawing?.Name;
+        }
+
+        /// <summary>The number of the drawing with this Guid (its PnPDrawings row, of this part's database or else of the ACP database); null when none has it.</summary>
+        public string GetDrawingNumber(string dwgGuid)
+        {
+            if (string.IsNullOrEmpty(dwgGuid))
+            {
+                return null;
+            }
+
+            foreach (PnPDatabase database in new[] { _mainDb?.PnPDatabase, _pnpDatabase })
+            {
+                PnPTable drawings = database?.Tables["PnPDrawings"];
+                PnPRow drawing = drawings != null && drawings.Columns.Contains("Number") ? drawings.Select(DrawingFilter(dwgGuid)).FirstOrDefault() : null;
+                if (drawing != null)
+                {
+                    return drawing["Number"] == DBNull.Value ? null : Convert.ToString(drawing["Number"]);
+                }
+            }
+
+            return null;
+        }
+
+        #endregion the data manager's edits (_Xml)
+
         #region not written yet
 
         private static NotSupportedException NotWritten(string member) =>
             new NotSupportedException("ACPDatabase." + member + " is not written yet in this build.");
 
-        public PlantObjectId AddNPO_Xml(IClassDefinition clsDef, IClassDefinition bodyClsDef, IClassDefinition actClsDef, string dwgGuid, bool addGraphicalObject, User user) => throw NotWritten(nameof(AddNPO_Xml));
-        public List<PlantObjectId> AddNPO_Xml(IClassDefinition clsDef, IClassDefinition bodyClsDef, IClassDefinition actClsDef, string dwgGuid, bool addGraphicalObject, User user, decimal count) => throw NotWritten(nameof(AddNPO_Xml));
-        public PlantObjectId AddOwnedNPO_Xml(PlantObjectId ownerId, IClassDefinition clsDef, IClassDefinition bodyClsDef, IClassDefinition actClsDef, bool addGraphicalObject, User user) => throw NotWritten(nameof(AddOwnedNPO_Xml));
-        public List<PlantObjectId> AddOwnedNPO_Xml(PlantObjectId ownerId, IClassDefinition clsDef, IClassDefinition bodyClsDef, IClassDefinition actClsDef, bool addGraphicalObject, User user, decimal count) => throw NotWritten(nameof(AddOwnedNPO_Xml));
-        public void DeleteNPO_Xml(PlantObjectId objId) => throw NotWritten(nameof(DeleteNPO_Xml));
-        public void DeleteNPO_Xml(PlantObjectId objId, bool deleteOwnedObjectsTree) => throw NotWritten(nameof(DeleteNPO_Xml));
-        public void DeleteNPOs_Xml(List<PlantObjectId> objIds) => throw NotWritten(nameof(DeleteNPOs_Xml));
         public void ToggleNPOGraphicalProperty_Xml(PlantObjectId objId) => throw NotWritten(nameof(ToggleNPOGraphicalProperty_Xml));
         public void RejectChanges() => throw NotWritten(nameof(RejectChanges));
         public void AcceptChanges(string dwgGuid) => throw NotWritten(nameof(AcceptChanges));
         public void RejectChanges(string dwgGuid) => throw NotWritten(nameof(RejectChanges));
         public void ChangeRelationship_Xml(PlantObjectId ownedObjId, PlantObjectId oldOwnerObjId, PlantObjectId newOwnerObjId) => throw NotWritten(nameof(ChangeRelationship_Xml));
-        public void AddRelationship_Xml(PlantObjectId ownerId, PlantObjectId ownedId) => throw NotWritten(nameof(AddRelationship_Xml));
-        public void DeleteRelationshipBetween_Xml(PlantObjectId ownerObjId, PlantObjectId ownedObjId) => throw NotWritten(nameof(DeleteRelationshipBetween_Xml));
-        public string GetDrawingName(string dwgGuid, out string fullDwgPath) => throw NotWritten(nameof(GetDrawingName));
-        public string GetDrawingNumber(string dwgGuid) => throw NotWritten(nameof(GetDrawingNumber));
         public Dictionary<string, PlantObjectId> GetObjectsRegistryTags() => throw NotWritten(nameof(GetObjectsRegistryTags));
         public void SyncDrawing(string dwgGuid) => throw NotWritten(nameof(SyncDrawing));
         public void HandleGNPOPlaced(string dwgGuid, PlantObjectId gnpoObjId, PlantObjectId poObjId) => throw NotWritten(nameof(HandleGNPOPlaced));
@@ -781,9 +859,6 @@ namespace FenroNor.AcPlant.ACP
         public void HandleGNPOLinePlaced(string dwgGuid, bool isSignalLine, PlantObjectId gnpoLineObjId, PlantObjectId poLineObjId, PlantObjectId oldGroupObjId, PlantObjectId newGroupObjId) => throw NotWritten(nameof(HandleGNPOLinePlaced));
         public bool IsDrawingImported(string dwgGuid) => throw NotWritten(nameof(IsDrawingImported));
         public void AttachDatabase(string partName, IDatabase_ db) => throw NotWritten(nameof(AttachDatabase));
-        public void SetObjectProperty_Xml(PlantObjectId plantObjectId, string propertyName, object value) => throw NotWritten(nameof(SetObjectProperty_Xml));
-        public void SetObjectProperties_Xml(PlantObjectId plantObjectId, List<string> propNames, List<object> values) => throw NotWritten(nameof(SetObjectProperties_Xml));
-        public void SetObjectProperties_Xml(PlantObjectId plantObjectId, Dictionary<string, object> propertiesToChange) => throw NotWritten(nameof(SetObjectProperties_Xml));
         public AcquisitionMode GetAcquisitionMode(PlantObjectId plantObjId, string propertyName) => throw NotWritten(nameof(GetAcquisitionMode));
         public AcquisitionMode GetAcquisitionMode_Xml(PlantObjectId plantObjId, string propertyName) => throw NotWritten(nameof(GetAcquisitionMode_Xml));
         public void SetAcquisitionMode(PlantObjectId plantObjId, string propertyName, AcquisitionMode acqMode) => throw NotWritten(nameof(SetAcquisitionMode));

@@ -52,6 +52,21 @@ namespace FenroNor.AcPlant.ACP
         /// <summary>The relationship types file of a part of the project in <see cref="ProjectFolderPath"/> (<c>&lt;part&gt;RelationshipTypes.xml</c>).</summary>
         public string ProjectRelationshipTypesFileName(ProjectPartType partType) => Path.Combine(ProjectFolderPath ?? string.Empty, partType + "RelationshipTypes.xml");
 
+        /// <summary>The project's own relationship types file of the part, used as the template of a new ACP database when the project has one; else null.</summary>
+        public string ProjectRelationshipTypesTemplateFile(ProjectPartType partType)
+        {
+            string file = ProjectFolderPath == null ? null : ProjectRelationshipTypesFileName(partType);
+            return file != null && File.Exists(file) ? file : null;
+        }
+
+        /// <summary>The P&amp;ID relationship types template shipped beside the assemblies.</summary>
+        [XmlIgnore]
+        public string TemplatePidRelationshipTypesFileName => Path.Combine(Path.GetDirectoryName(typeof(ACPRelationshipTypes).Assembly.Location) ?? string.Empty, "PIDRelationshipTypes.xml");
+
+        /// <summary>The 3D piping relationship types template shipped beside the assemblies.</summary>
+        [XmlIgnore]
+        public string TemplateP3dRelationshipTypesFileName => Path.Combine(Path.GetDirectoryName(typeof(ACPRelationshipTypes).Assembly.Location) ?? string.Empty, "P3DRelationshipTypes.xml");
+
         /// <summary>Takes the current relationship types as the saved state, so that Save writes them to the current project's file.</summary>
         public void MakeSaveCopy()
         {

@@ -70,7 +70,8 @@ namespace FenroNor.AcPlant.DataViews
             if (!(parentNodeView is CustomNodeView node) || node.Depth >= _info.Levels.Count) return nodes;
             string property = _info.Levels[node.Depth].Property;
             PelberaDataTable table = node.GetDataTable();
-            if (table == null || string.IsNullOrEmpty(property) || !table.Columns.Contains(property)) return nodes;
+            property = PropertyColumn(table, property);
+            if (property == null) return nodes;
             IEnumerable<string> values = table.Rows.Cast<PelberaDataRow>()
                 .Select(r => r[property]?.ToString() ?? string.Empty).Distinct().OrderBy(v => v);
             foreach (string value in values)
@@ -88,7 +89,7 @@ namespace FenroNor.AcPlant.DataViews
             var remove = new List<PelberaDataRow>();
             if (node.ParentNode != null)
             {
-                string property = _info.Levels[classLevel].Property;
+                string property = PropertyColumn(table, _info.Levels[classLevel].Property);
                 remove.AddRange(table.Rows.Cast<PelberaDataRow>().Where(r => (r[property]?.ToString() ?? string.Empty) != node.Value));
             }
             if (FilteredObjectIds != null)
@@ -100,6 +101,14 @@ namespace FenroNor.AcPlant.DataViews
                 table.Rows.Remove(row);
             table.AcceptChanges();
             return table;
+        }
+
+        /// <summary>The column of the table that holds the property (named after its class: "Class_Property"); null when it has none.</summary>
+        private static string PropertyColumn(PelberaDataTable table, string property)
+        {
+            if (table == null || string.IsNullOrEmpty(property)) return null;
+            if (table.Columns.Contains(property)) return property;
+            return table.Columns.Cast<System.Data.DataColumn>().Select(c => c.ColumnName).FirstOrDefault(n => n.EndsWith("_" + property));
         }
 
         private PelberaDataTable ReadClass(string className)

@@ -1,6 +1,8 @@
 using System.Collections.Generic;
 using System.Collections.ObjectModel;
+using System.IO;
 using System.Linq;
+using System.Xml.Linq;
 using FenroNor.ElriTor;
 using FenroNor.ElriTor.ACP;
 using FenroNor.ElriTor.Enums;
@@ -8,9 +10,8 @@ using FenroNor.ElriTor.Enums;
 namespace FenroNor.AcPlant.DataViews
 {
     /// <summary>
-    /// The reports of the project as a tree: a root node with one child node per report. The report
-    /// definitions are read by the CAD host's report creator, which is not part of this suite, so a
-    /// report node holds no table of its own here.
+    /// The reports of the project as a tree: a root node with one child node per report, each with the
+    /// objects of the classes its definition names.
     /// </summary>
     public class ProjectReportsDataView : HierarchicalDataView
     {
@@ -57,7 +58,34 @@ namespace FenroNor.AcPlant.DataViews
             return nodes;
         }
 
-        public override PelberaDataTable PrepareDataTable(NodeView nodeView) => null;
+        /// <summary>
+        /// The rows of a report: the objects of the classes its definition file names (Class elements
+        /// with a Name, in this build's report definitions), one table over all of them; only the
+        /// filtered objects when the view has a filter. The root node holds no table.
+        /// </summary>
+        public override PelberaDataTable PrepareDataTable(NodeView nodeView)
+        {
+            ReportInfo report = (nodeView as ReportNodeView)?.ReportInfo;
+            if (report == null || !File.Exists(report.FullFilePath)) return null;
+            List<string> classes = XDocument.Load(report.FullFilePath).Descendants("Class")
+                .Select(c => (string)c.Attribute("Name")).Where(n => !string.IsNullOrEmpty(n)).ToList();
+            if (classes.Count == 0) return null;
+            PelberaDataTable table;
+            using (var view = new MultiClassDataView(Database, SelectedDrawings, ReadOnlyMode, DataViewObjectTypeFlag, false, NPOxUtils))
+            {
+                foreach (string className in classes)
+                    view.AddClassDefinition(className);
+                table = view.GetDataTable();
+            }
+            if (table != null && FilteredObjectIds != null)
+            {
+                var keep = new HashSet<PlantObjectId>(FilteredObjectIds);
+                foreach (PelberaDataRow row in table.Rows.Cast<PelberaDataRow>().Where(r => !keep.Contains(r.PlantObjectId)).ToList())
+                    table.Rows.Remove(row);
+                table.AcceptChanges();
+            }
+            return table;
+        }
 
         public override List<PlantObjectId> GetNodeRowIds(NodeView nodeView)
         {

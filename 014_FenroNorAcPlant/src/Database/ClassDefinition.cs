@@ -90,6 +90,9 @@ namespace FenroNor.AcPlant.Database
 
         public bool IsKindOf(string className) => _table.IsKindOf(className);
 
+        /// <summary>Whether the class is the control valves' class (ControlValve) or one derived from it: its objects have a body and an actuator.</summary>
+        public bool IsControlValveClass() => IsKindOf("ControlValve");
+
         public override string ToString() => Name;
 
         public override bool Equals(object obj) => obj is ClassDefinition other && other._table == _table;
@@ -136,7 +139,6 @@ namespace FenroNor.AcPlant.Database
         public void DeleteSupportedStandardsClassAttribute() => throw NotWritten(nameof(DeleteSupportedStandardsClassAttribute));
         public void DeleteHasFlowDirectionClassAttribute() => throw NotWritten(nameof(DeleteHasFlowDirectionClassAttribute));
         public bool IsStandardSupported(StandardType stdType) => throw NotWritten(nameof(IsStandardSupported));
-        public bool IsControlValveClass() => throw NotWritten(nameof(IsControlValveClass));
         public bool IsBaseHidden { get => throw NotWritten(nameof(IsBaseHidden)); set => throw NotWritten(nameof(IsBaseHidden)); }
         public bool IsChildHidden => throw NotWritten(nameof(IsChildHidden));
         public bool IsClassVisibleInTree { get => throw NotWritten(nameof(IsClassVisibleInTree)); set => throw NotWritten(nameof(IsClassVisibleInTree)); }

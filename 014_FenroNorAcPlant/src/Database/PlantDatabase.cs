@@ -5,6 +5,7 @@ using System.Collections.Specialized;
 using System.IO;
 using System.Linq;
 using Autodesk.ProcessPower.DataObjects;
+using Autodesk.ProcessPower.PartsRepository.Specification;
 using FenroNor.AcPlant.ACP;
 using FenroNor.AcPlant.Extensions;
 using FenroNor.AcPlant.Project;
@@ -333,6 +334,9 @@ namespace FenroNor.AcPlant.Database
 
         public Type GetObjectPropertyDataType(PlantObjectId plantObjectId, string propertyName) => GetClassPropertyDataType(GetObjectClassName(plantObjectId), propertyName);
 
+        /// <summary>Whether the class of the object has the property.</summary>
+        public bool HasProperty(PlantObjectId plantObjectId, string propertyName) => GetClassDefinition(GetObjectClassName(plantObjectId))?.HasProperty(propertyName) ?? false;
+
         public bool IsNozzle(PlantObjectId objectId) => IsObjectOfClassType(objectId, PnP3dDatabase.Nozzles);
 
         public bool IsHandValvesClass(string className) => AreClassesRelated("HandValves", className);
@@ -416,37 +420,283 @@ namespace FenroNor.AcPlant.Database
 
         public void RefreshCachedData() => _acpDatabase?.RefreshCachedData();
 
-        public bool IsSQLite() => false;
+        /// <summary>Whether the part's database is a file database of the SQLite engine (else SQL Server).</summary>
+        public bool IsSQLite() => PnPDatabase.GetDatabaseLink().DatabaseEngine == PnPDatabase.SQLiteEngineClass;
 
         public void Dispose() => _acpDatabase?.Dispose();
 
         #endregion objects
+
+        #region parts repository, scripts and external links
+
+        /// <summary>The host's parts repository over the part's database, once attached (the piping part's placed parts).</summary>
+        public PartsRepository PartsRepository { get; private set; }
+
+        /// <summary>Attaches the host's parts repository to the part's database (once).</summary>
+        public void AttachPartsRepository()
+        {
+            if (PartsRepository == null)
+            {
+                PartsRepository = PartsRepository.AttachedRepository(PnPDatabase);
+            }
+        }
+
+        /// <summary>Runs SQL statements (e.g. the project's scripts) against the part's database.</summary>
+        public void ExecuteNonQuery(string cmdText) => PnPDatabase.DBEngine.ExecuteNonQuery(cmdText);
+
+        private ExternalLinksManager _externalLinksManager;
+
+        /// <summary>The external extension links of the part's classes.</summary>
+        public IExternalLinksManager ExternalLinksManager => _externalLinksManager ?? (_externalLinksManager = new ExternalLinksManager(PnPDatabase));
+
+        #endregion parts repository, scripts and external links
+
+        /// <summary>The acquisition rules and triggers of the part (read from the host's project part by the part that opens the database).</summary>
+        public ProjectPartRules ProjectRules { get; set; }
+
+        #region attached databases and tags
+
+        private readonly Dictionary<string, IDatabase_> _attachedDatabases = new Dictionary<string, IDatabase_>(StringComparer.OrdinalIgnoreCase);
+
+        /// <summary>The databases of other parts attached to this one (the piping part's to the P&amp;ID part's), by part name.</summary>
+        public IReadOnlyDictionary<string, IDatabase_> AttachedDatabases => _attachedDatabases;
+
+        /// <summary>Attaches the database of another part under the part's name (a later one replaces it).</summary>
+        public void AttachDatabase(string partName, IDatabase_ db) => _attachedDatabases[partName] = db;
+
+        /// <summary>
+        /// The P&amp;ID tag formats of the project (PIDTagFormats.xml in the ACPlantTools folder or its
+        /// zip, see <see cref="PIDTagFormatsFilePath"/>); null for the other parts or when the file is
+        /// missing. A file that can't be read throws.
+        /// </summary>
+        private PIDTagFormats LoadPIDTagFormats()
+        {
+            string file = PIDTagFormatsFilePath;
+            if (PartType != ProjectPartType.PnId || string.IsNullOrEmpty(file))
+            {
+                return null;
+            }
+
+            string projectFolder = Path.GetDirectoryName(Path.GetDirectoryName(file));
+            return new PTZipFileManager(projectFolder).FileExists(file) ? new PIDTagFormats().Load(file, projectFolder) : null;
+        }
+
+        /// <summary>
+        /// Whether tags can be edited in this part: for the P&amp;ID part the project's tag formats file
+        /// must be there, readable and hold formats that parse (the first one that doesn't makes it
+        /// NotAllowed, with its class and name); an empty file is incomplete.
+        /// </summary>
+        public TagEditingStatus TagEditingStatus
+        {
+            get
+            {
+                if (PartType != ProjectPartType.PnId)
+                {
+                    return new TagEditingStatus(TagEditingStatus.Status.Allowed);
+                }
+
+                PIDTagFormats formats;
+                try
+                {
+                    formats = LoadPIDTagFormats();
+                }
+                catch (Exception)
+                {
+                    return new TagEditingStatus(TagEditingStatus.Status.InvalidPIDTagFormatsFile);
+                }
+
+                if (formats == null)
+                {
+                    return new TagEditingStatus(TagEditingStatus.Status.MissingPIDTagFormatsFile);
+                }
+
+                if (!formats.HaTagFormats)
+                {
+                    return new TagEditingStatus(TagEditingStatus.Status.IncompletePIDTagFormatsFile);
+                }
+
+                foreach (PIDTagFormat format in formats.TagFormats)
+                {
+                    try
+                    {
+                        _ = new TagFormat(format.Name, format.FormatString);
+                    }
+                    catch (Exception)
+                    {
+                        return new TagEditingStatus(TagEditingStatus.Status.NotAllowed, GetLocalizedClassDisplayName(format.ClassName), format.Name);
+                    }
+                }
+
+                return new TagEditingStatus(TagEditingStatus.Status.Allowed);
+            }
+        }
+
+        /// <summary>The tag format of this name in the project's tag formats; null when there is none.</summary>
+        public TagFormat GetTagFormatByName(string tagFormatName)
+        {
+            PIDTagFormat format = LoadPIDTagFormats()?.TagFormats.FirstOrDefault(f => f.Name == tagFormatName);
+            return format == null ? null : new TagFormat(format.Name, format.FormatString);
+        }
+
+        /// <summary>The tag format of the class: the one given for it or, failing that, for its nearest base class; null when none is.</summary>
+        public TagFormat GetClassTagFormat(IClassDefinition clsDef)
+        {
+            List<PIDTagFormat> formats = LoadPIDTagFormats()?.TagFormats;
+            for (IClassDefinition cls = clsDef; cls != null && formats != null; cls = cls.BaseClass)
+            {
+                PIDTagFormat format = formats.FirstOrDefault(f => f.ClassName == cls.Name);
+                if (format != null)
+                {
+                    return new TagFormat(format.Name, format.FormatString);
+                }
+            }
+
+            return null;
+        }
+
+        public TagFormat GetObjectTagFormat(PlantObjectId plantObjectId) => GetClassTagFormat(GetObjectClass(plantObjectId));
+
+        /// <summary>Whether the class has a Tag column, i.e. its objects are held in the tag registry.</summary>
+        public bool IsClassTagColumnEnlisted(string className) => className != null && IsClassPropertyDefined(className, "Tag");
+
+        /// <summary>
+        /// The class whose objects share the tags of the class: the topmost class above it (or itself)
+        /// that has the Tag column; null when the class has none.
+        /// </summary>
+        public string GetTagTableName(string className)
+        {
+            PnPTable table = className == null ? null : PnPDatabase.Tables[className];
+            if (table == null || !table.Columns.Contains("Tag"))
+            {
+                return null;
+            }
+
+            while (table.BaseTable != null && table.BaseTable.Columns.Contains("Tag"))
+            {
+                table = table.BaseTable;
+            }
+
+            return table.Name;
+        }
+
+        /// <summary>The complete tags of the placed objects of the part, each with the (first) object that has it.</summary>
+        public Dictionary<string, PlantObjectId> GetPlacedObjectsRegistryTags()
+        {
+            var tags = new Dictionary<string, PlantObjectId>();
+            foreach (PnPTable table in PnPDatabase.Tables)
+            {
+                if (table.BaseTable != null && table.BaseTable.Columns.Contains("Tag") || !table.Columns.Contains("Tag"))
+                {
+                    continue;
+                }
+
+                foreach (PnPRow row in table.Select())
+                {
+                    string tag = row["Tag"] == DBNull.Value ? null : Convert.ToString(row["Tag"]);
+                    if (!string.IsNullOrEmpty(tag) && TagUtils.IsComplete(tag) && !tags.ContainsKey(tag))
+                    {
+                        tags[tag] = new PlantObjectId(row.RowId, row.RowGuid.ToString(), PlantObjectType.Placed, row.Table.Name);
+                    }
+                }
+            }
+
+            return tags;
+        }
+
+        /// <summary>
+        /// True when no other object of the tag table of the object's class (placed, or not placed in
+        /// the ACP database) has the tag; else <paramref name="rowId"/> is the row of the one that has it (-1 when unique).
+        /// </summary>
+        public bool IsTagUnique(PlantObjectId objId, string tagValue, out int rowId)
+        {
+            rowId = -1;
+            string tagTable = GetTagTableName(GetObjectClassName(objId));
+            if (tagTable == null || string.IsNullOrEmpty(tagValue))
+            {
+                return true;
+            }
+
+            foreach (var (other, value) in GetAllNonEmptyValuesInClassColumn(tagTable, "Tag", true))
+            {
+                if (value == tagValue && !(other.RowId == objId.RowId && other.IsNotPlaced == objId.IsNotPlaced))
+                {
+                    rowId = (int)other.RowId;
+                    return false;
+                }
+            }
+
+            return true;
+        }
+
+        /// <summary>The project's tag formats given for classes of this part's database.</summary>
+        public List<TagFormat> GetAllTagFormatsInUse() =>
+            LoadPIDTagFormats()?.TagFormats.Where(f => HasClassDefinition(f.ClassName)).Select(f => new TagFormat(f.Name, f.FormatString)).ToList()
+            ?? new List<TagFormat>();
+
+        /// <summary>The names of the tag formats given for the class and its base classes (the class's own first).</summary>
+        public List<string> GetTagFormatNamesForClassHierarchy(IClassDefinition classDefinition)
+        {
+            var names = new List<string>();
+            List<PIDTagFormat> formats = LoadPIDTagFormats()?.TagFormats ?? new List<PIDTagFormat>();
+            for (IClassDefinition cls = classDefinition; cls != null; cls = cls.BaseClass)
+            {
+                names.AddRange(formats.Where(f => f.ClassName == cls.Name && !names.Contains(f.Name)).Select(f => f.Name));
+            }
+
+            return names;
+        }
+
+        public bool IsAcquisitionProperty(string className, string propertyName) => IsAcquisitionProperty(className, propertyName, out _);
+
+        /// <summary>Whether one of the part's acquisition rules fills the property of the class (or of a class it derives from); <paramref name="rule"/> is that rule.</summary>
+        public bool IsAcquisitionProperty(string className, string propertyName, out IAcquisitionRule rule)
+        {
+            rule = ProjectRules?.AcquisitionRules.FirstOrDefault(r => r.ColumnName == propertyName && className != null &&
+                (r.ClassName == className || AreClassesRelated(r.ClassName, className)));
+            return rule != null;
+        }
+
+        /// <summary>The data manager's edit of a property: not placed objects in the ACP database, placed ones in the part's database.</summary>
+        public void SetObjectProperty_Xml(PlantObjectId plantObjectId, string propertyName, object value)
+        {
+            if (plantObjectId.IsNotPlaced)
+            {
+                ACPDatabaseInternal.SetObjectProperty_Xml(plantObjectId, propertyName, value);
+            }
+            else
+            {
+                SetObjectProperty(plantObjectId, propertyName, value);
+            }
+        }
+
+        public void SetObjectProperties_Xml(PlantObjectId plantObjectId, List<string> propNames, List<object> values)
+        {
+            for (int i = 0; i < propNames.Count; i++)
+            {
+                SetObjectProperty_Xml(plantObjectId, propNames[i], values[i]);
+            }
+        }
+
+        public void SetObjectProperties_Xml(PlantObjectId plantObjectId, Dictionary<string, object> propertiesToChange) =>
+            SetObjectProperties_Xml(plantObjectId, propertiesToChange.Keys.ToList(), propertiesToChange.Values.ToList());
+
+        #endregion attached databases and tags
 
         #region not written yet
 
         private static NotSupportedException NotWritten(string member) =>
             new NotSupportedException("PlantDatabase." + member + " is not written yet in this build.");
 
-        public TagEditingStatus TagEditingStatus => throw NotWritten(nameof(TagEditingStatus));
-        public ProjectPartRules ProjectRules => throw NotWritten(nameof(ProjectRules));
-        public IExternalLinksManager ExternalLinksManager => throw NotWritten(nameof(ExternalLinksManager));
         public PIDStyleDefinitions PIDStyleDefinitions => throw NotWritten(nameof(PIDStyleDefinitions));
         public PIDSymbolImages PIDSymbolImages => throw NotWritten(nameof(PIDSymbolImages));
         public bool IsGraphicalClass(List<PlantObjectId> plantObjectIdCollection) => throw NotWritten(nameof(IsGraphicalClass));
         public bool IsGraphicalClass(PlantObjectId plantObjectId) => throw NotWritten(nameof(IsGraphicalClass));
         public bool IsGraphicalClass(IClassDefinition clsDef) => throw NotWritten(nameof(IsGraphicalClass));
         public bool IsGraphicalClass(string className, string graphicalStyleName) => throw NotWritten(nameof(IsGraphicalClass));
-        public bool IsAcquisitionProperty(string className, string propertyName) => throw NotWritten(nameof(IsAcquisitionProperty));
-        public bool IsAcquisitionProperty(string className, string propertyName, out IAcquisitionRule rule) => throw NotWritten(nameof(IsAcquisitionProperty));
-        public string GetTagTableName(string className) => throw NotWritten(nameof(GetTagTableName));
-        public bool IsClassTagColumnEnlisted(string className) => throw NotWritten(nameof(IsClassTagColumnEnlisted));
         public PlantObjectId GetNozzleOwner(PlantObjectId nozzleId) => throw NotWritten(nameof(GetNozzleOwner));
         public bool IsLineSegment(PlantObjectId objectId) => throw NotWritten(nameof(IsLineSegment));
         public bool IsLineGroup(PlantObjectId objectId) => throw NotWritten(nameof(IsLineGroup));
         public PlantObjectId GetLineGroupOwner(PlantObjectId segmentId) => throw NotWritten(nameof(GetLineGroupOwner));
-        public Dictionary<string, PlantObjectId> GetPlacedObjectsRegistryTags() => throw NotWritten(nameof(GetPlacedObjectsRegistryTags));
-        public TagFormat GetObjectTagFormat(PlantObjectId plantObjectId) => throw NotWritten(nameof(GetObjectTagFormat));
-        public TagFormat GetClassTagFormat(IClassDefinition clsDef) => throw NotWritten(nameof(GetClassTagFormat));
         public List<string> GetObjectDrawingNumbers(PlantObjectId objId) => throw NotWritten(nameof(GetObjectDrawingNumbers));
         public void CreateACPDatabase(string projectPath, string relationshipTypesTemplate) => throw NotWritten(nameof(CreateACPDatabase));
         public PicklistItemCollection GetPickListValues(string className, string propertyName) => throw NotWritten(nameof(GetPickListValues));
@@ -457,22 +707,12 @@ namespace FenroNor.AcPlant.Database
         public StringCollection GetControlValveBodyTypes() => throw NotWritten(nameof(GetControlValveBodyTypes));
         public bool IsSymbolLineInUse(string symbolName) => throw NotWritten(nameof(IsSymbolLineInUse));
         public bool IsAnnotationInUse(string annotationName) => throw NotWritten(nameof(IsAnnotationInUse));
-        public void AttachDatabase(string partName, IDatabase_ db) => throw NotWritten(nameof(AttachDatabase));
         public bool IsTagInUse(string tagName) => throw NotWritten(nameof(IsTagInUse));
-        public bool IsTagUnique(PlantObjectId objId, string tagValue, out int rowId) => throw NotWritten(nameof(IsTagUnique));
-        public List<TagFormat> GetAllTagFormatsInUse() => throw NotWritten(nameof(GetAllTagFormatsInUse));
-        public List<string> GetTagFormatNamesForClassHierarchy(IClassDefinition classDefinition) => throw NotWritten(nameof(GetTagFormatNamesForClassHierarchy));
-        public TagFormat GetTagFormatByName(string tagFormatName) => throw NotWritten(nameof(GetTagFormatByName));
-        public void AttachPartsRepository() => throw NotWritten(nameof(AttachPartsRepository));
         public long GetObjectIdByLegacyGuid(string petGuid) => throw NotWritten(nameof(GetObjectIdByLegacyGuid));
         public string GetPetGuid(int rowId) => throw NotWritten(nameof(GetPetGuid));
         public PlantObjectId GetPlantObjectId(string objGuid, out string dwgGuid, string objTypeString) => throw NotWritten(nameof(GetPlantObjectId));
         public PlantObjectId GetPlantObjectId(int pnpId, out string dwgGuid, string objTypeString) => throw NotWritten(nameof(GetPlantObjectId));
         public PlantObjectId GetPlantObjectId(long pnpId, out string dwgGuid, string objTypeString) => throw NotWritten(nameof(GetPlantObjectId));
-        public void ExecuteNonQuery(string cmdText) => throw NotWritten(nameof(ExecuteNonQuery));
-        public void SetObjectProperty_Xml(PlantObjectId plantObjectId, string propertyName, object value) => throw NotWritten(nameof(SetObjectProperty_Xml));
-        public void SetObjectProperties_Xml(PlantObjectId plantObjectId, List<string> propNames, List<object> values) => throw NotWritten(nameof(SetObjectProperties_Xml));
-        public void SetObjectProperties_Xml(PlantObjectId plantObjectId, Dictionary<string, object> propertiesToChange) => throw NotWritten(nameof(SetObjectProperties_Xml));
         public AcquisitionMode GetAcquisitionMode(PlantObjectId plantObjId, string propertyName) => throw NotWritten(nameof(GetAcquisitionMode));
         public AcquisitionMode GetAcquisitionMode_Xml(PlantObjectId plantObjId, string propertyName) => throw NotWritten(nameof(GetAcquisitionMode_Xml));
         public void SetAcquisitionMode(PlantObjectId plantObjId, string propertyName, AcquisitionMode acqMode) => throw NotWritten(nameof(SetAcquisitionMode));

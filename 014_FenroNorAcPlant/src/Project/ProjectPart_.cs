@@ -42,7 +42,10 @@ namespace FenroNor.AcPlant.Project
             {
                 if (_database == null && _part.DataLinksManager?.GetPnPDatabase() != null)
                 {
-                    _database = new PlantDatabase(_part.DataLinksManager.GetPnPDatabase(), ProjectStandard, NPOxUtils, PartType);
+                    _database = new PlantDatabase(_part.DataLinksManager.GetPnPDatabase(), ProjectStandard, NPOxUtils, PartType)
+                    {
+                        ProjectRules = FenroNor.PlantDataManagerPlugin.AcquisitionHelper.CreateProjectPartRules(_part)
+                    };
                 }
 
                 return _database;
@@ -89,11 +92,35 @@ namespace FenroNor.AcPlant.Project
             return drawings;
         }
 
-        /// <summary>Report files are kept by the report program, not in the project parts.</summary>
-        public Collection<ReportFileProjectItem> GetReports() => new Collection<ReportFileProjectItem>();
+        /// <summary>The reports of the part (their definition files resolved in the project).</summary>
+        public Collection<ReportFileProjectItem> GetReports()
+        {
+            var reports = new Collection<ReportFileProjectItem>();
+            foreach (string name in _part.GetReportNames())
+            {
+                reports.Add(new ReportFileProjectItem(this, _part.GetReportResolvedPathName(name), name, _part.IsReportSystem(name)));
+            }
 
-        /// <summary>Custom views are defined in the CAD host only.</summary>
-        public Collection<CustomViewItem> GetCustomViews() => new Collection<CustomViewItem>();
+            return reports;
+        }
+
+        /// <summary>The part's custom data views with their class levels (a view of the whole project is not drawing scoped).</summary>
+        public Collection<CustomViewItem> GetCustomViews()
+        {
+            var views = new Collection<CustomViewItem>();
+            foreach (ProjectDataView view in _part.Views)
+            {
+                var levels = new Collection<CustomViewItem.Level>();
+                foreach (ProjectDataViewLevel level in view.Levels)
+                {
+                    levels.Add(new CustomViewItem.Level(level.Object, level.Property));
+                }
+
+                views.Add(new CustomViewItem(this, view.Name, view.Scope != ProjectDataViewScope.Project, view.Id, levels));
+            }
+
+            return views;
+        }
 
         public long GetObjectId(string rowGuid) => Database.GetObjectId(rowGuid);
 

@@ -14,7 +14,7 @@ namespace FenroNor.AcPlant.Project
     /// Finds the host's current Plant project and its parts, and the project events the plug-ins
     /// register with.
     /// </summary>
-    public static class ProjectUtils
+    public static partial class ProjectUtils
     {
         /// <summary>Longest name the project database takes for a property or a category (column names).</summary>
         private const int MaxPropertyNameLength = 40;

@@ -367,6 +367,12 @@ namespace FenroNor.PlantProjectSetup.PlantProjectSetup
                     return new PlantProjectSetupControlPlantToolsVersionRevisionTableContent(this, viewPanel);
                 case DataNodeTree.NodeType.Queries:
                     return new PlantProjectSetupControlPlantToolsQueriesContent(this, viewPanel);
+                case DataNodeTree.NodeType.BoltCalculationSetup:
+                    return new PlantProjectSetupControlBoltCalculationSetupContent(this, viewPanel);
+                case DataNodeTree.NodeType.BoltCalculationLength:
+                    return new PlantProjectSetupControlBoltCalculationLengthContent(this, viewPanel);
+                case DataNodeTree.NodeType.BoltCalculationParts:
+                    return new PlantProjectSetupControlBoltCalculationPartsContent(this, viewPanel);
                 default:
                     return new PlantProjectSetupControl_NoneContent(this, viewPanel);
             }

@@ -70,7 +70,7 @@ namespace FenroNor.PlantProjectSetup.PlantProjectSetup
 
             // The grid is filled only when exactly one tree node is selected and it is a container
             // standard; any other selection clears the grid in the else branch.
-            if (_tlStandards.Selection.Count == 1 && _standard != null && _standard.ClassType == BoltLengthStandardsBase.BoltLengthStandardsClassType.Container)
+            if (_tlStandards.Selection.Count == 1 && _standard != null && _standard.ClassType == BoltLengthStandardsBase.BoltLengthStandardsClassType.Standard)
             {
                 _gvLengthSizeKeyLookup.DataSource = DefaultSizeKeyList;
 

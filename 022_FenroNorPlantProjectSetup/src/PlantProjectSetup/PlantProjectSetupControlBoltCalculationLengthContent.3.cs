@@ -17,6 +17,7 @@ using DevExpress.XtraGrid.Views.Base;
 using DevExpress.XtraGrid.Views.Grid;
 using DevExpress.XtraGrid.Views.Grid.ViewInfo;
 using Resources = FenroNor.PlantToolResources.Resources;
+using BorderStyles = DevExpress.XtraEditors.Controls.BorderStyles;
 
 namespace FenroNor.PlantProjectSetup.PlantProjectSetup
 {

@@ -22,6 +22,7 @@ using FenroNor.PlantProjectConfig.Configs.BoltCalculationConfig.BoltLengthStanda
 using FenroNor.PlantToolsCommon;
 using FenroNor.PlantToolResources.Resources;
 using FenroNor.PlantProjectSetup.PlantProjectSetup.PlantExpressTools.BoltLengthStandards;
+using ErrorType = DevExpress.XtraEditors.DXErrorProvider.ErrorType;
 
 namespace FenroNor.PlantProjectSetup.PlantProjectSetup
 {

@@ -407,7 +407,7 @@ namespace FenroNor.PlantProjectSetup.PlantProjectSetup
                                         // result is overwritten on each call; draggedSuccessful
                                         // ORs the results together, so one successful copy is
                                         // enough to count the drop as successful.
-                                        selectedBoltPart.CopyTo(dropNodeBoltPart, ref result, true, allowDuplicates, _extendChildren);
+                                        selectedBoltPart.CopyTo(dropNodeBoltPart, out result, true, allowDuplicates, _extendChildren);
 
                                         draggedSuccessful |= result;
                                     }
@@ -428,7 +428,7 @@ namespace FenroNor.PlantProjectSetup.PlantProjectSetup
                                         // soft delete of the source. The source is marked deleted
                                         // only when its copy succeeded, so a failed item stays
                                         // where it was.
-                                        selectedBoltPart.CopyTo(dropNodeBoltPart, ref result, true, allowDuplicates, _extendChildren);
+                                        selectedBoltPart.CopyTo(dropNodeBoltPart, out result, true, allowDuplicates, _extendChildren);
                                         if (result)
                                         {
                                             selectedBoltPart.SetIsDeleted(true, true);

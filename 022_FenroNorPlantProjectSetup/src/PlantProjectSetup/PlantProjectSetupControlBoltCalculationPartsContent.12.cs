@@ -25,6 +25,7 @@ using DevExpress.XtraRichEdit;
 using Resources = FenroNor.PlantToolResources.Resources;
 
 using BoltParts = FenroNor.PlantProjectConfig.Configs.BoltCalculationConfig.BoltParts;
+using BoltPartsClassType = FenroNor.PlantProjectConfig.Configs.BoltCalculationConfig.BoltParts.BoltPartsClassType;
 using FenroNor.PlantProjectConfig.Configs.BoltCalculationConfig;
 
 using FenroNor.PlantToolsCommon;
@@ -115,7 +116,7 @@ namespace FenroNor.PlantProjectSetup.PlantProjectSetup
             {
                 // The copy and spec-link editors exist only for Part rows. For other class types
                 // the grid's default editor stays in place.
-                if (PropertyClassType == BoltParts.BoltPartsClassType.Part) {
+                if (PropertyClassType == BoltPartsClassType.Part) {
                     e.RepositoryItem = GetPropertyValueCopyColumnEditor(rowData, true);
                     // NominalUnit and NominalDiameter identify the diameter, so they are never
                     // editable or copyable here, whatever the read-only state.
@@ -125,7 +126,7 @@ namespace FenroNor.PlantProjectSetup.PlantProjectSetup
             }
             if (e.Column.Name == _propertySpecLnkGridCol.Name)
             {
-                if (PropertyClassType == BoltParts.BoltPartsClassType.Part) {
+                if (PropertyClassType == BoltPartsClassType.Part) {
                     // Properties listed in PropertyWithoutSpecLink get a disabled checkbox, but
                     // the editor itself is not made read-only.
                     e.RepositoryItem = GetPropertySpecLinkColumnEditor(rowData, !PropertyWithoutSpecLink.Contains(rowData.ColumnName));
@@ -285,7 +286,7 @@ namespace FenroNor.PlantProjectSetup.PlantProjectSetup
             // or this property.
             foreach (TreeListNode node in _tlPartsTree.Selection)
             {
-                if ((node.Tag as BoltParts.BoltPartsBase).ClassType == BoltParts.BoltPartsClassType.NominalDiameter)
+                if ((node.Tag as BoltParts.BoltPartsBase).ClassType == BoltPartsClassType.NominalDiameter)
                 {
                     BoltParts.BoltPartsPart boltPartData = (node.Tag as BoltParts.BoltPartsDiameter)[PropertyPartType];
                     if (boltPartData != null)
@@ -356,7 +357,7 @@ namespace FenroNor.PlantProjectSetup.PlantProjectSetup
         {
             foreach (TreeListNode node in _tlPartsTree.Selection)
             {
-                if ((node.Tag as BoltParts.BoltPartsBase).ClassType == BoltParts.BoltPartsClassType.NominalDiameter)
+                if ((node.Tag as BoltParts.BoltPartsBase).ClassType == BoltPartsClassType.NominalDiameter)
                 {
                     BoltParts.BoltPartsPart boltPartData = (node.Tag as BoltParts.BoltPartsDiameter)[PropertyPartType];
                     if (boltPartData != null)
@@ -647,14 +648,14 @@ namespace FenroNor.PlantProjectSetup.PlantProjectSetup
                 {
                     isRo = true;
                 }
-                else if (PropertyClassType == BoltParts.BoltPartsClassType.Structure)
+                else if (PropertyClassType == BoltPartsClassType.FlangeStandard)
                 {
                     if (rowData.PropertyName == "FlangeStandard")
                     {
                         isRo = true;
                     }
                 }
-                else if (PropertyClassType == BoltParts.BoltPartsClassType.Joint)
+                else if (PropertyClassType == BoltPartsClassType.Joint)
                 {
                     // Joint properties are read-only by default. IsLugSet is the exception, and so
                     // is JointName on a joint that has not yet been saved.
@@ -665,7 +666,7 @@ namespace FenroNor.PlantProjectSetup.PlantProjectSetup
                         isRo = false;
                     }
                 }
-                else if (PropertyClassType == BoltParts.BoltPartsClassType.NominalDiameter)
+                else if (PropertyClassType == BoltPartsClassType.NominalDiameter)
                 {
                     if (rowData.PropertyName == "NominalDiameter" || 
                         rowData.PropertyName == "NominalUnit")

@@ -263,7 +263,7 @@ namespace FenroNor.PlantProjectSetup.PlantProjectSetup {
       // Nothing is filled unless tree data is set and at least one tree node is selected.
       if (SelectedTreeData != null && _tlPartsTree.Selection.Count >= 1) {
         var isSelection = false;
-        var isBoltParts = SelectedTreeData.ClassType == BoltPartsClassType.BoltParts;
+        var isBoltParts = SelectedTreeData.ClassType == BoltPartsClassType.NominalDiameter;
         if (isBoltParts) {
           var footingDef = SelectedTreeData as BoltPartsDiameter;
           if (footingDef != null) {
@@ -284,7 +284,7 @@ namespace FenroNor.PlantProjectSetup.PlantProjectSetup {
                     boltSetDt = BoltPartsPart.GetWorkDataTable(one).Clone();
 
                   var row = boltSetDt.NewRow();
-                  row.ItemArray = one.ItemArray;
+                  row.ItemArray = ((DataRow)one).ItemArray;
                   boltSetDt.Rows.Add(row);
 
                   // isSelection is recomputed for every part, so the value from the last part
@@ -296,7 +296,7 @@ namespace FenroNor.PlantProjectSetup.PlantProjectSetup {
                     boltPartsDt = BoltPartsPart.GetWorkDataTable(one).Clone();
 
                   var row = boltPartsDt.NewRow();
-                  row.ItemArray = one.ItemArray;
+                  row.ItemArray = ((DataRow)one).ItemArray;
                   boltPartsDt.Rows.Add(row);
 
                   isSelection = isValueChanged || (_tpBoltDef.SelectedTabPage == _npBoltDefParts && _gvBoltDefParts.IsValidRowHandle(_gvBoltDefParts.FocusedRowHandle));
@@ -336,28 +336,28 @@ namespace FenroNor.PlantProjectSetup.PlantProjectSetup {
             } else {
               // When no single part is selected, the property grid shows the diameter's own
               // properties.
-              FillPropertiesGrid(footingDef, footingDef, footingDef.Guid);
+              FillPropertiesGrid(footingDef, (DataRow)footingDef, footingDef.Guid);
             }
           }
         } else if (SelectedTreeData.ClassType == BoltPartsClassType.PressureClass) {
           var pressureDef = SelectedTreeData as BoltPartsPressure;
           if (pressureDef != null) {
-            FillPropertiesGrid(pressureDef, pressureDef, pressureDef.Guid);
+            FillPropertiesGrid(pressureDef, (DataRow)pressureDef, pressureDef.Guid);
           }
         } else if (SelectedTreeData.ClassType == BoltPartsClassType.Joint) {
           var jointDef = SelectedTreeData as BoltPartsJoint;
           if (jointDef != null) {
-            FillPropertiesGrid(jointDef, jointDef, jointDef.Guid);
+            FillPropertiesGrid(jointDef, (DataRow)jointDef, jointDef.Guid);
           }
         } else if (SelectedTreeData.ClassType == BoltPartsClassType.FlangeStandard) {
           var flangeDef = SelectedTreeData as BoltPartsFlangeStandard;
           if (flangeDef != null) {
-            FillPropertiesGrid(flangeDef, flangeDef, flangeDef.Guid);
+            FillPropertiesGrid(flangeDef, (DataRow)flangeDef, flangeDef.Guid);
           }
         } else if (SelectedTreeData.ClassType == BoltPartsClassType.Spec) {
           var spec = SelectedTreeData as BoltPartsSpec;
           if (spec != null) {
-            FillPropertiesGrid(spec, spec, spec.Guid);
+            FillPropertiesGrid(spec, (DataRow)spec, spec.Guid);
           }
         }
       }

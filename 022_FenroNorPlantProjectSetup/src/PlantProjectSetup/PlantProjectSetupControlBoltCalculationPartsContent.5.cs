@@ -185,7 +185,7 @@ namespace FenroNor.PlantProjectSetup.PlantProjectSetup
                     // The reference catalog is queried only while _defaultNominalUnit is still
                     // empty, so after one successful lookup the cached unit is reused for every
                     // later copy.
-                    var boltCalculationData = BoltParts.BoltCalculationDataManager.GetDataHandler(BoltParts.BoltCalculationSettings.ReferenceCatalogInternal, boltData.BoltCalculationData.DatabaseType.PlantDatabase);
+                    var boltCalculationData = BoltParts.BoltCalculationDataManager.GetDataHandler(BoltParts.BoltCalculationSettings.ReferenceCatalogInternal, boltData.BoltCalculationData.DatabaseType.SQLite);
                     DataTable defaultSettingsDataTable = boltCalculationData.GetValues("EngineeringItems",
                         new List<string>() { "NominalUnit" },
                         String.Format("{0} IS NOT NULL", DataHandler.DataHandler.DecorateNameForSqlQuery("NominalUnit")), true);
@@ -645,7 +645,7 @@ namespace FenroNor.PlantProjectSetup.PlantProjectSetup
         {
             string editorName = isFamilyLongDesc ? "_lePartFamilyLongDescEdit" : "_lePartSizeLongDescEdit";
 
-            DataTable dataTable = GetPartLongDescFormulaLDataTable(isFamilyLongDesc, isForLookUpEdit: true, partType);
+            DataTable dataTable = GetPartLongDescFormulaLDataTable(isFamilyLongDesc, baseInit: true, partType);
 
             // Repository
             devExpressUtils.RepositoryItemLookUpEditHints lookUpEdit = new devExpressUtils.RepositoryItemLookUpEditHints

@@ -317,9 +317,9 @@ namespace FenroNor.PlantProjectSetup.PlantProjectSetup
             }
             // The main column shows Standard, the two value columns show LengthUnit and Comment,
             // for every node type.
-            _tlPartsTreeMainColumn.FieldName = nameof(BoltPartsBase.Standard);
-            _tlPartsTreeValue1Column.FieldName = nameof(BoltPartsBase.LengthUnit);
-            _tlPartsTreeValue2Column.FieldName = nameof(BoltPartsBase.Comment);
+            _tlPartsTreeMainColumn.FieldName = "Standard";
+            _tlPartsTreeValue1Column.FieldName = "LengthUnit";
+            _tlPartsTreeValue2Column.FieldName = "Comment";
             // Sorting is natural, ascending and ignores case.
             _isTreeSortNatural = true;
             _isTreeSortDescending = false;

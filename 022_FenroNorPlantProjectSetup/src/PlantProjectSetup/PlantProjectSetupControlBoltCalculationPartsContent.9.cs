@@ -19,6 +19,7 @@ using DevExpress.XtraTreeList;
 using DevExpress.XtraTreeList.Columns;
 using DevExpress.XtraTreeList.ViewInfo;
 using DevExpress.Utils;
+using ErrorType = DevExpress.XtraEditors.DXErrorProvider.ErrorType;
 
 namespace FenroNor.PlantProjectSetup.PlantProjectSetup
 {

@@ -456,7 +456,7 @@ namespace FenroNor.PlantProjectSetup.PlantProjectSetup
             // Falls back to the base reference catalog when no saved copy exists.
             _beReferencePlant3DCatalog.Text = Settings.SaveCopy != null
                 ? Settings.SaveCopy.ReferenceCatalog
-                : Settings.BaseReferenceCatalogInternal;
+                : BoltCalculationSettings.BaseReferenceCatalogInternal;
         }
 
         private void EnableReferenceCatalogEditButtons()
@@ -477,7 +477,7 @@ namespace FenroNor.PlantProjectSetup.PlantProjectSetup
         {
             // Takes the reference catalog derived from the current spec; when it is blank, an info
             // dialog is shown and the field is left unchanged.
-            var tmpReferenceCatalog = Settings.BaseReferenceCatalogInternal;
+            var tmpReferenceCatalog = BoltCalculationSettings.BaseReferenceCatalogInternal;
             if (string.IsNullOrWhiteSpace(tmpReferenceCatalog))
             {
                 // show message

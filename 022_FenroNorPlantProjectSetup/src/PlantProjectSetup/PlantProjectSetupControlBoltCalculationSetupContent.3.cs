@@ -186,7 +186,7 @@ namespace FenroNor.PlantProjectSetup.PlantProjectSetup
 
             if (SelectedCategory != null)
             {
-                var _dataModelTables = SettingsManager.Instance.BoltCalculationData.GetDataHandler("Piping", FenroNor.PlantProjectConfig.Configs.BoltCalculationConfig.BoltCalculationData.BoltCalculationData.DatabaseType.PnProject).GetTableNames(FenroNor.ElriTor.Enums.DataSourceEntityType.Class).ToList();
+                var _dataModelTables = SettingsManager.Instance.BoltCalculationData.GetDataHandler("Piping", FenroNor.PlantProjectConfig.Configs.BoltCalculationConfig.BoltCalculationData.BoltCalculationData.DatabaseType.PlantDataCache).GetTableNames(FenroNor.ElriTor.Enums.DataSourceEntityType.Table).ToList();
 
                 // The class lookup is built from the data-model class tables, plus the PET
                 // classes, plus any class names already used in this category. Each name appears

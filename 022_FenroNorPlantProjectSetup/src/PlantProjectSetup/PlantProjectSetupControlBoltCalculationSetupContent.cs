@@ -395,7 +395,7 @@ namespace FenroNor.PlantProjectSetup.PlantProjectSetup
 
             UpdateBoltLanguage();
 
-            DataHandler pipingDataHandler = SettingsManager.Instance.BoltCalculationData.GetDataHandler("Piping", BoltCalculationData.DatabaseType.Catalog);
+            DataHandler pipingDataHandler = SettingsManager.Instance.BoltCalculationData.GetDataHandler("Piping", BoltCalculationData.DatabaseType.PlantDataCache);
             if (pipingDataHandler != null)
             {
                 // The flange standard choices come from the default flange standard table. Only

@@ -295,6 +295,34 @@ namespace FenroNor.PlantSpecDriven.Tree
             }
         }
 
+        /// <summary>
+        /// Shows the properties of the node's object (P&amp;ID or 3D) in the properties form, with
+        /// the tag and acquisition managers of its project part.
+        /// </summary>
+        internal void PropertiesMenuClicked(DataNode dataNode)
+        {
+            if (!(dataNode is ObjectDataNode objectNode))
+            {
+                return;
+            }
+
+            var projectManager = Manager.Instance.CurrentProjectManager;
+            ProjectPartManager part = objectNode.IsP3DObject
+                ? (ProjectPartManager)projectManager?.PipingProjectPartManager
+                : projectManager?.PidProjectPartManager;
+            if (part?.Database == null)
+            {
+                return;
+            }
+
+            var classDefinition = part.Database.GetClassDefinition(part.Database.GetObjectClassName(objectNode.PlantObjectId));
+            using (var form = new FenroNor.PlantCommonUI.PlantObjectPropertiesForm(Resources.PlantToolsResources.ApplicationPSD_Name, part, part.TagManager, part.AcquisitionManager, part))
+            {
+                form.SetCurrentObject(objectNode.PlantObjectId, classDefinition);
+                form.ShowDialog();
+            }
+        }
+
         internal void AssignCatalogDataClicked(DataNode dataNode)
         {
             Model?.AssignCatalogData(dataNode);

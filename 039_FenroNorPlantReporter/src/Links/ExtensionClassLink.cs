@@ -20,6 +20,9 @@ namespace FenroNor.PlantReporter.Links
 
         private readonly IDatabase_ _db = null;
 
+        /// <summary>The name the link is added under (and removed by).</summary>
+        private string _extLinkName;
+
         public ExtensionClassLink(PlantLinkConfig.LinkConfiguration linkConfig, IDatabase_ db)
         {
             try
@@ -54,18 +57,18 @@ namespace FenroNor.PlantReporter.Links
                     extensioncolumns.Add(key, colInfo.ExternalColumn);
                     extensionSyncModes.Add(key, colInfo.SyncMode);
                 }
+                // i is always 0 here, so the name is always Id followed by "-0".
+                _extLinkName = linkConfig.Id + "-" + (i++).ToString();
+
                 // Any existing link with the same name is removed first, so adding the link again
                 // does not collide.
-                if (linksMng.IsExternalExtensionLinkDefined(linkConfig.Name))
+                if (linksMng.IsExternalExtensionLinkDefined(_extLinkName))
                 {
-                    linksMng.RemoveExternalExtensionLink(linkConfig.Name);
+                    linksMng.RemoveExternalExtensionLink(_extLinkName);
                 }
-
-                // i is always 0 here, so the name is always Id followed by "-0".
-                string extLinkName = linkConfig.Id + "-" + (i++).ToString();
                 string dataSource = linkConfig.DataSource.DataSourceFileNameInternal;
 
-                var linkInfo = new ExtensionLinkInfo(linkConfig.Name, extLinkName, dataSource, linkConfig.ClassName, linkConfig.ClassType, linkConfig.DataSource.ExternalTableName, linkedcolumns, extensioncolumns, false, PathVariablesUtilities.PathVariables, linkConfig.InternalFileName, linkConfig.Id, extensionSyncModes);
+                var linkInfo = new ExtensionLinkInfo(linkConfig.Name, _extLinkName, dataSource, linkConfig.ClassName, linkConfig.ClassType, linkConfig.DataSource.ExternalTableName, linkedcolumns, extensioncolumns, false, PathVariablesUtilities.PathVariables, linkConfig.InternalFileName, linkConfig.Id, extensionSyncModes);
 
                 linksMng.AddExternalExtensionLink(linkInfo);
 
@@ -93,7 +96,7 @@ namespace FenroNor.PlantReporter.Links
             {
                 if (_status.Status == Status.Success)
                 {
-                    _db.ExternalLinksManager.RemoveExternalExtensionLink(_linkConfig.Name);
+                    _db.ExternalLinksManager.RemoveExternalExtensionLink(_extLinkName);
                 }
             }
             catch (Exception e)

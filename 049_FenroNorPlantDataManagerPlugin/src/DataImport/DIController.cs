@@ -165,14 +165,14 @@ namespace FenroNor.PlantDataManagerPlugin.DataImport
 			{
 				switch (change)
 				{
-				case SettingsChangeType.Localization:
+				case SettingsChangeType.Language:
 					flag = true;
 					_view.Localize();
 					break;
-				case SettingsChangeType.HighlightedColor:
+				case SettingsChangeType.HighlightColor:
 					_view.UpdateView(DIUpdateReason.HighlightColorChanged);
 					break;
-				case SettingsChangeType.LinkedDrawings:
+				case SettingsChangeType.ShowRevisionCloudsFlag:
 					// Revision clouds need a model; the view is still updated for the flag when no
 					// project is open.
 					if (_prjModel != null)
@@ -188,19 +188,19 @@ namespace FenroNor.PlantDataManagerPlugin.DataImport
 					}
 					_view.UpdateView(DIUpdateReason.ShowRevisionCloudsFlagChanged);
 					break;
-				case SettingsChangeType.AllObjectsTab:
+				case SettingsChangeType.ShowAllObjectsFlag:
 					flag = true;
 					_view.UpdateView(DIUpdateReason.ShowAllObjectsFlagChanged);
 					break;
-				case SettingsChangeType.RelatedObjectsTab:
+				case SettingsChangeType.ZoomFlag:
 					_view.UpdateView(DIUpdateReason.ZoomFlagChanged);
 					break;
-				case SettingsChangeType.HideEmptyColumnsObjectsTab:
+				case SettingsChangeType.HideEmptyColumnsFlag:
 					_view.UpdateView(DIUpdateReason.HideEmptyColumnsFlagChanged);
 					break;
-				case SettingsChangeType.UseDataCache:
-				case SettingsChangeType.ShowPropertiesNameAsDescription:
-				case SettingsChangeType.EnableZoom:
+				case SettingsChangeType.FullReload:
+				case SettingsChangeType.Other:
+				case SettingsChangeType.PDM:
 					flag = true;
 					break;
 				}

@@ -360,7 +360,7 @@ namespace FenroNor.PlantDataManagerPlugin.GNPO
          {
             switch (change)
             {
-               case SettingsChangeType.Culture:
+               case SettingsChangeType.Language:
                   if (_pidModel != null)
                   {
                      // A culture change rebuilds the data views before localizing the view, so the
@@ -370,11 +370,11 @@ namespace FenroNor.PlantDataManagerPlugin.GNPO
                   _view.Localize();
                   break;
 
-               case SettingsChangeType.PlantLineColor:
+               case SettingsChangeType.NPOColor:
                   _view.UpdateView( GNPOUpdateReason.NPOColorChanged );
                   break;
 
-               case SettingsChangeType.DrawingNumberFormat:
+               case SettingsChangeType.DrawingNumberDelimiter:
                   // A drawing number format change refreshes only the active part's model.
                   if (this.ActiveProjectPartModel != null)
                   {

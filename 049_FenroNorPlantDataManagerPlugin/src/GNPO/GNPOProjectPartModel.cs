@@ -132,7 +132,7 @@ namespace FenroNor.PlantDataManagerPlugin.GNPO
 
             // Get drawing file name from drawing guid.
             string dwgPath = default;
-            var dwgName = Database.ACPDatabase.GetDrawingName(drawingGuid, ref dwgPath);
+            var dwgName = Database.ACPDatabase.GetDrawingName(drawingGuid, out dwgPath);
             // Check-out runs before the placer is built, so refusing or failing the check-out
             // leaves no placer and IsPendingInsertOperation stays false.
             if (!CheckOutIfRequired(drawingGuid, dwgName))
@@ -288,11 +288,11 @@ namespace FenroNor.PlantDataManagerPlugin.GNPO
             try
             {
                 // Initialization of project view data.
-                ViewHandler dv = new ProjectViewHandler(_projectPart, null, DataViewObjectType.NonPersistentObject);
+                ViewHandler dv = new ProjectViewHandler(_projectPart, null, DataViewObjectType.GraphicalNotPlaced);
                 retVal.Add(dv);
                 
                 // Initialization of drawing view data.
-                dv = new DrawingViewHandler(_projectPart, null, DataViewObjectType.NonPersistentObject);
+                dv = new DrawingViewHandler(_projectPart, null, DataViewObjectType.GraphicalNotPlaced);
                 retVal.Add(dv);
 
                 return retVal;
@@ -417,7 +417,7 @@ namespace FenroNor.PlantDataManagerPlugin.GNPO
                     var drawingGuid = _projectPart.DataLinksManager.GetDrawingGuid(e.DwgId);
                     _projectPart.Database.ACPDatabase.RejectChanges(drawingGuid);
 
-                    RefreshDataViews(hasDataOpEnd: true);
+                    RefreshDataViews(raiseChangeEvent: true);
                 }
                 // Accept changes only when the drawing is closed.
                 else if (e.Type == DrawingEventType.DrawingClose)
@@ -444,7 +444,7 @@ namespace FenroNor.PlantDataManagerPlugin.GNPO
                 {
                     // The views are refreshed before the placer is disposed, so the refresh runs
                     // while the placement is still the current operation.
-                    RefreshDataViews(hasDataOpEnd: true);
+                    RefreshDataViews(raiseChangeEvent: true);
 
                     // Disconnect events.
                     DisconnectObjectPlacerEvents(_objPlacer);

@@ -999,13 +999,13 @@ namespace FenroNor.PlantDataManagerPlugin.GNPO
 
             // Catalog parts use the Status006 colour and non-catalog parts use Status005. Other
             // object types keep the default colour.
-            if (dataRow.PlantObjectType == PlantObjectType.PartInCatalog)
+            if (dataRow.PlantObjectType == PlantObjectType.NonGraphicalNotPlaced)
             {
                 e.Appearance.ForeColor = System.Drawing.Color.FromArgb(Manager.Instance.Settings.ColorSettings.Status006Color);
                 return;
             }
 
-            if (dataRow.PlantObjectType == PlantObjectType.PartNotInCatalog)
+            if (dataRow.PlantObjectType == PlantObjectType.GraphicalNotPlaced)
             {
                 e.Appearance.ForeColor = System.Drawing.Color.FromArgb(Manager.Instance.Settings.ColorSettings.Status005Color);
             }
@@ -1475,7 +1475,7 @@ namespace FenroNor.PlantDataManagerPlugin.GNPO
             layoutControlItemParts.Size = new System.Drawing.Size(241, 57);
             layoutControlItemParts.SizeConstraintsType = SizeConstraintsType.Custom;
             layoutControlItemParts.Text = "Views";
-            layoutControlItemParts.TextLocation = Locations.Top;
+            layoutControlItemParts.TextLocation = DevExpress.XtraLayout.Utils.Locations.Top;
             layoutControlItemParts.TextSize = new System.Drawing.Size(32, 13);
             // 
             // layoutControlItem3
@@ -1550,7 +1550,7 @@ namespace FenroNor.PlantDataManagerPlugin.GNPO
             layoutControlItemDrawings.Padding = new DevExpress.XtraLayout.Utils.Padding(2, 2, 2, 0);
             layoutControlItemDrawings.Size = new System.Drawing.Size(241, 287);
             layoutControlItemDrawings.Text = "Drawings";
-            layoutControlItemDrawings.TextLocation = Locations.Top;
+            layoutControlItemDrawings.TextLocation = DevExpress.XtraLayout.Utils.Locations.Top;
             layoutControlItemDrawings.TextSize = new System.Drawing.Size(52, 13);
             // 
             // layoutControlGroup1

@@ -4,13 +4,17 @@ using System.Threading;
 
 namespace AcadHost
 {
-    /// <summary>Keeps a message loop going while a command's modeless window is open (WinForms on the .NET Framework host only).</summary>
+    /// <summary>
+    /// Keeps a message loop going while a command's modeless window is open (WinForms on the .NET
+    /// Framework host only). Only top-level windows count: a form made a page of another window
+    /// (TopLevel false) shows only inside it, also when its Show failed and it was left behind.
+    /// </summary>
     public static class ModelessWindows
     {
         public static void Wait()
         {
 #if NETFRAMEWORK
-            while (System.Windows.Forms.Application.OpenForms.Cast<System.Windows.Forms.Form>().Any(f => f.Visible))
+            while (System.Windows.Forms.Application.OpenForms.Cast<System.Windows.Forms.Form>().Any(f => f.TopLevel && f.Visible))
             {
                 System.Windows.Forms.Application.DoEvents();
                 Autodesk.AutoCAD.ApplicationServices.Core.Application.RaiseIdle();

@@ -23,7 +23,7 @@ namespace DevExpress.LookAndFeel
         public bool UseDefaultLookAndFeel { get; set; }
         public bool UseWindowsXPTheme { get; set; }
         public UserLookAndFeel ParentLookAndFeel { get; set; }
-        public string SkinName { get => _skinName ?? (UseDefaultLookAndFeel && this != _default ? ActiveLookAndFeel.SkinName : null); set { _skinName = value; OnStyleChanged(); } }
+        public string SkinName { get => _skinName ?? (UseDefaultLookAndFeel && this != _default ? ActiveLookAndFeel.SkinName : null); set { if (_skinName == value) return; _skinName = value; OnStyleChanged(); } }
         public LookAndFeelStyle Style { get => _style; set { _style = value; OnStyleChanged(); } }
         public string ActiveSkinName => ActiveLookAndFeel._skinName ?? _default._skinName;
         public ActiveLookAndFeelStyle ActiveStyle => (ActiveLookAndFeelStyle)Enum.Parse(typeof(ActiveLookAndFeelStyle), ActiveLookAndFeel._style.ToString());

@@ -35,6 +35,7 @@ namespace DevExpress.XtraBars
         public bool AllowShowToolbarsPopup { get; set; } = true;
         public bool AllowMoveBarOnToolbar { get; set; } = true;
         public bool ShowScreenTipsInToolbars { get; set; } = true;
+        public bool ShowScreenTipsInMenus { get; set; }
         public bool ShowFullMenus { get; set; }
         public bool AllowHtmlText { get; set; }
         public DevExpress.XtraBars.Docking.DockManager DockManager { get; set; }

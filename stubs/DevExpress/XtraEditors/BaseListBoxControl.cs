@@ -22,6 +22,8 @@ namespace DevExpress.XtraEditors
         public bool HotTrackItems { get; set; }
         public bool AllowHtmlDraw { get; set; }
         public int ItemCount => Items.Count;
+        /// <summary>The selected item's index; an index outside the items selects none (the control it stands for doesn't throw, as the WinForms list box does).</summary>
+        public override int SelectedIndex { get => base.SelectedIndex; set => base.SelectedIndex = value >= 0 && value < Items.Count ? value : -1; }
         public DevExpress.XtraEditors.ViewInfo.BaseControlViewInfo GetViewInfo() => new DevExpress.XtraEditors.ViewInfo.BaseListBoxViewInfo(this);
         public event CustomItemDisplayTextEventHandler CustomItemDisplayText;
         public event ListBoxDrawItemEventHandler DrawItemEx;

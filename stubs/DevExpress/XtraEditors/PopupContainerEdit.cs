@@ -22,6 +22,8 @@ namespace DevExpress.XtraEditors
         [DesignerSerializationVisibility(DesignerSerializationVisibility.Content)]
         public new RepositoryItemPopupContainerEdit Properties => (RepositoryItemPopupContainerEdit)base.Properties;
         public PopupBaseForm PopupForm => _form;
+        /// <summary>The popup form, made when first asked for (before the first drop-down).</summary>
+        public PopupBaseForm GetPopupEditForm() { if (_form == null || _form.IsDisposed) _form = CreatePopupForm(); return _form; }
         public event QueryDisplayTextEventHandler QueryDisplayText { add => Properties.QueryDisplayText += value; remove => Properties.QueryDisplayText -= value; }
         public event QueryResultValueEventHandler QueryResultValue { add => Properties.QueryResultValue += value; remove => Properties.QueryResultValue -= value; }
         protected virtual PopupBaseForm CreatePopupForm() => new PopupContainerForm(this);

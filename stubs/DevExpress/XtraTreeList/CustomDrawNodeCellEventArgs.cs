@@ -29,5 +29,8 @@ namespace DevExpress.XtraTreeList
         public bool Focused { get; set; }
         public bool Selected { get; set; }
         public void DefaultDraw() { }
+        /// <summary>Geometry of the cell's editor: where the cell text is drawn (the cell bounds until changed).</summary>
+        public DevExpress.XtraEditors.ViewInfo.BaseEditViewInfo EditViewInfo => _editViewInfo ?? (_editViewInfo = new DevExpress.XtraEditors.ViewInfo.BaseEditViewInfo(Column?.ColumnEdit ?? new DevExpress.XtraEditors.Repository.RepositoryItemTextEdit()) { Bounds = Bounds, EditValue = CellValue });
+        private DevExpress.XtraEditors.ViewInfo.BaseEditViewInfo _editViewInfo;
     }
 }

@@ -12,7 +12,9 @@ namespace DevExpress.XtraTreeList
 {
     public class CustomRowFilterEventArgs : NodeEventArgs
     {
-        public CustomRowFilterEventArgs(TreeListNode node, bool visible) : base(node) { Visible = visible; }
+        public CustomRowFilterEventArgs(TreeListNode node, bool visible) : base(node) { Visible = visible; IsFitDefaultFilter = visible; }
+        /// <summary>Whether the node passes the tree's own (find) filter.</summary>
+        public bool IsFitDefaultFilter { get; }
         public bool Visible { get; set; }
         public bool Handled { get; set; }
     }

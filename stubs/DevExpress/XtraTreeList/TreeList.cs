@@ -404,10 +404,21 @@ namespace DevExpress.XtraTreeList
         public void ForceInitialize() { }
         public void BestFitColumns() { }
         public void BestFitColumns(bool applyAutoWidth) { }
-        public void PostEditor() { }
-        public bool CloseEditor() => true;
-        public void ShowEditor() { var e = new CancelEventArgs(); ShowingEditor?.Invoke(this, e); if (!e.Cancel) ShownEditor?.Invoke(this, EventArgs.Empty); }
-        public void HideEditor() => HiddenEditor?.Invoke(this, EventArgs.Empty);
+        /// <summary>The editor of the focused cell while it is edited (ShowEditor to HideEditor/CloseEditor); it isn't placed on screen.</summary>
+        public DevExpress.XtraEditors.BaseEdit ActiveEditor { get; private set; }
+        public TreeListState State => ActiveEditor != null ? TreeListState.Editing : TreeListState.Regular;
+        public ShowButtonModeEnum ShowButtonMode { get; set; }
+        public void PostEditor() { if (ActiveEditor != null && FocusedNode != null && FocusedColumn != null) FocusedNode.SetValue(FocusedColumn, ActiveEditor.EditValue); }
+        public bool CloseEditor() { if (ActiveEditor == null) return true; PostEditor(); HideEditor(); return true; }
+        public void ShowEditor()
+        {
+            var e = new CancelEventArgs(); ShowingEditor?.Invoke(this, e);
+            if (e.Cancel) return;
+            var item = FocusedNode != null && FocusedColumn != null ? GetNodeCellEditor(FocusedNode, FocusedColumn) : null;
+            if (item != null) { ActiveEditor = item.CreateEditor(); ActiveEditor.EditValue = FocusedNode.GetValue(FocusedColumn); }
+            ShownEditor?.Invoke(this, EventArgs.Empty);
+        }
+        public void HideEditor() { ActiveEditor = null; HiddenEditor?.Invoke(this, EventArgs.Empty); }
         private TreeListViewInfo _viewInfo;
         private Control _findPanel;
         protected virtual TreeListViewInfo CreateViewInfo() => new TreeListViewInfo(this);
@@ -565,12 +576,21 @@ namespace DevExpress.XtraTreeList
         protected override void OnHandleCreated(EventArgs e)
         {
             base.OnHandleCreated(e);
+            if (!_loaded) { _loaded = true; Load?.Invoke(this, EventArgs.Empty); }
             CheckBoxes = OptionsView.ShowCheckBoxes;
             ShowLines = OptionsView.ShowTreeLines != DefaultBoolean.False;
             ShowRootLines = OptionsView.ShowRoot;
             ShowPlusMinus = OptionsView.ShowButtons;
             foreach (var n in TreeListNodesIterator.All(Nodes)) ((TreeNode)n).Checked = n.Checked;
         }
+
+        private bool _loaded;
+        /// <summary>Raised once, when the tree is first shown (its window is created).</summary>
+        public event EventHandler Load;
+        /// <summary>Draws the cells for custom-draw handlers that paint the default look themselves.</summary>
+        public TreeListPainter Painter { get; } = new TreeListPainter();
+        /// <summary>The column sorted at that position (by sort index), or null.</summary>
+        public TreeListColumn GetSortColumn(int sortIndex) => Columns.Where(c => c.SortOrder != SortOrder.None).OrderBy(c => c.SortIndex < 0 ? int.MaxValue : c.SortIndex).ElementAtOrDefault(sortIndex);
 
         public void BeginInit() { }
         public void EndInit() { CheckBoxes = OptionsView.ShowCheckBoxes; OnColumnsChanged(); }

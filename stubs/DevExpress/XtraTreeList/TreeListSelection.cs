@@ -26,6 +26,7 @@ namespace DevExpress.XtraTreeList
         public void Clear() { if (_nodes.Count == 0) return; _nodes.Clear(); _owner.RaiseSelectionChanged(); }
         public void Set(TreeListNode node) { _nodes.Clear(); if (node != null) _nodes.Add(node); _owner.RaiseSelectionChanged(); }
         public void Set(IEnumerable<TreeListNode> nodes) { _nodes.Clear(); _nodes.AddRange(nodes.Where(n => n != null)); _owner.RaiseSelectionChanged(); }
+        public void Set(IEnumerable nodes) => Set(nodes.OfType<TreeListNode>());
         public void SelectAll() => Set(TreeListNodesIterator.All(_owner.Nodes));
         public void UnselectAll() => Clear();
         internal void SetSilently(TreeListNode node) { _nodes.Clear(); if (node != null) _nodes.Add(node); }

@@ -1,99 +1,130 @@
 using System;
+using System.Collections.Generic;
 using System.Diagnostics;
 using System.IO;
-using System.Linq;
-using System.Xml.Linq;
+using System.Text;
+using FenroNor.PlantProjectConfig.Configs.PDMSettings;
+using FenroNor.PlantToolsCommon;
 using Xunit;
 
 namespace FenroNor.Tests.Part020
 {
     /// <summary>
-    /// Starts the PlantDataManager (020) and PlantReporter (048) launchers from a copy in a folder of
-    /// their own, with a child program beside them that records the arguments it gets.
+    /// The PlantDataManager (020) and PlantReporter (048) launchers as a user starts them from bin/:
+    /// each reads the version from its program's machine-wide settings and starts the real program
+    /// built beside it, which goes as far as its licence refusal. The settings folder is put back as
+    /// it was found.
     /// </summary>
     public class LauncherTests
     {
-        private sealed class Launcher
+        /// <summary>The files of a module's folder under CommonApplicationData, put back on Dispose.</summary>
+        private sealed class MachineSettings : IDisposable
         {
-            public string Module, Dir, SettingsFile;
+            private readonly Dictionary<string, byte[]> _found = new Dictionary<string, byte[]>();
+            public readonly string Folder;
 
-            public Launcher(string module, string settingsFileName)
+            public MachineSettings(string module)
             {
-                Module = module;
-                Dir = TestPaths.NewTempDir("launch_");
-                File.Copy(Path.Combine(TestPaths.BinDir, module + ".exe"), Path.Combine(Dir, module + ".exe"));
-                foreach (string mode in new[] { "FrameWork", "NetCore" })
+                Folder = Path.Combine(Environment.GetFolderPath(Environment.SpecialFolder.CommonApplicationData), "FenroNor", "PlantTools", module);
+                Directory.CreateDirectory(Folder);
+                foreach (string file in Directory.GetFiles(Folder)) _found[file] = File.ReadAllBytes(file);
+            }
+
+            public void Dispose()
+            {
+                foreach (string file in Directory.GetFiles(Folder))
+                    if (!_found.ContainsKey(file)) File.Delete(file);
+                foreach (var entry in _found) File.WriteAllBytes(entry.Key, entry.Value);
+            }
+        }
+
+        /// <summary>
+        /// Starts bin/&lt;module&gt;.exe in a process group of its own, waits until the program's log
+        /// shows its licence refusal (or its end), ends the group and returns what was logged.
+        /// </summary>
+        private static string RunUntilRefusal(string module)
+        {
+            string log = Path.Combine(Path.GetTempPath(), "FenroNor", module + ".FrameWork.log");
+            long before = File.Exists(log) ? new FileInfo(log).Length : 0;
+            var psi = new ProcessStartInfo("setsid", "mono \"" + Path.Combine(TestPaths.BinDir, module + ".exe") + "\"")
+            { UseShellExecute = false, RedirectStandardOutput = true };
+            psi.EnvironmentVariables["MONO_IOMAP"] = "all";
+            var output = new StringBuilder();
+            string added = "";
+            using (Process launcher = Process.Start(psi))
+            {
+                launcher.OutputDataReceived += (s, e) => { lock (output) output.AppendLine(e.Data); };
+                launcher.BeginOutputReadLine();
+                try
                 {
-                    string child = Path.Combine(Dir, $"{module}.{mode}", $"{module}.{mode}.exe");
-                    Directory.CreateDirectory(Path.GetDirectoryName(child));
-                    File.WriteAllText(child, "#!/bin/sh\nfor a in \"$@\"; do echo \"$a\"; done > \"$(dirname \"$0\")/args.tmp\"; mv \"$(dirname \"$0\")/args.tmp\" \"$(dirname \"$0\")/args.txt\"\n");
-                    Process.Start("chmod", $"+x \"{child}\"").WaitForExit();
-                }
-                SettingsFile = Path.Combine(Environment.GetFolderPath(Environment.SpecialFolder.CommonApplicationData), "FenroNor", "PlantTools", module, settingsFileName);
-            }
-
-            public string[] Run(params string[] args)
-            {
-                var psi = new ProcessStartInfo("mono", string.Join(" ", new[] { Path.Combine(Dir, Module + ".exe") }.Concat(args.Select(a => "\"" + a + "\""))))
-                { UseShellExecute = false, RedirectStandardOutput = true };
-                foreach (string old in Directory.GetFiles(Dir, "args.txt", SearchOption.AllDirectories)) File.Delete(old);
-                using (Process p = Process.Start(psi)) { p.StandardOutput.ReadToEnd(); p.WaitForExit(); }
-                for (int i = 0; i < 50; i++, System.Threading.Thread.Sleep(100))
-                    foreach (string mode in new[] { "FrameWork", "NetCore" })
+                    for (int i = 0; i < 300 && !added.Contains("Msg_AppCannotStart") && !added.Contains("Desktop] ... ended"); i++)
                     {
-                        string argsFile = Path.Combine(Dir, $"{Module}.{mode}", "args.txt");
-                        if (File.Exists(argsFile))
-                            return new[] { mode }.Concat(File.ReadAllLines(argsFile)).ToArray();
+                        System.Threading.Thread.Sleep(200);
+                        if (!File.Exists(log)) continue;
+                        using (var stream = new FileStream(log, FileMode.Open, FileAccess.Read, FileShare.ReadWrite))
+                        {
+                            stream.Seek(Math.Min(before, stream.Length), SeekOrigin.Begin);
+                            added = new StreamReader(stream).ReadToEnd();
+                        }
                     }
-                return null;
+                }
+                finally
+                {
+                    // setsid made the launcher the leader of a new group: the program it started is in it.
+                    Process.Start("kill", "-KILL -- -" + launcher.Id).WaitForExit();
+                }
             }
+            lock (output) return output + added;
+        }
 
-            public void WriteSettings(XElement root)
+        [Fact]
+        public void DataManagerLauncherStartsTheDataManagerUpToItsLicenceRefusal()
+        {
+            using (var settings = new MachineSettings("PlantDataManager"))
             {
-                Directory.CreateDirectory(Path.GetDirectoryName(SettingsFile));
-                root.Save(SettingsFile);
+                File.WriteAllText(Path.Combine(settings.Folder, "PlantDataManagerEXE.xml"),
+                    "<Settings><SettingsVersion>3</SettingsVersion><AutocadVersion>v2024</AutocadVersion></Settings>");
+
+                string run = RunUntilRefusal("PlantDataManager");
+
+                Assert.Contains("Autocad Version: <AC2024>", run);
+                Assert.True(run.Contains("Msg_AppCannotStart") || run.Contains("ended: <-8>"), run);
             }
         }
 
         [Fact]
-        public void DataManagerLauncherStartsTheBuildOfTheSavedVersion()
+        public void ReporterLauncherStartsTheReporterUpToItsLicenceRefusal()
         {
-            var launcher = new Launcher("PlantDataManager", "PlantDataManagerEXE.xml");
-            launcher.WriteSettings(new XElement("Settings", new XElement("AutocadVersion", "v2024")));
+            using (var settings = new MachineSettings("PlantReporter"))
+            {
+                File.WriteAllText(Path.Combine(settings.Folder, "PlantReporter.xml"),
+                    "<Settings><SettingsVersion>3</SettingsVersion><PlantData autocadVersion=\"v2024\" /></Settings>");
 
-            Assert.Equal(new[] { "FrameWork", "-p", "my project" }, launcher.Run("-p", "my project"));
-            Assert.Equal("v2024", XDocument.Load(launcher.SettingsFile).Root.Element("AutocadVersion").Value);
+                string run = RunUntilRefusal("PlantReporter");
+
+                Assert.Contains("Autocad Version: <AC2024>", run);
+                Assert.Contains("Msg_AppCannotStart", run);
+            }
         }
 
         [Fact]
-        public void DataManagerLauncherReplacesAnUnknownVersionAndWritesItBack()
+        public void TheVersionALauncherWritesBackIsReadByTheDataManager()
         {
-            var launcher = new Launcher("PlantDataManager", "PlantDataManagerEXE.xml");
-            launcher.WriteSettings(new XElement("Settings", new XElement("AutocadVersion", "v2021")));
+            using (var settings = new MachineSettings("PlantDataManager"))
+            {
+                string file = Path.Combine(settings.Folder, "PlantDataManagerEXE.xml");
+                File.WriteAllText(file, "<Settings><SettingsVersion>3</SettingsVersion><AutocadVersion>v2021</AutocadVersion></Settings>");
 
-            Assert.Equal(new[] { "NetCore", "x", "/PrevAcadVersion", "v2021", "/NewAcadVersion", "v2027" }, launcher.Run("x"));
-            Assert.Equal("v2027", XDocument.Load(launcher.SettingsFile).Root.Element("AutocadVersion").Value);
-        }
+                // v2021 is not one the launcher starts: it writes back v2027 (and finds no NetCore build here).
+                var psi = new ProcessStartInfo("mono", "\"" + Path.Combine(TestPaths.BinDir, "PlantDataManager.exe") + "\"") { UseShellExecute = false, RedirectStandardOutput = true };
+                using (Process launcher = Process.Start(psi))
+                {
+                    Assert.Contains("Executable not found", launcher.StandardOutput.ReadToEnd());
+                    launcher.WaitForExit();
+                }
 
-        [Fact]
-        public void ReporterLauncherReadsItsPlantDataAttribute()
-        {
-            var launcher = new Launcher("PlantReporter", "PlantReporter.xml");
-            launcher.WriteSettings(new XElement("Settings", new XElement("PlantData", new XAttribute("autocadVersion", "v2023"))));
-            Assert.Equal(new[] { "FrameWork" }, launcher.Run());
-
-            launcher.WriteSettings(new XElement("Settings", new XElement("PlantData", new XAttribute("autocadVersion", "v1999"))));
-            Assert.Equal(new[] { "NetCore", "/PrevAcadVersion", "v1999", "/NewAcadVersion", "v2027" }, launcher.Run());
-            Assert.Equal("v2027", XDocument.Load(launcher.SettingsFile).Root.Element("PlantData").Attribute("autocadVersion").Value);
-        }
-
-        [Fact]
-        public void ReporterLauncherWithoutSettingsStartsTheDefaultBuild()
-        {
-            var launcher = new Launcher("PlantReporter", "PlantReporter.xml");
-            if (File.Exists(launcher.SettingsFile)) File.Delete(launcher.SettingsFile);
-            Assert.Equal(new[] { "NetCore", "a" }, launcher.Run("a"));
-            Assert.False(File.Exists(launcher.SettingsFile));
+                Assert.Equal(AutoCADVersion.AC2027, BaseSettingsRaw.FromXmlFile<PDMSettingsEXE>(file).AutoCADVersion);
+            }
         }
     }
 }

@@ -24,7 +24,7 @@ namespace FenroNor.Tests.Part022
     {
         private static readonly string SettingsFile = Path.Combine(PlantToolsSettings.ApplicationPlantToolsFolder, "PlantTools.xml");
 
-        private static IEnumerable<Control> All(Control parent) =>
+        internal static IEnumerable<Control> All(Control parent) =>
             parent.Controls.Cast<Control>().SelectMany(c => new[] { c }.Concat(All(c)));
 
         private static IEnumerable<TreeNode> AllNodes(TreeNodeCollection nodes) =>
@@ -34,7 +34,7 @@ namespace FenroNor.Tests.Part022
         /// Opens the dialog modally, as the modules' setup commands do, runs <paramref name="act"/>
         /// once it is shown, and closes every error message it raises (their texts are returned).
         /// </summary>
-        private static DialogResult Run(Action<ProjectSetupDialog> act, List<string> errors)
+        internal static DialogResult Run(Action<ProjectSetupDialog> act, List<string> errors)
         {
             Exception failure = null;
             DialogResult result;
@@ -95,7 +95,7 @@ namespace FenroNor.Tests.Part022
             updateCheck.Checked = !updateCheck.Checked;
         }
 
-        private static void Click(ProjectSetupDialog dialog, string button) =>
+        internal static void Click(ProjectSetupDialog dialog, string button) =>
             All(dialog).OfType<SimpleButton>().Single(b => b.Name == button).PerformClick();
 
         [Fact]

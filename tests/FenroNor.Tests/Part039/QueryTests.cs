@@ -48,7 +48,7 @@ namespace FenroNor.Tests.Part039
             return folder;
         }
 
-        private static PnPTable AddTable(PnPDatabase db, string name, PnPTable baseTable, params object[] columns)
+        internal static PnPTable AddTable(PnPDatabase db, string name, PnPTable baseTable, params object[] columns)
         {
             var table = new PnPTable(name, baseTable, false);
             db.Tables.Add(table);
@@ -60,7 +60,7 @@ namespace FenroNor.Tests.Part039
             return table;
         }
 
-        private static int AddRow(PnPTable table, params object[] values)
+        internal static int AddRow(PnPTable table, params object[] values)
         {
             PnPRow row = table.NewRow();
             for (int i = 0; i < values.Length; i += 2)
@@ -92,7 +92,7 @@ namespace FenroNor.Tests.Part039
             return query;
         }
 
-        private static string[] Tags(DataTable table)
+        internal static string[] Tags(DataTable table)
         {
             string tagColumn = table.Columns.Cast<DataColumn>().Select(c => c.ColumnName).Single(n => n.EndsWith("Tag"));
             return table.Rows.Cast<DataRow>().Select(r => (string)r[tagColumn]).ToArray();

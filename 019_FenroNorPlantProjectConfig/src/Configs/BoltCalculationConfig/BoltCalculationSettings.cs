@@ -55,7 +55,7 @@ namespace FenroNor.PlantProjectConfig.Configs.BoltCalculationConfig
         /// <summary>
         /// The default reference catalog: the shipped base catalog, with its path resolved.
         /// </summary>
-        private static string BaseReferenceCatalogInternal => PathVariablesUtilities.GetProjectDirectoryFromFormula(BaseBoltCatalog);
+        public static string BaseReferenceCatalogInternal => PathVariablesUtilities.GetProjectDirectoryFromFormula(BaseBoltCatalog);
 
         /// <summary>
         /// The [PP] marker is resolved against the project directory. ProjectBoltCatalog combines

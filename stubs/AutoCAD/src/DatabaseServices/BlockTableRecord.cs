@@ -18,6 +18,9 @@ namespace Autodesk.AutoCAD.DatabaseServices
         public bool IsAnonymous => Name != null && Name.StartsWith("*") && !IsLayout;
 
         /// <summary>Adds the entity to the database, owned by this block, and returns its id.</summary>
+        /// <summary>The database of the drawing this block references as an xref; the stand-in loads no external references, so null (as for an unloaded xref).</summary>
+        public Database GetXrefDatabase(bool includeUnresolved) => null;
+
         public ObjectId AppendEntity(Entity entity)
         {
             ObjectId id = Database.AddObject(entity, ObjectId);

@@ -8,20 +8,20 @@ namespace Autodesk.AutoCAD.DatabaseServices
     /// <summary>A path of straight segments through its vertices (the stand-in draws every curve straight).</summary>
     public abstract class Curve : Entity
     {
-        protected abstract IList<Point3d> Vertices { get; }
+        protected abstract IList<Point3d> CurvePoints { get; }
 
-        public Point3d StartPoint => Vertices.Count > 0 ? Vertices[0] : Point3d.Origin;
+        public Point3d StartPoint => CurvePoints.Count > 0 ? CurvePoints[0] : Point3d.Origin;
 
-        public Point3d EndPoint => Vertices.Count > 0 ? Vertices[Vertices.Count - 1] : Point3d.Origin;
+        public Point3d EndPoint => CurvePoints.Count > 0 ? CurvePoints[CurvePoints.Count - 1] : Point3d.Origin;
 
         /// <summary>The point of the curve nearest to the given one.</summary>
         public Point3d GetClosestPointTo(Point3d point, bool extend)
         {
             Point3d best = StartPoint;
             double bestDistance = double.MaxValue;
-            for (int i = 1; i < Vertices.Count; i++)
+            for (int i = 1; i < CurvePoints.Count; i++)
             {
-                Point3d candidate = ClosestOnSegment(Vertices[i - 1], Vertices[i], point);
+                Point3d candidate = ClosestOnSegment(CurvePoints[i - 1], CurvePoints[i], point);
                 double distance = candidate.DistanceTo(point);
                 if (distance < bestDistance)
                 {
@@ -37,9 +37,9 @@ namespace Autodesk.AutoCAD.DatabaseServices
         public double GetDistAtPoint(Point3d point)
         {
             double length = 0;
-            for (int i = 1; i < Vertices.Count; i++)
+            for (int i = 1; i < CurvePoints.Count; i++)
             {
-                Point3d a = Vertices[i - 1], b = Vertices[i];
+                Point3d a = CurvePoints[i - 1], b = CurvePoints[i];
                 if (Math.Abs(a.DistanceTo(point) + point.DistanceTo(b) - a.DistanceTo(b)) <= Tolerance.Global.EqualPoint)
                 {
                     return length + a.DistanceTo(point);
@@ -56,7 +56,7 @@ namespace Autodesk.AutoCAD.DatabaseServices
             get
             {
                 var extents = new Extents3d(StartPoint, StartPoint);
-                foreach (Point3d p in Vertices)
+                foreach (Point3d p in CurvePoints)
                 {
                     extents = new Extents3d(
                         new Point3d(Math.Min(extents.MinPoint.X, p.X), Math.Min(extents.MinPoint.Y, p.Y), Math.Min(extents.MinPoint.Z, p.Z)),
@@ -78,11 +78,11 @@ namespace Autodesk.AutoCAD.DatabaseServices
                 return;
             }
 
-            for (int i = 1; i < Vertices.Count; i++)
+            for (int i = 1; i < CurvePoints.Count; i++)
             {
-                for (int j = 1; j < other.Vertices.Count; j++)
+                for (int j = 1; j < other.CurvePoints.Count; j++)
                 {
-                    Point3d a = Vertices[i - 1], b = Vertices[i], c = other.Vertices[j - 1], d = other.Vertices[j];
+                    Point3d a = CurvePoints[i - 1], b = CurvePoints[i], c = other.CurvePoints[j - 1], d = other.CurvePoints[j];
                     double denominator = (b.X - a.X) * (d.Y - c.Y) - (b.Y - a.Y) * (d.X - c.X);
                     if (Math.Abs(denominator) < 1e-12)
                     {

@@ -14,7 +14,7 @@ namespace Autodesk.AutoCAD.DatabaseServices
 
         public int NumberOfVertices => _points.Count;
 
-        protected override IList<Point3d> Vertices
+        protected override IList<Point3d> CurvePoints
         {
             get
             {

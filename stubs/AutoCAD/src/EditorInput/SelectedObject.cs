@@ -10,6 +10,18 @@ namespace Autodesk.AutoCAD.EditorInput
             ObjectId = objectId;
         }
 
+        /// <summary>An entity picked with some of its parts (e.g. the port of a 3D part that was clicked).</summary>
+        public SelectedObject(ObjectId objectId, SelectedSubObject[] subentities)
+            : this(objectId)
+        {
+            _subentities = subentities;
+        }
+
+        private readonly SelectedSubObject[] _subentities;
+
         public ObjectId ObjectId { get; }
+
+        /// <summary>The parts of the entity that were picked; null when the whole entity was.</summary>
+        public SelectedSubObject[] GetSubentities() => _subentities;
     }
 }

@@ -5,6 +5,9 @@ namespace Autodesk.AutoCAD.Windows
 {
     /// <summary>A window of the host (its main window, a document window). The stand-in has no windows of its own: the handle is zero.</summary>
     public class Window
+#if NETFRAMEWORK
+        : System.Windows.Forms.IWin32Window
+#endif
     {
         public IntPtr Handle => IntPtr.Zero;
 

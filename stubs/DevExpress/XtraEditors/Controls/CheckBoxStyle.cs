@@ -10,5 +10,5 @@ using DevExpress.Utils;
 
 namespace DevExpress.XtraEditors.Controls
 {
-    public enum CheckBoxStyle { Default, Radio, RadioButton, Custom, SvgCheckBox1, SvgRadio, SvgRadio1, SvgRadio2, SvgToggle1, SvgStar1, SvgHeart1, SvgThumb1, SvgLock1, SvgFlag1, SvgFlag2, SvgRadioButton2 }
+    public enum CheckBoxStyle { Default, Radio, RadioButton, Custom, SvgCheckBox1, SvgRadio, SvgRadio1, SvgRadio2, SvgToggle1, SvgToggle3, SvgStar1, SvgHeart1, SvgThumb1, SvgLock1, SvgFlag1, SvgFlag2, SvgRadioButton2 }
 }

@@ -18,7 +18,7 @@ namespace DevExpress.XtraEditors.Controls
         public LookUpColumnInfo(string fieldName, string caption, int width) { FieldName = fieldName; Caption = caption; Width = width; }
         public LookUpColumnInfo(string fieldName, int width) { FieldName = fieldName; Width = width; }
         public LookUpColumnInfo(string fieldName, int width, string caption) { FieldName = fieldName; Width = width; Caption = caption; }
-        public LookUpColumnInfo(string fieldName, string caption, int width, DevExpress.Utils.FormatType formatType, string formatString, bool visible, DevExpress.Utils.HorzAlignment alignment, DevExpress.Data.ColumnSortOrder sortOrder, DevExpress.Utils.DefaultBoolean allowSort)
+        public LookUpColumnInfo(string fieldName, string caption, int width, DevExpress.Utils.FormatType formatType = DevExpress.Utils.FormatType.None, string formatString = "", bool visible = true, DevExpress.Utils.HorzAlignment alignment = DevExpress.Utils.HorzAlignment.Default, DevExpress.Data.ColumnSortOrder sortOrder = DevExpress.Data.ColumnSortOrder.None, DevExpress.Utils.DefaultBoolean allowSort = DevExpress.Utils.DefaultBoolean.Default)
         {
             FieldName = fieldName; Caption = caption; Width = width; FormatType = formatType; FormatString = formatString;
             Visible = visible; Alignment = alignment; SortOrder = sortOrder; AllowSort = allowSort;

@@ -24,6 +24,8 @@ namespace DevExpress.XtraEditors.Repository
         public void RaiseButtonClick(ButtonPressedEventArgs e) => ButtonClick?.Invoke(OwnerEdit ?? (object)this, e);
         public void RaiseButtonPressed(ButtonPressedEventArgs e) => ButtonPressed?.Invoke(OwnerEdit ?? (object)this, e);
         public override BaseEdit CreateEditor() { var e = new ButtonEdit(); e.Properties.Assign(this); return e; }
+        public DevExpress.XtraEditors.ViewInfo.ButtonEditViewInfo CreateViewInfo() => new DevExpress.XtraEditors.ViewInfo.ButtonEditViewInfo(this);
+        public DevExpress.XtraEditors.Drawing.ButtonEditPainter CreatePainter() => new DevExpress.XtraEditors.Drawing.ButtonEditPainter();
         public override void Assign(RepositoryItem item)
         {
             base.Assign(item);

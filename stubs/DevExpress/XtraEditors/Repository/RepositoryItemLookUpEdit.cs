@@ -25,6 +25,9 @@ namespace DevExpress.XtraEditors.Repository
         public SearchMode SearchMode { get; set; }
         public int AutoSearchColumnIndex { get; set; }
         public bool HeaderClickMode { get; set; }
+        public bool CaseSensitiveSearch { get; set; }
+        /// <summary>Initialization is never deferred here: nothing is left to finish.</summary>
+        public void ForceInitialize() { }
         /// <summary>A column for each field of the data source rows.</summary>
         public void PopulateColumns()
         {

@@ -22,5 +22,7 @@ namespace DevExpress.XtraEditors.ViewInfo
         /// <summary>An error icon with this tooltip text is shown in the editor (a grid cell shows it as the cell's error).</summary>
         public bool ShowErrorIcon { get; set; }
         public string ErrorIconText { get; set; }
+        public Image ErrorIcon { get; set; }
+        public bool FillBackground { get; set; }
     }
 }

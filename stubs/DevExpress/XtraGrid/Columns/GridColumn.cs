@@ -55,6 +55,7 @@ namespace DevExpress.XtraGrid.Columns
         public int GroupIndex { get; set; } = -1;
         public FixedStyle Fixed { get; set; }
         public OptionsColumn OptionsColumn { get; } = new OptionsColumn();
+        public DevExpress.XtraGrid.Views.Base.ShowButtonModeEnum ShowButtonMode { get; set; }
         /// <summary>True when the column's cells cannot be edited.</summary>
         public bool ReadOnly => OptionsColumn.ReadOnly || !OptionsColumn.AllowEdit;
         public OptionsColumnFilter OptionsFilter { get; } = new OptionsColumnFilter();

@@ -13,6 +13,19 @@ namespace DevExpress.XtraTreeList.Nodes
     /// <summary>A node of a tree list: a WinForms tree node holding one value per column.</summary>
     public class TreeListNode : TreeNode
     {
+        /// <summary>Sorts the node's children by their values in the column, in the order (with <paramref name="recursive"/>, every level below too).</summary>
+        public void Sort(DevExpress.XtraTreeList.Columns.TreeListColumn column, System.Windows.Forms.SortOrder sortOrder, bool recursive)
+        {
+            if (column == null || sortOrder == System.Windows.Forms.SortOrder.None || Nodes.Count == 0) return;
+            object Key(TreeListNode n) { object v = n.GetValue(column); return v is System.IComparable ? v : v?.ToString(); }
+            var comparer = System.Collections.Generic.Comparer<TreeListNode>.Create((a, b) =>
+            {
+                int r = System.Collections.Comparer.Default.Compare(Key(a), Key(b));
+                return sortOrder == System.Windows.Forms.SortOrder.Descending ? -r : r;
+            });
+            TreeList?.Sort(Nodes[0], comparer, recursive);
+        }
+
         /// <summary>The next node shown in the tree (expanded levels included), or null.</summary>
         public new TreeListNode NextVisibleNode => base.NextVisibleNode as TreeListNode;
         private static int _nextId;

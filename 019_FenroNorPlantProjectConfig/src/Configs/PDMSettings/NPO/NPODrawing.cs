@@ -185,10 +185,13 @@ public class NPODrawing : SettingsBase
 
     #region Clone , Equals and get hash code
 
-    public NPODrawing Clone(bool makeSaveCopy = false)
+    /// <param name="cloneTasks">False: the copy holds no tasks (a snapshot of the drawing alone).</param>
+    public NPODrawing Clone(bool makeSaveCopy = false, bool cloneTasks = true)
     {
         NPODrawing clone = new NPODrawing();
         clone.AssignFrom(this, makeSaveCopy);
+        if (!cloneTasks)
+            clone.NPOTasks = null;
         return clone;
     }
 

@@ -17,6 +17,7 @@ using DevExpress.XtraSplashScreen;
 
 namespace FenroNor.PlantProjectSetup.PlantProjectSetup.PlantExpressTools.BoltParts
 {
+    using BoltLengthStandards = FenroNor.PlantProjectConfig.Configs.BoltCalculationConfig.BoltLengthStandards.BoltLengthStandards;
     /// <summary>
     /// Exports the selected bolt part definitions to an Excel file, one row per single part, with
     /// dropdown lists for the catalog columns. All work runs from the constructor.
@@ -187,7 +188,7 @@ namespace FenroNor.PlantProjectSetup.PlantProjectSetup.PlantExpressTools.BoltPar
                                 }
                                 else
                                 {
-                                    var exportField = partSorted[columnName, withWarnings: true];
+                                    var exportField = partSorted[columnName, true];
                                     // A missing WeightUnit is written as "kg" so the column is
                                     // never left empty; every other null field is written as it
                                     // is.
@@ -236,7 +237,7 @@ namespace FenroNor.PlantProjectSetup.PlantProjectSetup.PlantExpressTools.BoltPar
                     {
                         // spec names
                         var specs = new List<string>();
-                        var specRows = catalog.GetSpecsList();
+                        var specRows = catalog.GetSpecsList(true);
                         foreach (DataRow row in specRows.Rows)
                         {
                             specs.Add(row["Spec"].ToString());

@@ -10,6 +10,7 @@ using FenroNor.PlantProjectConfig.Utilities;
 using FenroNor.PlantProjectSetup.PlantProjectSetup.PlantExpressTools.BoltExImport;
 using FenroNor.PlantToolsCommon.Extensions;
 using Autodesk.ProcessPower.P3dConnectionManager;
+using DevExpress.Data.Filtering;
 using DevExpress.Data.Filtering.Exceptions;
 using DevExpress.XtraSplashScreen;
 using BoltPartsConfig = FenroNor.PlantProjectConfig.Configs.BoltCalculationConfig.BoltParts.BoltParts;

@@ -9,5 +9,7 @@ namespace Autodesk.ProcessPower.DataLinks
         UnknownDrawing,
         /// <summary>The object or row has no data link.</summary>
         NoLink,
+        /// <summary>The drawing the operation needs is not open.</summary>
+        DOCUMENT_NOT_OPEN,
     }
 }

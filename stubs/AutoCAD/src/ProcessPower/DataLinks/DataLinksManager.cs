@@ -129,7 +129,8 @@ namespace Autodesk.ProcessPower.DataLinks
             return properties;
         }
 
-        /// <summary>The database of the project drawing <paramref name="dwgId"/> when it is open in the host, else null.</summary>
+        /// <summary>The database of the project drawing <paramref name="dwgId"/> when it is open in the host; a drawing of the
+        /// project that is not open throws <see cref="DLStatus.DOCUMENT_NOT_OPEN"/>, as the host does; null for no such drawing.</summary>
         public Database GetDrawing(int dwgId)
         {
             PnPProjectDrawing drawing = Project.GetDwgFile(dwgId);
@@ -146,11 +147,27 @@ namespace Autodesk.ProcessPower.DataLinks
                 }
             }
 
-            return null;
+            throw new DLException(DLStatus.DOCUMENT_NOT_OPEN, "The drawing " + drawing.Name + " is not open.");
         }
 
         /// <summary>Whether any drawing object is linked to the row.</summary>
         public bool HasLinks(int rowId) => AllLinks().Any(l => l.RowId == rowId);
+
+        /// <summary>
+        /// The linked sub-objects of a drawing object (its parts linked to rows of their own, with a sub
+        /// index above 0). The stand-in links whole objects only (every link has sub index 0), so none.
+        /// </summary>
+        public PpObjectIdArray SelectObjectSubIds(PpObjectId ppObjectId)
+        {
+            var ids = new PpObjectIdArray();
+            foreach (var link in AllLinks().Where(l => l.DwgId == ppObjectId.DwgId && l.Handle == ppObjectId.dbHandle))
+            {
+                var id = new PpObjectId(link.DwgId, link.Handle);
+                if (id.SubIndex > 0) ids.AddLast(id);
+            }
+
+            return ids;
+        }
 
         /// <summary>The drawing objects linked to the row, in the order they were linked.</summary>
         public PpObjectIdArray FindAcPpObjectIds(int rowId)

@@ -212,7 +212,7 @@ namespace Autodesk.ProcessPower.DataObjects
             _rowsById[rowId] = row;
         }
 
-        private void RebuildIndex()
+        internal void RebuildIndex()
         {
             _rowsById.Clear();
             foreach (DataTable table in DataSet.Tables)

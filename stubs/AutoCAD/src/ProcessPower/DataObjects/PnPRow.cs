@@ -5,7 +5,7 @@ using System.Data;
 namespace Autodesk.ProcessPower.DataObjects
 {
     /// <summary>One object's row in its class table, with the values of all columns of the class chain.</summary>
-    public class PnPRow
+    public class PnPRow : PnPAbstractRow
     {
         internal PnPRow(PnPTable table, DataRow row)
         {
@@ -17,12 +17,12 @@ namespace Autodesk.ProcessPower.DataObjects
 
         public PnPTable Table { get; }
 
-        public int RowId => DataRow[PnPDatabase.PnPID] is int id ? id : -1;
+        public override int RowId => DataRow[PnPDatabase.PnPID] is int id ? id : -1;
 
         public Guid RowGuid => DataRow[PnPDatabase.PnPGuid] is Guid guid ? guid : Guid.Empty;
 
         /// <summary>The value of a column (DBNull when unset); an unknown column throws.</summary>
-        public object this[string columnName]
+        public override object this[string columnName]
         {
             get => DataRow[columnName];
             set

@@ -20,5 +20,8 @@ namespace Autodesk.ProcessPower.DataObjects.DbEngine
         {
             return new PnPDbSelectCommand(_database, tableName, filter, columns);
         }
+
+        /// <summary>Runs SQL statements (e.g. a project's update script) against the database's tables and writes the result.</summary>
+        public void ExecuteNonQuery(string commandText) => PnPDbScript.ExecuteNonQuery(_database, commandText);
     }
 }

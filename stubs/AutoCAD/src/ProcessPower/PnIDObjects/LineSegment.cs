@@ -6,7 +6,7 @@ using Autodesk.AutoCAD.Geometry;
 namespace Autodesk.ProcessPower.PnIDObjects
 {
     /// <summary>A P&amp;ID line (SLine): a polyline of vertices with the objects placed on it.</summary>
-    public class LineSegment : Entity
+    public class LineSegment : Curve
     {
         public Point3dCollection Vertices { get; } = new Point3dCollection();
 
@@ -18,9 +18,7 @@ namespace Autodesk.ProcessPower.PnIDObjects
         {
         }
 
-        public Point3d StartPoint => Vertices.Count > 0 ? Vertices[0] : Point3d.Origin;
-
-        public Point3d EndPoint => Vertices.Count > 0 ? Vertices[Vertices.Count - 1] : Point3d.Origin;
+        protected override System.Collections.Generic.IList<Point3d> CurvePoints => Vertices;
 
         /// <summary>The objects on the line (inline objects and the end objects).</summary>
         public LineObjectCollection LineObjects { get; } = new LineObjectCollection();

@@ -41,6 +41,32 @@ namespace Autodesk.ProcessPower.PnP3dObjects
             return new SpecPartReader(database, table.Select(criteria));
         }
 
+        /// <summary>The database of the spec sheet (the stand-in's part repository); null when the project has no such spec.</summary>
+        public PnPDatabase GetRepository(string specName)
+        {
+            string file = FindSpecFile(specName);
+            return file == null ? null : PnPDatabase.Open(file);
+        }
+
+        /// <summary>The part classes the spec holds parts of (the tables of its database that have rows).</summary>
+        public string[] GetAvailablePartTypes(string specName)
+        {
+            string file = FindSpecFile(specName);
+            if (file == null)
+            {
+                return new string[0];
+            }
+            using (PnPDatabase database = PnPDatabase.Open(file))
+            {
+                var types = new System.Collections.Generic.List<string>();
+                foreach (PnPTable table in database.Tables)
+                {
+                    if (table.Select().Length > 0) types.Add(table.Name);
+                }
+                return types.ToArray();
+            }
+        }
+
         private static string FindSpecFile(string specName)
         {
             string folder = PlantApplication.CurrentProject?.ProjectFolderPath;

@@ -13,5 +13,7 @@ namespace Autodesk.ProcessPower.ProjectManager
         ManualChangeApplied,
         ManualChangeOnGoing,
         PropertySourceDisabled,
+        ClassBeforeOverride,
+        ClassAfterOverride,
     }
 }

@@ -36,11 +36,31 @@ namespace Autodesk.ProcessPower.ProjectManager
             foreach (XElement part in root.Elements("ProjectPart"))
             {
                 string database = (string)part.Attribute("Database");
-                ProjectParts.Add(Project.Create(
+                Project projectPart = Project.Create(
                     this,
                     (string)part.Attribute("Name"),
                     Path.Combine(ProjectFolderPath, (string)part.Attribute("Folder") ?? string.Empty),
-                    string.IsNullOrEmpty(database) ? null : Path.Combine(ProjectFolderPath, database)));
+                    string.IsNullOrEmpty(database) ? null : Path.Combine(ProjectFolderPath, database));
+                ProjectParts.Add(projectPart);
+                // The part's reports (Name, File relative to its report queries folder, System) and data views
+                // (Name, Scope, with their Level elements: Object, Property).
+                foreach (XElement report in part.Elements("Report"))
+                {
+                    projectPart.AddReport((string)report.Attribute("Name"), (string)report.Attribute("File"), (bool?)report.Attribute("System") ?? false);
+                }
+                foreach (XElement view in part.Elements("View"))
+                {
+                    var dataView = new ProjectDataView((string)view.Attribute("Name"));
+                    if (Enum.TryParse((string)view.Attribute("Scope"), out ProjectDataViewScope scope))
+                    {
+                        dataView.Scope = scope;
+                    }
+                    foreach (XElement level in view.Elements("Level"))
+                    {
+                        dataView.Levels.Add(new ProjectDataViewLevel((string)level.Attribute("Object"), (string)level.Attribute("Property")));
+                    }
+                    projectPart.Views.Add(dataView);
+                }
             }
         }
 

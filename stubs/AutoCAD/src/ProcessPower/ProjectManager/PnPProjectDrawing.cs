@@ -12,5 +12,13 @@ namespace Autodesk.ProcessPower.ProjectManager
         }
 
         public List<DrawingCustomProperty> DrawingCustomProperties { get; } = new List<DrawingCustomProperty>();
+
+        /// <summary>Fetches the drawing from the project's document server; the stand-in's drawings are all local (nothing to fetch).</summary>
+        public void Download(bool force)
+        {
+        }
+
+        /// <summary>Checks the drawing out of the project's document server; the stand-in has none that grants a check-out, so it is refused unless the drawing is available for it.</summary>
+        public bool CheckOutDrawing(bool download) => AvailableForCheckOut;
     }
 }

@@ -6,7 +6,7 @@ namespace Autodesk.ProcessPower.Styles
     /// <summary>Style of an asset symbol (equipment, valve, instrument).</summary>
     public class AssetStyle : Style
     {
-        public string JoinType { get; set; }
+        public JoinType JoinType { get; set; }
         public string ScaleMode { get; set; }
         public bool RotateOnInsert { get; set; }
         public bool ScaleOnInsert { get; set; }

@@ -9,6 +9,8 @@ namespace Autodesk.ProcessPower.Styles
         P3DAnnotation,
         StyledSymbol,
         Asset,
-        AssetStyle
+        AssetStyle,
+        /// <summary>Any style that draws an object (symbol, asset or line style), not annotations.</summary>
+        GraphicalStyle
     }
 }

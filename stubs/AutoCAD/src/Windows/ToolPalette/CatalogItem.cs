@@ -22,7 +22,7 @@ namespace Autodesk.AutoCAD.Windows.ToolPalette
         internal XElement Xml { get; }
 
         /// <summary>Reads an item from its XML file; a file whose XML holds a Tool element gives a Tool.</summary>
-        public static CatalogItem FromFile(string fileName, bool createNewId, LoadFlags flags)
+        public static CatalogItem FromFile(string fileName, bool createNewId, LoadFlags flags = default)
         {
             XElement root = XDocument.Load(fileName).Root;
             return root.DescendantsAndSelf("Tool").Any() ? new Tool(root) : new CatalogItem(root);

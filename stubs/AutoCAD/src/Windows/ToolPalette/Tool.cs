@@ -18,6 +18,9 @@ namespace Autodesk.AutoCAD.Windows.ToolPalette
         }
 
 #if NETFRAMEWORK
+        /// <summary>Runs the tool in the window that the caller hands on as a WinForms window (a host window).</summary>
+        public void Execute(int flag, System.Windows.Forms.IWin32Window window, Point point, int keyState) => Execute(flag, window as Window, point, keyState);
+
         public Image GetImage(Size size, bool darkTheme) => new Image(new Bitmap(size.Width, size.Height));
 #endif
     }

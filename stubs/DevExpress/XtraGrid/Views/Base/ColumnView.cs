@@ -54,6 +54,7 @@ namespace DevExpress.XtraGrid.Views.Base
         public event CellValueChangedEventHandler CellValueChanging;
         public event SelectionChangedEventHandler SelectionChanged;
         public event EventHandler ColumnFilterChanged;
+        public event EventHandler RowCountChanged;
         public event CustomColumnDisplayTextEventHandler CustomColumnDisplayText;
         public event CustomColumnDataEventHandler CustomUnboundColumnData;
         public event CustomColumnSortEventHandler CustomColumnSort;
@@ -141,7 +142,9 @@ namespace DevExpress.XtraGrid.Views.Base
                     EndSorting?.Invoke(this, EventArgs.Empty);
                 }
             }
+            bool countChanged = rows.Count != _rows.Count;
             _rows = rows;
+            if (countChanged) RowCountChanged?.Invoke(this, EventArgs.Empty);
             if (_focusedRow >= _rows.Count) SetFocusedRowCore(_rows.Count - 1);
             else if (_focusedRow < 0 && _rows.Count > 0 && _focusedRow == GridControl.InvalidRowHandle && GridControl != null) SetFocusedRowCore(0);
             OnDataChanged();
@@ -294,6 +297,8 @@ namespace DevExpress.XtraGrid.Views.Base
         public int GetVisibleIndex(int rowHandle) => IsValidRowHandle(rowHandle) ? rowHandle : -1;
         public int GetVisibleRowHandle(int rowVisibleIndex) => IsValidRowHandle(rowVisibleIndex) ? rowVisibleIndex : GridControl.InvalidRowHandle;
         /// <summary>The handle of the row showing the object, or InvalidRowHandle.</summary>
+        /// <summary>The handle of the first row whose field holds the value (InvalidRowHandle if none).</summary>
+        public int LocateByValue(string fieldName, object value) { for (int h = 0; h < _rows.Count; h++) if (Equals(GetRowCellValue(h, fieldName), value)) return h; return GridControl.InvalidRowHandle; }
         public int FindRow(object row) { for (int h = 0; h < _rows.Count; h++) if (Equals(GetRow(h), row)) return h; return GridControl.InvalidRowHandle; }
         public object GetRow(int rowHandle) => IsValidRowHandle(rowHandle) ? _list[_rows[rowHandle]] : null;
         public DataRow GetDataRow(int rowHandle) => (GetRow(rowHandle) as DataRowView)?.Row ?? GetRow(rowHandle) as DataRow;
@@ -447,7 +452,21 @@ namespace DevExpress.XtraGrid.Views.Base
             _selected.Clear(); _selected.UnionWith(next);
             SelectionChanged?.Invoke(this, new SelectionChangedEventArgs(CollectionChangeAction.Refresh, -1));
         }
-        protected virtual void OnSelectionChangedCore(CollectionChangeAction action, int rowHandle) => SelectionChanged?.Invoke(this, new SelectionChangedEventArgs(action, rowHandle));
+        protected virtual void OnSelectionChangedCore(CollectionChangeAction action, int rowHandle)
+        {
+            if (_selectionLock > 0) { _selectionChangedInBatch = true; return; }
+            SelectionChanged?.Invoke(this, new SelectionChangedEventArgs(action, rowHandle));
+        }
+        private int _selectionLock;
+        private bool _selectionChangedInBatch;
+        /// <summary>Selection changes up to EndSelection are reported once, at its end.</summary>
+        public void BeginSelection() => _selectionLock++;
+        public void EndSelection()
+        {
+            if (_selectionLock == 0 || --_selectionLock > 0 || !_selectionChangedInBatch) return;
+            _selectionChangedInBatch = false;
+            OnSelectionChangedCore(CollectionChangeAction.Refresh, -1);
+        }
 
         // ----- editor -----
         public bool IsEditing { get; protected set; }

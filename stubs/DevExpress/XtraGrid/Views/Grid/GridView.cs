@@ -41,7 +41,10 @@ namespace DevExpress.XtraGrid.Views.Grid
         public ScrollVisibility VertScrollVisibility { get; set; }
         public int RowHeight { get; set; } = -1;
         public int IndicatorWidth { get; set; } = -1;
-        public int GroupCount => 0;
+        /// <summary>The number of grouped columns asked for; rows are shown ungrouped here, so there are no group rows.</summary>
+        public int GroupCount { get; set; }
+        public string GroupFormat { get; set; }
+        public DevExpress.XtraGrid.Views.Grid.GridViewAppearances PaintAppearance => Appearance;
         public int TopRowIndex { get => Grid?.FirstDisplayedScrollingRowIndex ?? 0; set { if (Grid != null && value >= 0 && value < Grid.RowCount) Grid.FirstDisplayedScrollingRowIndex = value; } }
         public string NewItemRowText { get; set; }
         public int LevelIndent { get; set; }
@@ -406,14 +409,22 @@ namespace DevExpress.XtraGrid.Views.Grid
         {
             var dc = Grid?.Columns.Cast<DataGridViewColumn>().FirstOrDefault(d => d.Tag == column);
             if (dc == null) return;
-            int w = TextRenderer.MeasureText(column.GetCaption(), Grid.Font).Width + 24;
-            for (int i = 0; i < Math.Min(RowCount, 200); i++) w = Math.Max(w, TextRenderer.MeasureText(GetRowCellDisplayText(i, column) ?? "", Grid.Font).Width + 12);
-            column.Width = w;
+            column.Width = CalcColumnBestWidth(column);
+        }
+        /// <summary>The width that shows the column's caption and the text of its (first 200) rows.</summary>
+        public int CalcColumnBestWidth(GridColumn column)
+        {
+            var font = Grid?.Font ?? Control.DefaultFont;
+            int w = TextRenderer.MeasureText(column.GetCaption(), font).Width + 24;
+            for (int i = 0; i < Math.Min(RowCount, 200); i++) w = Math.Max(w, TextRenderer.MeasureText(GetRowCellDisplayText(i, column) ?? "", font).Width + 12);
+            return w;
         }
         public void ExpandAllGroups() { }
         public void CollapseAllGroups() { }
         public bool GetRowExpanded(int rowHandle) => false;
         public void SetRowExpanded(int rowHandle, bool expanded) { }
+        public void CollapseGroupRow(int rowHandle) => SetRowExpanded(rowHandle, false);
+        public void ExpandGroupRow(int rowHandle) => SetRowExpanded(rowHandle, true);
         public void SetRowExpanded(int rowHandle, bool expanded, bool recursive) { }
         public int GetParentRowHandle(int rowHandle) => GridControl.InvalidRowHandle;
         public int GetChildRowHandle(int rowHandle, int childIndex) => GridControl.InvalidRowHandle;

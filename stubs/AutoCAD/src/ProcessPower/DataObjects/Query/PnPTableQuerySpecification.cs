@@ -16,12 +16,15 @@ namespace Autodesk.ProcessPower.DataObjects
         /// <summary>The table name.</summary>
         public string Name { get; }
 
+        /// <summary>Which rows of the table take part (a DataTable filter expression over its columns; null: all).</summary>
+        public string Filter { get; set; }
+
         internal override IEnumerable<PnPTableQuerySpecification> TableSpecifications => new[] { this };
 
         internal override List<Dictionary<PnPTableQuerySpecification, PnPRow>> Evaluate(PnPDatabase database)
         {
             PnPTable table = database.Tables[Name] ?? throw new InvalidOperationException("No such table: " + Name);
-            return table.Select().Select(r => new Dictionary<PnPTableQuerySpecification, PnPRow> { { this, r } }).ToList();
+            return table.Select(Filter).Select(r => new Dictionary<PnPTableQuerySpecification, PnPRow> { { this, r } }).ToList();
         }
     }
 }

@@ -24,6 +24,16 @@ namespace Autodesk.ProcessPower.PartsRepository.Specification
             }
         }
 
+        /// <summary>The repository of a project part's own database (the piping part's placed parts).</summary>
+        protected PartsRepository(PnPDatabase database)
+        {
+            FileName = database.FileName;
+            Database = database;
+        }
+
+        /// <summary>The parts repository over a project part's database, attached to it.</summary>
+        public static PartsRepository AttachedRepository(PnPDatabase database) => new PartsRepository(database);
+
         public string FileName { get; }
 
         /// <summary>The repository's name: its file name without extension.</summary>

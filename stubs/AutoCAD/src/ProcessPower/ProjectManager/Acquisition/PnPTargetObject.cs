@@ -7,6 +7,11 @@ namespace Autodesk.ProcessPower.ProjectManager
         CurrentPipingComponent,
         CurrentPipingComponentSize,
         CurrentPipelineItem,
-        CurrentPipingNetworkSystem
+        CurrentPipingNetworkSystem,
+        // The P&ID targets.
+        triggerTargetAttributes,
+        triggerTargetAttributeColumn,
+        triggerTargetTag,
+        triggerTargetTagAttribute
     }
 }

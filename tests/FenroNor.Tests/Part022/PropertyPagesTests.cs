@@ -1,0 +1,57 @@
+using System.Collections.Generic;
+using System.IO;
+using System.Linq;
+using System.Windows.Forms;
+using System.Xml.Linq;
+using DevExpress.XtraEditors;
+using FenroNor.PlantProjectSetup.PlantProjectSetup;
+using FenroNor.Tests.Part019;
+using Xunit;
+
+namespace FenroNor.Tests.Part022
+{
+    /// <summary>
+    /// The Project Properties page of the Project Setup dialog on a part that has property
+    /// categories (its properties file in the project folder, as the host stand-in keeps them).
+    /// </summary>
+    [Collection("PlantApplication")]
+    public class PropertyPagesTests
+    {
+        [Fact]
+        public void ProjectPropertiesPageListsThePartsCategoriesAndOkSavesARemovedOne()
+        {
+            string folder = SettingsTestProject.Open();
+            string propertiesFile = Path.Combine(folder, "PnId.properties.xml");
+            new XElement("Properties",
+                new XElement("Category", new XAttribute("Type", "Project"), new XAttribute("Name", "General"), new XAttribute("DisplayName", "General"),
+                    new XElement("Property", new XAttribute("Name", "Client"), new XAttribute("DisplayName", "Client"), new XAttribute("Value", "ACME"))),
+                new XElement("Category", new XAttribute("Type", "Project"), new XAttribute("Name", "Site"), new XAttribute("DisplayName", "Site"),
+                    new XElement("Property", new XAttribute("Name", "Area"), new XAttribute("DisplayName", "Area")))).Save(propertiesFile);
+            SettingsTestProject.Reopen(folder);
+            try
+            {
+                var listed = new List<string>();
+                var errors = new List<string>();
+
+                DialogResult result = ProjectSetupDialogTests.Run(dialog =>
+                {
+                    Assert.True(dialog.SelectNode("PnPProject"));
+                    ListBoxControl categories = ProjectSetupDialogTests.All(dialog).OfType<ListBoxControl>().Single(l => l.Name == "_lbCategories");
+                    listed.AddRange(categories.Items.Cast<CategoryData>().Select(c => c.DisplayName));
+                    categories.SelectedIndex = 1;
+                    ProjectSetupDialogTests.All(dialog).OfType<CategoryPropertySetupColumnToolbar>().Single(t => t.Name == "_tbCategories").DeleteBtn.PerformClick();
+                    ProjectSetupDialogTests.Click(dialog, "_btnOk");
+                }, errors);
+
+                Assert.Empty(errors);
+                Assert.Equal(DialogResult.OK, result);
+                Assert.Equal(new[] { "General", "Site" }, listed);
+                Assert.Equal(new[] { "General" }, XDocument.Load(propertiesFile).Root.Elements("Category").Select(c => (string)c.Attribute("Name")));
+            }
+            finally
+            {
+                SettingsTestProject.Close();
+            }
+        }
+    }
+}

@@ -1,0 +1,295 @@
+using System;
+using System.IO;
+using System.Data;
+using System.Linq;
+using System.Windows.Forms;
+using Autodesk.ProcessPower.ProjectManager;
+using DevExpress.XtraTreeList;
+using DevExpress.XtraTreeList.Nodes;
+using Autodesk.ProcessPower.DataObjects;
+using FenroNor.AcPlant.ACP;
+using FenroNor.AcPlant.Database;
+using FenroNor.ElriTor;
+using FenroNor.ElriTor.Tag;
+using FenroNor.DataCacheLibrary;
+using FenroNor.PlantDataManager;
+using FenroNor.Tests.Part017;
+using Xunit;
+
+namespace FenroNor.Tests.Part025
+{
+    /// <summary>
+    /// The data manager's jobs behind its licence check: the program's own manager opens a project
+    /// laid out with the host stand-in (a P&amp;ID part with pumps and a line, a 3D part with a pipe)
+    /// and its main form is created, as AppMain goes on after a valid check.
+    /// </summary>
+    [Collection("PlantApplication")]
+    public class DataManagerJobTests
+    {
+        private static int AddRow(PnPTable table, params object[] values)
+        {
+            PnPRow row = table.NewRow();
+            for (int i = 0; i < values.Length; i += 2)
+            {
+                row[(string)values[i]] = values[i + 1];
+            }
+
+            table.Rows.Add(row);
+            return row.RowId;
+        }
+
+        private static PnPTable AddTable(PnPDatabase db, string name, PnPTable baseTable, params object[] columns)
+        {
+            var table = new PnPTable(name, baseTable, false);
+            db.Tables.Add(table);
+            for (int i = 0; i < columns.Length; i += 2)
+            {
+                table.Columns.Add(new PnPColumn((string)columns[i], (Type)columns[i + 1]));
+            }
+
+            return table;
+        }
+
+        /// <summary>The Guid the host gives the drawing file of a part (the drawing is laid out before the databases that name it).</summary>
+        private static string DrawingGuid(string projectFile, string partName)
+        {
+            PlantProject project = PlantProject.LoadProject(projectFile, false);
+            try
+            {
+                return project.ProjectParts[partName].GetPnPDrawingFiles().Single().Guid;
+            }
+            finally
+            {
+                project.Close();
+            }
+        }
+
+        private static string CreateProject()
+        {
+            string folder = TestPaths.NewTempDir("plant025_");
+            Directory.CreateDirectory(Path.Combine(folder, "PID DWG"));
+            Directory.CreateDirectory(Path.Combine(folder, "Plant 3D Models"));
+            File.WriteAllText(Path.Combine(folder, "PID DWG", "D-1.dwg"), string.Empty);
+            File.WriteAllText(Path.Combine(folder, "Plant 3D Models", "M-1.dwg"), string.Empty);
+            Directory.CreateDirectory(Path.Combine(folder, "Report Queries"));
+            File.WriteAllText(Path.Combine(folder, "Report Queries", "PipeList.xml"), "<Report><Class Name=\"Pipe\" /></Report>");
+            string projectFile = Path.Combine(folder, "Project.xml");
+            File.WriteAllText(projectFile,
+                "<PlantProject Name=\"Demo\" Description=\"Test plant\" Version=\"24.3\" AcadVersion=\"2024\" Standard=\"eISO_Standard\" Unit=\"mm\">" +
+                "<ProjectPart Name=\"PnId\" Folder=\"PID DWG\" Database=\"ProcessPower.dcf\">" +
+                "<View Name=\"Pumps by type\" Scope=\"Project\"><Level Object=\"Equipment\" Property=\"Type\" /></View></ProjectPart>" +
+                "<ProjectPart Name=\"Piping\" Folder=\"Plant 3D Models\" Database=\"Piping.dcf\">" +
+                "<Report Name=\"Pipe list\" File=\"PipeList.xml\" /></ProjectPart>" +
+                "</PlantProject>");
+
+            var pid = new PnPDatabase();
+            PnPTable root = pid.Tables[PnPDatabase.PnPBase];
+            PnPTable drawings = AddTable(pid, "PnPDrawings", root, "PnPDrawingGuid", typeof(string), "Number", typeof(string));
+            PnPTable links = AddTable(pid, "PnPDataLinks", root, "RowId", typeof(int), "DwgId", typeof(int));
+            PnPTable items = AddTable(pid, "EngineeringItems", root, "Tag", typeof(string));
+            PnPTable equipment = AddTable(pid, "Equipment", items, "Flow", typeof(double), "Type", typeof(string), "Number", typeof(string));
+            AddTable(pid, "HandValves", items);
+            AddTable(pid, "PipeLines", root, "Tag", typeof(string));
+            int d1 = AddRow(drawings, "PnPDrawingGuid", DrawingGuid(projectFile, "PnId"), "Number", "D-1");
+            AddRow(links, "RowId", AddRow(equipment, "Tag", "P-101", "Flow", 12.5, "Type", "P", "Number", "101"), "DwgId", d1);
+            AddRow(links, "RowId", AddRow(equipment, "Tag", "P-102", "Flow", 3.0, "Type", "P", "Number", "102"), "DwgId", d1);
+            AddRow(equipment, "Tag", "T-201", "Type", "T", "Number", "201");
+            pid.SaveAs(Path.Combine(folder, "ProcessPower.dcf"));
+
+            var piping = new PnPDatabase();
+            PnPTable pipingRoot = piping.Tables[PnPDatabase.PnPBase];
+            PnPTable models = AddTable(piping, "PnPDrawings", pipingRoot, "PnPDrawingGuid", typeof(string), "Number", typeof(string));
+            PnPTable modelLinks = AddTable(piping, "PnPDataLinks", pipingRoot, "RowId", typeof(int), "DwgId", typeof(int));
+            PnPTable pipes = AddTable(piping, "Pipe", pipingRoot, "Tag", typeof(string));
+            int m1 = AddRow(models, "PnPDrawingGuid", DrawingGuid(projectFile, "Piping"), "Number", "M-1");
+            AddRow(modelLinks, "RowId", AddRow(pipes, "Tag", "PIPE-1"), "DwgId", m1);
+            piping.SaveAs(Path.Combine(folder, "Piping.dcf"));
+
+            // The product's own objects (not placed objects, their relationships) live in the ACP database, over the parts' classes.
+            var acp = new PnPDatabase();
+            PnPTable acpRoot = acp.Tables[PnPDatabase.PnPBase];
+            acpRoot.Columns.Add(new PnPColumn(ACPDatabase.ObjectTypeColumn, typeof(int)));
+            PnPTable acpItems = AddTable(acp, "EngineeringItems", acpRoot, "Tag", typeof(string));
+            AddTable(acp, "Equipment", acpItems, "Flow", typeof(double), "Type", typeof(string), "Number", typeof(string));
+            PnPTable acpValves = AddTable(acp, "HandValves", acpItems);
+            AddRow(acpValves, "Tag", "HV-1", ACPDatabase.ObjectTypeColumn, (int)PlantObjectType.NonGraphicalNotPlaced);
+            AddTable(acp, "PipeLines", acpRoot, "Tag", typeof(string));
+            AddTable(acp, "Pipe", acpRoot, "Tag", typeof(string));
+            AddTable(acp, "PnPDrawings", acpRoot, "PnPDrawingGuid", typeof(string), "Number", typeof(string));
+            AddTable(acp, "PnPDataLinks", acpRoot, "RowId", typeof(int), "DwgId", typeof(int));
+            PnPTable relTypes = AddTable(acp, "ACPRelationshipTypes", acpRoot, "Owner", typeof(string), "Owned", typeof(string));
+            AddRow(relTypes, "Owner", "Equipment", "Owned", "HandValves");
+            Directory.CreateDirectory(Path.Combine(folder, "ACPlantTools"));
+            acp.SaveAs(Path.Combine(folder, "ACPlantTools", PlantDatabase.ACPProcessPowerFileName));
+
+            var formats = new PIDTagFormats { FileName = Path.Combine(folder, "ACPlantTools", PIDTagFormats.PIDTagFormatsConfigurationFile) };
+            formats.AddTagFormat("Equipment", "Equipment", "#(TargetObject.Type^AA)-#(TargetObject.Number^NNN)");
+            formats.Save(folder, true);
+            return folder;
+        }
+
+        /// <summary>The tree node of a view at the path of display names below its root (explored as the window explores it).</summary>
+        private static TreeListNode Node(ViewHandler view, params string[] path)
+        {
+            var tree = new TreeList();
+            tree.Columns.AddVisible("Name");
+            TreeListNode node = view.GetTreeRoot(false, tree);
+            foreach (string name in path)
+            {
+                ViewHandler.ExploreNode(node);
+                TreeListNode child = node.Nodes.Cast<TreeListNode>().FirstOrDefault(n => (string)n[0] == name);
+                Assert.True(child != null, name + " not among " + string.Join(", ", node.Nodes.Cast<TreeListNode>().Select(n => n[0])));
+                node = child;
+            }
+
+            return node;
+        }
+
+        /// <summary>The values of the (first) column named like <paramref name="column"/> in the rows a view shows for a node.</summary>
+        private static string[] Values(ViewHandler view, TreeListNode node, string column)
+        {
+            DataTable table = view.GetData(node).Table;
+            string name = table.Columns.Cast<DataColumn>().Select(c => c.ColumnName).First(n => n == column || n.EndsWith("_" + column));
+            return table.Rows.Cast<DataRow>().Select(r => Convert.ToString(r[name])).OrderBy(v => v).ToArray();
+        }
+
+        /// <summary>
+        /// As AppMain goes on after a valid licence check: the manager is initialized and opens the
+        /// project (its main window needs the licence manager that only a valid check creates, so it stays out).
+        /// </summary>
+        private static void RunBehindTheLicenceCheck(Action<ProjectManager> job)
+        {
+            string folder = CreateProject();
+            var dialogs = new System.Collections.Generic.List<string>();
+            WinFormsThread.Run(() =>
+            {
+                Manager.Instance.Initialize();
+                Assert.True(Manager.Instance.SetCurrentProject(Path.Combine(folder, "Project.xml")));
+                try
+                {
+                    job(Manager.Instance.CurrentProject);
+                }
+                finally
+                {
+                    Manager.Instance.SetCurrentProject(null);
+                }
+            }, top =>
+            {
+                // The palette configuration names classes this project lacks: the program asks whether to clean it up (kept).
+                string texts = string.Join(" | ", WinFormsThread.Texts(top));
+                if (texts.Contains("#" + ((int)NotPlacedObjDialog.AddRelationshipConfirmation).ToString("D5")))
+                {
+                    // The user confirms the new relationship.
+                    Button yes = WinFormsThread.Find<Button>(top).First(b => b.DialogResult == DialogResult.Yes);
+                    top.BeginInvoke(new Action(yes.PerformClick));
+                    return;
+                }
+
+                if (!texts.Contains("RemoveMissingClassesAndPropertieCheck"))
+                {
+                    dialogs.Add(texts);
+                }
+
+                top.Close();
+            });
+            Assert.Empty(dialogs);
+        }
+
+        [Fact]
+        public void OpensAProjectWithPidAnd3dPartsAndSwitchesBetweenThem()
+        {
+            RunBehindTheLicenceCheck(project =>
+            {
+                Assert.Equal(ProjectPartType.PnId, project.ActivePart.PartType);
+                project.SetActivePartType(ProjectPartType.Piping);
+                Assert.Equal(ProjectPartType.Piping, project.ActivePart.PartType);
+                project.SetActivePartType(ProjectPartType.PnId);
+                Assert.Equal(ProjectPartType.PnId, project.ActivePart.PartType);
+            });
+        }
+
+        [Fact]
+        public void TheClassDrawingAreaCustomAndReportViewsShowTheirRows()
+        {
+            RunBehindTheLicenceCheck(project =>
+            {
+                ProjectPartManager pid = project.ActivePart;
+                var classes = (ViewHandler)pid.GetViewByType(DataViewType.ProjectData);
+                Assert.Equal(new[] { "P-101", "P-102", "T-201" }, Values(classes, Node(classes, "EngineeringItems", "Equipment"), "Tag"));
+
+                Assert.True(pid.SelectDrawings(new[] { pid.GetDrawings().Single().ResolvedFileName }));
+                var drawing = (ViewHandler)pid.GetViewByType(DataViewType.DrawingData);
+                Assert.Equal(new[] { "P-101", "P-102" }, Values(drawing, Node(drawing, "EngineeringItems", "Equipment"), "Tag"));
+
+                var custom = (ViewHandler)pid.GetViewByType(DataViewType.CustomView);
+                Assert.Equal(new[] { "P-101", "P-102" }, Values(custom, Node(custom, "Pumps by type", "P"), "Tag"));
+
+                project.SetActivePartType(ProjectPartType.Piping);
+                var area = (ViewHandler)project.ActivePart.GetViewByType(DataViewType.ProjectAreaData);
+                Assert.Equal(new[] { "PIPE-1" }, Values(area, Node(area, "Pipe"), "Tag"));
+                var reports = (ViewHandler)project.ActivePart.GetViewByType(DataViewType.ProjectReports);
+                Assert.Equal(new[] { "PIPE-1" }, Values(reports, Node(reports, "Project Reports", "Pipe list"), "Tag"));
+            });
+        }
+
+        private static PlantObjectId Valve(ProjectPartManager pid) =>
+            pid.Database.ACPDatabase.GetObjectsOfClassType("HandValves", (object)null).Single();
+
+        private static PlantObjectId Pump(ProjectPartManager pid, string tag) =>
+            pid.Database.GetObjectsOfClassType("Equipment").Single(id => (string)pid.Database.GetObjectProperty(id, "Tag") == tag);
+
+        [Fact]
+        public void APropertyEditGoesIntoTheDataCacheAndIsAcceptedIntoTheProject()
+        {
+            RunBehindTheLicenceCheck(project =>
+            {
+                ProjectPartManager pid = project.ActivePart;
+                PlantObjectId pump = Pump(pid, "P-101");
+                pid.ChangesManager.SetNewData(pump, "Flow", 20.0);
+                Assert.NotEqual(ChangeStatus.None, pid.ChangesManager.GetPropChangeStatus(pump, "Flow"));
+                Assert.Equal(20.0, pid.ChangesManager.GetPropertyDataChange(pump, "Flow").PDMNewValue);
+                Assert.True(project.ChangesManager.HasUnsavedChanges);
+                project.ChangesManager.SaveDataCache();
+                Assert.False(project.ChangesManager.HasUnsavedChanges);
+                Assert.Equal(12.5, pid.Database.GetObjectProperty(pump, "Flow"));
+
+                // A not placed object's edit is taken into the project's ACP database at once.
+                PlantObjectId valve = Valve(pid);
+                pid.ChangesManager.SetNewData(valve, "Tag", "HV-9");
+                Assert.Equal("HV-9", pid.Database.GetObjectProperty(valve, "Tag"));
+                Assert.Equal("HV-9", PnPDatabase.Open(Path.Combine(project.ProjectFolder, "ACPlantTools", PlantDatabase.ACPProcessPowerFileName))
+                    .Tables["HandValves"].Select().Single()["Tag"]);
+            });
+        }
+
+        [Fact]
+        public void AddsANotPlacedObjectAndDeletesIt()
+        {
+            RunBehindTheLicenceCheck(project =>
+            {
+                ProjectPartManager pid = project.ActivePart;
+                IClassDefinition valves = pid.Database.GetClassDefinition("HandValves");
+                PlantObjectId added = NPOUtils.AddNPO(pid, false, valves, 1, null).Single();
+                Assert.Equal(2, pid.Database.ACPDatabase.GetObjectsOfClassType("HandValves", (object)null).Count);
+                Assert.Equal("HandValves", pid.Database.GetObjectClassName(added));
+
+                pid.ChangesManager.DeleteNPO_Xml(new System.Collections.Generic.List<PlantObjectId> { added }, false);
+                Assert.Equal(Valve(pid).RowId, Assert.Single(pid.Database.ACPDatabase.GetObjectsOfClassType("HandValves", (object)null)).RowId);
+            });
+        }
+
+        [Fact]
+        public void AddsARelationshipBetweenTwoObjects()
+        {
+            RunBehindTheLicenceCheck(project =>
+            {
+                ProjectPartManager pid = project.ActivePart;
+                PlantObjectId pump = Pump(pid, "P-102");
+                PlantObjectId valve = Valve(pid);
+                OwnerOwnedRelator.Instance.RelateWithOwned(valve, PlantObjectId.Null, pump);
+
+                Assert.Equal(pump.RowId, Assert.Single(pid.Database.ACPDatabase.GetOwners(valve, "Equipment")).RowId);
+            });
+        }
+    }
+}

@@ -1,0 +1,178 @@
+using System;
+using System.Collections.Generic;
+using System.Collections.Specialized;
+using System.IO;
+using System.Linq;
+using Autodesk.AutoCAD.DatabaseServices;
+using Autodesk.ProcessPower.DataObjects;
+using Autodesk.ProcessPower.ProjectManager;
+using FenroNor.PlantProjectConfig.Configs.PSSettings;
+using FenroNor.PlantSync;
+using FenroNor.PlantSyncCommon;
+using FenroNor.PlantToolResources.Resources;
+using Xunit;
+
+namespace FenroNor.Tests.Part032
+{
+    /// <summary>
+    /// PlantSync's job behind its licence check: the synchronisation run that its window starts
+    /// (the sync manager as the plug-in's manager creates it, a saved sync configuration, a source
+    /// and target projects laid out with the host stand-in), the presync preview, then the
+    /// synchronisation with its backup and its results.
+    /// </summary>
+    [Collection("PlantApplication")]
+    public class SyncRunTests
+    {
+        /// <summary>
+        /// A project with P&amp;ID, piping and ortho parts, its database and symbol and style
+        /// drawing; its P&amp;ID part holds the given project and drawing properties ("Category/Property")
+        /// and drawing file name formats ("Name/Type/Length/Delimiter").
+        /// </summary>
+        private static string CreateProject(string name, string[] projectProperties, string[] drawingProperties, params string[] fileNameFormats)
+        {
+            string file = Path.Combine(TestPaths.NewTempDir("plant032_"), "Project.xml");
+            File.WriteAllText(file,
+                "<PlantProject Name=\"" + name + "\" Version=\"92\" Standard=\"ISO\" Unit=\"mm\">" +
+                "<ProjectPart Name=\"PnId\" Folder=\"PID DWG\" Database=\"ProcessPower.dcf\" />" +
+                "<ProjectPart Name=\"Piping\" Folder=\"Plant 3D Models\" Database=\"Piping.dcf\" />" +
+                "<ProjectPart Name=\"Ortho\" Folder=\"Orthos\" />" +
+                "</PlantProject>");
+            var pnid = (PnIdProject)PlantProject.LoadProject(file, false).ProjectParts["PnId"];
+            new PnPDatabase().SaveAs(pnid.DataCacheFile);
+            new Database(true, true).SaveAs(pnid.SymbolAndStyleCacheFile, DwgVersion.Newest);
+            foreach (string[] p in projectProperties.Select(p => p.Split('/')))
+                pnid.AddProjectProperty(new ProjectProperty(p[0], p[1]));
+            foreach (string[] p in drawingProperties.Select(p => p.Split('/')))
+                pnid.AddDrawingProperty(new DrawingProperty(p[0], p[1]));
+            foreach (string[] f in fileNameFormats.Select(f => f.Split('/')))
+                pnid.AddFileFormatEntry(new FileNameFormat(f[0], f[1], int.Parse(f[2]), f[3], true));
+            return file;
+        }
+
+        private static string[] ProjectProperties(string projectFile)
+        {
+            Project pnid = PlantProject.LoadProject(projectFile, false).ProjectParts["PnId"];
+            return pnid.GetProjectCategoryMetadata().SelectMany(c => pnid.GetProjectPropertyMetadata(c.Name).Select(p => c.Name + "/" + p.Name)).OrderBy(s => s).ToArray();
+        }
+
+        private static string[] DrawingProperties(string projectFile)
+        {
+            Project pnid = PlantProject.LoadProject(projectFile, false).ProjectParts["PnId"];
+            return pnid.GetDrawingCategoryMetadata().SelectMany(c => pnid.GetDrawingPropertyMetadata(c.Name).Select(p => c.Name + "/" + p.Name)).OrderBy(s => s).ToArray();
+        }
+
+        private static string[] FileNameFormats(string projectFile) =>
+            ((PnIdProject)PlantProject.LoadProject(projectFile, false).ProjectParts["PnId"]).GetFileFormatNames()
+                .Select(f => f.Name + "/" + f.Type + "/" + f.Length + "/" + f.Delimiter).OrderBy(s => s).ToArray();
+
+        /// <summary>A configuration that adds, removes (and overwrites) the chosen kinds of settings, with a backup, saved as its editor saves it.</summary>
+        private static string SaveConfiguration(bool projectProperties, bool drawingProperties, bool fileNameFormats)
+        {
+            var config = SyncConfiguration.CreateNewSyncConfig(TestPaths.NewTempDir("pscf032_"));
+            config.ProjectCategsProps.AddMissingItems = config.ProjectCategsProps.RemoveItemsNotInSource = projectProperties;
+            config.DrawingCategsProps.AddMissingItems = config.DrawingCategsProps.RemoveItemsNotInSource = drawingProperties;
+            config.FileNameFormats.AddMissingItems = config.FileNameFormats.OverwriteExistingItems = fileNameFormats;
+            config.Backup = true;
+            config.ToXmlFile();
+            return config.FullFileName;
+        }
+
+        /// <summary>The sync manager as the plug-in's manager creates it and the main window fills it.</summary>
+        private static SyncManager CreateSyncManager(string configFile, string source, params string[] targets)
+        {
+            var manager = new SyncManager();
+            manager.SetSyncConfiguration(configFile);
+            manager.SourceProjectPath = source;
+            manager.TargetProjects = new StringCollection();
+            manager.TargetProjects.AddRange(targets);
+            return manager;
+        }
+
+        /// <summary>The changes that the presync lists for a category (unchanged fields left out), each named by <paramref name="name"/>; null when the category isn't listed.</summary>
+        private static string[] Changes(ProjectPresyncResult result, string categoryText, Func<SyncItem, SyncItemField, string> name)
+        {
+            PresyncResultItem entry = Flatten(result.PresyncResultItems).FirstOrDefault(i => i.DisplayName == categoryText && i.SyncCategoryBase != null);
+            return entry?.SyncCategoryBase.SyncItems.SelectMany(i => i.Fields.Where(f => f.Status != SyncStatus.NotModified).Select(f => name(i, f) + "=" + f.Status))
+                .OrderBy(s => s).ToArray();
+        }
+
+        /// <summary>A property field: its category and the property's name.</summary>
+        private static string Property(SyncItem item, SyncItemField field) =>
+            item.Name + "/" + (field.Status == SyncStatus.New ? field.NewValue : field.ActualValue);
+
+        private static IEnumerable<PresyncResultItem> Flatten(IEnumerable<PresyncResultItem> items) =>
+            items.SelectMany(i => new[] { i }.Concat(Flatten(i.Children)));
+
+        /// <summary>Synchronizes with the plug-in's default backup settings, then checks in, as the manager does after a confirmed presync.</summary>
+        private static List<ProjectSyncResult> Synchronize(SyncManager manager)
+        {
+            var settings = new PSSettings();
+            List<ProjectSyncResult> results = manager.Synchronize(settings.BackupPath, settings.CreateBackupZipFile);
+            manager.CheckIn();
+            return results;
+        }
+
+        [Fact]
+        public void PresyncListsWhatDiffersInTheChosenCategoriesAndNothingWhereTheyAgree()
+        {
+            string source = CreateProject("Source", new[] { "Site/Area", "Site/Unit", "Process/Fluid" }, new[] { "Sheet/Revision", "Sheet/Title" }, "Area/Text/3/-", "Number/Seq/5/-");
+            string target = CreateProject("Target", new[] { "Site/Area", "Old/Obsolete" }, new[] { "Sheet/Revision", "Sheet/Title" }, "Number/Seq/4/-");
+            SyncManager manager = CreateSyncManager(SaveConfiguration(true, true, true), source, target);
+
+            manager.Presync();
+
+            ProjectPresyncResult result = Assert.Single(manager.GetPresyncResult());
+            Assert.False(result.IsErrorState);
+            Assert.True(result.HasChanges);
+            Assert.Equal(new[] { "Old/Obsolete=Deleted", "Process/Fluid=New", "Site/Unit=New" }, Changes(result, PlantToolsResources.ProjectPropertiesText, Property));
+            Assert.Equal(new[] { "Area=New", "Number=Modified" }, Changes(result, PlantToolsResources.FileNameFormat, (i, f) => f.Name));
+            // The drawing properties agree: listed, with nothing to change.
+            Assert.Empty(Changes(result, PlantToolsResources.DrawingPropertiesText, Property));
+        }
+
+        [Fact]
+        public void SynchronizeMakesTheChosenSettingsEqualAfterABackupOfTheTarget()
+        {
+            string source = CreateProject("Source", new[] { "Site/Area", "Site/Unit", "Process/Fluid" }, new[] { "Sheet/Title" }, "Area/Text/3/-", "Number/Seq/5/-");
+            string target = CreateProject("Target", new[] { "Site/Area", "Old/Obsolete" }, new[] { "Sheet/Revision" }, "Number/Seq/4/-");
+            string targetFileBefore = File.ReadAllText(target);
+            SyncManager manager = CreateSyncManager(SaveConfiguration(true, false, true), source, target);
+            manager.Presync();
+
+            ProjectSyncResult result = Assert.Single(Synchronize(manager));
+
+            Assert.Equal(SyncResultType.Success, result.ResultType);
+            Assert.Equal(ProjectProperties(source), ProjectProperties(target));
+            Assert.Equal(FileNameFormats(source), FileNameFormats(target));
+            // Drawing properties weren't chosen: the target keeps its own.
+            Assert.Equal(new[] { "Sheet/Revision" }, DrawingProperties(target));
+            // The backup (default: [PP]/PlantSyncBackups/<date>-<time>/BackupFiles) holds the target as it was.
+            string backup = Assert.Single(Directory.GetDirectories(Path.Combine(Path.GetDirectoryName(target), "PlantSyncBackups"), "BackupFiles", SearchOption.AllDirectories));
+            Assert.Equal(targetFileBefore, File.ReadAllText(Path.Combine(backup, "Project.xml")));
+            Assert.True(File.Exists(Path.Combine(backup, "ProcessPower.dcf")));
+            // One result a chosen category.
+            Assert.Equal(new[] { PlantToolsResources.FileNameFormat, PlantToolsResources.ProjectCategAndPropText }.OrderBy(s => s),
+                result.CategoriesResults.Select(c => c.CategoryName).OrderBy(s => s));
+            Assert.All(result.CategoriesResults, c => Assert.Equal(SyncResultType.Success, c.ResultType));
+        }
+
+        [Fact]
+        public void ATargetThatCannotBeLoadedIsReportedAndTheOthersStillSynchronise()
+        {
+            string source = CreateProject("Source", new[] { "Site/Area", "Site/Unit" }, new string[0]);
+            string missing = Path.Combine(TestPaths.NewTempDir("plant032_"), "Project.xml");
+            string target = CreateProject("Target", new[] { "Site/Area" }, new string[0]);
+            SyncManager manager = CreateSyncManager(SaveConfiguration(true, false, false), source, missing, target);
+            manager.Presync();
+
+            List<ProjectSyncResult> results = Synchronize(manager);
+
+            Assert.Equal(2, results.Count);
+            Assert.Equal(SyncResultType.Error, results[0].ResultType);
+            Assert.Equal(missing, results[0].TargetProjectPath);
+            Assert.NotNull(results[0].Exception);
+            Assert.Equal(SyncResultType.Success, results[1].ResultType);
+            Assert.Equal(new[] { "Site/Area", "Site/Unit" }, ProjectProperties(target));
+        }
+    }
+}

@@ -1,0 +1,129 @@
+using System;
+using System.IO;
+using Autodesk.ProcessPower.DataObjects;
+using Autodesk.ProcessPower.PlantInstance;
+using FenroNor.AcPlant.Database;
+using FenroNor.PlantProjectConfig;
+using FenroNor.PlantProjectConfig.Configs.SpecDrivenConfig.NonSpecDrivenLinkConfig;
+using FenroNor.PlantProjectConfig.Configs.SpecDrivenConfig.SpecDrivenLinkConfig;
+using FenroNor.PlantSpecDriven;
+
+namespace FenroNor.Tests.Part036
+{
+    /// <summary>
+    /// A project laid out with the host stand-in, with a P&amp;ID part (a pump and a line) and a
+    /// Piping part (a pump), and the plug-in started on it as it goes on after a valid licence check.
+    /// </summary>
+    internal static class PsdTestProject
+    {
+        public static int PidPumpRowId;
+        public static int P3dPumpRowId;
+
+        private static PnPTable AddTable(PnPDatabase db, string name, PnPTable baseTable, params object[] columns)
+        {
+            var table = new PnPTable(name, baseTable, false);
+            db.Tables.Add(table);
+            for (int i = 0; i < columns.Length; i += 2)
+            {
+                table.Columns.Add(new PnPColumn((string)columns[i], (Type)columns[i + 1]));
+            }
+
+            return table;
+        }
+
+        private static int AddRow(PnPTable table, params object[] values)
+        {
+            PnPRow row = table.NewRow();
+            for (int i = 0; i < values.Length; i += 2)
+            {
+                row[(string)values[i]] = values[i + 1];
+            }
+
+            table.Rows.Add(row);
+            return row.RowId;
+        }
+
+        public static string Create()
+        {
+            string folder = TestPaths.NewTempDir("plant036_");
+            Directory.CreateDirectory(Path.Combine(folder, "PID DWG"));
+            Directory.CreateDirectory(Path.Combine(folder, "Plant 3D Models"));
+            File.WriteAllText(Path.Combine(folder, "Project.xml"),
+                "<Project Name=\"Demo\" Description=\"Test plant\" Version=\"24.3\" AcadVersion=\"2024\" Standard=\"eISO_Standard\" Unit=\"mm\">" +
+                "<ProjectPart Name=\"PnId\" Folder=\"PID DWG\" Database=\"ProcessPower.dcf\" />" +
+                "<ProjectPart Name=\"Piping\" Folder=\"Plant 3D Models\" Database=\"Piping.dcf\" />" +
+                "<ProjectName>Demo</ProjectName>" +
+                "<ProjectParts>" +
+                "<ProjectPart name=\"PnId\" relativeFileName=\"PnIdPart.xml\" />" +
+                "<ProjectPart name=\"Piping\" relativeFileName=\"PipingPart.xml\" />" +
+                "<ProjectPart name=\"Misc\" relativeFileName=\"MiscPart.xml\" />" +
+                "</ProjectParts>" +
+                "</Project>");
+
+            var pid = new PnPDatabase();
+            PnPTable pidItems = AddTable(pid, "EngineeringItems", pid.Tables[PnPDatabase.PnPBase], "Tag", typeof(string), "Description", typeof(string));
+            PnPTable pidEquipment = AddTable(pid, "Equipment", pidItems);
+            AddTable(pid, "PipeLines", pid.Tables[PnPDatabase.PnPBase], "Tag", typeof(string));
+            PidPumpRowId = AddRow(pidEquipment, "Tag", "P-101", "Description", "Feed pump");
+            pid.SaveAs(Path.Combine(folder, "ProcessPower.dcf"));
+
+            var piping = new PnPDatabase();
+            PnPTable p3dItems = AddTable(piping, "EngineeringItems", piping.Tables[PnPDatabase.PnPBase], "Tag", typeof(string), "Description", typeof(string), "PIDPnPID", typeof(string));
+            PnPTable p3dEquipment = AddTable(piping, "Equipment", p3dItems);
+            AddTable(piping, "Pipe", p3dItems);
+            P3dPumpRowId = AddRow(p3dEquipment, "Tag", "P-101", "Description", "Old text");
+            piping.SaveAs(Path.Combine(folder, "Piping.dcf"));
+            return folder;
+        }
+
+        /// <summary>Saves a spec-driven link configuration (valves, no data source yet) and a non-spec-driven one (P&amp;ID equipment to 3D equipment, Tag and Description mapped) in the open project's zip and lists both.</summary>
+        public static void AddLinkConfigurations()
+        {
+            SettingsManager.Instance.OpenZipFile();
+            try
+            {
+                var specDriven = SpecDrivenLinkConfiguration.CreateNew();
+                specDriven.Name = "Valves";
+                string specDrivenFile = specDriven.Save();
+
+                var nonSpecDriven = NonSpecDrivenLinkConfiguration.CreateNew();
+                nonSpecDriven.Name = "Pumps";
+                nonSpecDriven.PIDClassName = "Equipment";
+                nonSpecDriven.P3DClassName = "Equipment";
+                nonSpecDriven.P3D_PIDPnPIDProperty = "PIDPnPID";
+                nonSpecDriven.PIDToP3DPropertiesMap.Add(new FenroNor.PlantProjectConfig.Configs.SpecDrivenConfig.PropertyPair { PIDProperty = "Tag", P3DProperty = "Tag", MapProperty = true, UseForInconsistencyCheck = true });
+                nonSpecDriven.PIDToP3DPropertiesMap.Add(new FenroNor.PlantProjectConfig.Configs.SpecDrivenConfig.PropertyPair { PIDProperty = "Description", P3DProperty = "Description", MapProperty = true, UseForInconsistencyCheck = true });
+                string nonSpecDrivenFile = nonSpecDriven.Save();
+
+                SettingsManager.Instance.SpecDrivenLinkConfigurationCollection.Add(specDrivenFile, true);
+                SettingsManager.Instance.SpecDrivenLinkConfigurationCollection.Add(nonSpecDrivenFile, true);
+                SettingsManager.Instance.SpecDrivenLinkConfigurationCollection.Save(true);
+            }
+            finally
+            {
+                SettingsManager.Instance.CloseZipFile();
+            }
+        }
+
+        /// <summary>Opens the project in the host and starts the plug-in's project manager on it, as Manager.LoadCurrentProject does under a valid licence.</summary>
+        public static ProjectManager Open(string folder)
+        {
+            PlantApplication.OpenProject(Path.Combine(folder, "Project.xml"));
+            AddLinkConfigurations();
+            var projectManager = new ProjectManager(PlantApplication.CurrentProject);
+            typeof(Manager).GetProperty(nameof(Manager.CurrentProjectManager), System.Reflection.BindingFlags.Instance | System.Reflection.BindingFlags.NonPublic)
+                .SetValue(Manager.Instance, projectManager);
+            return projectManager;
+        }
+
+        public static void Close()
+        {
+            ProjectManager projectManager = Manager.Instance.CurrentProjectManager;
+            typeof(Manager).GetProperty(nameof(Manager.CurrentProjectManager), System.Reflection.BindingFlags.Instance | System.Reflection.BindingFlags.NonPublic)
+                .SetValue(Manager.Instance, null);
+            projectManager?.Dispose();
+            SettingsManager.Instance.CurrentProjectClosing();
+            PlantApplication.CloseProject();
+        }
+    }
+}

@@ -1,0 +1,85 @@
+using System.Collections.Generic;
+using System.Collections.Specialized;
+using System.IO;
+using System.Linq;
+using System.Windows.Forms;
+using Autodesk.ProcessPower.PlantInstance;
+using DevExpress.XtraEditors;
+using FenroNor.DataCacheLibrary;
+using FenroNor.ElriTor;
+using FenroNor.PlantDataManagerPlugin;
+using FenroNor.PlantDataManagerPlugin.DataImport;
+using FenroNor.PlantToolsCommon;
+using FenroNor.PlantToolsCommon.Cloud;
+using FenroNor.Tests.Part017;
+using Moq;
+using Xunit;
+
+namespace FenroNor.Tests.Part049
+{
+    /// <summary>
+    /// PelberaImportData (under Xvfb) on a project the host stand-in opened: the palette set opens
+    /// with its three pages, and the Data Import page lists another user's pending edit and
+    /// accepts it into the drawing's object.
+    /// </summary>
+    [Collection("PlantApplication")]
+    public class DataImportTests
+    {
+        /// <summary>Alice's data cache: she changed the pump's Description from "old" to "new" (the cache names the pump by its row id).</summary>
+        private static void SaveAlicesEdit(string folder, int pumpRowId)
+        {
+            var project = new Mock<IPlantProject_> { DefaultValue = DefaultValue.Mock };
+            project.Setup(p => p.ProjectFolder).Returns(folder);
+            string file = Path.Combine(MultipleDataCacheHandler.GetDataCacheDirectory(folder), "PDMDataCache_alice.dcf");
+            Directory.CreateDirectory(Path.GetDirectoryName(file));
+            var handler = new MultipleDataCacheHandler(new List<IADBProcessor> { ADBProcessor.GetProcessor(file, null, null) }, project.Object,
+                Mock.Of<ICollaborationUtils>(c => !c.IsCollaborationProject()), null);
+            var cache = new DataCache { User = LockingInfo.WithUser("alice") };
+            cache.PIDPartChanges.AddChange(pumpRowId, new StringCollection { PdmTestProject.DrawingGuid }, "Description", "old", "new",
+                ChangeSource.User, null, LockingInfo.WithUser("alice"));
+            handler.Save(cache, true);
+            handler.Close();
+        }
+
+        [Fact]
+        public void ImportDataListsAnotherUsersEditAndAcceptsItIntoTheDrawingsObject()
+        {
+            string folder = PdmTestProject.Create(out int pumpRowId);
+            SaveAlicesEdit(folder, pumpRowId);
+            var pages = new List<string>();
+            object accepted = null;
+            WinFormsThread.Run(() =>
+            {
+                PlantApplication.OpenProject(Path.Combine(folder, "Project.xml"));
+                try
+                {
+                    new PlantDataManagerExtApp().Initialize();
+                    new PelberaPlantDataManagerCommands().ImportData();
+
+                    Form palette = Application.OpenForms.Cast<Form>().Single(f => f.Text == "PlantDataManager");
+                    pages.AddRange(WinFormsThread.Find<TabControl>(palette).Single().TabPages.Cast<TabPage>().Select(p => p.Text));
+
+                    var controller = (DIController)Manager.Instance.GetControllerFromName(Manager.Instance.DataImport);
+                    var view = (DIView)controller.ViewControl;
+                    DataCacheFileInfo alice = view.DataCacheItems.Single(f => f.DisplayName == "alice");
+                    WinFormsThread.Find<ComboBoxEdit>(view).Single().SelectedItem = alice;
+                    Assert.Equal(alice, controller.ActiveProjectModel.CurrentDataCacheFile);
+                    Assert.Equal(new[] { PdmTestProject.DrawingGuid }, view.DrawingItems);
+                    Assert.Equal("1", view.ChangeCountText);
+
+                    WinFormsThread.Find<SimpleButton>(view).Single(b => b.Text == FenroNor.PlantToolResources.Resources.PlantToolsResources.AcceptAllChanges).PerformClick();
+
+                    accepted = PlantApplication.ProjectPart("PnId").DataLinksManager.GetPnPDatabase().Tables["Equipment"].Select("PnPID=" + pumpRowId)[0]["Description"];
+                    palette.Hide();
+                }
+                finally
+                {
+                    PlantApplication.CloseProject();
+                }
+            }, top => top.Close());
+
+            Assert.Equal(3, pages.Count);
+            Assert.Equal("new", accepted);
+        }
+    }
+}

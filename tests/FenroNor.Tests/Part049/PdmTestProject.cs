@@ -1,0 +1,96 @@
+using System;
+using System.Collections.Specialized;
+using System.IO;
+using Autodesk.ProcessPower.DataObjects;
+using FenroNor.AcPlant.ACP;
+using FenroNor.AcPlant.Database;
+
+namespace FenroNor.Tests.Part049
+{
+    /// <summary>
+    /// A Plant project as the host stand-in reads it, for the data manager plug-in: a P&amp;ID part
+    /// (and an empty piping part) with one drawing (PID DWG/D-1.dwg) holding pump P-101 (placed, Description "old"), and the
+    /// product's ACP database with a not placed hand valve HV-1.
+    /// </summary>
+    internal static class PdmTestProject
+    {
+        public const string DrawingFile = "PID DWG/D-1.dwg";
+
+        public static string Create(out int pumpRowId)
+        {
+            string folder = TestPaths.NewTempDir("plant049_");
+            Directory.CreateDirectory(Path.Combine(folder, "PID DWG"));
+            File.WriteAllText(Path.Combine(folder, DrawingFile), "");
+            File.WriteAllText(Path.Combine(folder, "Project.xml"),
+                "<PlantProject Name=\"Demo\" Description=\"Test plant\" Version=\"24.3\" AcadVersion=\"2024\" Standard=\"eISO_Standard\" Unit=\"mm\">" +
+                "<ProjectPart Name=\"PnId\" Folder=\"PID DWG\" Database=\"ProcessPower.dcf\" />" +
+                "<ProjectPart Name=\"Piping\" Folder=\"Plant 3D Models\" Database=\"Piping.dcf\" />" +
+                "<ProjectPart Name=\"Misc\" Folder=\".\" />" +
+                "</PlantProject>");
+
+            var pid = new PnPDatabase();
+            PnPTable root = pid.Tables[PnPDatabase.PnPBase];
+            PnPTable drawings = AddTable(pid, "PnPDrawings", root, "PnPDrawingGuid", typeof(string), "Number", typeof(string));
+            PnPTable links = AddTable(pid, "PnPDataLinks", root, "RowId", typeof(int), "DwgId", typeof(int));
+            PnPTable items = AddTable(pid, "EngineeringItems", root, "Tag", typeof(string), "Description", typeof(string));
+            PnPTable equipment = AddTable(pid, "Equipment", items, "Type", typeof(string));
+            int dwgRow = AddRow(drawings, "PnPDrawingGuid", DrawingGuid, "Number", "D-1");
+            pumpRowId = AddRow(equipment, "Tag", "P-101", "Description", "old", "Type", "P");
+            AddRow(links, "RowId", pumpRowId, "DwgId", 1);
+            pid.SaveAs(Path.Combine(folder, "ProcessPower.dcf"));
+
+            Directory.CreateDirectory(Path.Combine(folder, "Plant 3D Models"));
+            var piping = new PnPDatabase();
+            AddTable(piping, "Pipe", piping.Tables[PnPDatabase.PnPBase], "Tag", typeof(string));
+            piping.SaveAs(Path.Combine(folder, "Piping.dcf"));
+
+            var acp = new PnPDatabase();
+            PnPTable acpRoot = acp.Tables[PnPDatabase.PnPBase];
+            acpRoot.Columns.Add(new PnPColumn(ACPDatabase.ObjectTypeColumn, typeof(int)));
+            PnPTable valves = AddTable(acp, "HandValves", acpRoot, "Tag", typeof(string));
+            AddTable(acp, "PnPDrawings", acpRoot, "PnPDrawingGuid", typeof(string), "Number", typeof(string));
+            AddTable(acp, "PnPDataLinks", acpRoot, "RowId", typeof(int), "DwgId", typeof(int));
+            AddTable(acp, "ACPRelationshipTypes", acpRoot, "Owner", typeof(string), "Owned", typeof(string));
+            AddRow(valves, "Tag", "HV-1", ACPDatabase.ObjectTypeColumn, 3);
+            Directory.CreateDirectory(Path.Combine(folder, "ACPlantTools"));
+            acp.SaveAs(Path.Combine(folder, "ACPlantTools", PlantDatabase.ACPProcessPowerFileName));
+            return folder;
+        }
+
+        /// <summary>The global id the host stand-in gives D-1.dwg (from its path in the project).</summary>
+        public static string DrawingGuid
+        {
+            get
+            {
+                using (var md5 = System.Security.Cryptography.MD5.Create())
+                {
+                    return new Guid(md5.ComputeHash(System.Text.Encoding.UTF8.GetBytes(DrawingFile.ToUpperInvariant()))).ToString();
+                }
+            }
+        }
+
+        private static PnPTable AddTable(PnPDatabase db, string name, PnPTable baseTable, params object[] columns)
+        {
+            var table = new PnPTable(name, baseTable, false);
+            db.Tables.Add(table);
+            for (int i = 0; i < columns.Length; i += 2)
+            {
+                table.Columns.Add(new PnPColumn((string)columns[i], (Type)columns[i + 1]));
+            }
+
+            return table;
+        }
+
+        private static int AddRow(PnPTable table, params object[] values)
+        {
+            PnPRow row = table.NewRow();
+            for (int i = 0; i < values.Length; i += 2)
+            {
+                row[(string)values[i]] = values[i + 1];
+            }
+
+            table.Rows.Add(row);
+            return row.RowId;
+        }
+    }
+}
