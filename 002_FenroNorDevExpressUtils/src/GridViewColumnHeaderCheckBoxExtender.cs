@@ -48,7 +48,7 @@ namespace FenroNor.DevExpressUtils
             _columns[column] = new ColumnStateRepository { Checked = false, State = _DrawCheckBoxByDefault ? ObjectState.Normal : ObjectState.Disabled };
             column.OptionsColumn.AllowSort = DefaultBoolean.False;
             AttachGrid(_view?.GridControl);
-            _grid?.InvalidateColumn(ColumnIndex(column));
+            InvalidateHeader(column);
         }
 
         public bool IsChecked(GridColumn column) => column != null && _columns.TryGetValue(column, out var state) && state.Checked;
@@ -72,7 +72,7 @@ namespace FenroNor.DevExpressUtils
                 state.Checked = args.Checked;
             }
 
-            _grid?.InvalidateColumn(ColumnIndex(column));
+            InvalidateHeader(column);
         }
 
         /// <summary>
@@ -101,6 +101,14 @@ namespace FenroNor.DevExpressUtils
                 _grid.CellPainting += OnGrid_CellPainting;
                 _grid.ColumnHeaderMouseClick += OnGrid_ColumnHeaderMouseClick;
             }
+        }
+
+        /// <summary>Repaints the column's header, when the column is shown.</summary>
+        private void InvalidateHeader(GridColumn column)
+        {
+            int index = ColumnIndex(column);
+            if (index >= 0)
+                _grid.InvalidateColumn(index);
         }
 
         private int ColumnIndex(GridColumn column)

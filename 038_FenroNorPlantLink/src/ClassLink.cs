@@ -160,7 +160,7 @@ namespace FenroNor.PlantLink
             {
                 var result = new StringCollection();
 
-                if (this.LinkConfig.LinkingMode == LinkingMode.Complex)
+                if (this.LinkConfig.LinkingMode == LinkingMode.Simple)
                 {
                     foreach (LinkedColumnInfo col in this.LinkConfig.LinkedColumns)
                     {
@@ -192,7 +192,7 @@ namespace FenroNor.PlantLink
                     }
                 }
                 else if (this.LinkConfig.LinkType == LinkConfigType.Source ||
-                         this.LinkConfig.LinkType == LinkConfigType.MultipleLinksWithMappedTableRows)
+                         this.LinkConfig.LinkType == LinkConfigType.DrawingProperties)
                 {
                     foreach (MappedColumnInfo col in this.LinkConfig.MappedColumns)
                     {
@@ -220,7 +220,7 @@ namespace FenroNor.PlantLink
             {
                 var result = new StringCollection();
 
-                if (this.LinkConfig.LinkingMode == LinkingMode.Complex)
+                if (this.LinkConfig.LinkingMode == LinkingMode.Simple)
                 {
                     foreach (LinkedColumnInfo col in this.LinkConfig.LinkedColumns)
                     {
@@ -248,7 +248,7 @@ namespace FenroNor.PlantLink
                     }
                 }
                 else if (this.LinkConfig.LinkType == LinkConfigType.Source ||
-                         this.LinkConfig.LinkType == LinkConfigType.MultipleLinksWithMappedTableRows)
+                         this.LinkConfig.LinkType == LinkConfigType.DrawingProperties)
                 {
                     foreach (MappedColumnInfo col in this.LinkConfig.MappedColumns)
                     {
@@ -284,7 +284,7 @@ namespace FenroNor.PlantLink
             {
                 var result = new StringCollection();
 
-                if (this.LinkConfig.LinkingMode == LinkingMode.Complex)
+                if (this.LinkConfig.LinkingMode == LinkingMode.Simple)
                 {
                     foreach (LinkedColumnInfo col in this.LinkConfig.LinkedColumns)
                     {
@@ -316,7 +316,7 @@ namespace FenroNor.PlantLink
             {
                 var result = new StringCollection();
 
-                if (this.LinkConfig.LinkingMode == LinkingMode.Complex)
+                if (this.LinkConfig.LinkingMode == LinkingMode.Simple)
                 {
                     foreach (LinkedColumnInfo col in this.LinkConfig.LinkedColumns)
                     {
@@ -348,7 +348,7 @@ namespace FenroNor.PlantLink
             {
                 var dict = new Dictionary<string, string>();
 
-                if (this.LinkConfig.LinkingMode == LinkingMode.Complex)
+                if (this.LinkConfig.LinkingMode == LinkingMode.Simple)
                 {
                     foreach (var col in this.LinkConfig.LinkedColumns)
                     {
@@ -670,7 +670,7 @@ namespace FenroNor.PlantLink
                 throw new ValidationException(string.Format(PlantToolsResources.ExternalTableMissing, this._linkConfig.DataSource.ExternalTableName));
             }
 
-            if (_linkConfig.LinkingMode == LinkingMode.Complex)
+            if (_linkConfig.LinkingMode == LinkingMode.Simple)
             {
                 if (_linkConfig.LinkedColumns == null || _linkConfig.LinkedColumns.Count == 0)
                 {
@@ -741,7 +741,7 @@ namespace FenroNor.PlantLink
              * Validate mapped columns in the external table are there and the link class properties are there,
              */
             if (_linkConfig.LinkType == LinkConfigType.Source ||
-                _linkConfig.LinkType == LinkConfigType.MultipleLinksWithMappedTableRows)
+                _linkConfig.LinkType == LinkConfigType.DrawingProperties)
             {
 
                 if (_linkConfig.MappedColumns == null || _linkConfig.MappedColumns.Count == 0)

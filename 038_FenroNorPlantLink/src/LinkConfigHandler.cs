@@ -391,7 +391,8 @@ namespace FenroNor.PlantLink
                 {
                     _classLink = new ExtensionClassLink(this, LinkConfig, prjPartManager);
                 }
-                else if (LinkConfig.LinkType == LinkConfigType.Source || LinkConfig.LinkType == LinkConfigType.Composite)
+                // A drawing properties link is a source link of the drawings class (PnPDrawings).
+                else if (LinkConfig.LinkType == LinkConfigType.Source || LinkConfig.LinkType == LinkConfigType.DrawingProperties)
                 {
                     _classLink = new SourceClassLink(this, LinkConfig, prjPartManager);
                 }

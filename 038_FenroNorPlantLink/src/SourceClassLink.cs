@@ -912,7 +912,7 @@ namespace FenroNor.PlantLink
         return false;
 
       // only save for "cross drawing" link
-      if (_linkConfig.LinkType != LinkConfigType.Cross)
+      if (_linkConfig.LinkType != LinkConfigType.DrawingProperties)
         return true;
 
       bool alreadyOpen = false;

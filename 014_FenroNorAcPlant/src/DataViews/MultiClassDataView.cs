@@ -156,8 +156,8 @@ namespace FenroNor.AcPlant.DataViews
                         try
                         {
                             currentClassDataTable.BeginPopulatingTable();
-                            DataColumn dataColumn =
-                                currentClassDataTable.Columns.Add(ACPClassOrderColumn, typeof(Int32));
+                            DataColumn dataColumn = new PelberaDataColumn(ACPClassOrderColumn, typeof(Int32));
+                            currentClassDataTable.Columns.Add(dataColumn);
 
                             foreach (DataRow dataRow in currentClassDataTable.Rows)
                             {
@@ -176,8 +176,8 @@ namespace FenroNor.AcPlant.DataViews
                     try
                     {
                         currentClassDataTable.BeginPopulatingTable();
-                        DataColumn dataColumn =
-                            currentClassDataTable.Columns.Add(ACPObjectTypeColumn, typeof(string));
+                        DataColumn dataColumn = new PelberaDataColumn(ACPObjectTypeColumn, typeof(string));
+                        currentClassDataTable.Columns.Add(dataColumn);
 
                         foreach (PelberaDataRow dataRow in currentClassDataTable.Rows)
                         {

@@ -93,6 +93,36 @@ namespace FenroNor.AcPlant.Database
         /// <summary>Whether the class is the control valves' class (ControlValve) or one derived from it: its objects have a body and an actuator.</summary>
         public bool IsControlValveClass() => IsKindOf("ControlValve");
 
+        /// <summary>
+        /// The name of the tag format of the class: the one the project's P&amp;ID tag formats
+        /// (<see cref="PlantDatabase.PIDTagFormatsFilePath"/>) give for it or its nearest base class; null when none does.
+        /// </summary>
+        public string TagFormatName
+        {
+            get
+            {
+                string file = PlantDatabase.PIDTagFormatsFilePath;
+                string projectFolder = string.IsNullOrEmpty(file) ? null : System.IO.Path.GetDirectoryName(System.IO.Path.GetDirectoryName(file));
+                if (projectFolder == null || !new FenroNor.PlantToolsCommon.PTZipFileManager(projectFolder).FileExists(file))
+                {
+                    return null;
+                }
+
+                List<FenroNor.ElriTor.Tag.PIDTagFormat> formats = new FenroNor.ElriTor.Tag.PIDTagFormats().Load(file, projectFolder).TagFormats;
+                for (PnPTable table = _table; table != null; table = table.BaseTable)
+                {
+                    FenroNor.ElriTor.Tag.PIDTagFormat format = formats.FirstOrDefault(f => f.ClassName == table.Name);
+                    if (format != null)
+                    {
+                        return format.Name;
+                    }
+                }
+
+                return null;
+            }
+            set => throw NotWritten(nameof(TagFormatName));
+        }
+
         public override string ToString() => Name;
 
         public override bool Equals(object obj) => obj is ClassDefinition other && other._table == _table;
@@ -111,7 +141,6 @@ namespace FenroNor.AcPlant.Database
 
         public string AnnotationStyleName { get => throw NotWritten(nameof(AnnotationStyleName)); set => throw NotWritten(nameof(AnnotationStyleName)); }
         public string GraphicalStyleName { get => throw NotWritten(nameof(GraphicalStyleName)); set => throw NotWritten(nameof(GraphicalStyleName)); }
-        public string TagFormatName { get => throw NotWritten(nameof(TagFormatName)); set => throw NotWritten(nameof(TagFormatName)); }
         public bool HasFlowDirection { get => throw NotWritten(nameof(HasFlowDirection)); set => throw NotWritten(nameof(HasFlowDirection)); }
         public bool Substitution { get => throw NotWritten(nameof(Substitution)); set => throw NotWritten(nameof(Substitution)); }
         public uint SupportedStandards { get => throw NotWritten(nameof(SupportedStandards)); set => throw NotWritten(nameof(SupportedStandards)); }

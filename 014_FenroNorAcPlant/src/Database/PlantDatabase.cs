@@ -680,6 +680,52 @@ namespace FenroNor.AcPlant.Database
         public void SetObjectProperties_Xml(PlantObjectId plantObjectId, Dictionary<string, object> propertiesToChange) =>
             SetObjectProperties_Xml(plantObjectId, propertiesToChange.Keys.ToList(), propertiesToChange.Values.ToList());
 
+        /// <summary>
+        /// The object with this global id, of the kind <paramref name="objTypeString"/> names (PO,
+        /// NGNPO, GNPO; placed when empty): a placed one in the part's database, a not placed one in
+        /// the ACP database; <paramref name="dwgGuid"/> is (the first of) its drawing(s). Null when there is none.
+        /// </summary>
+        public PlantObjectId GetPlantObjectId(string objGuid, out string dwgGuid, string objTypeString)
+        {
+            dwgGuid = null;
+            if (!Guid.TryParse(objGuid, out _))
+            {
+                return PlantObjectId.Null;
+            }
+
+            if (objTypeString.ToTypeFromString() != PlantObjectType.Placed)
+            {
+                PlantObjectId npoId = ACPDatabaseInternal?.GenerateId(objGuid) ?? PlantObjectId.Null;
+                return npoId.RowId > 0 ? WithDrawing(npoId, out dwgGuid) : PlantObjectId.Null;
+            }
+
+            PnPRow row = PnPDatabase.GetRow((int)PnPDatabase.GetRowId(objGuid));
+            return row == null ? PlantObjectId.Null : WithDrawing(new PlantObjectId(row.RowId, objGuid, PlantObjectType.Placed, row.Table.Name), out dwgGuid);
+        }
+
+        /// <summary>The object of this row (of the ACP database for a not placed kind), as <see cref="GetPlantObjectId(string, out string, string)"/>.</summary>
+        public PlantObjectId GetPlantObjectId(int pnpId, out string dwgGuid, string objTypeString)
+        {
+            dwgGuid = null;
+            if (objTypeString.ToTypeFromString() != PlantObjectType.Placed)
+            {
+                PlantObjectId npoId = ACPDatabaseInternal?.RowIdToPlantObjectId(pnpId) ?? PlantObjectId.Null;
+                return npoId.IsNull ? npoId : WithDrawing(npoId, out dwgGuid);
+            }
+
+            PnPRow row = PnPDatabase.GetRow(pnpId);
+            return row == null ? PlantObjectId.Null : WithDrawing(new PlantObjectId(row.RowId, row.RowGuid.ToString(), PlantObjectType.Placed, row.Table.Name), out dwgGuid);
+        }
+
+        public PlantObjectId GetPlantObjectId(long pnpId, out string dwgGuid, string objTypeString) => GetPlantObjectId((int)pnpId, out dwgGuid, objTypeString);
+
+        private PlantObjectId WithDrawing(PlantObjectId objId, out string dwgGuid)
+        {
+            StringCollection drawings = GetObjectDrawingGuids(objId);
+            dwgGuid = drawings.Count > 0 ? drawings[0] : null;
+            return objId;
+        }
+
         #endregion attached databases and tags
 
         #region not written yet
@@ -710,9 +756,6 @@ namespace FenroNor.AcPlant.Database
         public bool IsTagInUse(string tagName) => throw NotWritten(nameof(IsTagInUse));
         public long GetObjectIdByLegacyGuid(string petGuid) => throw NotWritten(nameof(GetObjectIdByLegacyGuid));
         public string GetPetGuid(int rowId) => throw NotWritten(nameof(GetPetGuid));
-        public PlantObjectId GetPlantObjectId(string objGuid, out string dwgGuid, string objTypeString) => throw NotWritten(nameof(GetPlantObjectId));
-        public PlantObjectId GetPlantObjectId(int pnpId, out string dwgGuid, string objTypeString) => throw NotWritten(nameof(GetPlantObjectId));
-        public PlantObjectId GetPlantObjectId(long pnpId, out string dwgGuid, string objTypeString) => throw NotWritten(nameof(GetPlantObjectId));
         public AcquisitionMode GetAcquisitionMode(PlantObjectId plantObjId, string propertyName) => throw NotWritten(nameof(GetAcquisitionMode));
         public AcquisitionMode GetAcquisitionMode_Xml(PlantObjectId plantObjId, string propertyName) => throw NotWritten(nameof(GetAcquisitionMode_Xml));
         public void SetAcquisitionMode(PlantObjectId plantObjId, string propertyName, AcquisitionMode acqMode) => throw NotWritten(nameof(SetAcquisitionMode));

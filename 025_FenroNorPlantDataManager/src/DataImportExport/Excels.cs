@@ -48,13 +48,19 @@ namespace FenroNor.PlantDataManager.DataImportExport
             stylesPart.Stylesheet.Save();
         }
 
-        /// <summary>Adds an empty worksheet named <paramref name="name"/> to the workbook's sheets.</summary>
+        /// <summary>
+        /// Adds an empty worksheet named <paramref name="name"/> to the workbook's sheets. The empty
+        /// sheet is saved into its part and not kept loaded, so that what a caller then writes into
+        /// the part (<see cref="OpenXmlWriter"/>) is what the workbook keeps.
+        /// </summary>
         public static void AddWorksheet(SpreadsheetDocument spreadsheet, string name, out Worksheet worksheet)
         {
             WorkbookPart workbookPart = spreadsheet.WorkbookPart;
             var worksheetPart = workbookPart.AddNewPart<WorksheetPart>();
             worksheet = new Worksheet(new SheetData());
             worksheetPart.Worksheet = worksheet;
+            worksheet.Save();
+            worksheetPart.UnloadRootElement();
 
             Sheets sheets = workbookPart.Workbook.GetFirstChild<Sheets>();
             uint sheetId = sheets.Elements<Sheet>().Select(s => s.SheetId.Value).DefaultIfEmpty(0u).Max() + 1;

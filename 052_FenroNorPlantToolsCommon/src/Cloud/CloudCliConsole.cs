@@ -562,7 +562,7 @@ namespace FenroNor.PlantToolsCommon.Cloud
 
         /// <summary>
         /// The console program: the console of the installed AutoCAD, else the CAD host stand-in
-        /// beside these assemblies.
+        /// beside these assemblies or in the folder above them.
         /// </summary>
         private static string GetConsolePath(AutoCADVersion autoCADVersion)
         {
@@ -578,10 +578,15 @@ namespace FenroNor.PlantToolsCommon.Cloud
                     }
                 }
             }
-            string standIn = Path.Combine(GetAssemblyFolder(), StandInConsoleFileName);
-            if (File.Exists(standIn))
+            // The programs are built into their own subfolders of bin/, the stand-in into bin/.
+            string folder = GetAssemblyFolder();
+            foreach (string standInFolder in new[] { folder, Path.GetDirectoryName(folder) ?? folder })
             {
-                return standIn;
+                string standIn = Path.Combine(standInFolder, StandInConsoleFileName);
+                if (File.Exists(standIn))
+                {
+                    return standIn;
+                }
             }
             throw new FileNotFoundException("No AutoCAD console found.", ConsoleFileName);
         }

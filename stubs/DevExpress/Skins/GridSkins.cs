@@ -5,6 +5,16 @@ namespace DevExpress.Skins
     public static class GridSkins
     {
         public const string SkinPlusMinus = "PlusMinus";
-        public static Skin GetSkin(DevExpress.LookAndFeel.UserLookAndFeel lookAndFeel) => CommonSkins.GetSkin(lookAndFeel);
+        /// <summary>The skin of the look and feel; its tree plus/minus glyphs (collapsed, expanded) are blank 13x15 placeholders.</summary>
+        public static Skin GetSkin(DevExpress.LookAndFeel.UserLookAndFeel lookAndFeel)
+        {
+            Skin skin = CommonSkins.GetSkin(lookAndFeel);
+            SkinElement plusMinus = skin[SkinPlusMinus];
+            if (plusMinus.Image.Image == null)
+            {
+                plusMinus.Image.Image = new System.Drawing.Bitmap(13, 15);
+            }
+            return skin;
+        }
     }
 }

@@ -221,6 +221,7 @@ namespace DevExpress.XtraTreeList
             BeforeExpand?.Invoke(this, args);
             e.Cancel = !args.CanExpand;
         }
+        internal void RaiseBeforeExpand(TreeListNode node) => BeforeExpand?.Invoke(this, new BeforeExpandEventArgs(node));
         protected override void OnAfterExpand(TreeViewEventArgs e) { base.OnAfterExpand(e); AfterExpand?.Invoke(this, new NodeEventArgs(e.Node as TreeListNode)); }
         protected override void OnBeforeCollapse(TreeViewCancelEventArgs e)
         {

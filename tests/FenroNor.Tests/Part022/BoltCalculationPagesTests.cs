@@ -1,31 +1,40 @@
 using System;
 using System.Collections.Generic;
+using System.Data;
 using System.IO;
 using System.Linq;
 using System.Windows.Forms;
+using Autodesk.ProcessPower.DataObjects;
 using Autodesk.ProcessPower.PlantInstance;
 using DevExpress.XtraEditors;
+using DevExpress.XtraTreeList;
+using DevExpress.XtraTreeList.Nodes;
 using FenroNor.PlantProjectConfig;
+using FenroNor.PlantProjectConfig.Configs.BoltCalculationConfig;
+using FenroNor.PlantProjectConfig.Configs.BoltCalculationConfig.BoltLengthStandards;
+using FenroNor.PlantProjectConfig.Configs.BoltCalculationConfig.BoltParts;
 using FenroNor.PlantToolsAllModule;
 using FenroNor.PlantToolsCommon;
 using Xunit;
-using Xunit.Abstractions;
 using ProjectSetupDialog = FenroNor.PlantProjectSetup.PlantProjectSetup.PlantProjectSetup;
 
 namespace FenroNor.Tests.Part022
 {
-    class LogList : List<string> { public new void Add(string s) { base.Add(s); File.AppendAllText("/tmp/sc23/explore.log", DateTime.Now.ToString("HH:mm:ss ") + s + "\n"); } }
+    /// <summary>
+    /// The bolt calculation pages of the Project Setup dialog, opened from the express tools, on a
+    /// project whose bolt catalog (SQLite) holds one bolt length standard and one spec.
+    /// </summary>
     [Collection("PlantApplication")]
     public class BoltCalculationPagesTests
     {
-        private readonly ITestOutputHelper _out;
-        public BoltCalculationPagesTests(ITestOutputHelper o) { _out = o; }
-
         private static IEnumerable<Control> All(Control parent) =>
             parent.Controls.Cast<Control>().SelectMany(c => new[] { c }.Concat(All(c)));
 
-        [Fact]
-        public void Explore()
+        private static IEnumerable<TreeListNode> AllNodes(IEnumerable<TreeListNode> nodes) =>
+            nodes.SelectMany(n => new[] { n }.Concat(AllNodes(n.Nodes.Cast<TreeListNode>())));
+
+        /// <summary>A project with a piping part and a bolt catalog made by the settings' own table checks.</summary>
+        internal static string OpenProjectWithBoltCatalog()
         {
             string folder = Part014.TestProject.Create(out _, out _);
             File.WriteAllText(Path.Combine(folder, "Project.xml"),
@@ -35,49 +44,197 @@ namespace FenroNor.Tests.Part022
                 "<ProjectName>Demo</ProjectName>" +
                 "<ProjectParts><ProjectPart name=\"PnId\" relativeFileName=\"PnIdPart.xml\" /><ProjectPart name=\"Piping\" relativeFileName=\"PipingPart.xml\" /></ProjectParts>" +
                 "</Project>");
+            // the piping part's data model: engineering items (the flange standard property is
+            // one of their text columns) and bolt sets
+            var piping = new PnPDatabase();
+            var items = new PnPTable("EngineeringItems", piping.Tables[PnPDatabase.PnPBase], false);
+            piping.Tables.Add(items);
+            items.Columns.Add(new PnPColumn("Spec", typeof(string)));
+            items.Columns.Add(new PnPColumn("FlangeStd", typeof(string)));
+            var boltSets = new PnPTable("BoltSet", items, false);
+            piping.Tables.Add(boltSets);
+            boltSets.Columns.Add(new PnPColumn("BoltLength", typeof(double)));
+            Directory.CreateDirectory(Path.Combine(folder, "Plant 3D Models"));
+            piping.SaveAs(Path.Combine(folder, "Piping.dcf"));
             PlantApplication.OpenProject(Path.Combine(folder, "Project.xml"));
-            bool loaded = AllModuleSettings.IsPlantExpressToolsAPILoaded;
-            AllModuleSettings.IsPlantExpressToolsAPILoaded = true;
+            // until the project names its catalog, the settings find none installed and say so (#281)
+            var closer = new Timer { Interval = 100 };
+            closer.Tick += (s, e) =>
+            {
+                foreach (GenericDialogForm message in Application.OpenForms.OfType<GenericDialogForm>().Where(f => f.Visible).ToList())
+                {
+                    message.DialogResult = DialogResult.OK;
+                }
+            };
+            closer.Start();
             try
             {
-                var log = new LogList();
-                log.Add("ctor");
-                using (var dialog = new ProjectSetupDialog(ModuleKey.PlantExpressToolsAPI, null))
-                {
-                    log.Add("ctor done");
-                    var timer = new Timer { Interval = 200 };
-                    int step = 0;
-                    timer.Tick += (s, e) =>
-                    {
-                        foreach (var m in Application.OpenForms.OfType<GenericDialogForm>().Where(f => f.Visible).ToList())
-                        { log.Add("MSG " + m.Text + " | " + string.Join(" ", All(m).Select(c => c.Text).Where(t => !string.IsNullOrEmpty(t)))); m.DialogResult = DialogResult.OK; return; }
-                        if (!dialog.Visible) return;
-                        log.Add("tick " + step);
-                        step++;
-                        try
-                        {
-                            if (step == 1) log.Add("sel setup " + dialog.SelectNode("BoltCalculationSetup"));
-                            else if (step == 2) { log.Add(string.Join(",", All(dialog).Where(c => c.Visible).Select(c => c.Name).Where(n => n.StartsWith("_")).Take(80))); }
-                            else if (step == 3) log.Add("sel length " + dialog.SelectNode("BoltCalculationLength"));
-                            else if (step == 4) { log.Add(string.Join(",", All(dialog).Where(c => c.Visible).Select(c => c.Name).Where(n => n.StartsWith("_")).Take(80))); }
-                            else if (step == 5) log.Add("sel parts " + dialog.SelectNode("BoltCalculationParts"));
-                            else if (step == 6) { log.Add(string.Join(",", All(dialog).Where(c => c.Visible).Select(c => c.Name).Where(n => n.StartsWith("_")).Take(80))); }
-                            else if (step > 7) dialog.Close();
-                        }
-                        catch (Exception ex) { log.Add("EX " + ex); }
-                    };
-                    timer.Start();
-                    Application.ThreadException += (s, e) => log.Add("TEX " + e.Exception);
-                    dialog.ShowDialog();
-                    timer.Stop();
-                }
-                foreach (var l in log) _out.WriteLine(l);
+                PrepareBoltCatalog(folder);
             }
             finally
             {
+                closer.Stop();
+            }
+            return folder;
+        }
+
+        private static void PrepareBoltCatalog(string folder)
+        {
+            string catalog = Path.Combine(folder, "BoltCatalog.db");
+            File.WriteAllBytes(catalog, new byte[0]);
+            BoltCalculationSettings settings = SettingsManager.Instance.BoltCalculationData.Settings;
+            settings.BoltCatalog = catalog;
+            string referenceCatalog = Path.Combine(folder, "ReferenceCatalog.db");
+            File.WriteAllBytes(referenceCatalog, new byte[0]);
+            settings.ReferenceCatalog = referenceCatalog;
+            settings.FlangeStandardProperty = "FlangeStd";
+            settings.Enabled = true;
+            BoltParts.CheckBoltPartTables();
+            BoltLengthStandards.CheckBoltLengthStandardTables();
+            settings.Save();
+
+            var dataHandler = SettingsManager.Instance.BoltCalculationData.GetDataHandler(settings.BoltCatalogInternal, settings.BoltCatalogDbType);
+            Guid partType = Guid.NewGuid(), standard = Guid.NewGuid();
+            Insert(dataHandler, "PartTypes", "Guid", partType, "PartType", "Bolt", "IsBolt", true);
+            Insert(dataHandler, "Standards", "Guid", standard, "Standard", "ISO 4014", "LengthUnit", "mm", "WeightUnit", "kg", "Comment", "hex bolts", "Parent", partType);
+            Insert(dataHandler, "StandardLengths", "Guid", Guid.NewGuid(), "SizeKey", "M12", "StandardLength", 60.0, "Weight", 0.07, "Parent", standard);
+            Insert(dataHandler, "Specs", "Guid", Guid.NewGuid(), "Spec", "CS300");
+            dataHandler.Commit();
+        }
+
+        private static void Insert(PlantProjectConfig.DataHandler.DataHandler dataHandler, string table, params object[] values)
+        {
+            DataTable structure = dataHandler.GetStructure(table);
+            DataRow row = structure.NewRow();
+            for (int i = 0; i < values.Length; i += 2)
+            {
+                row[(string)values[i]] = values[i + 1];
+            }
+            Assert.True(dataHandler.InsertData(table, row));
+        }
+
+        internal static void CloseProject()
+        {
+            SettingsManager.Instance.CurrentProjectClosing();
+            PlantApplication.CloseProject();
+        }
+
+        /// <summary>
+        /// Opens the dialog from the express tools, runs <paramref name="act"/> posted once it is
+        /// shown, and closes the messages it raises (their texts are returned).
+        /// </summary>
+        internal static DialogResult Run(Action<ProjectSetupDialog> act, List<string> messages)
+        {
+            bool loaded = AllModuleSettings.IsPlantExpressToolsAPILoaded;
+            AllModuleSettings.IsPlantExpressToolsAPILoaded = true;
+            Exception failure = null;
+            ProjectSetupDialog dialog = null;
+            bool acted = false;
+            DateTime deadline = DateTime.Now.AddSeconds(30);
+            var timer = new Timer { Interval = 100 };
+            timer.Tick += (s, e) =>
+            {
+                foreach (GenericDialogForm message in Application.OpenForms.OfType<GenericDialogForm>().Where(f => f.Visible).ToList())
+                {
+                    messages.Add(string.Join(" | ", All(message).Select(c => c.Text).Where(t => !string.IsNullOrEmpty(t))));
+                    message.DialogResult = DialogResult.OK;
+                    return;
+                }
+                if (dialog == null || !dialog.Visible)
+                {
+                    return;
+                }
+                if (DateTime.Now > deadline)
+                {
+                    failure = failure ?? new TimeoutException("the dialog was still open; messages: " + string.Join(" // ", messages));
+                    dialog.Close();
+                    return;
+                }
+                if (acted)
+                {
+                    return;
+                }
+                acted = true;
+                dialog.BeginInvoke(new Action(() =>
+                {
+                    try
+                    {
+                        act(dialog);
+                    }
+                    catch (Exception ex)
+                    {
+                        failure = ex;
+                        dialog.Close();
+                    }
+                }));
+            };
+            timer.Start();
+            DialogResult result;
+            try
+            {
+                using (dialog = new ProjectSetupDialog(ModuleKey.PlantExpressToolsAPI, null))
+                {
+                    result = dialog.ShowDialog();
+                }
+            }
+            finally
+            {
+                timer.Stop();
                 AllModuleSettings.IsPlantExpressToolsAPILoaded = loaded;
-                SettingsManager.Instance.CurrentProjectClosing();
-                PlantApplication.CloseProject();
+            }
+            if (failure != null)
+            {
+                throw new Exception("in the dialog", failure);
+            }
+            return result;
+        }
+
+        internal static List<string> TreeTexts(ProjectSetupDialog dialog, string treeName)
+        {
+            TreeList tree = All(dialog).OfType<TreeList>().Single(t => t.Name == treeName);
+            return AllNodes(tree.Nodes.Cast<TreeListNode>()).Select(n => n.Text).ToList();
+        }
+
+        [Fact]
+        public void PagesShowTheProjectsBoltSettingsAndOkSavesAChange()
+        {
+            string folder = OpenProjectWithBoltCatalog();
+            try
+            {
+                var st = SettingsManager.Instance.BoltCalculationData.Settings;
+                File.WriteAllText("/tmp/sc23/diag.txt", "haschanges=" + st.HasChanges() + " missing=" + st.AreTablesMissing() + " classes=" + string.Join(",", st.LevelOfDetailsDefinitions.SelectMany(d => d.PartClasses).Select(c => c.ClassName)));
+                bool before = SettingsManager.Instance.BoltCalculationData.Settings.UseNominalUnitForBlockLengthConversion;
+                var messages = new List<string>();
+                string catalogShown = null;
+                List<string> standards = null, specs = null;
+
+                DialogResult result = Run(dialog =>
+                {
+                    File.AppendAllText("/tmp/sc23/diag.txt", "\nnodes=" + string.Join(",", dialog.ClassTreeNodes.Select(n => n.Name + ":" + n.GetIsEnabled() + ":" + n.ToolTip)) + " en=" + SettingsManager.Instance.BoltCalculationData.Settings.Enabled + " hc=" + SettingsManager.Instance.BoltCalculationData.Settings.HasChanges());
+                    File.AppendAllText("/tmp/sc23/diag.txt", "\nL " + dialog.SelectNode("BoltCalculationLength"));
+                    standards = TreeTexts(dialog, "_tlStandards");
+                    File.AppendAllText("/tmp/sc23/diag.txt", " P " + dialog.SelectNode("BoltCalculationParts"));
+                    specs = TreeTexts(dialog, "_tlPartsTree");
+                    File.AppendAllText("/tmp/sc23/diag.txt", " S " + dialog.SelectNode("BoltCalculationSetup"));
+                    File.AppendAllText("/tmp/sc23/diag.txt", "\nctl=" + string.Join(",", All(dialog).Select(c => c.GetType().Name + ":" + c.Name)) + "\nmsgs=" + string.Join("\n", messages));
+                    catalogShown = All(dialog).OfType<ButtonEdit>().Single(b => b.Name == "_beBoltCatalog").Text;
+                    CheckEdit useNominalUnit = All(dialog).OfType<CheckEdit>().Single(c => c.Name == "_ccUseNominalUnit");
+                    useNominalUnit.Checked = !useNominalUnit.Checked;
+                    File.AppendAllText("/tmp/sc23/diag.txt", "\nerr=" + string.Join(",", dialog.ClassTreeNodes.Where(n => n.ContainsErrors()).Select(n => n.Name)) + " changed=" + string.Join(",", dialog.ClassTreeNodes.Where(n => n.IsChanged()).Select(n => n.Name)));
+                    All(dialog).OfType<SimpleButton>().Single(b => b.Name == "_btnOk").PerformClick();
+                }, messages);
+
+                Assert.Empty(messages);
+                Assert.Equal(DialogResult.OK, result);
+                Assert.Equal(Path.Combine(folder, "BoltCatalog.db"), catalogShown);
+                Assert.Contains("Bolt", standards);
+                Assert.Contains("ISO 4014", standards);
+                Assert.Contains("CS300", specs);
+                Assert.Equal(!before, new BoltCalculationSettings().Load().UseNominalUnitForBlockLengthConversion);
+            }
+            finally
+            {
+                CloseProject();
             }
         }
     }

@@ -12,6 +12,9 @@ using FenroNor.AcPlant.Database;
 using FenroNor.ElriTor;
 using FenroNor.ElriTor.Tag;
 using FenroNor.DataCacheLibrary;
+using FenroNor.PlantDataManager.DataImportExport;
+using DocumentFormat.OpenXml.Packaging;
+using DocumentFormat.OpenXml.Spreadsheet;
 using FenroNor.PlantDataManager;
 using FenroNor.Tests.Part017;
 using Xunit;
@@ -91,9 +94,9 @@ namespace FenroNor.Tests.Part025
             AddTable(pid, "HandValves", items);
             AddTable(pid, "PipeLines", root, "Tag", typeof(string));
             int d1 = AddRow(drawings, "PnPDrawingGuid", DrawingGuid(projectFile, "PnId"), "Number", "D-1");
-            AddRow(links, "RowId", AddRow(equipment, "Tag", "P-101", "Flow", 12.5, "Type", "P", "Number", "101"), "DwgId", d1);
-            AddRow(links, "RowId", AddRow(equipment, "Tag", "P-102", "Flow", 3.0, "Type", "P", "Number", "102"), "DwgId", d1);
-            AddRow(equipment, "Tag", "T-201", "Type", "T", "Number", "201");
+            AddRow(links, "RowId", AddRow(equipment, "Tag", "PU-101", "Flow", 12.5, "Type", "PU", "Number", "101"), "DwgId", d1);
+            AddRow(links, "RowId", AddRow(equipment, "Tag", "PU-102", "Flow", 3.0, "Type", "PU", "Number", "102"), "DwgId", d1);
+            AddRow(equipment, "Tag", "TK-201", "Type", "TK", "Number", "201");
             pid.SaveAs(Path.Combine(folder, "ProcessPower.dcf"));
 
             var piping = new PnPDatabase();
@@ -185,6 +188,34 @@ namespace FenroNor.Tests.Part025
                     return;
                 }
 
+                if (top.GetType().Name == "PTAssignTagForm")
+                {
+                    // The user types the tag parts (Type, Number) and assigns.
+                    if (TagEntries.Count == 0)
+                    {
+                        return;
+                    }
+
+                    string[] parts = TagEntries.Dequeue();
+                    TextBox[] edits = WinFormsThread.Find<TextBox>(top).Where(t => t.Visible && t.Enabled && !t.ReadOnly).ToArray();
+                    for (int i = 0; i < parts.Length; i++)
+                    {
+                        edits[i].Focus();
+                        edits[i].Text = parts[i];
+                    }
+
+                    top.BeginInvoke(new Action(top.AcceptButton.PerformClick));
+                    return;
+                }
+
+                if (Application.OpenForms.Cast<Form>().Any(f => f.GetType().Name == "PTAssignTagForm"))
+                {
+                    // Shown over the assign-tag form: the tag is refused.
+                    Refusals.Add(texts);
+                    top.Close();
+                    return;
+                }
+
                 if (!texts.Contains("RemoveMissingClassesAndPropertieCheck"))
                 {
                     dialogs.Add(texts);
@@ -215,14 +246,14 @@ namespace FenroNor.Tests.Part025
             {
                 ProjectPartManager pid = project.ActivePart;
                 var classes = (ViewHandler)pid.GetViewByType(DataViewType.ProjectData);
-                Assert.Equal(new[] { "P-101", "P-102", "T-201" }, Values(classes, Node(classes, "EngineeringItems", "Equipment"), "Tag"));
+                Assert.Equal(new[] { "PU-101", "PU-102", "TK-201" }, Values(classes, Node(classes, "EngineeringItems", "Equipment"), "Tag"));
 
                 Assert.True(pid.SelectDrawings(new[] { pid.GetDrawings().Single().ResolvedFileName }));
                 var drawing = (ViewHandler)pid.GetViewByType(DataViewType.DrawingData);
-                Assert.Equal(new[] { "P-101", "P-102" }, Values(drawing, Node(drawing, "EngineeringItems", "Equipment"), "Tag"));
+                Assert.Equal(new[] { "PU-101", "PU-102" }, Values(drawing, Node(drawing, "EngineeringItems", "Equipment"), "Tag"));
 
                 var custom = (ViewHandler)pid.GetViewByType(DataViewType.CustomView);
-                Assert.Equal(new[] { "P-101", "P-102" }, Values(custom, Node(custom, "Pumps by type", "P"), "Tag"));
+                Assert.Equal(new[] { "PU-101", "PU-102" }, Values(custom, Node(custom, "Pumps by type", "PU"), "Tag"));
 
                 project.SetActivePartType(ProjectPartType.Piping);
                 var area = (ViewHandler)project.ActivePart.GetViewByType(DataViewType.ProjectAreaData);
@@ -244,7 +275,7 @@ namespace FenroNor.Tests.Part025
             RunBehindTheLicenceCheck(project =>
             {
                 ProjectPartManager pid = project.ActivePart;
-                PlantObjectId pump = Pump(pid, "P-101");
+                PlantObjectId pump = Pump(pid, "PU-101");
                 pid.ChangesManager.SetNewData(pump, "Flow", 20.0);
                 Assert.NotEqual(ChangeStatus.None, pid.ChangesManager.GetPropChangeStatus(pump, "Flow"));
                 Assert.Equal(20.0, pid.ChangesManager.GetPropertyDataChange(pump, "Flow").PDMNewValue);
@@ -284,11 +315,84 @@ namespace FenroNor.Tests.Part025
             RunBehindTheLicenceCheck(project =>
             {
                 ProjectPartManager pid = project.ActivePart;
-                PlantObjectId pump = Pump(pid, "P-102");
+                PlantObjectId pump = Pump(pid, "PU-102");
                 PlantObjectId valve = Valve(pid);
                 OwnerOwnedRelator.Instance.RelateWithOwned(valve, PlantObjectId.Null, pump);
 
                 Assert.Equal(pump.RowId, Assert.Single(pid.Database.ACPDatabase.GetOwners(valve, "Equipment")).RowId);
+            });
+        }
+
+        /// <summary>What the assign-tag form is to do on its next look: the tag parts to type, or nothing more.</summary>
+        private static readonly System.Collections.Generic.Queue<string[]> TagEntries = new System.Collections.Generic.Queue<string[]>();
+
+        private static readonly System.Collections.Generic.List<string> Refusals = new System.Collections.Generic.List<string>();
+
+        [Fact]
+        public void AssignsATagThroughTheAssignTagFormAndRefusesADuplicate()
+        {
+            RunBehindTheLicenceCheck(project =>
+            {
+                ProjectPartManager pid = project.ActivePart;
+                PlantObjectId tank = Pump(pid, "TK-201");
+                TagEntries.Clear();
+                Refusals.Clear();
+                TagEntries.Enqueue(new[] { "PU", "101" });   // the tag of pump PU-101
+                TagEntries.Enqueue(new[] { "PU", "105" });
+
+                Assert.Equal(DialogResult.OK, TagUIUtils.LaunchTagDialog(pid, tank));
+
+                Assert.Contains("PU-101", Assert.Single(Refusals));
+                Assert.Equal("PU-105", pid.ChangesManager.GetPropertyDataChange(tank, "Tag").PDMNewValue);
+            });
+        }
+
+        [Fact]
+        public void ExportsAViewToXlsxAndImportsItBack()
+        {
+            RunBehindTheLicenceCheck(project =>
+            {
+                ProjectPartManager pid = project.ActivePart;
+                var classes = (ViewHandler)pid.GetViewByType(DataViewType.ProjectData);
+                string file = Path.Combine(project.ProjectFolder, "Equipment.xlsx");
+
+                // What the export and import windows run once shown (their work starts on Activated,
+                // which no window manager raises under Xvfb).
+                // The grid's layout of the node: its columns and rows in order, as the window hands it to the export.
+                TreeListNode equipment = Node(classes, "EngineeringItems", "Equipment");
+                DataTable shown = classes.GetData(equipment).Table;
+                var layout = new ViewConfiguration(
+                    shown.Columns.Cast<DataColumn>().Select(c => c.ColumnName).Where(c => c != "PnPGuid" && c != "PT_ObjectType").ToList(),
+                    shown.Rows.Cast<PelberaDataRow>().Select(r => r.RowId).ToList());
+                using (var export = new ExportProgressForm(file, false, equipment, classes, layout))
+                {
+                    new ExportToExcel(export, file, false).Export();
+                }
+
+                // The user changes the flow of PU-101 in the workbook.
+                using (SpreadsheetDocument workbook = SpreadsheetDocument.Open(file, true))
+                {
+                    CellValue flow = workbook.WorkbookPart.WorksheetParts.SelectMany(w => w.Worksheet.Descendants<CellValue>()).Single(v => v.Text == "12.5");
+                    flow.Text = "30";
+                }
+
+                var sheets = new System.Collections.Generic.List<string>();
+                using (var stream = new FileStream(file, FileMode.Open, FileAccess.Read, FileShare.Read))
+                {
+                    sheets = ImportUtils.GetSpreadsheets(stream, out SpreadsheetDocument spreadsheet, out int columns, null);
+                    using (spreadsheet)
+                    using (var import = new ImportProgressForm(file, spreadsheet, sheets, true, columns))
+                    {
+                        var drawings = new System.Collections.Generic.List<string>();
+                        var importer = new ImportFromExcel(import, file, spreadsheet, sheets, true, columns);
+                        importer.Import(ref drawings);
+                        Assert.False(importer.DataImportResult.HasErrors, string.Join("//", importer.DataImportResult.DataImportErrors.Select(e => e.PropertyName + ": " + e.Description)));
+                    }
+                }
+
+                PlantObjectId pump = Pump(pid, "PU-101");
+                Assert.Equal(30.0, Convert.ToDouble(pid.ChangesManager.GetPropertyDataChange(pump, "Flow").PDMNewValue));
+                Assert.Null(pid.ChangesManager.GetPropertyDataChange(Pump(pid, "PU-102"), "Flow"));
             });
         }
     }

@@ -18,33 +18,36 @@ namespace FenroNor.Tests.Part032
     public class PlantSyncTests
     {
         [Fact]
-        public void PelberaPSInitialisesAndIsRefusedByTheLicence()
+        public void PelberaPSInitialisesAndIsRefusedByTheLicenceEachTime()
         {
             new PlantSyncExtApp().Initialize();
 
-            string instruction = null, content = null;
-            using (var timer = new Timer { Interval = 50 })
+            // Run twice in one session: the licence manager is refused once and not built again.
+            for (int run = 0; run < 2; run++)
             {
-                timer.Tick += (s, e) =>
+                string instruction = null, dialogId = null;
+                using (var timer = new Timer { Interval = 50 })
                 {
-                    GenericDialogForm form = Application.OpenForms.OfType<GenericDialogForm>().FirstOrDefault(f => f.Visible);
-                    if (form == null)
-                        return;
+                    timer.Tick += (s, e) =>
+                    {
+                        GenericDialogForm form = Application.OpenForms.OfType<GenericDialogForm>().FirstOrDefault(f => f.Visible);
+                        if (form == null)
+                            return;
+                        timer.Stop();
+                        instruction = form.Controls.Find("MainInstruction", true).Single().Text;
+                        dialogId = form.Controls.Find("DialogId", true).Single().Text;
+                        form.DialogResult = DialogResult.OK;
+                    };
+                    timer.Start();
+                    PelberaPlantSyncCommands.PelberaPlantSyncMethod();
                     timer.Stop();
-                    instruction = form.Controls.Find("MainInstruction", true).Single().Text;
-                    content = form.Controls.Find("Content", true).Single().Text;
-                    form.DialogResult = DialogResult.OK;
-                };
-                timer.Start();
-                PelberaPlantSyncCommands.PelberaPlantSyncMethod();
-                timer.Stop();
-            }
+                }
 
-            // The command catches the licence manager's refusal and reports it (dialog 771);
-            // the main window never opens.
-            Assert.Equal("ErrorText", instruction);
-            Assert.Equal("Msg_AppCannotStart", content);
-            Assert.Empty(Application.OpenForms.OfType<MainForm>());
+                // The command reports the failed start (dialog 771); the main window never opens.
+                Assert.Equal("ErrorText", instruction);
+                Assert.Equal("#00771", dialogId);
+                Assert.Empty(Application.OpenForms.OfType<MainForm>());
+            }
         }
 
         /// <summary>A symbol and style drawing with the Plant tag format dictionary, holding the given tags.</summary>

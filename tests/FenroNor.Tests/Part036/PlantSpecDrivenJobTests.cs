@@ -1,34 +1,151 @@
+using System.Collections.Generic;
 using System.Linq;
 using System.Windows.Forms;
+using FenroNor.ElriTor;
 using FenroNor.PlantSpecDriven;
+using FenroNor.PlantSpecDrivenCommon;
 using FenroNor.Tests.Part017;
 using Xunit;
 
 namespace FenroNor.Tests.Part036
 {
+    /// <summary>
+    /// The spec-driven plug-in's jobs behind its licence check: its project manager runs on a
+    /// project with a P&amp;ID and a Piping part laid out with the host stand-in, with one
+    /// spec-driven and one non-spec-driven link configuration, and its commands are run.
+    /// </summary>
     [Collection("PlantApplication")]
     public class PlantSpecDrivenJobTests
     {
-        private static string Texts(Control c) => c.GetType().Name + ":" + c.Text + "[" + string.Join(",", c.Controls.Cast<Control>().Select(Texts)) + "]";
+        private static IEnumerable<DevExpress.XtraTreeList.Nodes.TreeListNode> Nodes(DevExpress.XtraTreeList.Nodes.TreeListNodes nodes) => nodes.Cast<DevExpress.XtraTreeList.Nodes.TreeListNode>().SelectMany(n => new[] { n }.Concat(Nodes(n.Nodes)));
 
-        [Fact]
-        public void Spike()
+        private static IEnumerable<Control> All(Control c) => new[] { c }.Concat(c.Controls.Cast<Control>().SelectMany(All));
+
+        /// <summary>Runs the job on the UI thread on the open project; each window it opens is handed to <paramref name="onForm"/>, which closes it.</summary>
+        private static void RunOnProject(System.Action<ProjectManager> job, System.Action<Form> onForm)
         {
             string folder = PsdTestProject.Create();
-            var seen = new System.Collections.Generic.List<string>();
             WinFormsThread.Run(() =>
             {
-                ProjectManager pm = PsdTestProject.Open(folder);
+                ProjectManager projectManager = PsdTestProject.Open(folder);
                 try
                 {
-                    System.IO.File.AppendAllText("/tmp/spike036.txt", "handlers: " + string.Join(";", pm.ConfigsMng.LinkHandlers.Select(h => h.Name + "/" + h.IsSpecLink + "/" + h.ConfigStatus.Status + "/" + h.ConfigStatus.Description)) + "\n");
-                    PlantSpecDrivenCommands.PelberaPSDCommand();
+                    job(projectManager);
                 }
                 finally
                 {
                     PsdTestProject.Close();
                 }
-            }, top => { seen.Add(Texts(top)); System.IO.File.AppendAllText("/tmp/spike036.txt", Texts(top) + "\n"); top.Close(); }, 20000);
+            }, onForm, 20000);
+        }
+
+        [Fact]
+        public void PelberaPSDOpensTheMainWindowWithTheLinkConfigurations()
+        {
+            List<string> listed = null;
+            RunOnProject(pm => PlantSpecDrivenCommands.PelberaPSDCommand(), top =>
+            {
+                if (top is MainForm)
+                {
+                    var grid = All(top).OfType<DevExpress.XtraGrid.GridControl>().Single();
+                    listed = ((IEnumerable<ConfigurationsUserDisplayClass>)grid.DataSource).Select(d => d.LinkName + ":" + d.LinkType).ToList();
+                }
+                top.Close();
+            });
+
+            Assert.Equal(new[] { "Pumps:NonSpecDriven", "Valves:SpecDriven" }, listed);
+        }
+
+        [Fact]
+        public void PelberaPSDInconsistenciesListsADifferingPropertyAndCopyingMakesThemAgree()
+        {
+            List<string> differing = null;
+            string copied = null;
+            ObjectLocation after = ObjectLocation.None;
+            bool paletteShown = false;
+            RunOnProject(pm =>
+            {
+                // The 3D pump placed in its (open) model drawing and linked to the P&ID pump, as
+                // linking it does: its link property holds the P&ID object's PnPID.
+                var pidPump = new PlantObjectId(PsdTestProject.PidPumpRowId, PlantObjectType.Placed);
+                var p3dPump = new PlantObjectId(PsdTestProject.P3dPumpRowId, PlantObjectType.Placed);
+                PsdTestProject.PlaceP3dPump(pm, PSDUtils.FormatPnPID(pidPump, pm.PidProjectPartManager));
+
+                new PlantSpecDrivenCommands().PelberaPSDInconsistenciesCommand();
+                paletteShown = Application.OpenForms.Cast<Form>().SelectMany(All).OfType<InconsistenciesUserControl>().Any(c => c.Visible);
+
+                IBaseLink link = pm.ConfigsMng.LinkHandlers.Single(h => h.Name == "Pumps").BaseLink;
+                Assert.Equal(ObjectLocation.Inconsistent, link.GetPIDObjectLocation(pidPump, out _, out List<InconsistencyData> inconsistencies));
+                differing = inconsistencies.SelectMany(i => i.PropertiesList).Select(p => p.PidProperty + "=" + p.PidPropertyValue + "/" + p.P3dPropertyValue).ToList();
+
+                pm.CopyPidToP3d(pidPump, p3dPump, "Description", "Description");
+                copied = pm.PipingProjectPartManager.GetObjectPropertyAsString(p3dPump, "Description");
+                after = link.GetPIDObjectLocation(pidPump, out _, out _);
+                Manager.HideInconsistenciesPalette();
+            }, top => top.Close());
+
+            Assert.True(paletteShown);
+            Assert.Equal(new[] { "Description=Feed pump/Old text" }, differing);
+            Assert.Equal("Feed pump", copied);
+            Assert.Equal(ObjectLocation.ObjectInPIDAndP3D, after);
+        }
+
+        [Fact]
+        public void PelberaPSDPaletteShowsThePaletteWithTheProjectTree()
+        {
+            bool visible = false;
+            List<string> nodes = null;
+            RunOnProject(pm =>
+            {
+                // Opening the project with an active configuration shows the palette already; the
+                // command toggles it, so it starts hidden here.
+                Manager.HidePalette();
+                new PlantSpecDrivenCommands().PelberaPSDPaletteCommand();
+                visible = Manager.IsPSDPaletteVisible();
+                var tree = Application.OpenForms.Cast<Form>().SelectMany(All).OfType<DevExpress.XtraTreeList.TreeList>().Single();
+                nodes = Nodes(tree.Nodes).Select(n => n.Text).ToList();
+                Manager.HidePalette();
+            }, top => top.Close());
+
+            Assert.True(visible);
+            Assert.Equal(new[] { "P&ID" }, nodes);
+        }
+
+        [Fact]
+        public void PelberaPSDPlantProjectSetupOpensTheProjectSetupDialog()
+        {
+            List<string> shown = new List<string>();
+            RunOnProject(pm => PlantSpecDrivenCommands.PDSPlantProjectSetup(), top =>
+            {
+                shown.Add(top.GetType().FullName);
+                top.Close();
+            });
+
+            Assert.Contains("FenroNor.PlantProjectSetup.PlantProjectSetup.PlantProjectSetup", shown);
+        }
+
+        [Fact]
+        public void PelberaGetObjectIdTestReportsTheRowOfTheDrawing()
+        {
+            var output = new System.IO.StringWriter();
+            System.IO.TextWriter previous = Autodesk.AutoCAD.EditorInput.Editor.Output;
+            try
+            {
+                Autodesk.AutoCAD.EditorInput.Editor.Output = output;
+                RunOnProject(pm =>
+                {
+                    int dwgId = pm.PidProjectPartManager.Project.GetPnPDrawingFiles().Single().Id;
+                    Autodesk.AutoCAD.EditorInput.Editor.QueueInput(dwgId.ToString());
+                    Autodesk.AutoCAD.EditorInput.Editor.QueueInput(PsdTestProject.PidPumpRowId.ToString());
+                    PlantSpecDrivenCommands.GetObjectId();
+                }, top => top.Close());
+            }
+            finally
+            {
+                Autodesk.AutoCAD.EditorInput.Editor.Output = previous;
+            }
+
+            Assert.Contains("rowId: <" + PsdTestProject.PidPumpRowId + "> (<Equipment>, <Feed pump>)", output.ToString());
         }
     }
 }

@@ -1,5 +1,6 @@
 using System;
 using System.IO;
+using System.Linq;
 using Autodesk.ProcessPower.DataObjects;
 using Autodesk.ProcessPower.PlantInstance;
 using FenroNor.AcPlant.Database;
@@ -48,6 +49,8 @@ namespace FenroNor.Tests.Part036
             string folder = TestPaths.NewTempDir("plant036_");
             Directory.CreateDirectory(Path.Combine(folder, "PID DWG"));
             Directory.CreateDirectory(Path.Combine(folder, "Plant 3D Models"));
+            File.WriteAllText(Path.Combine(folder, "PID DWG", "PID-001.dwg"), string.Empty);
+            File.WriteAllText(Path.Combine(folder, "Plant 3D Models", "Model-001.dwg"), string.Empty);
             File.WriteAllText(Path.Combine(folder, "Project.xml"),
                 "<Project Name=\"Demo\" Description=\"Test plant\" Version=\"24.3\" AcadVersion=\"2024\" Standard=\"eISO_Standard\" Unit=\"mm\">" +
                 "<ProjectPart Name=\"PnId\" Folder=\"PID DWG\" Database=\"ProcessPower.dcf\" />" +
@@ -95,8 +98,9 @@ namespace FenroNor.Tests.Part036
                 nonSpecDriven.PIDToP3DPropertiesMap.Add(new FenroNor.PlantProjectConfig.Configs.SpecDrivenConfig.PropertyPair { PIDProperty = "Description", P3DProperty = "Description", MapProperty = true, UseForInconsistencyCheck = true });
                 string nonSpecDrivenFile = nonSpecDriven.Save();
 
-                SettingsManager.Instance.SpecDrivenLinkConfigurationCollection.Add(specDrivenFile, true);
-                SettingsManager.Instance.SpecDrivenLinkConfigurationCollection.Add(nonSpecDrivenFile, true);
+                // The saved paths hold the code's backslashes, at which Mono's Path does not split.
+                SettingsManager.Instance.SpecDrivenLinkConfigurationCollection.Add(specDrivenFile.Replace('\\', '/'), true);
+                SettingsManager.Instance.SpecDrivenLinkConfigurationCollection.Add(nonSpecDrivenFile.Replace('\\', '/'), true);
                 SettingsManager.Instance.SpecDrivenLinkConfigurationCollection.Save(true);
             }
             finally
@@ -105,23 +109,57 @@ namespace FenroNor.Tests.Part036
             }
         }
 
-        /// <summary>Opens the project in the host and starts the plug-in's project manager on it, as Manager.LoadCurrentProject does under a valid licence.</summary>
+        /// <summary>Opens the model drawing and places the 3D pump in it: an entity linked to its row, whose link property is set.</summary>
+        public static void PlaceP3dPump(ProjectManager projectManager, string pidPnPId)
+        {
+            var part = projectManager.PipingProjectPartManager;
+            var drawing = part.Project.GetPnPDrawingFiles().Single();
+            var document = Autodesk.AutoCAD.ApplicationServices.Core.Application.DocumentManager.Open(drawing.AbsoluteFileName, false);
+            using (var tr = document.Database.TransactionManager.StartTransaction())
+            {
+                var space = (Autodesk.AutoCAD.DatabaseServices.BlockTableRecord)tr.GetObject(document.Database.CurrentSpaceId, Autodesk.AutoCAD.DatabaseServices.OpenMode.ForWrite);
+                var pump = new Autodesk.ProcessPower.PnP3dObjects.Part();
+                space.AppendEntity(pump);
+                tr.AddNewlyCreatedDBObject(pump, true);
+                tr.Commit();
+                part.DataLinksManager.Link(pump.ObjectId, P3dPumpRowId, drawing.Id);
+            }
+
+            part.DataLinksManager.GetPnPDatabase().GetRow(P3dPumpRowId)["PIDPnPID"] = pidPnPId;
+        }
+
+        private static void Invoke(string method) =>
+            typeof(Manager).GetMethod(method, System.Reflection.BindingFlags.Instance | System.Reflection.BindingFlags.NonPublic).Invoke(Manager.Instance, null);
+
+        private static void SetCurrentProjectManager(ProjectManager projectManager) =>
+            typeof(Manager).GetProperty(nameof(Manager.CurrentProjectManager), System.Reflection.BindingFlags.Instance | System.Reflection.BindingFlags.NonPublic)
+                .SetValue(Manager.Instance, projectManager);
+
+        /// <summary>
+        /// Opens the project in the host and starts the plug-in's project manager on it, as
+        /// Manager.LoadCurrentProject goes on after a valid licence check; then adds the link
+        /// configurations (the project's zip exists once the project manager has opened it) and
+        /// reloads them, as the main window does after adding one.
+        /// </summary>
         public static ProjectManager Open(string folder)
         {
             PlantApplication.OpenProject(Path.Combine(folder, "Project.xml"));
-            AddLinkConfigurations();
+            Invoke("RaiseCurrentProjectChangingEvent");
             var projectManager = new ProjectManager(PlantApplication.CurrentProject);
-            typeof(Manager).GetProperty(nameof(Manager.CurrentProjectManager), System.Reflection.BindingFlags.Instance | System.Reflection.BindingFlags.NonPublic)
-                .SetValue(Manager.Instance, projectManager);
+            SetCurrentProjectManager(projectManager);
+            Invoke("RaiseCurrentProjectChangedEvent");
+            AddLinkConfigurations();
+            projectManager.ConfigsMng.ReloadLinkHandlers(false);
             return projectManager;
         }
 
         public static void Close()
         {
             ProjectManager projectManager = Manager.Instance.CurrentProjectManager;
-            typeof(Manager).GetProperty(nameof(Manager.CurrentProjectManager), System.Reflection.BindingFlags.Instance | System.Reflection.BindingFlags.NonPublic)
-                .SetValue(Manager.Instance, null);
+            Invoke("RaiseCurrentProjectChangingEvent");
+            SetCurrentProjectManager(null);
             projectManager?.Dispose();
+            Invoke("RaiseCurrentProjectChangedEvent");
             SettingsManager.Instance.CurrentProjectClosing();
             PlantApplication.CloseProject();
         }

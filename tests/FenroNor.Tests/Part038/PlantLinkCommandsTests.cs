@@ -57,9 +57,9 @@ namespace FenroNor.Tests.Part038
                 // The panel is off, but for the button that opens the link window.
                 RibbonPanel panel = ComponentManager.Ribbon.FindTab(PLRibbon.RibbonTabUid).FindPanel("ID_MENU_PlantLink");
                 List<RibbonItem> items = AllItems(panel.Source.Items).ToList();
-                Assert.Equal("", string.Join(",", items.Select(i => i.Id + ":" + i.GetType().Name)));
-                Assert.False(items.Single(i => i.Id == "ID_PL_UpdLnkInPrj").IsEnabled);
                 Assert.True(items.Single(i => i.Id == "ID_PL_LinkExternal").IsEnabled);
+                Assert.Contains(items, i => i.Id != "ID_PL_LinkExternal");
+                Assert.All(items.Where(i => i.Id != "ID_PL_LinkExternal"), i => Assert.False(i.IsEnabled));
             }
             finally
             {

@@ -212,8 +212,9 @@ namespace FenroNor.Tests.Part039
             {
                 ReportConfiguration config = TagReport(TagColumn(project));
                 config.TargetType = TargetType.Csv;
-                config.ExportFilePath = Path.Combine(folder, "Reports", "Pumps");
+                config.ExportFilePath = "[PP]/Reports/Pumps";
                 config.ExportFileOverwrite = true;
+                config.ShowPrintOptions = false;
 
                 string file = InManager(project, config, () => Manager.Instance.Print());
 
@@ -227,10 +228,12 @@ namespace FenroNor.Tests.Part039
             string folder = CreateProject();
             using (ProjectManager project = OpenProject(folder))
             {
-                ReportConfiguration config = TagReport(TagColumn(project));
+                ReportConfiguration config = TagReport("Tag");
                 var arguments = new Manager.CommandLineArguments(new[] { "/PROJECT", Path.Combine(folder, "Project.xml"), "/CONFIG", "Pumps", "/REVISION", "B", "/QUIET" });
                 MethodInfo handle = typeof(Manager).GetMethod("HandleVersionRevisionArguments", BindingFlags.Instance | BindingFlags.NonPublic);
 
+                // Versions and revisions are switched on in the project's reporter settings.
+                SettingsManager.Instance.PRSharedSettings.RevisionDefinitionEnabled = true;
                 object result = InManager(project, config, () => handle.Invoke(Manager.Instance, new object[] { arguments, null }));
 
                 Assert.Equal(AppReturnCode.Success, result);

@@ -264,9 +264,10 @@ namespace DevExpress.XtraReports.UI
             return e;
         }
 
-        /// <summary>Replaces the bands, parameters and calculated fields with those of the layout; types outside DevExpress and the trusted assemblies are refused.</summary>
+        /// <summary>Replaces the bands, parameters and calculated fields with those of the layout (a seekable stream is read from its start); types outside DevExpress and the trusted assemblies are refused.</summary>
         public void LoadLayout(System.IO.Stream stream)
         {
+            if (stream.CanSeek) stream.Position = 0;
             var root = XElement.Load(stream);
             if (root.Name != "XtraReportsLayoutSerializer") throw new InvalidOperationException("The stream holds no report layout.");
             Version = (string)root.Attribute("Version");

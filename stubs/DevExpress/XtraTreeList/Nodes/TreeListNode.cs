@@ -131,6 +131,8 @@ namespace DevExpress.XtraTreeList.Nodes
 
         public TreeListNode[] GetChildNodes() => Nodes.ToArray();
         public bool IsChildOf(TreeListNode node) { for (var p = ParentNode; p != null; p = p.ParentNode) if (p == node) return true; return false; }
+        /// <summary>Expands the node; one that shows an expand button but has no children yet (HasChildren) first lets the tree's BeforeExpand handlers create them, as the tree list does.</summary>
+        public new void Expand() { if (Nodes.Count == 0 && _hasChildren) TreeList?.RaiseBeforeExpand(this); base.Expand(); }
         public void ExpandAll() { base.ExpandAll(); }
         /// <summary>Expands the node; with <paramref name="recursive"/> also every node below it.</summary>
         public void Expand(bool recursive) { if (recursive) base.ExpandAll(); else base.Expand(); }
