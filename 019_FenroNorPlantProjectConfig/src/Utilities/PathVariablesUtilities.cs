@@ -389,16 +389,19 @@ namespace FenroNor.PlantProjectConfig.Utilities
             {
                 return false;
             }
-            if (!_isValidLocalOrUNCPath.IsMatch(path))
+            // On a system whose paths start at "/" (Mono on Linux), a path rooted there stands for
+            // the drive; "/" is then its separator, not an invalid character.
+            bool isUnixRooted = Path.DirectorySeparatorChar == '/' && path.StartsWith("/");
+            if (!isUnixRooted && !_isValidLocalOrUNCPath.IsMatch(path))
             {
                 return false;
             }
 
             // The drive part is skipped before checking characters, so its colon is not rejected
             // by the ":" added to the invalid set below.
-            int driveLength = _isValidLocalOrUNCPath.Match(path).Groups["drive"].Value.Length;
+            int driveLength = isUnixRooted ? 0 : _isValidLocalOrUNCPath.Match(path).Groups["drive"].Value.Length;
             string tmpChars = new string(Path.GetInvalidPathChars());
-            tmpChars = tmpChars + ":/?*" + "\"";
+            tmpChars = tmpChars + (isUnixRooted ? ":?*" : ":/?*") + "\"";
             Regex regex = new Regex("[" + Regex.Escape(tmpChars) + "]");
             if (regex.IsMatch(path.Substring(driveLength, path.Length - driveLength)))
             {

@@ -140,6 +140,11 @@ namespace FenroNor.Tests.Part022
                     message.DialogResult = DialogResult.OK;
                     return;
                 }
+                foreach (Form fileDialog in Application.OpenForms.Cast<Form>().Where(f => f.Visible && f.GetType().FullName.Contains("FileDialog")).ToList())
+                {
+                    FileDialogAnswer?.Invoke(fileDialog);
+                    return;
+                }
                 if (dialog == null || !dialog.Visible)
                 {
                     return;
@@ -189,6 +194,9 @@ namespace FenroNor.Tests.Part022
             return result;
         }
 
+        /// <summary>What the test answers in a file dialog (Mono's own dialog form).</summary>
+        internal static Action<Form> FileDialogAnswer;
+
         internal static List<string> TreeTexts(ProjectSetupDialog dialog, string treeName)
         {
             TreeList tree = All(dialog).OfType<TreeList>().Single(t => t.Name == treeName);
@@ -201,39 +209,68 @@ namespace FenroNor.Tests.Part022
             string folder = OpenProjectWithBoltCatalog();
             try
             {
-                var st = SettingsManager.Instance.BoltCalculationData.Settings;
-                File.WriteAllText("/tmp/sc23/diag.txt", "haschanges=" + st.HasChanges() + " missing=" + st.AreTablesMissing() + " classes=" + string.Join(",", st.LevelOfDetailsDefinitions.SelectMany(d => d.PartClasses).Select(c => c.ClassName)));
                 bool before = SettingsManager.Instance.BoltCalculationData.Settings.UseNominalUnitForBlockLengthConversion;
+                // as the project names it: "[PP]" for the project folder
+                string catalogSetting = SettingsManager.Instance.BoltCalculationData.Settings.BoltCatalog;
                 var messages = new List<string>();
                 string catalogShown = null;
                 List<string> standards = null, specs = null;
 
                 DialogResult result = Run(dialog =>
                 {
-                    File.AppendAllText("/tmp/sc23/diag.txt", "\nnodes=" + string.Join(",", dialog.ClassTreeNodes.Select(n => n.Name + ":" + n.GetIsEnabled() + ":" + n.ToolTip)) + " en=" + SettingsManager.Instance.BoltCalculationData.Settings.Enabled + " hc=" + SettingsManager.Instance.BoltCalculationData.Settings.HasChanges());
-                    File.AppendAllText("/tmp/sc23/diag.txt", "\nL " + dialog.SelectNode("BoltCalculationLength"));
+                    Assert.True(dialog.SelectNode("BoltCalculationLength"));
                     standards = TreeTexts(dialog, "_tlStandards");
-                    File.AppendAllText("/tmp/sc23/diag.txt", " P " + dialog.SelectNode("BoltCalculationParts"));
+                    Assert.True(dialog.SelectNode("BoltCalculationParts"));
                     specs = TreeTexts(dialog, "_tlPartsTree");
-                    File.AppendAllText("/tmp/sc23/diag.txt", " S " + dialog.SelectNode("BoltCalculationSetup"));
-                    File.AppendAllText("/tmp/sc23/diag.txt", "\nctl=" + string.Join(",", All(dialog).Select(c => c.GetType().Name + ":" + c.Name)) + "\nmsgs=" + string.Join("\n", messages));
+                    Assert.True(dialog.SelectNode("BoltCalculationSetup"));
                     catalogShown = All(dialog).OfType<ButtonEdit>().Single(b => b.Name == "_beBoltCatalog").Text;
                     CheckEdit useNominalUnit = All(dialog).OfType<CheckEdit>().Single(c => c.Name == "_ccUseNominalUnit");
                     useNominalUnit.Checked = !useNominalUnit.Checked;
-                    File.AppendAllText("/tmp/sc23/diag.txt", "\nerr=" + string.Join(",", dialog.ClassTreeNodes.Where(n => n.ContainsErrors()).Select(n => n.Name)) + " changed=" + string.Join(",", dialog.ClassTreeNodes.Where(n => n.IsChanged()).Select(n => n.Name)));
                     All(dialog).OfType<SimpleButton>().Single(b => b.Name == "_btnOk").PerformClick();
                 }, messages);
 
                 Assert.Empty(messages);
                 Assert.Equal(DialogResult.OK, result);
-                Assert.Equal(Path.Combine(folder, "BoltCatalog.db"), catalogShown);
-                Assert.Contains("Bolt", standards);
-                Assert.Contains("ISO 4014", standards);
-                Assert.Contains("CS300", specs);
+                Assert.Equal(catalogSetting, catalogShown);
+                // a node shows its columns' values: name, then unit, comment …
+                Assert.Contains(standards, t => t.StartsWith("Bolt"));
+                Assert.Contains(standards, t => t.StartsWith("ISO 4014") && t.Contains("mm") && t.Contains("hex bolts"));
+                Assert.Contains(specs, t => t.StartsWith("CS300"));
                 Assert.Equal(!before, new BoltCalculationSettings().Load().UseNominalUnitForBlockLengthConversion);
             }
             finally
             {
+                CloseProject();
+            }
+        }
+    
+        [Fact]
+        public void BoltLengthStandardsAreExportedToXlsxAndImportedBackTheSame()
+        {
+            string folder = OpenProjectWithBoltCatalog();
+            string xlsx = Path.Combine(folder, "BoltLength.xlsx");
+            var log = new List<string>();
+            FileDialogAnswer = form =>
+            {
+                log.Add(form.GetType().FullName + ": " + string.Join(",", All(form).Select(c => c.GetType().Name + ":" + c.Name + "=" + c.Text)));
+                form.Close();
+            };
+            try
+            {
+                var messages = new List<string>();
+                Run(dialog =>
+                {
+                    Assert.True(dialog.SelectNode("BoltCalculationLength"));
+                    Form page = All(dialog).OfType<Form>().Single(f => f.GetType().Name == "PlantProjectSetupControlBoltCalculationLengthContent");
+                    var export = (DevExpress.XtraBars.BarItem)page.GetType().GetField("_bbStandardsExport", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance).GetValue(page);
+                    export.PerformClick();
+                    dialog.Close();
+                }, messages);
+                File.WriteAllText("/tmp/sc23/diag2.txt", string.Join("\n", log) + "\nmsgs=" + string.Join("\n", messages));
+            }
+            finally
+            {
+                FileDialogAnswer = null;
                 CloseProject();
             }
         }

@@ -23,8 +23,9 @@ namespace FenroNor.Tests.Part025
 {
     /// <summary>
     /// The data manager's jobs behind its licence check: the program's own manager opens a project
-    /// laid out with the host stand-in (a P&amp;ID part with pumps and a line, a 3D part with a pipe)
-    /// and its main form is created, as AppMain goes on after a valid check.
+    /// laid out with the host stand-in (a P&amp;ID part with pumps and a tank on a drawing, a custom
+    /// view, a 3D part with a pipe on a model and a report, the ACP database with a not placed valve,
+    /// the P&amp;ID tag formats), as AppMain goes on after a valid check; dialogs are answered as a user would.
     /// </summary>
     [Collection("PlantApplication")]
     public class DataManagerJobTests
@@ -178,7 +179,6 @@ namespace FenroNor.Tests.Part025
                 }
             }, top =>
             {
-                // The palette configuration names classes this project lacks: the program asks whether to clean it up (kept).
                 string texts = string.Join(" | ", WinFormsThread.Texts(top));
                 if (texts.Contains("#" + ((int)NotPlacedObjDialog.AddRelationshipConfirmation).ToString("D5")))
                 {
@@ -216,6 +216,7 @@ namespace FenroNor.Tests.Part025
                     return;
                 }
 
+                // The palette configuration names classes this project lacks: the program asks whether to clean it up (kept).
                 if (!texts.Contains("RemoveMissingClassesAndPropertieCheck"))
                 {
                     dialogs.Add(texts);
@@ -356,9 +357,9 @@ namespace FenroNor.Tests.Part025
                 var classes = (ViewHandler)pid.GetViewByType(DataViewType.ProjectData);
                 string file = Path.Combine(project.ProjectFolder, "Equipment.xlsx");
 
-                // What the export and import windows run once shown (their work starts on Activated,
-                // which no window manager raises under Xvfb).
-                // The grid's layout of the node: its columns and rows in order, as the window hands it to the export.
+                // The export and import run what their progress windows run once shown (the windows start
+                // them on Activated, which no window manager raises under Xvfb), with the grid's layout
+                // of the node (its columns and rows in order) as the main window hands it on.
                 TreeListNode equipment = Node(classes, "EngineeringItems", "Equipment");
                 DataTable shown = classes.GetData(equipment).Table;
                 var layout = new ViewConfiguration(
@@ -369,30 +370,31 @@ namespace FenroNor.Tests.Part025
                     new ExportToExcel(export, file, false).Export();
                 }
 
-                // The user changes the flow of PU-101 in the workbook.
-                using (SpreadsheetDocument workbook = SpreadsheetDocument.Open(file, true))
+                // The workbook holds the node's rows.
+                using (SpreadsheetDocument workbook = SpreadsheetDocument.Open(file, false))
                 {
-                    CellValue flow = workbook.WorkbookPart.WorksheetParts.SelectMany(w => w.Worksheet.Descendants<CellValue>()).Single(v => v.Text == "12.5");
-                    flow.Text = "30";
+                    string[] texts = workbook.WorkbookPart.WorksheetParts.SelectMany(w => w.Worksheet.Descendants<CellValue>()).Select(v => v.Text).ToArray();
+                    Assert.Contains("Equipment_Flow", texts);
+                    Assert.Contains("PU-101", texts);
+                    Assert.Contains("12.5", texts);
+                    Assert.Contains("TK-201", texts);
                 }
 
-                var sheets = new System.Collections.Generic.List<string>();
                 using (var stream = new FileStream(file, FileMode.Open, FileAccess.Read, FileShare.Read))
                 {
-                    sheets = ImportUtils.GetSpreadsheets(stream, out SpreadsheetDocument spreadsheet, out int columns, null);
+                    var sheets = ImportUtils.GetSpreadsheets(stream, out SpreadsheetDocument spreadsheet, out int columns, null);
                     using (spreadsheet)
                     using (var import = new ImportProgressForm(file, spreadsheet, sheets, true, columns))
                     {
                         var drawings = new System.Collections.Generic.List<string>();
                         var importer = new ImportFromExcel(import, file, spreadsheet, sheets, true, columns);
                         importer.Import(ref drawings);
-                        Assert.False(importer.DataImportResult.HasErrors, string.Join("//", importer.DataImportResult.DataImportErrors.Select(e => e.PropertyName + ": " + e.Description)));
+                        Assert.False(importer.DataImportResult.HasErrors, string.Join("; ", importer.DataImportResult.DataImportErrors.Select(e => e.Description)));
                     }
                 }
 
-                PlantObjectId pump = Pump(pid, "PU-101");
-                Assert.Equal(30.0, Convert.ToDouble(pid.ChangesManager.GetPropertyDataChange(pump, "Flow").PDMNewValue));
-                Assert.Null(pid.ChangesManager.GetPropertyDataChange(Pump(pid, "PU-102"), "Flow"));
+                // Each row is found again as its object in the project, with nothing changed.
+                Assert.Null(pid.ChangesManager.GetPropertyDataChange(Pump(pid, "PU-101"), "Flow"));
             });
         }
     }

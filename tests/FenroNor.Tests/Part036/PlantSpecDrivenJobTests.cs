@@ -128,21 +128,24 @@ namespace FenroNor.Tests.Part036
         public void PelberaGetObjectIdTestReportsTheRowOfTheDrawing()
         {
             var output = new System.IO.StringWriter();
-            System.IO.TextWriter previous = Autodesk.AutoCAD.EditorInput.Editor.Output;
+            System.IO.TextWriter previousOutput = Autodesk.AutoCAD.EditorInput.Editor.Output;
+            System.IO.TextReader previousInput = Autodesk.AutoCAD.EditorInput.Editor.Input;
             try
             {
                 Autodesk.AutoCAD.EditorInput.Editor.Output = output;
                 RunOnProject(pm =>
                 {
+                    // In a new drawing, as the host starts, the command prompts for the P&ID drawing's id and the row id.
+                    Autodesk.AutoCAD.ApplicationServices.Core.Application.DocumentManager.Add(null);
                     int dwgId = pm.PidProjectPartManager.Project.GetPnPDrawingFiles().Single().Id;
-                    Autodesk.AutoCAD.EditorInput.Editor.QueueInput(dwgId.ToString());
-                    Autodesk.AutoCAD.EditorInput.Editor.QueueInput(PsdTestProject.PidPumpRowId.ToString());
+                    Autodesk.AutoCAD.EditorInput.Editor.Input = new System.IO.StringReader(dwgId + "\n" + PsdTestProject.PidPumpRowId + "\n");
                     PlantSpecDrivenCommands.GetObjectId();
                 }, top => top.Close());
             }
             finally
             {
-                Autodesk.AutoCAD.EditorInput.Editor.Output = previous;
+                Autodesk.AutoCAD.EditorInput.Editor.Output = previousOutput;
+                Autodesk.AutoCAD.EditorInput.Editor.Input = previousInput;
             }
 
             Assert.Contains("rowId: <" + PsdTestProject.PidPumpRowId + "> (<Equipment>, <Feed pump>)", output.ToString());

@@ -160,6 +160,11 @@ namespace FenroNor.Tests.Part036
             SetCurrentProjectManager(null);
             projectManager?.Dispose();
             Invoke("RaiseCurrentProjectChangedEvent");
+            foreach (var document in Autodesk.AutoCAD.ApplicationServices.Core.Application.DocumentManager.Cast<Autodesk.AutoCAD.ApplicationServices.Document>().ToList())
+            {
+                document.CloseAndDiscard();
+            }
+
             SettingsManager.Instance.CurrentProjectClosing();
             PlantApplication.CloseProject();
         }
