@@ -16,9 +16,14 @@ namespace FenroNor.PlantToolsCommon
         #region Fields
 
         /// <summary>
-        /// A column name decorated with its class: "Class.Column" or "[Class].[Column]".
+        /// A column name decorated with its class, as the data views name their columns: "Class_Column".
         /// </summary>
-        private const char DecorationSeparator = '.';
+        private const char DecorationSeparator = '_';
+
+        /// <summary>
+        /// A column name qualified with its table: "Table.Column" or "[Table].[Column]".
+        /// </summary>
+        private const char QualifierSeparator = '.';
 
         private static readonly Regex _naturalChunks = new Regex(@"(\d+)|(\D+)", RegexOptions.Compiled);
 
@@ -120,7 +125,7 @@ namespace FenroNor.PlantToolsCommon
         #region Column names
 
         /// <summary>
-        /// True when the column name carries its class ("Class.Column" or "[Column]").
+        /// True when the column name carries its class ("Class_Column", "Table.Column" or "[Column]").
         /// </summary>
         public static bool IsColumnNameDecorated(this string columnName)
         {
@@ -128,11 +133,11 @@ namespace FenroNor.PlantToolsCommon
             {
                 return false;
             }
-            return columnName.IndexOf(DecorationSeparator) >= 0 || (columnName.StartsWith("[") && columnName.EndsWith("]"));
+            return columnName.IndexOf(DecorationSeparator) >= 0 || columnName.IndexOf(QualifierSeparator) >= 0 || (columnName.StartsWith("[") && columnName.EndsWith("]"));
         }
 
         /// <summary>
-        /// Returns the plain column name of a decorated one ("Class.Column" gives "Column").
+        /// Returns the plain column name of a decorated one ("Class_Column" and "Table.Column" give "Column").
         /// </summary>
         public static string GetUndecoratedColumnName(this string columnName)
         {
@@ -140,7 +145,8 @@ namespace FenroNor.PlantToolsCommon
             {
                 return columnName;
             }
-            string name = columnName.Substring(columnName.LastIndexOf(DecorationSeparator) + 1);
+            int qualifier = columnName.LastIndexOf(QualifierSeparator);
+            string name = qualifier >= 0 ? columnName.Substring(qualifier + 1) : columnName.Substring(columnName.IndexOf(DecorationSeparator) + 1);
             return name.Trim('[', ']');
         }
 

@@ -454,6 +454,51 @@ namespace FenroNor.AcPlant.Database
         /// <summary>The acquisition rules and triggers of the part (read from the host's project part by the part that opens the database).</summary>
         public ProjectPartRules ProjectRules { get; set; }
 
+        /// <summary>The host's project part of the database, which keeps the acquisition states of its placed objects (set by the part that opens the database).</summary>
+        public Autodesk.ProcessPower.ProjectManager.Project HostPart { get; set; }
+
+        /// <summary>
+        /// The mode of a placed object's property, from its acquisition state in the host's part (as 038's
+        /// part manager reads it): a property no rule fills or the state None gives None, a disabled source
+        /// Override, any other state (or none stored) Acquire. Not placed objects have no state there.
+        /// </summary>
+        public AcquisitionMode GetAcquisitionMode(PlantObjectId plantObjId, string propertyName)
+        {
+            if (!plantObjId.IsPlaced || !IsAcquisitionProperty(GetObjectClassName(plantObjId), propertyName))
+            {
+                return AcquisitionMode.None;
+            }
+
+            Autodesk.ProcessPower.ProjectManager.AcquisitionStatus? status = HostPart?.GetAcquisitionStatus((int)plantObjId.RowId, propertyName);
+            if (status == Autodesk.ProcessPower.ProjectManager.AcquisitionStatus.None)
+            {
+                return AcquisitionMode.None;
+            }
+
+            return status != null && (status & Autodesk.ProcessPower.ProjectManager.AcquisitionStatus.PropertySourceDisabled) > Autodesk.ProcessPower.ProjectManager.AcquisitionStatus.None
+                ? AcquisitionMode.Override
+                : AcquisitionMode.Acquire;
+        }
+
+        /// <summary>Stores a placed object's mode in the host's part: Override disables the property's source, Acquire takes the value from the source again.</summary>
+        public void SetAcquisitionMode(PlantObjectId plantObjId, string propertyName, AcquisitionMode acqMode)
+        {
+            if (!plantObjId.IsPlaced)
+            {
+                return;
+            }
+
+            if (acqMode == AcquisitionMode.Override)
+            {
+                HostPart?.SetAcquisitionStatus((int)plantObjId.RowId, propertyName, Autodesk.ProcessPower.ProjectManager.AcquisitionStatus.PropertySourceDisabled);
+            }
+            else if (acqMode == AcquisitionMode.Acquire)
+            {
+                HostPart?.SetAcquisitionStatus((int)plantObjId.RowId, propertyName, Autodesk.ProcessPower.ProjectManager.AcquisitionStatus.ValueAcquired);
+                HostPart?.RefreshAcquisitionValue((int)plantObjId.RowId, propertyName);
+            }
+        }
+
         #region attached databases and tags
 
         private readonly Dictionary<string, IDatabase_> _attachedDatabases = new Dictionary<string, IDatabase_>(StringComparer.OrdinalIgnoreCase);
@@ -756,9 +801,7 @@ namespace FenroNor.AcPlant.Database
         public bool IsTagInUse(string tagName) => throw NotWritten(nameof(IsTagInUse));
         public long GetObjectIdByLegacyGuid(string petGuid) => throw NotWritten(nameof(GetObjectIdByLegacyGuid));
         public string GetPetGuid(int rowId) => throw NotWritten(nameof(GetPetGuid));
-        public AcquisitionMode GetAcquisitionMode(PlantObjectId plantObjId, string propertyName) => throw NotWritten(nameof(GetAcquisitionMode));
         public AcquisitionMode GetAcquisitionMode_Xml(PlantObjectId plantObjId, string propertyName) => throw NotWritten(nameof(GetAcquisitionMode_Xml));
-        public void SetAcquisitionMode(PlantObjectId plantObjId, string propertyName, AcquisitionMode acqMode) => throw NotWritten(nameof(SetAcquisitionMode));
         public void SetAcquisitionMode_Xml(PlantObjectId plantObjId, string propertyName, AcquisitionMode newAcquisitionMode) => throw NotWritten(nameof(SetAcquisitionMode_Xml));
 
         #endregion not written yet

@@ -44,7 +44,8 @@ namespace FenroNor.AcPlant.Project
                 {
                     _database = new PlantDatabase(_part.DataLinksManager.GetPnPDatabase(), ProjectStandard, NPOxUtils, PartType)
                     {
-                        ProjectRules = FenroNor.PlantDataManagerPlugin.AcquisitionHelper.CreateProjectPartRules(_part)
+                        ProjectRules = FenroNor.PlantDataManagerPlugin.AcquisitionHelper.CreateProjectPartRules(_part),
+                        HostPart = _part,
                     };
                 }
 

@@ -315,7 +315,9 @@ namespace FenroNor.PlantProjectConfig.Utilities
                     DataColumn column = table.Columns[columnNames[i]];
                     dataRow[column] = column.DataType == typeof(string)
                         ? values[i]
-                        : Convert.ChangeType(values[i], column.DataType, CultureInfo.InvariantCulture);
+                        : column.DataType == typeof(Guid)
+                            ? Guid.Parse(values[i])
+                            : Convert.ChangeType(values[i], column.DataType, CultureInfo.InvariantCulture);
                 }
                 table.Rows.Add(dataRow);
             }

@@ -289,7 +289,7 @@ namespace FenroNor.PlantDataManager.DataImportExport
             catch (Exception ex)
             {
                 // Unspecified error
-                string message = DataImportResult.AddUnspecifiedError(ex.Message, sheet.Name, null);
+                string message = DataImportResult.AddUnspecifiedError(_importFilePath, ex.Message, sheet.Name);
                 Log.Error(message, ex);
 
                 return changes;

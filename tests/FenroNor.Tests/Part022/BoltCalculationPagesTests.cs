@@ -140,7 +140,7 @@ namespace FenroNor.Tests.Part022
                     message.DialogResult = DialogResult.OK;
                     return;
                 }
-                foreach (Form fileDialog in Application.OpenForms.Cast<Form>().Where(f => f.Visible && f.GetType().FullName.Contains("FileDialog")).ToList())
+                foreach (Form fileDialog in Application.OpenForms.Cast<Form>().Where(f => f.Visible && f.GetType().Namespace == "System.Windows.Forms" && f.GetType().Name.Contains("DialogForm")).ToList())
                 {
                     FileDialogAnswer?.Invoke(fileDialog);
                     return;
@@ -249,24 +249,41 @@ namespace FenroNor.Tests.Part022
         {
             string folder = OpenProjectWithBoltCatalog();
             string xlsx = Path.Combine(folder, "BoltLength.xlsx");
-            var log = new List<string>();
+            // the file dialogs of the export and the import: the file name typed, then Save/Open
             FileDialogAnswer = form =>
             {
-                log.Add(form.GetType().FullName + ": " + string.Join(",", All(form).Select(c => c.GetType().Name + ":" + c.Name + "=" + c.Text)));
-                form.Close();
+                ComboBox fileName = All(form).OfType<ComboBox>().First(c => c.Visible && c.DropDownStyle == ComboBoxStyle.DropDown);
+                fileName.Text = xlsx;
+                All(form).OfType<Button>().First(b => b.Text.Replace("&", "") == "Save" || b.Text.Replace("&", "") == "Open").PerformClick();
             };
             try
             {
                 var messages = new List<string>();
+                bool exported = false;
+                double changed = 0, imported = 0;
                 Run(dialog =>
                 {
                     Assert.True(dialog.SelectNode("BoltCalculationLength"));
                     Form page = All(dialog).OfType<Form>().Single(f => f.GetType().Name == "PlantProjectSetupControlBoltCalculationLengthContent");
-                    var export = (DevExpress.XtraBars.BarItem)page.GetType().GetField("_bbStandardsExport", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance).GetValue(page);
-                    export.PerformClick();
-                    dialog.Close();
+                    TreeList standards = All(page).OfType<TreeList>().Single(t => t.Name == "_tlStandards");
+                    standards.Selection.Set(AllNodes(standards.Nodes.Cast<TreeListNode>()).First(n => n.Text.StartsWith("Bolt")));
+
+                    // the standards' popup menu: Export, then Import
+                    PopupItem(page, "_bbStandardsExport").PerformClick();
+                    exported = File.Exists(xlsx);
+                    BoltLengthStandardsSize size = SettingsManager.Instance.BoltCalculationData.Settings.BoltLengthStandards["Bolt"]["ISO 4014"]["M12"].Single();
+                    size.Weight = 1.5;
+                    changed = size.Weight;
+                    PopupItem(page, "_bbStandardsImport").PerformClick();
+                    imported = SettingsManager.Instance.BoltCalculationData.Settings.BoltLengthStandards["Bolt"]["ISO 4014"]["M12"].Single().Weight;
+                    All(dialog).OfType<SimpleButton>().Single(b => b.Name == "_btnCancel").PerformClick();
                 }, messages);
-                File.WriteAllText("/tmp/sc23/diag2.txt", string.Join("\n", log) + "\nmsgs=" + string.Join("\n", messages));
+
+                Assert.True(messages.Count == 0, string.Join("\n", messages));
+                Assert.True(exported);
+                Assert.Equal(1.5, changed);
+                // the size (key and length) read back with the weight it was exported with
+                Assert.Equal(0.07, imported);
             }
             finally
             {
@@ -274,5 +291,8 @@ namespace FenroNor.Tests.Part022
                 CloseProject();
             }
         }
+
+        private static DevExpress.XtraBars.BarItem PopupItem(Form page, string name) =>
+            (DevExpress.XtraBars.BarItem)page.GetType().GetField(name, System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance).GetValue(page);
     }
 }

@@ -348,27 +348,63 @@ namespace FenroNor.Tests.Part025
             });
         }
 
+        /// <summary>
+        /// Exports the equipment node of the class view to a workbook in the project folder. The export and import
+        /// run what their progress windows run once shown (the windows start them on Activated, which no window
+        /// manager raises under Xvfb), with the grid's layout of the node (its columns and rows in order) as the
+        /// main window hands it on.
+        /// </summary>
+        private static string ExportEquipment(ProjectManager project)
+        {
+            var classes = (ViewHandler)project.ActivePart.GetViewByType(DataViewType.ProjectData);
+            string file = Path.Combine(project.ProjectFolder, "Equipment.xlsx");
+            TreeListNode equipment = Node(classes, "EngineeringItems", "Equipment");
+            DataTable shown = classes.GetData(equipment).Table;
+            var layout = new ViewConfiguration(
+                shown.Columns.Cast<DataColumn>().Select(c => c.ColumnName).Where(c => c != "PnPGuid" && c != "PT_ObjectType").ToList(),
+                shown.Rows.Cast<PelberaDataRow>().Select(r => r.RowId).ToList());
+            using (var export = new ExportProgressForm(file, false, equipment, classes, layout))
+            {
+                new ExportToExcel(export, file, false).Export();
+            }
+
+            return file;
+        }
+
+        private static DataImportResult ImportWorkbook(string file)
+        {
+            using (var stream = new FileStream(file, FileMode.Open, FileAccess.Read, FileShare.Read))
+            {
+                var sheets = ImportUtils.GetSpreadsheets(stream, out SpreadsheetDocument spreadsheet, out int columns, null);
+                using (spreadsheet)
+                using (var import = new ImportProgressForm(file, spreadsheet, sheets, true, columns))
+                {
+                    var drawings = new System.Collections.Generic.List<string>();
+                    var importer = new ImportFromExcel(import, file, spreadsheet, sheets, true, columns);
+                    importer.Import(ref drawings);
+                    return importer.DataImportResult;
+                }
+            }
+        }
+
+        /// <summary>Changes a cell of the workbook as a user would (the first cell holding <paramref name="text"/>).</summary>
+        private static void ChangeCell(string file, string text, string newText)
+        {
+            using (SpreadsheetDocument workbook = SpreadsheetDocument.Open(file, true))
+            {
+                Worksheet sheet = workbook.WorkbookPart.WorksheetParts.First(w => w.Worksheet.Descendants<CellValue>().Any(v => v.Text == text)).Worksheet;
+                sheet.Descendants<CellValue>().First(v => v.Text == text).Text = newText;
+                sheet.Save();
+            }
+        }
+
         [Fact]
         public void ExportsAViewToXlsxAndImportsItBack()
         {
             RunBehindTheLicenceCheck(project =>
             {
                 ProjectPartManager pid = project.ActivePart;
-                var classes = (ViewHandler)pid.GetViewByType(DataViewType.ProjectData);
-                string file = Path.Combine(project.ProjectFolder, "Equipment.xlsx");
-
-                // The export and import run what their progress windows run once shown (the windows start
-                // them on Activated, which no window manager raises under Xvfb), with the grid's layout
-                // of the node (its columns and rows in order) as the main window hands it on.
-                TreeListNode equipment = Node(classes, "EngineeringItems", "Equipment");
-                DataTable shown = classes.GetData(equipment).Table;
-                var layout = new ViewConfiguration(
-                    shown.Columns.Cast<DataColumn>().Select(c => c.ColumnName).Where(c => c != "PnPGuid" && c != "PT_ObjectType").ToList(),
-                    shown.Rows.Cast<PelberaDataRow>().Select(r => r.RowId).ToList());
-                using (var export = new ExportProgressForm(file, false, equipment, classes, layout))
-                {
-                    new ExportToExcel(export, file, false).Export();
-                }
+                string file = ExportEquipment(project);
 
                 // The workbook holds the node's rows.
                 using (SpreadsheetDocument workbook = SpreadsheetDocument.Open(file, false))
@@ -380,21 +416,31 @@ namespace FenroNor.Tests.Part025
                     Assert.Contains("TK-201", texts);
                 }
 
-                using (var stream = new FileStream(file, FileMode.Open, FileAccess.Read, FileShare.Read))
-                {
-                    var sheets = ImportUtils.GetSpreadsheets(stream, out SpreadsheetDocument spreadsheet, out int columns, null);
-                    using (spreadsheet)
-                    using (var import = new ImportProgressForm(file, spreadsheet, sheets, true, columns))
-                    {
-                        var drawings = new System.Collections.Generic.List<string>();
-                        var importer = new ImportFromExcel(import, file, spreadsheet, sheets, true, columns);
-                        importer.Import(ref drawings);
-                        Assert.False(importer.DataImportResult.HasErrors, string.Join("; ", importer.DataImportResult.DataImportErrors.Select(e => e.Description)));
-                    }
-                }
+                // Pump PU-101's flow changed in the workbook: each row is found again as its object in the
+                // project, and the changed value goes into the data cache.
+                ChangeCell(file, "12.5", "20");
+                DataImportResult result = ImportWorkbook(file);
+                Assert.False(result.HasErrors, string.Join("; ", result.DataImportErrors.Select(e => e.Description)));
+                Assert.Equal(20.0, pid.ChangesManager.GetPropertyDataChange(Pump(pid, "PU-101"), "Flow").PDMNewValue);
+                Assert.Null(pid.ChangesManager.GetPropertyDataChange(Pump(pid, "PU-102"), "Flow"));
+            });
+        }
 
-                // Each row is found again as its object in the project, with nothing changed.
-                Assert.Null(pid.ChangesManager.GetPropertyDataChange(Pump(pid, "PU-101"), "Flow"));
+        [Fact]
+        public void AWorksheetWithoutItsGuidColumnIsReportedAsThatSheetsError()
+        {
+            RunBehindTheLicenceCheck(project =>
+            {
+                string file = ExportEquipment(project);
+                ChangeCell(file, "PnPGuid", "Guid");
+
+                DataImportResult result = ImportWorkbook(file);
+
+                DataImportError error = Assert.Single(result.DataImportErrors);
+                Assert.Equal(string.Format(FenroNor.PlantToolResources.Resources.PlantToolsResources.DataImport_Excel_ObjectIdentifyingColumnMissing, "PnPGuid"), error.Description);
+                Assert.False(string.IsNullOrEmpty(error.Worksheet));
+                Assert.True(result.AreExcelErrors);
+                Assert.Equal(file, result.DataFileName);
             });
         }
     }

@@ -72,7 +72,7 @@ namespace FenroNor.Tests.Part036
                 PsdTestProject.PlaceP3dPump(pm, PSDUtils.FormatPnPID(pidPump, pm.PidProjectPartManager));
 
                 new PlantSpecDrivenCommands().PelberaPSDInconsistenciesCommand();
-                paletteShown = Application.OpenForms.Cast<Form>().SelectMany(All).OfType<InconsistenciesUserControl>().Any(c => c.Visible);
+                paletteShown = Application.OpenForms.Cast<Form>().Where(f => f.Visible).SelectMany(All).OfType<InconsistenciesUserControl>().Any(c => c.Visible);
 
                 IBaseLink link = pm.ConfigsMng.LinkHandlers.Single(h => h.Name == "Pumps").BaseLink;
                 Assert.Equal(ObjectLocation.Inconsistent, link.GetPIDObjectLocation(pidPump, out _, out List<InconsistencyData> inconsistencies));
@@ -102,7 +102,7 @@ namespace FenroNor.Tests.Part036
                 Manager.HidePalette();
                 new PlantSpecDrivenCommands().PelberaPSDPaletteCommand();
                 visible = Manager.IsPSDPaletteVisible();
-                var tree = Application.OpenForms.Cast<Form>().SelectMany(All).OfType<DevExpress.XtraTreeList.TreeList>().Single();
+                var tree = Application.OpenForms.Cast<Form>().Where(f => f.Visible).SelectMany(All).OfType<DevExpress.XtraTreeList.TreeList>().Single();
                 nodes = Nodes(tree.Nodes).Select(n => n.Text).ToList();
                 Manager.HidePalette();
             }, top => top.Close());

@@ -153,20 +153,34 @@ namespace FenroNor.Tests.Part036
             return projectManager;
         }
 
+        /// <summary>
+        /// Closes the plug-in's project as Manager.CloseProject does, then the host's project. The
+        /// inconsistencies palette, which the plug-in keeps for the whole session, is forgotten as
+        /// well, and the windows of this UI thread are disposed: the next test makes its windows on
+        /// a UI thread of its own.
+        /// </summary>
         public static void Close()
         {
-            ProjectManager projectManager = Manager.Instance.CurrentProjectManager;
-            Invoke("RaiseCurrentProjectChangingEvent");
-            SetCurrentProjectManager(null);
-            projectManager?.Dispose();
-            Invoke("RaiseCurrentProjectChangedEvent");
+            Invoke("CloseProject");
+            foreach (string field in new[] { "_inconsistenciesPalette", "_inconsistenciesUserControl" })
+            {
+                typeof(Manager).GetField(field, System.Reflection.BindingFlags.Static | System.Reflection.BindingFlags.NonPublic).SetValue(null, null);
+            }
+
+            // The palettes stay open in the program; here their windows go with the UI thread that made them.
+            foreach (System.Windows.Forms.Form form in System.Windows.Forms.Application.OpenForms.Cast<System.Windows.Forms.Form>().Where(f => !f.InvokeRequired).ToList())
+            {
+                form.Dispose();
+            }
+
             foreach (var document in Autodesk.AutoCAD.ApplicationServices.Core.Application.DocumentManager.Cast<Autodesk.AutoCAD.ApplicationServices.Document>().ToList())
             {
                 document.CloseAndDiscard();
             }
 
-            SettingsManager.Instance.CurrentProjectClosing();
             PlantApplication.CloseProject();
+            // The settings hub keeps the folder of the last project that read its link configurations.
+            FenroNor.PlantProjectConfig.Configs.SpecDrivenConfig.SpecDrivenLinkConfigurationCollection.ProjectFolderPath = null;
         }
     }
 }
