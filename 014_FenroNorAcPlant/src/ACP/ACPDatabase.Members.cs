@@ -156,7 +156,8 @@ namespace FenroNor.AcPlant.ACP
         }
 
         /// <summary>The id of the object with this row id: a row of this database, else the placed object of that row of the part database (as the data cache and the plug-ins pass them).</summary>
-        public PlantObjectId GenerateId(long rowId) => RowIdToPlantObjectId(rowId);
+        public PlantObjectId GenerateId(long rowId) =>
+            rowId > 0 && _pnpDatabase?.GetRow(Convert.ToInt32(rowId)) == null ? RowIdToPlantObjectId(-rowId) : RowIdToPlantObjectId(rowId);
 
         /// <summary>The id of the object with this global id; -1 as row id when there is none.</summary>
         public PlantObjectId GenerateId(string pnpGuid)

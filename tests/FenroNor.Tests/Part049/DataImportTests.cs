@@ -12,6 +12,7 @@ using FenroNor.PlantDataManagerPlugin.DataImport;
 using FenroNor.PlantToolsCommon;
 using FenroNor.PlantToolsCommon.Cloud;
 using FenroNor.Tests.Part017;
+using Microsoft.Win32;
 using Moq;
 using Xunit;
 
@@ -48,6 +49,14 @@ namespace FenroNor.Tests.Part049
             SaveAlicesEdit(folder, pumpRowId);
             var pages = new List<string>();
             object accepted = null;
+            // The plug-in marks its first start in the user's registry: put back what was there.
+            const string firstStartKey = @"Software\FenroNor\PlantTools\PlantDataManager";
+            bool hadKey, hadValue;
+            using (RegistryKey key = Registry.CurrentUser.OpenSubKey(firstStartKey))
+            {
+                hadKey = key != null;
+                hadValue = key?.GetValue("FirstStartDone") != null;
+            }
             WinFormsThread.Run(() =>
             {
                 PlantApplication.OpenProject(Path.Combine(folder, "Project.xml"));
@@ -77,6 +86,11 @@ namespace FenroNor.Tests.Part049
                     PlantApplication.CloseProject();
                 }
             }, top => top.Close());
+            if (!hadKey)
+                Registry.CurrentUser.DeleteSubKeyTree(firstStartKey, false);
+            else if (!hadValue)
+                using (RegistryKey key = Registry.CurrentUser.OpenSubKey(firstStartKey, true))
+                    key?.DeleteValue("FirstStartDone", false);
 
             Assert.Equal(3, pages.Count);
             Assert.Equal("new", accepted);
