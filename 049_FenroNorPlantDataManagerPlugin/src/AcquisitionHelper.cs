@@ -14,9 +14,9 @@ namespace FenroNor.PlantDataManagerPlugin
     /// Converts the project's Plant rule and trigger definitions into the internal ProjectPartRules
     /// model consumed elsewhere in the add-in.
     /// </summary>
-    internal static class AcquisitionHelper
+    public static class AcquisitionHelper
     {
-        internal static ProjectPartRules CreateProjectPartRules(Project project)
+        public static ProjectPartRules CreateProjectPartRules(Project project)
         {
             List<IAcquisitionRule> acquisitionRules = new List<IAcquisitionRule>();
             List<ITrigger> triggers = new List<ITrigger>();

@@ -548,6 +548,17 @@ namespace FenroNor.AcPlant.ACP
             _pnpDatabase.AcceptChanges();
         }
 
+        /// <summary>The graphical not placed object is now placed in the drawing as <paramref name="poObjId"/>: its relationships pass to the placed object and it leaves the ACP database.</summary>
+        public void HandleGNPOPlaced(string dwgGuid, PlantObjectId gnpoObjId, PlantObjectId poObjId)
+        {
+            foreach (Relationship relationship in GetRelationships(gnpoObjId, RelationshipRole.Any).ToList())
+            {
+                ACPDataLinksManager.Relate(relationship.RelationshipName, relationship.MainObjectRole, RelationshipRowId(poObjId), relationship.RelatedObjectRole, RelationshipRowId(relationship.RelatedPlantObjectId));
+            }
+
+            DeleteNPO(gnpoObjId);
+        }
+
         public void DeleteNPOs(List<PlantObjectId> objIds, bool acceptChanges)
         {
             foreach (PlantObjectId objId in objIds)
@@ -854,7 +865,6 @@ namespace FenroNor.AcPlant.ACP
         public void ChangeRelationship_Xml(PlantObjectId ownedObjId, PlantObjectId oldOwnerObjId, PlantObjectId newOwnerObjId) => throw NotWritten(nameof(ChangeRelationship_Xml));
         public Dictionary<string, PlantObjectId> GetObjectsRegistryTags() => throw NotWritten(nameof(GetObjectsRegistryTags));
         public void SyncDrawing(string dwgGuid) => throw NotWritten(nameof(SyncDrawing));
-        public void HandleGNPOPlaced(string dwgGuid, PlantObjectId gnpoObjId, PlantObjectId poObjId) => throw NotWritten(nameof(HandleGNPOPlaced));
         public void HandleGNPOControlValvePlaced(string dwgGuid, PlantObjectId gnpoControlValveObjId, PlantObjectId poControlValveObjId, PlantObjectId gnpoActuatorObjId, PlantObjectId poActuatorObjId) => throw NotWritten(nameof(HandleGNPOControlValvePlaced));
         public void HandleGNPOLinePlaced(string dwgGuid, bool isSignalLine, PlantObjectId gnpoLineObjId, PlantObjectId poLineObjId, PlantObjectId oldGroupObjId, PlantObjectId newGroupObjId) => throw NotWritten(nameof(HandleGNPOLinePlaced));
         public bool IsDrawingImported(string dwgGuid) => throw NotWritten(nameof(IsDrawingImported));

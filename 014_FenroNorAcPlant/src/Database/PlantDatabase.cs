@@ -131,6 +131,21 @@ namespace FenroNor.AcPlant.Database
             return table == null ? null : new ClassDefinition(table);
         }
 
+        /// <summary>The graphical style (symbol) of the class: its GraphicalStyleName class attribute or, failing that, its nearest base class's; null when none has one.</summary>
+        public string GetClassGraphicalSymbol(string className)
+        {
+            for (PnPTable table = className == null ? null : PnPDatabase.Tables[className]; table != null; table = table.BaseTable)
+            {
+                string styleName = table.GetTableAttributeValue("GraphicalStyleName");
+                if (!string.IsNullOrEmpty(styleName))
+                {
+                    return styleName;
+                }
+            }
+
+            return null;
+        }
+
         public IClassDefinition GetRootClassDefinition() => GetClassDefinition(PnPDatabase.PnPBase);
 
         public IClassDefinition GetRootClassDefiniton(bool reloadClasses) => GetRootClassDefinition();
@@ -792,7 +807,6 @@ namespace FenroNor.AcPlant.Database
         public void CreateACPDatabase(string projectPath, string relationshipTypesTemplate) => throw NotWritten(nameof(CreateACPDatabase));
         public PicklistItemCollection GetPickListValues(string className, string propertyName) => throw NotWritten(nameof(GetPickListValues));
         public bool IsPicklistProperty(string className, string propertyName) => throw NotWritten(nameof(IsPicklistProperty));
-        public string GetClassGraphicalSymbol(string className) => throw NotWritten(nameof(GetClassGraphicalSymbol));
         public bool RemoveClassDefinition(string tableName) => throw NotWritten(nameof(RemoveClassDefinition));
         public bool RemoveClassDefinition(IClassDefinition clsDef) => throw NotWritten(nameof(RemoveClassDefinition));
         public StringCollection GetControlValveBodyTypes() => throw NotWritten(nameof(GetControlValveBodyTypes));

@@ -16,6 +16,8 @@ using FenroNor.PlantDataManager.DataImportExport;
 using DocumentFormat.OpenXml.Packaging;
 using DocumentFormat.OpenXml.Spreadsheet;
 using FenroNor.PlantDataManager;
+using FenroNor.PlantToolsAllModule;
+using Microsoft.Win32;
 using FenroNor.Tests.Part017;
 using Xunit;
 
@@ -165,17 +167,33 @@ namespace FenroNor.Tests.Part025
         {
             string folder = CreateProject();
             var dialogs = new System.Collections.Generic.List<string>();
+            // Initialize marks the program loaded (its main window clears the mark on closing) and its
+            // first start in the user's registry: put back what was there.
+            bool exeLoaded = AllModuleSettings.IsPlantDataManagerEXELoaded;
+            const string firstStartKey = @"Software\FenroNor\PlantTools\PlantDataManager";
+            bool hadKey, hadValue;
+            using (RegistryKey key = Registry.CurrentUser.OpenSubKey(firstStartKey))
+            {
+                hadKey = key != null;
+                hadValue = key?.GetValue("FirstStartDone") != null;
+            }
             WinFormsThread.Run(() =>
             {
                 Manager.Instance.Initialize();
-                Assert.True(Manager.Instance.SetCurrentProject(Path.Combine(folder, "Project.xml")));
                 try
                 {
+                    Assert.True(Manager.Instance.SetCurrentProject(Path.Combine(folder, "Project.xml")));
                     job(Manager.Instance.CurrentProject);
                 }
                 finally
                 {
                     Manager.Instance.SetCurrentProject(null);
+                    AllModuleSettings.IsPlantDataManagerEXELoaded = exeLoaded;
+                    if (!hadKey)
+                        Registry.CurrentUser.DeleteSubKeyTree(firstStartKey, false);
+                    else if (!hadValue)
+                        using (RegistryKey key = Registry.CurrentUser.OpenSubKey(firstStartKey, true))
+                            key?.DeleteValue("FirstStartDone", false);
                 }
             }, top =>
             {
@@ -423,19 +441,10 @@ namespace FenroNor.Tests.Part025
                 Assert.False(result.HasErrors, string.Join("; ", result.DataImportErrors.Select(e => e.Description)));
                 Assert.Equal(20.0, pid.ChangesManager.GetPropertyDataChange(Pump(pid, "PU-101"), "Flow").PDMNewValue);
                 Assert.Null(pid.ChangesManager.GetPropertyDataChange(Pump(pid, "PU-102"), "Flow"));
-            });
-        }
 
-        [Fact]
-        public void AWorksheetWithoutItsGuidColumnIsReportedAsThatSheetsError()
-        {
-            RunBehindTheLicenceCheck(project =>
-            {
-                string file = ExportEquipment(project);
+                // A sheet without its global id column is reported as that sheet's error, naming the column.
                 ChangeCell(file, "PnPGuid", "Guid");
-
-                DataImportResult result = ImportWorkbook(file);
-
+                result = ImportWorkbook(file);
                 DataImportError error = Assert.Single(result.DataImportErrors);
                 Assert.Equal(string.Format(FenroNor.PlantToolResources.Resources.PlantToolsResources.DataImport_Excel_ObjectIdentifyingColumnMissing, "PnPGuid"), error.Description);
                 Assert.False(string.IsNullOrEmpty(error.Worksheet));

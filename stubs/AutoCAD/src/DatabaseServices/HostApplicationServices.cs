@@ -6,8 +6,14 @@ namespace Autodesk.AutoCAD.DatabaseServices
     {
         public static HostApplicationServices Current { get; } = new HostApplicationServices();
 
-        /// <summary>The database that operations without an explicit database work on.</summary>
-        public static Database WorkingDatabase { get; set; }
+        /// <summary>The database that operations without an explicit database work on: the one set, else the active drawing's.</summary>
+        public static Database WorkingDatabase
+        {
+            get => _workingDatabase ?? ApplicationServices.Core.Application.DocumentManager.MdiActiveDocument?.Database;
+            set => _workingDatabase = value;
+        }
+
+        private static Database _workingDatabase;
 
         /// <summary>The host's key under HKEY_LOCAL_MACHINE (the stand-in's own product key).</summary>
         public string MachineRegistryProductRootKey => @"Software\Autodesk\AutoCAD\R" + ApplicationServices.Core.Application.Version.ToString(2) + @"\ACAD-Stub:409";
