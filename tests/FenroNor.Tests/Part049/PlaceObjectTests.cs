@@ -47,8 +47,9 @@ namespace FenroNor.Tests.Part049
                     // The P&ID class of hand valves, drawn with the symbol style "HV" of the drawing.
                     DataLinksManager dataLinks = PlantApplication.ProjectPart("PnId").DataLinksManager;
                     PnPDatabase pid = dataLinks.GetPnPDatabase();
-                    var valves = new PnPTable("HandValves", pid.Tables["EngineeringItems"], false);
+                    var valves = new PnPTable("HandValves", pid.Tables[PnPDatabase.PnPBase], false);
                     pid.Tables.Add(valves);
+                    valves.Columns.Add(new PnPColumn("Tag", typeof(string)));
                     valves.SetTableAttribute("GraphicalStyleName", "HV", "String");
                     Document doc = AcadApp.DocumentManager.Open(Path.Combine(folder, PdmTestProject.DrawingFile));
                     using (Transaction tr = doc.Database.TransactionManager.StartTransaction())
