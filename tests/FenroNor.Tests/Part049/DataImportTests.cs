@@ -84,6 +84,9 @@ namespace FenroNor.Tests.Part049
                 finally
                 {
                     PlantApplication.CloseProject();
+                    // The palette set's window belongs to this UI thread, which ends: the next test's manager makes its own.
+                    Application.OpenForms.Cast<Form>().FirstOrDefault(f => f.Text == "PlantDataManager")?.Dispose();
+                    typeof(Manager).GetField("_paletteSet", System.Reflection.BindingFlags.Instance | System.Reflection.BindingFlags.NonPublic).SetValue(Manager.Instance, null);
                 }
             }, top => top.Close());
             if (!hadKey)

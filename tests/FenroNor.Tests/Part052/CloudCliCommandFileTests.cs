@@ -1,4 +1,5 @@
 using System;
+using System.Collections.Concurrent;
 using System.Collections.Generic;
 using System.Threading;
 using System.Threading.Tasks;
@@ -24,10 +25,12 @@ namespace FenroNor.Tests.Part052
             var received = new List<CloudCliCommand>();
             var loop = new Form { ShowInTaskbar = false, Opacity = 0, WindowState = FormWindowState.Minimized };
             // The console's command loop runs on a WinForms message loop: its handlers come on that
-            // thread (posted through the loop's own window, since Mono keeps one marshaling window
-            // per process for WindowsFormsSynchronizationContext, on whichever thread made it first).
+            // thread (taken from the loop by a timer of its own, since Mono keeps one marshaling window
+            // per process for WindowsFormsSynchronizationContext, on whichever thread made it first,
+            // and what was posted to the loop's window was seen lost in a run of the whole suite).
             SynchronizationContext previous = SynchronizationContext.Current;
-            SynchronizationContext.SetSynchronizationContext(new LoopContext(loop));
+            var context = new LoopContext();
+            SynchronizationContext.SetSynchronizationContext(context);
 
             console.AddCommand("NotifyConsoleReady");
             console.CommandAdded += (sender, command) =>
@@ -61,12 +64,13 @@ namespace FenroNor.Tests.Part052
                 }
                 catch
                 {
-                    loop.BeginInvoke(new Action(loop.Close));
+                    context.Post(_ => loop.Close(), null);
                     throw;
                 }
             });
             loop.ShowDialog();
             SynchronizationContext.SetSynchronizationContext(previous);
+            context.Dispose();
             appSide.Wait();
             console.Delete();
 
@@ -76,17 +80,26 @@ namespace FenroNor.Tests.Part052
             Assert.Equal(new[] { "False", null }, existsResults);
         }
 
-        private sealed class LoopContext : SynchronizationContext
+        private sealed class LoopContext : SynchronizationContext, IDisposable
         {
-            private readonly Control _loop;
+            private readonly ConcurrentQueue<Action> _posted = new ConcurrentQueue<Action>();
+            private readonly System.Windows.Forms.Timer _pump = new System.Windows.Forms.Timer { Interval = 20 };
 
-            public LoopContext(Control loop)
+            public LoopContext()
             {
-                _loop = loop;
-                _ = loop.Handle;
+                _pump.Tick += (sender, e) =>
+                {
+                    while (_posted.TryDequeue(out Action action))
+                    {
+                        action();
+                    }
+                };
+                _pump.Start();
             }
 
-            public override void Post(SendOrPostCallback d, object state) => _loop.BeginInvoke(d, state);
+            public override void Post(SendOrPostCallback d, object state) => _posted.Enqueue(() => d(state));
+
+            public void Dispose() => _pump.Dispose();
         }
 
         [Fact]
