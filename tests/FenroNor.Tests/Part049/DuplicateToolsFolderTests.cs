@@ -12,8 +12,8 @@ namespace FenroNor.Tests.Part049
     {
         /// <summary>
         /// The Misc part (the project folder) holds a copy of ACPlantTools under "Related Files"; the
-        /// code compares the host's Windows relative paths, so the copy's folder is named
-        /// "Related Files\ACPlantTools" here. The command takes the copy and its files out of the
+        /// code compares the host's Windows relative paths, so the copy's items are given that form
+        /// here. The command takes the copy and its files out of the
         /// Misc part and leaves the project's own ACPlantTools and the other related files.
         /// </summary>
         [Fact]
@@ -22,7 +22,7 @@ namespace FenroNor.Tests.Part049
             string folder = PdmTestProject.Create(out _);
             Directory.CreateDirectory(Path.Combine(folder, "Related Files"));
             File.WriteAllText(Path.Combine(folder, "Related Files", "notes.txt"), "");
-            string copy = Path.Combine(folder, "Related Files\\ACPlantTools");
+            string copy = Path.Combine(folder, "Related Files", "ACPlantTools");
             Directory.CreateDirectory(copy);
             File.WriteAllText(Path.Combine(copy, "PlantTools.zip"), "");
 
@@ -31,7 +31,12 @@ namespace FenroNor.Tests.Part049
             try
             {
                 Project misc = PlantApplication.ProjectPart("Misc");
-                Assert.Contains(misc.GetProjectItemsByType(null), i => i.Name == "PlantTools.zip");
+                // The code compares the relative paths the host records on Windows (backslashes); the
+                // stand-in records them with '/', so the copy's items are given the host's form.
+                var copyFolder = misc.GetProjectItemsByType("FOLDER").Cast<PnPProjectFolder>().Single(f => f.Name == "ACPlantTools" && f.RelativeFolderPath.Contains("Related Files"));
+                var copyFile = misc.GetProjectItemsByType(null).OfType<PnPProjectFile>().Single(f => f.Name == "PlantTools.zip");
+                copyFolder.RelativeFolderPath = "Related Files\\ACPlantTools";
+                copyFile.RelativeFileName = "Related Files\\ACPlantTools\\PlantTools.zip";
 
                 new PelberaPlantDataManagerCommands().RemoveDuplicateACPlantToolsFolder();
 
