@@ -645,7 +645,7 @@ namespace FenroNor.AcPlant.Database
             var tags = new Dictionary<string, PlantObjectId>();
             foreach (PnPTable table in PnPDatabase.Tables)
             {
-                if (table.BaseTable != null && table.BaseTable.Columns.Contains("Tag") || !table.Columns.Contains("Tag"))
+                if (GetTagTableName(table.Name) != table.Name)
                 {
                     continue;
                 }
