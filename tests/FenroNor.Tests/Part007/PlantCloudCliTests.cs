@@ -16,16 +16,30 @@ namespace FenroNor.Tests.Part007
     /// PlantCLIStartPlantCloud command, then writes commands to the shared command file, which
     /// the plug-in's CommandManager answers.
     /// </summary>
-    public class PlantCloudCliTests
+    public class PlantCloudCliTests : IDisposable
     {
         private static int AppId => Process.GetCurrentProcess().Id;
 
+        private readonly object _acadLocation;
+
         public PlantCloudCliTests()
         {
-            // The installed host, as its installer (and the host program itself) registers it.
+            // The installed host, as its installer (and the host program itself) registers it; put back after.
             using (RegistryKey key = Registry.LocalMachine.CreateSubKey(HostApplicationServices.Current.MachineRegistryProductRootKey))
             {
+                _acadLocation = key.GetValue("AcadLocation");
                 key.SetValue("AcadLocation", TestPaths.BinDir);
+            }
+        }
+
+        public void Dispose()
+        {
+            using (RegistryKey key = Registry.LocalMachine.CreateSubKey(HostApplicationServices.Current.MachineRegistryProductRootKey))
+            {
+                if (_acadLocation == null)
+                    key.DeleteValue("AcadLocation", false);
+                else
+                    key.SetValue("AcadLocation", _acadLocation);
             }
         }
 

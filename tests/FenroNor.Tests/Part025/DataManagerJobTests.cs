@@ -177,6 +177,15 @@ namespace FenroNor.Tests.Part025
                 hadKey = key != null;
                 hadValue = key?.GetValue("FirstStartDone") != null;
             }
+            // A direct write goes through the cloud console (the CAD host's console program), found through
+            // the installed host's product key: registered as the host's installer does, put back after.
+            string hostKey = Autodesk.AutoCAD.DatabaseServices.HostApplicationServices.Current.MachineRegistryProductRootKey;
+            object acadLocation;
+            using (RegistryKey key = Registry.LocalMachine.CreateSubKey(hostKey))
+            {
+                acadLocation = key.GetValue("AcadLocation");
+                key.SetValue("AcadLocation", TestPaths.BinDir);
+            }
             WinFormsThread.Run(() =>
             {
                 Manager.Instance.Initialize();
@@ -194,6 +203,13 @@ namespace FenroNor.Tests.Part025
                     else if (!hadValue)
                         using (RegistryKey key = Registry.CurrentUser.OpenSubKey(firstStartKey, true))
                             key?.DeleteValue("FirstStartDone", false);
+                    using (RegistryKey key = Registry.LocalMachine.CreateSubKey(hostKey))
+                    {
+                        if (acadLocation == null)
+                            key.DeleteValue("AcadLocation", false);
+                        else
+                            key.SetValue("AcadLocation", acadLocation);
+                    }
                 }
             }, top =>
             {
