@@ -1,4 +1,5 @@
 using System;
+using System.Collections.Generic;
 using System.Globalization;
 using System.IO;
 using System.Security.AccessControl;
@@ -45,6 +46,51 @@ namespace FenroNor.PlantToolsCommon
                 var settings = (T)new XmlSerializer(typeof(T)).Deserialize(stream);
                 settings.FileName = fileName;
                 return settings;
+            }
+        }
+
+        /// <summary>
+        /// Settings kept with a project in this process (its object extension), by project folder
+        /// and settings type: loaded once by one module and used by the others.
+        /// </summary>
+        private static readonly Dictionary<string, Dictionary<Type, BaseSettingsRaw>> _objExt =
+            new Dictionary<string, Dictionary<Type, BaseSettingsRaw>>(StringComparer.OrdinalIgnoreCase);
+
+        /// <summary>The settings of type <typeparamref name="T"/> kept with the project of <paramref name="projectFolder"/>, or null.</summary>
+        public static T GetObjExtSettings<T>(string projectFolder) where T : BaseSettingsRaw
+        {
+            return projectFolder != null && _objExt.TryGetValue(projectFolder, out var settings)
+                && settings.TryGetValue(typeof(T), out var found) ? (T)found : null;
+        }
+
+        /// <summary>Keeps <paramref name="settings"/> with the project of <paramref name="projectFolder"/> (null takes them away).</summary>
+        public static void SetObjExtSettings<T>(string projectFolder, T settings) where T : BaseSettingsRaw
+        {
+            if (projectFolder == null)
+            {
+                return;
+            }
+            if (settings == null)
+            {
+                CleanObjExtOfSettings<T>(projectFolder);
+                return;
+            }
+            if (!_objExt.TryGetValue(projectFolder, out var kept))
+            {
+                _objExt[projectFolder] = kept = new Dictionary<Type, BaseSettingsRaw>();
+            }
+            kept[typeof(T)] = settings;
+        }
+
+        /// <summary>
+        /// Takes the settings of type <typeparamref name="T"/> away from the project of
+        /// <paramref name="projectFolder"/>, so that they are read anew.
+        /// </summary>
+        public static void CleanObjExtOfSettings<T>(string projectFolder) where T : BaseSettingsRaw
+        {
+            if (projectFolder != null && _objExt.TryGetValue(projectFolder, out var kept))
+            {
+                kept.Remove(typeof(T));
             }
         }
 

@@ -1,6 +1,7 @@
 using System.Collections.Generic;
 
 using FenroNor.PlantProjectConfig.Configs;
+using CategoryConfig = FenroNor.PlantProjectConfig.Configs.CategoryConfig;
 using FenroNor.PlantProjectConfig.Interfaces;
 
 using log4net;

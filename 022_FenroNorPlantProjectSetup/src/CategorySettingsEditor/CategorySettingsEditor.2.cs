@@ -21,11 +21,9 @@ using DevExpress.XtraEditors.Repository;
 using DevExpress.XtraTreeList;
 using DevExpress.XtraTreeList.Nodes;
 
-using ProjectClass = FenroNor.PlantProjectConfig.PlantProject.Project;
 using LogManager = log4net.LogManager;
 using ILog = log4net.ILog;
 using RegistrySettings = FenroNor.PlantToolsCommon.RegistrySettings;
-using DsgnTableSet = FenroNor.PlantProjectConfig.RevisionConfig.DesignChangesTableSet;
 
 namespace FenroNor.PlantProjectSetup.CategorySettingsEditor
 {
@@ -453,9 +451,9 @@ namespace FenroNor.PlantProjectSetup.CategorySettingsEditor
 			Category category = GetCurrentCategory();
 			if (category != null)
 			{
-				bool isDocTreeVisible = (category.CategoryType != CategoryType.dsgn);
-				bool isDwgOptionsEnabled = (category.CategoryType != CategoryType.file) && (category.CategoryType != CategoryType.extension) && isDocTreeVisible;
-				bool isFileOptionsEnabled = (category.CategoryType != CategoryType.file) && isDocTreeVisible;
+				bool isDocTreeVisible = (category.CategoryType != CategoryType.Spec);
+				bool isDwgOptionsEnabled = (category.CategoryType != CategoryType.Iso) && (category.CategoryType != CategoryType.RelatedFiles) && isDocTreeVisible;
+				bool isFileOptionsEnabled = (category.CategoryType != CategoryType.Iso) && isDocTreeVisible;
 				// Type, path and the other structural options stay editable only while the
 				// category is new or has no documents yet.
 				bool isChangeDwgOptions = category.IsNewCategory || !HasSelectedCategoryDocuments(category);
@@ -516,22 +514,22 @@ namespace FenroNor.PlantProjectSetup.CategorySettingsEditor
 				{
 					switch (category.CategoryType)
 					{
-						case CategoryType.local:
-						case CategoryType.network:
-						case CategoryType.website:
+						case CategoryType.Pid:
+						case CategoryType.P3d:
+						case CategoryType.Ortho:
 							docNodeExpression = Category.DefaultDocNodeExpression;
 							break;
-						case CategoryType.file:
+						case CategoryType.Iso:
 							docNodeExpression = Category.DefaultDocExpression;
 							break;
-						case CategoryType.extension:
+						case CategoryType.RelatedFiles:
 							docNodeExpression = Category.DefaultDocExtensionExpression;
 							break;
-						case CategoryType.dsgn:
-							// For dsgn the node expression is left as stored. Only the path edit
+						case CategoryType.Spec:
+							// For Spec the node expression is left as stored. Only the path edit
 							// is filled, falling back to the project's "doc" folder when the
 							// category has no path.
-							UpdatePathTextEditWithFormula(!string.IsNullOrEmpty(category.Path) ? category.Path : CategorySettings.GetCurrentProjectFolders(CategoryType.dsgn)["doc"]);
+							UpdatePathTextEditWithFormula(!string.IsNullOrEmpty(category.Path) ? category.Path : CategorySettings.GetCurrentProjectFolders(CategoryType.Spec)["doc"]);
 							break;
 					}
 
@@ -561,7 +559,7 @@ namespace FenroNor.PlantProjectSetup.CategorySettingsEditor
 				}
 
 				UpdateDocNodeExpression(docNodeExpression, category);
-				bool isDwgColumnsEnabled = (category.CategoryType == CategoryType.local || category.CategoryType == CategoryType.network || category.CategoryType == CategoryType.website);
+				bool isDwgColumnsEnabled = (category.CategoryType == CategoryType.Pid || category.CategoryType == CategoryType.P3d || category.CategoryType == CategoryType.Ortho);
 				UpdateDwgFileNameExpression(docFileNameExpression, category);
                 // An erroneous field stays editable even when documents lock the category, so the
                 // error can still be corrected.
@@ -692,7 +690,7 @@ namespace FenroNor.PlantProjectSetup.CategorySettingsEditor
 
 		private void SetDefaultDocumentPath(Category category)
 		{
-			string path = CategorySettings.GetDefaultDocumentPath(category.CategoryType);
+			string path = CategorySettings.GetDefaultDocumentPath(category.CategoryType, false);
 			UpdatePathTextEditWithFormula(path, category);
 			// The stored path is taken from the edit after the formula update, so the category
 			// holds the displayed form.

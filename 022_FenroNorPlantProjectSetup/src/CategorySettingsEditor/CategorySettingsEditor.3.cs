@@ -18,6 +18,8 @@ using DevExpress.XtraEditors.DXErrorProvider;
 using FenroNor.DevExpressUtils;
 using log4net;
 using DevExpress.XtraEditors.Controls;
+using Category = FenroNor.PlantProjectConfig.Configs.CategoryConfig.Category;
+using CategoryConfig = FenroNor.PlantProjectConfig.Configs.CategoryConfig;
 
 namespace FenroNor.PlantProjectSetup.CategorySettingsEditor
 {

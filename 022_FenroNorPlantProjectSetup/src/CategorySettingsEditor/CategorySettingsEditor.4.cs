@@ -23,6 +23,7 @@ using System.Linq;
 using System.Windows.Forms;
 using DevExpress.Utils.Serializing;
 using log4net;
+using Category = FenroNor.PlantProjectConfig.Configs.CategoryConfig.Category;
 
 namespace FenroNor.PlantProjectSetup.CategorySettingsEditor
 {

@@ -23,6 +23,7 @@ using DevExpress.XtraRichEdit;
 using DevExpress.XtraTreeList.Nodes;
 using DevExpress.XtraLayout;
 using DevExpress.XtraBars;
+using Category = FenroNor.PlantProjectConfig.Configs.CategoryConfig.Category;
 
 namespace FenroNor.PlantProjectSetup.CategorySettingsEditor
 {
@@ -120,7 +121,7 @@ namespace FenroNor.PlantProjectSetup.CategorySettingsEditor
             _settings = settings;
             _isValidForEdit = isValidForEdit;
             _prjCategorizedPropsAccessor = _settings.PrjCategorizedPropsAccessor;
-            _categorizedProperties = new CategorizedProperties(_prjCategorizedPropsAccessor);
+            _categorizedProperties = new CategorizedProperties(_prjCategorizedPropsAccessor, false);
             // Two property sets from one accessor: the second, created with the true flag, serves
             // file name expressions.
             _categorizedFileNameProperties = new CategorizedProperties(_prjCategorizedPropsAccessor, true);
@@ -212,25 +213,25 @@ namespace FenroNor.PlantProjectSetup.CategorySettingsEditor
             // run while a category is selected.
             Category selectedCategory = GetCurrentCategory();
 
-            // A type that allows only one category (multi-iso, multi-ortho, spec) is offered only
+            // A type that allows only one category (Iso, Ortho, Spec) is offered only
             // while no category of that type exists, or when the selected category already has it,
             // so the selected category can keep its own type while no second one can be created.
-            bool existingIsoCategories = _settings.Categories.Where(cat => cat.CategoryType == CategoryType.TypeIsMultiIso).ToList().Count > 0;
-            bool showIsoCategory = !existingIsoCategories || selectedCategory.CategoryType == CategoryType.TypeIsMultiIso;
+            bool existingIsoCategories = _settings.Categories.Where(cat => cat.CategoryType == CategoryType.Iso).ToList().Count > 0;
+            bool showIsoCategory = !existingIsoCategories || selectedCategory.CategoryType == CategoryType.Iso;
 
-            bool existingOrthoCategories = _settings.Categories.Where(cat => cat.CategoryType == CategoryType.TypeIsMultiOrtho).ToList().Count > 0;
-            bool showOrthoCategory = !existingOrthoCategories || selectedCategory.CategoryType == CategoryType.TypeIsMultiOrtho;
+            bool existingOrthoCategories = _settings.Categories.Where(cat => cat.CategoryType == CategoryType.Ortho).ToList().Count > 0;
+            bool showOrthoCategory = !existingOrthoCategories || selectedCategory.CategoryType == CategoryType.Ortho;
 
-            bool existingSpecCategories = _settings.Categories.Where(cat => cat.CategoryType == CategoryType.TypeIsSpec).ToList().Count > 0;
-            bool showSpecCategory = !existingSpecCategories || selectedCategory.CategoryType == CategoryType.TypeIsSpec;
+            bool existingSpecCategories = _settings.Categories.Where(cat => cat.CategoryType == CategoryType.Spec).ToList().Count > 0;
+            bool showSpecCategory = !existingSpecCategories || selectedCategory.CategoryType == CategoryType.Spec;
 
             _categoryCmbEdit.Properties.Items.Clear();
-            // Cross-reference is never offered as a choice. The filter uses non-short-circuit &
+            // None is never offered as a choice. The filter uses non-short-circuit &
             // and |, so every clause is evaluated; each "type differs or show flag set" pair drops
             // a limited type only when its flag is false.
             _categoryCmbEdit.Properties.Items.AddRange(Enum.GetValues(typeof(CategoryType))
                 .Cast<CategoryType>()
-                .Where(cat => cat != CategoryType.TypeIsCrossReference & (cat != CategoryType.TypeIsMultiIso | showIsoCategory) & (cat != CategoryType.TypeIsMultiOrtho | showOrthoCategory) & (cat != CategoryType.TypeIsSpec | showSpecCategory)).ToList());
+                .Where(cat => cat != CategoryType.None & (cat != CategoryType.Iso | showIsoCategory) & (cat != CategoryType.Ortho | showOrthoCategory) & (cat != CategoryType.Spec | showSpecCategory)).ToList());
         }
 
         private void OnCategoriesListBox_SelectedIndexChanged(object sender, EventArgs e)

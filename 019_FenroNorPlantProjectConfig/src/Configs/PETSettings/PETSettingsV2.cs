@@ -1,10 +1,7 @@
 using FenroNor.AcPlant;
-using FenroNor.PlantExpressTools.Configs.PETSettings.ImportExport;
-using FenroNor.PlantProject;
 using FenroNor.PlantProjectConfig.Configs.AssemblyConfig;
 using FenroNor.PlantProjectConfig.Configs.OffPageConnectorConfig;
 using FenroNor.PlantProjectConfig.Configs.SymbolsPaletteConfig;
-using FenroNor.PlantProjectDatabase;
 using FenroNor.PlantToolLogger;
 using FenroNor.PlantToolResources;
 using FenroNor.PlantToolsAllModule;
@@ -18,6 +15,8 @@ using System.Xml.Serialization;
 
 namespace FenroNor.PlantProjectConfig.Configs.PETSettings
 {
+    using LanguageManager = FenroNor.AcPlant.LanguageManager;
+    using ProjectTable = Autodesk.ProcessPower.DataObjects.PnPTable;
     /// <summary>
     /// PlantExpressTools settings version 2
     /// </summary>
@@ -48,6 +47,11 @@ namespace FenroNor.PlantProjectConfig.Configs.PETSettings
         /// Snapshot used by HasChanges. It is null until MakeSaveCopy runs.
         /// </summary>
         private PETSettingsV2? _saveCopy;
+
+        /// <summary>
+        /// The settings while no project extension holds them (set through Instance).
+        /// </summary>
+        private static PETSettingsV2? _defaultInstance;
 
         public event EventHandler? AssembliesSettingsChanged;
 
@@ -158,7 +162,7 @@ namespace FenroNor.PlantProjectConfig.Configs.PETSettings
             else
             {
                 // We either aren't connected to a project object in this process, or the project object's extension doesn't contain settings.
-                return FromXmlFile(CalcFileName());
+                return FromXmlFile<PETSettingsV2>(CalcFileName());
             }
         }//Get3PDInstance()
 
@@ -556,10 +560,8 @@ namespace FenroNor.PlantProjectConfig.Configs.PETSettings
         /// <param name="project"></param>
         internal new void SaveToProject(Project project)
         {
-            // The "new" modifier hides the base method, so a call through a BaseSettings reference
-            // runs the base version instead. The project argument is not used; this writes through
-            // SettingsManager.Global.
-            SettingsManager.Global.SaveToXmlFile(this);
+            // The project argument is not used; the settings are written to their own file.
+            Save();
         }//SaveToProject()
         #endregion public functions
     }

@@ -15,8 +15,8 @@ namespace FenroNor.PlantProjectConfig.Configs.SymbolsPaletteConfig
     [Serializable]
     public class SymbolsPaletteCustomFolder : SymbolsPaletteCustomObject
     {
-        /// <summary>Image file extensions a folder shows as symbols.</summary>
-        public static List<string> AllowedImages { get; } = new List<string> { ".bmp", ".gif", ".jpg", ".jpeg", ".png", ".tif", ".tiff" };
+        /// <summary>Image file extensions (lower case, without the dot) a folder shows as symbols.</summary>
+        public static List<string> AllowedImages { get; } = new List<string> { "bmp", "gif", "jpg", "jpeg", "png", "tif", "tiff" };
 
         public SymbolsPaletteCustomFolder()
         {

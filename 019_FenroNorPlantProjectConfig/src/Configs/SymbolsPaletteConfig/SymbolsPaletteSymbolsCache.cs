@@ -360,7 +360,7 @@ namespace FenroNor.PlantProjectConfig.Configs.SymbolsPaletteConfig
                         SymbolsPaletteCustomFolder folder;
                         folder = classDefinition as SymbolsPaletteCustomFolder;
 
-                        classesDrawables = GetDrawables_CustomClass_Folder(folder, classesDrawables, isHidden, 
+                        classesDrawables = GetDrawables_CustomClass_Folder(classDefinition, classesDrawables, isHidden, 
                                                                            showHiddenClasses, ref classesDrawablesShowAsHidden, isLightColorPalette);
                     }
                     else if (Drawables.ContainsKey(className))
@@ -570,10 +570,10 @@ namespace FenroNor.PlantProjectConfig.Configs.SymbolsPaletteConfig
                     customFolderItemObject.Parent = customFolder;
 
                     SymbolsPaletteSymbolDrawable draw = new SymbolsPaletteSymbolDrawable(
-                                                                localizedName: localizedName, description: description,
-                                                                className: assetId, classDisplayName: displayName,
-                                                                showExtrusion: false, allowEquipListDisplay: classDefinition.IsCustomClass,
-                                                                customObject: customFolderItemObject, parent: null);
+                                                                symbolName: localizedName, symbolLocalizedName: description,
+                                                                className: assetId, classLocalizedName: displayName,
+                                                                isGraphicalStyle: false, isCustomClass: classDefinition.IsCustomClass,
+                                                                customObject: customFolderItemObject, classDefinition: null);
                     draw.SetLargeImage(largeImage);
 
                     folderClassDrawable.AddSymbol(draw);
@@ -717,10 +717,10 @@ namespace FenroNor.PlantProjectConfig.Configs.SymbolsPaletteConfig
             description = (String.IsNullOrEmpty(description)) ? localizedName : description;
 
             SymbolsPaletteSymbolDrawable symbolDrawableCustomHyperLink = new SymbolsPaletteSymbolDrawable(
-                                                                                localizedName: localizedName, description: description,
-                                                                                className: uriString, classDisplayName: displayName,
-                                                                                showExtrusion: false, allowEquipListDisplay: true,
-                                                                                customObject: customObject, parent: null);
+                                                                                symbolName: localizedName, symbolLocalizedName: description,
+                                                                                className: uriString, classLocalizedName: displayName,
+                                                                                isGraphicalStyle: false, isCustomClass: true,
+                                                                                customObject: customObject, classDefinition: null);
             symbolDrawableCustomHyperLink.SetLargeImage(image);
 
             customHyperLinkClassDrawable.AddSymbol(symbolDrawableCustomHyperLink);
@@ -802,10 +802,10 @@ namespace FenroNor.PlantProjectConfig.Configs.SymbolsPaletteConfig
             description = (String.IsNullOrEmpty(description)) ? localizedName : description;
 
             SymbolsPaletteSymbolDrawable symbolDrawableCustomCommand = new SymbolsPaletteSymbolDrawable(
-                                                                                localizedName: localizedName, description: description,
-                                                                                className: macro, classDisplayName: displayName,
-                                                                                showExtrusion: false, allowEquipListDisplay: true,
-                                                                                customObject: customObject, parent: null);
+                                                                                symbolName: localizedName, symbolLocalizedName: description,
+                                                                                className: macro, classLocalizedName: displayName,
+                                                                                isGraphicalStyle: false, isCustomClass: true,
+                                                                                customObject: customObject, classDefinition: null);
             symbolDrawableCustomCommand.SetLargeImage(image);
 
             customCommandClassDrawable.AddSymbol(symbolDrawableCustomCommand);
@@ -871,10 +871,10 @@ namespace FenroNor.PlantProjectConfig.Configs.SymbolsPaletteConfig
             description = (String.IsNullOrEmpty(description)) ? localizedName : description;
 
             SymbolsPaletteSymbolDrawable symbolDrawableCustomAsset = new SymbolsPaletteSymbolDrawable(
-                                                                                localizedName: localizedName, description: description,
-                                                                                className: assetId, classDisplayName: displayName,
-                                                                                showExtrusion: false, allowEquipListDisplay: true,
-                                                                                customObject: customObject, parent: null);
+                                                                                symbolName: localizedName, symbolLocalizedName: description,
+                                                                                className: assetId, classLocalizedName: displayName,
+                                                                                isGraphicalStyle: false, isCustomClass: true,
+                                                                                customObject: customObject, classDefinition: null);
             symbolDrawableCustomAsset.SetLargeImage(image);
 
             customAssetClassDrawable.AddSymbol(symbolDrawableCustomAsset);
@@ -1405,7 +1405,7 @@ namespace FenroNor.PlantProjectConfig.Configs.SymbolsPaletteConfig
                 if (ConfigsBase.FileExists(fileName))
                 {
                     int version = ConfigsBase.GetVersion(fileName, _settingsVersion, XmlSerializationIndex.DefaultIndex);
-                    mySetting = FromXmlFile<SymbolsPaletteSymbolsCache>(fileName, calledFromLoad: false);
+                    mySetting = FromXmlFile<SymbolsPaletteSymbolsCache>(fileName, false);
                 }
                 else
                 {
