@@ -4,6 +4,7 @@ using System.Data;
 using System.IO;
 using System.Linq;
 using System.Windows.Forms;
+using System.Xml.Serialization;
 using Autodesk.ProcessPower.DataObjects;
 using Autodesk.ProcessPower.PlantInstance;
 using DevExpress.XtraEditors;
@@ -13,8 +14,11 @@ using FenroNor.PlantProjectConfig;
 using FenroNor.PlantProjectConfig.Configs.BoltCalculationConfig;
 using FenroNor.PlantProjectConfig.Configs.BoltCalculationConfig.BoltLengthStandards;
 using FenroNor.PlantProjectConfig.Configs.BoltCalculationConfig.BoltParts;
+using FenroNor.PlantProjectConfig.Utilities;
+using FenroNor.PlantProjectSetup.PlantProjectSetup.PlantExpressTools.BoltExImport;
 using FenroNor.PlantToolsAllModule;
 using FenroNor.PlantToolsCommon;
+using Microsoft.Win32;
 using Xunit;
 using ProjectSetupDialog = FenroNor.PlantProjectSetup.PlantProjectSetup.PlantProjectSetup;
 
@@ -134,9 +138,10 @@ namespace FenroNor.Tests.Part022
             var timer = new Timer { Interval = 100 };
             timer.Tick += (s, e) =>
             {
-                foreach (GenericDialogForm message in Application.OpenForms.OfType<GenericDialogForm>().Where(f => f.Visible).ToList())
+                // the messages, and the import's list of rows in error
+                foreach (Form message in Application.OpenForms.Cast<Form>().Where(f => f.Visible && (f is GenericDialogForm || f is ExportToExcelValidationErrors)).ToList())
                 {
-                    messages.Add(string.Join(" | ", All(message).Select(c => c.Text).Where(t => !string.IsNullOrEmpty(t))));
+                    messages.Add(message.GetType().Name + ": " + string.Join(" | ", All(message).Select(c => c.Text).Where(t => !string.IsNullOrEmpty(t))));
                     message.DialogResult = DialogResult.OK;
                     return;
                 }
@@ -289,6 +294,111 @@ namespace FenroNor.Tests.Part022
             {
                 FileDialogAnswer = null;
                 CloseProject();
+            }
+        }
+
+        [Fact]
+        public void BoltPartsAreExportedToXlsxAndImportedBackTheSame()
+        {
+            string folder = OpenProjectWithBoltCatalog();
+            string xlsx = Path.Combine(folder, "BoltPart.xlsx");
+            // the installed Plant (at the project folder here): its end codes (FL a flange) and nominal
+            // sizes in its support folder, its metric placeholder catalog in its shared content folder;
+            // the project's flange joint FL-FL; the reference catalog's flange standard
+            string hostKey = Autodesk.AutoCAD.DatabaseServices.HostApplicationServices.Current.MachineRegistryProductRootKey;
+            object acadLocation;
+            using (RegistryKey key = Registry.LocalMachine.CreateSubKey(hostKey))
+            {
+                acadLocation = key.GetValue("AcadLocation");
+                key.SetValue("AcadLocation", folder);
+            }
+            string content = AutoCADRegistryUtil.GetPlantContentFolder(AutoCADVersionHelper.GetVersionFromMajor(Autodesk.AutoCAD.ApplicationServices.Application.Version), PlantType.PlantProject);
+            string contentCreated = Directory.Exists(Path.GetDirectoryName(content)) ? (Directory.Exists(content) ? null : content) : Path.GetDirectoryName(content);
+            try
+            {
+                string support = Directory.CreateDirectory(Path.Combine(folder, "PLNT3D", "Support")).FullName;
+                using (Stream endCodes = File.Create(Path.Combine(support, "EndCodesConfig.xml")))
+                {
+                    new XmlSerializer(typeof(EndConditionsConfiguration)).Serialize(endCodes,
+                        new EndConditionsConfiguration { EndConditions = { new EndCondition { Key = "FL", Name = "FL", IsFlangeLike = true } } });
+                }
+                File.WriteAllText(Path.Combine(support, "NominalDiameterMap.csv"), "NominalSizeValue,NominalSizeUnit,NominalSizeDisplay\n100,mm,100\n");
+                File.WriteAllText(Path.Combine(folder, "DefaultConnectorsConfig.xml"),
+                    "<ConnectorsConfiguration Name=\"Default\"><Joints><Joint xmlns:xsi=\"http://www.w3.org/2001/XMLSchema-instance\" xmlns:xsd=\"http://www.w3.org/2001/XMLSchema\">" +
+                    "<Name>FL-FL</Name><EndConditions1><anyType xsi:type=\"xsd:string\">FL</anyType></EndConditions1><EndConditions2><anyType xsi:type=\"xsd:string\">FL</anyType></EndConditions2></Joint></Joints></ConnectorsConfiguration>");
+                BoltCalculationSettings settings = SettingsManager.Instance.BoltCalculationData.Settings;
+                var reference = SettingsManager.Instance.BoltCalculationData.GetDataHandler(settings.ReferenceCatalogInternal, PlantProjectConfig.Configs.BoltCalculationConfig.BoltCalculationData.BoltCalculationData.DatabaseType.SQLite);
+                var engineeringItems = new DataTable("EngineeringItems");
+                engineeringItems.Columns.Add("FlangeStd", typeof(string));
+                engineeringItems.Columns.Add("ShortDescription", typeof(string));
+                engineeringItems.Columns.Add("PressureClass", typeof(string));
+                engineeringItems.Columns.Add("NominalDiameter", typeof(double));
+                engineeringItems.Columns.Add("NominalUnit", typeof(string));
+                reference.UpdateClass("EngineeringItems", engineeringItems);
+                Insert(reference, "EngineeringItems", "FlangeStd", "ASME B16.5", "ShortDescription", "flanges", "PressureClass", "300", "NominalDiameter", 100.0, "NominalUnit", "mm");
+                reference.Commit();
+                File.Copy(settings.ReferenceCatalogInternal, Path.Combine(Directory.CreateDirectory(content).FullName, "PlaceHolder Metric.pspc"), true);
+                // one bolt part of spec CS300 down its flange standard, joint, pressure class and diameter
+                var dataHandler = settings.BoltParts.DataHandler;
+                Guid spec = (Guid)dataHandler.GetValues("Specs", null, null, false).Select("Spec = 'CS300'")[0]["Guid"];
+                Guid flangeStandard = Guid.NewGuid(), joint = Guid.NewGuid(), pressureClass = Guid.NewGuid(), diameter = Guid.NewGuid();
+                Insert(dataHandler, "FlangeStandards", "Guid", flangeStandard, "FlangeStandard", "ASME B16.5", "Comment", "flanges", "Parent", spec);
+                Insert(dataHandler, "Joints", "Guid", joint, "JointName", "FL-FL", "EndConditions1", "FL", "EndConditions2", "FL", "IsLugSet", false, "Parent", flangeStandard);
+                Insert(dataHandler, "PressureClasses", "Guid", pressureClass, "PressureClass", "300", "Parent", joint);
+                Insert(dataHandler, "NominalDiameters", "Guid", diameter, "NominalDiameter", 100.0, "NominalUnit", "mm", "Parent", pressureClass);
+                Insert(dataHandler, "BoltPartDefinitions", "Guid", Guid.NewGuid(), "PartType", "Bolt", "BoltCompatibleStd", "ISO 4014", "BoltSize", "M12",
+                    "NumberInSet", 8, "ShortDescription", "Bolt M12", "PartFamilyLongDesc", "Bolt", "PartSizeLongDesc", "M12", "ContentIsoSymbolTypeDefinition", "BOLT",
+                    "Material", "A193 B7", "Weight", 0.07, "WeightUnit", "kg", "Parent", diameter);
+                Assert.True(dataHandler.Commit());
+                FileDialogAnswer = form =>
+                {
+                    All(form).OfType<ComboBox>().First(c => c.Visible && c.DropDownStyle == ComboBoxStyle.DropDown).Text = xlsx;
+                    All(form).OfType<Button>().First(b => b.Text.Replace("&", "") == "Save" || b.Text.Replace("&", "") == "Open").PerformClick();
+                };
+                var messages = new List<string>();
+                bool exported = false;
+                string changed = null, imported = null, weightUnit = null;
+                Func<BoltPartsPart> part = () => SettingsManager.Instance.BoltCalculationData.Settings.BoltParts["CS300"]["ASME B16.5"]["FL-FL"]["300"][100.0, "mm"]["Bolt"];
+                Run(dialog =>
+                {
+                    Assert.True(dialog.SelectNode("BoltCalculationParts"));
+                    Form page = All(dialog).OfType<Form>().Single(f => f.GetType().Name == "PlantProjectSetupControlBoltCalculationPartsContent");
+                    TreeList parts = All(page).OfType<TreeList>().Single(t => t.Name == "_tlPartsTree");
+                    parts.Selection.Set(AllNodes(parts.Nodes.Cast<TreeListNode>()).First(n => n.Text.StartsWith("CS300")));
+
+                    // the parts' popup menu: Export, then Import
+                    PopupItem(page, "_bbPartsExport").PerformClick();
+                    exported = File.Exists(xlsx);
+                    part().SetValue("Material", "A320 L7");
+                    changed = part()["Material"].Value;
+                    PopupItem(page, "_bbPartsImport").PerformClick();
+                    imported = part()["Material"].Value;
+                    weightUnit = part().WeightUnit;
+                    All(dialog).OfType<SimpleButton>().Single(b => b.Name == "_btnCancel").PerformClick();
+                }, messages);
+
+                Assert.True(messages.Count == 0, string.Join("\n", messages));
+                Assert.True(exported);
+                Assert.Equal("A320 L7", changed);
+                // the part read back with the material it was exported with, and its own weight unit
+                Assert.Equal("A193 B7", imported);
+                Assert.Equal("kg", weightUnit);
+            }
+            finally
+            {
+                FileDialogAnswer = null;
+                CloseProject();
+                using (RegistryKey key = Registry.LocalMachine.CreateSubKey(hostKey))
+                {
+                    if (acadLocation == null)
+                        key.DeleteValue("AcadLocation", false);
+                    else
+                        key.SetValue("AcadLocation", acadLocation);
+                }
+                if (contentCreated != null && Directory.Exists(contentCreated))
+                    Directory.Delete(contentCreated, true);
+                else
+                    File.Delete(Path.Combine(content, "PlaceHolder Metric.pspc"));
             }
         }
 

@@ -1638,12 +1638,6 @@ namespace FenroNor.PlantProjectConfig.Configs.BoltCalculationConfig.BoltParts
                         return diameter.NominalDiameter;
                     case "NominalUnit":
                         return diameter.NominalUnit;
-                    case "WeightUnit":
-                        if (string.IsNullOrWhiteSpace(diameter.NominalUnit))
-                        {
-                            diameter.NominalUnit = ProjectUtils.ProjectUnit;
-                        }
-                        return diameter.NominalUnit;
 
                     case "SpecGuid":
                         return spec.Guid;
