@@ -55,7 +55,10 @@ namespace FenroNor.PlantDataManager
             _database = _prjPartMng.Database;
 
             _database.NPOxUtils = NPOxUtils;
-            _database.ACPDatabase.NPOxUtils = NPOxUtils;
+            // A project without its ACP database yet has none (it is created when the first not
+            // placed object is added, and takes the part's NPOxUtils then).
+            if (_database.ACPDatabase != null)
+                _database.ACPDatabase.NPOxUtils = NPOxUtils;
             // Each drawing's non-placed objects are loaded into NPOxUtils up front, so later reads
             // can find them. Null drawings are skipped.
             foreach (var drawing in prjPartMng.GetDrawings())

@@ -1206,11 +1206,11 @@ namespace FenroNor.DataCacheLibrary
 		{
 			if (projectPart == ProjectPart.PnId)
 			{
-				return PlantProject.PnIdProjectPart.Database.ACPDatabase.GetObjectsOfClassType("PnPBase");
+				return PlantProject.PnIdProjectPart.Database.GetObjectsOfClassType("PnPBase");
 			}
 			else
 			{
-				return PlantProject.PipingProjectPart.Database.ACPDatabase.GetObjectsOfClassType("PnPBase");
+				return PlantProject.PipingProjectPart.Database.GetObjectsOfClassType("PnPBase");
 			}
 		}
 

@@ -1291,7 +1291,7 @@ namespace FenroNor.PlantSpecDriven {
         /// descended depth first, so the order follows the project tree.
         /// </summary>
         private void CollectDrawings(Autodesk.ProcessPower.ProjectManager.PnPProjectItem prjItem, Collection<DrawingFileProjectItem> dwgsCollection) {
-            if (prjItem.ItemType == Autodesk.ProcessPower.ProjectManager.PnPProjectItemType.File) {
+            if (prjItem.ItemType == Autodesk.ProcessPower.ProjectManager.PnPProjectItemType.Drawing) {
                 var pnpDwg = prjItem as Autodesk.ProcessPower.ProjectManager.PnPProjectDrawing;
                 if (null != pnpDwg) {
                     var dwgItem = new DrawingFileProjectItem(this, pnpDwg.ResolvedFilePath, pnpDwg.RelativeFileName, pnpDwg.UniversalFileName,

@@ -279,6 +279,59 @@ namespace FenroNor.AcPlant.ACP
 
         #endregion properties
 
+        #region acquisition modes
+
+        private const string AcquisitionModesTable = "ACPAcquisitionModes";
+
+        /// <summary>
+        /// The mode of a not placed object's property: the one stored for it (a row of ACPAcquisitionModes,
+        /// as the host keeps a placed object's state per row and property); else, as for placed objects,
+        /// Acquire for a property one of the part's acquisition rules fills and None for the others.
+        /// </summary>
+        public AcquisitionMode GetAcquisitionMode(PlantObjectId plantObjId, string propertyName)
+        {
+            PnPRow stored = AcquisitionModeRow(plantObjId, propertyName);
+            if (stored != null)
+            {
+                return (AcquisitionMode)Convert.ToInt32(stored["AcquisitionMode"]);
+            }
+
+            return _mainDb != null && _mainDb.IsAcquisitionProperty(GetObjectClassName(plantObjId.RowId), propertyName) ? AcquisitionMode.Acquire : AcquisitionMode.None;
+        }
+
+        /// <summary>Stores the mode of a not placed object's property (see <see cref="GetAcquisitionMode"/>).</summary>
+        public void SetAcquisitionMode(PlantObjectId plantObjId, string propertyName, AcquisitionMode acqMode)
+        {
+            PnPRow row = AcquisitionModeRow(plantObjId, propertyName);
+            if (row == null)
+            {
+                if (!_pnpDatabase.Tables.Contains(AcquisitionModesTable))
+                {
+                    var table = new PnPTable(AcquisitionModesTable, _pnpDatabase.Tables[PnPDatabase.PnPBase], true);
+                    _pnpDatabase.Tables.Add(table);
+                    table.SetTableAttribute("ISSYSTEM", "TRUE", "String");
+                    table.Columns.Add(new PnPColumn("RowId", typeof(int)));
+                    table.Columns.Add(new PnPColumn("PropertyName", typeof(string)));
+                    table.Columns.Add(new PnPColumn("AcquisitionMode", typeof(int)));
+                    _pnpDatabase.AcceptSchemaChanges();
+                }
+
+                PnPTable modes = _pnpDatabase.Tables[AcquisitionModesTable];
+                row = modes.NewRow();
+                row["RowId"] = Convert.ToInt32(plantObjId.RowId);
+                row["PropertyName"] = propertyName;
+                modes.Rows.Add(row);
+            }
+
+            row["AcquisitionMode"] = (int)acqMode;
+            ACPOperation?.Invoke(this, new ACPOperationEventArgs(ACPOperationType.ObjectAcquisitionModeChanged, plantObjId, propertyName));
+        }
+
+        private PnPRow AcquisitionModeRow(PlantObjectId plantObjId, string propertyName) =>
+            _pnpDatabase?.Tables[AcquisitionModesTable]?.Select("RowId = " + Convert.ToInt32(plantObjId.RowId)).FirstOrDefault(r => string.Equals(Convert.ToString(r["PropertyName"]), propertyName, StringComparison.Ordinal));
+
+        #endregion acquisition modes
+
         #region relationships
 
         /// <summary>The relationships of the object in the role (Any: both roles).</summary>
@@ -559,6 +612,34 @@ namespace FenroNor.AcPlant.ACP
             DeleteNPO(gnpoObjId);
         }
 
+        /// <summary>The control valve and its actuator are placed: the host relates the two in the drawing, so their ownership leaves the ACP database; the other relationships of each pass to its placed object and both leave the ACP database.</summary>
+        public void HandleGNPOControlValvePlaced(string dwgGuid, PlantObjectId gnpoControlValveObjId, PlantObjectId poControlValveObjId, PlantObjectId gnpoActuatorObjId, PlantObjectId poActuatorObjId)
+        {
+            DeleteRelationshipBetween(gnpoControlValveObjId, gnpoActuatorObjId);
+            HandleGNPOPlaced(dwgGuid, gnpoActuatorObjId, poActuatorObjId);
+            HandleGNPOPlaced(dwgGuid, gnpoControlValveObjId, poControlValveObjId);
+        }
+
+        /// <summary>
+        /// The line is placed, in the group <paramref name="newGroupObjId"/> (Null for none): the host relates the
+        /// placed line to its group, so the line's ownership by its recorded group leaves the ACP database and its
+        /// other relationships pass to the placed line; a recorded group that was not placed is now the placed
+        /// group, which takes over its relationships.
+        /// </summary>
+        public void HandleGNPOLinePlaced(string dwgGuid, bool isSignalLine, PlantObjectId gnpoLineObjId, PlantObjectId poLineObjId, PlantObjectId oldGroupObjId, PlantObjectId newGroupObjId)
+        {
+            if (oldGroupObjId.IsValid)
+            {
+                DeleteRelationshipBetween(oldGroupObjId, gnpoLineObjId);
+            }
+
+            HandleGNPOPlaced(dwgGuid, gnpoLineObjId, poLineObjId);
+            if (oldGroupObjId.IsNotPlaced && newGroupObjId.IsValid)
+            {
+                HandleGNPOPlaced(dwgGuid, oldGroupObjId, newGroupObjId);
+            }
+        }
+
         public void DeleteNPOs(List<PlantObjectId> objIds, bool acceptChanges)
         {
             foreach (PlantObjectId objId in objIds)
@@ -590,10 +671,10 @@ namespace FenroNor.AcPlant.ACP
             }
 
             var rowIds = new PnPRowIdArray(new[] { (int)objId.RowId });
-            PnPTable links = _pnpDatabase.Tables["PnPDataLinks"];
-            foreach (PnPRow link in links?.Select("RowId = " + objId.RowId) ?? new PnPRow[0])
+            // Its drawing links and stored acquisition modes go with it.
+            foreach (PnPRow dependent in new[] { "PnPDataLinks", AcquisitionModesTable }.SelectMany(t => _pnpDatabase.Tables[t]?.Select("RowId = " + objId.RowId) ?? new PnPRow[0]))
             {
-                rowIds.AddLast(link.RowId);
+                rowIds.AddLast(dependent.RowId);
             }
 
             _pnpDatabase.DeleteRows(rowIds);
@@ -819,6 +900,25 @@ namespace FenroNor.AcPlant.ACP
         public void SetObjectProperties_Xml(PlantObjectId plantObjectId, Dictionary<string, object> propertiesToChange) =>
             SetObjectProperties_Xml(plantObjectId, propertiesToChange.Keys.ToList(), propertiesToChange.Values.ToList());
 
+        public void ToggleNPOGraphicalProperty_Xml(PlantObjectId objId) => ToggleNPOGraphicalProperty(objId);
+
+        /// <summary>Moves the owned object from its old owner to the new one (nothing when the new owner may not own it).</summary>
+        public void ChangeRelationship_Xml(PlantObjectId ownedObjId, PlantObjectId oldOwnerObjId, PlantObjectId newOwnerObjId)
+        {
+            if (ChangeRelationship(ownedObjId, oldOwnerObjId, newOwnerObjId))
+            {
+                _pnpDatabase.AcceptChanges();
+            }
+        }
+
+        public AcquisitionMode GetAcquisitionMode_Xml(PlantObjectId plantObjId, string propertyName) => GetAcquisitionMode(plantObjId, propertyName);
+
+        public void SetAcquisitionMode_Xml(PlantObjectId plantObjId, string propertyName, AcquisitionMode newAcquisitionMode)
+        {
+            SetAcquisitionMode(plantObjId, propertyName, newAcquisitionMode);
+            _pnpDatabase.AcceptChanges();
+        }
+
         /// <summary>The name of the drawing of this part (in the current project) with this Guid, and its file; null when the part has none.</summary>
         public string GetDrawingName(string dwgGuid, out string fullDwgPath)
         {
@@ -858,21 +958,13 @@ namespace FenroNor.AcPlant.ACP
         private static NotSupportedException NotWritten(string member) =>
             new NotSupportedException("ACPDatabase." + member + " is not written yet in this build.");
 
-        public void ToggleNPOGraphicalProperty_Xml(PlantObjectId objId) => throw NotWritten(nameof(ToggleNPOGraphicalProperty_Xml));
         public void RejectChanges() => throw NotWritten(nameof(RejectChanges));
         public void AcceptChanges(string dwgGuid) => throw NotWritten(nameof(AcceptChanges));
         public void RejectChanges(string dwgGuid) => throw NotWritten(nameof(RejectChanges));
-        public void ChangeRelationship_Xml(PlantObjectId ownedObjId, PlantObjectId oldOwnerObjId, PlantObjectId newOwnerObjId) => throw NotWritten(nameof(ChangeRelationship_Xml));
         public Dictionary<string, PlantObjectId> GetObjectsRegistryTags() => throw NotWritten(nameof(GetObjectsRegistryTags));
         public void SyncDrawing(string dwgGuid) => throw NotWritten(nameof(SyncDrawing));
-        public void HandleGNPOControlValvePlaced(string dwgGuid, PlantObjectId gnpoControlValveObjId, PlantObjectId poControlValveObjId, PlantObjectId gnpoActuatorObjId, PlantObjectId poActuatorObjId) => throw NotWritten(nameof(HandleGNPOControlValvePlaced));
-        public void HandleGNPOLinePlaced(string dwgGuid, bool isSignalLine, PlantObjectId gnpoLineObjId, PlantObjectId poLineObjId, PlantObjectId oldGroupObjId, PlantObjectId newGroupObjId) => throw NotWritten(nameof(HandleGNPOLinePlaced));
         public bool IsDrawingImported(string dwgGuid) => throw NotWritten(nameof(IsDrawingImported));
         public void AttachDatabase(string partName, IDatabase_ db) => throw NotWritten(nameof(AttachDatabase));
-        public AcquisitionMode GetAcquisitionMode(PlantObjectId plantObjId, string propertyName) => throw NotWritten(nameof(GetAcquisitionMode));
-        public AcquisitionMode GetAcquisitionMode_Xml(PlantObjectId plantObjId, string propertyName) => throw NotWritten(nameof(GetAcquisitionMode_Xml));
-        public void SetAcquisitionMode(PlantObjectId plantObjId, string propertyName, AcquisitionMode acqMode) => throw NotWritten(nameof(SetAcquisitionMode));
-        public void SetAcquisitionMode_Xml(PlantObjectId plantObjId, string propertyName, AcquisitionMode newAcquisitionMode) => throw NotWritten(nameof(SetAcquisitionMode_Xml));
 
         #endregion not written yet
     }

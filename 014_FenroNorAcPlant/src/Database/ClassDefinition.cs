@@ -120,8 +120,140 @@ namespace FenroNor.AcPlant.Database
 
                 return null;
             }
-            set => throw NotWritten(nameof(TagFormatName));
+            set => _table.SetTableAttribute("TagFormatName", value, "PnPTagFormat");
         }
+
+        /// <summary>The graphical style (symbol) of the class: its GraphicalStyleName class attribute or, failing that, its nearest base class's; null when none has one.</summary>
+        public string GraphicalStyleName
+        {
+            get => ClassAttribute("GraphicalStyleName");
+            set => _table.SetTableAttribute("GraphicalStyleName", value, "String");
+        }
+
+        /// <summary>The annotation style of the class: its AnnotationStyleName class attribute or its nearest base class's; null when none has one.</summary>
+        public string AnnotationStyleName
+        {
+            get => ClassAttribute("AnnotationStyleName");
+            set => _table.SetTableAttribute("AnnotationStyleName", value, "String");
+        }
+
+        /// <summary>Whether lines of the class have a flow direction (class attribute HasFlowDirection, or its nearest base class's).</summary>
+        public bool HasFlowDirection
+        {
+            get => string.Equals(ClassAttribute("HasFlowDirection"), bool.TrueString, StringComparison.OrdinalIgnoreCase);
+            set => _table.SetTableAttribute("HasFlowDirection", value.ToString(), "Boolean");
+        }
+
+        /// <summary>Whether the class's symbol may be substituted by those of its derived classes (class attribute Substitution, or its nearest base class's).</summary>
+        public bool Substitution
+        {
+            get => string.Equals(ClassAttribute("Substitution"), bool.TrueString, StringComparison.OrdinalIgnoreCase);
+            set => _table.SetTableAttribute("Substitution", value.ToString(), "Boolean");
+        }
+
+        /// <summary>The standards the class is for, as flags (class attribute SupportedStandards, or its nearest base class's); 0 when none is given.</summary>
+        public uint SupportedStandards
+        {
+            get => uint.TryParse(ClassAttribute("SupportedStandards"), out uint standards) ? standards : 0;
+            set => _table.SetTableAttribute("SupportedStandards", value.ToString(), "UInt32");
+        }
+
+        /// <summary>True when the class has no annotation style of its own and takes its base class's.</summary>
+        public bool IsAnnotationStyleInherited => IsInherited("AnnotationStyleName");
+
+        public bool IsGraphicalStyleInherited => IsInherited("GraphicalStyleName");
+
+        public bool IsSubstitutionInherited => IsInherited("Substitution");
+
+        public bool IsSupportedStandardsInherited => IsInherited("SupportedStandards");
+
+        public bool IsFlowDirectionInherited => IsInherited("HasFlowDirection");
+
+        /// <summary>True when the tag formats give the class no format of its own, so it takes its base class's (see <see cref="TagFormatName"/>).</summary>
+        public bool IsTagFormatNameInherited => BaseClass != null && TagFormatName != null && TagFormatName == BaseClass.TagFormatName;
+
+        public bool IsRegularPickListColumn(IClassPropertyDefinition propDef) => propDef.IsRegularPickListColumn;
+
+        public bool IsSymbolPickListColumn(IClassPropertyDefinition propDef) => propDef.IsSymbolPickListColumn;
+
+        public string GetPicklistName(IClassPropertyDefinition propDef) => propDef.GetPicklistName();
+
+        /// <summary>Adds a class of the source class's name, derived from this one (its properties and attributes are added after).</summary>
+        public void AddNewClass(IClassDefinition sourceClass)
+        {
+            _table.Database.Tables.Add(new PnPTable(sourceClass.Name, _table, false));
+            _allProperties = null;
+        }
+
+        /// <summary>Adds a property of the source property's name and type to the class (and the classes derived from it).</summary>
+        public IClassPropertyDefinition AddNewProperty(IClassPropertyDefinition sourceClassProperty)
+        {
+            _table.Columns.Add(new PnPColumn(sourceClassProperty.Name, sourceClassProperty.DataType));
+            _allProperties = null;
+            return GetProperty(sourceClassProperty.Name);
+        }
+
+        /// <summary>Removes the property from the class (and the classes derived from it); false when the class has no such property.</summary>
+        public bool RemoveProperty(IClassPropertyDefinition propDef)
+        {
+            PnPColumn column = propDef == null ? null : _table.Columns[propDef.Name];
+            if (column == null)
+            {
+                return false;
+            }
+
+            _table.Columns.Remove(column);
+            _allProperties = null;
+            return true;
+        }
+
+        public void SetPicklistName(IClassPropertyDefinition propDef, string newPickListName) => propDef.SetPicklistName(newPickListName);
+
+        public bool IsPropertyNameInUse(string propName) => IsPropertyNameInUse(propName, false);
+
+        /// <summary>
+        /// Whether the class or one of its derived classes has a property of this name; with
+        /// <paramref name="checkExtensionColumn"/>, an extension column of the class doesn't count (a link may take its name again).
+        /// </summary>
+        public bool IsPropertyNameInUse(string propName, bool checkExtensionColumn)
+        {
+            if (_table.Columns.Contains(propName))
+            {
+                return !(checkExtensionColumn && _table.Columns[propName].IsExtensionColumn);
+            }
+
+            return GetDerivedClasses().Any(c => c.IsPropertyNameInUse(propName, checkExtensionColumn));
+        }
+
+        /// <summary>Removes the class's own annotation style: it takes its base class's again.</summary>
+        public void DeleteAnnotationStyleClassAttribute() => _table.SetTableAttribute("AnnotationStyleName", null, "String");
+
+        public void DeleteGraphicalStyleNameClassAttribute() => _table.SetTableAttribute("GraphicalStyleName", null, "String");
+
+        public void DeleteTagFormatNameClassAttribute() => _table.SetTableAttribute("TagFormatName", null, "PnPTagFormat");
+
+        public void DeleteSubstitutionClassAttribute() => _table.SetTableAttribute("Substitution", null, "Boolean");
+
+        public void DeleteSupportedStandardsClassAttribute() => _table.SetTableAttribute("SupportedStandards", null, "UInt32");
+
+        public void DeleteHasFlowDirectionClassAttribute() => _table.SetTableAttribute("HasFlowDirection", null, "Boolean");
+
+        /// <summary>The value of a class attribute of the class or, failing that, of its nearest base class; null when none has it.</summary>
+        private string ClassAttribute(string name)
+        {
+            for (PnPTable table = _table; table != null; table = table.BaseTable)
+            {
+                string value = table.GetTableAttributeValue(name);
+                if (!string.IsNullOrEmpty(value))
+                {
+                    return value;
+                }
+            }
+
+            return null;
+        }
+
+        private bool IsInherited(string name) => _table.BaseTable != null && string.IsNullOrEmpty(_table.GetTableAttributeValue(name));
 
         public override string ToString() => Name;
 
@@ -139,34 +271,8 @@ namespace FenroNor.AcPlant.Database
         private static NotSupportedException NotWritten(string member) =>
             new NotSupportedException("ClassDefinition." + member + " is not written yet in this build.");
 
-        public string AnnotationStyleName { get => throw NotWritten(nameof(AnnotationStyleName)); set => throw NotWritten(nameof(AnnotationStyleName)); }
-        public string GraphicalStyleName { get => throw NotWritten(nameof(GraphicalStyleName)); set => throw NotWritten(nameof(GraphicalStyleName)); }
-        public bool HasFlowDirection { get => throw NotWritten(nameof(HasFlowDirection)); set => throw NotWritten(nameof(HasFlowDirection)); }
-        public bool Substitution { get => throw NotWritten(nameof(Substitution)); set => throw NotWritten(nameof(Substitution)); }
-        public uint SupportedStandards { get => throw NotWritten(nameof(SupportedStandards)); set => throw NotWritten(nameof(SupportedStandards)); }
-        public bool IsAnnotationStyleInherited => throw NotWritten(nameof(IsAnnotationStyleInherited));
-        public bool IsTagFormatNameInherited => throw NotWritten(nameof(IsTagFormatNameInherited));
-        public bool IsGraphicalStyleInherited => throw NotWritten(nameof(IsGraphicalStyleInherited));
-        public bool IsSubstitutionInherited => throw NotWritten(nameof(IsSubstitutionInherited));
-        public bool IsSupportedStandardsInherited => throw NotWritten(nameof(IsSupportedStandardsInherited));
-        public bool IsFlowDirectionInherited => throw NotWritten(nameof(IsFlowDirectionInherited));
         public bool IsAbstract => throw NotWritten(nameof(IsAbstract));
         public Guid Identifier { get => throw NotWritten(nameof(Identifier)); set => throw NotWritten(nameof(Identifier)); }
-        public void AddNewClass(IClassDefinition sourceClass) => throw NotWritten(nameof(AddNewClass));
-        public IClassPropertyDefinition AddNewProperty(IClassPropertyDefinition sourceClassProperty) => throw NotWritten(nameof(AddNewProperty));
-        public bool RemoveProperty(IClassPropertyDefinition propDef) => throw NotWritten(nameof(RemoveProperty));
-        public bool IsRegularPickListColumn(IClassPropertyDefinition propDef) => throw NotWritten(nameof(IsRegularPickListColumn));
-        public bool IsSymbolPickListColumn(IClassPropertyDefinition propDef) => throw NotWritten(nameof(IsSymbolPickListColumn));
-        public string GetPicklistName(IClassPropertyDefinition propDef) => throw NotWritten(nameof(GetPicklistName));
-        public void SetPicklistName(IClassPropertyDefinition propDef, string newPickListName) => throw NotWritten(nameof(SetPicklistName));
-        public bool IsPropertyNameInUse(string propName, bool checkExtensionColumn) => throw NotWritten(nameof(IsPropertyNameInUse));
-        public bool IsPropertyNameInUse(string propName) => throw NotWritten(nameof(IsPropertyNameInUse));
-        public void DeleteAnnotationStyleClassAttribute() => throw NotWritten(nameof(DeleteAnnotationStyleClassAttribute));
-        public void DeleteGraphicalStyleNameClassAttribute() => throw NotWritten(nameof(DeleteGraphicalStyleNameClassAttribute));
-        public void DeleteTagFormatNameClassAttribute() => throw NotWritten(nameof(DeleteTagFormatNameClassAttribute));
-        public void DeleteSubstitutionClassAttribute() => throw NotWritten(nameof(DeleteSubstitutionClassAttribute));
-        public void DeleteSupportedStandardsClassAttribute() => throw NotWritten(nameof(DeleteSupportedStandardsClassAttribute));
-        public void DeleteHasFlowDirectionClassAttribute() => throw NotWritten(nameof(DeleteHasFlowDirectionClassAttribute));
         public bool IsStandardSupported(StandardType stdType) => throw NotWritten(nameof(IsStandardSupported));
         public bool IsBaseHidden { get => throw NotWritten(nameof(IsBaseHidden)); set => throw NotWritten(nameof(IsBaseHidden)); }
         public bool IsChildHidden => throw NotWritten(nameof(IsChildHidden));

@@ -70,21 +70,53 @@ namespace FenroNor.AcPlant.Database
 
         public string PropertyType => IsExtensionColumn ? "ExtensionField" : "Common";
 
-        public bool IsDescriptionInherited => throw NotWritten(nameof(IsDescriptionInherited));
-        public bool IsDefaultValueInherited => throw NotWritten(nameof(IsDefaultValueInherited));
-        public bool IsHiddenAttributeInherited => throw NotWritten(nameof(IsHiddenAttributeInherited));
-        public bool IsDisplayNameAttributeInherited => throw NotWritten(nameof(IsDisplayNameAttributeInherited));
-        public bool IsReadOnlyInherited => throw NotWritten(nameof(IsReadOnlyInherited));
-        public bool IsSelectionListTypeInherited => throw NotWritten(nameof(IsSelectionListTypeInherited));
-        public bool IsRegularPickListColumn => throw NotWritten(nameof(IsRegularPickListColumn));
-        public bool IsSymbolPickListColumn => throw NotWritten(nameof(IsSymbolPickListColumn));
-        public string GetPicklistName() => throw NotWritten(nameof(GetPicklistName));
-        public void SetPicklistName(string newPickListName) => throw NotWritten(nameof(SetPicklistName));
-        public void RemoveDescriptionAttribute() => throw NotWritten(nameof(RemoveDescriptionAttribute));
-        public void RemoveHiddenAttribute() => throw NotWritten(nameof(RemoveHiddenAttribute));
-        public void RemoveReadOnlyAttribute() => throw NotWritten(nameof(RemoveReadOnlyAttribute));
-        public void RemoveDefaultValueAttribute() => throw NotWritten(nameof(RemoveDefaultValueAttribute));
-        public void RemovePicklistAttribute() => throw NotWritten(nameof(RemovePicklistAttribute));
+        /// <summary>True when the property is inherited and its description is its base class's (not set again on this class).</summary>
+        public bool IsDescriptionInherited => IsAttributeInherited("DESCRIPTION");
+
+        public bool IsDefaultValueInherited => IsAttributeInherited("DEFAULTVALUE");
+
+        public bool IsHiddenAttributeInherited => IsAttributeInherited("ISHIDDEN");
+
+        public bool IsDisplayNameAttributeInherited => IsAttributeInherited(PnPDatabase.DisplayNameAttribute);
+
+        public bool IsReadOnlyInherited => IsAttributeInherited("ISREADONLY");
+
+        public bool IsSelectionListTypeInherited => IsAttributeInherited("PICKLISTNAME") && IsAttributeInherited("PICKLISTTYPE");
+
+        /// <summary>Whether the property takes its values from a (regular) selection list: its column names one (PICKLISTNAME) of a type other than Symbol.</summary>
+        public bool IsRegularPickListColumn => !string.IsNullOrEmpty(GetPicklistName()) && !IsSymbolPickListColumn;
+
+        /// <summary>Whether the property takes its values from a symbol selection list (PICKLISTTYPE Symbol).</summary>
+        public bool IsSymbolPickListColumn => string.Equals(Attribute("PICKLISTTYPE"), Autodesk.ProcessPower.ProjectManager.Project.PicklistSymbol, StringComparison.OrdinalIgnoreCase);
+
+        /// <summary>The name of the selection list of the property (attribute PICKLISTNAME); null when it has none.</summary>
+        public string GetPicklistName() => Attribute("PICKLISTNAME");
+
+        /// <summary>Names the selection list of the property (a regular one).</summary>
+        public void SetPicklistName(string newPickListName)
+        {
+            _table.SetColumnAttribute(Name, "PICKLISTNAME", newPickListName);
+            _table.SetColumnAttribute(Name, "PICKLISTTYPE", Autodesk.ProcessPower.ProjectManager.Project.PicklistRegular);
+        }
+
+        /// <summary>Removes the class's own description of the property: it takes its base class's again (none for a property of the class itself).</summary>
+        public void RemoveDescriptionAttribute() => RemoveAttribute("DESCRIPTION");
+
+        public void RemoveHiddenAttribute() => RemoveAttribute("ISHIDDEN");
+
+        public void RemoveReadOnlyAttribute() => RemoveAttribute("ISREADONLY");
+
+        public void RemoveDefaultValueAttribute() => RemoveAttribute("DEFAULTVALUE");
+
+        public void RemovePicklistAttribute()
+        {
+            RemoveAttribute("PICKLISTNAME");
+            RemoveAttribute("PICKLISTTYPE");
+        }
+
+        private void RemoveAttribute(string name) => _table.SetColumnAttribute(Name, name, IsInherited ? _table.BaseTable.GetColumnAttribute(Name, name) : null);
+
+        private bool IsAttributeInherited(string name) => IsInherited && _table.BaseTable.GetColumnAttribute(Name, name) == Attribute(name);
 
         public override string ToString() => ClassDefinition?.Name + "." + Name;
 

@@ -788,33 +788,201 @@ namespace FenroNor.AcPlant.Database
 
         #endregion attached databases and tags
 
+        #region graphical classes, lines, nozzles, pick lists and the ACP database
+
+        /// <summary>Whether objects of the class can be drawn: it (or its nearest base class) has a graphical style.</summary>
+        public bool IsGraphicalClass(IClassDefinition clsDef) => clsDef != null && IsGraphicalClass(clsDef.Name, GetClassGraphicalSymbol(clsDef.Name));
+
+        /// <summary>Whether objects of the class, drawn with this graphical style, can be drawn: a class of the part with a style.</summary>
+        public bool IsGraphicalClass(string className, string graphicalStyleName) => HasClassDefinition(className) && !string.IsNullOrEmpty(graphicalStyleName);
+
+        public bool IsGraphicalClass(PlantObjectId plantObjectId) => IsGraphicalClass(GetObjectClass(plantObjectId));
+
+        /// <summary>True when there are valid objects and the classes of all of them are graphical.</summary>
+        public bool IsGraphicalClass(List<PlantObjectId> plantObjectIdCollection)
+        {
+            List<PlantObjectId> valid = plantObjectIdCollection?.Where(id => id.IsValid).ToList() ?? new List<PlantObjectId>();
+            return valid.Count > 0 && valid.All(id => IsGraphicalClass(id));
+        }
+
+        /// <summary>
+        /// The symbol images of the project's P&amp;ID classes (PIDSymbolImages.xml in the ACPlantTools
+        /// folder or its zip, written by the tag formats export); null for the other parts or when the file is missing.
+        /// </summary>
+        public PIDSymbolImages PIDSymbolImages
+        {
+            get
+            {
+                string folder = PlantProject_.ProjectFolderPath;
+                return PartType != ProjectPartType.PnId || folder == null
+                    ? null
+                    : new PIDSymbolImages().Load(Path.Combine(folder, StringConstants.ACPlantToolsFolderName, PIDSymbolImages.PIDSymbolImagesConfigurationFile), folder);
+            }
+        }
+
+        /// <summary>Whether the object is a line segment of the P&amp;ID (a pipe line or signal line).</summary>
+        public bool IsLineSegment(PlantObjectId objectId) => IsObjectOfClassType(objectId, "PipeLines") || IsObjectOfClassType(objectId, "SignalLines");
+
+        /// <summary>Whether the object is a line group of the P&amp;ID (a pipe line group or signal line group).</summary>
+        public bool IsLineGroup(PlantObjectId objectId) => IsObjectOfClassType(objectId, "PipeLineGroup") || IsObjectOfClassType(objectId, "SignalLineGroup");
+
+        /// <summary>The line group of a line segment (its PipeLineGroupRelationship or SignalLineGroupRelationship); the null id when it has none.</summary>
+        public PlantObjectId GetLineGroupOwner(PlantObjectId segmentId) =>
+            RelatedAs(segmentId, r => (r.RelationshipName == "PipeLineGroupRelationship" && r.RelatedObjectRole == "PipeLineGroup")
+                || (r.RelationshipName == "SignalLineGroupRelationship" && r.RelatedObjectRole == "SignalLineGroup"));
+
+        /// <summary>The owner of a nozzle: the object it is related to as Owned, that one being the Owner (AssetOwnership, or a not placed owner's relationship); the null id when it has none.</summary>
+        public PlantObjectId GetNozzleOwner(PlantObjectId nozzleId) =>
+            RelatedAs(nozzleId, r => r.MainObjectRole == ACP.ACPDatabase.OwnedRole && r.RelatedObjectRole == ACP.ACPDatabase.OwnerRole);
+
+        /// <summary>The first object related to the object (a placed one when its kind isn't given) by a relationship that matches; the null id when none is.</summary>
+        private PlantObjectId RelatedAs(PlantObjectId objId, Func<Relationship, bool> match)
+        {
+            PlantObjectId id = objId.IsNotPlaced ? objId : new PlantObjectId(objId.RowId, objId.RowGuid, PlantObjectType.Placed, objId.ClassName);
+            return GetRelationships(id, RelationshipRole.Any, false).Where(match).Select(r => r.RelatedPlantObjectId).DefaultIfEmpty(PlantObjectId.Null).First();
+        }
+
+        /// <summary>Whether the property of the class takes its values from a pick list (its column names one, attribute PICKLISTNAME).</summary>
+        public bool IsPicklistProperty(string className, string propertyName) => !string.IsNullOrEmpty(GetPicklistName(className, propertyName));
+
+        /// <summary>The values of the pick list that the property of the class names, from the host's project part; null when it names none or the part has no such list.</summary>
+        public PicklistItemCollection GetPickListValues(string className, string propertyName)
+        {
+            string listName = GetPicklistName(className, propertyName);
+            Autodesk.ProcessPower.ProjectManager.PnPPicklist list = string.IsNullOrEmpty(listName) ? null : HostPart?.Picklists[listName];
+            if (list == null)
+            {
+                return null;
+            }
+
+            var values = new PicklistItemCollection();
+            foreach (Autodesk.ProcessPower.ProjectManager.PnPPicklistItem item in list)
+            {
+                values.Add(new PicklistItem(item.Value, item.Description));
+            }
+
+            return values;
+        }
+
+        private string GetPicklistName(string className, string propertyName) =>
+            className == null || !IsClassPropertyDefined(className, propertyName) ? null : PnPDatabase.Tables[className].GetColumnAttribute(propertyName, "PICKLISTNAME");
+
+        /// <summary>
+        /// Creates the project's ACP database (ACPlantTools/ACPProcessPower.dcf in <paramref name="projectPath"/>):
+        /// the part's classes, with their columns and attributes, below a root that keeps each object's kind
+        /// (<see cref="ACP.ACPDatabase.ObjectTypeColumn"/>), and the part's ACPRelationshipTypes table, filled
+        /// from the relationship types of <paramref name="relationshipTypesTemplate"/> when that file is there.
+        /// </summary>
+        public void CreateACPDatabase(string projectPath, string relationshipTypesTemplate)
+        {
+            var acp = new PnPDatabase();
+            PnPTable root = acp.Tables[PnPDatabase.PnPBase];
+            root.Columns.Add(new PnPColumn(ACP.ACPDatabase.ObjectTypeColumn, typeof(int)));
+            foreach (PnPTable table in PnPDatabase.Tables.OrderBy(Depth).ToList())
+            {
+                PnPTable copy = acp.Tables[table.Name];
+                if (copy == null)
+                {
+                    acp.Tables.Add(copy = new PnPTable(table.Name, acp.Tables[table.BaseTableName], false));
+                }
+
+                foreach (string attribute in table.GetTableAttributeNames())
+                {
+                    copy.SetTableAttribute(attribute, table.GetTableAttribute(attribute), table.GetTableAttributeType(attribute));
+                }
+
+                foreach (PnPColumn column in table.Columns.Where(c => !copy.Columns.Contains(c.Name)).ToList())
+                {
+                    copy.Columns.Add(new PnPColumn(column.Name, column.DataType, column.DefaultValue));
+                    foreach (string attribute in table.GetColumnAttributeNames(column.Name))
+                    {
+                        copy.SetColumnAttribute(column.Name, attribute, table.GetColumnAttribute(column.Name, attribute));
+                    }
+                }
+            }
+
+            PnPTable relTypes = new PnPTable(ACPRelationshipTypes.TableName, root, false);
+            acp.Tables.Add(relTypes);
+            relTypes.Columns.Add(new PnPColumn("Owner", typeof(string)));
+            relTypes.Columns.Add(new PnPColumn("Owned", typeof(string)));
+            relTypes.Columns.Add(new PnPColumn("ReadOnly", typeof(bool)));
+            if (!string.IsNullOrEmpty(relationshipTypesTemplate) && File.Exists(relationshipTypesTemplate))
+            {
+                using (FileStream stream = File.OpenRead(relationshipTypesTemplate))
+                {
+                    var template = (ACPRelationshipTypes)new System.Xml.Serialization.XmlSerializer(typeof(ACPRelationshipTypes)).Deserialize(stream);
+                    foreach (ACPRelationshipType type in template.RelationshipTypes)
+                    {
+                        PnPRow row = relTypes.NewRow();
+                        row["Owner"] = type.Owner;
+                        row["Owned"] = type.Owned;
+                        row["ReadOnly"] = type.ReadOnly;
+                        relTypes.Rows.Add(row);
+                    }
+                }
+            }
+
+            string folder = Path.Combine(projectPath, StringConstants.ACPlantToolsFolderName);
+            Directory.CreateDirectory(folder);
+            acp.SaveAs(Path.Combine(folder, ACPProcessPowerFileName));
+        }
+
+        private static int Depth(PnPTable table)
+        {
+            int depth = 0;
+            for (PnPTable b = table.BaseTable; b != null; b = b.BaseTable)
+            {
+                depth++;
+            }
+
+            return depth;
+        }
+
+        /// <summary>Removes the class, the classes derived from it and their objects from the part's database; false when there is no such class.</summary>
+        public bool RemoveClassDefinition(string tableName)
+        {
+            PnPTable table = tableName == null ? null : PnPDatabase.Tables[tableName];
+            if (table == null)
+            {
+                return false;
+            }
+
+            foreach (string derived in table.DerivedTables.Cast<string>().ToList())
+            {
+                RemoveClassDefinition(derived);
+            }
+
+            return PnPDatabase.Tables.Remove(table.Name);
+        }
+
+        public bool RemoveClassDefinition(IClassDefinition clsDef) => RemoveClassDefinition(clsDef?.Name);
+
+        /// <summary>Whether a class of the part draws its objects with this symbol or line style (its GraphicalStyleName class attribute).</summary>
+        public bool IsSymbolLineInUse(string symbolName) => IsClassAttributeInUse("GraphicalStyleName", symbolName);
+
+        /// <summary>Whether a class of the part annotates its objects with this annotation style (its AnnotationStyleName class attribute).</summary>
+        public bool IsAnnotationInUse(string annotationName) => IsClassAttributeInUse("AnnotationStyleName", annotationName);
+
+        /// <summary>Whether a class of the part tags its objects with this tag (its TagFormatName class attribute).</summary>
+        public bool IsTagInUse(string tagName) => IsClassAttributeInUse("TagFormatName", tagName);
+
+        private bool IsClassAttributeInUse(string attribute, string value) =>
+            !string.IsNullOrEmpty(value) && PnPDatabase.Tables.Any(t => string.Equals(t.GetTableAttributeValue(attribute), value, StringComparison.OrdinalIgnoreCase));
+
+        /// <summary>The global id under which the change log knows the placed object of this row (its row's Guid, as the ACP database gives it); null when there is no such row.</summary>
+        public string GetPetGuid(int rowId) => ACP.ACPDatabase.GetPetGuidFromPnId(PnPDatabase, rowId);
+
+        #endregion graphical classes, lines, nozzles, pick lists and the ACP database
+
         #region not written yet
 
         private static NotSupportedException NotWritten(string member) =>
             new NotSupportedException("PlantDatabase." + member + " is not written yet in this build.");
 
         public PIDStyleDefinitions PIDStyleDefinitions => throw NotWritten(nameof(PIDStyleDefinitions));
-        public PIDSymbolImages PIDSymbolImages => throw NotWritten(nameof(PIDSymbolImages));
-        public bool IsGraphicalClass(List<PlantObjectId> plantObjectIdCollection) => throw NotWritten(nameof(IsGraphicalClass));
-        public bool IsGraphicalClass(PlantObjectId plantObjectId) => throw NotWritten(nameof(IsGraphicalClass));
-        public bool IsGraphicalClass(IClassDefinition clsDef) => throw NotWritten(nameof(IsGraphicalClass));
-        public bool IsGraphicalClass(string className, string graphicalStyleName) => throw NotWritten(nameof(IsGraphicalClass));
-        public PlantObjectId GetNozzleOwner(PlantObjectId nozzleId) => throw NotWritten(nameof(GetNozzleOwner));
-        public bool IsLineSegment(PlantObjectId objectId) => throw NotWritten(nameof(IsLineSegment));
-        public bool IsLineGroup(PlantObjectId objectId) => throw NotWritten(nameof(IsLineGroup));
-        public PlantObjectId GetLineGroupOwner(PlantObjectId segmentId) => throw NotWritten(nameof(GetLineGroupOwner));
         public List<string> GetObjectDrawingNumbers(PlantObjectId objId) => throw NotWritten(nameof(GetObjectDrawingNumbers));
-        public void CreateACPDatabase(string projectPath, string relationshipTypesTemplate) => throw NotWritten(nameof(CreateACPDatabase));
-        public PicklistItemCollection GetPickListValues(string className, string propertyName) => throw NotWritten(nameof(GetPickListValues));
-        public bool IsPicklistProperty(string className, string propertyName) => throw NotWritten(nameof(IsPicklistProperty));
-        public bool RemoveClassDefinition(string tableName) => throw NotWritten(nameof(RemoveClassDefinition));
-        public bool RemoveClassDefinition(IClassDefinition clsDef) => throw NotWritten(nameof(RemoveClassDefinition));
         public StringCollection GetControlValveBodyTypes() => throw NotWritten(nameof(GetControlValveBodyTypes));
-        public bool IsSymbolLineInUse(string symbolName) => throw NotWritten(nameof(IsSymbolLineInUse));
-        public bool IsAnnotationInUse(string annotationName) => throw NotWritten(nameof(IsAnnotationInUse));
-        public bool IsTagInUse(string tagName) => throw NotWritten(nameof(IsTagInUse));
         public long GetObjectIdByLegacyGuid(string petGuid) => throw NotWritten(nameof(GetObjectIdByLegacyGuid));
-        public string GetPetGuid(int rowId) => throw NotWritten(nameof(GetPetGuid));
         public AcquisitionMode GetAcquisitionMode_Xml(PlantObjectId plantObjId, string propertyName) => throw NotWritten(nameof(GetAcquisitionMode_Xml));
         public void SetAcquisitionMode_Xml(PlantObjectId plantObjId, string propertyName, AcquisitionMode newAcquisitionMode) => throw NotWritten(nameof(SetAcquisitionMode_Xml));
 

@@ -22,7 +22,7 @@ namespace FenroNor.PlantSpecDriven.Tree
         /// </summary>
         private void CreateNodeForProjectItem(DataNode parentNode, PnPProjectItem prjItem, bool isP3D)
         {
-            if (prjItem.ItemType == PnPProjectItemType.File) // It's a drawing.
+            if (prjItem.ItemType == PnPProjectItemType.Drawing) // It's a drawing.
             {
                 if (prjItem is not PnPProjectDrawing drawing)
                     return;

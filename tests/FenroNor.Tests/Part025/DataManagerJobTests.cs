@@ -83,7 +83,8 @@ namespace FenroNor.Tests.Part025
             File.WriteAllText(projectFile,
                 "<PlantProject Name=\"Demo\" Description=\"Test plant\" Version=\"24.3\" AcadVersion=\"2024\" Standard=\"eISO_Standard\" Unit=\"mm\">" +
                 "<ProjectPart Name=\"PnId\" Folder=\"PID DWG\" Database=\"ProcessPower.dcf\">" +
-                "<View Name=\"Pumps by type\" Scope=\"Project\"><Level Object=\"Equipment\" Property=\"Type\" /></View></ProjectPart>" +
+                "<View Name=\"Pumps by type\" Scope=\"Project\"><Level Object=\"Equipment\" Property=\"Type\" /></View>" +
+                "<Rule Name=\"Valve size\" Class=\"HandValves\" Column=\"Size\" Table=\"Equipment\" TableColumn=\"Type\" /></ProjectPart>" +
                 "<ProjectPart Name=\"Piping\" Folder=\"Plant 3D Models\" Database=\"Piping.dcf\">" +
                 "<Report Name=\"Pipe list\" File=\"PipeList.xml\" /></ProjectPart>" +
                 "</PlantProject>");
@@ -94,7 +95,9 @@ namespace FenroNor.Tests.Part025
             PnPTable links = AddTable(pid, "PnPDataLinks", root, "RowId", typeof(int), "DwgId", typeof(int));
             PnPTable items = AddTable(pid, "EngineeringItems", root, "Tag", typeof(string));
             PnPTable equipment = AddTable(pid, "Equipment", items, "Flow", typeof(double), "Type", typeof(string), "Number", typeof(string));
-            AddTable(pid, "HandValves", items);
+            equipment.SetColumnAttribute("Type", "PICKLISTNAME", "EquipmentTypes");
+            // Hand valves have a symbol: they can be added as graphical not placed objects, equipment can't.
+            AddTable(pid, "HandValves", items, "Size", typeof(string)).SetTableAttribute("GraphicalStyleName", "HV", "String");
             AddTable(pid, "PipeLines", root, "Tag", typeof(string));
             int d1 = AddRow(drawings, "PnPDrawingGuid", DrawingGuid(projectFile, "PnId"), "Number", "D-1");
             AddRow(links, "RowId", AddRow(equipment, "Tag", "PU-101", "Flow", 12.5, "Type", "PU", "Number", "101"), "DwgId", d1);
@@ -117,7 +120,7 @@ namespace FenroNor.Tests.Part025
             acpRoot.Columns.Add(new PnPColumn(ACPDatabase.ObjectTypeColumn, typeof(int)));
             PnPTable acpItems = AddTable(acp, "EngineeringItems", acpRoot, "Tag", typeof(string));
             AddTable(acp, "Equipment", acpItems, "Flow", typeof(double), "Type", typeof(string), "Number", typeof(string));
-            PnPTable acpValves = AddTable(acp, "HandValves", acpItems);
+            PnPTable acpValves = AddTable(acp, "HandValves", acpItems, "Size", typeof(string));
             AddRow(acpValves, "Tag", "HV-1", ACPDatabase.ObjectTypeColumn, (int)PlantObjectType.NonGraphicalNotPlaced);
             AddTable(acp, "PipeLines", acpRoot, "Tag", typeof(string));
             AddTable(acp, "Pipe", acpRoot, "Tag", typeof(string));
@@ -163,9 +166,10 @@ namespace FenroNor.Tests.Part025
         /// As AppMain goes on after a valid licence check: the manager is initialized and opens the
         /// project (its main window needs the licence manager that only a valid check creates, so it stays out).
         /// </summary>
-        private static void RunBehindTheLicenceCheck(Action<ProjectManager> job)
+        private static void RunBehindTheLicenceCheck(Action<ProjectManager> job, Action<string> changeLayout = null)
         {
             string folder = CreateProject();
+            changeLayout?.Invoke(folder);
             var dialogs = new System.Collections.Generic.List<string>();
             // Initialize marks the program loaded (its main window clears the mark on closing) and its
             // first start in the user's registry: put back what was there.
@@ -214,16 +218,46 @@ namespace FenroNor.Tests.Part025
             }, top =>
             {
                 string texts = string.Join(" | ", WinFormsThread.Texts(top));
-                if (texts.Contains("#" + ((int)NotPlacedObjDialog.AddRelationshipConfirmation).ToString("D5")))
+                if (texts.Contains("#" + ((int)NotPlacedObjDialog.AddRelationshipConfirmation).ToString("D5")) ||
+                    texts.Contains("#" + ((int)NotPlacedObjDialog.ReplaceRelationshipConfirmation).ToString("D5")))
                 {
-                    // The user confirms the new relationship.
+                    // The user confirms the new relationship (or the new owner).
                     Button yes = WinFormsThread.Find<Button>(top).First(b => b.DialogResult == DialogResult.Yes);
                     top.BeginInvoke(new Action(yes.PerformClick));
                     return;
                 }
 
+                if (top.GetType().Name == "AddNotPlacedObjectForm")
+                {
+                    // The user picks the class among those offered and adds one object (once).
+                    if (OfferedClasses.Count > 0)
+                    {
+                        return;
+                    }
+
+                    TreeList classes = WinFormsThread.Find<TreeList>(top).Single();
+                    TreeListNode[] nodes = All(classes.Nodes).ToArray();
+                    OfferedClasses.AddRange(nodes.Select(n => (string)n[0]));
+                    classes.Selection.Set(nodes.First(n => (string)n[0] == "HandValves"));
+                    var addAndClose = (Button)top.GetType().GetField("_btnAddAndClose", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance).GetValue(top);
+                    top.BeginInvoke(new Action(addAndClose.PerformClick));
+                    return;
+                }
+
+                if (top is NPOAddDrawingSelector)
+                {
+                    // In the project view the new object's drawing is asked for: the user picks the drawing.
+                    TreeList drawingsTree = WinFormsThread.Find<TreeList>(top).Single();
+                    drawingsTree.Selection.Set(All(drawingsTree.Nodes).First(n => n.Tag is DrawingFileProjectItem));
+                    var add = (Button)top.GetType().GetField("_btnAdd", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance).GetValue(top);
+                    top.BeginInvoke(new Action(add.PerformClick));
+                    return;
+                }
+
                 if (top.GetType().Name == "PTAssignTagForm")
                 {
+                    // The selection lists that the form offers for tag parts.
+                    PickListValues.AddRange(WinFormsThread.Find<DevExpress.XtraEditors.ComboBoxEdit>(top).SelectMany(c => c.Properties.Items.Cast<object>().Select(Convert.ToString)));
                     // The user types the tag parts (Type, Number) and assigns.
                     if (TagEntries.Count == 0)
                     {
@@ -231,9 +265,17 @@ namespace FenroNor.Tests.Part025
                     }
 
                     string[] parts = TagEntries.Dequeue();
-                    TextBox[] edits = WinFormsThread.Find<TextBox>(top).Where(t => t.Visible && t.Enabled && !t.ReadOnly).ToArray();
+                    // A part with a selection list is a combo box: the user picks the value.
+                    System.Windows.Forms.Control[] edits = WinFormsThread.Find<System.Windows.Forms.Control>(top).Where(c => c is TextBox t ? t.Visible && t.Enabled && !t.ReadOnly
+                        : c is DevExpress.XtraEditors.ComboBoxEdit b && b.Visible && b.Enabled && !b.Properties.ReadOnly).ToArray();
                     for (int i = 0; i < parts.Length; i++)
                     {
+                        if (edits[i] is DevExpress.XtraEditors.ComboBoxEdit combo)
+                        {
+                            combo.EditValue = parts[i];
+                            continue;
+                        }
+
                         edits[i].Focus();
                         edits[i].Text = parts[i];
                     }
@@ -334,14 +376,36 @@ namespace FenroNor.Tests.Part025
             RunBehindTheLicenceCheck(project =>
             {
                 ProjectPartManager pid = project.ActivePart;
-                IClassDefinition valves = pid.Database.GetClassDefinition("HandValves");
-                PlantObjectId added = NPOUtils.AddNPO(pid, false, valves, 1, null).Single();
-                Assert.Equal(2, pid.Database.ACPDatabase.GetObjectsOfClassType("HandValves", (object)null).Count);
+                OfferedClasses.Clear();
+                long first = Valve(pid).RowId;
+                // Through the add dialog, as the program's menu opens it: a graphical object offers only classes with a symbol.
+                NPOUtils.LaunchAddNPODialog(pid, PlantObjectId.Null, true);
+                Assert.Equal(new[] { "EngineeringItems", "HandValves" }, OfferedClasses);
+                PlantObjectId added = pid.Database.ACPDatabase.GetObjectsOfClassType("HandValves", (object)null).Single(id => id.RowId != first);
+                Assert.True(added.IsGraphicalNotPlaced);
                 Assert.Equal("HandValves", pid.Database.GetObjectClassName(added));
 
                 pid.ChangesManager.DeleteNPO_Xml(new System.Collections.Generic.List<PlantObjectId> { added }, false);
                 Assert.Equal(Valve(pid).RowId, Assert.Single(pid.Database.ACPDatabase.GetObjectsOfClassType("HandValves", (object)null)).RowId);
             });
+        }
+
+        [Fact]
+        public void CreatesTheACPDatabaseWhenTheFirstNotPlacedObjectIsAdded()
+        {
+            RunBehindTheLicenceCheck(project =>
+            {
+                ProjectPartManager pid = project.ActivePart;
+                Assert.Null(pid.Database.ACPDatabase);
+                // The user answers Yes to creating the project's ACP database (MainForm.CheckCreateACPDatabaseForNPO).
+                pid.CreateACPDatabase();
+
+                PlantObjectId added = NPOUtils.AddNPO(pid, false, pid.Database.GetClassDefinition("HandValves"), 1, null).Single();
+                Assert.Equal("HandValves", pid.Database.GetObjectClassName(added));
+                PnPDatabase acp = PnPDatabase.Open(Path.Combine(project.ProjectFolder, "ACPlantTools", PlantDatabase.ACPProcessPowerFileName));
+                Assert.Single(acp.Tables["HandValves"].Select());
+                Assert.True(acp.Tables["Equipment"].IsKindOf("EngineeringItems"));
+            }, folder => File.Delete(Path.Combine(folder, "ACPlantTools", PlantDatabase.ACPProcessPowerFileName)));
         }
 
         [Fact]
@@ -355,6 +419,37 @@ namespace FenroNor.Tests.Part025
                 OwnerOwnedRelator.Instance.RelateWithOwned(valve, PlantObjectId.Null, pump);
 
                 Assert.Equal(pump.RowId, Assert.Single(pid.Database.ACPDatabase.GetOwners(valve, "Equipment")).RowId);
+
+                // Related to another pump, the valve changes owner (confirmation asked).
+                PlantObjectId other = Pump(pid, "PU-101");
+                OwnerOwnedRelator.Instance.RelateWithOwned(valve, PlantObjectId.Null, other);
+                Assert.Equal(other.RowId, Assert.Single(pid.Database.ACPDatabase.GetOwners(valve, "Equipment")).RowId);
+            });
+        }
+
+        [Fact]
+        public void MakesANotPlacedObjectGraphicalAndNonGraphicalAgain()
+        {
+            RunBehindTheLicenceCheck(project =>
+            {
+                ProjectPartManager pid = project.ActivePart;
+                pid.ChangesManager.ToggleNPOGraphicalProperty_Xml(new System.Collections.Generic.List<PlantObjectId> { Valve(pid) });
+                Assert.True(Valve(pid).IsGraphicalNotPlaced);
+                pid.ChangesManager.ToggleNPOGraphicalProperty_Xml(new System.Collections.Generic.List<PlantObjectId> { Valve(pid) });
+                Assert.True(Valve(pid).IsNonGraphicalNotPlaced);
+            });
+        }
+
+        [Fact]
+        public void SetsTheAcquisitionModeOfANotPlacedObjectsProperty()
+        {
+            RunBehindTheLicenceCheck(project =>
+            {
+                ProjectPartManager pid = project.ActivePart;
+                PlantObjectId valve = Valve(pid);
+                Assert.Equal(FenroNor.PlantToolsCommon.AcquisitionMode.Acquire, pid.ChangesManager.GetAcquisitionMode(valve, "Size"));
+                pid.ChangesManager.SetAcquisitionMode(valve, "Size", FenroNor.PlantToolsCommon.AcquisitionMode.Override);
+                Assert.Equal(FenroNor.PlantToolsCommon.AcquisitionMode.Override, pid.ChangesManager.GetAcquisitionMode(valve, "Size"));
             });
         }
 
@@ -362,6 +457,15 @@ namespace FenroNor.Tests.Part025
         private static readonly System.Collections.Generic.Queue<string[]> TagEntries = new System.Collections.Generic.Queue<string[]>();
 
         private static readonly System.Collections.Generic.List<string> Refusals = new System.Collections.Generic.List<string>();
+
+        /// <summary>The classes the add dialog offered (its tree's nodes, in order).</summary>
+        private static readonly System.Collections.Generic.List<string> OfferedClasses = new System.Collections.Generic.List<string>();
+
+        /// <summary>The values of the selection lists the assign-tag form offered.</summary>
+        private static readonly System.Collections.Generic.List<string> PickListValues = new System.Collections.Generic.List<string>();
+
+        private static System.Collections.Generic.IEnumerable<TreeListNode> All(TreeListNodes nodes) =>
+            nodes.Cast<TreeListNode>().SelectMany(n => new[] { n }.Concat(All(n.Nodes)));
 
         [Fact]
         public void AssignsATagThroughTheAssignTagFormAndRefusesADuplicate()
@@ -372,12 +476,18 @@ namespace FenroNor.Tests.Part025
                 PlantObjectId tank = Pump(pid, "TK-201");
                 TagEntries.Clear();
                 Refusals.Clear();
+                PickListValues.Clear();
+                // The equipment types are a selection list of the part, which the Type column names.
+                var types = ((PlantDatabase)pid.Database).HostPart.Picklists.Add("EquipmentTypes", "Equipment types", false);
+                types.Add("PU", "Pump");
+                types.Add("TK", "Tank");
                 TagEntries.Enqueue(new[] { "PU", "101" });   // the tag of pump PU-101
                 TagEntries.Enqueue(new[] { "PU", "105" });
 
                 Assert.Equal(DialogResult.OK, TagUIUtils.LaunchTagDialog(pid, tank));
 
                 Assert.Contains("PU-101", Assert.Single(Refusals));
+                Assert.Equal(new[] { "PU", "TK" }, PickListValues.Distinct());
                 Assert.Equal("PU-105", pid.ChangesManager.GetPropertyDataChange(tank, "Tag").PDMNewValue);
             });
         }

@@ -31,8 +31,8 @@ namespace FenroNor.Tests.Part030
             project.Setup(p => p.ProjectFolder).Returns(_dir);
             project.Setup(p => p.GetObjectGuid(It.IsAny<int>())).Returns((int id) => "g-" + id);
             project.Setup(p => p.GetDataType(It.IsAny<int>(), It.IsAny<string>(), It.IsAny<bool>())).Returns(typeof(string));
-            project.Setup(p => p.PnIdProjectPart.Database.ACPDatabase.GetObjectsOfClassType("PnPBase", It.IsAny<object>())).Returns(objects);
-            project.Setup(p => p.PipingProjectPart.Database.ACPDatabase.GetObjectsOfClassType("PnPBase", It.IsAny<object>())).Returns(new List<PlantObjectId>());
+            project.Setup(p => p.PnIdProjectPart.Database.GetObjectsOfClassType("PnPBase")).Returns(objects);
+            project.Setup(p => p.PipingProjectPart.Database.GetObjectsOfClassType("PnPBase")).Returns(new List<PlantObjectId>());
             _project = project.Object;
         }
 

@@ -156,6 +156,42 @@ namespace FenroNor.Tests.Part032
             Assert.All(result.CategoriesResults, c => Assert.Equal(SyncResultType.Success, c.ResultType));
         }
 
+        /// <summary>Adds a class (a table derived from <paramref name="baseClass"/>) with string columns to the P&amp;ID database of the project.</summary>
+        private static void AddClass(string projectFile, string name, string baseClass, params string[] columns)
+        {
+            string file = Path.Combine(Path.GetDirectoryName(projectFile), "ProcessPower.dcf");
+            PnPDatabase db = PnPDatabase.Open(file);
+            var table = new PnPTable(name, db.Tables[baseClass], false);
+            db.Tables.Add(table);
+            foreach (string column in columns)
+                table.Columns.Add(new PnPColumn(column, typeof(string)));
+            db.SaveAs(file);
+        }
+
+        [Fact]
+        public void SynchronizeAddsTheClassesAndPropertiesThatTheTargetLacksAndRemovesTheOthers()
+        {
+            string source = CreateProject("Source", new string[0], new string[0]);
+            string target = CreateProject("Target", new string[0], new string[0]);
+            foreach (string project in new[] { source, target })
+                AddClass(project, "EngineeringItems", PnPDatabase.PnPBase, "Tag");
+            AddClass(source, "Equipment", "EngineeringItems", "Type");
+            AddClass(target, "Obsolete", "EngineeringItems");
+            var config = SyncConfiguration.CreateNewSyncConfig(TestPaths.NewTempDir("pscf032_"));
+            config.PidClasses.Classes.AddMissingItems = config.PidClasses.Classes.RemoveItemsNotInSource = config.PidClasses.Properties.AddMissingItems = true;
+            config.ToXmlFile();
+            SyncManager manager = CreateSyncManager(config.FullFileName, source, target);
+            manager.Presync();
+
+            ProjectSyncResult result = Assert.Single(Synchronize(manager));
+
+            Assert.Equal(SyncResultType.Success, result.ResultType);
+            PnPDatabase classes = PnPDatabase.Open(Path.Combine(Path.GetDirectoryName(target), "ProcessPower.dcf"));
+            Assert.True(classes.Tables["Equipment"].IsKindOf("EngineeringItems"));
+            Assert.True(classes.Tables["Equipment"].Columns.Contains("Type"));
+            Assert.False(classes.Tables.Contains("Obsolete"));
+        }
+
         [Fact]
         public void ATargetThatCannotBeLoadedIsReportedAndTheOthersStillSynchronise()
         {

@@ -103,12 +103,14 @@ namespace FenroNor.Tests.Part036
                 new PlantSpecDrivenCommands().PelberaPSDPaletteCommand();
                 visible = Manager.IsPSDPaletteVisible();
                 var tree = Application.OpenForms.Cast<Form>().Where(f => f.Visible).SelectMany(All).OfType<DevExpress.XtraTreeList.TreeList>().Single();
+                // The P&ID folder is opened as a click on its expand button does: its drawings are listed under it.
+                tree.Nodes[0].Expanded = true;
                 nodes = Nodes(tree.Nodes).Select(n => n.Text).ToList();
                 Manager.HidePalette();
             }, top => top.Close());
 
             Assert.True(visible);
-            Assert.Equal(new[] { "P&ID" }, nodes);
+            Assert.Equal(new[] { "P&ID", "PID-001" }, nodes);
         }
 
         [Fact]

@@ -139,16 +139,17 @@ namespace FenroNor.Tests.Part036
         /// Opens the project in the host and starts the plug-in's project manager on it, as
         /// Manager.LoadCurrentProject goes on after a valid licence check; then adds the link
         /// configurations (the project's zip exists once the project manager has opened it) and
-        /// reloads them, as the main window does after adding one.
+        /// reloads them, as the main window does after adding one. <paramref name="addLinkConfigurations"/>
+        /// adds others in their place.
         /// </summary>
-        public static ProjectManager Open(string folder)
+        public static ProjectManager Open(string folder, Action addLinkConfigurations = null)
         {
             PlantApplication.OpenProject(Path.Combine(folder, "Project.xml"));
             Invoke("RaiseCurrentProjectChangingEvent");
             var projectManager = new ProjectManager(PlantApplication.CurrentProject);
             SetCurrentProjectManager(projectManager);
             Invoke("RaiseCurrentProjectChangedEvent");
-            AddLinkConfigurations();
+            (addLinkConfigurations ?? AddLinkConfigurations)();
             projectManager.ConfigsMng.ReloadLinkHandlers(false);
             return projectManager;
         }

@@ -26,11 +26,13 @@ namespace FenroNor.Tests.Part049
     [Collection("PlantApplication")]
     public class DataImportTests
     {
-        /// <summary>Alice's data cache: she changed the pump's Description from "old" to "new" (the cache names the pump by its row id).</summary>
+        /// <summary>Alice's data cache: she changed the pump's Description from "old" to "new" (the cache names the pump by its row id and global id, as the data manager writes it).</summary>
         private static void SaveAlicesEdit(string folder, int pumpRowId)
         {
             var project = new Mock<IPlantProject_> { DefaultValue = DefaultValue.Mock };
             project.Setup(p => p.ProjectFolder).Returns(folder);
+            string pumpGuid = Autodesk.ProcessPower.DataObjects.PnPDatabase.Open(Path.Combine(folder, "ProcessPower.dcf")).GetRow(pumpRowId).RowGuid.ToString();
+            project.Setup(p => p.GetObjectGuid(pumpRowId)).Returns(pumpGuid);
             string file = Path.Combine(MultipleDataCacheHandler.GetDataCacheDirectory(folder), "PDMDataCache_alice.dcf");
             Directory.CreateDirectory(Path.GetDirectoryName(file));
             var handler = new MultipleDataCacheHandler(new List<IADBProcessor> { ADBProcessor.GetProcessor(file, null, null) }, project.Object,

@@ -69,7 +69,7 @@ namespace FenroNor.Tests.Part049
             }
         }
 
-        private static PnPTable AddTable(PnPDatabase db, string name, PnPTable baseTable, params object[] columns)
+        internal static PnPTable AddTable(PnPDatabase db, string name, PnPTable baseTable, params object[] columns)
         {
             var table = new PnPTable(name, baseTable, false);
             db.Tables.Add(table);
@@ -81,7 +81,7 @@ namespace FenroNor.Tests.Part049
             return table;
         }
 
-        private static int AddRow(PnPTable table, params object[] values)
+        internal static int AddRow(PnPTable table, params object[] values)
         {
             PnPRow row = table.NewRow();
             for (int i = 0; i < values.Length; i += 2)

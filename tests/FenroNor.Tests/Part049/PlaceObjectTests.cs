@@ -2,6 +2,7 @@ using System.IO;
 using System.Linq;
 using Document = Autodesk.AutoCAD.ApplicationServices.Document;
 using Autodesk.AutoCAD.DatabaseServices;
+using Autodesk.AutoCAD.EditorInput;
 using Autodesk.ProcessPower.DataLinks;
 using Autodesk.ProcessPower.DataObjects;
 using Autodesk.ProcessPower.PlantInstance;
@@ -20,15 +21,142 @@ namespace FenroNor.Tests.Part049
 {
     /// <summary>
     /// The not placed objects page (under Xvfb): the project's not placed hand valve HV-1 is placed in the
-    /// open drawing D-1 with its class's symbol, and is then an object of the drawing, no longer a not placed one.
+    /// open drawing D-1 with its class's symbol, and is then an object of the drawing, no longer a not placed one;
+    /// a not placed control valve is placed with its not placed actuator.
     /// </summary>
     [Collection("PlantApplication")]
     public class PlaceObjectTests
     {
         [Fact]
+        public void NotPlacedControlValveIsPlacedWithItsActuator()
+        {
+            string folder = PdmTestProject.Create(out _);
+            // The project's not placed control valve CV-1 (of body type GateValveBody) owns its not placed actuator.
+            string acpFile = Path.Combine(folder, "ACPlantTools", AcPlant.Database.PlantDatabase.ACPProcessPowerFileName);
+            PnPDatabase acp = PnPDatabase.Open(acpFile);
+            PnPTable acpRoot = acp.Tables[PnPDatabase.PnPBase];
+            int cv = PdmTestProject.AddRow(PdmTestProject.AddTable(acp, "ControlValve", acpRoot, "Tag", typeof(string), "ACPBodyTypeClassName", typeof(string)),
+                "Tag", "CV-1", "ACPBodyTypeClassName", "GateValveBody", ACPDatabase.ObjectTypeColumn, (int)PlantObjectType.GraphicalNotPlaced);
+            int actuator = PdmTestProject.AddRow(PdmTestProject.AddTable(acp, "DiaphragmActuator", PdmTestProject.AddTable(acp, "Actuators", acpRoot)),
+                ACPDatabase.ObjectTypeColumn, (int)PlantObjectType.GraphicalNotPlaced);
+            Own(acp, "ControlValve", cv, "Actuators", actuator);
+            acp.SaveAs(acpFile);
+
+            PnPRow[] valves = null, actuators = null;
+            int npos = -1;
+            Place(folder, new AssetStyle { Name = "CV", ClassName = "ControlValve", SymbolName = "CV" }, pid =>
+            {
+                PnPTable root = pid.Tables[PnPDatabase.PnPBase];
+                PdmTestProject.AddTable(pid, "ControlValve", root, "Tag", typeof(string)).SetTableAttribute("GraphicalStyleName", "CV", "String");
+                PdmTestProject.AddTable(pid, "GateValveBody", root);
+                PdmTestProject.AddTable(pid, "DiaphragmActuator", PdmTestProject.AddTable(pid, "Actuators", root));
+                var valveActuators = new PnPRelationshipType("AssetNonEngineeringRelationship");
+                valveActuators.RoleTypes.Add(new PnPRoleType("Asset", "ControlValve", RoleCardinality.Many));
+                valveActuators.RoleTypes.Add(new PnPRoleType("NonEngineering", "Actuators", RoleCardinality.Many));
+                pid.RelationshipTypes.Add(valveActuators);
+            }, a => a.GetObjectsOfClassType("ControlValve").Single(), (a, pid) =>
+            {
+                valves = pid.Tables["ControlValve"].Select("Tag = 'CV-1'");
+                actuators = pid.Tables["DiaphragmActuator"].Select();
+                npos = a.GetObjectsOfClassType("ControlValve").Count + a.GetObjectsOfClassType("Actuators").Count;
+            });
+
+            Assert.Single(valves);
+            Assert.Single(actuators);
+            Assert.Equal(0, npos);
+        }
+
+        [Fact]
+        public void NotPlacedPipeLineIsDrawnWithItsGroup()
+        {
+            string folder = PdmTestProject.Create(out _);
+            // The project's not placed pipe line PL-1, owned by its not placed line group.
+            string acpFile = Path.Combine(folder, "ACPlantTools", AcPlant.Database.PlantDatabase.ACPProcessPowerFileName);
+            PnPDatabase acp = PnPDatabase.Open(acpFile);
+            PnPTable acpRoot = acp.Tables[PnPDatabase.PnPBase];
+            int line = PdmTestProject.AddRow(PdmTestProject.AddTable(acp, "PipeLines", PdmTestProject.AddTable(acp, "Lines", acpRoot), "Tag", typeof(string)),
+                "Tag", "PL-1", ACPDatabase.ObjectTypeColumn, (int)PlantObjectType.GraphicalNotPlaced);
+            int group = PdmTestProject.AddRow(PdmTestProject.AddTable(acp, "PipeLineGroup", acpRoot, "Tag", typeof(string)), "Tag", "G-1");
+            Own(acp, "PipeLineGroup", group, "Lines", line);
+            acp.SaveAs(acpFile);
+
+            PnPRow[] lines = null, groups = null;
+            int npos = -1;
+            System.IO.TextReader previousInput = Editor.Input;
+            // The line's points, as typed at the prompts of the line command, then Enter.
+            Editor.Input = new StringReader("0,0\n100,0\n\n");
+            try
+            {
+                Place(folder, new LineStyle { Name = "PL", ClassName = "PipeLines" }, pid =>
+                {
+                    PnPTable root = pid.Tables[PnPDatabase.PnPBase];
+                    PdmTestProject.AddTable(pid, "PipeLines", PdmTestProject.AddTable(pid, "Lines", root), "Tag", typeof(string)).SetTableAttribute("GraphicalStyleName", "PL", "String");
+                    PdmTestProject.AddTable(pid, "PipeLineGroup", root, "Tag", typeof(string));
+                    var groupLines = new PnPRelationshipType("PipeLineGroupRelationship");
+                    groupLines.RoleTypes.Add(new PnPRoleType("PipeLine", "PipeLines", RoleCardinality.Many));
+                    groupLines.RoleTypes.Add(new PnPRoleType("PipeLineGroup", "PipeLineGroup", RoleCardinality.One));
+                    pid.RelationshipTypes.Add(groupLines);
+                }, a => a.GetObjectsOfClassType("PipeLines").Single(), (a, pid) =>
+                {
+                    lines = pid.Tables["PipeLines"].Select("Tag = 'PL-1'");
+                    groups = pid.Tables["PipeLineGroup"].Select("Tag = 'G-1'");
+                    npos = a.GetObjectsOfClassType("Lines").Count + a.GetObjectsOfClassType("PipeLineGroup").Count;
+                });
+            }
+            finally
+            {
+                Editor.Input = previousInput;
+            }
+
+            Assert.Single(lines);
+            Assert.Single(groups);
+            Assert.Equal(0, npos);
+        }
+
+        [Fact]
         public void NotPlacedObjectIsPlacedInTheDrawing()
         {
             string folder = PdmTestProject.Create(out _);
+            PnPRow[] placed = null;
+            int links = 0;
+            int npos = -1;
+            Place(folder, new AssetStyle { Name = "HV", ClassName = "HandValves", SymbolName = "HV" }, pid =>
+            {
+                // The P&ID class of hand valves, drawn with the symbol style "HV" of the drawing.
+                var valves = new PnPTable("HandValves", pid.Tables[PnPDatabase.PnPBase], false);
+                pid.Tables.Add(valves);
+                valves.Columns.Add(new PnPColumn("Tag", typeof(string)));
+                valves.SetTableAttribute("GraphicalStyleName", "HV", "String");
+            }, a => a.GetObjectsOfClassType("HandValves").Single(), (a, pid) =>
+            {
+                placed = pid.Tables["HandValves"].Select("Tag = 'HV-1'");
+                links = placed.Length == 1 ? PlantApplication.ProjectPart("PnId").DataLinksManager.FindAcPpObjectIds(placed[0].RowId).Count : 0;
+                npos = a.GetObjectsOfClassType("HandValves").Count;
+            });
+
+            Assert.Single(placed);
+            Assert.Equal(1, links);
+            Assert.Equal(0, npos);
+        }
+
+        /// <summary>The ACP relationship type of the two classes (as the ACP database names it) and the owner row owning the owned one.</summary>
+        private static void Own(PnPDatabase acp, string ownerClass, int owner, string ownedClass, int owned)
+        {
+            PdmTestProject.AddRow(acp.Tables["ACPRelationshipTypes"], "Owner", ownerClass, "Owned", ownedClass);
+            var ownership = new PnPRelationshipType(ownerClass + ownedClass + "Ownership");
+            ownership.RoleTypes.Add(new PnPRoleType(ACPDatabase.OwnerRole, ownerClass, RoleCardinality.Many));
+            ownership.RoleTypes.Add(new PnPRoleType(ACPDatabase.OwnedRole, ownedClass, RoleCardinality.Many));
+            acp.RelationshipTypes.Add(ownership);
+            ownership.Relate(owner, owned);
+        }
+
+        /// <summary>
+        /// Opens the project with the P&amp;ID classes <paramref name="classes"/> adds and the open drawing D-1 holding the
+        /// style <paramref name="style"/>, places the not placed object <paramref name="pick"/> names from the GNPO page
+        /// and hands the ACP and P&amp;ID databases to <paramref name="check"/>.
+        /// </summary>
+        private static void Place(string folder, Style style, System.Action<PnPDatabase> classes, System.Func<ACPDatabase, PlantObjectId> pick, System.Action<ACPDatabase, PnPDatabase> check)
+        {
             const string firstStartKey = @"Software\FenroNor\PlantTools\PlantDataManager";
             bool hadKey, hadValue;
             using (RegistryKey key = Registry.CurrentUser.OpenSubKey(firstStartKey))
@@ -36,26 +164,18 @@ namespace FenroNor.Tests.Part049
                 hadKey = key != null;
                 hadValue = key?.GetValue("FirstStartDone") != null;
             }
-            PnPRow[] placed = null;
-            int links = 0;
-            int npos = -1;
             WinFormsThread.Run(() =>
             {
                 PlantApplication.OpenProject(Path.Combine(folder, "Project.xml"));
                 try
                 {
-                    // The P&ID class of hand valves, drawn with the symbol style "HV" of the drawing.
-                    DataLinksManager dataLinks = PlantApplication.ProjectPart("PnId").DataLinksManager;
-                    PnPDatabase pid = dataLinks.GetPnPDatabase();
-                    var valves = new PnPTable("HandValves", pid.Tables[PnPDatabase.PnPBase], false);
-                    pid.Tables.Add(valves);
-                    valves.Columns.Add(new PnPColumn("Tag", typeof(string)));
-                    valves.SetTableAttribute("GraphicalStyleName", "HV", "String");
+                    PnPDatabase pid = PlantApplication.ProjectPart("PnId").DataLinksManager.GetPnPDatabase();
+                    classes(pid);
                     Document doc = AcadApp.DocumentManager.Open(Path.Combine(folder, PdmTestProject.DrawingFile));
                     using (Transaction tr = doc.Database.TransactionManager.StartTransaction())
                     {
                         var nod = (DBDictionary)tr.GetObject(doc.Database.NamedObjectsDictionaryId, OpenMode.ForWrite);
-                        nod.SetAt("HV", new AssetStyle { Name = "HV", ClassName = "HandValves", SymbolName = "HV" });
+                        nod.SetAt(style.Name, style);
                         tr.Commit();
                     }
 
@@ -66,13 +186,10 @@ namespace FenroNor.Tests.Part049
                     pages.SelectedTab = pages.TabPages.Cast<TabPage>().Single(p => p.Text == Manager.Instance.GNPO);
                     var controller = (GNPOController)Manager.Instance.GetControllerFromName(Manager.Instance.GNPO);
                     var acp = (ACPDatabase)controller.ActiveProjectPartModel.Database.ACPDatabase;
-                    PlantObjectId valve = acp.GetObjectsOfClassType("HandValves").Single();
 
-                    controller.ActiveProjectPartModel.PlaceObject(valve);
+                    controller.ActiveProjectPartModel.PlaceObject(pick(acp));
 
-                    placed = valves.Select("Tag = 'HV-1'");
-                    links = placed.Length == 1 ? dataLinks.FindAcPpObjectIds(placed[0].RowId).Count : 0;
-                    npos = acp.GetObjectsOfClassType("HandValves").Count;
+                    check(acp, pid);
                     palette.Hide();
                 }
                 finally
@@ -88,10 +205,6 @@ namespace FenroNor.Tests.Part049
             else if (!hadValue)
                 using (RegistryKey key = Registry.CurrentUser.OpenSubKey(firstStartKey, true))
                     key?.DeleteValue("FirstStartDone", false);
-
-            Assert.Single(placed);
-            Assert.Equal(1, links);
-            Assert.Equal(0, npos);
         }
     }
 }

@@ -35,6 +35,21 @@ namespace Autodesk.ProcessPower.DataObjects
             _tables[table.Name] = table;
         }
 
+        /// <summary>Removes the table (its rows with it) from the database; false when there is none of that name.</summary>
+        public bool Remove(string name)
+        {
+            PnPTable table = this[name];
+            if (table == null)
+            {
+                return false;
+            }
+
+            _tables.Remove(table.Name);
+            _database.DataSet.Tables.Remove(table.DataTable);
+            _database.RebuildIndex();
+            return true;
+        }
+
         internal void Reload()
         {
             _tables.Clear();

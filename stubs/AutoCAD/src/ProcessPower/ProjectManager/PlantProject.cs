@@ -61,6 +61,22 @@ namespace Autodesk.ProcessPower.ProjectManager
                     }
                     projectPart.Views.Add(dataView);
                 }
+                // Its acquisition rules (Name, Class, Column), each filled from a column of any related row (Table, TableColumn).
+                foreach (XElement rule in part.Elements("Rule"))
+                {
+                    projectPart.Rules.Add(new PnPPropertyAcquisitionRule
+                    {
+                        Name = (string)rule.Attribute("Name"),
+                        Classname = (string)rule.Attribute("Class"),
+                        ColumnName = (string)rule.Attribute("Column"),
+                        Operator = new PnPAnyRelatedTableColumn { TableName = (string)rule.Attribute("Table"), ColumnName = (string)rule.Attribute("TableColumn") },
+                    });
+                }
+            }
+            // The folders of the project's file groups (e.g. SpecSheets), as the settings hub (019) reads them: name, relativeDirectoryName.
+            foreach (XElement directory in root.Elements("ProjectPartDirectories").Elements())
+            {
+                ProjectPartDirectories[(string)directory.Attribute("name")] = new FileHelper(ProjectFolderPath, (string)directory.Attribute("relativeDirectoryName"));
             }
         }
 

@@ -84,6 +84,10 @@ namespace Autodesk.ProcessPower.ProjectManager
             return true;
         }
 
+        /// <summary>The class the next tool of that kind uses (see SetLastUsedClassName), or null.</summary>
+        internal static string GetLastUsedClassName(Autodesk.ProcessPower.PnIDGUIUtil.ClassType classType) =>
+            _lastUsedClassNames.TryGetValue(classType, out string className) ? className : null;
+
         public bool IsSpecDrivenProject() => _isSpecDriven;
 
         public void SetIsSpecDrivenProject(bool value) => _isSpecDriven = value;

@@ -1,0 +1,280 @@
+using System;
+using System.Collections.Generic;
+using System.Data.SQLite;
+using System.IO;
+using System.Linq;
+using System.Reflection;
+using Autodesk.AutoCAD.DatabaseServices;
+using Autodesk.AutoCAD.EditorInput;
+using Autodesk.AutoCAD.Geometry;
+using Autodesk.ProcessPower.DataObjects;
+using Autodesk.ProcessPower.PnP3dObjects;
+using FenroNor.ElriTor;
+using FenroNor.PlantProjectConfig;
+using FenroNor.PlantProjectConfig.Configs.SpecDrivenConfig;
+using FenroNor.PlantProjectConfig.Configs.SpecDrivenConfig.SpecDrivenLinkConfig;
+using FenroNor.PlantSpecDriven;
+using FenroNor.PlantSpecDriven.Tree;
+using FenroNor.Tests.Part017;
+using Xunit;
+using AcadApp = Autodesk.AutoCAD.ApplicationServices.Core.Application;
+
+namespace FenroNor.Tests.Part036
+{
+    /// <summary>
+    /// Job 2 behind the licence check: a P&amp;ID valve on a line, whose spec and catalog part
+    /// (part family, size record) are assigned, is placed as a 3D part in the open model drawing
+    /// with the palette's Place (the spec-driven link's PartPlacer, the host's part tool).
+    /// </summary>
+    [Collection("PlantApplication")]
+    public class PlacePartTests
+    {
+        private const string PartFamily = "3f1c0a52-7d1e-4c8e-9a41-0c6a5b2e8d11";
+        private const string SizeRecord = "b2d7e6a0-1c5f-4e3a-8f90-6d4c2a1b3e77";
+        private static int _valveRowId, _lineRowId;
+
+        private static IEnumerable<DevExpress.XtraTreeList.Nodes.TreeListNode> Nodes(DevExpress.XtraTreeList.Nodes.TreeListNodes nodes) => nodes.Cast<DevExpress.XtraTreeList.Nodes.TreeListNode>().SelectMany(n => new[] { n }.Concat(Nodes(n.Nodes)));
+
+        private static IEnumerable<System.Windows.Forms.Control> All(System.Windows.Forms.Control c) => new[] { c }.Concat(c.Controls.Cast<System.Windows.Forms.Control>().SelectMany(All));
+
+        private static PnPTable AddTable(PnPDatabase db, string name, string baseTable, params string[] columns)
+        {
+            var table = new PnPTable(name, db.Tables[baseTable], false);
+            db.Tables.Add(table);
+            foreach (string column in columns)
+            {
+                table.Columns.Add(new PnPColumn(column, typeof(string)));
+            }
+
+            return table;
+        }
+
+        /// <summary>
+        /// Adds to the project: the spec CS300 (its spec sheet, a valve of DN 100, and its catalog,
+        /// which the link configuration reads), a P&amp;ID valve on a line with that spec and
+        /// catalog part assigned, the Piping part's valve class, and the folder of the spec sheets.
+        /// </summary>
+        private static void AddSpecAndValve(string folder)
+        {
+            string specs = Path.Combine(folder, "Spec Sheets");
+            Directory.CreateDirectory(specs);
+            string project = File.ReadAllText(Path.Combine(folder, "Project.xml"));
+            File.WriteAllText(Path.Combine(folder, "Project.xml"), project.Replace("</Project>",
+                "<ProjectPartDirectories><ProjectPartDirectory name=\"SpecSheets\" relativeDirectoryName=\"Spec Sheets\" /></ProjectPartDirectories></Project>"));
+
+            var sheet = new PnPDatabase();
+            PnPTable sheetValves = AddTable(sheet, "Valve", PnPDatabase.PnPBase, "PartFamilyId", "NominalUnit", "PartFamilyLongDesc");
+            sheetValves.Columns.Add(new PnPColumn("NominalDiameter", typeof(double)));
+            PnPRow part = sheetValves.NewRow();
+            part[PnPDatabase.PnPGuid] = new Guid(SizeRecord);
+            sheetValves.Rows.Add(part);
+            part["PartFamilyId"] = PartFamily;
+            part["NominalDiameter"] = 100.0;
+            part["NominalUnit"] = "mm";
+            part["PartFamilyLongDesc"] = "GATE VALVE, FL RF, CL300";
+            sheet.SaveAs(Path.Combine(specs, "CS300.pspx"));
+
+            using (var connection = new SQLiteConnection("Data Source=" + Path.Combine(specs, "CS300.pspc")))
+            {
+                connection.Open();
+                foreach (string sql in new[]
+                {
+                    "create table PnPBase (PnPID integer primary key, PnPClassName text)",
+                    "create table EngineeringItems (PnPID integer primary key, PartFamilyId text, SizeRecordId text, NominalDiameter real, NominalUnit text, PartFamilyLongDesc text)",
+                    "create table Port (PnPID integer primary key, PortName text, NominalDiameter real, NominalUnit text, EndType text)",
+                    "insert into PnPBase values (1, 'Valve')",
+                    $"insert into EngineeringItems values (1, '{PartFamily}', '{SizeRecord}', 100, 'mm', 'GATE VALVE, FL RF, CL300')",
+                })
+                {
+                    new SQLiteCommand(sql, connection).ExecuteNonQuery();
+                }
+            }
+
+            var pid = PnPDatabase.Open(Path.Combine(folder, "ProcessPower.dcf"));
+            AddTable(pid, "InLineAssets", "EngineeringItems");
+            PnPTable valves = AddTable(pid, "HandValves", "InLineAssets", "Spec", "Size", "PartFamilyId", "SizeRecordId");
+            var lineValves = new PnPRelationshipType("LineInlineAsset");
+            lineValves.RoleTypes.Add(new PnPRoleType("Line", "PipeLines", RoleCardinality.One));
+            lineValves.RoleTypes.Add(new PnPRoleType("Asset", "EngineeringItems", RoleCardinality.Many));
+            pid.RelationshipTypes.Add(lineValves);
+            PnPRow line = pid.Tables["PipeLines"].NewRow();
+            pid.Tables["PipeLines"].Rows.Add(line);
+            line["Tag"] = "100-CS300-001";
+            PnPRow valve = valves.NewRow();
+            valves.Rows.Add(valve);
+            foreach (var value in new Dictionary<string, string> { ["Tag"] = "HV-101", ["Description"] = "Isolation valve", ["Spec"] = "CS300", ["Size"] = "100", ["PartFamilyId"] = PartFamily, ["SizeRecordId"] = SizeRecord })
+            {
+                valve[value.Key] = value.Value;
+            }
+
+            _valveRowId = valve.RowId;
+            _lineRowId = line.RowId;
+            lineValves.Relate(line.RowId, valve.RowId);
+            PnPTable groups = AddTable(pid, "PipeLineGroups", PnPDatabase.PnPBase, "Tag");
+            PnPRow group = groups.NewRow();
+            groups.Rows.Add(group);
+            group["Tag"] = "100";
+            var groupLines = new PnPRelationshipType("PipeLineGroupRelationship");
+            groupLines.RoleTypes.Add(new PnPRoleType("PipeLineGroup", "PipeLineGroups", RoleCardinality.One));
+            groupLines.RoleTypes.Add(new PnPRoleType("PipeLine", "PipeLines", RoleCardinality.Many));
+            pid.RelationshipTypes.Add(groupLines);
+            groupLines.Relate(group.RowId, line.RowId);
+            pid.Save();
+            pid.Dispose();
+
+            var piping = PnPDatabase.Open(Path.Combine(folder, "Piping.dcf"));
+            AddTable(piping, "PipeRunComponent", "EngineeringItems", "Spec", "PartFamilyId", "SizeRecordId", "PartFamilyLongDesc");
+            AddTable(piping, "Valve", "PipeRunComponent");
+            var connections = new PnPRelationshipType("P3dPartConnection");
+            connections.RoleTypes.Add(new PnPRoleType("Part1", PnPDatabase.PnPBase, RoleCardinality.Many));
+            connections.RoleTypes.Add(new PnPRoleType("Part2", PnPDatabase.PnPBase, RoleCardinality.Many));
+            piping.RelationshipTypes.Add(connections);
+            piping.Save();
+            piping.Dispose();
+        }
+
+        /// <summary>
+        /// The spec-driven configuration of the P&amp;ID hand valves: its catalog is the spec's, the
+        /// spec is read from the valve's Spec, the part found by its Size, its part family and size
+        /// record are the keys of the assigned part, and the placed part gets the valve's Tag and
+        /// Description and its PnPID in PIDPnPID.
+        /// </summary>
+        private static void AddValveConfiguration(string folder)
+        {
+            SettingsManager.Instance.OpenZipFile();
+            try
+            {
+                var config = SpecDrivenLinkConfiguration.CreateNew();
+                config.Name = "Hand valves";
+                config.DataSourceSettings.DataSourceType = FenroNor.ElriTor.ExternalData.DataSourceType.SQLite;
+                config.DataSourceSettings.DataSourceFileNameInternal = Path.Combine(folder, "Spec Sheets", "CS300.pspc");
+                config.ClassSelectedSettings.ClassNames = new List<string> { "HandValves" };
+                config.ExternalTableSettings.ExternalTableName = "EngineeringItems";
+                config.LinkedFieldsSettings.SpecColumn = "Spec";
+                config.LinkedFieldsSettings.ClassSpecColumns = new List<LinkedColumnInfo> { new LinkedColumnInfo { ClassColumn = "Size", ExternalColumn = "NominalDiameter" } };
+                config.MappedColumns.Add(new MappedColumnInfo { ClassColumn = "PartFamilyId", ExternalColumn = "PartFamilyId", IsKey = true });
+                config.MappedColumns.Add(new MappedColumnInfo { ClassColumn = "SizeRecordId", ExternalColumn = "SizeRecordId", IsKey = true });
+                config.AssignCatalogSettings.PartFamilyClassProperty = "PartFamilyId";
+                config.AssignCatalogSettings.PartFamilySpecProperty = "PartFamilyId";
+                config.OpposingFlangesSettings.AutoPipeEnabled = false;
+                config.PID3DRelationshipsSettings.P3D_PIDPnPIDProperty = "PIDPnPID";
+                config.PID3DRelationshipsSettings.PIDToP3DPropertiesMap = new List<ClassPropertiesMap>
+                {
+                    new ClassPropertiesMap
+                    {
+                        PIDClass = "HandValves",
+                        P3DClass = "Valve",
+                        MappedProperties = new List<PropertyPair>
+                        {
+                            new PropertyPair { PIDProperty = "Tag", P3DProperty = "Tag", MapProperty = true },
+                            new PropertyPair { PIDProperty = "Description", P3DProperty = "Description", MapProperty = true },
+                        },
+                    },
+                };
+                string file = config.Save();
+                SettingsManager.Instance.SpecDrivenLinkConfigurationCollection.Add(file.Replace('\\', '/'), true);
+                SettingsManager.Instance.SpecDrivenLinkConfigurationCollection.Save(true);
+            }
+            finally
+            {
+                SettingsManager.Instance.CloseZipFile();
+            }
+        }
+
+        /// <summary>Draws the line and the valve in the P&amp;ID drawing (symbols linked to their rows), then opens the model drawing, which becomes the active one.</summary>
+        private static void DrawValveAndOpenModel(ProjectManager pm)
+        {
+            var pidPart = pm.PidProjectPartManager;
+            var pidDrawing = pidPart.Project.GetPnPDrawingFiles().Single();
+            var pidDocument = AcadApp.DocumentManager.Open(pidDrawing.AbsoluteFileName, false);
+            using (var tr = pidDocument.Database.TransactionManager.StartTransaction())
+            {
+                var space = (BlockTableRecord)tr.GetObject(pidDocument.Database.CurrentSpaceId, OpenMode.ForWrite);
+                foreach (int rowId in new[] { _lineRowId, _valveRowId })
+                {
+                    var symbol = new Autodesk.ProcessPower.PnIDObjects.Asset();
+                    space.AppendEntity(symbol);
+                    tr.AddNewlyCreatedDBObject(symbol, true);
+                    pidPart.DataLinksManager.Link(symbol.ObjectId, rowId, pidDrawing.Id);
+                }
+
+                tr.Commit();
+            }
+
+            AcadApp.DocumentManager.Open(pm.PipingProjectPartManager.Project.GetPnPDrawingFiles().Single().AbsoluteFileName, false);
+        }
+
+        [Fact]
+        public void APidValveIsPlacedFromThePaletteAsA3dPartWithItsLinkedProperties()
+        {
+            string folder = PsdTestProject.Create();
+            AddSpecAndValve(folder);
+            TextReader previousInput = Editor.Input;
+            Dictionary<string, string> placed = null;
+            string pidPnPId = null;
+            Point3d? placedAt = null;
+            try
+            {
+                WinFormsThread.Run(() =>
+                {
+                    ProjectManager pm = PsdTestProject.Open(folder, () => AddValveConfiguration(folder));
+                    try
+                    {
+                        DrawValveAndOpenModel(pm);
+
+                        // In the palette's tree (P&ID, the drawing, its line group, the line) the
+                        // valve is selected and Place is clicked; the host asks for the insertion point.
+                        Manager.HidePalette();
+                        new PlantSpecDrivenCommands().PelberaPSDPaletteCommand();
+                        var tree = System.Windows.Forms.Application.OpenForms.Cast<System.Windows.Forms.Form>().Where(f => f.Visible).SelectMany(All).OfType<DevExpress.XtraTreeList.TreeList>().Single();
+                        for (int depth = 0; depth < 4; depth++)
+                        {
+                            Nodes(tree.Nodes).ToList().ForEach(n => n.Expanded = true);
+                        }
+
+                        tree.FocusedNode = Nodes(tree.Nodes).Single(n => n.Tag is InlineObjectDataNode node && node.PlantObjectId.RowId == _valveRowId);
+                        var place = (System.Windows.Forms.ToolStripMenuItem)typeof(TreeUserControl).GetField("_placeToolStripMenuItem", BindingFlags.Instance | BindingFlags.NonPublic)
+                            .GetValue(All(tree.FindForm()).OfType<TreeUserControl>().Single());
+                        Editor.Input = new StringReader("1200,350,0\n");
+                        place.PerformClick();
+
+                        // Placing runs from the message queue, as after the click in the host.
+                        for (int i = 0; i < 20; i++)
+                        {
+                            System.Windows.Forms.Application.DoEvents();
+                            System.Threading.Thread.Sleep(50);
+                        }
+
+                        Manager.HidePalette();
+                        pidPnPId = PSDUtils.FormatPnPID(new PlantObjectId(_valveRowId, PlantObjectType.Placed), pm.PidProjectPartManager);
+                        PnPRow row = pm.PipingProjectPartManager.PnPDatabase.Tables["Valve"].Select().SingleOrDefault();
+                        if (row != null)
+                        {
+                            placed = new[] { "Tag", "Description", "PIDPnPID", "SizeRecordId" }.ToDictionary(c => c, c => Convert.ToString(row[c]));
+                            ObjectId partId = pm.PipingProjectPartManager.DataLinksManager.RowIdToObjectId(row.RowId);
+                            using (var tr = partId.Database.TransactionManager.StartTransaction())
+                            {
+                                placedAt = ((Part)tr.GetObject(partId, OpenMode.ForRead)).Position;
+                            }
+                        }
+                    }
+                    finally
+                    {
+                        PsdTestProject.Close();
+                    }
+                }, top => top.Close(), 20000);
+            }
+            finally
+            {
+                Editor.Input = previousInput;
+            }
+
+            Assert.NotNull(placed);
+            Assert.Equal(new Point3d(1200, 350, 0), placedAt);
+            Assert.Equal("HV-101", placed["Tag"]);
+            Assert.Equal("Isolation valve", placed["Description"]);
+            Assert.Equal(pidPnPId, placed["PIDPnPID"]);
+            Assert.Equal(SizeRecord, placed["SizeRecordId"]);
+        }
+    }
+}
