@@ -953,17 +953,108 @@ namespace FenroNor.AcPlant.ACP
 
         #endregion the data manager's edits (_Xml)
 
+        #region the changes of a drawing
+
+        /// <summary>Keeps the pending changes of the drawing's not placed objects (<see cref="DrawingRowIds"/>), as saving the drawing keeps those of its placed objects.</summary>
+        public void AcceptChanges(string dwgGuid) => _pnpDatabase.AcceptChanges(DrawingRowIds(dwgGuid));
+
+        /// <summary>Drops the pending changes of the drawing's not placed objects (<see cref="DrawingRowIds"/>), as closing the drawing unsaved drops those of its placed objects.</summary>
+        public void RejectChanges(string dwgGuid)
+        {
+            _pnpDatabase.RejectChanges(DrawingRowIds(dwgGuid));
+            RefreshCachedData();
+        }
+
+        /// <summary>
+        /// The rows of the drawing's not placed objects: those linked to the drawing here and those that its
+        /// placed objects (the part's rows linked to objects of the drawing) own, down the owned tree; with
+        /// their drawing links and stored acquisition modes.
+        /// </summary>
+        private PnPRowIdArray DrawingRowIds(string dwgGuid)
+        {
+            var objects = new List<PlantObjectId>(GetObjectsInDrawing(dwgGuid));
+            var seen = new HashSet<long>(objects.Select(o => o.RowId));
+            Autodesk.ProcessPower.DataLinks.DataLinksManager dlm = _mainDb == null ? null
+                : Project.ProjectUtils.GetCurrentProjectPart(_mainDb.PartType.AsProjectPart())?.DataLinksManager;
+            int dwgId = dlm == null || string.IsNullOrEmpty(dwgGuid) ? -1 : dlm.GetDrawingId(dwgGuid);
+            if (dwgId >= 0)
+            {
+                foreach (int rowId in dlm.SelectAcPpRowIds(dwgId, PnPDatabase.PnPBase))
+                {
+                    objects.AddRange(OwnedTree(RowIdToPlantObjectId(-rowId), seen));
+                }
+            }
+
+            var rowIds = new PnPRowIdArray(objects.Select(o => (int)o.RowId));
+            foreach (PnPRow dependent in new[] { "PnPDataLinks", AcquisitionModesTable }.SelectMany(t => objects.SelectMany(o => _pnpDatabase.Tables[t]?.Select("RowId = " + o.RowId) ?? new PnPRow[0])))
+            {
+                rowIds.AddLast(dependent.RowId);
+            }
+
+            return rowIds;
+        }
+
+        /// <summary>The not placed objects that the object owns, and those they own, each once.</summary>
+        private IEnumerable<PlantObjectId> OwnedTree(PlantObjectId ownerId, HashSet<long> seen)
+        {
+            foreach (PlantObjectId owned in ownerId.IsValid ? GetOwnedObjects(ownerId, true) : new List<PlantObjectId>())
+            {
+                if (seen.Add(owned.RowId))
+                {
+                    yield return owned;
+                    foreach (PlantObjectId below in OwnedTree(owned, seen))
+                    {
+                        yield return below;
+                    }
+                }
+            }
+        }
+
+        /// <summary>Whether the ACP database holds the drawing (a PnPDrawings row with its Guid), to which its not placed objects are linked.</summary>
+        public bool IsDrawingImported(string dwgGuid) => DrawingRow(dwgGuid) != null;
+
+        /// <summary>
+        /// Brings the ACP database's row of the drawing in step with the part's (PnPDrawings): the values of the columns
+        /// both have are copied, and a drawing the ACP database does not hold yet is added. A drawing the part no longer
+        /// has stays as it is: the caller removes its not placed objects.
+        /// </summary>
+        public void SyncDrawing(string dwgGuid)
+        {
+            PnPTable partDrawings = _mainDb?.PnPDatabase?.Tables["PnPDrawings"];
+            PnPTable drawings = _pnpDatabase.Tables["PnPDrawings"];
+            PnPRow source = string.IsNullOrEmpty(dwgGuid) ? null : partDrawings?.Select(DrawingFilter(dwgGuid)).FirstOrDefault();
+            if (source == null || drawings == null)
+            {
+                return;
+            }
+
+            PnPRow row = DrawingRow(dwgGuid);
+            if (row == null)
+            {
+                row = drawings.NewRow();
+                row["PnPDrawingGuid"] = dwgGuid;
+                drawings.Rows.Add(row);
+            }
+
+            foreach (PnPColumn column in partDrawings.AllColumns.Where(c => !c.IsSystem && drawings.AllColumns.Contains(c.Name)))
+            {
+                row[column.Name] = source[column.Name];
+            }
+
+            _pnpDatabase.AcceptChanges(new PnPRowIdArray(new[] { row.RowId }));
+        }
+
+        private PnPRow DrawingRow(string dwgGuid) => string.IsNullOrEmpty(dwgGuid) ? null : _pnpDatabase.Tables["PnPDrawings"]?.Select(DrawingFilter(dwgGuid)).FirstOrDefault();
+
+        #endregion the changes of a drawing
+
         #region not written yet
 
         private static NotSupportedException NotWritten(string member) =>
             new NotSupportedException("ACPDatabase." + member + " is not written yet in this build.");
 
         public void RejectChanges() => throw NotWritten(nameof(RejectChanges));
-        public void AcceptChanges(string dwgGuid) => throw NotWritten(nameof(AcceptChanges));
-        public void RejectChanges(string dwgGuid) => throw NotWritten(nameof(RejectChanges));
         public Dictionary<string, PlantObjectId> GetObjectsRegistryTags() => throw NotWritten(nameof(GetObjectsRegistryTags));
-        public void SyncDrawing(string dwgGuid) => throw NotWritten(nameof(SyncDrawing));
-        public bool IsDrawingImported(string dwgGuid) => throw NotWritten(nameof(IsDrawingImported));
         public void AttachDatabase(string partName, IDatabase_ db) => throw NotWritten(nameof(AttachDatabase));
 
         #endregion not written yet

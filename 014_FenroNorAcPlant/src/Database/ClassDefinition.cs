@@ -158,6 +158,13 @@ namespace FenroNor.AcPlant.Database
             set => _table.SetTableAttribute("SupportedStandards", value.ToString(), "UInt32");
         }
 
+        /// <summary>
+        /// Whether the class is for the standard: <see cref="SupportedStandards"/> holds one bit a
+        /// standard, bit n for the <see cref="StandardType"/> of value n (Unknown 1, DIN 2, ISA 4,
+        /// ISO 8, JIS 16, PIP 32).
+        /// </summary>
+        public bool IsStandardSupported(StandardType stdType) => (SupportedStandards & (1u << (int)stdType)) != 0;
+
         /// <summary>True when the class has no annotation style of its own and takes its base class's.</summary>
         public bool IsAnnotationStyleInherited => IsInherited("AnnotationStyleName");
 
@@ -273,7 +280,6 @@ namespace FenroNor.AcPlant.Database
 
         public bool IsAbstract => throw NotWritten(nameof(IsAbstract));
         public Guid Identifier { get => throw NotWritten(nameof(Identifier)); set => throw NotWritten(nameof(Identifier)); }
-        public bool IsStandardSupported(StandardType stdType) => throw NotWritten(nameof(IsStandardSupported));
         public bool IsBaseHidden { get => throw NotWritten(nameof(IsBaseHidden)); set => throw NotWritten(nameof(IsBaseHidden)); }
         public bool IsChildHidden => throw NotWritten(nameof(IsChildHidden));
         public bool IsClassVisibleInTree { get => throw NotWritten(nameof(IsClassVisibleInTree)); set => throw NotWritten(nameof(IsClassVisibleInTree)); }

@@ -41,12 +41,13 @@ namespace FenroNor.AcPlant.Database
         /// <summary>
         /// The database of the part whose name is <paramref name="tablePrefix"/> (see
         /// <see cref="PlantUtils.GetPartName"/>), with the current project's standard and the given
-        /// localization manager.
+        /// localization manager; the P&amp;ID tag formats are those of the current project.
         /// </summary>
         public PlantDatabase(PnPDatabase pnpDatabase, IProjectLocalizationManager localizationManager, string tablePrefix)
             : this(pnpDatabase, PlantUtils.GetStandardTypeFromString(ProjectUtils.GetCurrentPlantProject()?.Standard), null, PlantUtils.GetPartTypeFromName(tablePrefix))
         {
             ProjectLocalizationManager = localizationManager;
+            AssemblePIDTagFormatsFilePath(PlantProject_.ProjectFolderPath);
         }
 
         /// <summary>
@@ -356,6 +357,29 @@ namespace FenroNor.AcPlant.Database
 
         public bool IsHandValvesClass(string className) => AreClassesRelated("HandValves", className);
 
+        /// <summary>
+        /// The body types a control valve of the project can have (class names), as the body and
+        /// actuator selection lists them: the classes derived from HandValves whose class is for the
+        /// project's standard, and the classes derived from those.
+        /// </summary>
+        public StringCollection GetControlValveBodyTypes()
+        {
+            var result = new StringCollection();
+            IEnumerable<IClassDefinition> bodyTypes = GetClassDefinition("HandValves")?.GetDerivedClasses().Where(c => c.IsStandardSupported(ProjectStandard))
+                ?? Enumerable.Empty<IClassDefinition>();
+            for (var pending = new Queue<IClassDefinition>(bodyTypes); pending.Count > 0;)
+            {
+                IClassDefinition bodyType = pending.Dequeue();
+                result.Add(bodyType.Name);
+                foreach (IClassDefinition derived in bodyType.GetDerivedClasses())
+                {
+                    pending.Enqueue(derived);
+                }
+            }
+
+            return result;
+        }
+
         /// <summary>The rows of the class with a value in the column, as text by row id.</summary>
         public Dictionary<int, string> GetNonEmptyColumnValuesByRowId(string tableName, string propertyName)
         {
@@ -423,6 +447,20 @@ namespace FenroNor.AcPlant.Database
             }
 
             return result;
+        }
+
+        /// <summary>The numbers of the drawings the object is on (the Number of their PnPDrawings rows; null for a drawing without one); those of the ACP database for a not placed object.</summary>
+        public List<string> GetObjectDrawingNumbers(PlantObjectId objId)
+        {
+            if (objId.IsNotPlaced)
+            {
+                ACPDatabase acp = ACPDatabaseInternal;
+                return acp == null ? new List<string>() : acp.GetObjectDrawingGuids(objId).Cast<string>().Select(acp.GetDrawingNumber).ToList();
+            }
+
+            bool hasNumbers = PnPDatabase.Tables[PnP3dDatabase.PnPDrawings]?.Columns.Contains("Number") ?? false;
+            return GetObjectDrawingIds(objId).Select(PnPDatabase.GetRow).Where(row => row != null)
+                .Select(row => !hasNumbers || row["Number"] == DBNull.Value ? null : Convert.ToString(row["Number"])).ToList();
         }
 
         /// <summary>When the part's data file was last written.</summary>
@@ -980,8 +1018,6 @@ namespace FenroNor.AcPlant.Database
             new NotSupportedException("PlantDatabase." + member + " is not written yet in this build.");
 
         public PIDStyleDefinitions PIDStyleDefinitions => throw NotWritten(nameof(PIDStyleDefinitions));
-        public List<string> GetObjectDrawingNumbers(PlantObjectId objId) => throw NotWritten(nameof(GetObjectDrawingNumbers));
-        public StringCollection GetControlValveBodyTypes() => throw NotWritten(nameof(GetControlValveBodyTypes));
         public long GetObjectIdByLegacyGuid(string petGuid) => throw NotWritten(nameof(GetObjectIdByLegacyGuid));
         public AcquisitionMode GetAcquisitionMode_Xml(PlantObjectId plantObjId, string propertyName) => throw NotWritten(nameof(GetAcquisitionMode_Xml));
         public void SetAcquisitionMode_Xml(PlantObjectId plantObjId, string propertyName, AcquisitionMode newAcquisitionMode) => throw NotWritten(nameof(SetAcquisitionMode_Xml));

@@ -76,6 +76,19 @@ namespace AcadHost
                 }
             }
 
+            // Quitting closes the open drawings without saving them.
+            foreach (Document open in CoreApplication.DocumentManager.Cast<Document>().ToList())
+            {
+                try
+                {
+                    open.CloseAndDiscard();
+                }
+                catch (Exception ex)
+                {
+                    _output.WriteLine("Close of " + open.Name + " failed: " + ex.Message);
+                }
+            }
+
             CoreApplication.RaiseQuit();
             PlantApplication.CloseProject();
             foreach (LoadedPlugin plugin in _plugins)
@@ -171,6 +184,9 @@ namespace AcadHost
                     return true;
                 case "REGEN":
                     return true;
+                case Autodesk.ProcessPower.PnP3dObjects.PipeRouter.CommandName:
+                    RunPipeAdd(document, name);
+                    return true;
             }
 
             LoadedPlugin plugin = _plugins.FirstOrDefault(p => p.Commands.ContainsKey(name));
@@ -202,6 +218,29 @@ namespace AcadHost
             ModelessWindows.Wait();
             CoreApplication.RaiseIdle();
             return true;
+        }
+
+        /// <summary>Runs the Plant add-on's pipe routing command in the document, between its command events.</summary>
+        private void RunPipeAdd(Document document, string name)
+        {
+            if (document == null)
+            {
+                return;
+            }
+
+            bool failed = false;
+            document.RaiseCommandWillStart(name);
+            try
+            {
+                Autodesk.ProcessPower.PnP3dObjects.PipeRouter.PlantPipeAdd(document);
+            }
+            catch (Exception ex)
+            {
+                failed = true;
+                _output.WriteLine("Command " + name + " failed: " + ex.Message);
+            }
+
+            document.RaiseCommandEnded(name, failed);
         }
 
         /// <summary>Opens the Plant project of the folder (its Project.xml) as the current project.</summary>

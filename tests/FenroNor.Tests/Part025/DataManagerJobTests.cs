@@ -238,9 +238,19 @@ namespace FenroNor.Tests.Part025
                     TreeList classes = WinFormsThread.Find<TreeList>(top).Single();
                     TreeListNode[] nodes = All(classes.Nodes).ToArray();
                     OfferedClasses.AddRange(nodes.Select(n => (string)n[0]));
-                    classes.Selection.Set(nodes.First(n => (string)n[0] == "HandValves"));
+                    classes.Selection.Set(nodes.First(n => (string)n[0] == ClassToAdd));
                     var addAndClose = (Button)top.GetType().GetField("_btnAddAndClose", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance).GetValue(top);
                     top.BeginInvoke(new Action(addAndClose.PerformClick));
+                    return;
+                }
+
+                if (top is BodyActuatorSelectionForm)
+                {
+                    // A control valve's body and actuator: the user takes those focused at opening (the first offered).
+                    foreach (string tree in new[] { "m_bodyTreeList", "m_actuatorTreeList" })
+                        OfferedClasses.Add(string.Join(">", All(((TreeList)top.GetType().GetField(tree, System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance).GetValue(top)).Nodes).Select(n => (string)n[0])));
+                    var ok = (Button)top.GetType().GetField("m_okBtn", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance).GetValue(top);
+                    top.BeginInvoke(new Action(ok.PerformClick));
                     return;
                 }
 
@@ -390,6 +400,68 @@ namespace FenroNor.Tests.Part025
             });
         }
 
+        /// <summary>Adds a class of that name, derived from <paramref name="baseClass"/>, for the standards given (SupportedStandards: bit n for StandardType n).</summary>
+        private static PnPTable AddClass(PnPDatabase db, string name, string baseClass, params StandardType[] standards)
+        {
+            PnPTable table = AddTable(db, name, db.Tables[baseClass]);
+            if (standards.Length > 0)
+                table.SetTableAttribute("SupportedStandards", standards.Aggregate(0u, (bits, s) => bits | 1u << (int)s).ToString(), "UInt32");
+            return table;
+        }
+
+        [Fact]
+        public void AddsAControlValveWithTheBodyAndActuatorOfTheProjectsStandard()
+        {
+            RunBehindTheLicenceCheck(project =>
+            {
+                ProjectPartManager pid = project.ActivePart;
+                OfferedClasses.Clear();
+                ClassToAdd = "ControlValve";
+                try
+                {
+                    // Through the add dialog, as the program's menu opens it; a control valve asks for its body and actuator.
+                    NPOUtils.LaunchAddNPODialog(pid, PlantObjectId.Null, false);
+                }
+                finally
+                {
+                    ClassToAdd = "HandValves";
+                }
+
+                // The project is an ISO one: the DIN-only valve and actuator are not offered.
+                Assert.Equal(new[] { "EngineeringItems>InLineAssets>HandValves>GateValve", "NonEngineeringItems>Actuators>Diaphragm" }, OfferedClasses.Skip(OfferedClasses.Count - 2));
+                PlantObjectId valve = Assert.Single(pid.Database.ACPDatabase.GetObjectsOfClassType("ControlValve", (object)null));
+                Assert.Equal(new[] { "Diaphragm", "GateValve" }, pid.Database.ACPDatabase.GetOwnedObjects(valve, false).Select(pid.Database.GetObjectClassName).OrderBy(n => n));
+            }, folder =>
+            {
+                // Hand valves below in-line assets, control valves beside them, actuators below non-engineering items, in the part and the ACP database.
+                string file = Path.Combine(folder, "ProcessPower.dcf");
+                PnPDatabase pid = PnPDatabase.Open(file);
+                pid.Tables.Remove("HandValves");
+                AddClass(pid, "InLineAssets", "EngineeringItems");
+                AddTable(pid, "HandValves", pid.Tables["InLineAssets"], "Size", typeof(string)).SetTableAttribute("GraphicalStyleName", "HV", "String");
+                AddClass(pid, "GateValve", "HandValves", StandardType.ISO, StandardType.ISA);
+                AddClass(pid, "BallValve", "HandValves", StandardType.DIN);
+                AddClass(pid, "ControlValve", "InLineAssets");
+                AddClass(pid, "NonEngineeringItems", PnPDatabase.PnPBase);
+                AddClass(pid, "Actuators", "NonEngineeringItems");
+                AddClass(pid, "Diaphragm", "Actuators", StandardType.ISO);
+                AddClass(pid, "Motor", "Actuators", StandardType.DIN);
+                pid.SaveAs(file);
+
+                file = Path.Combine(folder, "ACPlantTools", PlantDatabase.ACPProcessPowerFileName);
+                PnPDatabase acp = PnPDatabase.Open(file);
+                AddClass(acp, "GateValve", "HandValves");
+                AddClass(acp, "ControlValve", "EngineeringItems");
+                AddClass(acp, "NonEngineeringItems", PnPDatabase.PnPBase);
+                AddClass(acp, "Actuators", "NonEngineeringItems");
+                AddClass(acp, "Diaphragm", "Actuators");
+                PnPTable relTypes = acp.Tables["ACPRelationshipTypes"];
+                AddRow(relTypes, "Owner", "ControlValve", "Owned", "HandValves");
+                AddRow(relTypes, "Owner", "ControlValve", "Owned", "Actuators");
+                acp.SaveAs(file);
+            });
+        }
+
         [Fact]
         public void CreatesTheACPDatabaseWhenTheFirstNotPlacedObjectIsAdded()
         {
@@ -460,6 +532,9 @@ namespace FenroNor.Tests.Part025
 
         /// <summary>The classes the add dialog offered (its tree's nodes, in order).</summary>
         private static readonly System.Collections.Generic.List<string> OfferedClasses = new System.Collections.Generic.List<string>();
+
+        /// <summary>The class the user picks in the add dialog.</summary>
+        private static string ClassToAdd = "HandValves";
 
         /// <summary>The values of the selection lists the assign-tag form offered.</summary>
         private static readonly System.Collections.Generic.List<string> PickListValues = new System.Collections.Generic.List<string>();

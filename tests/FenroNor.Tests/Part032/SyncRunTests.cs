@@ -193,6 +193,41 @@ namespace FenroNor.Tests.Part032
         }
 
         [Fact]
+        public void SynchronizeKeepsAValveClassThatIsAControlValveBodyTypeOfTheTarget()
+        {
+            string source = CreateProject("Source", new string[0], new string[0]);
+            string target = CreateProject("Target", new string[0], new string[0]);
+            // The target is an ISO project.
+            File.WriteAllText(target, File.ReadAllText(target).Replace("Standard=\"ISO\"", "Standard=\"eISO_Standard\""));
+            foreach (string project in new[] { source, target })
+            {
+                AddClass(project, "EngineeringItems", PnPDatabase.PnPBase, "Tag");
+                AddClass(project, "InLineAssets", "EngineeringItems");
+                AddClass(project, "HandValves", "InLineAssets");
+            }
+            // Only the target has these valves: one for ISO (and ISA), a body type of the target's control valves; one for DIN only.
+            AddClass(target, "GateValve", "HandValves");
+            AddClass(target, "BallValve", "HandValves");
+            string file = Path.Combine(Path.GetDirectoryName(target), "ProcessPower.dcf");
+            PnPDatabase db = PnPDatabase.Open(file);
+            db.Tables["GateValve"].SetTableAttribute("SupportedStandards", ((1u << (int)FenroNor.ElriTor.StandardType.ISO) | (1u << (int)FenroNor.ElriTor.StandardType.ISA)).ToString(), "UInt32");
+            db.Tables["BallValve"].SetTableAttribute("SupportedStandards", (1u << (int)FenroNor.ElriTor.StandardType.DIN).ToString(), "UInt32");
+            db.SaveAs(file);
+            var config = SyncConfiguration.CreateNewSyncConfig(TestPaths.NewTempDir("pscf032_"));
+            config.PidClasses.Classes.AddMissingItems = config.PidClasses.Classes.RemoveItemsNotInSource = true;
+            config.ToXmlFile();
+            SyncManager manager = CreateSyncManager(config.FullFileName, source, target);
+            manager.Presync();
+
+            ProjectSyncResult result = Assert.Single(Synchronize(manager));
+
+            Assert.Equal(SyncResultType.Success, result.ResultType);
+            PnPDatabase classes = PnPDatabase.Open(file);
+            Assert.True(classes.Tables.Contains("GateValve"));
+            Assert.False(classes.Tables.Contains("BallValve"));
+        }
+
+        [Fact]
         public void ATargetThatCannotBeLoadedIsReportedAndTheOthersStillSynchronise()
         {
             string source = CreateProject("Source", new[] { "Site/Area", "Site/Unit" }, new string[0]);

@@ -24,13 +24,15 @@ namespace FenroNor.Tests.Part036
     /// <summary>
     /// Job 2 behind the licence check: a P&amp;ID valve on a line, whose spec and catalog part
     /// (part family, size record) are assigned, is placed as a 3D part in the open model drawing
-    /// with the palette's Place (the spec-driven link's PartPlacer, the host's part tool).
+    /// with the palette's Place (the spec-driven link's PartPlacer, the host's part tool); the
+    /// line is routed as a 3D pipe (PipePlacer, the host's pipe routing command).
     /// </summary>
     [Collection("PlantApplication")]
     public class PlacePartTests
     {
         private const string PartFamily = "3f1c0a52-7d1e-4c8e-9a41-0c6a5b2e8d11";
         private const string SizeRecord = "b2d7e6a0-1c5f-4e3a-8f90-6d4c2a1b3e77";
+        private const string PipeSizeRecord = "5e0c2b7a-9d43-4f1e-8b6a-2c7d9e1f4a30";
         private static int _valveRowId, _lineRowId;
 
         private static IEnumerable<DevExpress.XtraTreeList.Nodes.TreeListNode> Nodes(DevExpress.XtraTreeList.Nodes.TreeListNodes nodes) => nodes.Cast<DevExpress.XtraTreeList.Nodes.TreeListNode>().SelectMany(n => new[] { n }.Concat(Nodes(n.Nodes)));
@@ -50,9 +52,10 @@ namespace FenroNor.Tests.Part036
         }
 
         /// <summary>
-        /// Adds to the project: the spec CS300 (its spec sheet, a valve of DN 100, and its catalog,
-        /// which the link configuration reads), a P&amp;ID valve on a line with that spec and
-        /// catalog part assigned, the Piping part's valve class, and the folder of the spec sheets.
+        /// Adds to the project: the spec CS300 (its spec sheet, a valve and a pipe of DN 100, and its
+        /// catalog, which the link configuration reads), a P&amp;ID valve on a line of that spec and
+        /// size with the catalog part assigned, the Piping part's valve and piping classes, and the
+        /// folder of the spec sheets.
         /// </summary>
         private static void AddSpecAndValve(string folder)
         {
@@ -72,6 +75,14 @@ namespace FenroNor.Tests.Part036
             part["NominalDiameter"] = 100.0;
             part["NominalUnit"] = "mm";
             part["PartFamilyLongDesc"] = "GATE VALVE, FL RF, CL300";
+            PnPTable sheetPipes = AddTable(sheet, "Pipe", PnPDatabase.PnPBase, "NominalUnit", "PartFamilyLongDesc");
+            sheetPipes.Columns.Add(new PnPColumn("NominalDiameter", typeof(double)));
+            PnPRow pipe = sheetPipes.NewRow();
+            pipe[PnPDatabase.PnPGuid] = new Guid(PipeSizeRecord);
+            sheetPipes.Rows.Add(pipe);
+            pipe["NominalDiameter"] = 100.0;
+            pipe["NominalUnit"] = "mm";
+            pipe["PartFamilyLongDesc"] = "PIPE, SMLS, PE, ASME B36.10";
             sheet.SaveAs(Path.Combine(specs, "CS300.pspx"));
 
             using (var connection = new SQLiteConnection("Data Source=" + Path.Combine(specs, "CS300.pspc")))
@@ -97,9 +108,13 @@ namespace FenroNor.Tests.Part036
             lineValves.RoleTypes.Add(new PnPRoleType("Line", "PipeLines", RoleCardinality.One));
             lineValves.RoleTypes.Add(new PnPRoleType("Asset", "EngineeringItems", RoleCardinality.Many));
             pid.RelationshipTypes.Add(lineValves);
+            pid.Tables["PipeLines"].Columns.Add(new PnPColumn("Spec", typeof(string)));
+            pid.Tables["PipeLines"].Columns.Add(new PnPColumn("Size", typeof(string)));
             PnPRow line = pid.Tables["PipeLines"].NewRow();
             pid.Tables["PipeLines"].Rows.Add(line);
             line["Tag"] = "100-CS300-001";
+            line["Spec"] = "CS300";
+            line["Size"] = "100";
             PnPRow valve = valves.NewRow();
             valves.Rows.Add(valve);
             foreach (var value in new Dictionary<string, string> { ["Tag"] = "HV-101", ["Description"] = "Isolation valve", ["Spec"] = "CS300", ["Size"] = "100", ["PartFamilyId"] = PartFamily, ["SizeRecordId"] = SizeRecord })
@@ -125,6 +140,18 @@ namespace FenroNor.Tests.Part036
             var piping = PnPDatabase.Open(Path.Combine(folder, "Piping.dcf"));
             AddTable(piping, "PipeRunComponent", "EngineeringItems", "Spec", "PartFamilyId", "SizeRecordId", "PartFamilyLongDesc");
             AddTable(piping, "Valve", "PipeRunComponent");
+            foreach (string fitting in new[] { "Elbow", "Reducer", "SingleBranchFitting" })
+            {
+                AddTable(piping, fitting, "PipeRunComponent");
+            }
+
+            foreach (string column in new[] { "Spec", "SizeRecordId", "NominalUnit", "PartFamilyLongDesc" })
+            {
+                piping.Tables["Pipe"].Columns.Add(new PnPColumn(column, typeof(string)));
+            }
+
+            piping.Tables["Pipe"].Columns.Add(new PnPColumn("NominalDiameter", typeof(double)));
+            piping.Tables["Pipe"].Columns.Add(new PnPColumn("Length", typeof(double)));
             var connections = new PnPRelationshipType("P3dPartConnection");
             connections.RoleTypes.Add(new PnPRoleType("Part1", PnPDatabase.PnPBase, RoleCardinality.Many));
             connections.RoleTypes.Add(new PnPRoleType("Part2", PnPDatabase.PnPBase, RoleCardinality.Many));
@@ -137,7 +164,7 @@ namespace FenroNor.Tests.Part036
         /// The spec-driven configuration of the P&amp;ID hand valves: its catalog is the spec's, the
         /// spec is read from the valve's Spec, the part found by its Size, its part family and size
         /// record are the keys of the assigned part, and the placed part gets the valve's Tag and
-        /// Description and its PnPID in PIDPnPID.
+        /// Description and its PnPID in PIDPnPID; a pipe routed for a line gets the line's Tag.
         /// </summary>
         private static void AddValveConfiguration(string folder)
         {
@@ -169,6 +196,12 @@ namespace FenroNor.Tests.Part036
                             new PropertyPair { PIDProperty = "Tag", P3DProperty = "Tag", MapProperty = true },
                             new PropertyPair { PIDProperty = "Description", P3DProperty = "Description", MapProperty = true },
                         },
+                    },
+                    new ClassPropertiesMap
+                    {
+                        PIDClass = "PipeLines",
+                        P3DClass = "Pipe",
+                        MappedProperties = new List<PropertyPair> { new PropertyPair { PIDProperty = "Tag", P3DProperty = "Tag", MapProperty = true } },
                     },
                 };
                 string file = config.Save();
@@ -204,6 +237,35 @@ namespace FenroNor.Tests.Part036
             AcadApp.DocumentManager.Open(pm.PipingProjectPartManager.Project.GetPnPDrawingFiles().Single().AbsoluteFileName, false);
         }
 
+        /// <summary>
+        /// Opens the palette, expands its tree (P&amp;ID, the drawing, its line group, the line), selects
+        /// the node and clicks Place, with <paramref name="input"/> for the host's prompts; placing
+        /// runs from the message queue, as after the click in the host. The palette is hidden again.
+        /// </summary>
+        private static void PlaceFromPalette(Func<object, bool> isNode, string input)
+        {
+            Manager.HidePalette();
+            new PlantSpecDrivenCommands().PelberaPSDPaletteCommand();
+            var tree = System.Windows.Forms.Application.OpenForms.Cast<System.Windows.Forms.Form>().Where(f => f.Visible).SelectMany(All).OfType<DevExpress.XtraTreeList.TreeList>().Single();
+            for (int depth = 0; depth < 4; depth++)
+            {
+                Nodes(tree.Nodes).ToList().ForEach(n => n.Expanded = true);
+            }
+
+            tree.FocusedNode = Nodes(tree.Nodes).Single(n => isNode(n.Tag));
+            var place = (System.Windows.Forms.ToolStripMenuItem)typeof(TreeUserControl).GetField("_placeToolStripMenuItem", BindingFlags.Instance | BindingFlags.NonPublic)
+                .GetValue(All(tree.FindForm()).OfType<TreeUserControl>().Single());
+            Editor.Input = new StringReader(input);
+            place.PerformClick();
+            for (int i = 0; i < 20; i++)
+            {
+                System.Windows.Forms.Application.DoEvents();
+                System.Threading.Thread.Sleep(50);
+            }
+
+            Manager.HidePalette();
+        }
+
         [Fact]
         public void APidValveIsPlacedFromThePaletteAsA3dPartWithItsLinkedProperties()
         {
@@ -224,28 +286,7 @@ namespace FenroNor.Tests.Part036
 
                         // In the palette's tree (P&ID, the drawing, its line group, the line) the
                         // valve is selected and Place is clicked; the host asks for the insertion point.
-                        Manager.HidePalette();
-                        new PlantSpecDrivenCommands().PelberaPSDPaletteCommand();
-                        var tree = System.Windows.Forms.Application.OpenForms.Cast<System.Windows.Forms.Form>().Where(f => f.Visible).SelectMany(All).OfType<DevExpress.XtraTreeList.TreeList>().Single();
-                        for (int depth = 0; depth < 4; depth++)
-                        {
-                            Nodes(tree.Nodes).ToList().ForEach(n => n.Expanded = true);
-                        }
-
-                        tree.FocusedNode = Nodes(tree.Nodes).Single(n => n.Tag is InlineObjectDataNode node && node.PlantObjectId.RowId == _valveRowId);
-                        var place = (System.Windows.Forms.ToolStripMenuItem)typeof(TreeUserControl).GetField("_placeToolStripMenuItem", BindingFlags.Instance | BindingFlags.NonPublic)
-                            .GetValue(All(tree.FindForm()).OfType<TreeUserControl>().Single());
-                        Editor.Input = new StringReader("1200,350,0\n");
-                        place.PerformClick();
-
-                        // Placing runs from the message queue, as after the click in the host.
-                        for (int i = 0; i < 20; i++)
-                        {
-                            System.Windows.Forms.Application.DoEvents();
-                            System.Threading.Thread.Sleep(50);
-                        }
-
-                        Manager.HidePalette();
+                        PlaceFromPalette(tag => tag is InlineObjectDataNode node && node.PlantObjectId.RowId == _valveRowId, "1200,350,0\n");
                         pidPnPId = PSDUtils.FormatPnPID(new PlantObjectId(_valveRowId, PlantObjectType.Placed), pm.PidProjectPartManager);
                         PnPRow row = pm.PipingProjectPartManager.PnPDatabase.Tables["Valve"].Select().SingleOrDefault();
                         if (row != null)
@@ -275,6 +316,71 @@ namespace FenroNor.Tests.Part036
             Assert.Equal("Isolation valve", placed["Description"]);
             Assert.Equal(pidPnPId, placed["PIDPnPID"]);
             Assert.Equal(SizeRecord, placed["SizeRecordId"]);
+        }
+
+        [Fact]
+        public void APidLineIsRoutedFromThePaletteAsA3dPipeWithItsLinkedProperties()
+        {
+            string folder = PsdTestProject.Create();
+            AddSpecAndValve(folder);
+            TextReader previousInput = Editor.Input;
+            TextWriter previousOutput = Editor.Output;
+            Dictionary<string, string> placed = null;
+            string pidPnPId = null;
+            Pipe pipe = null;
+            try
+            {
+                WinFormsThread.Run(() =>
+                {
+                    ProjectManager pm = PsdTestProject.Open(folder, () => AddValveConfiguration(folder));
+                    try
+                    {
+                        DrawValveAndOpenModel(pm);
+
+                        // Route on the line sends the host's pipe routing command, with the line's
+                        // size and spec, to the command line; the host runs it after the click and
+                        // it asks for the points of the pipe.
+                        PlaceFromPalette(tag => tag is ObjectDataNode node && node.NodeType == DataNodeType.PipeLineSegment && node.PlantObjectId.RowId == _lineRowId, "1200,350,0\n3200,350,0\n\n");
+                        Type hostType = Assembly.LoadFrom(Path.Combine(TestPaths.BinDir, "AcadHost.exe")).GetType("AcadHost.CommandHost");
+                        object host = Activator.CreateInstance(hostType, Editor.Input, TextWriter.Null);
+                        while (Editor.HasQueuedInput)
+                        {
+                            hostType.GetMethod("Execute").Invoke(host, new object[] { Editor.ReadInputLine() });
+                        }
+
+                        pidPnPId = PSDUtils.FormatPnPID(new PlantObjectId(_lineRowId, PlantObjectType.Placed), pm.PidProjectPartManager);
+                        PnPRow row = pm.PipingProjectPartManager.PnPDatabase.Tables["Pipe"].Select().SingleOrDefault();
+                        if (row != null)
+                        {
+                            placed = new[] { "Tag", "PIDPnPID", "Spec", "NominalDiameter", "SizeRecordId", "Length" }.ToDictionary(c => c, c => Convert.ToString(row[c], System.Globalization.CultureInfo.InvariantCulture));
+                            ObjectId pipeId = pm.PipingProjectPartManager.DataLinksManager.RowIdToObjectId(row.RowId);
+                            using (var tr = pipeId.Database.TransactionManager.StartTransaction())
+                            {
+                                pipe = (Pipe)tr.GetObject(pipeId, OpenMode.ForRead);
+                            }
+                        }
+                    }
+                    finally
+                    {
+                        PsdTestProject.Close();
+                    }
+                }, top => top.Close(), 20000);
+            }
+            finally
+            {
+                Editor.Input = previousInput;
+                Editor.Output = previousOutput;
+            }
+
+            Assert.NotNull(placed);
+            Assert.Equal(new Point3d(1200, 350, 0), pipe.StartPoint);
+            Assert.Equal(new Point3d(3200, 350, 0), pipe.EndPoint);
+            Assert.Equal("100-CS300-001", placed["Tag"]);
+            Assert.Equal(pidPnPId, placed["PIDPnPID"]);
+            Assert.Equal("CS300", placed["Spec"]);
+            Assert.Equal("100", placed["NominalDiameter"]);
+            Assert.Equal(PipeSizeRecord, placed["SizeRecordId"]);
+            Assert.Equal("2000", placed["Length"]);
         }
     }
 }

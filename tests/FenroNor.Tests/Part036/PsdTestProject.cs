@@ -20,7 +20,7 @@ namespace FenroNor.Tests.Part036
         public static int PidPumpRowId;
         public static int P3dPumpRowId;
 
-        private static PnPTable AddTable(PnPDatabase db, string name, PnPTable baseTable, params object[] columns)
+        internal static PnPTable AddTable(PnPDatabase db, string name, PnPTable baseTable, params object[] columns)
         {
             var table = new PnPTable(name, baseTable, false);
             db.Tables.Add(table);
@@ -32,7 +32,7 @@ namespace FenroNor.Tests.Part036
             return table;
         }
 
-        private static int AddRow(PnPTable table, params object[] values)
+        internal static int AddRow(PnPTable table, params object[] values)
         {
             PnPRow row = table.NewRow();
             for (int i = 0; i < values.Length; i += 2)
@@ -167,6 +167,9 @@ namespace FenroNor.Tests.Part036
             {
                 typeof(Manager).GetField(field, System.Reflection.BindingFlags.Static | System.Reflection.BindingFlags.NonPublic).SetValue(null, null);
             }
+
+            // The plug-in's message window (InvokeHelper) is made on the UI thread that first posts to it; the next test's thread makes its own.
+            typeof(InvokeHelper).GetField("_instance", System.Reflection.BindingFlags.Static | System.Reflection.BindingFlags.NonPublic).SetValue(null, null);
 
             // The palettes stay open in the program; here their windows go with the UI thread that made them.
             foreach (System.Windows.Forms.Form form in System.Windows.Forms.Application.OpenForms.Cast<System.Windows.Forms.Form>().Where(f => !f.InvokeRequired).ToList())

@@ -152,8 +152,8 @@ namespace FenroNor.Tests.Part049
 
         /// <summary>
         /// Opens the project with the P&amp;ID classes <paramref name="classes"/> adds and the open drawing D-1 holding the
-        /// style <paramref name="style"/>, places the not placed object <paramref name="pick"/> names from the GNPO page
-        /// and hands the ACP and P&amp;ID databases to <paramref name="check"/>.
+        /// style <paramref name="style"/>, places the not placed object <paramref name="pick"/> names from the GNPO page,
+        /// closes the drawing and hands the ACP and P&amp;ID databases to <paramref name="check"/>.
         /// </summary>
         private static void Place(string folder, Style style, System.Action<PnPDatabase> classes, System.Func<ACPDatabase, PlantObjectId> pick, System.Action<ACPDatabase, PnPDatabase> check)
         {
@@ -188,6 +188,8 @@ namespace FenroNor.Tests.Part049
                     var acp = (ACPDatabase)controller.ActiveProjectPartModel.Database.ACPDatabase;
 
                     controller.ActiveProjectPartModel.PlaceObject(pick(acp));
+                    // The drawing is closed after placing: the page keeps the drawing's changes of not placed objects.
+                    doc.CloseAndDiscard();
 
                     check(acp, pid);
                     palette.Hide();

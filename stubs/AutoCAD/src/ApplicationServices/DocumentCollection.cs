@@ -101,6 +101,8 @@ namespace Autodesk.AutoCAD.ApplicationServices
                 return;
             }
 
+            // A drawing of the current project reports its close (its unsaved changes are dropped), then that it is closed.
+            Autodesk.ProcessPower.DataLinks.PlantDrawingEvents.Raise(document.Database, Autodesk.ProcessPower.DataLinks.DrawingEventType.Close, Autodesk.ProcessPower.DataLinks.DrawingEventType.DrawingClose);
             DocumentToBeDestroyed?.Invoke(this, new DocumentCollectionEventArgs(document));
             _documents.Remove(document);
             document.IsDisposed = true;

@@ -97,12 +97,13 @@ namespace Autodesk.AutoCAD.DatabaseServices
         {
         }
 
-        /// <summary>Writes the drawing file (the stand-in writes a marker line) and takes its name.</summary>
+        /// <summary>Writes the drawing file (the stand-in writes a marker line) and takes its name; a drawing of the current project reports the save (DrawingEventType.Save).</summary>
         public void SaveAs(string fileName, DwgVersion version)
         {
             File.WriteAllText(fileName, "stand-in drawing, " + _objects.Count + " objects" + Environment.NewLine);
             Filename = Path.GetFullPath(fileName);
             DbMod = 0;
+            Autodesk.ProcessPower.DataLinks.PlantDrawingEvents.Raise(this, Autodesk.ProcessPower.DataLinks.DrawingEventType.Save);
         }
 
         public void SaveAs(string fileName, bool bBakAndRename) => SaveAs(fileName, DwgVersion.Current);

@@ -112,8 +112,16 @@ namespace Autodesk.ProcessPower.DataLinks
             return drawing?.Id ?? -1;
         }
 
-        /// <summary>Guid of the project drawing <paramref name="dwgId"/>, or null.</summary>
-        public string GetDrawingGuid(int dwgId) => Project.GetDwgFile(dwgId)?.Guid;
+        /// <summary>
+        /// Guid of the project drawing <paramref name="dwgId"/>; else of the drawing's row <paramref name="dwgId"/> of the part
+        /// database (PnPDrawings), as the host numbers its drawings by those rows; or null.
+        /// </summary>
+        public string GetDrawingGuid(int dwgId)
+        {
+            string guid = Project.GetDwgFile(dwgId)?.Guid;
+            PnPRow row = guid == null ? _database.GetRow(dwgId) : null;
+            return row != null && row.Table.Name == "PnPDrawings" && row["PnPDrawingGuid"] != DBNull.Value ? Convert.ToString(row["PnPDrawingGuid"]) : guid;
+        }
 
         /// <summary>The properties of the project drawing <paramref name="dwgId"/> (its guid and its path relative to the project folder); empty for an unknown drawing.</summary>
         public List<KeyValuePair<string, string>> GetDrawingProperties(int dwgId)

@@ -101,6 +101,8 @@ namespace Autodesk.ProcessPower.DataObjects
             var db = new PnPDatabase();
             var dataSet = new DataSet("PnPDatabase");
             dataSet.ReadXml(fileName, XmlReadMode.ReadSchema);
+            // The rows read are the accepted state: changes are counted from here.
+            dataSet.AcceptChanges();
             db.DataSet = dataSet;
             db.FileName = Path.GetFullPath(fileName);
             db.Tables.Reload();
@@ -126,16 +128,46 @@ namespace Autodesk.ProcessPower.DataObjects
         /// <summary>Schema changes take effect at once here; accepting them only keeps the file in step.</summary>
         public void AcceptSchemaChanges() => Save();
 
-        /// <summary>Writes the changes to the database file (all of them: the stand-in keeps no per-row change state).</summary>
+        /// <summary>Writes the changes to the database file and makes them the accepted state (all of them: the stand-in accepts no single rows).</summary>
         public void AcceptChanges()
         {
             if (_transactionDepth == 0)
             {
                 Save();
+                DataSet.AcceptChanges();
             }
         }
 
         public void AcceptChanges(PnPRowIdArray rowIds) => AcceptChanges();
+
+        /// <summary>
+        /// Drops the changes of the rows made since the changes were last accepted: a row added since is
+        /// removed, a changed one takes its accepted values back (a deleted row is gone: the stand-in
+        /// removes rows at once).
+        /// </summary>
+        public void RejectChanges(PnPRowIdArray rowIds)
+        {
+            foreach (int rowId in rowIds)
+            {
+                if (!_rowsById.TryGetValue(rowId, out DataRow row) || row.RowState == DataRowState.Unchanged || row.RowState == DataRowState.Detached)
+                {
+                    continue;
+                }
+
+                PnPTable table = Tables[row.Table.TableName];
+                if (row.RowState == DataRowState.Added)
+                {
+                    row.Table.Rows.Remove(row);
+                    _rowsById.Remove(rowId);
+                    table?.RaiseRowDeleted(rowId);
+                }
+                else
+                {
+                    row.RejectChanges();
+                    table?.RaiseRowChanged(rowId);
+                }
+            }
+        }
 
         private int _transactionDepth;
 

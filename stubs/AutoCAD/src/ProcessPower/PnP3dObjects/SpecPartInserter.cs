@@ -37,49 +37,68 @@ namespace Autodesk.ProcessPower.PnP3dObjects
                     throw new InvalidSpecPartException("No part " + partFamilyId + "/" + sizeRecordId + " in spec " + specName);
                 }
 
-                DataLinksManager dataLinks = PlantApplication.CurrentProject?.ProjectParts.Cast<Project>()
-                    .Select(part => part.DataLinksManager).FirstOrDefault(d => d != null && d.GetDrawingId(database) >= 0);
-                PnPTable table = dataLinks?.GetPnPDatabase().Tables[className]
-                    ?? throw new InvalidOperationException("The drawing's project part has no class " + className);
-
                 var part = className == "Pipe" ? new Pipe() : (Part)new PipeInlineAsset();
-                new PipingObjectAdder(null, database).Add(specPart, part);
-                part.PartSizeProperties.PartGuid = specPart.PartGuid;
-                part.PartSizeProperties.Spec = specName;
-                part.PartSizeProperties.Type = className;
                 part.Position = position;
-                ObjectId partId;
-                using (Transaction tr = database.TransactionManager.StartTransaction())
-                {
-                    var space = (BlockTableRecord)tr.GetObject(database.CurrentSpaceId, OpenMode.ForWrite);
-                    partId = space.AppendEntity(part);
-                    tr.AddNewlyCreatedDBObject(part, true);
-                    tr.Commit();
-                }
-
-                PnPRow row = table.NewRow();
-                table.Rows.Add(row);
-                foreach (string name in specPart.PropNames)
-                {
-                    if (!name.StartsWith("PnP", StringComparison.Ordinal) && table.AllColumns.Contains(name))
-                    {
-                        row[name] = specPart.PropValue(name);
-                    }
-                }
-
-                if (table.AllColumns.Contains("SizeRecordId"))
-                {
-                    row["SizeRecordId"] = specPart.PartGuid;
-                }
-
-                if (table.AllColumns.Contains("Spec"))
-                {
-                    row["Spec"] = specName;
-                }
-
-                dataLinks.Link(partId, row.RowId, dataLinks.GetDrawingId(database));
-                return partId;
+                return Add(database, specName, specPart, part, null);
             }
+        }
+
+        /// <summary>
+        /// Adds the part, prepared with its geometry, of the spec part to the drawing's model space, with the spec part's size
+        /// properties, and its row in the class table (the spec part's class) of the drawing's project part, linked to it;
+        /// <paramref name="values"/> are further values of the row's columns that the class has (e.g. a pipe's Length).
+        /// </summary>
+        internal static ObjectId Add(Database database, string specName, SpecPart specPart, Part part, System.Collections.Generic.IDictionary<string, object> values)
+        {
+            string className = specPart.Type;
+            DataLinksManager dataLinks = PlantApplication.CurrentProject?.ProjectParts.Cast<Project>()
+                .Select(p => p.DataLinksManager).FirstOrDefault(d => d != null && d.GetDrawingId(database) >= 0);
+            PnPTable table = dataLinks?.GetPnPDatabase().Tables[className]
+                ?? throw new InvalidOperationException("The drawing's project part has no class " + className);
+
+            new PipingObjectAdder(null, database).Add(specPart, part);
+            part.PartSizeProperties.PartGuid = specPart.PartGuid;
+            part.PartSizeProperties.Spec = specName;
+            part.PartSizeProperties.Type = className;
+            ObjectId partId;
+            using (Transaction tr = database.TransactionManager.StartTransaction())
+            {
+                var space = (BlockTableRecord)tr.GetObject(database.CurrentSpaceId, OpenMode.ForWrite);
+                partId = space.AppendEntity(part);
+                tr.AddNewlyCreatedDBObject(part, true);
+                tr.Commit();
+            }
+
+            PnPRow row = table.NewRow();
+            table.Rows.Add(row);
+            foreach (string name in specPart.PropNames)
+            {
+                if (!name.StartsWith("PnP", StringComparison.Ordinal) && table.AllColumns.Contains(name))
+                {
+                    row[name] = specPart.PropValue(name);
+                }
+            }
+
+            if (table.AllColumns.Contains("SizeRecordId"))
+            {
+                row["SizeRecordId"] = specPart.PartGuid;
+            }
+
+            if (table.AllColumns.Contains("Spec"))
+            {
+                row["Spec"] = specName;
+            }
+
+            foreach (var value in values ?? new System.Collections.Generic.Dictionary<string, object>())
+            {
+                if (table.AllColumns.Contains(value.Key))
+                {
+                    row[value.Key] = value.Value;
+                }
+            }
+
+            dataLinks.Link(partId, row.RowId, dataLinks.GetDrawingId(database));
+            return partId;
         }
     }
 }
