@@ -24,6 +24,7 @@ namespace FenroNor.AcPlant.ACP
         public const string ObjectTypeColumn = "PT_ObjectType";
         public const string OwnerRole = "Owner";
         public const string OwnedRole = "Owned";
+        public const string BodyTypeClassNameColumn = "ACPBodyTypeClassName";
         private const string MigratedPnpIdsTableOldCol = "OldPnPId";
         private const string MigratedPnpIdsTableNewCol = "NewPnPId";
 
@@ -508,15 +509,23 @@ namespace FenroNor.AcPlant.ACP
         /// <summary>
         /// Adds a not placed object of the class (graphical or not), linked to the drawing when one
         /// is given. A composite object (both <paramref name="bodyClsDef"/> and
-        /// <paramref name="actClsDef"/>, such as a control valve) also gets its body and actuator,
-        /// owned by it.
+        /// <paramref name="actClsDef"/>, such as a control valve) keeps its body's class name in
+        /// <see cref="BodyTypeClassNameColumn"/> (added to its class when missing; 049's placer reads
+        /// it) and owns its actuator.
         /// </summary>
         public PlantObjectId AddNPO(IClassDefinition clsDef, IClassDefinition bodyClsDef, IClassDefinition actClsDef, string dwgGuid, bool addGraphicalObject, User user)
         {
             PlantObjectId objId = AddObject(clsDef.Name, dwgGuid, addGraphicalObject);
             if (bodyClsDef != null && actClsDef != null)
             {
-                AddRelationship(objId, AddObject(bodyClsDef.Name, dwgGuid, addGraphicalObject));
+                PnPTable table = _pnpDatabase.Tables[clsDef.Name];
+                if (!table.AllColumns.Contains(BodyTypeClassNameColumn))
+                {
+                    table.Columns.Add(new PnPColumn(BodyTypeClassNameColumn, typeof(string)));
+                    _pnpDatabase.AcceptSchemaChanges();
+                }
+
+                SetObjectProperty(objId, BodyTypeClassNameColumn, bodyClsDef.Name);
                 AddRelationship(objId, AddObject(actClsDef.Name, dwgGuid, addGraphicalObject));
             }
 

@@ -429,8 +429,10 @@ namespace FenroNor.Tests.Part025
 
                 // The project is an ISO one: the DIN-only valve and actuator are not offered.
                 Assert.Equal(new[] { "EngineeringItems>InLineAssets>HandValves>GateValve", "NonEngineeringItems>Actuators>Diaphragm" }, OfferedClasses.Skip(OfferedClasses.Count - 2));
+                // The valve keeps its body's class and owns its actuator, as 049's placer reads them.
                 PlantObjectId valve = Assert.Single(pid.Database.ACPDatabase.GetObjectsOfClassType("ControlValve", (object)null));
-                Assert.Equal(new[] { "Diaphragm", "GateValve" }, pid.Database.ACPDatabase.GetOwnedObjects(valve, false).Select(pid.Database.GetObjectClassName).OrderBy(n => n));
+                Assert.Equal("GateValve", pid.Database.ACPDatabase.GetObjectProperty(valve, "ACPBodyTypeClassName"));
+                Assert.Equal("Diaphragm", pid.Database.GetObjectClassName(Assert.Single(pid.Database.ACPDatabase.GetOwnedObjects(valve, false))));
             }, folder =>
             {
                 // Hand valves below in-line assets, control valves beside them, actuators below non-engineering items, in the part and the ACP database.
@@ -450,14 +452,11 @@ namespace FenroNor.Tests.Part025
 
                 file = Path.Combine(folder, "ACPlantTools", PlantDatabase.ACPProcessPowerFileName);
                 PnPDatabase acp = PnPDatabase.Open(file);
-                AddClass(acp, "GateValve", "HandValves");
                 AddClass(acp, "ControlValve", "EngineeringItems");
                 AddClass(acp, "NonEngineeringItems", PnPDatabase.PnPBase);
                 AddClass(acp, "Actuators", "NonEngineeringItems");
                 AddClass(acp, "Diaphragm", "Actuators");
-                PnPTable relTypes = acp.Tables["ACPRelationshipTypes"];
-                AddRow(relTypes, "Owner", "ControlValve", "Owned", "HandValves");
-                AddRow(relTypes, "Owner", "ControlValve", "Owned", "Actuators");
+                AddRow(acp.Tables["ACPRelationshipTypes"], "Owner", "ControlValve", "Owned", "Actuators");
                 acp.SaveAs(file);
             });
         }

@@ -22,7 +22,7 @@ namespace FenroNor.Tests.Part049
     /// <summary>
     /// The not placed objects page (under Xvfb): the project's not placed hand valve HV-1 is placed in the
     /// open drawing D-1 with its class's symbol, and is then an object of the drawing, no longer a not placed one;
-    /// a not placed control valve is placed with its not placed actuator.
+    /// a not placed control valve, added as the data manager adds it, is placed with its not placed actuator.
     /// </summary>
     [Collection("PlantApplication")]
     public class PlaceObjectTests
@@ -31,15 +31,14 @@ namespace FenroNor.Tests.Part049
         public void NotPlacedControlValveIsPlacedWithItsActuator()
         {
             string folder = PdmTestProject.Create(out _);
-            // The project's not placed control valve CV-1 (of body type GateValveBody) owns its not placed actuator.
+            // The project's ACP classes of control valves, valve bodies and actuators; a control valve owns its actuator.
             string acpFile = Path.Combine(folder, "ACPlantTools", AcPlant.Database.PlantDatabase.ACPProcessPowerFileName);
             PnPDatabase acp = PnPDatabase.Open(acpFile);
             PnPTable acpRoot = acp.Tables[PnPDatabase.PnPBase];
-            int cv = PdmTestProject.AddRow(PdmTestProject.AddTable(acp, "ControlValve", acpRoot, "Tag", typeof(string), "ACPBodyTypeClassName", typeof(string)),
-                "Tag", "CV-1", "ACPBodyTypeClassName", "GateValveBody", ACPDatabase.ObjectTypeColumn, (int)PlantObjectType.GraphicalNotPlaced);
-            int actuator = PdmTestProject.AddRow(PdmTestProject.AddTable(acp, "DiaphragmActuator", PdmTestProject.AddTable(acp, "Actuators", acpRoot)),
-                ACPDatabase.ObjectTypeColumn, (int)PlantObjectType.GraphicalNotPlaced);
-            Own(acp, "ControlValve", cv, "Actuators", actuator);
+            PdmTestProject.AddTable(acp, "ControlValve", acpRoot, "Tag", typeof(string));
+            PdmTestProject.AddTable(acp, "GateValveBody", acpRoot);
+            PdmTestProject.AddTable(acp, "DiaphragmActuator", PdmTestProject.AddTable(acp, "Actuators", acpRoot));
+            PdmTestProject.AddRow(acp.Tables["ACPRelationshipTypes"], "Owner", "ControlValve", "Owned", "Actuators");
             acp.SaveAs(acpFile);
 
             PnPRow[] valves = null, actuators = null;
@@ -54,9 +53,10 @@ namespace FenroNor.Tests.Part049
                 valveActuators.RoleTypes.Add(new PnPRoleType("Asset", "ControlValve", RoleCardinality.Many));
                 valveActuators.RoleTypes.Add(new PnPRoleType("NonEngineering", "Actuators", RoleCardinality.Many));
                 pid.RelationshipTypes.Add(valveActuators);
-            }, a => a.GetObjectsOfClassType("ControlValve").Single(), (a, pid) =>
+            }, a => a.AddNPO(ClassOf(a, "ControlValve"), ClassOf(a, "GateValveBody"), ClassOf(a, "DiaphragmActuator"), null, true, PlantToolsCommon.User.CurrentUser), (a, pid) =>
             {
-                valves = pid.Tables["ControlValve"].Select("Tag = 'CV-1'");
+                // The graphical control valve of body GateValveBody and actuator DiaphragmActuator, as the data manager adds it.
+                valves = pid.Tables["ControlValve"].Select();
                 actuators = pid.Tables["DiaphragmActuator"].Select();
                 npos = a.GetObjectsOfClassType("ControlValve").Count + a.GetObjectsOfClassType("Actuators").Count;
             });
@@ -138,6 +138,8 @@ namespace FenroNor.Tests.Part049
             Assert.Equal(1, links);
             Assert.Equal(0, npos);
         }
+
+        private static AcPlant.Database.ClassDefinition ClassOf(ACPDatabase acp, string name) => new AcPlant.Database.ClassDefinition(acp.PnPDatabase.Tables[name]);
 
         /// <summary>The ACP relationship type of the two classes (as the ACP database names it) and the owner row owning the owned one.</summary>
         private static void Own(PnPDatabase acp, string ownerClass, int owner, string ownedClass, int owned)
