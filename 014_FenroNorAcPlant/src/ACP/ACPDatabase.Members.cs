@@ -273,9 +273,13 @@ namespace FenroNor.AcPlant.ACP
             }
         }
 
+        /// <summary>Sets the properties; those of an NPO task (049's plug-in passes them) name the object's row id (PnPID) and class (ClassName), which are not set, and give its kind as text (PT_ObjectType), kept as its number.</summary>
         public void SetObjectProperties(PlantObjectId plantObjectId, Dictionary<string, object> propertiesToChange)
         {
-            SetObjectProperties(plantObjectId, propertiesToChange.Keys.ToList(), propertiesToChange.Values.ToList());
+            foreach (KeyValuePair<string, object> property in propertiesToChange.Where(p => p.Key != PnPDatabase.PnPID && p.Key != "ClassName"))
+            {
+                SetObjectProperty(plantObjectId, property.Key, property.Key == ObjectTypeColumn && property.Value is string type ? (int)type.ToTypeFromString() : property.Value);
+            }
         }
 
         #endregion properties
@@ -732,19 +736,19 @@ namespace FenroNor.AcPlant.ACP
         public string GetObjectDrawingGuid(int objectRowId) => GetObjectDrawingGuid((long)objectRowId);
 
         /// <summary>The drawing the object is linked to (the first one), or null.</summary>
-        public string GetObjectDrawingGuid(long objectRowId) => DrawingGuids(objectRowId).FirstOrDefault();
+        public string GetObjectDrawingGuid(long objectRowId) => DrawingGuids(_pnpDatabase, objectRowId).FirstOrDefault();
 
         public StringCollection GetObjectDrawingGuids(PlantObjectId objId)
         {
             var result = new StringCollection();
-            result.AddRange(DrawingGuids(objId.RowId).ToArray());
+            result.AddRange(DrawingGuids(_pnpDatabase, objId.RowId).ToArray());
             return result;
         }
 
-        private IEnumerable<string> DrawingGuids(long rowId)
+        private static IEnumerable<string> DrawingGuids(PnPDatabase database, long rowId)
         {
-            PnPTable drawings = _pnpDatabase.Tables["PnPDrawings"];
-            PnPTable links = _pnpDatabase.Tables["PnPDataLinks"];
+            PnPTable drawings = database?.Tables["PnPDrawings"];
+            PnPTable links = database?.Tables["PnPDataLinks"];
             if (drawings == null || links == null)
             {
                 yield break;
@@ -752,7 +756,7 @@ namespace FenroNor.AcPlant.ACP
 
             foreach (PnPRow link in links.Select("RowId = " + rowId))
             {
-                PnPRow drawing = _pnpDatabase.GetRow(Convert.ToInt32(link["DwgId"]));
+                PnPRow drawing = database.GetRow(Convert.ToInt32(link["DwgId"]));
                 if (drawing != null && drawing["PnPDrawingGuid"] != DBNull.Value)
                 {
                     yield return Convert.ToString(drawing["PnPDrawingGuid"]);
@@ -858,31 +862,122 @@ namespace FenroNor.AcPlant.ACP
 
         #region the data manager's edits (_Xml)
 
-        // The data manager's edits of not placed objects go into the ACP database, where this
-        // build keeps them (the drawings' NPO task files are not written).
+        // The data manager's edits of not placed objects are recorded as tasks of the NPO task file of
+        // the object's drawing (NPOxUtils), which 049's plug-in runs when the drawing is opened. Without
+        // NPOxUtils, or for an object of no drawing (no task file holds it), they go into the ACP database.
 
-        public PlantObjectId AddNPO_Xml(IClassDefinition clsDef, IClassDefinition bodyClsDef, IClassDefinition actClsDef, string dwgGuid, bool addGraphicalObject, User user) =>
-            AddNPO(clsDef, bodyClsDef, actClsDef, dwgGuid, addGraphicalObject, user);
+        private ElriTor.Enums.ProjectPart TaskPart => (_mainDb?.PartType ?? ProjectPartType.Unknown).AsProjectPart();
 
-        public List<PlantObjectId> AddNPO_Xml(IClassDefinition clsDef, IClassDefinition bodyClsDef, IClassDefinition actClsDef, string dwgGuid, bool addGraphicalObject, User user, decimal count) =>
-            AddNPO(clsDef, bodyClsDef, actClsDef, dwgGuid, addGraphicalObject, user, count);
+        /// <summary>The drawing whose task file takes the edits of the object: an added object's task's, else the drawing it is linked to (a placed object's in the part database); null without NPOxUtils or drawing.</summary>
+        private string TaskDrawingGuid(PlantObjectId id) =>
+            NPOxUtils == null || id.IsNull ? null
+            : id.IsInXmlDataCache ? NPOxUtils.GetDrawingGuid(id.TaskGuid)
+            : DrawingGuids(id.IsPlaced ? _mainDb?.PnPDatabase : _pnpDatabase, id.RowId).FirstOrDefault();
 
-        public PlantObjectId AddOwnedNPO_Xml(PlantObjectId ownerId, IClassDefinition clsDef, IClassDefinition bodyClsDef, IClassDefinition actClsDef, bool addGraphicalObject, User user) =>
-            AddOwnedNPO(ownerId, clsDef, bodyClsDef, actClsDef, addGraphicalObject, user);
+        /// <summary>The id with its global id (the tasks name objects by it): as given for an added object or one that has it, else that of its row.</summary>
+        private PlantObjectId WithGuid(PlantObjectId id) =>
+            id.IsInXmlDataCache || !string.IsNullOrEmpty(id.RowGuid) ? id : RowIdToPlantObjectId(id.IsPlaced ? -Math.Abs(id.RowId) : id.RowId);
 
-        public List<PlantObjectId> AddOwnedNPO_Xml(PlantObjectId ownerId, IClassDefinition clsDef, IClassDefinition bodyClsDef, IClassDefinition actClsDef, bool addGraphicalObject, User user, decimal count) =>
-            AddOwnedNPO(ownerId, clsDef, bodyClsDef, actClsDef, addGraphicalObject, user, count);
+        /// <summary>The object an add task stands for until the drawing is opened.</summary>
+        private PlantObjectId AddTask(string className, string dwgGuid, PlantObjectType type)
+        {
+            Guid taskId = NPOxUtils.AddTask(className, dwgGuid, TaskPart);
+            var objId = new PlantObjectId(NPOxUtils.GetDummyRowId(taskId), null, type, className, taskId);
+            NPOxUtils.SetPlantObjectType(objId, type, dwgGuid, TaskPart);
+            return objId;
+        }
 
-        public void DeleteNPO_Xml(PlantObjectId objId) => DeleteNPO(objId);
+        public PlantObjectId AddNPO_Xml(IClassDefinition clsDef, IClassDefinition bodyClsDef, IClassDefinition actClsDef, string dwgGuid, bool addGraphicalObject, User user)
+        {
+            if (NPOxUtils == null || string.IsNullOrEmpty(dwgGuid))
+            {
+                return AddNPO(clsDef, bodyClsDef, actClsDef, dwgGuid, addGraphicalObject, user);
+            }
 
-        public void DeleteNPO_Xml(PlantObjectId objId, bool deleteOwnedObjectsTree) => DeleteNPO(objId, deleteOwnedObjectsTree);
+            PlantObjectType type = addGraphicalObject ? PlantObjectType.GraphicalNotPlaced : PlantObjectType.NonGraphicalNotPlaced;
+            PlantObjectId objId = AddTask(clsDef.Name, dwgGuid, type);
+            if (bodyClsDef != null && actClsDef != null)
+            {
+                NPOxUtils.SetObjectProperty(objId, BodyTypeClassNameColumn, bodyClsDef.Name);
+                AddRelationship_Xml(objId, AddTask(actClsDef.Name, dwgGuid, type));
+            }
 
-        public void DeleteNPOs_Xml(List<PlantObjectId> objIds) => DeleteNPOs(objIds, true);
+            return objId;
+        }
+
+        public List<PlantObjectId> AddNPO_Xml(IClassDefinition clsDef, IClassDefinition bodyClsDef, IClassDefinition actClsDef, string dwgGuid, bool addGraphicalObject, User user, decimal count)
+        {
+            var result = new List<PlantObjectId>();
+            for (int i = 0; i < count; i++)
+            {
+                result.Add(AddNPO_Xml(clsDef, bodyClsDef, actClsDef, dwgGuid, addGraphicalObject, user));
+            }
+
+            return result;
+        }
+
+        /// <summary>Adds a not placed object (as <see cref="AddNPO_Xml(IClassDefinition, IClassDefinition, IClassDefinition, string, bool, User)"/>) owned by <paramref name="ownerId"/>, in the owner's drawing.</summary>
+        public PlantObjectId AddOwnedNPO_Xml(PlantObjectId ownerId, IClassDefinition clsDef, IClassDefinition bodyClsDef, IClassDefinition actClsDef, bool addGraphicalObject, User user)
+        {
+            string dwgGuid = TaskDrawingGuid(ownerId);
+            if (dwgGuid == null)
+            {
+                return AddOwnedNPO(ownerId, clsDef, bodyClsDef, actClsDef, addGraphicalObject, user);
+            }
+
+            PlantObjectId objId = AddNPO_Xml(clsDef, bodyClsDef, actClsDef, dwgGuid, addGraphicalObject, user);
+            AddRelationship_Xml(ownerId, objId);
+            return objId;
+        }
+
+        public List<PlantObjectId> AddOwnedNPO_Xml(PlantObjectId ownerId, IClassDefinition clsDef, IClassDefinition bodyClsDef, IClassDefinition actClsDef, bool addGraphicalObject, User user, decimal count)
+        {
+            var result = new List<PlantObjectId>();
+            for (int i = 0; i < count; i++)
+            {
+                result.Add(AddOwnedNPO_Xml(ownerId, clsDef, bodyClsDef, actClsDef, addGraphicalObject, user));
+            }
+
+            return result;
+        }
+
+        public void DeleteNPO_Xml(PlantObjectId objId) => DeleteNPO_Xml(objId, false);
+
+        /// <summary>Deletes the not placed object (and, when asked, the not placed objects it owns, down the tree).</summary>
+        public void DeleteNPO_Xml(PlantObjectId objId, bool deleteOwnedObjectsTree)
+        {
+            string dwgGuid = TaskDrawingGuid(objId);
+            if (dwgGuid == null)
+            {
+                DeleteNPO(objId, deleteOwnedObjectsTree);
+                return;
+            }
+
+            List<PlantObjectId> owned = deleteOwnedObjectsTree ? GetOwnedObjects(objId, true).Where(o => o.IsNotPlaced).ToList() : new List<PlantObjectId>();
+            NPOxUtils.RemoveTask(WithGuid(objId), dwgGuid, TaskPart);
+            owned.ForEach(o => DeleteNPO_Xml(o, true));
+        }
+
+        public void DeleteNPOs_Xml(List<PlantObjectId> objIds)
+        {
+            List<PlantObjectId> direct = objIds.Where(o => TaskDrawingGuid(o) == null).ToList();
+            objIds.Except(direct).ToList().ForEach(o => DeleteNPO_Xml(o));
+            DeleteNPOs(direct, true);
+        }
 
         /// <summary>Relates the owner to the owned object (nothing when no relationship type allows it).</summary>
         public void AddRelationship_Xml(PlantObjectId ownerId, PlantObjectId ownedId)
         {
-            if (AddRelationship(ownerId, ownedId))
+            string dwgGuid = TaskDrawingGuid(ownedId);
+            if (dwgGuid != null)
+            {
+                if (CanRelateObjects(ownerId, ownedId, out string relationshipType, out _, out _))
+                {
+                    CreatePnpRelationShip(_pnpDatabase, ClassNameOf(ownerId), ClassNameOf(ownedId));
+                    NPOxUtils.Relate(relationshipType, WithGuid(ownedId), WithGuid(ownerId), dwgGuid, TaskPart);
+                }
+            }
+            else if (AddRelationship(ownerId, ownedId))
             {
                 _pnpDatabase.AcceptChanges();
             }
@@ -890,42 +985,86 @@ namespace FenroNor.AcPlant.ACP
 
         public void DeleteRelationshipBetween_Xml(PlantObjectId ownerObjId, PlantObjectId ownedObjId)
         {
-            DeleteRelationshipBetween(ownerObjId, ownedObjId);
-            _pnpDatabase.AcceptChanges();
+            string dwgGuid = TaskDrawingGuid(ownedObjId);
+            if (dwgGuid == null)
+            {
+                DeleteRelationshipBetween(ownerObjId, ownedObjId);
+                _pnpDatabase.AcceptChanges();
+            }
+            else if (CanRelateObjects(ownerObjId, ownedObjId, out string relationshipType, out _, out _))
+            {
+                NPOxUtils.Unrelate(relationshipType, WithGuid(ownedObjId), WithGuid(ownerObjId), dwgGuid, TaskPart);
+            }
         }
 
         public void SetObjectProperty_Xml(PlantObjectId plantObjectId, string propertyName, object value)
         {
-            SetObjectProperty(plantObjectId, propertyName, value);
-            _pnpDatabase.AcceptChanges();
+            string dwgGuid = TaskDrawingGuid(plantObjectId);
+            if (dwgGuid == null)
+            {
+                SetObjectProperty(plantObjectId, propertyName, value);
+                _pnpDatabase.AcceptChanges();
+                return;
+            }
+
+            object previous = plantObjectId.IsInXmlDataCache ? null : GetObjectProperty(plantObjectId, propertyName);
+            NPOxUtils.SetObjectProperty(WithGuid(plantObjectId), propertyName, value, previous, dwgGuid, TaskPart);
         }
 
         public void SetObjectProperties_Xml(PlantObjectId plantObjectId, List<string> propNames, List<object> values)
         {
-            SetObjectProperties(plantObjectId, propNames, values);
-            _pnpDatabase.AcceptChanges();
+            for (int i = 0; i < propNames.Count; i++)
+            {
+                SetObjectProperty_Xml(plantObjectId, propNames[i], values[i]);
+            }
         }
 
         public void SetObjectProperties_Xml(PlantObjectId plantObjectId, Dictionary<string, object> propertiesToChange) =>
             SetObjectProperties_Xml(plantObjectId, propertiesToChange.Keys.ToList(), propertiesToChange.Values.ToList());
 
-        public void ToggleNPOGraphicalProperty_Xml(PlantObjectId objId) => ToggleNPOGraphicalProperty(objId);
+        /// <summary>Makes a graphical not placed object non-graphical and the other way round.</summary>
+        public void ToggleNPOGraphicalProperty_Xml(PlantObjectId objId)
+        {
+            string dwgGuid = TaskDrawingGuid(objId);
+            if (dwgGuid == null)
+            {
+                ToggleNPOGraphicalProperty(objId);
+                return;
+            }
+
+            PlantObjectType stored = objId.IsInXmlDataCache ? PlantObjectType.None : GetObjectType(objId.RowId);
+            PlantObjectType type = NPOxUtils.GetPlantObjectType(WithGuid(objId), objId.IsInXmlDataCache ? objId.ObjectType : stored);
+            NPOxUtils.SetPlantObjectType(WithGuid(objId), type == PlantObjectType.GraphicalNotPlaced ? PlantObjectType.NonGraphicalNotPlaced : PlantObjectType.GraphicalNotPlaced, dwgGuid, TaskPart, stored);
+        }
 
         /// <summary>Moves the owned object from its old owner to the new one (nothing when the new owner may not own it).</summary>
         public void ChangeRelationship_Xml(PlantObjectId ownedObjId, PlantObjectId oldOwnerObjId, PlantObjectId newOwnerObjId)
         {
-            if (ChangeRelationship(ownedObjId, oldOwnerObjId, newOwnerObjId))
+            if (CanRelateObjects(newOwnerObjId, ownedObjId, out _, out _, out _))
             {
-                _pnpDatabase.AcceptChanges();
+                DeleteRelationshipBetween_Xml(oldOwnerObjId, ownedObjId);
+                AddRelationship_Xml(newOwnerObjId, ownedObjId);
             }
         }
 
-        public AcquisitionMode GetAcquisitionMode_Xml(PlantObjectId plantObjId, string propertyName) => GetAcquisitionMode(plantObjId, propertyName);
+        /// <summary>The mode a pending task gives the property, else the stored one.</summary>
+        public AcquisitionMode GetAcquisitionMode_Xml(PlantObjectId plantObjId, string propertyName)
+        {
+            AcquisitionMode pending = NPOxUtils?.GetAcquisitionMode(WithGuid(plantObjId), propertyName, out _) ?? AcquisitionMode.None;
+            return pending != AcquisitionMode.None || plantObjId.IsInXmlDataCache ? pending : GetAcquisitionMode(plantObjId, propertyName);
+        }
 
         public void SetAcquisitionMode_Xml(PlantObjectId plantObjId, string propertyName, AcquisitionMode newAcquisitionMode)
         {
-            SetAcquisitionMode(plantObjId, propertyName, newAcquisitionMode);
-            _pnpDatabase.AcceptChanges();
+            string dwgGuid = TaskDrawingGuid(plantObjId);
+            if (dwgGuid == null)
+            {
+                SetAcquisitionMode(plantObjId, propertyName, newAcquisitionMode);
+                _pnpDatabase.AcceptChanges();
+                return;
+            }
+
+            NPOxUtils.ChangeAcquisitionMode(WithGuid(plantObjId), dwgGuid, TaskPart, propertyName, newAcquisitionMode, GetAcquisitionMode_Xml(plantObjId, propertyName));
         }
 
         /// <summary>The name of the drawing of this part (in the current project) with this Guid, and its file; null when the part has none.</summary>

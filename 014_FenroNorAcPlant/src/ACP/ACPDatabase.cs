@@ -100,11 +100,11 @@ namespace FenroNor.AcPlant.ACP
                               throw;
                            }
 
-                           // The role passed on depends on objRole: Main maps to
-                           // Owner, Second to Child, and any other value to
-                           // Any. A null NPOxUtils gives null results, which the check
+                           // The role passed on depends on objRole: Main (objId1 owns) asks
+                           // for its children (Child), Second for its owners (Owner), and any
+                           // other value for Any. A null NPOxUtils gives null results, which the check
                            // below skips.
-                           Dictionary<PlantObjectId, string> results = NPOxUtils?.GetRelationships(objId1.RowGuid, objRole switch { RelationshipRole.Main => RelationshipGetRole.Owner, RelationshipRole.Second => RelationshipGetRole.Child, _ => RelationshipGetRole.Any });
+                           Dictionary<PlantObjectId, string> results = NPOxUtils?.GetRelationships(objId1.RowGuid, objRole switch { RelationshipRole.Main => RelationshipGetRole.Child, RelationshipRole.Second => RelationshipGetRole.Owner, _ => RelationshipGetRole.Any });
                            try
                            {
                               if (results is object && results.Count > 0)

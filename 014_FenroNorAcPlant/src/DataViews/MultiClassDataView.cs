@@ -10,6 +10,7 @@ using System.Collections.Specialized;
 using System.Data;
 using System.Diagnostics.CodeAnalysis;
 using System.Globalization;
+using System.Linq;
 using Enums = FenroNor.ElriTor.Enums;
 
 namespace FenroNor.AcPlant.DataViews
@@ -652,6 +653,8 @@ namespace FenroNor.AcPlant.DataViews
                     }
                 }
 
+                ApplyPendingTasks(dataTable, clsDef);
+
                 // Related properties are added only when some class was registered with related
                 // classes.
                 if (_relatedClasses.Count > 0)
@@ -1037,6 +1040,64 @@ namespace FenroNor.AcPlant.DataViews
         /// </summary>
         /// <param name="pnpDataView">The pnp data view.</param>
         /// <param name="acpDatabase">The acp database.</param>
+        /// <summary>
+        /// The data manager's pending tasks (NPOxUtils) over the class's not placed objects: an object with a remove
+        /// task leaves the rows, pending values are shown, and each object that an add task of the class (in the
+        /// selected drawings) records is a row, with the task's object id (in the XML data cache).
+        /// </summary>
+        private void ApplyPendingTasks(PelberaDataTable dataTable, IClassDefinition clsDef)
+        {
+            if (NPOxUtils == null || dataTable == null)
+                return;
+
+            // A column is named by its property, or by its class and property ("Class_Column").
+            IEnumerable<string> PropertyNames(DataColumn column) =>
+                new[] { column.ColumnName }.Concat(column.ColumnName.Select((c, i) => c == '_' ? column.ColumnName.Substring(i + 1) : null).Where(n => n != null));
+            object Value(DataColumn column, object value) =>
+                value == null ? DBNull.Value : value is IConvertible && column.DataType != typeof(object) ? Convert.ChangeType(value, column.DataType, CultureInfo.InvariantCulture) : value;
+
+            foreach (PelberaDataRow row in dataTable.Rows.Cast<PelberaDataRow>().ToList())
+            {
+                PlantObjectId id = Database.ACPDatabaseInternal.RowIdToPlantObjectId(row.PlantObjectId.RowId);
+                if (NPOxUtils.HasRemoveTask(id))
+                {
+                    dataTable.Rows.Remove(row);
+                    continue;
+                }
+
+                foreach (DataColumn column in dataTable.Columns)
+                {
+                    foreach (string name in PropertyNames(column))
+                    {
+                        object value = NPOxUtils.GetObjectProperty(id, name, out bool changed);
+                        if (changed)
+                        {
+                            row[column] = Value(column, value);
+                            break;
+                        }
+                    }
+                }
+            }
+
+            StringCollection drawings = _selectedDrawings != null && _selectedDrawings.Count > 0 ? _selectedDrawings : null;
+            foreach (ElriTor.ACP.NPOTransferClass task in NPOxUtils.GetRelatedTaskObjectIds(ElriTor.ACP.NPOTaskAction.Add, Database.ACPDatabase, clsDef.Name, drawings, null, DataViewObjectTypeFlag)
+                ?? new List<ElriTor.ACP.NPOTransferClass>())
+            {
+                var row = (PelberaDataRow)dataTable.NewRow();
+                row.PlantObjectId = task.PlantObjectId;
+                foreach (DataColumn column in dataTable.Columns)
+                {
+                    string name = PropertyNames(column).FirstOrDefault(n => task.Properties.ContainsKey(n));
+                    if (name != null)
+                    {
+                        row[column] = Value(column, task.Properties[name]);
+                    }
+                }
+
+                dataTable.Rows.Add(row);
+            }
+        }
+
         /// <param name="includeNGNPO">if set to <c>true</c> includes non-graphic non placed objects.</param>
         /// <param name="includeGNPO">if set to <c>true</c> [include GNPO].</param>
         /// <returns></returns>

@@ -8,6 +8,7 @@ using DevExpress.XtraTreeList;
 using DevExpress.XtraTreeList.Nodes;
 using Autodesk.ProcessPower.DataObjects;
 using FenroNor.AcPlant.ACP;
+using FenroNor.ElriTor.ACP;
 using FenroNor.AcPlant.Database;
 using FenroNor.ElriTor;
 using FenroNor.ElriTor.Tag;
@@ -353,6 +354,13 @@ namespace FenroNor.Tests.Part025
         private static PlantObjectId Valve(ProjectPartManager pid) =>
             pid.Database.ACPDatabase.GetObjectsOfClassType("HandValves", (object)null).Single();
 
+        /// <summary>The objects the class view shows for the class (below EngineeringItems).</summary>
+        private static PlantObjectId[] ViewIds(ProjectPartManager pid, string className)
+        {
+            var classes = (ViewHandler)pid.GetViewByType(DataViewType.ProjectData);
+            return classes.GetData(Node(classes, "EngineeringItems", className)).Table.Rows.Cast<PelberaDataRow>().Select(r => r.PlantObjectId).ToArray();
+        }
+
         private static PlantObjectId Pump(ProjectPartManager pid, string tag) =>
             pid.Database.GetObjectsOfClassType("Equipment").Single(id => (string)pid.Database.GetObjectProperty(id, "Tag") == tag);
 
@@ -391,12 +399,17 @@ namespace FenroNor.Tests.Part025
                 // Through the add dialog, as the program's menu opens it: a graphical object offers only classes with a symbol.
                 NPOUtils.LaunchAddNPODialog(pid, PlantObjectId.Null, true);
                 Assert.Equal(new[] { "EngineeringItems", "HandValves" }, OfferedClasses);
-                PlantObjectId added = pid.Database.ACPDatabase.GetObjectsOfClassType("HandValves", (object)null).Single(id => id.RowId != first);
+                // The object added in drawing D-1 is a pending task of the drawing's NPO task file (the plug-in adds it when
+                // the drawing opens): the class view shows it as an object of the XML data cache; the ACP database is as it was.
+                PlantObjectId added = Assert.Single(ViewIds(pid, "HandValves"), id => id.IsInXmlDataCache);
                 Assert.True(added.IsGraphicalNotPlaced);
-                Assert.Equal("HandValves", pid.Database.GetObjectClassName(added));
+                Assert.Equal("HandValves", added.ClassName);
+                Assert.Equal(first, Valve(pid).RowId);
+                Assert.True(project.HasACPChanges);
 
                 pid.ChangesManager.DeleteNPO_Xml(new System.Collections.Generic.List<PlantObjectId> { added }, false);
-                Assert.Equal(Valve(pid).RowId, Assert.Single(pid.Database.ACPDatabase.GetObjectsOfClassType("HandValves", (object)null)).RowId);
+                Assert.DoesNotContain(ViewIds(pid, "HandValves"), id => id.IsInXmlDataCache);
+                Assert.False(pid.NPOxUtils.HasTasks());
             });
         }
 
@@ -429,10 +442,10 @@ namespace FenroNor.Tests.Part025
 
                 // The project is an ISO one: the DIN-only valve and actuator are not offered.
                 Assert.Equal(new[] { "EngineeringItems>InLineAssets>HandValves>GateValve", "NonEngineeringItems>Actuators>Diaphragm" }, OfferedClasses.Skip(OfferedClasses.Count - 2));
-                // The valve keeps its body's class and owns its actuator, as 049's placer reads them.
-                PlantObjectId valve = Assert.Single(pid.Database.ACPDatabase.GetObjectsOfClassType("ControlValve", (object)null));
-                Assert.Equal("GateValve", pid.Database.ACPDatabase.GetObjectProperty(valve, "ACPBodyTypeClassName"));
-                Assert.Equal("Diaphragm", pid.Database.GetObjectClassName(Assert.Single(pid.Database.ACPDatabase.GetOwnedObjects(valve, false))));
+                // The valve, added in drawing D-1, is a pending task that keeps its body's class and owns its actuator, as 049's placer reads them.
+                PlantObjectId valve = Assert.Single(pid.NPOxUtils.GetRelatedTaskObjectIds(NPOTaskAction.Add), t => t.PlantObjectId.ClassName == "ControlValve").PlantObjectId;
+                Assert.Equal("GateValve", pid.NPOxUtils.GetObjectProperty(valve, "ACPBodyTypeClassName", out _));
+                Assert.Equal("Diaphragm", Assert.Single(pid.Database.ACPDatabase.GetOwnedObjects(valve, false)).ClassName);
             }, folder =>
             {
                 // Hand valves below in-line assets, control valves beside them, actuators below non-engineering items, in the part and the ACP database.

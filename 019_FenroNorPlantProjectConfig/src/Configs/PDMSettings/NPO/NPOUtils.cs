@@ -2062,14 +2062,14 @@ namespace FenroNor.PlantProjectConfig.Configs.PDMSettings.NPO
                             if (isValid)
                             {
                                 // dataViewObjectType is a bit set. A task passes when its object
-                                // type is Equipment, Pipeline or PipingNetwork and that type's bit
-                                // is set. Other object types never pass.
-                                if (npoTask.PlantObjectId.ObjectType == PlantObjectType.Equipment &&
-                                    ((int) dataViewObjectType & (int) DataViewObjectType.Equipment) == (int) DataViewObjectType.Equipment ||
-                                    npoTask.PlantObjectId.ObjectType == PlantObjectType.Pipeline &&
-                                    ((int) dataViewObjectType & (int) DataViewObjectType.Pipeline) == (int) DataViewObjectType.Pipeline ||
-                                    npoTask.PlantObjectId.ObjectType == PlantObjectType.PipingNetwork &&
-                                    ((int) dataViewObjectType & (int) DataViewObjectType.PipingNetwork) == (int) DataViewObjectType.PipingNetwork)
+                                // type is Placed, NonGraphicalNotPlaced or GraphicalNotPlaced and
+                                // that type's bit is set. Other object types never pass.
+                                if (npoTask.PlantObjectId.ObjectType == PlantObjectType.Placed &&
+                                    ((int) dataViewObjectType & (int) DataViewObjectType.Placed) == (int) DataViewObjectType.Placed ||
+                                    npoTask.PlantObjectId.ObjectType == PlantObjectType.NonGraphicalNotPlaced &&
+                                    ((int) dataViewObjectType & (int) DataViewObjectType.NonGraphicalNotPlaced) == (int) DataViewObjectType.NonGraphicalNotPlaced ||
+                                    npoTask.PlantObjectId.ObjectType == PlantObjectType.GraphicalNotPlaced &&
+                                    ((int) dataViewObjectType & (int) DataViewObjectType.GraphicalNotPlaced) == (int) DataViewObjectType.GraphicalNotPlaced)
                                 {
                                     isValid = true;
                                 }
