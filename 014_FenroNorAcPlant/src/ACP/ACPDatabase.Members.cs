@@ -261,6 +261,11 @@ namespace FenroNor.AcPlant.ACP
         public void SetObjectProperty(PlantObjectId plantObjectId, string propertyName, object value)
         {
             PnPRow row = _pnpDatabase.GetRow(Convert.ToInt32(plantObjectId.RowId)) ?? throw new ArgumentException("No object with row id " + plantObjectId.RowId);
+            if (propertyName == BodyTypeClassNameColumn)
+            {
+                AddBodyTypeClassNameColumn(row.Table);
+            }
+
             row[propertyName] = value;
             ACPOperation?.Invoke(this, new ACPOperationEventArgs(ACPOperationType.ObjectPropertiesChanged, plantObjectId, propertyName));
         }
@@ -522,19 +527,22 @@ namespace FenroNor.AcPlant.ACP
             PlantObjectId objId = AddObject(clsDef.Name, dwgGuid, addGraphicalObject);
             if (bodyClsDef != null && actClsDef != null)
             {
-                PnPTable table = _pnpDatabase.Tables[clsDef.Name];
-                if (!table.AllColumns.Contains(BodyTypeClassNameColumn))
-                {
-                    table.Columns.Add(new PnPColumn(BodyTypeClassNameColumn, typeof(string)));
-                    _pnpDatabase.AcceptSchemaChanges();
-                }
-
                 SetObjectProperty(objId, BodyTypeClassNameColumn, bodyClsDef.Name);
                 AddRelationship(objId, AddObject(actClsDef.Name, dwgGuid, addGraphicalObject));
             }
 
             _pnpDatabase.AcceptChanges();
             return objId;
+        }
+
+        /// <summary>Adds <see cref="BodyTypeClassNameColumn"/> to the class when missing (a control valve's, set by AddNPO or by the NPO task of one the data manager added).</summary>
+        private void AddBodyTypeClassNameColumn(PnPTable table)
+        {
+            if (!table.AllColumns.Contains(BodyTypeClassNameColumn))
+            {
+                table.Columns.Add(new PnPColumn(BodyTypeClassNameColumn, typeof(string)));
+                _pnpDatabase.AcceptSchemaChanges();
+            }
         }
 
         public List<PlantObjectId> AddNPO(IClassDefinition clsDef, IClassDefinition bodyClsDef, IClassDefinition actClsDef, string dwgGuid, bool addGraphicalObject, User user, decimal count)

@@ -173,19 +173,22 @@ namespace AcadHost
                     Load(Editor.ReadInputLine() ?? string.Empty);
                     return true;
                 case "QSAVE":
-                    if (document != null && Path.IsPathRooted(document.Name))
+                    RunHostCommand(document, name, d =>
                     {
-                        document.Database.SaveAs(document.Name, DwgVersion.Current);
-                    }
-
+                        if (Path.IsPathRooted(d.Name))
+                        {
+                            d.Database.SaveAs(d.Name, DwgVersion.Current);
+                        }
+                    });
                     return true;
                 case "CLOSE":
-                    document?.CloseAndDiscard();
+                    RunHostCommand(document, name, d => d.CloseAndDiscard());
                     return true;
                 case "REGEN":
+                    RunHostCommand(document, name, d => { });
                     return true;
                 case Autodesk.ProcessPower.PnP3dObjects.PipeRouter.CommandName:
-                    RunPipeAdd(document, name);
+                    RunHostCommand(document, name, d => Autodesk.ProcessPower.PnP3dObjects.PipeRouter.PlantPipeAdd(d));
                     return true;
             }
 
@@ -220,8 +223,8 @@ namespace AcadHost
             return true;
         }
 
-        /// <summary>Runs the Plant add-on's pipe routing command in the document, between its command events.</summary>
-        private void RunPipeAdd(Document document, string name)
+        /// <summary>Runs a command of the host or of the Plant add-on (pipe routing) in the document, between its command events (a closed document raises no end).</summary>
+        private void RunHostCommand(Document document, string name, Action<Document> command)
         {
             if (document == null)
             {
@@ -232,7 +235,7 @@ namespace AcadHost
             document.RaiseCommandWillStart(name);
             try
             {
-                Autodesk.ProcessPower.PnP3dObjects.PipeRouter.PlantPipeAdd(document);
+                command(document);
             }
             catch (Exception ex)
             {
@@ -240,7 +243,10 @@ namespace AcadHost
                 _output.WriteLine("Command " + name + " failed: " + ex.Message);
             }
 
-            document.RaiseCommandEnded(name, failed);
+            if (!document.IsDisposed)
+            {
+                document.RaiseCommandEnded(name, failed);
+            }
         }
 
         /// <summary>Opens the Plant project of the folder (its Project.xml) as the current project.</summary>

@@ -1,3 +1,4 @@
+using System;
 using System.Collections.Generic;
 using System.IO;
 using System.Linq;
@@ -20,7 +21,8 @@ namespace FenroNor.Tests.Part049
 {
     /// <summary>
     /// The data manager's edit of a not placed object is saved as a task of drawing D-1's NPO task file; the plug-in
-    /// runs the task when the drawing opens (the object goes into the ACP database) and the drawing's save keeps it.
+    /// runs the task when the drawing opens (the object goes into the ACP database) and the drawing's save keeps it;
+    /// a control valve's actuator is related by a second pass, after the save of the first.
     /// </summary>
     [Collection("PlantApplication")]
     public class NpoTaskTests
@@ -35,8 +37,18 @@ namespace FenroNor.Tests.Part049
                 "<ProjectName>Demo</ProjectName><ProjectParts><ProjectPart name=\"PnId\" relativeFileName=\"PnIdPart.xml\" />" +
                 "<ProjectPart name=\"Piping\" relativeFileName=\"PipingPart.xml\" /><ProjectPart name=\"Misc\" relativeFileName=\"MiscPart.xml\" /></ProjectParts></Project>"));
             string acpFile = Path.Combine(folder, "ACPlantTools", PlantDatabase.ACPProcessPowerFileName);
+            // The ACP classes of control valves (without a body class column), bodies and actuators; a control valve owns its actuator.
+            PnPDatabase acpDb = PnPDatabase.Open(acpFile);
+            PdmTestProject.AddTable(acpDb, "ControlValve", acpDb.Tables[PnPDatabase.PnPBase]);
+            PdmTestProject.AddTable(acpDb, "GateValveBody", acpDb.Tables[PnPDatabase.PnPBase]);
+            PdmTestProject.AddTable(acpDb, "DiaphragmActuator", PdmTestProject.AddTable(acpDb, "Actuators", acpDb.Tables[PnPDatabase.PnPBase]));
+            PdmTestProject.AddRow(acpDb.Tables["ACPRelationshipTypes"], "Owner", "ControlValve", "Owned", "Actuators");
+            acpDb.SaveAs(acpFile);
             string dwgGuid = PdmTestProject.DrawingGuid;
             List<string> saved = null;
+            var commands = new List<string>();
+            string[] actuatorsOwned = null;
+            TextWriter previousOutput = Editor.Output;
             PnPRow[] beforeSave = null;
             bool taskFileWritten = false;
             const string firstStartKey = @"Software\FenroNor\PlantTools\PlantDataManager";
@@ -54,6 +66,8 @@ namespace FenroNor.Tests.Part049
                     // The P&ID class of hand valves.
                     PnPDatabase pid = PlantApplication.ProjectPart("PnId").DataLinksManager.GetPnPDatabase();
                     PdmTestProject.AddTable(pid, "HandValves", pid.Tables[PnPDatabase.PnPBase], "Tag", typeof(string));
+                    foreach (string cls in new[] { "ControlValve", "GateValveBody", "DiaphragmActuator" })
+                        PdmTestProject.AddTable(pid, cls, pid.Tables[PnPDatabase.PnPBase]);
                     new PlantDataManagerExtApp().Initialize();
                     // The data manager adds a hand valve in D-1 and tags it, then saves its changes (the drawing's name and number go with them).
                     var npo = new NPOUtils();
@@ -61,6 +75,9 @@ namespace FenroNor.Tests.Part049
                     var acp = dataManager.ACPDatabaseInternal;
                     PlantObjectId valve = acp.AddNPO_Xml(new ClassDefinition(acp.PnPDatabase.Tables["HandValves"]), null, null, dwgGuid, false, PlantToolsCommon.User.CurrentUser);
                     acp.SetObjectProperty_Xml(valve, "Tag", "HV-2");
+                    // And a control valve of body GateValveBody with its actuator.
+                    acp.AddNPO_Xml(new ClassDefinition(acp.PnPDatabase.Tables["ControlValve"]), new ClassDefinition(acp.PnPDatabase.Tables["GateValveBody"]),
+                        new ClassDefinition(acp.PnPDatabase.Tables["DiaphragmActuator"]), dwgGuid, false, PlantToolsCommon.User.CurrentUser);
                     npo.SetDrawingName(dwgGuid, ElriTor.Enums.ProjectPart.PnId, acp.GetDrawingName(dwgGuid, out _), acp.GetDrawingNumber(dwgGuid));
                     List<string> empty = null;
                     saved = npo.SaveAll(ref empty);
@@ -72,13 +89,23 @@ namespace FenroNor.Tests.Part049
                     Document doc = AcadApp.DocumentManager.Open(Path.Combine(folder, PdmTestProject.DrawingFile));
                     beforeSave = acp.PnPDatabase.Tables["HandValves"].Select("Tag = 'HV-2'");
 
-                    // The QSAVE the plug-in sent runs (as the host runs the command line).
-                    Assert.Equal("_.QSAVE", Editor.ReadInputLine());
-                    doc.Database.SaveAs(doc.Name, DwgVersion.Current);
+                    // The host runs the QSAVE the plug-in sent, and the one its second pass (the actuator's relationship) sends after it.
+                    Type hostType = System.Reflection.Assembly.LoadFrom(Path.Combine(TestPaths.BinDir, "AcadHost.exe")).GetType("AcadHost.CommandHost");
+                    object host = Activator.CreateInstance(hostType, Editor.Input, TextWriter.Null);
+                    while (Editor.HasQueuedInput)
+                    {
+                        string line = Editor.ReadInputLine();
+                        commands.Add(line);
+                        hostType.GetMethod("Execute").Invoke(host, new object[] { line });
+                    }
+
+                    PnPRow cv = acp.PnPDatabase.Tables["ControlValve"].Select().FirstOrDefault();
+                    actuatorsOwned = cv == null ? null : acp.GetOwnedObjects(acp.RowIdToPlantObjectId(cv.RowId)).Select(id => acp.GetObjectClassName(id.RowId)).ToArray();
                     doc.CloseAndDiscard();
                 }
                 finally
                 {
+                    Editor.Output = previousOutput;
                     PlantApplication.CloseProject();
                     Application.OpenForms.Cast<Form>().FirstOrDefault(f => f.Text == "PlantDataManager")?.Dispose();
                     typeof(Manager).GetField("_paletteSet", System.Reflection.BindingFlags.Instance | System.Reflection.BindingFlags.NonPublic).SetValue(Manager.Instance, null);
@@ -101,6 +128,10 @@ namespace FenroNor.Tests.Part049
             Assert.Single(beforeSave);
             PnPRow valveRow = Assert.Single(PnPDatabase.Open(acpFile).Tables["HandValves"].Select("Tag = 'HV-2'"));
             Assert.Equal((int)PlantObjectType.NonGraphicalNotPlaced, valveRow[AcPlant.ACP.ACPDatabase.ObjectTypeColumn]);
+            Assert.Equal(new[] { "_.QSAVE", "_.QSAVE" }, commands);
+            PnPRow controlValve = Assert.Single(PnPDatabase.Open(acpFile).Tables["ControlValve"].Select());
+            Assert.Equal("GateValveBody", controlValve[AcPlant.ACP.ACPDatabase.BodyTypeClassNameColumn]);
+            Assert.Equal(new[] { "DiaphragmActuator" }, actuatorsOwned);
         }
     }
 }
