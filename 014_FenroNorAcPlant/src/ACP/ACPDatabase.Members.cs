@@ -545,16 +545,8 @@ namespace FenroNor.AcPlant.ACP
             }
         }
 
-        public List<PlantObjectId> AddNPO(IClassDefinition clsDef, IClassDefinition bodyClsDef, IClassDefinition actClsDef, string dwgGuid, bool addGraphicalObject, User user, decimal count)
-        {
-            var result = new List<PlantObjectId>();
-            for (int i = 0; i < count; i++)
-            {
-                result.Add(AddNPO(clsDef, bodyClsDef, actClsDef, dwgGuid, addGraphicalObject, user));
-            }
-
-            return result;
-        }
+        public List<PlantObjectId> AddNPO(IClassDefinition clsDef, IClassDefinition bodyClsDef, IClassDefinition actClsDef, string dwgGuid, bool addGraphicalObject, User user, decimal count) =>
+            AddEach(count, () => AddNPO(clsDef, bodyClsDef, actClsDef, dwgGuid, addGraphicalObject, user));
 
         /// <summary>Adds a not placed object (as <see cref="AddNPO(IClassDefinition, IClassDefinition, IClassDefinition, string, bool, User)"/>) owned by <paramref name="ownerId"/>, in the owner's drawing.</summary>
         public PlantObjectId AddOwnedNPO(PlantObjectId ownerId, IClassDefinition clsDef, IClassDefinition bodyClsDef, IClassDefinition actClsDef, bool addGraphicalObject, User user)
@@ -565,12 +557,16 @@ namespace FenroNor.AcPlant.ACP
             return objId;
         }
 
-        public List<PlantObjectId> AddOwnedNPO(PlantObjectId ownerId, IClassDefinition clsDef, IClassDefinition bodyClsDef, IClassDefinition actClsDef, bool addGraphicalObject, User user, decimal count)
+        public List<PlantObjectId> AddOwnedNPO(PlantObjectId ownerId, IClassDefinition clsDef, IClassDefinition bodyClsDef, IClassDefinition actClsDef, bool addGraphicalObject, User user, decimal count) =>
+            AddEach(count, () => AddOwnedNPO(ownerId, clsDef, bodyClsDef, actClsDef, addGraphicalObject, user));
+
+        /// <summary>The objects that <paramref name="add"/> adds, called <paramref name="count"/> times.</summary>
+        private static List<PlantObjectId> AddEach(decimal count, Func<PlantObjectId> add)
         {
             var result = new List<PlantObjectId>();
             for (int i = 0; i < count; i++)
             {
-                result.Add(AddOwnedNPO(ownerId, clsDef, bodyClsDef, actClsDef, addGraphicalObject, user));
+                result.Add(add());
             }
 
             return result;
@@ -913,16 +909,8 @@ namespace FenroNor.AcPlant.ACP
             return objId;
         }
 
-        public List<PlantObjectId> AddNPO_Xml(IClassDefinition clsDef, IClassDefinition bodyClsDef, IClassDefinition actClsDef, string dwgGuid, bool addGraphicalObject, User user, decimal count)
-        {
-            var result = new List<PlantObjectId>();
-            for (int i = 0; i < count; i++)
-            {
-                result.Add(AddNPO_Xml(clsDef, bodyClsDef, actClsDef, dwgGuid, addGraphicalObject, user));
-            }
-
-            return result;
-        }
+        public List<PlantObjectId> AddNPO_Xml(IClassDefinition clsDef, IClassDefinition bodyClsDef, IClassDefinition actClsDef, string dwgGuid, bool addGraphicalObject, User user, decimal count) =>
+            AddEach(count, () => AddNPO_Xml(clsDef, bodyClsDef, actClsDef, dwgGuid, addGraphicalObject, user));
 
         /// <summary>Adds a not placed object (as <see cref="AddNPO_Xml(IClassDefinition, IClassDefinition, IClassDefinition, string, bool, User)"/>) owned by <paramref name="ownerId"/>, in the owner's drawing.</summary>
         public PlantObjectId AddOwnedNPO_Xml(PlantObjectId ownerId, IClassDefinition clsDef, IClassDefinition bodyClsDef, IClassDefinition actClsDef, bool addGraphicalObject, User user)
@@ -938,16 +926,8 @@ namespace FenroNor.AcPlant.ACP
             return objId;
         }
 
-        public List<PlantObjectId> AddOwnedNPO_Xml(PlantObjectId ownerId, IClassDefinition clsDef, IClassDefinition bodyClsDef, IClassDefinition actClsDef, bool addGraphicalObject, User user, decimal count)
-        {
-            var result = new List<PlantObjectId>();
-            for (int i = 0; i < count; i++)
-            {
-                result.Add(AddOwnedNPO_Xml(ownerId, clsDef, bodyClsDef, actClsDef, addGraphicalObject, user));
-            }
-
-            return result;
-        }
+        public List<PlantObjectId> AddOwnedNPO_Xml(PlantObjectId ownerId, IClassDefinition clsDef, IClassDefinition bodyClsDef, IClassDefinition actClsDef, bool addGraphicalObject, User user, decimal count) =>
+            AddEach(count, () => AddOwnedNPO_Xml(ownerId, clsDef, bodyClsDef, actClsDef, addGraphicalObject, user));
 
         public void DeleteNPO_Xml(PlantObjectId objId) => DeleteNPO_Xml(objId, false);
 

@@ -1,5 +1,6 @@
 using System.Collections.Generic;
 using System.Collections.Specialized;
+using System.Linq;
 using FenroNor.ElriTor;
 using FenroNor.ElriTor.ACP;
 using FenroNor.ElriTor.Enums;
@@ -39,6 +40,16 @@ namespace FenroNor.AcPlant.DataViews
         public abstract List<PlantObjectId> GetNodeRowIds(NodeView nodeView);
 
         public abstract void RefreshChildNodes(NodeView nodeView, NodeViewCollection childNodes);
+
+        /// <summary>Takes the rows of objects that the filter doesn't hold out of the table; nothing without a filter.</summary>
+        protected void RemoveFilteredOutRows(PelberaDataTable table)
+        {
+            if (table == null || FilteredObjectIds == null) return;
+            var keep = new HashSet<PlantObjectId>(FilteredObjectIds);
+            foreach (PelberaDataRow row in table.Rows.Cast<PelberaDataRow>().Where(r => !keep.Contains(r.PlantObjectId)).ToList())
+                table.Rows.Remove(row);
+            table.AcceptChanges();
+        }
 
         /// <summary>The table of the root node.</summary>
         public override PelberaDataTable GetDataTable() => GetRootNode()?.GetDataTable();

@@ -77,13 +77,7 @@ namespace FenroNor.AcPlant.DataViews
                     view.AddClassDefinition(className);
                 table = view.GetDataTable();
             }
-            if (table != null && FilteredObjectIds != null)
-            {
-                var keep = new HashSet<PlantObjectId>(FilteredObjectIds);
-                foreach (PelberaDataRow row in table.Rows.Cast<PelberaDataRow>().Where(r => !keep.Contains(r.PlantObjectId)).ToList())
-                    table.Rows.Remove(row);
-                table.AcceptChanges();
-            }
+            RemoveFilteredOutRows(table);
             return table;
         }
 
