@@ -162,17 +162,27 @@ namespace Autodesk.AutoCAD.EditorInput
                 return new PromptPointResult(PromptStatus.Cancel, line, Point3d.Origin);
             }
 
+            return TryParsePoint(line, out Point3d point)
+                ? new PromptPointResult(PromptStatus.OK, line, point)
+                : new PromptPointResult(PromptStatus.Error, line, Point3d.Origin);
+        }
+
+        /// <summary>Reads a point typed as x,y[,z] (further values are ignored); false when a value is no number.</summary>
+        internal static bool TryParsePoint(string text, out Point3d point)
+        {
             double[] xyz = new double[3];
-            string[] parts = line.Split(',');
+            string[] parts = text.Split(',');
+            point = Point3d.Origin;
             for (int i = 0; i < parts.Length && i < 3; i++)
             {
                 if (!double.TryParse(parts[i].Trim(), NumberStyles.Float, CultureInfo.InvariantCulture, out xyz[i]))
                 {
-                    return new PromptPointResult(PromptStatus.Error, line, Point3d.Origin);
+                    return false;
                 }
             }
 
-            return new PromptPointResult(PromptStatus.OK, line, new Point3d(xyz[0], xyz[1], xyz[2]));
+            point = new Point3d(xyz[0], xyz[1], xyz[2]);
+            return true;
         }
 
         private string Prompt(string message)

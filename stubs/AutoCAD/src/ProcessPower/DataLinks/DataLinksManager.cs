@@ -41,6 +41,11 @@ namespace Autodesk.ProcessPower.DataLinks
         /// <summary>Reports a drawing event of the project drawing <paramref name="dwgId"/> to the subscribers.</summary>
         public void RaiseDrawingEvent(DrawingEventType type, int dwgId) => DrawingEventOccurred?.Invoke(this, new DrawingEventArgs(type, dwgId));
 
+        /// <summary>The manager of the current project's part that holds <paramref name="database"/> as one of its drawings; null when none does.</summary>
+        internal static DataLinksManager OfDrawing(Database database) =>
+            PlantInstance.PlantApplication.CurrentProject?.ProjectParts.Cast<Project>()
+                .Select(part => part.DataLinksManager).FirstOrDefault(d => d != null && d.GetDrawingId(database) >= 0);
+
         public PnPDatabase GetPnPDatabase() => _database;
 
         /// <summary>Links a drawing object to the row it shows.</summary>

@@ -60,21 +60,14 @@ namespace Autodesk.ProcessPower.PnP3dObjects
                     continue;
                 }
 
-                double[] xyz = new double[3];
-                string[] parts = input.Split(',');
-                bool isPoint = parts.Length >= 2 && parts.Length <= 3;
-                for (int i = 0; isPoint && i < parts.Length; i++)
-                {
-                    isPoint = double.TryParse(parts[i], System.Globalization.NumberStyles.Float, System.Globalization.CultureInfo.InvariantCulture, out xyz[i]);
-                }
-
-                if (!isPoint)
+                int values = input.Split(',').Length;
+                if (values < 2 || values > 3 || !Editor.TryParsePoint(input, out Point3d point))
                 {
                     doc.Editor.WriteMessage("\nPoint or option keyword required.");
                     continue;
                 }
 
-                points.Add(new Point3d(xyz[0], xyz[1], xyz[2]));
+                points.Add(point);
             }
 
             if (points.Count < 2)

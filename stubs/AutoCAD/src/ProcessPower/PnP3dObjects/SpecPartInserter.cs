@@ -1,12 +1,9 @@
 // Stand-in for the CAD host's Plant add-on (Autodesk.ProcessPower.PnP3dObjects): the piping part insertion that its part tools and the spec viewer's "insert in model" share; a plain replacement so the plug-ins run without the CAD host.
 using System;
-using System.Linq;
 using Autodesk.AutoCAD.DatabaseServices;
 using Autodesk.AutoCAD.Geometry;
 using Autodesk.ProcessPower.DataLinks;
 using Autodesk.ProcessPower.DataObjects;
-using Autodesk.ProcessPower.PlantInstance;
-using Autodesk.ProcessPower.ProjectManager;
 
 namespace Autodesk.ProcessPower.PnP3dObjects
 {
@@ -51,8 +48,7 @@ namespace Autodesk.ProcessPower.PnP3dObjects
         internal static ObjectId Add(Database database, string specName, SpecPart specPart, Part part, System.Collections.Generic.IDictionary<string, object> values)
         {
             string className = specPart.Type;
-            DataLinksManager dataLinks = PlantApplication.CurrentProject?.ProjectParts.Cast<Project>()
-                .Select(p => p.DataLinksManager).FirstOrDefault(d => d != null && d.GetDrawingId(database) >= 0);
+            DataLinksManager dataLinks = DataLinksManager.OfDrawing(database);
             PnPTable table = dataLinks?.GetPnPDatabase().Tables[className]
                 ?? throw new InvalidOperationException("The drawing's project part has no class " + className);
 

@@ -7,7 +7,6 @@ using Autodesk.AutoCAD.DatabaseServices;
 using Autodesk.AutoCAD.Geometry;
 using Autodesk.ProcessPower.DataLinks;
 using Autodesk.ProcessPower.DataObjects;
-using Autodesk.ProcessPower.PlantInstance;
 using Autodesk.ProcessPower.PnIDObjects;
 using Autodesk.ProcessPower.ProjectManager;
 using Autodesk.ProcessPower.Styles;
@@ -40,8 +39,7 @@ namespace Autodesk.AutoCAD.Windows.ToolPalette
 
             string styleName = Xml.Descendants("StyleName").FirstOrDefault()?.Value;
             Style style = doc.Database.Objects.OfType<Style>().FirstOrDefault(s => s.Name == styleName);
-            DataLinksManager dataLinks = PlantApplication.CurrentProject?.ProjectParts.Cast<Project>()
-                .Select(part => part.DataLinksManager).FirstOrDefault(d => d != null && d.GetDrawingId(doc.Database) >= 0);
+            DataLinksManager dataLinks = DataLinksManager.OfDrawing(doc.Database);
             PnPTable table = style == null ? null : dataLinks?.GetPnPDatabase().Tables[style.ClassName];
             string commandName = style is LineStyle ? "SLINE" : table != null && table.IsKindOf("ControlValve") ? "CONTROLVALVE" : CommandName;
             doc.RaiseCommandWillStart(commandName);
