@@ -246,9 +246,12 @@ namespace FenroNor.AcPlant.Database
         public void DeleteHasFlowDirectionClassAttribute() => _table.SetTableAttribute("HasFlowDirection", null, "Boolean");
 
         /// <summary>The value of a class attribute of the class or, failing that, of its nearest base class; null when none has it.</summary>
-        private string ClassAttribute(string name)
+        private string ClassAttribute(string name) => ClassAttribute(_table, name);
+
+        /// <summary>The value of a class attribute of the class table or, failing that, of its nearest base table; null when none has it (or there is no table).</summary>
+        internal static string ClassAttribute(PnPTable classTable, string name)
         {
-            for (PnPTable table = _table; table != null; table = table.BaseTable)
+            for (PnPTable table = classTable; table != null; table = table.BaseTable)
             {
                 string value = table.GetTableAttributeValue(name);
                 if (!string.IsNullOrEmpty(value))

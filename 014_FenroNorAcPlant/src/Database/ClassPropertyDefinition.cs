@@ -123,8 +123,5 @@ namespace FenroNor.AcPlant.Database
         private string Attribute(string name) => _table.GetColumnAttribute(Name, name);
 
         private bool Flag(string name) => string.Equals(Attribute(name), "TRUE", StringComparison.OrdinalIgnoreCase);
-
-        private static NotSupportedException NotWritten(string member) =>
-            new NotSupportedException("ClassPropertyDefinition." + member + " is not written yet in this build.");
     }
 }

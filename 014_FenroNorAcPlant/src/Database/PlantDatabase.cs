@@ -133,19 +133,8 @@ namespace FenroNor.AcPlant.Database
         }
 
         /// <summary>The graphical style (symbol) of the class: its GraphicalStyleName class attribute or, failing that, its nearest base class's; null when none has one.</summary>
-        public string GetClassGraphicalSymbol(string className)
-        {
-            for (PnPTable table = className == null ? null : PnPDatabase.Tables[className]; table != null; table = table.BaseTable)
-            {
-                string styleName = table.GetTableAttributeValue("GraphicalStyleName");
-                if (!string.IsNullOrEmpty(styleName))
-                {
-                    return styleName;
-                }
-            }
-
-            return null;
-        }
+        public string GetClassGraphicalSymbol(string className) =>
+            ClassDefinition.ClassAttribute(className == null ? null : PnPDatabase.Tables[className], "GraphicalStyleName");
 
         public IClassDefinition GetRootClassDefinition() => GetClassDefinition(PnPDatabase.PnPBase);
 
