@@ -315,18 +315,8 @@ namespace FenroNor.AcPlant.ACP
             PnPRow row = AcquisitionModeRow(plantObjId, propertyName);
             if (row == null)
             {
-                if (!_pnpDatabase.Tables.Contains(AcquisitionModesTable))
-                {
-                    var table = new PnPTable(AcquisitionModesTable, _pnpDatabase.Tables[PnPDatabase.PnPBase], true);
-                    _pnpDatabase.Tables.Add(table);
-                    table.SetTableAttribute("ISSYSTEM", "TRUE", "String");
-                    table.Columns.Add(new PnPColumn("RowId", typeof(int)));
-                    table.Columns.Add(new PnPColumn("PropertyName", typeof(string)));
-                    table.Columns.Add(new PnPColumn("AcquisitionMode", typeof(int)));
-                    _pnpDatabase.AcceptSchemaChanges();
-                }
-
-                PnPTable modes = _pnpDatabase.Tables[AcquisitionModesTable];
+                PnPTable modes = EnsureSystemTable(AcquisitionModesTable,
+                    new PnPColumn("RowId", typeof(int)), new PnPColumn("PropertyName", typeof(string)), new PnPColumn("AcquisitionMode", typeof(int)));
                 row = modes.NewRow();
                 row["RowId"] = Convert.ToInt32(plantObjId.RowId);
                 row["PropertyName"] = propertyName;
@@ -586,7 +576,7 @@ namespace FenroNor.AcPlant.ACP
             if (!string.IsNullOrEmpty(dwgGuid) && _pnpDatabase.Tables.Contains("PnPDrawings") && _pnpDatabase.Tables.Contains("PnPDataLinks"))
             {
                 PnPTable drawings = _pnpDatabase.Tables["PnPDrawings"];
-                PnPRow drawing = drawings.Select(DrawingFilter(dwgGuid)).FirstOrDefault();
+                PnPRow drawing = DrawingRow(dwgGuid);
                 if (drawing == null)
                 {
                     drawing = drawings.NewRow();
@@ -689,7 +679,7 @@ namespace FenroNor.AcPlant.ACP
 
             var rowIds = new PnPRowIdArray(new[] { (int)objId.RowId });
             // Its drawing links and stored acquisition modes go with it.
-            foreach (PnPRow dependent in new[] { "PnPDataLinks", AcquisitionModesTable }.SelectMany(t => _pnpDatabase.Tables[t]?.Select("RowId = " + objId.RowId) ?? new PnPRow[0]))
+            foreach (PnPRow dependent in DependentRows(objId.RowId))
             {
                 rowIds.AddLast(dependent.RowId);
             }
@@ -847,19 +837,26 @@ namespace FenroNor.AcPlant.ACP
         }
 
         /// <summary>Creates the ACPMigratedPnpIds table (old and new row ids) of the database when it is missing.</summary>
-        private void EnsureMigratedPnpIdsTable()
+        private void EnsureMigratedPnpIdsTable() =>
+            EnsureSystemTable("ACPMigratedPnpIds", new PnPColumn(MigratedPnpIdsTableOldCol, typeof(long), -1), new PnPColumn(MigratedPnpIdsTableNewCol, typeof(long), -1));
+
+        /// <summary>The system table of this name (attribute ISSYSTEM), made with these columns when the ACP database has none yet.</summary>
+        private PnPTable EnsureSystemTable(string name, params PnPColumn[] columns)
         {
-            if (PnPDatabase.Tables.Contains("ACPMigratedPnpIds"))
+            if (!_pnpDatabase.Tables.Contains(name))
             {
-                return;
+                var table = new PnPTable(name, _pnpDatabase.Tables[PnPDatabase.PnPBase], true);
+                _pnpDatabase.Tables.Add(table);
+                table.SetTableAttribute("ISSYSTEM", "TRUE", "String");
+                foreach (PnPColumn column in columns)
+                {
+                    table.Columns.Add(column);
+                }
+
+                _pnpDatabase.AcceptSchemaChanges();
             }
 
-            var table = new PnPTable("ACPMigratedPnpIds", PnPDatabase.Tables[PnPDatabase.PnPBase], true);
-            PnPDatabase.Tables.Add(table);
-            table.SetTableAttribute("ISSYSTEM", "TRUE", "String");
-            table.Columns.Add(new PnPColumn(MigratedPnpIdsTableOldCol, typeof(long), -1));
-            table.Columns.Add(new PnPColumn(MigratedPnpIdsTableNewCol, typeof(long), -1));
-            PnPDatabase.AcceptSchemaChanges();
+            return _pnpDatabase.Tables[name];
         }
 
         #endregion migration helpers
@@ -1122,13 +1119,17 @@ namespace FenroNor.AcPlant.ACP
             }
 
             var rowIds = new PnPRowIdArray(objects.Select(o => (int)o.RowId));
-            foreach (PnPRow dependent in new[] { "PnPDataLinks", AcquisitionModesTable }.SelectMany(t => objects.SelectMany(o => _pnpDatabase.Tables[t]?.Select("RowId = " + o.RowId) ?? new PnPRow[0])))
+            foreach (PnPRow dependent in objects.SelectMany(o => DependentRows(o.RowId)))
             {
                 rowIds.AddLast(dependent.RowId);
             }
 
             return rowIds;
         }
+
+        /// <summary>The rows that belong to the object's row: its drawing links and its stored acquisition modes.</summary>
+        private IEnumerable<PnPRow> DependentRows(long rowId) =>
+            new[] { "PnPDataLinks", AcquisitionModesTable }.SelectMany(t => _pnpDatabase.Tables[t]?.Select("RowId = " + rowId) ?? new PnPRow[0]);
 
         /// <summary>The not placed objects that the object owns, and those they own, each once.</summary>
         private IEnumerable<PlantObjectId> OwnedTree(PlantObjectId ownerId, HashSet<long> seen)
