@@ -1047,7 +1047,7 @@ namespace FenroNor.AcPlant.DataViews
         /// </summary>
         private void ApplyPendingTasks(PelberaDataTable dataTable, IClassDefinition clsDef)
         {
-            if (NPOxUtils == null || dataTable == null)
+            if (NPOxUtils == null || dataTable == null || !NPOxUtils.HasTasks())
                 return;
 
             // A column is named by its property, or by its class and property ("Class_Column").
