@@ -632,7 +632,7 @@ namespace FenroNor.MigrationTool
                         }
                     }
 
-                    fileCatch.NEWPath = processor.SetSqlData(ProjectPath, oldPath, backUpData, typeDefinitions, true, savePath);
+                    fileCatch.NEWPath = processor.SetSqlData(ProjectPath, Path.ChangeExtension(oldPath, null), backUpData, typeDefinitions, true, savePath);
                     progress.AddProgress();
                     sqlDbIndex++;
                 }
