@@ -390,7 +390,7 @@ namespace FenroNor.PlantProjectCollaboration
         {
             var projectFile = GetProjectFile(project, projectPart, filePathOrGuid);
             if (projectFile == null) { return; }
-            if (IsFileCheckedOutByMe(projectFile))
+            if (IsFileCheckedOutByMe(project, projectFile))
             {
                 return;
             }

@@ -50,9 +50,8 @@ namespace FenroNor.PlantSpecDriven {
             var isPartDatabase = (partType == ProjectPartType.Piping);
             var supportsPartACP = isProjectDatabase || isPartDatabase;
             var pnpDb = _dlm.GetPnPDatabase();
-            _database = new PlantDatabase(pnpDb, _prjMng.ProjectLocalizationManager, partName);
+            _database = new PlantDatabase(pnpDb, _prjMng.ProjectLocalizationManager, partName, _prjMng.ProjectFolder, supportsPartACP, projectPartRules, false);
             _database.NPOxUtils = prjMng.NPOxUtils;
-            _database.ProjectRules = projectPartRules;
 
             // Event sync, tagging and acquisition are wired up only for the whole-project part,
             // and only when the object database for non-placed objects exists. On every other part

@@ -559,7 +559,7 @@ namespace FenroNor.PlantSpecDriven
             {
                 dataViewRowIndex = GetObjectAssignedPartRowIndex(dv, plantObjId);
                 if (dataViewRowIndex == -1)
-                    catalogDataStatus = FenroNor.PlantSpecDrivenCommon.CatalogDataStatus.CatalogDataAssigned;
+                    catalogDataStatus = FenroNor.PlantSpecDrivenCommon.CatalogDataStatus.NoCatalogDataAssigned;
                 else
                 {
                     var srcProperty = PartFamilyClassProperty;
@@ -612,12 +612,12 @@ namespace FenroNor.PlantSpecDriven
                     }
                     else
                     {
-                        catalogDataStatus = FenroNor.PlantSpecDrivenCommon.CatalogDataStatus.CatalogDataAssigned;
+                        catalogDataStatus = FenroNor.PlantSpecDrivenCommon.CatalogDataStatus.NoCatalogDataAssigned;
                     }
                 }
             }
             else
-                catalogDataStatus = FenroNor.PlantSpecDrivenCommon.CatalogDataStatus.NoCatalogDataAssigned;
+                catalogDataStatus = FenroNor.PlantSpecDrivenCommon.CatalogDataStatus.NoCatalogDataAvailable;
             return catalogDataStatus;
         }
 

@@ -2669,7 +2669,7 @@ namespace FenroNor.PlantReporter
             createdQueryTable = null;
 
             bool makeVersion = cmdLineArgs.VersionNumber != null;
-            RevisionTypes revisionType = makeVersion ? RevisionTypes.Revision : RevisionTypes.Revision;
+            RevisionTypes revisionType = makeVersion ? RevisionTypes.Version : RevisionTypes.Revision;
             // Validation guarantees the chosen number is non-empty. Surrounding spaces are trimmed
             // before the duplicate check.
             string requestedNumber = (makeVersion ? cmdLineArgs.VersionNumber : cmdLineArgs.RevisionNumber).Trim();
@@ -3098,7 +3098,7 @@ namespace FenroNor.PlantReporter
         /// </summary>
         private static bool TryParseCompareId(string compareId, out RevisionTypes revisionType, out string number)
         {
-            revisionType = RevisionTypes.Revision;
+            revisionType = RevisionTypes.Version;
             number = null;
 
             // An id needs a type character plus at least one number character. For example "X12"

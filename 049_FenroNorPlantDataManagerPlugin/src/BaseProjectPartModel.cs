@@ -438,9 +438,7 @@ namespace FenroNor.PlantDataManagerPlugin
     {
       try
       {
-        // Throws if the views have not been created yet, because _dataViews is null until
-        // DataViews is first read.
-        foreach (ViewHandler dh in _dataViews)
+        foreach (ViewHandler dh in DataViews)
         {
           if (dh.IsDrawingScope)
           {

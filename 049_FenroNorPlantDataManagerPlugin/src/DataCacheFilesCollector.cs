@@ -553,6 +553,13 @@ namespace FenroNor.PlantDataManagerPlugin
                     // any change check.
                     OrphanDataCaches.Split(MultipleDataCacheHandler.GetDataCacheDirectory(project.ProjectFolderPath), SettingsManager.Instance.MiscUtils, out OrphanDataCacheFiles);
                     OrphanDataCaches.ShowWarning(null, OrphanDataCacheFiles);
+
+                    // The users' caches go back to the server when a drawing's edits are saved.
+                    foreach (var partName in new[] { "PnId", "Piping" }.Where(project.ProjectParts.Contains))
+                    {
+                        project.ProjectParts[partName].DataLinksManager.DrawingEventOccurred -= OnDataLinksManager_DrawingEvent;
+                        project.ProjectParts[partName].DataLinksManager.DrawingEventOccurred += OnDataLinksManager_DrawingEvent;
+                    }
                 }
 
                 // This check reuses "project" from above, not project_. Collect is called with
@@ -608,6 +615,29 @@ namespace FenroNor.PlantDataManagerPlugin
                             Log.Error($@"Save: {ex.Message}", ex);
                         }
                     }
+                }
+            }
+            catch (Exception ex)
+            {
+                Log.Error(ex.Message, ex);
+            }
+        }
+
+        private static void OnDataLinksManager_DrawingEvent(object sender, DrawingEventArgs e)
+        {
+            try
+            {
+                var project = PlantApplication.CurrentProject;
+                if (e.Type != DrawingEventType.Save || project == null || !project.ProjectFolderPath.IsCollaborationProject())
+                {
+                    return;
+                }
+
+                var dcDir = MultipleDataCacheHandler.GetDataCacheDirectory(project.ProjectFolderPath);
+                if (Directory.Exists(dcDir))
+                {
+                    // Misc items are found by their full path, and the cache folder is written with a '\'.
+                    CheckInAllDataCaches(project, OrphanDataCaches.Split(dcDir, SettingsManager.Instance.MiscUtils, out _).Select(Path.GetFullPath).ToArray());
                 }
             }
             catch (Exception ex)

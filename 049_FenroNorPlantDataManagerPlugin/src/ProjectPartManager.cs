@@ -47,8 +47,14 @@ namespace FenroNor.PlantDataManagerPlugin
             this._dlm = project.DataLinksManager;
             var prjPartRules = AcquisitionHelper.CreateProjectPartRules(project);
 
+            // Only the two drawing-manager part types set fromDwgMgr; every other part type builds
+            // the database as not coming from the drawing manager.
+            bool fromDwgMgr = partType == ProjectPartType.PnId ||
+                              partType == ProjectPartType.Piping;
+
             this._database = new PlantDatabase(this._dlm.GetPnPDatabase(), _prjMng.ProjectLocalizationMng,
-                partName) { ProjectRules = prjPartRules };
+                partName, _prjMng.ProjectFolder, fromDwgMgr,
+                prjPartRules, true);
             // The database takes the same NPOx utilities as the project manager, so both see one
             // instance.
             _database.NPOxUtils = prjMng.NPOxUtils;

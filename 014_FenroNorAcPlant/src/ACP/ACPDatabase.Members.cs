@@ -156,9 +156,8 @@ namespace FenroNor.AcPlant.ACP
             return row == null ? PlantObjectId.Null : new PlantObjectId(Math.Abs(rowId), row.RowGuid.ToString(), GetObjectType(rowId), row.Table.Name);
         }
 
-        /// <summary>The id of the object with this row id: a row of this database, else the placed object of that row of the part database (as the data cache and the plug-ins pass them).</summary>
-        public PlantObjectId GenerateId(long rowId) =>
-            rowId > 0 && _pnpDatabase?.GetRow(Convert.ToInt32(rowId)) == null ? RowIdToPlantObjectId(-rowId) : RowIdToPlantObjectId(rowId);
+        /// <summary>The placed object of this row of the part database (as the data cache and the plug-ins pass them; a row of this database is <see cref="RowIdToPlantObjectId"/>'s).</summary>
+        public PlantObjectId GenerateId(long rowId) => RowIdToPlantObjectId(-Math.Abs(rowId));
 
         /// <summary>The id of the object with this global id; -1 as row id when there is none.</summary>
         public PlantObjectId GenerateId(string pnpGuid)

@@ -128,7 +128,7 @@ namespace FenroNor.AcPlant.DataViews
         {
             if (!placedObject)
             {
-                return Database.ACPDatabaseInternal?.GenerateId(rowId) ?? new PlantObjectId(rowId, PlantObjectType.None);
+                return Database.ACPDatabaseInternal?.RowIdToPlantObjectId(rowId) ?? new PlantObjectId(rowId, PlantObjectType.None);
             }
 
             PnPRow row = Database.PnPDatabase.GetRow(rowId);

@@ -40,14 +40,31 @@ namespace FenroNor.AcPlant.Database
 
         /// <summary>
         /// The database of the part whose name is <paramref name="tablePrefix"/> (see
-        /// <see cref="PlantUtils.GetPartName"/>), with the current project's standard and the given
-        /// localization manager; the P&amp;ID tag formats are those of the current project.
+        /// <see cref="PlantUtils.GetPartName"/>) of the host's current project, with its not placed
+        /// objects and no acquisition rules.
         /// </summary>
         public PlantDatabase(PnPDatabase pnpDatabase, IProjectLocalizationManager localizationManager, string tablePrefix)
+            : this(pnpDatabase, localizationManager, tablePrefix, PlantProject_.ProjectFolderPath, true, null, false)
+        {
+        }
+
+        /// <summary>
+        /// The database of the part whose name is <paramref name="tablePrefix"/>, as the plug-ins open
+        /// it, with the current project's standard and the given localization manager.
+        /// </summary>
+        /// <param name="projectFolder">The folder of the part's project: its ACP database and P&amp;ID tag formats are read from its ACPlantTools folder.</param>
+        /// <param name="supportsPartACP">Whether the part gets the ACP database of its not placed objects; without it <see cref="ACPDatabase"/> is null.</param>
+        /// <param name="projectRules">The acquisition rules and triggers of the part (<see cref="ProjectRules"/>).</param>
+        /// <param name="fromDataManager">True where the data manager's plug-in opens the database, false for the spec-driven plug-in; nothing in the code reads which one did.</param>
+        public PlantDatabase(PnPDatabase pnpDatabase, IProjectLocalizationManager localizationManager, string tablePrefix, string projectFolder,
+            bool supportsPartACP, ProjectPartRules projectRules, bool fromDataManager)
             : this(pnpDatabase, PlantUtils.GetStandardTypeFromString(ProjectUtils.GetCurrentPlantProject()?.Standard), null, PlantUtils.GetPartTypeFromName(tablePrefix))
         {
             ProjectLocalizationManager = localizationManager;
-            AssemblePIDTagFormatsFilePath(PlantProject_.ProjectFolderPath);
+            _projectFolder = projectFolder;
+            _supportsPartACP = supportsPartACP;
+            ProjectRules = projectRules;
+            AssemblePIDTagFormatsFilePath(projectFolder);
         }
 
         /// <summary>
@@ -55,21 +72,27 @@ namespace FenroNor.AcPlant.Database
         /// there) and kept while that project stays current; null when no project is open or the
         /// project has none yet.
         /// </summary>
-        public static PnPDatabase ACPProcessPower
-        {
-            get
-            {
-                string folder = PlantProject_.ProjectFolderPath;
-                string file = folder == null ? null : Path.Combine(folder, StringConstants.ACPlantToolsFolderName, ACPProcessPowerFileName);
-                if (file != _acpProcessPowerFile || (_acpProcessPower == null && file != null && File.Exists(file)))
-                {
-                    _acpProcessPowerFile = file;
-                    _acpProcessPower = file != null && File.Exists(file) ? PnPDatabase.Open(file) : null;
-                }
+        public static PnPDatabase ACPProcessPower => ACPProcessPowerOf(PlantProject_.ProjectFolderPath);
 
-                return _acpProcessPower;
+        /// <summary>The ACP database of the project in the folder, kept as <see cref="ACPProcessPower"/> is while that folder is asked for.</summary>
+        private static PnPDatabase ACPProcessPowerOf(string folder)
+        {
+            string file = folder == null ? null : Path.Combine(folder, StringConstants.ACPlantToolsFolderName, ACPProcessPowerFileName);
+            if (file != _acpProcessPowerFile || (_acpProcessPower == null && file != null && File.Exists(file)))
+            {
+                _acpProcessPowerFile = file;
+                _acpProcessPower = file != null && File.Exists(file) ? PnPDatabase.Open(file) : null;
             }
+
+            return _acpProcessPower;
         }
+
+        private readonly string _projectFolder;
+
+        private readonly bool _supportsPartACP = true;
+
+        /// <summary>The folder of the part's project: the one the database was opened with, else the host's current project's.</summary>
+        private string ProjectFolder => _projectFolder ?? PlantProject_.ProjectFolderPath;
 
         public PnPDatabase PnPDatabase { get; }
 
@@ -82,14 +105,14 @@ namespace FenroNor.AcPlant.Database
         private ACPDatabase _acpDatabase;
 
         /// <summary>
-        /// The product's objects of this part, kept in the ACP database of the current project
-        /// (<see cref="ACPProcessPower"/>); null while the project has none.
+        /// The product's objects of this part, kept in the ACP database of the part's project
+        /// (as <see cref="ACPProcessPower"/>); null while the project has none, or for a part without one.
         /// </summary>
         public ACPDatabase ACPDatabaseInternal
         {
             get
             {
-                PnPDatabase acpProcessPower = ACPProcessPower;
+                PnPDatabase acpProcessPower = _supportsPartACP ? ACPProcessPowerOf(ProjectFolder) : null;
                 if (_acpDatabase?.PnPDatabase != acpProcessPower)
                 {
                     _acpDatabase = acpProcessPower == null ? null : new ACPDatabase(this, acpProcessPower);
@@ -210,7 +233,7 @@ namespace FenroNor.AcPlant.Database
         public string GetObjectGuid(int rowId) => PnPDatabase.GetRow(rowId)?.RowGuid.ToString();
 
         public string GetObjectGuid(PlantObjectId plantObjId) =>
-            plantObjId.IsNotPlaced ? ACPDatabaseInternal?.GenerateId(plantObjId.RowId).RowGuid : GetObjectGuid((int)plantObjId.RowId);
+            plantObjId.IsNotPlaced ? ACPDatabaseInternal?.RowIdToPlantObjectId(plantObjId.RowId).RowGuid : GetObjectGuid((int)plantObjId.RowId);
 
         /// <summary>The value of the property of the object (not placed objects: from the ACP database); DBNull (null with NullConvert) when unset.</summary>
         public object GetObjectProperty(PlantObjectId objId, string propName)
@@ -840,7 +863,7 @@ namespace FenroNor.AcPlant.Database
         {
             get
             {
-                string folder = PlantProject_.ProjectFolderPath;
+                string folder = ProjectFolder;
                 return PartType != ProjectPartType.PnId || folder == null
                     ? null
                     : new PIDSymbolImages().Load(Path.Combine(folder, StringConstants.ACPlantToolsFolderName, PIDSymbolImages.PIDSymbolImagesConfigurationFile), folder);

@@ -549,7 +549,7 @@ namespace FenroNor.PlantProjectConfig.Utilities
         public static string GetProjectDirectoriesWithFormula(string fullPath, CategoryType categoryType = CategoryType.None)
         {
             var projectDirectories = GetProjectDirectories(categoryType);
-            if (projectDirectories != null)
+            if (projectDirectories != null && fullPath != null)
             {
                 foreach (var projectDirectory in projectDirectories)
                 {

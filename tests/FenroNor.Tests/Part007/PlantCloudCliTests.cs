@@ -2,6 +2,7 @@ using System;
 using System.Diagnostics;
 using System.IO;
 using System.Linq;
+using System.Xml.Linq;
 using Autodesk.AutoCAD.DatabaseServices;
 using FenroNor.PlantToolsCommon;
 using FenroNor.PlantToolsCommon.Cloud;
@@ -20,7 +21,16 @@ namespace FenroNor.Tests.Part007
     {
         private static int AppId => Process.GetCurrentProcess().Id;
 
+        private static string User => Environment.UserName;
+
+        // The user's list of downloaded server projects, which a download writes to.
+        private static string MappingFile => Path.Combine(Environment.GetFolderPath(Environment.SpecialFolder.ApplicationData), "Autodesk", "ServerProjectMapping.xml");
+
         private readonly object _acadLocation;
+        private readonly string _storeVariable, _workingFolderVariable;
+        private readonly byte[] _mapping;
+        private readonly string _storeRoot = TestPaths.NewTempDir("p007store_");
+        private readonly string _workingFolder = TestPaths.NewTempDir("p007work_");
 
         public PlantCloudCliTests()
         {
@@ -30,6 +40,12 @@ namespace FenroNor.Tests.Part007
                 _acadLocation = key.GetValue("AcadLocation");
                 key.SetValue("AcadLocation", TestPaths.BinDir);
             }
+            // The local document service's store root and working folder, settings the console inherits; put back after.
+            _storeVariable = Environment.GetEnvironmentVariable("ACAD_STUB_DOCUMENT_STORE");
+            _workingFolderVariable = Environment.GetEnvironmentVariable("ACAD_STUB_WORKING_FOLDER");
+            Environment.SetEnvironmentVariable("ACAD_STUB_DOCUMENT_STORE", _storeRoot);
+            Environment.SetEnvironmentVariable("ACAD_STUB_WORKING_FOLDER", _workingFolder);
+            _mapping = File.Exists(MappingFile) ? File.ReadAllBytes(MappingFile) : null;
         }
 
         public void Dispose()
@@ -41,6 +57,12 @@ namespace FenroNor.Tests.Part007
                 else
                     key.SetValue("AcadLocation", _acadLocation);
             }
+            Environment.SetEnvironmentVariable("ACAD_STUB_DOCUMENT_STORE", _storeVariable);
+            Environment.SetEnvironmentVariable("ACAD_STUB_WORKING_FOLDER", _workingFolderVariable);
+            if (_mapping != null)
+                File.WriteAllBytes(MappingFile, _mapping);
+            else
+                File.Delete(MappingFile);
         }
 
         private static string NewProject(bool onCloud)
@@ -53,6 +75,142 @@ namespace FenroNor.Tests.Part007
                 File.WriteAllText(Path.Combine(folder, "DocumentServer.slnk"), "<DocumentServerLink>\n  <CloudDocumentService Name=\"Cloud\" />\n</DocumentServerLink>");
             }
             return Path.Combine(folder, "Project.xml");
+        }
+
+        /// <summary>
+        /// A project put on the local server as the host stand-in's README says: its files copied
+        /// into a folder of the store root, and a DocumentServer.slnk naming that folder in the project.
+        /// </summary>
+        private string PutOnServer(string storePath, string element, out string projectFile)
+        {
+            projectFile = NewProject(false);
+            string local = Path.GetDirectoryName(projectFile);
+            Directory.CreateDirectory(Path.Combine(local, "Misc"));
+            File.WriteAllText(Path.Combine(local, "Misc", "a.txt"), "v1");
+            string store = Path.Combine(_storeRoot, storePath);
+            Directory.CreateDirectory(Path.Combine(store, "Misc"));
+            File.Copy(projectFile, Path.Combine(store, "Project.xml"));
+            File.Copy(Path.Combine(local, "Misc", "a.txt"), Path.Combine(store, "Misc", "a.txt"));
+            File.WriteAllText(Path.Combine(local, "DocumentServer.slnk"), $"<DocumentServerLink>\n  <{element} Name=\"Server\" Folder=\"{store}\" />\n</DocumentServerLink>");
+            return store;
+        }
+
+        /// <summary>A file's entry in the index of the project's server copy.</summary>
+        private static XElement StoreItem(string store, string path) =>
+            XDocument.Load(Path.Combine(store, "DocumentStore.xml")).Root.Elements("Item").Single(i => ((string)i.Attribute("Path")).EndsWith(path));
+
+        [Fact]
+        public void CloudProjectOnTheLocalServerLoadsAndItsFilesAreCheckedOutAndIn()
+        {
+            string store = PutOnServer(Path.Combine("Cloud", "Hub", "Plant", "P"), "CloudDocumentService", out string project);
+            string a = Path.Combine(Path.GetDirectoryName(project), "Misc", "a.txt");
+            CloudCliConsole.Start(AppId, AutoCADVersion.Undefined).GetAwaiter().GetResult();
+            try
+            {
+                CloudCliConsole.LoadProject(AppId, project).GetAwaiter().GetResult();
+                Assert.False(CloudCliConsole.IsFileCheckedOutByMe(AppId, project, a).GetAwaiter().GetResult());
+
+                CloudCliConsole.CheckOutFile(AppId, project, a).GetAwaiter().GetResult();
+                Assert.True(CloudCliConsole.IsFileCheckedOutByMe(AppId, project, a).GetAwaiter().GetResult());
+                Assert.Equal(User, CloudCliConsole.GetCheckedOutByUser(AppId, project, a).GetAwaiter().GetResult());
+                Assert.Equal(User, (string)StoreItem(store, "Misc/a.txt").Attribute("CheckedOutBy"));
+
+                File.WriteAllText(a, "v2");
+                CloudCliConsole.CheckInFile(AppId, project, a, false, false).GetAwaiter().GetResult();
+                Assert.Equal("2", (string)StoreItem(store, "Misc/a.txt").Attribute("Version"));
+                Assert.Equal("", (string)StoreItem(store, "Misc/a.txt").Attribute("CheckedOutBy"));
+                Assert.Equal("v2", File.ReadAllText(Path.Combine(store, "Misc", "a.txt")));
+                Assert.False(CloudCliConsole.IsFileCheckedOutByMe(AppId, project, a).GetAwaiter().GetResult());
+                Assert.True(string.IsNullOrEmpty(CloudCliConsole.GetCheckedOutByUser(AppId, project, a).GetAwaiter().GetResult()));
+
+                // A file not checked out is not checked in; a download puts the head back over the local change.
+                File.WriteAllText(a, "v3");
+                CloudCliConsole.CheckInFile(AppId, project, a, false, false).GetAwaiter().GetResult();
+                Assert.Equal("2", (string)StoreItem(store, "Misc/a.txt").Attribute("Version"));
+                CloudCliConsole.DownloadFile(AppId, project, a).GetAwaiter().GetResult();
+                Assert.Equal("v2", File.ReadAllText(a));
+
+                string b = Path.Combine(Path.GetDirectoryName(a), "b.txt");
+                File.WriteAllText(b, "b");
+                CloudCliConsole.CreateProjectFile(AppId, project, b).GetAwaiter().GetResult();
+                CloudCliConsole.AddFileToServer(AppId, project, b).GetAwaiter().GetResult();
+                Assert.Equal("b", File.ReadAllText(Path.Combine(store, "Misc", "b.txt")));
+                Assert.True(CloudCliConsole.FileExistsOnServer(AppId, project, b).GetAwaiter().GetResult());
+                CloudCliConsole.RemoveFileFromServer(AppId, project, b).GetAwaiter().GetResult();
+                Assert.False(File.Exists(Path.Combine(store, "Misc", "b.txt")));
+                Assert.Equal("true", (string)StoreItem(store, "Misc/b.txt").Attribute("Deleted"));
+
+                // The user's data cache: added, checked out, checked in again.
+                string cache = Path.Combine(Path.GetDirectoryName(project), @"ACPlantTools\PlantDataManager", $"PDMDataCache_{User}.dcf");
+                Directory.CreateDirectory(Path.GetDirectoryName(cache));
+                File.WriteAllText(cache, "cache");
+                var file = new CloudCliCommandFile(AppId);
+                file.WaitForEnd(file.AddCommand("CheckInCurrentUserCache", false, false, project).Id, TimeSpan.FromSeconds(60));
+                Assert.Equal("1", (string)StoreItem(store, $"PDMDataCache_{User}.dcf").Attribute("Version"));
+                file.WaitForEnd(file.AddCommand("CheckOutCurrentUserCache").Id, TimeSpan.FromSeconds(60));
+                Assert.Equal(User, (string)StoreItem(store, $"PDMDataCache_{User}.dcf").Attribute("CheckedOutBy"));
+                file.WaitForEnd(file.AddCommand("CheckInCurrentUserCache", false, false, project).Id, TimeSpan.FromSeconds(60));
+                Assert.Equal("2", (string)StoreItem(store, $"PDMDataCache_{User}.dcf").Attribute("Version"));
+                Assert.Equal("", (string)StoreItem(store, $"PDMDataCache_{User}.dcf").Attribute("CheckedOutBy"));
+            }
+            finally
+            {
+                CloudCliConsole.Close(AppId);
+            }
+        }
+
+        [Fact]
+        public void CloudProjectsOfTheStoreAreListedAndOneIsDownloaded()
+        {
+            string store = PutOnServer(Path.Combine("Cloud", "Hub", "Plant", "P"), "CloudDocumentService", out _);
+            CloudCliConsole.Start(AppId, AutoCADVersion.Undefined).GetAwaiter().GetResult();
+            try
+            {
+                Assert.Equal(new[] { "Hub" }, CloudCliConsole.GetA360Hubs(AppId).GetAwaiter().GetResult());
+                Assert.Equal(new[] { "Plant" }, CloudCliConsole.GetA360Projects(AppId, "Hub").GetAwaiter().GetResult());
+                Assert.Equal(new[] { "P" }, CloudCliConsole.GetDocProjects(AppId, "Hub", "Plant").GetAwaiter().GetResult());
+
+                // Into the enforced working folder, linked to its server copy.
+                string project = CloudCliConsole.DownloadProject(AppId, "Hub", "Plant", "P").GetAwaiter().GetResult();
+                Assert.Equal(Path.Combine(_workingFolder, "P", "Project.xml"), project);
+                string a = Path.Combine(_workingFolder, "P", "Misc", "a.txt");
+                Assert.Equal("v1", File.ReadAllText(a));
+                CloudCliConsole.LoadProject(AppId, project).GetAwaiter().GetResult();
+                Assert.True(CloudCliConsole.FileExistsOnServer(AppId, project, a).GetAwaiter().GetResult());
+            }
+            finally
+            {
+                CloudCliConsole.Close(AppId);
+            }
+        }
+
+        [Fact]
+        public void VaultProjectIsListedDownloadedAndItsFilesAreCheckedOutAndIn()
+        {
+            string store = PutOnServer(Path.Combine("Vault", "Projects", "V"), "VaultDocumentServer", out string project);
+            string a = Path.Combine(Path.GetDirectoryName(project), "Misc", "a.txt");
+            CloudCliConsole.Start(AppId, AutoCADVersion.Undefined).GetAwaiter().GetResult();
+            try
+            {
+                CloudCliConsole.LoadProject(AppId, project).GetAwaiter().GetResult();
+                CloudCliConsole.CheckOutFile(AppId, project, a).GetAwaiter().GetResult();
+                Assert.True(CloudCliConsole.IsFileCheckedOutByMe(AppId, project, a).GetAwaiter().GetResult());
+                File.WriteAllText(a, "v2");
+                CloudCliConsole.CheckInFile(AppId, project, a, false, false).GetAwaiter().GetResult();
+                Assert.Equal("2", (string)StoreItem(store, "Misc/a.txt").Attribute("Version"));
+                Assert.Equal("", (string)StoreItem(store, "Misc/a.txt").Attribute("CheckedOutBy"));
+
+                string[] listed = CloudCliConsole.GetVaultProjects(AppId).GetAwaiter().GetResult();
+                Assert.Contains("DATABASE||Vault", listed);
+                Assert.Contains(listed, l => l.StartsWith("V||") && l.EndsWith("||$/Projects"));
+                string local = Path.Combine(_workingFolder, "V");
+                Assert.Equal(Path.Combine(local, "Project.xml"), CloudCliConsole.DownloadVaultProject(AppId, "V", local, "$/Projects").GetAwaiter().GetResult());
+                Assert.Equal("v2", File.ReadAllText(Path.Combine(local, "Misc", "a.txt")));
+            }
+            finally
+            {
+                CloudCliConsole.Close(AppId);
+            }
         }
 
         [Fact]
@@ -86,7 +244,7 @@ namespace FenroNor.Tests.Part007
             CloudCliConsole.Start(AppId, AutoCADVersion.Undefined).GetAwaiter().GetResult();
             try
             {
-                // Sign-in to the project's server is refused: reported, not thrown, by the console.
+                // Sign-in to a server whose link names no server copy is refused: reported, not thrown, by the console.
                 Assert.False(CloudCliConsole.EnsureProjectLoggedIn(AppId, project).GetAwaiter().GetResult());
                 Assert.Throws<CloudLoginFailedException>(() => CloudCliConsole.LoadProject(AppId, project).GetAwaiter().GetResult());
                 var orphaned = CloudCliConsole.IsFileOrphanedOnServer(AppId, project, "Misc", "x.txt");

@@ -161,8 +161,8 @@ namespace FenroNor.Tests.Part014
                 Assert.Equal(PlantObjectType.NonGraphicalNotPlaced, RelationsManager.GetObjectType(_valve1));
 
                 PlantObjectId line = new PlantObjectId(_line, PlantObjectType.Placed, "PipeLines");
-                PlantObjectId valve1 = acp.GenerateId(_valve1);
-                PlantObjectId valve2 = acp.GenerateId(_valve2);
+                PlantObjectId valve1 = acp.RowIdToPlantObjectId(_valve1);
+                PlantObjectId valve2 = acp.RowIdToPlantObjectId(_valve2);
                 Assert.True(acp.AddRelationship(line, valve1));
                 Assert.False(acp.AddRelationship(valve2, line));
 

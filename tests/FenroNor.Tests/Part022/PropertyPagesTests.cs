@@ -12,7 +12,7 @@ namespace FenroNor.Tests.Part022
 {
     /// <summary>
     /// The Project Properties page of the Project Setup dialog on a part that has property
-    /// categories (its properties file in the project folder, as the host stand-in keeps them).
+    /// categories (in its part of the project file, as the host stand-in keeps them).
     /// </summary>
     [Collection("PlantApplication")]
     public class PropertyPagesTests
@@ -21,12 +21,15 @@ namespace FenroNor.Tests.Part022
         public void ProjectPropertiesPageListsThePartsCategoriesAndOkSavesARemovedOne()
         {
             string folder = SettingsTestProject.Open();
-            string propertiesFile = Path.Combine(folder, "PnId.properties.xml");
-            new XElement("Properties",
+            string projectFile = Path.Combine(folder, "Project.xml");
+            XDocument project = XDocument.Load(projectFile);
+            XElement pnid = project.Root.Elements("ProjectPart").Single(p => (string)p.Attribute("Name") == "PnId");
+            pnid.Add(new XElement("Properties",
                 new XElement("Category", new XAttribute("Type", "Project"), new XAttribute("Name", "General"), new XAttribute("DisplayName", "General"),
                     new XElement("Property", new XAttribute("Name", "Client"), new XAttribute("DisplayName", "Client"), new XAttribute("Value", "ACME"))),
                 new XElement("Category", new XAttribute("Type", "Project"), new XAttribute("Name", "Site"), new XAttribute("DisplayName", "Site"),
-                    new XElement("Property", new XAttribute("Name", "Area"), new XAttribute("DisplayName", "Area")))).Save(propertiesFile);
+                    new XElement("Property", new XAttribute("Name", "Area"), new XAttribute("DisplayName", "Area")))));
+            project.Save(projectFile);
             SettingsTestProject.Reopen(folder);
             try
             {
@@ -46,7 +49,7 @@ namespace FenroNor.Tests.Part022
                 Assert.Empty(errors);
                 Assert.Equal(DialogResult.OK, result);
                 Assert.Equal(new[] { "General", "Site" }, listed);
-                Assert.Equal(new[] { "General" }, XDocument.Load(propertiesFile).Root.Elements("Category").Select(c => (string)c.Attribute("Name")));
+                Assert.Equal(new[] { "General" }, XDocument.Load(projectFile).Root.Elements("ProjectPart").Single(p => (string)p.Attribute("Name") == "PnId").Element("Properties").Elements("Category").Select(c => (string)c.Attribute("Name")));
             }
             finally
             {

@@ -18,6 +18,7 @@ using DocumentFormat.OpenXml.Packaging;
 using DocumentFormat.OpenXml.Spreadsheet;
 using FenroNor.PlantDataManager;
 using FenroNor.PlantToolsAllModule;
+using FenroNor.PlantToolsCommon.Cloud;
 using Microsoft.Win32;
 using FenroNor.Tests.Part017;
 using Xunit;
@@ -167,7 +168,7 @@ namespace FenroNor.Tests.Part025
         /// As AppMain goes on after a valid licence check: the manager is initialized and opens the
         /// project (its main window needs the licence manager that only a valid check creates, so it stays out).
         /// </summary>
-        private static void RunBehindTheLicenceCheck(Action<ProjectManager> job, Action<string> changeLayout = null)
+        private static void RunBehindTheLicenceCheck(Action<ProjectManager> job, Action<string> changeLayout = null, Action<string> beforeOpen = null)
         {
             string folder = CreateProject();
             changeLayout?.Invoke(folder);
@@ -196,6 +197,7 @@ namespace FenroNor.Tests.Part025
                 Manager.Instance.Initialize();
                 try
                 {
+                    beforeOpen?.Invoke(Path.Combine(folder, "Project.xml"));
                     Assert.True(Manager.Instance.SetCurrentProject(Path.Combine(folder, "Project.xml")));
                     job(Manager.Instance.CurrentProject);
                 }
@@ -324,7 +326,62 @@ namespace FenroNor.Tests.Part025
                 Assert.Equal(ProjectPartType.Piping, project.ActivePart.PartType);
                 project.SetActivePartType(ProjectPartType.PnId);
                 Assert.Equal(ProjectPartType.PnId, project.ActivePart.PartType);
+                // Opened again after another project, it reads back the settings its first open wrote.
+                string file = project.ProjectFilePath;
+                Assert.True(Manager.Instance.SetCurrentProject(Path.Combine(CreateProject(), "Project.xml")));
+                Assert.True(Manager.Instance.SetCurrentProject(file));
             });
+        }
+
+        [Fact]
+        public void ACloudProjectOpensThroughTheConsoleAndItsViewShowsRows()
+        {
+            int pid = System.Diagnostics.Process.GetCurrentProcess().Id;
+            string store = Path.Combine(TestPaths.NewTempDir("plant025store_"), "Cloud", "Hub", "Plant", "Demo");
+            try
+            {
+                RunBehindTheLicenceCheck(project =>
+                {
+                    var classes = (ViewHandler)project.ActivePart.GetViewByType(DataViewType.ProjectData);
+                    Assert.Equal(new[] { "PU-101", "PU-102", "TK-201" }, Values(classes, Node(classes, "EngineeringItems", "Equipment"), "Tag"));
+                }, folder =>
+                {
+                    // A cloud project's Misc part holds its PlantTools files (the project zip) on the server.
+                    string projectXml = Path.Combine(folder, "Project.xml");
+                    File.WriteAllText(projectXml, File.ReadAllText(projectXml).Replace("</PlantProject>", "<ProjectPart Name=\"Misc\" Folder=\"ACPlantTools\" /></PlantProject>"));
+                    // A cloud project's items (PnPDrawings rows) hold the host's server columns, which the ACP database made from the parts' schema holds too.
+                    PnPDatabase acp = PnPDatabase.Open(Path.Combine(folder, "ACPlantTools", PlantDatabase.ACPProcessPowerFileName));
+                    PnPTable acpDrawings = acp.Tables["PnPDrawings"];
+                    acpDrawings.Columns.Add(new PnPColumn("PnPTimestampGuid", typeof(Guid)));
+                    acpDrawings.Columns.Add(new PnPColumn("CloudMasterId", typeof(string)));
+                    acpDrawings.Columns.Add(new PnPColumn("CloudSequenceId", typeof(long)));
+                    acpDrawings.Columns.Add(new PnPColumn("CloudCheckedOut", typeof(string)));
+                    acpDrawings.Columns.Add(new PnPColumn("VaultFileMasterId", typeof(int), -1));
+                    acp.AcceptSchemaChanges();
+                    // Put on the local server as the host stand-in's README says: the files in a store folder, the link in the project.
+                    foreach (string file in Directory.GetFiles(folder, "*", SearchOption.AllDirectories))
+                    {
+                        string copy = Path.Combine(store, file.Substring(folder.Length + 1));
+                        Directory.CreateDirectory(Path.GetDirectoryName(copy));
+                        File.Copy(file, copy);
+                    }
+                    File.WriteAllText(Path.Combine(folder, "DocumentServer.slnk"), $"<DocumentServerLink><CloudDocumentService Name=\"Cloud\" Folder=\"{store}\" /></DocumentServerLink>");
+                }, projectFile => System.Threading.Tasks.Task.Run(async () =>
+                {
+                    // As MainForm.LoadProject does for a collaboration project before it sets it current.
+                    Assert.True(FenroNor.PlantToolsCommon.Utils.IsCollaborationProject(Path.GetDirectoryName(projectFile)));
+                    await CloudCliConsole.Start(pid, Manager.Instance.Settings.AutoCADVersion);
+                    await CloudCliConsole.LoadProject(pid, projectFile);
+                    await CloudCliConsole.RefreshFromProject(pid);
+                    await CloudCliConsole.DeleteObsoleteCaches(pid);
+                    await CloudCliConsole.DownloadOtherUserCaches(pid);
+                    await CloudCliConsole.DownloadAllNpoCaches(pid);
+                }).GetAwaiter().GetResult());
+            }
+            finally
+            {
+                CloudCliConsole.Close(pid);
+            }
         }
 
         [Fact]

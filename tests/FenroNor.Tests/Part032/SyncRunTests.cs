@@ -28,7 +28,7 @@ namespace FenroNor.Tests.Part032
         /// drawing; its P&amp;ID part holds the given project and drawing properties ("Category/Property")
         /// and drawing file name formats ("Name/Type/Length/Delimiter").
         /// </summary>
-        private static string CreateProject(string name, string[] projectProperties, string[] drawingProperties, params string[] fileNameFormats)
+        internal static string CreateProject(string name, string[] projectProperties, string[] drawingProperties, params string[] fileNameFormats)
         {
             string file = Path.Combine(TestPaths.NewTempDir("plant032_"), "Project.xml");
             File.WriteAllText(file,
@@ -49,7 +49,7 @@ namespace FenroNor.Tests.Part032
             return file;
         }
 
-        private static string[] ProjectProperties(string projectFile)
+        internal static string[] ProjectProperties(string projectFile)
         {
             Project pnid = PlantProject.LoadProject(projectFile, false).ProjectParts["PnId"];
             return pnid.GetProjectCategoryMetadata().SelectMany(c => pnid.GetProjectPropertyMetadata(c.Name).Select(p => c.Name + "/" + p.Name)).OrderBy(s => s).ToArray();
@@ -78,7 +78,7 @@ namespace FenroNor.Tests.Part032
         }
 
         /// <summary>The sync manager as the plug-in's manager creates it and the main window fills it.</summary>
-        private static SyncManager CreateSyncManager(string configFile, string source, params string[] targets)
+        internal static SyncManager CreateSyncManager(string configFile, string source, params string[] targets)
         {
             var manager = new SyncManager();
             manager.SetSyncConfiguration(configFile);
@@ -104,7 +104,7 @@ namespace FenroNor.Tests.Part032
             items.SelectMany(i => new[] { i }.Concat(Flatten(i.Children)));
 
         /// <summary>Synchronizes with the plug-in's default backup settings, then checks in, as the manager does after a confirmed presync.</summary>
-        private static List<ProjectSyncResult> Synchronize(SyncManager manager)
+        internal static List<ProjectSyncResult> Synchronize(SyncManager manager)
         {
             var settings = new PSSettings();
             List<ProjectSyncResult> results = manager.Synchronize(settings.BackupPath, settings.CreateBackupZipFile);
@@ -225,6 +225,47 @@ namespace FenroNor.Tests.Part032
             PnPDatabase classes = PnPDatabase.Open(file);
             Assert.True(classes.Tables.Contains("GateValve"));
             Assert.False(classes.Tables.Contains("BallValve"));
+        }
+
+        /// <summary>Adds a selection list (a regular pick list) with its values ("Value=Description") to the P&amp;ID part of the project.</summary>
+        private static void AddSelectionList(string projectFile, string name, params string[] values)
+        {
+            Project pnid = PlantProject.LoadProject(projectFile, false).ProjectParts["PnId"];
+            PnPPicklist list = pnid.Picklists.Add(name, name, false);
+            foreach (string[] v in values.Select(v => v.Split('=')))
+                list.Add(v[0], v[1]);
+            pnid.Save();
+        }
+
+        private static string[] SelectionList(string projectFile, string name) =>
+            PlantProject.LoadProject(projectFile, false).ProjectParts["PnId"].Picklists[name].Select(i => i.Value + "=" + i.Description).OrderBy(s => s).ToArray();
+
+        [Fact]
+        public void SynchronizeMakesASelectionListEqualAndItsBackupRestoresWhatItChanged()
+        {
+            string source = CreateProject("Source", new[] { "Site/Area", "Site/Unit" }, new string[0]);
+            string target = CreateProject("Target", new[] { "Site/Area" }, new string[0]);
+            AddSelectionList(source, "Fluids", "W=Water", "S=Steam");
+            AddSelectionList(target, "Fluids", "W=Wasser", "O=Oil");
+            var config = SyncConfiguration.CreateNewSyncConfig(TestPaths.NewTempDir("pscf032_"));
+            config.SelectionLists.AddMissingItems = config.SelectionLists.RemoveItemsNotInSource = true;
+            config.ProjectCategsProps.AddMissingItems = true;
+            config.Backup = true;
+            config.ToXmlFile();
+            SyncManager manager = CreateSyncManager(config.FullFileName, source, target);
+            manager.Presync();
+
+            ProjectSyncResult result = Assert.Single(Synchronize(manager));
+
+            Assert.Equal(SyncResultType.Success, result.ResultType);
+            Assert.Equal(new[] { "S=Steam", "W=Water" }, SelectionList(target, "Fluids"));
+            Assert.Equal(new[] { "Site/Area", "Site/Unit" }, ProjectProperties(target));
+            // The backup's files, copied back as the sync restores a target, bring back what the sync changed.
+            string backup = Assert.Single(Directory.GetDirectories(Path.Combine(Path.GetDirectoryName(target), "PlantSyncBackups"), "BackupFiles", SearchOption.AllDirectories));
+            foreach (string file in Directory.GetFiles(backup))
+                File.Copy(file, Path.Combine(Path.GetDirectoryName(target), Path.GetFileName(file)), true);
+            Assert.Equal(new[] { "O=Oil", "W=Wasser" }, SelectionList(target, "Fluids"));
+            Assert.Equal(new[] { "Site/Area" }, ProjectProperties(target));
         }
 
         [Fact]

@@ -4,6 +4,7 @@ using Autodesk.AutoCAD.DatabaseServices;
 using Autodesk.ProcessPower.DataObjects;
 using FenroNor.AcPlant.ACP;
 using FenroNor.AcPlant.Database;
+using FenroNor.AcPlant.Project;
 using FenroNor.ElriTor;
 using FenroNor.PlantSpecDriven;
 using FenroNor.Tests.Part017;
@@ -94,27 +95,36 @@ namespace FenroNor.Tests.Part036
             Assert.Equal("saved", afterClose);
         }
 
+        /// <summary>
+        /// Another project, without an ACP database, stays open the programs' way (<see cref="PlantProject_"/>, as 022's
+        /// query setup opens one), so it is the settings' project folder; the plug-in's part databases keep to the
+        /// project folder they are opened with.
+        /// </summary>
         [Fact]
         public void ADrawingsNewNumberIsTakenIntoTheAcpDatabase()
         {
+            string otherProject = Path.Combine(PsdTestProject.Create(), "Project.xml");
             string folder = CreateProject(out string acpFile);
             object number = null;
-            WinFormsThread.Run(() =>
+            using (new PlantProject_(otherProject, null, null, false, false))
             {
-                ProjectManager pm = PsdTestProject.Open(folder, () => { });
-                try
+                WinFormsThread.Run(() =>
                 {
-                    // The drawing's row of the plug-in's P&ID part gets a new number, as writing the drawing's properties does.
-                    var dlm = pm.PidProjectPartManager.DataLinksManager;
-                    int drawingRow = dlm.GetPnPDatabase().Tables["PnPDrawings"].Select().Single().RowId;
-                    dlm.SetProperties(drawingRow, new System.Collections.Specialized.StringCollection { "Number" }, new System.Collections.Specialized.StringCollection { "D-2" });
-                    number = PnPDatabase.Open(acpFile).Tables["PnPDrawings"].Select().Single()["Number"];
-                }
-                finally
-                {
-                    PsdTestProject.Close();
-                }
-            }, top => top.Close(), 20000);
+                    ProjectManager pm = PsdTestProject.Open(folder, () => { });
+                    try
+                    {
+                        // The drawing's row of the plug-in's P&ID part gets a new number, as writing the drawing's properties does.
+                        var dlm = pm.PidProjectPartManager.DataLinksManager;
+                        int drawingRow = dlm.GetPnPDatabase().Tables["PnPDrawings"].Select().Single().RowId;
+                        dlm.SetProperties(drawingRow, new System.Collections.Specialized.StringCollection { "Number" }, new System.Collections.Specialized.StringCollection { "D-2" });
+                        number = PnPDatabase.Open(acpFile).Tables["PnPDrawings"].Select().Single()["Number"];
+                    }
+                    finally
+                    {
+                        PsdTestProject.Close();
+                    }
+                }, top => top.Close(), 20000);
+            }
 
             Assert.Equal("D-2", number);
         }

@@ -12,10 +12,8 @@ namespace FenroNor.Tests.Part036
     {
         /// <summary>
         /// The project's Misc part (the project folder) holds a copy of ACPlantTools under "Related
-        /// Files". The code compares the relative paths the host records on Windows, with
-        /// backslashes; the stand-in records them with '/', so the copy's items are given the
-        /// host's form here. The command takes the copy and its file out of the Misc part and
-        /// leaves the other related files.
+        /// Files". The command takes the copy and its file out of the Misc part and leaves the
+        /// other related files.
         /// </summary>
         [Fact]
         public void AQAPTRemoveDuplicateBelvoViaToolsFolderTakesTheCopyOutOfTheMiscPart()
@@ -33,10 +31,6 @@ namespace FenroNor.Tests.Part036
             try
             {
                 Project misc = PlantApplication.ProjectPart("Misc");
-                var copyFolder = misc.GetProjectItemsByType("FOLDER").Cast<PnPProjectFolder>().Single(f => f.Name == "ACPlantTools");
-                var copyFile = misc.GetProjectItemsByType(null).OfType<PnPProjectFile>().Single(f => f.Name == "PlantTools.zip");
-                copyFolder.RelativeFolderPath = "Related Files\\ACPlantTools";
-                copyFile.RelativeFileName = "Related Files\\ACPlantTools\\PlantTools.zip";
 
                 new PlantSpecDrivenCommands().RemoveDuplicateBelvoViaToolsFolder();
 

@@ -33,7 +33,7 @@ namespace FenroNor.Tests.Part036
         private const string PartFamily = "3f1c0a52-7d1e-4c8e-9a41-0c6a5b2e8d11";
         private const string SizeRecord = "b2d7e6a0-1c5f-4e3a-8f90-6d4c2a1b3e77";
         private const string PipeSizeRecord = "5e0c2b7a-9d43-4f1e-8b6a-2c7d9e1f4a30";
-        private static int _valveRowId, _lineRowId;
+        private static int _valveRowId, _lineRowId, _groupRowId, _p3dGroupRowId;
 
         private static IEnumerable<DevExpress.XtraTreeList.Nodes.TreeListNode> Nodes(DevExpress.XtraTreeList.Nodes.TreeListNodes nodes) => nodes.Cast<DevExpress.XtraTreeList.Nodes.TreeListNode>().SelectMany(n => new[] { n }.Concat(Nodes(n.Nodes)));
 
@@ -134,6 +134,7 @@ namespace FenroNor.Tests.Part036
             groupLines.RoleTypes.Add(new PnPRoleType("PipeLine", "PipeLines", RoleCardinality.Many));
             pid.RelationshipTypes.Add(groupLines);
             groupLines.Relate(group.RowId, line.RowId);
+            _groupRowId = group.RowId;
             pid.Save();
             pid.Dispose();
 
@@ -152,6 +153,16 @@ namespace FenroNor.Tests.Part036
 
             piping.Tables["Pipe"].Columns.Add(new PnPColumn("NominalDiameter", typeof(double)));
             piping.Tables["Pipe"].Columns.Add(new PnPColumn("Length", typeof(double)));
+            // The model's line group of the line number 100, into which the host routes the pipes of that line.
+            PnPTable lineGroups = AddTable(piping, "P3dLineGroup", "EngineeringItems", "LineNumberTag");
+            PnPRow lineGroup = lineGroups.NewRow();
+            lineGroups.Rows.Add(lineGroup);
+            lineGroup["LineNumberTag"] = "100";
+            _p3dGroupRowId = lineGroup.RowId;
+            var groupParts = new PnPRelationshipType("P3dLineGroupPartRelationship");
+            groupParts.RoleTypes.Add(new PnPRoleType("LineGroup", "P3dLineGroup", RoleCardinality.One));
+            groupParts.RoleTypes.Add(new PnPRoleType("Part", "EngineeringItems", RoleCardinality.Many));
+            piping.RelationshipTypes.Add(groupParts);
             var connections = new PnPRelationshipType("P3dPartConnection");
             connections.RoleTypes.Add(new PnPRoleType("Part1", PnPDatabase.PnPBase, RoleCardinality.Many));
             connections.RoleTypes.Add(new PnPRoleType("Part2", PnPDatabase.PnPBase, RoleCardinality.Many));
@@ -275,6 +286,7 @@ namespace FenroNor.Tests.Part036
             Dictionary<string, string> placed = null;
             string pidPnPId = null;
             Point3d? placedAt = null;
+            bool refused = false;
             try
             {
                 WinFormsThread.Run(() =>
@@ -283,6 +295,14 @@ namespace FenroNor.Tests.Part036
                     try
                     {
                         DrawValveAndOpenModel(pm);
+
+                        // Without its part family the valve's assigned catalog row differs from it:
+                        // Place refuses it and adds no part.
+                        PnPRow pidValve = pm.PidProjectPartManager.PnPDatabase.Tables["HandValves"].Select().Single();
+                        pidValve["PartFamilyId"] = string.Empty;
+                        PlaceFromPalette(tag => tag is InlineObjectDataNode node && node.PlantObjectId.RowId == _valveRowId, "1200,350,0\n");
+                        refused = pm.PipingProjectPartManager.PnPDatabase.Tables["Valve"].Select().Length == 0;
+                        pidValve["PartFamilyId"] = PartFamily;
 
                         // In the palette's tree (P&ID, the drawing, its line group, the line) the
                         // valve is selected and Place is clicked; the host asks for the insertion point.
@@ -310,6 +330,7 @@ namespace FenroNor.Tests.Part036
                 Editor.Input = previousInput;
             }
 
+            Assert.True(refused);
             Assert.NotNull(placed);
             Assert.Equal(new Point3d(1200, 350, 0), placedAt);
             Assert.Equal("HV-101", placed["Tag"]);
@@ -326,7 +347,8 @@ namespace FenroNor.Tests.Part036
             TextReader previousInput = Editor.Input;
             TextWriter previousOutput = Editor.Output;
             Dictionary<string, string> placed = null;
-            string pidPnPId = null;
+            string pidPnPId = null, groupPnPId = null, linkedGroupPnPId = null;
+            int[] groupOfPipe = null;
             Pipe pipe = null;
             try
             {
@@ -349,9 +371,12 @@ namespace FenroNor.Tests.Part036
                         }
 
                         pidPnPId = PSDUtils.FormatPnPID(new PlantObjectId(_lineRowId, PlantObjectType.Placed), pm.PidProjectPartManager);
+                        groupPnPId = PSDUtils.FormatPnPID(new PlantObjectId(_groupRowId, PlantObjectType.Placed), pm.PidProjectPartManager);
+                        linkedGroupPnPId = Convert.ToString(pm.PipingProjectPartManager.PnPDatabase.GetRow(_p3dGroupRowId)["PIDPnPID"]);
                         PnPRow row = pm.PipingProjectPartManager.PnPDatabase.Tables["Pipe"].Select().SingleOrDefault();
                         if (row != null)
                         {
+                            groupOfPipe = pm.PipingProjectPartManager.DataLinksManager.GetRelatedRowIds("P3dLineGroupPartRelationship", "Part", row.RowId, "LineGroup").Cast<int>().ToArray();
                             placed = new[] { "Tag", "PIDPnPID", "Spec", "NominalDiameter", "SizeRecordId", "Length" }.ToDictionary(c => c, c => Convert.ToString(row[c], System.Globalization.CultureInfo.InvariantCulture));
                             ObjectId pipeId = pm.PipingProjectPartManager.DataLinksManager.RowIdToObjectId(row.RowId);
                             using (var tr = pipeId.Database.TransactionManager.StartTransaction())
@@ -381,6 +406,10 @@ namespace FenroNor.Tests.Part036
             Assert.Equal("100", placed["NominalDiameter"]);
             Assert.Equal(PipeSizeRecord, placed["SizeRecordId"]);
             Assert.Equal("2000", placed["Length"]);
+
+            // The host routed the pipe into the model's line group of the line's number, and the plug-in linked that group to the P&ID line group.
+            Assert.Equal(new[] { _p3dGroupRowId }, groupOfPipe);
+            Assert.Equal(groupPnPId, linkedGroupPnPId);
         }
     }
 }

@@ -177,6 +177,19 @@ namespace FenroNor.Tests.Part038
         }
 
         [Fact]
+        public void UpdateLinksThenQsaveLeaveTheNewValuesInThePartsDataFile()
+        {
+            Run(PelberaPlantLinkCommands.PelberaPlUpdateLinksCommand);
+
+            // QSAVE, as the host runs it.
+            _drawing.Database.SaveAs(_drawing.Name, Autodesk.AutoCAD.DatabaseServices.DwgVersion.Current);
+
+            // The data file, as the next session reads it.
+            PnPDatabase saved = PnPDatabase.Open(Path.Combine(_folder, "ProcessPower.dcf"));
+            Assert.Equal(new[] { "Acme", "Borg", "Cato" }, saved.Tables["Equipment"].Select().Select(r => Convert.ToString(r["Vendor"])).ToArray());
+        }
+
+        [Fact]
         public void UpdateLinksInCurrentDrawingFillsOnlyTheObjectsOnIt()
         {
             Run(PelberaPlantLinkCommands.PelberaPlUpdateLinksInCurrentDrawingCommand);

@@ -38,7 +38,7 @@ namespace FenroNor.Tests.Part039
             Directory.CreateDirectory(Path.Combine(folder, "PID DWG"));
             Directory.CreateDirectory(Path.Combine(folder, "Plant 3D Models"));
             File.WriteAllText(Path.Combine(folder, "Project.xml"),
-                "<Project Name=\"Demo\" Version=\"8.0\" AcadVersion=\"2024\" Standard=\"eISO_Standard\" Unit=\"mm\">" +
+                "<Project Name=\"Demo\" Version=\"24.3\" AcadVersion=\"2024\" Standard=\"eISO_Standard\" Unit=\"mm\">" +
                 "<ProjectPart Name=\"PnId\" Folder=\"PID DWG\" Database=\"ProcessPower.dcf\" />" +
                 "<ProjectPart Name=\"Piping\" Folder=\"Plant 3D Models\" Database=\"Piping.dcf\" />" +
                 "<ProjectName>Demo</ProjectName>" +
@@ -82,21 +82,21 @@ namespace FenroNor.Tests.Part039
             return query;
         }
 
-        /// <summary>Runs a job of the report program's manager with the project and the report configuration as its current ones (as the main window sets them).</summary>
-        private static T InManager<T>(ProjectManager project, ReportConfiguration config, System.Func<T> job)
+        /// <summary>Runs a job of the report program's manager with the project opened as its current one (as the main window opens it) and the report configuration as its current one.</summary>
+        private static T InManager<T>(string folder, System.Func<ProjectManager, ReportConfiguration> config, System.Func<T> job)
         {
-            const BindingFlags flags = BindingFlags.Instance | BindingFlags.NonPublic;
-            PropertyInfo projects = typeof(Manager).GetProperty(nameof(Manager.CurrentProjectManagers), flags);
-            PropertyInfo report = typeof(Manager).GetProperty(nameof(Manager.CurrentReportConfiguration), flags);
-            projects.SetValue(Manager.Instance, new List<ProjectManager> { project });
-            report.SetValue(Manager.Instance, config);
+            PropertyInfo report = typeof(Manager).GetProperty(nameof(Manager.CurrentReportConfiguration), BindingFlags.Instance | BindingFlags.NonPublic);
+            SettingsManager.Instance.CollaborationUtils = new CollaborationUtilsCli(folder, false);
+            Assert.True(Manager.Instance.SetCurrentProjects(new List<string> { Path.Combine(folder, "Project.xml") }));
             try
             {
+                report.SetValue(Manager.Instance, config(Manager.Instance.CurrentProjectManagers.Single()));
                 return job();
             }
             finally
             {
-                projects.SetValue(Manager.Instance, new List<ProjectManager>());
+                Manager.Instance.CurrentProjectManagers.ForEach(p => p.Dispose());
+                Manager.Instance.CurrentProjectManagers.Clear();
                 report.SetValue(Manager.Instance, null);
             }
         }
@@ -207,47 +207,44 @@ namespace FenroNor.Tests.Part039
         [Fact]
         public void AReportOfAQueryIsExportedToAFileHoldingItsRows()
         {
-            string folder = CreateProject();
-            using (ProjectManager project = OpenProject(folder))
+            string file = InManager(CreateProject(), project =>
             {
                 ReportConfiguration config = TagReport(TagColumn(project));
                 config.TargetType = TargetType.Csv;
                 config.ExportFilePath = "[PP]/Reports/Pumps";
                 config.ExportFileOverwrite = true;
                 config.ShowPrintOptions = false;
+                return config;
+            }, () => Manager.Instance.Print());
 
-                string file = InManager(project, config, () => Manager.Instance.Print());
-
-                Assert.Equal(new[] { "P-101", "P-102" }, File.ReadAllLines(file));
-            }
+            Assert.Equal(new[] { "P-101", "P-102" }, File.ReadAllLines(file));
         }
 
         [Fact]
         public void ANewRevisionOfAReportIsCreatedAndReadBackWithItsNumber()
         {
             string folder = CreateProject();
-            using (ProjectManager project = OpenProject(folder))
+            MethodInfo handle = typeof(Manager).GetMethod("HandleVersionRevisionArguments", BindingFlags.Instance | BindingFlags.NonPublic);
+            object Run(string action) => handle.Invoke(Manager.Instance, new object[] { new Manager.CommandLineArguments(new[] { "/PROJECT", Path.Combine(folder, "Project.xml"), "/CONFIG", "Pumps", action, "B", "/QUIET" }), null });
+
+            // Versions and revisions are switched on in the project's reporter settings. A
+            // version of the same number is not the revision's duplicate.
+            object[] results = InManager(folder, project =>
             {
-                ReportConfiguration config = TagReport("Tag");
-                var arguments = new Manager.CommandLineArguments(new[] { "/PROJECT", Path.Combine(folder, "Project.xml"), "/CONFIG", "Pumps", "/REVISION", "B", "/QUIET" });
-                MethodInfo handle = typeof(Manager).GetMethod("HandleVersionRevisionArguments", BindingFlags.Instance | BindingFlags.NonPublic);
-
-                // Versions and revisions are switched on in the project's reporter settings.
                 SettingsManager.Instance.PRSharedSettings.RevisionDefinitionEnabled = true;
-                object result = InManager(project, config, () => handle.Invoke(Manager.Instance, new object[] { arguments, null }));
+                return TagReport("Tag");
+            }, () => new[] { Run("/REVISION"), Run("/VERSION") });
 
-                Assert.Equal(AppReturnCode.Success, result);
-                var revisions = new RevisionsHandler(Path.Combine(folder, "ACPlantTools"), null, folder, null, null);
-                try
-                {
-                    revisions.LoadRevisionsDatabase();
-                    Revision revision = Assert.Single(revisions.GetRevisionsByGuid("Pumps", null));
-                    Assert.Equal("B", revision.Number);
-                }
-                finally
-                {
-                    revisions.Dispose();
-                }
+            Assert.Equal(new object[] { AppReturnCode.Success, AppReturnCode.Success }, results);
+            var revisions = new RevisionsHandler(Path.Combine(folder, "ACPlantTools"), null, folder, null, null);
+            try
+            {
+                revisions.LoadRevisionsDatabase();
+                Assert.Equal(new[] { "Revision B", "Version B" }, revisions.GetRevisionsByGuid("Pumps", null).Select(r => r.RevisionType + " " + r.Number).OrderBy(r => r));
+            }
+            finally
+            {
+                revisions.Dispose();
             }
         }
     }

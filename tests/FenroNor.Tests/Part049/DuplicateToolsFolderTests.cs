@@ -11,10 +11,9 @@ namespace FenroNor.Tests.Part049
     public class DuplicateToolsFolderTests
     {
         /// <summary>
-        /// The Misc part (the project folder) holds a copy of ACPlantTools under "Related Files"; the
-        /// code compares the host's Windows relative paths, so the copy's items are given that form
-        /// here. The command takes the copy and its files out of the
-        /// Misc part and leaves the project's own ACPlantTools and the other related files.
+        /// The Misc part (the project folder) holds a copy of ACPlantTools under "Related Files". The
+        /// command takes the copy and its files out of the Misc part and leaves the project's own
+        /// ACPlantTools and the other related files.
         /// </summary>
         [Fact]
         public void RemoveDuplicateACPlantToolsFolderTakesTheCopyOutOfTheMiscPart()
@@ -31,12 +30,6 @@ namespace FenroNor.Tests.Part049
             try
             {
                 Project misc = PlantApplication.ProjectPart("Misc");
-                // The code compares the relative paths the host records on Windows (backslashes); the
-                // stand-in records them with '/', so the copy's items are given the host's form.
-                var copyFolder = misc.GetProjectItemsByType("FOLDER").Cast<PnPProjectFolder>().Single(f => f.Name == "ACPlantTools" && f.RelativeFolderPath.Contains("Related Files"));
-                var copyFile = misc.GetProjectItemsByType(null).OfType<PnPProjectFile>().Single(f => f.Name == "PlantTools.zip");
-                copyFolder.RelativeFolderPath = "Related Files\\ACPlantTools";
-                copyFile.RelativeFileName = "Related Files\\ACPlantTools\\PlantTools.zip";
 
                 new PelberaPlantDataManagerCommands().RemoveDuplicateACPlantToolsFolder();
 
@@ -48,8 +41,9 @@ namespace FenroNor.Tests.Part049
             }
 
             Assert.DoesNotContain(left, p => p.StartsWith("Related Files\\ACPlantTools"));
-            Assert.Contains(Path.Combine("Related Files", "notes.txt"), left);
-            Assert.Contains(Path.Combine("ACPlantTools", "ACPProcessPower.dcf"), left);
+            // The host records the items' paths in its Windows form.
+            Assert.Contains("Related Files\\notes.txt", left);
+            Assert.Contains("ACPlantTools\\ACPProcessPower.dcf", left);
         }
     }
 }

@@ -9,7 +9,7 @@ namespace FenroNor.Tests.Part049
 {
     /// <summary>
     /// A Plant project as the host stand-in reads it, for the data manager plug-in: a P&amp;ID part
-    /// (and an empty piping part) with one drawing (PID DWG/D-1.dwg) holding pump P-101 (placed, Description "old"), and the
+    /// (and an empty piping part) with one drawing (PID DWG/D-1.dwg) holding pump P-101 (placed, Description "old", Flow 10), and the
     /// product's ACP database with a not placed hand valve HV-1.
     /// </summary>
     internal static class PdmTestProject
@@ -33,9 +33,9 @@ namespace FenroNor.Tests.Part049
             PnPTable drawings = AddTable(pid, "PnPDrawings", root, "PnPDrawingGuid", typeof(string), "Number", typeof(string));
             PnPTable links = AddTable(pid, "PnPDataLinks", root, "RowId", typeof(int), "DwgId", typeof(int));
             PnPTable items = AddTable(pid, "EngineeringItems", root, "Tag", typeof(string), "Description", typeof(string));
-            PnPTable equipment = AddTable(pid, "Equipment", items, "Type", typeof(string));
+            PnPTable equipment = AddTable(pid, "Equipment", items, "Type", typeof(string), "Flow", typeof(double));
             int dwgRow = AddRow(drawings, "PnPDrawingGuid", DrawingGuid, "Number", "D-1");
-            pumpRowId = AddRow(equipment, "Tag", "P-101", "Description", "old", "Type", "P");
+            pumpRowId = AddRow(equipment, "Tag", "P-101", "Description", "old", "Type", "P", "Flow", 10.0);
             AddRow(links, "RowId", pumpRowId, "DwgId", 1);
             pid.SaveAs(Path.Combine(folder, "ProcessPower.dcf"));
 

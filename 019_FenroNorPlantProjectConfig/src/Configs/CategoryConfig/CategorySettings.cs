@@ -108,37 +108,37 @@ namespace FenroNor.PlantProjectConfig.Configs.CategoryConfig
             {
                 case CategoryType.Pid:
                     {
-                        var defaultDocPath = GetCurrentProjectFolders(CategoryType.Pid)["doc"];
+                        var defaultDocPath = GetCurrentProjectFolders(CategoryType.Pid)?["doc"];
                         return (asFormula) ? GetProjectDirectoryWithFormula(defaultDocPath, CategoryType.Pid) : defaultDocPath;
                     }
                 case CategoryType.P3d:
                     {
-                        var defaultDocPath = GetCurrentProjectFolders(CategoryType.P3d)["doc"];
+                        var defaultDocPath = GetCurrentProjectFolders(CategoryType.P3d)?["doc"];
                         return (asFormula) ? GetProjectDirectoryWithFormula(defaultDocPath, CategoryType.P3d) : defaultDocPath;
                     }
                 case CategoryType.Ortho:
                     {
-                        var defaultDocPath = GetCurrentProjectFolders(CategoryType.Ortho)["doc"];
+                        var defaultDocPath = GetCurrentProjectFolders(CategoryType.Ortho)?["doc"];
                         return (asFormula) ? GetProjectDirectoryWithFormula(defaultDocPath, CategoryType.Ortho) : defaultDocPath;
                     }
                 case CategoryType.Iso:
                     {
-                        var defaultDocPath = GetCurrentProjectFolders(CategoryType.Iso)["doc"];
+                        var defaultDocPath = GetCurrentProjectFolders(CategoryType.Iso)?["doc"];
                         return (asFormula) ? GetProjectDirectoryWithFormula(defaultDocPath, CategoryType.Iso) : defaultDocPath;
                     }
                 case CategoryType.Spec:
                     {
-                        var defaultDocPath = GetCurrentProjectFolders(CategoryType.Spec)["doc"];
+                        var defaultDocPath = GetCurrentProjectFolders(CategoryType.Spec)?["doc"];
                         return (asFormula) ? GetProjectDirectoryWithFormula(defaultDocPath, CategoryType.Spec) : defaultDocPath;
                     }
                 case CategoryType.RelatedFiles:
                     {
-                        var defaultDocPath = GetCurrentProjectFolders(CategoryType.RelatedFiles)["doc"];
+                        var defaultDocPath = GetCurrentProjectFolders(CategoryType.RelatedFiles)?["doc"];
                         return (asFormula) ? GetProjectDirectoryWithFormula(defaultDocPath, CategoryType.RelatedFiles) : defaultDocPath;
                     }
                 default:
                     {
-                        var defaultDocPath = GetCurrentProjectFolders(CategoryType.Pid)["doc"];
+                        var defaultDocPath = GetCurrentProjectFolders(CategoryType.Pid)?["doc"];
                         return (asFormula) ? GetProjectDirectoryWithFormula(defaultDocPath, CategoryType.Pid) : defaultDocPath;
                     }
             }

@@ -76,6 +76,7 @@ namespace Autodesk.AutoCAD.DatabaseServices
                 BuildDefaultDrawing();
             }
 
+            Autodesk.ProcessPower.Styles.SymbolStyleFile.Read(this, fileName);
             DbMod = 0;
         }
 
@@ -97,13 +98,23 @@ namespace Autodesk.AutoCAD.DatabaseServices
         {
         }
 
-        /// <summary>Writes the drawing file (the stand-in writes a marker line) and takes its name; a drawing of the current project reports the save (DrawingEventType.Save).</summary>
+        /// <summary>Writes the drawing file (a symbol and style drawing in its plain form, any other a marker line) and takes its name; a drawing of the current project reports the save (DrawingEventType.Save), then its part's changed rows are written to the part's data file.</summary>
         public void SaveAs(string fileName, DwgVersion version)
         {
-            File.WriteAllText(fileName, "stand-in drawing, " + _objects.Count + " objects" + Environment.NewLine);
+            if (!Autodesk.ProcessPower.Styles.SymbolStyleFile.Write(this, fileName))
+            {
+                File.WriteAllText(fileName, "stand-in drawing, " + _objects.Count + " objects" + Environment.NewLine);
+            }
+
             Filename = Path.GetFullPath(fileName);
             DbMod = 0;
             Autodesk.ProcessPower.DataLinks.PlantDrawingEvents.Raise(this, Autodesk.ProcessPower.DataLinks.DrawingEventType.Save);
+            // As the host does, the save writes the data changes to the database of the drawing's project part.
+            Autodesk.ProcessPower.DataLinks.DataLinksManager links = Autodesk.ProcessPower.DataLinks.DataLinksManager.OfDrawing(this);
+            if (links != null && links.GetPnPDatabase().DataSet.HasChanges())
+            {
+                links.AcceptChanges(links.GetDrawingId(this));
+            }
         }
 
         public void SaveAs(string fileName, bool bBakAndRename) => SaveAs(fileName, DwgVersion.Current);

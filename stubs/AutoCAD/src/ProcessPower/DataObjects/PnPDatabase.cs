@@ -111,8 +111,12 @@ namespace Autodesk.ProcessPower.DataObjects
             return db;
         }
 
+        /// <summary>Raised before the database is written (the part's pick lists are put into it).</summary>
+        internal event Action Saving;
+
         public void SaveAs(string fileName)
         {
+            Saving?.Invoke();
             DataSet.WriteXml(fileName, XmlWriteMode.WriteSchema);
             FileName = Path.GetFullPath(fileName);
         }

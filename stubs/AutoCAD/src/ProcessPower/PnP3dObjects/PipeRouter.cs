@@ -2,8 +2,10 @@
 using System;
 using System.Collections.Generic;
 using Autodesk.AutoCAD.ApplicationServices;
+using Autodesk.AutoCAD.DatabaseServices;
 using Autodesk.AutoCAD.EditorInput;
 using Autodesk.AutoCAD.Geometry;
+using Autodesk.ProcessPower.DataLinks;
 using Autodesk.ProcessPower.PartsRepository;
 
 namespace Autodesk.ProcessPower.PnP3dObjects
@@ -13,7 +15,8 @@ namespace Autodesk.ProcessPower.PnP3dObjects
     /// the current spec and size (UISettings), which its options change: an option keyword (with or without the leading
     /// "_" of a global keyword) that names Size or Spec, followed by the value. Each pipe is a part of the spec's Pipe of
     /// that nominal diameter between two points, with its row in the Pipe class of the drawing's project part (the spec
-    /// part's values, its Length) linked to it.
+    /// part's values, its Length) linked to it, and related (P3dLineGroupPartRelationship) to the line group of the current
+    /// line number (UISettings.CurrentLineNumber), when the piping part has one.
     /// </summary>
     public static class PipeRouter
     {
@@ -93,10 +96,16 @@ namespace Autodesk.ProcessPower.PnP3dObjects
                     throw new InvalidSpecPartException("No pipe of size " + settings.CurrentSize + " in spec " + settings.CurrentSpec);
                 }
 
+                int lineGroupRowId = PnP3dTagFormat.findLineGroupByTagValue(settings.CurrentLineNumber);
                 for (int i = 1; i < points.Count; i++)
                 {
                     var part = new Pipe { StartPoint = points[i - 1], EndPoint = points[i], Position = points[i - 1] };
-                    SpecPartInserter.Add(doc.Database, settings.CurrentSpec, pipe, part, new Dictionary<string, object> { ["Length"] = points[i - 1].DistanceTo(points[i]) });
+                    ObjectId pipeId = SpecPartInserter.Add(doc.Database, settings.CurrentSpec, pipe, part, new Dictionary<string, object> { ["Length"] = points[i - 1].DistanceTo(points[i]) });
+                    if (lineGroupRowId > 0)
+                    {
+                        DataLinksManager dataLinks = DataLinksManager.OfDrawing(doc.Database);
+                        dataLinks.Relate("P3dLineGroupPartRelationship", "LineGroup", lineGroupRowId, "Part", dataLinks.ObjectIdToRowId(pipeId));
+                    }
                 }
             }
 

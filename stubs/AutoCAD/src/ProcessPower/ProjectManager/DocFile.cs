@@ -34,5 +34,11 @@ namespace Autodesk.ProcessPower.ProjectManager
         public int Version { get; set; }
 
         public bool IsCloaked { get; set; }
+
+        /// <summary>Where the local document service keeps the head revision.</summary>
+        internal string StorePath { get; set; }
+
+        /// <summary>Whether the head revision is deleted on the local document service.</summary>
+        internal bool HeadDeleted { get; set; }
 }
 }

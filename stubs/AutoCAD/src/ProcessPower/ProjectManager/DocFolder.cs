@@ -9,5 +9,7 @@ namespace Autodesk.ProcessPower.ProjectManager
 
         /// <summary>The folder's path on the server.</summary>
         public string Path { get; set; }
+
+        public override string ToString() => Path;
 }
 }

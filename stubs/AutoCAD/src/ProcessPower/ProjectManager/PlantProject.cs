@@ -127,7 +127,8 @@ namespace Autodesk.ProcessPower.ProjectManager
         /// <summary>
         /// The document server of a project kept under document management, named by the first
         /// line of its DocumentServer.slnk that holds a CloudDocumentService or VaultDocumentServer
-        /// element (a server that no sign-in reaches); a local project has none (null).
+        /// element, whose Folder attribute names the project's server copy (relative to the project
+        /// folder, or absolute; see <see cref="DocumentStore"/>); a local project has none (null).
         /// </summary>
         public DocumentServer DocumentService { get; private set; }
 
@@ -148,13 +149,15 @@ namespace Autodesk.ProcessPower.ProjectManager
             }
             foreach (string line in File.ReadLines(link))
             {
+                System.Text.RegularExpressions.Match folder = System.Text.RegularExpressions.Regex.Match(line, "\\sFolder=\"([^\"]*)\"");
+                string storeFolder = folder.Success ? Path.Combine(projectFolder, System.Net.WebUtility.HtmlDecode(folder.Groups[1].Value)) : string.Empty;
                 if (line.IndexOf("<CloudDocumentService ", StringComparison.OrdinalIgnoreCase) >= 0)
                 {
-                    return new DocumentServer("Cloud");
+                    return new DocumentServer("Cloud", storeFolder);
                 }
                 if (line.IndexOf("<VaultDocumentServer ", StringComparison.OrdinalIgnoreCase) >= 0)
                 {
-                    return new DocumentServer("Vault");
+                    return new DocumentServer("Vault", storeFolder);
                 }
             }
             return null;
@@ -176,10 +179,28 @@ namespace Autodesk.ProcessPower.ProjectManager
         }
 
         /// <summary>Loads the project signed in to its document server (a local project has none: loaded as it is).</summary>
-        public static PlantProject LoadProject(string fileName, bool connectToDatabase, string user, string password, DocLogIn logIn, string signInUrl) => LoadProject(fileName, connectToDatabase, user, password);
+        public static PlantProject LoadProject(string fileName, bool connectToDatabase, string user, string password, DocLogIn logIn, string signInUrl)
+        {
+            PlantProject project = LoadProject(fileName, connectToDatabase, user, password);
+            if (logIn != null && logIn.LoggedIn)
+            {
+                project.DocumentService?.SignIn(logIn, signInUrl);
+            }
+            return project;
+        }
 
-        /// <summary>Copies a server project into a local folder and loads it; the stand-in's servers hold no project (null).</summary>
-        public static PlantProject LoadProjectFromServer(DocumentServer documentServer, DocProject docProject, string localFolder) => null;
+        /// <summary>Copies a server project into a local folder and loads it, signed in as the server is; null when the server does not hold it.</summary>
+        public static PlantProject LoadProjectFromServer(DocumentServer documentServer, DocProject docProject, string localFolder)
+        {
+            string projectFile = documentServer?.CopyProjectTo(docProject, localFolder);
+            if (projectFile == null)
+            {
+                return null;
+            }
+            PlantProject project = LoadProject(projectFile, true, null, null, documentServer.LogInUsed, documentServer.SignInUrl);
+            project.DocumentService?.DownloadProjectMetadata(project, null);
+            return project;
+        }
 
         /// <summary>Reads the project's settings from its document server (a local project has none to read).</summary>
         public void GetSettingsFromDocumentServer(SyncHandler syncHandler = null)

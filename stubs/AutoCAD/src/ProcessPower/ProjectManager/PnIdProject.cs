@@ -10,6 +10,11 @@ namespace Autodesk.ProcessPower.ProjectManager
         internal PnIdProject(PlantProject owner, string name, string drawingFolder, string databaseFile)
             : base(owner, name, drawingFolder, databaseFile)
         {
+            // A new project's P&ID part gets its symbol and style drawing (an empty one) in the project folder.
+            if (!System.IO.File.Exists(SymbolAndStyleCacheFile))
+            {
+                Autodesk.ProcessPower.Styles.SymbolStyleFile.CreateEmpty(SymbolAndStyleCacheFile);
+            }
         }
     
 

@@ -2,6 +2,8 @@
 using System;
 using System.Collections;
 using System.Collections.Generic;
+using System.Linq;
+using System.Xml.Linq;
 
 namespace Autodesk.ProcessPower.ProjectManager
 {
@@ -42,6 +44,49 @@ namespace Autodesk.ProcessPower.ProjectManager
         }
 
         public bool Remove(string name) => _lists.Remove(this[name]);
+
+        /// <summary>Key of the database's data set property that holds the pick lists.</summary>
+        private const string DataProperty = "Picklists";
+
+        /// <summary>
+        /// The pick lists kept in the part's database: a Picklists element (the data set's Picklists
+        /// property) of Picklist elements (Name, DisplayName, Type, and Style for a symbol pick list)
+        /// with their Item elements (Value, Description).
+        /// </summary>
+        internal static PnPPicklistCollection Read(DataObjects.PnPDatabase database)
+        {
+            var collection = new PnPPicklistCollection();
+            if (database.DataSet.ExtendedProperties[DataProperty] is string xml)
+            {
+                foreach (XElement element in XElement.Parse(xml).Elements("Picklist"))
+                {
+                    string name = (string)element.Attribute("Name");
+                    PnPPicklist list = element.Attribute("Style") != null
+                        ? new PnPSymbolPicklist(name, (string)element.Attribute("Style"))
+                        : new PnPPicklist(name, (string)element.Attribute("DisplayName"), (string)element.Attribute("Type"));
+                    foreach (XElement item in element.Elements("Item"))
+                    {
+                        list.Add((string)item.Attribute("Value"), (string)item.Attribute("Description"));
+                    }
+
+                    collection._lists.Add(list);
+                }
+            }
+
+            return collection;
+        }
+
+        /// <summary>Puts the pick lists into the database (in the form <see cref="Read"/> takes), to be written with it.</summary>
+        internal void Write(DataObjects.PnPDatabase database)
+        {
+            database.DataSet.ExtendedProperties[DataProperty] = new XElement(DataProperty, _lists.Select(list => new XElement("Picklist",
+                new XAttribute("Name", list.Name),
+                list.DisplayName == null ? null : new XAttribute("DisplayName", list.DisplayName),
+                list.Type == null ? null : new XAttribute("Type", list.Type),
+                list is PnPSymbolPicklist symbols ? new XAttribute("Style", symbols.Style ?? string.Empty) : null,
+                list.Select(item => new XElement("Item", new XAttribute("Value", item.Value), item.Description == null ? null : new XAttribute("Description", item.Description))))))
+                .ToString(SaveOptions.DisableFormatting);
+        }
 
         public IEnumerator<PnPPicklist> GetEnumerator() => _lists.GetEnumerator();
 

@@ -21,10 +21,11 @@ namespace Autodesk.ProcessPower.ProjectManager
 
         public string Title { get; set; }
 
-        /// <summary>A local project has no server copy to check out or download.</summary>
-        public bool AvailableForCheckOut => false;
+        /// <summary>The server copy is there and checked out by nobody (a local project's file has none).</summary>
+        public bool AvailableForCheckOut => OwnerProject?.OwnerPlantProject?.DocumentService?.AvailableForCheckOut(this) ?? false;
 
-        public bool AvailableForDownload => false;
+        /// <summary>The server copy is there and the user has not checked it out (so no local edit is overwritten).</summary>
+        public bool AvailableForDownload => OwnerProject?.OwnerPlantProject?.DocumentService?.AvailableForDownload(this) ?? false;
 
         public string ResolveFileName() => AbsoluteFileName;
 

@@ -70,8 +70,24 @@ namespace Autodesk.ProcessPower.ProjectManager
         /// <summary>Full path of the file that holds (or describes the connection to) the part's database.</summary>
         public string DataCacheFile { get; }
 
-        /// <summary>The part's symbol and style drawing, when the part has one.</summary>
-        public Autodesk.AutoCAD.DatabaseServices.Database SymbolAndStyleDwg { get; set; }
+        private Autodesk.AutoCAD.DatabaseServices.Database _symbolAndStyleDwg;
+
+        /// <summary>The part's symbol and style drawing, read on first use from its file (SymbolAndStyleCacheFile), when the part has one.</summary>
+        public Autodesk.AutoCAD.DatabaseServices.Database SymbolAndStyleDwg
+        {
+            get
+            {
+                if (_symbolAndStyleDwg == null && File.Exists(SymbolAndStyleCacheFile))
+                {
+                    _symbolAndStyleDwg = new Autodesk.AutoCAD.DatabaseServices.Database(false, true);
+                    _symbolAndStyleDwg.ReadDwgFile(SymbolAndStyleCacheFile, FileShare.Read, false, null);
+                }
+
+                return _symbolAndStyleDwg;
+            }
+
+            set => _symbolAndStyleDwg = value;
+        }
 
         public DataLinksManager DataLinksManager
         {
@@ -79,12 +95,33 @@ namespace Autodesk.ProcessPower.ProjectManager
             {
                 if (_dataLinksManager == null)
                 {
-                    PnPDatabase database = DataCacheFile != null && File.Exists(DataCacheFile) ? PnPDatabase.Open(DataCacheFile) : new PnPDatabase();
+                    PnPDatabase database = DataCacheFile != null && File.Exists(DataCacheFile) ? PnPDatabase.Open(DataCacheFile) : NewPartDatabase();
                     _dataLinksManager = new DataLinksManager(this, database);
                 }
 
                 return _dataLinksManager;
             }
+        }
+
+        /// <summary>
+        /// A new part database, as the host makes one: the project table (PnPProject, with its one row) and
+        /// the drawings table (PnPDrawings); written to the part's data file.
+        /// </summary>
+        private PnPDatabase NewPartDatabase()
+        {
+            var database = new PnPDatabase();
+            PnPTable root = database.Tables[PnPDatabase.PnPBase];
+            var project = new PnPTable("PnPProject", root, false);
+            database.Tables.Add(project);
+            project.Rows.Add(project.NewRow());
+            database.Tables.Add(new PnPTable("PnPDrawings", root, false));
+            database.Tables["PnPDrawings"].Columns.Add(new PnPColumn("PnPDrawingGuid", typeof(string)));
+            if (DataCacheFile != null)
+            {
+                database.SaveAs(DataCacheFile);
+            }
+
+            return database;
         }
 
         /// <summary>The piping connection rules, for a piping part; null for the others.</summary>
@@ -118,8 +155,24 @@ namespace Autodesk.ProcessPower.ProjectManager
         /// <summary>Drawing standard of the project (e.g. "ISO", "PIP").</summary>
         public string ProjectStandardAsString => OwnerPlantProject.Standard;
 
-        /// <summary>The pick lists of the part.</summary>
-        public PnPPicklistCollection Picklists { get; } = new PnPPicklistCollection();
+        private PnPPicklistCollection _picklists;
+
+        /// <summary>The pick lists of the part, kept in its database: read on first use, written with it.</summary>
+        public PnPPicklistCollection Picklists
+        {
+            get
+            {
+                if (_picklists == null)
+                {
+                    PnPDatabase database = DataLinksManager.GetPnPDatabase();
+                    PnPPicklistCollection picklists = PnPPicklistCollection.Read(database);
+                    database.Saving += () => picklists.Write(database);
+                    _picklists = picklists;
+                }
+
+                return _picklists;
+            }
+        }
 
         public AppStringTableReader.StringTableType GetStringTableTypeForPickListDescription() => AppStringTableReader.StringTableType.PicklistDescription;
 
@@ -155,6 +208,7 @@ namespace Autodesk.ProcessPower.ProjectManager
         {
             _items = null;
             _dataLinksManager = null;
+            _picklists = null;
         }
 
         /// <summary>Writes the part's database to its file.</summary>
@@ -200,11 +254,22 @@ namespace Autodesk.ProcessPower.ProjectManager
 
         public bool RemoveDrawingCategory(DrawingCategory category) => Properties.RemoveCategory(CategoryType.Drawing, category.Name);
 
-        public bool AddProjectProperty(ProjectProperty property) => Properties.AddProperty(CategoryType.Project, property);
+        public bool AddProjectProperty(ProjectProperty property) => Properties.AddProperty(CategoryType.Project, property) && AddPropertyColumn("PnPProject", property);
 
         public bool RemoveProjectProperty(ProjectProperty property) => Properties.RemoveProperty(CategoryType.Project, property);
 
-        public bool AddDrawingProperty(DrawingProperty property) => Properties.AddProperty(CategoryType.Drawing, property);
+        public bool AddDrawingProperty(DrawingProperty property) => Properties.AddProperty(CategoryType.Drawing, property) && AddPropertyColumn("PnPDrawings", property);
+
+        /// <summary>
+        /// The column that holds a new property's values, in the part's project or drawings table: a text
+        /// column named after the property (General) or <c>Category_Property</c> (the other categories).
+        /// </summary>
+        private bool AddPropertyColumn(string tableName, PropertyMetadata property)
+        {
+            string column = string.Equals(property.Category, "General", StringComparison.OrdinalIgnoreCase) ? property.Name : property.Category + "_" + property.Name;
+            DataLinksManager.GetPnPDatabase().Tables[tableName]?.Columns.Add(new PnPColumn(column, typeof(string)));
+            return true;
+        }
 
         public bool RemoveDrawingProperty(DrawingProperty property) => Properties.RemoveProperty(CategoryType.Drawing, property);
 
@@ -487,7 +552,11 @@ namespace Autodesk.ProcessPower.ProjectManager
 
         public bool Isloaded() => OwnerPlantProject != null;
 
-        public void Close() => _dataLinksManager = null;
+        public void Close()
+        {
+            _dataLinksManager = null;
+            _picklists = null;
+        }
 
         public System.Collections.Specialized.StringCollection GetReportNames()
         {

@@ -11,8 +11,9 @@ namespace Autodesk.ProcessPower.ProjectManager
     /// <summary>
     /// The folders and files of a project part, read from its drawing folder on first use: each
     /// subfolder is a folder item, each .dwg a drawing, each .pspx a piping spec, each other file a file. An item's global
-    /// id comes from its path relative to the project folder, so it is the same in every session;
-    /// the ids count up from 1 in the order the items are found or added.
+    /// id comes from its path relative to the project folder (folders joined by '/'), so it is the same in every session;
+    /// the ids count up from 1 in the order the items are found or added (for a project on a
+    /// document server they are the ids of the items' rows, see <see cref="ProjectItemRows"/>).
     /// </summary>
     internal class ProjectItemTree
     {
@@ -38,13 +39,14 @@ namespace Autodesk.ProcessPower.ProjectManager
         /// <summary>Adds the item under the folder (or at the top), giving it ids where it has none.</summary>
         public T Add<T>(T item, PnPProjectFolder parent) where T : PnPProjectItem
         {
-            item.Id = ++_lastId;
             item.OwnerProject = _part;
             item.ParentFolder = parent;
             if (string.IsNullOrEmpty(item.Guid))
             {
                 item.Guid = GuidOf((item as PnPProjectFolder)?.RelativeFolderPath ?? (item as PnPProjectFile)?.RelativeFileName);
             }
+            // An item of a project on a document server is a row of its part's database: its id is the row's.
+            item.Id = _part.OwnerPlantProject?.DocumentService != null ? ProjectItemRows.RowIdOf(_part, item.Guid) : ++_lastId;
 
             (parent == null ? Roots : parent.Children).Add(item);
             _all.Add(item);
@@ -84,10 +86,12 @@ namespace Autodesk.ProcessPower.ProjectManager
             return file;
         }
 
+        /// <summary>The path relative to the project folder in the host's Windows form (folders joined by '\'); a path outside it stays whole.</summary>
         public string Relative(string fullPath)
         {
             string root = _part.ProjectFolderPath.TrimEnd(Path.DirectorySeparatorChar) + Path.DirectorySeparatorChar;
-            return fullPath.StartsWith(root, StringComparison.OrdinalIgnoreCase) ? fullPath.Substring(root.Length) : fullPath;
+            string full = Path.GetFullPath(fullPath);
+            return full.StartsWith(root, StringComparison.OrdinalIgnoreCase) ? full.Substring(root.Length).Replace(Path.DirectorySeparatorChar, '\\') : fullPath;
         }
 
         private void Scan(string directory, PnPProjectFolder parent)
@@ -114,7 +118,7 @@ namespace Autodesk.ProcessPower.ProjectManager
         {
             using (MD5 md5 = MD5.Create())
             {
-                return new Guid(md5.ComputeHash(Encoding.UTF8.GetBytes((relativePath ?? string.Empty).ToUpperInvariant()))).ToString();
+                return new Guid(md5.ComputeHash(Encoding.UTF8.GetBytes((relativePath ?? string.Empty).Replace('\\', '/').ToUpperInvariant()))).ToString();
             }
         }
     }

@@ -1,27 +1,26 @@
 // Stand-in for the CAD host's Plant add-on API (Autodesk.ProcessPower.ProjectManager): a plain replacement so the plug-ins compile and run without the CAD host; only the members this project calls.
 using System;
 using System.Collections.Generic;
-using System.IO;
 using System.Linq;
 using System.Xml.Linq;
 
 namespace Autodesk.ProcessPower.ProjectManager
 {
     /// <summary>
-    /// The property categories, property definitions and values of a project part, kept in
-    /// <c>&lt;part&gt;.properties.xml</c> in the project folder: Category elements (Type, Name,
-    /// DisplayName) holding Property elements (Name, DisplayName, Description, Value) holding, for
-    /// drawing properties, Drawing elements (Guid, Value). Every change is written at once.
+    /// The property categories, property definitions and values of a project part, kept in the
+    /// project file as the Properties element of the part's ProjectPart element: Category elements
+    /// (Type, Name, DisplayName) holding Property elements (Name, DisplayName, Description, Value)
+    /// holding, for drawing properties, Drawing elements (Guid, Value). Every change is written at once.
     /// </summary>
     internal class ProjectPropertyStore
     {
-        private readonly string _fileName;
+        private readonly Project _part;
         private readonly XElement _root;
 
         public ProjectPropertyStore(Project part)
         {
-            _fileName = Path.Combine(part.ProjectFolderPath, part.Name + ".properties.xml");
-            _root = File.Exists(_fileName) ? XDocument.Load(_fileName).Root : new XElement("Properties");
+            _part = part;
+            _root = new XElement(PartElement(XDocument.Load(part.ProjectXmlFile))?.Element("Properties") ?? new XElement("Properties"));
         }
 
         public IEnumerable<XElement> Categories(CategoryType type) =>
@@ -78,11 +77,24 @@ namespace Autodesk.ProcessPower.ProjectManager
             return element != null && Save();
         }
 
+        /// <summary>Writes the properties into the project file (read again, as others write it too).</summary>
         private bool Save()
         {
-            new XDocument(_root).Save(_fileName);
+            XDocument document = XDocument.Load(_part.ProjectXmlFile);
+            XElement part = PartElement(document);
+            if (part == null)
+            {
+                return false;
+            }
+
+            part.Elements("Properties").Remove();
+            part.Add(new XElement(_root));
+            document.Save(_part.ProjectXmlFile);
             return true;
         }
+
+        private XElement PartElement(XDocument document) =>
+            document.Root.Elements("ProjectPart").FirstOrDefault(p => Same((string)p.Attribute("Name"), _part.Name));
 
         private static bool Same(string a, string b) => string.Equals(a, b, StringComparison.OrdinalIgnoreCase);
     }

@@ -4,11 +4,11 @@ namespace Autodesk.ProcessPower.ProjectManagerUI
     /// <summary>The project manager's options for cloud (collaboration) projects.</summary>
     public static class Commands
     {
-        /// <summary>Whether the working folder of cloud projects is fixed by the administrator.</summary>
-        public static bool P360EnforceWorkingFolder { get; set; }
+        /// <summary>Whether the working folder of cloud projects is fixed by the administrator: when the ACAD_STUB_WORKING_FOLDER setting names one.</summary>
+        public static bool P360EnforceWorkingFolder { get; set; } = !string.IsNullOrEmpty(System.Environment.GetEnvironmentVariable("ACAD_STUB_WORKING_FOLDER"));
 
-        /// <summary>The enforced working folder.</summary>
-        public static string P360WorkingFolder { get; set; } = string.Empty;
+        /// <summary>The enforced working folder (the ACAD_STUB_WORKING_FOLDER setting; empty when none).</summary>
+        public static string P360WorkingFolder { get; set; } = System.Environment.GetEnvironmentVariable("ACAD_STUB_WORKING_FOLDER") ?? string.Empty;
 
         /// <summary>The sign-in to the Vault server that the host keeps (none until one is set).</summary>
         public static Autodesk.ProcessPower.ProjectManager.DocLogIn VaultLogIn { get; private set; }
@@ -29,16 +29,26 @@ namespace Autodesk.ProcessPower.ProjectManagerUI
         public static Autodesk.ProcessPower.ProjectManager.DocLogIn CloudLogIn { get; private set; }
 
         /// <summary>
-        /// Asks the user to sign in to the cloud server. A sign-in service is not rebuilt: no server
-        /// answers, so no sign-in is kept and CloudLogIn stays as it is.
+        /// Signs the user in to the cloud server (the local document service: the machine's user,
+        /// when its store root is there) and keeps the sign-in; a refused one leaves CloudLogIn as it is.
         /// </summary>
         public static void PlantCloudLogin()
         {
+            Autodesk.ProcessPower.ProjectManager.DocLogIn logIn = Autodesk.ProcessPower.ProjectManager.PnPDocumentServerFactoryRegistry.GetFactory(CloudServiceName).CreateInstance().LogIn();
+            if (logIn.LoggedIn)
+            {
+                CloudLogIn = logIn;
+            }
         }
 
-        /// <summary>Asks the user to sign in to the Vault server; as PlantCloudLogin, no server answers.</summary>
+        /// <summary>Signs the user in to the Vault server, as PlantCloudLogin, keeping the sign-in as VaultLogIn.</summary>
         public static void PlantVaultLogIn()
         {
+            Autodesk.ProcessPower.ProjectManager.DocLogIn logIn = Autodesk.ProcessPower.ProjectManager.PnPDocumentServerFactoryRegistry.GetFactory("Vault").CreateInstance().LogIn();
+            if (logIn.LoggedIn)
+            {
+                SetServiceLogIn("Vault", logIn);
+            }
         }
 
         // The project manager's options of cloud and Vault projects, as its options dialog sets them.

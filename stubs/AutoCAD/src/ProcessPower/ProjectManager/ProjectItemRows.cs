@@ -1,0 +1,73 @@
+// Stand-in for the CAD host's Plant add-on API (Autodesk.ProcessPower.ProjectManager): a plain replacement so the plug-ins compile and run without the CAD host; only the members this project calls.
+using System;
+using System.Linq;
+using Autodesk.ProcessPower.DataObjects;
+
+namespace Autodesk.ProcessPower.ProjectManager
+{
+    /// <summary>
+    /// The rows of the items of a project kept on a document server: each item is a row of its
+    /// part's PnPDrawings table (matched on PnPDrawingGuid, added where missing), and its id is
+    /// that row's id; the row holds the item's server state (CloudMasterId, CloudSequenceId,
+    /// CloudCheckedOut for the cloud service, VaultFileMasterId, -1 when not on the server, for Vault).
+    /// </summary>
+    internal static class ProjectItemRows
+    {
+        private const string TableName = "PnPDrawings";
+
+        private static readonly object[] Columns =
+        {
+            "PnPDrawingGuid", typeof(string), null,
+            "PnPTimestampGuid", typeof(Guid), null,
+            "CloudMasterId", typeof(string), null,
+            "CloudSequenceId", typeof(long), null,
+            "CloudCheckedOut", typeof(string), null,
+            "VaultFileMasterId", typeof(int), -1,
+        };
+
+        /// <summary>The id of the row of the item with this global id in the part's database.</summary>
+        public static int RowIdOf(Project part, string guid)
+        {
+            PnPDatabase database = part.DataLinksManager.GetPnPDatabase();
+            PnPTable table = database.Tables[TableName];
+            if (table == null)
+            {
+                table = new PnPTable(TableName, database.Tables[PnPDatabase.PnPBase], false);
+                database.Tables.Add(table);
+            }
+            for (int i = 0; i < Columns.Length; i += 3)
+            {
+                if (!table.Columns.Contains((string)Columns[i]))
+                {
+                    table.Columns.Add(new PnPColumn((string)Columns[i], (Type)Columns[i + 1], Columns[i + 2]));
+                }
+            }
+            PnPRow row = table.Select().FirstOrDefault(r => string.Equals(Convert.ToString(r["PnPDrawingGuid"]), guid, StringComparison.OrdinalIgnoreCase));
+            if (row == null)
+            {
+                row = table.NewRow();
+                row["PnPDrawingGuid"] = guid;
+                table.Rows.Add(row);
+            }
+            return row.RowId;
+        }
+
+        /// <summary>Writes the item's server state (its entry, or its folder's id; null: not on the server) to its row.</summary>
+        public static void SetServerState(PnPProjectItem item, bool vault, DocumentStoreEntry entry, string folderId = null)
+        {
+            PnPRow row = item?.OwnerProject?.DataLinksManager.GetPnPDatabase().Tables[TableName]?.Rows.Find(item.Id);
+            if (row == null)
+            {
+                return;
+            }
+            if (vault)
+            {
+                row["VaultFileMasterId"] = entry?.Id ?? (folderId != null ? 0 : -1);
+                return;
+            }
+            row["CloudMasterId"] = entry?.Id.ToString() ?? folderId;
+            row["CloudSequenceId"] = entry == null ? DBNull.Value : (object)(long)entry.Version;
+            row["CloudCheckedOut"] = entry?.CheckedOutBy;
+        }
+    }
+}

@@ -1,0 +1,85 @@
+using System;
+using System.Collections.Generic;
+using System.IO;
+using System.Linq;
+using System.Windows.Forms;
+using System.Xml.Linq;
+using Autodesk.ProcessPower.ProjectManager;
+using DevExpress.XtraGrid;
+using FenroNor.PlantProjectCollaboration;
+using FenroNor.PlantSync;
+using FenroNor.PlantSyncCommon;
+using Xunit;
+
+namespace FenroNor.Tests.Part032
+{
+    /// <summary>
+    /// PlantSync behind its licence check with a target kept on a cloud document service (the host
+    /// stand-in's local one, its store root a setting): the target is found through the add-from-server
+    /// dialog, then checked out, synchronised and checked in by the sync run.
+    /// </summary>
+    [Collection("PlantApplication")]
+    public class CloudTargetTests : IDisposable
+    {
+        private readonly string _storeVariable = Environment.GetEnvironmentVariable("ACAD_STUB_DOCUMENT_STORE");
+        private readonly string _storeRoot = TestPaths.NewTempDir("p032store_");
+
+        public CloudTargetTests() => Environment.SetEnvironmentVariable("ACAD_STUB_DOCUMENT_STORE", _storeRoot);
+
+        public void Dispose() => Environment.SetEnvironmentVariable("ACAD_STUB_DOCUMENT_STORE", _storeVariable);
+
+        private static XElement StoreItem(string store, string path) =>
+            XDocument.Load(Path.Combine(store, "DocumentStore.xml")).Root.Elements("Item").Single(i => (string)i.Attribute("Path") == path);
+
+        private static IEnumerable<Control> All(Control control) => control.Controls.Cast<Control>().SelectMany(c => new[] { c }.Concat(All(c)));
+
+        [Fact]
+        public void ACloudTargetIsListedFromTheServerThenCheckedOutSynchronisedAndCheckedIn()
+        {
+            string source = SyncRunTests.CreateProject("Source", new[] { "Site/Area", "Site/Unit" }, new string[0]);
+            string target = SyncRunTests.CreateProject("Target", new[] { "Site/Area" }, new string[0]);
+            string local = Path.GetDirectoryName(target);
+            // The target's tools archive, a file of its Misc part.
+            File.WriteAllText(target, File.ReadAllText(target).Replace("</PlantProject>", "<ProjectPart Name=\"Misc\" Folder=\"ACPlantTools\" /></PlantProject>"));
+            Directory.CreateDirectory(Path.Combine(local, "ACPlantTools"));
+            File.WriteAllBytes(Path.Combine(local, "ACPlantTools", "PlantTools.zip"), new byte[] { 0x50, 0x4b, 5, 6 }.Concat(new byte[18]).ToArray());
+            // Put on the local server as the host stand-in's README says.
+            string store = Path.Combine(_storeRoot, "Cloud", "Hub", "Plant", "Target");
+            foreach (string file in Directory.GetFiles(local, "*", SearchOption.AllDirectories))
+            {
+                string copy = Path.Combine(store, file.Substring(local.Length + 1));
+                Directory.CreateDirectory(Path.GetDirectoryName(copy));
+                File.Copy(file, copy);
+            }
+            File.WriteAllText(Path.Combine(local, "DocumentServer.slnk"), $"<DocumentServerLink><CloudDocumentService Name=\"Cloud\" Folder=\"{store}\" /></DocumentServerLink>");
+
+            // Adding a target from the server: the dialog lists the store's Plant projects.
+            DocumentServer server = PnPDocumentServerFactoryRegistry.GetFactory("Cloud").CreateInstance();
+            DocLogIn login = server.LogIn();
+            server.SignIn(login, server.SignInUrl);
+            using (var dialog = new SelectCollaborationProjectDialog(login, true))
+            {
+                dialog.Show();
+                Application.DoEvents();
+                GridControl grid = All(dialog).OfType<GridControl>().Single();
+                Assert.Equal(new[] { "Target" }, ((System.Collections.IEnumerable)grid.DataSource).Cast<object>().Select(o => o.ToString()));
+            }
+
+            var config = SyncConfiguration.CreateNewSyncConfig(TestPaths.NewTempDir("pscf032_"));
+            config.ProjectCategsProps.AddMissingItems = true;
+            config.ToXmlFile();
+            SyncManager manager = SyncRunTests.CreateSyncManager(config.FullFileName, source, target);
+            manager.Presync();
+            ProjectSyncResult result = Assert.Single(SyncRunTests.Synchronize(manager));
+
+            Assert.Equal(SyncResultType.Success, result.ResultType);
+            Assert.Equal(new[] { "Site/Area", "Site/Unit" }, SyncRunTests.ProjectProperties(target));
+            // The project file and the tools archive are checked in: their next versions are on the server, the project checked in.
+            Assert.Equal("2", (string)StoreItem(store, "Project.xml").Attribute("Version"));
+            Assert.Equal(File.ReadAllText(target), File.ReadAllText(Path.Combine(store, "Project.xml")));
+            Assert.Equal("2", (string)StoreItem(store, "ACPlantTools/PlantTools.zip").Attribute("Version"));
+            Assert.Equal("", (string)StoreItem(store, "ACPlantTools/PlantTools.zip").Attribute("CheckedOutBy"));
+            Assert.Equal("", (string)XDocument.Load(Path.Combine(store, "DocumentStore.xml")).Root.Attribute("CheckedOutBy"));
+        }
+    }
+}
