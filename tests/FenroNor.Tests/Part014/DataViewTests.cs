@@ -58,26 +58,25 @@ namespace FenroNor.Tests.Part014
             lineAssets.Relate(_line, _pump1);
             db.SaveAs(Path.Combine(folder, "ProcessPower.dcf"));
 
-            var acp = new PnPDatabase();
-            PnPTable acpRoot = acp.Tables[PnPDatabase.PnPBase];
-            acpRoot.Columns.Add(new PnPColumn(ACPDatabase.ObjectTypeColumn, typeof(int)));
-            PnPTable valves = AddTable(acp, "HandValves", acpRoot, "Tag", typeof(string));
-            PnPTable acpDrawings = AddTable(acp, "PnPDrawings", acpRoot, "PnPDrawingGuid", typeof(string), "Number", typeof(string));
-            PnPTable acpLinks = AddTable(acp, "PnPDataLinks", acpRoot, "RowId", typeof(int), "DwgId", typeof(int));
-            PnPTable relTypes = AddTable(acp, "ACPRelationshipTypes", acpRoot, "Owner", typeof(string), "Owned", typeof(string));
-            AddRow(relTypes, "Owner", "PipeLines", "Owned", "HandValves");
+            PlantApplication.OpenProject(Path.Combine(folder, "Project.xml"));
+            PnPDatabase partDb = ProjectUtils.GetCurrentProjectPnIdPart().DataLinksManager.GetPnPDatabase();
+            var database = new PlantDatabase(partDb, StandardType.ISO, null, ProjectPartType.PnId);
+            // The ACP database, made from the part's classes as the host reads them.
+            database.CreateACPDatabase(folder, null);
+            string acpFile = Path.Combine(folder, "ACPlantTools", PlantDatabase.ACPProcessPowerFileName);
+            PnPDatabase acp = PnPDatabase.Open(acpFile);
+            PnPTable valves = acp.Tables["HandValves"];
+            PnPTable acpDrawings = acp.Tables["PnPDrawings"];
+            PnPTable acpLinks = acp.Tables["PnPDataLinks"];
+            AddRow(acp.Tables["ACPRelationshipTypes"], "Owner", "PipeLines", "Owned", "HandValves");
             _valve1 = AddRow(valves, "Tag", "HV-1", ACPDatabase.ObjectTypeColumn, (int)PlantObjectType.NonGraphicalNotPlaced);
             _valve2 = AddRow(valves, "Tag", "HV-2");
             _valve3 = AddRow(valves, "Tag", "HV-3", ACPDatabase.ObjectTypeColumn, (int)PlantObjectType.GraphicalNotPlaced);
             int acpD1 = AddRow(acpDrawings, "PnPDrawingGuid", "g1", "Number", "D-1");
             AddRow(acpLinks, "RowId", _valve1, "DwgId", acpD1);
             AddRow(acpLinks, "RowId", _valve3, "DwgId", acpD1);
-            Directory.CreateDirectory(Path.Combine(folder, "ACPlantTools"));
-            acp.SaveAs(Path.Combine(folder, "ACPlantTools", PlantDatabase.ACPProcessPowerFileName));
-
-            PlantApplication.OpenProject(Path.Combine(folder, "Project.xml"));
-            PnPDatabase partDb = ProjectUtils.GetCurrentProjectPnIdPart().DataLinksManager.GetPnPDatabase();
-            return new PlantDatabase(partDb, StandardType.ISO, null, ProjectPartType.PnId);
+            acp.SaveAs(acpFile);
+            return database;
         }
 
         [Fact]

@@ -116,22 +116,25 @@ namespace FenroNor.Tests.Part025
             AddRow(modelLinks, "RowId", AddRow(pipes, "Tag", "PIPE-1"), "DwgId", m1);
             piping.SaveAs(Path.Combine(folder, "Piping.dcf"));
 
-            // The product's own objects (not placed objects, their relationships) live in the ACP database, over the parts' classes.
-            var acp = new PnPDatabase();
-            PnPTable acpRoot = acp.Tables[PnPDatabase.PnPBase];
-            acpRoot.Columns.Add(new PnPColumn(ACPDatabase.ObjectTypeColumn, typeof(int)));
-            PnPTable acpItems = AddTable(acp, "EngineeringItems", acpRoot, "Tag", typeof(string));
-            AddTable(acp, "Equipment", acpItems, "Flow", typeof(double), "Type", typeof(string), "Number", typeof(string));
-            PnPTable acpValves = AddTable(acp, "HandValves", acpItems, "Size", typeof(string));
-            AddRow(acpValves, "Tag", "HV-1", ACPDatabase.ObjectTypeColumn, (int)PlantObjectType.NonGraphicalNotPlaced);
-            AddTable(acp, "PipeLines", acpRoot, "Tag", typeof(string));
-            AddTable(acp, "Pipe", acpRoot, "Tag", typeof(string));
-            AddTable(acp, "PnPDrawings", acpRoot, "PnPDrawingGuid", typeof(string), "Number", typeof(string));
-            AddTable(acp, "PnPDataLinks", acpRoot, "RowId", typeof(int), "DwgId", typeof(int));
-            PnPTable relTypes = AddTable(acp, "ACPRelationshipTypes", acpRoot, "Owner", typeof(string), "Owned", typeof(string));
-            AddRow(relTypes, "Owner", "Equipment", "Owned", "HandValves");
-            Directory.CreateDirectory(Path.Combine(folder, "ACPlantTools"));
-            acp.SaveAs(Path.Combine(folder, "ACPlantTools", PlantDatabase.ACPProcessPowerFileName));
+            // The product's own objects (not placed objects, their relationships) live in the ACP database, made as the data
+            // manager makes it from the P&ID part's classes as the host reads them (ProjectPartManager.CreateACPDatabase).
+            PlantProject host = PlantProject.LoadProject(projectFile, false);
+            try
+            {
+                new PlantDatabase(host.ProjectParts["PnId"].DataLinksManager.GetPnPDatabase(), StandardType.ISO, null, ProjectPartType.PnId).CreateACPDatabase(folder, null);
+            }
+            finally
+            {
+                host.Close();
+            }
+
+            string acpFile = Path.Combine(folder, "ACPlantTools", PlantDatabase.ACPProcessPowerFileName);
+            PnPDatabase acp = PnPDatabase.Open(acpFile);
+            AddRow(acp.Tables["HandValves"], "Tag", "HV-1", ACPDatabase.ObjectTypeColumn, (int)PlantObjectType.NonGraphicalNotPlaced);
+            AddRow(acp.Tables["ACPRelationshipTypes"], "Owner", "Equipment", "Owned", "HandValves");
+            // The piping part's class, which the piping views look up there too and one made from the P&ID part lacks.
+            AddTable(acp, "Pipe", acp.Tables[PnPDatabase.PnPBase], "Tag", typeof(string));
+            acp.SaveAs(acpFile);
 
             var formats = new PIDTagFormats { FileName = Path.Combine(folder, "ACPlantTools", PIDTagFormats.PIDTagFormatsConfigurationFile) };
             formats.AddTagFormat("Equipment", "Equipment", "#(TargetObject.Type^AA)-#(TargetObject.Number^NNN)");
@@ -349,15 +352,6 @@ namespace FenroNor.Tests.Part025
                     // A cloud project's Misc part holds its PlantTools files (the project zip) on the server.
                     string projectXml = Path.Combine(folder, "Project.xml");
                     File.WriteAllText(projectXml, File.ReadAllText(projectXml).Replace("</PlantProject>", "<ProjectPart Name=\"Misc\" Folder=\"ACPlantTools\" /></PlantProject>"));
-                    // A cloud project's items (PnPDrawings rows) hold the host's server columns, which the ACP database made from the parts' schema holds too.
-                    PnPDatabase acp = PnPDatabase.Open(Path.Combine(folder, "ACPlantTools", PlantDatabase.ACPProcessPowerFileName));
-                    PnPTable acpDrawings = acp.Tables["PnPDrawings"];
-                    acpDrawings.Columns.Add(new PnPColumn("PnPTimestampGuid", typeof(Guid)));
-                    acpDrawings.Columns.Add(new PnPColumn("CloudMasterId", typeof(string)));
-                    acpDrawings.Columns.Add(new PnPColumn("CloudSequenceId", typeof(long)));
-                    acpDrawings.Columns.Add(new PnPColumn("CloudCheckedOut", typeof(string)));
-                    acpDrawings.Columns.Add(new PnPColumn("VaultFileMasterId", typeof(int), -1));
-                    acp.AcceptSchemaChanges();
                     // Put on the local server as the host stand-in's README says: the files in a store folder, the link in the project.
                     foreach (string file in Directory.GetFiles(folder, "*", SearchOption.AllDirectories))
                     {

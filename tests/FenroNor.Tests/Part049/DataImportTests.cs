@@ -29,7 +29,7 @@ namespace FenroNor.Tests.Part049
     [Collection("PlantApplication")]
     public class DataImportTests
     {
-        /// <summary>Alice's data cache: she changed the pump's Description from "old" to "new" and its Flow from 10 to 20 (the cache names the pump by its row id and global id, as the data manager writes it); a save adds to the file.</summary>
+        /// <summary>Alice's data cache: she changed the pump's Description from "old" to "new" and its Flow from 10 to 20 (the cache names the pump by its row id and global id, as the data manager writes it).</summary>
         internal static void SaveAlicesEdit(string folder, int pumpRowId, bool description = true, bool flow = true)
         {
             var project = new Mock<IPlantProject_> { DefaultValue = DefaultValue.Mock };

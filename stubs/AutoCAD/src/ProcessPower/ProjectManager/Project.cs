@@ -95,7 +95,14 @@ namespace Autodesk.ProcessPower.ProjectManager
             {
                 if (_dataLinksManager == null)
                 {
-                    PnPDatabase database = DataCacheFile != null && File.Exists(DataCacheFile) ? PnPDatabase.Open(DataCacheFile) : NewPartDatabase();
+                    bool exists = DataCacheFile != null && File.Exists(DataCacheFile);
+                    PnPDatabase database = exists ? PnPDatabase.Open(DataCacheFile) : NewPartDatabase();
+                    ProjectItemRows.AddDrawingsTable(database);
+                    if (!exists && DataCacheFile != null)
+                    {
+                        database.SaveAs(DataCacheFile);
+                    }
+
                     _dataLinksManager = new DataLinksManager(this, database);
                 }
 
@@ -104,23 +111,15 @@ namespace Autodesk.ProcessPower.ProjectManager
         }
 
         /// <summary>
-        /// A new part database, as the host makes one: the project table (PnPProject, with its one row) and
-        /// the drawings table (PnPDrawings); written to the part's data file.
+        /// A new part database, as the host makes one: the project table (PnPProject, with its one row); the
+        /// drawings table (PnPDrawings) is added with that of a database read from its file.
         /// </summary>
-        private PnPDatabase NewPartDatabase()
+        private static PnPDatabase NewPartDatabase()
         {
             var database = new PnPDatabase();
-            PnPTable root = database.Tables[PnPDatabase.PnPBase];
-            var project = new PnPTable("PnPProject", root, false);
+            var project = new PnPTable("PnPProject", database.Tables[PnPDatabase.PnPBase], false);
             database.Tables.Add(project);
             project.Rows.Add(project.NewRow());
-            database.Tables.Add(new PnPTable("PnPDrawings", root, false));
-            database.Tables["PnPDrawings"].Columns.Add(new PnPColumn("PnPDrawingGuid", typeof(string)));
-            if (DataCacheFile != null)
-            {
-                database.SaveAs(DataCacheFile);
-            }
-
             return database;
         }
 

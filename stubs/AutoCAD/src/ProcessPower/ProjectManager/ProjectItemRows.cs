@@ -25,10 +25,9 @@ namespace Autodesk.ProcessPower.ProjectManager
             "VaultFileMasterId", typeof(int), -1,
         };
 
-        /// <summary>The id of the row of the item with this global id in the part's database.</summary>
-        public static int RowIdOf(Project part, string guid)
+        /// <summary>Gives a part's database, new or read from its data file, the PnPDrawings table with these columns where missing, as the host's part schema has them.</summary>
+        public static void AddDrawingsTable(PnPDatabase database)
         {
-            PnPDatabase database = part.DataLinksManager.GetPnPDatabase();
             PnPTable table = database.Tables[TableName];
             if (table == null)
             {
@@ -42,6 +41,12 @@ namespace Autodesk.ProcessPower.ProjectManager
                     table.Columns.Add(new PnPColumn((string)Columns[i], (Type)Columns[i + 1], Columns[i + 2]));
                 }
             }
+        }
+
+        /// <summary>The id of the row of the item with this global id in the part's database.</summary>
+        public static int RowIdOf(Project part, string guid)
+        {
+            PnPTable table = part.DataLinksManager.GetPnPDatabase().Tables[TableName];
             PnPRow row = table.Select().FirstOrDefault(r => string.Equals(Convert.ToString(r["PnPDrawingGuid"]), guid, StringComparison.OrdinalIgnoreCase));
             if (row == null)
             {
