@@ -315,7 +315,8 @@ namespace FenroNor.PlantToolsCommon.Cloud
                         return stream.Length == 0 ? NewDocument() : XDocument.Load(stream);
                     }
                 }
-                catch (IOException) when (attempt < LockRetries)
+                // Mono does not hold the writer's share lock against another process: a read can meet the file half written.
+                catch (Exception e) when ((e is IOException || e is System.Xml.XmlException) && attempt < LockRetries)
                 {
                     Thread.Sleep(LockRetryDelayMs);
                 }
@@ -338,7 +339,7 @@ namespace FenroNor.PlantToolsCommon.Cloud
                         return;
                     }
                 }
-                catch (IOException) when (attempt < LockRetries)
+                catch (Exception e) when ((e is IOException || e is System.Xml.XmlException) && attempt < LockRetries)
                 {
                     Thread.Sleep(LockRetryDelayMs);
                 }
