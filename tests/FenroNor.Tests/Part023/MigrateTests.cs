@@ -33,8 +33,12 @@ namespace FenroNor.Tests.Part023
             _server.Start(IPAddress.Loopback, 0);
         }
 
+        // The tool's window marks the migration tool loaded for the whole process; put back what the test found.
+        private readonly bool _migrationToolLoaded = FenroNor.PlantToolsAllModule.AllModuleSettings.IsMigrationToolEXELoaded;
+
         public void Dispose()
         {
+            FenroNor.PlantToolsAllModule.AllModuleSettings.IsMigrationToolEXELoaded = _migrationToolLoaded;
             System.Data.SqlClient.SqlConnection.ClearAllPools();
             _server.Stop();
             _projects.ForEach(p => Directory.Delete(p, true));
