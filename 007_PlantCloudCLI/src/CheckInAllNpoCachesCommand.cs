@@ -18,7 +18,7 @@ namespace PlantCloudCLI
         /// <summary>
         /// Relative to the project folder; the NPO_*.xml cache files are found here.
         /// </summary>
-        private const string DataCacheFolder = @"ACPlantTools\PlantDataManager";
+        private static readonly string DataCacheFolder = Path.Combine("ACPlantTools", "PlantDataManager");
         private readonly string _projectXml;
         private List<string> _changedNpoXmls;
         private readonly CloudCliCommandFile _file;

@@ -17,7 +17,7 @@ namespace PlantCloudCLI;
 /// </summary>
 internal sealed class CheckInAllUsersCachesCommand
 {
-    private const string DataCacheFolder = @"ACPlantTools\PlantDataManager";
+    private static readonly string DataCacheFolder = Path.Combine("ACPlantTools", "PlantDataManager");
     private static ILog Log => LogHelper.Log();
     private readonly string _projectXml;
     private readonly CloudCliCommandFile _file;

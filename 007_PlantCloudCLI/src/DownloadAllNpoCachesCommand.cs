@@ -18,7 +18,7 @@ namespace PlantCloudCLI
 {
     internal sealed class DownloadAllNpoCachesCommand
     {
-        private const string DataCacheFolder = @"ACPlantTools\PlantDataManager";
+        private static readonly string DataCacheFolder = Path.Combine("ACPlantTools", "PlantDataManager");
 
 
         /// <summary>

@@ -67,9 +67,9 @@ namespace PlantCloudCLI
       string zipFileName = System.IO.Path.GetFileName(new PTZipFileManager(project.ProjectFolderPath).GetZipFilePath());
       const string dbFileName = "ACProject.db";
 
-      // Relative paths use the platform separator, so the prefix matches only files directly under
+      // Relative paths are in the host's Windows form, so the prefix matches only files directly under
       // or below ACPlantTools.
-      string acpPrefix = "ACPlantTools" + System.IO.Path.DirectorySeparatorChar;
+      string acpPrefix = @"ACPlantTools\";
 
       return file => {
         // Files deleted at head are skipped, so they are never pulled back down.

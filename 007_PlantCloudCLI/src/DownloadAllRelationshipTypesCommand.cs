@@ -21,7 +21,7 @@ namespace PlantCloudCLI
     /// </summary>
     internal sealed class DownloadAllRelationshipTypesCommand
     {
-        private const string DataCacheFolder = @"ACPlantTools\PlantDataManager";
+        private static readonly string DataCacheFolder = Path.Combine("ACPlantTools", "PlantDataManager");
 
         private readonly CloudCliCommandFile _file;
         private readonly string _projectXml;

@@ -335,10 +335,35 @@ namespace FenroNor.PlantDataManagerPlugin
 
         /// <summary>
         /// A handler over the project's user caches as they are on disk (orphan caches set aside),
-        /// each opened with the given credentials.
+        /// each opened with the given credentials. An old single-file cache is first migrated into
+        /// a cache of each of its users, as ProjectChangesManager.GetDataCacheHandler does, and kept
+        /// as ".bak" (as the data manager and the reporter keep it), so it migrates once; in a cloud
+        /// project the migrated caches are then checked in to the server.
         /// </summary>
         private static DataCacheHandlerBase GetDataCacheHandler(string user, string password, IPlantProject_ plantProject_, PlantProject plantProject)
         {
+            var singleCacheFile = SingleDataCacheHandler.GetProjectDataCacheFilePath(plantProject.ProjectFolderPath);
+            if (File.Exists(singleCacheFile))
+            {
+                var singleHandler = new SingleDataCacheHandler(ADBProcessor.GetProcessor(singleCacheFile, user, password), plantProject_);
+                // Migrate writes PDMDataCache_<user>.dcf beside the old cache's folder; Misc items are found by their full path.
+                var migratedFiles = singleHandler.GetUsers().Select(o => Path.GetFullPath(Path.Combine(Path.GetDirectoryName(singleHandler.DbDirectory), $"PDMDataCache_{o}.dcf"))).ToArray();
+                singleHandler.Migrate(SettingsManager.Instance.CollaborationUtils, SettingsManager.Instance.MiscUtils,
+                    filePath =>
+                    {
+                        ADBProcessor.CreateDbFileCopy(plantProject.ProjectFolderPath, filePath);
+                        return ADBProcessor.GetProcessor(filePath, user, password);
+                    });
+                singleHandler.Close();
+                File.Delete(singleCacheFile + ".bak");
+                File.Move(singleCacheFile, singleCacheFile + ".bak");
+
+                if (plantProject.ProjectFolderPath.IsCollaborationProject())
+                {
+                    CheckInAllDataCaches(plantProject, migratedFiles);
+                }
+            }
+
             var dcDir = MultipleDataCacheHandler.GetDataCacheDirectory(plantProject.ProjectFolderPath);
             var processors = new List<IADBProcessor>();
             if (Directory.Exists(dcDir))
@@ -553,13 +578,6 @@ namespace FenroNor.PlantDataManagerPlugin
                     // any change check.
                     OrphanDataCaches.Split(MultipleDataCacheHandler.GetDataCacheDirectory(project.ProjectFolderPath), SettingsManager.Instance.MiscUtils, out OrphanDataCacheFiles);
                     OrphanDataCaches.ShowWarning(null, OrphanDataCacheFiles);
-
-                    // The users' caches go back to the server when a drawing's edits are saved.
-                    foreach (var partName in new[] { "PnId", "Piping" }.Where(project.ProjectParts.Contains))
-                    {
-                        project.ProjectParts[partName].DataLinksManager.DrawingEventOccurred -= OnDataLinksManager_DrawingEvent;
-                        project.ProjectParts[partName].DataLinksManager.DrawingEventOccurred += OnDataLinksManager_DrawingEvent;
-                    }
                 }
 
                 // This check reuses "project" from above, not project_. Collect is called with
@@ -615,29 +633,6 @@ namespace FenroNor.PlantDataManagerPlugin
                             Log.Error($@"Save: {ex.Message}", ex);
                         }
                     }
-                }
-            }
-            catch (Exception ex)
-            {
-                Log.Error(ex.Message, ex);
-            }
-        }
-
-        private static void OnDataLinksManager_DrawingEvent(object sender, DrawingEventArgs e)
-        {
-            try
-            {
-                var project = PlantApplication.CurrentProject;
-                if (e.Type != DrawingEventType.Save || project == null || !project.ProjectFolderPath.IsCollaborationProject())
-                {
-                    return;
-                }
-
-                var dcDir = MultipleDataCacheHandler.GetDataCacheDirectory(project.ProjectFolderPath);
-                if (Directory.Exists(dcDir))
-                {
-                    // Misc items are found by their full path, and the cache folder is written with a '\'.
-                    CheckInAllDataCaches(project, OrphanDataCaches.Split(dcDir, SettingsManager.Instance.MiscUtils, out _).Select(Path.GetFullPath).ToArray());
                 }
             }
             catch (Exception ex)

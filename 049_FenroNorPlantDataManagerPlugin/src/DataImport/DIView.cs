@@ -124,6 +124,7 @@ namespace FenroNor.PlantDataManagerPlugin.DataImport
             {
                 if (value)
                 {
+                    MakeReadyCacheCurrent();
                     UpdateAll();
                 }
             }
@@ -145,6 +146,9 @@ namespace FenroNor.PlantDataManagerPlugin.DataImport
             switch (updateReason)
             {
                 case DIUpdateReason.ActiveProjectChanged:
+                    MakeReadyCacheCurrent();
+                    UpdateAll();
+                    break;
                 case DIUpdateReason.ActivePartChanged:
                 case DIUpdateReason.ActiveDataViewChanged:
                     UpdateAll();
@@ -231,6 +235,29 @@ namespace FenroNor.PlantDataManagerPlugin.DataImport
         }
 
         #region Update control contents
+        /// <summary>
+        /// When the page opens (or gets a project) with no cache current, the first cache that is
+        /// ready for import becomes current, so the page, and the question at open's Accept, work on it.
+        /// </summary>
+        private void MakeReadyCacheCurrent()
+        {
+            DIProjectModel model = _controller.ActiveProjectModel;
+            if (model?.DataCacheFiles == null || model.CurrentDataCacheFile != null)
+            {
+                return;
+            }
+
+            try
+            {
+                model.CurrentDataCacheFile = model.DataCacheFiles.FirstOrDefault(f => f.IsReadyForImport);
+            }
+            catch (Exception ex)
+            {
+                Log.Error("[MakeReadyCacheCurrent] - ex", ex);
+                EditorHelper.WriteMessage("[PDM] " + ex.Message);
+            }
+        }
+
         private void UpdateAll()
         {
             UpdateActivePartType();

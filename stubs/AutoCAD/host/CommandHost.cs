@@ -172,6 +172,9 @@ namespace AcadHost
                 case "NETLOAD":
                     Load(Editor.ReadInputLine() ?? string.Empty);
                     return true;
+                case "OPEN":
+                    Open((Editor.ReadInputLine() ?? string.Empty).Trim().Trim('"'));
+                    return true;
                 case "QSAVE":
                     RunHostCommand(document, name, d =>
                     {
@@ -246,6 +249,22 @@ namespace AcadHost
             if (!document.IsDisposed)
             {
                 document.RaiseCommandEnded(name, failed);
+            }
+        }
+
+        /// <summary>Opens a drawing (a relative path: in the current project's folder, else in the working folder) and makes it the current one, as a user opens one from the project.</summary>
+        private void Open(string path)
+        {
+            string projectFolder = PlantApplication.CurrentProject?.ProjectFolderPath;
+            string inProject = projectFolder == null || path.Length == 0 ? null : Path.Combine(projectFolder, path);
+            try
+            {
+                Document opened = CoreApplication.DocumentManager.Open(inProject != null && File.Exists(inProject) ? inProject : path, false);
+                _output.WriteLine("Drawing " + opened.Name + " opened");
+            }
+            catch (Exception ex)
+            {
+                _output.WriteLine("Command OPEN failed: " + ex.Message);
             }
         }
 

@@ -65,11 +65,11 @@ namespace FenroNor.Tests.Part007
                 File.Delete(MappingFile);
         }
 
-        private static string NewProject(bool onCloud)
+        private static string NewProject(bool onCloud, string miscFolder = "Misc")
         {
             string folder = TestPaths.NewTempDir("p007_");
             File.WriteAllText(Path.Combine(folder, "Project.xml"),
-                "<PlantProject Name=\"P\"><ProjectPart Name=\"Misc\" Folder=\"Misc\" /></PlantProject>");
+                $"<PlantProject Name=\"P\"><ProjectPart Name=\"Misc\" Folder=\"{miscFolder}\" /></PlantProject>");
             if (onCloud)
             {
                 File.WriteAllText(Path.Combine(folder, "DocumentServer.slnk"), "<DocumentServerLink>\n  <CloudDocumentService Name=\"Cloud\" />\n</DocumentServerLink>");
@@ -81,9 +81,9 @@ namespace FenroNor.Tests.Part007
         /// A project put on the local server as the host stand-in's README says: its files copied
         /// into a folder of the store root, and a DocumentServer.slnk naming that folder in the project.
         /// </summary>
-        private string PutOnServer(string storePath, string element, out string projectFile)
+        private string PutOnServer(string storePath, string element, out string projectFile, string miscFolder = "Misc")
         {
-            projectFile = NewProject(false);
+            projectFile = NewProject(false, miscFolder);
             string local = Path.GetDirectoryName(projectFile);
             Directory.CreateDirectory(Path.Combine(local, "Misc"));
             File.WriteAllText(Path.Combine(local, "Misc", "a.txt"), "v1");
@@ -152,6 +152,97 @@ namespace FenroNor.Tests.Part007
                 file.WaitForEnd(file.AddCommand("CheckInCurrentUserCache", false, false, project).Id, TimeSpan.FromSeconds(60));
                 Assert.Equal("2", (string)StoreItem(store, $"PDMDataCache_{User}.dcf").Attribute("Version"));
                 Assert.Equal("", (string)StoreItem(store, $"PDMDataCache_{User}.dcf").Attribute("CheckedOutBy"));
+            }
+            finally
+            {
+                CloudCliConsole.Close(AppId);
+            }
+        }
+
+        /// <summary>
+        /// The sweeps over the project's ACPlantTools folder (the Misc part being the project
+        /// folder): each checks in the new or changed files, and the full PlantTools download
+        /// puts the server's PlantTools files back.
+        /// </summary>
+        [Fact]
+        public void SweepsCheckInThePlantDataManagerFilesAndTheFullDownloadBringsBackPlantToolsFiles()
+        {
+            string store = PutOnServer(Path.Combine("Cloud", "Hub", "Plant", "P"), "CloudDocumentService", out string project, ".");
+            string pdm = Path.Combine(Path.GetDirectoryName(project), "ACPlantTools", "PlantDataManager");
+            string npo = Path.Combine(pdm, $"NPO_{Guid.NewGuid()}.xml");
+            string links = Path.Combine(Path.GetDirectoryName(project), "ACPlantTools", "PlantLink", "Links.xml");
+            Directory.CreateDirectory(pdm);
+            Directory.CreateDirectory(Path.GetDirectoryName(links));
+            File.WriteAllText(Path.Combine(pdm, "PDMDataCache_other.dcf"), "cache");
+            File.WriteAllText(npo, "npo");
+            File.WriteAllText(Path.Combine(pdm, "ARelationshipTypes.xml"), "a");
+            File.WriteAllText(links, "v1");
+            CloudCliConsole.Start(AppId, AutoCADVersion.Undefined).GetAwaiter().GetResult();
+            try
+            {
+                CloudCliConsole.LoadProject(AppId, project).GetAwaiter().GetResult();
+                var file = new CloudCliCommandFile(AppId);
+                string Version(string name) => (string)StoreItem(store, "ACPlantTools/PlantDataManager/" + name).Attribute("Version");
+
+                CloudCliConsole.CheckInAllUsersDataCaches(AppId).GetAwaiter().GetResult();
+                Assert.Equal("1", Version("PDMDataCache_other.dcf"));
+                CloudCliConsole.CheckInAllNpoDataCaches(AppId, project, false, new[] { npo }, null).GetAwaiter().GetResult();
+                Assert.Equal("1", Version(Path.GetFileName(npo)));
+                file.WaitForEnd(file.AddCommand("DownloadAllRelationship").Id, TimeSpan.FromSeconds(60));
+                Assert.Equal("1", Version("ARelationshipTypes.xml"));
+                File.WriteAllText(Path.Combine(pdm, "BRelationshipTypes.xml"), "b");
+                file.WaitForEnd(file.AddCommand("CheckInAllRelationship", project, false).Id, TimeSpan.FromSeconds(60));
+                Assert.Equal("1", Version("BRelationshipTypes.xml"));
+                // A changed NPO cache, checked out, is checked in before the download.
+                CloudCliConsole.CheckOutFile(AppId, project, npo).GetAwaiter().GetResult();
+                File.WriteAllText(npo, "npo2");
+                CloudCliConsole.DownloadAllNpoCaches(AppId).GetAwaiter().GetResult();
+                Assert.Equal("2", Version(Path.GetFileName(npo)));
+
+                CloudCliConsole.CreateProjectFile(AppId, project, links).GetAwaiter().GetResult();
+                CloudCliConsole.AddFileToServer(AppId, project, links).GetAwaiter().GetResult();
+                File.WriteAllText(links, "v2");
+                file.WaitForEnd(file.AddCommand("DownloadAllPTFiles", project, "Full").Id, TimeSpan.FromSeconds(60));
+                Assert.Equal("v1", File.ReadAllText(links));
+            }
+            finally
+            {
+                CloudCliConsole.Close(AppId);
+            }
+        }
+
+        /// <summary>
+        /// Files that another user put on the server, the tools archive and a note beside a loose tools
+        /// file, are items of the Misc part here too: the console finds the note on the server, the
+        /// PlantTools download fetches the archive, and the migration to it keeps the note's folder.
+        /// </summary>
+        [Fact]
+        public void FilesOnlyOnTheServerAreFoundFetchedAndKeptByTheMigration()
+        {
+            string store = PutOnServer(Path.Combine("Cloud", "Hub", "Plant", "P"), "CloudDocumentService", out string project, ".");
+            string local = Path.GetDirectoryName(project), links = Path.Combine("ACPlantTools", "PlantLink", "Links.xml");
+            foreach (string folder in new[] { local, store })
+            {
+                Directory.CreateDirectory(Path.Combine(folder, "ACPlantTools", "PlantLink"));
+                File.WriteAllText(Path.Combine(folder, links), "<Links />");
+            }
+            File.WriteAllBytes(Path.Combine(store, "ACPlantTools", "PlantTools.zip"), new byte[] { 0x50, 0x4b, 5, 6 }.Concat(new byte[18]).ToArray());
+            File.WriteAllText(Path.Combine(store, "ACPlantTools", "PlantLink", "note.txt"), "note");
+            CloudCliConsole.Start(AppId, AutoCADVersion.Undefined).GetAwaiter().GetResult();
+            try
+            {
+                CloudCliConsole.LoadProject(AppId, project).GetAwaiter().GetResult();
+                Assert.True(CloudCliConsole.IsFileOrphanedOnServer(AppId, project, @"ACPlantTools\PlantLink", "note.txt").GetAwaiter().GetResult());
+                Assert.False(CloudCliConsole.IsFileOrphanedOnServer(AppId, project, @"ACPlantTools\PlantLink", "other.txt").GetAwaiter().GetResult());
+
+                var file = new CloudCliCommandFile(AppId);
+                file.WaitForEnd(file.AddCommand("DownloadAllPTFiles", project, "Default").Id, TimeSpan.FromSeconds(60));
+                Assert.True(File.Exists(Path.Combine(local, "ACPlantTools", "PlantTools.zip")));
+
+                // The loose file goes into the archive and off the server; the note stays.
+                CloudCliConsole.MigrateToZip(AppId).GetAwaiter().GetResult();
+                Assert.False(File.Exists(Path.Combine(store, links)));
+                Assert.Equal("note", File.ReadAllText(Path.Combine(store, "ACPlantTools", "PlantLink", "note.txt")));
             }
             finally
             {

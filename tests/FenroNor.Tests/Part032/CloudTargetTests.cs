@@ -16,7 +16,7 @@ namespace FenroNor.Tests.Part032
     /// <summary>
     /// PlantSync behind its licence check with a target kept on a cloud document service (the host
     /// stand-in's local one, its store root a setting): the target is found through the add-from-server
-    /// dialog, then checked out, synchronised and checked in by the sync run.
+    /// dialog, then checked out, synchronised (project properties, a pick list) and checked in by the sync run.
     /// </summary>
     [Collection("PlantApplication")]
     public class CloudTargetTests : IDisposable
@@ -38,6 +38,8 @@ namespace FenroNor.Tests.Part032
         {
             string source = SyncRunTests.CreateProject("Source", new[] { "Site/Area", "Site/Unit" }, new string[0]);
             string target = SyncRunTests.CreateProject("Target", new[] { "Site/Area" }, new string[0]);
+            SyncRunTests.AddSelectionList(source, "Fluids", "W=Water", "S=Steam");
+            SyncRunTests.AddSelectionList(target, "Fluids", "W=Wasser");
             string local = Path.GetDirectoryName(target);
             // The target's tools archive, a file of its Misc part.
             File.WriteAllText(target, File.ReadAllText(target).Replace("</PlantProject>", "<ProjectPart Name=\"Misc\" Folder=\"ACPlantTools\" /></PlantProject>"));
@@ -66,7 +68,7 @@ namespace FenroNor.Tests.Part032
             }
 
             var config = SyncConfiguration.CreateNewSyncConfig(TestPaths.NewTempDir("pscf032_"));
-            config.ProjectCategsProps.AddMissingItems = true;
+            config.ProjectCategsProps.AddMissingItems = config.SelectionLists.AddMissingItems = config.SelectionLists.RemoveItemsNotInSource = true;
             config.ToXmlFile();
             SyncManager manager = SyncRunTests.CreateSyncManager(config.FullFileName, source, target);
             manager.Presync();
@@ -77,6 +79,8 @@ namespace FenroNor.Tests.Part032
             // The project file and the tools archive are checked in: their next versions are on the server, the project checked in.
             Assert.Equal("2", (string)StoreItem(store, "Project.xml").Attribute("Version"));
             Assert.Equal(File.ReadAllText(target), File.ReadAllText(Path.Combine(store, "Project.xml")));
+            // The synced pick lists, kept in the part's data file, are checked in with the project: what another working copy gets.
+            Assert.Equal(new[] { "S=Steam", "W=Water" }, SyncRunTests.SelectionList(Path.Combine(store, "Project.xml"), "Fluids"));
             Assert.Equal("2", (string)StoreItem(store, "ACPlantTools/PlantTools.zip").Attribute("Version"));
             Assert.Equal("", (string)StoreItem(store, "ACPlantTools/PlantTools.zip").Attribute("CheckedOutBy"));
             Assert.Equal("", (string)XDocument.Load(Path.Combine(store, "DocumentStore.xml")).Root.Attribute("CheckedOutBy"));

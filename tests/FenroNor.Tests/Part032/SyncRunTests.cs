@@ -228,7 +228,7 @@ namespace FenroNor.Tests.Part032
         }
 
         /// <summary>Adds a selection list (a regular pick list) with its values ("Value=Description") to the P&amp;ID part of the project.</summary>
-        private static void AddSelectionList(string projectFile, string name, params string[] values)
+        internal static void AddSelectionList(string projectFile, string name, params string[] values)
         {
             Project pnid = PlantProject.LoadProject(projectFile, false).ProjectParts["PnId"];
             PnPPicklist list = pnid.Picklists.Add(name, name, false);
@@ -237,7 +237,7 @@ namespace FenroNor.Tests.Part032
             pnid.Save();
         }
 
-        private static string[] SelectionList(string projectFile, string name) =>
+        internal static string[] SelectionList(string projectFile, string name) =>
             PlantProject.LoadProject(projectFile, false).ProjectParts["PnId"].Picklists[name].Select(i => i.Value + "=" + i.Description).OrderBy(s => s).ToArray();
 
         [Fact]

@@ -15,6 +15,7 @@ using FenroNor.PlantProjectConfig.Configs.SpecDrivenConfig;
 using FenroNor.PlantProjectConfig.Configs.SpecDrivenConfig.SpecDrivenLinkConfig;
 using FenroNor.PlantSpecDriven;
 using FenroNor.PlantSpecDriven.Tree;
+using FenroNor.PlantSpecDrivenCommon;
 using FenroNor.Tests.Part017;
 using Xunit;
 using AcadApp = Autodesk.AutoCAD.ApplicationServices.Core.Application;
@@ -337,6 +338,35 @@ namespace FenroNor.Tests.Part036
             Assert.Equal("Isolation valve", placed["Description"]);
             Assert.Equal(pidPnPId, placed["PIDPnPID"]);
             Assert.Equal(SizeRecord, placed["SizeRecordId"]);
+        }
+
+        [Fact]
+        public void TheMainWindowKeepsTheSpecDrivenConfigurationOnceA3dObjectIsLinked()
+        {
+            string folder = PsdTestProject.Create();
+            AddSpecAndValve(folder);
+            Status? status = null;
+            bool active = false;
+            WinFormsThread.Run(() =>
+            {
+                ProjectManager pm = PsdTestProject.Open(folder, () => AddValveConfiguration(folder));
+                try
+                {
+                    // A 3D object linked to its P&ID object holds that object's id (a GUID) in PIDPnPID; then the main window opens.
+                    PsdTestProject.PlaceP3dPump(pm, PSDUtils.FormatPnPID(new PlantObjectId(PsdTestProject.PidPumpRowId, PlantObjectType.Placed), pm.PidProjectPartManager));
+                    PlantSpecDrivenCommands.PelberaPSDCommand();
+                    IConfigHandler handler = pm.ConfigsMng.LinkHandlers.Single(h => h.Name == "Hand valves");
+                    status = handler.ConfigStatus.Status;
+                    active = pm.ConfigsMng.ActiveSpecConfigHandler == handler;
+                }
+                finally
+                {
+                    PsdTestProject.Close();
+                }
+            }, top => top.Close(), 20000);
+
+            Assert.Equal(Status.Success, status);
+            Assert.True(active);
         }
 
         [Fact]

@@ -53,11 +53,11 @@ namespace FenroNor.Tests.Part038
 
             var db = new PnPDatabase();
             PnPTable root = db.Tables[PnPDatabase.PnPBase];
-            // The drawing's row comes first: its row id is the project drawing's id (1).
+            // The drawing's row (under the host's global id of D-1.dwg): its row id is the project drawing's id.
             PnPTable drawings = Part039.QueryTests.AddTable(db, "PnPDrawings", root, "PnPDrawingGuid", typeof(string), "Number", typeof(string), "Title", typeof(string));
             PnPTable links = Part039.QueryTests.AddTable(db, "PnPDataLinks", root, "RowId", typeof(int), "DwgId", typeof(int));
             PnPTable equipment = Part039.QueryTests.AddTable(db, "Equipment", root, "Tag", typeof(string), "Vendor", typeof(string), "Flow", typeof(string));
-            int drawing = Part039.QueryTests.AddRow(drawings, "PnPDrawingGuid", "g1", "Number", "D-1");
+            int drawing = Part039.QueryTests.AddRow(drawings, "PnPDrawingGuid", Part049.PdmTestProject.DrawingGuid, "Number", "D-1");
             Part039.QueryTests.AddRow(links, "RowId", Part039.QueryTests.AddRow(equipment, "Tag", "P-101"), "DwgId", drawing);
             Part039.QueryTests.AddRow(links, "RowId", Part039.QueryTests.AddRow(equipment, "Tag", "P-102"), "DwgId", drawing);
             Part039.QueryTests.AddRow(equipment, "Tag", "P-103");
@@ -165,7 +165,7 @@ namespace FenroNor.Tests.Part038
                 .OrderBy(r => r.RowId).Select(r => Convert.ToString(r[column])).ToArray();
 
         [Fact]
-        public void UpdateLinksFillsTheLinkedPropertiesOfTheProjectsObjects()
+        public void UpdateLinksFillsTheLinkedPropertiesOfTheProjectsObjectsAndQsaveKeepsThem()
         {
             List<string> dialogs = Run(PelberaPlantLinkCommands.PelberaPlUpdateLinksCommand);
 
@@ -174,12 +174,6 @@ namespace FenroNor.Tests.Part038
             Assert.Equal(new[] { "12", "7", "3" }, Column("Equipment", "Flow"));
             // Drawing properties links wait for their own command.
             Assert.Equal(new[] { "" }, Column("PnPDrawings", "Title"));
-        }
-
-        [Fact]
-        public void UpdateLinksThenQsaveLeaveTheNewValuesInThePartsDataFile()
-        {
-            Run(PelberaPlantLinkCommands.PelberaPlUpdateLinksCommand);
 
             // QSAVE, as the host runs it.
             _drawing.Database.SaveAs(_drawing.Name, Autodesk.AutoCAD.DatabaseServices.DwgVersion.Current);

@@ -12,7 +12,6 @@ using FenroNor.ElriTor;
 using FenroNor.PlantDataManagerPlugin;
 using FenroNor.PlantProjectConfig.Configs.PDMSettings.NPO;
 using FenroNor.Tests.Part017;
-using Microsoft.Win32;
 using Xunit;
 using AcadApp = Autodesk.AutoCAD.ApplicationServices.Core.Application;
 using Document = Autodesk.AutoCAD.ApplicationServices.Document;
@@ -51,14 +50,7 @@ namespace FenroNor.Tests.Part049
             TextWriter previousOutput = Editor.Output;
             PnPRow[] beforeSave = null;
             bool taskFileWritten = false;
-            const string firstStartKey = @"Software\FenroNor\PlantTools\PlantDataManager";
-            bool hadKey, hadValue;
-            using (RegistryKey key = Registry.CurrentUser.OpenSubKey(firstStartKey))
-            {
-                hadKey = key != null;
-                hadValue = key?.GetValue("FirstStartDone") != null;
-            }
-            WinFormsThread.Run(() =>
+            PdmTestProject.RunInHost(() =>
             {
                 PlantApplication.OpenProject(Path.Combine(folder, "Project.xml"));
                 try
@@ -106,9 +98,6 @@ namespace FenroNor.Tests.Part049
                 finally
                 {
                     Editor.Output = previousOutput;
-                    PlantApplication.CloseProject();
-                    Application.OpenForms.Cast<Form>().FirstOrDefault(f => f.Text == "PlantDataManager")?.Dispose();
-                    typeof(Manager).GetField("_paletteSet", System.Reflection.BindingFlags.Instance | System.Reflection.BindingFlags.NonPublic).SetValue(Manager.Instance, null);
                 }
             }, top =>
             {
@@ -116,11 +105,6 @@ namespace FenroNor.Tests.Part049
                 if (top.GetType().Name != "ProgressDialog")
                     top.Close();
             });
-            if (!hadKey)
-                Registry.CurrentUser.DeleteSubKeyTree(firstStartKey, false);
-            else if (!hadValue)
-                using (RegistryKey key = Registry.CurrentUser.OpenSubKey(firstStartKey, true))
-                    key?.DeleteValue("FirstStartDone", false);
 
             Assert.True(taskFileWritten);
             // The drawing's save kept the changes of its tasks and, with no task left, deleted its task file.

@@ -1,9 +1,15 @@
 using System;
 using System.Collections.Specialized;
 using System.IO;
+using System.Linq;
+using System.Windows.Forms;
 using Autodesk.ProcessPower.DataObjects;
+using Autodesk.ProcessPower.PlantInstance;
 using FenroNor.AcPlant.ACP;
 using FenroNor.AcPlant.Database;
+using FenroNor.PlantDataManagerPlugin;
+using FenroNor.Tests.Part017;
+using Microsoft.Win32;
 
 namespace FenroNor.Tests.Part049
 {
@@ -34,9 +40,9 @@ namespace FenroNor.Tests.Part049
             PnPTable links = AddTable(pid, "PnPDataLinks", root, "RowId", typeof(int), "DwgId", typeof(int));
             PnPTable items = AddTable(pid, "EngineeringItems", root, "Tag", typeof(string), "Description", typeof(string));
             PnPTable equipment = AddTable(pid, "Equipment", items, "Type", typeof(string), "Flow", typeof(double));
-            int dwgRow = AddRow(drawings, "PnPDrawingGuid", DrawingGuid, "Number", "D-1");
             pumpRowId = AddRow(equipment, "Tag", "P-101", "Description", "old", "Type", "P", "Flow", 10.0);
-            AddRow(links, "RowId", pumpRowId, "DwgId", 1);
+            // The drawing's id in the project is that of its row.
+            AddRow(links, "RowId", pumpRowId, "DwgId", AddRow(drawings, "PnPDrawingGuid", DrawingGuid, "Number", "D-1"));
             pid.SaveAs(Path.Combine(folder, "ProcessPower.dcf"));
 
             Directory.CreateDirectory(Path.Combine(folder, "Plant 3D Models"));
@@ -66,6 +72,46 @@ namespace FenroNor.Tests.Part049
                 {
                     return new Guid(md5.ComputeHash(System.Text.Encoding.UTF8.GetBytes(DrawingFile.ToUpperInvariant()))).ToString();
                 }
+            }
+        }
+
+        /// <summary>
+        /// Runs <paramref name="action"/> on a UI thread of its own (<paramref name="onForm"/> acts on each window shown, else it
+        /// is closed), then closes the current project, drops the plug-in's palette set (its window belongs to that thread,
+        /// which ends: the next test's manager makes its own) and puts back the plug-in's first-start mark in the user's registry.
+        /// </summary>
+        public static void RunInHost(Action action, Action<Form> onForm = null)
+        {
+            const string firstStartKey = @"Software\FenroNor\PlantTools\PlantDataManager";
+            bool hadKey, hadValue;
+            using (RegistryKey key = Registry.CurrentUser.OpenSubKey(firstStartKey))
+            {
+                hadKey = key != null;
+                hadValue = key?.GetValue("FirstStartDone") != null;
+            }
+            try
+            {
+                WinFormsThread.Run(() =>
+                {
+                    try
+                    {
+                        action();
+                    }
+                    finally
+                    {
+                        PlantApplication.CloseProject();
+                        Application.OpenForms.Cast<Form>().FirstOrDefault(f => f.Text == "PlantDataManager")?.Dispose();
+                        typeof(Manager).GetField("_paletteSet", System.Reflection.BindingFlags.Instance | System.Reflection.BindingFlags.NonPublic).SetValue(Manager.Instance, null);
+                    }
+                }, onForm ?? (top => top.Close()));
+            }
+            finally
+            {
+                if (!hadKey)
+                    Registry.CurrentUser.DeleteSubKeyTree(firstStartKey, false);
+                else if (!hadValue)
+                    using (RegistryKey key = Registry.CurrentUser.OpenSubKey(firstStartKey, true))
+                        key?.DeleteValue("FirstStartDone", false);
             }
         }
 

@@ -12,7 +12,6 @@ using FenroNor.ElriTor;
 using FenroNor.PlantDataManagerPlugin;
 using FenroNor.PlantDataManagerPlugin.GNPO;
 using FenroNor.Tests.Part017;
-using Microsoft.Win32;
 using System.Windows.Forms;
 using Xunit;
 using AcadApp = Autodesk.AutoCAD.ApplicationServices.Core.Application;
@@ -159,56 +158,34 @@ namespace FenroNor.Tests.Part049
         /// </summary>
         private static void Place(string folder, Style style, System.Action<PnPDatabase> classes, System.Func<ACPDatabase, PlantObjectId> pick, System.Action<ACPDatabase, PnPDatabase> check)
         {
-            const string firstStartKey = @"Software\FenroNor\PlantTools\PlantDataManager";
-            bool hadKey, hadValue;
-            using (RegistryKey key = Registry.CurrentUser.OpenSubKey(firstStartKey))
-            {
-                hadKey = key != null;
-                hadValue = key?.GetValue("FirstStartDone") != null;
-            }
-            WinFormsThread.Run(() =>
+            PdmTestProject.RunInHost(() =>
             {
                 PlantApplication.OpenProject(Path.Combine(folder, "Project.xml"));
-                try
+                PnPDatabase pid = PlantApplication.ProjectPart("PnId").DataLinksManager.GetPnPDatabase();
+                classes(pid);
+                Document doc = AcadApp.DocumentManager.Open(Path.Combine(folder, PdmTestProject.DrawingFile));
+                using (Transaction tr = doc.Database.TransactionManager.StartTransaction())
                 {
-                    PnPDatabase pid = PlantApplication.ProjectPart("PnId").DataLinksManager.GetPnPDatabase();
-                    classes(pid);
-                    Document doc = AcadApp.DocumentManager.Open(Path.Combine(folder, PdmTestProject.DrawingFile));
-                    using (Transaction tr = doc.Database.TransactionManager.StartTransaction())
-                    {
-                        var nod = (DBDictionary)tr.GetObject(doc.Database.NamedObjectsDictionaryId, OpenMode.ForWrite);
-                        nod.SetAt(style.Name, style);
-                        tr.Commit();
-                    }
-
-                    new PlantDataManagerExtApp().Initialize();
-                    new PelberaPlantDataManagerCommands().ImportData();
-                    Form palette = Application.OpenForms.Cast<Form>().Single(f => f.Text == "PlantDataManager");
-                    TabControl pages = WinFormsThread.Find<TabControl>(palette).Single();
-                    pages.SelectedTab = pages.TabPages.Cast<TabPage>().Single(p => p.Text == Manager.Instance.GNPO);
-                    var controller = (GNPOController)Manager.Instance.GetControllerFromName(Manager.Instance.GNPO);
-                    var acp = (ACPDatabase)controller.ActiveProjectPartModel.Database.ACPDatabase;
-
-                    controller.ActiveProjectPartModel.PlaceObject(pick(acp));
-                    // The drawing is closed after placing: the page keeps the drawing's changes of not placed objects.
-                    doc.CloseAndDiscard();
-
-                    check(acp, pid);
-                    palette.Hide();
+                    var nod = (DBDictionary)tr.GetObject(doc.Database.NamedObjectsDictionaryId, OpenMode.ForWrite);
+                    nod.SetAt(style.Name, style);
+                    tr.Commit();
                 }
-                finally
-                {
-                    PlantApplication.CloseProject();
-                    // The palette set's window belongs to this UI thread, which ends: the next test's manager makes its own.
-                    Application.OpenForms.Cast<Form>().FirstOrDefault(f => f.Text == "PlantDataManager")?.Dispose();
-                    typeof(Manager).GetField("_paletteSet", System.Reflection.BindingFlags.Instance | System.Reflection.BindingFlags.NonPublic).SetValue(Manager.Instance, null);
-                }
-            }, top => top.Close());
-            if (!hadKey)
-                Registry.CurrentUser.DeleteSubKeyTree(firstStartKey, false);
-            else if (!hadValue)
-                using (RegistryKey key = Registry.CurrentUser.OpenSubKey(firstStartKey, true))
-                    key?.DeleteValue("FirstStartDone", false);
+
+                new PlantDataManagerExtApp().Initialize();
+                new PelberaPlantDataManagerCommands().ImportData();
+                Form palette = Application.OpenForms.Cast<Form>().Single(f => f.Text == "PlantDataManager");
+                TabControl pages = WinFormsThread.Find<TabControl>(palette).Single();
+                pages.SelectedTab = pages.TabPages.Cast<TabPage>().Single(p => p.Text == Manager.Instance.GNPO);
+                var controller = (GNPOController)Manager.Instance.GetControllerFromName(Manager.Instance.GNPO);
+                var acp = (ACPDatabase)controller.ActiveProjectPartModel.Database.ACPDatabase;
+
+                controller.ActiveProjectPartModel.PlaceObject(pick(acp));
+                // The drawing is closed after placing: the page keeps the drawing's changes of not placed objects.
+                doc.CloseAndDiscard();
+
+                check(acp, pid);
+                palette.Hide();
+            });
         }
     }
 }

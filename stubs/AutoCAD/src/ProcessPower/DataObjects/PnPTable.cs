@@ -4,6 +4,7 @@ using System.Collections.Generic;
 using System.Collections.Specialized;
 using System.Data;
 using System.Linq;
+using System.Text.RegularExpressions;
 
 namespace Autodesk.ProcessPower.DataObjects
 {
@@ -204,7 +205,7 @@ namespace Autodesk.ProcessPower.DataObjects
 
         public PnPRow[] Select() => Select(null);
 
-        /// <summary>Rows of this table and its derived tables that match the filter (DataTable expression syntax).</summary>
+        /// <summary>Rows of this table and its derived tables that match the filter (DataTable expression syntax; a LIKE pattern with a % inside is matched as SQL matches it).</summary>
         public PnPRow[] Select(string filter) => Select(filter, null);
 
         /// <summary>As <see cref="Select(string)"/>, in the given sort order (default: by row id).</summary>
@@ -213,7 +214,7 @@ namespace Autodesk.ProcessPower.DataObjects
             var result = new List<PnPRow>();
             foreach (PnPTable table in new[] { this }.Concat(Descendants))
             {
-                foreach (DataRow row in table.DataTable.Select(string.IsNullOrEmpty(filter) ? null : filter, string.IsNullOrEmpty(sort) ? PnPDatabase.PnPID : sort))
+                foreach (DataRow row in table.DataTable.Select(string.IsNullOrEmpty(filter) ? null : WithSqlLikes(filter, table.DataTable), string.IsNullOrEmpty(sort) ? PnPDatabase.PnPID : sort))
                 {
                     result.Add(new PnPRow(table, row));
                 }
@@ -221,6 +222,29 @@ namespace Autodesk.ProcessPower.DataObjects
 
             return result.OrderBy(r => r.RowId).ToArray();
         }
+
+        private static readonly Regex Like = new Regex(@"(\[[^\]]+\]|\w+)\s+(NOT\s+)?LIKE\s+'((?:[^']|'')*)'", RegexOptions.IgnoreCase);
+
+        /// <summary>
+        /// The filter with each "column [NOT] LIKE 'pattern'" whose pattern holds a % inside (which the DataTable syntax
+        /// refuses) put as the list of the column's values in <paramref name="table"/> that match the pattern as SQL
+        /// matches it (% any text, _ one character, case ignored); a null value matches neither.
+        /// </summary>
+        private static string WithSqlLikes(string filter, DataTable table) => Like.Replace(filter, match =>
+        {
+            string column = match.Groups[1].Value, pattern = match.Groups[3].Value.Replace("''", "'");
+            if (pattern.Trim('%').IndexOf('%') < 0 || !table.Columns.Contains(column.Trim('[', ']')))
+            {
+                return match.Value;
+            }
+
+            var sqlPattern = new Regex("^" + string.Join(".*", pattern.Split('%').Select(p => Regex.Escape(p).Replace("_", "."))) + "$", RegexOptions.IgnoreCase | RegexOptions.Singleline);
+            string[] values = table.Rows.Cast<DataRow>().Where(r => r.RowState != DataRowState.Deleted)
+                .Select(r => r[column.Trim('[', ']')]).Where(v => v != DBNull.Value).Select(v => Convert.ToString(v, System.Globalization.CultureInfo.InvariantCulture))
+                .Where(v => sqlPattern.IsMatch(v)).Distinct().Select(v => "'" + v.Replace("'", "''") + "'").ToArray();
+            string matching = values.Length == 0 ? "false" : column + " IN (" + string.Join(", ", values) + ")";
+            return "(" + column + " IS NOT NULL AND " + (match.Groups[2].Success ? "NOT " : string.Empty) + "(" + matching + "))";
+        });
 
         internal void Attach(PnPDatabase database)
         {

@@ -28,6 +28,9 @@ namespace Autodesk.ProcessPower.ProjectManager
         private DocLogIn _logIn;
         private string _signInUrl = string.Empty;
 
+        // The cloud service that a cloud project's server goes through (null for Vault and for a server of no project).
+        private readonly CloudDocumentService _cds;
+
         private DocumentServer()
         {
         }
@@ -41,6 +44,7 @@ namespace Autodesk.ProcessPower.ProjectManager
         {
             _name = name;
             _storeFolder = storeFolder;
+            _cds = IsVault || string.IsNullOrEmpty(storeFolder) ? null : new CloudDocumentService(storeFolder, ProjectIdOf(Path.GetFullPath(storeFolder)) ?? Path.GetFullPath(storeFolder));
         }
 
         public string Name => _name;
@@ -359,26 +363,28 @@ namespace Autodesk.ProcessPower.ProjectManager
         }
 
         /// <summary>Downloads the head revisions of the part's files (with <paramref name="includeFiles"/>; else only its folders); a local file is replaced with <paramref name="overwrite"/>.</summary>
-        public bool DownloadHeadRevision(Project project, bool overwrite, bool includeFiles, SyncHandler syncHandler, out PnPSyncConflicts conflicts, System.Threading.CancellationToken cancellationToken)
+        public bool DownloadHeadRevision(Project project, bool overwrite, bool includeFiles, SyncHandler syncHandler, out PnPSyncConflicts conflicts, System.Threading.CancellationToken cancellationToken) =>
+            DownloadHeadRevision(project, local => includeFiles && (overwrite || !File.Exists(local)), out conflicts, cancellationToken);
+
+        /// <summary>Makes the part's folders and, unless <paramref name="foldersOnly"/>, copies the head revisions of its files over their local files (creating missing ones with <paramref name="createFiles"/>).</summary>
+        public bool DownloadHeadRevision(Project project, bool foldersOnly, bool createFiles, SyncHandler syncHandler, out PnPSyncConflicts conflicts) =>
+            DownloadHeadRevision(project, local => !foldersOnly && (createFiles || File.Exists(local)), out conflicts, System.Threading.CancellationToken.None);
+
+        // Makes the part's folders and copies the head revision of each of its files whose local path passes copy.
+        private bool DownloadHeadRevision(Project project, Func<string, bool> copy, out PnPSyncConflicts conflicts, System.Threading.CancellationToken cancellationToken)
         {
             conflicts = new PnPSyncConflicts();
             DocumentStore store = Store();
-            if (store == null)
+            if (store == null || PartEntries(store, project) == null)
             {
                 return false;
             }
-            string part = DocumentStore.Relative(project.ProjectFolderPath, Path.Combine(project.ProjectDwgDirectory, "x"));
-            if (part == null)
-            {
-                return false;
-            }
-            string prefix = part.Substring(0, part.Length - 1);
-            foreach (DocumentStoreEntry entry in store.Entries.Where(e => !e.Deleted && e.Path.StartsWith(prefix, StringComparison.OrdinalIgnoreCase)).ToList())
+            foreach (DocumentStoreEntry entry in PartEntries(store, project).ToList())
             {
                 cancellationToken.ThrowIfCancellationRequested();
                 string local = Path.Combine(project.ProjectFolderPath, entry.Path);
                 Directory.CreateDirectory(Path.GetDirectoryName(local));
-                if (includeFiles && (overwrite || !File.Exists(local)))
+                if (copy(local))
                 {
                     store.CopyHeadTo(entry, local);
                 }
@@ -389,6 +395,22 @@ namespace Autodesk.ProcessPower.ProjectManager
                 Mark(store, item);
             }
             return true;
+        }
+
+        /// <summary>The head revisions of the files under the part's folder; null when the folder is outside the project folder.</summary>
+        private static IEnumerable<DocumentStoreEntry> PartEntries(DocumentStore store, Project part)
+        {
+            string path = DocumentStore.Relative(part.ProjectFolderPath, Path.Combine(part.ProjectDwgDirectory, "x"));
+            string prefix = path?.Substring(0, path.Length - 1);
+            return prefix == null ? null : store.Entries.Where(e => !e.Deleted && e.Path.StartsWith(prefix, StringComparison.OrdinalIgnoreCase));
+        }
+
+        /// <summary>The local paths of the files that the server holds under the part's folder, downloaded or not: the part lists each as its item.</summary>
+        internal IEnumerable<string> ServerFiles(Project part)
+        {
+            DocumentStore store = Store();
+            IEnumerable<DocumentStoreEntry> entries = store == null ? null : PartEntries(store, part);
+            return entries?.Select(e => Path.Combine(part.ProjectFolderPath, e.Path.Replace('/', Path.DirectorySeparatorChar))).ToList() ?? Enumerable.Empty<string>();
         }
 
         public bool ProjectCheckedOutByMe(PlantProject project) => IsMe(Store()?.ProjectCheckedOutBy);
@@ -416,7 +438,10 @@ namespace Autodesk.ProcessPower.ProjectManager
             return GetDocProject(project);
         }
 
-        /// <summary>Checks the project file in and the project back in; false when the project is not checked out by the user.</summary>
+        /// <summary>
+        /// Checks the project's settings in, its project file and the parts' data files that changed (which
+        /// hold their pick lists), and the project back in; false when the project is not checked out by the user.
+        /// </summary>
         public bool CheckInProject(PlantProject project, string comment, SyncHandler syncHandler)
         {
             DocumentStore store = Store();
@@ -432,6 +457,19 @@ namespace Autodesk.ProcessPower.ProjectManager
             else
             {
                 store.CheckIn(entry, project.FileName, User, comment, false);
+            }
+            foreach (string file in project.ProjectParts.Select(p => p.DataCacheFile).Where(File.Exists))
+            {
+                string relative = DocumentStore.Relative(project.ProjectFolderPath, file);
+                entry = store.Head(relative);
+                if (relative != null && entry == null)
+                {
+                    store.Add(relative, file, User, comment, false);
+                }
+                else if (entry != null && !store.IsSame(entry, file))
+                {
+                    store.CheckIn(entry, file, User, comment, false);
+                }
             }
             store.ProjectCheckedOutBy = string.Empty;
             store.ProjectCheckedInBy = User;
@@ -673,9 +711,6 @@ namespace Autodesk.ProcessPower.ProjectManager
         public void SubscribePubnub()
         {
         }
-
-        public bool DownloadHeadRevision(Project project, bool foldersOnly, bool createFiles, SyncHandler syncHandler, out PnPSyncConflicts conflicts) =>
-            DownloadHeadRevision(project, foldersOnly, createFiles, syncHandler, out conflicts, System.Threading.CancellationToken.None);
 
         /// <summary>Copies the head revisions of the folder's files over their local files (creating missing ones with <paramref name="createFiles"/>).</summary>
         public bool DownloadHeadRevision(PnPProjectFolder folder, bool createFiles, SyncHandler syncHandler, out PnPSyncConflicts conflicts)

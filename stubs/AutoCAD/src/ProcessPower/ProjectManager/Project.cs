@@ -377,9 +377,30 @@ namespace Autodesk.ProcessPower.ProjectManager
         /// <summary>Every file of the part, drawings included.</summary>
         public List<PnPProjectFile> ProjectFiles => Items.All.OfType<PnPProjectFile>().ToList();
 
-        private ProjectItemTree Items => _items ?? (_items = new ProjectItemTree(this));
+        private ProjectItemTree Items
+        {
+            get
+            {
+                if (_items == null)
+                {
+                    _items = new ProjectItemTree(this);
+                    // A part of a project on a document server lists the server's files too, those not downloaded yet with their folders.
+                    foreach (string file in OwnerPlantProject?.DocumentService?.ServerFiles(this) ?? Enumerable.Empty<string>())
+                    {
+                        AddFile(file, FolderGuid(Path.GetDirectoryName(file)), null);
+                    }
+                }
 
-        /// <summary>Forgets the items read so far; they are read again from the drawing folder.</summary>
+                return _items;
+            }
+        }
+
+        /// <summary>The global id of the folder item of a folder under the part's drawing folder, made (with its directory) where missing; null for the drawing folder.</summary>
+        private string FolderGuid(string folder) =>
+            SamePath(ProjectDwgDirectory, folder) ? null
+                : FindProjectFolderByPath(folder)?.Guid ?? CreateFolder(FolderGuid(Path.GetDirectoryName(folder)), new PnPProjectFolder { Name = Path.GetFileName(folder), AbsoluteFolderPath = folder });
+
+        /// <summary>Forgets the items read so far; they are read again from the drawing folder (and the document server).</summary>
         public void ClearCache() => _items = null;
 
         public PnPProjectItem GetProjectItem(int id) => Items.Find(i => i.Id == id);

@@ -6,9 +6,9 @@ using Autodesk.ProcessPower.DataObjects;
 namespace Autodesk.ProcessPower.ProjectManager
 {
     /// <summary>
-    /// The rows of the items of a project kept on a document server: each item is a row of its
-    /// part's PnPDrawings table (matched on PnPDrawingGuid, added where missing), and its id is
-    /// that row's id; the row holds the item's server state (CloudMasterId, CloudSequenceId,
+    /// The rows of the items of a project: each item is a row of its part's PnPDrawings table
+    /// (matched on PnPDrawingGuid, added where missing), and its id is that row's id; for a project
+    /// kept on a document server the row holds the item's server state (CloudMasterId, CloudSequenceId,
     /// CloudCheckedOut for the cloud service, VaultFileMasterId, -1 when not on the server, for Vault).
     /// </summary>
     internal static class ProjectItemRows

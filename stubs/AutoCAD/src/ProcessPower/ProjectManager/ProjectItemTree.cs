@@ -12,14 +12,12 @@ namespace Autodesk.ProcessPower.ProjectManager
     /// The folders and files of a project part, read from its drawing folder on first use: each
     /// subfolder is a folder item, each .dwg a drawing, each .pspx a piping spec, each other file a file. An item's global
     /// id comes from its path relative to the project folder (folders joined by '/'), so it is the same in every session;
-    /// the ids count up from 1 in the order the items are found or added (for a project on a
-    /// document server they are the ids of the items' rows, see <see cref="ProjectItemRows"/>).
+    /// its id is that of its row in the part's PnPDrawings table, as the host numbers a project's items (see <see cref="ProjectItemRows"/>).
     /// </summary>
     internal class ProjectItemTree
     {
         private readonly Project _part;
         private readonly List<PnPProjectItem> _all = new List<PnPProjectItem>();
-        private int _lastId;
 
         public ProjectItemTree(Project part)
         {
@@ -45,8 +43,8 @@ namespace Autodesk.ProcessPower.ProjectManager
             {
                 item.Guid = GuidOf((item as PnPProjectFolder)?.RelativeFolderPath ?? (item as PnPProjectFile)?.RelativeFileName);
             }
-            // An item of a project on a document server is a row of its part's database: its id is the row's.
-            item.Id = _part.OwnerPlantProject?.DocumentService != null ? ProjectItemRows.RowIdOf(_part, item.Guid) : ++_lastId;
+            // An item is a row of its part's database: its id is the row's.
+            item.Id = ProjectItemRows.RowIdOf(_part, item.Guid);
 
             (parent == null ? Roots : parent.Children).Add(item);
             _all.Add(item);
