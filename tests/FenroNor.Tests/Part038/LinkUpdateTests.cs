@@ -10,6 +10,7 @@ using Document = Autodesk.AutoCAD.ApplicationServices.Document;
 using Autodesk.AutoCAD.EditorInput;
 using Autodesk.ProcessPower.DataObjects;
 using Autodesk.ProcessPower.PlantInstance;
+using Autodesk.ProcessPower.ProjectManager;
 using FenroNor.ElriTor.Enums;
 using FenroNor.ElriTor.ExternalData;
 using FenroNor.PlantLink;
@@ -26,8 +27,8 @@ namespace FenroNor.Tests.Part038
     /// <summary>
     /// PlantLink's link jobs behind its licence check: the plug-in's manager holds the current
     /// project as EnableAllFunctionality(true) sets it after a valid check, a P&amp;ID project laid
-    /// out with the host stand-in (a drawing with two pumps on it, a third pump not placed) and
-    /// link configurations to tables of a SQLite file.
+    /// out with the host stand-in (a drawing with two pumps on it, a second drawing with the third
+    /// pump) and link configurations to tables of a SQLite file.
     /// </summary>
     [Collection("PlantApplication")]
     public class LinkUpdateTests : IDisposable
@@ -44,6 +45,7 @@ namespace FenroNor.Tests.Part038
             _folder = TestPaths.NewTempDir("plant038_");
             Directory.CreateDirectory(Path.Combine(_folder, "PID DWG"));
             File.WriteAllText(Path.Combine(_folder, "PID DWG", "D-1.dwg"), string.Empty);
+            File.WriteAllText(Path.Combine(_folder, "PID DWG", "D-2.dwg"), string.Empty);
             File.WriteAllText(Path.Combine(_folder, "Project.xml"),
                 "<Project Name=\"Demo\" Version=\"8.0\" AcadVersion=\"2024\" Standard=\"eISO_Standard\" Unit=\"mm\">" +
                 "<ProjectPart Name=\"PnId\" Folder=\"PID DWG\" Database=\"ProcessPower.dcf\" />" +
@@ -53,14 +55,15 @@ namespace FenroNor.Tests.Part038
 
             var db = new PnPDatabase();
             PnPTable root = db.Tables[PnPDatabase.PnPBase];
-            // The drawing's row (under the host's global id of D-1.dwg): its row id is the project drawing's id.
+            // D-1's row (under the host's global id of D-1.dwg; its row id is the project drawing's id), laid out
+            // with the Number that the drawing properties link matches; the host adds D-2's row.
             PnPTable drawings = Part039.QueryTests.AddTable(db, "PnPDrawings", root, "PnPDrawingGuid", typeof(string), "Number", typeof(string), "Title", typeof(string));
             PnPTable links = Part039.QueryTests.AddTable(db, "PnPDataLinks", root, "RowId", typeof(int), "DwgId", typeof(int));
             PnPTable equipment = Part039.QueryTests.AddTable(db, "Equipment", root, "Tag", typeof(string), "Vendor", typeof(string), "Flow", typeof(string));
             int drawing = Part039.QueryTests.AddRow(drawings, "PnPDrawingGuid", Part049.PdmTestProject.DrawingGuid, "Number", "D-1");
             Part039.QueryTests.AddRow(links, "RowId", Part039.QueryTests.AddRow(equipment, "Tag", "P-101"), "DwgId", drawing);
             Part039.QueryTests.AddRow(links, "RowId", Part039.QueryTests.AddRow(equipment, "Tag", "P-102"), "DwgId", drawing);
-            Part039.QueryTests.AddRow(equipment, "Tag", "P-103");
+            int onSecondDrawing = Part039.QueryTests.AddRow(equipment, "Tag", "P-103");
             db.SaveAs(Path.Combine(_folder, "ProcessPower.dcf"));
 
             _source = Path.Combine(_folder, "Source.sqlite");
@@ -69,6 +72,9 @@ namespace FenroNor.Tests.Part038
                 "CREATE TABLE DwgData (DwgNo TEXT, Title TEXT); INSERT INTO DwgData VALUES ('D-1', 'Pump area');");
 
             PlantApplication.OpenProject(Path.Combine(_folder, "Project.xml"));
+            Project part = PlantApplication.CurrentProject.ProjectParts["PnId"];
+            Part039.QueryTests.AddRow(part.DataLinksManager.GetPnPDatabase().Tables["PnPDataLinks"], "RowId", onSecondDrawing,
+                "DwgId", part.GetDwgFileByName(Path.Combine(_folder, "PID DWG", "D-2.dwg")).Id);
             _drawing = AcadApp.DocumentManager.Open(Path.Combine(_folder, "PID DWG", "D-1.dwg"));
             SaveLink(SourceLink("PumpVendors", "Vendor"));
             SaveLink(SourceLink("PumpFlows", "Flow"));
@@ -99,7 +105,8 @@ namespace FenroNor.Tests.Part038
             Editor.Output = _console;
             CurrentProjectManagerProperty.SetValue(Manager.Instance, null);
             _projectManager.Dispose();
-            _drawing.CloseAndDiscard();
+            foreach (Document open in AcadApp.DocumentManager.Cast<Document>().Where(d => d.Name.StartsWith(_folder)).ToList())
+                open.CloseAndDiscard();
             SettingsManager.Instance.CurrentProjectClosing();
             PlantApplication.CloseProject();
         }
@@ -173,7 +180,7 @@ namespace FenroNor.Tests.Part038
             Assert.Equal(new[] { "Acme", "Borg", "Cato" }, Column("Equipment", "Vendor"));
             Assert.Equal(new[] { "12", "7", "3" }, Column("Equipment", "Flow"));
             // Drawing properties links wait for their own command.
-            Assert.Equal(new[] { "" }, Column("PnPDrawings", "Title"));
+            Assert.Equal(new[] { "", "" }, Column("PnPDrawings", "Title"));
 
             // QSAVE, as the host runs it.
             _drawing.Database.SaveAs(_drawing.Name, Autodesk.AutoCAD.DatabaseServices.DwgVersion.Current);
@@ -186,9 +193,13 @@ namespace FenroNor.Tests.Part038
         [Fact]
         public void UpdateLinksInCurrentDrawingFillsOnlyTheObjectsOnIt()
         {
+            // The user opens D-2 in the host (D-1 was current), then updates the current drawing.
+            Type hostType = Assembly.LoadFrom(Path.Combine(TestPaths.BinDir, "AcadHost.exe")).GetType("AcadHost.CommandHost");
+            hostType.GetMethod("Execute").Invoke(Activator.CreateInstance(hostType, Editor.Input, _commandLine), new object[] { "OPEN PID DWG/D-2.dwg" });
             Run(PelberaPlantLinkCommands.PelberaPlUpdateLinksInCurrentDrawingCommand);
 
-            Assert.Equal(new[] { "Acme", "Borg", "" }, Column("Equipment", "Vendor"));
+            Assert.Equal(Path.Combine(_folder, "PID DWG", "D-2.dwg"), AcadApp.DocumentManager.MdiActiveDocument.Name);
+            Assert.Equal(new[] { "", "", "Cato" }, Column("Equipment", "Vendor"));
         }
 
         [Fact]
@@ -197,7 +208,7 @@ namespace FenroNor.Tests.Part038
             List<string> dialogs = Run(PelberaPlantLinkCommands.PelberaPlUpdateDwgPropertiesLinksCommand);
 
             Assert.Equal(new[] { "#01400", "#00647" }, dialogs);
-            Assert.Equal(new[] { "Pump area" }, Column("PnPDrawings", "Title"));
+            Assert.Equal(new[] { "Pump area", "" }, Column("PnPDrawings", "Title"));
             Assert.Equal(new[] { "", "", "" }, Column("Equipment", "Vendor"));
         }
 

@@ -25,7 +25,6 @@ namespace Autodesk.ProcessPower.ProjectManager
         public string UNCFileName => FileName;
 
 
-        /// <summary>The relative path of a file under the base folder, as the project keeps it; null when it cannot be resolved.</summary>
         /// <summary>The full path of the file that a project settings node names (its path attribute, else its text), taken against the base folder when relative.</summary>
         public static string ResolveFileName(string baseFolder, System.Xml.XmlNode node)
         {
@@ -35,6 +34,7 @@ namespace Autodesk.ProcessPower.ProjectManager
             return System.IO.Path.IsPathRooted(path) ? path : System.IO.Path.GetFullPath(System.IO.Path.Combine(baseFolder, path));
         }
 
+        /// <summary>The full path of a file that the project keeps relative to the base folder; null when there is none.</summary>
         public static string ResolveRelativeFileName(string baseFolder, string relativePath, ref bool adjust)
         {
             if (string.IsNullOrEmpty(relativePath))
@@ -42,8 +42,7 @@ namespace Autodesk.ProcessPower.ProjectManager
                 return null;
             }
 
-            string relative = new FileHelper(baseFolder, relativePath).RelativeFileName;
-            return Path.IsPathRooted(relative) ? null : relative;
+            return new FileHelper(baseFolder, relativePath).FileName;
         }
 }
 }

@@ -10,6 +10,8 @@ namespace Autodesk.ProcessPower.ProjectManager
     /// (matched on PnPDrawingGuid, added where missing), and its id is that row's id; for a project
     /// kept on a document server the row holds the item's server state (CloudMasterId, CloudSequenceId,
     /// CloudCheckedOut for the cloud service, VaultFileMasterId, -1 when not on the server, for Vault).
+    /// A row that names its file (Path, as 001's MiscUtils.AddFile registers one, with PnPType, Dwg Name, Title,
+    /// PnPRelativePath, PnPUnc and its folder's PnPParentGuid) is an item of the part too (see <see cref="ProjectItemTree"/>).
     /// </summary>
     internal static class ProjectItemRows
     {
@@ -23,6 +25,13 @@ namespace Autodesk.ProcessPower.ProjectManager
             "CloudSequenceId", typeof(long), null,
             "CloudCheckedOut", typeof(string), null,
             "VaultFileMasterId", typeof(int), -1,
+            "PnPType", typeof(string), null,
+            "Dwg Name", typeof(string), null,
+            "Title", typeof(string), null,
+            "Path", typeof(string), null,
+            "PnPRelativePath", typeof(string), null,
+            "PnPUnc", typeof(string), null,
+            "PnPParentGuid", typeof(string), null,
         };
 
         /// <summary>Gives a part's database, new or read from its data file, the PnPDrawings table with these columns where missing, as the host's part schema has them.</summary>
@@ -55,6 +64,14 @@ namespace Autodesk.ProcessPower.ProjectManager
                 table.Rows.Add(row);
             }
             return row.RowId;
+        }
+
+        /// <summary>Deletes the row of an item taken out of its part, and writes the data file.</summary>
+        public static void DeleteRow(PnPProjectItem item)
+        {
+            PnPDatabase database = item.OwnerProject.DataLinksManager.GetPnPDatabase();
+            database.DeleteRows(new PnPRowIdArray(new[] { item.Id }));
+            database.AcceptChanges();
         }
 
         /// <summary>Writes the item's server state (its entry, or its folder's id; null: not on the server) to its row.</summary>

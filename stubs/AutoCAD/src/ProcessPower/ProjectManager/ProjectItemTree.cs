@@ -5,6 +5,7 @@ using System.IO;
 using System.Linq;
 using System.Security.Cryptography;
 using System.Text;
+using Autodesk.ProcessPower.DataObjects;
 
 namespace Autodesk.ProcessPower.ProjectManager
 {
@@ -13,11 +14,14 @@ namespace Autodesk.ProcessPower.ProjectManager
     /// subfolder is a folder item, each .dwg a drawing, each .pspx a piping spec, each other file a file. An item's global
     /// id comes from its path relative to the project folder (folders joined by '/'), so it is the same in every session;
     /// its id is that of its row in the part's PnPDrawings table, as the host numbers a project's items (see <see cref="ProjectItemRows"/>).
+    /// A row that names its file by its Path and is no item yet (a file that 001's MiscUtils.AddFile registered outside the
+    /// drawing folder, or after it was read) is an item too, in the folder that its PnPParentGuid names.
     /// </summary>
     internal class ProjectItemTree
     {
         private readonly Project _part;
         private readonly List<PnPProjectItem> _all = new List<PnPProjectItem>();
+        private readonly List<PnPProjectItem> _roots = new List<PnPProjectItem>();
 
         public ProjectItemTree(Project part)
         {
@@ -26,13 +30,29 @@ namespace Autodesk.ProcessPower.ProjectManager
             {
                 Scan(part.ProjectDwgDirectory, null);
             }
+
+            TakeRows();
         }
 
-        public List<PnPProjectItem> Roots { get; } = new List<PnPProjectItem>();
+        public List<PnPProjectItem> Roots
+        {
+            get
+            {
+                TakeRows();
+                return _roots;
+            }
+        }
 
-        public IEnumerable<PnPProjectItem> All => _all;
+        public IEnumerable<PnPProjectItem> All
+        {
+            get
+            {
+                TakeRows();
+                return _all;
+            }
+        }
 
-        public PnPProjectItem Find(Func<PnPProjectItem, bool> match) => _all.FirstOrDefault(match);
+        public PnPProjectItem Find(Func<PnPProjectItem, bool> match) => All.FirstOrDefault(match);
 
         /// <summary>Adds the item under the folder (or at the top), giving it ids where it has none.</summary>
         public T Add<T>(T item, PnPProjectFolder parent) where T : PnPProjectItem
@@ -46,7 +66,7 @@ namespace Autodesk.ProcessPower.ProjectManager
             // An item is a row of its part's database: its id is the row's.
             item.Id = ProjectItemRows.RowIdOf(_part, item.Guid);
 
-            (parent == null ? Roots : parent.Children).Add(item);
+            (parent == null ? _roots : parent.Children).Add(item);
             _all.Add(item);
             return item;
         }
@@ -66,7 +86,8 @@ namespace Autodesk.ProcessPower.ProjectManager
                 }
             }
 
-            (item.ParentFolder == null ? Roots : item.ParentFolder.Children).Remove(item);
+            (item.ParentFolder == null ? _roots : item.ParentFolder.Children).Remove(item);
+            ProjectItemRows.DeleteRow(item);
             return _all.Remove(item);
         }
 
@@ -109,6 +130,32 @@ namespace Autodesk.ProcessPower.ProjectManager
             foreach (string path in Directory.GetFiles(directory).OrderBy(f => f, StringComparer.OrdinalIgnoreCase))
             {
                 Add(NewFile(path), parent);
+            }
+        }
+
+        /// <summary>
+        /// Makes an item of each file that a row of the part's PnPDrawings table names by its Path and that no item
+        /// has, in the folder item of its PnPParentGuid (made from the file's folder where there is none).
+        /// </summary>
+        private void TakeRows()
+        {
+            PnPTable table = _part.DataLinksManager.GetPnPDatabase().Tables["PnPDrawings"];
+            foreach (PnPRow row in table?.Select("Path IS NOT NULL") ?? new PnPRow[0])
+            {
+                string path = Path.GetFullPath(Convert.ToString(row["Path"]));
+                string guid = Convert.ToString(row["PnPDrawingGuid"]);
+                if (_all.Any(i => string.Equals(i.Guid, guid, StringComparison.OrdinalIgnoreCase) || string.Equals((i as PnPProjectFile)?.AbsoluteFileName, path, StringComparison.OrdinalIgnoreCase)))
+                {
+                    continue;
+                }
+
+                string parentGuid = Convert.ToString(row["PnPParentGuid"]), folder = Path.GetDirectoryName(path);
+                PnPProjectFolder parent = string.IsNullOrEmpty(parentGuid) ? null
+                    : _all.OfType<PnPProjectFolder>().FirstOrDefault(f => string.Equals(f.Guid, parentGuid, StringComparison.OrdinalIgnoreCase))
+                      ?? Add(new PnPProjectFolder { Guid = parentGuid, Name = Path.GetFileName(folder), AbsoluteFolderPath = folder, RelativeFolderPath = Relative(folder), UniversalFileName = folder }, null);
+                PnPProjectFile file = NewFile(path);
+                file.Guid = guid;
+                Add(file, parent);
             }
         }
 
