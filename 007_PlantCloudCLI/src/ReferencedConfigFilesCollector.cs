@@ -223,8 +223,8 @@ namespace PlantCloudCLI
         }
 
         /// <summary>
-        /// Keeps only references inside the project folder, stripped of the prefix; null or empty
-        /// entries are skipped.
+        /// Keeps only references inside the project folder, stripped of the prefix and in the host's
+        /// Windows form of relative paths (folders joined by '\'); null or empty entries are skipped.
         /// </summary>
         private static void AddRelative(List<string> additional, string root, string prefix, List<string> target)
         {
@@ -243,11 +243,12 @@ namespace PlantCloudCLI
                     continue;
 
                 // Case-insensitive to match the casing-insensitive file paths on Windows; paths
-                // outside the project folder are dropped.
-                if (!raw.StartsWith(prefix, StringComparison.InvariantCultureIgnoreCase))
+                // outside the project folder are dropped. A '\' (e.g. of an expanded path formula)
+                // counts as a separator.
+                if (!raw.Replace('\\', Path.DirectorySeparatorChar).StartsWith(prefix, StringComparison.InvariantCultureIgnoreCase))
                     continue;
 
-                var rel = raw.Substring(prefix.Length);
+                var rel = raw.Substring(prefix.Length).Replace(Path.DirectorySeparatorChar, '\\');
                 // A linear Contains check keeps duplicates out while preserving order; the lists
                 // are expected to be small.
                 if (!target.Contains(rel))

@@ -19,6 +19,7 @@ namespace FenroNor.AcPlant.DataViews
     {
         private readonly List<ColumnInfo> _columns = new List<ColumnInfo>();
         private readonly List<string> _drawingGuids = new List<string>();
+        private const string PnPType = "PnPType";
 
         public DrawingsDataView(IDatabase_ database, INPOUtils npoxUtils)
             : base(database, true, DataViewObjectType.Placed, npoxUtils)
@@ -65,6 +66,12 @@ namespace FenroNor.AcPlant.DataViews
                 }
             }
 
+            // The drawing's kind (PnPType: DWG, FOLDER …) is read of every row by the reporter, which keeps the drawings.
+            if (!_columns.Any(c => c.ColumnName == PnPType))
+            {
+                queryDef.SelectList.Add(PnP3dDatabase.PnPDrawings + "." + PnPType);
+            }
+
             if (filters.Count > 0)
             {
                 queryDef.Filter = string.Join(" AND ", filters);
@@ -86,7 +93,14 @@ namespace FenroNor.AcPlant.DataViews
 
             using (var view = new PnPDataView(new PnPQuery(Database.PnPDatabase, queryDef)))
             {
-                return GetDataTable(view, PnP3dDatabase.PnPDrawings, true, false, null, null);
+                // Its columns take the names of the drawing's columns (PnPType, PnPDrawingGuid …), as the reporter reads them.
+                PelberaDataTable table = GetDataTable(view, PnP3dDatabase.PnPDrawings, true, false, null, null);
+                foreach (System.Data.DataColumn column in table.Columns)
+                {
+                    column.ColumnName = column.ColumnName.Substring(PnP3dDatabase.PnPDrawings.Length + 1);
+                }
+
+                return table;
             }
         }
     }

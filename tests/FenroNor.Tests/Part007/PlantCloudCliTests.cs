@@ -68,8 +68,9 @@ namespace FenroNor.Tests.Part007
         private static string NewProject(bool onCloud, string miscFolder = "Misc")
         {
             string folder = TestPaths.NewTempDir("p007_");
+            // The parts as the host stand-in reads them, and as the settings (019's ProjectDefinition) read them.
             File.WriteAllText(Path.Combine(folder, "Project.xml"),
-                $"<PlantProject Name=\"P\"><ProjectPart Name=\"Misc\" Folder=\"{miscFolder}\" /></PlantProject>");
+                $"<Project Name=\"P\"><ProjectPart Name=\"Misc\" Folder=\"{miscFolder}\" /><ProjectParts><ProjectPart name=\"Misc\" relativeFileName=\"MiscPart.xml\" /></ProjectParts></Project>");
             if (onCloud)
             {
                 File.WriteAllText(Path.Combine(folder, "DocumentServer.slnk"), "<DocumentServerLink>\n  <CloudDocumentService Name=\"Cloud\" />\n</DocumentServerLink>");
@@ -162,7 +163,7 @@ namespace FenroNor.Tests.Part007
         /// <summary>
         /// The sweeps over the project's ACPlantTools folder (the Misc part being the project
         /// folder): each checks in the new or changed files, and the full PlantTools download
-        /// puts the server's PlantTools files back.
+        /// puts the server's PlantTools files back, and the files that their settings name.
         /// </summary>
         [Fact]
         public void SweepsCheckInThePlantDataManagerFilesAndTheFullDownloadBringsBackPlantToolsFiles()
@@ -177,6 +178,12 @@ namespace FenroNor.Tests.Part007
             File.WriteAllText(npo, "npo");
             File.WriteAllText(Path.Combine(pdm, "ARelationshipTypes.xml"), "a");
             File.WriteAllText(links, "v1");
+            // A bolt calculation setting that only the server holds, and the catalog that it names as the project
+            // setup (022) writes it here: its folder formula joined with the file name.
+            string bolts = Path.Combine("ACPlantTools", "PlantExpressTools", "BoltCalculation");
+            Directory.CreateDirectory(Path.Combine(store, bolts));
+            File.WriteAllText(Path.Combine(store, bolts, "BoltCalculation.xml"), @"<BoltCalculationSettings><BoltCatalog>[PP]\ACPlantTools\PlantExpressTools\BoltCalculation/BoltCatalog.db</BoltCatalog></BoltCalculationSettings>");
+            File.WriteAllText(Path.Combine(store, bolts, "BoltCatalog.db"), "catalog");
             CloudCliConsole.Start(AppId, AutoCADVersion.Undefined).GetAwaiter().GetResult();
             try
             {
@@ -204,6 +211,7 @@ namespace FenroNor.Tests.Part007
                 File.WriteAllText(links, "v2");
                 file.WaitForEnd(file.AddCommand("DownloadAllPTFiles", project, "Full").Id, TimeSpan.FromSeconds(60));
                 Assert.Equal("v1", File.ReadAllText(links));
+                Assert.Equal("catalog", File.ReadAllText(Path.Combine(Path.GetDirectoryName(project), bolts, "BoltCatalog.db")));
             }
             finally
             {

@@ -23,7 +23,8 @@ namespace FenroNor.Tests.Part039
     [Collection("PlantApplication")]
     public class QueryTests
     {
-        private static string CreateProject()
+        /// <summary>A P&amp;ID project whose part's data file is not there yet: the host stand-in makes it.</summary>
+        private static string CreateProjectFolder()
         {
             string folder = TestPaths.NewTempDir("plant039_");
             Directory.CreateDirectory(Path.Combine(folder, "PID DWG"));
@@ -33,7 +34,12 @@ namespace FenroNor.Tests.Part039
                 "<ProjectName>Demo</ProjectName>" +
                 "<ProjectParts><ProjectPart name=\"PnId\" relativeFileName=\"PnIdPart.xml\" /></ProjectParts>" +
                 "</Project>");
+            return folder;
+        }
 
+        private static string CreateProject()
+        {
+            string folder = CreateProjectFolder();
             var db = new PnPDatabase();
             PnPTable root = db.Tables[PnPDatabase.PnPBase];
             PnPTable drawings = AddTable(db, "PnPDrawings", root, "PnPDrawingGuid", typeof(string), "Number", typeof(string));
@@ -120,6 +126,30 @@ namespace FenroNor.Tests.Part039
                 ReportData report = Assert.Single(reports);
                 Assert.Equal(new[] { "P-101", "P-102", "P-103" }, Tags(report.DataTable));
             }
+        }
+
+        [Fact]
+        public void ADrawingsQueryListsTheDrawingsOfTheHostsProjectAndNoFolder()
+        {
+            string folder = CreateProjectFolder();
+            Directory.CreateDirectory(Path.Combine(folder, "PID DWG", "Area 1"));
+            File.WriteAllText(Path.Combine(folder, "PID DWG", "Area 1", "PID-001.dwg"), string.Empty);
+            var query = new QueryDefinition { QueryType = QueryType.Drawings };
+            var item = new QueryDefinitionItem("PnPDrawings");
+            item.AddColumnInfo("Dwg Name", null, SortOrderType.Ascending, 0);
+            query.Items.Add(item);
+
+            DataTable table;
+            SettingsManager.Instance.CollaborationUtils = new CollaborationUtilsCli(folder, false);
+            using (var project = new ProjectManager(Path.Combine(folder, "Project.xml"), null))
+            {
+                // As the main window does when it shows the project's drawing tree.
+                Assert.NotNull(project.GetPidDrawingsAndFolders());
+                List<string> errors = null;
+                table = ReportDataGenerator.GetQueryData(new List<ProjectManager> { project }, query, true, ref errors, null, new ReportConfiguration());
+            }
+
+            Assert.Equal(new[] { "PID-001.dwg PID" }, table.Rows.Cast<DataRow>().Select(r => r["Dwg Name"] + " " + r["DrawingType"]));
         }
 
         [Fact]

@@ -1,5 +1,6 @@
 // Stand-in for the CAD host's Plant add-on API (Autodesk.ProcessPower.ProjectManager): a plain replacement so the plug-ins compile and run without the CAD host; only the members this project calls.
 using System;
+using System.IO;
 using System.Linq;
 using Autodesk.ProcessPower.DataObjects;
 
@@ -52,18 +53,35 @@ namespace Autodesk.ProcessPower.ProjectManager
             }
         }
 
-        /// <summary>The id of the row of the item with this global id in the part's database.</summary>
-        public static int RowIdOf(Project part, string guid)
+        /// <summary>
+        /// The id of the row of the item (matched on its global id) in the part's database; where the row lacks them, it gets
+        /// what the host keeps of the item: its kind (PnPType: DWG, FOLDER, SPEC, MISC for any other file), Dwg Name,
+        /// PnPRelativePath and its folder's PnPParentGuid.
+        /// </summary>
+        public static int RowIdOf(Project part, PnPProjectItem item)
         {
             PnPTable table = part.DataLinksManager.GetPnPDatabase().Tables[TableName];
-            PnPRow row = table.Select().FirstOrDefault(r => string.Equals(Convert.ToString(r["PnPDrawingGuid"]), guid, StringComparison.OrdinalIgnoreCase));
+            PnPRow row = table.Select().FirstOrDefault(r => string.Equals(Convert.ToString(r["PnPDrawingGuid"]), item.Guid, StringComparison.OrdinalIgnoreCase));
             if (row == null)
             {
                 row = table.NewRow();
-                row["PnPDrawingGuid"] = guid;
+                row["PnPDrawingGuid"] = item.Guid;
                 table.Rows.Add(row);
             }
+            var file = item as PnPProjectFile;
+            Fill(row, "PnPType", item is PnPProjectFolder ? "FOLDER" : item is PnPProjectDrawing ? "DWG" : item.ItemType == PnPProjectItemType.PSM_FILE ? "SPEC" : "MISC");
+            Fill(row, "Dwg Name", file != null ? Path.GetFileName(file.AbsoluteFileName) : item.Name);
+            Fill(row, "PnPRelativePath", file?.RelativeFileName ?? (item as PnPProjectFolder)?.RelativeFolderPath);
+            Fill(row, "PnPParentGuid", item.ParentFolder?.Guid);
             return row.RowId;
+        }
+
+        private static void Fill(PnPRow row, string column, string value)
+        {
+            if (value != null && row[column] == DBNull.Value)
+            {
+                row[column] = value;
+            }
         }
 
         /// <summary>Deletes the row of an item taken out of its part, and writes the data file.</summary>

@@ -64,7 +64,7 @@ namespace Autodesk.ProcessPower.ProjectManager
                 item.Guid = GuidOf((item as PnPProjectFolder)?.RelativeFolderPath ?? (item as PnPProjectFile)?.RelativeFileName);
             }
             // An item is a row of its part's database: its id is the row's.
-            item.Id = ProjectItemRows.RowIdOf(_part, item.Guid);
+            item.Id = ProjectItemRows.RowIdOf(_part, item);
 
             (parent == null ? _roots : parent.Children).Add(item);
             _all.Add(item);
