@@ -138,6 +138,31 @@ namespace FenroNor.Tests.Part049
             Assert.Equal(0, npos);
         }
 
+        /// <summary>A fresh project (no data files: the host makes the parts' databases) opens the page's view with no error.</summary>
+        [Fact]
+        public void PageOpensOnAProjectWhoseDataFilesTheHostMade()
+        {
+            string folder = TestPaths.NewTempDir("plant049_");
+            File.WriteAllText(Path.Combine(folder, "Project.xml"), "<PlantProject Name=\"New\" Version=\"24.3\" Unit=\"mm\">" +
+                "<ProjectPart Name=\"PnId\" Folder=\"PID DWG\" Database=\"ProcessPower.dcf\" /><ProjectPart Name=\"Piping\" Folder=\"Plant 3D Models\" Database=\"Piping.dcf\" />" +
+                "<ProjectPart Name=\"Misc\" Folder=\"Related Files\" /></PlantProject>");
+            var shown = new System.Collections.Generic.List<string>();
+            string[] opened = null;
+            PdmTestProject.RunInHost(() =>
+            {
+                PlantApplication.OpenProject(Path.Combine(folder, "Project.xml"));
+                new PlantDataManagerExtApp().Initialize();
+                new PelberaPlantDataManagerCommands().ImportData();
+                Form palette = Application.OpenForms.Cast<Form>().Single(f => f.Text == "PlantDataManager");
+                TabControl pages = WinFormsThread.Find<TabControl>(palette).Single();
+                pages.SelectedTab = pages.TabPages.Cast<TabPage>().Single(p => p.Text == Manager.Instance.GNPO);
+                palette.Hide();
+                opened = shown.ToArray();
+            }, top => { shown.AddRange(WinFormsThread.Texts(top)); top.Close(); });
+
+            Assert.True(opened.Length == 0, string.Join("\n", opened));
+        }
+
         private static AcPlant.Database.ClassDefinition ClassOf(ACPDatabase acp, string name) => new AcPlant.Database.ClassDefinition(acp.PnPDatabase.Tables[name]);
 
         /// <summary>The ACP relationship type of the two classes (as the ACP database names it) and the owner row owning the owned one.</summary>

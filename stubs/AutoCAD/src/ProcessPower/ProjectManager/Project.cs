@@ -111,8 +111,8 @@ namespace Autodesk.ProcessPower.ProjectManager
         }
 
         /// <summary>
-        /// A new part database, as the host makes one: the project table (PnPProject, with its one row); the
-        /// drawings table (PnPDrawings) is added with that of a database read from its file.
+        /// A new part database, as the host makes one: the project table (PnPProject, with its one row) and the data
+        /// links table (PnPDataLinks: RowId, DwgId, DwgHandleLow); the drawings table (PnPDrawings) is added with that of a database read from its file.
         /// </summary>
         private static PnPDatabase NewPartDatabase()
         {
@@ -120,6 +120,11 @@ namespace Autodesk.ProcessPower.ProjectManager
             var project = new PnPTable("PnPProject", database.Tables[PnPDatabase.PnPBase], false);
             database.Tables.Add(project);
             project.Rows.Add(project.NewRow());
+            var links = new PnPTable(PnP3dDatabase.PnPDataLinks, database.Tables[PnPDatabase.PnPBase], false);
+            database.Tables.Add(links);
+            links.Columns.Add(new PnPColumn("RowId", typeof(int)));
+            links.Columns.Add(new PnPColumn("DwgId", typeof(int)));
+            links.Columns.Add(new PnPColumn("DwgHandleLow", typeof(long)));
             return database;
         }
 
