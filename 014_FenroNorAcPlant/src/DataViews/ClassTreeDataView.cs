@@ -50,7 +50,7 @@ namespace FenroNor.AcPlant.DataViews
             var nodes = new NodeViewCollection();
             if (parentNodeView is ClassNodeView classNode && classNode.ClassDefinition.HasDerivedClasses)
             {
-                foreach (IClassDefinition derived in classNode.ClassDefinition.GetDerivedClasses())
+                foreach (IClassDefinition derived in ObjectClasses(classNode.ClassDefinition))
                     nodes.Add(new ClassNodeView(this, parentNodeView, derived));
             }
             return nodes;
@@ -85,9 +85,17 @@ namespace FenroNor.AcPlant.DataViews
         {
             view.AddClassDefinition(classDefinition.Name);
             if (!classDefinition.HasDerivedClasses) return;
-            foreach (IClassDefinition derived in classDefinition.GetDerivedClasses())
+            foreach (IClassDefinition derived in ObjectClasses(classDefinition))
                 AddClassAndDerived(view, derived);
         }
+
+        /// <summary>
+        /// The derived classes of a class whose rows are objects: the host's own tables (PnPDrawings, PnPDataLinks,
+        /// PnPProject …, named PnP…) are left out, as the assembly properties leave them out; the class query joins
+        /// each class with the drawings table.
+        /// </summary>
+        private static IEnumerable<IClassDefinition> ObjectClasses(IClassDefinition classDefinition) =>
+            classDefinition.GetDerivedClasses().Where(c => !c.Name.StartsWith("PnP", System.StringComparison.Ordinal));
 
         public override List<PlantObjectId> GetNodeRowIds(NodeView nodeView)
         {

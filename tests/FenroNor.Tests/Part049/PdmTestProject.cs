@@ -54,7 +54,12 @@ namespace FenroNor.Tests.Part049
             PnPTable acpRoot = acp.Tables[PnPDatabase.PnPBase];
             acpRoot.Columns.Add(new PnPColumn(ACPDatabase.ObjectTypeColumn, typeof(int)));
             PnPTable valves = AddTable(acp, "HandValves", acpRoot, "Tag", typeof(string));
-            AddTable(acp, "PnPDrawings", acpRoot, "PnPDrawingGuid", typeof(string), "Number", typeof(string));
+            // The part's classes, as the product makes its ACP database (PlantDatabase.CreateACPDatabase).
+            AddTable(acp, "Equipment", AddTable(acp, "EngineeringItems", acpRoot, "Tag", typeof(string), "Description", typeof(string)), "Type", typeof(string), "Flow", typeof(double));
+            // The drawings table with the columns of the part's, as the host's part schema has them.
+            AddTable(acp, "PnPDrawings", acpRoot, "PnPDrawingGuid", typeof(string), "Number", typeof(string), "PnPTimestampGuid", typeof(Guid), "CloudMasterId", typeof(string),
+                "CloudSequenceId", typeof(long), "CloudCheckedOut", typeof(string), "VaultFileMasterId", typeof(int), "PnPType", typeof(string), "Dwg Name", typeof(string),
+                "Title", typeof(string), "Path", typeof(string), "PnPRelativePath", typeof(string), "PnPUnc", typeof(string), "PnPParentGuid", typeof(string));
             AddTable(acp, "PnPDataLinks", acpRoot, "RowId", typeof(int), "DwgId", typeof(int));
             AddTable(acp, "ACPRelationshipTypes", acpRoot, "Owner", typeof(string), "Owned", typeof(string));
             AddRow(valves, "Tag", "HV-1", ACPDatabase.ObjectTypeColumn, 3);

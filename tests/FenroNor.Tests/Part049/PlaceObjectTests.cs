@@ -179,10 +179,12 @@ namespace FenroNor.Tests.Part049
         /// <summary>
         /// Opens the project with the P&amp;ID classes <paramref name="classes"/> adds and the open drawing D-1 holding the
         /// style <paramref name="style"/>, places the not placed object <paramref name="pick"/> names from the GNPO page,
-        /// closes the drawing and hands the ACP and P&amp;ID databases to <paramref name="check"/>.
+        /// closes the drawing and hands the ACP and P&amp;ID databases to <paramref name="check"/>; the page shows no window (an error) on the way.
         /// </summary>
         private static void Place(string folder, Style style, System.Action<PnPDatabase> classes, System.Func<ACPDatabase, PlantObjectId> pick, System.Action<ACPDatabase, PnPDatabase> check)
         {
+            var shown = new System.Collections.Generic.List<string>();
+            string[] opened = null;
             PdmTestProject.RunInHost(() =>
             {
                 PlantApplication.OpenProject(Path.Combine(folder, "Project.xml"));
@@ -210,7 +212,10 @@ namespace FenroNor.Tests.Part049
 
                 check(acp, pid);
                 palette.Hide();
-            });
+                opened = shown.ToArray();
+            }, top => { shown.AddRange(WinFormsThread.Texts(top)); top.Close(); });
+
+            Assert.True(opened.Length == 0, string.Join("\n", opened));
         }
     }
 }
