@@ -235,6 +235,9 @@ namespace Autodesk.ProcessPower.DataObjects
         /// <summary>A row id not used yet (rows and relationships share the numbering).</summary>
         internal int NewRowId() => ++_lastRowId;
 
+        /// <summary>The highest row id given so far: it grows with each row added, and only then.</summary>
+        internal int LastRowId => _lastRowId;
+
         internal void Register(DataRow row)
         {
             int rowId = row[PnPID] is int id && id > 0 ? id : NewRowId();

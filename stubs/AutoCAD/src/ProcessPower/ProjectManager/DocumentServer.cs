@@ -375,11 +375,12 @@ namespace Autodesk.ProcessPower.ProjectManager
         {
             conflicts = new PnPSyncConflicts();
             DocumentStore store = Store();
-            if (store == null || PartEntries(store, project) == null)
+            IEnumerable<DocumentStoreEntry> entries = PartEntries(store, project);
+            if (entries == null)
             {
                 return false;
             }
-            foreach (DocumentStoreEntry entry in PartEntries(store, project).ToList())
+            foreach (DocumentStoreEntry entry in entries.ToList())
             {
                 cancellationToken.ThrowIfCancellationRequested();
                 string local = Path.Combine(project.ProjectFolderPath, entry.Path);
@@ -397,10 +398,10 @@ namespace Autodesk.ProcessPower.ProjectManager
             return true;
         }
 
-        /// <summary>The head revisions of the files under the part's folder; null when the folder is outside the project folder.</summary>
+        /// <summary>The head revisions of the files under the part's folder; null without a store or when the folder is outside the project folder.</summary>
         private static IEnumerable<DocumentStoreEntry> PartEntries(DocumentStore store, Project part)
         {
-            string path = DocumentStore.Relative(part.ProjectFolderPath, Path.Combine(part.ProjectDwgDirectory, "x"));
+            string path = store == null ? null : DocumentStore.Relative(part.ProjectFolderPath, Path.Combine(part.ProjectDwgDirectory, "x"));
             string prefix = path?.Substring(0, path.Length - 1);
             return prefix == null ? null : store.Entries.Where(e => !e.Deleted && e.Path.StartsWith(prefix, StringComparison.OrdinalIgnoreCase));
         }
@@ -408,9 +409,7 @@ namespace Autodesk.ProcessPower.ProjectManager
         /// <summary>The local paths of the files that the server holds under the part's folder, downloaded or not: the part lists each as its item.</summary>
         internal IEnumerable<string> ServerFiles(Project part)
         {
-            DocumentStore store = Store();
-            IEnumerable<DocumentStoreEntry> entries = store == null ? null : PartEntries(store, part);
-            return entries?.Select(e => Path.Combine(part.ProjectFolderPath, e.Path.Replace('/', Path.DirectorySeparatorChar))).ToList() ?? Enumerable.Empty<string>();
+            return PartEntries(Store(), part)?.Select(e => Path.Combine(part.ProjectFolderPath, e.Path.Replace('/', Path.DirectorySeparatorChar))).ToList() ?? Enumerable.Empty<string>();
         }
 
         public bool ProjectCheckedOutByMe(PlantProject project) => IsMe(Store()?.ProjectCheckedOutBy);

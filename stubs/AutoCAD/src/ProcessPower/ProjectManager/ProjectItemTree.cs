@@ -23,6 +23,10 @@ namespace Autodesk.ProcessPower.ProjectManager
         private readonly List<PnPProjectItem> _all = new List<PnPProjectItem>();
         private readonly List<PnPProjectItem> _roots = new List<PnPProjectItem>();
 
+        // The part database whose PnPDrawings rows TakeRows last went through, and its highest row id then.
+        private PnPDatabase _takenDatabase;
+        private int _takenLastRowId;
+
         public ProjectItemTree(Project part)
         {
             _part = part;
@@ -139,8 +143,16 @@ namespace Autodesk.ProcessPower.ProjectManager
         /// </summary>
         private void TakeRows()
         {
-            PnPTable table = _part.DataLinksManager.GetPnPDatabase().Tables["PnPDrawings"];
-            foreach (PnPRow row in table?.Select("Path IS NOT NULL") ?? new PnPRow[0])
+            PnPDatabase database = _part.DataLinksManager.GetPnPDatabase();
+            PnPTable table = database.Tables["PnPDrawings"];
+            // Rows get their Path when they are added (001 fills a new row before adding it): the rows are looked
+            // through again only when the database is another one or has had rows added since they were last taken.
+            if (table == null || (database == _takenDatabase && database.LastRowId == _takenLastRowId))
+            {
+                return;
+            }
+
+            foreach (PnPRow row in table.Select("Path IS NOT NULL"))
             {
                 string path = Path.GetFullPath(Convert.ToString(row["Path"]));
                 string guid = Convert.ToString(row["PnPDrawingGuid"]);
@@ -157,6 +169,9 @@ namespace Autodesk.ProcessPower.ProjectManager
                 file.Guid = guid;
                 Add(file, parent);
             }
+
+            _takenDatabase = database;
+            _takenLastRowId = database.LastRowId;
         }
 
         private static string GuidOf(string relativePath)
