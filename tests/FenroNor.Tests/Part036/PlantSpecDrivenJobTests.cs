@@ -1,6 +1,8 @@
 using System.Collections.Generic;
+using System.IO;
 using System.Linq;
 using System.Windows.Forms;
+using System.Xml.Linq;
 using FenroNor.ElriTor;
 using FenroNor.PlantSpecDriven;
 using FenroNor.PlantSpecDrivenCommon;
@@ -111,6 +113,41 @@ namespace FenroNor.Tests.Part036
 
             Assert.True(visible);
             Assert.Equal(new[] { "P&ID", "PID-001" }, nodes);
+        }
+
+        /// <summary>
+        /// A working copy of a cloud project on the host stand-in's local document service, whose store is the laid-out
+        /// project: the drawings are only on the server. Opening the P&amp;ID drawing for editing downloads and checks it out.
+        /// </summary>
+        [Fact]
+        public void ADrawingOnlyOnTheServerIsDownloadedAndCheckedOutWhenOpenedForEditing()
+        {
+            string store = PsdTestProject.Create();
+            string folder = TestPaths.NewTempDir("plant036w_");
+            foreach (string file in Directory.GetFiles(store))
+            {
+                File.Copy(file, Path.Combine(folder, Path.GetFileName(file)));
+            }
+            File.WriteAllText(Path.Combine(folder, "DocumentServer.slnk"), $"<DocumentServerLink><CloudDocumentService Name=\"Cloud\" Folder=\"{store}\" /></DocumentServerLink>");
+            bool opened = false;
+            WinFormsThread.Run(() =>
+            {
+                ProjectManager pm = PsdTestProject.Open(folder, () => { });
+                try
+                {
+                    var part = pm.PidProjectPartManager;
+                    opened = pm.OpenDrawingWithDwgId(part.Project.GetPnPDrawingFiles().Single().Id, false, part.DataLinksManager) != null;
+                }
+                finally
+                {
+                    PsdTestProject.Close();
+                }
+            }, top => top.Close(), 20000);
+
+            Assert.True(opened);
+            Assert.True(File.Exists(Path.Combine(folder, "PID DWG", "PID-001.dwg")));
+            XElement item = XDocument.Load(Path.Combine(store, "DocumentStore.xml")).Root.Elements("Item").Single(i => (string)i.Attribute("Path") == "PID DWG/PID-001.dwg");
+            Assert.Equal(System.Environment.UserName, (string)item.Attribute("CheckedOutBy"));
         }
 
         [Fact]
