@@ -343,11 +343,10 @@ namespace FenroNor.PlantDataManagerPlugin
         private static DataCacheHandlerBase GetDataCacheHandler(string user, string password, IPlantProject_ plantProject_, PlantProject plantProject)
         {
             var singleCacheFile = SingleDataCacheHandler.GetProjectDataCacheFilePath(plantProject.ProjectFolderPath);
+            var dcDir = MultipleDataCacheHandler.GetDataCacheDirectory(plantProject.ProjectFolderPath);
             if (File.Exists(singleCacheFile))
             {
                 var singleHandler = new SingleDataCacheHandler(ADBProcessor.GetProcessor(singleCacheFile, user, password), plantProject_);
-                // Migrate writes PDMDataCache_<user>.dcf beside the old cache's folder; Misc items are found by their full path.
-                var migratedFiles = singleHandler.GetUsers().Select(o => Path.GetFullPath(Path.Combine(Path.GetDirectoryName(singleHandler.DbDirectory), $"PDMDataCache_{o}.dcf"))).ToArray();
                 singleHandler.Migrate(SettingsManager.Instance.CollaborationUtils, SettingsManager.Instance.MiscUtils,
                     filePath =>
                     {
@@ -360,11 +359,13 @@ namespace FenroNor.PlantDataManagerPlugin
 
                 if (plantProject.ProjectFolderPath.IsCollaborationProject())
                 {
-                    CheckInAllDataCaches(plantProject, migratedFiles);
+                    // The folder's caches after the migration: in a cloud project Migrate adds no Misc row, so
+                    // Split would set the new ones aside. Misc items are found by their full path.
+                    var cacheFiles = MultipleDataCacheHandler.GetDataCacheFiles(dcDir);
+                    CheckInAllDataCaches(plantProject, cacheFiles.Select(Path.GetFullPath).ToArray());
                 }
             }
 
-            var dcDir = MultipleDataCacheHandler.GetDataCacheDirectory(plantProject.ProjectFolderPath);
             var processors = new List<IADBProcessor>();
             if (Directory.Exists(dcDir))
             {

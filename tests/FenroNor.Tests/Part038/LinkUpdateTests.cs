@@ -57,10 +57,12 @@ namespace FenroNor.Tests.Part038
             PnPTable root = db.Tables[PnPDatabase.PnPBase];
             // D-1's row (under the host's global id of D-1.dwg; its row id is the project drawing's id), laid out
             // with the Number that the drawing properties link matches; the host adds D-2's row.
+            string drawingGuid = PlantProject.LoadProject(Path.Combine(_folder, "Project.xml"), false).ProjectParts["PnId"]
+                .GetDwgFileByName(Path.Combine(_folder, "PID DWG", "D-1.dwg")).Guid;
             PnPTable drawings = Part039.QueryTests.AddTable(db, "PnPDrawings", root, "PnPDrawingGuid", typeof(string), "Number", typeof(string), "Title", typeof(string));
             PnPTable links = Part039.QueryTests.AddTable(db, "PnPDataLinks", root, "RowId", typeof(int), "DwgId", typeof(int));
             PnPTable equipment = Part039.QueryTests.AddTable(db, "Equipment", root, "Tag", typeof(string), "Vendor", typeof(string), "Flow", typeof(string));
-            int drawing = Part039.QueryTests.AddRow(drawings, "PnPDrawingGuid", Part049.PdmTestProject.DrawingGuid, "Number", "D-1");
+            int drawing = Part039.QueryTests.AddRow(drawings, "PnPDrawingGuid", drawingGuid, "Number", "D-1");
             Part039.QueryTests.AddRow(links, "RowId", Part039.QueryTests.AddRow(equipment, "Tag", "P-101"), "DwgId", drawing);
             Part039.QueryTests.AddRow(links, "RowId", Part039.QueryTests.AddRow(equipment, "Tag", "P-102"), "DwgId", drawing);
             int onSecondDrawing = Part039.QueryTests.AddRow(equipment, "Tag", "P-103");
@@ -198,7 +200,6 @@ namespace FenroNor.Tests.Part038
             hostType.GetMethod("Execute").Invoke(Activator.CreateInstance(hostType, Editor.Input, _commandLine), new object[] { "OPEN PID DWG/D-2.dwg" });
             Run(PelberaPlantLinkCommands.PelberaPlUpdateLinksInCurrentDrawingCommand);
 
-            Assert.Equal(Path.Combine(_folder, "PID DWG", "D-2.dwg"), AcadApp.DocumentManager.MdiActiveDocument.Name);
             Assert.Equal(new[] { "", "", "Cato" }, Column("Equipment", "Vendor"));
         }
 

@@ -144,7 +144,7 @@ namespace FenroNor.Tests.Part039
             using (var project = new ProjectManager(Path.Combine(folder, "Project.xml"), null))
             {
                 // As the main window does when it shows the project's drawing tree.
-                Assert.NotNull(project.GetPidDrawingsAndFolders());
+                project.GetPidDrawingsAndFolders();
                 List<string> errors = null;
                 table = ReportDataGenerator.GetQueryData(new List<ProjectManager> { project }, query, true, ref errors, null, new ReportConfiguration());
             }

@@ -1,4 +1,5 @@
 using System;
+using System.Collections.Generic;
 using System.Collections.Specialized;
 using System.IO;
 using System.Linq;
@@ -10,6 +11,7 @@ using FenroNor.AcPlant.Database;
 using FenroNor.PlantDataManagerPlugin;
 using FenroNor.Tests.Part017;
 using Microsoft.Win32;
+using Xunit;
 
 namespace FenroNor.Tests.Part049
 {
@@ -118,6 +120,20 @@ namespace FenroNor.Tests.Part049
                     using (RegistryKey key = Registry.CurrentUser.OpenSubKey(firstStartKey, true))
                         key?.DeleteValue("FirstStartDone", false);
             }
+        }
+
+        /// <summary>Runs <paramref name="action"/> as <see cref="RunInHost"/> does and asserts that it showed no window (an error) on the way.</summary>
+        public static void RunInHostShowingNoWindow(Action action)
+        {
+            var shown = new List<string>();
+            string[] opened = null;
+            RunInHost(() =>
+            {
+                action();
+                opened = shown.ToArray();
+            }, top => { shown.AddRange(WinFormsThread.Texts(top)); top.Close(); });
+
+            Assert.True(opened.Length == 0, string.Join("\n", opened));
         }
 
         internal static PnPTable AddTable(PnPDatabase db, string name, PnPTable baseTable, params object[] columns)

@@ -146,9 +146,7 @@ namespace FenroNor.Tests.Part049
             File.WriteAllText(Path.Combine(folder, "Project.xml"), "<PlantProject Name=\"New\" Version=\"24.3\" Unit=\"mm\">" +
                 "<ProjectPart Name=\"PnId\" Folder=\"PID DWG\" Database=\"ProcessPower.dcf\" /><ProjectPart Name=\"Piping\" Folder=\"Plant 3D Models\" Database=\"Piping.dcf\" />" +
                 "<ProjectPart Name=\"Misc\" Folder=\"Related Files\" /></PlantProject>");
-            var shown = new System.Collections.Generic.List<string>();
-            string[] opened = null;
-            PdmTestProject.RunInHost(() =>
+            PdmTestProject.RunInHostShowingNoWindow(() =>
             {
                 PlantApplication.OpenProject(Path.Combine(folder, "Project.xml"));
                 new PlantDataManagerExtApp().Initialize();
@@ -157,10 +155,7 @@ namespace FenroNor.Tests.Part049
                 TabControl pages = WinFormsThread.Find<TabControl>(palette).Single();
                 pages.SelectedTab = pages.TabPages.Cast<TabPage>().Single(p => p.Text == Manager.Instance.GNPO);
                 palette.Hide();
-                opened = shown.ToArray();
-            }, top => { shown.AddRange(WinFormsThread.Texts(top)); top.Close(); });
-
-            Assert.True(opened.Length == 0, string.Join("\n", opened));
+            });
         }
 
         private static AcPlant.Database.ClassDefinition ClassOf(ACPDatabase acp, string name) => new AcPlant.Database.ClassDefinition(acp.PnPDatabase.Tables[name]);
@@ -183,9 +178,7 @@ namespace FenroNor.Tests.Part049
         /// </summary>
         private static void Place(string folder, Style style, System.Action<PnPDatabase> classes, System.Func<ACPDatabase, PlantObjectId> pick, System.Action<ACPDatabase, PnPDatabase> check)
         {
-            var shown = new System.Collections.Generic.List<string>();
-            string[] opened = null;
-            PdmTestProject.RunInHost(() =>
+            PdmTestProject.RunInHostShowingNoWindow(() =>
             {
                 PlantApplication.OpenProject(Path.Combine(folder, "Project.xml"));
                 PnPDatabase pid = PlantApplication.ProjectPart("PnId").DataLinksManager.GetPnPDatabase();
@@ -212,10 +205,7 @@ namespace FenroNor.Tests.Part049
 
                 check(acp, pid);
                 palette.Hide();
-                opened = shown.ToArray();
-            }, top => { shown.AddRange(WinFormsThread.Texts(top)); top.Close(); });
-
-            Assert.True(opened.Length == 0, string.Join("\n", opened));
+            });
         }
     }
 }
