@@ -205,6 +205,10 @@ namespace FenroNor.Tests.Part007
                 File.WriteAllText(npo, "npo2");
                 CloudCliConsole.DownloadAllNpoCaches(AppId).GetAwaiter().GetResult();
                 Assert.Equal("2", Version(Path.GetFileName(npo)));
+                // An emptied cache that the user holds checked out is taken off the server (025's removeCache).
+                CloudCliConsole.CheckOutFile(AppId, project, npo).GetAwaiter().GetResult();
+                CloudCliConsole.CheckInAllNpoDataCaches(AppId, project, false, null, new[] { npo }).GetAwaiter().GetResult();
+                Assert.Equal("true", (string)StoreItem(store, Path.GetFileName(npo)).Attribute("Deleted"));
 
                 CloudCliConsole.CreateProjectFile(AppId, project, links).GetAwaiter().GetResult();
                 CloudCliConsole.AddFileToServer(AppId, project, links).GetAwaiter().GetResult();
@@ -251,6 +255,41 @@ namespace FenroNor.Tests.Part007
                 CloudCliConsole.MigrateToZip(AppId).GetAwaiter().GetResult();
                 Assert.False(File.Exists(Path.Combine(store, links)));
                 Assert.Equal("note", File.ReadAllText(Path.Combine(store, "ACPlantTools", "PlantLink", "note.txt")));
+            }
+            finally
+            {
+                CloudCliConsole.Close(AppId);
+            }
+        }
+
+        /// <summary>
+        /// With the Misc part in Related Files, the PlantTools files that only the server holds under
+        /// ACPlantTools (outside every part's folder) are items of the Misc part: the NPO and relationship
+        /// sweeps and the full PlantTools download fetch them into this working copy.
+        /// </summary>
+        [Fact]
+        public void DownloadsFetchThePlantToolsFilesOnlyOnTheServerOutsideTheMiscFolder()
+        {
+            string store = PutOnServer(Path.Combine("Cloud", "Hub", "Plant", "P"), "CloudDocumentService", out string project, "Related Files");
+            string[] files = { Path.Combine("ACPlantTools", "PlantDataManager", $"NPO_{Guid.NewGuid()}.xml"), Path.Combine("ACPlantTools", "PlantDataManager", "ARelationshipTypes.xml"), Path.Combine("ACPlantTools", "PlantLink", "Links.xml") };
+            foreach (string name in files)
+            {
+                Directory.CreateDirectory(Path.GetDirectoryName(Path.Combine(store, name)));
+                File.WriteAllText(Path.Combine(store, name), name);
+            }
+            CloudCliConsole.Start(AppId, AutoCADVersion.Undefined).GetAwaiter().GetResult();
+            try
+            {
+                CloudCliConsole.LoadProject(AppId, project).GetAwaiter().GetResult();
+                var file = new CloudCliCommandFile(AppId);
+                bool Fetched(string name) => File.Exists(Path.Combine(Path.GetDirectoryName(project), name));
+                CloudCliConsole.DownloadAllNpoCaches(AppId).GetAwaiter().GetResult();
+                Assert.True(Fetched(files[0]));
+                file.WaitForEnd(file.AddCommand("DownloadAllRelationship").Id, TimeSpan.FromSeconds(60));
+                Assert.True(Fetched(files[1]));
+                Assert.False(Fetched(files[2]));
+                file.WaitForEnd(file.AddCommand("DownloadAllPTFiles", project, "Full").Id, TimeSpan.FromSeconds(60));
+                Assert.True(Fetched(files[2]));
             }
             finally
             {
@@ -377,6 +416,39 @@ namespace FenroNor.Tests.Part007
                 string output = host.StandardOutput.ReadToEnd();
                 host.WaitForExit();
                 Assert.Contains("Command PlantCLIStartPlantCloud failed: System.InvalidOperationException: accoreconsole.exe not started yet", output);
+            }
+        }
+
+        /// <summary>
+        /// A project property that working copy A adds and checks in with the project (as the project
+        /// setup does: project check-out, the part's new property, check-in) is in working copy B,
+        /// which the console downloaded and loaded before, once the console refreshes B.
+        /// </summary>
+        [Fact]
+        public void RefreshTakesTheProjectPropertyCheckedInFromAnotherWorkingCopy()
+        {
+            PutOnServer(Path.Combine("Cloud", "Hub", "Plant", "P"), "CloudDocumentService", out string a);
+            CloudCliConsole.Start(AppId, AutoCADVersion.Undefined).GetAwaiter().GetResult();
+            try
+            {
+                // Working copy B: listed and downloaded into the working folder, as the programs do.
+                CloudCliConsole.GetA360Hubs(AppId).GetAwaiter().GetResult();
+                CloudCliConsole.GetA360Projects(AppId, "Hub").GetAwaiter().GetResult();
+                CloudCliConsole.GetDocProjects(AppId, "Hub", "Plant").GetAwaiter().GetResult();
+                string b = CloudCliConsole.DownloadProject(AppId, "Hub", "Plant", "P").GetAwaiter().GetResult();
+                CloudCliConsole.LoadProject(AppId, b).GetAwaiter().GetResult();
+
+                var projectA = Autodesk.ProcessPower.ProjectManager.PlantProject.LoadProject(a, false);
+                projectA.DocumentService.CheckOutProject(projectA);
+                projectA.ProjectParts["Misc"].AddProjectProperty(new Autodesk.ProcessPower.ProjectManager.ProjectProperty("General", "Area"));
+                Assert.True(projectA.DocumentService.CheckInProject(projectA, string.Empty, null));
+
+                CloudCliConsole.RefreshFromProject(AppId).GetAwaiter().GetResult();
+                Assert.NotNull(Autodesk.ProcessPower.ProjectManager.PlantProject.LoadProject(b, false).ProjectParts["Misc"].GetProjectPropertyMetadata("General", "Area"));
+            }
+            finally
+            {
+                CloudCliConsole.Close(AppId);
             }
         }
     }

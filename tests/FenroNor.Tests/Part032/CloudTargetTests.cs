@@ -85,5 +85,31 @@ namespace FenroNor.Tests.Part032
             Assert.Equal("", (string)StoreItem(store, "ACPlantTools/PlantTools.zip").Attribute("CheckedOutBy"));
             Assert.Equal("", (string)XDocument.Load(Path.Combine(store, "DocumentStore.xml")).Root.Attribute("CheckedOutBy"));
         }
+
+        /// <summary>
+        /// The run works on the server's current settings: a project property that another working copy
+        /// of the target checked in with the project is in the target when the run has added the source's.
+        /// </summary>
+        [Fact]
+        public void TheRunTakesTheProjectPropertyCheckedInFromAnotherWorkingCopy()
+        {
+            string source = SyncRunTests.CreateProject("Source", new[] { "Site/Area", "Site/Unit" }, new string[0]);
+            string store = Path.GetDirectoryName(SyncRunTests.CreateProject("Target", new[] { "Site/Area" }, new string[0]));
+            // Two working copies downloaded from the server copy; A checks the project out, adds a property and checks it in.
+            DocumentServer server = PnPDocumentServerFactoryRegistry.GetFactory("Cloud").CreateInstance();
+            string target = PlantProject.LoadProjectFromServer(server, server.GetDocProject(store), TestPaths.NewTempDir("p032b_")).FileName;
+            PlantProject a = PlantProject.LoadProjectFromServer(server, server.GetDocProject(store), TestPaths.NewTempDir("p032a_"));
+            a.DocumentService.CheckOutProject(a);
+            a.ProjectParts["PnId"].AddProjectProperty(new ProjectProperty("Site", "Extra"));
+            Assert.True(a.DocumentService.CheckInProject(a, string.Empty, null));
+
+            var config = SyncConfiguration.CreateNewSyncConfig(TestPaths.NewTempDir("pscf032_"));
+            config.ProjectCategsProps.AddMissingItems = true;
+            config.ToXmlFile();
+            SyncManager manager = SyncRunTests.CreateSyncManager(config.FullFileName, source, target);
+            manager.Presync();
+            Assert.Equal(SyncResultType.Success, Assert.Single(SyncRunTests.Synchronize(manager)).ResultType);
+            Assert.Equal(new[] { "Site/Area", "Site/Extra", "Site/Unit" }, SyncRunTests.ProjectProperties(target));
+        }
     }
 }

@@ -318,7 +318,7 @@ namespace Autodesk.ProcessPower.ProjectManager
 
         /// <summary>
         /// Deletes the item's head revision on the server (a folder with its files) and, with
-        /// <paramref name="removeLocal"/>, takes it out of its part; a checked-out file is refused.
+        /// <paramref name="removeLocal"/>, takes it out of its part; a file that another user has checked out is refused.
         /// </summary>
         public bool RemoveProjectItem(PnPProjectItem item, bool removeLocal = true)
         {
@@ -335,7 +335,7 @@ namespace Autodesk.ProcessPower.ProjectManager
                 {
                     return false;
                 }
-                if (entry.CheckedOut)
+                if (entry.CheckedOut && !IsMe(entry.CheckedOutBy))
                 {
                     throw new DocumentServiceException(ErrorCode.VAULT_FILE_CHECKEDOUT, relative + " is checked out by " + entry.CheckedOutBy);
                 }
@@ -398,15 +398,28 @@ namespace Autodesk.ProcessPower.ProjectManager
             return true;
         }
 
-        /// <summary>The head revisions of the files under the part's folder; null without a store or when the folder is outside the project folder.</summary>
+        /// <summary>
+        /// The head revisions of the files under the part's folder and, for the Misc part, of those outside every part's
+        /// folder but the project's own files (as 001's MiscUtils.AddFile registers such files in it); null without a store
+        /// or when the folder is outside the project folder.
+        /// </summary>
         private static IEnumerable<DocumentStoreEntry> PartEntries(DocumentStore store, Project part)
         {
-            string path = store == null ? null : DocumentStore.Relative(part.ProjectFolderPath, Path.Combine(part.ProjectDwgDirectory, "x"));
-            string prefix = path?.Substring(0, path.Length - 1);
-            return prefix == null ? null : store.Entries.Where(e => !e.Deleted && e.Path.StartsWith(prefix, StringComparison.OrdinalIgnoreCase));
+            string prefix = store == null ? null : FolderPrefix(part);
+            List<string> parts = part.OwnerPlantProject.ProjectParts.Select(FolderPrefix).Where(p => p != null).ToList();
+            var own = new HashSet<string>(part.OwnerPlantProject.ProjectParts.Select(p => DocumentStore.Relative(p.ProjectFolderPath, p.DataCacheFile)).Concat(new[] { "Project.xml" }).Where(p => p != null), StringComparer.OrdinalIgnoreCase);
+            return prefix == null ? null : store.Entries.Where(e => !e.Deleted && (e.Path.StartsWith(prefix, StringComparison.OrdinalIgnoreCase)
+                || part is MiscProject && !own.Contains(e.Path) && !parts.Any(p => e.Path.StartsWith(p, StringComparison.OrdinalIgnoreCase))));
         }
 
-        /// <summary>The local paths of the files that the server holds under the part's folder, downloaded or not: the part lists each as its item.</summary>
+        // The part's folder relative to the project folder, with a closing '/' ("" for the project folder); null when it is outside it.
+        private static string FolderPrefix(Project part)
+        {
+            string path = DocumentStore.Relative(part.ProjectFolderPath, Path.Combine(part.ProjectDwgDirectory, "x"));
+            return path?.Substring(0, path.Length - 1);
+        }
+
+        /// <summary>The local paths of the part's files that the server holds (see PartEntries), downloaded or not: the part lists each as its item.</summary>
         internal IEnumerable<string> ServerFiles(Project part)
         {
             return PartEntries(Store(), part)?.Select(e => Path.Combine(part.ProjectFolderPath, e.Path.Replace('/', Path.DirectorySeparatorChar))).ToList() ?? Enumerable.Empty<string>();

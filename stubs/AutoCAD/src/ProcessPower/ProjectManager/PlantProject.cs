@@ -25,13 +25,7 @@ namespace Autodesk.ProcessPower.ProjectManager
                 throw new InvalidDataException("Not a Plant project file: " + fileName);
             }
 
-            Name = (string)root.Attribute("Name") ?? Path.GetFileName(ProjectFolderPath);
-            Description = (string)root.Attribute("Description") ?? string.Empty;
-            Version = (string)root.Attribute("Version") ?? string.Empty;
-            VersionMinor = (string)root.Attribute("VersionMinor") ?? "0";
-            AcadVersion = (string)root.Attribute("AcadVersion") ?? string.Empty;
-            Standard = (string)root.Attribute("Standard") ?? string.Empty;
-            Unit = (string)root.Attribute("Unit") ?? string.Empty;
+            ReadSettings(root);
             DocumentService = ReadDocumentService(ProjectFolderPath);
             foreach (XElement part in root.Elements("ProjectPart"))
             {
@@ -80,36 +74,48 @@ namespace Autodesk.ProcessPower.ProjectManager
             }
         }
 
+        // The project's settings: the attributes of the project file's root element.
+        private void ReadSettings(XElement root)
+        {
+            Name = (string)root.Attribute("Name") ?? Path.GetFileName(ProjectFolderPath);
+            Description = (string)root.Attribute("Description") ?? string.Empty;
+            Version = (string)root.Attribute("Version") ?? string.Empty;
+            VersionMinor = (string)root.Attribute("VersionMinor") ?? "0";
+            AcadVersion = (string)root.Attribute("AcadVersion") ?? string.Empty;
+            Standard = (string)root.Attribute("Standard") ?? string.Empty;
+            Unit = (string)root.Attribute("Unit") ?? string.Empty;
+        }
+
         /// <summary>Full path of the project file.</summary>
         public string FileName { get; }
 
         public string ProjectFolderPath { get; }
 
-        public string Name { get; }
+        public string Name { get; private set; }
 
         public string ProjectName => Name;
 
-        public string Description { get; }
+        public string Description { get; private set; }
 
         /// <summary>The SQL Server database of a part: the project's catalog name with the part name appended.</summary>
         public static string MakeSQLServerDatabaseName(string catalog, string partName) => catalog + "_" + partName;
 
         /// <summary>Version of the project file format.</summary>
-        public string Version { get; }
+        public string Version { get; private set; }
 
         /// <summary>Version of the CAD host that last saved the project.</summary>
-        public string AcadVersion { get; }
+        public string AcadVersion { get; private set; }
 
         /// <summary>Drawing standard of the project (e.g. "ISO", "PIP", "ISA", "JIS").</summary>
-        public string Standard { get; }
+        public string Standard { get; private set; }
 
         /// <summary>Length unit of the project ("mm" or "in").</summary>
-        public string Unit { get; }
+        public string Unit { get; private set; }
 
         public ProjectPartCollection ProjectParts { get; } = new ProjectPartCollection();
 
         /// <summary>Minor version of the project file format.</summary>
-        public string VersionMinor { get; }
+        public string VersionMinor { get; private set; }
 
         public string Username => User;
 
@@ -202,9 +208,26 @@ namespace Autodesk.ProcessPower.ProjectManager
             return project;
         }
 
-        /// <summary>Reads the project's settings from its document server (a local project has none to read).</summary>
+        /// <summary>
+        /// Takes the project's settings from its document server: when the server's head revision of
+        /// the project file differs from the working copy's, and the project is not checked out here
+        /// (whose changes are not checked in yet), it replaces the local project file, and the
+        /// project's settings and its parts' properties are read from it again. A local project has
+        /// none to read.
+        /// </summary>
         public void GetSettingsFromDocumentServer(SyncHandler syncHandler = null)
         {
+            DocFile head = DocumentService?.GetDocFile("Project.xml");
+            if (head == null || head.HeadDeleted || DocumentService.ProjectCheckedOutByMe(this) || DocumentService.IsLocalProjectTheSame(this))
+            {
+                return;
+            }
+            File.Copy(head.StorePath, FileName, true);
+            ReadSettings(XDocument.Load(FileName).Root);
+            foreach (Project part in ProjectParts)
+            {
+                part.ClearCache();
+            }
         }
 
         public void Close() => IsClosed = true;

@@ -400,13 +400,17 @@ namespace Autodesk.ProcessPower.ProjectManager
             }
         }
 
-        /// <summary>The global id of the folder item of a folder under the part's drawing folder, made (with its directory) where missing; null for the drawing folder.</summary>
+        /// <summary>The global id of the folder item of a folder under the part's drawing folder (or the project folder), made (with its directory) where missing; null for the drawing folder and the project folder.</summary>
         private string FolderGuid(string folder) =>
-            SamePath(ProjectDwgDirectory, folder) ? null
+            SamePath(ProjectDwgDirectory, folder) || SamePath(ProjectFolderPath, folder) ? null
                 : FindProjectFolderByPath(folder)?.Guid ?? CreateFolder(FolderGuid(Path.GetDirectoryName(folder)), new PnPProjectFolder { Name = Path.GetFileName(folder), AbsoluteFolderPath = folder });
 
-        /// <summary>Forgets the items read so far; they are read again from the drawing folder (and the document server).</summary>
-        public void ClearCache() => _items = null;
+        /// <summary>Forgets the items and properties read so far; they are read again from the drawing folder (and the document server) and the project file.</summary>
+        public void ClearCache()
+        {
+            _items = null;
+            _properties = null;
+        }
 
         public PnPProjectItem GetProjectItem(int id) => Items.Find(i => i.Id == id);
 
