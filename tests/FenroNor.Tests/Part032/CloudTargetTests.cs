@@ -5,68 +5,86 @@ using System.Linq;
 using System.Windows.Forms;
 using System.Xml.Linq;
 using Autodesk.ProcessPower.ProjectManager;
+using Autodesk.ProcessPower.ProjectManagerUI;
+using DevExpress.XtraEditors;
 using DevExpress.XtraGrid;
+using DevExpress.XtraGrid.Views.Grid;
 using FenroNor.PlantProjectCollaboration;
 using FenroNor.PlantSync;
 using FenroNor.PlantSyncCommon;
+using FenroNor.PlantToolsCommon.Cloud;
 using Xunit;
 
 namespace FenroNor.Tests.Part032
 {
     /// <summary>
-    /// PlantSync behind its licence check with a target kept on a cloud document service (the host
-    /// stand-in's local one, its store root a setting): the target is found through the add-from-server
-    /// dialog, then checked out, synchronised (project properties, a pick list) and checked in by the sync run.
+    /// PlantSync behind its licence check with a target kept on a cloud or Vault document service (the host
+    /// stand-in's local one, its store root a setting): the target is chosen in the add-from-server dialog
+    /// and downloaded into the working folder (the host's options), then checked out, synchronised (project
+    /// properties, a pick list) and checked in by the sync run.
     /// </summary>
     [Collection("PlantApplication")]
     public class CloudTargetTests : IDisposable
     {
         private readonly string _storeVariable = Environment.GetEnvironmentVariable("ACAD_STUB_DOCUMENT_STORE");
         private readonly string _storeRoot = TestPaths.NewTempDir("p032store_");
+        private readonly string _workingFolder = TestPaths.NewTempDir("p032work_");
+        private readonly bool _enforce = Commands.P360EnforceWorkingFolder;
+        private readonly string _working = Commands.P360WorkingFolder;
+        // The host's record of downloaded server projects (the user's application data), put back as found.
+        private static readonly string MappingFile = Path.Combine(Environment.GetFolderPath(Environment.SpecialFolder.ApplicationData), "Autodesk", "ServerProjectMapping.xml");
+        private readonly byte[] _mappings = File.Exists(MappingFile) ? File.ReadAllBytes(MappingFile) : null;
 
-        public CloudTargetTests() => Environment.SetEnvironmentVariable("ACAD_STUB_DOCUMENT_STORE", _storeRoot);
+        public CloudTargetTests()
+        {
+            Environment.SetEnvironmentVariable("ACAD_STUB_DOCUMENT_STORE", _storeRoot);
+            Commands.P360EnforceWorkingFolder = true;
+            Commands.P360WorkingFolder = _workingFolder;
+        }
 
-        public void Dispose() => Environment.SetEnvironmentVariable("ACAD_STUB_DOCUMENT_STORE", _storeVariable);
+        public void Dispose()
+        {
+            Environment.SetEnvironmentVariable("ACAD_STUB_DOCUMENT_STORE", _storeVariable);
+            Commands.P360EnforceWorkingFolder = _enforce;
+            Commands.P360WorkingFolder = _working;
+            if (_mappings != null)
+                File.WriteAllBytes(MappingFile, _mappings);
+            else
+                File.Delete(MappingFile);
+        }
 
         private static XElement StoreItem(string store, string path) =>
             XDocument.Load(Path.Combine(store, "DocumentStore.xml")).Root.Elements("Item").Single(i => (string)i.Attribute("Path") == path);
 
         private static IEnumerable<Control> All(Control control) => control.Controls.Cast<Control>().SelectMany(c => new[] { c }.Concat(All(c)));
 
-        [Fact]
-        public void ACloudTargetIsListedFromTheServerThenCheckedOutSynchronisedAndCheckedIn()
+        /// <summary>
+        /// Puts a target with a pick list and its tools archive (a file of its Misc part) into the store
+        /// folder <paramref name="storePath"/>, as the host stand-in's README says; the store folder.
+        /// </summary>
+        private string PutTargetOnServer(string storePath)
         {
-            string source = SyncRunTests.CreateProject("Source", new[] { "Site/Area", "Site/Unit" }, new string[0]);
             string target = SyncRunTests.CreateProject("Target", new[] { "Site/Area" }, new string[0]);
-            SyncRunTests.AddSelectionList(source, "Fluids", "W=Water", "S=Steam");
             SyncRunTests.AddSelectionList(target, "Fluids", "W=Wasser");
             string local = Path.GetDirectoryName(target);
-            // The target's tools archive, a file of its Misc part.
             File.WriteAllText(target, File.ReadAllText(target).Replace("</PlantProject>", "<ProjectPart Name=\"Misc\" Folder=\"ACPlantTools\" /></PlantProject>"));
             Directory.CreateDirectory(Path.Combine(local, "ACPlantTools"));
             File.WriteAllBytes(Path.Combine(local, "ACPlantTools", "PlantTools.zip"), new byte[] { 0x50, 0x4b, 5, 6 }.Concat(new byte[18]).ToArray());
-            // Put on the local server as the host stand-in's README says.
-            string store = Path.Combine(_storeRoot, "Cloud", "Hub", "Plant", "Target");
+            string store = Path.Combine(_storeRoot, storePath);
             foreach (string file in Directory.GetFiles(local, "*", SearchOption.AllDirectories))
             {
                 string copy = Path.Combine(store, file.Substring(local.Length + 1));
                 Directory.CreateDirectory(Path.GetDirectoryName(copy));
                 File.Copy(file, copy);
             }
-            File.WriteAllText(Path.Combine(local, "DocumentServer.slnk"), $"<DocumentServerLink><CloudDocumentService Name=\"Cloud\" Folder=\"{store}\" /></DocumentServerLink>");
+            return store;
+        }
 
-            // Adding a target from the server: the dialog lists the store's Plant projects.
-            DocumentServer server = PnPDocumentServerFactoryRegistry.GetFactory("Cloud").CreateInstance();
-            DocLogIn login = server.LogIn();
-            server.SignIn(login, server.SignInUrl);
-            using (var dialog = new SelectCollaborationProjectDialog(login, true))
-            {
-                dialog.Show();
-                Application.DoEvents();
-                GridControl grid = All(dialog).OfType<GridControl>().Single();
-                Assert.Equal(new[] { "Target" }, ((System.Collections.IEnumerable)grid.DataSource).Cast<object>().Select(o => o.ToString()));
-            }
-
+        /// <summary>Synchronises the downloaded target from a source and checks that the run checked its settings in.</summary>
+        private static void SynchroniseAndCheckIn(string target, string store)
+        {
+            string source = SyncRunTests.CreateProject("Source", new[] { "Site/Area", "Site/Unit" }, new string[0]);
+            SyncRunTests.AddSelectionList(source, "Fluids", "W=Water", "S=Steam");
             var config = SyncConfiguration.CreateNewSyncConfig(TestPaths.NewTempDir("pscf032_"));
             config.ProjectCategsProps.AddMissingItems = config.SelectionLists.AddMissingItems = config.SelectionLists.RemoveItemsNotInSource = true;
             config.ToXmlFile();
@@ -84,6 +102,58 @@ namespace FenroNor.Tests.Part032
             Assert.Equal("2", (string)StoreItem(store, "ACPlantTools/PlantTools.zip").Attribute("Version"));
             Assert.Equal("", (string)StoreItem(store, "ACPlantTools/PlantTools.zip").Attribute("CheckedOutBy"));
             Assert.Equal("", (string)XDocument.Load(Path.Combine(store, "DocumentStore.xml")).Root.Attribute("CheckedOutBy"));
+        }
+
+        [Fact]
+        public void ACloudTargetIsChosenOnTheServerDownloadedThenCheckedOutSynchronisedAndCheckedIn()
+        {
+            string store = PutTargetOnServer(Path.Combine("Cloud", "Hub", "Plant", "Target"));
+
+            // Adding a target from the server, as PlantSync's window does: the dialog lists the store's Plant projects, the chosen one is downloaded.
+            DocumentServer server = PnPDocumentServerFactoryRegistry.GetFactory("Cloud").CreateInstance();
+            DocLogIn login = server.LogIn();
+            server.SignIn(login, server.SignInUrl);
+            string target;
+            using (var dialog = new SelectCollaborationProjectDialog(login, true))
+            {
+                dialog.Show();
+                Application.DoEvents();
+                GridControl grid = All(dialog).OfType<GridControl>().Single();
+                Assert.Equal(new[] { "Target" }, ((System.Collections.IEnumerable)grid.DataSource).Cast<object>().Select(o => o.ToString()));
+                ((GridView)grid.MainView).SelectRow(0);
+                All(dialog).OfType<SimpleButton>().Single().PerformClick();
+                DocProject chosen = Assert.Single(dialog.SelectedDocProjects);
+                server = PnPDocumentServerFactoryRegistry.GetFactory("Cloud").CreateInstance(chosen.GetProjectProperty("Id"));
+                login = server.LogIn();
+                server.SignIn(login, string.Empty);
+                server.Region = dialog.SelectedA360Projects[0].Region;
+                target = CollaborationUtils.DownloadProject(chosen, server, login, 0, 1);
+            }
+            Assert.Equal(Path.Combine(_workingFolder, "Target", "Project.xml"), target);
+
+            SynchroniseAndCheckIn(target, store);
+        }
+
+        [Fact]
+        public void AVaultTargetIsChosenInTheVaultPickerDownloadedThenCheckedOutSynchronisedAndCheckedIn()
+        {
+            string store = PutTargetOnServer(Path.Combine("Vault", "Projects", "Target"));
+
+            // The add-Vault-project menu's dialog lists the Vault's projects and downloads the chosen one.
+            string target;
+            using (OpenVaultProjectDialog dialog = VaultProjectPicker.CreateDialog())
+            {
+                dialog.Show();
+                Application.DoEvents();
+                ListView projects = All(dialog).OfType<ListView>().Single();
+                Assert.Equal("$/Projects", Assert.Single(projects.Items.Cast<ListViewItem>()).SubItems[3].Text);
+                projects.Items[0].Selected = true;
+                All(dialog).OfType<Button>().Single(b => b.Name == "OkButton").PerformClick();
+                target = dialog.ResultingProjectFilePath;
+            }
+            Assert.Equal(Path.Combine(_workingFolder, "Target", "Project.xml"), target);
+
+            SynchroniseAndCheckIn(target, store);
         }
 
         /// <summary>

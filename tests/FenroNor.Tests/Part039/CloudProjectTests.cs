@@ -3,13 +3,17 @@ using System.Data;
 using System.Diagnostics;
 using System.IO;
 using System.Linq;
+using System.Reflection;
+using System.Xml.Linq;
 using Autodesk.AutoCAD.DatabaseServices;
 using Autodesk.ProcessPower.DataObjects;
+using FenroNor.ElriTor.Enums;
 using FenroNor.PlantProjectConfig;
 using FenroNor.PlantProjectConfig.Configs.PlantReporterConfig;
 using FenroNor.PlantProjectConfig.Configs.PlantReporterConfig.Enums;
 using FenroNor.PlantProjectConfig.Configs.PlantReporterConfig.Query;
 using FenroNor.PlantReporter;
+using FenroNor.PlantReporterCommon.Revisions;
 using FenroNor.PlantToolsCommon;
 using FenroNor.PlantToolsCommon.Cloud;
 using Microsoft.Win32;
@@ -20,21 +24,23 @@ namespace FenroNor.Tests.Part039
     /// <summary>
     /// The report program, behind its licence check, on a cloud project put on the host stand-in's
     /// local document service: opened as the main window opens a collaboration project (through the
-    /// cloud console), its queries give the project's rows.
+    /// cloud console), its queries give the project's rows and its revisions database goes to the
+    /// server and comes from it.
     /// </summary>
     [Collection("PlantApplication")]
     public class CloudProjectTests
     {
-        [Fact]
-        public void ACloudProjectOpensThroughTheConsoleAndItsQueryGivesRows()
+        /// <summary>A project of a P&amp;ID and a Misc part put on the local server as the host stand-in's README says: its files in a store folder, the link in the project.</summary>
+        private static string CreateCloudProject(out string store)
         {
             string folder = TestPaths.NewTempDir("plant039cloud_");
             Directory.CreateDirectory(Path.Combine(folder, "PID DWG"));
             File.WriteAllText(Path.Combine(folder, "Project.xml"),
                 "<Project Name=\"Demo\" Version=\"24.3\" AcadVersion=\"2024\" Standard=\"eISO_Standard\" Unit=\"mm\">" +
                 "<ProjectPart Name=\"PnId\" Folder=\"PID DWG\" Database=\"ProcessPower.dcf\" />" +
+                "<ProjectPart Name=\"Misc\" Folder=\"Related Files\" Database=\"Misc.dcf\" />" +
                 "<ProjectName>Demo</ProjectName>" +
-                "<ProjectParts><ProjectPart name=\"PnId\" relativeFileName=\"PnIdPart.xml\" /></ProjectParts>" +
+                "<ProjectParts><ProjectPart name=\"PnId\" relativeFileName=\"PnIdPart.xml\" /><ProjectPart name=\"Misc\" relativeFileName=\"MiscPart.xml\" /></ProjectParts>" +
                 "</Project>");
             var db = new PnPDatabase();
             PnPTable root = db.Tables[PnPDatabase.PnPBase];
@@ -46,14 +52,21 @@ namespace FenroNor.Tests.Part039
             QueryTests.AddRow(links, "RowId", QueryTests.AddRow(equipment, "Tag", "P-102"), "DwgId", drawing);
             db.SaveAs(Path.Combine(folder, "ProcessPower.dcf"));
 
-            // Put on the local server as the host stand-in's README says: the files in a store folder, the link in the project.
-            string store = Path.Combine(TestPaths.NewTempDir("plant039store_"), "Cloud", "Hub", "Plant", "Demo");
+            store = Path.Combine(TestPaths.NewTempDir("plant039store_"), "Cloud", "Hub", "Plant", "Demo");
             Directory.CreateDirectory(store);
             File.Copy(Path.Combine(folder, "Project.xml"), Path.Combine(store, "Project.xml"));
             File.Copy(Path.Combine(folder, "ProcessPower.dcf"), Path.Combine(store, "ProcessPower.dcf"));
             File.WriteAllText(Path.Combine(folder, "DocumentServer.slnk"), $"<DocumentServerLink><CloudDocumentService Name=\"Cloud\" Folder=\"{store}\" /></DocumentServerLink>");
-            string projectFile = Path.Combine(folder, "Project.xml");
+            return folder;
+        }
 
+        /// <summary>
+        /// Opens the cloud project as MainForm.LoadProjects opens a collaboration project (the
+        /// console, the manager's SetCurrentProjects, the revisions database), runs the job on it and closes it.
+        /// </summary>
+        private static void InOpenedProject(string folder, System.Action job)
+        {
+            string projectFile = Path.Combine(folder, "Project.xml");
             // The console is the installed host's program, found through its product key: registered, put back after.
             object acadLocation;
             using (RegistryKey key = Registry.LocalMachine.CreateSubKey(HostApplicationServices.Current.MachineRegistryProductRootKey))
@@ -64,7 +77,7 @@ namespace FenroNor.Tests.Part039
             int pid = Process.GetCurrentProcess().Id;
             try
             {
-                // The settings as StartApplication loads them before its licence check, then as MainForm.OpenProject does for a collaboration project.
+                // The settings as StartApplication loads them before its licence check, then as MainForm.LoadProjects does for a collaboration project.
                 Manager.Instance.LoadSettings();
                 Assert.True(CloudCliConsole.IsCloudSupportingAutoCADInstalled());
                 Assert.True(Utils.IsCollaborationProject(folder));
@@ -77,13 +90,21 @@ namespace FenroNor.Tests.Part039
                 SettingsManager.Instance.MigrateToZip(folder);
                 Assert.True(Manager.Instance.SetCurrentProjects(new List<string> { projectFile }));
 
-                var query = new QueryDefinition { QueryType = QueryType.PIDClasses };
-                var item = new QueryDefinitionItem("Equipment");
-                item.AddColumnInfo("Tag", null, SortOrderType.Ascending, 0);
-                query.Items.Add(item);
-                List<string> errors = null;
-                DataTable table = ReportDataGenerator.GetQueryData(Manager.Instance.CurrentProjectManagers, query, true, ref errors, null, new ReportConfiguration());
-                Assert.Equal(new[] { "P-101", "P-102" }, QueryTests.Tags(table));
+                // The revisions database: the server's fetched, else made and added to the server.
+                ICollaborationUtils utils = SettingsManager.Instance.CollaborationUtils = new CollaborationUtilsCli(folder, true);
+                SettingsManager.Instance.MiscUtils = Manager.Instance.CurrentProjectManagers[0].MiscUtils;
+                string revisionsDb = Path.Combine(Manager.Instance.GetRevisionsDatabaseFolderForAutocad(), "ACProject.db");
+                StuckCheckOutRecovery.ReleaseOwnStuckCheckOut(utils, revisionsDb);
+                utils.Download(revisionsDb, true);
+                if (!File.Exists(revisionsDb))
+                    new RevisionsHandler(Manager.Instance.GetRevisionsDatabaseFolderForAutocad(), Manager.Instance.GetRevisionsSettingsFolderForAutocad(), folder, null, null).Dispose();
+                if (!utils.ExistsInMisc(revisionsDb))
+                {
+                    utils.CreateProjectFile(revisionsDb);
+                    utils.AddFileToServer(revisionsDb);
+                }
+                CloudCliConsole.Close(pid);
+                job();
             }
             finally
             {
@@ -98,6 +119,61 @@ namespace FenroNor.Tests.Part039
                     else
                         key.SetValue("AcadLocation", acadLocation);
                 }
+            }
+        }
+
+        [Fact]
+        public void ACloudProjectOpensThroughTheConsoleAndItsQueryGivesRows()
+        {
+            InOpenedProject(CreateCloudProject(out _), () =>
+            {
+                var query = new QueryDefinition { QueryType = QueryType.PIDClasses };
+                var item = new QueryDefinitionItem("Equipment");
+                item.AddColumnInfo("Tag", null, SortOrderType.Ascending, 0);
+                query.Items.Add(item);
+                List<string> errors = null;
+                DataTable table = ReportDataGenerator.GetQueryData(Manager.Instance.CurrentProjectManagers, query, true, ref errors, null, new ReportConfiguration());
+                Assert.Equal(new[] { "P-101", "P-102" }, QueryTests.Tags(table));
+            });
+        }
+
+        [Fact]
+        public void ARevisionOfACloudProjectIsCheckedInWithItsRevisionsDatabaseWhichAnotherWorkingCopyFetches()
+        {
+            string folder = CreateCloudProject(out string store);
+            string other = TestPaths.NewTempDir("plant039other_");
+            foreach (string file in new[] { "Project.xml", "ProcessPower.dcf", "DocumentServer.slnk" })
+                File.Copy(Path.Combine(folder, file), Path.Combine(other, file));
+            PropertyInfo report = typeof(Manager).GetProperty(nameof(Manager.CurrentReportConfiguration), BindingFlags.Instance | BindingFlags.NonPublic);
+            MethodInfo handle = typeof(Manager).GetMethod("HandleVersionRevisionArguments", BindingFlags.Instance | BindingFlags.NonPublic);
+            object result = null;
+            InOpenedProject(folder, () =>
+            {
+                SettingsManager.Instance.PRSharedSettings.RevisionDefinitionEnabled = true;
+                report.SetValue(Manager.Instance, ReporterJobTests.TagReport("Tag"));
+                try
+                {
+                    result = handle.Invoke(Manager.Instance, new object[] { new Manager.CommandLineArguments(new[] { "/PROJECT", Path.Combine(folder, "Project.xml"), "/CONFIG", "Pumps", "/REVISION", "B", "/QUIET" }), null });
+                }
+                finally
+                {
+                    report.SetValue(Manager.Instance, null);
+                }
+            });
+            Assert.Equal(AppReturnCode.Success, result);
+            XElement item = XDocument.Load(Path.Combine(store, "DocumentStore.xml")).Root.Elements("Item").Single(i => (string)i.Attribute("Path") == "ACPlantTools/ACProject.db");
+            Assert.Equal(new[] { "2", "" }, new[] { (string)item.Attribute("Version"), (string)item.Attribute("CheckedOutBy") });
+
+            InOpenedProject(other, () => { });
+            var revisions = new RevisionsHandler(Path.Combine(other, "ACPlantTools"), null, other, null, null);
+            try
+            {
+                revisions.LoadRevisionsDatabase();
+                Assert.Equal(new[] { "Revision B" }, revisions.GetRevisionsByGuid("Pumps", null).Select(r => r.RevisionType + " " + r.Number));
+            }
+            finally
+            {
+                revisions.Dispose();
             }
         }
     }

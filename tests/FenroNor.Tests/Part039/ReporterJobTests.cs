@@ -110,7 +110,7 @@ namespace FenroNor.Tests.Part039
         }
 
         /// <summary>A report of one field a row: the query's tag column.</summary>
-        private static ReportConfiguration TagReport(string tagColumn)
+        internal static ReportConfiguration TagReport(string tagColumn)
         {
             var layout = new XtraReport();
             var detail = new DetailBand();

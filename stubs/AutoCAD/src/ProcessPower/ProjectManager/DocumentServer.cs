@@ -44,7 +44,8 @@ namespace Autodesk.ProcessPower.ProjectManager
         {
             _name = name;
             _storeFolder = storeFolder;
-            _cds = IsVault || string.IsNullOrEmpty(storeFolder) ? null : new CloudDocumentService(storeFolder, ProjectIdOf(Path.GetFullPath(storeFolder)) ?? Path.GetFullPath(storeFolder));
+            ProjectId = string.IsNullOrEmpty(storeFolder) ? string.Empty : ProjectIdOf(Path.GetFullPath(storeFolder)) ?? Path.GetFullPath(storeFolder);
+            _cds = IsVault || string.IsNullOrEmpty(storeFolder) ? null : new CloudDocumentService(storeFolder, ProjectId);
         }
 
         public string Name => _name;
@@ -618,7 +619,7 @@ namespace Autodesk.ProcessPower.ProjectManager
         /// <summary>Raised for each file moved to or from the server.</summary>
         public event System.EventHandler<FileTransferEventArgs> FileTransferHandler;
 
-        /// <summary>The server's id of the project; empty until one is set.</summary>
+        /// <summary>The server's id of the project, as its DocProject gives it (for Vault its store folder); empty for a server of no project.</summary>
         public string ProjectId { get; set; } = string.Empty;
 
         /// <summary>The name of the client session of the next operations.</summary>
