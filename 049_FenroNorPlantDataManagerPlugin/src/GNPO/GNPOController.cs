@@ -139,9 +139,12 @@ namespace FenroNor.PlantDataManagerPlugin.GNPO
          }
          set
          {
-            // This throws if the active part is not Drawings, because ActiveProjectPartModel is
-            // then null.
-            this.ActiveProjectPartModel.ActiveDataView = value;
+            // Without a model (the project closed or the palette hid) there is none to set.
+            GNPOProjectPartModel model = this.ActiveProjectPartModel;
+            if (model != null)
+            {
+               model.ActiveDataView = value;
+            }
          }
       }
 

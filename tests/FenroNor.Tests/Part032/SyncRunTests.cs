@@ -227,6 +227,27 @@ namespace FenroNor.Tests.Part032
             Assert.False(classes.Tables.Contains("BallValve"));
         }
 
+        [Fact]
+        public void SynchronizeRemovesAFolderThatTheSourceLacksAndKeepsItsDrawing()
+        {
+            string source = CreateProject("Source", new string[0], new string[0]);
+            string target = CreateProject("Target", new string[0], new string[0]);
+            Directory.CreateDirectory(Path.Combine(Path.GetDirectoryName(target), "PID DWG", "Old"));
+            File.WriteAllText(Path.Combine(Path.GetDirectoryName(target), "PID DWG", "Old", "D-1.dwg"), string.Empty);
+            var config = SyncConfiguration.CreateNewSyncConfig(TestPaths.NewTempDir("pscf032_"));
+            config.VirtualFolders.RemoveItemsNotInSource = true;
+            config.ToXmlFile();
+            SyncManager manager = CreateSyncManager(config.FullFileName, source, target);
+            manager.Presync();
+
+            ProjectSyncResult result = Assert.Single(Synchronize(manager));
+
+            Assert.Equal(SyncResultType.Success, result.ResultType);
+            // The folder's row is gone; the drawing, moved to the top of the part first, keeps its row.
+            PnPTable drawings = PnPDatabase.Open(Path.Combine(Path.GetDirectoryName(target), "ProcessPower.dcf")).Tables["PnPDrawings"];
+            Assert.Equal(new[] { "D-1.dwg" }, drawings.Select().Select(r => Convert.ToString(r["Dwg Name"])).ToArray());
+        }
+
         /// <summary>Adds a selection list (a regular pick list) with its values ("Value=Description") to the P&amp;ID part of the project.</summary>
         internal static void AddSelectionList(string projectFile, string name, params string[] values)
         {

@@ -138,7 +138,10 @@ namespace FenroNor.Tests.Part049
             Assert.Equal(0, npos);
         }
 
-        /// <summary>A fresh project (no data files: the host makes the parts' databases) opens the page's view with no error.</summary>
+        /// <summary>
+        /// A fresh project (no data files: the host makes the parts' databases) opens the page's view with no error; the page's
+        /// drawings tree, whose checks pick the drawings it shows the objects of, lists the P&amp;ID part's drawings, one in a folder under the folder.
+        /// </summary>
         [Fact]
         public void PageOpensOnAProjectWhoseDataFilesTheHostMade()
         {
@@ -146,6 +149,10 @@ namespace FenroNor.Tests.Part049
             File.WriteAllText(Path.Combine(folder, "Project.xml"), "<PlantProject Name=\"New\" Version=\"24.3\" Unit=\"mm\">" +
                 "<ProjectPart Name=\"PnId\" Folder=\"PID DWG\" Database=\"ProcessPower.dcf\" /><ProjectPart Name=\"Piping\" Folder=\"Plant 3D Models\" Database=\"Piping.dcf\" />" +
                 "<ProjectPart Name=\"Misc\" Folder=\"Related Files\" /></PlantProject>");
+            Directory.CreateDirectory(Path.Combine(folder, "PID DWG", "Area 1"));
+            File.WriteAllText(Path.Combine(folder, "PID DWG", "D-1.dwg"), "");
+            File.WriteAllText(Path.Combine(folder, "PID DWG", "Area 1", "D-2.dwg"), "");
+            string[] listed = null;
             PdmTestProject.RunInHostShowingNoWindow(() =>
             {
                 PlantApplication.OpenProject(Path.Combine(folder, "Project.xml"));
@@ -154,7 +161,28 @@ namespace FenroNor.Tests.Part049
                 Form palette = Application.OpenForms.Cast<Form>().Single(f => f.Text == "PlantDataManager");
                 TabControl pages = WinFormsThread.Find<TabControl>(palette).Single();
                 pages.SelectedTab = pages.TabPages.Cast<TabPage>().Single(p => p.Text == Manager.Instance.GNPO);
+                System.Collections.Generic.IEnumerable<string> Paths(DevExpress.XtraTreeList.Nodes.TreeListNode node, string path) =>
+                    node.Nodes.SelectMany(n => Paths(n, path + "/" + n.GetDisplayText(0)).Prepend(path + "/" + n.GetDisplayText(0)));
+                listed = WinFormsThread.Find<DevExpress.XtraTreeList.TreeList>(palette).Single(t => t.Name == "_treeListDrawings").Nodes.SelectMany(root => Paths(root, "")).ToArray();
                 palette.Hide();
+            });
+
+            Assert.Equal(new[] { "/Area 1", "/Area 1/D-2", "/D-1" }, listed);
+        }
+
+        /// <summary>The project closes with the page shown: the page lets its views go with no error (#01053).</summary>
+        [Fact]
+        public void ProjectClosesWithThePageShown()
+        {
+            string folder = PdmTestProject.Create(out _);
+            PdmTestProject.RunInHostShowingNoWindow(() =>
+            {
+                PlantApplication.OpenProject(Path.Combine(folder, "Project.xml"));
+                new PlantDataManagerExtApp().Initialize();
+                new PelberaPlantDataManagerCommands().ImportData();
+                TabControl pages = WinFormsThread.Find<TabControl>(Application.OpenForms.Cast<Form>().Single(f => f.Text == "PlantDataManager")).Single();
+                pages.SelectedTab = pages.TabPages.Cast<TabPage>().Single(p => p.Text == Manager.Instance.GNPO);
+                PlantApplication.CloseProject();
             });
         }
 

@@ -6,13 +6,19 @@ namespace Autodesk.ProcessPower.ProjectManager
     {
         Unknown = 0,
         Folder,
-        PROJECT_FOLDER,
-        PnPProjectFolder,
         File,
         Drawing,
         ISOMETRICDRAWING,
         Entity,
-        PSM_FILE,
         Miscellaneous,
+
+        /// <summary>A folder, as 032 names its kind.</summary>
+        PnPProjectFolder = Folder,
+
+        /// <summary>A folder, as 049's not placed objects page names its kind.</summary>
+        PROJECT_FOLDER = Folder,
+
+        /// <summary>A drawing, as 049's not placed objects page names its kind.</summary>
+        PSM_FILE = Drawing,
     }
 }

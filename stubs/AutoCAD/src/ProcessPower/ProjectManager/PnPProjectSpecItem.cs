@@ -4,9 +4,5 @@ namespace Autodesk.ProcessPower.ProjectManager
     /// <summary>A piping spec file of a project part.</summary>
     public class PnPProjectSpecItem : PnPProjectFile
     {
-        public PnPProjectSpecItem()
-        {
-            ItemType = PnPProjectItemType.PSM_FILE;
-        }
     }
 }

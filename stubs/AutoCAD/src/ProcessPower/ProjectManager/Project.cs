@@ -445,7 +445,7 @@ namespace Autodesk.ProcessPower.ProjectManager
                 case null: return Items.All.ToList();
                 case "DWG": return Items.All.Where(i => i is PnPProjectDrawing).ToList();
                 case "FOLDER": return Items.All.Where(i => i is PnPProjectFolder).ToList();
-                case "SPEC": return Items.All.Where(i => i.ItemType == PnPProjectItemType.PSM_FILE).ToList();
+                case "SPEC": return Items.All.Where(i => i is PnPProjectSpecItem).ToList();
                 default: return Items.All.Where(i => i is PnPProjectFile).ToList();
             }
         }
@@ -622,8 +622,18 @@ namespace Autodesk.ProcessPower.ProjectManager
 
         public string GetTagRegistryName(string tableName, string columnName) => tableName + "." + columnName;
 
-        /// <summary>Moves a project file within the project tree; the stand-in keeps its tree in place.</summary>
-        public bool MoveProjectFile(int id, int targetFolderId, string targetFolderGuid, bool keepLocal, bool updateTree) => GetProjectItem(id) != null;
+        /// <summary>Moves a project file within the project tree, into the folder of the id or global id (neither: the top of the part); its file stays where it is.</summary>
+        public bool MoveProjectFile(int id, int targetFolderId, string targetFolderGuid, bool keepLocal, bool updateTree)
+        {
+            PnPProjectFolder folder = targetFolderId > 0 ? GetFolder(targetFolderId) : string.IsNullOrEmpty(targetFolderGuid) ? null : GetFolder(targetFolderGuid);
+            if (!(GetProjectItem(id) is PnPProjectFile file) || (folder == null && (targetFolderId > 0 || !string.IsNullOrEmpty(targetFolderGuid))))
+            {
+                return false;
+            }
+
+            Items.Move(file, folder);
+            return true;
+        }
 
         /// <summary>Variables of the project part (name, value) that the host keeps, e.g. USEWELDGAPS.</summary>
         public Dictionary<string, string> ProjectVariables { get; } = new Dictionary<string, string>(StringComparer.OrdinalIgnoreCase);

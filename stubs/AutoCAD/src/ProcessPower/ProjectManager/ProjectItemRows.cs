@@ -69,7 +69,7 @@ namespace Autodesk.ProcessPower.ProjectManager
                 table.Rows.Add(row);
             }
             var file = item as PnPProjectFile;
-            Fill(row, "PnPType", item is PnPProjectFolder ? "FOLDER" : item is PnPProjectDrawing ? "DWG" : item.ItemType == PnPProjectItemType.PSM_FILE ? "SPEC" : "MISC");
+            Fill(row, "PnPType", item is PnPProjectFolder ? "FOLDER" : item is PnPProjectDrawing ? "DWG" : item is PnPProjectSpecItem ? "SPEC" : "MISC");
             Fill(row, "Dwg Name", file != null ? Path.GetFileName(file.AbsoluteFileName) : item.Name);
             Fill(row, "PnPRelativePath", file?.RelativeFileName ?? (item as PnPProjectFolder)?.RelativeFolderPath);
             Fill(row, "PnPParentGuid", item.ParentFolder?.Guid);

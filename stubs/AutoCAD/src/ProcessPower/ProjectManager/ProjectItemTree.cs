@@ -75,6 +75,14 @@ namespace Autodesk.ProcessPower.ProjectManager
             return item;
         }
 
+        /// <summary>Puts the item under another folder (or at the top).</summary>
+        public void Move(PnPProjectItem item, PnPProjectFolder parent)
+        {
+            (item.ParentFolder == null ? _roots : item.ParentFolder.Children).Remove(item);
+            item.ParentFolder = parent;
+            (parent == null ? _roots : parent.Children).Add(item);
+        }
+
         public bool Remove(PnPProjectItem item)
         {
             if (item == null)
