@@ -70,7 +70,7 @@ namespace DevExpress.XtraGrid
         public new object DataSource
         {
             get => _dataSource;
-            set { _dataSource = value; foreach (var v in ViewCollection.OfType<ColumnView>()) v.OnDataSourceChanged(); }
+            set { _dataSource = value; foreach (var v in ViewCollection.OfType<ColumnView>()) v.OnDataSourceChanged(); OnDataSourceChanged(EventArgs.Empty); }
         }
         public new string DataMember { get => _dataMember; set { _dataMember = value ?? ""; DataSource = _dataSource; } }
 

@@ -53,6 +53,7 @@ namespace DevExpress.XtraTreeList
             NodesIterator = new TreeListNodesIterator(this);
             LookAndFeel = new UserLookAndFeel(this);
             RepositoryItems = new RepositoryItemCollection();
+            OptionsView.TreeList = this;
             HideSelection = false;
             FullRowSelect = true;
         }

@@ -13,7 +13,10 @@ namespace DevExpress.XtraTreeList
     /// <summary>Option settings the view reads.</summary>
     public class TreeListOptionsView
     {
-        public bool ShowCheckBoxes { get; set; }
+        private bool _showCheckBoxes;
+        /// <summary>The tree whose check boxes follow <see cref="ShowCheckBoxes"/> when it changes.</summary>
+        internal TreeList TreeList { get; set; }
+        public bool ShowCheckBoxes { get => _showCheckBoxes; set { _showCheckBoxes = value; if (TreeList != null) TreeList.CheckBoxes = value; } }
         public bool ShowColumns { get; set; } = true;
         public bool ShowIndicator { get; set; } = true;
         public bool ShowHorzLines { get; set; } = true;

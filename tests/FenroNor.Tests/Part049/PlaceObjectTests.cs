@@ -170,6 +170,48 @@ namespace FenroNor.Tests.Part049
             Assert.Equal(new[] { "/Area 1", "/Area 1/D-2", "/D-1" }, listed);
         }
 
+        /// <summary>
+        /// On the page's drawing view the user checks drawing D-1 in the drawings tree (the space key on its node) and picks the class
+        /// of hand valves: the page lists D-1's not placed HV-2 (added in D-1 as the data manager adds it), not HV-1, which is in no drawing;
+        /// unchecked again, D-1 leaves the page listing nothing.
+        /// </summary>
+        [Fact]
+        public void CheckedDrawingShowsItsNotPlacedObjects()
+        {
+            string folder = PdmTestProject.Create(out _);
+            object[] listed = null, afterUncheck = null;
+            PdmTestProject.RunInHostShowingNoWindow(() =>
+            {
+                PlantApplication.OpenProject(Path.Combine(folder, "Project.xml"));
+                PnPDatabase pid = PlantApplication.ProjectPart("PnId").DataLinksManager.GetPnPDatabase();
+                PdmTestProject.AddTable(pid, "HandValves", pid.Tables[PnPDatabase.PnPBase], "Tag", typeof(string));
+                new PlantDataManagerExtApp().Initialize();
+                new PelberaPlantDataManagerCommands().ImportData();
+                Form palette = Application.OpenForms.Cast<Form>().Single(f => f.Text == "PlantDataManager");
+                TabControl pages = WinFormsThread.Find<TabControl>(palette).Single();
+                pages.SelectedTab = pages.TabPages.Cast<TabPage>().Single(p => p.Text == Manager.Instance.GNPO);
+                var acp = (ACPDatabase)((GNPOController)Manager.Instance.GetControllerFromName(Manager.Instance.GNPO)).ActiveProjectPartModel.Database.ACPDatabase;
+                acp.SetObjectProperty(acp.AddNPO(ClassOf(acp, "HandValves"), null, null, PdmTestProject.DrawingGuid, true, PlantToolsCommon.User.CurrentUser), "Tag", "HV-2");
+
+                var views = WinFormsThread.Find<DevExpress.XtraEditors.ComboBoxEdit>(palette).Single(c => c.Name == "comboBoxEditViews");
+                views.SelectedItem = views.Properties.Items.OfType<DrawingViewHandler>().Single();
+                var drawings = WinFormsThread.Find<DevExpress.XtraTreeList.TreeList>(palette).Single(t => t.Name == "_treeListDrawings");
+                drawings.FocusedNode = drawings.FindNode(n => n.GetDisplayText(0) == "D-1");
+                void PressSpace() => typeof(TreeView).GetMethod("OnKeyDown", System.Reflection.BindingFlags.Instance | System.Reflection.BindingFlags.NonPublic).Invoke(drawings, new object[] { new KeyEventArgs(Keys.Space) });
+                PressSpace();
+                var classes = WinFormsThread.Find<DevExpress.XtraTreeList.TreeList>(palette).Single(t => t.Name == "treeListViews");
+                classes.FocusedNode = classes.FindNode(n => n.GetDisplayText(0) == "HandValves");
+                var records = (DevExpress.XtraGrid.Views.Grid.GridView)WinFormsThread.Find<DevExpress.XtraGrid.GridControl>(palette).Single(g => g.Name == "gridControlRecords").MainView;
+                listed = Enumerable.Range(0, records.RowCount).Select(i => records.GetRowCellValue(i, "HandValves_Tag")).ToArray();
+                PressSpace();
+                afterUncheck = Enumerable.Range(0, records.RowCount).Select(i => records.GetRowCellValue(i, "HandValves_Tag")).ToArray();
+                palette.Hide();
+            });
+
+            Assert.Equal(new object[] { "HV-2" }, listed);
+            Assert.Empty(afterUncheck);
+        }
+
         /// <summary>The project closes with the page shown: the page lets its views go with no error (#01053).</summary>
         [Fact]
         public void ProjectClosesWithThePageShown()

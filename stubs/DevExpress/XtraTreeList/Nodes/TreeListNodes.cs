@@ -31,7 +31,8 @@ namespace DevExpress.XtraTreeList.Nodes
         public void Insert(int index, TreeListNode node) { node.OwnerTreeList = TreeList; Inner.Insert(index, node); node.UpdateText(); TreeList?.OnNodeAdded(node); }
         public void Remove(TreeListNode node) { TreeList?.Selection.Remove(node); Inner.Remove(node); }
         public void RemoveAt(int index) => Remove(this[index]);
-        public void Clear() { TreeList?.Selection.Clear(); Inner.Clear(); }
+        /// <summary>Removes the nodes; a focused node among them (or below them) leaves the focus.</summary>
+        public void Clear() { TreeList?.Selection.Clear(); Inner.Clear(); if (TreeList?.FocusedNode?.TreeView == null) TreeList?.SetFocusedNode(null); }
         public int IndexOf(TreeListNode node) => Inner.IndexOf(node);
         public bool Contains(TreeListNode node) => Inner.Contains(node);
         public TreeListNode[] ToArray() => Inner.Cast<TreeListNode>().ToArray();
