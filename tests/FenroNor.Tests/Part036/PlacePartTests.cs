@@ -173,12 +173,12 @@ namespace FenroNor.Tests.Part036
         }
 
         /// <summary>
-        /// The spec-driven configuration of the P&amp;ID hand valves: its catalog is the spec's, the
+        /// The spec-driven configuration of the P&amp;ID hand valves (and <paramref name="moreClasses"/>): its catalog is the spec's, the
         /// spec is read from the valve's Spec, the part found by its Size, its part family and size
         /// record are the keys of the assigned part, and the placed part gets the valve's Tag and
         /// Description and its PnPID in PIDPnPID; a pipe routed for a line gets the line's Tag.
         /// </summary>
-        private static void AddValveConfiguration(string folder)
+        private static void AddValveConfiguration(string folder, params string[] moreClasses)
         {
             SettingsManager.Instance.OpenZipFile();
             try
@@ -187,7 +187,7 @@ namespace FenroNor.Tests.Part036
                 config.Name = "Hand valves";
                 config.DataSourceSettings.DataSourceType = FenroNor.ElriTor.ExternalData.DataSourceType.SQLite;
                 config.DataSourceSettings.DataSourceFileNameInternal = Path.Combine(folder, "Spec Sheets", "CS300.pspc");
-                config.ClassSelectedSettings.ClassNames = new List<string> { "HandValves" };
+                config.ClassSelectedSettings.ClassNames = new[] { "HandValves" }.Concat(moreClasses).ToList();
                 config.ExternalTableSettings.ExternalTableName = "EngineeringItems";
                 config.LinkedFieldsSettings.SpecColumn = "Spec";
                 config.LinkedFieldsSettings.ClassSpecColumns = new List<LinkedColumnInfo> { new LinkedColumnInfo { ClassColumn = "Size", ExternalColumn = "NominalDiameter" } };
@@ -338,6 +338,42 @@ namespace FenroNor.Tests.Part036
             Assert.Equal("Isolation valve", placed["Description"]);
             Assert.Equal(pidPnPId, placed["PIDPnPID"]);
             Assert.Equal(SizeRecord, placed["SizeRecordId"]);
+        }
+
+        /// <summary>
+        /// A cloud project whose configuration selects a second valve class, added after the
+        /// configuration was made and without its columns: opening a working copy loads the
+        /// configuration and, after the checking pass and the project's check-out, gives that
+        /// class the columns as the class that defines them has them (the spec column's display
+        /// name), as in a local project.
+        /// </summary>
+        [Fact]
+        public void OpeningACloudWorkingCopyGivesASelectedClassTheColumnsOfTheClassThatDefinesThem()
+        {
+            string store = PsdTestProject.Create();
+            AddSpecAndValve(store);
+            PsdTestProject.AddMiscPart(store);
+            WinFormsThread.Run(() =>
+            {
+                PsdTestProject.Open(store, () => AddValveConfiguration(store, "CheckValves"));
+                PsdTestProject.Close();
+            }, top => top.Close(), 20000);
+            var pid = PnPDatabase.Open(Path.Combine(store, "ProcessPower.dcf"));
+            pid.Tables["HandValves"].SetColumnAttribute("Spec", PnPDatabase.DisplayNameAttribute, "Line spec");
+            AddTable(pid, "CheckValves", "InLineAssets");
+            pid.Save();
+            pid.Dispose();
+            string folder = PsdTestProject.CloudWorkingCopy(store);
+            WinFormsThread.Run(() =>
+            {
+                PsdTestProject.Open(folder, () => { });
+                PsdTestProject.Close();
+            }, top => top.Close(), 20000);
+
+            pid = PnPDatabase.Open(Path.Combine(folder, "ProcessPower.dcf"));
+            string displayName = pid.Tables["CheckValves"].GetColumnAttribute("Spec", PnPDatabase.DisplayNameAttribute);
+            pid.Dispose();
+            Assert.Equal("Line spec", displayName);
         }
 
         [Fact]

@@ -123,12 +123,7 @@ namespace FenroNor.Tests.Part036
         public void ADrawingOnlyOnTheServerIsDownloadedAndCheckedOutWhenOpenedForEditing()
         {
             string store = PsdTestProject.Create();
-            string folder = TestPaths.NewTempDir("plant036w_");
-            foreach (string file in Directory.GetFiles(store))
-            {
-                File.Copy(file, Path.Combine(folder, Path.GetFileName(file)));
-            }
-            File.WriteAllText(Path.Combine(folder, "DocumentServer.slnk"), $"<DocumentServerLink><CloudDocumentService Name=\"Cloud\" Folder=\"{store}\" /></DocumentServerLink>");
+            string folder = PsdTestProject.CloudWorkingCopy(store);
             bool opened = false;
             WinFormsThread.Run(() =>
             {

@@ -79,6 +79,26 @@ namespace FenroNor.Tests.Part036
             return folder;
         }
 
+        /// <summary>Adds the Misc part, which lists the project's zip of link configurations, so that they are kept for the next opening.</summary>
+        public static void AddMiscPart(string folder)
+        {
+            string projectFile = Path.Combine(folder, "Project.xml");
+            File.WriteAllText(projectFile, File.ReadAllText(projectFile).Replace("<ProjectName>", "<ProjectPart Name=\"Misc\" Folder=\"Related Files\" Database=\"Misc.dcf\" /><ProjectName>"));
+        }
+
+        /// <summary>A working copy of the project on the host stand-in's local document service, whose store is <paramref name="store"/>: only the files at the top are there, the others only on the server.</summary>
+        public static string CloudWorkingCopy(string store)
+        {
+            string folder = TestPaths.NewTempDir("plant036w_");
+            foreach (string file in Directory.GetFiles(store))
+            {
+                File.Copy(file, Path.Combine(folder, Path.GetFileName(file)));
+            }
+
+            File.WriteAllText(Path.Combine(folder, "DocumentServer.slnk"), $"<DocumentServerLink><CloudDocumentService Name=\"Cloud\" Folder=\"{store}\" /></DocumentServerLink>");
+            return folder;
+        }
+
         /// <summary>Saves a spec-driven link configuration (valves, no data source yet) and a non-spec-driven one (P&amp;ID equipment to 3D equipment, Tag and Description mapped) in the open project's zip and lists both.</summary>
         public static void AddLinkConfigurations()
         {

@@ -630,7 +630,7 @@ namespace FenroNor.PlantProjectConfig.Configs.SpecDrivenConfig.SpecDrivenLinkCon
                     {
                         isCheck_OK = Sync_ProjectClasses(
                             syncPropertiesWaitFormManager,
-                            ref allProperties, classPropertyDefinitions,
+                            ref allProperties, ref classPropertyDefinitions,
                             true);
                     }
 
@@ -642,7 +642,7 @@ namespace FenroNor.PlantProjectConfig.Configs.SpecDrivenConfig.SpecDrivenLinkCon
                         // Otherwise it can be interrupted, and the in-memory settings might be inconsistent.
                         Sync_ProjectClasses(
                             syncPropertiesWaitFormManager,
-                            ref allProperties, classPropertyDefinitions,
+                            ref allProperties, ref classPropertyDefinitions,
                             false);
 
                         CheckInProject(syncPropertiesWaitFormManager);
@@ -663,7 +663,7 @@ namespace FenroNor.PlantProjectConfig.Configs.SpecDrivenConfig.SpecDrivenLinkCon
         internal bool Sync_ProjectClasses(
             DevExpress.XtraSplashScreen.SplashScreenManager syncPropertiesWaitFormManager,
             ref Dictionary<string, string> allProperties,
-            Dictionary<string, FenroNor.ElriTor.IClassPropertyDefinition> classPropertyDefinitions,
+            ref Dictionary<string, FenroNor.ElriTor.IClassPropertyDefinition> classPropertyDefinitions,
             bool isChecking = false)
         {
             bool syncOk = false;
