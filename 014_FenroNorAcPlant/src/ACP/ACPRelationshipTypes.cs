@@ -4,14 +4,16 @@ using System.IO;
 using System.Linq;
 using System.Xml.Serialization;
 using Autodesk.ProcessPower.DataObjects;
+using FenroNor.AcPlant.Project;
 using FenroNor.ElriTor;
 using FenroNor.ElriTor.ACP;
+using FenroNor.PlantToolsCommon;
 
 namespace FenroNor.AcPlant.ACP
 {
     /// <summary>
     /// The owner/owned class pairs that a project part allows to relate (XML file
-    /// <see cref="CalcFileName"/>, or the ACPRelationshipTypes table of an ACP database).
+    /// <see cref="CalcFileName"/> in the project's PlantTools.zip, or the ACPRelationshipTypes table of an ACP database).
     /// </summary>
     [XmlRoot("ACPRelationshipTypes")]
     public class ACPRelationshipTypes : IACPRelationshipTypes
@@ -19,6 +21,8 @@ namespace FenroNor.AcPlant.ACP
         public const string TableName = "ACPRelationshipTypes";
 
         private List<ACPRelationshipType> _saved = new List<ACPRelationshipType>();
+
+        private static string _projectFolderPath;
 
         /// <summary>The shared instance that loads the relationship types of the parts.</summary>
         public static ACPRelationshipTypes Instance { get; } = new ACPRelationshipTypes();
@@ -41,16 +45,24 @@ namespace FenroNor.AcPlant.ACP
             AcceptChanges();
         }
 
-        /// <summary>The folder of the project whose relationship types file is read or saved (set around each use).</summary>
+        /// <summary>The folder of the project whose relationship types file is read or saved: the one set around a use, else the current project's.</summary>
         [XmlIgnore]
-        public static string ProjectFolderPath { get; set; }
+        public static string ProjectFolderPath
+        {
+            get => _projectFolderPath ?? PlantProject_.ProjectFolderPath;
+            set => _projectFolderPath = value;
+        }
 
         /// <summary>The P&amp;ID relationship types file of the project in <see cref="ProjectFolderPath"/>.</summary>
         [XmlIgnore]
-        public string ProjectPIidRelationshipTypesFileName => Path.Combine(ProjectFolderPath ?? string.Empty, "PnIdRelationshipTypes.xml");
+        public string ProjectPIidRelationshipTypesFileName => ProjectRelationshipTypesFileName(ProjectPartType.PnId);
 
-        /// <summary>The relationship types file of a part of the project in <see cref="ProjectFolderPath"/> (<c>&lt;part&gt;RelationshipTypes.xml</c>).</summary>
-        public string ProjectRelationshipTypesFileName(ProjectPartType partType) => Path.Combine(ProjectFolderPath ?? string.Empty, partType + "RelationshipTypes.xml");
+        /// <summary>
+        /// The relationship types file of a part of the project in <see cref="ProjectFolderPath"/>: ACPlantTools/PlantDataManager/<c>&lt;part&gt;RelationshipTypes.xml</c>,
+        /// named as the shipped templates for P&amp;ID (PID) and piping (P3D); kept in the project's PlantTools.zip.
+        /// </summary>
+        public string ProjectRelationshipTypesFileName(ProjectPartType partType) => Path.Combine(ProjectFolderPath ?? string.Empty, StringConstants.ACPlantToolsFolderName, StringConstants.PlantDataManagerFolderName,
+            (partType == ProjectPartType.PnId ? "PID" : partType == ProjectPartType.Piping ? "P3D" : partType.ToString()) + "RelationshipTypes.xml");
 
         /// <summary>The project's own relationship types file of the part, used as the template of a new ACP database when the project has one; else null.</summary>
         public string ProjectRelationshipTypesTemplateFile(ProjectPartType partType)
@@ -105,18 +117,16 @@ namespace FenroNor.AcPlant.ACP
 
         public bool HasChanges() => !Same(_saved, RelationshipTypes);
 
+        /// <summary>Writes the types into the PlantTools.zip of the project in <see cref="ProjectFolderPath"/>, as <see cref="CalcFileName"/> (by default the part's file).</summary>
         public bool Save(bool forceSave = false)
         {
+            CalcFileName = CalcFileName ?? (ProjectFolderPath == null ? null : ProjectRelationshipTypesFileName(PartType));
             if (CalcFileName == null || (!forceSave && !HasChanges()))
             {
                 return false;
             }
 
-            using (var stream = File.Create(CalcFileName))
-            {
-                new XmlSerializer(typeof(ACPRelationshipTypes)).Serialize(stream, this);
-            }
-
+            new PTZipFileManager(ProjectFolderPath).WriteXmlToZip(CalcFileName, this);
             return AcceptChanges();
         }
 
@@ -131,16 +141,13 @@ namespace FenroNor.AcPlant.ACP
             RelationshipTypes = _saved.Select(t => new ACPRelationshipType(t.Owner, t.Owned, t.ReadOnly)).ToList();
         }
 
-        /// <summary>Reads the file <see cref="CalcFileName"/> again (when there is one).</summary>
+        /// <summary>Reads the file <see cref="CalcFileName"/> again from the project's PlantTools.zip (when it is there).</summary>
         public void Refresh()
         {
-            if (CalcFileName != null && File.Exists(CalcFileName))
+            ACPRelationshipTypes saved = CalcFileName == null || ProjectFolderPath == null ? null : new PTZipFileManager(ProjectFolderPath).ReadXmlFromZip<ACPRelationshipTypes>(CalcFileName);
+            if (saved != null)
             {
-                using (var stream = File.OpenRead(CalcFileName))
-                {
-                    RelationshipTypes = ((ACPRelationshipTypes)new XmlSerializer(typeof(ACPRelationshipTypes)).Deserialize(stream)).RelationshipTypes;
-                }
-
+                RelationshipTypes = saved.RelationshipTypes;
                 AcceptChanges();
             }
         }

@@ -6,6 +6,8 @@ using System.Linq;
 using Autodesk.AutoCAD.DatabaseServices;
 using Autodesk.ProcessPower.DataObjects;
 using Autodesk.ProcessPower.ProjectManager;
+using FenroNor.AcPlant.ACP;
+using FenroNor.ElriTor;
 using FenroNor.PlantProjectConfig.Configs.PSSettings;
 using FenroNor.PlantSync;
 using FenroNor.PlantSyncCommon;
@@ -306,6 +308,46 @@ namespace FenroNor.Tests.Part032
             Assert.NotNull(results[0].Exception);
             Assert.Equal(SyncResultType.Success, results[1].ResultType);
             Assert.Equal(new[] { "Site/Area", "Site/Unit" }, ProjectProperties(target));
+        }
+
+        /// <summary>Saves the project's P&amp;ID relationship types (owner/owned pairs "Owner/Owned") as the data manager saves them.</summary>
+        private static void SaveRelationshipTypes(string projectFile, params string[] pairs)
+        {
+            ACPRelationshipTypes.ProjectFolderPath = Path.GetDirectoryName(projectFile);
+            try
+            {
+                var types = new ACPRelationshipTypes(ProjectPartType.PnId);
+                foreach (string[] p in pairs.Select(p => p.Split('/')))
+                    types.AddRelationshipType(p[0], p[1], false);
+                types.Save(true);
+            }
+            finally
+            {
+                ACPRelationshipTypes.ProjectFolderPath = null;
+            }
+        }
+
+        [Fact]
+        public void SynchronizeAddsTheSourcesRelationshipTypesToTargetsWithAndWithoutTheirFile()
+        {
+            string source = CreateProject("Source", new string[0], new string[0]);
+            string bare = CreateProject("Bare", new string[0], new string[0]);
+            string kept = CreateProject("Kept", new string[0], new string[0]);
+            SaveRelationshipTypes(source, "Tank/Nozzle");
+            SaveRelationshipTypes(kept, "Pump/Motor");
+            var config = SyncConfiguration.CreateNewSyncConfig(TestPaths.NewTempDir("pscf032_"));
+            config.PDMFile.AddRelationshipTypes = true;
+            config.ToXmlFile();
+            SyncManager manager = CreateSyncManager(config.FullFileName, source, bare, kept);
+            manager.Presync();
+            Assert.All(manager.GetPresyncResult(), r => Assert.Single(Changes(r, PlantToolsResources.PlantDataManagerSettings, (i, f) => f.Name)));
+
+            Assert.All(Synchronize(manager), r => Assert.Equal(SyncResultType.Success, r.ResultType));
+
+            // A second presync reads each target's file again: the source's type is there.
+            manager = CreateSyncManager(config.FullFileName, source, bare, kept);
+            manager.Presync();
+            Assert.All(manager.GetPresyncResult(), r => Assert.Empty(Changes(r, PlantToolsResources.PlantDataManagerSettings, (i, f) => f.Name)));
         }
     }
 }
