@@ -64,11 +64,22 @@ namespace FenroNor.AcPlant.ACP
         public string ProjectRelationshipTypesFileName(ProjectPartType partType) => Path.Combine(ProjectFolderPath ?? string.Empty, StringConstants.ACPlantToolsFolderName, StringConstants.PlantDataManagerFolderName,
             (partType == ProjectPartType.PnId ? "PID" : partType == ProjectPartType.Piping ? "P3D" : partType.ToString()) + "RelationshipTypes.xml");
 
-        /// <summary>The project's own relationship types file of the part, used as the template of a new ACP database when the project has one; else null.</summary>
+        /// <summary>
+        /// The project's own relationship types file of the part, used as the template of a new ACP database when the project has one; else null:
+        /// a temporary copy of the part's file in the project's PlantTools.zip, or the loose file of a project whose tools are not in a zip.
+        /// </summary>
         public string ProjectRelationshipTypesTemplateFile(ProjectPartType partType)
         {
             string file = ProjectFolderPath == null ? null : ProjectRelationshipTypesFileName(partType);
-            return file != null && File.Exists(file) ? file : null;
+            byte[] saved = file == null ? null : new PTZipFileManager(ProjectFolderPath).ReadFileBytesFromZip(file);
+            if (saved == null)
+            {
+                return file != null && File.Exists(file) ? file : null;
+            }
+
+            string copy = Path.GetTempFileName();
+            File.WriteAllBytes(copy, saved);
+            return copy;
         }
 
         /// <summary>The P&amp;ID relationship types template shipped beside the assemblies.</summary>

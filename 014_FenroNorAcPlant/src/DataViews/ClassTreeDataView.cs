@@ -78,6 +78,7 @@ namespace FenroNor.AcPlant.DataViews
                 }
             }
             RemoveFilteredOutRows(table);
+            table?.Rows.Cast<PelberaDataRow>().Where(r => !IsObjectClass(r.PlantObjectId.ClassName)).ToList().ForEach(table.Rows.Remove);
             return table;
         }
 
@@ -90,12 +91,15 @@ namespace FenroNor.AcPlant.DataViews
         }
 
         /// <summary>
-        /// The derived classes of a class whose rows are objects: the host's own tables (PnPDrawings, PnPDataLinks,
-        /// PnPProject …, named PnP…) are left out, as the assembly properties leave them out; the class query joins
-        /// each class with the drawings table.
+        /// Whether the rows of a class are objects: those of the host's own tables (PnPDrawings, PnPDataLinks,
+        /// PnPProject …, named PnP…) are not, as the assembly properties leave them out; the class query joins
+        /// each class with the drawings table, and a base class's query (PnPBase's) takes their rows too.
         /// </summary>
+        private static bool IsObjectClass(string className) => className?.StartsWith("PnP", System.StringComparison.Ordinal) != true;
+
+        /// <summary>The derived classes of a class whose rows are objects.</summary>
         private static IEnumerable<IClassDefinition> ObjectClasses(IClassDefinition classDefinition) =>
-            classDefinition.GetDerivedClasses().Where(c => !c.Name.StartsWith("PnP", System.StringComparison.Ordinal));
+            classDefinition.GetDerivedClasses().Where(c => IsObjectClass(c.Name));
 
         public override List<PlantObjectId> GetNodeRowIds(NodeView nodeView)
         {

@@ -15,7 +15,9 @@ namespace FenroNor.ElriTor.ACP
         {
             Update,
             Save,
-            GlobalExport,
+
+            /// <summary>The save after the data manager's relationship types editor: its main window raises it, its project manager saves on it.</summary>
+            GlobalExport = Save,
             Download,
             CheckOutCheckInAfterChanges,
             InitFromCloud,

@@ -260,6 +260,17 @@ namespace FenroNor.Tests.Part025
                     return;
                 }
 
+                if (top is FenroNor.PlantCommonUI.RelationshipTypesForm)
+                {
+                    // The user deletes the part's relationship type and confirms.
+                    TreeList rows = WinFormsThread.Find<TreeList>(top).First();
+                    rows.Selection.Set(rows.Nodes[0]);
+                    var group = WinFormsThread.Find<DevExpress.XtraEditors.GroupControl>(top).Single();
+                    group.PerformHeaderButtonClick(group.CustomHeaderButtons[1]);   // Delete
+                    WinFormsThread.Find<DevExpress.XtraEditors.SimpleButton>(top).Single(b => b.Name == "_btnOk").PerformClick();
+                    return;
+                }
+
                 if (top is NPOAddDrawingSelector)
                 {
                     // In the project view the new object's drawing is asked for: the user picks the drawing.
@@ -585,6 +596,23 @@ namespace FenroNor.Tests.Part025
                 Assert.Equal(FenroNor.PlantToolsCommon.AcquisitionMode.Acquire, pid.ChangesManager.GetAcquisitionMode(valve, "Size"));
                 pid.ChangesManager.SetAcquisitionMode(valve, "Size", FenroNor.PlantToolsCommon.AcquisitionMode.Override);
                 Assert.Equal(FenroNor.PlantToolsCommon.AcquisitionMode.Override, pid.ChangesManager.GetAcquisitionMode(valve, "Size"));
+            });
+        }
+
+        [Fact]
+        public void ARelationshipTypeDeletedInTheEditorLeavesTheProjectsRelationshipTypesFile()
+        {
+            RunBehindTheLicenceCheck(project =>
+            {
+                // As the main window's relationship types button: the editor over a copy of the part's types, then the change raised.
+                IDatabase_ db = project.ActivePart.Database;
+                var types = new ACPRelationshipTypes(db.ACPDatabase.RelationshipTypes);
+                using (var form = new FenroNor.PlantCommonUI.RelationshipTypesForm(types, db.GetRootClassDefiniton(true), "Tests", true, true))
+                    form.ShowDialog();
+                ACPDatabase.RaiseACPRelationshipTypesChanged(types, ACPRelationshipTypesChangedArgs.CollaborationMode.GlobalExport, ProjectPartType.Unknown);
+
+                var saved = new FenroNor.PlantToolsCommon.PTZipFileManager(project.ProjectFolder).ReadXmlFromZip<ACPRelationshipTypes>(types.ProjectRelationshipTypesFileName(ProjectPartType.PnId));
+                Assert.Empty(Assert.IsType<ACPRelationshipTypes>(saved).RelationshipTypes);
             });
         }
 

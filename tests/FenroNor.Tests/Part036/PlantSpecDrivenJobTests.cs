@@ -184,5 +184,23 @@ namespace FenroNor.Tests.Part036
 
             Assert.Contains("rowId: <" + PsdTestProject.PidPumpRowId + "> (<Equipment>, <Feed pump>)", output.ToString());
         }
+
+        [Fact]
+        public void ANewAcpDatabaseTakesTheRelationshipTypesTheProjectSaved()
+        {
+            List<string> types = null;
+            RunOnProject(pm =>
+            {
+                // The data manager saved the project's P&ID relationship types (into its PlantTools.zip).
+                var saved = new FenroNor.AcPlant.ACP.ACPRelationshipTypes(ProjectPartType.PnId);
+                saved.AddRelationshipType("Tank", "Nozzle", false);
+                saved.Save(true);
+                // The user answers Yes to creating the ACP database (TreeDataModel.EditACPRelationshipTypes).
+                pm.PidProjectPartManager.CreateACPDatabase();
+                types = pm.PidProjectPartManager.ACPDatabase.RelationshipTypes.RelationshipTypes.Select(t => t.Owner + "/" + t.Owned).ToList();
+            }, top => top.Close());
+
+            Assert.Equal(new[] { "Tank/Nozzle" }, types);
+        }
     }
 }

@@ -140,7 +140,8 @@ namespace FenroNor.Tests.Part049
 
         /// <summary>
         /// A fresh project (no data files: the host makes the parts' databases) opens the page's view with no error; the page's
-        /// drawings tree, whose checks pick the drawings it shows the objects of, lists the P&amp;ID part's drawings, one in a folder under the folder.
+        /// drawings tree, whose checks pick the drawings it shows the objects of, lists the P&amp;ID part's drawings, one in a folder under the folder;
+        /// the project view's root class lists no object (the host's project and drawing rows are none).
         /// </summary>
         [Fact]
         public void PageOpensOnAProjectWhoseDataFilesTheHostMade()
@@ -153,6 +154,7 @@ namespace FenroNor.Tests.Part049
             File.WriteAllText(Path.Combine(folder, "PID DWG", "D-1.dwg"), "");
             File.WriteAllText(Path.Combine(folder, "PID DWG", "Area 1", "D-2.dwg"), "");
             string[] listed = null;
+            int objects = -1;
             PdmTestProject.RunInHostShowingNoWindow(() =>
             {
                 PlantApplication.OpenProject(Path.Combine(folder, "Project.xml"));
@@ -164,10 +166,14 @@ namespace FenroNor.Tests.Part049
                 System.Collections.Generic.IEnumerable<string> Paths(DevExpress.XtraTreeList.Nodes.TreeListNode node, string path) =>
                     node.Nodes.SelectMany(n => Paths(n, path + "/" + n.GetDisplayText(0)).Prepend(path + "/" + n.GetDisplayText(0)));
                 listed = WinFormsThread.Find<DevExpress.XtraTreeList.TreeList>(palette).Single(t => t.Name == "_treeListDrawings").Nodes.SelectMany(root => Paths(root, "")).ToArray();
+                var classes = WinFormsThread.Find<DevExpress.XtraTreeList.TreeList>(palette).Single(t => t.Name == "treeListViews");
+                classes.FocusedNode = classes.Nodes[0];
+                objects = ((DevExpress.XtraGrid.Views.Grid.GridView)WinFormsThread.Find<DevExpress.XtraGrid.GridControl>(palette).Single(g => g.Name == "gridControlRecords").MainView).RowCount;
                 palette.Hide();
             });
 
             Assert.Equal(new[] { "/Area 1", "/Area 1/D-2", "/D-1" }, listed);
+            Assert.Equal(0, objects);
         }
 
         /// <summary>
