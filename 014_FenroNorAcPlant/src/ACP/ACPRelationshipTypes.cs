@@ -61,8 +61,9 @@ namespace FenroNor.AcPlant.ACP
         /// The relationship types file of a part of the project in <see cref="ProjectFolderPath"/>: ACPlantTools/PlantDataManager/<c>&lt;part&gt;RelationshipTypes.xml</c>,
         /// named as the shipped templates for P&amp;ID (PID) and piping (P3D); kept in the project's PlantTools.zip.
         /// </summary>
-        public string ProjectRelationshipTypesFileName(ProjectPartType partType) => Path.Combine(ProjectFolderPath ?? string.Empty, StringConstants.ACPlantToolsFolderName, StringConstants.PlantDataManagerFolderName,
-            (partType == ProjectPartType.PnId ? "PID" : partType == ProjectPartType.Piping ? "P3D" : partType.ToString()) + "RelationshipTypes.xml");
+        public string ProjectRelationshipTypesFileName(ProjectPartType partType) =>
+            Path.Combine(ProjectFolderPath ?? string.Empty, StringConstants.ACPlantToolsFolderName, StringConstants.PlantDataManagerFolderName,
+                (partType == ProjectPartType.PnId ? "PID" : partType == ProjectPartType.Piping ? "P3D" : partType.ToString()) + "RelationshipTypes.xml");
 
         /// <summary>
         /// The project's own relationship types file of the part, used as the template of a new ACP database when the project has one; else null:

@@ -271,7 +271,8 @@ namespace FenroNor.Tests.Part007
         public void DownloadsFetchThePlantToolsFilesOnlyOnTheServerOutsideTheMiscFolder()
         {
             string store = PutOnServer(Path.Combine("Cloud", "Hub", "Plant", "P"), "CloudDocumentService", out string project, "Related Files");
-            string[] files = { Path.Combine("ACPlantTools", "PlantDataManager", $"NPO_{Guid.NewGuid()}.xml"), Path.Combine("ACPlantTools", "PlantDataManager", "ARelationshipTypes.xml"), Path.Combine("ACPlantTools", "PlantLink", "Links.xml") };
+            string[] files = { Path.Combine("ACPlantTools", "PlantDataManager", $"NPO_{Guid.NewGuid()}.xml"),
+                Path.Combine("ACPlantTools", "PlantDataManager", "ARelationshipTypes.xml"), Path.Combine("ACPlantTools", "PlantLink", "Links.xml") };
             foreach (string name in files)
             {
                 Directory.CreateDirectory(Path.GetDirectoryName(Path.Combine(store, name)));

@@ -153,7 +153,8 @@ namespace FenroNor.Tests.Part039
                 report.SetValue(Manager.Instance, ReporterJobTests.TagReport("Tag"));
                 try
                 {
-                    result = handle.Invoke(Manager.Instance, new object[] { new Manager.CommandLineArguments(new[] { "/PROJECT", Path.Combine(folder, "Project.xml"), "/CONFIG", "Pumps", "/REVISION", "B", "/QUIET" }), null });
+                    var arguments = new Manager.CommandLineArguments(new[] { "/PROJECT", Path.Combine(folder, "Project.xml"), "/CONFIG", "Pumps", "/REVISION", "B", "/QUIET" });
+                    result = handle.Invoke(Manager.Instance, new object[] { arguments, null });
                 }
                 finally
                 {

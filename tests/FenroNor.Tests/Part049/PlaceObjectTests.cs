@@ -203,7 +203,8 @@ namespace FenroNor.Tests.Part049
                 views.SelectedItem = views.Properties.Items.OfType<DrawingViewHandler>().Single();
                 var drawings = WinFormsThread.Find<DevExpress.XtraTreeList.TreeList>(palette).Single(t => t.Name == "_treeListDrawings");
                 drawings.FocusedNode = drawings.FindNode(n => n.GetDisplayText(0) == "D-1");
-                void PressSpace() => typeof(TreeView).GetMethod("OnKeyDown", System.Reflection.BindingFlags.Instance | System.Reflection.BindingFlags.NonPublic).Invoke(drawings, new object[] { new KeyEventArgs(Keys.Space) });
+                void PressSpace() => typeof(TreeView).GetMethod("OnKeyDown", System.Reflection.BindingFlags.Instance | System.Reflection.BindingFlags.NonPublic)
+                    .Invoke(drawings, new object[] { new KeyEventArgs(Keys.Space) });
                 PressSpace();
                 var classes = WinFormsThread.Find<DevExpress.XtraTreeList.TreeList>(palette).Single(t => t.Name == "treeListViews");
                 classes.FocusedNode = classes.FindNode(n => n.GetDisplayText(0) == "HandValves");

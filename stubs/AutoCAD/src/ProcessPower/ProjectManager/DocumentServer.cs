@@ -408,7 +408,8 @@ namespace Autodesk.ProcessPower.ProjectManager
         {
             string prefix = store == null ? null : FolderPrefix(part);
             List<string> parts = part.OwnerPlantProject.ProjectParts.Select(FolderPrefix).Where(p => p != null).ToList();
-            var own = new HashSet<string>(part.OwnerPlantProject.ProjectParts.Select(p => DocumentStore.Relative(p.ProjectFolderPath, p.DataCacheFile)).Concat(new[] { "Project.xml" }).Where(p => p != null), StringComparer.OrdinalIgnoreCase);
+            var own = new HashSet<string>(part.OwnerPlantProject.ProjectParts.Select(p => DocumentStore.Relative(p.ProjectFolderPath, p.DataCacheFile))
+                .Concat(new[] { "Project.xml" }).Where(p => p != null), StringComparer.OrdinalIgnoreCase);
             return prefix == null ? null : store.Entries.Where(e => !e.Deleted && (e.Path.StartsWith(prefix, StringComparison.OrdinalIgnoreCase)
                 || part is MiscProject && !own.Contains(e.Path) && !parts.Any(p => e.Path.StartsWith(p, StringComparison.OrdinalIgnoreCase))));
         }

@@ -14,7 +14,10 @@ namespace Autodesk.ProcessPower.ProjectManager
 
         public List<DrawingCustomProperty> DrawingCustomProperties { get; } = new List<DrawingCustomProperty>();
 
-        /// <summary>Fetches the drawing's head revision from the project's document server into its local file; an existing local copy is replaced only with <paramref name="force"/> (a local project's drawing has no server copy).</summary>
+        /// <summary>
+        /// Fetches the drawing's head revision from the project's document server into its local file; an existing local copy
+        /// is replaced only with <paramref name="force"/> (a local project's drawing has no server copy).
+        /// </summary>
         public void Download(bool force)
         {
             if (force || !File.Exists(AbsoluteFileName))

@@ -400,7 +400,10 @@ namespace Autodesk.ProcessPower.ProjectManager
             }
         }
 
-        /// <summary>The global id of the folder item of a folder under the part's drawing folder (or the project folder), made (with its directory) where missing; null for the drawing folder and the project folder.</summary>
+        /// <summary>
+        /// The global id of the folder item of a folder under the part's drawing folder (or the project folder), made (with its
+        /// directory) where missing; null for the drawing folder and the project folder.
+        /// </summary>
         private string FolderGuid(string folder) =>
             SamePath(ProjectDwgDirectory, folder) || SamePath(ProjectFolderPath, folder) ? null
                 : FindProjectFolderByPath(folder)?.Guid ?? CreateFolder(FolderGuid(Path.GetDirectoryName(folder)), new PnPProjectFolder { Name = Path.GetFileName(folder), AbsoluteFolderPath = folder });
