@@ -53,7 +53,8 @@ namespace FenroNor.Tests.Part032
                 File.Delete(MappingFile);
         }
 
-        private static XElement StoreItem(string store, string path) =>
+        /// <summary>The entry of the file at the path (relative, '/'-joined) in the index of the host stand-in's store folder.</summary>
+        internal static XElement StoreItem(string store, string path) =>
             XDocument.Load(Path.Combine(store, "DocumentStore.xml")).Root.Elements("Item").Single(i => (string)i.Attribute("Path") == path);
 
         private static IEnumerable<Control> All(Control control) => control.Controls.Cast<Control>().SelectMany(c => new[] { c }.Concat(All(c)));

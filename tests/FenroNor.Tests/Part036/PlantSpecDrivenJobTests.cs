@@ -141,7 +141,7 @@ namespace FenroNor.Tests.Part036
 
             Assert.True(opened);
             Assert.True(File.Exists(Path.Combine(folder, "PID DWG", "PID-001.dwg")));
-            XElement item = XDocument.Load(Path.Combine(store, "DocumentStore.xml")).Root.Elements("Item").Single(i => (string)i.Attribute("Path") == "PID DWG/PID-001.dwg");
+            XElement item = Part032.CloudTargetTests.StoreItem(store, "PID DWG/PID-001.dwg");
             Assert.Equal(System.Environment.UserName, (string)item.Attribute("CheckedOutBy"));
         }
 

@@ -162,7 +162,7 @@ namespace FenroNor.Tests.Part039
                 }
             });
             Assert.Equal(AppReturnCode.Success, result);
-            XElement item = XDocument.Load(Path.Combine(store, "DocumentStore.xml")).Root.Elements("Item").Single(i => (string)i.Attribute("Path") == "ACPlantTools/ACProject.db");
+            XElement item = Part032.CloudTargetTests.StoreItem(store, "ACPlantTools/ACProject.db");
             Assert.Equal(new[] { "2", "" }, new[] { (string)item.Attribute("Version"), (string)item.Attribute("CheckedOutBy") });
 
             InOpenedProject(other, () => { });

@@ -1,7 +1,6 @@
 using System.IO;
 using System.Linq;
 using System.Windows.Forms;
-using System.Xml.Linq;
 using Autodesk.ProcessPower.PlantInstance;
 using FenroNor.DataCacheLibrary;
 using FenroNor.PlantDataManagerPlugin;
@@ -49,8 +48,7 @@ namespace FenroNor.Tests.Part049
                 AcadApp.RaiseIdle();
                 new PelberaPlantDataManagerCommands().ImportData();
             });
-            string storeItem = XDocument.Load(Path.Combine(store, "DocumentStore.xml")).Root.Elements("Item")
-                .Single(i => (string)i.Attribute("Path") == "ACPlantTools/PlantDataManager/PDMDataCache_alice.dcf").ToString();
+            string storeItem = Part032.CloudTargetTests.StoreItem(store, "ACPlantTools/PlantDataManager/PDMDataCache_alice.dcf").ToString();
             string changeCount = null;
             PdmTestProject.RunInHost(() =>
             {

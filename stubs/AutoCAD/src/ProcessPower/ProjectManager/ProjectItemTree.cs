@@ -70,7 +70,7 @@ namespace Autodesk.ProcessPower.ProjectManager
             // An item is a row of its part's database: its id is the row's.
             item.Id = ProjectItemRows.RowIdOf(_part, item);
 
-            (parent == null ? _roots : parent.Children).Add(item);
+            Siblings(parent).Add(item);
             _all.Add(item);
             return item;
         }
@@ -78,10 +78,13 @@ namespace Autodesk.ProcessPower.ProjectManager
         /// <summary>Puts the item under another folder (or at the top).</summary>
         public void Move(PnPProjectItem item, PnPProjectFolder parent)
         {
-            (item.ParentFolder == null ? _roots : item.ParentFolder.Children).Remove(item);
+            Siblings(item.ParentFolder).Remove(item);
             item.ParentFolder = parent;
-            (parent == null ? _roots : parent.Children).Add(item);
+            Siblings(parent).Add(item);
         }
+
+        // The items of the folder (or at the top).
+        private List<PnPProjectItem> Siblings(PnPProjectFolder parent) => parent == null ? _roots : parent.Children;
 
         public bool Remove(PnPProjectItem item)
         {
@@ -98,7 +101,7 @@ namespace Autodesk.ProcessPower.ProjectManager
                 }
             }
 
-            (item.ParentFolder == null ? _roots : item.ParentFolder.Children).Remove(item);
+            Siblings(item.ParentFolder).Remove(item);
             ProjectItemRows.DeleteRow(item);
             return _all.Remove(item);
         }
