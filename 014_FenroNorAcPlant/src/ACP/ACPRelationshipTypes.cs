@@ -67,7 +67,7 @@ namespace FenroNor.AcPlant.ACP
 
         /// <summary>
         /// The project's own relationship types file of the part, used as the template of a new ACP database when the project has one; else null:
-        /// a temporary copy of the part's file in the project's PlantTools.zip, or the loose file of a project whose tools are not in a zip.
+        /// a temporary copy of the part's file in the project's PlantTools.zip (one file a part, overwritten each time), or the loose file of a project whose tools are not in a zip.
         /// </summary>
         public string ProjectRelationshipTypesTemplateFile(ProjectPartType partType)
         {
@@ -78,7 +78,7 @@ namespace FenroNor.AcPlant.ACP
                 return file != null && File.Exists(file) ? file : null;
             }
 
-            string copy = Path.GetTempFileName();
+            string copy = Path.Combine(Path.GetTempPath(), "PlantTools_" + Path.GetFileName(file));
             File.WriteAllBytes(copy, saved);
             return copy;
         }
@@ -109,11 +109,16 @@ namespace FenroNor.AcPlant.ACP
         [XmlIgnore]
         public string CalcFileName { get; set; }
 
-        /// <summary>The relationship types of the part held in the ACPRelationshipTypes table (Owner, Owned, ReadOnly) of the database; none without the table.</summary>
+        /// <summary>
+        /// The relationship types of the part: those the project in <see cref="ProjectFolderPath"/> saved (its file in PlantTools.zip, which the
+        /// editors and PlantSync write), else those held in the ACPRelationshipTypes table (Owner, Owned, ReadOnly) of the database; none without either.
+        /// </summary>
         public IACPRelationshipTypes Load(ProjectPartType partType, PnPDatabase database)
         {
-            var result = new ACPRelationshipTypes { PartType = partType };
-            PnPTable table = database?.Tables[TableName];
+            ACPRelationshipTypes saved = ProjectFolderPath == null ? null : new PTZipFileManager(ProjectFolderPath).ReadXmlFromZip<ACPRelationshipTypes>(ProjectRelationshipTypesFileName(partType));
+            var result = saved ?? new ACPRelationshipTypes();
+            result.PartType = partType;
+            PnPTable table = saved == null ? database?.Tables[TableName] : null;
             if (table != null)
             {
                 foreach (PnPRow row in table.Select())

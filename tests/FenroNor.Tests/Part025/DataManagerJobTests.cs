@@ -262,11 +262,26 @@ namespace FenroNor.Tests.Part025
 
                 if (top is FenroNor.PlantCommonUI.RelationshipTypesForm)
                 {
-                    // The user deletes the part's relationship type and confirms.
+                    // The user deletes the part's relationship type, adds another (below), then presses OK or Cancel.
                     TreeList rows = WinFormsThread.Find<TreeList>(top).First();
-                    rows.Selection.Set(rows.Nodes[0]);
                     var group = WinFormsThread.Find<DevExpress.XtraEditors.GroupControl>(top).Single();
-                    group.PerformHeaderButtonClick(group.CustomHeaderButtons[1]);   // Delete
+                    if (rows.Nodes.Count > 0 && ((ACPRelationshipType)rows.Nodes[0].Tag).Owner == "Equipment")
+                    {
+                        rows.Selection.Set(rows.Nodes[0]);
+                        group.PerformHeaderButtonClick(group.CustomHeaderButtons[1]);   // Delete
+                        top.BeginInvoke(new Action(() => group.PerformHeaderButtonClick(group.CustomHeaderButtons[0])));   // New
+                    }
+                    else
+                        WinFormsThread.Find<DevExpress.XtraEditors.SimpleButton>(top).Single(b => b.Name == RelationshipTypesButton).PerformClick();
+                    return;
+                }
+
+                if (top is FenroNor.PlantCommonUI.RelationshipTypeOwnerOwnedSelectionForm)
+                {
+                    // The new type: pipe lines own hand valves.
+                    TreeList[] trees = WinFormsThread.Find<TreeList>(top).ToArray();
+                    trees[0].FocusedNode = All(trees[0].Nodes).First(n => ((IClassDefinition)n.Tag).Name == "PipeLines");
+                    trees[1].FocusedNode = All(trees[1].Nodes).First(n => ((IClassDefinition)n.Tag).Name == "HandValves");
                     WinFormsThread.Find<DevExpress.XtraEditors.SimpleButton>(top).Single(b => b.Name == "_btnOk").PerformClick();
                     return;
                 }
@@ -599,20 +614,31 @@ namespace FenroNor.Tests.Part025
             });
         }
 
-        [Fact]
-        public void ARelationshipTypeDeletedInTheEditorLeavesTheProjectsRelationshipTypesFile()
+        /// <summary>The button the user presses in the relationship types editor.</summary>
+        private static string RelationshipTypesButton = "_btnOk";
+
+        [Theory]
+        [InlineData("_btnOk", "PipeLines/HandValves")]
+        [InlineData("_btnCancel", "Equipment/HandValves")]
+        public void TheRelationshipTypesEditorsSetIsThePartsNowAndAtTheNextOpen(string button, string set)
         {
+            RelationshipTypesButton = button;
+            string[] Types() => Manager.Instance.CurrentProject.ActivePart.Database.ACPDatabase.RelationshipTypes.RelationshipTypes.Select(t => t.Owner + "/" + t.Owned).ToArray();
             RunBehindTheLicenceCheck(project =>
             {
-                // As the main window's relationship types button: the editor over a copy of the part's types, then the change raised.
+                // As the main window's relationship types button: the editor over a copy of the part's types, the change raised, the part's types reset.
                 IDatabase_ db = project.ActivePart.Database;
                 var types = new ACPRelationshipTypes(db.ACPDatabase.RelationshipTypes);
                 using (var form = new FenroNor.PlantCommonUI.RelationshipTypesForm(types, db.GetRootClassDefiniton(true), "Tests", true, true))
                     form.ShowDialog();
                 ACPDatabase.RaiseACPRelationshipTypesChanged(types, ACPRelationshipTypesChangedArgs.CollaborationMode.GlobalExport, ProjectPartType.Unknown);
+                db.ACPDatabase.ResetRelationshipTypes();
+                Assert.Equal(new[] { set }, Types());
 
-                var saved = new FenroNor.PlantToolsCommon.PTZipFileManager(project.ProjectFolder).ReadXmlFromZip<ACPRelationshipTypes>(types.ProjectRelationshipTypesFileName(ProjectPartType.PnId));
-                Assert.Empty(Assert.IsType<ACPRelationshipTypes>(saved).RelationshipTypes);
+                string file = project.ProjectFilePath;
+                Manager.Instance.SetCurrentProject(null);
+                Assert.True(Manager.Instance.SetCurrentProject(file));
+                Assert.Equal(new[] { set }, Types());
             });
         }
 

@@ -189,18 +189,32 @@ namespace FenroNor.Tests.Part036
         public void ANewAcpDatabaseTakesTheRelationshipTypesTheProjectSaved()
         {
             List<string> types = null;
+            string owner = "Tank" + System.Guid.NewGuid().ToString("N");
             RunOnProject(pm =>
             {
                 // The data manager saved the project's P&ID relationship types (into its PlantTools.zip).
                 var saved = new FenroNor.AcPlant.ACP.ACPRelationshipTypes(ProjectPartType.PnId);
-                saved.AddRelationshipType("Tank", "Nozzle", false);
+                saved.AddRelationshipType(owner, "Nozzle", false);
                 saved.Save(true);
-                // The user answers Yes to creating the ACP database (TreeDataModel.EditACPRelationshipTypes).
+                // The user answers Yes to creating the ACP database (TreeDataModel.EditACPRelationshipTypes), twice.
+                pm.PidProjectPartManager.CreateACPDatabase();
                 pm.PidProjectPartManager.CreateACPDatabase();
                 types = pm.PidProjectPartManager.ACPDatabase.RelationshipTypes.RelationshipTypes.Select(t => t.Owner + "/" + t.Owned).ToList();
             }, top => top.Close());
 
-            Assert.Equal(new[] { "Tank/Nozzle" }, types);
+            Assert.Equal(new[] { owner + "/Nozzle" }, types);
+            // At most one temporary copy of the project's types file stays behind (a file that another job removes meanwhile is no copy).
+            Assert.InRange(Directory.GetFiles(Path.GetTempPath()).Count(f =>
+            {
+                try
+                {
+                    return new FileInfo(f).Length is long n && n > 0 && n < 4096 && File.ReadAllText(f).Contains(owner);
+                }
+                catch (IOException)
+                {
+                    return false;
+                }
+            }), 0, 1);
         }
     }
 }
