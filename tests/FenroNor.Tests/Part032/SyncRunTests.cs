@@ -234,8 +234,11 @@ namespace FenroNor.Tests.Part032
         {
             string source = CreateProject("Source", new string[0], new string[0]);
             string target = CreateProject("Target", new string[0], new string[0]);
-            Directory.CreateDirectory(Path.Combine(Path.GetDirectoryName(target), "PID DWG", "Old"));
-            File.WriteAllText(Path.Combine(Path.GetDirectoryName(target), "PID DWG", "Old", "D-1.dwg"), string.Empty);
+            string drawingFolder = Path.Combine(Path.GetDirectoryName(target), "PID DWG");
+            Directory.CreateDirectory(Path.Combine(drawingFolder, "Legacy", "Sub"));
+            Directory.CreateDirectory(Path.Combine(drawingFolder, "Old"));
+            foreach (string drawing in new[] { "Legacy/L-1.dwg", "Legacy/L-2.dwg", "Legacy/Sub/L-9.dwg", "Old/D-1.dwg" })
+                File.WriteAllText(Path.Combine(drawingFolder, drawing), string.Empty);
             var config = SyncConfiguration.CreateNewSyncConfig(TestPaths.NewTempDir("pscf032_"));
             config.VirtualFolders.RemoveItemsNotInSource = true;
             config.ToXmlFile();
@@ -245,9 +248,19 @@ namespace FenroNor.Tests.Part032
             ProjectSyncResult result = Assert.Single(Synchronize(manager));
 
             Assert.Equal(SyncResultType.Success, result.ResultType);
-            // The folder's row is gone; the drawing, moved to the top of the part first, keeps its row.
+            // The folders' rows are gone; the drawings, moved to the top of the part (Sub's after Legacy is removed), keep their rows and files.
+            string[] kept = { "D-1.dwg", "L-1.dwg", "L-2.dwg", "L-9.dwg" };
             PnPTable drawings = PnPDatabase.Open(Path.Combine(Path.GetDirectoryName(target), "ProcessPower.dcf")).Tables["PnPDrawings"];
-            Assert.Equal(new[] { "D-1.dwg" }, drawings.Select().Select(r => Convert.ToString(r["Dwg Name"])).ToArray());
+            Assert.Equal(kept, drawings.Select().Select(r => Convert.ToString(r["Dwg Name"])).OrderBy(n => n).ToArray());
+            Assert.Equal(kept, Directory.GetFiles(drawingFolder, "*.dwg", SearchOption.AllDirectories).Select(Path.GetFileName).OrderBy(n => n).ToArray());
+            // Opened again (a new session): the drawings, with their rows, at the top and no folder; a second presync offers nothing for the folders.
+            Project pnid = PlantProject.LoadProject(target, false).ProjectParts["PnId"];
+            Assert.Equal(kept, pnid.ProjectItems.Select(i => i.Name).OrderBy(n => n).ToArray());
+            Assert.Equal(drawings.Select().Select(r => r.RowId).OrderBy(i => i), pnid.GetPnPDrawingFiles().Select(d => d.Id).OrderBy(i => i));
+            manager = CreateSyncManager(config.FullFileName, source, target);
+            manager.Presync();
+            Assert.Empty(Flatten(Assert.Single(manager.GetPresyncResult()).PresyncResultItems)
+                .Where(i => i.DisplayName == PlantToolsResources.ProjectFolderStructureText && i.SyncCategoryBase != null).SelectMany(i => i.SyncCategoryBase.SyncItems));
         }
 
         /// <summary>Adds a selection list (a regular pick list) with its values ("Value=Description") to the P&amp;ID part of the project.</summary>

@@ -382,7 +382,7 @@ namespace Autodesk.ProcessPower.ProjectManager
         /// <summary>Every file of the part, drawings included.</summary>
         public List<PnPProjectFile> ProjectFiles => Items.All.OfType<PnPProjectFile>().ToList();
 
-        private ProjectItemTree Items
+        internal ProjectItemTree Items
         {
             get
             {
@@ -625,7 +625,10 @@ namespace Autodesk.ProcessPower.ProjectManager
 
         public string GetTagRegistryName(string tableName, string columnName) => tableName + "." + columnName;
 
-        /// <summary>Moves a project file within the project tree, into the folder of the id or global id (neither: the top of the part); its file stays where it is.</summary>
+        /// <summary>
+        /// Moves a project file within the project tree, into the folder of the id or global id (neither: the top of the part), and
+        /// its file into that folder's directory, keeping its id and global id; false when another file has its name there.
+        /// </summary>
         public bool MoveProjectFile(int id, int targetFolderId, string targetFolderGuid, bool keepLocal, bool updateTree)
         {
             PnPProjectFolder folder = targetFolderId > 0 ? GetFolder(targetFolderId) : string.IsNullOrEmpty(targetFolderGuid) ? null : GetFolder(targetFolderGuid);
@@ -634,8 +637,7 @@ namespace Autodesk.ProcessPower.ProjectManager
                 return false;
             }
 
-            Items.Move(file, folder);
-            return true;
+            return Items.Move(file, folder);
         }
 
         /// <summary>Variables of the project part (name, value) that the host keeps, e.g. USEWELDGAPS.</summary>

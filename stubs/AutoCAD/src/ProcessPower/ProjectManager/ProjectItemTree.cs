@@ -75,18 +75,85 @@ namespace Autodesk.ProcessPower.ProjectManager
             return item;
         }
 
-        /// <summary>Puts the item under another folder (or at the top).</summary>
-        public void Move(PnPProjectItem item, PnPProjectFolder parent)
+        /// <summary>
+        /// Puts the item under another folder (or at the top). A file goes into that folder's directory (the drawing folder for
+        /// the top) and keeps its global id and row, whose PnPRelativePath (and Path, where it has one) and PnPParentGuid name
+        /// its new place, so the next session reads it there; the directory it leaves goes when nothing of the part is left in
+        /// it. False when another file has its name there.
+        /// </summary>
+        public bool Move(PnPProjectItem item, PnPProjectFolder parent)
         {
+            var file = item as PnPProjectFile;
+            string from = file?.AbsoluteFileName;
+            string to = from == null ? null : Path.Combine(parent?.AbsoluteFolderPath ?? _part.ProjectDwgDirectory, Path.GetFileName(from));
+            bool moves = to != null && !string.Equals(Path.GetFullPath(from), Path.GetFullPath(to), StringComparison.OrdinalIgnoreCase);
+            if (moves && File.Exists(to))
+            {
+                return false;
+            }
+
+            if (moves && File.Exists(from))
+            {
+                Directory.CreateDirectory(Path.GetDirectoryName(to));
+                File.Move(from, to);
+            }
+
             Siblings(item.ParentFolder).Remove(item);
             item.ParentFolder = parent;
             Siblings(parent).Add(item);
+            PnPRow row = _part.DataLinksManager.GetPnPDatabase().Tables["PnPDrawings"]?.Rows.Find(item.Id);
+            if (row != null)
+            {
+                row["PnPParentGuid"] = parent?.Guid;
+            }
+
+            if (moves)
+            {
+                file.AbsoluteFileName = file.UniversalFileName = Path.GetFullPath(to);
+                file.RelativeFileName = Relative(to);
+                if (row != null)
+                {
+                    row["PnPRelativePath"] = file.RelativeFileName;
+                    if (row["Path"] != DBNull.Value)
+                    {
+                        row["Path"] = file.AbsoluteFileName;
+                    }
+                }
+
+                DropEmptyDirectories(Path.GetDirectoryName(from));
+            }
+
+            row?.Table.Database.AcceptChanges();
+            return true;
         }
+
+        /// <summary>
+        /// Deletes the directory, and so its parents, under the part's drawing folder while it holds no file and no folder item of
+        /// the part: a folder taken out of the part is not read from disk again in the next session once its files are moved out.
+        /// </summary>
+        public void DropEmptyDirectories(string directory)
+        {
+            string top = Path.GetFullPath(_part.ProjectDwgDirectory).TrimEnd(Path.DirectorySeparatorChar) + Path.DirectorySeparatorChar;
+            for (string d = Path.GetFullPath(directory); d.StartsWith(top, StringComparison.OrdinalIgnoreCase) && Directory.Exists(d) && !Holds(d); d = Path.GetDirectoryName(d))
+            {
+                Directory.Delete(d, true);
+            }
+        }
+
+        // Whether a file, or the directory of a folder item of the part, is in the directory or below it.
+        private bool Holds(string directory) =>
+            Directory.EnumerateFiles(directory, "*", SearchOption.AllDirectories).Any()
+            || _all.OfType<PnPProjectFolder>().Any(f => f.AbsoluteFolderPath != null
+                && (Path.GetFullPath(f.AbsoluteFolderPath) + Path.DirectorySeparatorChar).StartsWith(directory + Path.DirectorySeparatorChar, StringComparison.OrdinalIgnoreCase));
 
         // The items of the folder (or at the top).
         private List<PnPProjectItem> Siblings(PnPProjectFolder parent) => parent == null ? _roots : parent.Children;
 
-        public bool Remove(PnPProjectItem item)
+        /// <summary>
+        /// Takes the item out of the part with its row and everything below it; with <paramref name="keepFiles"/>, the files
+        /// below a folder (in its subfolders too) stay in the part, naming their missing folder until they are moved.
+        /// </summary>
+        public bool Remove(PnPProjectItem item, bool keepFiles = false)
         {
             if (item == null)
             {
@@ -95,9 +162,9 @@ namespace Autodesk.ProcessPower.ProjectManager
 
             if (item is PnPProjectFolder folder)
             {
-                foreach (PnPProjectItem child in folder.Children.ToList())
+                foreach (PnPProjectItem child in folder.Children.Where(c => !keepFiles || c is PnPProjectFolder).ToList())
                 {
-                    Remove(child);
+                    Remove(child, keepFiles);
                 }
             }
 
@@ -144,8 +211,19 @@ namespace Autodesk.ProcessPower.ProjectManager
 
             foreach (string path in Directory.GetFiles(directory).OrderBy(f => f, StringComparer.OrdinalIgnoreCase))
             {
-                Add(NewFile(path), parent);
+                PnPProjectFile file = NewFile(path);
+                // A file that a row names by its path (one that MoveProjectFile moved) keeps that row's global id.
+                file.Guid = RowGuidOf(file.RelativeFileName);
+                Add(file, parent);
             }
+        }
+
+        // The global id of the PnPDrawings row whose PnPRelativePath is the path, or null.
+        private string RowGuidOf(string relativePath)
+        {
+            PnPRow row = _part.DataLinksManager.GetPnPDatabase().Tables["PnPDrawings"]?.Select()
+                .FirstOrDefault(r => string.Equals(Convert.ToString(r["PnPRelativePath"]).Replace('\\', '/'), relativePath.Replace('\\', '/'), StringComparison.OrdinalIgnoreCase));
+            return row == null ? null : Convert.ToString(row["PnPDrawingGuid"]);
         }
 
         /// <summary>
