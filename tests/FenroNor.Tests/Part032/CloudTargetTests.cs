@@ -12,6 +12,7 @@ using DevExpress.XtraGrid.Views.Grid;
 using FenroNor.PlantProjectCollaboration;
 using FenroNor.PlantSync;
 using FenroNor.PlantSyncCommon;
+using FenroNor.PlantToolResources.Resources;
 using FenroNor.PlantToolsCommon.Cloud;
 using Xunit;
 
@@ -21,7 +22,7 @@ namespace FenroNor.Tests.Part032
     /// PlantSync behind its licence check with a target kept on a cloud or Vault document service (the host
     /// stand-in's local one, its store root a setting): the target is chosen in the add-from-server dialog
     /// and downloaded into the working folder (the host's options), then checked out, synchronised (project
-    /// properties, a pick list) and checked in by the sync run.
+    /// properties, a pick list, folders that the source lacks) and checked in by the sync run.
     /// </summary>
     [Collection("PlantApplication")]
     public class CloudTargetTests : IDisposable
@@ -71,6 +72,9 @@ namespace FenroNor.Tests.Part032
             File.WriteAllText(target, File.ReadAllText(target).Replace("</PlantProject>", "<ProjectPart Name=\"Misc\" Folder=\"ACPlantTools\" /></PlantProject>"));
             Directory.CreateDirectory(Path.Combine(local, "ACPlantTools"));
             File.WriteAllBytes(Path.Combine(local, "ACPlantTools", "PlantTools.zip"), new byte[] { 0x50, 0x4b, 5, 6 }.Concat(new byte[18]).ToArray());
+            Directory.CreateDirectory(Path.Combine(local, "PID DWG", "Legacy", "Sub"));
+            foreach (string drawing in Drawings)
+                File.WriteAllText(Path.Combine(local, "PID DWG", drawing), string.Empty);
             string store = Path.Combine(_storeRoot, storePath);
             foreach (string file in Directory.GetFiles(local, "*", SearchOption.AllDirectories))
             {
@@ -81,6 +85,9 @@ namespace FenroNor.Tests.Part032
             return store;
         }
 
+        // The target's drawings in the folders Legacy and Legacy/Sub of its P&ID part, which the source lacks.
+        private static readonly string[] Drawings = { "Legacy/L-1.dwg", "Legacy/L-2.dwg", "Legacy/Sub/L-9.dwg" };
+
         /// <summary>Synchronises the downloaded target from a source and checks that the run checked its settings in.</summary>
         private static void SynchroniseAndCheckIn(string target, string store)
         {
@@ -88,6 +95,7 @@ namespace FenroNor.Tests.Part032
             SyncRunTests.AddSelectionList(source, "Fluids", "W=Water", "S=Steam");
             var config = SyncConfiguration.CreateNewSyncConfig(TestPaths.NewTempDir("pscf032_"));
             config.ProjectCategsProps.AddMissingItems = config.SelectionLists.AddMissingItems = config.SelectionLists.RemoveItemsNotInSource = true;
+            config.VirtualFolders.RemoveItemsNotInSource = true;
             config.ToXmlFile();
             SyncManager manager = SyncRunTests.CreateSyncManager(config.FullFileName, source, target);
             manager.Presync();
@@ -103,6 +111,18 @@ namespace FenroNor.Tests.Part032
             Assert.Equal("2", (string)StoreItem(store, "ACPlantTools/PlantTools.zip").Attribute("Version"));
             Assert.Equal("", (string)StoreItem(store, "ACPlantTools/PlantTools.zip").Attribute("CheckedOutBy"));
             Assert.Equal("", (string)XDocument.Load(Path.Combine(store, "DocumentStore.xml")).Root.Attribute("CheckedOutBy"));
+            // Legacy and Sub are gone, on the server too: the target opened again and a new working copy list the drawings at the top.
+            string[] kept = Drawings.Select(Path.GetFileName).ToArray();
+            DocumentServer server = PlantProject.LoadProject(target, false).DocumentService;
+            string copy = PlantProject.LoadProjectFromServer(server, server.GetDocProject(store), TestPaths.NewTempDir("p032c_")).FileName;
+            foreach (string project in new[] { target, copy })
+                Assert.Equal(kept, PlantProject.LoadProject(project, false).ProjectParts["PnId"].ProjectItems.Select(i => i.Name).OrderBy(n => n).ToArray());
+            foreach (string folder in new[] { Path.GetDirectoryName(target), Path.GetDirectoryName(copy), store })
+                Assert.Equal(kept, Directory.GetFileSystemEntries(Path.Combine(folder, "PID DWG"), "*", SearchOption.AllDirectories).Select(Path.GetFileName).OrderBy(n => n).ToArray());
+            manager = SyncRunTests.CreateSyncManager(config.FullFileName, source, target);
+            manager.Presync();
+            Assert.Empty(SyncRunTests.Flatten(Assert.Single(manager.GetPresyncResult()).PresyncResultItems)
+                .Where(i => i.DisplayName == PlantToolsResources.ProjectFolderStructureText && i.SyncCategoryBase != null).SelectMany(i => i.SyncCategoryBase.SyncItems));
         }
 
         [Fact]

@@ -102,7 +102,7 @@ namespace FenroNor.Tests.Part032
         private static string Property(SyncItem item, SyncItemField field) =>
             item.Name + "/" + (field.Status == SyncStatus.New ? field.NewValue : field.ActualValue);
 
-        private static IEnumerable<PresyncResultItem> Flatten(IEnumerable<PresyncResultItem> items) =>
+        internal static IEnumerable<PresyncResultItem> Flatten(IEnumerable<PresyncResultItem> items) =>
             items.SelectMany(i => new[] { i }.Concat(Flatten(i.Children)));
 
         /// <summary>Synchronizes with the plug-in's default backup settings, then checks in, as the manager does after a confirmed presync.</summary>

@@ -363,6 +363,27 @@ namespace Autodesk.ProcessPower.ProjectManager
             return true;
         }
 
+        /// <summary>Moves the server's file of a project file that its part moved from one local path to another (as MoveProjectFile does).</summary>
+        internal void MoveFile(string projectFolder, string from, string to)
+        {
+            DocumentStore store = Store();
+            if (store?.Head(DocumentStore.Relative(projectFolder, from)) is DocumentStoreEntry entry)
+            {
+                store.Rename(entry, DocumentStore.Relative(projectFolder, to));
+            }
+        }
+
+        /// <summary>Deletes the server's folder of a local directory that the part dropped (a removed folder emptied), when it holds no file.</summary>
+        internal void RemoveEmptyFolder(string projectFolder, string directory)
+        {
+            string relative = DocumentStore.Relative(projectFolder, directory);
+            string folder = relative == null ? null : Store()?.PathOf(relative);
+            if (folder != null && Directory.Exists(folder) && !Directory.EnumerateFiles(folder, "*", SearchOption.AllDirectories).Any())
+            {
+                Directory.Delete(folder, true);
+            }
+        }
+
         /// <summary>Downloads the head revisions of the part's files (with <paramref name="includeFiles"/>; else only its folders); a local file is replaced with <paramref name="overwrite"/>.</summary>
         public bool DownloadHeadRevision(Project project, bool overwrite, bool includeFiles, SyncHandler syncHandler, out PnPSyncConflicts conflicts, System.Threading.CancellationToken cancellationToken) =>
             DownloadHeadRevision(project, local => includeFiles && (overwrite || !File.Exists(local)), out conflicts, cancellationToken);

@@ -77,9 +77,9 @@ namespace Autodesk.ProcessPower.ProjectManager
 
         /// <summary>
         /// Puts the item under another folder (or at the top). A file goes into that folder's directory (the drawing folder for
-        /// the top) and keeps its global id and row, whose PnPRelativePath (and Path, where it has one) and PnPParentGuid name
-        /// its new place, so the next session reads it there; the directory it leaves goes when nothing of the part is left in
-        /// it. False when another file has its name there.
+        /// the top), on the project's document server too, and keeps its global id and row, whose PnPRelativePath (and Path,
+        /// where it has one) and PnPParentGuid name its new place, so the next session reads it there; the directory it leaves
+        /// goes when nothing of the part is left in it. False when another file has its name there.
         /// </summary>
         public bool Move(PnPProjectItem item, PnPProjectFolder parent)
         {
@@ -96,6 +96,11 @@ namespace Autodesk.ProcessPower.ProjectManager
             {
                 Directory.CreateDirectory(Path.GetDirectoryName(to));
                 File.Move(from, to);
+            }
+
+            if (moves)
+            {
+                _part.OwnerPlantProject?.DocumentService?.MoveFile(_part.ProjectFolderPath, from, to);
             }
 
             Siblings(item.ParentFolder).Remove(item);
@@ -130,6 +135,7 @@ namespace Autodesk.ProcessPower.ProjectManager
         /// <summary>
         /// Deletes the directory, and so its parents, under the part's drawing folder while it holds no file and no folder item of
         /// the part: a folder taken out of the part is not read from disk again in the next session once its files are moved out.
+        /// A project on a document server loses the server's folder too.
         /// </summary>
         public void DropEmptyDirectories(string directory)
         {
@@ -137,6 +143,7 @@ namespace Autodesk.ProcessPower.ProjectManager
             for (string d = Path.GetFullPath(directory); d.StartsWith(top, StringComparison.OrdinalIgnoreCase) && Directory.Exists(d) && !Holds(d); d = Path.GetDirectoryName(d))
             {
                 Directory.Delete(d, true);
+                _part.OwnerPlantProject?.DocumentService?.RemoveEmptyFolder(_part.ProjectFolderPath, d);
             }
         }
 
