@@ -42,7 +42,7 @@ namespace FenroNor.AcPlant.ACP
             PartType = source.PartType;
             CalcFileName = source.CalcFileName;
             RelationshipTypes = new List<ACPRelationshipType>(source.RelationshipTypes);
-            AcceptChanges();
+            TakeSavedState();
         }
 
         /// <summary>The folder of the project whose relationship types file is read or saved: the one set around a use, else the current project's.</summary>
@@ -95,7 +95,7 @@ namespace FenroNor.AcPlant.ACP
         public void MakeSaveCopy()
         {
             CalcFileName = ProjectPIidRelationshipTypesFileName;
-            AcceptChanges();
+            TakeSavedState();
         }
 
         public ProjectPartType PartType { get; set; }
@@ -128,7 +128,7 @@ namespace FenroNor.AcPlant.ACP
                 }
             }
 
-            result.AcceptChanges();
+            result.TakeSavedState();
             return result;
         }
 
@@ -144,10 +144,13 @@ namespace FenroNor.AcPlant.ACP
             }
 
             new PTZipFileManager(ProjectFolderPath).WriteXmlToZip(CalcFileName, this);
-            return AcceptChanges();
+            return TakeSavedState();
         }
 
-        public bool AcceptChanges()
+        /// <summary>Keeps the edited types: saves them into the project's PlantTools.zip (<see cref="Save"/>, when they changed) and takes them as the saved state.</summary>
+        public bool AcceptChanges() => Save() || TakeSavedState();
+
+        private bool TakeSavedState()
         {
             _saved = RelationshipTypes.Select(t => new ACPRelationshipType(t.Owner, t.Owned, t.ReadOnly)).ToList();
             return true;
@@ -165,7 +168,7 @@ namespace FenroNor.AcPlant.ACP
             if (saved != null)
             {
                 RelationshipTypes = saved.RelationshipTypes;
-                AcceptChanges();
+                TakeSavedState();
             }
         }
 

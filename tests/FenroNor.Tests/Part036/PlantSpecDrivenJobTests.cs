@@ -5,6 +5,7 @@ using System.Windows.Forms;
 using System.Xml.Linq;
 using FenroNor.ElriTor;
 using FenroNor.PlantSpecDriven;
+using FenroNor.PlantSpecDriven.Tree;
 using FenroNor.PlantSpecDrivenCommon;
 using FenroNor.Tests.Part017;
 using Xunit;
@@ -215,6 +216,57 @@ namespace FenroNor.Tests.Part036
                     return false;
                 }
             }), 0, 1);
+        }
+
+        /// <summary>The palette tree's "Edit ACP relationship types": the user deletes a type and presses OK; the project keeps the edited set for its next open.</summary>
+        [Fact]
+        public void TheRelationshipTypesEditorsOkKeepsTheEditedSetAtTheNextOpen()
+        {
+            string folder = PsdTestProject.Create();
+            PsdTestProject.AddMiscPart(folder);
+            List<string> reopened = null;
+            WinFormsThread.Run(() =>
+            {
+                ProjectManager pm = PsdTestProject.Open(folder);
+                try
+                {
+                    var saved = new FenroNor.AcPlant.ACP.ACPRelationshipTypes(ProjectPartType.PnId);
+                    saved.AddRelationshipType("Equipment", "PipeLines", false);
+                    saved.AddRelationshipType("EngineeringItems", "PipeLines", false);
+                    saved.Save(true);
+                    pm.PidProjectPartManager.CreateACPDatabase();
+                    Manager.HidePalette();
+                    new PlantSpecDrivenCommands().PelberaPSDPaletteCommand();
+                    var tree = Application.OpenForms.Cast<Form>().Where(f => f.Visible).SelectMany(All).OfType<TreeUserControl>().Single();
+                    ((ToolStripMenuItem)typeof(TreeUserControl).GetField("_editACPRelationshipTypesMenuItem", System.Reflection.BindingFlags.Instance | System.Reflection.BindingFlags.NonPublic).GetValue(tree)).PerformClick();
+                    Manager.HidePalette();
+                }
+                finally
+                {
+                    PsdTestProject.Close();
+                }
+
+                // What the next open of the project loads as the part's types (the ACP database's constructor).
+                FenroNor.AcPlant.ACP.ACPRelationshipTypes.ProjectFolderPath = folder;
+                reopened = FenroNor.AcPlant.ACP.ACPRelationshipTypes.Instance.Load(ProjectPartType.PnId, null).RelationshipTypes.Select(t => t.Owner + "/" + t.Owned).ToList();
+                FenroNor.AcPlant.ACP.ACPRelationshipTypes.ProjectFolderPath = null;
+            }, top =>
+            {
+                if (top is FenroNor.PlantCommonUI.RelationshipTypesForm)
+                {
+                    var rows = WinFormsThread.Find<DevExpress.XtraTreeList.TreeList>(top).First();
+                    var group = WinFormsThread.Find<DevExpress.XtraEditors.GroupControl>(top).Single();
+                    rows.Selection.Set(rows.Nodes[0]);
+                    group.PerformHeaderButtonClick(group.CustomHeaderButtons[1]);   // Delete
+                    WinFormsThread.Find<DevExpress.XtraEditors.SimpleButton>(top).Single(b => b.Name == "_btnOk").PerformClick();
+                }
+                else
+                {
+                    top.Close();
+                }
+            }, 20000);
+
+            Assert.Equal(new[] { "EngineeringItems/PipeLines" }, reopened);
         }
     }
 }
