@@ -35,7 +35,8 @@ namespace Autodesk.ProcessPower.DataObjects
                 }
 
                 DataRow[columnName] = value ?? DBNull.Value;
-                if (changed)
+                // A new row that is not in its table yet (no id) raises no row change, as a DataTable's detached row.
+                if (changed && DataRow.RowState != DataRowState.Detached)
                 {
                     Table.RaiseRowChanged(RowId);
                 }
