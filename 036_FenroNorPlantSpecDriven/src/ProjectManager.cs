@@ -1281,6 +1281,10 @@ namespace FenroNor.PlantSpecDriven
                 relTypesFilename = ACPRelationshipTypes.Instance.ProjectRelationshipTypesFileName(e.PartType);
             }
 
+            // A file kept in the project's PlantTools.zip is checked out, in and downloaded as the zip.
+            var zip = new PTZipFileManager(ACPRelationshipTypes.ProjectFolderPath);
+            relTypesFilename = zip.IsPathInZip(relTypesFilename) ? zip.GetZipFilePath() : relTypesFilename;
+
             bool doCloudOps = coll != null && coll.IsCollaborationProject() && !string.IsNullOrWhiteSpace(relTypesFilename);
 
             switch (e.Mode)

@@ -768,6 +768,10 @@ namespace FenroNor.PlantDataManagerPlugin
                 resourceName = ACPRelationshipTypes.Instance.ProjectRelationshipTypesFileName(e.PartType);
             }
 
+            // A file kept in the project's PlantTools.zip is checked out, in and downloaded as the zip.
+            var zip = new PTZipFileManager(ACPRelationshipTypes.ProjectFolderPath);
+            resourceName = zip.IsPathInZip(resourceName) ? zip.GetZipFilePath() : resourceName;
+
             // Collaboration calls happen only when collaboration utilities exist, the project is a
             // collaboration project and a file name is known. Without these, the modes below
             // either do nothing or just save locally.

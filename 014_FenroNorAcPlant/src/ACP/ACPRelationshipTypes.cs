@@ -137,7 +137,7 @@ namespace FenroNor.AcPlant.ACP
         /// <summary>Writes the types into the PlantTools.zip of the project in <see cref="ProjectFolderPath"/>, as <see cref="CalcFileName"/> (by default the part's file).</summary>
         public bool Save(bool forceSave = false)
         {
-            CalcFileName = CalcFileName ?? (ProjectFolderPath == null ? null : ProjectRelationshipTypesFileName(PartType));
+            CalcFileName = FileName;
             if (CalcFileName == null || (!forceSave && !HasChanges()))
             {
                 return false;
@@ -147,8 +147,23 @@ namespace FenroNor.AcPlant.ACP
             return TakeSavedState();
         }
 
-        /// <summary>Keeps the edited types: saves them into the project's PlantTools.zip (<see cref="Save"/>, when they changed) and takes them as the saved state.</summary>
-        public bool AcceptChanges() => Save() || TakeSavedState();
+        /// <summary>
+        /// Keeps the edited types. When they changed, the listeners are told first (a plug-in's project manager checks the file out, saves it and
+        /// checks it in on a collaboration project); <see cref="Save"/> saves them into the project's PlantTools.zip where none did; then they are the saved state.
+        /// </summary>
+        public bool AcceptChanges()
+        {
+            CalcFileName = FileName;
+            if (HasChanges())
+            {
+                ACPDatabase.RaiseACPRelationshipTypesChanged(this, ACPRelationshipTypesChangedArgs.CollaborationMode.CheckOutCheckInAfterChanges, PartType);
+            }
+
+            return Save() || TakeSavedState();
+        }
+
+        /// <summary><see cref="CalcFileName"/>, by default the part's file of the project in <see cref="ProjectFolderPath"/>; null without a project.</summary>
+        private string FileName => CalcFileName ?? (ProjectFolderPath == null ? null : ProjectRelationshipTypesFileName(PartType));
 
         private bool TakeSavedState()
         {

@@ -218,12 +218,18 @@ namespace FenroNor.Tests.Part036
             }), 0, 1);
         }
 
-        /// <summary>The palette tree's "Edit ACP relationship types": the user deletes a type and presses OK; the project keeps the edited set for its next open.</summary>
-        [Fact]
-        public void TheRelationshipTypesEditorsOkKeepsTheEditedSetAtTheNextOpen()
+        /// <summary>
+        /// The palette tree's "Edit ACP relationship types": the user deletes a type and presses OK; the project keeps the edited set for its next
+        /// open, and in a working copy of a cloud project the server does (its PlantTools.zip checked out and in), for the next working copy.
+        /// </summary>
+        [Theory]
+        [InlineData(false)]
+        [InlineData(true)]
+        public void TheRelationshipTypesEditorsOkKeepsTheEditedSetAtTheNextOpen(bool cloud)
         {
-            string folder = PsdTestProject.Create();
-            PsdTestProject.AddMiscPart(folder);
+            string store = PsdTestProject.Create();
+            PsdTestProject.AddMiscPart(store);
+            string folder = cloud ? PsdTestProject.CloudWorkingCopy(store) : store;
             List<string> reopened = null;
             WinFormsThread.Run(() =>
             {
@@ -246,8 +252,8 @@ namespace FenroNor.Tests.Part036
                     PsdTestProject.Close();
                 }
 
-                // What the next open of the project loads as the part's types (the ACP database's constructor).
-                FenroNor.AcPlant.ACP.ACPRelationshipTypes.ProjectFolderPath = folder;
+                // What the next open of the project (or of a new working copy) loads as the part's types (the ACP database's constructor).
+                FenroNor.AcPlant.ACP.ACPRelationshipTypes.ProjectFolderPath = store;
                 reopened = FenroNor.AcPlant.ACP.ACPRelationshipTypes.Instance.Load(ProjectPartType.PnId, null).RelationshipTypes.Select(t => t.Owner + "/" + t.Owned).ToList();
                 FenroNor.AcPlant.ACP.ACPRelationshipTypes.ProjectFolderPath = null;
             }, top =>
