@@ -115,7 +115,7 @@ namespace FenroNor.AcPlant.ACP
         /// </summary>
         public IACPRelationshipTypes Load(ProjectPartType partType, PnPDatabase database)
         {
-            ACPRelationshipTypes saved = ProjectFolderPath == null ? null : new PTZipFileManager(ProjectFolderPath).ReadXmlFromZip<ACPRelationshipTypes>(ProjectRelationshipTypesFileName(partType));
+            ACPRelationshipTypes saved = ReadSaved(ProjectRelationshipTypesFileName(partType));
             var result = saved ?? new ACPRelationshipTypes();
             result.PartType = partType;
             PnPTable table = saved == null ? database?.Tables[TableName] : null;
@@ -131,6 +131,10 @@ namespace FenroNor.AcPlant.ACP
             result.TakeSavedState();
             return result;
         }
+
+        // The types saved as the file in the PlantTools.zip of the project in ProjectFolderPath; null without the file or a project.
+        private static ACPRelationshipTypes ReadSaved(string file) =>
+            file == null || ProjectFolderPath == null ? null : new PTZipFileManager(ProjectFolderPath).ReadXmlFromZip<ACPRelationshipTypes>(file);
 
         public bool HasChanges() => !Same(_saved, RelationshipTypes);
 
@@ -179,7 +183,7 @@ namespace FenroNor.AcPlant.ACP
         /// <summary>Reads the file <see cref="CalcFileName"/> again from the project's PlantTools.zip (when it is there).</summary>
         public void Refresh()
         {
-            ACPRelationshipTypes saved = CalcFileName == null || ProjectFolderPath == null ? null : new PTZipFileManager(ProjectFolderPath).ReadXmlFromZip<ACPRelationshipTypes>(CalcFileName);
+            ACPRelationshipTypes saved = ReadSaved(CalcFileName);
             if (saved != null)
             {
                 RelationshipTypes = saved.RelationshipTypes;

@@ -92,10 +92,45 @@ namespace Autodesk.ProcessPower.ProjectManager
             database.AcceptChanges();
         }
 
+        /// <summary>The global id of the row whose PnPRelativePath is the path, or null.</summary>
+        public static string GuidOfRowNaming(Project part, string relativePath)
+        {
+            PnPRow row = part.DataLinksManager.GetPnPDatabase().Tables[TableName]?.Select()
+                .FirstOrDefault(r => string.Equals(Convert.ToString(r["PnPRelativePath"]).Replace('\\', '/'), relativePath.Replace('\\', '/'), StringComparison.OrdinalIgnoreCase));
+            return row == null ? null : Convert.ToString(row["PnPDrawingGuid"]);
+        }
+
+        /// <summary>
+        /// Writes an item's place to its row: its folder's PnPParentGuid and, for a file moved to another directory, its
+        /// PnPRelativePath (and Path, where the row has one); then writes the data file.
+        /// </summary>
+        public static void SetPlace(PnPProjectItem item, bool moved)
+        {
+            PnPRow row = RowOf(item);
+            if (row == null)
+            {
+                return;
+            }
+
+            row["PnPParentGuid"] = item.ParentFolder?.Guid;
+            if (moved && item is PnPProjectFile file)
+            {
+                row["PnPRelativePath"] = file.RelativeFileName;
+                if (row["Path"] != DBNull.Value)
+                {
+                    row["Path"] = file.AbsoluteFileName;
+                }
+            }
+
+            row.Table.Database.AcceptChanges();
+        }
+
+        private static PnPRow RowOf(PnPProjectItem item) => item?.OwnerProject?.DataLinksManager.GetPnPDatabase().Tables[TableName]?.Rows.Find(item.Id);
+
         /// <summary>Writes the item's server state (its entry, or its folder's id; null: not on the server) to its row.</summary>
         public static void SetServerState(PnPProjectItem item, bool vault, DocumentStoreEntry entry, string folderId = null)
         {
-            PnPRow row = item?.OwnerProject?.DataLinksManager.GetPnPDatabase().Tables[TableName]?.Rows.Find(item.Id);
+            PnPRow row = RowOf(item);
             if (row == null)
             {
                 return;

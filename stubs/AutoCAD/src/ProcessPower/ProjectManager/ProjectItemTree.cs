@@ -87,48 +87,33 @@ namespace Autodesk.ProcessPower.ProjectManager
             string from = file?.AbsoluteFileName;
             string to = from == null ? null : Path.Combine(parent?.AbsoluteFolderPath ?? _part.ProjectDwgDirectory, Path.GetFileName(from));
             bool moves = to != null && !string.Equals(Path.GetFullPath(from), Path.GetFullPath(to), StringComparison.OrdinalIgnoreCase);
-            if (moves && File.Exists(to))
-            {
-                return false;
-            }
-
-            if (moves && File.Exists(from))
-            {
-                Directory.CreateDirectory(Path.GetDirectoryName(to));
-                File.Move(from, to);
-            }
-
             if (moves)
             {
+                if (File.Exists(to))
+                {
+                    return false;
+                }
+
+                if (File.Exists(from))
+                {
+                    Directory.CreateDirectory(Path.GetDirectoryName(to));
+                    File.Move(from, to);
+                }
+
                 _part.OwnerPlantProject?.DocumentService?.MoveFile(_part.ProjectFolderPath, from, to);
+                file.AbsoluteFileName = file.UniversalFileName = Path.GetFullPath(to);
+                file.RelativeFileName = Relative(to);
             }
 
             Siblings(item.ParentFolder).Remove(item);
             item.ParentFolder = parent;
             Siblings(parent).Add(item);
-            PnPRow row = _part.DataLinksManager.GetPnPDatabase().Tables["PnPDrawings"]?.Rows.Find(item.Id);
-            if (row != null)
-            {
-                row["PnPParentGuid"] = parent?.Guid;
-            }
-
+            ProjectItemRows.SetPlace(item, moves);
             if (moves)
             {
-                file.AbsoluteFileName = file.UniversalFileName = Path.GetFullPath(to);
-                file.RelativeFileName = Relative(to);
-                if (row != null)
-                {
-                    row["PnPRelativePath"] = file.RelativeFileName;
-                    if (row["Path"] != DBNull.Value)
-                    {
-                        row["Path"] = file.AbsoluteFileName;
-                    }
-                }
-
                 DropEmptyDirectories(Path.GetDirectoryName(from));
             }
 
-            row?.Table.Database.AcceptChanges();
             return true;
         }
 
@@ -220,17 +205,9 @@ namespace Autodesk.ProcessPower.ProjectManager
             {
                 PnPProjectFile file = NewFile(path);
                 // A file that a row names by its path (one that MoveProjectFile moved) keeps that row's global id.
-                file.Guid = RowGuidOf(file.RelativeFileName);
+                file.Guid = ProjectItemRows.GuidOfRowNaming(_part, file.RelativeFileName);
                 Add(file, parent);
             }
-        }
-
-        // The global id of the PnPDrawings row whose PnPRelativePath is the path, or null.
-        private string RowGuidOf(string relativePath)
-        {
-            PnPRow row = _part.DataLinksManager.GetPnPDatabase().Tables["PnPDrawings"]?.Select()
-                .FirstOrDefault(r => string.Equals(Convert.ToString(r["PnPRelativePath"]).Replace('\\', '/'), relativePath.Replace('\\', '/'), StringComparison.OrdinalIgnoreCase));
-            return row == null ? null : Convert.ToString(row["PnPDrawingGuid"]);
         }
 
         /// <summary>
