@@ -12,7 +12,6 @@ using DevExpress.XtraGrid.Views.Grid;
 using FenroNor.PlantProjectCollaboration;
 using FenroNor.PlantSync;
 using FenroNor.PlantSyncCommon;
-using FenroNor.PlantToolResources.Resources;
 using FenroNor.PlantToolsCommon.Cloud;
 using Xunit;
 
@@ -121,8 +120,7 @@ namespace FenroNor.Tests.Part032
                 Assert.Equal(kept, Directory.GetFileSystemEntries(Path.Combine(folder, "PID DWG"), "*", SearchOption.AllDirectories).Select(Path.GetFileName).OrderBy(n => n).ToArray());
             manager = SyncRunTests.CreateSyncManager(config.FullFileName, source, target);
             manager.Presync();
-            Assert.Empty(SyncRunTests.Flatten(Assert.Single(manager.GetPresyncResult()).PresyncResultItems)
-                .Where(i => i.DisplayName == PlantToolsResources.ProjectFolderStructureText && i.SyncCategoryBase != null).SelectMany(i => i.SyncCategoryBase.SyncItems));
+            Assert.Empty(SyncRunTests.FolderItems(manager));
         }
 
         [Fact]

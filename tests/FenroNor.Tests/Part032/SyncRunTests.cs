@@ -102,8 +102,13 @@ namespace FenroNor.Tests.Part032
         private static string Property(SyncItem item, SyncItemField field) =>
             item.Name + "/" + (field.Status == SyncStatus.New ? field.NewValue : field.ActualValue);
 
-        internal static IEnumerable<PresyncResultItem> Flatten(IEnumerable<PresyncResultItem> items) =>
+        private static IEnumerable<PresyncResultItem> Flatten(IEnumerable<PresyncResultItem> items) =>
             items.SelectMany(i => new[] { i }.Concat(Flatten(i.Children)));
+
+        /// <summary>The items that the presync of a manager with one target lists under the project's folder structure.</summary>
+        internal static IEnumerable<SyncItem> FolderItems(SyncManager manager) =>
+            Flatten(Assert.Single(manager.GetPresyncResult()).PresyncResultItems)
+                .Where(i => i.DisplayName == PlantToolsResources.ProjectFolderStructureText && i.SyncCategoryBase != null).SelectMany(i => i.SyncCategoryBase.SyncItems);
 
         /// <summary>Synchronizes with the plug-in's default backup settings, then checks in, as the manager does after a confirmed presync.</summary>
         internal static List<ProjectSyncResult> Synchronize(SyncManager manager)
@@ -259,8 +264,7 @@ namespace FenroNor.Tests.Part032
             Assert.Equal(drawings.Select().Select(r => r.RowId).OrderBy(i => i), pnid.GetPnPDrawingFiles().Select(d => d.Id).OrderBy(i => i));
             manager = CreateSyncManager(config.FullFileName, source, target);
             manager.Presync();
-            Assert.Empty(Flatten(Assert.Single(manager.GetPresyncResult()).PresyncResultItems)
-                .Where(i => i.DisplayName == PlantToolsResources.ProjectFolderStructureText && i.SyncCategoryBase != null).SelectMany(i => i.SyncCategoryBase.SyncItems));
+            Assert.Empty(FolderItems(manager));
         }
 
         /// <summary>Adds a selection list (a regular pick list) with its values ("Value=Description") to the P&amp;ID part of the project.</summary>

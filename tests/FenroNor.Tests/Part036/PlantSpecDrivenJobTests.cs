@@ -241,9 +241,7 @@ namespace FenroNor.Tests.Part036
                     saved.AddRelationshipType("EngineeringItems", "PipeLines", false);
                     saved.Save(true);
                     pm.PidProjectPartManager.CreateACPDatabase();
-                    Manager.HidePalette();
-                    new PlantSpecDrivenCommands().PelberaPSDPaletteCommand();
-                    var tree = Application.OpenForms.Cast<Form>().Where(f => f.Visible).SelectMany(All).OfType<TreeUserControl>().Single();
+                    TreeUserControl tree = PsdTestProject.ShowPalette();
                     ((ToolStripMenuItem)typeof(TreeUserControl).GetField("_editACPRelationshipTypesMenuItem", System.Reflection.BindingFlags.Instance | System.Reflection.BindingFlags.NonPublic).GetValue(tree)).PerformClick();
                     Manager.HidePalette();
                 }

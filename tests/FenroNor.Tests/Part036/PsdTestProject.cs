@@ -174,6 +174,15 @@ namespace FenroNor.Tests.Part036
             return projectManager;
         }
 
+        /// <summary>Shows the palette as its command does (hidden first: the command toggles it) and gives its tree control.</summary>
+        public static FenroNor.PlantSpecDriven.Tree.TreeUserControl ShowPalette()
+        {
+            Manager.HidePalette();
+            new PlantSpecDrivenCommands().PelberaPSDPaletteCommand();
+            return System.Windows.Forms.Application.OpenForms.Cast<System.Windows.Forms.Form>().Where(f => f.Visible)
+                .SelectMany(Part017.WinFormsThread.Find<FenroNor.PlantSpecDriven.Tree.TreeUserControl>).Single();
+        }
+
         /// <summary>
         /// Closes the plug-in's project as Manager.CloseProject does, then the host's project. The
         /// inconsistencies palette, which the plug-in keeps for the whole session, is forgotten as
