@@ -45,7 +45,7 @@ namespace FenroNor.PlantProjectCollaboration
             DateTime localChangeTime = File.GetLastWriteTime(GetResolvedFilePath(projectFile));
             // True when the server check-in time is later than the local write time, e.g. checked
             // in at 10:05 while the local copy was written at 09:50.
-            return docFile.CheckedInTime.CompareTo(localChangeTime) < 0;
+            return docFile.CheckedInTime.CompareTo(localChangeTime) > 0;
         }
 
         public static bool IsUnderDocumentControl(PnPProjectFile projectFile) { return IsUnderDocumentControl(PlantApplication.CurrentProject, projectFile); }

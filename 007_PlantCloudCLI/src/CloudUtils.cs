@@ -984,7 +984,7 @@ namespace PlantCloudCLI
                 return false;
 
             var checkInTime = System.IO.File.GetLastWriteTime(projectFile.ResolvedFilePath);
-            return file.CheckedInTime.CompareTo(checkInTime) < 0;
+            return file.CheckedInTime.CompareTo(checkInTime) > 0;
         }
 
         public bool AvailableForDownload(DocumentServer documentServer, PnPProjectFile file)

@@ -116,5 +116,47 @@ namespace FenroNor.Tests.Part001
             Assert.Null(utils.GetFileNamesFromCollaborationFolder("  "));
             PlantApplication.CloseProject();
         }
+
+        /// <summary>
+        /// Two working copies of a cloud project on the local document service: what A checks in, B's download (as
+        /// the settings hub calls it, e.g. for 019's NPO task files) gets, though B's copy is an hour older; B's own
+        /// later change stays.
+        /// </summary>
+        [Fact]
+        public void ADownloadGetsALaterCheckInAndKeepsALaterLocalChange()
+        {
+            string store = OpenProject(null);
+            File.WriteAllText(Path.Combine(store, "Related Files", "valves.txt"), "valves v1");
+            string[] copies = new string[2];
+            for (int i = 0; i < 2; i++)
+            {
+                copies[i] = TestPaths.NewTempDir("collabw_");
+                foreach (string file in Directory.GetFiles(store, "*", SearchOption.AllDirectories))
+                {
+                    Directory.CreateDirectory(Path.GetDirectoryName(file.Replace(store, copies[i])));
+                    File.Copy(file, file.Replace(store, copies[i]));
+                }
+                File.WriteAllText(Path.Combine(copies[i], "DocumentServer.slnk"), "<DocumentServerLink>" +
+                    $"<CloudDocumentService Name=\"Cloud\" Folder=\"{store}\" /></DocumentServerLink>");
+            }
+            string a = Path.Combine(copies[0], "Related Files", "valves.txt");
+            string b = Path.Combine(copies[1], "Related Files", "valves.txt");
+            File.SetLastWriteTime(b, System.DateTime.Now.AddHours(-1));
+
+            PlantApplication.OpenProject(Path.Combine(copies[0], "Project.xml"));
+            ICollaborationUtils utils = new CollaborationUtils();
+            utils.CheckOut(a);
+            File.WriteAllText(a, "valves v2");
+            utils.CheckIn(a);
+            PlantApplication.OpenProject(Path.Combine(copies[1], "Project.xml"));
+            utils.Download(b, false);
+            string downloaded = File.ReadAllText(b);
+            File.WriteAllText(b, "valves mine");
+            utils.Download(b, false);
+            PlantApplication.CloseProject();
+
+            Assert.Equal("valves v2", downloaded);
+            Assert.Equal("valves mine", File.ReadAllText(b));
+        }
     }
 }

@@ -124,12 +124,12 @@ namespace FenroNor.Tests.Part007
                 Assert.False(CloudCliConsole.IsFileCheckedOutByMe(AppId, project, a).GetAwaiter().GetResult());
                 Assert.True(string.IsNullOrEmpty(CloudCliConsole.GetCheckedOutByUser(AppId, project, a).GetAwaiter().GetResult()));
 
-                // A file not checked out is not checked in; a download puts the head back over the local change.
+                // A file not checked out is not checked in; a download keeps the local change, made after the last check-in.
                 File.WriteAllText(a, "v3");
                 CloudCliConsole.CheckInFile(AppId, project, a, false, false).GetAwaiter().GetResult();
                 Assert.Equal("2", (string)StoreItem(store, "Misc/a.txt").Attribute("Version"));
                 CloudCliConsole.DownloadFile(AppId, project, a).GetAwaiter().GetResult();
-                Assert.Equal("v2", File.ReadAllText(a));
+                Assert.Equal("v3", File.ReadAllText(a));
 
                 string b = Path.Combine(Path.GetDirectoryName(a), "b.txt");
                 File.WriteAllText(b, "b");
@@ -423,10 +423,11 @@ namespace FenroNor.Tests.Part007
         /// <summary>
         /// A project property that working copy A adds and checks in with the project (as the project
         /// setup does: project check-out, the part's new property, check-in) is in working copy B,
-        /// which the console downloaded and loaded before, once the console refreshes B.
+        /// which the console downloaded and loaded before, once the console refreshes B; a file that
+        /// A checks in is B's once the console downloads it into B.
         /// </summary>
         [Fact]
-        public void RefreshTakesTheProjectPropertyCheckedInFromAnotherWorkingCopy()
+        public void RefreshAndDownloadTakeWhatAnotherWorkingCopyCheckedIn()
         {
             PutOnServer(Path.Combine("Cloud", "Hub", "Plant", "P"), "CloudDocumentService", out string a);
             CloudCliConsole.Start(AppId, AutoCADVersion.Undefined).GetAwaiter().GetResult();
@@ -446,6 +447,16 @@ namespace FenroNor.Tests.Part007
 
                 CloudCliConsole.RefreshFromProject(AppId).GetAwaiter().GetResult();
                 Assert.NotNull(Autodesk.ProcessPower.ProjectManager.PlantProject.LoadProject(b, false).ProjectParts["Misc"].GetProjectPropertyMetadata("General", "Area"));
+
+                // A Misc file that A checks out, changes and checks in is B's at B's next download.
+                string fileA = Path.Combine(Path.GetDirectoryName(a), "Misc", "a.txt"), fileB = Path.Combine(Path.GetDirectoryName(b), "Misc", "a.txt");
+                CloudCliConsole.LoadProject(AppId, a).GetAwaiter().GetResult();
+                CloudCliConsole.CheckOutFile(AppId, a, fileA).GetAwaiter().GetResult();
+                File.WriteAllText(fileA, "v2");
+                CloudCliConsole.CheckInFile(AppId, a, fileA, false, false).GetAwaiter().GetResult();
+                CloudCliConsole.LoadProject(AppId, b).GetAwaiter().GetResult();
+                CloudCliConsole.DownloadFile(AppId, b, fileB).GetAwaiter().GetResult();
+                Assert.Equal("v2", File.ReadAllText(fileB));
             }
             finally
             {
