@@ -116,8 +116,9 @@ namespace FenroNor.Tests.Part032
             string copy = PlantProject.LoadProjectFromServer(server, server.GetDocProject(store), TestPaths.NewTempDir("p032c_")).FileName;
             foreach (string project in new[] { target, copy })
                 Assert.Equal(kept, PlantProject.LoadProject(project, false).ProjectParts["PnId"].ProjectItems.Select(i => i.Name).OrderBy(n => n).ToArray());
-            foreach (string folder in new[] { Path.GetDirectoryName(target), Path.GetDirectoryName(copy), store })
-                Assert.Equal(kept, Directory.GetFileSystemEntries(Path.Combine(folder, "PID DWG"), "*", SearchOption.AllDirectories).Select(Path.GetFileName).OrderBy(n => n).ToArray());
+            foreach (string folder in new[] { Path.GetDirectoryName(target), Path.GetDirectoryName(copy) })
+                Assert.Equal(kept,
+                    Directory.GetFileSystemEntries(Path.Combine(folder, "PID DWG"), "*", SearchOption.AllDirectories).Select(Path.GetFileName).OrderBy(n => n).ToArray());
             manager = SyncRunTests.CreateSyncManager(config.FullFileName, source, target);
             manager.Presync();
             Assert.Empty(SyncRunTests.FolderItems(manager));

@@ -220,7 +220,8 @@ namespace FenroNor.Tests.Part036
 
         /// <summary>
         /// The palette tree's "Edit ACP relationship types": the user deletes a type and presses OK; the project keeps the edited set for its next
-        /// open, and in a working copy of a cloud project the server does (its PlantTools.zip checked out and in), for the next working copy.
+        /// open, and in a working copy of a cloud project, with the data manager plug-in taking the project first, the server does (its PlantTools.zip
+        /// checked out and in), for the next working copy.
         /// </summary>
         [Theory]
         [InlineData(false)]
@@ -233,6 +234,17 @@ namespace FenroNor.Tests.Part036
             List<string> reopened = null;
             WinFormsThread.Run(() =>
             {
+                if (cloud)
+                {
+                    // The data manager plug-in, loaded in the same host session, takes the project before 036 does (on the first idle after its
+                    // opening), so its listener is told first: the 036 project managers of earlier tests, still listening after their close, are put aside.
+                    var listeners = typeof(FenroNor.AcPlant.ACP.ACPDatabase).GetField("ACPRelationshipTypesChanged", System.Reflection.BindingFlags.Static | System.Reflection.BindingFlags.NonPublic);
+                    listeners.SetValue(null, System.Delegate.Combine(((System.Delegate)listeners.GetValue(null))?.GetInvocationList().Where(l => !(l.Target is ProjectManager)).ToArray()));
+                    Autodesk.ProcessPower.PlantInstance.PlantApplication.OpenProject(Path.Combine(folder, "Project.xml"));
+                    new FenroNor.PlantDataManagerPlugin.PlantDataManagerExtApp().Initialize();
+                    Autodesk.AutoCAD.ApplicationServices.Core.Application.RaiseIdle();
+                }
+
                 ProjectManager pm = PsdTestProject.Open(folder);
                 try
                 {
@@ -252,8 +264,14 @@ namespace FenroNor.Tests.Part036
 
                 // What the next open of the project (or of a new working copy) loads as the part's types (the ACP database's constructor).
                 FenroNor.AcPlant.ACP.ACPRelationshipTypes.ProjectFolderPath = store;
-                reopened = FenroNor.AcPlant.ACP.ACPRelationshipTypes.Instance.Load(ProjectPartType.PnId, null).RelationshipTypes.Select(t => t.Owner + "/" + t.Owned).ToList();
-                FenroNor.AcPlant.ACP.ACPRelationshipTypes.ProjectFolderPath = null;
+                try
+                {
+                    reopened = FenroNor.AcPlant.ACP.ACPRelationshipTypes.Instance.Load(ProjectPartType.PnId, null).RelationshipTypes.Select(t => t.Owner + "/" + t.Owned).ToList();
+                }
+                finally
+                {
+                    FenroNor.AcPlant.ACP.ACPRelationshipTypes.ProjectFolderPath = null;
+                }
             }, top =>
             {
                 if (top is FenroNor.PlantCommonUI.RelationshipTypesForm)

@@ -102,7 +102,10 @@ namespace Autodesk.ProcessPower.ProjectManager
         {
         }
 
-        /// <summary>Takes the folder and its subfolders out of the part; the drawings below them stay, naming their missing folder until they are moved; its directory goes once it holds no file.</summary>
+        /// <summary>
+        /// Takes the folder and its subfolders out of the part; the drawings below them stay, naming
+        /// their missing folder until they are moved; its directory goes once it holds no file.
+        /// </summary>
         public void RemoveFolder(string guid)
         {
             if (GetProjectItem(guid) is PnPProjectFolder folder)

@@ -102,7 +102,7 @@ namespace Autodesk.ProcessPower.ProjectManager
 
         /// <summary>
         /// Writes an item's place to its row: its folder's PnPParentGuid and, for a file moved to another directory, its
-        /// PnPRelativePath (and Path, where the row has one); then writes the data file.
+        /// PnPRelativePath; then writes the data file.
         /// </summary>
         public static void SetPlace(PnPProjectItem item, bool moved)
         {
@@ -116,10 +116,6 @@ namespace Autodesk.ProcessPower.ProjectManager
             if (moved && item is PnPProjectFile file)
             {
                 row["PnPRelativePath"] = file.RelativeFileName;
-                if (row["Path"] != DBNull.Value)
-                {
-                    row["Path"] = file.AbsoluteFileName;
-                }
             }
 
             row.Table.Database.AcceptChanges();

@@ -77,9 +77,9 @@ namespace Autodesk.ProcessPower.ProjectManager
 
         /// <summary>
         /// Puts the item under another folder (or at the top). A file goes into that folder's directory (the drawing folder for
-        /// the top), on the project's document server too, and keeps its global id and row, whose PnPRelativePath (and Path,
-        /// where it has one) and PnPParentGuid name its new place, so the next session reads it there; the directory it leaves
-        /// goes when nothing of the part is left in it. False when another file has its name there.
+        /// the top), on the project's document server too, and keeps its global id and row, whose PnPRelativePath and
+        /// PnPParentGuid name its new place, so the next session reads it there; the directory it leaves goes when nothing of
+        /// the part is left in it. False when another file has its name there.
         /// </summary>
         public bool Move(PnPProjectItem item, PnPProjectFolder parent)
         {
