@@ -234,21 +234,33 @@ namespace FenroNor.Tests.Part032
             Assert.False(classes.Tables.Contains("BallValve"));
         }
 
+        /// <summary>
+        /// A presynced sync that removes the folders that the source lacks from the target, whose P&amp;ID drawing folder gets
+        /// the given drawings (paths under it, each file holding its path).
+        /// </summary>
+        private static SyncManager RemoveFoldersSync(string source, string target, params string[] drawings)
+        {
+            foreach (string drawing in drawings)
+            {
+                string file = Path.Combine(Path.GetDirectoryName(target), "PID DWG", drawing);
+                Directory.CreateDirectory(Path.GetDirectoryName(file));
+                File.WriteAllText(file, drawing);
+            }
+            var config = SyncConfiguration.CreateNewSyncConfig(TestPaths.NewTempDir("pscf032_"));
+            config.VirtualFolders.RemoveItemsNotInSource = true;
+            config.ToXmlFile();
+            SyncManager manager = CreateSyncManager(config.FullFileName, source, target);
+            manager.Presync();
+            return manager;
+        }
+
         [Fact]
         public void SynchronizeRemovesAFolderThatTheSourceLacksAndKeepsItsDrawing()
         {
             string source = CreateProject("Source", new string[0], new string[0]);
             string target = CreateProject("Target", new string[0], new string[0]);
             string drawingFolder = Path.Combine(Path.GetDirectoryName(target), "PID DWG");
-            Directory.CreateDirectory(Path.Combine(drawingFolder, "Legacy", "Sub"));
-            Directory.CreateDirectory(Path.Combine(drawingFolder, "Old"));
-            foreach (string drawing in new[] { "Legacy/L-1.dwg", "Legacy/L-2.dwg", "Legacy/Sub/L-9.dwg", "Old/D-1.dwg" })
-                File.WriteAllText(Path.Combine(drawingFolder, drawing), string.Empty);
-            var config = SyncConfiguration.CreateNewSyncConfig(TestPaths.NewTempDir("pscf032_"));
-            config.VirtualFolders.RemoveItemsNotInSource = true;
-            config.ToXmlFile();
-            SyncManager manager = CreateSyncManager(config.FullFileName, source, target);
-            manager.Presync();
+            SyncManager manager = RemoveFoldersSync(source, target, "Legacy/L-1.dwg", "Legacy/L-2.dwg", "Legacy/Sub/L-9.dwg", "Old/D-1.dwg");
 
             ProjectSyncResult result = Assert.Single(Synchronize(manager));
 
@@ -262,9 +274,24 @@ namespace FenroNor.Tests.Part032
             Project pnid = PlantProject.LoadProject(target, false).ProjectParts["PnId"];
             Assert.Equal(kept, pnid.ProjectItems.Select(i => i.Name).OrderBy(n => n).ToArray());
             Assert.Equal(drawings.Select().Select(r => r.RowId).OrderBy(i => i), pnid.GetPnPDrawingFiles().Select(d => d.Id).OrderBy(i => i));
-            manager = CreateSyncManager(config.FullFileName, source, target);
-            manager.Presync();
-            Assert.Empty(FolderItems(manager));
+            Assert.Empty(FolderItems(RemoveFoldersSync(source, target)));
+        }
+
+        [Fact]
+        public void SynchronizeReportsAFolderDrawingThatCannotMoveToTheTopWhereOneHasItsName()
+        {
+            string source = CreateProject("Source", new string[0], new string[0]);
+            string target = CreateProject("Target", new string[0], new string[0]);
+            string[] drawings = { "D-1.dwg", "Old/D-1.dwg" };
+            SyncManager manager = RemoveFoldersSync(source, target, drawings);
+
+            ProjectSyncResult result = Assert.Single(Synchronize(manager));
+
+            Assert.Equal(SyncResultType.Error, result.ResultType);
+            CategorySyncResult folders = Assert.Single(result.CategoriesResults, c => c.CategoryName == PlantToolsResources.ProjectFolderStructureText);
+            Assert.Equal(string.Format(PlantToolsResources.SyncEx_CannotMoveDrawingToRoot, "D-1.dwg"), folders.ResultDescription);
+            // Each drawing keeps its own file.
+            Assert.All(drawings, d => Assert.Equal(d, File.ReadAllText(Path.Combine(Path.GetDirectoryName(target), "PID DWG", d))));
         }
 
         /// <summary>Adds a selection list (a regular pick list) with its values ("Value=Description") to the P&amp;ID part of the project.</summary>
