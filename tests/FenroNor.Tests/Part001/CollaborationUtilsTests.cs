@@ -127,18 +127,7 @@ namespace FenroNor.Tests.Part001
         {
             string store = OpenProject(null);
             File.WriteAllText(Path.Combine(store, "Related Files", "valves.txt"), "valves v1");
-            string[] copies = new string[2];
-            for (int i = 0; i < 2; i++)
-            {
-                copies[i] = TestPaths.NewTempDir("collabw_");
-                foreach (string file in Directory.GetFiles(store, "*", SearchOption.AllDirectories))
-                {
-                    Directory.CreateDirectory(Path.GetDirectoryName(file.Replace(store, copies[i])));
-                    File.Copy(file, file.Replace(store, copies[i]));
-                }
-                File.WriteAllText(Path.Combine(copies[i], "DocumentServer.slnk"), "<DocumentServerLink>" +
-                    $"<CloudDocumentService Name=\"Cloud\" Folder=\"{store}\" /></DocumentServerLink>");
-            }
+            string[] copies = { Part049.CloudDataCacheTests.WorkingCopy(store), Part049.CloudDataCacheTests.WorkingCopy(store) };
             string a = Path.Combine(copies[0], "Related Files", "valves.txt");
             string b = Path.Combine(copies[1], "Related Files", "valves.txt");
             File.SetLastWriteTime(b, System.DateTime.Now.AddHours(-1));

@@ -20,7 +20,8 @@ namespace FenroNor.Tests.Part049
     [Collection("PlantApplication")]
     public class CloudDataCacheTests
     {
-        private static string WorkingCopy(string store)
+        /// <summary>A working copy of the project on the local document service whose store is <paramref name="store"/>: all its files, and the link.</summary>
+        internal static string WorkingCopy(string store)
         {
             string folder = TestPaths.NewTempDir("plant049w_");
             foreach (string file in Directory.GetFiles(store, "*", SearchOption.AllDirectories))
