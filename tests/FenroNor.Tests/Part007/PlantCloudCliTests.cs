@@ -424,12 +424,12 @@ namespace FenroNor.Tests.Part007
         /// A project property that working copy A adds and checks in with the project (as the project
         /// setup does: project check-out, the part's new property, check-in) is in working copy B,
         /// which the console downloaded and loaded before, once the console refreshes B; a file that
-        /// A checks in is B's once the console downloads it into B.
+        /// A checks in is B's once the console downloads it into B or checks it out there.
         /// </summary>
         [Fact]
         public void RefreshAndDownloadTakeWhatAnotherWorkingCopyCheckedIn()
         {
-            PutOnServer(Path.Combine("Cloud", "Hub", "Plant", "P"), "CloudDocumentService", out string a);
+            string store = PutOnServer(Path.Combine("Cloud", "Hub", "Plant", "P"), "CloudDocumentService", out string a);
             CloudCliConsole.Start(AppId, AutoCADVersion.Undefined).GetAwaiter().GetResult();
             try
             {
@@ -457,6 +457,22 @@ namespace FenroNor.Tests.Part007
                 CloudCliConsole.LoadProject(AppId, b).GetAwaiter().GetResult();
                 CloudCliConsole.DownloadFile(AppId, b, fileB).GetAwaiter().GetResult();
                 Assert.Equal("v2", File.ReadAllText(fileB));
+
+                // What A checks in next is B's at B's check-out, no download between; B's edit checked in keeps A's change.
+                CloudCliConsole.LoadProject(AppId, a).GetAwaiter().GetResult();
+                CloudCliConsole.CheckOutFile(AppId, a, fileA).GetAwaiter().GetResult();
+                File.WriteAllText(fileA, "v3");
+                CloudCliConsole.CheckInFile(AppId, a, fileA, false, false).GetAwaiter().GetResult();
+                CloudCliConsole.LoadProject(AppId, b).GetAwaiter().GetResult();
+                CloudCliConsole.CheckOutFile(AppId, b, fileB).GetAwaiter().GetResult();
+                File.AppendAllText(fileB, " b");
+                CloudCliConsole.CheckInFile(AppId, b, fileB, false, false).GetAwaiter().GetResult();
+                Assert.Equal("v3 b", File.ReadAllText(Path.Combine(store, "Misc", "a.txt")));
+
+                // A change B made after the last check-in stays at B's check-out.
+                File.WriteAllText(fileB, "v4");
+                CloudCliConsole.CheckOutFile(AppId, b, fileB).GetAwaiter().GetResult();
+                Assert.Equal("v4", File.ReadAllText(fileB));
             }
             finally
             {

@@ -570,8 +570,8 @@ namespace Autodesk.ProcessPower.ProjectManager
             return all;
         }
 
-        /// <summary>Checks the file out to the user (fetching the head when there is no local file); false when another user has it.</summary>
-        public bool CheckOut(PnPProjectFile file, string comment, bool createReadOnly, SyncHandler syncHandler, out PnPSyncConflicts syncConflicts)
+        /// <summary>Checks the file out to the user (fetching the head when there is no local file or, with <paramref name="downloadFile"/>, one written before the last check-in); false when another user has it.</summary>
+        public bool CheckOut(PnPProjectFile file, string comment, bool downloadFile, SyncHandler syncHandler, out PnPSyncConflicts syncConflicts)
         {
             syncConflicts = new PnPSyncConflicts();
             DocumentStore store = Store();
@@ -585,7 +585,7 @@ namespace Autodesk.ProcessPower.ProjectManager
                 return IsMe(entry.CheckedOutBy);
             }
             store.CheckOut(entry, User);
-            if (!File.Exists(file.AbsoluteFileName))
+            if (!File.Exists(file.AbsoluteFileName) || downloadFile && entry.CheckedInTime > File.GetLastWriteTime(file.AbsoluteFileName))
             {
                 store.CopyHeadTo(entry, file.AbsoluteFileName);
             }
