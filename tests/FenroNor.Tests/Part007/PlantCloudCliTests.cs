@@ -450,23 +450,21 @@ namespace FenroNor.Tests.Part007
 
                 // A Misc file that A checks out, changes and checks in is B's at B's next download.
                 string fileA = Path.Combine(Path.GetDirectoryName(a), "Misc", "a.txt"), fileB = Path.Combine(Path.GetDirectoryName(b), "Misc", "a.txt");
-                CloudCliConsole.LoadProject(AppId, a).GetAwaiter().GetResult();
-                CloudCliConsole.CheckOutFile(AppId, a, fileA).GetAwaiter().GetResult();
-                File.WriteAllText(fileA, "v2");
-                CloudCliConsole.CheckInFile(AppId, a, fileA, false, false).GetAwaiter().GetResult();
+                void CheckOutChangeAndCheckIn(string project, string file, Action change)
+                {
+                    CloudCliConsole.LoadProject(AppId, project).GetAwaiter().GetResult();
+                    CloudCliConsole.CheckOutFile(AppId, project, file).GetAwaiter().GetResult();
+                    change();
+                    CloudCliConsole.CheckInFile(AppId, project, file, false, false).GetAwaiter().GetResult();
+                }
+                CheckOutChangeAndCheckIn(a, fileA, () => File.WriteAllText(fileA, "v2"));
                 CloudCliConsole.LoadProject(AppId, b).GetAwaiter().GetResult();
                 CloudCliConsole.DownloadFile(AppId, b, fileB).GetAwaiter().GetResult();
                 Assert.Equal("v2", File.ReadAllText(fileB));
 
                 // What A checks in next is B's at B's check-out, no download between; B's edit checked in keeps A's change.
-                CloudCliConsole.LoadProject(AppId, a).GetAwaiter().GetResult();
-                CloudCliConsole.CheckOutFile(AppId, a, fileA).GetAwaiter().GetResult();
-                File.WriteAllText(fileA, "v3");
-                CloudCliConsole.CheckInFile(AppId, a, fileA, false, false).GetAwaiter().GetResult();
-                CloudCliConsole.LoadProject(AppId, b).GetAwaiter().GetResult();
-                CloudCliConsole.CheckOutFile(AppId, b, fileB).GetAwaiter().GetResult();
-                File.AppendAllText(fileB, " b");
-                CloudCliConsole.CheckInFile(AppId, b, fileB, false, false).GetAwaiter().GetResult();
+                CheckOutChangeAndCheckIn(a, fileA, () => File.WriteAllText(fileA, "v3"));
+                CheckOutChangeAndCheckIn(b, fileB, () => File.AppendAllText(fileB, " b"));
                 Assert.Equal("v3 b", File.ReadAllText(Path.Combine(store, "Misc", "a.txt")));
 
                 // A change B made after the last check-in stays at B's check-out.

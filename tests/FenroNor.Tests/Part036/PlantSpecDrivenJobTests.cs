@@ -220,13 +220,14 @@ namespace FenroNor.Tests.Part036
 
         /// <summary>
         /// The palette tree's "Edit ACP relationship types": the user deletes a type and presses OK; the project keeps the edited set for its next
-        /// open, and in a working copy of a cloud project, with the data manager plug-in taking the project first, the server does (its PlantTools.zip
-        /// checked out and in), for the next working copy.
+        /// open, and in a working copy of a cloud project, with the data manager plug-in taking the project first or with 036 alone, the server does
+        /// (its PlantTools.zip checked out and in), for the next working copy.
         /// </summary>
         [Theory]
-        [InlineData(false)]
-        [InlineData(true)]
-        public void TheRelationshipTypesEditorsOkKeepsTheEditedSetAtTheNextOpen(bool cloud)
+        [InlineData(false, false)]
+        [InlineData(true, true)]
+        [InlineData(true, false)]
+        public void TheRelationshipTypesEditorsOkKeepsTheEditedSetAtTheNextOpen(bool cloud, bool dataManagerFirst)
         {
             string store = PsdTestProject.Create();
             PsdTestProject.AddMiscPart(store);
@@ -236,13 +237,18 @@ namespace FenroNor.Tests.Part036
             {
                 if (cloud)
                 {
-                    // The data manager plug-in, loaded in the same host session, takes the project before 036 does (on the first idle after its
-                    // opening), so its listener is told first: the 036 project managers of earlier tests, still listening after their close, are put aside.
+                    // The project managers of earlier tests, still listening after their close, are put aside: 036's, and 049's when 036 is
+                    // alone. The data manager plug-in, loaded in the same host session, can take the project before 036 does (on the first idle
+                    // after its opening), so that its listener is told first; otherwise 036's listener alone answers.
                     var listeners = typeof(FenroNor.AcPlant.ACP.ACPDatabase).GetField("ACPRelationshipTypesChanged", System.Reflection.BindingFlags.Static | System.Reflection.BindingFlags.NonPublic);
-                    listeners.SetValue(null, System.Delegate.Combine(((System.Delegate)listeners.GetValue(null))?.GetInvocationList().Where(l => !(l.Target is ProjectManager)).ToArray()));
-                    Autodesk.ProcessPower.PlantInstance.PlantApplication.OpenProject(Path.Combine(folder, "Project.xml"));
-                    new FenroNor.PlantDataManagerPlugin.PlantDataManagerExtApp().Initialize();
-                    Autodesk.AutoCAD.ApplicationServices.Core.Application.RaiseIdle();
+                    listeners.SetValue(null, System.Delegate.Combine(((System.Delegate)listeners.GetValue(null))?.GetInvocationList()
+                        .Where(l => !(l.Target is ProjectManager) && (dataManagerFirst || !(l.Target is FenroNor.PlantDataManagerPlugin.ProjectManager))).ToArray()));
+                    if (dataManagerFirst)
+                    {
+                        Autodesk.ProcessPower.PlantInstance.PlantApplication.OpenProject(Path.Combine(folder, "Project.xml"));
+                        new FenroNor.PlantDataManagerPlugin.PlantDataManagerExtApp().Initialize();
+                        Autodesk.AutoCAD.ApplicationServices.Core.Application.RaiseIdle();
+                    }
                 }
 
                 ProjectManager pm = PsdTestProject.Open(folder);
