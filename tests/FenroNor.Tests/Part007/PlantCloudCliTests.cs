@@ -423,8 +423,9 @@ namespace FenroNor.Tests.Part007
         /// <summary>
         /// A project property that working copy A adds and checks in with the project (as the project
         /// setup does: project check-out, the part's new property, check-in) is in working copy B,
-        /// which the console downloaded and loaded before, once the console refreshes B; a file that
-        /// A checks in is B's once the console downloads it into B or checks it out there.
+        /// which the console downloaded and loaded before, once the console refreshes B, and so is a
+        /// folder that A makes in the part; a file that A checks in is B's once the console downloads
+        /// it into B or checks it out there.
         /// </summary>
         [Fact]
         public void RefreshAndDownloadTakeWhatAnotherWorkingCopyCheckedIn()
@@ -444,9 +445,13 @@ namespace FenroNor.Tests.Part007
                 projectA.DocumentService.CheckOutProject(projectA);
                 projectA.ProjectParts["Misc"].AddProjectProperty(new Autodesk.ProcessPower.ProjectManager.ProjectProperty("General", "Area"));
                 Assert.True(projectA.DocumentService.CheckInProject(projectA, string.Empty, null));
+                projectA.ProjectParts["Misc"].CreateFolder(null, new Autodesk.ProcessPower.ProjectManager.PnPProjectFolder { Name = "Empty" });
 
                 CloudCliConsole.RefreshFromProject(AppId).GetAwaiter().GetResult();
-                Assert.NotNull(Autodesk.ProcessPower.ProjectManager.PlantProject.LoadProject(b, false).ProjectParts["Misc"].GetProjectPropertyMetadata("General", "Area"));
+                var miscB = Autodesk.ProcessPower.ProjectManager.PlantProject.LoadProject(b, false).ProjectParts["Misc"];
+                Assert.NotNull(miscB.GetProjectPropertyMetadata("General", "Area"));
+                // So is the empty folder that A made in its part.
+                Assert.NotNull(miscB.FindProjectFolderByPath(Path.Combine(Path.GetDirectoryName(b), "Misc", "Empty")));
 
                 // A Misc file that A checks out, changes and checks in is B's at B's next download.
                 string fileA = Path.Combine(Path.GetDirectoryName(a), "Misc", "a.txt"), fileB = Path.Combine(Path.GetDirectoryName(b), "Misc", "a.txt");

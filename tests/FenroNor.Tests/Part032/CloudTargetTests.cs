@@ -21,7 +21,7 @@ namespace FenroNor.Tests.Part032
     /// PlantSync behind its licence check with a target kept on a cloud or Vault document service (the host
     /// stand-in's local one, its store root a setting): the target is chosen in the add-from-server dialog
     /// and downloaded into the working folder (the host's options), then checked out, synchronised (project
-    /// properties, a pick list, folders that the source lacks) and checked in by the sync run.
+    /// properties, a pick list, a folder that the source adds, folders that it lacks) and checked in by the sync run.
     /// </summary>
     [Collection("PlantApplication")]
     public class CloudTargetTests : IDisposable
@@ -92,9 +92,10 @@ namespace FenroNor.Tests.Part032
         {
             string source = SyncRunTests.CreateProject("Source", new[] { "Site/Area", "Site/Unit" }, new string[0]);
             SyncRunTests.AddSelectionList(source, "Fluids", "W=Water", "S=Steam");
+            Directory.CreateDirectory(Path.Combine(Path.GetDirectoryName(source), "PID DWG", "Area200", "Sub"));
             var config = SyncConfiguration.CreateNewSyncConfig(TestPaths.NewTempDir("pscf032_"));
             config.ProjectCategsProps.AddMissingItems = config.SelectionLists.AddMissingItems = config.SelectionLists.RemoveItemsNotInSource = true;
-            config.VirtualFolders.RemoveItemsNotInSource = true;
+            config.VirtualFolders.AddMissingItems = config.VirtualFolders.RemoveItemsNotInSource = true;
             config.ToXmlFile();
             SyncManager manager = SyncRunTests.CreateSyncManager(config.FullFileName, source, target);
             manager.Presync();
@@ -110,18 +111,19 @@ namespace FenroNor.Tests.Part032
             Assert.Equal("2", (string)StoreItem(store, "ACPlantTools/PlantTools.zip").Attribute("Version"));
             Assert.Equal("", (string)StoreItem(store, "ACPlantTools/PlantTools.zip").Attribute("CheckedOutBy"));
             Assert.Equal("", (string)XDocument.Load(Path.Combine(store, "DocumentStore.xml")).Root.Attribute("CheckedOutBy"));
-            // Legacy and Sub are gone, on the server too: the target opened again and a new working copy list the drawings at the top.
-            string[] kept = Drawings.Select(Path.GetFileName).ToArray();
+            // Legacy and Sub are gone and the source's Area200 and Area200/Sub are there, on the server too: the target
+            // opened again and a new working copy list the drawings and Area200 at the top, and a presync on the copy changes no folder.
+            string[] kept = Drawings.Select(Path.GetFileName).Concat(new[] { "Area200" }).OrderBy(n => n).ToArray();
             DocumentServer server = PlantProject.LoadProject(target, false).DocumentService;
             string copy = PlantProject.LoadProjectFromServer(server, server.GetDocProject(store), TestPaths.NewTempDir("p032c_")).FileName;
             foreach (string project in new[] { target, copy })
                 Assert.Equal(kept, PlantProject.LoadProject(project, false).ProjectParts["PnId"].ProjectItems.Select(i => i.Name).OrderBy(n => n).ToArray());
-            foreach (string folder in new[] { Path.GetDirectoryName(target), Path.GetDirectoryName(copy) })
-                Assert.Equal(kept,
+            foreach (string folder in new[] { Path.GetDirectoryName(target), Path.GetDirectoryName(copy), store })
+                Assert.Equal(kept.Concat(new[] { "Sub" }).OrderBy(n => n),
                     Directory.GetFileSystemEntries(Path.Combine(folder, "PID DWG"), "*", SearchOption.AllDirectories).Select(Path.GetFileName).OrderBy(n => n).ToArray());
-            manager = SyncRunTests.CreateSyncManager(config.FullFileName, source, target);
+            manager = SyncRunTests.CreateSyncManager(config.FullFileName, source, copy);
             manager.Presync();
-            Assert.Empty(SyncRunTests.FolderItems(manager));
+            Assert.Equal(new[] { "Area200 NotModified" }, SyncRunTests.FolderItems(manager).Select(i => i.Name + " " + i.Status));
         }
 
         [Fact]

@@ -412,12 +412,23 @@ namespace Autodesk.ProcessPower.ProjectManager
                     store.CopyHeadTo(entry, local);
                 }
             }
+            CopyFolders(store, FolderPrefix(project), project.ProjectFolderPath);
             project.ClearCache();
             foreach (PnPProjectItem item in project.GetProjectItemsByType(null))
             {
                 Mark(store, item);
             }
             return true;
+        }
+
+        // Makes the server's folders under a folder of the store (empty ones too) in the local project folder.
+        private static void CopyFolders(DocumentStore store, string relative, string localFolder)
+        {
+            string folder = store.PathOf(relative);
+            foreach (string directory in Directory.Exists(folder) ? Directory.GetDirectories(folder, "*", SearchOption.AllDirectories) : new string[0])
+            {
+                Directory.CreateDirectory(Path.Combine(localFolder, DocumentStore.Relative(store.Folder, directory)));
+            }
         }
 
         /// <summary>
@@ -790,7 +801,7 @@ namespace Autodesk.ProcessPower.ProjectManager
         }
 
         /// <summary>
-        /// Copies the server copy of a project (its files' head revisions) into a local folder and
+        /// Copies the server copy of a project (its folders and its files' head revisions) into a local folder and
         /// links the copy to it (its DocumentServer.slnk); the local project file, or null when the
         /// project is not on the server.
         /// </summary>
@@ -806,6 +817,7 @@ namespace Autodesk.ProcessPower.ProjectManager
             {
                 store.CopyHeadTo(entry, Path.Combine(localFolder, entry.Path));
             }
+            CopyFolders(store, string.Empty, localFolder);
             store.Save();
             string element = IsVault ? "VaultDocumentServer" : "CloudDocumentService";
             File.WriteAllText(Path.Combine(localFolder, "DocumentServer.slnk"),

@@ -453,7 +453,10 @@ namespace Autodesk.ProcessPower.ProjectManager
             }
         }
 
-        /// <summary>Adds the folder under the parent folder (or at the top) and creates its directory; returns its global id.</summary>
+        /// <summary>
+        /// Adds the folder under the parent folder (or at the top) and creates its directory, for a project on a document server its
+        /// server folder too; returns its global id.
+        /// </summary>
         public string CreateFolder(string parentGuid, PnPProjectFolder folder)
         {
             PnPProjectFolder parent = string.IsNullOrEmpty(parentGuid) ? null : GetFolder(parentGuid);
@@ -464,6 +467,7 @@ namespace Autodesk.ProcessPower.ProjectManager
 
             folder.RelativeFolderPath = folder.RelativeFolderPath ?? Items.Relative(folder.AbsoluteFolderPath);
             Directory.CreateDirectory(folder.AbsoluteFolderPath);
+            OwnerPlantProject?.DocumentService?.CreateFolder(null, DocumentStore.Relative(ProjectFolderPath, folder.AbsoluteFolderPath));
             return Items.Add(folder, parent).Guid;
         }
 
