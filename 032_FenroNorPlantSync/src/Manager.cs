@@ -746,10 +746,10 @@ namespace FenroNor.PlantSync
                 Cursor.Current = Cursors.WaitCursor;
                 var syncResults = SyncManager.Synchronize(Settings.BackupPath, Settings.CreateBackupZipFile);
 
-                // TargetProjectPath names a file inside the project, so its directory is tested
-                // for collaboration. One such result is enough to ask about reverting the whole
-                // sync.
-                var shouldAskForRevert = syncResults.Any(r => r.ResultType == SyncResultType.Success && FenroNor.PlantToolsCommon.Utils.IsCollaborationProject(Path.GetDirectoryName(r.TargetProjectPath)));
+                // TargetProjectPath is the project folder itself, so it is tested for
+                // collaboration as it is. One such result is enough to ask about reverting the
+                // whole sync.
+                var shouldAskForRevert = syncResults.Any(r => r.ResultType == SyncResultType.Success && FenroNor.PlantToolsCommon.Utils.IsCollaborationProject(r.TargetProjectPath));
 
 				using (var resultWindow = new SyncResultsForm(syncResults))
 				{

@@ -676,15 +676,16 @@ namespace FenroNor.PlantSync
             return syncRes;
         }
         /// <summary>
-        /// The target must have been checked out by Synchronize before this is called.
+        /// The target must have been checked out by Synchronize before this is called. A target
+        /// that could not be loaded has nothing to check in or undo.
         /// </summary>
         internal void CheckIn(int currentProjectIndex, int totalProjects)
         {
-            TargetProject.CheckInProject(currentProjectIndex, totalProjects);
+            TargetProject?.CheckInProject(currentProjectIndex, totalProjects);
         }
         internal void UndoCheckOut()
         {
-            TargetProject.UndoCheckOutProject();
+            TargetProject?.UndoCheckOutProject();
         }
         
         /// <summary>

@@ -12,6 +12,7 @@ using DevExpress.XtraGrid.Views.Grid;
 using FenroNor.PlantProjectCollaboration;
 using FenroNor.PlantSync;
 using FenroNor.PlantSyncCommon;
+using FenroNor.PlantToolsCommon;
 using FenroNor.PlantToolsCommon.Cloud;
 using Xunit;
 
@@ -21,7 +22,8 @@ namespace FenroNor.Tests.Part032
     /// PlantSync behind its licence check with a target kept on a cloud or Vault document service (the host
     /// stand-in's local one, its store root a setting): the target is chosen in the add-from-server dialog
     /// and downloaded into the working folder (the host's options), then checked out, synchronised (project
-    /// properties, a pick list, a folder that the source adds, folders that it lacks) and checked in by the sync run.
+    /// properties, a pick list, a folder that the source adds, folders that it lacks) and checked in by the sync run; run from
+    /// the window, the revert question after it.
     /// </summary>
     [Collection("PlantApplication")]
     public class CloudTargetTests : IDisposable
@@ -87,8 +89,11 @@ namespace FenroNor.Tests.Part032
         // The target's drawings in the folders Legacy and Legacy/Sub of its P&ID part, which the source lacks.
         private static readonly string[] Drawings = { "Legacy/L-1.dwg", "Legacy/L-2.dwg", "Legacy/Sub/L-9.dwg" };
 
-        /// <summary>Synchronises the downloaded target from a source and checks that the run checked its settings in.</summary>
-        private static void SynchroniseAndCheckIn(string target, string store)
+        /// <summary>
+        /// A source that adds the project property Site/Unit, the pick list value S=Steam and the folders Area200 and Area200/Sub
+        /// to the target, and a saved configuration that takes them and drops the target's folders that the source lacks.
+        /// </summary>
+        private static (string Source, string Configuration) SourceAndConfiguration()
         {
             string source = SyncRunTests.CreateProject("Source", new[] { "Site/Area", "Site/Unit" }, new string[0]);
             SyncRunTests.AddSelectionList(source, "Fluids", "W=Water", "S=Steam");
@@ -97,7 +102,21 @@ namespace FenroNor.Tests.Part032
             config.ProjectCategsProps.AddMissingItems = config.SelectionLists.AddMissingItems = config.SelectionLists.RemoveItemsNotInSource = true;
             config.VirtualFolders.AddMissingItems = config.VirtualFolders.RemoveItemsNotInSource = true;
             config.ToXmlFile();
-            SyncManager manager = SyncRunTests.CreateSyncManager(config.FullFileName, source, target);
+            return (source, config.FullFileName);
+        }
+
+        /// <summary>A new working copy of the target's project on the server, downloaded as the host downloads it; its project file.</summary>
+        private static string NewWorkingCopy(string target, string store)
+        {
+            DocumentServer server = PlantProject.LoadProject(target, false).DocumentService;
+            return PlantProject.LoadProjectFromServer(server, server.GetDocProject(store), TestPaths.NewTempDir("p032c_")).FileName;
+        }
+
+        /// <summary>Synchronises the downloaded target from a source and checks that the run checked its settings in.</summary>
+        private static void SynchroniseAndCheckIn(string target, string store)
+        {
+            (string source, string config) = SourceAndConfiguration();
+            SyncManager manager = SyncRunTests.CreateSyncManager(config, source, target);
             manager.Presync();
             ProjectSyncResult result = Assert.Single(SyncRunTests.Synchronize(manager));
 
@@ -114,24 +133,23 @@ namespace FenroNor.Tests.Part032
             // Legacy and Sub are gone and the source's Area200 and Area200/Sub are there, on the server too: the target
             // opened again and a new working copy list the drawings and Area200 at the top, and a presync on the copy changes no folder.
             string[] kept = Drawings.Select(Path.GetFileName).Concat(new[] { "Area200" }).OrderBy(n => n).ToArray();
-            DocumentServer server = PlantProject.LoadProject(target, false).DocumentService;
-            string copy = PlantProject.LoadProjectFromServer(server, server.GetDocProject(store), TestPaths.NewTempDir("p032c_")).FileName;
+            string copy = NewWorkingCopy(target, store);
             foreach (string project in new[] { target, copy })
                 Assert.Equal(kept, PlantProject.LoadProject(project, false).ProjectParts["PnId"].ProjectItems.Select(i => i.Name).OrderBy(n => n).ToArray());
             foreach (string folder in new[] { Path.GetDirectoryName(target), Path.GetDirectoryName(copy), store })
                 Assert.Equal(kept.Concat(new[] { "Sub" }).OrderBy(n => n),
                     Directory.GetFileSystemEntries(Path.Combine(folder, "PID DWG"), "*", SearchOption.AllDirectories).Select(Path.GetFileName).OrderBy(n => n).ToArray());
-            manager = SyncRunTests.CreateSyncManager(config.FullFileName, source, copy);
+            manager = SyncRunTests.CreateSyncManager(config, source, copy);
             manager.Presync();
             Assert.Equal(new[] { "Area200 NotModified" }, SyncRunTests.FolderItems(manager).Select(i => i.Name + " " + i.Status));
         }
 
-        [Fact]
-        public void ACloudTargetIsChosenOnTheServerDownloadedThenCheckedOutSynchronisedAndCheckedIn()
+        /// <summary>
+        /// Adds the cloud target from the server, as PlantSync's window does: the dialog lists the store's Plant projects, the chosen
+        /// one is downloaded; its project file.
+        /// </summary>
+        private static string ChooseAndDownloadTheCloudTarget()
         {
-            string store = PutTargetOnServer(Path.Combine("Cloud", "Hub", "Plant", "Target"));
-
-            // Adding a target from the server, as PlantSync's window does: the dialog lists the store's Plant projects, the chosen one is downloaded.
             DocumentServer server = PnPDocumentServerFactoryRegistry.GetFactory("Cloud").CreateInstance();
             DocLogIn login = server.LogIn();
             server.SignIn(login, server.SignInUrl);
@@ -151,6 +169,14 @@ namespace FenroNor.Tests.Part032
                 server.Region = dialog.SelectedA360Projects[0].Region;
                 target = CollaborationUtils.DownloadProject(chosen, server, login, 0, 1);
             }
+            return target;
+        }
+
+        [Fact]
+        public void ACloudTargetIsChosenOnTheServerDownloadedThenCheckedOutSynchronisedAndCheckedIn()
+        {
+            string store = PutTargetOnServer(Path.Combine("Cloud", "Hub", "Plant", "Target"));
+            string target = ChooseAndDownloadTheCloudTarget();
             Assert.Equal(Path.Combine(_workingFolder, "Target", "Project.xml"), target);
 
             SynchroniseAndCheckIn(target, store);
@@ -176,6 +202,95 @@ namespace FenroNor.Tests.Part032
             Assert.Equal(Path.Combine(_workingFolder, "Target", "Project.xml"), target);
 
             SynchroniseAndCheckIn(target, store);
+        }
+
+        /// <summary>
+        /// Synchronises the targets from the source as PlantSync's window does after its presync (Manager.Instance.Synchronize), the
+        /// plug-in started: the commit warning is answered OK, a revert question with <paramref name="revert"/>, and the results
+        /// window is closed. The ids of the dialogs shown and the results window's project lines (name and result).
+        /// </summary>
+        private static (List<string> Dialogs, string[] Results) SynchronizeInTheWindow(string config, string source, bool revert, params string[] targets)
+        {
+            new PlantSyncExtApp().Initialize();
+            Manager.Instance.SetTemplateProject(source);
+            var collection = new System.Collections.Specialized.StringCollection();
+            collection.AddRange(targets);
+            Manager.Instance.SetTargets(collection);
+            Manager.Instance.SyncManager.SetSyncConfiguration(config);
+            Manager.Instance.SyncManager.Presync();
+            var dialogs = new List<string>();
+            string[] results = null;
+            using (var timer = new Timer { Interval = 50 })
+            {
+                timer.Tick += (s, e) =>
+                {
+                    Form window = Application.OpenForms.OfType<SyncResultsForm>().FirstOrDefault(f => f.Visible);
+                    results = window == null ? results : All(window).OfType<ListView>().Single().Items.Cast<ListViewItem>()
+                        .Where(i => i.Text.Length > 0).Select(i => i.Text + " " + i.SubItems[2].Text).ToArray();
+                    GenericDialogForm form = Application.OpenForms.OfType<GenericDialogForm>().FirstOrDefault(f => f.Visible);
+                    if (form != null)
+                    {
+                        dialogs.Add(form.Controls.Find("DialogId", true).Single().Text);
+                        form.DialogResult = !form.Controls.Find("YesButton", true).Any() ? DialogResult.OK : revert ? DialogResult.Yes : DialogResult.No;
+                    }
+                    else if (window != null)
+                        window.DialogResult = DialogResult.OK;
+                };
+                timer.Start();
+                Assert.True(Manager.Instance.Synchronize());
+                timer.Stop();
+            }
+            return (dialogs, results);
+        }
+
+        /// <summary>
+        /// A cloud target synchronised from the window is a collaboration project, so the revert question is asked; Yes gives the
+        /// project back: released, and the working copy, the server's heads and a new working copy keep the target's property and
+        /// pick list.
+        /// </summary>
+        [Fact]
+        public void RevertingASynchronisedCloudTargetGivesBackTheServersSettings()
+        {
+            string store = PutTargetOnServer(Path.Combine("Cloud", "Hub", "Plant", "Target"));
+            string target = ChooseAndDownloadTheCloudTarget();
+            (string source, string config) = SourceAndConfiguration();
+
+            (List<string> dialogs, string[] results) = SynchronizeInTheWindow(config, source, true, target);
+
+            Assert.Equal(new[] { "Target Success" }, results);
+            Assert.Equal(new[] { "#03202", "#03203" }, dialogs);
+            Assert.Equal("", (string)XDocument.Load(Path.Combine(store, "DocumentStore.xml")).Root.Attribute("CheckedOutBy"));
+            Assert.Equal("1", (string)StoreItem(store, "Project.xml").Attribute("Version"));
+            Assert.Equal("1", (string)StoreItem(store, "ProcessPower.dcf").Attribute("Version"));
+            string copy = NewWorkingCopy(target, store);
+            foreach (string project in new[] { target, copy })
+            {
+                Assert.Equal(new[] { "Site/Area" }, SyncRunTests.ProjectProperties(project));
+                Assert.Equal(new[] { "W=Wasser" }, SyncRunTests.SelectionList(project, "Fluids"));
+            }
+        }
+
+        /// <summary>
+        /// A target that is not there beside a cloud target: the results window shows its error and the cloud target's success, and
+        /// the cloud target's changes are checked in when the revert question is answered No.
+        /// </summary>
+        [Fact]
+        public void AMissingTargetBesideACloudTargetIsReportedAndTheCloudTargetIsCheckedIn()
+        {
+            string store = PutTargetOnServer(Path.Combine("Cloud", "Hub", "Plant", "Target"));
+            string target = ChooseAndDownloadTheCloudTarget();
+            (string source, string config) = SourceAndConfiguration();
+            string missing = Path.Combine(TestPaths.NewTempDir("p032m_"), "Missing", "Project.xml");
+
+            (List<string> dialogs, string[] results) = SynchronizeInTheWindow(config, source, false, target, missing);
+
+            Assert.Equal(new[] { "Target Success", Path.Combine("Missing", "Project.xml") + " Error" }, results);
+            Assert.Equal(new[] { "#03202", "#03203" }, dialogs);
+            Assert.Equal("", (string)XDocument.Load(Path.Combine(store, "DocumentStore.xml")).Root.Attribute("CheckedOutBy"));
+            Assert.Equal("2", (string)StoreItem(store, "Project.xml").Attribute("Version"));
+            string copy = NewWorkingCopy(target, store);
+            Assert.Equal(new[] { "Site/Area", "Site/Unit" }, SyncRunTests.ProjectProperties(copy));
+            Assert.Equal(new[] { "S=Steam", "W=Water" }, SyncRunTests.SelectionList(copy, "Fluids"));
         }
 
         /// <summary>

@@ -719,7 +719,10 @@ namespace Autodesk.ProcessPower.ProjectManager
             return true;
         }
 
-        /// <summary>Gives the project check-out back: the project file becomes the head revision again.</summary>
+        /// <summary>
+        /// Gives the project check-out back: the project file and the parts' data files that differ from
+        /// their heads (the files that CheckInProject takes) become the head revisions again.
+        /// </summary>
         public bool UndoCheckOutProject(PlantProject project, SyncHandler syncHandler, bool admin)
         {
             DocumentStore store = Store();
@@ -731,6 +734,14 @@ namespace Autodesk.ProcessPower.ProjectManager
             if (entry != null)
             {
                 store.CopyHeadTo(entry, project.FileName);
+            }
+            foreach (string file in project.ProjectParts.Select(p => p.DataCacheFile).Where(File.Exists))
+            {
+                entry = store.Head(DocumentStore.Relative(project.ProjectFolderPath, file));
+                if (entry != null && !store.IsSame(entry, file))
+                {
+                    store.CopyHeadTo(entry, file);
+                }
             }
             store.ProjectCheckedOutBy = string.Empty;
             store.Save();
