@@ -58,9 +58,9 @@ namespace FenroNor.PlantProjectCollaboration
             NoDocControlOffline = NoDocControl + Offline,
             DeletedByServerOffline = DeletedByServer + Offline,
             /// <summary>
-            /// This composite also carries Locked: 16 + 1024 + 4096 = 5136.
+            /// A local copy edited after the last check-in: 16 + 64 + 1024 = 1104.
             /// </summary>
-            NotCheckoutNewerVersion = NotCheckout + NewerVersion + Locked,
+            NotCheckoutNewerVersion = NotCheckout + NotSameHeadRevision + NewerVersion,
             OutOfSyncOffline = OutOfSync + Offline,
             /// <summary>
             /// As a short, -1 has every bit set, so HasFlag returns true against this value for any
@@ -1220,9 +1220,9 @@ namespace FenroNor.PlantProjectCollaboration
 
         public static bool IsLocalFileNewer(DocFile docfile, PnPProjectFile pfile)
         {
-            // A file that is not checked out is never reported newer. Otherwise the server
+            // A file that is checked out is never reported newer. Otherwise the server
             // check-in time is compared with the local write time.
-            if (!docfile.CheckedOut) return false;
+            if (docfile.CheckedOut) return false;
             // For a missing file this returns the earliest file time, so the comparison gives
             // false.
             var localModDate = File.GetLastWriteTime(pfile.ResolvedFilePath);
@@ -1440,9 +1440,9 @@ namespace FenroNor.PlantProjectCollaboration
                 // Update Check Counter
                 foreach (var child in children)
                 {
-                    // Children that fail CanGetCheckoutCheckNode are left out of the count
+                    // Children that fail CanGetCheckedMode are left out of the count
                     // entirely.
-                    if (CanGetCheckoutCheckNode(child))
+                    if (CanGetCheckedMode(child))
                     {
                         if (child.IsAlwaysCheckable && !child.HasRealChildren)
                         {
