@@ -14,8 +14,8 @@ namespace FenroNor.PlantProjectCollaboration
         {
             ProjectFile = projectItem;
             CollaborationMode = collaborationMode;
-            // The path is resolved once, when the arguments are built.
-            FilePath = CollaborationUtils.GetResolvedFilePath(ProjectFile);
+            // The path is resolved once, when the arguments are built; a file not found has none.
+            FilePath = ProjectFile != null ? CollaborationUtils.GetResolvedFilePath(ProjectFile) : null;
         }
 
         /// <summary>
@@ -42,7 +42,7 @@ namespace FenroNor.PlantProjectCollaboration
             {
                 var checkFile = checkName.ToUpper();
                 // FilePath can be null when the project file was not found.
-                var currentFile = FilePath.ToUpper();
+                var currentFile = FilePath?.ToUpper();
                 if (checkFile.Equals(currentFile))
                 {
                     result = true;
