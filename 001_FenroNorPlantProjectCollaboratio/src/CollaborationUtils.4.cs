@@ -678,17 +678,31 @@ namespace FenroNor.PlantProjectCollaboration
             }
 
             miscDb.BeginEdits();
-            foreach (PnPRow orphanRow in rowsPendingTableRemoval)
+            try
             {
-                Log.Info("RemoveOrphanedMiscEntries: removing " + DescribeMiscRow(orphanRow) + " as a database row.");
-                // Rows that could not be removed as project items are deleted straight from the
-                // table inside one edit block; AcceptChanges commits them so the second orphan
-                // scan sees them gone.
-                drawingsTable.Rows.Remove(orphanRow);
+                foreach (PnPRow orphanRow in rowsPendingTableRemoval)
+                {
+                    // Rows that could not be removed as project items are deleted straight from the
+                    // table inside one edit block; AcceptChanges commits them so the second orphan
+                    // scan sees them gone. A row may already be gone together with its removed
+                    // parent folder, so a failure here only skips that row.
+                    try
+                    {
+                        Log.Info("RemoveOrphanedMiscEntries: removing " + DescribeMiscRow(orphanRow) + " as a database row.");
+                        drawingsTable.Rows.Remove(orphanRow);
+                        removedViaTableRow++;
+                    }
+                    catch (Exception ex)
+                    {
+                        Log.Warn("RemoveOrphanedMiscEntries: database row not removed, it may already be gone with its parent: " + ex.Message);
+                    }
+                }
             }
-            miscDb.EndEdits();
+            finally
+            {
+                miscDb.EndEdits();
+            }
             miscDb.AcceptChanges();
-            removedViaTableRow = rowsPendingTableRemoval.Count;
         }
 
         /// <summary>
