@@ -418,8 +418,8 @@ namespace FenroNor.PlantProjectCollaboration
                 // that record the server upload has no item to attach it to.
                 CreateProjectFile(serverZipPath);
                 AddFileToServer(project, serverZipPath, false);
-                // A freshly created zip is counted as committed without checking its contents.
-                zipLocallyCommitted = true;
+                // A freshly created zip counts as committed only when no XML file is missing from it.
+                zipLocallyCommitted = zipManager.GetFilesMissingInZip().Length == 0;
             }
             // Removal from the server and the local deletes must only run once the XML content is
             // confirmed inside PlantTools.zip; returning here leaves every loose file on the
