@@ -349,8 +349,9 @@ namespace FenroNor.PlantProjectCollaboration
             catch (Exception ex)
             {
                 var e = ex;
-                // The exception chain is walked down and each inner exception is logged on the
-                // way, ending with the innermost.
+                // The exception chain is walked down and every exception is logged on the way,
+                // from the outermost to the innermost.
+                Log.Error(e.Message, e);
                 while (e.InnerException != null)
                 {
                     e = e.InnerException;
