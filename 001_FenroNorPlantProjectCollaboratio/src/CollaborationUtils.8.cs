@@ -458,9 +458,9 @@ namespace FenroNor.PlantProjectCollaboration
         var directory = Path.GetDirectoryName(current);
         // Stop at the project root or once the path leaves it, so only folders strictly inside the
         // project are returned. For root C:\P and file C:\P\a\b\x.dwg the list is C:\P\a,
-        // C:\P\a\b. The check is a case-sensitive substring test, so a differently cased root is
-        // treated as outside.
-        if (string.IsNullOrEmpty(directory) || directory == projectFolderPath || !directory.Contains(projectFolderPath))
+        // C:\P\a\b. The check is a substring test that ignores case.
+        if (string.IsNullOrEmpty(directory) || string.Equals(directory, projectFolderPath, StringComparison.OrdinalIgnoreCase) ||
+            directory.IndexOf(projectFolderPath, StringComparison.OrdinalIgnoreCase) < 0)
         {
           break;
         }
@@ -651,6 +651,7 @@ namespace FenroNor.PlantProjectCollaboration
       catch (Exception)
       {
         createSuccess = false;
+        folder = null;
         try
         {
           miscProject.RemoveProjectItem(folderGuid);
