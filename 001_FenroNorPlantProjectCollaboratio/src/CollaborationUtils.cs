@@ -450,7 +450,10 @@ namespace FenroNor.PlantProjectCollaboration
                     DocFile dFile = docService.GetDocFile(pFile);
                     // Associations are read for the server version of the parent file, so links
                     // created only locally do not exclude a related file.
-                    projFileAssocList = docService.GetAssociations(pFile, dFile.Version);
+                    if (dFile != null)
+                    {
+                        projFileAssocList = docService.GetAssociations(pFile, dFile.Version);
+                    }
                 }
 
                 // List all files which are referenced by the current file.
@@ -461,7 +464,7 @@ namespace FenroNor.PlantProjectCollaboration
                     // current server version. Files checked out by the current user are never
                     // reported.
                     if (docService.IsUnderDocumentControl(relatedProjectFileTuple.Item1)
-                        && docService.GetDocFile(relatedProjectFileTuple.Item1).CheckedOut
+                        && docService.GetDocFile(relatedProjectFileTuple.Item1)?.CheckedOut == true
                         && !docService.CheckedOutByMe(relatedProjectFileTuple.Item1)
                         && !projFileAssocList.Any(a =>
                             a.ItemGuid1 == relatedProjectFileTuple.Item1.Guid ||
