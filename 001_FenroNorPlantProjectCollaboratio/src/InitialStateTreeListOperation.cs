@@ -63,10 +63,10 @@ namespace FenroNor.PlantProjectCollaboration
                     var canGetChecked = data.CanGetCheckedMode();
                     var isChecked = data.Checked;
 
-                    // Stops climbing at the root or at a node that is itself fully ticked, so a
+                    // Stops climbing at the root or at a parent that is already fully ticked, so a
                     // Checked parent is never demoted.
                     if (node.ParentNode != null && isChecked && canGetChecked &&
-                        node.CheckState != CheckState.Checked)
+                        node.ParentNode.CheckState != CheckState.Checked)
                     {
                         // Ancestors get Indeterminate even when every child is ticked; no parent
                         // is ever promoted to Checked here.
