@@ -351,9 +351,15 @@ namespace FenroNor.PlantProjectCollaboration
 
 			WaitFormHelper.ShowWaitForm(this, PlantToolsResources.PlantCloud_LoadingProjects);
 
-			var a360Hubs = GetA360Hubs();
-
-			WaitFormHelper.CloseWaitForm();
+			List<DocA360Hub> a360Hubs;
+			try
+			{
+				a360Hubs = GetA360Hubs();
+			}
+			finally
+			{
+				WaitFormHelper.CloseWaitForm();
+			}
 
 			// Hubs with the same name overwrite each other, so only the last one is listed.
 			foreach (var a360Hub in a360Hubs)
@@ -385,9 +391,14 @@ namespace FenroNor.PlantProjectCollaboration
 
 			WaitFormHelper.ShowWaitForm(this, PlantToolsResources.PlantCloud_LoadingProjects);
 
-			FillA360ProjectsComboBox(item.ToString());
-
-			WaitFormHelper.CloseWaitForm();
+			try
+			{
+				FillA360ProjectsComboBox(item.ToString());
+			}
+			finally
+			{
+				WaitFormHelper.CloseWaitForm();
+			}
 
 			// The aggregate view never restores the last used project and always starts on "All
 			// projects".
@@ -441,23 +452,28 @@ namespace FenroNor.PlantProjectCollaboration
 
 			WaitFormHelper.ShowWaitForm(this, PlantToolsResources.PlantCloud_LoadingPlantProjects);
 
-			if (item.ToString() == PlantToolsResources.PlantCloud_AllProjects)
+			try
 			{
-				foreach (ComboBoxItem projectItem in comboBoxProjects.Properties.Items)
+				if (item.ToString() == PlantToolsResources.PlantCloud_AllProjects)
 				{
-					if (projectItem.Object != null)
+					foreach (ComboBoxItem projectItem in comboBoxProjects.Properties.Items)
 					{
-						gridItems.AddRange(
-							GetGridItems(projectItem.Object as DocA360Project));
+						if (projectItem.Object != null)
+						{
+							gridItems.AddRange(
+								GetGridItems(projectItem.Object as DocA360Project));
+						}
 					}
 				}
+				else
+				{
+					gridItems.AddRange(GetGridItems(item.Object as DocA360Project));
+				}
 			}
-			else
+			finally
 			{
-				gridItems.AddRange(GetGridItems(item.Object as DocA360Project));
+				WaitFormHelper.CloseWaitForm();
 			}
-
-			WaitFormHelper.CloseWaitForm();
 
 			gridControl.DataSource = gridItems;
 
