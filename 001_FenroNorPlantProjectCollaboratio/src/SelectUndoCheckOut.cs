@@ -66,7 +66,7 @@ namespace FenroNor.PlantProjectCollaboration
             // Captions are set before the grid is filled, so BestFit sizes the columns against the
             // localized header text.
             Localize();
-            var isDrawingSelected = UpdateGridDataSource(associatedFiles);
+            var isDrawingSelected = UpdateGridDataSource(associatedFiles, _isAdminMode);
             SetCheckedOutByOthersInfo();
 
             // Everything starts selected and the handler is called by hand, so the undo list and
