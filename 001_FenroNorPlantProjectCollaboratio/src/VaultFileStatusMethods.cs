@@ -123,7 +123,7 @@ namespace FenroNor.PlantProjectCollaboration
                             // Bit 16 is tested by raw value, so it stays in step with the enum
                             // only while its flag values stay the same. This check runs after the
                             // revision flags are set, so a NotSameHeadRevision set just above can
-                            // let it through. IsLocalFileNewer also returns false unless the
+                            // let it through. IsLocalFileNewer also returns false when the
                             // server copy is checked out.
                             if (((int)vaultStatus & 16) != 0 && IsLocalFileNewer(docFile, projectFile))
                             {
@@ -176,12 +176,12 @@ namespace FenroNor.PlantProjectCollaboration
         }
 
         /// <summary>
-        /// Only a file checked out on the server can count as newer. The comparison uses the local
+        /// Only a file not checked out on the server can count as newer. The comparison uses the local
         /// last-write time against the server check-in time, both in local time.
         /// </summary>
         static private bool IsLocalFileNewer(DocFile docFile, PnPProjectFile projectFile)
         {
-            if (!docFile.CheckedOut)
+            if (docFile.CheckedOut)
                 return false;
 
             var localFileTime = File.GetLastWriteTime(projectFile.ResolvedFilePath);
