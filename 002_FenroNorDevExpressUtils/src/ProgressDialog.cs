@@ -139,10 +139,16 @@ namespace FenroNor.DevExpressUtils
         }
 
         /// <summary>
-        /// Returns the localized module name when there is one, otherwise the application name.
+        /// Returns the given title when there is one, otherwise the localized module name when
+        /// there is one, otherwise the application name.
         /// </summary>
         private static string GetDialogTitle(string title = null)
         {
+            if (!string.IsNullOrWhiteSpace(title))
+            {
+                return title;
+            }
+
             title = PlantToolsResources.ApplicationName;
 
             string moduleName = LogHelper.LocalizedModuleName;
