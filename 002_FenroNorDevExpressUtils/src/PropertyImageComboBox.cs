@@ -128,7 +128,9 @@ namespace FenroNor.DevExpressUtils
         protected override Rectangle CalcGlyphBounds()
         {
             // This field is null when the repository item has no PropertyImageComboBox owner, such
-            // as an in-place editor, and this line would then throw.
+            // as an in-place editor, and the default glyph bounds are used then.
+            if (_imageComboBoxEdit == null)
+                return base.CalcGlyphBounds();
             var selectedItem = _imageComboBoxEdit.SelectedItem as DevExpress.XtraEditors.Controls.ImageComboBoxItem;
             var disableEditImageList = _imageComboBoxEdit.DisableEditImageList;
 
