@@ -23,8 +23,8 @@ namespace FenroNor.DevExpressUtils
         /// what every dropdown shows after its next UpdatePopUp.
         /// </summary>
         private static List<IPropertyLineType> _lineTypeDefinitionList = null;
-        private static ImageCollection _largeImageCollection = null;
-        private static ImageCollection _smallImageCollection = null;
+        private ImageCollection _largeImageCollection = null;
+        private ImageCollection _smallImageCollection = null;
         /// <summary>
         /// Set while items or the edit value change in code, so the SelectedIndexChanged handler
         /// neither records a selection nor raises SelectOther.
