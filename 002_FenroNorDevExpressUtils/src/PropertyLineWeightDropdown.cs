@@ -22,8 +22,8 @@ namespace FenroNor.DevExpressUtils
         /// what each one shows after its next UpdatePopUp.
         /// </summary>
         private static List<IPropertyLineWeight> _lineWeightDefinitionList = null;
-        private static ImageCollection _largeImageCollection = null;
-        private static ImageCollection _smallImageCollection = null;
+        private ImageCollection _largeImageCollection = null;
+        private ImageCollection _smallImageCollection = null;
         public static Size SmallImageCollectionSize = new Size(30, 14);
         public static Size LargeImageCollectionSize = new Size(80, 22);
         /// <summary>
