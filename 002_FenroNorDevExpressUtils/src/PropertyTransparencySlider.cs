@@ -245,9 +245,10 @@ namespace FenroNor.DevExpressUtils
             string text = editValue.ToString();
             // Only numeric text is applied; the ByLayer caption and blank text leave the state
             // alone.
-            if (!text.Equals(PlantToolsResources.Definition_ByLayer) && !string.IsNullOrWhiteSpace(text))
+            int transparency;
+            if (!text.Equals(PlantToolsResources.Definition_ByLayer) && !string.IsNullOrWhiteSpace(text)
+                && int.TryParse(text, out transparency))
             {
-                int transparency = Convert.ToInt32(editValue);
                 // Clamped to the slider range; with Maximum 90 from the designer, typing 150 gives
                 // 90.
                 if (transparency < _tbcSetInvisibilitySlider.Properties.Minimum)
