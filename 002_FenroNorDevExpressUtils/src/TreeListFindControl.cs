@@ -35,7 +35,7 @@ namespace FenroNor.DevExpressUtils
 
 		internal object _findPanelMruItems;
 
-		private bool _expandTreeBeforeSearch;
+		private bool _expandTreeBeforeSearch = true;
         private Dictionary<string, TreeListNode> _nodeIds;
 
         private static ILog Log
@@ -271,6 +271,23 @@ namespace FenroNor.DevExpressUtils
                 if (expandToLevel > -1)
                 {
                     ExpandToLevel(expandToLevel);
+                }
+                else
+                {
+                    foreach (TreeListNode node in Nodes)
+                    {
+                        string key = GetTreeNodeIdentifier(node);
+                        if (_currentExpandedNodes != null && _currentExpandedNodes.Contains(key))
+                        {
+                            RaiseExpandCount();
+                            node.Expand();
+                        }
+
+                        if (!string.IsNullOrWhiteSpace(_currentSelectedNodeKey) && _currentSelectedNodeKey.Equals(key))
+                        {
+                            _currentSelectedNode = node;
+                        }
+                    }
                 }
                 ClearSelection();
 
