@@ -1410,7 +1410,7 @@ namespace FenroNor.PlantCommonUI.AssignTag
             // Related view: the right pane is editable only when the focused tree node is a
             // Related Class. Any other node clears the grid.
             if (_pickerMode == PickerMode.RelatedClasses
-                && !string.IsNullOrEmpty(_leafClassName)
+                && !string.IsNullOrEmpty(string.IsNullOrEmpty(_currentLeafScopeClass) ? _leafClassName : _currentLeafScopeClass)
                 && string.IsNullOrEmpty(nodeData.RelatedClassRoot))
             {
                 _grid.DataSource = null;
