@@ -59,8 +59,8 @@ namespace FenroNor.PlantCommonUI.AssignTag
             {
                 if (!String.IsNullOrEmpty(part.Property))
                 {
-                    // partIndex advances only for property parts, so a separator's field name
-                    // takes the index of the next property. For parts A with separator "-"
+                    // partIndex advances only for property parts. A separator's field name takes
+                    // the count of fields mapped before it. For parts A with separator "-"
                     // followed by B, the columns are Prop_0_A, Sep_1, Prop_1_B. The index keeps
                     // field names distinct when one property appears twice in a format.
                     string fieldName = $"Prop_{partIndex}_{part.Property}";
@@ -70,7 +70,7 @@ namespace FenroNor.PlantCommonUI.AssignTag
                 }
                 if (!String.IsNullOrEmpty(part.Separator))
                 {
-                    string fieldName = $"Sep_{partIndex}";
+                    string fieldName = $"Sep_{partFieldMap.Count}";
                     dataTable.Columns.Add(fieldName, typeof(string));
                     partFieldMap.Add((fieldName, false, part));
                 }
