@@ -204,9 +204,9 @@ namespace FenroNor.PlantCommonUI.AssignTag
 								reuseContent,
 								dictReuse);
 
-							// Only a Cancel result leads on to the reuse branch. Any other result
+							// Only an OK result leads on to the reuse branch. Any other result
 							// returns and leaves the dialog open with nothing written.
-							if (result != DialogResult.Cancel)
+							if (result != DialogResult.OK)
 								return;
 
 							// Record the conscious reuse choice so PlantPicker's Save
