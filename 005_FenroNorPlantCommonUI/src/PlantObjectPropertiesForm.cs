@@ -142,6 +142,10 @@ namespace FenroNor.PlantCommonUI
 
         protected override void Dispose(bool disposing)
         {
+            if (disposing)
+            {
+                PlantToolResources.PlantToolsLanguageChanged -= OnCurrentLanguageChanged;
+            }
             if (disposing && components != null)
             {
                 components.Dispose();
@@ -224,7 +228,7 @@ namespace FenroNor.PlantCommonUI
                                 // An acquired value comes from related objects and cannot be typed
                                 // into; in Override it stays editable unless the column itself is
                                 // read-only.
-                                isDisabled = mode == AcquisitionMode.Acquire;
+                                isDisabled = cellReadOnly || mode == AcquisitionMode.Acquire;
                                 if (clsProp.DataType == typeof(bool))
                                 {
                                     // Create a checkbox cell that supports the three-state nature of the property value.
