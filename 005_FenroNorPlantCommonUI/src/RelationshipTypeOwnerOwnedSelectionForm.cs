@@ -333,9 +333,10 @@ namespace FenroNor.PlantCommonUI
         /// </summary>
         private void UpdateButtonsState()
         {
-            // OK is enabled only when both trees have a focused node. Taken owned nodes cannot get
-            // focus, so OK is never enabled for a defined pair.
-            _btnOk.Enabled = _tlvOwner.FocusedNode != null && _tlvOwned.FocusedNode != null;
+            // OK is enabled only when both trees have a focused node and the focused owned node
+            // does not form a defined pair with the focused owner.
+            _btnOk.Enabled = _tlvOwner.FocusedNode != null && _tlvOwned.FocusedNode != null &&
+                !IsRelationshipUsed(GetSelectedClass(_tlvOwned));
         }
 
         /// <summary>
@@ -445,9 +446,10 @@ namespace FenroNor.PlantCommonUI
             RegistrySettings.SaveFormSettings(_appName, OwnerOwnedSelectionFormRegAlias, this,
                 "Software\\FenroNor\\PlantTools\\");
 
-            // The skin handler is detached on close because it is attached to a static event. The
-            // language handler attached in the constructor is left attached.
+            // The skin and language handlers are detached on close because they are attached to
+            // static events. Activation attaches them again.
             PlantToolSkins.PlantToolsSkinChanged -= OnCurrentSkinChanged;
+            PlantToolResources.PlantToolResources.PlantToolsLanguageChanged -= OnCurrentLanguageChanged;
         }
 
         private void OnCurrentSkinChanged(object sender, SkinEventArgs e)
@@ -483,6 +485,8 @@ namespace FenroNor.PlantCommonUI
             // The handler is dropped first and re-added only inside the exe, so repeated
             // activations never stack skin subscriptions and outside the exe none remains.
             PlantToolSkins.PlantToolsSkinChanged -= OnCurrentSkinChanged;
+            PlantToolResources.PlantToolResources.PlantToolsLanguageChanged -= OnCurrentLanguageChanged;
+            PlantToolResources.PlantToolResources.PlantToolsLanguageChanged += OnCurrentLanguageChanged;
 
             if (_isInsideExe)
             {
@@ -569,11 +573,11 @@ namespace FenroNor.PlantCommonUI
 
             if (owneClass != null)
             {
-                // IsRelationshipUsed dereferences the owner tree's focused node, so it must only
-                // run once the owner tree has a focused node. The constructor selects the owner
+                // IsRelationshipUsed reads the owner tree's focused node; with no focused owner
+                // node, no pair counts as used. The constructor selects the owner
                 // node before the owned node, and the owned tree's draw and focus handlers call
                 // this method, so that order matters.
-                IClassDefinition ownerClass = (IClassDefinition)_tlvOwner.FocusedNode.Tag;
+                IClassDefinition ownerClass = _tlvOwner.FocusedNode?.Tag as IClassDefinition;
                 if (ownerClass != null)
                 {
                     bool relationshipEquals = false;
