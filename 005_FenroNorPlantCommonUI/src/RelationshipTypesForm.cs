@@ -398,14 +398,14 @@ namespace FenroNor.PlantCommonUI
 				IClassDefinition ownerClass1 = form.OwnerClass;
 				IClassDefinition ownedClass1 = form.OwnedClass;
 
-				// When the owner and owned names are unchanged, nothing is edited.
-				if(ownerClass1.Name == relationshipType.Owner
-					 && ownedClass1.Name == relationshipType.Owned)
+				if(ownerClass1 is null || ownedClass1 is null)
 				{
 					return;
 				}
 
-				if(ownerClass is null || ownedClass is null)
+				// When the owner and owned names are unchanged, nothing is edited.
+				if(ownerClass1.Name == relationshipType.Owner
+					 && ownedClass1.Name == relationshipType.Owned)
 				{
 					return;
 				}
@@ -524,6 +524,10 @@ namespace FenroNor.PlantCommonUI
 		#region Cleanup
 		protected override void Dispose(bool disposing)
 		{
+			if(disposing)
+			{
+				PlantToolResources.PlantToolResources.PlantToolsLanguageChanged -= OnCurrentLanguageChanged;
+			}
 			if(disposing && (components != null))
 			{
 				components.Dispose();
