@@ -103,8 +103,8 @@ namespace FenroNor.PlantCommonUI
             string initialTagValue)
         {
             // Removing before adding keeps this handler from being subscribed twice on this
-            // instance. Nothing shown unsubscribes it, so the static event keeps a reference to
-            // the form after it closes.
+            // instance. Dispose unsubscribes it, so the static event does not keep a reference
+            // to the form after it is disposed.
             PlantToolResources.PlantToolResources.PlantToolsLanguageChanged -= OnCurrentLanguageChanged;
             PlantToolResources.PlantToolResources.PlantToolsLanguageChanged += OnCurrentLanguageChanged;
             
@@ -977,6 +977,7 @@ namespace FenroNor.PlantCommonUI
             }
             if (disposing)
             {
+                PlantToolResources.PlantToolResources.PlantToolsLanguageChanged -= OnCurrentLanguageChanged;
                 try
                 {
                     _npoCellStyle.Font.Dispose();
