@@ -57,8 +57,8 @@ namespace PlantCloudCLI
             }
             catch (Exception ex)
             {
-                // Only inner exceptions are logged. An exception without an inner one is swallowed
-                // without any log entry.
+                // The exception and each of its inner exceptions are logged.
+                Log.Error(ex.Message, ex);
                 while (ex.InnerException != null)
                 {
                     ex = ex.InnerException;
