@@ -102,7 +102,7 @@ namespace PlantCloudCLI
                                 if (_keepCheckedOut)
                                     utils.CheckOut(pnPProjectFile, "");
                             }
-                            else if (System.IO.File.Exists(filePathOrGuid))
+                            else if (System.IO.File.Exists(filePathOrGuid) || CloudUtils.IsGuid(filePathOrGuid))
                             {
                                 utils.CheckIn(pnPProjectFile, "", _keepCheckedOut, _cleanUpCachedFile);
                             }
@@ -120,6 +120,7 @@ namespace PlantCloudCLI
             }
             catch (Exception ex)
             {
+                Log.Error(ex.Message, ex);
                 while (ex.InnerException != null)
                 {
                     ex = ex.InnerException;
