@@ -55,8 +55,8 @@ internal sealed class CheckInAllRelationshipCommand
         }
         catch (Exception ex)
         {
-            // Only inner exceptions are logged; an exception with no inner exception is swallowed
-            // without a log entry.
+            // The exception and each of its inner exceptions are logged.
+            Log.Error(ex.Message, ex);
             while (ex.InnerException != null)
             {
                 ex = ex.InnerException;
@@ -108,8 +108,8 @@ internal sealed class CheckInAllRelationshipCommand
     {
         var procRelationFiles = new List<PnPProjectFile>();
 
-        // Throws if the data cache folder is missing, and the catch in Execute then ends the
-        // command without logging that exception.
+        // Throws if the data cache folder is missing, and the catch in Execute then logs that
+        // exception and ends the command.
         var fileNames = Directory.GetFiles(Path.Combine(miscPart.OwnerPlantProject.ProjectFolderPath, DataCacheFolder), "*RelationshipTypes.xml");
         foreach (var fileName in fileNames)
         {
