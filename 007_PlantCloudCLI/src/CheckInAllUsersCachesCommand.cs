@@ -52,8 +52,8 @@ internal sealed class CheckInAllUsersCachesCommand
         }
         catch (Exception ex)
         {
-            // Only inner exceptions are logged; a top-level exception without an inner one goes
-            // unlogged.
+            // The exception and each of its inner exceptions are logged.
+            Log.Error(ex.Message, ex);
             while (ex.InnerException != null)
             {
                 ex = ex.InnerException;
