@@ -56,8 +56,9 @@ internal sealed class CheckInCurrentUserCacheCommand
             }
             catch (Exception ex)
             {
-                // Failures before this inner try propagate out of Execute; failures inside it log
-                // only their inner exceptions.
+                // Failures before this inner try propagate out of Execute; failures inside it are
+                // logged together with their inner exceptions.
+                Log.Error(ex.Message, ex);
                 while (ex.InnerException != null)
                 {
                     ex = ex.InnerException;
