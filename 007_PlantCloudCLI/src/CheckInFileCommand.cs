@@ -90,6 +90,7 @@ internal sealed class CheckInFileCommand
         }
         catch (Exception ex)
         {
+            Log.Error(ex.Message, ex);
             while (ex.InnerException != null)
             {
                 ex = ex.InnerException;
