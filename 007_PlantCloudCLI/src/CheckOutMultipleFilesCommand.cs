@@ -48,6 +48,7 @@ internal sealed class CheckOutMultipleFilesCommand
         }
         catch (Exception ex)
         {
+            Log.Error(ex.Message, ex);
             while (ex.InnerException != null)
             {
                 ex = ex.InnerException;
