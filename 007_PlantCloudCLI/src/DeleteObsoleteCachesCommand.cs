@@ -73,6 +73,7 @@ namespace PlantCloudCLI
             }
             catch (Exception ex)
             {
+                Log.Error(ex.Message, ex);
                 while (ex.InnerException != null)
                 {
                     ex = ex.InnerException;
