@@ -58,8 +58,8 @@ namespace PlantCloudCLI
             }
             catch (Exception exception)
             {
-                // Only inner exceptions are logged; an exception with no inner exception is
-                // swallowed without a log entry.
+                // The exception and each of its inner exceptions are logged.
+                Log.Error(exception.Message, exception);
                 while (exception.InnerException != null)
                 {
                     exception = exception.InnerException;
@@ -94,6 +94,7 @@ namespace PlantCloudCLI
             }
             catch (Exception exception)
             {
+                Log.Error(exception.Message, exception);
                 while (exception.InnerException != null)
                 {
                     exception = exception.InnerException;
@@ -234,6 +235,7 @@ namespace PlantCloudCLI
             }
             catch (Exception exception)
             {
+                Log.Error(exception.Message, exception);
                 while (exception.InnerException != null)
                 {
                     exception = exception.InnerException;
