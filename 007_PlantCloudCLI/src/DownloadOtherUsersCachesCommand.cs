@@ -43,6 +43,7 @@ namespace PlantCloudCLI
             }
             catch (Exception exception)
             {
+                Log.Error(exception.Message, exception);
                 while (exception.InnerException != null)
                 {
                     exception = exception.InnerException;
