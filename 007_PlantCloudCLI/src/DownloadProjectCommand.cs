@@ -79,8 +79,13 @@ namespace PlantCloudCLI
                 // IsWorkingFolderEnforced and RequiredWorkingFolder from this server.
                 utils.DocumentServer.Region = docHub.Region;
                 // This may be null when the chosen folder already holds content;
-                // Directory.Exists(null) is false, so a load is still attempted.
+                // in that case nothing is loaded and an empty path is reported.
                 projectXmlPath = GetLocalWorkspacePath(utils, docProject, utils.DocumentServer);
+                if (projectXmlPath == null)
+                {
+                    projectXmlPath = "";
+                    return;
+                }
 
                 var projectId = docProject.GetProjectProperty(nameof(DocProject.Id));
                 var docFactory = PnPDocumentServerFactoryRegistry.GetFactory("Cloud");
@@ -123,8 +128,8 @@ namespace PlantCloudCLI
             }
             catch (Exception e)
             {
-                // Only inner exceptions are logged; an exception with no inner exception is
-                // swallowed unlogged.
+                // The exception and each of its inner exceptions are logged.
+                Log.Error(e.Message, e);
                 while (e.InnerException != null)
                 {
                     e = e.InnerException;
