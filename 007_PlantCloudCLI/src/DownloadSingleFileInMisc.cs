@@ -39,6 +39,7 @@ namespace PlantCloudCLI
             }
             catch (Exception exception)
             {
+                Log.Error(exception.Message, exception);
                 while (exception.InnerException != null)
                 {
                     exception = exception.InnerException;
@@ -83,8 +84,8 @@ namespace PlantCloudCLI
             }
             catch (Exception exception)
             {
-                // Only inner exceptions are logged; a top-level exception without one goes
-                // unrecorded.
+                // The top-level exception and each inner exception are logged.
+                Log.Error(exception.Message, exception);
                 while (exception.InnerException != null)
                 {
                     exception = exception.InnerException;
