@@ -58,10 +58,14 @@ namespace PlantCloudCLI
           if (missing.Length > 0)
           {
             var pfile = MiscUtils.GetProjectFile(project, zipPath);
-            // Checks out only when not already held by this user and available. Check-in runs even
-            // if check-out was skipped.
+            // Checks out only when not already held by this user and available. When the zip is
+            // still not held by this user, the command ends without touching the zip or loose files.
             if (!utils.IsFileCheckedOutByMe(pfile))
               if (utils.AvailableForCheckOut(ds, pfile)) utils.CheckOut(pfile, string.Empty);
+            if (!utils.IsFileCheckedOutByMe(pfile)) {
+              Log.Warn("MigrateToZip: PlantTools.zip is not available for check-out; the migration is skipped.");
+              return;
+            }
             zipMgr.AddMissingFilesToZip(missing);
             utils.CheckIn(pfile, string.Empty, false, false);
           }
@@ -198,13 +202,15 @@ namespace PlantCloudCLI
         // The legacy setup file is no longer needed: remove it from PlantTools.zip and check the zip in.
         var setupFilePath = System.IO.Path.Combine(project.ProjectFolderPath, "ACPlantTools", "PlantToolsSetup.xml");
         // Runs after cleanup and checks out the zip again, because the earlier branch already
-        // checked it in.
+        // checked it in; a zip that this user does not hold is left as it is.
         if (zipMgr.FileExists(setupFilePath)) {
           var zipPfile = MiscUtils.GetProjectFile(project, zipPath);
           if (!utils.IsFileCheckedOutByMe(zipPfile))
             if (utils.AvailableForCheckOut(ds, zipPfile)) utils.CheckOut(zipPfile, string.Empty);
-          zipMgr.RemoveFileFromZip(setupFilePath, false);
-          utils.CheckIn(zipPfile, string.Empty, false, false);
+          if (utils.IsFileCheckedOutByMe(zipPfile)) {
+            zipMgr.RemoveFileFromZip(setupFilePath, false);
+            utils.CheckIn(zipPfile, string.Empty, false, false);
+          }
         }
       }
       catch (Exception ex) {
