@@ -13,6 +13,8 @@ namespace PlantCloudCLI
 
         private static bool _isSettingsPropertyColumnCreated;
 
+        private static PnPDatabase _isSettingsPropertyColumnDb;
+
         #endregion Fields
 
         #region Methods
@@ -132,9 +134,8 @@ namespace PlantCloudCLI
             while (true)
             {
                 string parent = Path.GetDirectoryName(path);
-                // The comparison is case-sensitive and uses Contains rather than a prefix, so case
-                // differences end the walk early.
-                if (String.IsNullOrEmpty(parent) || parent == projectFolderPath || !parent.Contains(projectFolderPath))
+                // The comparison ignores case and uses a substring match rather than a prefix.
+                if (String.IsNullOrEmpty(parent) || string.Equals(parent, projectFolderPath, StringComparison.OrdinalIgnoreCase) || parent.IndexOf(projectFolderPath, StringComparison.OrdinalIgnoreCase) < 0)
                     break;
                 folders.Add(parent);
                 path = parent;
@@ -200,25 +201,21 @@ namespace PlantCloudCLI
 
         private static void CreateIsSettingsColumn(PnPDatabase db, string isSettingsProperty)
         {
-            // The check runs once per process; the flag is set in finally, so after a failed
-            // attempt the column is never tried again.
-            if (_isSettingsPropertyColumnCreated)
+            // The flag is set only after the column is known to exist in this database.
+            if (_isSettingsPropertyColumnCreated && ReferenceEquals(_isSettingsPropertyColumnDb, db))
                 return;
 
-            try
+            _isSettingsPropertyColumnCreated = false;
+            PnPTable table = db.Tables["PnPDrawings"];
+            if (!table.Columns.Contains(isSettingsProperty))
             {
-                PnPTable table = db.Tables["PnPDrawings"];
-                if (table.Columns.Contains(isSettingsProperty))
-                    return;
                 // 256 is passed as the column size.
                 PnPColumn col = new PnPColumn(isSettingsProperty, typeof(bool), 256);
                 table.Columns.Add(col);
                 table.SetColumnAttribute(isSettingsProperty, "TYPE", "PnPBooleanType");
             }
-            finally
-            {
-                _isSettingsPropertyColumnCreated = true;
-            }
+            _isSettingsPropertyColumnDb = db;
+            _isSettingsPropertyColumnCreated = true;
         }
 
         #endregion Methods
