@@ -63,6 +63,7 @@ namespace PlantCloudCLI
             }
             catch (Exception e1)
             {
+                Log.Error(e1.Message, e1);
                 while (e1.InnerException != null)
                 {
                     e1 = e1.InnerException;
