@@ -19,13 +19,14 @@ namespace PlantCloudCLI
 
         public void Execute(CloudUtils utils)
         {
-            // Any exception other than a login failure propagates, though EndCommand still reports
-            // True from the finally block.
-            var retVal = true;
+            // Any exception other than a login failure propagates, and EndCommand reports
+            // False from the finally block.
+            var retVal = false;
             try
             {
                 // Simply loading the project ensures we're logged in
                 utils.PlantProject = utils.LoadProject(_projectXml);
+                retVal = true;
             }
             catch (CloudLoginFailedException)
             {
