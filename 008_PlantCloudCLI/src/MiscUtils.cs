@@ -11,10 +11,11 @@ namespace PlantCloudCLI
     internal static class MiscUtils
     {
         /// <summary>
-        /// Process-wide flag: once set, the column check is skipped for every later project and
-        /// database.
+        /// Once set, the column check is skipped for later calls on the same database.
         /// </summary>
         private static bool _isSettingsPropertyColumnCreated;
+
+        private static PnPDatabase _isSettingsPropertyColumnDb;
 
         public static void RemoveProjectItem(PnPProjectItem projectItem)
         {
@@ -199,24 +200,20 @@ namespace PlantCloudCLI
 
         private static void CreateIsSettingsColumn(PnPDatabase db, string isSettingsProperty)
         {
-            // The finally block sets this flag even when the column add throws, so a failed add is
-            // not attempted again in this process.
-            if (_isSettingsPropertyColumnCreated)
+            // The flag is set only after the column is known to exist in this database.
+            if (_isSettingsPropertyColumnCreated && ReferenceEquals(_isSettingsPropertyColumnDb, db))
                 return;
 
-            try
+            _isSettingsPropertyColumnCreated = false;
+            var dcx = db.Tables["PnPDrawings"];
+            if (!dcx.Columns.Contains(isSettingsProperty))
             {
-                var dcx = db.Tables["PnPDrawings"];
-                if (dcx.Columns.Contains(isSettingsProperty))
-                    return;
                 var isSettingsColumn = new PnPColumn(isSettingsProperty, typeof(bool), 256);
                 dcx.Columns.Add(isSettingsColumn);
                 dcx.SetColumnAttribute(isSettingsProperty, "TYPE", "PnPBooleanType");
             }
-            finally
-            {
-                _isSettingsPropertyColumnCreated = true;
-            }
+            _isSettingsPropertyColumnDb = db;
+            _isSettingsPropertyColumnCreated = true;
         }
     }
 }
