@@ -51,6 +51,7 @@ namespace PlantCloudCLI
             }
             catch (Exception e)
             {
+                Log.Error(e.Message, e);
                 while (e.InnerException != null)
                 {
                     e = e.InnerException;
