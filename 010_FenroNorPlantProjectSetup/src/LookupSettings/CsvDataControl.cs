@@ -566,6 +566,10 @@ public class CsvDataControl : UserControl, ISettingsControl
         {
             components.Dispose();
         }
+        if (disposing)
+        {
+            PlantToolResources.PlantToolResources.PlantToolsLanguageChanged -= OnCurrentLanguageChanged;
+        }
         base.Dispose(disposing);
     }
 
