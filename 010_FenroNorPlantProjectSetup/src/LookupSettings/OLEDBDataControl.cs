@@ -179,11 +179,13 @@ namespace FenroNor.PlantProjectSetup.LookupSettings
                 if (_copy.ColumnOrder != null)
                 {
                     _columnOrder = _copy.ColumnOrder;
+                    _settings.ColumnOrder = _columnOrder;
                 }
 
                 if (_copy.Columns != null)
                 {
                     _columns = _copy.Columns;
+                    _settings.Columns = _columns;
                 }
 
                 // This keeps only the saved column names that exist in the selected table, in
