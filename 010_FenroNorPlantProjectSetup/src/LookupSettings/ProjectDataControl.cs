@@ -97,6 +97,10 @@ namespace FenroNor.PlantProjectSetup.LookupSettings
 
         protected override void Dispose(bool disposing)
         {
+            if (disposing)
+            {
+                PlantToolResources.PlantToolsLanguageChanged -= OnCurrentLanguageChanged;
+            }
             if (disposing && (components != null))
             {
                 components.Dispose();
@@ -194,9 +198,10 @@ namespace FenroNor.PlantProjectSetup.LookupSettings
                         m_cbDescriptionColumn.SelectedItem = _copy.DescriptionColumnName;
                     }
 
-                    if (!string.IsNullOrEmpty(_copy.ProjectType))
+                    if (!string.IsNullOrEmpty(_copy.ProjectType) && string.IsNullOrEmpty(_projectType))
                     {
                         _projectType = _copy.ProjectType;
+                        _settings.ProjectType = _projectType;
                     }
 
                     if (!string.IsNullOrEmpty(_copy.PickListName))
