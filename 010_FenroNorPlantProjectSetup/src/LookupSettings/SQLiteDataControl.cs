@@ -167,9 +167,9 @@ namespace FenroNor.PlantProjectSetup.LookupSettings
                 _settings.GetTableColumnNames(_settings.TableName, false);
 
                 if (_copy.ColumnOrder != null)
-                    _columnOrder = _copy.ColumnOrder;
+                    _columnOrder = _settings.ColumnOrder = _copy.ColumnOrder;
                 if (_copy.Columns != null)
-                    _columns = _copy.Columns;
+                    _columns = _settings.Columns = _copy.Columns;
                 UpdateColumNamesLists();
 
                 if (!string.IsNullOrEmpty(_copy.ValueColumnName))
@@ -419,6 +419,8 @@ namespace FenroNor.PlantProjectSetup.LookupSettings
 
         protected override void Dispose(bool disposing)
         {
+            if (disposing)
+                PlantToolResources.PlantToolResources.PlantToolsLanguageChanged -= OnCurrentLanguageChanged;
             if (disposing && components != null)
                 components.Dispose();
             base.Dispose(disposing);
