@@ -140,6 +140,12 @@ namespace FenroNor.PlantProjectSetup.PlantProjectSetup
         /// </summary>
         private void OnVersionRevision_Automatic_Prop_NumberingMode_LookUp_PopupLookUpEditForm_Popup(object sender, EventArgs e)
         {
+            if (_versionRevisionAutomaticPropNumberingModeLookUpPopupLookUpEditForm != null)
+            {
+                _versionRevisionAutomaticPropNumberingModeLookUpPopupLookUpEditForm.MouseLeave -= OnVersionRevision_Automatic_Prop_NumberingMode_LookUp_PopupLookUpEditForm_MouseLeave;
+                _versionRevisionAutomaticPropNumberingModeLookUpPopupLookUpEditForm.MouseHover -= OnVersionRevision_Automatic_Prop_NumberingMode_LookUp_PopupLookUpEditForm_MouseHover;
+            }
+
             _versionRevisionAutomaticPropNumberingModeLookUpEdit = (sender as LookUpEdit);
 
             if (_versionRevisionAutomaticPropNumberingModeLookUpEdit != null)
@@ -163,6 +169,12 @@ namespace FenroNor.PlantProjectSetup.PlantProjectSetup
                     _versionRevisionAutomaticPropNumberingModeLookUpPopupLookUpEditForm.MouseHover += OnVersionRevision_Automatic_Prop_NumberingMode_LookUp_PopupLookUpEditForm_MouseHover;
 
                     // Timer to autoclose it if no mouse action happens
+                    if (_versionRevisionAutomaticPropNumberingModeLookUpPopupLookUpEditFormTimer != null)
+                    {
+                        _versionRevisionAutomaticPropNumberingModeLookUpPopupLookUpEditFormTimer.Tick -= OnVersionRevision_Automatic_Prop_NumberingMode_LookUp_PopupLookUpEditForm_Timer_Tick;
+                        _versionRevisionAutomaticPropNumberingModeLookUpPopupLookUpEditFormTimer.Stop();
+                        _versionRevisionAutomaticPropNumberingModeLookUpPopupLookUpEditFormTimer.Dispose();
+                    }
                     _versionRevisionAutomaticPropNumberingModeLookUpPopupLookUpEditFormTimer = new Timer();
                     _versionRevisionAutomaticPropNumberingModeLookUpPopupLookUpEditFormTimer.Interval = 500;
                     _versionRevisionAutomaticPropNumberingModeLookUpPopupLookUpEditFormTimer.Tick += OnVersionRevision_Automatic_Prop_NumberingMode_LookUp_PopupLookUpEditForm_Timer_Tick;
