@@ -192,6 +192,7 @@ namespace FenroNor.PlantReporter
             {
                 components.Dispose();
             }
+            PlantToolResources.PlantToolResources.PlantToolsLanguageChanged -= OnCurrentLanguageChanged;
             base.Dispose(disposing);
         }
 
