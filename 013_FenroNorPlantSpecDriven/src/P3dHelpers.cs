@@ -291,8 +291,12 @@ namespace FenroNor.PlantSpecDriven
                         }
 
                         SpecPart specPart = FetchSpecPart(specName, nd.Value, pje.PartType, propNames, propValues);
-                        // FetchSpecPart returns null when no part matches nd, so specPart may be
-                        // null here and is used without a check on the next lines.
+                        // FetchSpecPart returns null when no part matches nd; the element is then
+                        // skipped so subparts and propColl stay in step.
+                        if (specPart == null)
+                        {
+                            continue;
+                        }
                         propColl.Add(specPart);
 
                         // a block-like part
@@ -466,8 +470,8 @@ namespace FenroNor.PlantSpecDriven
                 }
                 else if (part.GetType() == typeof(Connector))
                 {
-                    // Failures while adding a connector are swallowed, and the part is still
-                    // registered with the transaction after them.
+                    // Failures while adding a connector are passed on to the caller, and the
+                    // part is then not registered with the transaction.
                     try
                     {
                         Connector connector = part as Connector;
@@ -475,7 +479,7 @@ namespace FenroNor.PlantSpecDriven
                     }
                     catch (Exception)
                     {
-
+                        throw;
                     }
 
                 }
