@@ -67,8 +67,8 @@ namespace FenroNor.PlantSpecDriven
                 // size properties of the existing part
                 PartSizeProperties partSizeProperties = null;
 
-                // The document is locked only to read the size properties; the substitution below
-                // runs outside this lock.
+                // The document is locked to read the size properties; the substitution below
+                // takes its own lock.
                 using (_doc.LockDocument())
                 {
                     using (Transaction tr = _doc.TransactionManager.StartOpenCloseTransaction())
@@ -98,6 +98,8 @@ namespace FenroNor.PlantSpecDriven
 
                 SpecPart specPart = newSpecPart;
 
+                using (_doc.LockDocument())
+                {
                 // The symbol is built in the existing part's linear unit so it matches the
                 // drawing.
                 ObjectId sym = ContentManager.GetContentManager().GetSymbol(
@@ -107,10 +109,11 @@ namespace FenroNor.PlantSpecDriven
 
                 // The temporary asset exists only to give the symbol's open ports to
                 // SubstituteAsset; it is never added to the database.
-                var inlineAsset = new PipeInlineAsset()
+                using (var inlineAsset = new PipeInlineAsset()
                 {
                     SymbolId = sym
-                };
+                })
+                {
 
                 var ports = inlineAsset.GetPorts(PortType.Open);
 
@@ -123,6 +126,8 @@ namespace FenroNor.PlantSpecDriven
                     ports,
                     sym
                     );
+                }
+                }
             }
             catch (Exception ex)
             {
