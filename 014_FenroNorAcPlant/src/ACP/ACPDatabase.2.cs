@@ -483,6 +483,10 @@ namespace FenroNor.AcPlant.ACP
                         // Could not find objects on both sides of the Relationship. It didnt't exist. It'll be removed and dummy objects cannot be added
                         if (row1Exists && row2Exists)
                         {
+                            // A partner not yet copied links this relationship when it is copied itself
+                            if ((rowId1 >= 0 && !_migratedPnpIds.ContainsKey(rowId1)) || (rowId2 >= 0 && !_migratedPnpIds.ContainsKey(rowId2)))
+                                continue;
+
                             // There was an object with this id in the external database, get the corresponding id in the migrated database
                             objectId = _migratedPnpIds.ContainsKey(rowId1) ? _migratedPnpIds[rowId1] : objectId;
                             objectId1 = new PlantObjectId(objectId, objectRow1.RowGuid.ToString(), objectType, objectRow1.ClassName);
@@ -701,6 +705,7 @@ namespace FenroNor.AcPlant.ACP
                     changedRowIds.AddLast(statusRow.RowId);
                     statusRow.Delete();
                 }
+                isStatusChecked = false;
             }
 
             // Only the rows touched here are committed.
@@ -708,7 +713,7 @@ namespace FenroNor.AcPlant.ACP
                 database.AcceptChanges(changedRowIds);
 
             // The cached rows are dropped so the next unset reads them again. isStatusChecked
-            // keeps its value.
+            // keeps its value unless the marker was cleared above.
             statusCheckedRows = null;
         }
 
