@@ -140,8 +140,8 @@ namespace FenroNor.AcPlant.ACP
                                     // are kinds of the classes defined for the relationship type.
                                     // Entries of other types are dropped here.
                                     if (c1.IsValid && c2.IsValid &&
-                                       IsKindOf(c1.ClassName, class1) &&
-                                       IsKindOf(c2.ClassName, class2))
+                                       IsKindOf(c1.ClassName, objRole == RelationshipRole.Second ? class2 : class1) &&
+                                       IsKindOf(c2.ClassName, objRole == RelationshipRole.Second ? class1 : class2))
                                     {
                                        Relationship r = new Relationship(c1, c2, relationshipTypeName, r1, r2, true);
                                        relations.Add(r);
@@ -706,7 +706,10 @@ namespace FenroNor.AcPlant.ACP
                                  relatedToArray.AddLast(row1id);
 
                                  // Check for the logical relationship in the existing table
-                                 existing.FindRelatedRows(role1, relatedToArray, role2).Contains(row2id);
+                                 if (!existing.FindRelatedRows(role1, relatedToArray, role2).Contains(row2id))
+                                 {
+                                    ACPDataLinksManager.Relate(nameWithoutACPPrefix, role1, row1id, role2, row2id);
+                                 }
                               }
                               // Each ACP-prefixed link is unrelated, and its relationship id is
                               // added to the multi-edit array ended in the finally block.
@@ -810,14 +813,19 @@ namespace FenroNor.AcPlant.ACP
                   // The 'old' database
                   PnPDatabase externalPnpDatabase = externalAcpDb.PnPDatabase;
 
+                  try
+                  {
                   _migrateIntoDbPnPDatabase.StartTransaction();
                   _migrateIntoDbPnPDatabase.BeginEdits();
 
                   PnPRowIdArray pnpRowIdArray = new PnPRowIdArray();
+                  bool migratedOk = false;
+                  try
+                  {
                   // The flag passed by ref is kept separate from the return value. The info dialog
                   // in the finally block depends only on the flag, so it can show even when the
                   // overall result is false.
-                  bool migratedOk = this.MigrateACPDatabase(externalPnpDatabase, _migrateIntoDbPnPDatabase, pnpRowIdArray, dlg, ref realyMigrated);
+                  migratedOk = this.MigrateACPDatabase(externalPnpDatabase, _migrateIntoDbPnPDatabase, pnpRowIdArray, dlg, ref realyMigrated);
                   if (migratedOk)
                   {
                      // On success the private "m_opStack" field of the target database is cleared
@@ -826,23 +834,28 @@ namespace FenroNor.AcPlant.ACP
                      System.Reflection.FieldInfo fi = _migrateIntoDbPnPDatabase.GetType().GetField("m_opStack", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance);
                      if (fi is not null) fi.SetValue(_migrateIntoDbPnPDatabase, null);
                   }
-
-
+                  }
+                  finally
+                  {
                   // EndEdits and CommitTransaction run whether or not the migration succeeded,
                   // closing the BeginEdits and StartTransaction opened above. Only a successful
                   // run goes on to accept the collected row ids and then all pending changes.
                   _migrateIntoDbPnPDatabase.EndEdits();
                   _migrateIntoDbPnPDatabase.CommitTransaction();
+                  }
                   if (migratedOk)
                   {
                      _migrateIntoDbPnPDatabase.AcceptChanges(pnpRowIdArray);
                      _migrateIntoDbPnPDatabase.AcceptChanges();
                   }
 
-                  // The external database is closed only on the normal path. If anything above
-                  // throws, it stays open and the exception is logged, shown to the user and
-                  // rethrown.
+                  }
+                  finally
+                  {
+                  // The external database is closed on both paths. If anything above throws,
+                  // the exception is logged, shown to the user and rethrown.
                   externalPnpDatabase.Close();
+                  }
 
 
                }
