@@ -311,16 +311,32 @@ namespace FenroNor.AcPlant.ExternalData
 
 			// Define SQL command for placing the database back into multi user mode
 			commandText = "ALTER DATABASE [" + EscapeIdentifier( databaseName ) + "] SET MULTI_USER";
-			// Multi user mode is set again only after a successful restore; any earlier failure
-			// skips it.
+			// Multi user mode is set again after a successful restore, and also when an earlier
+			// command fails.
 			restoreCommands.Add( new SqlCommand( commandText, connection ) );
 
 			// Execute the command for database restore
-			foreach( SqlCommand command in restoreCommands )
+			try
 			{
-				// The commands run one by one with no transaction, so if the restore fails the
-				// database can be left in single user mode.
-				command.ExecuteNonQuery();
+				foreach( SqlCommand command in restoreCommands )
+				{
+					// The commands run one by one with no transaction, so a failure is followed by
+					// an attempt to return the database to multi user mode.
+					command.ExecuteNonQuery();
+				}
+			}
+			catch
+			{
+				try
+				{
+					restoreCommands[restoreCommands.Count - 1].ExecuteNonQuery();
+				}
+				catch( Exception cleanupError )
+				{
+					Log.Error( cleanupError.Message, cleanupError );
+				}
+
+				throw;
 			}
 		}
 
