@@ -1217,6 +1217,7 @@ namespace FenroNor.PluginUtils.Calculations
             if (tmpHandlers.Count == 1)
             {
               tmpHandler.ChangeStatus(tmpHandler.StatusDetails.PreviousStatus);
+              continue;
             }
             else if (tmpHandler == handler) { continue; }
 
