@@ -695,9 +695,11 @@ namespace FenroNor.PluginUtils.Calculations
                     }
                     default:
                     {
-                        // First.Value throws when the row has no linked graphic objects. The
-                        // exception is logged and rethrown.
-                        var      lid  = _project.DataLinksManager.FindAcPpObjectIds(row.RowId).First.Value;
+                        // A row with no linked graphic objects has no drawing. The method returns
+                        // early and leaves the drawing null.
+                        var      ids  = _project.DataLinksManager.FindAcPpObjectIds(row.RowId);
+                        if (ids == null || ids.First == null)  { return;}
+                        var      lid  = ids.First.Value;
                         var      acDb = lid.DwgId;
                         // A DwgId of -1 means there is no drawing. The method returns early and
                         // leaves the drawing null.
@@ -726,9 +728,9 @@ namespace FenroNor.PluginUtils.Calculations
                 var list = new HashSet<int>();
                 foreach (int rowId in array)
                 {
-                    // Each member row must have at least one linked graphic object, otherwise
-                    // First.Value throws.
-                    var acDb      = _dlm.FindAcPpObjectIds(rowId).First.Value.DwgId;
+                    // A member row with no linked graphic object counts as drawing -1, so
+                    // the group then has no single drawing.
+                    var acDb      = _dlm.FindAcPpObjectIds(rowId).First?.Value.DwgId ?? -1;
                     list.Add(acDb);
                 }
 
