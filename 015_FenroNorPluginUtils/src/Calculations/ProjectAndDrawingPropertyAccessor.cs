@@ -114,7 +114,7 @@ namespace FenroNor.PluginUtils.Calculations
                 {
                     // Takes the drawing of the first linked object; a DwgId of -1 means no
                     // drawing, and the drawing stays null.
-                    var dwgId = _project.DataLinksManager.FindAcPpObjectIds(row.RowId).First.Value.DwgId;
+                    var dwgId = _project.DataLinksManager.FindAcPpObjectIds(row.RowId).First?.Value.DwgId ?? -1;
                     if (dwgId == -1)
                     {
                         break;
@@ -136,7 +136,7 @@ namespace FenroNor.PluginUtils.Calculations
             var dwgIdSet = new HashSet<int>();
             foreach (int item in array)
             {
-                var dwgId = _dlm.FindAcPpObjectIds(item).First.Value.DwgId;
+                var dwgId = _dlm.FindAcPpObjectIds(item).First?.Value.DwgId ?? -1;
                 dwgIdSet.Add(dwgId);
             }
 
