@@ -626,6 +626,11 @@ namespace FenroNor.PluginUtils.Calculations
         /// <param name="disposing">true if managed resources should be disposed; otherwise, false.</param>
         protected override void Dispose(bool disposing)
         {
+            if (disposing)
+            {
+                PlantToolResources.PlantToolResources.PlantToolsLanguageChanged -= OnCurrentLanguageChanged;
+            }
+
             if (disposing && (this.components != null))
             {
                 this.components.Dispose();
