@@ -215,6 +215,11 @@ namespace FenroNor.PluginUtils
         {
             var results = new List<int>();
             PnPRowIdArray p3DLineGroups = dlm.GetRelatedRowIds("P3dDrawingLineGroupRelationship", "Drawing", dwgId, "LineGroup");
+            if (p3DLineGroups == null)
+            {
+                return results;
+            }
+
             // Scans every part relationship in the project, so the cost grows with project size,
             // not drawing size.
             var pnpRelationshipCollection = dlm.GetPnPDatabase().RelationshipTypes["P3dLineGroupPartRelationship"].Select();
