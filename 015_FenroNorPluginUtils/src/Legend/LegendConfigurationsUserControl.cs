@@ -429,14 +429,14 @@ namespace FenroNor.PluginUtils.Legend
                     string tagetConfigFileName = Path.GetFileName(fullFileName);
                     string destFullFileName = Path.Combine(projectConfigFolder, tagetConfigFileName);
 
-                    // ImportFile runs before the name check. For a name already in the collection,
-                    // only the registration below is skipped.
-                    unzipManager.ImportFile(fullFileName, destFullFileName);
+                    // The name check runs before ImportFile. For a name already in the collection,
+                    // both the copy and the registration below are skipped.
                     if (configList.Contains(tagetConfigFileName))
                     {
                         Dialogs.ShowConfigurationExistsDialog(tagetConfigFileName);
                         continue;
                     }
+                    unzipManager.ImportFile(fullFileName, destFullFileName);
 
                     HandleNewConfig(destFullFileName, ref selectHandler);
                 }
@@ -446,6 +446,11 @@ namespace FenroNor.PluginUtils.Legend
 
                 UpdateConfigList(selectHandler);
                 UpdateConfigActions();
+            }
+            catch (Exception ex)
+            {
+                ShowError(ex);
+                Log.Error(ex.Message, ex);
             }
             finally
             {
@@ -739,8 +744,8 @@ namespace FenroNor.PluginUtils.Legend
             }
         }
         /// <summary>
-        /// A left click in the Disabled column's indicator area, with several rows selected,
-        /// toggles all of them. The new value is the inverse of the clicked row's value.
+        /// A left click in a cell of the Disabled column, with several rows selected, toggles all
+        /// of them. The new value is the inverse of the clicked row's value.
         /// </summary>
         private void OnConfig_MouseUp(object sender, MouseEventArgs e)
         {
@@ -752,7 +757,7 @@ namespace FenroNor.PluginUtils.Legend
                 // Single selections are handled by the in-cell checkbox instead.
                 if (selRows == null || selRows.Length <= 1) return;
                 GridHitInfo hitInfo = _gcvConfig.CalcHitInfo(e.Location);
-                if (hitInfo == null || hitInfo.HitTest != GridHitTest.RowIndicator) return;
+                if (hitInfo == null || hitInfo.HitTest != GridHitTest.RowCell) return;
                 int rowHandle = hitInfo.RowHandle;
                 GridColumn column = hitInfo.Column;
                 if (!_gcvConfig.IsRowSelected(rowHandle) || column != _gvcConfigDisabled) return;
