@@ -440,6 +440,7 @@ namespace FenroNor.PluginUtils.Legend.Wizard
                         //  (which is identical to the name of the Class
                         //  Definition).
                         classDef = this.Wizard.Project.PnIdProjectPart.Database.GetClassDefinition(classMappedInfo.ClassColumn);
+                        if (null == classDef) continue;
 
                         // Rows.Add() returns the index of the new row.
                         DataGridViewRow dRow = _classAnnoDataGrid.Rows[_classAnnoDataGrid.Rows.Add()];
@@ -509,7 +510,7 @@ namespace FenroNor.PluginUtils.Legend.Wizard
                     }
 
                     //  Set the focus on the first row in the grid
-                    _classAnnoDataGrid.Rows[0].Cells[0].Selected = true;
+                    if (0 < _classAnnoDataGrid.Rows.Count) _classAnnoDataGrid.Rows[0].Cells[0].Selected = true;
                     UpdateMoveButtonStates(-1);
 
                     UpdateGeneralSortProperty();
@@ -1084,7 +1085,7 @@ namespace FenroNor.PluginUtils.Legend.Wizard
                 if (dgv != null)
                 {
                     int columnIndex = _classFilterGridColumn.Index;
-                    if (e.ColumnIndex == columnIndex)
+                    if (e.ColumnIndex == columnIndex && -1 != e.RowIndex)
                     {
                         object tag = dgv.Rows[e.RowIndex].Cells[_classNameGridColumn.Name].Tag;
                         if (null != tag)
@@ -1276,7 +1277,7 @@ namespace FenroNor.PluginUtils.Legend.Wizard
                                 string className = tag.ToString();
                                 if (!string.IsNullOrWhiteSpace(className))
                                 {
-                                    string expr = (string)cell.Value;
+                                    string expr = e.FormattedValue as string;
                                     UpdateClassFilterValue(className, expr, cell);
                                 }
                             }
@@ -1346,7 +1347,7 @@ namespace FenroNor.PluginUtils.Legend.Wizard
             try
             {
                 // -1 means the row is taken from the first selected cell.
-                if (-1 == rowIndex)
+                if (-1 == rowIndex && 0 < _classAnnoDataGrid.SelectedCells.Count)
                 {
                     rowIndex = _classAnnoDataGrid.SelectedCells[0].OwningRow.Index;
                 }
@@ -1442,6 +1443,7 @@ namespace FenroNor.PluginUtils.Legend.Wizard
         {
             try
             {
+                if (0 == _classAnnoDataGrid.SelectedCells.Count) return;
                 int rowCount = _classAnnoDataGrid.Rows.Count;
                 int rowIndex = _classAnnoDataGrid.SelectedCells[0].OwningRow.Index;
                 int newRowIndex = -1;
@@ -1759,7 +1761,7 @@ namespace FenroNor.PluginUtils.Legend.Wizard
                             CreateSuperToolTip(_btnAdd, PlantToolsResources.ClassWizardPage_ClassExists_MainInstruction, new List<string>() { PlantToolsResources.ClassWizardPage_ClassExists_Content0, PlantToolsResources.ClassWizardPage_ClassExists_Content1 });
                             break;
                         }
-                        else if (allParentsClassNames.Contains((string)dataRow.Cells[_classNameGridColumn.Name].Value))
+                        else if (allParentsClassNames.Contains((string)dataRow.Cells[_classNameGridColumn.Name].Tag))
                         {
                             enabled = false;
                             CreateSuperToolTip(_btnAdd, PlantToolsResources.ClassWizardPage_ParentClassExists_MainInstruction, new List<string>() { PlantToolsResources.ClassWizardPage_ParentClassExists_Content0, PlantToolsResources.ClassWizardPage_ParentClassExists_Content1 });
