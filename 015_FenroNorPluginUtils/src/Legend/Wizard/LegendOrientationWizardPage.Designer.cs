@@ -33,6 +33,10 @@ namespace FenroNor.PluginUtils.Legend.Wizard
         /// <param name="disposing">true if managed resources should be disposed; otherwise, false.</param>
         protected override void Dispose(bool disposing)
         {
+            if (disposing)
+            {
+                PlantToolResources.PlantToolResources.PlantToolsLanguageChanged -= OnCurrentLanguageChanged;
+            }
             if (disposing && (components != null))
             {
                 components.Dispose();
@@ -90,9 +94,9 @@ namespace FenroNor.PluginUtils.Legend.Wizard
             m_tableLayoutPanel.ColumnStyles.Add(new System.Windows.Forms.ColumnStyle());
             m_tableLayoutPanel.ColumnStyles.Add(new System.Windows.Forms.ColumnStyle());
             m_tableLayoutPanel.ColumnStyles.Add(new System.Windows.Forms.ColumnStyle(System.Windows.Forms.SizeType.Percent, 100F));
-            m_tableLayoutPanel.Controls.Add(m_LLToUR_V_rd, 4, 6);
+            m_tableLayoutPanel.Controls.Add(m_LLToUR_V_rd, 6, 6);
             m_tableLayoutPanel.Controls.Add(m_ULToLR_V_rd, 0, 6);
-            m_tableLayoutPanel.Controls.Add(m_URToLL_V_rd, 2, 6);
+            m_tableLayoutPanel.Controls.Add(m_URToLL_V_rd, 4, 6);
             m_tableLayoutPanel.Controls.Add(m_LRToUL_V_rd, 2, 6);
             m_tableLayoutPanel.Controls.Add(m_RDUD_Vertical, 7, 5);
             m_tableLayoutPanel.Controls.Add(m_LUDU_Vertical, 5, 5);
