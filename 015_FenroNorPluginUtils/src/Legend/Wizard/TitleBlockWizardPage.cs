@@ -264,9 +264,9 @@ namespace FenroNor.PluginUtils.Legend.Wizard
           // try to match in the combo box the saved value
           if (!string.IsNullOrEmpty(this.LegendConfig.TitleBlock.Name))
           {
-            // FindString does a prefix match and returns -1 when nothing matches, which leaves the
-            // combo empty.
-            this._blockcombo.SelectedIndex = this._blockcombo.FindString(this.LegendConfig.TitleBlock.Name);
+            // SelectedValue matches the stored block key exactly; when nothing matches, the combo
+            // is left empty.
+            this._blockcombo.SelectedValue = this.LegendConfig.TitleBlock.Name;
           }
         }
       }
@@ -301,6 +301,12 @@ namespace FenroNor.PluginUtils.Legend.Wizard
     /// <param name="varFilePath"></param>
     private void InitialLegendConfigSetup(string fileName, TitleBlockSource tbsType, string varFilePath = "")
     {
+      // A block name chosen for another file does not carry over to the new file.
+      if (string.Compare(this.LegendConfig.TitleBlock.FileNameInternal, fileName, true) != 0)
+      {
+        this.LegendConfig.TitleBlock.Name = null;
+      }
+
       // First gloabal notification, the previous file was null, new non completed status in the wizard
       this.LegendConfig.TitleBlock.FileNameInternal = string.Empty;
       this.RaiseCompletedStatusChangedEvent();
@@ -575,6 +581,7 @@ namespace FenroNor.PluginUtils.Legend.Wizard
     /// <param name="disposing">true if managed resources should be disposed; otherwise, false.</param>
     protected override void Dispose(bool disposing)
     {
+      PlantToolResources.PlantToolResources.PlantToolsLanguageChanged -= this.OnCurrentLanguageChanged;
       if (disposing && (this.components != null))
       {
         this.components.Dispose();
