@@ -41,6 +41,7 @@ namespace FenroNor.PluginUtils.PlantLink
     private Dictionary<string, string> _linkedColumns;
     private Dictionary<string, Object> _filterValues;
     private Color _colorGold = Color.Gold;
+    private Boolean _importValuesAllowed = true;
 
     private static ILog Log => LogHelper.Log();
 
@@ -385,8 +386,9 @@ namespace FenroNor.PluginUtils.PlantLink
         }
 
         UpdateGridView(handler, dv, selectCurrentValues);
-        // Overrides every Enabled value set above: in the end the button is enabled only when the
-        // grid has at least one selected row.
+        // Keeps the Enabled value decided above and in addition requires at least one selected
+        // row in the grid.
+        _importValuesAllowed = _btnImportValues.Enabled;
         UpdateImportValuesButton();
 
         _cbShowOnlySuitableDataSets.CheckStateChanged += OnShowOnlySuitableDataSets_CheckStateChanged;
@@ -404,7 +406,7 @@ namespace FenroNor.PluginUtils.PlantLink
     private void UpdateImportValuesButton()
     {
       // A null result from GetSelectedRows counts as no selection.
-      _btnImportValues.Enabled = ((_gcvData.GetSelectedRows() is int[] selectedRows) ? selectedRows.Length : 0) > 0;
+      _btnImportValues.Enabled = _importValuesAllowed && ((_gcvData.GetSelectedRows() is int[] selectedRows) ? selectedRows.Length : 0) > 0;
     }
 
 
@@ -728,6 +730,7 @@ namespace FenroNor.PluginUtils.PlantLink
       _lblDatabaseAttributeValue.Text = String.Empty;
       _lblTableNameAttributeValue.Text = String.Empty;
       _lblLinkConfigStatus.Text = String.Empty;
+      _importValuesAllowed = true;
 
       ILinkConfigurationHandler handler = _cmbLinkConfigs.SelectedItem as ILinkConfigurationHandler;
 
