@@ -866,6 +866,11 @@ namespace FenroNor.PluginUtils.PlantLink
 				UpdateConfigList(newHandlers);
 				UpdateConfigActions();
 			}
+			catch (Exception exception)
+			{
+				ShowError(exception);
+				Log.Error(exception.Message, exception);
+			}
 			finally
 			{
 				// The temporary import folder is removed on every exit path, including cancel and
