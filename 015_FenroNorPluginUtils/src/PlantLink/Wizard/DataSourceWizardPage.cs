@@ -296,6 +296,9 @@ namespace FenroNor.PluginUtils.PlantLink.Wizard
                         // page fail.
                         TryConnect();
 
+                        // restore special UDL file path
+                        LinkConfig.DataSource.DataSourceFileNameInternal = filePath;
+
                         // avoid further actions
                         result = true;
                     }
@@ -364,7 +367,12 @@ namespace FenroNor.PluginUtils.PlantLink.Wizard
             // Note: In order to get the path of the DCF file we have to resolve UDL expression
             // and separate path by path variables
 
-            string udlPath = _dataSourcePath = PathVariablesUtilities.GetProjectDirectoryFromFormula(_txtUdl.Text);
+            _dataSourcePath = _txtUdl.Text;
+            if (!SetPathVariables())
+            {
+                return;
+            }
+            string udlPath = _dataSourcePath;
 
             // Checkout both UDL and DCF file for editing from PlantCloud
             string dcfPath = ""; 
@@ -651,6 +659,10 @@ namespace FenroNor.PluginUtils.PlantLink.Wizard
         /// <param name="disposing">true if managed resources should be disposed; otherwise, false.</param>
         protected override void Dispose(bool disposing)
         {
+            if (disposing)
+            {
+                PlantToolResources.PlantToolResources.PlantToolsLanguageChanged -= OnCurrentLanguageChanged;
+            }
             if (disposing && (components != null))
             {
                 components.Dispose();
