@@ -504,7 +504,14 @@ namespace FenroNor.PluginUtils.PlantLink.Wizard
 
     private void OnExternalTableColumn_SelectedIndexChanged(object sender, EventArgs e)
     {
-      ValidateExtensionColumns();
+      try
+      {
+        ValidateExtensionColumns();
+      }
+      catch (ValidationException exc)
+      {
+        ShowError(exc.Message);
+      }
     }
     #endregion
 
