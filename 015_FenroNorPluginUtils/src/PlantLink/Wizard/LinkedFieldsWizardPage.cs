@@ -4,6 +4,7 @@ using System.Collections.Generic;
 using System.ComponentModel;
 using System.Data;
 using System.Drawing;
+using System.Text.RegularExpressions;
 using System.Windows.Forms;
 using FenroNor.ElriTor;
 using FenroNor.PlantProjectConfig.Configs;
@@ -90,7 +91,7 @@ namespace FenroNor.PluginUtils.PlantLink.Wizard
 
 		/// <summary>
 		/// Only the data for the active mode is kept: Simple drops the advanced expression, Complex
-		/// empties the column links. In Complex mode the condition is parsed again here. A null or
+		/// empties the column links. In Complex mode the editor's expression is parsed here. A null or
 		/// invalid expression blocks leaving the page with an error.
 		/// </summary>
 		public override bool OnLeaveWizardPage()
@@ -110,7 +111,14 @@ namespace FenroNor.PluginUtils.PlantLink.Wizard
 
 				try
 				{
-					LinkConfig.ComplexLinkingData = FilterStringToComplexLinkingData(LinkConfig.ComplexLinkingData.Condition);
+					// The editor's expression is parsed, so an edit that does not parse blocks leaving.
+					LinkConfig.ComplexLinkingData = FilterStringToComplexLinkingData(_filterEditorControl.Enabled
+						? _filterEditorControl.FilterString : LinkConfig.ComplexLinkingData.Condition);
+					if (LinkConfig.ComplexLinkingData == null)
+					{
+						ShowError(PlantToolsResources.Msg_NoAdvancedLinkExpressionDefined);
+						return false;
+					}
 				}
 				catch(Exception ex)
 				{
@@ -193,6 +201,9 @@ namespace FenroNor.PluginUtils.PlantLink.Wizard
 					return;
 				}
 
+				_dataGridView.Enabled = true;
+				_filterEditorControl.Enabled = true;
+
 				// UpdateFilterControl - BEGIN
 				var filterEditordataSource = new ComplexConditionEditorDataSource();
 
@@ -208,7 +219,7 @@ namespace FenroNor.PluginUtils.PlantLink.Wizard
 				// Create parameters from class definition
 				foreach (var propertyDefinition in linkConfigClassDefinition.Properties)
 				{
-					filterEditordataSource.AddParameter(propertyDefinition.LocalizedDisplayName, propertyDefinition.DataType);
+					filterEditordataSource.AddParameter(propertyDefinition.LocalizedDisplayName.Replace(" ", ""), propertyDefinition.DataType);
 				}
 
 				_filterEditorControl.SourceControl = filterEditordataSource;
@@ -338,10 +349,10 @@ namespace FenroNor.PluginUtils.PlantLink.Wizard
 			foreach (DataGridViewRow row in _dataGridView.Rows)
 			{
 
-				// Cells are indexed in designer column order: 0 is the external column and 1 is
-				// the condition. Rows missing either are skipped, which includes the empty new-row
-				// line.
-				if (row.Cells[0].Value == null || row.Cells[1].Value == null)
+				// Rows missing the external column, the condition or the class property are
+				// skipped, which includes the empty new-row line.
+				if (row.Cells[_externalTablePropertyColumn.Name].Value == null || row.Cells[_conditionColumn.Name].Value == null ||
+					row.Cells[_classPropertyColumn.Name].Value == null)
 				{
 					continue;
 				}
@@ -389,7 +400,7 @@ namespace FenroNor.PluginUtils.PlantLink.Wizard
 		}
 
 		/// <summary>
-		/// Plain substring swap over the whole filter text, from "?Name" to "?DisplayName" with
+		/// Whole-token swap over the filter text, from "?Name" to "?DisplayName" with
 		/// spaces removed. For example, a property Name "Tag" with display name "Line Number" turns
 		/// "?Tag" into "?LineNumber". The spaces are stripped so the display name matches the
 		/// parameter names the editor uses.
@@ -403,7 +414,7 @@ namespace FenroNor.PluginUtils.PlantLink.Wizard
 				var internalName = "?" + property.Name;
 				var localizedDisplayName = "?" + property.LocalizedDisplayName;
 				localizedDisplayName = localizedDisplayName.Replace(" ", "");
-				returnResult = returnResult.Replace(internalName, localizedDisplayName);
+				returnResult = Regex.Replace(returnResult, Regex.Escape(internalName) + @"(?!\w)", m => localizedDisplayName);
 			}
 
 			return returnResult;
@@ -423,7 +434,7 @@ namespace FenroNor.PluginUtils.PlantLink.Wizard
 				var internalName = "?" + property.Name;
 				var localizedDisplayName = "?" + property.LocalizedDisplayName;
 				localizedDisplayName = localizedDisplayName.Replace(" ", "");
-				returnResult = returnResult.Replace(localizedDisplayName, internalName);
+				returnResult = Regex.Replace(returnResult, Regex.Escape(localizedDisplayName) + @"(?!\w)", m => internalName);
 			}
 			return returnResult;
 		}
