@@ -37,6 +37,8 @@ namespace FenroNor.PluginUtils.PlantLink.Wizard
         private const string NewColumn = "New column";
         
         private readonly DataGridViewCellStyle _readOnlyCellStyle;
+
+        private readonly DataGridViewCellStyle _writeBackDefaultCellStyle;
         #endregion
 
         #region Constructors
@@ -53,6 +55,7 @@ namespace FenroNor.PluginUtils.PlantLink.Wizard
             Localize();
             ControlUtils.SetControlDoubleBuffer(_tableLayoutPanel);
             ControlUtils.SetControlDoubleBuffer(_dataGridView);
+            _writeBackDefaultCellStyle = _writeBackOptionColumn.DefaultCellStyle;
             // The style comes from a throwaway column, so it is a separate style object and
             // changing its colours does not touch any column in the grid.
             _readOnlyCellStyle = new DataGridViewCheckBoxColumn().DefaultCellStyle;
@@ -263,6 +266,8 @@ namespace FenroNor.PluginUtils.PlantLink.Wizard
                 return;
             }
             
+            _dataGridView.Enabled = true;
+
             if(Wizard.ExternalDataSource == null)
             {
                 return;
@@ -292,7 +297,14 @@ namespace FenroNor.PluginUtils.PlantLink.Wizard
                     _writeBackOptionColumn.DefaultCellStyle = _readOnlyCellStyle;
                     // The template tooltip applies to cells created after this point.
                     _writeBackOptionColumn.CellTemplate.ToolTipText = "The write back feature is disabled because the external view/table is not updatable";
-                }                
+                    _writeBackOptionColumn.ReadOnly = true;
+                }
+                else
+                {
+                    _writeBackOptionColumn.DefaultCellStyle = _writeBackDefaultCellStyle;
+                    _writeBackOptionColumn.CellTemplate.ToolTipText = string.Empty;
+                    _writeBackOptionColumn.ReadOnly = false;
+                }
                 if (LinkConfig.MappedColumns is {Count: > 0})
                 {
                     // Stale mappings are only collected here and removed after the loop, because
@@ -322,6 +334,7 @@ namespace FenroNor.PluginUtils.PlantLink.Wizard
                                     map.ClassNewColumnInfo.ReadOnly, 
                                     true);
                                 _classPropertiesCol.Add(na);
+                                UpdateClassPropertyColumnDataSource();
                             }
                             else
                             {
