@@ -256,8 +256,8 @@ namespace FenroNor.PluginUtils.PlantLink.Wizard
             if(_updatingControls)
                 return;
   
-            // The entity type in the configuration is not changed here; it is written only when an
-            // item is selected in the list and UpdateLinkConfig runs.
+            // The entity type in the configuration is written by UpdateLinkConfig, either when the
+            // stored name is reselected below or when that name is dropped because it is absent.
             FillExternalEntityListBox();
             if (!string.IsNullOrEmpty(LinkConfig.DataSource.ExternalTableName) &&
                 _externalTablesListBox.Items.Contains(LinkConfig.DataSource.ExternalTableName))
@@ -266,6 +266,11 @@ namespace FenroNor.PluginUtils.PlantLink.Wizard
                 // UpdateLinkConfig stores the new entity type; the name is unchanged, so no
                 // completion event is raised.
                 _externalTablesListBox.SelectedItem = LinkConfig.DataSource.ExternalTableName;
+            }
+            else
+            {
+                _externalTablesListBox.SelectedItem = null;
+                UpdateLinkConfig();
             }
 
             UpdateLabels();
