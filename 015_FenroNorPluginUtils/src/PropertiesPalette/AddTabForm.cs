@@ -40,8 +40,7 @@ namespace FenroNor.PluginUtils.PropertiesPalette
                           string className)
         {
             // Unsubscribing before subscribing keeps the handler from being attached twice to the
-            // static event. The form never detaches it, so the static event keeps a reference to
-            // this form after it closes.
+            // static event. The form detaches it again in Dispose.
             PlantToolResources.PlantToolResources.PlantToolsLanguageChanged -= OnCurrentLanguageChanged;
             PlantToolResources.PlantToolResources.PlantToolsLanguageChanged += OnCurrentLanguageChanged;
 
@@ -202,6 +201,10 @@ namespace FenroNor.PluginUtils.PropertiesPalette
         /// </summary>
         protected override void Dispose(bool disposing)
         {
+            if (disposing)
+            {
+                PlantToolResources.PlantToolResources.PlantToolsLanguageChanged -= OnCurrentLanguageChanged;
+            }
             if (disposing && (components != null))
             {
                 components.Dispose();
