@@ -217,7 +217,7 @@ namespace FenroNor.PluginUtils.PropertiesPalette
         /// </summary>
         public void DropRows(List<GridRow> propertyRows)
         {
-            if (_paletteConfigHandler == null)
+            if (_paletteConfigHandler == null || IsReadOnly)
             {
                 return;
             }
@@ -1286,7 +1286,7 @@ namespace FenroNor.PluginUtils.PropertiesPalette
                                 if ((sourcePropsz != -1) && (sourcePropsz != propIdx))
                                 {
                                     groupDef.Properties.RemoveAt(sourcePropsz);
-                                    if (propIdx >= 0 && propIdx < groupDef.Properties.Count)
+                                    if (propIdx >= 0 && propIdx <= groupDef.Properties.Count)
                                     {
                                         // Once the source is removed, targets after it shift up by
                                         // one; for example, moving index 1 to 4 inserts at 3.
@@ -1439,12 +1439,12 @@ namespace FenroNor.PluginUtils.PropertiesPalette
             SelectTab(_activeTab);
 
             // restore before state
-            if (firstVisibleRowIndex >= 0 && firstVisibleRowIndex < _dataGridView.RowCount)
+            if (firstVisibleRowIndex >= 0 && firstVisibleRowIndex < _dataGridView.RowCount && _dataGridView.Rows[firstVisibleRowIndex].Visible)
             {
                 _dataGridView.FirstDisplayedScrollingRowIndex = firstVisibleRowIndex;
             }
 
-            if (oldCurrentRowIndex >= 0 && oldCurrentRowIndex < _dataGridView.Rows.Count)
+            if (oldCurrentRowIndex >= 0 && oldCurrentRowIndex < _dataGridView.Rows.Count && _dataGridView.Rows[oldCurrentRowIndex].Visible)
             {
                 _dataGridView.CurrentCell = _dataGridView.Rows[oldCurrentRowIndex].Cells[(int)GridColumns.PropertyName];
             }
@@ -2221,6 +2221,11 @@ namespace FenroNor.PluginUtils.PropertiesPalette
 
         protected override void Dispose(bool disposing)
         {
+            if (disposing)
+            {
+                PlantToolResources.PlantToolResources.PlantToolsLanguageChanged -= OnCurrentLanguageChanged;
+            }
+
             if (disposing && components != null)
             {
                 components.Dispose();
