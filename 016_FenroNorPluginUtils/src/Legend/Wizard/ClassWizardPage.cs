@@ -361,9 +361,10 @@ namespace FenroNor.PluginUtils.Legend.Wizard
                     foreach (var item in LegendConfig.MappedClassAnnotaion)
                     {
                         IClassDefinition classDef = null;
-                       // The result is used without a null check, so every stored ClassColumn must
-                       // still resolve to a class definition in the current project database.
+                       // An entry whose ClassColumn no longer resolves to a class definition in
+                       // the current project database is skipped.
                        classDef = this.Wizard.Project.PnIdProjectPart.Database.GetClassDefinition(item.ClassColumn);
+                       if (classDef == null) continue;
                         
                         var row = this._classAnnoDataGrid.Rows[this._classAnnoDataGrid.Rows.Add()];
                         row.Cells[this._classNameGridColumn.Name].Value = classDef.LocalizedDisplayName;
@@ -411,10 +412,13 @@ namespace FenroNor.PluginUtils.Legend.Wizard
                         }
                         row.Cells[this._classFilterGridColumn.Name].Value = item.Filter;
                     }
-                    // This runs only inside the non-empty branch, so row 0 exists here.
+                    // Row 0 exists only when at least one entry resolved to a class.
                     // UpdateMoveButtonStates relies on a selected cell being present.
-                    this._classAnnoDataGrid.Rows[0].Cells[0].Selected = true;
-                    this.UpdateMoveButtonStates();
+                    if (this._classAnnoDataGrid.Rows.Count > 0)
+                    {
+                        this._classAnnoDataGrid.Rows[0].Cells[0].Selected = true;
+                        this.UpdateMoveButtonStates();
+                    }
 
                     //General Sort and Filter
                     this.UpdateGeneralSortProperty();
@@ -811,7 +815,7 @@ namespace FenroNor.PluginUtils.Legend.Wizard
                 if(dataGridView != null)
                 {
                     var columIndex = this._classFilterGridColumn.Index;
-                    if (e.ColumnIndex == columIndex)
+                    if (e.ColumnIndex == columIndex && e.RowIndex >= 0)
                     {
                         // The class name is read from the name column's Tag on the clicked row,
                         // although the click was on the filter column.
@@ -971,10 +975,9 @@ namespace FenroNor.PluginUtils.Legend.Wizard
                                 string className = tag.ToString();
                                 if (!string.IsNullOrWhiteSpace(className))
                                 {
-                                    // This is the value stored in the cell before the edit is
-                                    // committed; the new text is in e.FormattedValue, which is not
-                                    // read here.
-                                    string expression = (string)cell.Value;
+                                    // The new text is in e.FormattedValue; the cell value still
+                                    // holds the value from before the edit is committed.
+                                    string expression = e.FormattedValue as string;
                                     this.UpdateClassFilterValue(className, expression, cell);
 
                                 }
