@@ -217,6 +217,10 @@ namespace FenroNor.PluginUtils.Legend.Wizard
 
         protected override void Dispose(bool disposing)
         {
+            if (disposing)
+            {
+                PlantToolResources.PlantToolResources.PlantToolsLanguageChanged -= OnCurrentLanguageChanged;
+            }
             if (disposing && (components != null))
             {
                 components.Dispose();
@@ -268,9 +272,9 @@ namespace FenroNor.PluginUtils.Legend.Wizard
             this.m_tableLayoutPanel.ColumnStyles.Add(new ColumnStyle());
             this.m_tableLayoutPanel.ColumnStyles.Add(new ColumnStyle());
             this.m_tableLayoutPanel.ColumnStyles.Add(new ColumnStyle(SizeType.Percent, 100F));
-            this.m_tableLayoutPanel.Controls.Add(this.m_LLToUR_V_rd, 4, 6);
+            this.m_tableLayoutPanel.Controls.Add(this.m_LLToUR_V_rd, 6, 6);
             this.m_tableLayoutPanel.Controls.Add(this.m_ULToLR_V_rd, 0, 6);
-            this.m_tableLayoutPanel.Controls.Add(this.m_URToLL_V_rd, 2, 6);
+            this.m_tableLayoutPanel.Controls.Add(this.m_URToLL_V_rd, 4, 6);
             this.m_tableLayoutPanel.Controls.Add(this.m_LRToUL_V_rd, 2, 6);
             this.m_tableLayoutPanel.Controls.Add(this.m_RDUD_Vertical, 7, 5);
             this.m_tableLayoutPanel.Controls.Add(this.m_LUDU_Vertical, 5, 5);
