@@ -112,6 +112,10 @@ namespace FenroNor.PluginUtils.Legend.Wizard
 
         protected override void Dispose(bool disposing)
         {
+            if (disposing)
+            {
+                PlantToolResources.PlantToolResources.PlantToolsLanguageChanged -= OnCurrentLanguageChanged;
+            }
             if (disposing && components != null)
             {
                 components.Dispose();
