@@ -536,7 +536,14 @@ internal class TitleBlockWizardPage : LegendConfigWizardPage
                     // Placed in finally so the controls reflect the stored config even when
                     // reading the block names threw. UpdateControls also fills the combo from the
                     // block names just read.
-                    UpdateControls();
+                    try
+                    {
+                        UpdateControls();
+                    }
+                    catch (Exception ex)
+                    {
+                        Log.Error(ex.Message, ex);
+                    }
                 }
             }
         }
