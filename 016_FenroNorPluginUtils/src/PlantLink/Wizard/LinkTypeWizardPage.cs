@@ -114,6 +114,7 @@ internal partial class LinkTypeWizardPage : LinkConfigWizardPage
         switch (LinkConfig.DataSource.DataSourceType)
         {
             case DataSourceType.Company:
+                _extensionRadioBtn.Enabled = true;
                 // Each button is set from the stored type; setting one to true raises
                 // CheckedChanged, which writes the same type back to the config.
                 _extensionRadioBtn.Checked = LinkConfig.LinkType == LinkConfigType.Extension;
@@ -125,8 +126,7 @@ internal partial class LinkTypeWizardPage : LinkConfigWizardPage
             case DataSourceType.JsonFiles:
                 // File-based sources cannot use the extension link type, so it is disabled here;
                 // any other stored type except AcadProperties and DrawingProperties falls back to
-                // Source. The button is never re-enabled on this page, so later visits with a
-                // Company source still show it disabled.
+                // Source. The Company case enables the button again on later visits.
                 _extensionRadioBtn.Enabled = false;
                 if (LinkConfig.LinkType == LinkConfigType.AcadProperties)
                 {
@@ -196,6 +196,11 @@ internal partial class LinkTypeWizardPage : LinkConfigWizardPage
     /// <inheritdoc/>
     protected override void Dispose(bool disposing)
     {
+        if (disposing)
+        {
+            PlantToolResources.PlantToolResources.PlantToolsLanguageChanged -= OnCurrentLanguageChanged;
+        }
+
         if (disposing && components is not null)
         {
             components.Dispose();
