@@ -152,9 +152,16 @@ namespace FenroNor.PluginUtils.PlantLink.Wizard
 
 				try
 				{
-					// The condition is parsed again here so an invalid expression blocks leaving
-					// the page rather than being saved.
-					LinkConfig.ComplexLinkingData = FilterStringToComplexLinkingData( LinkConfig.ComplexLinkingData.Condition );
+					// The editor's expression is parsed again here so an invalid expression blocks
+					// leaving the page rather than being saved.
+					LinkConfig.ComplexLinkingData = FilterStringToComplexLinkingData( _filterEditorControl.Enabled
+						? _filterEditorControl.FilterString
+						: LinkConfig.ComplexLinkingData.Condition );
+					if( LinkConfig.ComplexLinkingData == null )
+					{
+						ShowError( PlantToolsResources.Msg_NoAdvancedLinkExpressionDefined );
+						return false;
+					}
 				}
 				catch( Exception ex )
 				{
@@ -229,6 +236,9 @@ namespace FenroNor.PluginUtils.PlantLink.Wizard
 					return;
 				}
 
+				_dataGridView.Enabled = true;
+				_filterEditorControl.Enabled = true;
+
 				//set the ComplexConditionEditorDataSource for the filterEditorControl
 				var complexCondEditorDataSource = new ComplexConditionEditorDataSource();
 
@@ -241,7 +251,7 @@ namespace FenroNor.PluginUtils.PlantLink.Wizard
 				// Parameters are registered under display names, matching the display form of the
 				// filter string set further below.
 				foreach( IClassPropertyDefinition prop in classDef.Properties )
-					complexCondEditorDataSource.AddParameter( prop.LocalizedDisplayName, prop.DataType );
+					complexCondEditorDataSource.AddParameter( prop.LocalizedDisplayName.Replace( " ", "" ), prop.DataType );
 
 				_filterEditorControl.SourceControl = complexCondEditorDataSource;
 
@@ -379,7 +389,8 @@ namespace FenroNor.PluginUtils.PlantLink.Wizard
 			{
 				// This skips rows with empty cells, including the grid's blank new-row
 				// placeholder.
-				if( row.Cells[0].Value != null && row.Cells[1].Value != null )
+				if( row.Cells[_classPropertyColumn.Name].Value != null && row.Cells[_conditionColumn.Name].Value != null &&
+					row.Cells[_externalTablePropertyColumn.Name].Value != null )
 				{
 					var info = new LinkedColumnInfo
 					{
