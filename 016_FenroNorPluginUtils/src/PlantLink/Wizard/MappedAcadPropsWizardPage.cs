@@ -20,6 +20,8 @@ namespace FenroNor.PluginUtils.PlantLink.Wizard
     {
         private bool _updatingControls;
 
+        private bool _gridLoaded;
+
         private readonly DataGridViewCellStyle _readOnlyCellStyle;
 
         private IContainer components;
@@ -174,10 +176,13 @@ namespace FenroNor.PluginUtils.PlantLink.Wizard
         /// </summary>
         private void UpdateLinkConfig()
         {
-            // This rebuilds the whole list from the grid rows. A row is kept only when it has both
+            // This rebuilds the whole list from the grid rows once the grid has been filled. A row is kept only when it has both
             // an external column and a property, and it carries its info object in Tag. Incomplete
             // rows are silently left out, so IsCompleted turns false when no complete row remains.
-            this.LinkConfig.MappedAcadProperties.Clear();
+            if (this._gridLoaded)
+            {
+                this.LinkConfig.MappedAcadProperties.Clear();
+            }
 
             foreach (DataGridViewRow row in _dataGridView.Rows)
             {
@@ -228,6 +233,7 @@ namespace FenroNor.PluginUtils.PlantLink.Wizard
             // Rows are cleared before the early returns, so a page that lacks a class, table or
             // class definition shows an empty grid rather than stale mappings.
             _dataGridView.Rows.Clear();
+            this._gridLoaded = false;
 
             if (string.IsNullOrEmpty(this.LinkConfig.ClassName) || string.IsNullOrEmpty(this.LinkConfig.DataSource.ExternalTableName))
             {
@@ -241,12 +247,15 @@ namespace FenroNor.PluginUtils.PlantLink.Wizard
                 return;
             }
 
+            this._dataGridView.Enabled = true;
+
             // Unlike the checks above, a missing data source leaves the grid enabled and empty.
             if (this.Wizard.ExternalDataSource == null)
             {
                 return;
             }
 
+            this._gridLoaded = true;
             this._acadPropertyColumn.DataSource = this.PrepareAcPropertyColumnDataSource();
             this._acadPropertyColumn.ValueMember = AcadPropertyValue.ValueProperty;
             this._acadPropertyColumn.DisplayMember = AcadPropertyValue.DisplayNameProperty;
@@ -305,6 +314,7 @@ namespace FenroNor.PluginUtils.PlantLink.Wizard
                 // AutoCAD classes force the None fallback, and this runs after the two lines above
                 // so it overrides the stored value. Because _updatingControls is set,
                 // LinkConfig.AcadPropertyDefaultValue itself is not changed here.
+                this._defaultValueClassSymbolRadioBtn.Enabled = true;
                 if (this.LinkConfig.ClassType == ClassType.AutoCad)
                 {
                     this._defaultValueNoneRadioBtn.Checked = true;
@@ -550,7 +560,7 @@ namespace FenroNor.PluginUtils.PlantLink.Wizard
         /// <summary>
         /// This runs for both the unchecking and the checking button, and it is not guarded by
         /// _updatingControls, so each switch, including during UpdateControls, rebuilds the whole
-        /// mapping list from the grid.
+        /// mapping list from the grid once the grid has been filled.
         /// </summary>
         private void OnAskUserRadioBtn_CheckedChanged(Object sender, EventArgs e)
         {
