@@ -268,6 +268,8 @@ namespace FenroNor.PluginUtils.PlantLink.Wizard
                 return;
             }
 
+            _dataGridView.Enabled = true;
+
             if (Wizard.ExternalDataSource == null)
                 return;
             
@@ -291,6 +293,13 @@ namespace FenroNor.PluginUtils.PlantLink.Wizard
                 {
                     _writeBackOptionColumn.DefaultCellStyle = _readOnlyCellStyle;
                     _writeBackOptionColumn.CellTemplate.ToolTipText = "The write back feature is disabled because the external view/table is not updatable";
+                    _writeBackOptionColumn.ReadOnly = true;
+                }
+                else
+                {
+                    _writeBackOptionColumn.DefaultCellStyle = new DataGridViewCheckBoxColumn().DefaultCellStyle;
+                    _writeBackOptionColumn.CellTemplate.ToolTipText = string.Empty;
+                    _writeBackOptionColumn.ReadOnly = false;
                 }
 
                 if (LinkConfig.MappedColumns != null && LinkConfig.MappedColumns.Count > 0)
