@@ -165,6 +165,10 @@ namespace FenroNor.PluginUtils.PlantLink.Wizard
             {
                 components.Dispose();
             }
+            if (disposing)
+            {
+                PlantToolResources.PlantToolResources.PlantToolsLanguageChanged -= OnCurrentLanguageChanged;
+            }
             base.Dispose(disposing);
         }
 
