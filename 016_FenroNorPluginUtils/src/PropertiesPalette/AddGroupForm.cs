@@ -172,6 +172,11 @@ public class AddGroupForm : XtraFormWithHelpButton
             components.Dispose();
         }
 
+        if (disposing)
+        {
+            PlantToolResources.PlantToolResources.PlantToolsLanguageChanged -= OnCurrentLanguageChanged;
+        }
+
         base.Dispose(disposing);
     }
     #endregion // Dispose
