@@ -156,6 +156,11 @@ namespace FenroNor.PluginUtils.PropertiesPalette
 
         protected override void Dispose(bool disposing)
         {
+            if (disposing)
+            {
+                PlantToolResources.PlantToolsLanguageChanged -= OnCurrentLanguageChanged;
+            }
+
             if (disposing && components != null)
             {
                 components.Dispose();
