@@ -1297,7 +1297,7 @@ namespace FenroNor.PluginUtils.PropertiesPalette
                                         groupDef.Properties.RemoveAt(oldPropertyIndex);
 
                                         // Adjust idx if necessary
-                                        if (insertPosition >= 0 && insertPosition < groupDef.Properties.Count)
+                                        if (insertPosition >= 0 && insertPosition <= groupDef.Properties.Count)
                                         {
                                             // Removing the old entry first shifts later indexes
                                             // down by one. For example, moving index 1 to insert
