@@ -256,7 +256,7 @@ namespace FenroNor.PluginUtils.PropertiesPalette
             {
                 if(CursorOverCheckBox(pt))
                     RaiseCheckClickedEvent();
-                else if(CursorOverClose(pt))
+                else if(!IsInherited && CursorOverClose(pt))
                     RaiseCloseClickedEvent();
                 else
                     RaiseTabClickedEvent();
