@@ -519,6 +519,7 @@ namespace FenroNor.Swp
             }
             _downloadServerResponse = null;
             _downloadError = null;
+            _downloadCompleted = false;
             State = StatusCode.None;
         }
 
