@@ -278,7 +278,7 @@ namespace FenroNor.PlantProjectConfig.Configs.AssemblyConfig
                 {
                     // The grid table includes the row being edited, so one match is the row itself
                     // and more than one is a duplicate.
-                    bool isNameDuplicated = dataTable.AsEnumerable().Where((c) => { return c.Field<string>("Name").Equals(cellValueString, StringComparison.CurrentCultureIgnoreCase); }).Count() > 1;
+                    bool isNameDuplicated = dataTable.AsEnumerable().Where((c) => { return string.Equals(c.Field<string>("Name"), cellValueString, StringComparison.CurrentCultureIgnoreCase); }).Count() > 1;
                     // Also check that the name does not exists as engineering item property
                     // This leaves a field for case where properties are only checked against Engineering Items table after user has saved the Settings (upgrade flow...):
                     if (!isNameDuplicated && EngineeringItemsTableColumnNames != null)
