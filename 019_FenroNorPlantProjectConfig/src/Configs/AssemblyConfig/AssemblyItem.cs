@@ -352,7 +352,7 @@ namespace FenroNor.PlantProjectConfig.Configs.AssemblyConfig
                             // The table still holds the row being edited, so one match is the row
                             // itself and only a count above one means a duplicate. The comparison
                             // ignores case, so "Pump" and "pump" clash.
-                            var nameCount = dataTable.AsEnumerable().Where((c) => { return c.Field<string>("Name").Equals(cellValueString, StringComparison.CurrentCultureIgnoreCase); }).Count();
+                            var nameCount = dataTable.AsEnumerable().Where((c) => { return string.Equals(c.Field<string>("Name"), cellValueString, StringComparison.CurrentCultureIgnoreCase); }).Count();
                             if (nameCount > 1)
                             {
                                 errorDescription = string.Format(PlantToolsResources.Assemblies_Error_ClassNameAlreadyDefined, cellValueString);
