@@ -233,19 +233,19 @@ namespace FenroNor.PlantProjectConfig.Configs.AssemblyConfig
         {
             get
             {
-                // This returns true only when some item itself reports errors. A latched
-                // collection flag with no failing item still yields false, and IsValid is always
-                // true here.
+                // This returns true when the collection flag is set or some item itself reports
+                // errors. IsValid is always true here.
                 if (_hasErrors || IsValid() == false)
                 {
-                    if (HasProperties)
+                    return true;
+                }
+                if (HasProperties)
+                {
+                    foreach (AssemblyMappedProperty assemblyItemProperty in this)
                     {
-                        foreach (AssemblyMappedProperty assemblyItemProperty in this)
+                        if (assemblyItemProperty.HasErrors)
                         {
-                            if (assemblyItemProperty.HasErrors)
-                            {
-                                return true;
-                            }
+                            return true;
                         }
                     }
                 }
