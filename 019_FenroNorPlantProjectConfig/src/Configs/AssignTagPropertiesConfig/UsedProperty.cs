@@ -77,12 +77,12 @@ namespace FenroNor.PlantProjectConfig.Configs.AssignTagPropertiesConfig
         }
 
         /// <summary>
-        /// Selected is the default and is never written. NotSelected is written only together with
-        /// a format, so that it is not read back as Selected.
+        /// Selected is the default and is never written. NotSelected is always written, so that it
+        /// is not read back as Selected.
         /// </summary>
         public Boolean ShouldSerializeState()
         {
-            return State == PropertyStates.Inherited || (State == PropertyStates.NotSelected && !String.IsNullOrEmpty(AdditionalTagFormat));
+            return State != PropertyStates.Selected;
         }
 
         [XmlAttribute]
