@@ -203,7 +203,7 @@ namespace FenroNor.PlantProjectConfig.Configs.AssignTagPropertiesConfig.V2
                 if (Properties.Count != second.Properties.Count) return false;
                 foreach (var baseUsedProperty in Properties)
                 {
-                    var secondUsedProperty = second.Properties.FirstOrDefault(o => o.Name.Equals(baseUsedProperty.Name));
+                    var secondUsedProperty = second.Properties.FirstOrDefault(o => string.Equals(o.Name, baseUsedProperty.Name));
                     if (secondUsedProperty == null) return false;
                     // Uses UsedProperty's ==, which compares both Name and State.
                     if (baseUsedProperty != secondUsedProperty) return false;
