@@ -198,7 +198,7 @@ namespace FenroNor.PlantProjectConfig.Configs.BoltCalculationConfig.BoltCalculat
 									// A joint is preferred if it uses the same imperial or metric
 									// setting as the configured joint. Otherwise the first match
 									// is used.
-									if (j.IsImperialMetric == jointObj.IsImperialMetric)
+									if (jointObj != null && j.IsImperialMetric == jointObj.IsImperialMetric)
 									{
 										// SPG-7038: try to find a joint with same metric/imperial measurement as the first joint
 										jointName = j.Name;
@@ -755,6 +755,12 @@ namespace FenroNor.PlantProjectConfig.Configs.BoltCalculationConfig.BoltCalculat
 					boltPartsCollection = nominalDiameterData.BoltSet;
 					boltObjDefinition = boltPartsCollection[0];
 					classDefinitions = Settings.GetLevel(BoltCalculationSettingsLevelOfDetails.LevelType.BoltSet);
+				}
+
+				if (boltObjDefinition == null || classDefinitions == null)
+				{
+					Log.Warn("No bolt part definition found for the bolt length calculation.");
+					return;
 				}
 
 				var boltPartClassTypes = classDefinitions.PartClasses;
