@@ -2023,7 +2023,7 @@ namespace FenroNor.PlantProjectConfig.Configs.BoltCalculationConfig
                 settings.SettingsVersion = ActualSettingsVersion;
                 if (isNew)
                 {
-                    settings.Save();
+                    settings.Save(filePath);
                 }
             }
 
@@ -2113,6 +2113,11 @@ namespace FenroNor.PlantProjectConfig.Configs.BoltCalculationConfig
                 {
                     return false;
                 }
+            }
+
+            if (this.AdditionalProperties.Count != second.AdditionalProperties.Count)
+            {
+                return false;
             }
 
             foreach (BoltCalculationSettingsAdditionalProperty item in this.AdditionalProperties)
