@@ -67,12 +67,13 @@ namespace FenroNor.PlantProjectConfig.Configs.BoltCalculationConfig.BoltLengthSt
         /// </summary>
         public BoltLengthStandards Clone()
         {
-            // PartTypes is set through the object initializer, which leaves _partTypesAreInit
-            // false on the copy, so its first read of PartTypes appends the database rows to the
-            // cloned list.
+            // PartTypes is set through the object initializer together with _partTypesAreInit,
+            // so the copy's first read of PartTypes keeps the cloned list and loads no database
+            // rows.
             return new BoltLengthStandards
             {
-                PartTypes = ClonePartTypes(PartTypes)
+                PartTypes = ClonePartTypes(PartTypes),
+                _partTypesAreInit = true
             };
         }
 
