@@ -250,7 +250,6 @@ namespace FenroNor.PlantProjectConfig.Configs.BoltCalculationConfig.BoltLengthSt
             _isFreshAdded = false;
             _saveCopy = null;
             _standardsDataTable = null;
-            _isBoltClass = false;
             _partTypeErrorText = null;
             _standards = null;
             _standardsAreInit = false;
