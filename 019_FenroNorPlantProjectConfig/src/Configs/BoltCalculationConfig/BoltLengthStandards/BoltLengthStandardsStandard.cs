@@ -512,9 +512,14 @@ namespace FenroNor.PlantProjectConfig.Configs.BoltCalculationConfig.BoltLengthSt
                 if (valueChanges)
                 {
                     // Reset clears the units, comment and cached lengths, so the next reads reload
-                    // the lengths from the database; the units fall back to mm and kg and the
-                    // comment to null.
+                    // the lengths from the database; the units and comment are kept as they were.
+                    var lengtUnit = LengtUnit;
+                    var weightUnit = WeightUnit;
+                    var comment = Comment;
                     Reset();
+                    LengtUnit = lengtUnit;
+                    WeightUnit = weightUnit;
+                    Comment = comment;
                 }
             }
 
