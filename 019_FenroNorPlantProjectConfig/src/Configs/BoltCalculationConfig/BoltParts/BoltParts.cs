@@ -192,11 +192,11 @@ FROM [PressureClasses];";
    [NominalDiameter], 
    [NominalUnit] 
 FROM [NominalDiameters];";
-      // The key names "PressureClass", which is not a column of this view. The view's own columns
-      // are NominalDiameter and NominalUnit.
+      // The keys are the view's own columns, NominalDiameter and NominalUnit.
       var keysList = new List<string>()
       {
-        "PressureClass"
+        "NominalDiameter",
+        "NominalUnit"
       };
       // update Views
       dataHandler.UpdateView("NominalDiameters_VIEW", selectString, keysList);
@@ -800,8 +800,8 @@ FROM   ([BoltPartDefinitionsLink]
    INNER JOIN [Joints] ON [PressureClasses].[Parent] = [Joints].[Guid]
    INNER JOIN [FlangeStandards] ON [Joints].[Parent] = [FlangeStandards].[Guid]
    INNER JOIN [Specs] ON [FlangeStandards].[Parent] = [Specs].[Guid];";
-      // The head of this list repeats PartType and BoltCompatibleStd, which the loop below adds
-      // again from the table columns, so the key list can hold duplicates.
+      // PartType and BoltCompatibleStd are added by the loop below from the table columns, in the
+      // same order as in the select.
       var keysList = new List<string>
       {
         "Spec",
@@ -813,9 +813,7 @@ FROM   ([BoltPartDefinitionsLink]
         "IsLugSet",
         "PressureClass",
         "NominalDiameter",
-        "NominalUnit",
-        "PartType",
-        "BoltCompatibleStd"
+        "NominalUnit"
       };
       foreach (var columnName in dataHandler.GetTableColumnNames("BoltPartDefinitions", false))
       {
@@ -1270,12 +1268,12 @@ FROM   ([BoltPartDefinitionsLink]
     {
       get
       {
-        // specName is also used unescaped. Trailing whitespace before the optional "[lang]" suffix
+        // specName is matched literally. Trailing whitespace before the optional "[lang]" suffix
         // is allowed.
-        var regStr = @"\A" + specName + @"\s*\z";
+        var regStr = @"\A" + Regex.Escape(specName) + @"\s*\z";
         if (!string.IsNullOrEmpty(language))
         {
-          regStr = @"\A" + specName + @"\s*" + @"\[" + language + @"\]\z";
+          regStr = @"\A" + Regex.Escape(specName) + @"\s*" + @"\[" + language + @"\]\z";
         }
 
         return Specs.Find(o => Regex.IsMatch(o.Name, regStr, RegexOptions.IgnoreCase));
@@ -1440,7 +1438,7 @@ FROM   ([BoltPartDefinitionsLink]
       {
         parentBoltParts.CollectionSave();
         parentBoltParts.SpecsList = new List<BoltPartsSpec>();
-        foreach (var quantitySpec in SpecsList)
+        foreach (var quantitySpec in Specs)
         {
           var specItemCopy = quantitySpec.Copy(out var specItemCopyIsUpdated, parentBoltParts, checkDuplicates, replaceItem);
           if (specItemCopyIsUpdated)
