@@ -123,7 +123,7 @@ namespace FenroNor.PlantProjectConfig.Configs.BoltCalculationConfig.BoltParts
         /// <summary>
         /// The base name is stripped from the full name only when the bracketed tag resolves to a
         /// culture. For "Std [xx]" with no matching culture, the base stays "Std [xx]". When the
-        /// name has no tag, the last cached or set value is kept if it is not empty.
+        /// name has no tag, the base is the whole name.
         /// </summary>
         public string FlangeStandardBaseName
         {
@@ -137,6 +137,8 @@ namespace FenroNor.PlantProjectConfig.Configs.BoltCalculationConfig.BoltParts
                         if (FlangeStandardCultureInfo != null)
                             _baseName = _getLanguage.Match(FlangeStandardName).Groups["basename"].Value.Trim();
                     }
+                    else
+                        _baseName = FlangeStandardName;
                 }
                 catch (ArgumentException)
                 {
@@ -805,7 +807,11 @@ namespace FenroNor.PlantProjectConfig.Configs.BoltCalculationConfig.BoltParts
                     // A snapshot is made only if none exists yet, so the snapshot from the first
                     // load is kept.
                     if (SaveCopy == null)
+                    {
+                        var jointsSave = JointsSave;
                         MakeSaveCopy();
+                        JointsSave = jointsSave;
+                    }
                 }
                 return JointsList;
             }
@@ -1074,7 +1080,7 @@ namespace FenroNor.PlantProjectConfig.Configs.BoltCalculationConfig.BoltParts
             if (HasChildren)
             {
                 parentFlangeStandard.CollectionSave();
-                if (JointsList != null)
+                if (Joints != null)
                 {
                     parentFlangeStandard.Joints = new List<BoltPartsJoint>();
                     // Reading Joints loads the source joints from the database if they are not
