@@ -937,7 +937,11 @@ namespace FenroNor.PlantProjectConfig.Configs.BoltCalculationConfig.BoltParts
 					// The joint's save copy is only taken on first load, after the collection
 					// snapshot, so ResetChanges has a baseline.
 					if (SaveCopy == null)
+					{
+						var pressureClassesSave = PressureClassesSave;
 						MakeSaveCopy();
+						PressureClassesSave = pressureClassesSave;
+					}
 				}
 				return PressureClassesList;
 			}
@@ -1044,10 +1048,10 @@ namespace FenroNor.PlantProjectConfig.Configs.BoltCalculationConfig.BoltParts
 		{
 			if (HasChildren)
 			{
-				// The target's collection is snapshotted before its list is replaced, so the copy
+				// The target's collection is snapshotted before the copies are added, so the copy
 				// can still be reset.
 				parentJoint.CollectionSave();
-				parentJoint.PressureClasses = new List<BoltPartsPressure>();
+				parentJoint.PressureClasses = parentJoint.PressureClasses ?? new List<BoltPartsPressure>();
 
 				BoltPartsPressure copy;
 				bool updated;
