@@ -3,6 +3,7 @@ using System;
 using System.Collections.Generic;
 using System.Linq;
 using System.Data;
+using System.Globalization;
 using System.Text.RegularExpressions;
 using System.ComponentModel;
 using System.Collections.Specialized;
@@ -759,7 +760,7 @@ namespace FenroNor.PlantProjectConfig.Configs.BoltCalculationConfig.BoltParts
             bool keepGoing = true;
             if (keepGoing)
             {
-                copy = new BoltPartsPart(parent, PartType, SingleBoltPartsProperties, Guid.NewGuid(), false)
+                copy = new BoltPartsPart(parent, PartType, CopyChildren(), Guid.NewGuid(), false)
                 {
                     IsRemovable = this.IsRemovable,
                     IsReadOnly = this.IsReadOnly,
@@ -1575,9 +1576,9 @@ namespace FenroNor.PlantProjectConfig.Configs.BoltCalculationConfig.BoltParts
                     criteria = SettingsManager.Instance.BoltCalculationData.Settings.FlangeStandardProperty + "='" + flangeStandard?.Replace("'", "''") + "' and ";
                     criteria += "PressureClass='" + pressureClass?.Replace("'", "''") + "' and ";
                     criteria += SettingsManager.Instance.BoltCalculationData.Settings.SpecLinkCategoryProperty + "='" + partType?.Replace("'", "''") + "' and ";
-                    // The diameter is concatenated using the current culture's number format, so a
-                    // value of 12.5 can come out as "12,5" on some systems.
-                    criteria += "NominalDiameter=" + nominalDiameter + " and ";
+                    // The diameter is written with the invariant number format, so a value of 12.5
+                    // always comes out as "12.5".
+                    criteria += "NominalDiameter=" + nominalDiameter.ToString(CultureInfo.InvariantCulture) + " and ";
                     criteria += "NominalUnit='" + nominalUnit?.Replace("'", "''") + "'";
 
                     using (SpecPartReader spReader = sm.SelectParts(specName, specClass, criteria))
