@@ -50,9 +50,8 @@ namespace FenroNor.PlantProjectConfig.Configs.BoltCalculationConfig.BoltParts
 						return 12.75;
 					return 123.45;
 				}
-				// A length of zero or more only marks the length as given; the value itself always
-				// comes from the part's "Length" property, not from the constructor argument.
-				return Convert.ToDouble(GetValue("Length"));
+				// A length of zero or more is the length given to the constructor and is returned as is.
+				return _length;
 			}
 			set
 			{
