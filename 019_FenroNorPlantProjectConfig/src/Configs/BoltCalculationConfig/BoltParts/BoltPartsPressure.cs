@@ -69,7 +69,9 @@ namespace FenroNor.PlantProjectConfig.Configs.BoltCalculationConfig.BoltParts
                     // other code is kept.
                     if (SaveCopy == null)
                     {
+                        var diametersSave = NominalDiametersSave;
                         MakeSaveCopy();
+                        NominalDiametersSave = diametersSave;
                     }
                 }
                 return NominalDiametersList;
@@ -754,7 +756,7 @@ namespace FenroNor.PlantProjectConfig.Configs.BoltCalculationConfig.BoltParts
             // Collected first and removed after the loop, because changing the list during foreach
             // throws.
             List<BoltPartsDiameter> removeDiameters = new List<BoltPartsDiameter>();
-            foreach (BoltPartsDiameter oDiameter in NominalDiametersList)
+            foreach (BoltPartsDiameter oDiameter in NominalDiametersList ?? new List<BoltPartsDiameter>())
             {
                 // After an apply, only diameters written in this pass are touched. A plain reset
                 // touches all of them.
