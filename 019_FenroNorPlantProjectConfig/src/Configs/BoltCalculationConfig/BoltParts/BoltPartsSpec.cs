@@ -381,8 +381,8 @@ namespace FenroNor.PlantProjectConfig.Configs.BoltCalculationConfig.BoltParts
         public void CopyChildren(BoltPartsSpec parentBoltParts, bool checkDuplicates = false,
             bool replaceItem = false, bool extendChildren = false)
         {
-            // HasChildren is true while the children are still unloaded, but the loop reads
-            // FlangeStandardsList directly and so needs the list to be loaded.
+            // HasChildren is true while the children are still unloaded, so the loop reads
+            // FlangeStandards, which loads the list when needed.
             if (HasChildren)
             {
                 // The target's current list is snapshotted before being replaced, so the target
@@ -390,7 +390,7 @@ namespace FenroNor.PlantProjectConfig.Configs.BoltCalculationConfig.BoltParts
                 parentBoltParts.CollectionSave();
                 parentBoltParts.FlangeStandardsList = new List<BoltPartsFlangeStandard>();
 
-                foreach (var flgStd in FlangeStandardsList)
+                foreach (var flgStd in FlangeStandards)
                 {
                     // Children are always copied without extendChildren, whatever the caller
                     // passed, because copying stays one level deep.
