@@ -840,6 +840,7 @@ namespace FenroNor.PlantProjectConfig.Configs.CalculationConfig
                             }
                             else
                             {
+                                save = false;
                                 log = $"Calculation config file name exists \"{Path.GetFileNameWithoutExtension(result.FileName)}\", rename of  \"{Path.GetFileNameWithoutExtension(nm)}\" not possible ";
                             }
                         }
