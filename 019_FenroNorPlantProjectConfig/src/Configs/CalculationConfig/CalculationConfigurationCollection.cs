@@ -268,6 +268,8 @@ namespace FenroNor.PlantProjectConfig.Configs.CalculationConfig
 
         public void RevertChanges()
         {
+            _removedConfigs.Clear();
+            RemoveFromCollection.Clear();
             if (SaveCopy != null) {
                 AssignFrom(SaveCopy, false);
             }
