@@ -39,8 +39,8 @@ namespace FenroNor.PlantProjectConfig.Configs.CategoryConfig
         /// </summary>
         public CategorySettings() : base(_settingsId, FileName, ActualSettingsVersion)
         { 
-            // Every construction, including clones and save copies, replaces the globally
-            // registered configuration with the new object.
+            // Every construction replaces the globally registered configuration with the new
+            // object; the Clone methods restore the previously registered one afterwards.
             PlantProjectSetupMain.CurrentCategoriesConfiguration = this; 
         }
         #endregion Constructors
@@ -153,7 +153,9 @@ namespace FenroNor.PlantProjectConfig.Configs.CategoryConfig
         /// </summary>
         public CategorySettings Clone()
         {
+            var previousConfiguration = PlantProjectSetupMain.CurrentCategoriesConfiguration;
             var cClone = new CategorySettings { PrjCategorizedPropsAccessor = _prjCategorizedPropsAccessor };
+            PlantProjectSetupMain.CurrentCategoriesConfiguration = previousConfiguration;
             if (Categories != null)
             {
                 cClone.Categories = new List<Category>();
@@ -210,8 +212,8 @@ namespace FenroNor.PlantProjectConfig.Configs.CategoryConfig
         {
             get
             {
-                // Throws when Categories is null, for example before any category was added.
-                foreach (var category in Categories)
+                // Returns null when Categories is null, for example before any category was added.
+                foreach (var category in Categories ?? Enumerable.Empty<Category>())
                 {
                     if (category.Name == key)
                     {
@@ -324,7 +326,9 @@ namespace FenroNor.PlantProjectConfig.Configs.CategoryConfig
         /// </summary>
         public new CategorySettings Clone(bool makeSaveCopy = false)
         {
+            var previousConfiguration = PlantProjectSetupMain.CurrentCategoriesConfiguration;
             var retVal = new CategorySettings();
+            PlantProjectSetupMain.CurrentCategoriesConfiguration = previousConfiguration;
             retVal.AssignFrom(this, makeSaveCopy);
             retVal.SettingsVersion = ActualSettingsVersion;
             return retVal;
@@ -379,6 +383,10 @@ namespace FenroNor.PlantProjectConfig.Configs.CategoryConfig
             if ((object)second == null)
             {
                 return false;
+            }
+            if (Categories == null || second.Categories == null)
+            {
+                return (Categories?.Count ?? 0) == (second.Categories?.Count ?? 0);
             }
             if (Categories.Count != second.Categories.Count)
             {
@@ -542,14 +550,14 @@ namespace FenroNor.PlantProjectConfig.Configs.CategoryConfig
             bool createDefault = false;
             try
             {
-                // Only a blank name is assigned to FileName, and that assignment has no effect
-                // because the getter recomputes the path.
-                if (string.IsNullOrWhiteSpace(categoryFileName))
+                // A given name is assigned to FileName, but that assignment has no effect
+                // because the getter recomputes the path, so the name is used directly below.
+                if (!string.IsNullOrWhiteSpace(categoryFileName))
                 {
                     FileName = categoryFileName;
                 }
 
-                var fileName = FileName;
+                var fileName = string.IsNullOrWhiteSpace(categoryFileName) ? FileName : categoryFileName;
                 if (FileExists(fileName))
                 {
                     config = this.FromXmlFile<CategorySettings>(fileName);
