@@ -93,7 +93,7 @@ namespace FenroNor.PlantProjectConfig.Configs
 			// Any path under the project folder is treated as an entry of the project archive, and
 			// the comparison ignores case. Every other path is read from disk. The same prefix
 			// rule routes loading, saving and file queries.
-			if (fullFileName.StartsWith(projectFolderPath, StringComparison.OrdinalIgnoreCase))
+			if (!string.IsNullOrEmpty(projectFolderPath) && fullFileName.StartsWith(projectFolderPath, StringComparison.OrdinalIgnoreCase))
 				return GetVersionFromFileInProjectZip(fullFileName, neededVersion, baseMinVersion);
 
 			return GetVersionFromFileOnFileSystem(fullFileName, neededVersion, baseMinVersion);
