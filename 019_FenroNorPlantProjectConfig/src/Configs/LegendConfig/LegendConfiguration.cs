@@ -65,14 +65,14 @@ namespace FenroNor.PlantProjectConfig.Configs.LegendConfig
         #region === [ Constructors ] ===
 
         /// <summary>
-        /// Only the folder is kept from the path; the name is set afterwards by the caller, as
-        /// Load(string) does.
+        /// The folder is kept as the configuration path; the name is set afterwards by the caller,
+        /// as Load(string) does.
         /// </summary>
-        private LegendConfiguration(string fullFileName) : this()
+        private LegendConfiguration(string configurationPath) : this()
         {
-            if (!string.IsNullOrEmpty(fullFileName))
+            if (!string.IsNullOrEmpty(configurationPath))
             {
-                ConfigurationPath = Path.GetDirectoryName(fullFileName);
+                ConfigurationPath = configurationPath;
             }
         }
 
@@ -534,9 +534,9 @@ namespace FenroNor.PlantProjectConfig.Configs.LegendConfig
             try
             {
                 var projectPath = PlantProject_.ProjectFolderPath;
-                // An empty ConfigurationPath is combined as it stands; a set one is replaced by
+                // A set ConfigurationPath is combined as it stands; an empty one is replaced by
                 // the project legend folder.
-                if (string.IsNullOrEmpty(ConfigurationPath))
+                if (!string.IsNullOrEmpty(ConfigurationPath))
                 {
                     _fileName = Path.Combine(ConfigurationPath, Name + LegendConfigurationExtension);
                 }
@@ -554,8 +554,8 @@ namespace FenroNor.PlantProjectConfig.Configs.LegendConfig
         }
         
         /// <summary>
-        /// The name is taken as the file name without extension, and the extension is stripped
-        /// twice, so "a.b.lgdcf" gives the name "a".
+        /// The name is taken as the file name without extension, so "a.b.lgdcf" gives the name
+        /// "a.b".
         /// </summary>
         public static LegendConfiguration Load(string fullFileName)
         {
@@ -564,7 +564,7 @@ namespace FenroNor.PlantProjectConfig.Configs.LegendConfig
             {
                 var listConfigName = new LegendConfiguration(Path.GetDirectoryName(fullFileName));
                 var fileWithoutExt = Path.GetFileNameWithoutExtension(fullFileName);
-                listConfigName.Name = Path.GetFileNameWithoutExtension(fileWithoutExt);
+                listConfigName.Name = fileWithoutExt;
                 settingBase = listConfigName.Load();
             }
             return settingBase;
