@@ -267,9 +267,8 @@ namespace FenroNor.PlantProjectConfig.Configs.LegendConfig.V2
 
                 this.Version = (int)requiredVersion;
 
-                // ConfigurationPath is the parent of the folder passed in, not the folder itself,
-                // while FromXml sets it to the folder holding the file.
-                this.ConfigurationPath = Path.GetDirectoryName(path);
+                // ConfigurationPath is the folder holding the file, as FromXml sets it.
+                this.ConfigurationPath = path;
 
                 string fullFileName = Path.Combine(path, this.Name + LegendConfigurationExtension);
                 // Truncate overwrites an existing file in place; CreateNew fails with IOException
@@ -363,8 +362,8 @@ namespace FenroNor.PlantProjectConfig.Configs.LegendConfig.V2
                     if (vnode != null)
                     {
                         // int.Parse throws FormatException on non-numeric text, and
-                        // XmlDocument.LoadXml throws XmlException; neither is caught below, so
-                        // both reach the caller unwrapped.
+                        // XmlDocument.LoadXml throws XmlException; both are reported below as an
+                        // invalid configuration file.
                         int version = int.Parse(vnode.InnerText);
                         if (version > 3)
                         {
@@ -384,6 +383,14 @@ namespace FenroNor.PlantProjectConfig.Configs.LegendConfig.V2
                     }
                 }   
                 catch (InvalidOperationException e)
+                {
+                    throw new PTException(PlantToolsResources.InvalidConfigFile, e);
+                }
+                catch (XmlException e)
+                {
+                    throw new PTException(PlantToolsResources.InvalidConfigFile, e);
+                }
+                catch (FormatException e)
                 {
                     throw new PTException(PlantToolsResources.InvalidConfigFile, e);
                 }
