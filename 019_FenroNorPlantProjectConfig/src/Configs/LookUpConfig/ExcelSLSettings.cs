@@ -407,18 +407,13 @@ public class ExcelSLSettings : FileSLSettings
                this.ColumnOrder.SequenceEqual(second.ColumnOrder);
     }
     /// <summary>
-    /// Full comparison behind ==, != and Equals. It also returns true whenever the watched file has
-    /// changed.
+    /// Full comparison behind ==, != and Equals. A change of the watched file does not count.
     /// </summary>
     public bool Compare(ExcelSLSettings second)
     {
         if (second is null)
         {
             return false;
-        }
-        if (IsFileChanged)
-        {
-            return true;
         }
         return this.ASLSettingsGuid == second.ASLSettingsGuid &&
             this.Name == second.Name &&
@@ -587,6 +582,8 @@ public abstract class FileSLSettings: ASLSettings
     {
         if (!string.IsNullOrEmpty(fileNameNew) && !fileNameNew.Equals(fileNamePrevious, StringComparison.CurrentCultureIgnoreCase))
         {
+            // The watcher of the previous path is released first.
+            SetFileWatcher(null, fileNamePrevious);
             //Check if dictionary is not used by another instance => initialize
             if (_fileSystemWatcherDict == null)
             {
@@ -597,9 +594,15 @@ public abstract class FileSLSettings: ASLSettings
             if (_fileSystemWatcherDict.ContainsKey(fileNameNew))
             {
                 _fileSystemWatcher = _fileSystemWatcherDict[fileNameNew];
+                _fileSystemWatcher.Changed -= OnChanged;
+                _fileSystemWatcher.Changed += OnChanged;
             }
             else
             {
+                if (!Directory.Exists(Path.GetDirectoryName(fileNameNew)))
+                {
+                    return;
+                }
                 _fileSystemWatcher = new FileSystemWatcher
                 {
                     Path = Path.GetDirectoryName(fileNameNew),
