@@ -315,6 +315,10 @@ public class ProjectDataSLSettings : ASLSettings
                                 items.Add(description);
                             }
                         }
+                        else
+                        {
+                            items.Add(DBNull.Value);
+                        }
                     }
 
                     result.NewRow();
