@@ -503,10 +503,10 @@ namespace FenroNor.PlantProjectConfig.Configs.LookUpConfig
                     Log.Error("[Save] - ex", exc);
                     throw;
                 }
-                _settings = this;
                 // The new baseline is taken only after a successful write; if the write throws,
                 // HasChanges stays true.
                 _saveCopy = Clone();
+                _instance = _settings = this;
             }
         }
 
@@ -559,17 +559,18 @@ namespace FenroNor.PlantProjectConfig.Configs.LookUpConfig
             {
                 return false;
             }
-            // Counts are compared but the definitions are not matched against each other; each one
-            // is only checked against its own save copy.
+            // Counts are compared, then the definitions are matched position by position, and each
+            // one is also checked against its own save copy.
             if (Count != second.Count)
             {
                 return false;
             }
             if (Collection != null)
             {
-                foreach (var item in Collection)
+                for (int i = 0; i < Collection.Count; i++)
                 {
-                    if (item.HasChanges())
+                    var item = Collection[i];
+                    if (item.HasChanges() || !object.Equals(item, second.Collection[i]))
                     {
                         return false;
                     }
