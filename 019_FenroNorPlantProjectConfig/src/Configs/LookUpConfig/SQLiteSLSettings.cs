@@ -501,7 +501,7 @@ namespace FenroNor.PlantProjectConfig.Configs.LookUpConfig
         public string GetConnectionString()
         {
             SQLiteConnectionStringBuilder sb = new() { 
-                DataSource = FileNameInternal.Replace("\\\\", "\\\\\\")
+                DataSource = FileNameInternal.Replace("\\\\", "\\\\\\\\")
             };
 
             string connectionString = sb.ToString();
@@ -528,7 +528,7 @@ namespace FenroNor.PlantProjectConfig.Configs.LookUpConfig
                 using SQLiteConnection conn = new(ConnectionStringProcessed);
                 conn.Open();
             }
-            catch (InvalidOperationException)
+            catch (Exception exc) when (exc is InvalidOperationException || exc is FileLoadException || exc is SQLiteException)
             {
                 result = false;
             }
@@ -567,12 +567,7 @@ namespace FenroNor.PlantProjectConfig.Configs.LookUpConfig
             {
                 return false;
             }
-            // A changed data file also makes the definitions compare as equal, which keeps
-            // HasChanges false.
-            if (IsFileChanged)
-            {
-                return true;
-            }
+            // A change of the data file does not count.
             return ASLSettingsGuid == second.ASLSettingsGuid && 
                 Name == second.Name && 
                 FileNameInternal == second.FileNameInternal &&
