@@ -64,8 +64,8 @@ namespace FenroNor.PlantProjectConfig.Configs.LookUpConfig
         }
 
         /// <summary>
-        /// A null or empty link path clears the data source path. The setter then skips watcher
-        /// work because of its own null check.
+        /// A null or empty link path clears the data source path. The setter then detaches the
+        /// data source watcher.
         /// </summary>
         private void UpdateDataSource(string fileNameInternal)
         {
@@ -90,8 +90,8 @@ namespace FenroNor.PlantProjectConfig.Configs.LookUpConfig
                 // check.
                 _dataSourceFileNameInternalPrevious = _dataSourceFileNameInternal;
                 _dataSourceFileNameInternal = value;
-                // only re-check if _dataSourceFileNameInternal is not null and is fully qualified path
-                if (!string.IsNullOrWhiteSpace(_dataSourceFileNameInternal) && Path.IsPathRooted(_dataSourceFileNameInternal))
+                // only re-check if _dataSourceFileNameInternal is cleared or is fully qualified path
+                if (string.IsNullOrEmpty(_dataSourceFileNameInternal) || (!string.IsNullOrWhiteSpace(_dataSourceFileNameInternal) && Path.IsPathRooted(_dataSourceFileNameInternal)))
                 {
                     this.SetDataSourceFileWatcher(_dataSourceFileNameInternal, _dataSourceFileNameInternalPrevious);
                 }
@@ -112,6 +112,10 @@ namespace FenroNor.PlantProjectConfig.Configs.LookUpConfig
             // attached.
             if (!string.IsNullOrEmpty(dataSourceFileNameNew) && !dataSourceFileNameNew.Equals(dataSourceFileNamePrevious, StringComparison.CurrentCultureIgnoreCase))
             {
+                if (_dataSourceFileSystemWatcher != null)
+                {
+                    DetachDataSourceFileWatcher();
+                }
                 if (_dataSourceFileSystemWatcherDict == null)
                 {
                     _dataSourceFileSystemWatcherDict = new Dictionary<string, FileSystemWatcher>();
@@ -120,6 +124,8 @@ namespace FenroNor.PlantProjectConfig.Configs.LookUpConfig
                 if (_dataSourceFileSystemWatcherDict.ContainsKey(dataSourceFileNameNew))
                 {
                     _dataSourceFileSystemWatcher = _dataSourceFileSystemWatcherDict[dataSourceFileNameNew];
+                    _dataSourceFileSystemWatcher.Changed -= OnDataSourceChanged;
+                    _dataSourceFileSystemWatcher.Changed += OnDataSourceChanged;
                 }
                 else
                 {
@@ -168,6 +174,34 @@ namespace FenroNor.PlantProjectConfig.Configs.LookUpConfig
                 }
                 _dataSourceFileSystemWatcher = null;
             }
+        }
+
+        private void DetachDataSourceFileWatcher()
+        {
+            var watcher = _dataSourceFileSystemWatcher;
+            watcher.Changed -= OnDataSourceChanged;
+            if (_dataSourceFileSystemWatcherCount != null && _dataSourceFileSystemWatcherCount.ContainsKey(watcher))
+            {
+                _dataSourceFileSystemWatcherCount[watcher]--;
+                if (_dataSourceFileSystemWatcherCount[watcher] <= 0)
+                {
+                    _dataSourceFileSystemWatcherCount.Remove(watcher);
+                    var keys = new List<string>();
+                    foreach (var pair in _dataSourceFileSystemWatcherDict)
+                    {
+                        if (pair.Value == watcher)
+                        {
+                            keys.Add(pair.Key);
+                        }
+                    }
+                    foreach (var key in keys)
+                    {
+                        _dataSourceFileSystemWatcherDict.Remove(key);
+                    }
+                    watcher.Dispose();
+                }
+            }
+            _dataSourceFileSystemWatcher = null;
         }
 
         /// <summary>
