@@ -45,7 +45,12 @@ namespace FenroNor.PlantProjectConfig.Configs.LookUpConfig
         public string TableName
         {
             get => _tableName;
-            set => _tableName = value;
+            set
+            {
+                if (_tableName != value)
+                    _tableColumnNames = null;
+                _tableName = value;
+            }
         }
 
         public DataSourceEntityType DataSourceType
@@ -168,6 +173,7 @@ namespace FenroNor.PlantProjectConfig.Configs.LookUpConfig
                         // Sorted so the list order is stable. If an error occurs partway, the list
                         // may be partly filled.
                         _tablesList.Sort();
+                        _reset = false;
                     }
                     catch (Exception ex)
                     {
@@ -341,10 +347,6 @@ namespace FenroNor.PlantProjectConfig.Configs.LookUpConfig
             return result;
         }
 
-        /// <summary>
-        /// The overloaded != calls Compare, which returns true while either change flag is set.
-        /// HasChanges therefore reports false in that case.
-        /// </summary>
         public override bool HasChanges() => this != _saveCopy;
 
         public override bool HasErrors() => _hasErrors;
@@ -454,7 +456,7 @@ namespace FenroNor.PlantProjectConfig.Configs.LookUpConfig
             // This is true on the first call because the previous string is null. The existence
             // check runs only on a change, and its exception comes out of the callers because they
             // build the connection outside their try blocks.
-            _reset = _prevConnectionString != connStr;
+            _reset = _reset || _prevConnectionString != connStr;
             if (_reset)
             {
                 if (!System.IO.File.Exists(FileNameInternal))
@@ -470,7 +472,7 @@ namespace FenroNor.PlantProjectConfig.Configs.LookUpConfig
 
         public bool TryConnect()
         {
-            // Only InvalidOperationException yields false. Other exceptions propagate.
+            // InvalidOperationException and OleDbException yield false. Other exceptions propagate.
             bool isSuccess = true;
             try
             {
@@ -480,6 +482,10 @@ namespace FenroNor.PlantProjectConfig.Configs.LookUpConfig
                 }
             }
             catch (System.InvalidOperationException)
+            {
+                isSuccess = false;
+            }
+            catch (OleDbException)
             {
                 isSuccess = false;
             }
@@ -511,11 +517,8 @@ namespace FenroNor.PlantProjectConfig.Configs.LookUpConfig
             {
                 return false;
             }
-            if (this.IsFileChanged || IsDataSourceFileChanged)
-            {
-                return true;
-            }
-            // UiSettings are compared by value through its overloaded ==.
+            // A change of the data-link or data source file does not count. UiSettings are
+            // compared by value through its overloaded ==.
             return (this.ASLSettingsGuid == second.ASLSettingsGuid && this.Name == second.Name && this.FileNameInternal == second.FileNameInternal
                 && this.TableName == second.TableName && this.DataSourceType == second.DataSourceType
                 && this.DescriptionColumnName == second.DescriptionColumnName && this.ValueColumnName == second.ValueColumnName
