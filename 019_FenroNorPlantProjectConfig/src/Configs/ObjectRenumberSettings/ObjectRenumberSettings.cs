@@ -340,9 +340,9 @@ namespace FenroNor.PlantProjectConfig.Configs.ObjectRenumberSettings
         public void ToXmlFileInternal(string fileName, bool setAccessToAll, bool forceSave = false)
         {
             SettingsVersion = _settingsVersion;
-            // Writes only when forced, or when the settings changed and hold something besides
-            // defaults; resetting everything to defaults therefore leaves the old file untouched.
-            if (forceSave || (this != _saveCopy && ShouldSerialize))
+            // Writes only when forced, or when the settings changed and either hold something
+            // besides defaults or a file already exists that must be overwritten.
+            if (forceSave || (this != _saveCopy && (ShouldSerialize || FileExists(fileName))))
             {
                 try
                 {
