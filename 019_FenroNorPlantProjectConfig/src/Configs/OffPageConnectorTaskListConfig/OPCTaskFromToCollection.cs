@@ -375,8 +375,8 @@ namespace FenroNor.PlantProjectConfig.Configs.OffPageConnectorTaskListConfig
         public List<int> GetDrawingsWithTasks()
         {
             var result = new List<int>();
-            // Uses _tasks directly, so this throws when Tasks has never been read or set.
-            foreach (var task in _tasks)
+            // Reads through Tasks, so an empty list is used when none has been read or set.
+            foreach (var task in Tasks)
             {
                 foreach (var dwg in task.DrawingList)
                 {
