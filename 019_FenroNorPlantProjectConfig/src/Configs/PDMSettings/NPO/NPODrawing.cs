@@ -517,7 +517,7 @@ public class NPODrawing : SettingsBase
         // checkout and server upload.
         var isCloudFile = !fileName.Equals(FileName, StringComparison.CurrentCultureIgnoreCase);
         SettingsVersion = _settingsVersion;
-        if (isCloudFile && !forceSave && this == _saveCopy)
+        if (!isCloudFile && !forceSave && this == _saveCopy)
         {
             return res;
         }
@@ -531,7 +531,8 @@ public class NPODrawing : SettingsBase
             }
             ToXmlFile(this, fileName, setAccessToAll);
             res = true;
-            MakeSaveCopy();
+            if (!isCloudFile)
+                MakeSaveCopy();
             if (!isCloudFile && collaborationUtils?.IsCollaborationProject() == true)
             {
                 collaborationUtils.CreateProjectFile(fileName);
