@@ -201,7 +201,26 @@ public class NPOTask : IComparable
             }
             return ret;
         }
-        set => this[propertyName] = value;
+        set
+        {
+            if ( !string.IsNullOrEmpty( propertyName ) )
+            {
+                if ( Properties == null )
+                {
+                    Properties = new List<NPOProperty>();
+                }
+
+                int index = Properties.FindIndex( o => propertyName.Equals( o.Name ) );
+                if ( index >= 0 )
+                {
+                    Properties[index] = value;
+                }
+                else
+                {
+                    Properties.Add( value );
+                }
+            }
+        }
     }
 
     public bool ContainsProperty( string propertyName )
