@@ -133,6 +133,7 @@ namespace FenroNor.PlantProjectConfig.Configs.PDMSettings.NPO
                         {
                             _npoTasks[npoTask.Id] = npoTask;
                         }
+                        _removedNpoTaskRowGuids = null;
                     }
 
                     retVal = true;
@@ -411,7 +412,7 @@ namespace FenroNor.PlantProjectConfig.Configs.PDMSettings.NPO
                 var npoTasks = _npoTasks
                 .Where(o => o.Value.Action == NPOTaskAction.Add &&
                             !string.IsNullOrWhiteSpace(o.Value.OwnerId) &&
-                             checkOwnerId.Equals(o.Value.OwnerId))
+                             o.Value.OwnerId.Equals(checkOwnerId))
                 .Select(x => x.Value).ToList();
                 // Only OwnerId is cleared. The Add tasks themselves stay registered.
                 if (npoTasks != null &&
@@ -1881,17 +1882,16 @@ namespace FenroNor.PlantProjectConfig.Configs.PDMSettings.NPO
                         {
                             // Exclude the task ids of removed nodes
                             var removedNodeIds = _npoTasks
-                            .Where(o => o.Value.Action == NPOTaskAction.Remove)
-                            .Select(x => x.Key).ToList();
+                            .Where(o => o.Value.Action == NPOTaskAction.Remove &&
+                                        !string.IsNullOrEmpty(o.Value.PlantObjectId.RowGuid))
+                            .Select(x => x.Value.PlantObjectId.RowGuid).ToList();
                             if (removedNodeIds != null &&
                                 removedNodeIds.Count > 0)
                             {
                                 foreach (var removedNodeId in removedNodeIds)
                                 {
-                                    if (taskIds.Contains(removedNodeId))
-                                    {
-                                        taskIds.Remove(removedNodeId);
-                                    }
+                                    taskIds.RemoveAll(t => removedNodeId.Equals(_npoTasks[t].PnPGuid) ||
+                                                           removedNodeId.Equals(t.ToString()));
                                 }
                             }
                         }
@@ -2457,9 +2457,9 @@ namespace FenroNor.PlantProjectConfig.Configs.PDMSettings.NPO
         /// <exception cref="System.Exception"></exception>
         public List<string> RemovedNpoTaskRowGuids
         {
-            // The list is built once from the Remove tasks registered at that moment and then
-            // cached. Later Remove tasks appear in it only because RemoveTask adds their guid
-            // directly.
+            // The list is built from the Remove tasks registered at that moment and cached until
+            // a drawing is loaded or refreshed. Remove tasks added in between appear in it because
+            // RemoveTask adds their guid directly.
             get
             {
                 if (_npoTasks != null)
@@ -3396,9 +3396,11 @@ namespace FenroNor.PlantProjectConfig.Configs.PDMSettings.NPO
         {
             try
             {
-                // The drawing ids are copied before CleanUp, because CleanUp sets the drawing
-                // dictionary to null.
+                // The drawing ids and drawings are kept before CleanUp, because CleanUp sets the
+                // drawing dictionaries to null.
                 List<string> popKeys = null;
+                var popDrawings = _npoDrawings;
+                var popProjectParts = _npoDrawingsProjectPart;
                 if (_npoDrawings != null)
                 {
                     popKeys = _npoDrawings.Keys.ToList();
@@ -3407,11 +3409,15 @@ namespace FenroNor.PlantProjectConfig.Configs.PDMSettings.NPO
                 CleanUp();
                 if (popKeys != null)
                 {
+                    _npoDrawings = popDrawings;
+                    _npoDrawingsProjectPart = popProjectParts;
                     foreach (var popKey in popKeys)
                     {
                         // fromRemoveAll is true, so removing the drawing's old registry entries is
-                        // skipped, because the registry was just cleared.
+                        // skipped, because the registry was just cleared. The load registers the
+                        // tasks of a drawing without changes again.
                         RefreshStorageAfterLastSave(popKey, true);
+                        LoadNPODrawing(popKey, popDrawings[popKey].ProjectPart);
                     }
                 }
             }
@@ -3483,6 +3489,7 @@ namespace FenroNor.PlantProjectConfig.Configs.PDMSettings.NPO
                         {
                             _npoTasks[npoTask.Id] = npoTask;
                         }
+                        _removedNpoTaskRowGuids = null;
                     }
                 }
             }
@@ -3804,7 +3811,7 @@ namespace FenroNor.PlantProjectConfig.Configs.PDMSettings.NPO
                    _npoDrawings.Count > 0)
                 {
                     // No distinction between drawing and databse necassary, tasks are stored in the npo drawing
-                    foreach (var pair in _npoDrawings)
+                    foreach (var pair in _npoDrawings.ToList())
                     {
                         var npoDrawing = pair.Value;
                         if (npoDrawing != null)
