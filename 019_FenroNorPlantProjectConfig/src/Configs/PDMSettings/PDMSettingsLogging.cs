@@ -43,11 +43,11 @@ namespace FenroNor.PlantProjectConfig.Configs.PDMSettings
         public bool LogAcceptedChanges { get; set; } = false;
 
         /// <summary>
-        /// Returns true while the value is false, so the attribute is written in the false state.
+        /// Returns true while the value is true, so the attribute is written only in the true state.
         /// </summary>
         public bool ShouldSerializeLogAcceptedChanges()
         {
-            return !LogAcceptedChanges;
+            return LogAcceptedChanges;
         }
 
         [XmlAttribute("logRejectedChanges")]
@@ -55,7 +55,7 @@ namespace FenroNor.PlantProjectConfig.Configs.PDMSettings
 
         public bool ShouldSerializeLogRejectedChanges()
         {
-            return !LogRejectedChanges;
+            return LogRejectedChanges;
         }
 
         /// <summary>
