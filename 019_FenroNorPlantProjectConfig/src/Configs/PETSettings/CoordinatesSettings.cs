@@ -1341,7 +1341,7 @@ namespace FenroNor.PlantProjectConfig.Configs.PETSettings
         foreach (var item in coordAxisExcludeTagsValueStringList)
         {
           var tmp = ConvertFromLiteralAxis(item, startWithZero);
-          if (!result.Contains(tmp))
+          if (!string.IsNullOrEmpty(item) && !result.Contains(tmp))
           {
             result.Add(tmp);
           }
@@ -1415,6 +1415,7 @@ namespace FenroNor.PlantProjectConfig.Configs.PETSettings
     /// <returns>An object CoordinatesSettings.</returns>
     public CoordinatesSettings Clone(bool makeSaveCopy = false)
     {
+      var instance = CoordinatesSettings._instance;
       var result = new CoordinatesSettings();
       try
       {
@@ -1431,6 +1432,10 @@ namespace FenroNor.PlantProjectConfig.Configs.PETSettings
       {
         Log.Error(ex.Message, ex);
         throw;
+      }
+      finally
+      {
+        CoordinatesSettings._instance = instance;
       }
     }
 
