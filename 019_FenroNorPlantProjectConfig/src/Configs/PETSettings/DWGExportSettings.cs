@@ -184,9 +184,9 @@ namespace FenroNor.PlantProjectConfig.Configs.PETSettings
                 LastProjectExportWasPnId = src.LastProjectExportWasPnId;
                 MoveBlock0Layer = src.MoveBlock0Layer;
 
-                // This clones the project-level settings of this instance, not of src, and forces
-                // their lazy load if they were not loaded yet.
-                DWGExportProjectSettings = DWGExportProjectSettings.Clone(false);
+                // This takes the project-level settings object of src, with its file name and
+                // snapshot, and forces its lazy load if it was not loaded yet.
+                DWGExportProjectSettings = src.DWGExportProjectSettings;
 
                 // SilentRun is copied but is left out of Compare and GetHashCode, so it never
                 // counts as a change.
