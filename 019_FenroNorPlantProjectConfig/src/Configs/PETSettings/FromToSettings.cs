@@ -517,7 +517,7 @@ namespace FenroNor.PlantProjectConfig.Configs.PETSettings
 
             // Writing depends on FileName having been read at least once, since that read is what
             // sets the flag.
-            if (!_isValidFileName || this == SaveCopy)
+            if (!_isValidFileName || (!forceSave && this == SaveCopy))
                 return;
 
             string file = FileName;
