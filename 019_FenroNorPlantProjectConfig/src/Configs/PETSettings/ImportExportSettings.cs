@@ -38,8 +38,8 @@ namespace FenroNor.PlantProjectConfig.Configs.PETSettings
 
         private List<string> _excludedfromPipeSpecs = new List<string>();
         /// <summary>
-        /// Can be set to null, and AssignFrom copies null through. Compare and HasChanges then
-        /// throw NullReferenceException.
+        /// Can be set to null, and AssignFrom copies null through. Compare treats a null list as
+        /// equal only to another null list.
         /// </summary>
         public List<string> excludedfromPipeSpecs
         {
@@ -158,6 +158,9 @@ namespace FenroNor.PlantProjectConfig.Configs.PETSettings
             this.ImportErrorHandling = second.ImportErrorHandling;
             this.CsvSeparator = second.CsvSeparator.StringCopy();
             this.DefaultSelectionList = second.DefaultSelectionList.StringCopy();
+
+            if (this.excludedfromPipeSpecs == null || second.excludedfromPipeSpecs == null)
+                return this.excludedfromPipeSpecs == second.excludedfromPipeSpecs;
 
             if (this.excludedfromPipeSpecs.Count != second.excludedfromPipeSpecs.Count)
                 return false;
