@@ -101,10 +101,10 @@ namespace FenroNor.PlantProjectConfig.Configs.PETSettings
                 }
                 else
                 {
-                    // Also reached when values differ from the saved copy or no copy exists; the
-                    // flag is returned as stored and is not set, so this can be false after an
-                    // edit.
-                    return _hasChanges;
+                    // Also reached when values differ from the saved copy or no copy exists; a
+                    // difference from an existing saved copy counts as a change without setting
+                    // the flag.
+                    return _hasChanges || ((object)SaveCopy != null && this != SaveCopy);
                 }
             }
             set { _hasChanges = value; }
