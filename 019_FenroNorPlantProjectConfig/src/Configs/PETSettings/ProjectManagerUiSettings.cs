@@ -39,6 +39,7 @@ namespace FenroNor.PlantProjectConfig.Configs.PETSettings
             this._tabsPanelWidth = srcProjectManagerUiSettings.TabsPanelWidth;
             this._collapsed = srcProjectManagerUiSettings.Collapsed;
             this._baseWidth = srcProjectManagerUiSettings.BaseWidth;
+            this._useResetExtended = srcProjectManagerUiSettings.UseResetExtended;
             this._paletteSettings = new ProjectManagerUiPaletteSettings(srcProjectManagerUiSettings.PaletteSettings);
         }
 
