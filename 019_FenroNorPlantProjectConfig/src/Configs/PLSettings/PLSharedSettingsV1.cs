@@ -349,7 +349,7 @@ namespace FenroNor.PlantProjectConfig.Configs.PLSettings
             }
 
             // The file is read with the version-1 schema.
-            instance = FromXmlFile<PLSharedSettingsV1>(fileName);
+            if (instance == null) instance = FromXmlFile<PLSharedSettingsV1>(fileName);
             // The stored path always becomes the current project's path, not the fileName
             // argument.
             instance.SettingsFullFileName = fileName = CalcFileName;
