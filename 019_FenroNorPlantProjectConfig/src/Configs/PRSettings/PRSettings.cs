@@ -404,9 +404,10 @@ namespace FenroNor.PlantProjectConfig.Configs.PRSettings
 
 		public void Save(bool forceSave = false)
 		{
-			if (!string.IsNullOrEmpty(CalcFileName))
+			var targetFileName = string.IsNullOrEmpty(FileName) ? CalcFileName : FileName;
+			if (!string.IsNullOrEmpty(targetFileName))
 			{
-				ToXmlFileInternal(CalcFileName, false, forceSave);
+				ToXmlFileInternal(targetFileName, false, forceSave);
 			}
 		}
 
