@@ -493,6 +493,9 @@ public class PSDSettingsV3 : BaseSettings
 
       // Save here runs before any save copy exists.
       instance.Save();
+
+      instance.MakeSaveCopy();
+      _instance = instance;
     }
 
     return instance;
@@ -534,8 +537,8 @@ public class PSDSettingsV3 : BaseSettings
 
   public static PSDSettingsV3 LoadSettings()
   {
-    // Instance creates a default object only to call Load. Load then returns a new object, and on
-    // the file path that object also becomes Instance.
+    // Instance creates a default object only to call Load. Load then returns a new object, and
+    // that object also becomes Instance.
     return Instance.Load();
   }
 
