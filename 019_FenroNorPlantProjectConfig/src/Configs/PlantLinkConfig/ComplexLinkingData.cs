@@ -178,8 +178,8 @@ namespace FenroNor.PlantProjectConfig.Configs.PlantLinkConfig
     public static bool operator ==(ComplexLinkingData first, ComplexLinkingData second) => Equals(first, second);
     public static bool operator !=(ComplexLinkingData first, ComplexLinkingData second) => !Equals(first, second);
     /// <summary>
-    /// The hash depends on list order while Compare does not, so two equal objects whose lists
-    /// differ only in order can give different hashes.
+    /// The hash uses only the list sizes, like Compare it ignores list order, so two equal
+    /// objects give the same hash.
     /// </summary>
     public override int GetHashCode()
     {
@@ -190,17 +190,11 @@ namespace FenroNor.PlantProjectConfig.Configs.PlantLinkConfig
       // ExternalColumns hash the same.
       if (ClassProperties != null)
       {
-        foreach (string prop in ClassProperties)
-        {
-          ret = ret * 3 ^ (prop != null ? prop.GetHashCode() : 0);
-        }
+        ret = unchecked(ret * 3) ^ ClassProperties.Count;
       }
       if (ExternalColumns != null)
       {
-        foreach (string ext in ExternalColumns)
-        {
-          ret = ret * 3 ^ (ext != null ? ext.GetHashCode() : 0);
-        }
+        ret = unchecked(ret * 3) ^ ExternalColumns.Count;
       }
 
       return ret;
