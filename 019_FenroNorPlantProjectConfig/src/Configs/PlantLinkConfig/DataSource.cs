@@ -201,11 +201,12 @@ namespace FenroNor.PlantProjectConfig.Configs.PlantLinkConfig
       if (second is null)
         return false;
 
-      // ExternalTableName does not take part in equality although GetHashCode includes it, so
-      // equal objects can hash differently.
+      // ExternalTableName takes part in equality as GetHashCode includes it, so equal objects
+      // hash alike.
       if (!(DataSourceFileNameInternal == second.DataSourceFileNameInternal &&
           DataSourceType == second.DataSourceType &&
-          ExternalDbEntityType == second.ExternalDbEntityType))
+          ExternalDbEntityType == second.ExternalDbEntityType &&
+          ExternalTableName == second.ExternalTableName))
         return false;
 
       return true;
