@@ -93,9 +93,9 @@ namespace FenroNor.PlantProjectConfig.Configs.PlantLinkConfig
 			// Like the singleton, LastOwner is overwritten by every new instance, clones included.
 			LastOwner = this;
 
-			// Every constructed instance replaces the singleton, including clones, save copies and
-			// the temporary object built by RevertChanges, so Instance is always the most recently
-			// created configuration.
+			// Every constructed instance replaces the singleton, including clones and the temporary
+			// object built by RevertChanges. MakeSaveCopy restores the previous singleton after
+			// building its save copy.
 			_instance = this;
 		}
 
@@ -351,7 +351,9 @@ namespace FenroNor.PlantProjectConfig.Configs.PlantLinkConfig
 
 		public void MakeSaveCopy()
 		{
+			var current = _instance;
 			SaveCopy = Clone(true);
+			_instance = current;
 		}
 
 		public bool IsValid()
@@ -978,9 +980,9 @@ namespace FenroNor.PlantProjectConfig.Configs.PlantLinkConfig
 			// overwritten two lines below.
 			var lc = new LinkConfiguration(Path.GetDirectoryName(fullFileName));
 			string name = Path.GetFileNameWithoutExtension(fullFileName);
-			// The extension is stripped twice, so "a.b.lcf" becomes "a.b" and then "a". A config
-			// name containing a dot loses its last segment.
-			lc.Name = Path.GetFileNameWithoutExtension(name);
+			// A full path loses its extension once, "a.b.lcf" becomes "a.b"; a collection entry
+			// ("a.b.lcf", isNameOnly) got ".lcf" appended above and loses both.
+			lc.Name = isNameOnly ? Path.GetFileNameWithoutExtension(name) : name;
 			return lc.Load();
 		}
 
