@@ -500,6 +500,9 @@ namespace FenroNor.PlantProjectConfig.Configs.PlantLinkConfig
         /// </summary>
         public void RevertChanges()
         {
+            RemovedConfigs.Clear();
+            _removeFromCollection?.Clear();
+
             if (SaveCopy != null)
             {
                 AssignFrom(SaveCopy);
