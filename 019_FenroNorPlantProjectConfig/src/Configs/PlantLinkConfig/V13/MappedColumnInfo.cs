@@ -127,8 +127,7 @@ namespace FenroNor.PlantProjectConfig.Configs.PlantLinkConfig.V13
             clone.ClearValue = this.ClearValue.StringCopy();
             clone.ClearValueExpression = this.ClearValueExpression.StringCopy();
             clone.SyncMode = this.SyncMode;
-            // OverrideAcquisitionMode is not copied, so the clone keeps that target type's
-            // default.
+            clone.OverrideAcquisitionMode = this.OverrideAcquisitionMode;
             clone.ClassNewColumnInfo = this.ClassNewColumnInfo?.CloneAs(makeSaveCopy);
         }
     }
