@@ -184,7 +184,15 @@ namespace FenroNor.PlantProjectConfig.Configs.PlantReporterConfig.Query
         [XmlArrayItem(typeof(QueryDefinitionItemV2), ElementName = "QueryDefinitionItem")]
         public List<QueryDefinitionItemV2> Items { get; set; } = new List<QueryDefinitionItemV2>();
 
+        // Loading sets the type directly, so items read from the file stay in Items.
         [XmlElement(ElementName = "QueryType")]
+        public QueryType XMLQueryType
+        {
+            get { return _queryType; }
+            set { _queryType = value; }
+        }
+
+        [XmlIgnore]
         public QueryType QueryType
         {
             get { return _queryType; }
@@ -255,10 +263,10 @@ namespace FenroNor.PlantProjectConfig.Configs.PlantReporterConfig.Query
         public int XMLObjectTypeFlag
         {
             get { return ((int)ObjectTypeFlag); }
-            // Bits are only ever added, never cleared, so the default Placed bit survives loading
-            // even if the saved value lacks it. For example, saved 0 still reads back as Placed.
+            // All bits are cleared first, so only the known bits present in the saved value are set.
             set
             {
+                ObjectTypeFlag = 0;
                 if ((value & (int)ObjectTypeFlag.Placed) != 0)
                 {
                     ObjectTypeFlag = ObjectTypeFlag | ObjectTypeFlag.Placed;
