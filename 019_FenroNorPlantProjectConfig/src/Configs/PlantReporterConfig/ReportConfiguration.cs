@@ -326,6 +326,8 @@ namespace FenroNor.PlantProjectConfig.Configs.PlantReporterConfig
 		{
 			ReportConfiguration rc = null;
 			ReportConfiguration template = Instance.Load(fullTemplateFileName);
+			if (template == null)
+				return rc;
 			rc = template.Clone();
 			rc.IsNew = true;
 			rc.Name = reportName;
