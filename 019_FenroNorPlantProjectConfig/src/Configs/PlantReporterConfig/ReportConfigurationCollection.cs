@@ -70,8 +70,9 @@ namespace FenroNor.PlantProjectConfig.Configs.PlantReporterConfig
             : base(_settingsId, FileName, ActualSettingsVersion)
         {
             // Every construction replaces the shared instance, including the temporary objects
-            // made by Clone, CreateDefaultConfigCollection and XML deserialization. Code holding
-            // Instance across those calls may end up holding a different object than Instance
+            // made by CreateDefaultConfigCollection and XML deserialization. Clone and
+            // RevertChanges put back the instance that was shared before. Code holding Instance
+            // across other such calls may end up holding a different object than Instance
             // returns afterwards.
             _instance = this;
             _collection = new List<string>();
@@ -140,6 +141,15 @@ namespace FenroNor.PlantProjectConfig.Configs.PlantReporterConfig
 
             // Try to delete the file from the project zip (if there is a zip in use)
             RemoveFileFromZip(configurationPath);
+
+            string storedPath;
+            if (CollectionFilePath != null && CollectionFilePath.TryGetValue(fileName, out storedPath))
+            {
+                if (storedPath != null)
+                    LoadedConfigCollection.Remove(storedPath);
+                CollectionFilePath.Remove(fileName);
+            }
+            LoadedConfigCollection.Remove(configurationPath);
 
             // Every entry equal to the name, ignoring case, is dropped. This happens after the zip
             // entry was removed, so the list never lists a file the zip step already tried to
@@ -265,10 +275,12 @@ namespace FenroNor.PlantProjectConfig.Configs.PlantReporterConfig
         {
             // IsCloning is set on both this object and the new one. While cloning, Collection
             // returns the raw list, and the flag on the source is cleared again below.
+            ReportConfigurationCollection previousInstance = _instance;
             ReportConfigurationCollection retValue = new ReportConfigurationCollection
             {
                 IsCloning = (IsCloning = true)
             };
+            _instance = previousInstance;
 
             retValue.AssignFrom(this, makeSaveCopy);
 
@@ -323,10 +335,12 @@ namespace FenroNor.PlantProjectConfig.Configs.PlantReporterConfig
         public void RevertChanges()
         {
             // With no snapshot, this reverts to an empty collection.
+            ReportConfigurationCollection previousInstance = _instance;
             AssignFrom(
                 SaveCopy != null
                     ? SaveCopy
                     : (ReportConfigurationCollection) CreateDefaultConfigCollection());
+            _instance = previousInstance;
         }
 
         /// <summary>
@@ -928,6 +942,7 @@ namespace FenroNor.PlantProjectConfig.Configs.PlantReporterConfig
                     }
                     result = !updateLayout;
 
+                    bool needsVersionSwitch = reportConfiguration.HasBinaryLayout;
                     if (updateLayout)
                     {
                         try
@@ -1089,6 +1104,11 @@ namespace FenroNor.PlantProjectConfig.Configs.PlantReporterConfig
                                     string.Format(Resources.Report_Layout_Migration_SaveFailed_Content, saveFailures.Count));
                             }
 
+                        }
+                        catch (Exception ex) when (!needsVersionSwitch)
+                        {
+                            Log.Error(ex.Message, ex);
+                            result = false;
                         }
                         catch (Exception)
                         {
