@@ -325,10 +325,15 @@ namespace FenroNor.PlantProjectConfig.Configs.PlantReporterConfig.Revisions
                 newValues[i] = ToCellValue(GetFieldValue(newRevision, prop));
             }
 
-            // Only configured fields are written here; the four legacy VersionType/VersionNumber
-            // columns are added but left unfilled by this method.
+            // The four legacy VersionType/VersionNumber columns are written first, then the
+            // configured fields, which take precedence where a field produced the same column name.
             foreach (DataRow row in dt.Rows)
             {
+                row[VersionType1ColumnName] = ToCellValue(oldRevision?.RevisionType.Name());
+                row[VersionNumber1ColumnName] = ToCellValue(oldRevision?.Number);
+                row[VersionType2ColumnName] = ToCellValue(newRevision?.RevisionType.Name());
+                row[VersionNumber2ColumnName] = ToCellValue(newRevision?.Number);
+
                 for (int i = 0; i < count; i++)
                 {
                     // IndexOf returns -1 when a column is absent; such fields are skipped rather
