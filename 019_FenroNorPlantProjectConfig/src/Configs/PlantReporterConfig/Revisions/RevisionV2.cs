@@ -64,10 +64,10 @@ namespace FenroNor.PlantProjectConfig.Configs.PlantReporterConfig.Revisions
         /// so the two XML shapes are not interchangeable.
         /// </summary>
         [XmlElement(ElementName = "RevisionType")]
-        public Enums.RevisionTypes RevisionType { get; private set; }
+        public Enums.RevisionTypes RevisionType { get; set; }
 
         [XmlElement(ElementName = "Number")]
-        public string Number { get; private set; }
+        public string Number { get; set; }
 
         #endregion Public Properties (XML)
 
