@@ -13,6 +13,7 @@ namespace FenroNor.PlantProjectCollaboration
         /// <param name="disposing">true if managed resources should be disposed; otherwise, false.</param>
         protected override void Dispose(bool disposing)
         {
+            PlantToolResources.PlantToolResources.PlantToolsLanguageChanged -= OnCurrentLanguageChanged;
             if (disposing && (components != null))
             {
                 components.Dispose();
