@@ -413,8 +413,8 @@ namespace PlantCloudCLI
             while (true)
             {
                 var folder = Path.GetDirectoryName(currentPath);
-                if (string.IsNullOrEmpty(folder) || folder == project.ProjectFolderPath ||
-                    !folder.Contains(project.ProjectFolderPath))
+                if (string.IsNullOrEmpty(folder) || string.Equals(folder, project.ProjectFolderPath, StringComparison.OrdinalIgnoreCase) ||
+                    folder.IndexOf(project.ProjectFolderPath, StringComparison.OrdinalIgnoreCase) < 0)
                 {
                     // We've reached the root or moved outside of the project folder, so exit.
                     break;
