@@ -25,16 +25,17 @@ namespace PlantCloudCLI
         #region Methods
 
         /// <summary>
-        /// Reports "False" only for a login failure; any other exception still propagates, but
-        /// EndCommand runs first.
+        /// Reports "False" for a login failure and for any other exception, which still
+        /// propagates, but EndCommand runs first.
         /// </summary>
         public void Execute(CloudUtils utils)
         {
-            bool loggedIn = true;
+            bool loggedIn = false;
             try
             {
                 // Always reloads and replaces any project that is already cached.
                 utils.PlantProject = utils.LoadProject(_projectXml);
+                loggedIn = true;
             }
             catch (CloudLoginFailedException)
             {
