@@ -99,7 +99,8 @@ namespace FenroNor.PluginUtils.PlantLink.Wizard
         private void UpdateControls()
         {
             // Only P3dPnid and Excel sources set the radio buttons; for any other source type the
-            // buttons keep whatever state they had.
+            // buttons keep whatever state they had. Only Excel disables the extension button.
+            _extensionRadioBtn.Enabled = true;
             switch (this.LinkConfig.DataSource.DataSourceType)
             {
                 case DataSourceType.P3dPnid:
