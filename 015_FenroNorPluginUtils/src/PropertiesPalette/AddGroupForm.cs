@@ -148,6 +148,11 @@ namespace FenroNor.PluginUtils.PropertiesPalette
                 components.Dispose();
             }
 
+            if (disposing)
+            {
+                PlantToolResources.PlantToolResources.PlantToolsLanguageChanged -= OnCurrentLanguageChanged;
+            }
+
             base.Dispose(disposing);
         }
 
