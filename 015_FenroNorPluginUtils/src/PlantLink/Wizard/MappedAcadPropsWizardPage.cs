@@ -28,6 +28,9 @@ namespace FenroNor.PluginUtils.PlantLink.Wizard
         // Updating controls will not change the wizard config
         private bool _updatingControls;
 
+        // Set once UpdateControls has filled the grid from the config's mappings.
+        private bool _gridLoaded;
+
         private readonly DataGridViewCellStyle _readOnlyCellStyle;
 
         #endregion Fields
@@ -173,10 +176,13 @@ namespace FenroNor.PluginUtils.PlantLink.Wizard
 
         private void UpdateLinkConfig()
         {
-            // The mapping list is rebuilt from the grid on every change. The
-            // MappedAcadPropertyInfo instances stored in row.Tag are reused, so edits change the
-            // same objects the config holds.
-            LinkConfig.MappedAcadProperties.Clear();
+            // The mapping list is rebuilt from the grid on every change, once the grid has been
+            // filled. The MappedAcadPropertyInfo instances stored in row.Tag are reused, so edits
+            // change the same objects the config holds.
+            if (_gridLoaded)
+            {
+                LinkConfig.MappedAcadProperties.Clear();
+            }
 
             AcadPropertyValue acPropEmpty = new AcadPropertyValue(AcProperty.None);
             foreach (DataGridViewRow row in _dataGridView.Rows)
@@ -224,6 +230,7 @@ namespace FenroNor.PluginUtils.PlantLink.Wizard
         private void UpdateControls()
         {
             _dataGridView.Rows.Clear();
+            _gridLoaded = false;
 
             // The grid is cleared first, so stale rows never stay visible when the page is
             // disabled. With no class, no table or no class definition there is nothing to map
@@ -249,6 +256,7 @@ namespace FenroNor.PluginUtils.PlantLink.Wizard
                 return;
             }
 
+            _gridLoaded = true;
             _acadPropertyColumn.DataSource = PrepareAcPropertyColumnDataSource();
             _acadPropertyColumn.ValueMember = AcadPropertyValue.ValueProperty;
             _acadPropertyColumn.DisplayMember = AcadPropertyValue.DisplayNameProperty;
@@ -310,6 +318,7 @@ namespace FenroNor.PluginUtils.PlantLink.Wizard
                 // This runs after the radio buttons were set from the config, so it overrides that
                 // state. _updatingControls is still true, so the radio handlers leave
                 // LinkConfig.AcadPropertyDefaultValue unchanged.
+                _defaultValueClassSymbolRadioBtn.Enabled = true;
                 if(LinkConfig.ClassType == ClassType.OPCIP)
                 {
                     _defaultValueNoneRadioBtn.Checked = true;
