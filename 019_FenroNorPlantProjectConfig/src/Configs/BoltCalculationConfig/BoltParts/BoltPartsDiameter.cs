@@ -821,7 +821,9 @@ namespace FenroNor.PlantProjectConfig.Configs.BoltCalculationConfig.BoltParts
                     // baseline.
                     if (SaveCopy == null)
                     {
+                        var singleBoltPartsSave = SingleBoltPartsSave;
                         MakeSaveCopy();
+                        SingleBoltPartsSave = singleBoltPartsSave;
                     }
                 }
 
