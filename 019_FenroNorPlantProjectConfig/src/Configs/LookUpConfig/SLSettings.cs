@@ -485,9 +485,6 @@ namespace FenroNor.PlantProjectConfig.Configs.LookUpConfig
             if (second == null)
                 return false;
 
-            if (IsFileChanged)
-                return true;
-
             if (!(ASLSettingsGuid == second.ASLSettingsGuid && Name == second.Name && FileNameInternal == second.FileNameInternal 
                 && CsvSeparator == second.CsvSeparator
                 && HasHeaderRow == second.HasHeaderRow
