@@ -241,15 +241,16 @@ namespace FenroNor.PlantProjectSetup.LookupSettings
                 List<string> tableColumns = _settings.GetTableColumnNames(_settings.TableName, false);
                 if (_copy.ColumnOrder != null)
                 {
-                    // The copy's lists are taken as they are. UpdateColumNamesLists then filters
-                    // the lists on _settings, and it may replace _columnOrder and _columns with
-                    // those filtered lists.
+                    // The copy's lists are put on _settings too, so that UpdateColumNamesLists
+                    // filters them and not the lists the table selection reset.
                     _columnOrder = _copy.ColumnOrder;
+                    _settings.ColumnOrder = _columnOrder;
                 }
 
                 if (_copy.Columns != null)
                 {
                     _columns = _copy.Columns;
+                    _settings.Columns = _columns;
                 }
 
                 UpdateColumNamesLists();

@@ -61,6 +61,10 @@ namespace FenroNor.PlantProjectSetup.LookupSettings
 
         protected override void Dispose(bool disposing)
         {
+            if (disposing)
+            {
+                PlantToolResources.PlantToolResources.PlantToolsLanguageChanged -= OnCurrentLanguageChanged;
+            }
             if (disposing && (components != null))
             {
                 components.Dispose();
@@ -130,8 +134,11 @@ namespace FenroNor.PlantProjectSetup.LookupSettings
                         m_cbValuesColumn.SelectedItem = _copy.ValueColumnName;
                     if (!string.IsNullOrEmpty(_copy.DescriptionColumnName)) 
                         m_cbDescriptionColumn.SelectedItem = _copy.DescriptionColumnName;
-                    if (!string.IsNullOrEmpty(_copy.ProjectType))
+                    if (!string.IsNullOrEmpty(_copy.ProjectType) && string.IsNullOrEmpty(_projectType))
+                    {
                         _projectType = _copy.ProjectType;
+                        _settings.ProjectType = _projectType;
+                    }
                     if (!string.IsNullOrEmpty(_copy.PickListName))
                         m_lbSheets.SelectedItem = _copy.PickListName;
 
