@@ -82,6 +82,11 @@ namespace FenroNor.PlantProjectSetup.PlantProjectSetup
         /// </summary>
         private void OnVersionRevision_Automatic_Prop_NumberingMode_LookUp_PopupLookUpEditForm_Popup(object sender, EventArgs e)
         {
+            if (_versionRevisionAutomaticPropNumberingModeLookUpPopupLookUpEditForm != null)
+            {
+                _versionRevisionAutomaticPropNumberingModeLookUpPopupLookUpEditForm.MouseLeave -= OnVersionRevision_Automatic_Prop_NumberingMode_LookUp_PopupLookUpEditForm_MouseLeave;
+                _versionRevisionAutomaticPropNumberingModeLookUpPopupLookUpEditForm.MouseHover -= OnVersionRevision_Automatic_Prop_NumberingMode_LookUp_PopupLookUpEditForm_MouseHover;
+            }
             _versionRevisionAutomaticPropNumberingModeLookUpEdit = sender as LookUpEdit;
             if (_versionRevisionAutomaticPropNumberingModeLookUpEdit != null)
             {
@@ -104,8 +109,14 @@ namespace FenroNor.PlantProjectSetup.PlantProjectSetup
                     _versionRevisionAutomaticPropNumberingModeLookUpPopupLookUpEditForm.MouseLeave += OnVersionRevision_Automatic_Prop_NumberingMode_LookUp_PopupLookUpEditForm_MouseLeave;
                     _versionRevisionAutomaticPropNumberingModeLookUpPopupLookUpEditForm.MouseHover += OnVersionRevision_Automatic_Prop_NumberingMode_LookUp_PopupLookUpEditForm_MouseHover;
 
-                    // A new 500 ms timer is created on every popup. The tick handler detaches and
-                    // drops it, so each opening starts with fresh state.
+                    // A new 500 ms timer is created on every popup; one left from an opening the
+                    // tick handler did not close is stopped and disposed first.
+                    if (_versionRevisionAutomaticPropNumberingModeLookUpPopupLookUpEditFormTimer != null)
+                    {
+                        _versionRevisionAutomaticPropNumberingModeLookUpPopupLookUpEditFormTimer.Tick -= OnVersionRevision_Automatic_Prop_NumberingMode_LookUp_PopupLookUpEditForm_Timer_Tick;
+                        _versionRevisionAutomaticPropNumberingModeLookUpPopupLookUpEditFormTimer.Stop();
+                        _versionRevisionAutomaticPropNumberingModeLookUpPopupLookUpEditFormTimer.Dispose();
+                    }
                     _versionRevisionAutomaticPropNumberingModeLookUpPopupLookUpEditFormTimer = new Timer();
                     _versionRevisionAutomaticPropNumberingModeLookUpPopupLookUpEditFormTimer.Interval = 500;
                     _versionRevisionAutomaticPropNumberingModeLookUpPopupLookUpEditFormTimer.Tick += OnVersionRevision_Automatic_Prop_NumberingMode_LookUp_PopupLookUpEditForm_Timer_Tick;
