@@ -238,10 +238,14 @@ namespace FenroNor.PlantSpecDriven
                             scValues.Add(sizeRecordId);
                         }
 
-                        // A null result is added to propColl as is, and it is dereferenced on the
-                        // next lines.
+                        // A null result (no part of that diameter) skips the element, so subparts
+                        // and propColl stay in step.
                         SpecPart partPart = FetchSpecPart(specName, nd.Value, element.PartType, 
                             scNames, scValues);
+                        if (partPart is null)
+                        {
+                            continue;
+                        }
                         propColl.Add(partPart);
 
                         BlockSubPart blkSubPart = new BlockSubPart();
@@ -383,11 +387,11 @@ namespace FenroNor.PlantSpecDriven
                     try
                     {
                         Connector connector = part as Connector;
-                        // Any exception from the adder is swallowed, and the connector is still
-                        // added to the database.
+                        // An exception from the adder is passed on, and the connector is then
+                        // not added to the database.
                         pipeObjAdder.Add(connectionName, connectionPropColl, connector);
                     }
-                    catch (Exception) { }
+                    catch (Exception) { throw; }
                 }
                 objId = part.ObjectId;
                 tx.AddNewlyCreatedDBObject(part, true);

@@ -54,8 +54,8 @@ namespace FenroNor.PlantSpecDriven
             try
             {
                 PartSizeProperties? curPsProps = null;
-                // The document is locked only while the current properties are read. The spec and
-                // linear unit are taken from the existing part.
+                // The document is locked while the current properties are read, and again for the
+                // substitution below. The spec and linear unit are taken from the existing part.
                 using (_doc.LockDocument())
                 {
                     using (Transaction tr = _doc.TransactionManager.StartOpenCloseTransaction())
@@ -78,17 +78,22 @@ namespace FenroNor.PlantSpecDriven
                 // PartSizeProperties or SpecPart in call of ContentManager.GetSymbol method
                 PartSizeProperties newSymbProps = sp;
 
-                ObjectId symbolId = ContentManager.GetContentManager().GetSymbol(
-                    newSymbProps, _existingP3dPartReplacerObjId.Database, curPsProps.LinearUnit);
+                using (_doc.LockDocument())
+                {
+                    ObjectId symbolId = ContentManager.GetContentManager().GetSymbol(
+                        newSymbProps, _existingP3dPartReplacerObjId.Database, curPsProps.LinearUnit);
 
-                // A temporary asset carrying the new symbol supplies the nominal port layout that
-                // substitution needs. It is never added to the database.
-                PipeInlineAsset tempInlineAsset = new PipeInlineAsset();
-                tempInlineAsset.SymbolId = symbolId;
-                PortCollection portCollection = tempInlineAsset.GetPorts(PortType.Nominal);
+                    // A temporary asset carrying the new symbol supplies the nominal port layout
+                    // that substitution needs. It is never added to the database, so it is disposed here.
+                    using (PipeInlineAsset tempInlineAsset = new PipeInlineAsset())
+                    {
+                        tempInlineAsset.SymbolId = symbolId;
+                        PortCollection portCollection = tempInlineAsset.GetPorts(PortType.Nominal);
 
-                newPartObjId = _existingP3dPartReplacerObjId;
-                RoutingHelper.SubstituteAsset(newPartObjId, newSymbProps, portCollection, symbolId);
+                        newPartObjId = _existingP3dPartReplacerObjId;
+                        RoutingHelper.SubstituteAsset(newPartObjId, newSymbProps, portCollection, symbolId);
+                    }
+                }
             }
             catch (Exception ex)
             {
