@@ -1,6 +1,7 @@
 using System.Collections.Generic;
 using System.IO;
 using Autodesk.ProcessPower.PlantInstance;
+using Autodesk.ProcessPower.ProjectManager;
 using FenroNor.PlantProjectCollaboration;
 using FenroNor.PlantToolsCommon.Cloud;
 using Xunit;
@@ -146,6 +147,27 @@ namespace FenroNor.Tests.Part001
 
             Assert.Equal("valves v2", downloaded);
             Assert.Equal("valves mine", File.ReadAllText(b));
+        }
+
+        /// <summary>A working copy's file that nobody holds, edited after its last check-in, shows as newer.</summary>
+        [Fact]
+        public void ALocalEditOfAFileNobodyHoldsIsReportedNewer()
+        {
+            string store = OpenProject(null);
+            File.WriteAllText(Path.Combine(store, "Related Files", "valves.txt"), "valves v1");
+            File.SetLastWriteTime(Path.Combine(store, "Related Files", "valves.txt"), System.DateTime.Now.AddHours(-1));
+            string copy = Part049.CloudDataCacheTests.WorkingCopy(store);
+            string file = Path.Combine(copy, "Related Files", "valves.txt");
+            File.WriteAllText(file, "valves mine");
+
+            PlantApplication.OpenProject(Path.Combine(copy, "Project.xml"));
+            DocumentServer server = PlantApplication.CurrentProject.DocumentService;
+            server.SignIn(server.LogIn(), server.SignInUrl);
+            var projectFile = MiscUtils.GetMiscProjectFile(PlantApplication.CurrentProject, file);
+            var status = VaultFileStatusMethods.GetVaultFileStatus(server, projectFile);
+            PlantApplication.CloseProject();
+
+            Assert.Equal(CollaborationDataNodeBase.VaultFileStatus.NotCheckoutNewerVersion, status);
         }
     }
 }

@@ -61,5 +61,23 @@ namespace FenroNor.Tests.Part002
                 Assert.Null(dropdown.LastSelectedLayerDefinition);
             }
         }
+
+        [Fact]
+        public void TextThatIsNoWholeNumberTypedAsTransparencyIsIgnored()
+        {
+            var slider = new PropertyTransparencySlider { Dock = DockStyle.Top };
+            using (var form = new Form { Width = 300, Height = 120 })
+            {
+                form.Controls.Add(slider);
+                form.Show();
+                slider.SetValue(PropertyTransparencySlider.TransparencyMode.Value, 50);
+                var editor = Part017.WinFormsThread.Find<ButtonEdit>(slider).Single(b => b.Name == "_bteSetInvisibilityEditor");
+
+                editor.Text = "5a";
+
+                Assert.Equal(PropertyTransparencySlider.TransparencyMode.Value, slider.Mode);
+                Assert.Equal(50, slider.Transparency);
+            }
+        }
     }
 }

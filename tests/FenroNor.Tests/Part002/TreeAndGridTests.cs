@@ -65,6 +65,22 @@ namespace FenroNor.Tests.Part002
         }
 
         [Fact]
+        public void TheTreeRestoresItsExpandedAndSelectedNodesWithoutALevel()
+        {
+            using (var form = new Form())
+            {
+                var tree = ClassTree(form);
+                var pumps = tree.FindNodeByFieldValue("Name", "Pumps");
+
+                tree.SetTreeExpandedAndSelectedNodes(new List<string> { "Equipment", "Pumps" }, "Centrifugal Pump");
+
+                Assert.True(pumps.Expanded);
+                Assert.False(tree.FindNodeByFieldValue("Name", "Lines").Expanded);
+                Assert.Equal("Centrifugal Pump", TreeListFindControl.GetTreeNodeIdentifier(tree.FocusedNode));
+            }
+        }
+
+        [Fact]
         public void SearchingFocusesTheFirstMatchAndClearingEndsTheSearch()
         {
             using (var form = new Form())

@@ -134,6 +134,18 @@ namespace FenroNor.Tests.Part005
             Assert.False(readOnlyOverridden);
         }
 
+        [Fact]
+        public void AReadOnlyAcquisitionPropertyInOverrideStaysReadOnly()
+        {
+            var pump = new PumpObject { MaterialMode = AcquisitionMode.Override };
+            Moq.Mock.Get(pump.Class.AllProperties[3]).Setup(p => p.ReadOnly).Returns(true);
+            bool readOnly = false;
+
+            ShowProperties(pump, (form, grid) => readOnly = grid[1, 3].ReadOnly, top => top.Close());
+
+            Assert.True(readOnly);
+        }
+
         private static int Distinct(System.Drawing.Bitmap image, System.Drawing.Rectangle area)
         {
             var colours = new HashSet<int>();

@@ -103,5 +103,32 @@ namespace FenroNor.Tests.Part005
             Assert.True(types.IsRelationshipTypeDefined("Pump", "Nozzle"));
             Assert.False(types.HasChanges());
         }
+
+        [Fact]
+        public void TheSelectionFormRefusesOKWhenTheNewOwnerAlreadyOwnsTheFocusedOwnedClass()
+        {
+            var types = new ACPRelationshipTypes();
+            types.AddRelationshipType("Tank", "Nozzle", true);
+            bool okForFreePair = false, okForTakenPair = true;
+
+            WinFormsThread.Run(() =>
+            {
+                using (var form = new RelationshipTypeOwnerOwnedSelectionForm(RootClass(), null, null, "Tests", types))
+                    form.ShowDialog();
+            }, top =>
+            {
+                TreeList[] trees = WinFormsThread.Find<TreeList>(top).ToArray();
+                SimpleButton ok = WinFormsThread.Find<SimpleButton>(top).Single(b => b.Name == "_btnOk");
+                trees[0].FocusedNode = Node(trees[0], "Pump");
+                trees[1].FocusedNode = Node(trees[1], "Nozzle");
+                okForFreePair = ok.Enabled;
+                trees[0].FocusedNode = Node(trees[0], "Tank");   // Tank owns Nozzle already
+                okForTakenPair = ok.Enabled;
+                top.Close();
+            });
+
+            Assert.True(okForFreePair);
+            Assert.False(okForTakenPair);
+        }
     }
 }

@@ -263,6 +263,38 @@ namespace FenroNor.Tests.Part007
         }
 
         /// <summary>
+        /// While another user holds the tools archive, the migration to it leaves the loose file on the
+        /// server and on disk (its content would reach no archive on the server).
+        /// </summary>
+        [Fact]
+        public void MigrationLeavesTheLooseFilesWhileAnotherUserHoldsTheArchive()
+        {
+            string store = PutOnServer(Path.Combine("Cloud", "Hub", "Plant", "P"), "CloudDocumentService", out string project, ".");
+            string local = Path.GetDirectoryName(project), links = Path.Combine("ACPlantTools", "PlantLink", "Links.xml");
+            string zip = Path.Combine("ACPlantTools", "PlantTools.zip");
+            foreach (string folder in new[] { local, store })
+            {
+                Directory.CreateDirectory(Path.Combine(folder, "ACPlantTools", "PlantLink"));
+                File.WriteAllText(Path.Combine(folder, links), "<Links />");
+                File.WriteAllBytes(Path.Combine(folder, zip), new byte[] { 0x50, 0x4b, 5, 6 }.Concat(new byte[18]).ToArray());
+            }
+            new XElement("DocumentStore", new XElement("Item", new XAttribute("Id", 1), new XAttribute("Path", "ACPlantTools/PlantTools.zip"),
+                new XAttribute("CheckedOutBy", "other"))).Save(Path.Combine(store, "DocumentStore.xml"));
+            CloudCliConsole.Start(AppId, AutoCADVersion.Undefined).GetAwaiter().GetResult();
+            try
+            {
+                CloudCliConsole.LoadProject(AppId, project).GetAwaiter().GetResult();
+                CloudCliConsole.MigrateToZip(AppId).GetAwaiter().GetResult();
+                Assert.True(File.Exists(Path.Combine(store, links)));
+                Assert.True(File.Exists(Path.Combine(local, links)));
+            }
+            finally
+            {
+                CloudCliConsole.Close(AppId);
+            }
+        }
+
+        /// <summary>
         /// With the Misc part in Related Files, the PlantTools files that only the server holds under
         /// ACPlantTools (outside every part's folder) are items of the Misc part: the NPO and relationship
         /// sweeps and the full PlantTools download fetch them into this working copy.
@@ -395,6 +427,46 @@ namespace FenroNor.Tests.Part007
                 CloudCliCommand unknown = file.AddCommand("NoSuchCommand", project);
                 Assert.False(CloudCliConsole.ExistsInMisc(AppId, project, "x.txt").GetAwaiter().GetResult());
                 Assert.False(file.GetCommand(unknown.Id).Ended);
+            }
+            finally
+            {
+                CloudCliConsole.Close(AppId);
+            }
+        }
+
+        /// <summary>A Misc file named by its GUID is checked in as a file named by its path is.</summary>
+        [Fact]
+        public void FileNamedByItsGuidIsCheckedIn()
+        {
+            string store = PutOnServer(Path.Combine("Cloud", "Hub", "Plant", "P"), "CloudDocumentService", out string project);
+            string a = Path.Combine(Path.GetDirectoryName(project), "Misc", "a.txt");
+            string guid = Autodesk.ProcessPower.ProjectManager.PlantProject.LoadProject(project, false).ProjectParts["Misc"].FindProjectFileByPath(a).Guid;
+            CloudCliConsole.Start(AppId, AutoCADVersion.Undefined).GetAwaiter().GetResult();
+            try
+            {
+                CloudCliConsole.LoadProject(AppId, project).GetAwaiter().GetResult();
+                CloudCliConsole.CheckOutFile(AppId, project, a).GetAwaiter().GetResult();
+                File.WriteAllText(a, "v2");
+                CloudCliConsole.AddOrCheckInFiles(AppId, project, new[] { guid }, false, false).GetAwaiter().GetResult();
+                Assert.Equal("2", (string)StoreItem(store, "Misc/a.txt").Attribute("Version"));
+                Assert.Equal("v2", File.ReadAllText(Path.Combine(store, "Misc", "a.txt")));
+            }
+            finally
+            {
+                CloudCliConsole.Close(AppId);
+            }
+        }
+
+        /// <summary>A project file that can't be loaded is no signed-in project.</summary>
+        [Fact]
+        public void ProjectThatFailsToLoadIsNotReportedSignedIn()
+        {
+            string project = Path.Combine(TestPaths.NewTempDir("p007_"), "Project.xml");
+            File.WriteAllText(project, "<Drawing />");
+            CloudCliConsole.Start(AppId, AutoCADVersion.Undefined).GetAwaiter().GetResult();
+            try
+            {
+                Assert.False(CloudCliConsole.EnsureProjectLoggedIn(AppId, project).GetAwaiter().GetResult());
             }
             finally
             {

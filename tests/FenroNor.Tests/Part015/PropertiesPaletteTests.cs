@@ -1,4 +1,5 @@
 using System;
+using System.Drawing;
 using System.Linq;
 using System.Windows.Forms;
 using FenroNor.PlantToolsCommon;
@@ -39,6 +40,40 @@ namespace FenroNor.Tests.Part015
                 var longer = new VerticalTabHeaderControl("General properties", 20, false, true);
                 form.Controls.Add(longer);
                 Assert.True(longer.Height > header.Height);
+            }
+        }
+
+        private sealed class ClickableHeader : VerticalTabHeaderControl
+        {
+            public ClickableHeader(bool isInherited) : base("General", 20, false, isInherited) { }
+
+            public void ClickAt(Point point)
+            {
+                Cursor.Position = PointToScreen(point);
+                OnMouseEnter(EventArgs.Empty);
+                OnMouseClick(new MouseEventArgs(MouseButtons.Left, 1, point.X, point.Y, 0));
+            }
+        }
+
+        [Fact]
+        public void OnlyATabHeaderThatDrawsTheCloseButtonRaisesCloseWhenItsBottomIsClicked()
+        {
+            using (var form = new Form())
+            {
+                var own = new ClickableHeader(false);
+                var inherited = new ClickableHeader(true) { Left = 40 };
+                form.Controls.Add(own);
+                form.Controls.Add(inherited);
+                form.Show();
+                var clicks = new System.Collections.Generic.List<string>();
+                foreach (var header in new[] { own, inherited })
+                {
+                    header.CloseClicked += (s, e) => clicks.Add("close");
+                    header.TabClicked += (s, e) => clicks.Add("tab");
+                    header.ClickAt(new Point(header.Width / 2, header.Height - 3));
+                }
+
+                Assert.Equal(new[] { "close", "tab" }, clicks);
             }
         }
 

@@ -523,6 +523,9 @@ namespace FenroNor.Tests.Part025
                 PlantObjectId valve = Assert.Single(pid.NPOxUtils.GetRelatedTaskObjectIds(NPOTaskAction.Add), t => t.PlantObjectId.ClassName == "ControlValve").PlantObjectId;
                 Assert.Equal("GateValve", pid.NPOxUtils.GetObjectProperty(valve, "ACPBodyTypeClassName", out _));
                 Assert.Equal("Diaphragm", Assert.Single(pid.Database.ACPDatabase.GetOwnedObjects(valve, false)).ClassName);
+                // and the actuator's owner is the valve (asked from the owned side, whose class the relationship's second role names)
+                PlantObjectId actuator = pid.Database.ACPDatabase.GetOwnedObjects(valve, false)[0];
+                Assert.Equal(valve.RowGuid, Assert.Single(pid.Database.ACPDatabase.GetOwners(actuator)).RowGuid);
             }, folder =>
             {
                 // Hand valves below in-line assets, control valves beside them, actuators below non-engineering items, in the part and the ACP database.

@@ -1,5 +1,6 @@
 using System;
 using System.Collections.Generic;
+using System.Collections.Specialized;
 using System.Data;
 using System.Data.SQLite;
 using System.IO;
@@ -19,6 +20,8 @@ using FenroNor.PlantProjectConfig;
 using FenroNor.PlantProjectConfig.Configs.Enums;
 using FenroNor.PlantProjectConfig.Configs.PlantLinkConfig;
 using FenroNor.PlantToolsCommon;
+using FenroNor.PlantToolsCommon.Wizard;
+using FenroNor.PluginUtils.PlantLink.Wizard;
 using Xunit;
 using AcadApp = Autodesk.AutoCAD.ApplicationServices.Core.Application;
 
@@ -241,6 +244,49 @@ namespace FenroNor.Tests.Part038
             Run(PelberaPlantLinkCommands.PelberaPlRefeshLinksCommand);
 
             Assert.Equal("Delta,Borg,Cato", Vendors());
+        }
+
+        [Fact]
+        public void TheLinkWizardDropsATableThatTheViewListLacks()
+        {
+            Sql("CREATE VIEW PumpView AS SELECT TagNo, Vendor FROM PumpData;");
+            LinkConfiguration link = SourceLink("PumpViews", "Vendor");
+            link.DataSource.ExternalDbEntityType = DataSourceEntityType.Table;
+            link.DataSource.ExternalTableName = "PumpData";
+            using (var wizard = new LinkConfigWizard(_projectManager, _projectManager.LinksManager, link, new StringCollection(), false))
+            using (var form = new Form())
+            {
+                IWizardPage page = wizard.GetPage(4);
+                form.Controls.Add(page.Control);
+                page.OnEnterWizardPage();
+                ((RadioButton)page.Control.Controls.Find("_viewsRadioBtn", true)[0]).Checked = true;
+
+                Assert.Equal(DataSourceEntityType.View, link.DataSource.ExternalDbEntityType);
+                Assert.Null(link.DataSource.ExternalTableName);
+                Assert.False(page.IsCompleted);
+            }
+        }
+        [Fact]
+        public void TheLinkWizardShowsEachPropertyOfAnAdvancedConditionUnderItsOwnDisplayName()
+        {
+            PnPTable equipment = PlantApplication.CurrentProject.ProjectParts["PnId"].DataLinksManager.GetPnPDatabase().Tables["Equipment"];
+            equipment.Columns.Add(new PnPColumn("FlowMax", typeof(string)));
+            equipment.SetColumnAttribute("Flow", PnPDatabase.DisplayNameAttribute, "Flow Rate");
+            LinkConfiguration link = SourceLink("PumpLimits", "Vendor");
+            link.LinkingMode = LinkingMode.Complex;
+            link.ComplexLinkingData = new ComplexLinkingData { Condition = "[Flow] = ?Flow And [Vendor] = ?FlowMax" };
+            using (var wizard = new LinkConfigWizard(_projectManager, _projectManager.LinksManager, link, new StringCollection(), false))
+            using (var form = new Form())
+            {
+                IWizardPage page = wizard.GetPage(5);
+                form.Controls.Add(page.Control);
+                page.OnEnterWizardPage();
+
+                var editor = (DevExpress.XtraFilterEditor.FilterEditorControl)page.Control.Controls.Find("_filterEditorControl", true)[0];
+                Assert.Equal("[Flow] = ?FlowRate And [Vendor] = ?FlowMax", editor.FilterString);
+                Assert.True(page.OnLeaveWizardPage());
+                Assert.Equal("[Flow] = ?Flow And [Vendor] = ?FlowMax", link.ComplexLinkingData.Condition);
+            }
         }
     }
 }

@@ -1,0 +1,169 @@
+using System;
+using System.Collections.Generic;
+using System.IO;
+using System.Linq;
+using FenroNor.ElriTor.Enums;
+using FenroNor.PlantProjectConfig;
+using FenroNor.PlantProjectConfig.Configs;
+using FenroNor.PlantProjectConfig.Configs.Enums;
+using FenroNor.PlantProjectConfig.Configs.PDMSettings;
+using FenroNor.PlantProjectConfig.Configs.PDMSettings.NPO;
+using FenroNor.PlantProjectConfig.Configs.PlantLinkConfig;
+using FenroNor.PlantProjectConfig.Configs.PlantReporterConfig;
+using FenroNor.PlantProjectConfig.Configs.PlantReporterConfig.Enums;
+using FenroNor.PlantProjectConfig.Configs.PRSettings.Enums;
+using FenroNor.PlantToolsCommon;
+using Xunit;
+
+namespace FenroNor.Tests.Part019
+{
+    /// <summary>Settings that a project keeps as they are saved, reverted and loaded again.</summary>
+    [Collection("PlantApplication")]
+    public class SettingsRoundTripTests
+    {
+        private static LinkConfiguration SavedLink(LinkConfigurationCollection collection, string name)
+        {
+            var link = new LinkConfiguration { Name = name, LinkType = LinkConfigType.Source, ClassType = ClassType.PID };
+            link.ClassName = "Equipment";
+            link.Save(true);
+            collection.Add(link.FileName);
+            collection.Save(true);
+            return link;
+        }
+
+        [Fact]
+        public void ALinkConfigurationWhoseNameHoldsADotIsLoadedIntoTheCollection()
+        {
+            SettingsTestProject.Open();
+            try
+            {
+                LinkConfigurationCollection collection = SettingsManager.Instance.LinkConfigurationCollection;
+                LinkConfiguration link = SavedLink(collection, "Pumps.Vendor");
+
+                Assert.Equal("Pumps.Vendor", collection[link.FileName]?.Name);
+            }
+            finally
+            {
+                SettingsTestProject.Close();
+            }
+        }
+
+        [Fact]
+        public void ARemovedLinkConfigurationKeepsItsFileWhenTheRemovalIsReverted()
+        {
+            string folder = SettingsTestProject.Open();
+            try
+            {
+                LinkConfigurationCollection collection = SettingsManager.Instance.LinkConfigurationCollection;
+                string file = SavedLink(collection, "Pumps").FileName;
+                collection.Remove(file);
+                collection.RevertChanges();
+
+                SettingsTestProject.Reopen(folder);
+
+                Assert.Contains("Pumps.lcf", SettingsManager.Instance.LinkConfigurationCollection.Collection);
+                Assert.True(ConfigsBase.FileExists(file));
+            }
+            finally
+            {
+                SettingsTestProject.Close();
+            }
+        }
+
+        [Fact]
+        public void ObjectRenumberSettingsResetToTheDefaultsStayResetAfterReopening()
+        {
+            string folder = SettingsTestProject.Open();
+            try
+            {
+                SettingsManager.Instance.ObjectRenumberSettings.PidDetails.PropertyName = "Tag";
+                SettingsManager.Instance.ObjectRenumberSettings.Save();
+                SettingsTestProject.Reopen(folder);
+                Assert.Equal("Tag", SettingsManager.Instance.ObjectRenumberSettings.PidDetails.PropertyName);
+
+                SettingsManager.Instance.ObjectRenumberSettings.PidDetails.PropertyName = null;
+                SettingsManager.Instance.ObjectRenumberSettings.Save();
+                SettingsTestProject.Reopen(folder);
+
+                Assert.Null(SettingsManager.Instance.ObjectRenumberSettings.PidDetails.PropertyName);
+            }
+            finally
+            {
+                SettingsTestProject.Close();
+            }
+        }
+
+        [Fact]
+        public void TheDataManagerKeepsTheLoggingOfAcceptedChangesOnceSwitchedOn()
+        {
+            string file = PDMSettingsAPI.CalcFileName;
+            string kept = File.Exists(file) ? File.ReadAllText(file) : null;
+            string folder = SettingsTestProject.Open();
+            try
+            {
+                SettingsManager.Instance.PDMSettingsAPI.LoggingSettings.LogAcceptedChanges = true;
+                SettingsManager.Instance.PDMSettingsAPI.Save();
+                SettingsTestProject.Reopen(folder);
+
+                Assert.True(SettingsManager.Instance.PDMSettingsAPI.LoggingSettings.LogAcceptedChanges);
+            }
+            finally
+            {
+                SettingsTestProject.Close();
+                if (kept == null) File.Delete(file); else File.WriteAllText(file, kept);
+            }
+        }
+
+        [Fact]
+        public void AnOldReportOfDrawingsKeepsItsClassesWhenItIsConverted()
+        {
+            string folder = SettingsTestProject.Open();
+            try
+            {
+                string file = Path.Combine(folder, "ACPlantTools", "PlantReporter", "ReportFiles", "Old.rcf");
+                string xml = "<ReportConfiguration><SettingsVersion>2</SettingsVersion><Query><Items><QueryDefinitionItem>" +
+                    "<ClassName>Pump</ClassName></QueryDefinitionItem></Items><QueryType>Drawings</QueryType></Query></ReportConfiguration>";
+                if (SettingsManager.Instance.PRSharedSettings.PlantDataSettings.ReportFilesLocationType == LocationType.Project)
+                    new PTZipFileManager(folder).AddFileToZip(file, xml);
+                else
+                {
+                    Directory.CreateDirectory(Path.GetDirectoryName(file));
+                    File.WriteAllText(file, xml);
+                }
+
+                ReportConfiguration report = ReportConfiguration.Instance.Load(file);
+
+                Assert.Equal(QueryType.Drawings, report.Query.QueryType);
+                Assert.Equal("Pump", Assert.Single(report.Query.Items).ClassName);
+            }
+            finally
+            {
+                SettingsTestProject.Close();
+            }
+        }
+
+        [Fact]
+        public void RemovingTheChangesAfterTheLastSaveKeepsTheSavedTasksOfEveryDrawing()
+        {
+            SettingsTestProject.Open();
+            var npo = new NPOUtils();
+            try
+            {
+                string first = Guid.NewGuid().ToString("B"), second = Guid.NewGuid().ToString("B");
+                Guid[] saved = { npo.AddTask("Equipment", first, ProjectPart.PnId), npo.AddTask("Equipment", second, ProjectPart.PnId) };
+                List<string> empty = null;
+                npo.SaveAll(ref empty);
+                npo.AddTask("Equipment", first, ProjectPart.PnId);
+
+                npo.RefreshStorageAfterLastSave();
+
+                Assert.Equal(saved.OrderBy(id => id), (npo.GetTaskIds() ?? new List<Guid>()).OrderBy(id => id));
+            }
+            finally
+            {
+                npo.Dispose();
+                SettingsTestProject.Close();
+            }
+        }
+    }
+}
