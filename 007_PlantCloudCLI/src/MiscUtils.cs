@@ -11,8 +11,6 @@ namespace PlantCloudCLI
     {
         #region Fields
 
-        private static bool _isSettingsPropertyColumnCreated;
-
         private static PnPDatabase _isSettingsPropertyColumnDb;
 
         #endregion Fields
@@ -201,11 +199,10 @@ namespace PlantCloudCLI
 
         private static void CreateIsSettingsColumn(PnPDatabase db, string isSettingsProperty)
         {
-            // The flag is set only after the column is known to exist in this database.
-            if (_isSettingsPropertyColumnCreated && ReferenceEquals(_isSettingsPropertyColumnDb, db))
+            // The database is kept only once the column is known to exist in it.
+            if (ReferenceEquals(_isSettingsPropertyColumnDb, db))
                 return;
 
-            _isSettingsPropertyColumnCreated = false;
             PnPTable table = db.Tables["PnPDrawings"];
             if (!table.Columns.Contains(isSettingsProperty))
             {
@@ -215,7 +212,6 @@ namespace PlantCloudCLI
                 table.SetColumnAttribute(isSettingsProperty, "TYPE", "PnPBooleanType");
             }
             _isSettingsPropertyColumnDb = db;
-            _isSettingsPropertyColumnCreated = true;
         }
 
         #endregion Methods
