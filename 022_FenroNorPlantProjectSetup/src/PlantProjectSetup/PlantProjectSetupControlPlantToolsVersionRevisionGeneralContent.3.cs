@@ -82,11 +82,7 @@ namespace FenroNor.PlantProjectSetup.PlantProjectSetup
         /// </summary>
         private void OnVersionRevision_Automatic_Prop_NumberingMode_LookUp_PopupLookUpEditForm_Popup(object sender, EventArgs e)
         {
-            if (_versionRevisionAutomaticPropNumberingModeLookUpPopupLookUpEditForm != null)
-            {
-                _versionRevisionAutomaticPropNumberingModeLookUpPopupLookUpEditForm.MouseLeave -= OnVersionRevision_Automatic_Prop_NumberingMode_LookUp_PopupLookUpEditForm_MouseLeave;
-                _versionRevisionAutomaticPropNumberingModeLookUpPopupLookUpEditForm.MouseHover -= OnVersionRevision_Automatic_Prop_NumberingMode_LookUp_PopupLookUpEditForm_MouseHover;
-            }
+            ReleaseNumberingModePopupHandlersAndTimer();
             _versionRevisionAutomaticPropNumberingModeLookUpEdit = sender as LookUpEdit;
             if (_versionRevisionAutomaticPropNumberingModeLookUpEdit != null)
             {
@@ -110,13 +106,7 @@ namespace FenroNor.PlantProjectSetup.PlantProjectSetup
                     _versionRevisionAutomaticPropNumberingModeLookUpPopupLookUpEditForm.MouseHover += OnVersionRevision_Automatic_Prop_NumberingMode_LookUp_PopupLookUpEditForm_MouseHover;
 
                     // A new 500 ms timer is created on every popup; one left from an opening the
-                    // tick handler did not close is stopped and disposed first.
-                    if (_versionRevisionAutomaticPropNumberingModeLookUpPopupLookUpEditFormTimer != null)
-                    {
-                        _versionRevisionAutomaticPropNumberingModeLookUpPopupLookUpEditFormTimer.Tick -= OnVersionRevision_Automatic_Prop_NumberingMode_LookUp_PopupLookUpEditForm_Timer_Tick;
-                        _versionRevisionAutomaticPropNumberingModeLookUpPopupLookUpEditFormTimer.Stop();
-                        _versionRevisionAutomaticPropNumberingModeLookUpPopupLookUpEditFormTimer.Dispose();
-                    }
+                    // tick handler did not close was released above.
                     _versionRevisionAutomaticPropNumberingModeLookUpPopupLookUpEditFormTimer = new Timer();
                     _versionRevisionAutomaticPropNumberingModeLookUpPopupLookUpEditFormTimer.Interval = 500;
                     _versionRevisionAutomaticPropNumberingModeLookUpPopupLookUpEditFormTimer.Tick += OnVersionRevision_Automatic_Prop_NumberingMode_LookUp_PopupLookUpEditForm_Timer_Tick;
@@ -144,10 +134,22 @@ namespace FenroNor.PlantProjectSetup.PlantProjectSetup
             {
                 return;
             }
+            // The handlers are detached before the references are cleared, so a later popup
+            // form never carries handlers from an earlier opening.
+            ReleaseNumberingModePopupHandlersAndTimer();
+            // The popup closes only after everything is torn down. Both fields end as null, ready
+            // for the next Popup event.
+            _versionRevisionAutomaticPropNumberingModeLookUpEdit?.ClosePopup();
+            _versionRevisionAutomaticPropNumberingModeLookUpPopupLookUpEditForm = null;
+            _versionRevisionAutomaticPropNumberingModeLookUpEdit = null;
+        }
+        /// <summary>
+        /// Detaches the popup form's mouse handlers and stops, disposes and drops the close timer.
+        /// </summary>
+        private void ReleaseNumberingModePopupHandlersAndTimer()
+        {
             if (_versionRevisionAutomaticPropNumberingModeLookUpPopupLookUpEditForm != null)
             {
-                // The handlers are detached before the references are cleared, so a later popup
-                // form never carries handlers from an earlier opening.
                 _versionRevisionAutomaticPropNumberingModeLookUpPopupLookUpEditForm.MouseLeave -= OnVersionRevision_Automatic_Prop_NumberingMode_LookUp_PopupLookUpEditForm_MouseLeave;
                 _versionRevisionAutomaticPropNumberingModeLookUpPopupLookUpEditForm.MouseHover -= OnVersionRevision_Automatic_Prop_NumberingMode_LookUp_PopupLookUpEditForm_MouseHover;
             }
@@ -155,13 +157,9 @@ namespace FenroNor.PlantProjectSetup.PlantProjectSetup
             {
                 _versionRevisionAutomaticPropNumberingModeLookUpPopupLookUpEditFormTimer.Tick -= OnVersionRevision_Automatic_Prop_NumberingMode_LookUp_PopupLookUpEditForm_Timer_Tick;
                 _versionRevisionAutomaticPropNumberingModeLookUpPopupLookUpEditFormTimer.Stop();
+                _versionRevisionAutomaticPropNumberingModeLookUpPopupLookUpEditFormTimer.Dispose();
                 _versionRevisionAutomaticPropNumberingModeLookUpPopupLookUpEditFormTimer = null;
             }
-            // The popup closes only after everything is torn down. Both fields end as null, ready
-            // for the next Popup event.
-            _versionRevisionAutomaticPropNumberingModeLookUpEdit?.ClosePopup();
-            _versionRevisionAutomaticPropNumberingModeLookUpPopupLookUpEditForm = null;
-            _versionRevisionAutomaticPropNumberingModeLookUpEdit = null;
         }
 
         /// <summary>
