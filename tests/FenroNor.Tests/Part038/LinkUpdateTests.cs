@@ -266,6 +266,7 @@ namespace FenroNor.Tests.Part038
                 Assert.False(page.IsCompleted);
             }
         }
+
         [Fact]
         public void TheLinkWizardShowsEachPropertyOfAnAdvancedConditionUnderItsOwnDisplayName()
         {
