@@ -303,7 +303,7 @@ namespace FenroNor.PlantProjectConfig.Configs.PlantReporterConfig.Utils
         /// </summary>
         /// <param name="fileName">file name</param>
         /// <param name="filePath">file path</param>
-        /// <param name="extension">file extension (without .) like "pdf" or "xml"</param>
+        /// <param name="extension">file extension (with its leading .) like ".pdf" or ".xml"</param>
         /// <returns></returns>
         private string ResolveFileName(string fileName, string filePath, string extension)
         {
@@ -898,7 +898,7 @@ namespace FenroNor.PlantProjectConfig.Configs.PlantReporterConfig.Utils
 
                     // The formula helper returns its input when it fails, so an unchanged or blank
                     // result is not a value.
-                    variablesKnown = !string.IsNullOrWhiteSpace(pathVariable) && !variableName.Equals(pathVariable);
+                    variablesKnown = !string.IsNullOrWhiteSpace(pathVariable) && !variableName.Equals(pathVariable) && !("[" + variableName + "]").Equals(pathVariable);
 
                     if (variablesKnown)
                     {
