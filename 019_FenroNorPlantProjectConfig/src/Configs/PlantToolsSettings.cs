@@ -324,6 +324,7 @@ namespace FenroNor.PlantProjectConfig.Configs
                     throw;
                 }
                 FileWatcherStart();
+                _isThisModified = false;
             }
         }
 
@@ -377,18 +378,27 @@ namespace FenroNor.PlantProjectConfig.Configs
             Timer timer = new Timer(BufferDelay) { AutoReset = false };
             timer.Elapsed += (object elpasedSender,ElapsedEventArgs elapsedArgs) =>
             {
-                if (!_isThisModified)
+                try
                 {
-                    // The timer fires on a thread-pool thread, so handlers of
-                    // ConnectionSettingsChanged are not run on the UI thread.
-                    var loadSettings = Load(true);
+                    if (!_isThisModified)
+                    {
+                        // The timer fires on a thread-pool thread, so handlers of
+                        // ConnectionSettingsChanged are not run on the UI thread.
+                        var loadSettings = Load(true);
 
-                    SettingsManager.Instance.PlantToolsSettings.AssignFrom(loadSettings);
-                    SettingsManager.Instance.PlantToolsSettings.RaiseSettingsChangedEvents();
-                }                    
-                            
-                _isModifyInProgress = false;
-                _isThisModified = false;
+                        SettingsManager.Instance.PlantToolsSettings.AssignFrom(loadSettings);
+                        SettingsManager.Instance.PlantToolsSettings.RaiseSettingsChangedEvents();
+                    }
+                }
+                catch (Exception ex)
+                {
+                    Log.Error("[OnModified] - ex", ex);
+                }
+                finally
+                {
+                    _isModifyInProgress = false;
+                    _isThisModified = false;
+                }
             };
             timer.Start();
         }
