@@ -194,9 +194,10 @@ namespace FenroNor.PlantProjectConfig.Configs.ProjectQueriesConfig
                 List<string> identityColumns = new List<string>();
                 foreach (string identityColumn in IdentityColumnCandidates)
                 {
-                    // The second test guards against a candidate also being added as a Query
+                    // The last test guards against a candidate also being added as a Query
                     // Column.
-                    if (!source.Columns.Contains(identityColumn) || result.Columns.Contains(identityColumn))
+                    if (!source.Columns.Contains(identityColumn) || result.Columns.Contains(identityColumn) ||
+                        query.Columns.Columns.Any(c => c != null && string.Equals(c.FieldName, identityColumn, StringComparison.OrdinalIgnoreCase)))
                     {
                         continue;
                     }
