@@ -43,8 +43,8 @@ namespace FenroNor.PlantProjectConfig.Configs.ProjectQueriesConfig
 			{
 				if (!LoadingFromXmlFile)
 				{
-					// Each new QueriesSettings made outside XML loading becomes the instance,
-					// including the copies made by Clone.
+					// Each new QueriesSettings made outside XML loading becomes the instance;
+					// Clone puts the previous instance back afterwards.
 					Instance = this;
 				}
 			}
@@ -225,7 +225,9 @@ namespace FenroNor.PlantProjectConfig.Configs.ProjectQueriesConfig
 
 		public QueriesSettings Clone()
 		{
+			var previous = _instance;
 			var result = new QueriesSettings();
+			_instance = previous;
 			result.AssignFrom(this);
 			result.SettingsVersion = ActualSettingsVersion;
 			return result;
