@@ -192,8 +192,8 @@ namespace FenroNor.PlantProjectConfig.Configs.PropertiesPaletteConfig
         }
 
         /// <summary>
-        /// Tabs are matched by Name regardless of order. TabsOrder is checked only for the same
-        /// count and membership, so reordering the tabs does not count as a change.
+        /// Tabs are matched by Name regardless of order. TabsOrder is checked in sequence, so
+        /// reordering the tabs counts as a change.
         /// </summary>
         public bool Compare(ClassConfiguration second)
         {
@@ -236,11 +236,10 @@ namespace FenroNor.PlantProjectConfig.Configs.PropertiesPaletteConfig
                     return false;
                 }
 
-                foreach (var item in TabsOrder)
+                for (int i = 0; i < TabsOrder.Count; i++)
                 {
-                    // Membership only. For example, [A,A,B] and [A,B,B] have the same count and
-                    // are reported as equal.
-                    if (!second.TabsOrder.Contains(item))
+                    // Same names in the same order are required.
+                    if (TabsOrder[i] != second.TabsOrder[i])
                     {
                         return false;
                     }
@@ -280,7 +279,7 @@ namespace FenroNor.PlantProjectConfig.Configs.PropertiesPaletteConfig
             return !Equals(first, second);
         }
         /// <summary>
-        /// This mixes in TabsOrder in sequence, while Compare ignores order. Two objects that
+        /// This mixes in Tabs in sequence, while Compare ignores their order. Two objects that
         /// Compare as equal can still hash differently.
         /// </summary>
         public override int GetHashCode()
