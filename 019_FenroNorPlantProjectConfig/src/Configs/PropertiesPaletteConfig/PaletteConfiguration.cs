@@ -798,7 +798,8 @@ namespace FenroNor.PlantProjectConfig.Configs.PropertiesPaletteConfig
                     rc?.MakeSaveCopy();
                 }
 
-                Instance = rc;
+                if (rc != null)
+                    Instance = rc;
 
                 SettingsManager.Instance.IsPropertyPaletteConfigurationFreshLoaded = true;
 
