@@ -179,11 +179,11 @@ namespace FenroNor.PlantProjectConfig.Configs.PropertiesPaletteConfig.V2
             {
                 if (TabsOrder.Count != second.TabsOrder.Count)
                     return false;
-                // TabsOrder is compared as a set of names plus a count, so the same names in a
-                // different order compare equal.
-                foreach (var cTabsOrder in TabsOrder)
+                // TabsOrder is compared position by position, so the same names in a
+                // different order compare unequal.
+                for (var i = 0; i < TabsOrder.Count; i++)
                 {
-                    if (!second.TabsOrder.Contains(cTabsOrder))
+                    if (TabsOrder[i] != second.TabsOrder[i])
                         return false;
                 }
             }
