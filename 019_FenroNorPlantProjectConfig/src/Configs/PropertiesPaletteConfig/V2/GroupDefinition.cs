@@ -193,8 +193,8 @@ namespace FenroNor.PlantProjectConfig.Configs.PropertiesPaletteConfig.V2
         }
 
         /// <summary>
-        /// Lists are compared as sets by name with equal counts, so order alone never makes two
-        /// groups differ.
+        /// RemovedProperties and Properties are compared as sets by name with equal counts;
+        /// PropertiesOrder is compared position by position.
         /// </summary>
         public bool Compare(GroupDefinition second)
         {
@@ -244,10 +244,9 @@ namespace FenroNor.PlantProjectConfig.Configs.PropertiesPaletteConfig.V2
             {
                 if (PropertiesOrder.Count != second.PropertiesOrder.Count)
                     return false;
-                foreach (var bpo in PropertiesOrder)
+                for (var i = 0; i < PropertiesOrder.Count; i++)
                 {
-                    var compare = second.PropertiesOrder.FirstOrDefault(o => o.Name.Equals(bpo.Name));
-                    if (compare == null || bpo != compare)
+                    if (PropertiesOrder[i] != second.PropertiesOrder[i])
                         return false;
                 }
             }
