@@ -276,16 +276,15 @@ namespace FenroNor.PlantProjectConfig.Configs.PropertiesPaletteConfig.V2
       }
 
 
-      // GroupsOrder is compared as a set: only count and membership are checked, so ["A","A"] and
-      // ["A","B"] differ, but ["A","B"] and ["B","A"] compare equal.
+      // GroupsOrder is compared entry by entry, so ["A","B"] and ["B","A"] differ.
       if (this.GroupsOrder != null && second.GroupsOrder != null)
       {
         if (this.GroupsOrder.Count != second.GroupsOrder.Count)
           return false;
 
-        foreach (string baseGroupDefinition in this.GroupsOrder)
+        for (int i = 0; i < this.GroupsOrder.Count; i++)
         {
-          if (!second.GroupsOrder.Contains(baseGroupDefinition))
+          if (this.GroupsOrder[i] != second.GroupsOrder[i])
           {
             return false;
           }
@@ -348,7 +347,7 @@ namespace FenroNor.PlantProjectConfig.Configs.PropertiesPaletteConfig.V2
     }
 
     /// <summary>
-    /// This hash depends on the order of groups and GroupsOrder, while Compare does not, so equal
+    /// This hash depends on the order of groups, while Compare does not, so equal
     /// tabs can hash differently.
     /// </summary>
     public override int GetHashCode()
