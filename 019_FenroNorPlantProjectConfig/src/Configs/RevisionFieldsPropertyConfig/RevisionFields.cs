@@ -44,9 +44,9 @@ public class RevisionFields : ConfigsBase
     {
         try
         {
-            // Every construction overwrites the static instance, so Clone and MakeSaveCopy also
-            // change what Instance returns until Load assigns it again.
-            Instance = this;
+            // Only the first construction sets the static instance, so Clone and MakeSaveCopy do
+            // not change what Instance returns.
+            _instance ??= this;
         }
         catch (Exception ex)
         {
@@ -60,8 +60,8 @@ public class RevisionFields : ConfigsBase
     {
         get
         {
-            // Reading Instance before any load builds an empty object; the constructor itself sets
-            // Instance, so every new RevisionFields, including clones and save copies, replaces
+            // Reading Instance before any load builds an empty object; the constructor sets
+            // Instance only when none exists yet, so clones and save copies do not replace
             // the shared instance.
             _instance ??= new RevisionFields();
             return _instance;
@@ -831,6 +831,7 @@ public class RevisionFields : ConfigsBase
             IsFirstVersion = false;
             string fileNameToLoad = FileName;
             bool fileExists = false;
+            bool readFailed = false;
 
             if (!string.IsNullOrWhiteSpace(versionsRevisionsFileName))
             {
@@ -852,11 +853,12 @@ public class RevisionFields : ConfigsBase
             }
             catch (Exception ex)
             {
-                // An unreadable file is logged and replaced by defaults, and treating it as
-                // missing forces the defaults to be written over it.
+                // An unreadable file is logged and replaced by defaults in memory; the defaults
+                // are not written over the existing file.
                 Log.Error(ex.Message, ex);
                 revisionFields = new RevisionFields();
                 fileExists = false;
+                readFailed = true;
             }
 
             if (revisionFields is not null)
@@ -869,7 +871,7 @@ public class RevisionFields : ConfigsBase
                 bool hasChanges = (revisionFields.CheckForSystemProperties() || !fileExists) || hasMigrationChanges;
 
                 revisionFields.MakeSaveCopy();
-                revisionFields.Save(hasChanges, false);
+                revisionFields.Save(hasChanges && !readFailed, false);
             }
 
             if (!ignoreDefault)
