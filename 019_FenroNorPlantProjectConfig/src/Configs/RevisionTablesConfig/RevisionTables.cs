@@ -183,8 +183,9 @@ namespace FenroNor.PlantProjectConfig.Configs.RevisionTablesConfig
         {
             try
             {
-                // Every directly constructed instance, including those made by Clone and Load,
-                // becomes the shared Instance unless it is being built by XML deserialization.
+                // Every directly constructed instance, including those made by Load, becomes the
+                // shared Instance unless it is being built by XML deserialization. Clone restores
+                // the previous shared Instance afterwards.
                 if (!LoadingFromXmlFile)
                     Instance = this;
             }
@@ -322,9 +323,11 @@ namespace FenroNor.PlantProjectConfig.Configs.RevisionTablesConfig
 
         public RevisionTables Clone()
         {
-            // Constructing the copy also makes it the shared Instance, because the constructor
-            // assigns Instance.
+            // The constructor assigns Instance, so the previous shared Instance is restored
+            // after constructing the copy.
+            var previousInstance = _instance;
             var result = new RevisionTables();
+            _instance = previousInstance;
             result.AssignFrom(this);
             // The version is forced to the current one after AssignFrom copied the source's
             // version, so snapshots always serialize with ActualSettingsVersion.
