@@ -63,8 +63,8 @@ namespace FenroNor.PlantProjectConfig.Configs.SelectionListSettings
 				if (!string.IsNullOrEmpty(_sheetName))
 				{
 					DataTable sheetTable;
-					// The "$" suffix addresses the whole worksheet; a schema name that already
-					// ends in "$" would get a second one.
+					// The "$" suffix addresses the whole worksheet; GetFirstSheetName returns the
+					// name without it.
 					using (var adapter = new OleDbDataAdapter($"select * from [{_sheetName}$]", connectionString))
 					{
 						sheetTable = new DataTable(_sheetName);
@@ -118,7 +118,13 @@ namespace FenroNor.PlantProjectConfig.Configs.SelectionListSettings
 			if (schemaTable.Columns.Contains("TABLE_NAME"))
 			{
 				var value = schemaTable.Rows[0]["TABLE_NAME"];
-				if (value != null) return value.ToString();
+				if (value != null)
+				{
+					var name = value.ToString();
+					if (name.Length > 1 && name.StartsWith("'") && name.EndsWith("'"))
+						name = name.Substring(1, name.Length - 2).Replace("''", "'");
+					return name.EndsWith("$") ? name.Substring(0, name.Length - 1) : name;
+				}
 			}
 			return null;
 		}
