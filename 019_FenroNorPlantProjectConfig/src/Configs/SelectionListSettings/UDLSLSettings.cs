@@ -298,12 +298,6 @@ namespace FenroNor.PlantProjectConfig.Configs.SelectionListSettings
                 valid = false;
             }
 
-            if (String.IsNullOrEmpty(this.DescriptionColumnName))
-            {
-                this.AddError(PlantToolResources.Resources.PlantToolsResources.SLSettings_Error_DescriptionColumnNameNotSet);
-                valid = false;
-            }
-
             return valid;
         }
 
