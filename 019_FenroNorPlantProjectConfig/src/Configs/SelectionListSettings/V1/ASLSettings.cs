@@ -36,8 +36,20 @@ namespace FenroNor.PlantProjectConfig.Configs.SelectionListSettings.V1
     /// </summary>
     public void ReadXml(XmlReader reader)
     {
+      reader.MoveToContent();
+      int depth = reader.Depth;
+      if (reader.IsEmptyElement)
+      {
+        reader.Read();
+        return;
+      }
       while (reader.Read())
       {
+        if (reader.MoveToContent() == XmlNodeType.EndElement && reader.Depth == depth)
+        {
+          reader.Read();
+          break;
+        }
         if (reader.IsStartElement() && (!reader.IsEmptyElement))
         {
           PropertyInfo info = this.GetType().GetProperty(reader.Name);
@@ -52,7 +64,7 @@ namespace FenroNor.PlantProjectConfig.Configs.SelectionListSettings.V1
               if (info.PropertyType.IsEnum)
                 parameter = Enum.Parse(info.PropertyType, parameter.ToString());
               else
-                parameter = Convert.ChangeType(parameter, info.PropertyType);
+                parameter = Convert.ChangeType(parameter, info.PropertyType, System.Globalization.CultureInfo.InvariantCulture);
 
               info.SetValue(this, parameter);
             }
