@@ -192,6 +192,11 @@ namespace FenroNor.PlantProjectConfig.Configs.SelectionListSettings.V1
             reader.Read();
           }
         }
+        else if (reader.IsStartElement())
+        {
+          //Step over the empty element
+          reader.Read();
+        }
       }
     }
 
@@ -204,8 +209,10 @@ namespace FenroNor.PlantProjectConfig.Configs.SelectionListSettings.V1
         if (xmlIgnores.Length == 0)
         {
           object value = prop.GetValue(this);
-          // A null property value throws here, because its runtime type is needed to build the
+          // A null property value is skipped, because its runtime type is needed to build the
           // serializer.
+          if (value == null)
+            continue;
           XmlSerializer serializer = new XmlSerializer(value.GetType(), new XmlRootAttribute(prop.Name));
 
           serializer.Serialize(writer, value);
