@@ -908,9 +908,8 @@ namespace FenroNor.PlantProjectConfig.Configs
         {
             var collaborationUtils = SettingsManager.Instance.CollaborationUtils;
 
-            // The collaboration utilities are used without a null check here, unlike in
-            // AddFilesToMisc.
-            if (!collaborationUtils.IsCollaborationProject())
+            // Without collaboration utilities there is nothing to check in, as in AddFilesToMisc.
+            if (collaborationUtils == null || !collaborationUtils.IsCollaborationProject())
             {
                 return;
             }
@@ -943,7 +942,7 @@ namespace FenroNor.PlantProjectConfig.Configs
             {
                 var collaborationUtils = SettingsManager.Instance.CollaborationUtils;
 
-                if (!collaborationUtils.IsCollaborationProject())
+                if (collaborationUtils == null || !collaborationUtils.IsCollaborationProject())
                 {
                     return true;
                 }
