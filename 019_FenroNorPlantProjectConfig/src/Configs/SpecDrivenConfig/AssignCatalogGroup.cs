@@ -106,6 +106,14 @@ namespace FenroNor.PlantProjectConfig.Configs.SpecDrivenConfig
                 {
                     PortInfo thisPortInfoItem = this.PortsInfo[iter];
                     PortInfo otherPortInfoItem = second.PortsInfo[iter];
+                    if (ReferenceEquals(thisPortInfoItem, null) || ReferenceEquals(otherPortInfoItem, null))
+                    {
+                        if (!ReferenceEquals(thisPortInfoItem, otherPortInfoItem))
+                        {
+                            return false;
+                        }
+                        continue;
+                    }
                     // although the lists are sorted the same we will check based on the portinfo GUID
                     if(thisPortInfoItem.PortInfoGuid != otherPortInfoItem.PortInfoGuid)
                     {
