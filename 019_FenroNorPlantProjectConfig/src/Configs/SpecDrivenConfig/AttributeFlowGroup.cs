@@ -67,7 +67,7 @@ public class AttributeFlowGroup
 
 
     #region public SpecDrivenLinkConfiguration ParentConfiguration { get; set; }
-    private static SpecDrivenLinkConfiguration _parentConfiguration = null;
+    private SpecDrivenLinkConfiguration _parentConfiguration = null;
 
     [XmlIgnore]
     public SpecDrivenLinkConfiguration ParentConfiguration
@@ -130,8 +130,8 @@ public class AttributeFlowGroup
         {
             // Defaults are created lazily, and only outside base actions. For a base action a
             // missing list stays null, so the XML keeps exactly what was stored.
-            // ParentConfiguration must be set before the first access.
-            if (!ParentConfiguration.IsBaseAction && _attributeFlowProperties == null)
+            // Without a ParentConfiguration no defaults are created.
+            if (ParentConfiguration != null && !ParentConfiguration.IsBaseAction && _attributeFlowProperties == null)
             {
                     _attributeFlowProperties = CreateDefaultAttributeFlowProperties();
             }
@@ -139,7 +139,7 @@ public class AttributeFlowGroup
         }
         set
         {
-            if (ParentConfiguration.IsBaseAction)
+            if (ParentConfiguration == null || ParentConfiguration.IsBaseAction)
             {
                 _attributeFlowProperties = value;
             }
@@ -602,6 +602,7 @@ public class AttributeFlowGroup
     public AttributeFlowGroup Clone(bool makeSaveCopy = false)
     {
         var returnedObject = new AttributeFlowGroup();
+        returnedObject.ParentConfiguration = ParentConfiguration;
 
         // Copy all comparable fields and properties
         returnedObject.AssignFrom(this, makeSaveCopy);

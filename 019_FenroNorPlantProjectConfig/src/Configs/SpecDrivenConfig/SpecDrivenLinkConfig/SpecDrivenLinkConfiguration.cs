@@ -2156,6 +2156,8 @@ namespace FenroNor.PlantProjectConfig.Configs.SpecDrivenConfig.SpecDrivenLinkCon
                             // Reading through Instance may construct a configuration first, which
                             // changes Instance as a side effect.
                             settings = Instance.FromXmlFile<SpecDrivenLinkConfiguration>(filePath);
+                            // The groups read from the file do not know this object yet.
+                            settings.UpdateParentConfigurations();
                             settings.IsLoaded = true;
                         }
                     }
