@@ -7,7 +7,7 @@ namespace FenroNor.PlantProjectConfig.Configs.SpecDrivenConfig
 {
     /// <summary>
     /// Holds one attribute name with the check points it passes and the user rules attached to it.
-    /// Equality is by value, but the hash also mixes in the guid.
+    /// Equality is by value, and the hash leaves out the guid.
     /// </summary>
     public class AttributeFlowProperty
     {
@@ -225,9 +225,8 @@ namespace FenroNor.PlantProjectConfig.Configs.SpecDrivenConfig
                 {
                     hash = (hash * 3) ^ 0;
                 }
-                // Equal objects with different guids compare equal but can hash differently. Keep
-                // that in mind before using this type as a dictionary key.
-                hash = (hash * 3) ^ AttributeFlowPropertyGuid.GetHashCode();
+                // The guid is not part of equality, so it is left out of the hash as well.
+                hash = (hash * 3) ^ 0;
                 return hash;
             }
         }
