@@ -392,6 +392,8 @@ namespace FenroNor.PlantProjectConfig.Configs.SpecDrivenConfig.AttributeFlowTask
                     foreach (var line in drawing.Lines)
                     {
                         line.LineGuid = db.GetRowGuid(line.LineRowId);
+                        if (line.Properties is null)
+                            continue;
                         foreach (var property in line.Properties)
                             property.OpcGuid = db.GetRowGuid(property.OpcRowId);
                     }
