@@ -188,6 +188,7 @@ namespace FenroNor.PlantProjectConfig.Configs.SpecDrivenConfig
             if (!_parsed)
             {
                 bool anyIssuesFound = false;
+                _parameters.Clear();
                 try
                 {
                     // A null Conditions makes Regex.Match throw ArgumentNullException, which is
@@ -235,8 +236,7 @@ namespace FenroNor.PlantProjectConfig.Configs.SpecDrivenConfig
                     {
                         string message = string.Format(PlantToolsResources.Msg_InvalidExpressionAutopipeRule, Conditions);
                         // An AcPlantException is not stored in _parseError and _parsed stays
-                        // false, so the next call parses again and appends the valid tokens a
-                        // second time.
+                        // false, so the next call clears the list and parses again.
                         throw new AcPlantException(ErrorType.ConfigRuleMultipleDefinations, message);
                     }
                     _parsed = true;
