@@ -256,7 +256,9 @@ namespace FenroNor.PlantProjectConfig.Configs.SpecDrivenConfig
 
         public ImageGroup Clone(bool makeSaveCopy = false)
         {
+            var imageDirectory = this.ImageDirectory;
             var newdg = new ImageGroup();
+            newdg.ImageDirectory = imageDirectory;
             newdg.AssignFrom(this, makeSaveCopy);
             return newdg;
         }

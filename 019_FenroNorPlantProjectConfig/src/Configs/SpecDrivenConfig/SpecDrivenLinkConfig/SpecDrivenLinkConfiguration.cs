@@ -1967,11 +1967,14 @@ namespace FenroNor.PlantProjectConfig.Configs.SpecDrivenConfig.SpecDrivenLinkCon
         #region Clone
 
         /// <summary>
-        /// Constructing the clone also makes it the static Instance.
+        /// Constructing the clone also makes it the static Instance. It also resets the shared
+        /// image directory, which is therefore put back before the copy.
         /// </summary>
         public SpecDrivenLinkConfiguration Clone(bool makeSaveCopy = false)
         {
+            string? imageDirectory = ImageSettings?.ImageDirectory;
             SpecDrivenLinkConfiguration clone = new();
+            if (imageDirectory != null) clone.ImageSettings.ImageDirectory = imageDirectory;
             clone.AssignFrom(this, makeSaveCopy);
 
             return clone;
