@@ -114,11 +114,15 @@ namespace FenroNor.PlantProjectConfig.Configs.SpecDrivenConfig
          Visible = src.Visible;
          ClassColumn = src.ClassColumn.StringCopy();
          ExternalColumn = src.ExternalColumn.StringCopy();
-         // When the source has no ClassNewColumnInfo, the target keeps its current one. A fresh
+         // When the source has no ClassNewColumnInfo, the target's one is cleared. A fresh
          // Clone stays null because a new instance starts null.
          if (src.ClassNewColumnInfo != null)
          {
             ClassNewColumnInfo = src.ClassNewColumnInfo?.Clone();
+         }
+         else
+         {
+            ClassNewColumnInfo = null;
          }
          // The GUID is copied so that a clone compares equal to its source.
          MappedColumnInfoGuid = src.MappedColumnInfoGuid; // GUID belongs to target
