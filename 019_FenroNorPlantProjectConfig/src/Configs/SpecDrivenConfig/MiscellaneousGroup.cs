@@ -45,10 +45,10 @@ namespace FenroNor.PlantProjectConfig.Configs.SpecDrivenConfig
 
 
       /// <summary>
-      /// This field is static, so every MiscellaneousGroup shares one parent. Setting it on any
-      /// instance changes it for all of them.
+      /// Each MiscellaneousGroup holds its own parent. Setting it on one instance does not
+      /// change it for the others.
       /// </summary>
-      private static SpecDrivenLinkConfiguration _parentConfiguration = null;
+      private SpecDrivenLinkConfiguration _parentConfiguration = null;
 
       [XmlIgnore]
       public SpecDrivenLinkConfiguration ParentConfiguration
