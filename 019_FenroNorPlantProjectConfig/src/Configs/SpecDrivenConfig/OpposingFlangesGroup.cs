@@ -50,9 +50,9 @@ namespace FenroNor.PlantProjectConfig.Configs.SpecDrivenConfig
             get => _pidSymbolColumn;
             set
             {
-                // Throws if ParentConfiguration has not been set, including during XML
-                // deserialization of this attribute. Both branches end in the same assignment.
-                if (ParentConfiguration.IsBaseAction)
+                // An unset ParentConfiguration, as during XML deserialization of this attribute,
+                // is treated as a base action. Both branches end in the same assignment.
+                if (ParentConfiguration == null || ParentConfiguration.IsBaseAction)
                 {
                     _pidSymbolColumn = value;
                 }
@@ -401,6 +401,8 @@ namespace FenroNor.PlantProjectConfig.Configs.SpecDrivenConfig
             DefaultFlangeSymbol        = src.DefaultFlangeSymbol.StringCopy();
             EndTypesForFlangesNames    = src.EndTypesForFlangesNames.StringCopy();
             SymbolEndTypesForFlangesExceptions = src.SymbolEndTypesForFlangesExceptions.StringCopy();
+            _flangeEndTypes = null;
+            _exceptFlangeEndTypes = null;
             UseSymbolEndTypesForFlangeSelection = src.UseSymbolEndTypesForFlangeSelection;
 
             // A null source list leaves this instance's list unchanged rather than clearing it.
