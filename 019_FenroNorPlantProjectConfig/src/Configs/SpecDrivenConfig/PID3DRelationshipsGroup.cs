@@ -17,9 +17,9 @@ namespace FenroNor.PlantProjectConfig.Configs.SpecDrivenConfig
         static ILog Log => LogHelper.Log();
 
         /// <summary>
-        /// Static, so the parent is shared by every PID3DRelationshipsGroup instance.
+        /// Per instance, so each PID3DRelationshipsGroup keeps its own parent.
         /// </summary>
-        private static SpecDrivenLinkConfiguration _parentConfiguration = null;
+        private SpecDrivenLinkConfiguration _parentConfiguration = null;
 
         /// <summary>
         /// Settings ID  for registration in SettingsMain
