@@ -494,11 +494,11 @@ namespace FenroNor.PlantProjectConfig.Configs.SpecDrivenConfig.SpecDrivenLinkCon
                 {
                     var _weldingClasses = "";
                     _weldingClasses = string.Join<string>(",", _weldingPointClasses);
-                    WeldingPointClassNames = _weldingClasses;
+                    WeldingPointClassNames = WeldingClasses = _weldingClasses;
                 }
                 else
                 {
-                    WeldingPointClassNames = null;
+                    WeldingPointClassNames = WeldingClasses = null;
                 }
             }
         }
@@ -744,6 +744,9 @@ namespace FenroNor.PlantProjectConfig.Configs.SpecDrivenConfig.SpecDrivenLinkCon
                 SpecColumn != second.SpecColumn ||
                 CatalogDataEnabled != second.CatalogDataEnabled ||
                 ClassType != second.ClassType ||
+                ExternalTableName != second.ExternalTableName ||
+                WeldingClasses != second.WeldingClasses ||
+                ImageDirectory != second.ImageDirectory ||
 
                 ImageExternalColumnName != second.ImageExternalColumnName ||
                 ImageSize != second.ImageSize ||
@@ -1211,7 +1214,8 @@ namespace FenroNor.PlantProjectConfig.Configs.SpecDrivenConfig.SpecDrivenLinkCon
         }
 
         /// <summary>
-        /// Covers the same fields as Compare, in order. An empty list and a null list contribute
+        /// Covers the fields of Compare, in order, apart from ExternalTableName, WeldingClasses and
+        /// ImageDirectory. An empty list and a null list contribute
         /// the same value.
         /// </summary>
         public override int GetHashCode()
@@ -1611,13 +1615,21 @@ namespace FenroNor.PlantProjectConfig.Configs.SpecDrivenConfig.SpecDrivenLinkCon
         public SpecDrivenLinkConfiguration Clone(bool makeSaveCopy = false)
         {
             // Constructing the clone runs the constructor, which makes the clone the static
-            // Instance. IsCloning is raised on both this object and the clone for the duration of
-            // AssignFrom.
+            // Instance; for a save copy the previous values are restored afterwards. IsCloning is
+            // raised on both this object and the clone for the duration of AssignFrom.
+            var instance = _instance;
+            var settings = _settings;
             var clone = new SpecDrivenLinkConfiguration { IsCloning = (IsCloning = true) };
 
             clone.AssignFrom(this, makeSaveCopy);
             // IsCloning is reset on both objects once the copy is complete.
             clone.IsCloning = IsCloning = false;
+
+            if (makeSaveCopy)
+            {
+                _instance = instance;
+                _settings = settings;
+            }
 
             return clone;
         }
@@ -1637,6 +1649,7 @@ namespace FenroNor.PlantProjectConfig.Configs.SpecDrivenConfig.SpecDrivenLinkCon
             DataSourceFileName = StringExtensions.StringCopy(src.DataSourceFileName);
             DataSourceType = src.DataSourceType;
             ExternalDbEntityType = src.ExternalDbEntityType;
+            ExternalTableName = StringExtensions.StringCopy(src.ExternalTableName);
             SpecColumn = StringExtensions.StringCopy(src.SpecColumn);
             CatalogDataEnabled = src.CatalogDataEnabled;
             // ClassType is set before ClassNames. Its setter may reset ClassNames to null, and the
@@ -1658,6 +1671,8 @@ namespace FenroNor.PlantProjectConfig.Configs.SpecDrivenConfig.SpecDrivenLinkCon
             PipeLineGroup_SizeProperty = StringExtensions.StringCopy(src.PipeLineGroup_SizeProperty);
             PipeLineGroup_SpecProperty = StringExtensions.StringCopy(src.PipeLineGroup_SpecProperty);
             MultipleValueSeparator = StringExtensions.StringCopy(src.MultipleValueSeparator);
+            WeldingClasses = StringExtensions.StringCopy(src.WeldingClasses);
+            ImageDirectory = StringExtensions.StringCopy(src.ImageDirectory);
             LinkDisabled = src.LinkDisabled;
             UseSymbolEndTypesForFlangeSelection = src.UseSymbolEndTypesForFlangeSelection;
 
@@ -1770,6 +1785,15 @@ namespace FenroNor.PlantProjectConfig.Configs.SpecDrivenConfig.SpecDrivenLinkCon
                 foreach (AttributeFlowProperty item in src.AttributeFlowProperties)
                 {
                     AttributeFlowProperties.Add(item?.Clone(false));
+                }
+            }
+
+            if (src.AttributeFlowUserRuleDefinitions != null)
+            {
+                AttributeFlowUserRuleDefinitions = new List<AttributeFlowUserRuleDefinition>();
+                foreach (AttributeFlowUserRuleDefinition item in src.AttributeFlowUserRuleDefinitions)
+                {
+                    AttributeFlowUserRuleDefinitions.Add(item?.Clone(false));
                 }
             }
 
@@ -2264,12 +2288,11 @@ namespace FenroNor.PlantProjectConfig.Configs.SpecDrivenConfig.SpecDrivenLinkCon
 	        }
 	        else
 	        {
-		        // Only the first ClassCatalogPorts/Ports element is renamed to Port.
-		        XmlNode ccpPorts = oldNode.SelectSingleNode("ClassCatalogPorts/Ports");
-		        newNode = doc.CreateElement("Port");
-		        if (ccpPorts != null)
+		        // Every ClassCatalogPorts/Ports element is renamed to Port.
+		        foreach (XmlNode ccpPorts in oldNode.SelectNodes("ClassCatalogPorts/Ports").Cast<XmlNode>().ToList())
 		        {
-			        var ccpNode = oldNode.SelectSingleNode("ClassCatalogPorts");
+			        newNode = doc.CreateElement("Port");
+			        var ccpNode = ccpPorts.ParentNode;
 			        ccpNode.ReplaceChild(newNode, ccpPorts);
 			        while (ccpPorts.ChildNodes.Count != 0)
 			        {
