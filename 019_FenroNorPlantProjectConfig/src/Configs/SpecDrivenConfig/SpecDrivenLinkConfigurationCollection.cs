@@ -247,15 +247,15 @@ namespace FenroNor.PlantProjectConfig.Configs.SpecDrivenConfig
                 return null;
 
             ConfigurationType? configType = SpecDrivenBaseConfiguration.GetConfigurationFileType(configurationPath);
-            // Throws InvalidOperationException if the file type could not be determined, because
-            // Value is read on a null result.
-            if (configType.Value == ConfigurationType.SpecDriven)
+            // A null result (type could not be determined) matches neither branch, so the file
+            // is only listed.
+            if (configType == ConfigurationType.SpecDriven)
             {
                 SpecDrivenLinkConfiguration specDrivenConfig = SpecDrivenLinkConfiguration.Load(configurationPath);
                 if (specDrivenConfig != null)
                     LoadedSpecDrivenLinkConfigurationCollection[configurationPath] = specDrivenConfig;
             }
-            else if (configType.Value == ConfigurationType.NonSpecDriven)
+            else if (configType == ConfigurationType.NonSpecDriven)
             {
                 NonSpecDrivenLinkConfiguration nonSpecDrivenConfig = NonSpecDrivenLinkConfiguration.Load(configurationPath);
                 if (nonSpecDrivenConfig != null)
