@@ -240,8 +240,15 @@ namespace FenroNor.PlantProjectConfig.Configs.SpecDrivenConfig.V1
                 {
                     var firstUserRule = UserRules[i];
                     var secondUserRule = second.UserRules[i];
-                    // This reads the Guid of both entries before the null test below, so a null
-                    // entry on either side throws NullReferenceException.
+                    // Null entries match only null entries at the same position.
+                    if ((firstUserRule is null) != (secondUserRule is null))
+                    {
+                        return false;
+                    }
+                    if (firstUserRule is null)
+                    {
+                        continue;
+                    }
                     if (firstUserRule.AttributeFlowUserRuleGuid != secondUserRule.AttributeFlowUserRuleGuid)
                     {
                         return false;
