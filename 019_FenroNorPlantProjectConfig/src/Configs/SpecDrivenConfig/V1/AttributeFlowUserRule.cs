@@ -109,9 +109,9 @@ namespace FenroNor.PlantProjectConfig.Configs.SpecDrivenConfig.V1
 
         public void AssignAs(PlantProjectConfig.Configs.SpecDrivenConfig.AttributeFlowUserRule clone, bool makeSaveCopy = false)
         {
-            // RuleDefinition is read without a null check, so a rule with no definition throws
-            // here. Only the class name is carried over, not the definition's own id.
-            clone.ClassName = RuleDefinition.ClassName.StringCopy();
+            // A rule with no definition carries over no class name. Only the class name is
+            // carried over, not the definition's own id.
+            clone.ClassName = RuleDefinition?.ClassName.StringCopy();
             clone.IsSet = Value;
             clone.AttributeFlowUserRuleGuid = AttributeFlowUserRuleGuid;
         }
