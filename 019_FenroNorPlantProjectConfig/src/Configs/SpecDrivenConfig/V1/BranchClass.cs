@@ -126,14 +126,14 @@ namespace FenroNor.PlantProjectConfig.Configs.SpecDrivenConfig.V1
 
         /// <summary>
         /// Parses once and caches, but _parsed is set only on success, so a failed parse is retried
-        /// on the next call. Parameters from the failed attempt remain in _parameters and are added
-        /// again on each retry.
+        /// on the next call. Each attempt starts from an empty _parameters list.
         /// </summary>
         public List<ConditionParameter> Parse()
 		{
 			if (!_parsed)
 			{				
 				bool hasError = false;
+				_parameters.Clear();
 				try
 				{
 					// A null Conditions makes Regex.Match throw ArgumentNullException, the only
