@@ -71,8 +71,7 @@ namespace FenroNor.PlantProjectConfig.Configs.SpecDrivenConfig.V1
         }
 
         /// <summary>
-        /// If src.ClassNewColumnInfo is null, the current value is kept, so assigning onto an
-        /// existing object can leave a stale ClassNewColumnInfo behind.
+        /// If src.ClassNewColumnInfo is null, the current ClassNewColumnInfo is cleared as well.
         /// </summary>
         public void AssignFrom(MappedColumnInfo src, bool makeSaveCopy = false)
 
@@ -86,6 +85,10 @@ namespace FenroNor.PlantProjectConfig.Configs.SpecDrivenConfig.V1
             if (src.ClassNewColumnInfo is not null)
             {
                 ClassNewColumnInfo = src.ClassNewColumnInfo?.Clone();
+            }
+            else
+            {
+                ClassNewColumnInfo = null;
             }
             MappedColumnInfoGuid = src.MappedColumnInfoGuid;
         }
