@@ -201,6 +201,12 @@ namespace FenroNor.PlantProjectConfig.Configs.SpecDrivenConfig.V1
                 return false;
             }
 
+            //if the guids don't match, return false
+            if (this.PortColumnInfoGuid != second.PortColumnInfoGuid)
+            {
+                return false;
+            }
+
             //if the count of the lists in the calling object does not match the corresponding list in the second object, return false
             if (this.MappedColumns.Count != second.MappedColumns.Count)
             {
