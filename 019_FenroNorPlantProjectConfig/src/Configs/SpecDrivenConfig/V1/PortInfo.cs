@@ -32,8 +32,8 @@ namespace FenroNor.PlantProjectConfig.Configs.SpecDrivenConfig.V1
         private Guid _portInfoGuid = Guid.NewGuid();
 
         /// <summary>
-        /// OtherProperties stays null here, unlike MappedColumns in PortColumnInfo; the list-count
-        /// check in Compare needs it set on both sides.
+        /// OtherProperties stays null here, unlike MappedColumns in PortColumnInfo; Compare treats
+        /// a null list as empty.
         /// </summary>
         public PortInfo()
         {
@@ -190,7 +190,7 @@ namespace FenroNor.PlantProjectConfig.Configs.SpecDrivenConfig.V1
             }
 
             //if the count of the lists in the calling object does not match the corresponding list in the second object, return false
-            if (this.OtherProperties.Count != second.OtherProperties.Count)
+            if ((this.OtherProperties?.Count ?? 0) != (second.OtherProperties?.Count ?? 0))
             {
                 return false;
             }
@@ -202,7 +202,7 @@ namespace FenroNor.PlantProjectConfig.Configs.SpecDrivenConfig.V1
             }
 
             //for each item in the OtherProperties list, determine if it has changed
-            for (int i = 0; i < this.OtherProperties.Count; i++)
+            for (int i = 0; i < (this.OtherProperties?.Count ?? 0); i++)
             {
                 // compare the items in the two lists, if there is a mismatch, return false
                 PropertyMapping item1 = this.OtherProperties[i];
