@@ -101,6 +101,7 @@ namespace FenroNor.PlantProjectConfig.Configs.SymbolsPalette.Utilities
             // Only the light image may reuse an existing project copy without asking, and only
             // when the symbol uses identical images for both schemes.
             var symbolDestinationPath = UpdateSymbolsPathWorker(symbolSourcePath, ref image, !isDarkPathSymbol && customSymbolProperty.UseIdentImages);
+            image?.Dispose();
 
             // The stored path and image are replaced only when a destination was produced and the
             // file really exists there; otherwise the old path stays and false is returned.
@@ -145,6 +146,7 @@ namespace FenroNor.PlantProjectConfig.Configs.SymbolsPalette.Utilities
             // Same rule as for class symbols: only the light image may skip the overwrite question
             // when identical images are used.
             var symbolDestinationPath = UpdateSymbolsPathWorker(symbolSourcePath, ref image, !isDarkPathSymbol && customSymbolProperty.UseIdentImages);
+            image?.Dispose();
 
             if (!string.IsNullOrWhiteSpace(symbolDestinationPath) && SymbolsPaletteIO.CustomImageExists(symbolDestinationPath))
             {
