@@ -115,7 +115,9 @@ namespace FenroNor.PlantProjectConfig.Configs.SymbolsPaletteConfig
             // A negative index means the RGB value has no exact palette entry, so a true color is
             // stored instead; a matching RGB becomes an ACI color, so 255,0,0 is kept as index 1
             // rather than as a true color.
-            ColorIndex = ColorProcessing.GetAutocadColorIndexFromColor(colorDefinition);
+            ColorIndex = colorIndex > 0 && colorIndex < 256 && colorDefinition == DrawingColor.Transparent
+                ? colorIndex
+                : ColorProcessing.GetAutocadColorIndexFromColor(colorDefinition);
             if (ColorIndex >= 0)
             {
                 Color = AcColor.FromColorIndex(ColorMethod.ByAci, ColorIndex);
@@ -377,11 +379,17 @@ namespace FenroNor.PlantProjectConfig.Configs.SymbolsPaletteConfig
 
         /// <summary>
         /// Rebuilds from the source's color value and index, so the images and ColorIndex are
-        /// derived again rather than copied. src.Color must not be null. makeSaveCopy is not used
+        /// derived again rather than copied. A null src.Color clears the value. makeSaveCopy is not used
         /// here.
         /// </summary>
         public void AssignFrom(PropertyColor src, bool makeSaveCopy = false)
         {
+            if (src.Color == null)
+            {
+                Name = null;
+                return;
+            }
+
             PropertyColorInit(src.Color.ColorValue, src.Color.ColorIndex);
         }
 
