@@ -638,10 +638,10 @@ namespace FenroNor.PlantProjectConfig.Configs.SymbolsPaletteConfig
         /// <summary>
         /// The text style is skipped when it equals the default, and also whenever its name is
         /// exactly "Standard". A "Standard" style that differs from the default in other ways is
-        /// still not serialized. A null Dimtxsty is written, because its Name is only read after
-        /// the inequality is known.
+        /// still not serialized. A null Dimtxsty is written, because its Name is read with a null
+        /// check.
         /// </summary>
-        public bool ShouldSerializeDimtxsty() { return Dimtxsty != DimtxstyDefault && !"Standard".Equals(Dimtxsty.Name); }
+        public bool ShouldSerializeDimtxsty() { return Dimtxsty != DimtxstyDefault && !"Standard".Equals(Dimtxsty?.Name); }
 
         /// <summary>
         /// Sets the height of dimension text unless the current text style has a fixed height.
@@ -868,17 +868,17 @@ namespace FenroNor.PlantProjectConfig.Configs.SymbolsPaletteConfig
                     TypedValue v = g.Current;
                     // A 1070 entry with one of the three recognised codes sets which key the
                     // following values belong to. Any other 1070 entry clears that key, so values
-                    // after it are ignored until a recognised code appears again.
-                    if ( 1070 == v.TypeCode)
+                    // after it are ignored until a recognised code appears again. Right after the
+                    // tolerance-alignment code, the next 1070 entry is its value.
+                    if ( 1070 == v.TypeCode && dp != DimTolAlignKey)
                     {
                         if ((short)388 == (short)v.Value)       {dp = DimJogSymbolSizeKey;}
                         else if ((short)391 == (short)v.Value)  { dp = DimBreakSizeKey; }
                         else if ((short)392 == (short)v.Value)  { dp = DimTolAlignKey; }
                         else                                    { dp = null; }
                         // The marker entry itself is never stored as a value. Because of this
-                        // `continue`, the 1070 case in the switch below only runs for 1070 entries
-                        // whose value matched no marker code and then reset `dp` to null, which is
-                        // skipped before the switch.
+                        // `continue`, the 1070 case in the switch below only runs for the value
+                        // entry that follows the tolerance-alignment code.
                         continue;
                     }
                     // Entries that come before any recognised marker, or after an unrecognised
@@ -892,7 +892,8 @@ namespace FenroNor.PlantProjectConfig.Configs.SymbolsPaletteConfig
                             d[dp] = (double)v.Value;
                             break;
                         case 1070:
-                            d[dp] = (int)v.Value;
+                            d[dp] = Convert.ToInt32(v.Value);
+                            dp = null;
                             break;
 
                     }
@@ -1113,44 +1114,44 @@ namespace FenroNor.PlantProjectConfig.Configs.SymbolsPaletteConfig
             {
                 ts += indentString + "  <CreateInfo>" + Environment.NewLine;
                 ts += indentString + "    <DimstyleTableRecord";
-                // Numbers are formatted with the current culture. Under a culture that uses a
-                // comma decimal separator, a value such as 25.4 would be written as "25,4".
+                // Doubles are formatted with the invariant culture, so a value such as 25.4 is
+                // written as "25.4" under any culture.
                 ts += $" dimadec=\"{dimensionStyle.Dimadec}\""; //Number of decimal places to which formatting imperial values are calculated.Internal maxiumum is 8 which means that a maximum of 7 decimals places in the formatting,
                 // Booleans are written as upper-case TRUE/FALSE, which is the form the
                 // Get*Attribute readers in AssignFrom(XElement) are given.
                 ts += " dimalt=\"" + (dimensionStyle.Dimalt ? "TRUE" : "FALSE") + "\""; //Displays dimension measurements in alternate units if value is true. Alternate units are always displayed inside square brackets [ ]. Any dimension settings that control alternate units will be ignored if it is false.
                 ts += $" dimaltd=\"{dimensionStyle.Dimaltd}\""; //Sets the number of digits to the right of the decimal point of the alternate units value for a dimension, or the values in tolerance. For scaled values, DimaltD is the number of decimal places shown in a tolerance override.
-                ts += $" dimaltf=\"{dimensionStyle.Dimaltf}\""; //Sets the scaling factor for dimensions that include a secondary unit display. Primary dimensions in tolerances are not affected by this value.
-                ts += $" dimaltrnd=\"{dimensionStyle.Dimaltrnd}\""; //	Rounds the alternate units distance value for the 4th decimal in Dimensions. If DimaltRnd is, for example, set to 0.25, all alternate distances of 4th decimal value are rounded to the nearest 0.25 - .This function only applies to the unit that is being displayed(DimaltU unit.) For example, if primary is set to Imperial and alternate is set to Metric, Dimaltrnd applies only to the Metric values.
+                ts += FormattableString.Invariant($" dimaltf=\"{dimensionStyle.Dimaltf}\""); //Sets the scaling factor for dimensions that include a secondary unit display. Primary dimensions in tolerances are not affected by this value.
+                ts += FormattableString.Invariant($" dimaltrnd=\"{dimensionStyle.Dimaltrnd}\""); //	Rounds the alternate units distance value for the 4th decimal in Dimensions. If DimaltRnd is, for example, set to 0.25, all alternate distances of 4th decimal value are rounded to the nearest 0.25 - .This function only applies to the unit that is being displayed(DimaltU unit.) For example, if primary is set to Imperial and alternate is set to Metric, Dimaltrnd applies only to the Metric values.
                 ts += $" dimalttd=\"{dimensionStyle.Dimalttd}\""; //Sets the number of digits to the right of the decimal point for the alternate units value in a tolerance dimension.
                 ts += $" dimalttz=\"{dimensionStyle.Dimalttz}\""; //Controls suppression of zeros in alternate unit tolerance values. Values 0-3 affect feet-and-inch dimensions only.
-                ts += $" dimasz=\"{dimensionStyle.Dimasz}\""; //Sets dimensioning arrow size. This value can be a value from 1.0E-6 to 65535.9.
+                ts += FormattableString.Invariant($" dimasz=\"{dimensionStyle.Dimasz}\""); //Sets dimensioning arrow size. This value can be a value from 1.0E-6 to 65535.9.
                 ts += $" dimatfit=\"{dimensionStyle.Dimatfit}\""; //Determines how dimensioning text and arrows are arranged when space is not sufficient to place both within the extension lines.
                 ts += $" dimaunit=\"{dimensionStyle.Dimaunit}\""; //Sets format for alternate units of all dimension substyles except Angular
                 ts += $" dimazin=\"{dimensionStyle.Dimazin}\""; //Controls the suppression of zeros in angular dimension values. For unit format of angular dimension, value is 0-3. DIMAZIN is a bit value with possible values of 0, 1, 2, and 3:
                                                                 //0 = Displays all leading and trailing zeros.
                                                                 //1 = Suppresses leading zeros in decimal dimensions. 2 = Suppresses trailing zeros in decimal dimensions.
                                                                 //3 = Suppresses leading and trailing zeros.
-                ts += $" dimcen=\"{dimensionStyle.Dimcen}\""; //Controls size of symbol drawn for center marks.
+                ts += FormattableString.Invariant($" dimcen=\"{dimensionStyle.Dimcen}\""); //Controls size of symbol drawn for center marks.
                 ts += $" dimdec=\"{dimensionStyle.Dimdec}\""; //Sets the number of decimal places in alternate units. If Dimunit = 8, number of significant decimal places is 7.
-                ts += $" dimdle=\"{dimensionStyle.Dimdle}\""; //Extends dimension lines past extension lines
-                ts += $" dimdli=\"{dimensionStyle.Dimdli}\""; //Baseline Q: Controls spacing of dimension lines in baseline dimensions. If you enter a Dimdli value of 0, baseline dimension lines are drawn on top of each other. If DIMDLI is set to 0, the dimension line spacing for baseline dimensions is 0.38 (for Imperial unit format) or 9.0 for Metric (millimeter) unit format.
+                ts += FormattableString.Invariant($" dimdle=\"{dimensionStyle.Dimdle}\""); //Extends dimension lines past extension lines
+                ts += FormattableString.Invariant($" dimdli=\"{dimensionStyle.Dimdli}\""); //Baseline Q: Controls spacing of dimension lines in baseline dimensions. If you enter a Dimdli value of 0, baseline dimension lines are drawn on top of each other. If DIMDLI is set to 0, the dimension line spacing for baseline dimensions is 0.38 (for Imperial unit format) or 9.0 for Metric (millimeter) unit format.
                 ts += $" dimdsep=\"{dimensionStyle.Dimdsep}\""; //Sets a single-character decimal separator to use when creating dimensions whose unit format is decimal. If Dimdsep = "", the decimal separator is the period.
-                ts += $" dimexe=\"{dimensionStyle.Dimexe}\""; //Extends extension lines past dimension lines
-                ts += $" dimexo=\"{dimensionStyle.Dimexo}\""; //Controls the offset of dimension lines from the origin points.
+                ts += FormattableString.Invariant($" dimexe=\"{dimensionStyle.Dimexe}\""); //Extends extension lines past dimension lines
+                ts += FormattableString.Invariant($" dimexo=\"{dimensionStyle.Dimexo}\""); //Controls the offset of dimension lines from the origin points.
                 ts += $" dimfrac=\"{dimensionStyle.Dimfrac}\""; //dimfrac
-                ts += $" dimgap=\"{dimensionStyle.Dimgap}\""; //Sets the distance around the dimension text when the dimension line is broken to insert the text. Also sets the gap between annotation and a hook line created with the Leader command (if the hook line is enabled). If entered as a negative value, DimGap inserts a box around the dimension text.
+                ts += FormattableString.Invariant($" dimgap=\"{dimensionStyle.Dimgap}\""); //Sets the distance around the dimension text when the dimension line is broken to insert the text. Also sets the gap between annotation and a hook line created with the Leader command (if the hook line is enabled). If entered as a negative value, DimGap inserts a box around the dimension text.
                 ts += $" dimjust=\"{dimensionStyle.Dimjust}\""; //Controls the justification of dimension text.
-                ts += $" dimlfac=\"{dimensionStyle.Dimlfac}\""; //Sets a scaling factor for linear dimensions with the exception of radius dimensions; these dimensions measure actual length. All dimension distances including radii, angles, and ordinates, are multiplied by DimScale.
+                ts += FormattableString.Invariant($" dimlfac=\"{dimensionStyle.Dimlfac}\""); //Sets a scaling factor for linear dimensions with the exception of radius dimensions; these dimensions measure actual length. All dimension distances including radii, angles, and ordinates, are multiplied by DimScale.
                 ts += $" dimlim=\"{(dimensionStyle.Dimlim ? "TRUE" : "FALSE")}\""; //Controls tolerance generation. If this value is different from zero, DIMTP and DIMTM values are ignored.
                 ts += $" dimlunit=\"{dimensionStyle.Dimlunit}\""; //Sets units for all dimension types except Angular. Not available for radial dimensions.
                 ts += $" dimlwd=\"{dimensionStyle.Dimlwd.Key}\""; //dimlwd
                 ts += $" dimlwe=\"{dimensionStyle.Dimlwe.Key}\""; //dimlwe
-                ts += $" dimrnd=\"{dimensionStyle.Dimrnd}\""; //Rounds off all dimensioning distances. For example, if Dimrnd is 0.25, all dimension distances are rounded to the nearest 0.25 - *. If Dimrnd is 1.0, all distances are rounded to the nearest integer.
+                ts += FormattableString.Invariant($" dimrnd=\"{dimensionStyle.Dimrnd}\""); //Rounds off all dimensioning distances. For example, if Dimrnd is 0.25, all dimension distances are rounded to the nearest 0.25 - *. If Dimrnd is 1.0, all distances are rounded to the nearest integer.
                                                               // Rounding factor is 0.25 by default for unit format "Architectural".
                                                               // If seperate rounding factors are needed, we will need mor properties
                 ts += " dimsah=\"" + (dimensionStyle.Dimsah ? "TRUE" : "FALSE") + "\""; //Controls whether arrowheads are drawn when dimensioning a block whose INSUNITS value is set to inches or feet. False = Arrowheads are not drawn. True = Uses the values stored in the DimBlk1 and DimBlk2 to draw the arrowheads.
-                ts += $" dimscale=\"{dimensionStyle.Dimscale}\""; //Sets the overall dimensioning scale factor.
+                ts += FormattableString.Invariant($" dimscale=\"{dimensionStyle.Dimscale}\""); //Sets the overall dimensioning scale factor.
                 ts += " dimsd1=\"" + (dimensionStyle.Dimsd1 ? "TRUE" : "FALSE") + "\""; //Suppresses display of the first extension line. False = Dimension line extends beyond the extension lines. True = Suppress the dimension line.
                 ts += " dimsd2=\"" + (dimensionStyle.Dimsd2 ? "TRUE" : "FALSE") + "\""; //Suppresses display of the second extension line. False = Dimension line extends beyond the extension lines. True = Suppress the dimension line.
                 ts += " dimse1=\"" + (dimensionStyle.Dimse1 ? "TRUE" : "FALSE") + "\""; //Suppresses display of the first dimension line and arrowhead. False = Draw dimension line and arrowhead. True = Suppress display the dimension line and arrowhead.
@@ -1158,10 +1159,10 @@ namespace FenroNor.PlantProjectConfig.Configs.SymbolsPaletteConfig
                 ts += " dimsoxd=\"" + (dimensionStyle.Dimsoxd ? "TRUE" : "FALSE") + "\""; //Suppresses extension lines that would otherwise fall inside or outside (depending on Dimtix variable value) the dimension line. Drawing space objects that make up the dimension (arrowheads, text and leader) overriding the DIMSOXD setting if both DIMSOXD and DIMTIX are 1
                 ts += $" dimtad=\"{dimensionStyle.Dimtad}\""; //Controls the placement of text above the dimension line, or inside the dimension line with the leader for one or more associative dimensions.
                 ts += $" dimtdec=\"{dimensionStyle.Dimtdec}\""; //Sets the number of decimal places for the tolerance values of a primary dimension.
-                ts += $" dimtfac=\"{dimensionStyle.Dimtfac}\""; //Specifies the text fit: Both, Eiter, Arrows, spaces, text protected
+                ts += FormattableString.Invariant($" dimtfac=\"{dimensionStyle.Dimtfac}\""); //Specifies the text fit: Both, Eiter, Arrows, spaces, text protected
                 ts += $" dimtih=\"{(dimensionStyle.Dimtih ? "TRUE" : "FALSE")}\""; //Controls the placement of text inside the extension lines for linear dimensions when the angle is vertical. True = Dimension text, regardless of justification, is placed horizontally. False = Dimension text, regardless of justification, is aligned perpendicular to the extension lines.
                 ts += " dimtix=\"" + (dimensionStyle.Dimtix ? "TRUE" : "FALSE") + "\""; //Controls the placement of text outside the extension lines for linear dimensions when the angle is vertical. False = Arrows are placed outside the extension lines. True = Dimension line, text, and arrowheads are placed inside the extension lines
-                ts += $" dimtm=\"{dimensionStyle.Dimtm}\""; //Sets the minimum (or lower) tolerance limit for dimension text when DIMTOL or DIMLIM is on. DIMLIM sets dimension text to show as a limit generated dimension; tolerances are not calculated.
+                ts += FormattableString.Invariant($" dimtm=\"{dimensionStyle.Dimtm}\""); //Sets the minimum (or lower) tolerance limit for dimension text when DIMTOL or DIMLIM is on. DIMLIM sets dimension text to show as a limit generated dimension; tolerances are not calculated.
                 ts += $" dimtmove=\"{dimensionStyle.Dimtmove}\""; //Defines how text is positioned when it is moved.
                 // The attribute name "dimtofL" has an upper-case L, and AssignFrom(XElement) reads
                 // the same spelling. Renaming it on one side only would silently lose the value.
@@ -1171,10 +1172,10 @@ namespace FenroNor.PlantProjectConfig.Configs.SymbolsPaletteConfig
                 // both sides must change together.
                 ts += " dimtoL=\"" + (dimensionStyle.Dimtol ? "TRUE" : "FALSE") + "\""; //Determines whether dimension tolerances or limits format is on or off.
                 ts += $" dimtolj=\"{dimensionStyle.Dimtolj}\""; //Controls the vertical justification of tolerance values relative to the nominal dimension text.
-                ts += $" dimtp=\"{dimensionStyle.Dimtp}\""; //Sets the maximum (or upper) tolerance limit for dimension text when DIMTOL or DIMLIM is on. DIMLIM sets dimension text to be a limit generated dimension, and tolerances are not calculated.
-                ts += $" dimtsz=\"{dimensionStyle.Dimtsz}\""; //Specifies the size of oblique strokes drawn instead of arrowheads for linear, radius and diameter dimensioning.
-                ts += $" dimtvp=\"{dimensionStyle.Dimtvp}\""; //Controls the vertical position of dimension text above or below the dimension line.
-                ts += $" dimtxt=\"{dimensionStyle.Dimtxt}\""; //Sets the height of dimension text unless the current text style has a fixed height.
+                ts += FormattableString.Invariant($" dimtp=\"{dimensionStyle.Dimtp}\""); //Sets the maximum (or upper) tolerance limit for dimension text when DIMTOL or DIMLIM is on. DIMLIM sets dimension text to be a limit generated dimension, and tolerances are not calculated.
+                ts += FormattableString.Invariant($" dimtsz=\"{dimensionStyle.Dimtsz}\""); //Specifies the size of oblique strokes drawn instead of arrowheads for linear, radius and diameter dimensioning.
+                ts += FormattableString.Invariant($" dimtvp=\"{dimensionStyle.Dimtvp}\""); //Controls the vertical position of dimension text above or below the dimension line.
+                ts += FormattableString.Invariant($" dimtxt=\"{dimensionStyle.Dimtxt}\""); //Sets the height of dimension text unless the current text style has a fixed height.
                 ts += $" dimtzin=\"{dimensionStyle.Dimtzin}\""; //Controls the suppression of zeros in tolerance values.
                 ts += " dimupt=\"" + (dimensionStyle.Dimupt ? "TRUE" : "FALSE") + "\""; //Controls dimension text and arrowhead adjustments.False = Updates dimensioning immediately after Dimstyle command.
                                                                                         //True = Prompts for dimension text and arrowhead adjustments.
@@ -1182,8 +1183,8 @@ namespace FenroNor.PlantProjectConfig.Configs.SymbolsPaletteConfig
                 // The fixed-length flag is written as 1/0 under the name dimfixedext, which
                 // AssignFrom(XElement) reads back as an int.
                 ts += $" dimfixedext=\"{((dimensionStyle.DimfxlenOn != false) ? 1 : 0)}\""; // Determines whether fixed extension line length is used.
-                ts += $" dimfixedextlen=\"{dimensionStyle.Dimfxlen}\""; // Is the total length of the extension lines starting from the dimension line.
-                ts += $" dimjogang=\"{dimensionStyle.Dimjogang}\""; // Sets the angle of the oblique segment of a jogged dimension line.
+                ts += FormattableString.Invariant($" dimfixedextlen=\"{dimensionStyle.Dimfxlen}\""); // Is the total length of the extension lines starting from the dimension line.
+                ts += FormattableString.Invariant($" dimjogang=\"{dimensionStyle.Dimjogang}\""); // Sets the angle of the oblique segment of a jogged dimension line.
                 ts += $" dimarcsym=\"{dimensionStyle.Dimarcsym}\""; // Controls display of the arc symbol in an arc length dimension.
                                                                     //0 = Precedes the dimension text
                                                                     //1 = Above the dimension text
@@ -1193,10 +1194,10 @@ namespace FenroNor.PlantProjectConfig.Configs.SymbolsPaletteConfig
                                                                   //1 = Use current background color
                                                                   // 2 = Use color for background
                                                                   //3 = Use background drawing color
-                ts += $" dimbreaksize=\"{dimensionStyle.Dimbreaksize}\""; //Controls the size of dimension break gaps.
+                ts += FormattableString.Invariant($" dimbreaksize=\"{dimensionStyle.Dimbreaksize}\""); //Controls the size of dimension break gaps.
                 // The XML name is dimjogsymbolsize while the property is Dimjogsymbossize. The
                 // reader uses the XML spelling.
-                ts += $" dimjogsymbolsize=\"{dimensionStyle.Dimjogsymbossize}\""; //Controls the size of the symbol included in a jogged radius dimension.
+                ts += FormattableString.Invariant($" dimjogsymbolsize=\"{dimensionStyle.Dimjogsymbossize}\""); //Controls the size of the symbol included in a jogged radius dimension.
                                                                                   //The dimension symbol is drawn scaled by the size value multiplied by the dimension text height.
                 ts += $" dimtolalign=\"{dimensionStyle.Dimtolalign}\""; //Controls the alignment of tolerances and fit dimensions.
                                                                         //0 = Align operators along a common point.
@@ -1227,14 +1228,14 @@ namespace FenroNor.PlantProjectConfig.Configs.SymbolsPaletteConfig
                     ts += $" dimldrblk=\"{dimensionStyle.Dimldrblk}\""; // Sets the arrow type for leaders. See the table in Arrowhead Blocks (dimblk) for a list of block names.
                 }
                 // The attribute is written in lower case, and AssignFrom(XElement) reads
-                // "Dimtxtdirection" with an upper-case D.
+                // "dimtxtdirection" with the same spelling.
                 ts += " dimtxtdirection=\"" + (dimensionStyle.Dimtxtdirection ? "TRUE" : "FALSE") + "\""; // doku unclear Controls the direction of dimension text.
                 ts += $" dimaltz=\"{dimensionStyle.Dimaltz}\""; // Controls the suppression of zeros in alternate unit dimension values.
                 ts += $" dimaltu=\"{dimensionStyle.Dimaltu}\""; // Sets units format for alternate units of all dimension substyles except Angular.
                 // A null prefix/suffix becomes an empty attribute value, because string
                 // concatenation treats null as empty.
-                ts += " dimapost=\"" + dimensionStyle.Dimapost + "\""; // Sets a text prefix or suffix (or both) to the alternate dimension measurement for all types of dimensions except angular.
-                ts += " dimpost=\"" + dimensionStyle.Dimpost + "\""; // Specifies a text prefix or suffix (or both) to the dimension measurement. For example, entering "mm" installs "mm" as a suffix for distance dimensions.Entering A instals A as a prefix.Creates dimensions in millimeters, for example, "4.50mm". If a tolerance is also on, the suffix is applied first, then tolerance values.For example, a symmetric tolerance of 0.005 and a dimension suffix of “mm” yields “6.50mm ? ?0.005”.Entering a text prefix or suffix does not replace any automatically generated diameter, radius, or Angular symbols.
+                ts += " dimapost=\"" + System.Security.SecurityElement.Escape(dimensionStyle.Dimapost) + "\""; // Sets a text prefix or suffix (or both) to the alternate dimension measurement for all types of dimensions except angular.
+                ts += " dimpost=\"" + System.Security.SecurityElement.Escape(dimensionStyle.Dimpost) + "\""; // Specifies a text prefix or suffix (or both) to the dimension measurement. For example, entering "mm" installs "mm" as a suffix for distance dimensions.Entering A instals A as a prefix.Creates dimensions in millimeters, for example, "4.50mm". If a tolerance is also on, the suffix is applied first, then tolerance values.For example, a symmetric tolerance of 0.005 and a dimension suffix of “mm” yields “6.50mm ? ?0.005”.Entering a text prefix or suffix does not replace any automatically generated diameter, radius, or Angular symbols.
                 ts += " > " + Environment.NewLine;
                 ts += indentString +
                     "      <SymbolTableNameRecord>" + dimensionStyle.Name + "</SymbolTableNameRecord>" + Environment.NewLine;
@@ -1510,12 +1511,16 @@ namespace FenroNor.PlantProjectConfig.Configs.SymbolsPaletteConfig
                         Dimjogsymbossize = dimstyleTableRecord.GetDoubleAttribute("dimjogsymbolsize", Dimjogsymbossize);
                         Dimtolalign = dimstyleTableRecord.GetIntAttribute("dimtolalign", Dimtolalign);
 
+                        Dimblk = dimstyleTableRecord.GetStringAttribute("dimblk", Dimblk);
                         Dimblk1 = dimstyleTableRecord.GetStringAttribute("dimblk1", Dimblk1);
                         Dimblk2 = dimstyleTableRecord.GetStringAttribute("dimblk2", Dimblk2);
                         Dimldrblk = dimstyleTableRecord.GetStringAttribute("dimldrblk", Dimldrblk);
 
-                        Dimtxtdirection = dimstyleTableRecord.GetBoolAttribute("Dimtxtdirection", Dimtxtdirection);
+                        Dimtxtdirection = dimstyleTableRecord.GetBoolAttribute("dimtxtdirection", Dimtxtdirection);
                         Dimaltz = dimstyleTableRecord.GetIntAttribute("dimaltz", Dimaltz);
+                        Dimaltu = dimstyleTableRecord.GetIntAttribute("dimaltu", Dimaltu);
+                        Dimapost = dimstyleTableRecord.GetStringAttribute("dimapost", Dimapost);
+                        Dimpost = dimstyleTableRecord.GetStringAttribute("dimpost", Dimpost);
 
                         // SymbolTableNameRecord overrides the name from BasicPropInfo when
                         // present, because it is read after it.
