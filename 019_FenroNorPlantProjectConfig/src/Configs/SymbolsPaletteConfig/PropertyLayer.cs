@@ -248,8 +248,8 @@ namespace FenroNor.PlantProjectConfig.Configs.SymbolsPaletteConfig
     }
 
     /// <summary>
-    /// This builds tool-palette XML by string concatenation. Name values are inserted as they are,
-    /// with no XML escaping.
+    /// This builds tool-palette XML by string concatenation. Name values are XML-escaped before
+    /// they are inserted.
     /// </summary>
     public string AsToolsXml(int indentLevel = 0)
     {
@@ -269,7 +269,7 @@ namespace FenroNor.PlantProjectConfig.Configs.SymbolsPaletteConfig
       xml_string += indent + "  <BasicPropInfo>" + Environment.NewLine;
       if (hasValue)
       {
-        xml_string += indent + $"    <PropValue unspecified=\"FALSE\" valueType=\"1\" value=\"{layer.Name}\" />" + Environment.NewLine;
+        xml_string += indent + $"    <PropValue unspecified=\"FALSE\" valueType=\"1\" value=\"{System.Security.SecurityElement.Escape(layer.Name)}\" />" + Environment.NewLine;
       }
       else
       {
@@ -283,7 +283,7 @@ namespace FenroNor.PlantProjectConfig.Configs.SymbolsPaletteConfig
         // This assumes LineWeight is not null whenever the layer has a value. A null LineWeight
         // throws here.
         xml_string += indent + $"    <LayerTableRecord isNotPlotted=\"{(layer.IsPlottable ? "FALSE" : "TRUE")}\" lineWeight=\"{layer.LineWeight.Key}\">" + Environment.NewLine;
-        xml_string += indent + "      <SymbolTableNameRecord>" + layer.Name + "</SymbolTableNameRecord>" + Environment.NewLine;
+        xml_string += indent + "      <SymbolTableNameRecord>" + System.Security.SecurityElement.Escape(layer.Name) + "</SymbolTableNameRecord>" + Environment.NewLine;
         if (layer.LineType != null && layer.LineType.HasValue)
         {
           // Nested elements always use indent level 3 here, whatever indentLevel the caller
