@@ -90,15 +90,15 @@ namespace FenroNor.PlantProjectConfig.Configs.SymbolsPaletteConfig
         this.LargeImage = PlantToolsResources.SettingsImage;
         this.OriginalImage = PlantToolsResources.SettingsImage;
       }
-      // This throws NullReferenceException when name is null. The check is case-sensitive, whereas
+      // A null name matches neither. The check is case-sensitive, whereas
       // LocalizedName ignores case.
-      if (name.Equals("ByBlock", StringComparison.InvariantCulture))
+      if (string.Equals(name, "ByBlock", StringComparison.InvariantCulture))
       {
         this.SmallImage = PlantToolsResources.ByBlock;
         this.LargeImage = PlantToolsResources.ByBlock;
         this.OriginalImage = PlantToolsResources.ByBlock;
       }
-      else if (name.Equals("ByLayer", StringComparison.InvariantCulture))
+      else if (string.Equals(name, "ByLayer", StringComparison.InvariantCulture))
       {
         this.SmallImage = PlantToolsResources.ByLayer;
         this.LargeImage = PlantToolsResources.ByLayer;
@@ -258,7 +258,7 @@ namespace FenroNor.PlantProjectConfig.Configs.SymbolsPaletteConfig
       xml_string += indent + "<Linetype>" + Environment.NewLine;
       xml_string += indent + "  <BasicPropInfo>" + Environment.NewLine;
       // A missing value writes an empty value attribute, unlike PropertyLayer, which writes "0".
-      xml_string += indent + $"    <PropValue unspecified=\"{(hasValue ? "FALSE" : "TRUE")}\" valueType=\"1\" value=\"{(hasValue ? lineType.Name : string.Empty)}\" />" +
+      xml_string += indent + $"    <PropValue unspecified=\"{(hasValue ? "FALSE" : "TRUE")}\" valueType=\"1\" value=\"{(hasValue ? System.Security.SecurityElement.Escape(lineType.Name) : string.Empty)}\" />" +
         Environment.NewLine;
       xml_string += indent + "  </BasicPropInfo>" + Environment.NewLine;
       if (hasValue && lineType.CreateInfo != null)

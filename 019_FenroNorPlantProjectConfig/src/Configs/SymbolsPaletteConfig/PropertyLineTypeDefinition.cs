@@ -119,10 +119,10 @@ public class PropertyLineTypeDefinition
         {
             string indent = StringUtils.GenerateIndent(indentLevel, 2);
             result  =  string.Empty; // only top level needs the tag name
-            // Name and Description are inserted without XML escaping, so characters such as "<" or
-            // "&" in them would produce malformed output.
+            // Name is XML-escaped; Description is inserted without escaping, so characters such as
+            // "<" or "&" in it would produce malformed output.
             result  += indent + $"<LinetypeTableRecord numberOfPatternElements=\"{lineTypeDefinition.NumberOfPatternElements}\">" 
-                              + Environment.NewLine; result += indent + $"  <SymbolTableNameRecord>{lineTypeDefinition.Name}</SymbolTableNameRecord>" + Environment.NewLine ;
+                              + Environment.NewLine; result += indent + $"  <SymbolTableNameRecord>{System.Security.SecurityElement.Escape(lineTypeDefinition.Name)}</SymbolTableNameRecord>" + Environment.NewLine ;
             result += indent + $"  <Description>{lineTypeDefinition.Description}</Description>"         + Environment.NewLine;
             result += indent + $"  <TotalPatternLength>{lineTypeDefinition.TotalPatternLength}</TotalPatternLength>" + Environment.NewLine;
 
