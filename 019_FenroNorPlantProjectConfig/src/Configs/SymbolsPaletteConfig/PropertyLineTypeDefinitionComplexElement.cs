@@ -115,9 +115,8 @@ public class PropertyLineTypeDefinitionComplexElement
 
             if (lineTypeDefinitionElement.IsShape) result += indent + $"  <ShapeNumber>{lineTypeDefinitionElement.ShapeNumber}</ShapeNumber>" + Environment.NewLine;
 
-            // The text is inserted without escaping; the same caution applies as for Name in the
-            // parent record.
-            if (lineTypeDefinitionElement.IsText) result += indent + $"  <TextString>{lineTypeDefinitionElement.Text}</TextString>" + Environment.NewLine;
+            // The text is escaped so that markup characters in it keep the XML readable.
+            if (lineTypeDefinitionElement.IsText) result += indent + $"  <TextString>{System.Security.SecurityElement.Escape(lineTypeDefinitionElement.Text)}</TextString>" + Environment.NewLine;
 
             result     += indent + "</ComplexLinetypeElement>" + Environment.NewLine;
         }
