@@ -144,9 +144,9 @@ public class PropertyLineTypeDefinitionElement
             Dash               = src.Dash;
             Space              = src.Space;
             Dot                = src.Dot;
-            // The complex part is assigned by reference, not cloned, so the copy and src share
-            // that object and changes to it show in both.
-            ComplexLineTypeElement = src.ComplexLineTypeElement;
+            // The complex part is copied into a separate object, so changes to it in src do not
+            // show in the copy.
+            ComplexLineTypeElement = src.ComplexLineTypeElement?.Clone(makeSaveCopy);
             IsAssigning        =  src.IsAssigning = false;
         }
 
