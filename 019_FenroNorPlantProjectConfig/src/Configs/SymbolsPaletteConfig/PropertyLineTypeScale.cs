@@ -1,4 +1,5 @@
 using System;
+using System.Globalization;
 using System.Xml.Serialization;
 using System.Xml.Linq;
 using FenroNor.PlantToolsCommon;
@@ -54,9 +55,9 @@ namespace FenroNor.PlantProjectConfig.Configs.SymbolsPaletteConfig
             string strReturn = string.Empty;
             strReturn += indent + @"<LinetypeScale>" + Environment.NewLine;
             strReturn += indent + @"  <BasicPropInfo>" + Environment.NewLine;
-            // The double is formatted with the current culture, so a comma decimal separator
-            // appears on such systems.
-            strReturn += indent + $@"    <PropValue unspecified=""{(hasValue ? "FALSE" : "TRUE")}"" valueType=""3"" value=""{(hasValue ? lineTypeScale.Scale : 0.0)}"" />" + Environment.NewLine;
+            // The double is formatted with the invariant culture, so a period decimal separator
+            // is always used.
+            strReturn += indent + $@"    <PropValue unspecified=""{(hasValue ? "FALSE" : "TRUE")}"" valueType=""3"" value=""{(hasValue ? lineTypeScale.Scale : 0.0).ToString(CultureInfo.InvariantCulture)}"" />" + Environment.NewLine;
             strReturn += indent + @"  </BasicPropInfo>" + Environment.NewLine;
             strReturn += indent + @"</LinetypeScale>" + Environment.NewLine;
 
