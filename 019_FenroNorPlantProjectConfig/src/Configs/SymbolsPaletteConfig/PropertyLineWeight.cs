@@ -35,6 +35,8 @@ namespace FenroNor.PlantProjectConfig.Configs.SymbolsPaletteConfig
                 if (_keyName != value)
                 {
                     _keyName = value;
+                    _smallImage = null;
+                    _largeImage = null;
 
                     PropertyLineWeightInit(_keyName);
                 }
