@@ -367,7 +367,7 @@ namespace FenroNor.PlantProjectConfig.Configs.SymbolsPaletteConfig
 			// not used.
 			if (hasValue && !textStyle!.IsShapeFilePointer)
 			{
-				retVal += indentStr + $"    <PropValue unspecified=\"{(hasValue ? "FALSE" : "TRUE")}\" valueType=\"1\" value=\"{textStyle.Name}\" />" + Environment.NewLine;
+				retVal += indentStr + $"    <PropValue unspecified=\"{(hasValue ? "FALSE" : "TRUE")}\" valueType=\"1\" value=\"{System.Security.SecurityElement.Escape(textStyle.Name)}\" />" + Environment.NewLine;
 			}
 			else
 			{
@@ -387,14 +387,14 @@ namespace FenroNor.PlantProjectConfig.Configs.SymbolsPaletteConfig
 					{
 						// Only the file name is written for shape files; the mirror, width and
 						// font fields are left out.
-						retVal += indentStr + $"    <TextstyleTableRecord isShapeFilePointer=\"{(textStyle.IsShapeFilePointer ? "TRUE" : "FALSE")}\" fontOrShapeFile=\"{textStyle.StyleFileName}\" />" + Environment.NewLine;
+						retVal += indentStr + $"    <TextstyleTableRecord isShapeFilePointer=\"{(textStyle.IsShapeFilePointer ? "TRUE" : "FALSE")}\" fontOrShapeFile=\"{System.Security.SecurityElement.Escape(textStyle.StyleFileName)}\" />" + Environment.NewLine;
 					}
 					else
 					{
 						// Numbers are formatted with the current culture, so the decimal separator
 						// follows the machine settings.
-						retVal += indentStr + $"    <TextstyleTableRecord isShapeFilePointer=\"{(textStyle.IsShapeFilePointer ? "TRUE" : "FALSE")}\" fontOrShapeFile=\"{textStyle.StyleFileName}\" isMirroredinX=\"{(textStyle.IsMirroredinX ? "TRUE" : "FALSE")}\" isMirroredinY=\"{(textStyle.IsMirroredinY ? "TRUE" : "FALSE")}\" isVertical=\"{(textStyle.IsVertical ? "TRUE" : "FALSE")}\" widthRatio=\"{textStyle.WidthRatio}\" >" + Environment.NewLine;
-						retVal += indentStr + "      <SymbolTableNameRecord>" + textStyle.Name + "</SymbolTableNameRecord>" + Environment.NewLine;
+						retVal += indentStr + $"    <TextstyleTableRecord isShapeFilePointer=\"{(textStyle.IsShapeFilePointer ? "TRUE" : "FALSE")}\" fontOrShapeFile=\"{System.Security.SecurityElement.Escape(textStyle.StyleFileName)}\" isMirroredinX=\"{(textStyle.IsMirroredinX ? "TRUE" : "FALSE")}\" isMirroredinY=\"{(textStyle.IsMirroredinY ? "TRUE" : "FALSE")}\" isVertical=\"{(textStyle.IsVertical ? "TRUE" : "FALSE")}\" widthRatio=\"{textStyle.WidthRatio}\" >" + Environment.NewLine;
+						retVal += indentStr + "      <SymbolTableNameRecord>" + System.Security.SecurityElement.Escape(textStyle.Name) + "</SymbolTableNameRecord>" + Environment.NewLine;
 						retVal += indentStr + $"      <FixedTextHeight>{textStyle.TextSize}</FixedTextHeight>" + Environment.NewLine;
 						retVal += indentStr + $"      <Obliquing>{textStyle.ObliquingAngle}</Obliquing>" + Environment.NewLine;
 						retVal += indentStr + $"      <PriorTextHeight>{textStyle.PriorSize}</PriorTextHeight>" + Environment.NewLine;
