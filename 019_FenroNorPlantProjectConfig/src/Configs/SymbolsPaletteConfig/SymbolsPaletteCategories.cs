@@ -436,7 +436,7 @@ namespace FenroNor.PlantProjectConfig.Configs.SymbolsPaletteConfig
 
             // An empty or missing file is replaced by the defaults and marked for saving; this
             // makes categories non-null below.
-            if (categories != null && !categories.HasCategories)
+            if (categories != null && !categories.HasCategories && fileName != DefaultCategoriesPath)
             {
                 categories = new SymbolsPaletteCategories(true);
                 needSave = true;
