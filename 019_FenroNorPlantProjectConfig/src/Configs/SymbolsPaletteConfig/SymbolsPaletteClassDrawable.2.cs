@@ -353,6 +353,8 @@ namespace FenroNor.PlantProjectConfig.Configs.SymbolsPaletteConfig {
         public bool IsGraphicalStyle { get; set; } = true;
 
         public SymbolsPaletteSymbolDrawable() {
+            _imagesDictionary = new Dictionary<SymbolImageSizes, System.Drawing.Image>();
+            _customImagesDictionary = new Dictionary<SymbolImageSizes, System.Drawing.Image>();
         }
 
         /// <summary>
