@@ -77,12 +77,12 @@ public class SymbolsPaletteClassDrawable
     public List<SymbolsPaletteSymbolDrawable> SerializableSymbols
     {
         // Only symbols whose own ShouldSerialize returns true are written, so a list of ten with
-        // three unsaveable symbols saves seven. The getter builds a new list on each read, so
-        // adding to the returned list never changes Symbols.
-        get => Symbols?.Where(o => o.ShouldSerialize()).ToList();
+        // three unsaveable symbols saves seven. When every symbol is saveable (or the list is empty,
+        // as during deserialization) the getter returns Symbols itself, so items added to it land in Symbols.
+        get => Symbols != null && Symbols.All(o => o.ShouldSerialize()) ? Symbols : Symbols?.Where(o => o.ShouldSerialize()).ToList();
         set
         {
-            if (value == null)
+            if (value == null || ReferenceEquals(value, Symbols))
                 return;
 
             // The deserializer sets this property after the constructor has created Symbols, so
