@@ -228,8 +228,9 @@ namespace FenroNor.PlantProjectConfig.Configs.SymbolsPaletteConfig
                         var response = await client.GetAsync(faviconUrl.Uri);
                         response.EnsureSuccessStatusCode();
                         using (var stream = await response.Content.ReadAsStreamAsync())
+                        using (var image = Image.FromStream(stream))
                         {
-                            _favIcon = Image.FromStream(stream);
+                            _favIcon = new Bitmap(image);
                         }
                     }
                 }
