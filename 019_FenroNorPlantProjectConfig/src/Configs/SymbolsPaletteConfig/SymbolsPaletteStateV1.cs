@@ -64,8 +64,8 @@ namespace FenroNor.PlantProjectConfig.Configs.SymbolsPaletteConfig
       	ShowHiddenSymbols = false ;
       	HiddenSymbols = new List<string>() ;
       
-      	// Every construction, including the ones made by Clone and Load, replaces the shared
-      	// Instance.
+      	// Every construction, including the ones made by Load, replaces the shared Instance;
+      	// Clone restores the previous one.
       	_instance = this ;
       }
       
@@ -135,7 +135,9 @@ namespace FenroNor.PlantProjectConfig.Configs.SymbolsPaletteConfig
 
 		public SymbolsPaletteStateV1 Clone( bool makeSaveCopy = false )
 		{
+			SymbolsPaletteStateV1 current = _instance ;
 			SymbolsPaletteStateV1 instance = new SymbolsPaletteStateV1() ;
+			_instance = current ;
 
 			instance.AssignFrom( this, makeSaveCopy ) ;
 			// The clone is stamped with the current version, overriding the version copied from
