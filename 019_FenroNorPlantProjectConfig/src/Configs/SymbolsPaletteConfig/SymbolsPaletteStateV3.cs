@@ -91,19 +91,19 @@ namespace FenroNor.PlantProjectConfig.Configs.SymbolsPaletteConfig
         private static Boolean _isValidFileName = false;
 
         /// <summary>
-        /// Going through the setters of ShowHidden*, the constructor writes false to the registry
-        /// for all three flags. So creating any instance, including the one made for
-        /// deserialization, resets those registry values.
+        /// The constructor sets the ShowHidden* fields to false without writing the registry, so
+        /// creating any instance, including the one made for deserialization, keeps the stored
+        /// registry values, which the getters still read.
         /// </summary>
         public SymbolsPaletteStateV3() : base(_settingsId, CalcFileName, _settingsVersion)
         {
-            ShowHiddenSymbols = false;
+            _showHiddenSymbols = false;
             HiddenSymbols = new List<string>();
 
-            ShowHiddenClasses = false;
+            _showHiddenClasses = false;
             HiddenClasses = new List<string>();
 
-            ShowHiddenCategories = false;
+            _showHiddenCategories = false;
             HiddenCategories = new List<string>();
         }
         /// <summary>
@@ -588,7 +588,7 @@ namespace FenroNor.PlantProjectConfig.Configs.SymbolsPaletteConfig
             {
                 HiddenSymbols = null;
             }
-            SettingsVersion = src.SettingsVersion;
+            SettingsVersion = _settingsVersion;
              // no save copy
         }
 
