@@ -210,7 +210,14 @@ namespace FenroNor.PlantProjectConfig.Configs.SymbolsPaletteConfig
             }
             else if (allowedImages.Contains(ext))
             {
-                image = (Bitmap)Image.FromFile(filePath, true);
+                try
+                {
+                    image = (Bitmap)Image.FromFile(filePath, true);
+                }
+                catch (Exception ex)
+                {
+                    Log.Debug("\n<" + filePath + ">, " + ex.Message, ex);
+                }
             }
 
             // Only a loaded image is squared; a null from an unsupported type or a failed DWG read
