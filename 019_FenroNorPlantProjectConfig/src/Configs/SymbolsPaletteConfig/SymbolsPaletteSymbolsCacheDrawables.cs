@@ -60,10 +60,13 @@ namespace FenroNor.PlantProjectConfig.Configs.SymbolsPaletteConfig
         [XmlArrayItem("DrawablesItem")]
         public List<SymbolsPaletteSymbolsCacheDrawablesItem> SerializableCollection
         {
-            // Returns a filtered copy, so adding to the returned list does not change Collection.
-            get => Collection?
-                     .Where(o => o.ShouldSerialize())
-                     .ToList();
+            // Returns Collection itself when nothing is filtered out (as when loading, so read items
+            // land in Collection); otherwise a filtered copy, and adding to that does not change Collection.
+            get => (Collection?.All(o => o.ShouldSerialize()) ?? false)
+                     ? Collection
+                     : Collection?
+                         .Where(o => o.ShouldSerialize())
+                         .ToList();
             // The serializer may call this with the items it read; they are appended to whatever
             // Collection already holds rather than replacing it.
             set
