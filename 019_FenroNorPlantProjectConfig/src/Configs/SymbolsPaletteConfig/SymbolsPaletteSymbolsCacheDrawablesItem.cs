@@ -102,8 +102,8 @@ namespace FenroNor.PlantProjectConfig.Configs.SymbolsPaletteConfig
             bool result = false;
 
             result |= string.IsNullOrWhiteSpace(this.SymbolKey);
-            // Throws when ClassDrawable is null.
-            result |= this.ClassDrawable.HasErrors;
+            // A missing drawable counts as an error.
+            result |= this.ClassDrawable?.HasErrors ?? true;
 
             return result;
         }
@@ -139,8 +139,8 @@ namespace FenroNor.PlantProjectConfig.Configs.SymbolsPaletteConfig
             if (makeSaveCopy)
             {
                 src.ClassDrawable?.MakeSaveCopy();
-                // Throws when src has no drawable, though the line above allows for null.
-                ClassDrawable = src.ClassDrawable.SaveCopy;
+                // Stays null when src has no drawable.
+                ClassDrawable = src.ClassDrawable?.SaveCopy;
             }
             else
             {
