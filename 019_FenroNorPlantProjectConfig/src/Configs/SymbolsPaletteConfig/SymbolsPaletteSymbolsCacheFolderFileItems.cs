@@ -163,9 +163,9 @@ public void AssignFrom(SymbolsPaletteSymbolsCacheFolderFileItems src, bool makeS
             if (makeSaveCopy)
             {
                 customFolderItem?.MakeSaveCopy();
-                // A null CustomFolderItem passes the null-conditional above but throws here when
-                // SaveCopy is read.
-                this[symbolKey] = customFolderItem.SaveCopy;
+                // A null CustomFolderItem yields null here, so the entry is dropped from the copy
+                // as in the else branch.
+                this[symbolKey] = customFolderItem?.SaveCopy;
             }
             else
             {
