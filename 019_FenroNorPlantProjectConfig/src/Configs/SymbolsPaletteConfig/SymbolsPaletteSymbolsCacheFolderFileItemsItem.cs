@@ -63,8 +63,7 @@ public SymbolsPaletteSymbolsCacheFolderFileItemsItem(string symbolKey, SymbolsPa
         public string SymbolKey { get; set; }
 
         /// <summary>
-        /// Not serialized, so after loading from XML this is null until set again; HasErrors and
-        /// save-copy code then throw.
+        /// Not serialized, so after loading from XML this is null until set again.
         /// </summary>
         [XmlIgnore]
         public SymbolsPaletteCustomFolderItemObject CustomFolderItem { get; set; }
@@ -112,8 +111,8 @@ public bool HasErrors()
 
   returnValue |= string.IsNullOrWhiteSpace(SymbolKey);
 
-  // Throws when CustomFolderItem is null.
-  returnValue |= CustomFolderItem.HasErrors;
+  // A null CustomFolderItem adds no error of its own.
+  returnValue |= CustomFolderItem?.HasErrors ?? false;
 
   return returnValue;
 }
@@ -150,7 +149,7 @@ public void AssignFrom(SymbolsPaletteSymbolsCacheFolderFileItemsItem src, bool m
   {
         src.CustomFolderItem?.MakeSaveCopy();
         // Shares the source folder item's SaveCopy instance rather than cloning it.
-        CustomFolderItem = src.CustomFolderItem.SaveCopy;
+        CustomFolderItem = src.CustomFolderItem?.SaveCopy;
   }
   else
     {
