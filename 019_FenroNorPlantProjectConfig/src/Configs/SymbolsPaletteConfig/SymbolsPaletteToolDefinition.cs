@@ -83,7 +83,7 @@ namespace FenroNor.PlantProjectConfig.Configs.SymbolsPaletteConfig
         /// <summary>
         /// Index of image in palette
         /// </summary>
-        [XmlAttribute("id")]
+        [XmlAttribute("stateImageIndex")]
         public Int32                        StateImageIndex
         {
             get;
