@@ -794,8 +794,8 @@ namespace FenroNor.PlantProjectConfig.Configs.VersionsRevisionsConfig
                 {
                     if (FileExists(fileName))
                     {
-                        // A read error is only logged, leaving doCreateDefault false, so a corrupt
-                        // file gives null rather than defaults.
+                        // A read error is logged and, like a missing or empty file, leads to
+                        // defaults.
                         versionsRevisionSettings = FromXmlFile<VersionsRevisionsSettings>(fileName, false);
                         doCreateDefault = versionsRevisionSettings.Configurations == null || versionsRevisionSettings.Configurations.Count == 0;
                     }
@@ -807,6 +807,7 @@ namespace FenroNor.PlantProjectConfig.Configs.VersionsRevisionsConfig
                 catch (Exception ex)
                 {
                     Log.Error(ex.Message, ex);
+                    doCreateDefault = true;
                 }
 
                 if (doCreateDefault && (!ignoreDefault))
