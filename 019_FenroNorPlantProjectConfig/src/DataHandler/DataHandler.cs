@@ -105,8 +105,9 @@ namespace FenroNor.PlantProjectConfig.DataHandler
         private readonly Dictionary<string, DataTable> _fullTableCache = new Dictionary<string, DataTable>();
 
         /// <summary>
-        /// Per table name: normalized parent GUID string mapped to the rows of _fullTableCache that
-        /// carry it. It is filled together with _fullTableCache and is only valid alongside it.
+        /// Per table name and parent column: normalized parent GUID string mapped to the rows of
+        /// _fullTableCache that carry it. It is filled together with _fullTableCache and is only
+        /// valid alongside it.
         /// </summary>
         private readonly Dictionary<string, Dictionary<string, List<DataRow>>> _parentIndexCache =
             new Dictionary<string, Dictionary<string, List<DataRow>>>();
@@ -222,15 +223,16 @@ namespace FenroNor.PlantProjectConfig.DataHandler
                 return GetValues(tableName, where: where);
             }
 
-            // Load (and index) the full table once per table name.
-            if (!_fullTableCache.TryGetValue(tableName, out DataTable fullTable))
+            // Load (and index) the full table once per table name and parent column.
+            string indexKey = tableName + "|" + parentColumn;
+            if (!_fullTableCache.TryGetValue(indexKey, out DataTable fullTable))
             {
                 // Reads the whole table once. A null result becomes an empty table, so later
                 // lookups return empty rather than failing.
                 fullTable = GetValuesDirectFromDb(tableName, null, null, false) ?? new DataTable(tableName);
-                // Cached per table name only. The first parentColumn passed for a table decides
-                // the index, and later calls with another column still use that index.
-                _fullTableCache[tableName] = fullTable;
+                // Cached per table name and parent column, so each parent column gets its own
+                // index.
+                _fullTableCache[indexKey] = fullTable;
 
                 var index = new Dictionary<string, List<DataRow>>();
                 if (fullTable.Columns.Contains(parentColumn))
@@ -255,7 +257,7 @@ namespace FenroNor.PlantProjectConfig.DataHandler
                     }
                 }
 
-                _parentIndexCache[tableName] = index;
+                _parentIndexCache[indexKey] = index;
             }
 
             // Clone copies the schema without rows. ImportRow then copies only the matching rows,
@@ -263,7 +265,7 @@ namespace FenroNor.PlantProjectConfig.DataHandler
             var result = fullTable.Clone();
             result.TableName = tableName;
 
-            if (_parentIndexCache.TryGetValue(tableName, out Dictionary<string, List<DataRow>> tableIndex) &&
+            if (_parentIndexCache.TryGetValue(indexKey, out Dictionary<string, List<DataRow>> tableIndex) &&
                 tableIndex.TryGetValue(parentValue, out List<DataRow> matchingRows))
             {
                 foreach (DataRow row in matchingRows)
@@ -389,8 +391,8 @@ namespace FenroNor.PlantProjectConfig.DataHandler
             }
             else
             {
-                // Any other type is quoted through ToString(), using the current culture.
-                string str = val != DBNull.Value && val != null ? val.ToString() : null;
+                // Any other type is quoted as text, using invariant culture.
+                string str = val != DBNull.Value && val != null ? Convert.ToString(val, CultureInfo.InvariantCulture) : null;
                 if (string.IsNullOrEmpty(str))
                 {
                     return "NULL";
