@@ -575,7 +575,7 @@ namespace FenroNor.PlantProjectConfig.DataHandler
                 this._ignoreError = true;
                 List<string> colNames = this.GetTableColumnNames(viewName);
 
-                if (colNames.Count != checkColumns.Count)
+                if ((colNames == null) || (colNames.Count != checkColumns.Count))
                 {
                     changeView = true;
                 }
