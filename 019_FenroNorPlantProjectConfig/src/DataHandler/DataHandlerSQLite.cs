@@ -58,6 +58,10 @@ namespace FenroNor.PlantProjectConfig.DataHandler
                     
                     return true;
                 }
+                catch (SQLiteException)
+                {
+                    return false;
+                }
                 catch (InvalidOperationException)
                 {
                     return false;
@@ -486,6 +490,10 @@ namespace FenroNor.PlantProjectConfig.DataHandler
                             query += $"CREATE VIEW {DecorateNameForSqlQuery(viewName)} AS {viewBody};";
 
                             ExecuteSqlCmd(query, $"{nameof(DataHandlerSQLite)}.{nameof(UpdateView)}.UpdateView");
+
+                            _columnNames = null;
+                            _columnNamesSorted = null;
+                            _columnDataTable = null;
                         }
                     }
                 }
@@ -716,6 +724,7 @@ namespace FenroNor.PlantProjectConfig.DataHandler
                 //0. Initializations
                 // db connection is handled in 3 states: before, inside and after the try block
                 SQLiteTransaction trans = null;
+                SQLiteConnection conn = null;
 
                 // no tables (no pending queries)? nothing to be done here
                 if(QueryTables == null || QueryTables.Count == 0)
@@ -728,7 +737,7 @@ namespace FenroNor.PlantProjectConfig.DataHandler
                     MakeSaveCopy();
 
                     // db connection is handled in 3 states: before, inside (right next) and after the try block
-                    SQLiteConnection conn = new SQLiteConnection(GetConnectionString());
+                    conn = new SQLiteConnection(GetConnectionString());
                     conn.Open();
 
                     trans = conn.BeginTransaction();
@@ -746,7 +755,7 @@ namespace FenroNor.PlantProjectConfig.DataHandler
 
                             if (!string.IsNullOrEmpty(query))
                             {
-                                SQLiteCommand cmd = new SQLiteCommand(query, conn, trans);
+                                using SQLiteCommand cmd = new SQLiteCommand(query, conn, trans);
                                 cmd.ExecuteNonQuery();
                             }
                         }
@@ -765,6 +774,10 @@ namespace FenroNor.PlantProjectConfig.DataHandler
                         trans.Rollback();
 
                     return false;
+                }
+                finally
+                {
+                    conn?.Dispose();
                 }
             }
 
