@@ -29,7 +29,7 @@ namespace FenroNor.PlantProjectConfig.Serialization
                     return;
 
                 var direct = Path.GetDirectoryName(path);
-                if (!Directory.Exists(direct))
+                if (!string.IsNullOrEmpty(direct) && !Directory.Exists(direct))
                     Directory.CreateDirectory(direct);
 
                 stream = new FileStream(path, FileMode.Create);
