@@ -155,6 +155,7 @@ namespace FenroNor.PlantProjectConfig
                 CloseClashSettings();
                 ClosePETSettings();
                 SaveAndClearLinkConfigurationCollection();
+                SaveAndClearReportConfigurationCollection();
                 ClosePLSharedSettings();
                 ClosePLSettings();
                 ClosePRSettings();
