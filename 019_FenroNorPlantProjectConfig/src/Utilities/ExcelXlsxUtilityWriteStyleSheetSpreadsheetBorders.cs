@@ -202,7 +202,7 @@ public class ExcelXlsxUtilityWriteStyleSheetSpreadsheetBorders
             // border; explicit arguments always win.
             if (initialLeftBorder is not null)
             {
-                if (!leftBorderStyle.HasValue)
+                if (!leftBorderStyle.HasValue && initialLeftBorder.Style is not null)
                     leftBorderStyle = (Spreadsheet.BorderStyleValues)initialLeftBorder.Style!;
                 if (leftBorderColor is null && string.IsNullOrWhiteSpace(leftBorderColorRgbHex) && initialLeftBorder.Color is not null)
                 {
@@ -211,7 +211,7 @@ public class ExcelXlsxUtilityWriteStyleSheetSpreadsheetBorders
                     // fresh auto color.
                     if (leftBorderColor.Auto is not null && leftBorderColor.Auto!.Value)
                         leftBorderColor = null;
-                    if (leftBorderColor is not null && leftBorderColorRgbHex is not null)
+                    if (leftBorderColor is not null && leftBorderColor.Rgb is not null)
                     {
                         leftBorderColorRgbHex = leftBorderColor.Rgb!.Value;
                         leftBorderColor = null;
@@ -221,14 +221,14 @@ public class ExcelXlsxUtilityWriteStyleSheetSpreadsheetBorders
             var initialRightBorder = initialBorder.RightBorder;
             if (initialRightBorder is not null)
             {
-                if (!rightBorderStyle.HasValue)
+                if (!rightBorderStyle.HasValue && initialRightBorder.Style is not null)
                     rightBorderStyle = (Spreadsheet.BorderStyleValues)initialRightBorder.Style!;
                 if (rightBorderColor is null && string.IsNullOrWhiteSpace(rightBorderColorRgbHex) && initialRightBorder.Color is not null)
                 {
                     rightBorderColor = initialRightBorder.Color;
                     if (rightBorderColor.Auto is not null && rightBorderColor.Auto!.Value)
                         rightBorderColor = null;
-                    if (rightBorderColor is not null && rightBorderColorRgbHex is not null)
+                    if (rightBorderColor is not null && rightBorderColor.Rgb is not null)
                     {
                         rightBorderColorRgbHex = rightBorderColor.Rgb!.Value;
                         rightBorderColor = null;
@@ -238,14 +238,14 @@ public class ExcelXlsxUtilityWriteStyleSheetSpreadsheetBorders
             var initialTopBorder = initialBorder.TopBorder;
             if (initialTopBorder is not null)
             {
-                if (!topBorderStyle.HasValue)
+                if (!topBorderStyle.HasValue && initialTopBorder.Style is not null)
                     topBorderStyle = (Spreadsheet.BorderStyleValues)initialTopBorder.Style!;
                 if (topBorderColor is null && string.IsNullOrWhiteSpace(topBorderColorRgbHex) && initialTopBorder.Color is not null)
                 {
                     topBorderColor = initialTopBorder.Color;
                     if (topBorderColor.Auto is not null && topBorderColor.Auto!.Value)
                         topBorderColor = null;
-                    if (topBorderColor is not null && topBorderColorRgbHex is not null)
+                    if (topBorderColor is not null && topBorderColor.Rgb is not null)
                     {
                         topBorderColorRgbHex = topBorderColor.Rgb!.Value;
                         topBorderColor = null;
@@ -255,14 +255,14 @@ public class ExcelXlsxUtilityWriteStyleSheetSpreadsheetBorders
             var initialBottomBorder = initialBorder.BottomBorder;
             if (initialBottomBorder is not null)
             {
-                if (!bottomBorderStyle.HasValue)
+                if (!bottomBorderStyle.HasValue && initialBottomBorder.Style is not null)
                     bottomBorderStyle = (Spreadsheet.BorderStyleValues)initialBottomBorder.Style!;
                 if (bottomBorderColor is null && string.IsNullOrWhiteSpace(bottomBorderColorRgbHex) && initialBottomBorder.Color is not null)
                 {
                     bottomBorderColor = initialBottomBorder.Color;
                     if (bottomBorderColor.Auto is not null && bottomBorderColor.Auto!.Value)
                         bottomBorderColor = null;
-                    if (bottomBorderColor is not null && bottomBorderColorRgbHex is not null)
+                    if (bottomBorderColor is not null && bottomBorderColor.Rgb is not null)
                     {
                         bottomBorderColorRgbHex = bottomBorderColor.Rgb!.Value;
                         bottomBorderColor = null;
@@ -282,10 +282,10 @@ public class ExcelXlsxUtilityWriteStyleSheetSpreadsheetBorders
         // Hex strings are already trimmed, which makes "#FF0000" and "FF0000" give the same key.
         // Inherited values from borderId are already merged in, so a derived border that ends up
         // equal to an existing one reuses that entry.
-        var key = $"{leftBorderStyle ?? null}|{leftBorderColor ?? null}|{leftBorderColorRgbHex ?? null}|" +
-                  $"{rightBorderStyle ?? null}|{rightBorderColor ?? null}|{rightBorderColorRgbHex ?? null}|" +
-                  $"{topBorderStyle ?? null}|{topBorderColor ?? null}|{topBorderColorRgbHex ?? null}|" +
-                  $"{bottomBorderStyle ?? null}|{bottomBorderColor ?? null}|{bottomBorderColorRgbHex ?? null}";
+        var key = $"{leftBorderStyle ?? null}|{leftBorderColor?.OuterXml ?? null}|{leftBorderColorRgbHex ?? null}|" +
+                  $"{rightBorderStyle ?? null}|{rightBorderColor?.OuterXml ?? null}|{rightBorderColorRgbHex ?? null}|" +
+                  $"{topBorderStyle ?? null}|{topBorderColor?.OuterXml ?? null}|{topBorderColorRgbHex ?? null}|" +
+                  $"{bottomBorderStyle ?? null}|{bottomBorderColor?.OuterXml ?? null}|{bottomBorderColorRgbHex ?? null}";
 
         // A matching key returns the stored Border instance itself, not a copy. Changing it
         // through the out parameter affects every style that uses this id.
@@ -330,7 +330,7 @@ public class ExcelXlsxUtilityWriteStyleSheetSpreadsheetBorders
                         Auto = true
                     };
                 }
-                leftBorder.Color = leftBorderColor;
+                leftBorder.Color = (Spreadsheet.Color)leftBorderColor!.CloneNode(true);
             }
 
             var rightBorder = new Spreadsheet.RightBorder();
@@ -359,7 +359,7 @@ public class ExcelXlsxUtilityWriteStyleSheetSpreadsheetBorders
                         Auto = true
                     };
                 }
-                rightBorder.Color = rightBorderColor;
+                rightBorder.Color = (Spreadsheet.Color)rightBorderColor!.CloneNode(true);
             }
 
             var topBorder = new Spreadsheet.TopBorder();
@@ -388,7 +388,7 @@ public class ExcelXlsxUtilityWriteStyleSheetSpreadsheetBorders
                         Auto = true
                     };
                 }
-                topBorder.Color = topBorderColor;
+                topBorder.Color = (Spreadsheet.Color)topBorderColor!.CloneNode(true);
             }
 
             var bottomBorder = new Spreadsheet.BottomBorder();
@@ -417,7 +417,7 @@ public class ExcelXlsxUtilityWriteStyleSheetSpreadsheetBorders
                         Auto = true
                     };
                 }
-                bottomBorder.Color = bottomBorderColor;
+                bottomBorder.Color = (Spreadsheet.Color)bottomBorderColor!.CloneNode(true);
             }
 
             SpreadsheetBorders.Append(border);
