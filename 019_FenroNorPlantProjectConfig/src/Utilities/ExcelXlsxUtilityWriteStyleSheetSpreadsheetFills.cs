@@ -243,7 +243,7 @@ namespace FenroNor.PlantProjectConfig.Utilities
 
                     if (foregroundColor == null && string.IsNullOrWhiteSpace(foregroundColorRgbHex) && existingPatternFill.ForegroundColor != null)
                     {
-                        foregroundColor = existingPatternFill.ForegroundColor;
+                        foregroundColor = (ForegroundColor)existingPatternFill.ForegroundColor.CloneNode(true);
                         if (foregroundColor != null)
                         {
                             var rgb = foregroundColor.Rgb;
@@ -260,7 +260,7 @@ namespace FenroNor.PlantProjectConfig.Utilities
                     }
                     if (backgroundColor == null && string.IsNullOrWhiteSpace(backgroundColorRgbHex) && existingPatternFill.BackgroundColor != null)
                     {
-                        backgroundColor = existingPatternFill.BackgroundColor;
+                        backgroundColor = (BackgroundColor)existingPatternFill.BackgroundColor.CloneNode(true);
                         if (backgroundColor != null)
                         {
                             var rgb = backgroundColor.Rgb;
@@ -279,7 +279,7 @@ namespace FenroNor.PlantProjectConfig.Utilities
             backgroundColorRgbHex = backgroundColorRgbHex?.TrimStart('#').Trim();
 
             // Check for an already used Fill using a key comprised of the Fill's attributes.
-            var fillKey = $"{foregroundColor}|{foregroundColorRgbHex}|{backgroundColor}|{backgroundColorRgbHex}|{patternType}";
+            var fillKey = $"{foregroundColor?.OuterXml}|{foregroundColorRgbHex}|{backgroundColor?.OuterXml}|{backgroundColorRgbHex}|{patternType}";
             if (_fillIds.ContainsKey(fillKey)) /// If Yes, set fill to that fill and stop here, because fill will get added again if handled below.
             {
                 uint existingFillId = _fillIds[fillKey];
