@@ -477,7 +477,7 @@ namespace FenroNor.PlantProjectConfig.Utilities
             colorRgbHex = colorRgbHex?.TrimStart('#').Trim();
 
             // Check for an already used Font using a key comprised of the Font's attributes.
-            var fontKey = $"{fontName}|{fontSize}|{color}|{colorRgbHex}|{isBold}|{isItalic}";
+            var fontKey = $"{fontName}|{fontSize}|{color?.OuterXml}|{colorRgbHex}|{isBold}|{isItalic}";
             if (_fontIds.ContainsKey(fontKey)) /// If Yes, set font to that font and stop here, because font will get added again if handled below.
             {
                 uint existingFontId = _fontIds[fontKey];
@@ -509,7 +509,7 @@ namespace FenroNor.PlantProjectConfig.Utilities
                     {
                         color = new Color() { Rgb = new HexBinaryValue() { Value = colorRgbHex } };
                     }
-                    newFont.Color = color;
+                    newFont.Color = (Color)color!.CloneNode(true);
                 }
 
                 if (isBold != null)
