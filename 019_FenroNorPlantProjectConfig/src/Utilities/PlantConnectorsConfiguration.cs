@@ -3,6 +3,7 @@ using Autodesk.ProcessPower.P3dProjectParts;
 using Autodesk.ProcessPower.PlantInstance;
 using Autodesk.ProcessPower.ProjectManager;
 using log4net;
+using System.IO;
 using System.Xml.Serialization;
 using FenroNor.PlantToolLogger;
 
@@ -29,12 +30,25 @@ namespace FenroNor.PlantProjectConfig.Utilities
 			{
 				P3dConnectorsConfiguration config = connectionManager.Config;
 				P3dJointsConfiguration jointsConfiguration = config.JointsConfiguration;
-				// Holds the project's own joint collection object, so edits through Joints may
+				// Holds a copy of the project's joint collection, so edits through Joints do not
 				// reach the live configuration.
-				_joints = config.Joints;
+				_joints = CopyJoints(config.Joints);
 				_connectPipeToBendWithWeld = jointsConfiguration.ConnectPipeToBendWithWeld;
 				_description = jointsConfiguration.Description;
 				_name = jointsConfiguration.Name;
+			}
+		}
+
+		private static P3dJointCollection CopyJoints(P3dJointCollection joints)
+		{
+			if (joints == null)
+				return null;
+			XmlSerializer serializer = new XmlSerializer(typeof(P3dJointCollection));
+			using (MemoryStream stream = new MemoryStream())
+			{
+				serializer.Serialize(stream, joints);
+				stream.Position = 0;
+				return (P3dJointCollection)serializer.Deserialize(stream);
 			}
 		}
 
