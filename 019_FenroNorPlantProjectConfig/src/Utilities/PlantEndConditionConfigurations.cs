@@ -55,9 +55,10 @@ namespace FenroNor.PlantProjectConfig.Utilities
 		private static void OnEndCodesConfigXmlChanged(object source, FileSystemEventArgs e)
 		{
 			_endConditions = null;
-			// Clearing the name forces the path getter to run again; the per-type lists are not
-			// cleared here and can keep old entries until a load or save.
+			// Clearing the name forces the path getter to run again; the per-type lists are
+			// cleared as well so they are rebuilt from the reloaded file.
 			_endConditionsConfigFileName = null;
+			CleanEndConditionCache();
 		}
 
 		private static EndConditionsConfiguration _endConditionsConfiguration;
@@ -120,9 +121,9 @@ namespace FenroNor.PlantProjectConfig.Utilities
 			{
 				if (_endConditions == null)
 				{
-					// Throws if the load returns no configuration, for example when the file does
-					// not exist yet.
-					_endConditions = LoadEndConditions().EndConditions;
+					// An empty list is used if the load returns no configuration, for example when
+					// the file does not exist yet.
+					_endConditions = LoadEndConditions()?.EndConditions ?? new List<EndCondition>();
 					// Derived lists are cleared after the main list is replaced, so they are
 					// rebuilt from the new list.
 					CleanEndConditionCache();
