@@ -206,8 +206,8 @@ namespace FenroNor.PlantProjectConfig.Utilities
         {
             get
             {
-                // The loop fills both lists at once. A list stays null when the configuration has
-                // no joint of that kind, and then null is returned.
+                // The loop fills both lists at once. Both lists are created before the loop, so a
+                // kind with no joints gives an empty list.
                 if (_joints == null || _compoundJoints == null)
                 {
                     // This read of the path also sets _pipingProject, which is used on the next
@@ -217,6 +217,8 @@ namespace FenroNor.PlantProjectConfig.Utilities
                         ConnectionManager connectionManager = _pipingProject.ConnectionManager as ConnectionManager;
                         if (connectionManager != null)
                         {
+                            _joints = new List<P3dJoint>();
+                            _compoundJoints = new List<P3dJoint>();
                             foreach (P3dJoint item in connectionManager.Config.Joints)
                             {
                                 string description = item.Description;
@@ -355,6 +357,7 @@ namespace FenroNor.PlantProjectConfig.Utilities
                 // joint only once.
                 if (_flangedJoints == null && !string.IsNullOrEmpty(JointsConfigFilePath))
                 {
+                    _flangedJoints = new List<P3dJoint>();
                     List<EndCondition> endConditions = PlantEndConditionConfigurations.FlangeEndConditions;
                     foreach (EndCondition first in endConditions)
                     {
@@ -362,7 +365,7 @@ namespace FenroNor.PlantProjectConfig.Utilities
                         {
                             // The connection manager is fetched again for each pair. A
                             // non-ConnectionManager instance skips the lookup and leaves the list
-                            // null.
+                            // empty.
                             ConnectionManager connectionManager = _pipingProject.ConnectionManager as ConnectionManager;
                             if (connectionManager != null)
                             {
@@ -394,7 +397,7 @@ namespace FenroNor.PlantProjectConfig.Utilities
                         }
                     }
                 }
-                // Null when no pair matched, and not an empty list.
+                // Empty when no pair matched.
                 return _flangedJoints;
             }
         }
@@ -438,6 +441,7 @@ namespace FenroNor.PlantProjectConfig.Utilities
             {
                 if (_flangedAndWaferJoints == null && !string.IsNullOrEmpty(JointsConfigFilePath))
                 {
+                    _flangedAndWaferJoints = new List<P3dJoint>();
                     // Flange and wafer conditions are merged into one list, so the pairs cover
                     // flange–flange, flange–wafer and wafer–wafer. With 2 flange and 2 wafer
                     // conditions that is 4 × 4 = 16 lookups.
@@ -533,6 +537,7 @@ namespace FenroNor.PlantProjectConfig.Utilities
                 // that list.
                 if (_lappedJoints == null && !string.IsNullOrEmpty(JointsConfigFilePath))
                 {
+                    _lappedJoints = new List<P3dJoint>();
                     List<EndCondition> lappedEndConditions =
                         PlantEndConditionConfigurations.LappedEndConditions.ToList();
                     foreach (EndCondition first in lappedEndConditions)
@@ -645,6 +650,7 @@ namespace FenroNor.PlantProjectConfig.Utilities
             {
                 if (_flangedWaferOrLappedJoints == null && !string.IsNullOrEmpty(JointsConfigFilePath))
                 {
+                    _flangedWaferOrLappedJoints = new List<P3dJoint>();
                     // Flange, wafer and lapped conditions are merged into one list. Lapped entries
                     // are then widened to every end condition in the same way as in LappedJoints.
                     List<EndCondition> endConditions = PlantEndConditionConfigurations.FlangeEndConditions.Concat(
@@ -756,6 +762,7 @@ namespace FenroNor.PlantProjectConfig.Utilities
             {
                 if (_lugAndWaferJoints == null && !string.IsNullOrEmpty(JointsConfigFilePath))
                 {
+                    _lugAndWaferJoints = new List<P3dJoint>();
                     // Lug and wafer conditions are merged into one list, so the pairs cover
                     // lug–lug, lug–wafer and wafer–wafer.
                     List<EndCondition> endConditions = PlantEndConditionConfigurations.LugEndConditions.Concat(
@@ -850,6 +857,7 @@ namespace FenroNor.PlantProjectConfig.Utilities
             {
                 if (_flangedWaferJoints == null && !string.IsNullOrEmpty(JointsConfigFilePath))
                 {
+                    _flangedWaferJoints = new List<P3dJoint>();
                     // This filters the merged flange/wafer list and does not query the
                     // configuration again. A joint is kept only when one side has a flange
                     // condition and the other side has a wafer condition, in either order.
@@ -911,6 +919,7 @@ namespace FenroNor.PlantProjectConfig.Utilities
             {
                 if (_waferWaferJoints == null && !string.IsNullOrEmpty(JointsConfigFilePath))
                 {
+                    _waferWaferJoints = new List<P3dJoint>();
                     // Only wafer conditions are paired here, so a joint with a flange on either
                     // end is never added.
                     List<EndCondition> endConditions = PlantEndConditionConfigurations.WaferEndConditions;
@@ -985,6 +994,7 @@ namespace FenroNor.PlantProjectConfig.Utilities
             {
                 if (_flangedFlangedJoints == null && !string.IsNullOrEmpty(JointsConfigFilePath))
                 {
+                    _flangedFlangedJoints = new List<P3dJoint>();
                     // Only flange conditions are paired here, so this matches the search in
                     // FlangedJoints.
                     List<EndCondition> endConditions = PlantEndConditionConfigurations.FlangeEndConditions;
@@ -1062,6 +1072,7 @@ namespace FenroNor.PlantProjectConfig.Utilities
             {
                 if (_lugJoints == null && !string.IsNullOrEmpty(JointsConfigFilePath))
                 {
+                    _lugJoints = new List<P3dJoint>();
                     // Only joints that are already in FlangedJoints are checked, so a lug joint
                     // that the flange pair search does not find never appears here.
                     foreach (P3dJoint joint in FlangedJoints)
