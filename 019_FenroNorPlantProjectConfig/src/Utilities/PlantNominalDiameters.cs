@@ -1,6 +1,7 @@
 using System;
 using System.Collections.Generic;
 using System.Data;
+using System.Globalization;
 using System.IO;
 using System.Linq;
 using FenroNor.AcPlant;
@@ -109,6 +110,7 @@ namespace FenroNor.PlantProjectConfig.Utilities
                                 // If a required column is missing, its index is -1 and the first
                                 // data row throws. The outer catch then reports the file as not
                                 // found.
+                                _baseNominalDefinitions = new List<NominalDiameterClass>();
                                 while (!p.EndOfData)
                                 {
                                     // Creating the list here also means a missing file leaves the
@@ -119,7 +121,7 @@ namespace FenroNor.PlantProjectConfig.Utilities
                                         _baseNominalDefinitions = new List<NominalDiameterClass>();
                                     }
                                     string[] fields = p.ReadFields();
-                                    double value = Convert.ToDouble(fields[valueIndex]);
+                                    double value = Convert.ToDouble(fields[valueIndex], CultureInfo.InvariantCulture);
                                     string unit = fields[unitIndex];
                                     string display = fields[displayIndex];
                                     double aValue = -1;
@@ -129,7 +131,7 @@ namespace FenroNor.PlantProjectConfig.Utilities
                                     // invalid, aValue stays -1 and no reverse entry is added.
                                     try
                                     {
-                                        aValue = Convert.ToDouble(fields[alternativeValueIndex]);
+                                        aValue = Convert.ToDouble(fields[alternativeValueIndex], CultureInfo.InvariantCulture);
                                         aUnit = fields[alternativeValueUnit];
                                         aDisplay = fields[alternativeValueDisplay];
                                     }
