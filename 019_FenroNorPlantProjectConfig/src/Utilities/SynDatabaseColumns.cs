@@ -45,12 +45,13 @@ namespace FenroNor.PlantProjectConfig.Utilities
         }
 
         private Dictionary<string, IDatabase_> _projectDatabaseDefinitions;
+        private object _projectDatabaseOwner;
         private static SynDatabaseColumns _instance;
 
         /// <summary>
         /// Resolves a class definition through the cached database for the part type, and returns
-        /// null when no database is available. A null result is also cached, so later calls for
-        /// that type keep returning null.
+        /// null when no database is available. Only databases that were found are cached, and the
+        /// cache is cleared when the project changes.
         /// </summary>
         public IClassDefinition GetIClassDefinition(string baseClassName, string projectPartType = AcSettings.TYPE_PNID, IPlantProject_ iProject = null)
         {
@@ -63,8 +64,12 @@ namespace FenroNor.PlantProjectConfig.Utilities
             // PlantTools section must be last section because it overrides every property in other sections. 
 
             IDatabase_ database = null;
-            if (_projectDatabaseDefinitions == null)
+            object owner = (object)iProject ?? Autodesk.ProcessPower.PlantInstance.PlantApplication.CurrentProject;
+            if (_projectDatabaseDefinitions == null || !ReferenceEquals(_projectDatabaseOwner, owner))
+            {
                 _projectDatabaseDefinitions = new Dictionary<string, IDatabase_>();
+                _projectDatabaseOwner = owner;
+            }
             if (_projectDatabaseDefinitions.ContainsKey(projectPartType))
                 database = _projectDatabaseDefinitions[projectPartType];
 
@@ -111,9 +116,9 @@ namespace FenroNor.PlantProjectConfig.Utilities
                     }
 
                 }
-                // Cached per type even when null, and the first call decides which project or
-                // iProject later calls use.
-                _projectDatabaseDefinitions[projectPartType] = database;
+                // Cached per type for the current project or iProject, only when found.
+                if (database != null)
+                    _projectDatabaseDefinitions[projectPartType] = database;
             }
 
             if (database != null)
