@@ -185,7 +185,7 @@ namespace FenroNor.PlantProjectConfig.Utilities
                             {
                                 if (classPropertyDefinitions == null || !classPropertyDefinitions.ContainsKey(columnName))
                                 {
-                                    if (SyncColumn(project, pnPDatabase, projectPartName, table, columnName, null, hasLocalChanges, derivedClassesProblemList, isChecking))
+                                    if (SyncColumn(project, pnPDatabase, projectPartName, table, columnName, null, false, derivedClassesProblemList, isChecking))
                                     {
                                         hasLocalChanges = true;
                                         if (isPropertyUpdated == null)
@@ -200,7 +200,7 @@ namespace FenroNor.PlantProjectConfig.Utilities
                                     {
                                         var baseClass = classProperty.ClassDefinition.Name;
                                         // Add this property to database cache as new property
-                                        if (SyncColumn(project, pnPDatabase, projectPartName, table, columnName, baseClass, hasLocalChanges, derivedClassesProblemList, isChecking))
+                                        if (SyncColumn(project, pnPDatabase, projectPartName, table, columnName, baseClass, false, derivedClassesProblemList, isChecking))
                                         {
                                             hasLocalChanges = true;
                                             if (isPropertyUpdated == null)
