@@ -1,4 +1,5 @@
 using System;
+using System.Globalization;
 using System.Xml.Linq;
 
 namespace FenroNor.PlantProjectConfig
@@ -106,9 +107,8 @@ namespace FenroNor.PlantProjectConfig
             XAttribute attr = data.Attribute(key);
             if (attr != null)
             {
-                // Parsed with the current culture. With a comma decimal separator, "1.5" reads as
-                // 15.
-                retValue = Convert.ToDouble(attr.Value);
+                // Parsed with the invariant culture, so "1.5" reads as 1.5 on every machine.
+                retValue = Convert.ToDouble(attr.Value, CultureInfo.InvariantCulture);
             }
             return retValue;
         }
@@ -250,8 +250,8 @@ namespace FenroNor.PlantProjectConfig
             XElement value = data.Element(key);
             if (value != null)
             {
-                // Parsed with the current culture, as for GetDoubleAttribute.
-                retValue = Convert.ToDouble(value.Value);
+                // Parsed with the invariant culture, as for GetDoubleAttribute.
+                retValue = Convert.ToDouble(value.Value, CultureInfo.InvariantCulture);
             }
             return retValue;
         }
