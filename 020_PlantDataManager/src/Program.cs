@@ -162,7 +162,14 @@ namespace PlantDataManager
                         elem.Value = updateAutocadVersion;
                     });
 
-                doc.Save(setupFilePath);
+                try
+                {
+                    doc.Save(setupFilePath);
+                }
+                catch (Exception ex) when (ex is UnauthorizedAccessException || ex is IOException)
+                {
+                    Console.WriteLine("Error saving the XML file: " + ex.Message);
+                }
             }
         }
 
@@ -178,6 +185,8 @@ namespace PlantDataManager
                 return arg;
 
             string escaped = arg.Replace("\"", "\\\"");
+            int trailingBackslashes = escaped.Length - escaped.TrimEnd('\\').Length;
+            escaped += new string('\\', trailingBackslashes);
 
             return $"\"{escaped}\"";
         }
