@@ -483,6 +483,8 @@ namespace FenroNor.PlantLinkCommon
       // nothing when the folder is already there.
       Directory.CreateDirectory(ProjectConstants.GeneralWorkspaceManagerPath);
       _workspaceManager.SaveWorkspace("Compact", WorkspaceFilePath, true);
+      // The caller shows the dialog once and does not dispose it.
+      PlantToolResources.PlantToolResources.PlantToolsLanguageChanged -= OnCurrentLanguageChanged;
     }
     #endregion
 
@@ -499,6 +501,10 @@ namespace FenroNor.PlantLinkCommon
       if (disposing && (components != null))
       {
         components.Dispose();
+      }
+      if (disposing)
+      {
+        PlantToolResources.PlantToolResources.PlantToolsLanguageChanged -= OnCurrentLanguageChanged;
       }
       base.Dispose(disposing);
     }
@@ -689,6 +695,7 @@ namespace FenroNor.PlantLinkCommon
       this.SizeGripStyle = System.Windows.Forms.SizeGripStyle.Show;
       this.StartPosition = System.Windows.Forms.FormStartPosition.CenterParent;
       this.Text = "ResXX:Results";
+      this.FormClosing += new System.Windows.Forms.FormClosingEventHandler(this.OnUpdateCalculationsResultsForm_FormClosing);
       this.FormClosed += new System.Windows.Forms.FormClosedEventHandler(this.OnUpdateLinkResultsForm_FormClosed);
       this.Load += new System.EventHandler(this.OnUpdateLinkResultsForm_Load);
       this.HelpRequested += new System.Windows.Forms.HelpEventHandler(this.OnHelpRequested);
