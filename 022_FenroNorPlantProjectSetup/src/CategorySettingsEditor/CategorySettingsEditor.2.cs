@@ -90,6 +90,7 @@ namespace FenroNor.PlantProjectSetup.CategorySettingsEditor
 				}
 
 				// FileNameExpression
+				category.ExprErrorInfo = null;
 				category.FileNameExprErrorInfo = null;
 				if (string.IsNullOrEmpty(category.DocNodeExpression))
 				{
