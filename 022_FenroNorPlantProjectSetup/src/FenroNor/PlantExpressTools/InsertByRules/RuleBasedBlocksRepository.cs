@@ -204,7 +204,7 @@ namespace FenroNor.PlantExpressTools.InsertByRules
         }
 
         /// <summary>
-        /// Compares memory with the file on disk; an unreadable file reports no changes.
+        /// Compares memory with the file on disk; an unreadable file reports changes.
         /// </summary>
         public bool HasChanges()
         {
@@ -216,7 +216,7 @@ namespace FenroNor.PlantExpressTools.InsertByRules
             }
             catch (Exception)
             {
-                return false;
+                return true;
             }
 
             return !_rulesFile.Equals(currentData);
