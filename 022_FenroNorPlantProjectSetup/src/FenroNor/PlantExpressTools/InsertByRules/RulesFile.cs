@@ -50,9 +50,10 @@ namespace FenroNor.PlantExpressTools.InsertByRules
                 hashCode = (hashCode * 397) ^ (FieldColumn != null ? FieldColumn.GetHashCode() : 0);
                 hashCode = (hashCode * 397) ^ (ValueColumn != null ? ValueColumn.GetHashCode() : 0);
                 hashCode = (hashCode * 397) ^ (PageProperty != null ? PageProperty.GetHashCode() : 0);
-                // Hashes the list by reference, so two equal files with separate lists usually
-                // differ in hash.
-                hashCode = (hashCode * 397) ^ (RuleBasedBlocks != null ? RuleBasedBlocks.GetHashCode() : 0);
+                // Hashes the list by its elements in order, matching the sequence comparison in Equals.
+                hashCode = (hashCode * 397) ^ (RuleBasedBlocks != null
+                    ? RuleBasedBlocks.Aggregate(0, (h, b) => unchecked((h * 397) ^ (b != null ? b.GetHashCode() : 0)))
+                    : 0);
                 return hashCode;
             }
         }
