@@ -63,11 +63,17 @@ namespace FenroNor.PlantExpressTools.OPC
                 return;
             }
 
-            CreateProjectProperties(pProject, pCategoryName, pPropertyName);
-            CreateConnectorClassProperties(opcSettings, pProject);
-            // An exception from either create step skips check-in and leaves the project checked
-            // out.
-            CheckInProject();
+            try
+            {
+                CreateProjectProperties(pProject, pCategoryName, pPropertyName);
+                CreateConnectorClassProperties(opcSettings, pProject);
+            }
+            finally
+            {
+                // Check-in also runs when either create step throws, so the project is not left
+                // checked out.
+                CheckInProject();
+            }
         }
 
         private static void CreateProjectProperties(Project project, string categoryName, string propertyName)
@@ -125,19 +131,16 @@ namespace FenroNor.PlantExpressTools.OPC
             PnPDatabase pPnPDatabase = project.DataLinksManager.GetPnPDatabase();
             PnPTable pPnPTableConnectors = pPnPDatabase.Tables["Connectors"];
 
-            // Keys are the configured names, values the fallbacks. If both settings hold the same
-            // non-blank name the initializer throws on the duplicate key; two blank (null) keys
-            // throw as well, since a dictionary rejects a null key.
-            Dictionary<string, string> columnDictionary = new Dictionary<string, string>
+            // Keys are the configured names, values the fallbacks. The pairs are kept in an array,
+            // so blank (null) or repeated names are allowed.
+            KeyValuePair<string, string>[] columnDictionary = new[]
                                                               {
-                                                                  {
+                                                                  new KeyValuePair<string, string>(
                                                                       opcSettings.OPCFLowDirection,
-                                                                      OPCSettingsConstants.OPCFLowDirection
-                                                                  },
-                                                                  {
+                                                                      OPCSettingsConstants.OPCFLowDirection),
+                                                                  new KeyValuePair<string, string>(
                                                                       opcSettings.OPCLinkStatus,
-                                                                      OPCSettingsConstants.OPCLinkStatus
-                                                                  }
+                                                                      OPCSettingsConstants.OPCLinkStatus)
                                                               };
 
             foreach (KeyValuePair<string, string> kvp in columnDictionary)
@@ -195,16 +198,14 @@ namespace FenroNor.PlantExpressTools.OPC
         {
             PnPDatabase pPnPDatabase = project.DataLinksManager.GetPnPDatabase();
             PnPTable pPnPTableConnectors = pPnPDatabase.Tables["Connectors"];
-            Dictionary<string, string> columnDictionary = new Dictionary<string, string>
+            KeyValuePair<string, string>[] columnDictionary = new[]
                                                               {
-                                                                  {
+                                                                  new KeyValuePair<string, string>(
                                                                       opcSettings.OPCFLowDirection,
-                                                                      OPCSettingsConstants.OPCFLowDirection
-                                                                  },
-                                                                  {
+                                                                      OPCSettingsConstants.OPCFLowDirection),
+                                                                  new KeyValuePair<string, string>(
                                                                       opcSettings.OPCLinkStatus,
-                                                                      OPCSettingsConstants.OPCLinkStatus
-                                                                  }
+                                                                      OPCSettingsConstants.OPCLinkStatus)
                                                               };
 
             foreach (KeyValuePair<string, string> kvp in columnDictionary)
