@@ -558,7 +558,7 @@ namespace FenroNor.PlantExpressTools.PlantProjectManager
 
             _collectedVersionsRevisions = null;
 
-            CategorySettings defCat = CategorySettings.Instance.Load();
+            CategorySettings defCat = CategorySettings.Instance.Load(currentImportFileName, true);
 
             if (defCat != null)
             {
