@@ -121,9 +121,10 @@ namespace FenroNor.PlantProjectSetup.ImportExport
                 object sheetObject = dt.Rows[0]["TABLE_NAME"];
                 if (sheetObject != null)
                 {
-                    // Names returned here usually already end with "$", which the caller appends
-                    // again.
-                    return sheetObject.ToString();
+                    // Names returned here usually already end with "$", which is removed because
+                    // the caller appends it.
+                    string sheetName = sheetObject.ToString();
+                    return sheetName.EndsWith("$") ? sheetName.Substring(0, sheetName.Length - 1) : sheetName;
                 }
             }
             return null;
