@@ -231,7 +231,7 @@ namespace FenroNor.PlantProjectSetup.LookupSettings.Controls
                         Properties.ShowHeader = wSettings.UiSettings.ShowHeader;
 
                         // Select default item
-                        if (!AllowNullValue || !string.IsNullOrEmpty(Value))
+                        if (!AllowNullValue && string.IsNullOrEmpty(Value))
                         {
                             if (ValuesAsDataTable.Rows.Count > 0)
                             {
@@ -273,7 +273,7 @@ namespace FenroNor.PlantProjectSetup.LookupSettings.Controls
                 if (_value != value)
                 {
                     _value = value;
-                    if ((_value != null) && (_settings != null))
+                    if ((_value != null) && (_settings != null) && (ValuesAsDataTable != null))
                     {
                         // A value with no matching row leaves EditValue as it was, but _value and
                         // the event still take the new value.
