@@ -261,6 +261,11 @@ namespace FenroNor.PlantProjectSetup.LookupSettings
             // updated so a repeated event with the same state is not treated as a change.
             _isheaderRowChanged = !(_settings.HasHeaderRow == m_isHeaderRow.Checked);
             _settings.HasHeaderRow = m_isHeaderRow.Checked;
+            if (_controller == null)
+            {
+                _isheaderRowChanged = false;
+                return;
+            }
             // During construction and restore the column lists are rebuilt even if the flag did
             // not change, so the combo boxes are always filled once.
             _isheaderRowChanged = _isInitInProgress || _restoreInProgress || _isheaderRowChanged;
