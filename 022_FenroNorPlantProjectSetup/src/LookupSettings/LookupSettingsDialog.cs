@@ -597,8 +597,8 @@ namespace FenroNor.PlantProjectSetup.LookupSettings {
                 UpdateDataSource_Select_OleDb_TextEditTooltip();
                 UDLSLSettings settings;
                 // When the stored definition is already a UDL one, that same object gets the new
-                // FileNameInternal before the connection test. Otherwise a fresh object is used
-                // for the test only.
+                // FileNameInternal for the connection test, and its previous path is put back
+                // afterwards. Otherwise a fresh object is used for the test only.
                 if (Settings.HasDefinition(SLName)) {
                     settings = Settings[SLName] as UDLSLSettings;
                     if (settings == null) {
@@ -608,8 +608,11 @@ namespace FenroNor.PlantProjectSetup.LookupSettings {
                 else {
                     settings = new UDLSLSettings();
                 }
+                string previousPath = settings.FileNameInternal;
                 settings.FileNameInternal = absolutePath;
-                if (settings.TryConnect()) {
+                bool connected = settings.TryConnect();
+                settings.FileNameInternal = previousPath;
+                if (connected) {
                     LoadControl(_beDataSource_Select_OleDb.Text);
                 }
                 else {
