@@ -13,6 +13,7 @@ namespace FenroNor.PlantProjectSetup.LookupSettings
 
         public UserControl Create(string name, string path, ref ASLSettings settings)
         {
+            _dataSourceControl = null;
             if (path == @"PnId" || path == "Piping")
             {
                 // A missing settings object or one of the wrong type is replaced with a new
@@ -100,9 +101,9 @@ namespace FenroNor.PlantProjectSetup.LookupSettings
                     }
                 }
             }
-            // This field is never reset, so with an unknown extension a control from an earlier
-            // call is returned again and settings is left as it is. settings is set to null only
-            // when no control has been built yet.
+            // This field is cleared at the start of each call, so with an unknown extension no
+            // control is returned. settings is set to null when no control has been built in
+            // this call.
             if (_dataSourceControl == null)
                 settings = null;
             return _dataSourceControl;
