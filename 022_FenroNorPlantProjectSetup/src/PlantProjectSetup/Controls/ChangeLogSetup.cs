@@ -229,8 +229,9 @@ namespace FenroNor.PlantProjectSetup.PlantProjectSetup.Controls
 
             try
             {
-                _settings.AssignFrom(settingsFromUi, false);
-                _settings.Save();
+                var liveSettings = GetSettings();
+                liveSettings.AssignFrom(settingsFromUi, false);
+                liveSettings.Save();
             }
             finally
             {
