@@ -196,20 +196,18 @@ namespace FenroNor.PlantProjectSetup.PlantProjectSetup.Controls
         }
 
         /// <summary>
-        /// Writes the page back when the tree node is saved. Nothing is written when
-        /// OPCManagerSettings is null, so the OPC and PSD values are also skipped in that case.
+        /// Writes the page back when the tree node is saved. When OPCManagerSettings is null only
+        /// the activate and palette values are skipped; the OPC and PSD values are still written.
         /// </summary>
         private void OnDataNodeOnSaved(object sender, EventArgs e)
         {
-            if (OPCManagerSettings == null)
+            if (OPCManagerSettings != null)
             {
-                return;
+                OPCManagerSettings.Enabled = ceOPCActivate.Checked;
+                OPCManagerSettings.ShowOPCPaletteOnStartup = ceOpenOPCPaletteOnStartup.Checked;
+                _plantProjectSetup.PETSettings.OPCManagerSettings = OPCManagerSettings;
+                _plantProjectSetup.PETSettings?.Save(false, false);
             }
-
-            OPCManagerSettings.Enabled = ceOPCActivate.Checked;
-            OPCManagerSettings.ShowOPCPaletteOnStartup = ceOpenOPCPaletteOnStartup.Checked;
-            _plantProjectSetup.PETSettings.OPCManagerSettings = OPCManagerSettings;
-            _plantProjectSetup.PETSettings?.Save(false, false);
 
             OpcSettings.NoDialogIfMergingOneSegment = chkNoDialogIfMergingOneSegment.Checked;
             OpcSettings.NoDialogIfMergingMultipleSegments = chkNoDialogIfMergingMultipleSegments.Checked;
@@ -236,7 +234,7 @@ namespace FenroNor.PlantProjectSetup.PlantProjectSetup.Controls
 
             // Default mappings are added only while the feature is enabled, after the settings
             // they read have been saved.
-            if (OPCManagerSettings.Enabled)
+            if (OPCManagerSettings?.Enabled == true)
             {
                 PlantProjectSetupOPCMappings.AddDefaultMappings(OpcSettings, _plantProject);
             }
