@@ -477,10 +477,10 @@ namespace FenroNor.PlantProjectSetup.PlantProjectSetup.Controls
         [DesignerSerializationVisibility(DesignerSerializationVisibility.Hidden)]
         public bool HasChanges
         {
-            get => _dataNode.GetIsChanged();
+            get => _dataNode?.GetIsChanged() ?? false;
             set
             {
-                _dataNode.SetIsChanged(value);
+                _dataNode?.SetIsChanged(value);
                 RaiseNotifyHasChangesEvent();
             }
         }
@@ -488,10 +488,10 @@ namespace FenroNor.PlantProjectSetup.PlantProjectSetup.Controls
         [DesignerSerializationVisibility(DesignerSerializationVisibility.Hidden)]
         public bool HasErrors
         {
-            get => _dataNode.GetHasError();
+            get => _dataNode?.GetHasError() ?? false;
             set
             {
-                _dataNode.SetHasError(value);
+                _dataNode?.SetHasError(value);
                 RaiseNotifyHasChangesEvent();
             }
         }
@@ -532,6 +532,11 @@ namespace FenroNor.PlantProjectSetup.PlantProjectSetup.Controls
             // now includes any default mappings.
             tlClasses.FocusedNode = null;
             tlClasses.FocusedNode = tlClasses.Nodes.FirstNode;
+
+            if (_plantProjectSetup.LockedMode)
+            {
+                LockUI();
+            }
 
             // The current tree node may be of another type. In that case _dataNode is null and no
             // save handler is attached.
