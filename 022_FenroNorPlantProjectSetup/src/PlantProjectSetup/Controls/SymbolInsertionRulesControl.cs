@@ -517,6 +517,7 @@ namespace FenroNor.PlantProjectSetup.PlantProjectSetup.Controls
         private void OnDrawingPropertyComboBox_SelectedValueChanged(object sender, EventArgs e)
         {
             _rulesRepository.DrawingProperty = comboBoxEditDrawingProperty.SelectedItem as string;
+            HasChanges = _rulesRepository?.HasChanges() ?? false;
         }
 
         private void OnRefreshBtn_Click(object sender, EventArgs e)
@@ -788,7 +789,7 @@ namespace FenroNor.PlantProjectSetup.PlantProjectSetup.Controls
                 {
                     // The spin editor uses mask n0 with a range of 1 to 100000, so the text parses
                     // as an int. An empty text means mixed values and is skipped.
-                    rule.Priority = Convert.ToInt32(spinEditPriority.Text);
+                    rule.Priority = int.Parse(spinEditPriority.Text, NumberStyles.Integer | NumberStyles.AllowThousands, CultureInfo.CurrentCulture);
                 }
             }
 
@@ -1017,7 +1018,7 @@ namespace FenroNor.PlantProjectSetup.PlantProjectSetup.Controls
 
                 filterControlRulesEditor.FilterColumns.Clear();
                 _rulesRepository.ConfigurationTemplate = buttonEditConfigTemplate.Text;
-                filterControlRulesEditor.Enabled = true;
+                filterControlRulesEditor.Enabled = treeListRulesTree.Selection.Count(o => o.RuleBasedBlock() != null) == 1;
                 // Skip(1) drops the caption row. Only string cells are kept and duplicates
                 // removed, so each distinct value becomes one filter field name. For example, rows
                 // "Tag","A","B","A" give fields A and B.
@@ -1164,18 +1165,18 @@ namespace FenroNor.PlantProjectSetup.PlantProjectSetup.Controls
 
         private void UpdateUIOffsetX(params RuleBasedBlock[] rules)
         {
-            // Offsets are shown with the invariant culture. When there are no rules or the values
+            // Offsets are shown with the current culture. When there are no rules or the values
             // are mixed, the field is blank, and a blank field leaves the rules' offsets
             // unchanged.
             textEditOffsetX.Text = rules != null && rules.Length > 0 && rules.GroupBy(o => o.OffsetX).Count() <= 1
-                                       ? rules[0].OffsetX.ToString(CultureInfo.InvariantCulture)
+                                       ? rules[0].OffsetX.ToString(CultureInfo.CurrentCulture)
                                        : "";
         }
 
         private void UpdateUIOffsetY(params RuleBasedBlock[] rules)
         {
             textEditOffsetY.Text = rules != null && rules.Length > 0 && rules.GroupBy(o => o.OffsetY).Count() <= 1
-                                       ? rules[0].OffsetY.ToString(CultureInfo.InvariantCulture)
+                                       ? rules[0].OffsetY.ToString(CultureInfo.CurrentCulture)
                                        : "";
         }
 
@@ -1217,26 +1218,26 @@ namespace FenroNor.PlantProjectSetup.PlantProjectSetup.Controls
                     rule.Editable = checkEditAllowEdit.Checked;
                 }
 
-                // Emptiness is tested on Text, but the value stored is SelectedItem. Text that is
-                // not one of the list items gives null.
+                // Emptiness is tested on Text, and the Text is stored, so a value that is not one
+                // of the list items is kept as entered.
                 if (!string.IsNullOrEmpty(comboBoxEditPages.Text))
                 {
-                    rule.Page = comboBoxEditPages.SelectedItem as string;
+                    rule.Page = comboBoxEditPages.Text;
                 }
 
                 if (!string.IsNullOrEmpty(spinEditPriority.Text))
                 {
-                    rule.Priority = Convert.ToInt32(spinEditPriority.Text);
+                    rule.Priority = int.Parse(spinEditPriority.Text, NumberStyles.Integer | NumberStyles.AllowThousands, CultureInfo.CurrentCulture);
                 }
 
-                if (!string.IsNullOrEmpty(textEditOffsetX.Text))
+                if (!string.IsNullOrEmpty(textEditOffsetX.Text) && double.TryParse(textEditOffsetX.Text, out var offsetX))
                 {
-                    rule.OffsetX = Convert.ToDouble(textEditOffsetX.Text);
+                    rule.OffsetX = offsetX;
                 }
 
-                if (!string.IsNullOrEmpty(textEditOffsetY.Text))
+                if (!string.IsNullOrEmpty(textEditOffsetY.Text) && double.TryParse(textEditOffsetY.Text, out var offsetY))
                 {
-                    rule.OffsetY = Convert.ToDouble(textEditOffsetY.Text);
+                    rule.OffsetY = offsetY;
                 }
             }
 

@@ -29,15 +29,14 @@ namespace FenroNor.PlantExpressTools.InsertByRules
         }
 
         /// <summary>
-        /// DrawingProperty, Email and rule order are part of this: Email and DrawingProperty are
-        /// not compared, while reordering rules counts as a change.
+        /// Email is not compared; DrawingProperty is, and reordering rules counts as a change.
         /// </summary>
         private bool Equals(RulesFile other)
         {
             return DWGPath == other.DWGPath && TemplateFileName == other.TemplateFileName
                 && ProjectCreationFile == other.ProjectCreationFile && FieldColumn == other.FieldColumn
                 && ValueColumn == other.ValueColumn && PageProperty == other.PageProperty
-                && RuleBasedBlocks.SequenceEqual(other.RuleBasedBlocks);
+                && DrawingProperty == other.DrawingProperty && RuleBasedBlocks.SequenceEqual(other.RuleBasedBlocks);
         }
 
         public override int GetHashCode()
