@@ -213,7 +213,17 @@ namespace FenroNor.PlantProjectSetup.PlantProjectSetup.PlantExpressTools.BoltExI
             }
             else
             {
-                var val = Convert.ToDouble(dataValue);
+                double val;
+                try
+                {
+                    val = Convert.ToDouble(dataValue);
+                }
+                catch (Exception ex) when (ex is FormatException || ex is InvalidCastException || ex is OverflowException)
+                {
+                    AddImportError(rowNo, $"{property}: {ex.Message}", isEmptyError);
+                    return false;
+                }
+
                 if (equalCheck)
                 {
                     if (val <= 0)
@@ -251,7 +261,17 @@ namespace FenroNor.PlantProjectSetup.PlantProjectSetup.PlantExpressTools.BoltExI
             }
             else
             {
-                var val = Convert.ToInt32(dataValue);
+                int val;
+                try
+                {
+                    val = Convert.ToInt32(dataValue);
+                }
+                catch (Exception ex) when (ex is FormatException || ex is InvalidCastException || ex is OverflowException)
+                {
+                    AddImportError(rowNo, $"{property}: {ex.Message}", isEmptyError);
+                    return false;
+                }
+
                 if (equalCheck)
                 {
                     if (val <= 0)
