@@ -145,6 +145,10 @@ namespace FenroNor.PlantProjectSetup.PlantProjectSetup.PlantExpressTools.BoltExI
 
         protected override void Dispose(bool disposing)
         {
+            if (disposing)
+            {
+                PlantToolResources.PlantToolResources.PlantToolsLanguageChanged -= OnCurrentLanguageChanged;
+            }
             if (disposing && (components != null))
             {
                 components.Dispose();
