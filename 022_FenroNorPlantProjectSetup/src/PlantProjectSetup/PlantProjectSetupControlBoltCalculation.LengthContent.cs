@@ -40,6 +40,9 @@ namespace FenroNor.PlantProjectSetup.PlantProjectSetup
 			if (_plantProjectSetupControl.LockedMode)
 			{
 				enabled = false;
+				_tbStandards.AddBtn.Enabled = false;
+				_tbStandards.DeleteBtn.Enabled = false;
+				_tbStandards.RestoreBtn.Enabled = false;
 			}
 
 			if (enabled)
