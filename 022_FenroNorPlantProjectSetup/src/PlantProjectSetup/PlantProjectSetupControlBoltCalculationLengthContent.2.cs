@@ -202,8 +202,8 @@ namespace FenroNor.PlantProjectSetup.PlantProjectSetup
 
         /// <summary>
         /// Takes the first entry still marked fresh and clears its fresh state, and the group id
-        /// shared by its siblings, once focus has moved to a different entry. SelectedData must not
-        /// be null when any entry is fresh.
+        /// shared by its siblings, once focus has moved to a different entry. A null SelectedData
+        /// counts as focus on a different entry.
         /// </summary>
         private void ResetFreshAdded()
         {
@@ -213,7 +213,7 @@ namespace FenroNor.PlantProjectSetup.PlantProjectSetup
                 _lastFreshAdded = standardLengths.First();
             }
 
-            if (_lastFreshAdded != null && SelectedData.Guid != _lastFreshAdded.Guid)
+            if (_lastFreshAdded != null && SelectedData?.Guid != _lastFreshAdded.Guid)
             {
                 _lastFreshAdded.IsFreshAdded = false;
                 if (_lastFreshAdded.FreshAddedGroupGuid != Guid.Empty)
@@ -243,13 +243,12 @@ namespace FenroNor.PlantProjectSetup.PlantProjectSetup
             List<string> sizeKeySelected = new List<string>();
             foreach (int i in _gvLength.GetSelectedRows())
             {
-                // For a group row this returns the entry at the handle's data source index; only
-                // its SizeKey is used.
+                // A group row's size key is taken from its group value.
                 BoltLengthStandardsSize bd = GetRowPropertyData(i);
 
                 if (_gvLength.IsGroupRow(i))
                 {
-                    LengthMarkedForRemoved.Add(bd.SizeKey);
+                    LengthMarkedForRemoved.Add(_gvLength.GetGroupRowValue(i)?.ToString());
                 }
                 else
                 {
