@@ -394,9 +394,9 @@ namespace FenroNor.PlantProjectSetup.PlantProjectSetup
       {
         BoltLengthStandardsSizeDragInfo boltLengthStandardsSizeDragInfo = e.Data.GetData(typeof(BoltLengthStandardsSizeDragInfo)) as BoltLengthStandardsSizeDragInfo;
         TreeListHitInfo treeListHitInfo = (sender as TreeList).CalcHitInfo((sender as TreeList).PointToClient(new Point(e.X, e.Y)));
-        // The drop target must be a row. Dropping on headers, empty space or other areas leaves
-        // the effect at its default.
-        if (treeListHitInfo?.HitInfoType != HitInfoType.Row)
+        // The drop target must be a row or one of its cells. Dropping on headers, empty space or
+        // other areas leaves the effect at its default.
+        if (treeListHitInfo?.HitInfoType != HitInfoType.Row && treeListHitInfo?.HitInfoType != HitInfoType.Cell)
           return;
         BoltLengthStandardsStandard standard = treeListHitInfo?.Node?.Tag as BoltLengthStandardsStandard;
         // A drop is offered only on a different standard that has the same bolt class and the same
