@@ -318,11 +318,15 @@ namespace FenroNor.PlantProjectSetup.PlantProjectSetup
         }
 
         /// <summary>
-        /// Only components created by the designer are disposed here. The language change
-        /// subscription made in the constructor is not removed.
+        /// Components created by the designer are disposed here. The language change
+        /// subscription made in the constructor is removed.
         /// </summary>
         protected override void Dispose(bool disposing)
         {
+            if (disposing)
+            {
+                PlantToolResources.PlantToolResources.PlantToolsLanguageChanged -= OnCurrentLanguageChanged;
+            }
             if (disposing && components != null)
             {
                 components.Dispose();
