@@ -341,7 +341,7 @@ namespace FenroNor.PlantProjectSetup.PlantProjectSetup
         /// A drop is allowed only onto a node of the same class as the dragged part's parent, and
         /// only a different one than its current parent. For example, a diameter can go only under
         /// another pressure class. Holding Ctrl makes it a move; otherwise it is a copy. If these
-        /// rules are not met, e.Effect is left unchanged.
+        /// rules are not met, e.Effect is set to none.
         /// </summary>
         private void OnPartsContent_DragOver(object sender, DragEventArgs e)
         {
@@ -353,6 +353,7 @@ namespace FenroNor.PlantProjectSetup.PlantProjectSetup
                 BoltPartsBase boltPartParent = ((PartsContent_GetDragNodes(e.Data))[0].Tag as BoltPartsBase).Parent;
 
                 TreeListHitInfo hitInfo = treeList.CalcHitInfo(treeList.PointToClient(new System.Drawing.Point(e.X, e.Y)));
+                e.Effect = DragDropEffects.None;
                 if (hitInfo.HitInfoType == HitInfoType.Cell)
                 {
                     BoltPartsBase dropNodeBoltPart = hitInfo.Node.Tag as BoltPartsBase;
