@@ -300,6 +300,10 @@ namespace FenroNor.PlantProjectSetup.PlantProjectSetup
                     }
                 }
             }
+            _dgBoltDefSet.RefreshDataSource();
+            _dgBoltDefParts.RefreshDataSource();
+            _dgProperties.RefreshDataSource();
+            RaiseNotifyHasChangesEvent();
         }
         #endregion Grid ValueCopy
 
