@@ -279,8 +279,8 @@ namespace FenroNor.PlantProjectSetup.PlantProjectSetup
             // Language keys are stored trimmed and upper-case; when the region is not preferred
             // only the part before the first '-' is kept, so "en-us" becomes "EN-US" and then
             // "EN".
-            string newLanguageStd = edit.EditValue.ToString().Trim().ToUpper();
-            if (!flangeStd.BoltParts.BoltCalculationSettings.BoltLanguageClass.RegionPrefered)
+            string newLanguageStd = edit.EditValue?.ToString().Trim().ToUpper();
+            if (newLanguageStd != null && !flangeStd.BoltParts.BoltCalculationSettings.BoltLanguageClass.RegionPrefered)
             {
                 newLanguageStd = newLanguageStd.Split('-')[0];
             }
