@@ -52,9 +52,8 @@ namespace FenroNor.PlantProjectSetup.PlantProjectSetup
                 // The error text is cleared before the checks so that an error from an earlier
                 // name does not persist once the name changes.
                 joint.JointErrorText = null;
-                // The error set here is driven by the parent's empty FlangeStandard and not by the
-                // new name, so an empty joint name alone does not block the lookup below.
-                if (string.IsNullOrEmpty(joint.FlangeStandard))
+                // An empty joint name sets the error, which blocks the lookup below.
+                if (string.IsNullOrEmpty(jointName))
                 {
                     joint.JointErrorText = PlantToolsResources.BoltCalculationSetup_Error_EmptyJointName;
                 }
