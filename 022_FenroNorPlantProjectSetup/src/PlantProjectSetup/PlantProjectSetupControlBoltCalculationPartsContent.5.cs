@@ -551,7 +551,7 @@ namespace FenroNor.PlantProjectSetup.PlantProjectSetup
                     !String.IsNullOrEmpty(PropertyPartType))
             {
                 boltLength.BoltLengthStandardsPartType boltLengthStandardsPartTypeCollection =
-                    BoltParts.BoltCalculationSettings.BoltLengthStandards[PropertyPartType];
+                    BoltParts.BoltCalculationSettings.BoltLengthStandards[PropertyPartType == "BoltSet" ? "Bolt" : PropertyPartType];
 
                 // Only bolt-class part types push the new size onto the selected diameter; other
                 // parts just raise the change flag.
@@ -617,7 +617,7 @@ namespace FenroNor.PlantProjectSetup.PlantProjectSetup
                     !String.IsNullOrEmpty(PropertyPartType))
             {
                 boltLength.BoltLengthStandardsPartType boltLengthStandardsPartTypeCollection =
-                    BoltParts.BoltCalculationSettings.BoltLengthStandards[PropertyPartType];
+                    BoltParts.BoltCalculationSettings.BoltLengthStandards[PropertyPartType == "BoltSet" ? "Bolt" : PropertyPartType];
 
                 if (boltLengthStandardsPartTypeCollection != null && boltLengthStandardsPartTypeCollection.IsBoltClass)
                 {
