@@ -152,6 +152,8 @@ namespace FenroNor.PlantProjectSetup.PlantProjectSetup
         PlantProjectSetupControlBoltCalculationPartsContent._partLongDescFormulaLists[key] = dictionary = new Dictionary<string, List<string>>();
       if (dictionary.ContainsKey(partType))
         stringList = dictionary[partType];
+      else
+        dictionary[partType] = stringList = new List<string>();
       stringList.Add(expression);
       stringList.Sort();
     }
