@@ -527,6 +527,7 @@ namespace FenroNor.PlantProjectSetup.PlantProjectSetup
             this._statusStripLabelTimer = new System.Timers.Timer()
             {
                 Interval = this._statusStripLabelTimerInterval,
+                SynchronizingObject = this,
                 Enabled = true
             };
 
@@ -534,8 +535,8 @@ namespace FenroNor.PlantProjectSetup.PlantProjectSetup
             this.StatusStripLabel.ImageOptions.Image = Resources.PlantToolsResources.Image_Information_16x16;
             this.StatusStripLabel.Visibility = BarItemVisibility.Always;
 
-            // System.Timers.Timer raises Elapsed on a thread pool thread, not the UI thread, so
-            // this handler reaches the status bar item from outside the UI thread.
+            // SynchronizingObject makes System.Timers.Timer raise Elapsed on the UI thread, so
+            // this handler reaches the status bar item from the UI thread.
             this._statusStripLabelTimer.Elapsed += (s, en) =>
             {
                 this.HideInvalidSelctionMessage();
