@@ -232,10 +232,9 @@ namespace FenroNor.PlantProjectSetup.PlantProjectSetup
                         if (nodeToSelect != null)
                         {
                             nodeData = nodeToSelect.Tag as BoltPartsBase;
-                            // This keeps the node the walk stood on before this step, not the
-                            // candidate just reached, so the final selection trails the walk by
-                            // one step.
-                            firstVisibleNode = nodeIterator;
+                            // This keeps the candidate just reached, so the final selection is
+                            // the node the walk stopped on.
+                            firstVisibleNode = nodeToSelect;
                             
                             nodeIterator = nodeToSelect;
                             processedParents.Add(nodeIterator);
