@@ -389,13 +389,14 @@ namespace FenroNor.PlantProjectSetup.PlantProjectSetup
         }
 
         /// <summary>
-        /// Only designer components are disposed. The static language-change subscription is not
+        /// Designer components are disposed and the static language-change subscription is
         /// removed here.
         /// </summary>
         protected override void Dispose(bool disposing)
         {
             if (disposing)
             {
+                PlantToolResources.PlantToolResources.PlantToolsLanguageChanged -= OnCurrentLanguageChanged;
                 if (components != null)
                 {
                     components.Dispose();
