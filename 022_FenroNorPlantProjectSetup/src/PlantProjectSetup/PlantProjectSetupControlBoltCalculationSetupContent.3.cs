@@ -587,12 +587,15 @@ namespace FenroNor.PlantProjectSetup.PlantProjectSetup
             else if (e.Column == _colLevelOfDetail_PartType)
             {
                 // Update part type lookup content if necessary
-                string newValue = e.Value.ToString();
-                // A new part type is registered for the current level type, and the lookup is
-                // reloaded so that the new value appears in it.
-                Settings.AddPartType(SelectedLevelType, newValue);
+                if (e.Value != null)
+                {
+                    string newValue = e.Value.ToString();
+                    // A new part type is registered for the current level type, and the lookup is
+                    // reloaded so that the new value appears in it.
+                    Settings.AddPartType(SelectedLevelType, newValue);
 
-                _colLevelOfDetail_PartType_LookUpEdit.DataSource = Settings.GetPartTypes(SelectedLevelType);
+                    _colLevelOfDetail_PartType_LookUpEdit.DataSource = Settings.GetPartTypes(SelectedLevelType);
+                }
             }
 
 
@@ -621,7 +624,7 @@ namespace FenroNor.PlantProjectSetup.PlantProjectSetup
                 {
                     // The duplicate check here matches the one in LevelOfDetailValidate: active
                     // rows only, and an error when the count is more than one.
-                    var partList = CurrentProperties.PartClasses.Where(o => o.PartType == e.CellValue.ToString() && !o.IsDeleted).ToList();
+                    var partList = CurrentProperties.PartClasses.Where(o => o.PartType == e.CellValue?.ToString() && !o.IsDeleted).ToList();
                     if (partList != null && partList.Count > 1)
                     {
                         gridCellInfo.ViewInfo.ErrorIconText = PlantToolsResources.BoltCalculationSetup_Error_DuplicatePartType;
