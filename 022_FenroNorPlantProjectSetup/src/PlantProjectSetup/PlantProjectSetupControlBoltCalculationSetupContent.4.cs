@@ -80,9 +80,9 @@ namespace FenroNor.PlantProjectSetup.PlantProjectSetup
         {
             get
             {
-                // The bound is checked against the field definitions count, not the grid rows, so
-                // this can return null for a valid row when there are fewer definitions than rows.
-                if (Settings.GetPropertyFieldDefinitions() != null && CurrentSelectedAdvancedPropertyRowIndex >= 0 && CurrentSelectedAdvancedPropertyRowIndex < Settings.GetPropertyFieldDefinitions().Count)
+                // The bound is checked against the grid row count, so every valid row resolves to
+                // its data.
+                if (Settings.GetPropertyFieldDefinitions() != null && CurrentSelectedAdvancedPropertyRowIndex >= 0 && CurrentSelectedAdvancedPropertyRowIndex < _dvAdvancedBoltSetProperties.RowCount)
                 {
                     return GetRowAdvancedPropertyData(CurrentSelectedAdvancedPropertyRowIndex);
                 }
@@ -125,6 +125,7 @@ namespace FenroNor.PlantProjectSetup.PlantProjectSetup
         /// </summary>
         private static bool IsAdvancedBoltSetPropertiesCellReadOnly(BoltCalculationSettingsAdditionalProperty rowData, string fieldName)
         {
+            if (rowData == null) { return false; }
             switch (fieldName)
             {
                 case "MaxSize":
@@ -207,9 +208,9 @@ namespace FenroNor.PlantProjectSetup.PlantProjectSetup
         {
             if (e.Info.IsRowIndicator)
             {
-                // Row handles are used directly as indexes into AdditionalProperties, so labels
-                // follow list order rather than any view sorting.
-                e.Info.DisplayText = Settings.AdditionalProperties[e.RowHandle].Label;
+                // Row handles are mapped to data source indexes into AdditionalProperties, so labels
+                // follow the rows as the view sorts or filters them.
+                e.Info.DisplayText = Settings.AdditionalProperties[GetAdvancedPropertyRDatasourceIndex(e.RowHandle)].Label;
             }
         }
         
