@@ -231,9 +231,8 @@ namespace FenroNor.PlantProjectSetup.PlantProjectSetup
                 this._tbCategories.DeleteBtn.Enabled = (this.SelectedCategory != null && this.SelectedCategory.IsRemovable);
 
                 bool isTopItemSelected = (this._lbCategories.SelectedIndex == 0);
-                // The bottom check compares against the full collection count, including entries
-                // marked for removal.
-                bool isBottomItemSelected = this.CurrentCategories != null ? this._lbCategories.SelectedIndex == (this.CurrentCategories.Count - 1) : true;
+                // The bottom check compares against the number of items shown in the list box.
+                bool isBottomItemSelected = this.CurrentCategories != null ? this._lbCategories.SelectedIndex == (this._lbCategories.ItemCount - 1) : true;
 
                 this._tbCategories.MoveToTopBtn.Enabled = !isTopItemSelected;
                 this._tbCategories.MoveUpBtn.Enabled = !isTopItemSelected;
@@ -508,7 +507,7 @@ namespace FenroNor.PlantProjectSetup.PlantProjectSetup
                 case ReArrangeKey.Top: newIdx = 0; break;
                 case ReArrangeKey.Up: newIdx -= 1; break;
                 case ReArrangeKey.Down: newIdx += 1; break;
-                case ReArrangeKey.Bottom: newIdx = CurrentCategories.Count - 1; break;
+                case ReArrangeKey.Bottom: newIdx = this._lbCategories.ItemCount - 1; break;
             }
 
             // Top on the first item or Bottom on the last item changes nothing, so no renumbering
@@ -517,8 +516,9 @@ namespace FenroNor.PlantProjectSetup.PlantProjectSetup
             {
                 // The item is removed and then reinserted at the new position. Moving C to the top
                 // of [A, B, C] gives [C, A, B].
+                int targetIdx = CurrentCategories.ToList().IndexOf(this._lbCategories.GetItem(newIdx) as CategoryData);
                 CurrentCategories.Remove(this.SelectedCategory);
-                CurrentCategories.Insert(newIdx, this.SelectedCategory);
+                CurrentCategories.Insert(targetIdx, this.SelectedCategory);
                 CurrentTreeDataNode.LastSelectedChildItem = newIdx;
 
                 bool isMoved = false;
@@ -1012,9 +1012,8 @@ namespace FenroNor.PlantProjectSetup.PlantProjectSetup
                 this._tbProperties.DeleteBtn.Enabled = (this.SelectedProperty != null && this.SelectedProperty.IsRemovable && !this.SelectedCategory.IsReadOnly);
 
                 bool isTopItemSelected = (this.CurrentSelectedRowIndex == 0);
-                // The bottom check compares against the full property count, including properties
-                // marked for removal.
-                bool isBottomItemSelected = this.CurrentProperties != null ? this.CurrentSelectedRowIndex == (this.CurrentProperties.Count - 1) : true;
+                // The bottom check compares against the number of rows shown in the grid.
+                bool isBottomItemSelected = this.CurrentProperties != null ? this.CurrentSelectedRowIndex == (this._gvProperties.RowCount - 1) : true;
 
                 this._tbProperties.MoveToTopBtn.Enabled = !isTopItemSelected;
                 this._tbProperties.MoveUpBtn.Enabled = !isTopItemSelected;
@@ -1303,7 +1302,7 @@ namespace FenroNor.PlantProjectSetup.PlantProjectSetup
                 case ReArrangeKey.Top: newIdx = 0; break;
                 case ReArrangeKey.Up: newIdx -= 1; break;
                 case ReArrangeKey.Down: newIdx += 1; break;
-                case ReArrangeKey.Bottom: newIdx = CurrentProperties.Count - 1; break;
+                case ReArrangeKey.Bottom: newIdx = this._gvProperties.RowCount - 1; break;
             }
 
             if (newIdx != currentIdx)
@@ -1311,8 +1310,9 @@ namespace FenroNor.PlantProjectSetup.PlantProjectSetup
                 // The property is removed and reinserted, then the collection is renumbered
                 // 0..n-1. Once one property differs from its saved OrderId, every later property
                 // is flagged as moved.
+                int targetIdx = CurrentProperties.ToList().IndexOf(this.GetRowPropertyData(newIdx));
                 CurrentProperties.Remove(this.SelectedProperty);
-                CurrentProperties.Insert(newIdx, this.SelectedProperty);
+                CurrentProperties.Insert(targetIdx, this.SelectedProperty);
                 this.SelectedCategory.LastSelectedChildItem = newIdx;
 
                 bool isMoved = false;
