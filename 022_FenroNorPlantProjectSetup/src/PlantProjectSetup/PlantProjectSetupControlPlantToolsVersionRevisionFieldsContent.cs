@@ -938,7 +938,7 @@ namespace FenroNor.PlantProjectSetup.PlantProjectSetup
                     {
                         var isFirst = CurrentSelectedRowIndex == 0;
                         var isLast = CurrentProperties == null ||
-                                     CurrentSelectedRowIndex == CurrentProperties.Count - 1;
+                                     CurrentSelectedRowIndex == _gvProperties.RowCount - 1;
                         canMoveToTop = !isFirst;
                         canMoveUp = !isFirst;
                         canMoveDown = !isLast;
@@ -1302,24 +1302,30 @@ namespace FenroNor.PlantProjectSetup.PlantProjectSetup
         {
             try
             {
-                // Indexes here are grid row handles used as positions in CurrentProperties. The
-                // move buttons are only enabled when the target stays inside 0..Count-1.
-                var originalInd = CurrentSelectedRowIndex;
+                // Grid row handles are translated to positions in CurrentProperties through the
+                // neighbouring grid row. The move buttons are only enabled when the target row exists.
+                var originalHandle = CurrentSelectedRowIndex;
+                var originalInd = CurrentProperties.IndexOf(SelectedProperty);
                 var newIndex = originalInd;
+                var newHandle = originalHandle;
 
                 switch (mode)
                 {
                     case ReArrangeKey.Top:
                         newIndex = 0;
+                        newHandle = 0;
                         break;
                     case ReArrangeKey.Up:
-                        newIndex--;
+                        newHandle--;
+                        newIndex = CurrentProperties.IndexOf(GetRowPropertyData(newHandle));
                         break;
                     case ReArrangeKey.Down:
-                        newIndex++;
+                        newHandle++;
+                        newIndex = CurrentProperties.IndexOf(GetRowPropertyData(newHandle));
                         break;
                     case ReArrangeKey.Bottom:
                         newIndex = CurrentProperties.Count - 1;
+                        newHandle = _gvProperties.RowCount - 1;
                         break;
                 }
 
@@ -1329,7 +1335,7 @@ namespace FenroNor.PlantProjectSetup.PlantProjectSetup
                     // the selection at 2, Up moves it to index 1 and Bottom moves it to index 3.
                     CurrentProperties.Remove(SelectedProperty);
                     CurrentProperties.Insert(newIndex, SelectedProperty);
-                    RevisionFields.LastSelectedChildItem = newIndex;
+                    RevisionFields.LastSelectedChildItem = newHandle;
 
                     // OrderId is renumbered 0..Count-1 in list order. A row counts as moved when
                     // its saved copy had a different OrderId, and rows with no saved copy are
