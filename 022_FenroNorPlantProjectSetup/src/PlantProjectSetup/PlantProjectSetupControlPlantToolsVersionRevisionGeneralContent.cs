@@ -461,7 +461,7 @@ namespace FenroNor.PlantProjectSetup.PlantProjectSetup
                 string newevalue = (string)_cbeConfigurationSelector.EditValue;
                 if (!String.IsNullOrWhiteSpace(CurrentConfiguration))
                 {
-                    currentVersionsRevisions = Configurations[CurrentConfiguration];
+                    Configurations.TryGetValue(CurrentConfiguration, out currentVersionsRevisions);
                 }
 
                 if (!String.IsNullOrWhiteSpace(newevalue))
