@@ -1824,9 +1824,8 @@ namespace FenroNor.PlantProjectSetup.PlantProjectSetup
                 return null;
             }
             Autodesk.AutoCAD.Geometry.Point3d point = pointResult.Value;
-            // For example, the point (750, 200) gives "750.00,200.00" under a culture that uses
-            // '.' as the decimal point.
-            return string.Format("{0:0.00}", point.X) + "," + string.Format("{0:0.00}", point.Y);
+            // For example, the point (750, 200) gives "750.00,200.00" in every culture.
+            return string.Format(CultureInfo.InvariantCulture, "{0:0.00}", point.X) + "," + string.Format(CultureInfo.InvariantCulture, "{0:0.00}", point.Y);
         }
 
         /// <summary>Pick two opposite corners in the drawing and return the maximum length or height as a number.</summary>
@@ -2170,6 +2169,11 @@ namespace FenroNor.PlantProjectSetup.PlantProjectSetup
         /// </summary>
         protected override void Dispose(bool disposing)
         {
+            if (disposing)
+            {
+                PlantToolResources.PlantToolResources.PlantToolsLanguageChanged -= OnCurrentLanguageChanged;
+                PlantToolSkins.PlantToolsSkinChanged -= OnCurrentSkinChanged;
+            }
             if (disposing && components != null)
             {
                 components.Dispose();
