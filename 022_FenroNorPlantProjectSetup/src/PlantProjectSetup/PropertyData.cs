@@ -446,10 +446,10 @@ namespace FenroNor.PlantProjectSetup.PlantProjectSetup
                 changesApplied = true;
                 PnPDatabase db = prj.DataLinksManager.GetPnPDatabase();
                 PnPTable projectTable = db.Tables[tableName];
-                // The column is only rebuilt when the type differs from the saved copy; this reads
-                // SaveCopy without a null check, so a saved copy must exist before attributes are
-                // applied.
-                if (this.PropertyType != this.SaveCopy.PropertyType)
+                // The column is only rebuilt for a newly created property or when the type differs
+                // from the saved copy; this reads SaveCopy without a null check, so a saved copy
+                // must exist before attributes are applied.
+                if (isNewCreate || this.PropertyType != this.SaveCopy.PropertyType)
                 {
                     PnPColumn projectColumn = projectTable.Columns[this.ColumnName];
                     // Removing and re-adding the column discards its stored values for every row,
