@@ -340,7 +340,12 @@ namespace FenroNor.PlantProjectSetup.PlantProjectSetup
                     // properties.
                     if (_entry.Link == null)
                     {
-                        _entry.Link = new ProjectQueryLink();
+                        _entry.Link = new ProjectQueryLink
+                        {
+                            Mode = _chkComplex.Checked
+                                ? ProjectQueryLinkMode.Complex
+                                : ProjectQueryLinkMode.Simple
+                        };
                     }
 
                     _entry.Link.P3dClassName = p3dClassName;
