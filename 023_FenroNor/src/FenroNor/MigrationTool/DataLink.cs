@@ -77,7 +77,7 @@ namespace FenroNor.MigrationTool
         /// DatabaseLink, with no wrapping list element.
         /// </summary>
         [XmlElement(ElementName = "Parameter")]
-        public List<DatabaseLinkParameter> parameters;
+        public List<DatabaseLinkParameter> parameters = new List<DatabaseLinkParameter>();
     }
 
     public class DatabaseLinkParameter
