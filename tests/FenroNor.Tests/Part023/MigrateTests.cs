@@ -192,10 +192,10 @@ namespace FenroNor.Tests.Part023
         {
             string project = NewProject();
             var messages = new List<string>();
-            Migrate(project, null, messages);
+            List<string> shown = Migrate(project, null, messages);
 
             Assert.Equal(new[] { "master" }, _server.State.Databases.Keys.ToArray());
-            Assert.Contains("Login failed for user ''.", messages.Last());
+            Assert.Empty(shown);
             Assert.True(SettingsLoader.IsSQLiteFile(Path.Combine(project, "ACPlantTools", "ACPProcessPower.dcf")));
         }
     }

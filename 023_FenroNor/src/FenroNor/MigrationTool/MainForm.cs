@@ -255,6 +255,7 @@ namespace FenroNor.MigrationTool
         private bool CheckConnection(string projectName, DataLink dbLink, ref string user, ref string password)
         {
             bool connected = false;
+            bool storedTried = false;
 
             SignInForm signInForm = null;
             dbLink.GetParameter("Integrated Security").ToString();
@@ -265,7 +266,7 @@ namespace FenroNor.MigrationTool
                 {
                     // Stored credentials are tried first, without a prompt, only when both the
                     // user and the password are non-empty.
-                    if (!string.IsNullOrEmpty(user) && !string.IsNullOrEmpty(password)) connected = IsConnected(dbLink, user, password);
+                    if (!storedTried && !string.IsNullOrEmpty(user) && !string.IsNullOrEmpty(password)) { storedTried = true; connected = IsConnected(dbLink, user, password); }
 
                     if (!connected)
                     {
@@ -502,9 +503,12 @@ namespace FenroNor.MigrationTool
                 // sign-in is remembered until another project is chosen through the dialog.
                 if (!CheckConnection(projectName, _dbLink, ref _user, ref _password))
                 {
-                    // Even after a failed or cancelled sign-in, the method goes on to list the
-                    // SQLite databases below.
+                    // A failed or cancelled sign-in stops here, without listing the SQLite
+                    // databases below; an earlier project's list is cleared.
                     OnProjectLoadError?.Invoke();
+                    _sqliteFiles.Clear();
+                    FillSQLFilesList();
+                    return;
                 }
             }
 
@@ -567,6 +571,8 @@ namespace FenroNor.MigrationTool
             // used to build _sqlDbNames, so sqlDbIndex walks both lists in step. If a selection
             // changes without that list being rebuilt, the index points at the wrong SQL name or
             // runs past the end.
+            try
+            {
             foreach (var row in _sqliteFiles)
             {
                 if (row.IsSelected)
@@ -580,7 +586,7 @@ namespace FenroNor.MigrationTool
                     string savePath = PlantToolsCommon.FileUtils.MakeSaveCopy(oldPath);
 
                     // The pairs are collected and swapped only after the loop ends. An exception
-                    // in any iteration leaves all files unswapped, with their copies still on
+                    // in any iteration leaves all files unswapped and removes their copies from
                     // disk.
                     CleanUpDbFiles fileCatch = new CleanUpDbFiles(oldPath, savePath);
                     fileList.Add(fileCatch);
@@ -636,6 +642,19 @@ namespace FenroNor.MigrationTool
                     progress.AddProgress();
                     sqlDbIndex++;
                 }
+            }
+            }
+            catch (Exception ex)
+            {
+                foreach (var fil in fileList)
+                {
+                    if (File.Exists(fil.BAKPath)) File.Delete(fil.BAKPath);
+                    if (File.Exists(fil.NEWPath)) File.Delete(fil.NEWPath);
+                }
+                progress.Close();
+                Log.Error("[MigrationTool Desktop] ... migration error", ex);
+                PlantToolsCommon.GenericDialog.ShowError(354, PlantToolsResources.ErrorText, PlantToolsCommon.GenericDialog.OverallTitle, ex);
+                return;
             }
 
             // Each swap runs only after all databases have been written, so each file is replaced
