@@ -224,7 +224,7 @@ namespace FenroNor.MigrationTool
         {
             // Records every loaded assembly by full name; a second load of the same name
             // overwrites the entry.
-            _loadedDll[args.LoadedAssembly.FullName] = args.LoadedAssembly.CodeBase;
+            _loadedDll[args.LoadedAssembly.FullName] = args.LoadedAssembly.IsDynamic ? String.Empty : args.LoadedAssembly.CodeBase;
         }
     }
 }
