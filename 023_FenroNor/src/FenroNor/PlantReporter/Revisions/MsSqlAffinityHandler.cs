@@ -32,7 +32,7 @@ namespace FenroNor.PlantReporter.Revisions
                 { typeof(Int16),     "smallint" }, 
                 { typeof(Int32),     "int" }, 
                 { typeof(Int64),     "bigint" }, 
-                { typeof(SByte),     "tinyint" }, 
+                { typeof(Byte),      "tinyint" }, 
                 { typeof(string),    "varchar(255)" }, 
                 { typeof(TimeSpan),  "time" }, 
                 { typeof(byte[]),    "binary" },
@@ -70,7 +70,7 @@ namespace FenroNor.PlantReporter.Revisions
 
             if (!_type2SqliteName.ContainsKey(dataType))
             {
-                // Unmapped types, such as byte or unsigned types, yield an empty string rather
+                // Unmapped types, such as sbyte or unsigned types, yield an empty string rather
                 // than null.
                 return String.Empty;
             }
