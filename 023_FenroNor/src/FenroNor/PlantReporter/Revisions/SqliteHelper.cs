@@ -331,8 +331,9 @@ namespace FenroNor.PlantReporter.Revisions
                     // order.
                     cmd.Parameters.AddWithValue(parameters[k], data);
                 }
-                // The commands have no connection yet; ExecuteNonQueryTransaction attaches one
-                // before running them.
+                // The commands use this helper's connection; ExecuteNonQueryTransaction attaches it
+                // again before running them.
+                cmd.Connection = connection;
                 cmd.Prepare();
                 commands.Add(cmd);
             }
