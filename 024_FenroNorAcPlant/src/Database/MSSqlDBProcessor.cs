@@ -237,7 +237,7 @@ namespace FenroNor.AcPlant.Database
                         // Add parameters to the command
                         foreach (string field in fields)
                         {
-                            cmd.Parameters.AddWithValue("@" + field, record[field]);
+                            cmd.Parameters.AddWithValue("@" + field, record[field] ?? DBNull.Value);
                         }
 
                         cmd.Transaction = txn;
@@ -390,7 +390,7 @@ namespace FenroNor.AcPlant.Database
 
             SqlCommand command = CreateCommand(query);
             foreach (var d in data)
-                command.Parameters.AddWithValue("@" + d.Key, d.Value);
+                command.Parameters.AddWithValue("@" + d.Key, d.Value ?? DBNull.Value);
 
             command.ExecuteNonQuery();
         }
