@@ -219,14 +219,21 @@ namespace FenroNor.AcPlant.ExternalData
             commText = $"RESTORE DATABASE [{EscapeIdentifier(databaseName)}] FROM DISK = '{EscapeLiteral(filePath)}' WITH FILE = {backupSetPosition}";
             commands.Add(new SqlCommand(commText, connection));
 
-            // Runs only if the restore succeeded; if RESTORE throws, the database stays in
+            // Runs whether or not the restore succeeded, so the database never stays in
             // SINGLE_USER mode.
             commText = "ALTER DATABASE [" + EscapeIdentifier(databaseName) + "] SET MULTI_USER";
             commands.Add(new SqlCommand(commText, connection));
 
-            foreach (var command in commands)
+            try
             {
-                command.ExecuteNonQuery();
+                for (int i = 0; i < commands.Count - 1; i++)
+                {
+                    commands[i].ExecuteNonQuery();
+                }
+            }
+            finally
+            {
+                commands[commands.Count - 1].ExecuteNonQuery();
             }
         }
 
