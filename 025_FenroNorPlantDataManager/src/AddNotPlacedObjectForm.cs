@@ -867,6 +867,11 @@ namespace FenroNor.PlantDataManager
         #region Overrides of Control's methods
         protected override void Dispose(bool disposing)
         {
+            if (disposing)
+            {
+                PlantToolResources.PlantToolResources.PlantToolsLanguageChanged -= OnCurrentLanguageChanged;
+                PlantToolSkins.PlantToolsSkinChanged -= OnCurrentSkinChanged;
+            }
             if (disposing && (components != null))
             {
                 components.Dispose();
