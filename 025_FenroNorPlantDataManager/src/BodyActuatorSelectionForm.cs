@@ -628,6 +628,8 @@ namespace FenroNor.PlantDataManager
 
         protected override void Dispose(bool disposing)
         {
+            if (disposing)
+                PlantToolResources.PlantToolResources.PlantToolsLanguageChanged -= OnCurrentLanguageChanged;
             if (disposing && components != null)
             {
                 components.Dispose();
