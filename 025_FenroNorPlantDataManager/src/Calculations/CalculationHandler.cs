@@ -447,12 +447,13 @@ namespace FenroNor.PlantDataManager.Calculations
                 if (!isRekoad)
                 {
                     //Check for conflicts
-                    var c = CalculationsMng.ConfigurationHandlers.Where(o => o.Configuration.ClassType == Configuration.ClassType &&
+                    var c = CalculationsMng.ConfigurationHandlers.Where(o => o.Configuration != null &&
+                                                                             o.Configuration.ClassType == Configuration.ClassType &&
                                                                              o.Configuration.ClassName.Equals(Configuration.ClassName) &&
                                                                              o.Configuration.PropertyName.Equals(Configuration.PropertyName)).ToList();
                     // Other handlers that target the same class type, class name and property all
-                    // become Conflict together with this one. Every existing handler is assumed to
-                    // have a loaded configuration with non-null class and property names.
+                    // become Conflict together with this one. Handlers without a loaded configuration
+                    // are skipped; loaded ones are assumed to have non-null class and property names.
                     if (c.Count > 0)
                     {
                         ChangeStatus(CalculationStatus.Duplicate);
