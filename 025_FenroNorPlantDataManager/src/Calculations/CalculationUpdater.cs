@@ -295,13 +295,21 @@ internal class CalculationUpdater : IDisposable
             // twice is recalculated twice.
             if (this._pendingObjects.Count > 0)
             {
-                foreach (var poi in this._pendingObjects)
-                {
-                    UpdateCalculationForObject(poi);
-                }
-                // Not reached if an update throws, so the whole queue, including objects already
-                // done, is retried on the next close.
+                var pending = new List<PlantObjectId>(this._pendingObjects);
+                // The queue is emptied first, so a failing object is logged and not retried on the
+                // next close.
                 this._pendingObjects.Clear();
+                foreach (var poi in pending)
+                {
+                    try
+                    {
+                        UpdateCalculationForObject(poi);
+                    }
+                    catch (Exception ex)
+                    {
+                        Log.Error($"OnTagUIUtils_TagDialogClosed - PnPID {poi.RowId}", ex);
+                    }
+                }
             }
         }
         catch (Exception ex)
@@ -342,9 +350,9 @@ internal class CalculationUpdater : IDisposable
                         if (TagUIUtils.IsTagDialogOpened)
                         {
                             this._pendingObjects.Add(propChange.PlantObjectId);
-                            // Leaves the handler, so later changes in the same event are neither
-                            // queued nor recalculated.
-                            return;
+                            // Moves on to the next change, so later changes in the same event are
+                            // queued too.
+                            continue;
                         }
                         UpdateCalculationForObject(propChange.PlantObjectId);
                     }
