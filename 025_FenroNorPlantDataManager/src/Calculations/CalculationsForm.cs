@@ -251,6 +251,11 @@ public class CalculationsForm : XtraFormWithHelpButton, IXtraSerializable
 
     protected override void Dispose(bool disposing)
     {
+        if (disposing)
+        {
+            FenroNor.PlantToolResources.PlantToolResources.PlantToolsLanguageChanged -= OnCurrentLanguageChanged;
+        }
+
         if (disposing && (components != null))
         {
             components.Dispose();
