@@ -127,7 +127,7 @@ internal class CalculationsManager : IDisposable, ICalculationsManager
             try
             {
                 // Handlers with any other status add one row holding their status description; it
-                // is flagged only for a compilation warning.
+                // is flagged as an error unless it is a compilation warning.
                 if (hdl.StatusDetails.Status == CalculationStatus.ScriptCompilationSuccess)    // only work with valid and compiled handlers
                 {
                     hasValidCalculation = true;
@@ -157,7 +157,7 @@ internal class CalculationsManager : IDisposable, ICalculationsManager
                 }
                 else
                 {
-                    result.AddResult(projectNameVer, calculationName, ver, hdl.StatusDetails.Description, hdl.StatusDetails.Status == CalculationStatus.ScriptCompilationWarning);
+                    result.AddResult(projectNameVer, calculationName, ver, hdl.StatusDetails.Description, hdl.StatusDetails.Status != CalculationStatus.ScriptCompilationWarning);
                 }
             }
             catch (Exception ex)
