@@ -274,6 +274,7 @@ namespace FenroNor.PlantDataManager {
                 PendingChangesChanged?.Invoke(this, EventArgs.Empty);
             } catch (Exception ex) {
                 Log.Error(ex.Message, ex);
+                editor.Text = item.Value;
             }
         }
 
@@ -421,6 +422,9 @@ namespace FenroNor.PlantDataManager {
 
         #region Designer
         protected override void Dispose(bool disposing) {
+            if(disposing) {
+                FenroNor.PlantToolResources.PlantToolResources.PlantToolsLanguageChanged -= OnCurrentLanguageChanged;
+            }
             if(disposing && components != null) {
                 components.Dispose();
             }
