@@ -975,6 +975,11 @@ namespace FenroNor.PlantDataManager
 
         protected override void Dispose(bool disposing)
         {
+            if (disposing)
+            {
+                PlantToolResources.PlantToolResources.PlantToolsLanguageChanged -= OnCurrentLanguageChanged;
+                ToolTipController.DefaultController.GetActiveObjectInfo -= OnDefController_GetActiveObjectInfo;
+            }
             if (disposing && (components != null))
             {
                 components.Dispose();
