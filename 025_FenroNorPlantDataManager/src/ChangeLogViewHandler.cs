@@ -302,9 +302,9 @@ namespace FenroNor.PlantDataManager
             foreach (DataRow row in dataTable.Rows)
             {
                 var timeStampValue = row["TimeStamp"] as string;
-                // The Drawing cell is cast to Guid before the GUID column is checked for DBNull,
-                // so a null Drawing throws even on rows that would be skipped.
-                var drawingValue = $"{(Guid)row["Drawing"]}";
+                // An empty Drawing cell gives an empty drawing id, which matches no drawing or
+                // revision.
+                var drawingValue = row["Drawing"] is DBNull ? "" : $"{(Guid)row["Drawing"]}";
                 
                 // Normalized so it matches drawing ids and revision PnPDrawingGuid values, which
                 // are normalized the same way.
