@@ -602,7 +602,7 @@ namespace FenroNor.PlantDataManager
                 }
             }
                 //validate extension columns
-            else {
+            else if (_linkConfig.LinkType != LinkConfigType.ManuallyManaged) {
                 if (_linkConfig.ExtensionColumns == null || _linkConfig.ExtensionColumns.Count == 0) {
                     throw new ValidationException(PlantToolsResources.NoExtensionColumnsDefined);
                 }
