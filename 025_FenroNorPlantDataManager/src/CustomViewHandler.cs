@@ -94,9 +94,12 @@ namespace FenroNor.PlantDataManager
                     }
 
                     StringCollection stringCollection = new StringCollection();
-                    foreach (DrawingFileProjectItem selectedDrawing in PrjPartMng.SelectedDrawings)
+                    if (PrjPartMng.SelectedDrawings != null)
                     {
-                        stringCollection.Add(selectedDrawing.Id);
+                        foreach (DrawingFileProjectItem selectedDrawing in PrjPartMng.SelectedDrawings)
+                        {
+                            stringCollection.Add(selectedDrawing.Id);
+                        }
                     }
 
                     CustomDataView.CustomViewInfo customViewInfo =
