@@ -152,11 +152,12 @@ internal partial class ExportProgressForm : XtraForm
     }
 
     /// <summary>
-    /// Activated fires again each time the window regains focus, and every firing starts a new
-    /// export run.
+    /// Activated fires again each time the window regains focus, so the handler detaches itself and
+    /// only the first firing starts the export run.
     /// </summary>
     private async void OnExportProgressUI_Activated(object? sender, EventArgs e)
     {
+        Activated -= OnExportProgressUI_Activated;
         // The extension check is case sensitive, and any other extension starts no export at all.
         if (_exportFilePath.EndsWith(".csv"))
         {
