@@ -215,9 +215,9 @@ internal class ExportToCsv
                 if (!excludedColumnIndices.Contains(j))
                 {
                     string cellValue = dataTable.Rows[i][j]?.ToString() ?? "";
-                    if (cellValue.Contains(listSeparator))
+                    if (cellValue.Contains(listSeparator) || cellValue.Contains("\"") || cellValue.Contains("\n") || cellValue.Contains("\r"))
                     {
-                        cellValue = $"\"{cellValue}\"";
+                        cellValue = $"\"{cellValue.Replace("\"", "\"\"")}\"";
                     }
 
                     if (j < columnCount - 1)
