@@ -238,6 +238,12 @@ namespace FenroNor.PlantDataManager.DataImportExport
             }
         }
         #endregion Private Methods
+        protected override void OnFormClosed(FormClosedEventArgs e)
+        {
+            // The dialog is shown modally and never disposed, so the static event is left on close.
+            PlantToolResources.PlantToolResources.PlantToolsLanguageChanged -= OnCurrentLanguageChanged;
+            base.OnFormClosed(e);
+        }
         protected override void Dispose(bool disposing)
         {
             if (disposing && (components != null))
