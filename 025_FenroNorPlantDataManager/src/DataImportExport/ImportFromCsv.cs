@@ -99,10 +99,10 @@ namespace FenroNor.PlantDataManager.DataImportExport
                             // Create the DataTable to hold CSV data
                             dt = new DataTable();
 
-                            // Blank header cells are dropped before columns are created. A data
-                            // cell under a blank header at the end of the line is therefore never
+                            // Blank header cells are excluded before columns are created. A data
+                            // cell under a blank header is therefore never
                             // read.
-                            CsvHeader = fields.Where(o => !string.IsNullOrWhiteSpace(o)).ToArray(); // Trim the array so it doesnt include empty header cells.
+                            CsvHeader = fields; // Keep every header cell so indexes match the data fields; blank cells are excluded below.
 
                             // Identify duplicate columns (Import excel file with two tables on first worksheet - for Weldolet plugin)
                             for (int i = 0; i < CsvHeader.Length; i++)
@@ -111,7 +111,7 @@ namespace FenroNor.PlantDataManager.DataImportExport
                                 // earlier occurrences are marked for exclusion. For example, with
                                 // headers A,B,A the index 0 is excluded and column A takes its
                                 // value from field 2.
-                                if (Array.LastIndexOf(CsvHeader, CsvHeader[i]) != i)
+                                if (string.IsNullOrWhiteSpace(CsvHeader[i]) || Array.LastIndexOf(CsvHeader, CsvHeader[i]) != i)
                                     indexesToExclude.Add(i);
                             }
 
@@ -140,9 +140,8 @@ namespace FenroNor.PlantDataManager.DataImportExport
 
                                     // Cells beyond the end of a short row, or null cells, become
                                     // empty strings, so every kept column has a value in every
-                                    // row. Indexes follow the trimmed header, so data only lines
-                                    // up when the blank header cells all come after the named
-                                    // ones.
+                                    // row. Indexes follow the full header line, so each cell
+                                    // lines up with the header cell above it.
                                     dr[CsvHeader[i]] = (i >= fields.Length || fields[i] == null) ? string.Empty : fields[i];
                                 }
 
