@@ -173,11 +173,12 @@ namespace FenroNor.PlantDataManager.DataImportExport
 
         /// <summary>
         /// async void, so an exception thrown by an import escapes to the UI context instead of
-        /// being observed. Activated fires every time the window regains focus and the handler is
-        /// never removed, so each activation starts the import again.
+        /// being observed. Activated fires every time the window regains focus, so the handler
+        /// removes itself on first activation and the import runs only once.
         /// </summary>
         private async void OnImportProgressUI_Activated(object sender, EventArgs e)
         {
+            this.Activated -= OnImportProgressUI_Activated;
             /* Import from Excel */
             var dwgGuids = new List<string>();
             // The extension is matched by substring, so a path containing both ".xlsx" and ".csv"
