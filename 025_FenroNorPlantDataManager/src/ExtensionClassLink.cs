@@ -51,7 +51,7 @@ namespace FenroNor.PlantDataManager
         private ExternalDataSelector _externalDataSelector;
         private bool _updatingInternal;
 
-        private static readonly List<LinkData> _links = new List<LinkData>();
+        private readonly List<LinkData> _links = new List<LinkData>();
 
         private static ILog Log
         {
@@ -102,8 +102,8 @@ namespace FenroNor.PlantDataManager
         {
             try
             {
-                // The _links list is static, so it can still hold groups from an earlier link
-                // instance. Clean-up removes their external extension links and empties the list
+                // The _links list belongs to this link instance. Clean-up removes any external
+                // extension links it holds and empties the list
                 // before new groups are built.
                 CleanUp();
 
@@ -178,7 +178,7 @@ namespace FenroNor.PlantDataManager
                     linkData.AddExtensionColumn(extColInfo);
                 }
 
-                // This loop covers every group in the static list. Each group becomes one
+                // This loop covers every group in this instance's list. Each group becomes one
                 // extension link that shares the same association columns and carries only its own
                 // extension columns.
                 foreach (LinkData linkData in _links)
@@ -291,7 +291,7 @@ namespace FenroNor.PlantDataManager
         {
             try
             {
-                return _externalDataSelector.HasChanges();
+                return _externalDataSelector != null && _externalDataSelector.HasChanges();
             }
             catch (Exception ex)
             {
@@ -621,8 +621,8 @@ namespace FenroNor.PlantDataManager
         {  
             try
             {
-                // Every extension link registered from the static list is removed, then the list
-                // is cleared. This happens even when no link was added by this instance.
+                // Every extension link registered from this instance's list is removed, then the
+                // list is cleared.
                 foreach (LinkData data in _links)
                 {
                     _prjPartMng.Database.ExternalLinksManager.RemoveExternalExtensionLink(data.Name);
