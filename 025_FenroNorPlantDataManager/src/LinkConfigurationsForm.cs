@@ -188,6 +188,7 @@ namespace FenroNor.PlantDataManager
 			// Unsubscribes from the static skin event so the closed form no longer handles skin
 			// changes.
 			PlantToolSkins.PlantToolsSkinChanged -= OnCurrentSkinChanged;
+			PlantToolResources.PlantToolResources.PlantToolsLanguageChanged -= OnCurrentLanguageChanged;
 
 			_workspaceManager.CaptureWorkspace("Compact", false);
 			// The folder may not exist yet on first close; saving needs it.
