@@ -878,6 +878,17 @@ namespace FenroNor.PlantDataManager
 
                     if (app != null && performCheckIn)
                     {
+                        // Include identifiers stashed by earlier auto-saves in this batch; a cache
+                        // changed since it was stashed as empty is no longer removed.
+                        if (_pendingEmptyNpoXmls != null)
+                        {
+                            emptyDescendantXmls = _pendingEmptyNpoXmls.Except(changedDescendantXmls ?? new List<string>()).Union(emptyDescendantXmls ?? new List<string>()).ToList();
+                        }
+                        if (_pendingChangedNpoXmls != null)
+                        {
+                            changedDescendantXmls = (changedDescendantXmls ?? new List<string>()).Union(_pendingChangedNpoXmls).ToList();
+                        }
+
                         //Check in the whole batch in a single CLI call.
                         if ((changedDescendantXmls?.Count ?? 0) > 0 ||
                             (emptyDescendantXmls?.Count ?? 0) > 0)
@@ -892,8 +903,8 @@ namespace FenroNor.PlantDataManager
                     else if (!performCheckIn)
                     {
                         // Auto-save: stash identifiers for the next check-in pass.
-                        _pendingChangedNpoXmls = changedDescendantXmls;
-                        _pendingEmptyNpoXmls = emptyDescendantXmls;
+                        _pendingChangedNpoXmls = _pendingChangedNpoXmls == null ? changedDescendantXmls : _pendingChangedNpoXmls.Union(changedDescendantXmls ?? new List<string>()).ToList();
+                        _pendingEmptyNpoXmls = _pendingEmptyNpoXmls == null ? emptyDescendantXmls : _pendingEmptyNpoXmls.Except(changedDescendantXmls ?? new List<string>()).Union(emptyDescendantXmls ?? new List<string>()).ToList();
                     }
                 }
             }
