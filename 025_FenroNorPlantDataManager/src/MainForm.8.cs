@@ -651,10 +651,17 @@ namespace FenroNor.PlantDataManager
                     !string.IsNullOrEmpty(dialog.DocProjectName))
                 {
                   WaitFormHelper.ShowWaitForm(this, PlantToolsResources.PlantCloud_DownloaingPlantProject);
-                  // WaitFormHelper.CloseWaitForm is not in a finally, so an exception from
-                  // DownloadProject leaves the wait form to whatever handles the exception.
-                  string path = await CloudCliConsole.DownloadProject(thisProcess.Id, dialog.A360HubName, dialog.A360ProjectName, dialog.DocProjectName);
-                  WaitFormHelper.CloseWaitForm();
+                  // WaitFormHelper.CloseWaitForm is in a finally, so the wait form is closed even
+                  // when DownloadProject throws.
+                  string path;
+                  try
+                  {
+                    path = await CloudCliConsole.DownloadProject(thisProcess.Id, dialog.A360HubName, dialog.A360ProjectName, dialog.DocProjectName);
+                  }
+                  finally
+                  {
+                    WaitFormHelper.CloseWaitForm();
+                  }
 
                   if (!string.IsNullOrEmpty(path))
                   {
