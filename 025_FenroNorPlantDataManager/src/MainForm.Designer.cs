@@ -708,6 +708,7 @@ namespace FenroNor.PlantDataManager
             this._closeProjectToolStripBtn,
             this._fileMenu,
             this._settingsToolStripMenuItem,
+            this._importDataCacheToolStripMenuItem,
             this._cleanupDocumentLinksMenuItem,
             this._plantProjectSetupToolMenuItem,
             this._exitToolStripMenuItem,
