@@ -34,6 +34,7 @@ namespace FenroNor.PlantDataManager
 			// removes them.
 			Manager.Instance.CurrentProjectClosing += OnCurrentProjectClosing;
 			Manager.Instance.CurrentProjectChanged += OnCurrentProjectChanged;
+			ConnectCurrentProjectEvents();
 		}
 
 		public static OwnerOwnedRelator Instance
