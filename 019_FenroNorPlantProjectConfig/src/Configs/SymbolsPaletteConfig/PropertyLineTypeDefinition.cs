@@ -124,7 +124,7 @@ public class PropertyLineTypeDefinition
             result  += indent + $"<LinetypeTableRecord numberOfPatternElements=\"{lineTypeDefinition.NumberOfPatternElements}\">" 
                               + Environment.NewLine; result += indent + $"  <SymbolTableNameRecord>{System.Security.SecurityElement.Escape(lineTypeDefinition.Name)}</SymbolTableNameRecord>" + Environment.NewLine ;
             result += indent + $"  <Description>{lineTypeDefinition.Description}</Description>"         + Environment.NewLine;
-            result += indent + $"  <TotalPatternLength>{lineTypeDefinition.TotalPatternLength}</TotalPatternLength>" + Environment.NewLine;
+            result += indent + FormattableString.Invariant($"  <TotalPatternLength>{lineTypeDefinition.TotalPatternLength}</TotalPatternLength>") + Environment.NewLine;
 
             // A null list writes no LinetypeElements block, while an empty list writes an empty
             // block; AssignFrom(XElement) reads both back as different states.

@@ -107,11 +107,11 @@ public class PropertyLineTypeDefinitionComplexElement
 
             result += indent + $"<ComplexLinetypeElement handle=\"{lineTypeDefinitionElement.Handle}\" " +
                                                        $"isAbsoluteRotation=\"{(lineTypeDefinitionElement.IsAbsoluteRotation ? "TRUE" : "FALSE") }\" " +
-                                                       $"scaleFactor=\"{lineTypeDefinitionElement.ScaleFactor}\">" + Environment.NewLine;
+                                                       FormattableString.Invariant($"scaleFactor=\"{lineTypeDefinitionElement.ScaleFactor}\">") + Environment.NewLine;
 
-            result     += indent + $"  <Rotation>{lineTypeDefinitionElement.Rotation}</Rotation>" + Environment.NewLine;
-            result     += indent + $"  <OffsetX>{lineTypeDefinitionElement.OffsetX}</OffsetX>" + Environment.NewLine;
-            result     += indent + $"  <OffsetY>{lineTypeDefinitionElement.OffsetY}</OffsetY>" + Environment.NewLine;
+            result     += indent + FormattableString.Invariant($"  <Rotation>{lineTypeDefinitionElement.Rotation}</Rotation>") + Environment.NewLine;
+            result     += indent + FormattableString.Invariant($"  <OffsetX>{lineTypeDefinitionElement.OffsetX}</OffsetX>") + Environment.NewLine;
+            result     += indent + FormattableString.Invariant($"  <OffsetY>{lineTypeDefinitionElement.OffsetY}</OffsetY>") + Environment.NewLine;
 
             if (lineTypeDefinitionElement.IsShape) result += indent + $"  <ShapeNumber>{lineTypeDefinitionElement.ShapeNumber}</ShapeNumber>" + Environment.NewLine;
 

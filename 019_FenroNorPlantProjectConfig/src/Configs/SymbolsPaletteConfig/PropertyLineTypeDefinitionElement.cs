@@ -99,8 +99,8 @@ public class PropertyLineTypeDefinitionElement
 
             result += indent + "<LinetypeElement>" + Environment.NewLine;
  
-            if ( lineTypeDefinitionElement.IsDash  ) result  += indent + $"  <Dash>{lineTypeDefinitionElement.Dash}</Dash>" + Environment.NewLine;
-            if ( lineTypeDefinitionElement.IsSpace ) result  += indent + $"  <Space>{lineTypeDefinitionElement.Space}</Space>" + Environment.NewLine;
+            if ( lineTypeDefinitionElement.IsDash  ) result  += indent + FormattableString.Invariant($"  <Dash>{lineTypeDefinitionElement.Dash}</Dash>") + Environment.NewLine;
+            if ( lineTypeDefinitionElement.IsSpace ) result  += indent + FormattableString.Invariant($"  <Space>{lineTypeDefinitionElement.Space}</Space>") + Environment.NewLine;
             if ( lineTypeDefinitionElement.IsDot   ) result  += indent + $"  <Dot />" + Environment.NewLine;
             if ( lineTypeDefinitionElement.ComplexLineTypeElement != null )
             {

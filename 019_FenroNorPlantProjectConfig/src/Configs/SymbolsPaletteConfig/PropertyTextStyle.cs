@@ -391,13 +391,13 @@ namespace FenroNor.PlantProjectConfig.Configs.SymbolsPaletteConfig
 					}
 					else
 					{
-						// Numbers are formatted with the current culture, so the decimal separator
-						// follows the machine settings.
-						retVal += indentStr + $"    <TextstyleTableRecord isShapeFilePointer=\"{(textStyle.IsShapeFilePointer ? "TRUE" : "FALSE")}\" fontOrShapeFile=\"{System.Security.SecurityElement.Escape(textStyle.StyleFileName)}\" isMirroredinX=\"{(textStyle.IsMirroredinX ? "TRUE" : "FALSE")}\" isMirroredinY=\"{(textStyle.IsMirroredinY ? "TRUE" : "FALSE")}\" isVertical=\"{(textStyle.IsVertical ? "TRUE" : "FALSE")}\" widthRatio=\"{textStyle.WidthRatio}\" >" + Environment.NewLine;
+						// Numbers are formatted with the invariant culture, so the decimal separator
+						// is a period on every machine.
+						retVal += indentStr + FormattableString.Invariant($"    <TextstyleTableRecord isShapeFilePointer=\"{(textStyle.IsShapeFilePointer ? "TRUE" : "FALSE")}\" fontOrShapeFile=\"{System.Security.SecurityElement.Escape(textStyle.StyleFileName)}\" isMirroredinX=\"{(textStyle.IsMirroredinX ? "TRUE" : "FALSE")}\" isMirroredinY=\"{(textStyle.IsMirroredinY ? "TRUE" : "FALSE")}\" isVertical=\"{(textStyle.IsVertical ? "TRUE" : "FALSE")}\" widthRatio=\"{textStyle.WidthRatio}\" >") + Environment.NewLine;
 						retVal += indentStr + "      <SymbolTableNameRecord>" + System.Security.SecurityElement.Escape(textStyle.Name) + "</SymbolTableNameRecord>" + Environment.NewLine;
-						retVal += indentStr + $"      <FixedTextHeight>{textStyle.TextSize}</FixedTextHeight>" + Environment.NewLine;
-						retVal += indentStr + $"      <Obliquing>{textStyle.ObliquingAngle}</Obliquing>" + Environment.NewLine;
-						retVal += indentStr + $"      <PriorTextHeight>{textStyle.PriorSize}</PriorTextHeight>" + Environment.NewLine;
+						retVal += indentStr + FormattableString.Invariant($"      <FixedTextHeight>{textStyle.TextSize}</FixedTextHeight>") + Environment.NewLine;
+						retVal += indentStr + FormattableString.Invariant($"      <Obliquing>{textStyle.ObliquingAngle}</Obliquing>") + Environment.NewLine;
+						retVal += indentStr + FormattableString.Invariant($"      <PriorTextHeight>{textStyle.PriorSize}</PriorTextHeight>") + Environment.NewLine;
 
 						// The getter makes this non-null for non-shape styles, so FontXdata is
 						// always written here, even when it holds only defaults.
