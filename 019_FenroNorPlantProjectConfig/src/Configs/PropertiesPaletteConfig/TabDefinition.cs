@@ -241,8 +241,7 @@ public class TabDefinition
     }
 
     /// <summary>
-    /// The GroupsOrder check tests membership only. Reordered lists compare equal, and so do lists
-    /// with different duplicates of the same length, e.g. [a,a,b] and [a,b,b].
+    /// GroupsOrder is compared entry by entry, so reordered lists differ.
     /// </summary>
     public bool Compare(TabDefinition second)
     {
@@ -300,9 +299,9 @@ public class TabDefinition
                 return false;
             }
 
-            foreach (var s in GroupsOrder)
+            for (int i = 0; i < GroupsOrder.Count; i++)
             {
-                if (!second.GroupsOrder.Contains(s))
+                if (GroupsOrder[i] != second.GroupsOrder[i])
                 {
                     return false;
                 }
@@ -375,7 +374,7 @@ public class TabDefinition
 
 
     /// <summary>
-    /// The hash walks GroupsOrder in order, while Compare ignores that order. Two tabs that are
+    /// The hash walks Groups in order, while Compare ignores their order. Two tabs that are
     /// equal can therefore hash differently, so do not use them as dictionary keys.
     /// </summary>
     public override int GetHashCode()
