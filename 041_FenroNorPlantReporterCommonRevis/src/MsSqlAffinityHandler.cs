@@ -30,7 +30,7 @@ namespace FenroNor.PlantReporterCommon.Revisions
                 {typeof(Int16), "smallint"},
                 {typeof(Int32), "int"},
                 {typeof(Int64), "bigint"},
-                {typeof(SByte), "tinyint"},
+                {typeof(Byte), "tinyint"},
                 {typeof(String), "varchar(max)"},
                 {typeof(TimeSpan), "time"},
                 {typeof(Byte[]), "binary"},
@@ -64,7 +64,7 @@ namespace FenroNor.PlantReporterCommon.Revisions
             if (_type2SqliteName == null)
                 InitializeAffinityMaps();
 
-            // Unmapped types such as Byte, UInt32 or nullable types give an empty string instead
+            // Unmapped types such as SByte, UInt32 or nullable types give an empty string instead
             // of failing.
             if (!_type2SqliteName.ContainsKey(dataType))
                 return String.Empty;
