@@ -44,6 +44,14 @@ namespace FenroNor.Tests.Part019
         }
 
         [Fact]
+        public void TheSQLiteHandlerDoesNotConnectToAFileThatCannotBeOpened()
+        {
+            string file = Path.Combine(TestPaths.NewTempDir("sqlite_"), "Missing", "Bolts.db");
+
+            Assert.False(new DataHandlerSQLite(file).TryConnect());
+        }
+
+        [Fact]
         public void TheXlsxWriterProducesAWorkbookThatReadsBackWithTheSameCells()
         {
             string file = Path.Combine(TestPaths.NewTempDir("xlsx_"), "Export.xlsx");

@@ -1,8 +1,12 @@
 using System;
 using System.IO;
+using System.Threading.Tasks;
 using FenroNor.PlantProjectConfig;
+using FenroNor.PlantProjectConfig.Configs.RevisionFieldsPropertyConfig;
+using FenroNor.PlantProjectConfig.Configs.SelectionListSettings.V1;
 using FenroNor.PlantProjectConfig.Configs.PETSettings;
 using FenroNor.PlantProjectConfig.Exceptions;
+using FenroNor.PlantProjectConfig.Utilities;
 using FenroNor.PlantToolsCommon;
 using Xunit;
 
@@ -73,6 +77,39 @@ namespace FenroNor.Tests.Part019
                 File.Delete(file + ".bak");
                 if (kept == null) File.Delete(file); else File.WriteAllText(file, kept);
             }
+        }
+
+        [Fact]
+        public void AnUnreadableRevisionFieldsFileIsNotOverwrittenWithTheDefaults()
+        {
+            string folder = SettingsTestProject.Open();
+            try
+            {
+                var zip = new PTZipFileManager(folder);
+                zip.AddFileToZip(RevisionFields.FileName, "<RevisionFields><Properties>");
+
+                Assert.NotNull(SettingsManager.Instance.RevisionFields);
+
+                Assert.Equal("<RevisionFields><Properties>", zip.ReadFileFromZip(RevisionFields.FileName));
+            }
+            finally
+            {
+                SettingsTestProject.Close();
+            }
+        }
+
+        [Fact]
+        public void AVersion1SelectionListFileWithAnEmptyElementIsRead()
+        {
+            string file = Path.Combine(TestPaths.NewTempDir("sl_"), "Pumps_ClearAndImport.slcf");
+            File.WriteAllText(file, "<SLImportSettings><SlName>Pumps</SlName><ImportMode>ClearAndImport</ImportMode>" +
+                "<IsActive>false</IsActive><FileName /></SLImportSettings>");
+
+            var read = Task.Run(() => PETHelper.FromXmlFile<SLImportSettings>(file));
+
+            Assert.True(read.Wait(10000), "the reader did not finish");
+            Assert.Equal("Pumps", read.Result.SlName);
+            Assert.False(read.Result.IsActive);
         }
     }
 }

@@ -1,7 +1,10 @@
 using System;
 using System.Collections.Generic;
+using System.Globalization;
 using System.IO;
 using System.Linq;
+using System.Threading;
+using System.Xml.Linq;
 using FenroNor.ElriTor.Enums;
 using FenroNor.PlantProjectConfig;
 using FenroNor.PlantProjectConfig.Configs;
@@ -12,6 +15,9 @@ using FenroNor.PlantProjectConfig.Configs.PlantLinkConfig;
 using FenroNor.PlantProjectConfig.Configs.PlantReporterConfig;
 using FenroNor.PlantProjectConfig.Configs.PlantReporterConfig.Enums;
 using FenroNor.PlantProjectConfig.Configs.PRSettings.Enums;
+using FenroNor.PlantProjectConfig.Configs.SpecDrivenConfig;
+using FenroNor.PlantProjectConfig.Configs.SpecDrivenConfig.SpecDrivenLinkConfig;
+using FenroNor.PlantProjectConfig.Configs.SymbolsPaletteConfig;
 using FenroNor.PlantToolsCommon;
 using Xunit;
 
@@ -67,6 +73,42 @@ namespace FenroNor.Tests.Part019
             finally
             {
                 SettingsTestProject.Close();
+            }
+        }
+
+        [Fact]
+        public void AReportAddedToTheCollectionIsStillListedAfterReopening()
+        {
+            string folder = SettingsTestProject.Open();
+            try
+            {
+                string file = Path.Combine(ReportConfigurationCollection.ConfigurationFolder, "Pumps.rcf");
+                SettingsManager.Instance.ReportConfigurationCollection.Add(file);
+
+                SettingsTestProject.Reopen(folder);
+
+                Assert.Contains("Pumps.rcf", SettingsManager.Instance.ReportConfigurationCollection.Collection);
+            }
+            finally
+            {
+                SettingsTestProject.Close();
+            }
+        }
+
+        [Fact]
+        public void ALinetypeScaleWrittenForAToolIsReadBackTheSameUnderACommaDecimalCulture()
+        {
+            CultureInfo culture = Thread.CurrentThread.CurrentCulture;
+            Thread.CurrentThread.CurrentCulture = new CultureInfo("de-DE");
+            try
+            {
+                string xml = PropertyLineTypeScale.AsToolsXml(new PropertyLineTypeScale(1.5));
+
+                Assert.Equal(1.5, new PropertyLineTypeScale(XElement.Parse(xml)).Scale);
+            }
+            finally
+            {
+                Thread.CurrentThread.CurrentCulture = culture;
             }
         }
 
@@ -135,6 +177,50 @@ namespace FenroNor.Tests.Part019
 
                 Assert.Equal(QueryType.Drawings, report.Query.QueryType);
                 Assert.Equal("Pump", Assert.Single(report.Query.Items).ClassName);
+            }
+            finally
+            {
+                SettingsTestProject.Close();
+            }
+        }
+
+        [Fact]
+        public void ASpecDrivenLinkKeepsItsImageFolderWhenItIsLoaded()
+        {
+            SettingsTestProject.Open();
+            try
+            {
+                string images = Path.Combine(Path.GetTempPath(), "PartImages");
+                var config = SpecDrivenLinkConfiguration.CreateNew();
+                config.Name = "Valves";
+                config.ImageSettings.ImageDirectory = images;
+                string file = config.Save();
+
+                SpecDrivenLinkConfiguration loaded = SpecDrivenLinkConfiguration.Load(file);
+
+                Assert.Equal(images, loaded.ImageSettings.ImageDirectoryInternal);
+            }
+            finally
+            {
+                SettingsTestProject.Close();
+            }
+        }
+
+        [Fact]
+        public void AnOldSpecDrivenLinkKeepsThePortsOfEveryClassWhenItIsConverted()
+        {
+            string project = SettingsTestProject.Open();
+            try
+            {
+                string file = Path.Combine(SpecDrivenLinkConfigurationCollection.SpecDrivenLinkConfigurationFolder, "Valves.sdc");
+                new PTZipFileManager(project).AddFileToZip(file, "<SpecDrivenLinkConfiguration><Version>3</Version><ClassesCatalogPorts>" +
+                    "<ClassCatalogPorts><ClassName>HandValves</ClassName><Ports>S1</Ports></ClassCatalogPorts>" +
+                    "<ClassCatalogPorts><ClassName>Reducers</ClassName><Ports>S1,S2</Ports></ClassCatalogPorts>" +
+                    "</ClassesCatalogPorts></SpecDrivenLinkConfiguration>");
+
+                SpecDrivenLinkConfiguration config = SpecDrivenLinkConfiguration.Load(file);
+
+                Assert.Equal(new[] { "S1", "S1,S2" }, config.ClassesCatalogPorts.Select(c => c.Port));
             }
             finally
             {

@@ -298,6 +298,24 @@ namespace FenroNor.Tests.Part022
         }
 
         [Fact]
+        public void ATextCellInANumericColumnIsARowErrorAndTheImportGoesOn()
+        {
+            var table = new DataTable();
+            table.Columns.Add("Weight", typeof(string));
+            table.Columns.Add("NumberInSet", typeof(string));
+            DataRow row = table.Rows.Add("heavy", "2.5");
+            try
+            {
+                Assert.False(ExcelExImportBase.ValidateDouble(2, row, "Weight", false, true, true, false));
+                Assert.False(ExcelExImportBase.ValidateInt(2, row, "NumberInSet", true, true, true, false));
+            }
+            finally
+            {
+                ExcelExImportBase.CleanErrors();
+            }
+        }
+
+        [Fact]
         public void BoltPartsAreExportedToXlsxAndImportedBackTheSame()
         {
             string folder = OpenProjectWithBoltCatalog();

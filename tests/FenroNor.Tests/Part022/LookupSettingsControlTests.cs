@@ -43,5 +43,20 @@ namespace FenroNor.Tests.Part022
                 Assert.Equal("Piping", ((ProjectDataSLSettings)((ProjectDataControl)control).GetSettings()).ProjectType);
             }
         }
+
+        [Fact]
+        public void AFileOfAnUnknownTypeGivesNoControlAfterAnEarlierSource()
+        {
+            string file = Path.Combine(TestPaths.NewTempDir("lookup_"), "Sizes.txt");
+            File.WriteAllText(file, "A;B");
+            var factory = new SettingsControlFactory();
+            ASLSettings settings = new ProjectDataSLSettings { Name = "Sizes", ProjectType = "PnId", PickListName = "Sizes" };
+
+            using (factory.Create("Sizes", "PnId", ref settings))
+            {
+                ASLSettings other = null;
+                Assert.Null(factory.Create("Sizes", file, ref other));
+            }
+        }
     }
 }

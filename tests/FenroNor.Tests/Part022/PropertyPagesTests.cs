@@ -56,5 +56,44 @@ namespace FenroNor.Tests.Part022
                 SettingsTestProject.Close();
             }
         }
+
+        [Fact]
+        public void MovingACategoryDownPassesTheNextShownOneWhileARemovedOneIsHidden()
+        {
+            string folder = SettingsTestProject.Open();
+            string projectFile = Path.Combine(folder, "Project.xml");
+            XDocument project = XDocument.Load(projectFile);
+            project.Root.Elements("ProjectPart").Single(p => (string)p.Attribute("Name") == "PnId").Add(new XElement("Properties",
+                new[] { "General", "Site", "Area" }.Select(n => new XElement("Category", new XAttribute("Type", "Project"), new XAttribute("Name", n), new XAttribute("DisplayName", n),
+                    new XElement("Property", new XAttribute("Name", n + "Id"), new XAttribute("DisplayName", n + "Id"))))));
+            project.Save(projectFile);
+            SettingsTestProject.Reopen(folder);
+            try
+            {
+                var listed = new List<string>();
+                var errors = new List<string>();
+
+                ProjectSetupDialogTests.Run(dialog =>
+                {
+                    Assert.True(dialog.SelectNode("PnPProject"));
+                    ListBoxControl categories = ProjectSetupDialogTests.All(dialog).OfType<ListBoxControl>().Single(l => l.Name == "_lbCategories");
+                    CategoryPropertySetupColumnToolbar toolbar = ProjectSetupDialogTests.All(dialog).OfType<CategoryPropertySetupColumnToolbar>().Single(t => t.Name == "_tbCategories");
+                    // Site removed (and hidden), then General moved down past Area
+                    categories.SelectedIndex = 1;
+                    toolbar.DeleteBtn.PerformClick();
+                    categories.SelectedIndex = 0;
+                    toolbar.MoveDownBtn.PerformClick();
+                    listed.AddRange(categories.Items.Cast<CategoryData>().Select(c => c.DisplayName));
+                    ProjectSetupDialogTests.Click(dialog, "_btnCancel");
+                }, errors);
+
+                Assert.Empty(errors);
+                Assert.Equal(new[] { "Area", "General" }, listed);
+            }
+            finally
+            {
+                SettingsTestProject.Close();
+            }
+        }
     }
 }

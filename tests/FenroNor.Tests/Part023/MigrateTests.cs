@@ -198,5 +198,17 @@ namespace FenroNor.Tests.Part023
             Assert.Empty(shown);
             Assert.True(SettingsLoader.IsSQLiteFile(Path.Combine(project, "ACPlantTools", "ACPProcessPower.dcf")));
         }
+
+        [Fact]
+        public void MigrateGivesATinyintColumnItsType()
+        {
+            string project = NewProject();
+            Sql(Path.Combine(project, "ACPlantTools", "ACPChangeLog.dcf"), "CREATE TABLE Flags (Id INTEGER PRIMARY KEY, Level TINYINT);");
+            var messages = new List<string>();
+            Migrate(project, "planner", messages);
+
+            Assert.Empty(messages);
+            Assert.Contains("[Level] tinyint", _log.ToString());
+        }
     }
 }

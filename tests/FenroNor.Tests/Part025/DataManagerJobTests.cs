@@ -592,6 +592,19 @@ namespace FenroNor.Tests.Part025
         }
 
         [Fact]
+        public void AnOwnerChosenInOnePartIsDroppedWhenTheActivePartChanges()
+        {
+            RunBehindTheLicenceCheck(project =>
+            {
+                // The relator is first used while the project is open (as after a start that opens the last project).
+                typeof(OwnerOwnedRelator).GetField("_instance", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Static).SetValue(null, null);
+                OwnerOwnedRelator.Instance.OwnerId = Pump(project.ActivePart, "PU-101");
+                project.SetActivePartType(ProjectPartType.Piping);
+                Assert.False(OwnerOwnedRelator.Instance.IsOwnerSet);
+            });
+        }
+
+        [Fact]
         public void MakesANotPlacedObjectGraphicalAndNonGraphicalAgain()
         {
             RunBehindTheLicenceCheck(project =>
@@ -771,6 +784,42 @@ namespace FenroNor.Tests.Part025
                 Assert.False(string.IsNullOrEmpty(error.Worksheet));
                 Assert.True(result.AreExcelErrors);
                 Assert.Equal(file, result.DataFileName);
+            });
+        }
+
+        [Fact]
+        public void ExportsAViewToCsvAndImportsItBack()
+        {
+            RunBehindTheLicenceCheck(project =>
+            {
+                ProjectPartManager pid = project.ActivePart;
+                var classes = (ViewHandler)pid.GetViewByType(DataViewType.ProjectData);
+                string file = Path.Combine(project.ProjectFolder, "Equipment.csv");
+                using (var export = new ExportProgressForm(file, false, Node(classes, "EngineeringItems", "Equipment"), classes, null))
+                {
+                    new ExportToCsv(export, file, false).Export();
+                }
+
+                // In a spreadsheet the user adds a blank spacer column after the tag, names the flow column after its
+                // property and changes pump PU-101's flow; the tank's type, quotes and all, stays one cell of its row.
+                string text = System.Text.RegularExpressions.Regex.Replace(File.ReadAllText(file), "^([^,\r\n]*,[^,\r\n]*),", "$1,,",
+                    System.Text.RegularExpressions.RegexOptions.Multiline);
+                File.WriteAllText(file, text.Replace("Equipment_Flow", "Flow").Replace("12.5", "20"));
+                var drawings = new System.Collections.Generic.List<string>();
+                using (var import = new ImportProgressForm(file))
+                {
+                    var importer = new ImportFromCsv(import, file);
+                    importer.Import(ref drawings);
+                    Assert.False(importer.DataImportResult.HasErrors, string.Join("; ", importer.DataImportResult.DataImportErrors.Select(e => e.Description)));
+                }
+                Assert.Equal(20.0, pid.ChangesManager.GetPropertyDataChange(Pump(pid, "PU-101"), "Flow").PDMNewValue);
+                Assert.Null(pid.ChangesManager.GetPropertyDataChange(Pump(pid, "PU-102"), "Flow"));
+            }, folder =>
+            {
+                string file = Path.Combine(folder, "ProcessPower.dcf");
+                PnPDatabase db = PnPDatabase.Open(file);
+                db.Tables["Equipment"].Select().Single(r => (string)r["Tag"] == "TK-201")["Type"] = "\"Big\" tank";
+                db.SaveAs(file);
             });
         }
     }

@@ -1,0 +1,99 @@
+using System;
+using System.IO;
+using System.Linq;
+using System.Xml.Linq;
+using Autodesk.AutoCAD.ApplicationServices.Core;
+using FenroNor.PlantProjectConfig;
+using FenroNor.PlantProjectConfig.Configs.SymbolsPaletteConfig;
+using FenroNor.PlantProjectConfig.Configs.VersionsRevisionsConfig;
+using FenroNor.PlantToolsCommon;
+using Xunit;
+
+namespace FenroNor.Tests.Part019
+{
+    /// <summary>Symbol palette and revision settings as the palette and the project read them back.</summary>
+    [Collection("PlantApplication")]
+    public class SymbolsPaletteSettingsTests
+    {
+        [Fact]
+        public void ADimensionStyleWrittenForAToolIsReadBackWithItsSuffixAndTextDirection()
+        {
+            var document = Application.DocumentManager.Add(null);
+            try
+            {
+                var style = new PropertyDimensionStyle("Iso") { Dimpost = "<> mm", Dimtxtdirection = true, Dimaltu = 4 };
+
+                XElement xml = XElement.Parse(style.AsToolsXml());
+                // The separator is written as a character but read as a number code; not at issue here.
+                xml.Descendants("DimstyleTableRecord").Attributes("dimdsep").Remove();
+                var read = new PropertyDimensionStyle(xml);
+
+                Assert.Equal("<> mm", read.Dimpost);
+                Assert.True(read.Dimtxtdirection);
+                Assert.Equal(4, read.Dimaltu);
+            }
+            finally
+            {
+                document.CloseAndDiscard();
+            }
+        }
+
+        [Fact]
+        public void ACorruptVersionsRevisionsFileGivesTheDefaultSchemes()
+        {
+            string folder = SettingsTestProject.Open();
+            try
+            {
+                new PTZipFileManager(folder).AddFileToZip(VersionsRevisionsSettings.FileName, "<Settings><Configurations>");
+
+                Assert.NotEmpty(SettingsManager.Instance.VersionsRevisionsSettings.Configurations);
+            }
+            finally
+            {
+                SettingsTestProject.Close();
+            }
+        }
+
+        [Fact]
+        public void AProjectWithoutCategoriesGetsNoneWhenTheDefaultsFileHoldsNone()
+        {
+            string folder = Path.Combine(Environment.GetFolderPath(Environment.SpecialFolder.CommonApplicationData),
+                "FenroNor", "PlantTools", "PlantExpressTools");
+            string[] files = { Path.Combine(folder, "DefaultSymbolsPaletteCategoriesEN.xml"),
+                Path.Combine(folder, "DefaultSymbolsPaletteCategoriesDE.xml") };
+            string[] kept = files.Select(f => File.Exists(f) ? File.ReadAllText(f) : null).ToArray();
+            Directory.CreateDirectory(folder);
+            foreach (string file in files)
+                File.WriteAllText(file, "<Categories><SettingsVersion>2</SettingsVersion></Categories>");
+            SettingsTestProject.Open();
+            try
+            {
+                Assert.False(SettingsManager.Instance.SymbolsPaletteCategories.HasCategories);
+            }
+            finally
+            {
+                SettingsTestProject.Close();
+                for (int i = 0; i < files.Length; i++)
+                    if (kept[i] == null) File.Delete(files[i]); else File.WriteAllText(files[i], kept[i]);
+            }
+        }
+
+        [Fact]
+        public void CreatingAPaletteStateKeepsTheStoredShowHiddenSymbolsChoice()
+        {
+            var state = new SymbolsPaletteStateV3();
+            bool kept = state.ShowHiddenSymbols;
+            state.ShowHiddenSymbols = true;
+            try
+            {
+                new SymbolsPaletteStateV3();
+
+                Assert.True(new SymbolsPaletteStateV3().ShowHiddenSymbols);
+            }
+            finally
+            {
+                state.ShowHiddenSymbols = kept;
+            }
+        }
+    }
+}
