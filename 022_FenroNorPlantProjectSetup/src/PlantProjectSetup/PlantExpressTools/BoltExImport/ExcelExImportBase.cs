@@ -203,6 +203,24 @@ namespace FenroNor.PlantProjectSetup.PlantProjectSetup.PlantExpressTools.BoltExI
             return retVal;
         }
 
+        /// <summary>
+        /// Converts the cell; a value that does not convert is an import error of its row.
+        /// </summary>
+        private static bool TryConvert<T>(int rowNo, object dataValue, string property, Func<object, T> convert, bool isError, out T val)
+        {
+            try
+            {
+                val = convert(dataValue);
+                return true;
+            }
+            catch (Exception ex) when (ex is FormatException || ex is InvalidCastException || ex is OverflowException)
+            {
+                AddImportError(rowNo, $"{property}: {ex.Message}", isError);
+                val = default;
+                return false;
+            }
+        }
+
         public static bool ValidateDouble(int rowNo, DataRow dataRow, string property, bool equalCheck, bool retVal, bool isEmptyError, bool isCheckError)
         {
             var dataValue = dataRow[property];
@@ -213,14 +231,8 @@ namespace FenroNor.PlantProjectSetup.PlantProjectSetup.PlantExpressTools.BoltExI
             }
             else
             {
-                double val;
-                try
+                if (!TryConvert(rowNo, dataValue, property, Convert.ToDouble, isEmptyError, out double val))
                 {
-                    val = Convert.ToDouble(dataValue);
-                }
-                catch (Exception ex) when (ex is FormatException || ex is InvalidCastException || ex is OverflowException)
-                {
-                    AddImportError(rowNo, $"{property}: {ex.Message}", isEmptyError);
                     return false;
                 }
 
@@ -261,14 +273,8 @@ namespace FenroNor.PlantProjectSetup.PlantProjectSetup.PlantExpressTools.BoltExI
             }
             else
             {
-                int val;
-                try
+                if (!TryConvert(rowNo, dataValue, property, Convert.ToInt32, isEmptyError, out int val))
                 {
-                    val = Convert.ToInt32(dataValue);
-                }
-                catch (Exception ex) when (ex is FormatException || ex is InvalidCastException || ex is OverflowException)
-                {
-                    AddImportError(rowNo, $"{property}: {ex.Message}", isEmptyError);
                     return false;
                 }
 
