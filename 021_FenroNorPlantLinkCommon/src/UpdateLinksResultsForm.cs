@@ -483,7 +483,7 @@ namespace FenroNor.PlantLinkCommon
       // nothing when the folder is already there.
       Directory.CreateDirectory(ProjectConstants.GeneralWorkspaceManagerPath);
       _workspaceManager.SaveWorkspace("Compact", WorkspaceFilePath, true);
-      // The caller shows the dialog once and does not dispose it.
+      // The caller shows the dialog once and does not dispose it, so the event is left on close.
       PlantToolResources.PlantToolResources.PlantToolsLanguageChanged -= OnCurrentLanguageChanged;
     }
     #endregion
@@ -501,10 +501,6 @@ namespace FenroNor.PlantLinkCommon
       if (disposing && (components != null))
       {
         components.Dispose();
-      }
-      if (disposing)
-      {
-        PlantToolResources.PlantToolResources.PlantToolsLanguageChanged -= OnCurrentLanguageChanged;
       }
       base.Dispose(disposing);
     }
