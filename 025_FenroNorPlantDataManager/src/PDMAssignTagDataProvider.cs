@@ -2739,9 +2739,9 @@ namespace FenroNor.PlantDataManager
                     Dictionary<string, AssignTagPropertiesConfig.UsedProperty> existingByName = new Dictionary<string, AssignTagPropertiesConfig.UsedProperty>(StringComparer.Ordinal);
                     foreach (AssignTagPropertiesConfig.UsedProperty up in current)
                     {
-                        // When a name is duplicated, only its first entry is placed by the desired
-                        // order. Later duplicates are dropped from the reordered list.
-                        if (!existingByName.ContainsKey(up.Name)) existingByName.Add(up.Name, up);
+                        // Only local entries are placed by the desired order. When a local name is
+                        // duplicated, later duplicates are dropped from the reordered list.
+                        if (string.IsNullOrEmpty(up.RelatedClass) && !existingByName.ContainsKey(up.Name)) existingByName.Add(up.Name, up);
                     }
                     List<AssignTagPropertiesConfig.UsedProperty> reordered = new List<AssignTagPropertiesConfig.UsedProperty>(current.Count);
                     foreach (string pn in desiredOrder)
@@ -2751,7 +2751,8 @@ namespace FenroNor.PlantDataManager
                     }
                     foreach (AssignTagPropertiesConfig.UsedProperty up in current)
                     {
-                        if (existingByName.ContainsKey(up.Name)) { reordered.Add(up); existingByName.Remove(up.Name); }
+                        if (!string.IsNullOrEmpty(up.RelatedClass)) reordered.Add(up);
+                        else if (existingByName.ContainsKey(up.Name)) { reordered.Add(up); existingByName.Remove(up.Name); }
                     }
                     descUC.Properties = reordered;
                 }
@@ -2937,7 +2938,7 @@ namespace FenroNor.PlantDataManager
 
         private static AssignTagPropertiesConfig.UsedProperty FindOrAddProperty(AssignTagPropertiesConfig.UsedClass uc, string propName)
         {
-            foreach (var up in uc.Properties) if (up.Name == propName) return up;
+            foreach (var up in uc.Properties) if (up.Name == propName && string.IsNullOrEmpty(up.RelatedClass)) return up;
             // A newly created entry starts at None. The caller then sets its state or format.
             var fresh = new AssignTagPropertiesConfig.UsedProperty(propName, AssignTagPropertiesConfig.PropertyStates.None);
             uc.Properties.Add(fresh);
