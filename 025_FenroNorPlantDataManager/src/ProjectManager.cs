@@ -374,11 +374,17 @@ internal class ProjectManager : IDisposable
     }
 
     /// <summary>
-    /// Replaces the change manager without disposing the one it had before. The -= does nothing for
+    /// Unhooks and disposes the previous change manager, then replaces it. The -= does nothing for
     /// a new instance and only guards against double subscription.
     /// </summary>
     internal void ReloadDataCaches()
     {
+        if (ChangesManager != null)
+        {
+            ChangesManager.DataChangesEvent -= OnChangesManager_DataChangesEvent;
+            ChangesManager.Dispose();
+        }
+
         ChangesManager = new ProjectChangesManager(this);
         ChangesManager.DataChangesEvent -= OnChangesManager_DataChangesEvent;
         ChangesManager.DataChangesEvent += OnChangesManager_DataChangesEvent;
@@ -614,7 +620,7 @@ internal class ProjectManager : IDisposable
                         foreach (ProjectPartType partType in partTypes)
                         {
                             partManager = GetPartType(partType);
-                            if (!string.IsNullOrWhiteSpace(partManager.Database.ACPDatabase.GetDrawingName(drawingId, out _)))
+                            if (partManager != null && !string.IsNullOrWhiteSpace(partManager.Database.ACPDatabase.GetDrawingName(drawingId, out _)))
                             {
                                 projectPart = partType == ProjectPartType.PnId ? ProjectPart.PnId : ProjectPart.Piping;
                                 break;
