@@ -1833,10 +1833,14 @@ namespace FenroNor.PlantDataManager
             _drawingname = _database.ACPDatabase.GetDrawingName(drawingGuid, out _drawingVersion);
             // Without a checkout the object is left as it is and no event entry is added.
             if (!NPOUtils.CheckOutIfRequired(drawingGuid, _drawingname))
+            {
+                cUtils.Close();
                 return;
+            }
 
             IClassDefinition old = _prjPartMng.Database.GetObjectClass(plantObjectId);
             _prjPartMng.Database.ACPDatabase.ToggleNPOGraphicalProperty_Xml(plantObjectId);
+            cUtils.Close();
 
             changedObjects.Add(new NPOTypeChangedInfo(plantObjectId, old));
         }
