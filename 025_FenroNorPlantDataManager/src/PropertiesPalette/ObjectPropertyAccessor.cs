@@ -120,6 +120,10 @@ namespace FenroNor.PlantDataManager.PropertiesPalette
                 return;
             }
             _projectPartManager.ChangesManager.SetAcquisitionMode(((PropertiesPaletteObjectId)item).Id, propertyName, acqMode);
+            if (raiseDataChanged)
+            {
+                DataChanged?.Invoke(this, EventArgs.Empty);
+            }
         }
 
         public static void RaiseDataChangedEvent()
