@@ -368,13 +368,13 @@ namespace FenroNor.PlantDataManager.PropertiesPalette
             {
                 _showAllProperties = !_showAllProperties;
                 RefreshData();
-                ShowObjects(objects, _editable);
+                UpdateControls(objects);
             };
             paletteControl.HistoryButton.Click += (o, args) =>
             {
                 ToggleShowHistoryIconInPropertiesPalette();
                 RefreshData();
-                ShowObjects(objects, _editable);
+                UpdateControls(objects);
             };
             paletteControl.SettingsButton.Click += OnSettingsButton_Click;
             paletteControl.SelectionComboBox.SelectedIndexChanged += OnSelectionComboBox_SelectedIndexChanged;
