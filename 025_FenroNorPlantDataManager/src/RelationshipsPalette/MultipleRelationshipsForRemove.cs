@@ -207,6 +207,9 @@ namespace FenroNor.PlantDataManager.RelationshipsPalette {
         }
 
         protected override void Dispose(bool disposing) {
+            if (disposing) {
+                PlantToolResources.PlantToolResources.PlantToolsLanguageChanged -= OnCurrentLanguageChanged;
+            }
             if (disposing && components != null) {
                 components.Dispose();
             }
