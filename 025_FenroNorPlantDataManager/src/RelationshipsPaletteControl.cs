@@ -759,7 +759,7 @@ namespace FenroNor.PlantDataManager
 		}
 
 		/// <summary>
-		/// Resolves the drop target on each move. Dropping anywhere other than Before a node
+		/// Resolves the drop target on each move. Dropping anywhere other than as a child of a node
 		/// targets the parent of that node. The drop is refused if the relator rejects any dragged
 		/// object under the target, or if anything throws.
 		/// </summary>
@@ -778,7 +778,7 @@ namespace FenroNor.PlantDataManager
 					TreeListNode node = treeList.CalcHitInfo(treeList.PointToClient(e.Location)).Node;
 					if (node != null && node.Tag != null)
 					{
-						if (e.InsertType != InsertType.Before)
+						if (e.InsertType != InsertType.AsChild)
 						{
 							node = node.ParentNode;
 						}
