@@ -144,6 +144,7 @@ namespace FenroNor.PlantDataManager.Reports
 					// Adding under the same key used for the lookup keeps one cached entry per
 					// file path.
 					rc = PlantReporterConfig.ReportConfiguration.Instance.Load(repInfo.FullFilePath, true);
+					if (rc == null) { return dataTable; }
 					reportConfigurationCollection.Add(repInfo.FullFilePath, rc);
 				}
 
