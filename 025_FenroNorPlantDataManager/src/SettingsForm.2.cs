@@ -36,6 +36,22 @@ namespace FenroNor.PlantDataManager
                 return;
             }
 
+            // Grouping needs a non-empty delimiter; this is checked before anything is written to
+            // the settings object.
+            if(_groupPLGChkbox.Checked && string.IsNullOrEmpty(_delimiterTextBox.Text))
+            {
+                GenericDialog.ShowError(223, this, Resources.PlantToolsResources.ErrorText, Resources.PlantToolsResources.SettingsForm_DelimiterEmptyMsg);
+                Log.Error(Resources.PlantToolsResources.SettingsForm_DelimiterEmptyMsg);
+                return;
+            }
+
+            if(_groupSymbolsChkbox.Checked && string.IsNullOrEmpty(_symbolDelimiterTextBox.Text))
+            {
+                GenericDialog.ShowError(1391, this, Resources.PlantToolsResources.ErrorText, Resources.PlantToolsResources.SettingsForm_DelimiterEmptyMsg);
+                Log.Error(Resources.PlantToolsResources.SettingsForm_DelimiterEmptyMsg);
+                return;
+            }
+
             settings.ColorSettings.Status001Color = ColorToArgb(_greenStatusColorLbl.BackColor, settings.ColorSettings.Status001Color, nameof(settings.ColorSettings.Status001Color));
             settings.ColorSettings.Status002Color = ColorToArgb(_yellowStatusColorLbl.BackColor, settings.ColorSettings.Status002Color, nameof(settings.ColorSettings.Status002Color)); ;
             settings.ColorSettings.Status003Color = ColorToArgb(_redStatusColorLbl.BackColor, settings.ColorSettings.Status003Color, nameof(settings.ColorSettings.Status003Color));
@@ -72,9 +88,8 @@ namespace FenroNor.PlantDataManager
             settings.OthersSettings.GroupPLG = _groupPLGChkbox.Checked;
             settings.OthersSettings.DrawingNumberDelimiter = _delimiterTextBox.Text;
 
-            // This check runs after the values above have already been written to the settings
-            // object, so an early return leaves those edits in memory but unsaved while the dialog
-            // stays open.
+            // The same rule is already checked on the control values before any settings are
+            // written, so this check does not leave partial edits in memory.
             if(settings.OthersSettings.GroupPLG && string.IsNullOrEmpty(settings.OthersSettings.DrawingNumberDelimiter))
             {
                 GenericDialog.ShowError(223, this, PlantToolsResources.ErrorText, PlantToolsResources.SettingsForm_DelimiterEmptyMsg);
