@@ -138,8 +138,8 @@ namespace FenroNor.PlantDataManager
         public SettingsForm()
         {
             // Removing the handler before adding it keeps this form subscribed at most once. The
-            // event is static, so it holds a reference to the form until the finalizer below
-            // removes the handler.
+            // event is static, so it holds a reference to the form until the handler is removed
+            // when the form closes.
             FenroNor.PlantToolResources.PlantToolResources.PlantToolsLanguageChanged -= OnCurrentLanguageChanged;
             FenroNor.PlantToolResources.PlantToolResources.PlantToolsLanguageChanged += OnCurrentLanguageChanged;
 
@@ -153,6 +153,23 @@ namespace FenroNor.PlantDataManager
             Icon = PlantToolsResources.ApplicationIconPDM;
 
             Localize();
+        }
+
+        protected override void OnFormClosed(FormClosedEventArgs e)
+        {
+            FenroNor.PlantToolResources.PlantToolResources.PlantToolsLanguageChanged -= OnCurrentLanguageChanged;
+            base.OnFormClosed(e);
+        }
+
+        protected override void OnVisibleChanged(EventArgs e)
+        {
+            base.OnVisibleChanged(e);
+            if (Visible && !IsDisposed)
+            {
+                FenroNor.PlantToolResources.PlantToolResources.PlantToolsLanguageChanged -= OnCurrentLanguageChanged;
+                FenroNor.PlantToolResources.PlantToolResources.PlantToolsLanguageChanged += OnCurrentLanguageChanged;
+                Localize();
+            }
         }
 
         ~SettingsForm()
