@@ -1866,7 +1866,7 @@ namespace FenroNor.PlantDataManager
             }
 
             // DEL key: delete the value from selected cell(s)
-            if (e.KeyCode == Keys.Delete)
+            if (e.KeyCode == Keys.Delete && Editable)
             {
                 GridCell[] selectedCells = _gridView.GetSelectedCells();
                 var objectPropertyChangeDataList = new List<ObjectPropertyChangeData>();
@@ -1880,14 +1880,15 @@ namespace FenroNor.PlantDataManager
 
                     var gridRow = _gridView.GetAqaDataRow(selectedCell.RowHandle);
 
-                    if (gridRow == null)
+                    var aqaColumn = ((DataTable)CurrentDataSource.Table).Columns[selectedCell.Column.FieldName] as PelberaDataColumn;
+                    if (gridRow == null || IsCellReadOnly(gridRow, aqaColumn))
                     {
                         continue;
                     }
 
-                    // Delete does not look up per-row source properties and does not check
-                    // per-cell read-only state. Only read-only columns are skipped.
-                    var propertyName = GetPropertyNameForColumn(selectedCell.Column);
+                    // Read-only cells are skipped, and per-row columns write to the property the
+                    // row maps to.
+                    var propertyName = GetPropertyNameForColumn(selectedCell.Column, gridRow);
 
                     objectPropertyChangeDataList.Add(new ObjectPropertyChangeData(gridRow.PlantObjectId, propertyName, DBNull.Value, ChangeSource.User));
                 }
@@ -2309,10 +2310,11 @@ namespace FenroNor.PlantDataManager
 
             var objectCreated = pcrows.Find(o => o.Status == "Created");
 
-            // Only when the object was modified after it was created is a history button added.
+            // Only when the object was modified after it was created, or has no creation record,
+            // is a history button added.
             // The cell's history entry is taken as the last row for this property whose timestamp
             // is at or after that modification.
-            if (objectModified.TimeStamp != objectCreated.TimeStamp)
+            if (objectCreated == null || objectModified.TimeStamp != objectCreated.TimeStamp)
             {
                 // if the creation timestamp is different from the last modified
                 // timestamp, find the first property modification that took place 
