@@ -911,6 +911,7 @@ namespace FenroNor.PlantDataManager
 
       if (data == null)
       {
+        _gridView.EndUpdate();
         return;
       }
 
@@ -982,6 +983,7 @@ namespace FenroNor.PlantDataManager
 
       if (dt == null)
       {
+        _gridView.EndUpdate();
         return;
       }
 
@@ -1694,13 +1696,13 @@ namespace FenroNor.PlantDataManager
 
         foreach (GridCell cell in cells)
         {
-          if (!cell.Column.ReadOnly)
+          if (!cell.Column.ReadOnly && !IsCellReadOnly(cell))
           {
             var dataRow = _gridView.GetAqaDataRow(cell.RowHandle);
             if (dataRow != null)
             {
               // Delete clears the selected cells as one batch under the property name. Read-only
-              // columns are skipped. The cell-level read-only checks are not applied here.
+              // columns and read-only cells are skipped.
               var propName = GetPropertyNameForColumn(cell.Column);
 
               objChanges.Add(new ObjectPropertyChangeData(
@@ -2211,6 +2213,10 @@ namespace FenroNor.PlantDataManager
 
               _riCache[key] = ri;
             }
+            else if (ri is RepositoryItemAcquisitionListEdit cachedListEdit)
+            {
+              cachedListEdit.SetData(new AcquisitionAccessor(CurrentProjectPart, objId, propName));
+            }
 
             e.RepositoryItem = ri;
           }
@@ -2228,6 +2234,10 @@ namespace FenroNor.PlantDataManager
               }
 
               _riCache[key] = ri;
+            }
+            else if (ri is RepositoryItemAcquisitionEdit cachedEdit)
+            {
+              cachedEdit.SetData(new AcquisitionAccessor(CurrentProjectPart, objId, propName));
             }
 
             e.RepositoryItem = ri;
