@@ -84,6 +84,8 @@ namespace FenroNor.PlantDataManager
 
                     PrjPartMng.ChangesManager.UpdateTableValues(tbl);
                 }
+                else
+                    tbl = new PelberaDataTable();
 
                 StringCollection selectedProperties = GetSelectedProperties(tag.NodeView.Name);
 
@@ -406,7 +408,7 @@ namespace FenroNor.PlantDataManager
             else
                 return selectedProperties;
             var tab = Manager.Instance.PropertiesPaletteManager.GetCurrentPaletteConfigurationHandler()
-                .GetResolvedClassConfiguration(paletteConfigurationCategory, className).FindTabByName(ActiveTabName);
+                .GetResolvedClassConfiguration(paletteConfigurationCategory, className)?.FindTabByName(ActiveTabName);
             if (tab == null)
                 return selectedProperties;
             foreach (GroupDefinition group in tab.Groups)
