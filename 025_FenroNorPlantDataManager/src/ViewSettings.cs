@@ -89,7 +89,7 @@ namespace FenroNor.PlantDataManager
       List<ViewNodeSettings> removeNodes = new List<ViewNodeSettings>();
       foreach (ViewNodeSettings nodeSettings in m_viewNodesSettings)
       {
-        if (!string.IsNullOrEmpty(nodeSettings.Path) && nodeSettings.Path.CompareTo(nodePath) > 0)
+        if (!string.IsNullOrEmpty(nodeSettings.Path) && nodeSettings.Path.StartsWith(nodePath + "\\", StringComparison.Ordinal))
           removeNodes.Add(nodeSettings);
       }
 
