@@ -478,7 +478,8 @@ namespace FenroNor.PlantSync
                   syncItemGridRow.OriginalField.Status == SyncStatus.Modified ||
                   syncItemGridRow.OriginalField.Status == SyncStatus.Deleted)
               {
-                itemsTreeListGridViewCheckedItemsStatus |= (syncItemGridRow.IsChecked ? 2 : 1);
+                bool rowChecked = ReferenceEquals(syncItemGridRow, gridRow) ? isChecked : syncItemGridRow.IsChecked;
+                itemsTreeListGridViewCheckedItemsStatus |= (rowChecked ? 2 : 1);
                 // 0, 1, 2, 3 - none, unchecked, checked, indeterminate
                 if (itemsTreeListGridViewCheckedItemsStatus == 3)
                 {
@@ -776,8 +777,8 @@ namespace FenroNor.PlantSync
         }
         else
         {
-          sourceFile = Path.Combine(_currentProjectResult.SourceProjectPath, row.TargetValue);
-          filePathInTargetProject = Path.Combine(_currentProjectResult.TargetProjectPath, row.ActualValue);
+          sourceFile = Path.Combine(_currentProjectResult.SourceProjectPath, row.TargetValue ?? "");
+          filePathInTargetProject = Path.Combine(_currentProjectResult.TargetProjectPath, row.ActualValue ?? "");
         }
 
         FileComparer.Launch(sourceFile, filePathInTargetProject, Manager.Instance.Settings.CompareAppCommandLine);
@@ -1193,6 +1194,10 @@ namespace FenroNor.PlantSync
 
     protected override void Dispose(bool disposing)
     {
+      if (disposing)
+      {
+        PlantToolResources.PlantToolResources.PlantToolsLanguageChanged -= OnCurrentLanguageChanged;
+      }
       if (disposing && components != null)
       {
         components.Dispose();
