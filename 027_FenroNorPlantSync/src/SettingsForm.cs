@@ -353,6 +353,7 @@ namespace FenroNor.PlantSync
 
                 Log.Error(PlantToolResources.Resources.PlantToolsResources.Msg_SyntaxError + ": " + ex.Message);
 
+                this.DialogResult = System.Windows.Forms.DialogResult.None;
                 return;
             }
 
@@ -756,6 +757,11 @@ namespace FenroNor.PlantSync
         /// </summary>
         protected override void Dispose(bool disposing)
         {
+            if (disposing)
+            {
+                PlantToolResources.PlantToolResources.PlantToolsLanguageChanged -= this.OnCurrentLanguageChanged;
+            }
+
             if (disposing && (components != null))
             {
                 components.Dispose();
