@@ -19,6 +19,7 @@ namespace FenroNor.PlantSync
 	{
 		#region Fields
 		private SyncConfigurationBase _currentSyncConfig = null;
+		private string _currentSyncConfigName = null;
 		private bool _selectNewOnStartup = false;
 		private readonly SyncConfigEditorBase _editorBase;
 
@@ -137,6 +138,7 @@ namespace FenroNor.PlantSync
 			}
 			
             _currentSyncConfig = syncConfig;
+            _currentSyncConfigName = syncConfig?.Name;
 			
 			if( _currentSyncConfig != null )
 			{
@@ -324,9 +326,10 @@ namespace FenroNor.PlantSync
 			{
 				int addedItem;
 
-				// An existing file only blocks a new configuration; a loaded one keeps its name
-				// and overwrites its own file.
-				if( SyncConfigurationBase.ConfigFileExists( _currentSyncConfig.FullFileName ) && _currentSyncConfig.IsNew )
+				// An existing file blocks a new or renamed configuration; a loaded one that keeps
+				// its name overwrites its own file.
+				if( SyncConfigurationBase.ConfigFileExists( _currentSyncConfig.FullFileName ) &&
+					( _currentSyncConfig.IsNew || !String.Equals( _currentSyncConfigName, _currentSyncConfig.Name, StringComparison.OrdinalIgnoreCase ) ) )
 				{
                     string str0 = PlantToolResources.Resources.PlantToolsResources.Msg_ExistingConfigName_MainInstruction;
                     string str1 = PlantToolResources.Resources.PlantToolsResources.Msg_ExistingConfigName_Content0;
@@ -364,6 +367,7 @@ namespace FenroNor.PlantSync
 				}
 
 				_currentSyncConfig.ToXmlFile();
+				_currentSyncConfigName = _currentSyncConfig.Name;
 
 				// Check-in runs only after ToXmlFile returns; if writing throws, the catch below
 				// reports the error and no check-in takes place.
@@ -522,6 +526,7 @@ namespace FenroNor.PlantSync
 		{
 			if( disposing )
 			{
+				PlantToolResources.PlantToolResources.PlantToolsLanguageChanged -= OnCurrentLanguageChanged;
 				if(components != null)
 				{
 					components.Dispose();
