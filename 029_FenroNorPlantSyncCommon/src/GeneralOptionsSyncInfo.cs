@@ -78,9 +78,9 @@ namespace FenroNor.PlantSyncCommon
             // Exact type match is required before the cast.
             if (obj == null || this.GetType() != obj.GetType()) return false;
             GeneralOptionsSyncInfo compare = (GeneralOptionsSyncInfo)obj;
-            // Only the two local flags are compared; inherited options do not take part in
-            // equality here.
-            return this.LayerAndColor == compare.LayerAndColor
+            // The inherited options and the two local flags are compared.
+            return base.Equals(obj)
+                && this.LayerAndColor == compare.LayerAndColor
                 && this.CurrentSchemes == compare.CurrentSchemes;
         }
 
