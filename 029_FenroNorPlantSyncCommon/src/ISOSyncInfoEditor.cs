@@ -200,6 +200,7 @@ namespace FenroNor.PlantSyncCommon
             // components is only disposed when it exists. InitializeComponent never assigns it
             // here, so it can stay null. The child controls are disposed through the Controls
             // collection by the base call.
+            PlantToolResources.PlantToolResources.PlantToolsLanguageChanged -= OnCurrentLanguageChanged;
             if (disposing && components != null)
             {
                 components.Dispose();
