@@ -125,6 +125,10 @@ namespace FenroNor.PlantSyncCommon
             {
                 components.Dispose();
             }
+            if (disposing)
+            {
+                PlantToolResources.PlantToolResources.PlantToolsLanguageChanged -= OnCurrentLanguageChanged;
+            }
             base.Dispose(disposing);
         }
 
