@@ -23,6 +23,7 @@ namespace FenroNor.PlantSyncCommon
 			// so this subscription keeps the control reachable until it is removed.
 			PlantToolResources.PlantToolResources.PlantToolsLanguageChanged -= OnCurrentLanguageChanged;
 			PlantToolResources.PlantToolResources.PlantToolsLanguageChanged += OnCurrentLanguageChanged;
+			Disposed += (s, e) => PlantToolResources.PlantToolResources.PlantToolsLanguageChanged -= OnCurrentLanguageChanged;
 			InitializeComponent();
 			// Captions replace the designer's English text with the current language's resources.
 			Localize();
