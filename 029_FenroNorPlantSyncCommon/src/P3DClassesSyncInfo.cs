@@ -178,10 +178,12 @@ namespace FenroNor.PlantSyncCommon
                         gotChanged = true;
                     }
                     // This compares references, so any separate source instance counts as changed
-                    // even when every value matches. Only OverwriteExistingItems is copied for
+                    // even when every value matches. The three item flags are copied for
                     // properties here.
                     if (this.Properties != clsInfo.Properties)
                     {
+                        this.Properties.AddMissingItems = clsInfo.Properties.AddMissingItems;
+                        this.Properties.RemoveItemsNotInSource = clsInfo.Properties.RemoveItemsNotInSource;
                         this.Properties.OverwriteExistingItems = clsInfo.Properties.OverwriteExistingItems;
                         gotChanged = true;
                     }

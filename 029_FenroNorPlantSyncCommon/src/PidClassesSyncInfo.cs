@@ -192,7 +192,7 @@ namespace FenroNor.PlantSyncCommon
                         this._classAttributes = clsInfo.ClassAttributes;
                         gotChanged = true;
                     }
-                    // Unlike the P3D version, all three item flags are copied for properties.
+                    // All three item flags are copied for properties.
                     if (this.Properties != clsInfo.Properties)
                     {
                         this.Properties.AddMissingItems = clsInfo.Properties.AddMissingItems;
