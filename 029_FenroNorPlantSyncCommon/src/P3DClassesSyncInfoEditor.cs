@@ -216,11 +216,12 @@ namespace FenroNor.PlantSyncCommon
     }
 
     /// <summary>
-    /// Disposes the designer components container. The language event registration is not removed
-    /// here.
+    /// Disposes the designer components container and removes the language event registration.
     /// </summary>
     protected override void Dispose(bool disposing)
     {
+      if ( disposing )
+        PlantToolResources.PlantToolResources.PlantToolsLanguageChanged -= OnCurrentLanguageChanged ;
       if ( disposing && components != null )
       {
         components.Dispose() ;
