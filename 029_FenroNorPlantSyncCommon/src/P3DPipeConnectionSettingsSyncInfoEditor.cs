@@ -206,6 +206,10 @@ namespace FenroNor.PlantSyncCommon
         /// </summary>
         protected override void Dispose(bool disposing)
         {
+            if (disposing)
+            {
+                PlantToolResources.PlantToolResources.PlantToolsLanguageChanged -= OnCurrentLanguageChanged;
+            }
             if (disposing && components != null)
             {
                 components.Dispose();
