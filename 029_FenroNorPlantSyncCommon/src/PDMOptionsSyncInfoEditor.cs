@@ -57,8 +57,7 @@ namespace FenroNor.PlantSyncCommon
         {
             // Removing before adding keeps at most one subscription from this instance, since
             // removing a handler that was never added does nothing. The event is static, so the
-            // subscription keeps this control alive after it is closed; nothing shown here
-            // unsubscribes, not even Dispose.
+            // subscription keeps this control alive until Dispose removes it.
             PlantToolResources.PlantToolResources.PlantToolsLanguageChanged -= new EventHandler<PlantToolResources.LanguageCultureEventArgs>(OnCurrentLanguageChanged);
             PlantToolResources.PlantToolResources.PlantToolsLanguageChanged += new EventHandler<PlantToolResources.LanguageCultureEventArgs>(OnCurrentLanguageChanged);
 
@@ -354,8 +353,12 @@ namespace FenroNor.PlantSyncCommon
         /// </summary>
         protected override void Dispose(bool disposing)
         {
-            // Only the designer container is released here. The static language subscription made
-            // in the constructor is left in place.
+            // The designer container and the static language subscription made in the
+            // constructor are released here.
+            if (disposing)
+            {
+                PlantToolResources.PlantToolResources.PlantToolsLanguageChanged -= new EventHandler<PlantToolResources.LanguageCultureEventArgs>(OnCurrentLanguageChanged);
+            }
             if (disposing && (components != null))
             {
                 components.Dispose();
