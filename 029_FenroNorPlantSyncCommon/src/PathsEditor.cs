@@ -24,8 +24,8 @@ namespace FenroNor.PlantSyncCommon
         public PathsEditor(string labelText = null)
         {
             // Removing before adding keeps exactly one subscription on this static event. The
-            // static event holds a reference to this control until it is removed, so the control
-            // stays reachable after it is closed.
+            // static event holds a reference to this control until it is removed, so it is
+            // removed again when the control is disposed.
             PlantToolResources.PlantToolResources.PlantToolsLanguageChanged -= OnCurrentLanguageChanged;
             PlantToolResources.PlantToolResources.PlantToolsLanguageChanged += OnCurrentLanguageChanged;
 
@@ -185,6 +185,10 @@ namespace FenroNor.PlantSyncCommon
             if (disposing && (components != null))
             {
                 components.Dispose();
+            }
+            if (disposing)
+            {
+                PlantToolResources.PlantToolResources.PlantToolsLanguageChanged -= OnCurrentLanguageChanged;
             }
             base.Dispose(disposing);
         }
