@@ -420,6 +420,10 @@ namespace FenroNor.PlantSyncCommon {
         /// </summary>
         /// <param name="disposing">true if managed resources should be disposed; otherwise, false.</param>
         protected override void Dispose(bool disposing) {
+            if (disposing) {
+                PlantToolResources.PlantToolResources.PlantToolsLanguageChanged -= new System.EventHandler<PlantToolResources.LanguageCultureEventArgs>(OnCurrentLanguageChanged);
+            }
+
             // Disposes the designer container when disposing explicitly. The child controls are
             // released by the base class through the Controls collection.
             if (disposing && (components != null)) {
