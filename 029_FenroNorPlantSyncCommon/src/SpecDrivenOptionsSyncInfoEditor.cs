@@ -28,6 +28,7 @@ namespace FenroNor.PlantSyncCommon {
             // this instance's handler; the subscription holds a reference to this control.
             PlantToolResources.PlantToolResources.PlantToolsLanguageChanged -= OnCurrentLanguageChanged;
             PlantToolResources.PlantToolResources.PlantToolsLanguageChanged += OnCurrentLanguageChanged;
+            this.Disposed += (sender, e) => PlantToolResources.PlantToolResources.PlantToolsLanguageChanged -= OnCurrentLanguageChanged;
 
             InitializeComponent();
             // Localize runs after InitializeComponent, so resource texts replace the designer
