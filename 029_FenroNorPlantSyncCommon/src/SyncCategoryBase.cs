@@ -80,9 +80,12 @@ namespace FenroNor.PlantSyncCommon
             //always make sure we have performed a presync before attempting a synchronization
             if (!PreSyncDone)
             {
-                // Presync may set the exception here, but it is not rechecked, so a failed presync
-                // proceeds with whatever items were gathered.
+                // Presync may set the exception here, so it is rechecked after the presync.
                 Presync();
+                if (IsException)
+                {
+                    return null;
+                }
             }
 
             result.ResultType = SyncResultType.Success;
