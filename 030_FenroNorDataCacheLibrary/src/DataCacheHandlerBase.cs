@@ -679,7 +679,7 @@ namespace FenroNor.DataCacheLibrary
 				var drawings = new List<string>();
 				DataTable dt = dbProcessor.Select(DB_TABLE_NAME,
 					new[] { "DISTINCT Drawing" },
-					new[] { $"User='{EscapeApostrophe(user ?? string.Empty)}'" });
+					new[] { $"[User]='{EscapeApostrophe(user ?? string.Empty)}'" });
 
 				foreach (DataRow item in dt.Rows)
 				{
