@@ -79,7 +79,9 @@ namespace FenroNor.DataCacheLibrary
         {
             if (DoesLockFileExist(filePath))
             {
-                return ReadLockContent(filePath)[0].Trim();
+                string[] lockContent = ReadLockContent(filePath);
+                if (lockContent.Length > 0)
+                    return lockContent[0].Trim();
             }
 
             return string.Empty;
