@@ -294,7 +294,9 @@ namespace FenroNor.DataCacheLibrary
         public override void MarkForDeletion(ProjectPart projectPart, int objId, string propName, string user)
         {
             // Apostrophes are doubled so that values fit inside single-quoted SQL literals. The
-            // escaped user is also the dictionary key.
+            // unescaped user, as the cache spells it, is the dictionary key.
+            TryGetProcessor(user, out _, out user);
+            string key = user;
             user = EscapeApostrophe(user);
             propName = propName?.Replace("'", "''");
             var uid = PlantProject.GetObjectGuid(objId);
@@ -304,13 +306,13 @@ namespace FenroNor.DataCacheLibrary
                 $"(ProjectPart='{projectPart}' AND PnPGuid='{uid}' AND PropertyName='{propName}' AND [User]='{user}')";
 
             // Conditions are only queued here. Nothing is deleted until CommitDeletions runs.
-            if (_deleteConditions.TryGetValue(user, out var list))
+            if (_deleteConditions.TryGetValue(key, out var list))
             {
                 list.Add(searchCondition);
             }
             else
             {
-                _deleteConditions[user] = new List<string> { searchCondition };
+                _deleteConditions[key] = new List<string> { searchCondition };
             }
         }
 
