@@ -365,9 +365,12 @@ namespace FenroNor.DataCacheLibrary
                     // removed; the entry popped from prev data may replace it.
                     RemovePropertyDataChange(propertyName, propertyChange.User.User);
                 }
-                // The entry is then stored again through the other overload. Whatever the outcome,
-                // this overload always reports true.
-                AddChange(dwgGuids, propertyChange);
+                else
+                {
+                    // Otherwise the entry is stored again through the other overload. Whatever the
+                    // outcome, this overload always reports true.
+                    AddChange(dwgGuids, propertyChange);
+                }
                 return true;
             }
             else
