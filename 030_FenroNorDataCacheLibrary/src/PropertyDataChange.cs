@@ -288,7 +288,7 @@ namespace FenroNor.DataCacheLibrary
             if (value == null) return;
             // Keeps at most one previous entry per user; later entries for a user already present
             // are ignored.
-            if (_prevValue.Any(x => x.User.Equals(value.User))) return;
+            if (_prevValue.Any(x => Equals(x.User, value.User))) return;
             _prevValue.Add(value.Clone());
             // Newest first, so PopPrevData always takes the most recent previous value.
             _prevValue.Sort((x, y) => y.Timestamp.CompareTo(x.Timestamp));
@@ -315,9 +315,9 @@ namespace FenroNor.DataCacheLibrary
         /// <returns></returns>
         public PropertyDataChange GetUserChange(string userName)
         {
-            if (string.Equals(User.User, userName, StringComparison.OrdinalIgnoreCase))
+            if (string.Equals(User?.User, userName, StringComparison.OrdinalIgnoreCase))
                 return this;
-            return PrevData.FirstOrDefault(dataChange => string.Equals(dataChange.User.User, userName, StringComparison.OrdinalIgnoreCase));
+            return PrevData.FirstOrDefault(dataChange => string.Equals(dataChange.User?.User, userName, StringComparison.OrdinalIgnoreCase));
         }
 
         #endregion
@@ -397,9 +397,9 @@ namespace FenroNor.DataCacheLibrary
             }
 
             //other users change exists for the same property
-            var otherUserexists = PrevData?.Any(prevChange => !prevChange.User.Equals(currentUser)) ?? false;
+            var otherUserexists = PrevData?.Any(prevChange => !Equals(prevChange.User, currentUser)) ?? false;
             //current user change exists for the same property
-            var currentUserExists = PrevData?.Any(prevChange => prevChange.User.Equals(currentUser)) ?? false;
+            var currentUserExists = PrevData?.Any(prevChange => Equals(prevChange.User, currentUser)) ?? false;
 
             // Ownership by another user or by nobody overrides every colour worked out above.
             if (!currentUser.Equals(_user)) //has changes by other user and user has made change as well, or vice versa
