@@ -269,7 +269,7 @@ namespace FenroNor.PlantReporterCommon.Revisions
         /// <summary>
         /// Does nothing if the database already exists, because IsDBExists has already switched the
         /// connection to it. A new database is created, the connection switches to it, and "grant
-        /// control to public" is run there. This grant always runs, whatever GrantPublicRole says.
+        /// control to public" is run there only when GrantPublicRole is true.
         /// </summary>
         public void CreateDataBase()
         {
@@ -286,12 +286,15 @@ namespace FenroNor.PlantReporterCommon.Revisions
             };
             cmd.ExecuteNonQuery();
             this.connection.ChangeDatabase(this._dbName);
-            var cmdGrantPublic = new SqlCommand()
+            if (this._grantPublicRole)
             {
-                Connection = this.connection,
-                CommandText = "grant control to public"
-            };
-            cmdGrantPublic.ExecuteNonQuery();
+                var cmdGrantPublic = new SqlCommand()
+                {
+                    Connection = this.connection,
+                    CommandText = "grant control to public"
+                };
+                cmdGrantPublic.ExecuteNonQuery();
+            }
             
 
         }
