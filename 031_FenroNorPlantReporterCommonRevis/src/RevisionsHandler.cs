@@ -696,9 +696,10 @@ namespace FenroNor.PlantReporterCommon.Revisions
                 var dt = DbProcessor.GetTableFromDatabase(RevisionsTableName);
                 var dateTimeColumnNames = GetDateTimeColumnNames();
 
-                // The rows are copied into a fresh table built from the configuration, and the
-                // whole table is rewritten with CreateAndInsertTable.
+                // The rows are copied into a fresh table built from the configuration plus the
+                // existing columns, and the whole table is rewritten with CreateAndInsertTable.
                 var newDt = CreateDefaultRevisionsTable();
+                AddMissingColumns(dt, newDt);
 
                 for (var i = 0; i < dt.Rows.Count; i++)
                 {
@@ -761,6 +762,7 @@ namespace FenroNor.PlantReporterCommon.Revisions
                 }
 
                 var newDt = CreateDefaultRevisionsTable();
+                AddMissingColumns(dt, newDt);
                 var newProjectTypeColumn = newDt.Columns[projectTypeColumnName];
 
                 for (var i = 0; i < dt.Rows.Count; i++)
@@ -789,6 +791,17 @@ namespace FenroNor.PlantReporterCommon.Revisions
             {
                 Log.Error(e.Message, e);
                 throw;
+            }
+        }
+
+        private static void AddMissingColumns(DataTable source, DataTable target)
+        {
+            foreach (DataColumn column in source.Columns)
+            {
+                if (!target.Columns.Contains(column.ColumnName))
+                {
+                    target.Columns.Add(column.ColumnName, column.DataType);
+                }
             }
         }
 
@@ -1188,9 +1201,8 @@ namespace FenroNor.PlantReporterCommon.Revisions
                         {
                             columnsForDelete[columnName] = column;
 
-                            // The filter builds an expression from the raw column name; a column
-                            // counts as holding data if any row matches.
-                            if (dt.Select(columnName + " <> '' or " + columnName + " is not null").Any())
+                            // A column counts as holding data if any row has a non-null value.
+                            if (dt.Rows.Cast<DataRow>().Any(row => !row.IsNull(column)))
                             {
                                 columnsForDeleteWithData.Add(columnName);
                             }
@@ -3309,11 +3321,14 @@ namespace FenroNor.PlantReporterCommon.Revisions
                                 var txt = value.ToString();
                                 if (!string.IsNullOrWhiteSpace(txt))
                                 {
-                                    // Parsing assumes stored UTC ISO-8601 text, and an unparsable
-                                    // value throws; e.g. "2024-01-01T10:00:00.0000000Z" becomes
-                                    // 11:00 local time at UTC+1.
-                                    var utcDateTime = DateTime.Parse(txt);
-                                    dateTime = toUniversalTime ? utcDateTime.ToUniversalTime() : utcDateTime.ToLocalTime();
+                                    // Parsing assumes stored UTC ISO-8601 text; e.g.
+                                    // "2024-01-01T10:00:00.0000000Z" becomes 11:00 local time at UTC+1.
+                                    // An unparsable value is kept as it is, or left empty where a
+                                    // real DateTime is asked for.
+                                    if (DateTime.TryParse(txt, out var utcDateTime))
+                                    {
+                                        dateTime = toUniversalTime ? utcDateTime.ToUniversalTime() : utcDateTime.ToLocalTime();
+                                    }
                                 }
                             }
                             if (dateTimeAsRealType)
