@@ -121,6 +121,8 @@ namespace FenroNor.PlantSync
                 if (syncField.DisabledFromPresnc)
                 {
                     Log.DebugFormat("SyncItemField: {0} - DisabledFromPresnc == {1}", syncField.Name, syncField.DisabledFromPresnc);
+                    if (statusNames != null && syncField.Status != SyncStatus.New)
+                        statusNames.Add(syncField.ActualValue);
                     continue;
                 }
                 switch (syncField.Status)
