@@ -199,16 +199,14 @@ namespace FenroNor.PlantSync
 
                     case SyncStatus.Modified:
                         // When both paths point to the same file, copying is skipped, because
-                        // deleting the target first would remove the source as well.
+                        // a file cannot be copied onto itself.
                         if (!PathHelper.AreFilePathsEqual(ieTag.SourcePath, ieTag.TargetPath))
                         {
                             try
                             {
-                                // File.Copy without overwrite fails on an existing file, so the
-                                // old target file is deleted first.
-                                if (File.Exists(ieTag.TargetPath))
-                                    File.Delete(ieTag.TargetPath);    
-                                File.Copy(ieTag.SourcePath, ieTag.TargetPath);
+                                // File.Copy with overwrite replaces an existing target file, so the
+                                // old target file stays in place if the copy cannot start.
+                                File.Copy(ieTag.SourcePath, ieTag.TargetPath, true);
                             }
                             catch (Exception ex)
                             {
