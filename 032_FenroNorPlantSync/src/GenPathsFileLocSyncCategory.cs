@@ -118,7 +118,8 @@ namespace FenroNor.PlantSync
                     // still leaves the project pointing at the new path.
                     _prjSyncer.TargetProject.RelatedFilesDirectory  = this._tgtNewRelatedFilesPath;
 
-                    if (!Directory.Exists(this._tgtNewRelatedFilesPath))
+                    if (!string.IsNullOrEmpty(this._tgtNewRelatedFilesPath) &&
+                        !Directory.Exists(this._tgtNewRelatedFilesPath))
                     {
                         try
                         {
