@@ -119,6 +119,9 @@ namespace FenroNor.PlantSync
                 }
             }
 
+            if (string.IsNullOrEmpty(srcIsoPath) || string.IsNullOrEmpty(tgtIsoPath))
+                return;
+
             if (infoISO.OverwriteBoltSizeMappings)
             {
                 string srcFilePath = Path.Combine(srcIsoPath, BoltSizeMappingsFile);
