@@ -274,7 +274,7 @@ namespace FenroNor.PlantSync
                     if (srcTheme == null) continue;
                     // Cloning keeps the target from sharing the source's symbol object, so later
                     // edits to one do not reach the other.
-                    tgtTheme.Symbols = srcTheme.Symbols.Clone();
+                    tgtTheme.Symbols = srcTheme.Symbols?.Clone();
                     tgtTheme.BeUseLayerAsModel = srcTheme.BeUseLayerAsModel;
                     tgtTheme.UseModelProperties = srcTheme.UseModelProperties;
                     // Style names are copied only when both themes have a context; a theme missing
@@ -342,10 +342,11 @@ namespace FenroNor.PlantSync
                     catch (Exception ex)
                     {                        
                         Log.Error(ex);
+                        return;
                     }
                 }
-                // The target setting is updated even if the copy failed and was only logged, so it
-                // can then name a file that does not exist.
+                // The target setting is updated only when the copy succeeded or was not needed, so
+                // it does not name a file that failed to copy.
                 tgtOrthoProject.DwtTemplateFile = copyToFile;
             }
 
