@@ -131,8 +131,8 @@ namespace FenroNor.PlantSync
 
         /// <summary>
         /// Walks one level of the class tree and recurses through PresyncClasses. The target
-        /// classes drive the loop, so a class found only in the source never produces an item here.
-        /// A null or empty target collection produces nothing.
+        /// classes drive the first loop. When adding missing items is on, a class found only in
+        /// the source produces a New item, together with its whole source subtree.
         /// </summary>
         private void PresyncLevels(ReadOnlyCollection<IClassDefinition> src, ReadOnlyCollection<IClassDefinition> tgt, SyncItem parentSyncItem)
         {
@@ -157,6 +157,32 @@ namespace FenroNor.PlantSync
                     if (syncItem != null)
                     {
                         AddChildSyncItem(parentSyncItem, syncItem);
+                    }
+                }
+            }
+
+            if (src != null && p3dClassesSyncInfo.Classes.AddMissingItems)
+            {
+                foreach (IClassDefinition srcClass in src)
+                {
+                    if (PreSyncCancel)
+                        throw new PreSyncCancelException("cancel from syncCategory");
+
+                    if (FindClass(tgt, srcClass.Name) == null)
+                    {
+                        string displayName = _prjSyncer.SourceProject.GetClassLocalizedName(srcClass);
+                        var classInfoTag = new ClassInfo(srcClass.Name, srcClass.DisplayName, srcClass);
+                        var newSyncItem = new SyncItem(SyncStatus.New, displayName, SyncItemType.Generic, classInfoTag);
+                        // The class is created empty, so its own properties come as New fields.
+                        foreach (IClassPropertyDefinition srcPropDef in srcClass.Properties)
+                        {
+                            if (srcPropDef.IsInherited)
+                                continue;
+                            SyncItemField field = newSyncItem.AddNewField(PlantToolsResources.PropertyText, srcPropDef.Name, new PropertyInfo(srcPropDef, null));
+                            CheckNewPropertyAttributes(srcPropDef, _prjSyncer.SourceProject.GetPropertyLocalizedName(srcPropDef), field);
+                        }
+                        AddChildSyncItem(parentSyncItem, newSyncItem);
+                        PresyncLevels(srcClass.GetDerivedClasses(), null, newSyncItem);
                     }
                 }
             }
@@ -2213,8 +2239,8 @@ namespace FenroNor.PlantSync
         }
 
         /// <summary>
-        /// Compares only the tag prefixes. The format part is read, but it does not change the
-        /// result. Exceptions are logged and rethrown, so presync stops.
+        /// Compares the tag prefixes and then the format parts. Exceptions are logged and
+        /// rethrown, so presync stops.
         /// </summary>
         private void PresyncTagAttributes(string className, string tagName, SyncItemField field, PipingProject srcproject, PipingProject tgtproject)
         {
@@ -2227,6 +2253,10 @@ namespace FenroNor.PlantSync
                 if (srcTagPrefix != tgtTagPrefix)
                 {
                     field.AddSubField(PlantToolsResources.TagFormatText, tgtTagPrefix, srcTagPrefix, SyncStatus.Modified);
+                }
+                else if (srcTagFormat != tgtTagFormat)
+                {
+                    field.AddSubField(PlantToolsResources.TagFormatText, tgtTagFormat, srcTagFormat, SyncStatus.Modified);
                 }
             }
             catch (System.Exception ex)
