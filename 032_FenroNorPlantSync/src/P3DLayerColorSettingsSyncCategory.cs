@@ -238,9 +238,6 @@ namespace FenroNor.PlantSync
 			PipingProject tgtP3dPrj = (PipingProject)_prjSyncer.TargetProject.P3DProjectPart;
 
 			SyncItem layColsItem = _items[0];
-			// Indexing Items[0] throws when neither General nor Schemes was selected and no child
-			// exists.
-			SyncItem firstItem = layColsItem.Items[0];
 			foreach (SyncItem schOrGenItem in layColsItem.Items)
 			{
 				if (schOrGenItem.Name == PlantToolsResources.GeneralText)
