@@ -210,24 +210,18 @@ namespace FenroNor.PlantSync
                             // Copy file from source to target
                             var tag = field.Tag as MiscellaneousSettingsTag;
                             // When both projects resolve to the same file, the copy is skipped,
-                            // because deleting the target would destroy the source.
+                            // because a file cannot be copied onto itself.
                             if (!PathHelper.AreFilePathsEqual(tag.SourcePath, tag.TargetPath))
                             {
                                 try
                                 {
-                                    // The target is deleted first because File.Copy without
-                                    // overwrite throws when the destination exists. If the copy
-                                    // then fails, the target is left with no file.
-                                    if (File.Exists(tag.TargetPath))
-                                    {
-                                        File.Delete(tag.TargetPath);
-                                    }
-
-                                    File.Copy(tag.SourcePath, tag.TargetPath);
+                                    // The copy overwrites the target in place, so if it fails
+                                    // the existing target file is kept.
+                                    File.Copy(tag.SourcePath, tag.TargetPath, true);
                                 }
                                 catch (Exception ex)
                                 {
-                                    // Every failure in the delete or copy is wrapped, with both
+                                    // Every failure in the copy is wrapped, with both
                                     // paths in the message.
                                     throw new PlantSyncException(string.Format(PlantToolsResources.SyncEx_CannotCopySourceToTarget, tag.SourcePath, tag.TargetPath), ex);
                                 }
@@ -268,9 +262,10 @@ namespace FenroNor.PlantSync
                                     }
 
                                     // The overwrite flag is set because the target .pspx normally
-                                    // already exists for a modified sheet. The .pspc is not copied
-                                    // in this case.
+                                    // already exists for a modified sheet. The .pspc is copied
+                                    // along with it.
                                     File.Copy($"{tag.SourcePath}.pspx", tgtPspx, true);
+                                    File.Copy($"{tag.SourcePath}.pspc", $"{tag.TargetPath}.pspc", true);
 
                                     // The file is checked in only if this step checked it out, so
                                     // a file that was already checked out is left checked out.
