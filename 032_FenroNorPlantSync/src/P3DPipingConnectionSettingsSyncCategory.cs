@@ -234,14 +234,16 @@ namespace FenroNor.PlantSync
 									var joint = field.Tag as JointInfo;
 									XmlNode importedNode = xmlDoc.ImportNode(joint.Node, true);
 									// Appends under the root's "Joints" child. Any failure here,
-									// including a missing file, is swallowed and this joint is
-									// skipped.
+									// including a missing file, is logged and passed on to the
+									// caller.
 									xmlDoc.DocumentElement["Joints"].AppendChild(importedNode);
 									
 									xmlDoc.Save(project.DefaultConnectorsConfigFile);
 								}
-								catch (Exception)
+								catch (Exception ex)
 								{
+									Log.Error("Adding a joint to the connector config file failed.", ex);
+									throw;
 								}
 							}
 							else if (field.Status == SyncStatus.Deleted)
