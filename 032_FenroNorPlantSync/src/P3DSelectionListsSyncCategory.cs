@@ -87,7 +87,7 @@ namespace FenroNor.PlantSync
 							// The tag carries the Value and Description that SynchronizeInternal
 							// later writes or removes. Fields added without a tag are never acted
 							// on there.
-							var tag = new PickListItemTag(srcItem.Value, srcItem.Description);
+							var tag = new PickListItemTag(srcItem.Value, tgtItem.Description);
 							SyncItemField field = item.AddNotModifiedField(PlantToolResources.Resources.PlantToolsResources.ValueText,
 								srcItem.Value, tag);
 							SyncStatus status = srcItem.Description != tgtItem.Description
