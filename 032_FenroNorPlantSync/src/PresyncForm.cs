@@ -433,8 +433,8 @@ namespace FenroNor.PlantSync
       // means mixed.
       var newCombinedCheckState = 0;
 
-      // The row being edited still holds its old IsChecked value at this point. The combined state
-      // is therefore computed from values that are one edit behind.
+      // The row being edited still holds its old IsChecked value at this point, so the incoming
+      // value is used for that row instead.
       var rows = this._gridControl.DataSource as List<SyncItemGridRow>;
       if (rows != null)
       {
@@ -451,7 +451,7 @@ namespace FenroNor.PlantSync
                 item.OriginalField.Status == SyncStatus.Modified ||
                 item.OriginalField.Status == SyncStatus.Deleted)
             {
-              newCombinedCheckState |= (item.IsChecked ? 2 : 1);
+              newCombinedCheckState |= ((item == row ? isChecked : item.IsChecked) ? 2 : 1);
               if (newCombinedCheckState == 3)
                 break;
             }
