@@ -187,12 +187,11 @@ namespace FenroNor.PlantSync
 
 			foreach (SyncItem it in _items)
 			{
-				// A disabled item ends the whole method at once, not just this item. Later items
-				// are skipped and SetDatabaseModified is never reached.
+				// A disabled item is skipped on its own. Later items are still applied.
 				if (it.DisabledFromPresnc)
 				{
 					Log.DebugFormat("SyncItem: {0} - DisabledFromPresnc == {1}", it.Name, it.DisabledFromPresnc);
-					return;  // !!!
+					continue;
 				}
 
 				switch (it.Status)
