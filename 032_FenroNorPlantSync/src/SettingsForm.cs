@@ -55,6 +55,7 @@ namespace FenroNor.PlantSync
             // Unsubscribe/subscribe to the language changed event
             PlantToolResources.PlantToolResources.PlantToolsLanguageChanged -= OnCurrentLanguageChanged;
             PlantToolResources.PlantToolResources.PlantToolsLanguageChanged += OnCurrentLanguageChanged;
+            this.Disposed += (s, args) => PlantToolResources.PlantToolResources.PlantToolsLanguageChanged -= OnCurrentLanguageChanged;
 
             // Must exist before InitializeComponent, because the designer code adds this list to
             // its layout panel and calls BeginInit/EndInit on it. Left null, InitializeComponent
