@@ -72,6 +72,7 @@ namespace FenroNor.PlantSync
         public static void SyncStyle(String styleName, StyleType type, Database srcDb, Database tgtDb,
             bool overwriteAttributes, Boolean overwriteBlock)
         {
+            Transaction srcTr = srcDb.TransactionManager.StartTransaction();
             try {
                 Style srcStyle = GetStyleDBObject(srcDb, type, styleName);
                 if (srcStyle == null) {
@@ -142,6 +143,7 @@ namespace FenroNor.PlantSync
                     // unchanged style ends the transaction the same way.
                     tr.Commit();
                 }
+                srcTr.Commit();
             }
             catch (PlantSyncException pe) {                
                 Log.Error("[SyncSymbol] - PS exception. Style name: " + styleName, pe);
@@ -151,10 +153,14 @@ namespace FenroNor.PlantSync
                 Log.Error("[SyncSymbol] - exception. Style name: " + styleName, e);
                 throw new PlantSyncException(String.Format("Failed to synchronize style {0}", styleName), e);
             }
+            finally {
+                srcTr.Dispose();
+            }
         }
 
         public static void SyncTag(String tagName, Database srcDb, Database tgtDb)
         {
+            Transaction srcTr = srcDb.TransactionManager.StartTransaction();
             try {
                     TagFormat srcTagFormat = GetTagFormat(srcDb, tagName);
                     if (srcTagFormat == null) {
@@ -173,15 +179,20 @@ namespace FenroNor.PlantSync
                             SyncTagFormat(srcTagFormat, tgtTagFormat);
                             tgtTagFormat.DowngradeOpen();
                             tr.Commit();
+                            srcTr.Commit();
                             return;
                         }
 
                         tr.Commit();
                     }
+                    srcTr.Commit();
             }
             catch(System.Exception e) {
                 Log.Error("[SyncTag] - exception", e);
                 throw;
+            }
+            finally {
+                srcTr.Dispose();
             }
             // Reached only when the entry was found but was not a TagFormat; the method returns
             // without throwing in that case.
@@ -197,6 +208,7 @@ namespace FenroNor.PlantSync
         /// <param name="tgtDb"></param>
         public static void CopyStyle(String styleName, StyleType type, Database srcDb, Database tgtDb)
         {
+            Transaction srcTr = srcDb.TransactionManager.StartTransaction();
             try {
                 Style srcStyle = GetStyleDBObject(srcDb, type, styleName);
                 if (srcStyle == null) {
@@ -282,6 +294,7 @@ namespace FenroNor.PlantSync
                 // This call will update the style content especially to the line style content
                 //      where the symbol block needs to be updated
                 SyncStyle(styleName, type, srcDb, tgtDb, true, false);
+                srcTr.Commit();
             }
             catch (PlantSyncException pse) {
                 Log.Error("[CopyStyle] - ps exception", pse);
@@ -297,6 +310,9 @@ namespace FenroNor.PlantSync
                     throw new System.Exception(
                         String.Format(PlantToolsResources.Msg_FailedToCopySymbol, styleName), e);
                 }
+            }
+            finally {
+                srcTr.Dispose();
             }
         }
 
@@ -318,6 +334,7 @@ namespace FenroNor.PlantSync
 
         public static void CopyTag(String tagName, Database srcDb, Database tgtDb)
         {
+            Transaction srcTr = srcDb.TransactionManager.StartTransaction();
             try {
                     TagFormat srcTagFormat = GetTagFormat(srcDb, tagName);
                     if (srcTagFormat == null) {
@@ -341,10 +358,14 @@ namespace FenroNor.PlantSync
                     // The cloned tag is then synced from the source, which copies class name,
                     // description, flag and format string onto it.
                     SyncTag(tagName, srcDb, tgtDb);
+                    srcTr.Commit();
             }
             catch (System.Exception e) {
                 Log.Error("[CopyTag] - exception", e);
                 throw;
+            }
+            finally {
+                srcTr.Dispose();
             }
         }
 
@@ -360,6 +381,7 @@ namespace FenroNor.PlantSync
                     foreach (DBDictionaryEntry ent in pnpTagFormatDict) {
                         TagFormat tagFormat = tr.GetObject(pnpTagFormatDict.GetAt(ent.Key), OpenMode.ForRead, false) as TagFormat;
                         if (tagFormat != null && tagFormat.Name == tagName) {
+                            tr.Commit();
                             return tagFormat;
                         }
                     }
@@ -387,8 +409,9 @@ namespace FenroNor.PlantSync
                     // result.
                     Style theStyle = tr.GetObject(pnpSymbolDict.GetAt(name), OpenMode.ForRead, false) as Style;
                     if (theStyle != null) {
-                        // The object is returned after its transaction is disposed, so callers
-                        // read it outside that transaction.
+                        // The transaction is committed, so a transaction of the caller keeps the
+                        // returned object open.
+                        tr.Commit();
                         return theStyle;
                     }
                 }
@@ -410,9 +433,11 @@ namespace FenroNor.PlantSync
         {
             try {
                 using (Transaction tr = db.TransactionManager.StartTransaction()) {
-                    // The object is returned from inside the using block, so the transaction is
-                    // already ended when the caller uses it.
-                    return tr.GetObject(objId, OpenMode.ForRead, false);
+                    // The transaction is committed, so a transaction of the caller keeps the
+                    // returned object open.
+                    DBObject obj = tr.GetObject(objId, OpenMode.ForRead, false);
+                    tr.Commit();
+                    return obj;
                 }
             }
             catch (System.Exception e) {
@@ -723,6 +748,7 @@ namespace FenroNor.PlantSync
                             ObjectId newId = StyleTagUtils.CloneDBObject(srcLineType, linetypeTable.Id);
                             tgtStyle.LinetypeId = newId;
                         }
+                        tr.Commit();
                     }
                 }
                 else {
@@ -752,6 +778,7 @@ namespace FenroNor.PlantSync
                             ObjectId newId = StyleTagUtils.CloneDBObject(srcLayer, layersTable.Id);
                             tgtStyle.LayerId = newId;
                         }
+                        tr.Commit();
                     }
                 }
                 else {
