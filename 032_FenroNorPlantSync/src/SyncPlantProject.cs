@@ -111,8 +111,8 @@ namespace FenroNor.PlantSync
                 {
                     if (!new  PlantToolsCommon.SignIn().Do(plantProject.Name, ref user, ref password))
                     {
-                        // The project is closed before throwing, but the variable still holds it,
-                        // so the cancel ends up as a PlantSyncException that wraps
+                        // The project is closed before throwing, and the catch below clears the
+                        // variable, so the cancel ends up as a PlantSyncException that wraps
                         // UserCancelException.
                         plantProject.Close();
                         throw new UserCancelException();
@@ -139,6 +139,7 @@ namespace FenroNor.PlantSync
             catch (Exception ex)
             {
                 exceptionRasied = ex;
+                plantProject = null;
             }
 
             if (plantProject is null)
@@ -1852,11 +1853,14 @@ namespace FenroNor.PlantSync
                 user = link["User ID"].Value as string;
             if (link.Contains("Password"))
                 pwd = link["Password"].Value as string;
-            // When both a user ID and a password are stored in the link, the builder is returned
-            // without UserID or Password set; only credentials entered at the sign-in prompt are
-            // copied into it.
+            // When both a user ID and a password are stored in the link, they are copied into the
+            // builder and no sign-in prompt is shown.
             if (user != null && pwd != null)
+            {
+                b.UserID = user;
+                b.Password = pwd;
                 return b;
+            }
 
             // Cancelling the sign-in leaves user or pwd null, so that database is left out of
             // backup and restore instead of failing the whole backup.
