@@ -1,3 +1,4 @@
+using System;
 using System.Collections.Generic;
 using System.Linq;
 
@@ -93,9 +94,9 @@ namespace FenroNor.PlantSync
             _items.Add(definItem);
 
             // Records target view names that already got a modified or deleted field, so the
-            // not-modified fallback below skips them. StringDictionary.Add throws on a duplicate
-            // key, so two target views with the same name would fail here.
-            StringDictionary processed = new StringDictionary();
+            // not-modified fallback below skips them. Names are compared exactly, and a repeated
+            // name is simply kept once.
+            HashSet<string> processed = new HashSet<string>(StringComparer.Ordinal);
 
             // pass over all views of target project
             foreach (ProjectDataView tgtDataView in tgtDataViews)
@@ -112,7 +113,7 @@ namespace FenroNor.PlantSync
                     {
                         ViewInfoTag tag = new ViewInfoTag(item, tgtDataView);
                         definItem.AddModifiedField(PlantToolsResources.ViewText, tgtDataView.Name, tgtDataView.Name, tag);
-                        processed.Add(tgtDataView.Name, null);
+                        processed.Add(tgtDataView.Name);
                     }
                 }
                 else // DataView exists ONLY in target -> takes mark for removal
@@ -121,13 +122,13 @@ namespace FenroNor.PlantSync
                     {
                         ViewInfoTag tag = new ViewInfoTag(null, tgtDataView);
                         definItem.AddDeletedField(PlantToolsResources.ViewText, tgtDataView.Name, tag);
-                        processed.Add(tgtDataView.Name, null);
+                        processed.Add(tgtDataView.Name);
                     }
                 }
                 // A matched view without the overwrite option, or a target-only view without the
                 // remove option, is still listed. It gets no tag, so SynchronizeInternal ignores
                 // it.
-                if (!processed.ContainsKey(tgtDataView.Name))
+                if (!processed.Contains(tgtDataView.Name))
                 {
                     definItem.AddNotModifiedField(PlantToolsResources.ViewText, tgtDataView.Name);
                 }
