@@ -49,9 +49,9 @@ namespace FenroNor.PlantSync {
             foreach (var rootItem in _items) {
                 if (rootItem.DisabledFromPresnc) {
                     Log.DebugFormat("SyncItem: {0} - DisabledFromPresnc == {1}", rootItem.Name, rootItem.DisabledFromPresnc);
-                    // This leaves the loop, so the root items after the first disabled one are
-                    // skipped as well, not just the disabled one.
-                    break;
+                    // Only the disabled root item is skipped; the remaining root items are still
+                    // applied.
+                    continue;
                 }
 
                 SynchronizeItem(string.Empty, string.Empty, rootItem);               
