@@ -118,6 +118,7 @@ namespace FenroNor.PlantSpecDriven.Controls
 
             // Unsubscribing here stops a closed form from still reacting to document switches.
             Application.DocumentManager.DocumentActivationChanged -= OnDocumentActivationChangedEvent;
+            PlantToolResources.PlantToolResources.PlantToolsLanguageChanged -= OnCurrentLanguageChanged;
 
             // Runs after the restore above, which still reads the list.
             SpecDrivenClassLink.FailedBranchSymbolInserts = null;
