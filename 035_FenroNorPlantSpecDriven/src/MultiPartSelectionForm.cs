@@ -229,6 +229,22 @@ namespace FenroNor.PlantSpecDriven
         {
             // Position and size are saved on every close, whether the user assigned or cancelled.
             RegistrySettings.SaveFormSettings(PlantToolsResources.ApplicationPSD_Name, MultiPartSelectionFormRegAlias, this, "Software\\FenroNor\\PlantTools\\");
+            PlantToolResources.PlantToolsLanguageChanged -= this.OnCurrentLanguageChanged;
+        }
+
+        /// <summary>
+        /// Subscribes to language changes again whenever the form is shown.
+        /// </summary>
+        /// <param name="e"></param>
+        protected override void OnVisibleChanged(EventArgs e)
+        {
+            base.OnVisibleChanged(e);
+            if (this.Visible)
+            {
+                PlantToolResources.PlantToolsLanguageChanged -= this.OnCurrentLanguageChanged;
+                PlantToolResources.PlantToolsLanguageChanged += this.OnCurrentLanguageChanged;
+                this.Localize();
+            }
         }
 
         private void OnDoNotShowAgain_CheckEdit_CheckedChanged(object sender, EventArgs e)
