@@ -61,8 +61,8 @@ namespace FenroNor.PlantSpecDriven
         public PartSelectionForm(DataView dataView, int currentlyAssignedRowIndex, bool hasAssignedCatalogData, IObjectDataAccessor objPropertyProvider, IConfigHandler configHandler, PlantObjectId plantObjectId, bool useVerificationFlag)
         {
             // Removing the handler before adding it keeps one subscription per instance if this
-            // code runs again. The static event holds a reference to this form, and no code here
-            // ever unsubscribes.
+            // code runs again. The static event holds a reference to this form until it closes
+            // and unsubscribes.
             PlantToolResources.PlantToolResources.PlantToolsLanguageChanged -= OnCurrentLanguageChanged;
             PlantToolResources.PlantToolResources.PlantToolsLanguageChanged += OnCurrentLanguageChanged;
   
@@ -244,6 +244,7 @@ namespace FenroNor.PlantSpecDriven
             // Placement is saved on every close path, including the title-bar close. Cancel,
             // Assign and Remove share the registry key used by the constructor.
             RegistrySettings.SaveFormSettings(PlantToolsResources.ApplicationPSD_Name, PartSelectionRegAlias, this, "Software\\FenroNor\\PlantTools\\");
+            PlantToolResources.PlantToolResources.PlantToolsLanguageChanged -= OnCurrentLanguageChanged;
         }
 
         private void OnDoNotShowAgain_CatalogData_CheckEdit_CheckedChanged(object sender, EventArgs e)
