@@ -1530,6 +1530,11 @@ namespace FenroNor.PlantSpecDriven
                         openNextDwg = true;
                         isPnPOpen = false;
                     }
+                    else
+                    {
+                        // When checkout fails the drawing is not processed, only queued.
+                        isPnPOpen = true;
+                    }
                 }
                 else
                 {
