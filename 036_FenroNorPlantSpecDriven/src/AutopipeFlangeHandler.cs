@@ -498,7 +498,7 @@ namespace FenroNor.PlantSpecDriven
                                                 .GetMatchingEndTypes(et);
                                         if(etList == null || etList.Count == 0)
                                         {
-                                            etList = _specLink.LinkConfig.OpposingFlangesSettings.EndTypesForFlanges;
+                                            etList = _specLink.LinkConfig.OpposingFlangesSettings.EndTypesForFlanges?.ToList();
                                         }
 
                                             // ensure exception for endtypes which shouldnt be taken into account for flanging
@@ -855,6 +855,10 @@ namespace FenroNor.PlantSpecDriven
                                                         {
                                                             var objId1 = _dlm.RowIdToObjectId(rowId1);
                                                             Asset as1 = tr.GetObject(objId1, OpenMode.ForRead) as Asset;
+                                                            if (as1 == null)
+                                                            {
+                                                                continue;
+                                                            }
                                                             // The neighbour point is the last attachment point
                                                             // that differs from the asset position. The
                                                             // annotation text is mirrored across the line from
@@ -1744,6 +1748,7 @@ namespace FenroNor.PlantSpecDriven
                                 }
                                 else
                                 {
+                                    flangeLsId = flangeLsId1;
                                     return true;
                                 }
                             }
