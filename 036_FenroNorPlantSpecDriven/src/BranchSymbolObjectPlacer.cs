@@ -31,9 +31,9 @@ namespace FenroNor.PlantSpecDriven
             // With scaling on insert an extra newline is sent, e.g. "10,20\n\n", so the following
             // scale prompt gets an empty answer.
             if (_scaleOnInsert)
-                insertLoc = string.Format("{0},{1}\n\n", _insertPosition.X, _insertPosition.Y);
+                insertLoc = string.Format(System.Globalization.CultureInfo.InvariantCulture, "{0},{1}\n\n", _insertPosition.X, _insertPosition.Y);
             else
-                insertLoc = string.Format("{0},{1}\n", _insertPosition.X, _insertPosition.Y);
+                insertLoc = string.Format(System.Globalization.CultureInfo.InvariantCulture, "{0},{1}\n", _insertPosition.X, _insertPosition.Y);
 
 
             if (!(Autodesk.AutoCAD.ApplicationServices.Core.Application.GetSystemVariable("CMDNAMES") as string).Equals("EXECUTETOOL", System.StringComparison.InvariantCultureIgnoreCase))
