@@ -259,7 +259,7 @@ namespace FenroNor.PlantSpecDriven
         /// </summary>
         internal bool GetAcadProperty(int rowId, DataTable dt, ConditionParameter conditionParameter, Dictionary<string, object> propValueDict, ref string query)
         {
-            if (rowId != -1 && conditionParameter != null)
+            if (rowId != -1 && _dataLinksManager != null && conditionParameter != null)
             {
                 if (string.IsNullOrWhiteSpace(conditionParameter.SubName) || !conditionParameter.SubName.Equals("Acad", StringComparison.CurrentCultureIgnoreCase))
                 {
