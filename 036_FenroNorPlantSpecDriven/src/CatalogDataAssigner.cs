@@ -705,7 +705,7 @@ namespace FenroNor.PlantSpecDriven
                                         asset.UpgradeOpen();
                                         Matrix3d transform = asset.BlockTransform;
                                         transform = transform.Inverse();
-                                        transform = transform.PostMultiplyBy(_currentObjectData.BlockTransform);
+                                        transform = transform.PreMultiplyBy(_currentObjectData.BlockTransform);
                                         asset.TransformBy(transform);
                                     }
                                 }

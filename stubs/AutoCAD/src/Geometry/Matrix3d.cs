@@ -122,6 +122,9 @@ namespace Autodesk.AutoCAD.Geometry
         /// <summary>This matrix times the other (the other's transformation applied first).</summary>
         public Matrix3d PostMultiplyBy(Matrix3d rightSide) => this * rightSide;
 
+        /// <summary>The other matrix times this one (this transformation applied first).</summary>
+        public Matrix3d PreMultiplyBy(Matrix3d leftSide) => leftSide * this;
+
         public static Matrix3d operator *(Matrix3d left, Matrix3d right)
         {
             double[] a = left.M, b = right.M, r = new double[16];
