@@ -865,7 +865,12 @@ namespace FenroNor.PlantSpecDriven
           // Drawings that were already open stay open and are not saved here. This check compares
           // the document name with the database file names gathered above.
           if( !openDrawings.Contains( drawingDoc.Name ) )
-            drawingDoc.CloseAndSave( drawingDoc.Name );
+          {
+            if( drawingDoc.IsReadOnly )
+              drawingDoc.CloseAndDiscard();
+            else
+              drawingDoc.CloseAndSave( drawingDoc.Name );
+          }
         }
 
         opppInfo.AddDrawingInfo( drawingInfo );
