@@ -567,6 +567,11 @@ namespace FenroNor.PlantSpecDriven
 
                 UpdateSelectedConfigFields();
             }
+            catch (Exception ex)
+            {
+                ShowError(ex);
+                Log.Error(ex.Message, ex);
+            }
             finally
             {
                 if (!string.IsNullOrWhiteSpace(tmpInFolder)) PTZipFileManager.CleanupTempFolder(ref tmpInFolder);
