@@ -119,6 +119,7 @@ public class FailedBranchSymbolInsertsDlg : XtraFormWithHelpButton
             }
         }
         Autodesk.AutoCAD.ApplicationServices.Core.Application.DocumentManager.DocumentActivationChanged -= OnDocumentActivationChangedEvent;
+        PlantToolResources.PlantToolResources.PlantToolsLanguageChanged -= OnCurrentLanguageChanged;
         // Cleared last because the view restore above still reads the documents from this list.
         SpecDrivenClassLink.FailedBranchSymbolInserts = null;
     }
