@@ -119,8 +119,8 @@ namespace FenroNor.PlantSpecDriven
             // and attach it to the refresh button.
             this._sttRefresh = null;
 
-            // This subscription has no matching removal here, so the control keeps handling
-            // project changes for as long as the manager holds it.
+            // This subscription is removed in Dispose, so the control handles project changes
+            // until it is disposed.
             Manager.Instance.CurrentProjectChanged += OnInstance_CurrentProjectChanged;
         }
 
@@ -1296,6 +1296,11 @@ namespace FenroNor.PlantSpecDriven
 
         protected override void Dispose(bool disposing)
         {
+            if (disposing)
+            {
+                PlantToolResources.PlantToolResources.PlantToolsLanguageChanged -= OnCurrentLanguageChanged;
+                Manager.Instance.CurrentProjectChanged -= OnInstance_CurrentProjectChanged;
+            }
             if (disposing && (components != null))
             {
                 components.Dispose();
