@@ -182,7 +182,7 @@ namespace FenroNor.PlantSpecDriven
             {
                 Dictionary<int, string>? sizePortValues = null;
                 bool isOriginal = true;
-                pidValue = CalculatePIdSizeString(specLink, pidValue, p3dValue, ref sizePortValues, ref isOriginal);                                    
+                pidValue = CalculatePIdSizeString(specLink, pidValueString, p3dValueString, ref sizePortValues, ref isOriginal);                                    
                 pidValueString = pidValue ?? string.Empty;
             }
             if (!string.Equals(pidValueString, p3dValueString))
