@@ -245,8 +245,10 @@ namespace FenroNor.PlantSpecDriven
 
         protected override void Dispose(bool disposing)
         {
-            // Only designer components are disposed here; the static language handler is not
-            // removed by this method.
+            // Designer components are disposed here, and the static language handler is
+            // removed so the closed form is no longer kept alive.
+            if (disposing)
+                PlantToolResources.PlantToolResources.PlantToolsLanguageChanged -= OnCurrentLanguageChanged;
             if (disposing && (components != null))
             {
                 components.Dispose();
