@@ -92,6 +92,7 @@ namespace FenroNor.PlantSpecDriven
                         {
                             connectionMgr.Disconnect(connection.ObjectId1, connection.ObjectId2);
                         }
+                        con.UpgradeOpen();
                         con.Erase();
                         newTr.Commit();
                     }
