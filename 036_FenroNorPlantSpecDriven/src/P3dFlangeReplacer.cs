@@ -153,7 +153,7 @@ namespace FenroNor.PlantSpecDriven
                             newTr.Commit();
                         }
 
-                        Pipe pipe = tr.GetObject(pipeObjId, OpenMode.ForRead) as Pipe;
+                        Pipe pipe = pipeObjId.IsNull ? null : tr.GetObject(pipeObjId, OpenMode.ForRead) as Pipe;
                         // This early return leaves the connectors already removed by the nested
                         // transaction above in place of being restored.
                         if (pipe == null)
