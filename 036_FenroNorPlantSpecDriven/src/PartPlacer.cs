@@ -262,6 +262,8 @@ namespace FenroNor.PlantSpecDriven
             {
                 DisconnectDocEvents();
 
+                DisconnectEditorEvent();
+
                 _placerEvents.DisconnectTableEvent();
             }
             catch (System.Exception ex)
@@ -494,10 +496,14 @@ namespace FenroNor.PlantSpecDriven
                         // diameter and unit, so retry without those filters and compare the
                         // diameter and part GUID in code instead. The recursive call passes
                         // useParameters false, so it recurses only once.
+                        var familyNames = new StringCollection();
+                        familyNames.Add(propertyNames[0]);
+                        var familyValues = new StringCollection();
+                        familyValues.Add(propertyValues[0]);
                         result = IsToolExecutePossible_Sub(
                                 specMgr,
-                                propertyNames,
-                                propertyValues,
+                                familyNames,
+                                familyValues,
                                 nominalDiameter,
                                 false,
                                 out currentSpecPart,
@@ -527,6 +533,8 @@ namespace FenroNor.PlantSpecDriven
 
             // The document must be locked while it is changed from an Idle handler rather than
             // from a command.
+            try
+            {
             using (_p3dDoc.LockDocument())
             {
 
@@ -546,8 +554,13 @@ namespace FenroNor.PlantSpecDriven
 
                 _p3dDoc.SendStringToExecute("\x03\x03", true, false, false);
             }
+            }
+            catch (System.Exception ex)
+            {
+                Log.Error(ex.Message, ex);
+            }
             // This handler does not subscribe to CommandFailed, so an exception from InsertInModel
-            // is not reported through Completed by this path.
+            // is logged here and the command end below still restores state and reports Completed.
             OnDoc_CommandEnded(this, new CommandEventArgs(string.Empty));
 
             _currentCommandName = null;
@@ -731,6 +744,18 @@ namespace FenroNor.PlantSpecDriven
         {
             String globalCommandName = string.IsNullOrEmpty(e.GlobalCommandName) ?
                 _currentCommandName : e.GlobalCommandName;
+
+            if (!IsPartPlacerCommand(globalCommandName)) return;
+
+            if (!string.IsNullOrEmpty(_previousSpecName))
+            {
+                P3dUISettings.CurrentSpec = _previousSpecName;
+            }
+
+            if (!string.IsNullOrEmpty(_previousSize))
+            {
+                P3dUISettings.CurrentSize = _previousSize;
+            }
 
             // Events are disconnected before the failure is raised, even after Dispose. Only the
             // notification is suppressed when disposed.
