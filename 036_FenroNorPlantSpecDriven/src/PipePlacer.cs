@@ -83,7 +83,7 @@ namespace FenroNor.PlantSpecDriven
                 // keywords come from resources ending in _en and are prefixed with an underscore
                 // so they are read as global, not localized, keywords.
                 var cmd =
-                    $"_{CommandName} _{PlantToolsResources.PlaceCmdSizeArg_en} {_size} \n" +
+                    $"_{CommandName} _{PlantToolsResources.PlaceCmdSizeArg_en} {_size}\n" +
                     $"_{PlantToolsResources.PlaceCmdSpecificationArg_en} {_specName}\n";
 
                 // The command is queued rather than run now, so true means only that it was sent.
