@@ -288,7 +288,7 @@ namespace FenroNor.PlantSpecDriven
         {
             // Keyed by full name, so loading the same assembly again overwrites its recorded
             // location.
-            _loadedDll[args.LoadedAssembly.FullName] = args.LoadedAssembly.Location;
+            _loadedDll[args.LoadedAssembly.FullName] = args.LoadedAssembly.IsDynamic ? string.Empty : args.LoadedAssembly.Location;
         }
         #endregion
 
