@@ -57,10 +57,10 @@ namespace FenroNor.PlantSpecDriven
       private bool _isInsertPossible;
 
       /// <summary>
-      /// Static, so every instance reads and writes the same single snapshot. A later MakeSaveCopy
-      /// on any port replaces it for all ports.
+      /// Per instance, so each port keeps its own snapshot. A later MakeSaveCopy on this port
+      /// replaces it for this port only.
       /// </summary>
-      private static PortFlangeData _saveCopy;
+      private PortFlangeData _saveCopy;
 
       internal PortFlangeData()
       { }
