@@ -115,6 +115,7 @@ namespace FenroNor.PlantSpecDriven
             // failure is logged and swallowed so Dispose never throws.
             try
             {
+                ACPDatabase.ACPRelationshipTypesChanged -= OnACPRelationshipTypesChanged;
                 try
                 {
                     if (_plantProjectEventConnected && PlantProject != null)
@@ -409,17 +410,17 @@ namespace FenroNor.PlantSpecDriven
         {
             // False also when the Piping part is missing or its project is not a PipingProject;
             // the three unit checks can all be false at once.
-            get {return PipingProjectPartManager.Project is PipingProject pipingProjectPart && pipingProjectPart.ProjectUnits == ProjectUnitsType.Metric.ToString();}
+            get {return PipingProjectPartManager?.Project is PipingProject pipingProjectPart && pipingProjectPart.ProjectUnits == ProjectUnitsType.Metric.ToString();}
         }
 
         public bool IsProjectUnitsTypeInch
         {
-            get { return PipingProjectPartManager.Project is PipingProject pipingProjectPart && pipingProjectPart.ProjectUnits == ProjectUnitsType.Inch.ToString(); }
+            get { return PipingProjectPartManager?.Project is PipingProject pipingProjectPart && pipingProjectPart.ProjectUnits == ProjectUnitsType.Inch.ToString(); }
         }
 
         public bool IsProjectUnitsTypeMixedMetric
         {
-            get { return PipingProjectPartManager.Project is PipingProject pipingProjectPart && pipingProjectPart.ProjectUnits == ProjectUnitsType.MixedMetric.ToString(); }
+            get { return PipingProjectPartManager?.Project is PipingProject pipingProjectPart && pipingProjectPart.ProjectUnits == ProjectUnitsType.MixedMetric.ToString(); }
         }
 
         internal PlantProject PlantProject { get; }
