@@ -319,7 +319,7 @@ namespace FenroNor.PlantSpecDriven {
                 propValue = GetObjectProperty(objId, propName);
                 if (propValue is not null && propValue != DBNull.Value) {
                     if (!String.IsNullOrWhiteSpace($"{propValue}"))
-                        return Convert.ToDouble(propValue);
+                        return Convert.ToDouble(propValue, System.Globalization.CultureInfo.InvariantCulture);
                 }
                 return null;
             } catch (Exception ex) {
@@ -1350,14 +1350,14 @@ namespace FenroNor.PlantSpecDriven {
                         // The object database is keyed by drawing GUID, while the event carries
                         // the row id of the drawing, so the GUID is looked up first.
                         var drawingGuid = _dlm.GetDrawingGuid(e.DwgId);
-                        acpDb.AcceptChanges(drawingGuid);
                         isSave = true;
+                        acpDb.AcceptChanges(drawingGuid);
                     } else if (e.Type == Autodesk.ProcessPower.DataLinks.DrawingEventType.Close) {
                         Log.Debug("[ePpDwgRejectingChanges]");
 
                         var drawingGuid = _dlm.GetDrawingGuid(e.DwgId);
-                        acpDb.RejectChanges(drawingGuid);
                         isRevert = true;
+                        acpDb.RejectChanges(drawingGuid);
                     }
                 }
             } catch (Exception dbgEx) {
