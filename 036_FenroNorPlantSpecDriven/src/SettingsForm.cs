@@ -145,6 +145,10 @@ namespace FenroNor.PlantSpecDriven
 
         private void OnSettingsForm_Load(object sender, EventArgs e)
         {
+            PlantToolResources.PlantToolResources.PlantToolsLanguageChanged -=
+                OnCurrentLanguageChanged;
+            PlantToolResources.PlantToolResources.PlantToolsLanguageChanged +=
+                OnCurrentLanguageChanged;
             // Reloading here means the form shows the persisted values, not in-memory edits left
             // over from an earlier session.
             Manager.Instance.LoadSettings();
@@ -642,6 +646,8 @@ namespace FenroNor.PlantSpecDriven
             // This removes the skin handler when the form closes.
             PlantToolResources.PlantToolSkins.PlantToolsSkinChanged -=
                 OnCurrentSkinChanged;
+            PlantToolResources.PlantToolResources.PlantToolsLanguageChanged -=
+                OnCurrentLanguageChanged;
             // The current layout is captured on every close, whether the form closes by OK, Cancel
             // or the close box.
             _workspaceManager.CaptureWorkspace("Compact", false);
