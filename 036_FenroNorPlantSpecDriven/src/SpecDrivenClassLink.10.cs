@@ -2,6 +2,7 @@ using System;
 using System.Collections.Generic;
 using System.Collections.Specialized;
 using System.Data;
+using System.Globalization;
 using System.Linq;
 using System.Text;
 using System.Windows.Forms;
@@ -276,7 +277,7 @@ namespace FenroNor.PlantSpecDriven
             else if (columnType == typeof(string) || columnType == typeof(Guid))
             {
                 // Guid values are quoted as strings; every other non-string type is written bare
-                // through its ToString, so a double is formatted with the current culture.
+                // with invariant-culture formatting.
                 string escapedValue = value.ToString().Replace("'", "''");
                 if (exactMatch)
                     sb.Append(string.Format("='{0}'", escapedValue));
@@ -286,7 +287,7 @@ namespace FenroNor.PlantSpecDriven
             else
             {
                 // A numeric value is inserted without quotes.
-                sb.Append(string.Format("={0}", value));
+                sb.Append(string.Format(CultureInfo.InvariantCulture, "={0}", value));
             }
 
             resCondition = sb.ToString();
@@ -319,7 +320,7 @@ namespace FenroNor.PlantSpecDriven
             }
             else
             {
-                sb.Append(string.Format("={0}", value));
+                sb.Append(string.Format(CultureInfo.InvariantCulture, "={0}", value));
             }
 
             return sb.ToString();
