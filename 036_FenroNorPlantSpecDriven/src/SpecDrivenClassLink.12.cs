@@ -355,9 +355,7 @@ namespace FenroNor.PlantSpecDriven
                         // port 1.
                         if (port1PipeRow.Table.IsKindOf("P3dConnector"))
                         {
-                            port2PipeId = dynamicPartId;
-                            port2PipeId = tmpPartId;
-                            var port2PipeRow = p3dDatabase.GetRow(port2PipeId);
+                            var port2PipeRow = p3dDatabase.GetRow(tmpPartId);
 
                             var nominalUnit = (string)port2PipeRow["NominalUnit"];
                             var nominalDiameter = (double)port2PipeRow["NominalDiameter"];
@@ -402,7 +400,6 @@ namespace FenroNor.PlantSpecDriven
                     {
                         port2PipeId = dynamicPartId;
 
-                        port2PipeId = tmpPartId;
                         var port2PipeRow = p3dDatabase.GetRow(port2PipeId);
 
                         if (port2PipeRow.Table.IsKindOf("P3dConnector"))
