@@ -155,9 +155,9 @@ namespace FenroNor.PlantSpecDriven
                         String.Format("{0} [{1}]:\n{2}", _currentBranchSymbolPlacerData.PrimaryStyleName,
                             _currentBranchSymbolPlacerData.Position.ToString(), ex.Message), ex);
                 }
-                // After a failed insert, the placer is disposed and the method returns without
-                // going on to the next queued item and without raising BranchSymbolCompleted.
-                CleanUpCurrentBranchSymbolPlacer();
+                // After a failed insert, the placer is disposed and the chain goes on to the next
+                // queued item, raising BranchSymbolCompleted once the queue is empty.
+                HandleCurrentBranchSymbolPlacerContinue();
                 return;
             }
 
