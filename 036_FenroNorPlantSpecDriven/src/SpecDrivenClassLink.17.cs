@@ -583,7 +583,6 @@ namespace FenroNor.PlantSpecDriven
       {
         if (p2dRowIdSizeRecordId2d != null && pidRelatedIds != null && !string.IsNullOrWhiteSpace(sizeRecordId3d))
         {
-          PlantObjectId linkedPidPlObjId = PlantObjectId.Null;
           foreach (int pidRelated in pidRelatedIds)
           {
             bool found = false;
@@ -598,9 +597,8 @@ namespace FenroNor.PlantSpecDriven
               try
               {
                 PnPDatabase p3dPnPDatabase = PipingProjectPartMng.DataLinksManager.GetPnPDatabase();
-                // The filter uses linkedPidPlObjId, which is set to Null before the loop and never
-                // reassigned here.
-                string filter = $@"{_specDrivenLinkConfig.PID3DRelationshipsSettings.P3D_PIDPnPIDProperty}='{linkedPidPlObjId.RowGuid}'";
+                // The filter uses the candidate's link value, formatted as it is written to 3D parts.
+                string filter = $@"{_specDrivenLinkConfig.PID3DRelationshipsSettings.P3D_PIDPnPIDProperty}='{PSDUtils.FormatPnPID(pidObjectPlObjId, PidProjectPartMng)}'";
                 List<string> p3DObjectType = new List<string>()
                 {
                     "EngineeringItems"
