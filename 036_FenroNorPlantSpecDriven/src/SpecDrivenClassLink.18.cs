@@ -142,11 +142,12 @@ namespace FenroNor.PlantSpecDriven
             List<SubPartInfo> subPartInfos = ConnectorSubParts_CollectFasteners(tr, p3dDlm, connectors, out subPartInfoConnectedParts);
             
             List<SubPartInfo> notReplaced = new List<SubPartInfo>(); 
-            // Every sub part lands in notReplaced, whether or not its size GUID matched an NPO; a
-            // match only takes that NPO out of pnids so it cannot be paired again below.
+            // Only sub parts whose size GUID matched no NPO land in notReplaced; a match also
+            // takes that NPO out of pnids so it cannot be paired again below.
             foreach (SubPartInfo subPartInfo in subPartInfos) 
             {
                 SubPart subPart = subPartInfo.SubPart;
+                bool sizeMatched = false;
 
                 //Check if sub part size is NPO size
                 foreach (PlantObjectId npo in pnids) 
@@ -158,11 +159,12 @@ namespace FenroNor.PlantSpecDriven
                     if (npoGuid.ToUpper().Equals(subPart.PartSizeProperties.PartGuid.ToUpper()))
                     {
                         pnids.Remove(npo);
+                        sizeMatched = true;
                         break;
                     }
                 }
 
-                notReplaced.Add(subPartInfo); 
+                if (!sizeMatched) { notReplaced.Add(subPartInfo); }
             }
 
             List<ConnectorInfo> connectorInfos = new List<ConnectorInfo>(); 
@@ -465,8 +467,8 @@ namespace FenroNor.PlantSpecDriven
                 Get2dReducerConnectorLines_Size(assetEndLines, ref sizeAtLine);
 
                 List<int> relevantConPlsRowids = null;
-                if (isPort1Base) { relevantConPlsRowids = assetStartLines; }
-                else { relevantConPlsRowids = assetEndLines; }
+                if (isPort1Base) { relevantConPlsRowids = assetEndLines; }
+                else { relevantConPlsRowids = assetStartLines; }
 
                 // A side is filled from the connected lines only when exactly one line is found,
                 // since several lines give no single match.
