@@ -654,6 +654,7 @@ namespace FenroNor.PlantSpecDriven
                 this._isUserInitiated = isUserInitiated;
                 CurrentActiveDocument = doc;
                 _plgIds = plgIds;
+                _autopipeRunOnSave = OnSave;
 
                 try
                 {
@@ -755,7 +756,8 @@ namespace FenroNor.PlantSpecDriven
             {
                 // Flange fitting requires the configured P&ID symbol column. Without it, or when
                 // flange fitting is switched off, the completion path still runs.
-                if (RunAutopipeFlange && !string.IsNullOrWhiteSpace(_specDrivenLinkConfig.OpposingFlangesSettings.PIDSymbolColumn))
+                bool runAutopipeFlange = _autopipeRunOnSave ? Settings.Autopipe.RunAutopipeFlangeOnDwgSave : RunAutopipeFlange;
+                if (runAutopipeFlange && !string.IsNullOrWhiteSpace(_specDrivenLinkConfig.OpposingFlangesSettings.PIDSymbolColumn))
                 {
                     try
                     {
@@ -1011,6 +1013,8 @@ namespace FenroNor.PlantSpecDriven
         #endregion
 
         private static List<BranchSymbolPlacer> _failedBranchSymbolInserts = null;
+
+        private bool _autopipeRunOnSave = false;
 
         #region Public Methods
         public bool IsUserInitiated
