@@ -50,7 +50,7 @@ namespace FenroNor.PlantSpecDriven
         if (!flag1 && !flag2 && p3dRowIds != null && p3dRowIds.Count > 1)
         {
           FenroNor.ElriTor.PlantObjectId id = new FenroNor.ElriTor.PlantObjectId(p3dRowIds[0], FenroNor.ElriTor.PlantObjectType.Placed);
-          string objectPropertyAsString1 = this.PipingProjectPartMng.GetObjectPropertyAsString(pidObjId, "Tag");
+          string objectPropertyAsString1 = this.PidProjectPartMng.GetObjectPropertyAsString(pidObjId, "Tag");
           string objectClassname1 = this.PidProjectPartMng.GetObjectClassname(pidObjId);
           string objectPropertyAsString2 = this.PipingProjectPartMng.GetObjectPropertyAsString(id, "Tag");
           string objectClassname2 = this.PipingProjectPartMng.GetObjectClassname(id);
