@@ -677,12 +677,12 @@ namespace FenroNor.PlantSpecDriven
                         {
                             PidProjectPartMng.SetAcquisitionMode(plantObjId, _specDrivenLinkConfig.LinkedFieldsSettings.SpecColumn, AcquisitionMode.Override);
                         }
-                        // The first port's spec wins. If it is empty, the second port's is used,
-                        // and this may itself be null or empty.
+                        // The first port's spec wins. If it is empty, the first non-empty spec of
+                        // a later port is used.
                         string specToSet = specList[0];
                         if (string.IsNullOrEmpty(specToSet))
                         {
-                            specToSet = specList[1];
+                            specToSet = specList.FirstOrDefault(s => !string.IsNullOrEmpty(s));
                         }
                         PidDataLinksMng.SetObjectProperty(objId, _specDrivenLinkConfig.LinkedFieldsSettings.SpecColumn, specToSet);
                     }
