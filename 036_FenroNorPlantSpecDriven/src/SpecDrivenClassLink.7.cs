@@ -327,6 +327,7 @@ namespace FenroNor.PlantSpecDriven
                                             if (highestSize.HasValue)
                                             {
                                                 pidPartAttrValue = highestSize.ToString();
+                                                nominalDiameterValue = highestSize.Value;
                                             }
                                         }
                                         else
@@ -335,10 +336,10 @@ namespace FenroNor.PlantSpecDriven
                                             if (lowestSize.HasValue)
                                             {
                                                 pidPartAttrValue = lowestSize.ToString();
+                                                nominalDiameterValue = lowestSize.Value;
                                             }
                                         }
 
-                                        nominalDiameterValue = Convert.ToDouble(pidPartAttrValue);
                                     }
 
                                     condition = GeneratePortNominalConditionStatement(dataTable, portColumn.PortName,
