@@ -335,6 +335,7 @@ internal partial class SpecDrivenClassLink : ISpecLink
                 var p3dObjPnPTable = pipingDataLinksMng.GetPnPDatabase().Tables[p3dClass];
                 var createdColumn = new PnPColumn(propertyName, typeof(System.String), 50);
                 p3dObjPnPTable.Columns.Add(createdColumn);
+                break;
             }
             // The property is checked again after the columns are added. If it still does not
             // resolve, the caller gets a PSDException instead of a silent failure.
