@@ -187,6 +187,7 @@ namespace FenroNor.PlantSpecDriven
             if (string.IsNullOrEmpty(sqlEngineeringItems)) return null;
 
             catalogDataTable = GetDataTable(extDs, sqlEngineeringItems, tableColumnsUsed);
+            if (catalogDataTable == null) return null;
             // These columns are added to a fresh copy from GetDataTable, so the cached table never
             // gains them.
             DataColumn classNameColumn = new DataColumn("PartPnPClassName", typeof(string));
@@ -250,11 +251,10 @@ namespace FenroNor.PlantSpecDriven
                         continue;
                     }
                     dataRow["PartPnPClassName"] = GetPartClassName(extDs, pnpId);
-                    if (dataRow.Table.Columns.Contains(nominalDiameterAssembledColumnName)) //Add formatted NominalDiameter:NominalUnit column as string. It helps connectors 
+                    if (dataRow.Table.Columns.Contains(nominalDiameterAssembledColumnName) && dataRow["NominalUnit"] != DBNull.Value && dataRow["NominalDiameter"] != DBNull.Value) //Add formatted NominalDiameter:NominalUnit column as string. It helps connectors 
                     {
-                        // The hard cast and Convert throw if NominalUnit or NominalDiameter is
-                        // DBNull, and the whole method then fails, because nothing here catches
-                        // it.
+                        // Rows with an empty NominalUnit or NominalDiameter are skipped here and
+                        // keep a null display string.
                         string nominalUnit = ((string)dataRow["NominalUnit"]);
                         double diameterDouble = Convert.ToDouble(dataRow["NominalDiameter"]);
                         var diameter = new NominalDiameter(nominalUnit, diameterDouble);
@@ -767,9 +767,9 @@ namespace FenroNor.PlantSpecDriven
                         {
                             foreach (var valOut in valuesOut)
                             {
-                                // In the outgoing case, both the chosen value and the other value
-                                // are taken from valuesOut.
-                                _linesToUpdateAfterSegmentBreakerDeletion.Add(new MergedLinesInfo(lineSegIdCol, valOut.Key, valOut.Value, valuesOut[valOut.Key]));
+                                // In the outgoing case, the chosen value is taken from valuesOut
+                                // and the other value from valuesIn.
+                                _linesToUpdateAfterSegmentBreakerDeletion.Add(new MergedLinesInfo(lineSegIdCol, valOut.Key, valOut.Value, valuesIn[valOut.Key]));
                             }
                         }
 
