@@ -115,7 +115,7 @@ namespace FenroNor.PlantSpecDriven
         /// The pattern splits a port name at its first digit: "S12" gives portType "S" and portNo
         /// "12". The type must start with a non-digit.
         /// </summary>
-        private Regex _portSplitter = new Regex(@"^(?<portType>\D.*)(?<portNo>\d.*)$");
+        private Regex _portSplitter = new Regex(@"^(?<portType>\D.*?)(?<portNo>\d.*)$");
         /// <summary>
         /// The pattern matches one non-digit followed only by digits. "S3" yields portNo "3", and
         /// "S" alone yields an empty portNo.
@@ -235,6 +235,17 @@ namespace FenroNor.PlantSpecDriven
 
                 //if validation is successful detect missing classes in spec file in list
                 ValidateLinkConfig(PnIdDb, dataSource);
+
+                // Port filter columns are those mapped port columns flagged UseAsFilter. This list
+                // is read inside the class loop below.
+                foreach (var portColumnInfo in _specDrivenLinkConfig.MappedPortColumns)
+                {
+                    foreach (var linkedPortColumn in portColumnInfo.MappedColumns)
+                        if (linkedPortColumn.UseAsFilter)
+                        {
+                            _portFilterClassColumns.Add(linkedPortColumn.ClassColumn);
+                        }
+                }
 
                 //connect to specific class tables
                 foreach (var className in _specDrivenLinkConfig.ClassSelectedSettings.ClassNames)
@@ -380,17 +391,6 @@ namespace FenroNor.PlantSpecDriven
                 {
                     _nozzlesPnPTable = PnIdDb.Tables["Nozzles"];
                     _nozzlesPnPTable.TableNewRow += OnNozzlesPnPTable_TableNewRow;
-                }
-
-                // Port filter columns are those mapped port columns flagged UseAsFilter. This list
-                // is read inside the class loop above.
-                foreach (var portColumnInfo in _specDrivenLinkConfig.MappedPortColumns)
-                {
-                    foreach (var linkedPortColumn in portColumnInfo.MappedColumns)
-                        if (linkedPortColumn.UseAsFilter)
-                        {
-                            _portFilterClassColumns.Add(linkedPortColumn.ClassColumn);
-                        }
                 }
 
                 // Each table in _portColumnsClasses appears once, so its handler is attached once.
