@@ -506,7 +506,7 @@ namespace FenroNor.PlantSpecDriven.Tree
 
 				// The corresponding schematic object is looked up from the 3D location only when
 				// the event did not carry a valid one; with no valid object the event is ignored.
-				PlantObjectId pidPoi = PlantObjectId.Null;
+				PlantObjectId pidPoi = info.CorrespondingPIDObject;
 				if (!info.CorrespondingPIDObject.IsValid)
 				{
 					List<InconsistencyData> inconsistencies;
