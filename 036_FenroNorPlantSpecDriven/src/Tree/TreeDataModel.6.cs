@@ -399,7 +399,7 @@ namespace FenroNor.PlantSpecDriven.Tree
                 }
                 if (leftAssetIdPlsIndex == -1 && rightAssetIdPlsIndex == -1)
                 {
-                    id = -1;
+                    id = sortedPlsIds.Count;
                     SortPlsSub(sortedPlsIds, assetPlsIds, id, leftAssetIdFromPls, plsId, rightAssetIdFromPls);
                     return plsId;
                 }
