@@ -40,14 +40,14 @@ namespace FenroNor.PlantSpecDriven.Tree
 				_treeList.BeginUnboundLoad();
 				TreeListNode newTreeNode;
 
-				// A parent that is missing from the dictionary, because it was filtered out or not
-				// yet created, makes the new node a root node rather than being dropped.
+				// A node without a parent, or directly below the model's root node, becomes a root
+				// node. A parent missing from the dictionary creates the node when it is expanded.
 				if (newDataNode.ParentNode != null && _idToTreeNodeDict.ContainsKey(newDataNode.ParentNode.Identifier))
 				{
 					TreeListNode parentTreeNode = _idToTreeNodeDict[newDataNode.ParentNode.Identifier];
 					newTreeNode = CreateTreeNode(newDataNode, parentTreeNode);
 				}
-				else
+				else if (newDataNode.ParentNode == null || (_controller.Model != null && newDataNode.ParentNode.Identifier == _controller.Model.GetRootNode().Identifier))
 				{
 					newTreeNode = CreateTreeNode(newDataNode, null);
 				}
