@@ -2216,7 +2216,7 @@ namespace FenroNor.PlantSpecDriven
         private void CheckUselessSymbols()
         {
             if (_uselessSymbols.Count == 0) return;
-            UselessSymbolsForm usf = new UselessSymbolsForm();
+            using UselessSymbolsForm usf = new UselessSymbolsForm();
             usf.SetData(_prjPartMng, _uselessSymbols);
             usf.ShowDialog();
         }

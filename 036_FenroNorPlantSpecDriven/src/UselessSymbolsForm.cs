@@ -286,6 +286,10 @@ namespace FenroNor.PlantSpecDriven
 		/// <param name="disposing">true if managed resources should be disposed; otherwise, false.</param>
 		protected override void Dispose(bool disposing)
 		{
+			if (disposing)
+			{
+				PlantToolResources.PlantToolResources.PlantToolsLanguageChanged -= this.OnCurrentLanguageChanged;
+			}
 			if (disposing && (components != null))
 			{
 				components.Dispose();
