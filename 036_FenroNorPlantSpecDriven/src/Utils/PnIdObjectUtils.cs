@@ -1090,16 +1090,6 @@ namespace FenroNor.PlantSpecDriven.Utils
                 {
                     return true;
                 }
-                // Exact equality on a single coordinate also counts, so an endline object sharing
-                // only X or only Y with the point, at any distance, is reported as nearby.
-                if (endLineObject.Position.X.Equals(point.X))
-                {
-                    return true;
-                }
-                if (endLineObject.Position.Y.Equals(point.Y))
-                {
-                    return true;
-                }
             }
             return false;
         }
