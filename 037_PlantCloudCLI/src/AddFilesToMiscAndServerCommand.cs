@@ -90,6 +90,7 @@ namespace PlantCloudCLI
             }
             catch (Exception ex)
             {
+                Log.Error(ex.Message, ex);
                 while (ex.InnerException != null)
                 {
                     ex = ex.InnerException;
