@@ -37,6 +37,7 @@ namespace PlantCloudCLI
             }
             catch (System.Exception ex)
             {
+                Log.Error(ex.Message, ex);
                 while (ex.InnerException != null)
                 {
                     ex = ex.InnerException;
