@@ -17,7 +17,7 @@ namespace PlantCloudCLI
     {
         /// <summary>
         /// Relative to the project folder. GetFiles throws when this folder is missing, which ends
-        /// the command with only inner exceptions logged.
+        /// the command with the exception and its inner exceptions logged.
         /// </summary>
         private const string DataCacheFolder = @"ACPlantTools\PlantDataManager";
 
@@ -67,6 +67,7 @@ namespace PlantCloudCLI
             }
             catch (Exception ex)
             {
+                Log.Error(ex.Message, ex);
                 while (ex.InnerException != null)
                 {
                     ex = ex.InnerException;
