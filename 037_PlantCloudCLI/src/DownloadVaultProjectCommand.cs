@@ -95,8 +95,8 @@ namespace PlantCloudCLI
             }
             catch (Exception ex)
             {
-                // Logs only the inner exceptions; an exception with no inner exception is
-                // swallowed without any log entry.
+                // Logs the exception itself and then each of its inner exceptions in turn.
+                Log.Error(ex.Message, ex);
                 while (ex.InnerException != null)
                 {
                     ex = ex.InnerException;
