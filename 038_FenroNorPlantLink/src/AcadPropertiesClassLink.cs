@@ -173,6 +173,8 @@ namespace FenroNor.PlantLink
           {
             doc.CommandWillStart += OnDocument_CommandWillStart;
             doc.CommandEnded += OnDocument_CommandEnded;
+            doc.CommandCancelled += OnDocument_CommandEnded;
+            doc.CommandFailed += OnDocument_CommandEnded;
           }
         }
 
@@ -607,6 +609,8 @@ namespace FenroNor.PlantLink
               {
                 doc.CommandWillStart -= OnDocument_CommandWillStart;
                 doc.CommandEnded -= OnDocument_CommandEnded;
+                doc.CommandCancelled -= OnDocument_CommandEnded;
+                doc.CommandFailed -= OnDocument_CommandEnded;
               }
               catch (Exception ex)
               {
@@ -3108,7 +3112,7 @@ namespace FenroNor.PlantLink
     private void OnPnPDb_SchemaChanged(object sender, PnPSchemaChangedEventArgs e)
     {
       // check if our table is being removed
-      if (e.DatabaseAction == PnPDatabaseAction.Modify)
+      if (e.DatabaseAction == PnPDatabaseAction.RemoveTable)
       {
         if (e.Table == _pnpTable)
         {
@@ -3123,7 +3127,7 @@ namespace FenroNor.PlantLink
       }
 
       // check if a column we depend on is being removed
-      if (e.TableAction != PnPTableAction.Modify)
+      if (e.TableAction != PnPTableAction.RemoveColumn)
       {
         return;
       }
@@ -3254,6 +3258,8 @@ namespace FenroNor.PlantLink
         // drawings were subscribed in the constructor.
         e.Document.CommandWillStart += OnDocument_CommandWillStart;
         e.Document.CommandEnded += OnDocument_CommandEnded;
+        e.Document.CommandCancelled += OnDocument_CommandEnded;
+        e.Document.CommandFailed += OnDocument_CommandEnded;
       }
       catch (Exception ex)
       {
