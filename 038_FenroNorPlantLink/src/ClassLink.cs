@@ -380,7 +380,7 @@ namespace FenroNor.PlantLink
                         // ExternalColumns {A, B, A, C} with ClassProperties {x, y, z} gives {A:x,
                         // B:y}. The second A is a duplicate, and C has no index 3 partner.
                         if (!dict.ContainsKey(externalColumn))
-                            if(i < complexLinkingData.ClassProperties.Count)
+                            if(complexLinkingData.ClassProperties != null && i < complexLinkingData.ClassProperties.Count)
                             {
                                 string classProperty = complexLinkingData.ClassProperties[i];
                                 var classColumn = classProperty;
