@@ -633,8 +633,8 @@ namespace FenroNor.PlantLink
 
         ExternalDataViewerManager.RegisterClassLink(this, pnpTable);
 
-        // MonitorSchemaChanges subscribes this handler again, so after both calls it is attached
-        // twice. CleanUp removes it only once.
+        // MonitorSchemaChanges subscribes this handler only if it is not attached yet, so CleanUp
+        // removes the single subscription.
         pnPDatabase.SchemaChanged += OnPnPDb_SchemaChanged;
         _dbSchemaChangedEventConnected = true;
 
@@ -684,8 +684,11 @@ namespace FenroNor.PlantLink
           return;
         }
 
-        pnPDatabase.SchemaChanged += OnPnPDb_SchemaChanged;
-        _dbSchemaChangedEventConnected = true;
+        if (!_dbSchemaChangedEventConnected)
+        {
+          pnPDatabase.SchemaChanged += OnPnPDb_SchemaChanged;
+          _dbSchemaChangedEventConnected = true;
+        }
 
         foreach (var refInfo in references)
         {
