@@ -130,14 +130,14 @@ namespace FenroNor.PlantLink
                                 {
                                     // Add all configurations. Lets the user to choice external data source.
                                     PnPTable tbl = null;
-                                    // Takes a table whose links use this handler's configuration
-                                    // name. The inner break exits only the inner loop, so the last
-                                    // matching table wins.
+                                    // Takes a table of the edited column's table kind whose links use
+                                    // this handler's configuration name. The inner break exits only
+                                    // the inner loop, so the last such table wins.
                                     foreach (var tblKey in _tableClsLinkMap)
                                     {
                                         foreach (var vClsLink in tblKey.Value)
                                         {
-                                            if (vClsLink.LinkConfig.Name == linkOffl.LinkConfig.Name)
+                                            if (vClsLink.LinkConfig.Name == linkOffl.LinkConfig.Name && tblKey.Key.IsKindOf(e.Column.Table.Name))
                                             { tbl = tblKey.Key; break; }
                                         }
                                     }
