@@ -283,7 +283,7 @@ namespace FenroNor.PlantLink
         {
             // Keyed by full name, so loading the same identity again overwrites its recorded
             // CodeBase.
-            _loadedDll[args.LoadedAssembly.FullName] = args.LoadedAssembly.CodeBase;
+            _loadedDll[args.LoadedAssembly.FullName] = args.LoadedAssembly.IsDynamic ? string.Empty : args.LoadedAssembly.CodeBase;
         }
 
         private static string _dummyLogFileName = null;
