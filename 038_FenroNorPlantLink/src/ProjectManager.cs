@@ -29,8 +29,8 @@ namespace FenroNor.PlantLink
 
         private static log4net.ILog Log { get { return LogHelper.Log(); } }
         /// <summary>
-        /// Removing the handler before adding it keeps one subscription to the static event even
-        /// when several instances are created for the same project.
+        /// Removing the handler before adding it keeps this instance subscribed once to the static
+        /// event; Dispose removes it.
         /// </summary>
         public ProjectManager(PlantProject project)
         {
@@ -81,6 +81,7 @@ namespace FenroNor.PlantLink
         /// </summary>
         public void Dispose()
         {
+            ACPDatabase.ACPRelationshipTypesChanged -= OnACPRelationshipTypesChanged;
             try
             {
                 if(LinksManager!=null)
@@ -97,6 +98,11 @@ namespace FenroNor.PlantLink
                 {
                     _pipingPrjPartMng.Dispose();
                     _pipingPrjPartMng = null;
+                }
+                if (_orthoPrjPartMng != null)
+                {
+                    _orthoPrjPartMng.Dispose();
+                    _orthoPrjPartMng = null;
                 }
             }
             catch (Exception ex)
