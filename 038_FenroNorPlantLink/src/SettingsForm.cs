@@ -587,6 +587,7 @@ namespace FenroNor.PlantLink
             {
                 components.Dispose();
             }
+            PlantToolResources.PlantToolResources.PlantToolsLanguageChanged -= OnCurrentLanguageChanged;
             base.Dispose(disposing);
         }
 
