@@ -987,8 +987,8 @@ namespace FenroNor.PlantLink
           try
           {
             // In a collaboration project, the drawings holding the row are downloaded and checked
-            // out before they are written. With several drawings, only the result of the last
-            // checkout is kept.
+            // out before they are written. With several drawings, a refused checkout of any of
+            // them is kept in the result.
             if (CollaborationUtils.IsCollaborationProjectStatic() && classRows.Length > 0)
             {
               swManager = new SplashScreenManager((Form) null, typeof(WaitFormDlg), true, true, false);
@@ -1005,7 +1005,8 @@ namespace FenroNor.PlantLink
               {
                 foreach (PpObjectId ppObject in _dlm.FindAcPpObjectIds(classRow.RowId))
                 {
-                  result = DownloadAndCheckOut(ppObject.DwgId);
+                  if (!DownloadAndCheckOut(ppObject.DwgId))
+                    result = false;
                 }
               }
             }
