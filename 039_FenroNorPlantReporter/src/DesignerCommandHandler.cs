@@ -49,7 +49,11 @@ namespace FenroNor.PlantReporter
 						if (PlantToolsCommon.GenericDialog.ShowYNQuestion(1089, instruction, content) == DialogResult.Yes)
 						{
 							this.Save();
-						}						
+						}
+						else
+						{
+							_panel.ReportState = ReportState.Saved;
+						}
 					}					
 					break;
 				case ReportCommand.SaveFile:
@@ -82,7 +86,7 @@ namespace FenroNor.PlantReporter
 
 		public virtual bool CanHandleCommand(ReportCommand command, ref bool useNextHandler)
 		{
-			// Claimed commands stop further handlers; all others fall through to the next handler.
+			// Claimed commands other than CloseReport stop further handlers; all others fall through to the next handler.
 			useNextHandler = true;
 			bool isValid = false;
 
@@ -90,7 +94,7 @@ namespace FenroNor.PlantReporter
 				|| (command == ReportCommand.SaveFile) || (command == ReportCommand.SaveFileAs)
 				|| (command == ReportCommand.CloseReport));
 			
-			if (isValid)
+			if (isValid && command != ReportCommand.CloseReport)
 			{
 				useNextHandler = false;
 			}
