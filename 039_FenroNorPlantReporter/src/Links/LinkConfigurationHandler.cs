@@ -32,7 +32,7 @@ namespace FenroNor.PlantReporter.Links
             _prjLinksMng = prjLinksMng;
             _linkConfig = linkConfig;
             
-            LinkConfigFileName = linkConfig.FileName;            
+            LinkConfigFileName = linkConfig?.FileName;            
 
             LoadLinkConfig();
         }                      

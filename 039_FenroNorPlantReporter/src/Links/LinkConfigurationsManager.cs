@@ -142,8 +142,8 @@ namespace FenroNor.PlantReporter.Links
                     }
 
                     // A configuration that still fails to load stays null and goes to the handler,
-                    // which looks it up again by file name. An exception for one file skips only
-                    // that file.
+                    // which has no file name to look it up by: it builds no link and keeps the
+                    // error in its status. An exception for one file skips only that file.
                     if (config == null)
                     {
                         // Config was not found or loaded. Load it on the fly
