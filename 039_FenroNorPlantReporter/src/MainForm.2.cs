@@ -169,9 +169,8 @@ namespace FenroNor.PlantReporter
 
                     Manager.Instance.PRSharedSettings.RevisionSettings.IsBim360Project =
                         IsBim360Project;
-                    // The flag assigned here is IsBim360Project, the same one set by the statement
-                    // above, so it ends up holding IsVaultProject.
-                    Manager.Instance.PRSharedSettings.RevisionSettings.IsBim360Project =
+                    // The vault flag is set next to the Bim 360 flag.
+                    Manager.Instance.PRSharedSettings.RevisionSettings.IsVaultProject =
                         IsVaultProject;
                     Manager.Instance.PRSharedSettings.RevisionSettings.IsNoCollaborationProject =
                         IsNoCollaborationProject;
