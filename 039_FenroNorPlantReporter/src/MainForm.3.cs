@@ -439,10 +439,20 @@ namespace FenroNor.PlantReporter
                                     !string.IsNullOrEmpty(dialog.DocProjectName))
                                 {
                                     WaitFormHelper.ShowWaitForm(this, PlantToolsResources.PlantCloud_DownloaingPlantProject);
-                                    // The download runs under a wait form, which is only closed
-                                    // when the call returns normally.
-                                    filePath = await CloudCliConsole.DownloadProject(parentPID, dialog.A360HubName, dialog.A360ProjectName, dialog.DocProjectName);
-                                    WaitFormHelper.CloseWaitForm();
+                                    // The download runs under a wait form, which is closed
+                                    // however the call ends.
+                                    try
+                                    {
+                                        filePath = await CloudCliConsole.DownloadProject(parentPID, dialog.A360HubName, dialog.A360ProjectName, dialog.DocProjectName);
+                                    }
+                                    catch (Exception ex)
+                                    {
+                                        Log.Error("[OnProjectComboBox_SelectionChangeCommitted] - exception", ex);
+                                    }
+                                    finally
+                                    {
+                                        WaitFormHelper.CloseWaitForm();
+                                    }
                                     if (!string.IsNullOrEmpty(filePath))
                                     {
                                         try
