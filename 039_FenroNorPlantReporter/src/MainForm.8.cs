@@ -163,8 +163,9 @@ namespace FenroNor.PlantReporter
                 {
                     Log.Error(ex.Message, ex);
                     // Rethrown so the outer handlers show the error dialog; the inner finally
-                    // further down is not reached from here, but the CLI is closed only when that
-                    // block runs.
+                    // further down is not reached from here, so the CLI is closed here first.
+                    if (cloudCliStarted)
+                        CloudCliConsole.Close(currentProcess.Id);
                     throw;
                 }
 
@@ -202,13 +203,13 @@ namespace FenroNor.PlantReporter
                         //create project db file
                         bool isCollabProject = Utils.IsCollaborationProject(Path.GetDirectoryName(projectFilePath));
                         SettingsManager.Instance.CollaborationUtils = new CollaborationUtilsCli(Path.GetDirectoryName(projectFilePath), isCollabProject);
-                        // First throws if no manager was created for this path, which the
-                        // per-project catch below logs and then moves on.
-                        var selectedManager = Manager.Instance.CurrentProjectManagers.First(o => o.FilePath == projectFilePath);
-                        SettingsManager.Instance.MiscUtils = selectedManager.MiscUtils;
-
                         try
                         {
+                            // First throws if no manager was created for this path, which the
+                            // per-project catch below logs and then moves on.
+                            var selectedManager = Manager.Instance.CurrentProjectManagers.First(o => o.FilePath == projectFilePath);
+                            SettingsManager.Instance.MiscUtils = selectedManager.MiscUtils;
+
                             string revisionProjectDatabase = Path.Combine(Manager.Instance.GetRevisionsDatabaseFolderForAutocad(), "ACProject.db");
                             ICollaborationUtils collaborationUtils = SettingsManager.Instance.CollaborationUtils;
                             if (isCollabProject)
