@@ -97,10 +97,16 @@ namespace FenroNor.PlantReporter
                                 WaitFormHelper.ShowWaitForm(this, PlantToolsResources.PlantCloud_DownloaingPlantProject);
                                 // The handler awaits here with the owner window disabled and the
                                 // selection handler still detached until the download returns.
-                                filePath = await CloudCliConsole.DownloadProject(currentProcess.Id, dialog.A360HubName, dialog.A360ProjectName, dialog.DocProjectName);
-                                // Only reached when the download completes; if it throws, the
-                                // finally block does not close this wait form.
-                                WaitFormHelper.CloseWaitForm();
+                                try
+                                {
+                                    filePath = await CloudCliConsole.DownloadProject(currentProcess.Id, dialog.A360HubName, dialog.A360ProjectName, dialog.DocProjectName);
+                                }
+                                finally
+                                {
+                                    // Runs whether the download completes or throws, so this wait
+                                    // form is always closed.
+                                    WaitFormHelper.CloseWaitForm();
+                                }
                                 if (!string.IsNullOrEmpty(filePath))
                                 {
                                     try
