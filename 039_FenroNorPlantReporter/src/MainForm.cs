@@ -261,7 +261,7 @@ namespace FenroNor.PlantReporter {
             PlantProjectConfig.Configs.RevisionSettings.RevisionsSettings settings = Manager.Instance.PRSharedSettings.RevisionSettings;
 
             settings.IsBim360Project = IsBim360Project;
-            settings.IsBim360Project = IsVaultProject;
+            settings.IsVaultProject = IsVaultProject;
             settings.IsNoCollaborationProject = IsNoCollaborationProject;
 
             // With highlighting off, every status color is Transparent, so rows keep the same
