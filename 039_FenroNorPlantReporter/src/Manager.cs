@@ -491,9 +491,23 @@ namespace FenroNor.PlantReporter
             {
                 // The temporary argument file is consumed once. It is read and then deleted, so
                 // the next start without arguments opens normally.
-                cmdLineArgs = new CommandLineArguments(File.ReadLines(MainForm.TempCommandLineArgsFile).ToArray());
-                _startedWithArguments = true;
-                File.Delete(MainForm.TempCommandLineArgsFile);
+                try
+                {
+                    cmdLineArgs = new CommandLineArguments(File.ReadLines(MainForm.TempCommandLineArgsFile).ToArray());
+                    _startedWithArguments = true;
+                }
+                catch (VersionRevisionArgumentException)
+                {
+                    return AppReturnCode.InvalidVersionRevisionArguments;
+                }
+                catch (ArgumentException)
+                {
+                    return AppReturnCode.InvalidCmdLineArgs;
+                }
+                finally
+                {
+                    File.Delete(MainForm.TempCommandLineArgsFile);
+                }
             }
 
             try
@@ -2491,7 +2505,7 @@ namespace FenroNor.PlantReporter
                 return;
             }
 
-            switch (CurrentReportConfiguration.Query.QueryType)
+            switch (CurrentReportConfiguration.Query?.QueryType)
             {
                 case QueryType.PIDClasses:
                     foreach (ProjectManager projectManager in CurrentProjectManagers)
