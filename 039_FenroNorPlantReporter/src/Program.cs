@@ -291,7 +291,7 @@ namespace FenroNor.PlantReporter
             Assembly asm = args.LoadedAssembly;
             // Keyed by full name, so different versions of one assembly get separate entries here,
             // unlike the name-keyed dictionary below.
-            _loadedDll[asm.FullName] = asm.CodeBase;
+            _loadedDll[asm.FullName] = asm.IsDynamic ? null : asm.CodeBase;
 
             AssemblyName an = asm.GetName();
             _allLoadedDllFromEventHandler[an.Name] = an;
