@@ -420,12 +420,13 @@ namespace FenroNor.PlantReporter
             // After the rebuild the sort rows occupy the table positions given by their sort
             // indexes, and m_sortColumns is replaced by that list of positions.
             m_sortColumns = idxs;
+            int p = 0;
             foreach (int i in idxs)
             {
-                // dRs[i] indexes dRs by the stored sort index, not by list position. The
+                // dRs[p] is the row at the same list position as sort index i. The
                 // reinserted row is then placed at table position i, so the sort rows come back
                 // ordered by their sort index.
-                dt.Rows.InsertAt(dRs[i], i);
+                dt.Rows.InsertAt(dRs[p++], i);
             }
         }
 
