@@ -264,9 +264,8 @@ namespace FenroNor.PlantReporter
 						DataRow dr = propertiesDataTable.NewRow();
 						dr[0] = name;
 						dr[1] = "";
-						// This converts SortOrder.None rather than SortOrderType.None, and the two
-						// are different enums.
-						dr[2] = sortOrderConverter.ConvertToString(SortOrder.None);
+						// This converts SortOrderType.None, the enum the converter was built for.
+						dr[2] = sortOrderConverter.ConvertToString(SortOrderType.None);
 						dr[3] = name;
 						dr[4] = qryDefItem.ClassName;
 						propertiesDataTable.Rows.Add(dr);
