@@ -213,13 +213,13 @@ namespace FenroNor.PlantReporter
 
             if (_currentReportConfig != null)
             {
-                // Resynchronizes the hidden combo when nothing is selected, or when a saved
-                // configuration's name differs from the selected entry. New configurations are not
+                // Resynchronizes the hidden combo for a saved configuration when nothing is
+                // selected or its name differs from the selected entry. New configurations are not
                 // in the list yet, so they skip this lookup.
-                if (m_repConfigCmbBox.SelectedItem == null ||
-                    (!_currentReportConfig.IsNew
-                    && _currentReportConfig.Name != null
-                    && (m_repConfigCmbBox.SelectedItem as string) != _currentReportConfig.Name))
+                if (!_currentReportConfig.IsNew
+                    && (m_repConfigCmbBox.SelectedItem == null ||
+                    (_currentReportConfig.Name != null
+                    && (m_repConfigCmbBox.SelectedItem as string) != _currentReportConfig.Name)))
                 {
 
                     // If the name is not in the list, SelectedIndex becomes -1 and the method
@@ -912,8 +912,8 @@ namespace FenroNor.PlantReporter
 
         /// <summary>
         /// The export path with variables expanded and the target extension ensured, or null when
-        /// the box is empty or resolution yields fewer than two parts. paths[0] is the folder and
-        /// paths[1] the file name.
+        /// the box is empty, the variable syntax is invalid, or resolution yields fewer than two
+        /// parts. paths[0] is the folder and paths[1] the file name.
         /// </summary>
         private string ResolvedExportFilePath
         {
@@ -925,7 +925,15 @@ namespace FenroNor.PlantReporter
                 {
                     FenroNor.PlantProjectConfig.Configs.PlantReporterConfig.Utils.PathVariables pathVars = _currentReportConfig.PathVariables;
                     string exportExtension = _currentReportConfig.TargetType.GetTargetExtension(ImageFormat.Bmp);
-                    string[] paths = pathVars.ResolvePath(filePath, exportExtension);
+                    string[] paths;
+                    try
+                    {
+                        paths = pathVars.ResolvePath(filePath, exportExtension);
+                    }
+                    catch (SyntaxException)
+                    {
+                        return null;
+                    }
                     if (paths != null && paths.Length >= 2)
                     {
                         string absPath = Path.Combine(paths[0], paths[1]);
