@@ -1103,9 +1103,9 @@ namespace FenroNor.PlantReporter
                     // "Collection was modified"
                     foreach (DataRow row in rowsToRemove)
                     {
-                        // Delete only marks a row as Deleted until AcceptChanges runs. Later code
-                        // that reads dt.Rows will still enumerate the marked rows.
-                        row.Delete();
+                        // Remove takes the row out of the table at once, so later code that
+                        // reads dt.Rows no longer enumerates it.
+                        dt.Rows.Remove(row);
                     }
 
                     // Plant 3D drawings
@@ -1129,7 +1129,7 @@ namespace FenroNor.PlantReporter
                         }
                         foreach (DataRow row in pipingRowsToRemove)
                         {
-                            row.Delete();
+                            pipingTable.Rows.Remove(row);
                         }
                         // Merge appends the piping rows to the P&ID table. Rows with matching
                         // primary keys, if the tables define any, are combined rather than
