@@ -639,8 +639,8 @@ namespace FenroNor.PlantReporter
             var report = new XtraReportTemplate {RequestParameters = false};
             if (_reportLayoutStream != null)
             {
-                // The stream is not rewound here. Reading the same stream again for later clones
-                // depends on how LoadLayout handles the stream position.
+                // The stream is rewound so that every clone reads the whole layout.
+                _reportLayoutStream.Position = 0;
                 report.LoadLayout(_reportLayoutStream);
             }
             else if (!String.IsNullOrEmpty(_repConfig.ReportLayout))
@@ -741,21 +741,21 @@ namespace FenroNor.PlantReporter
         }
 
         /// <summary>
-        /// Unless versions are included, keeps only the rows whose change type is the version-save type.
+        /// Unless versions are included, drops the rows whose change type is the version-save type.
         /// Returns the data unchanged when the change-type column is missing.
         /// </summary>
         private DataTable FilterRevisionVersions(DataTable revisionTable,
             FenroNor.PlantReporterCommon.Revisions.RevisionsHandler revisionsHandler)
         {
-            // With IncludeVersions set, all rows are kept. Otherwise only version-save rows
-            // remain. The result is a new table with the same schema, and the input is left
+            // With IncludeVersions set, all rows are kept. Otherwise version-save rows are
+            // dropped. The result is a new table with the same schema, and the input is left
             // unchanged.
             if (revisionTable == null || _repConfig.IncludeVersions)
             {
                 return revisionTable;
             }
 
-            string changeTypeColumn = revisionsHandler.GetRevisionsTableColumnKey(RevisionsTableColumns.PTStatus);
+            string changeTypeColumn = revisionsHandler.GetRevisionsTableColumnKey(RevisionsTableColumns.VersionType);
             if (string.IsNullOrEmpty(changeTypeColumn) || !revisionTable.Columns.Contains(changeTypeColumn))
             {
                 return revisionTable;
@@ -766,8 +766,8 @@ namespace FenroNor.PlantReporter
             foreach (DataRow row in revisionTable.Rows)
             {
                 // Cells are compared as strings, ignoring case. DBNull becomes an empty string and
-                // never matches.
-                if (string.Equals(Convert.ToString(row[changeTypeColumn]), versionName, StringComparison.OrdinalIgnoreCase))
+                // never matches, so such rows are kept.
+                if (!string.Equals(Convert.ToString(row[changeTypeColumn]), versionName, StringComparison.OrdinalIgnoreCase))
                 {
                     filtered.ImportRow(row);
                 }

@@ -67,7 +67,9 @@ namespace DevExpress.XtraReports.UI
                 foreach (var d in c.AllControls<T>()) yield return d;
             }
         }
-        public XRControl FindControl(string name, bool ignoreCase) => AllControls<XRControl>().FirstOrDefault(c => string.Equals(c.Name, name, ignoreCase ? StringComparison.OrdinalIgnoreCase : StringComparison.Ordinal));
+        /// <summary>The first control of the name inside this one; a report looks through its bands and their controls.</summary>
+        public XRControl FindControl(string name, bool ignoreCase) => (this is XtraReportBase report ? report.Bands.SelectMany(b => new XRControl[] { b }.Concat(b.AllControls<XRControl>())) : AllControls<XRControl>())
+            .FirstOrDefault(c => string.Equals(c.Name, name, ignoreCase ? StringComparison.OrdinalIgnoreCase : StringComparison.Ordinal));
 
         /// <summary>Raises BeforePrint; false when a handler cancels printing the control.</summary>
         internal bool RaiseBeforePrint() { var e = new CancelEventArgs(); BeforePrint?.Invoke(this, e); return !e.Cancel; }
