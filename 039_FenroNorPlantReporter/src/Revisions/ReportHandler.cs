@@ -329,6 +329,7 @@ namespace FenroNor.PlantReporter.Revisions
 
             Stream layout = new MemoryStream();
             report.SaveLayoutToXml(layout);
+            layout.Position = 0;
             newRpt.LoadLayout(layout);
             layout.Close();
 
