@@ -1041,10 +1041,10 @@ namespace FenroNor.PlantReporter
 
 			bool anyCopied = false;
 			string oldConfig = Path.Combine(oldDirectory, reportName + ".rcf");
-			// The || short-circuits: when the .rcf copy succeeds the layout copy is not attempted,
-			// so a layout file is only copied for a report whose .rcf is missing or was skipped.
+			// The | does not short-circuit: the layout copy is attempted whether or not the .rcf
+			// copy succeeds.
 			if (CopyFile(oldConfig, newConfig, overwrite, newLocation)
-				|| CopyFile(oldReportLayout, newReportLayout, overwrite, newLocation))
+				| CopyFile(oldReportLayout, newReportLayout, overwrite, newLocation))
 			{
 				anyCopied = true;
 			}
