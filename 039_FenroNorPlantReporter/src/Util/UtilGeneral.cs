@@ -247,7 +247,8 @@ namespace FenroNor.PlantReporter.Util
 
         /// <summary>
         /// Opens path through the shell and blocks the calling thread until the process exits or
-        /// the token is cancelled. Returns null on exit or cancel, otherwise the exception message.
+        /// the token is cancelled. Returns null on exit, on cancel or when no new process was
+        /// started, otherwise the exception message.
         /// </summary>
         public static string StartProcess(string path, CancellationToken token)
         {
@@ -255,7 +256,10 @@ namespace FenroNor.PlantReporter.Util
             try
             {
                 Pro.StartInfo.FileName = path;
-                Pro.Start();
+                if (!Pro.Start())
+                {
+                    return null;
+                }
                 Thread.Sleep(100);
                 while (!Pro.HasExited)
                 {
