@@ -394,7 +394,7 @@ namespace FenroNor.PlantProjectCollaboration
         {
             if(project != null && dwg != null)
             {
-                DocFile fileInfo = project.OwnerPlantProject.DocumentService.GetDocFile(dwg);
+                DocFile fileInfo = project.OwnerPlantProject.DocumentService?.GetDocFile(dwg);
                 return fileInfo != null && fileInfo.CheckedOut;
             }
 
