@@ -316,7 +316,7 @@ namespace FenroNor.PlantProjectCollaboration
 
             DateTime localTime = File.GetLastWriteTime(GetResolvedFilePath(projectFile));
 
-            if (docFile.CheckedInTime.CompareTo(localTime) < 0)
+            if (docFile.CheckedInTime.CompareTo(localTime) > 0)
                 return true;
 
             return false;
