@@ -589,6 +589,7 @@ namespace FenroNor.PlantProjectCollaboration
                     try
                     {
                         project.RemoveProjectItem(guid);
+                        existFolder = null;
                     }
                     catch
                     {
