@@ -68,9 +68,8 @@ namespace FenroNor.PlantReporterCommon.Revisions
 		public void ToXmlFile(string path)
 		{
 			XmlSerializer xmls = new XmlSerializer(typeof(DatabaseLink));
-			// OpenWrite does not truncate, so writing a shorter document over a longer file leaves
-			// the old tail bytes after the new XML.
-			using (Stream s = File.OpenWrite(path))
+			// Create truncates an existing file, so no old tail bytes remain after the new XML.
+			using (Stream s = File.Create(path))
 				xmls.Serialize(s, DBLink);
 		}
 
