@@ -189,9 +189,12 @@ namespace FenroNor.PlantReporterCommon.Revisions
             SqlCommand createDbCmd = new SqlCommand() { Connection = connection, CommandText = sqlStatement };
             createDbCmd.ExecuteNonQuery();
             connection.ChangeDatabase(_dbName);
-            // After creation, control is granted to public on the new database.
-            SqlCommand set = new SqlCommand() { Connection = connection, CommandText = "grant control to public" };
-            set.ExecuteNonQuery();
+            // After creation, control is granted to public on the new database when GrantPublicRole is set.
+            if (_grantPublicRole)
+            {
+                SqlCommand set = new SqlCommand() { Connection = connection, CommandText = "grant control to public" };
+                set.ExecuteNonQuery();
+            }
         }
 
         public string DecorateNameForSqlQuery(string name)
