@@ -1,6 +1,7 @@
 using System;
 using System.Collections.Generic;
 using System.Data.SQLite;
+using System.Globalization;
 using System.Linq;
 
 namespace FenroNor.PlantReporterCommon.Revisions
@@ -217,7 +218,7 @@ namespace FenroNor.PlantReporterCommon.Revisions
                 return Convert.ToChar(returnedValue);
             
             if (returnedType.Equals(typeof(string)) && actualType.Equals(typeof(decimal)))
-                return Convert.ToDecimal(returnedValue);
+                return Convert.ToDecimal(returnedValue, CultureInfo.InvariantCulture);
 
             if (returnedType.Equals(typeof(long)) && actualType.Equals(typeof(short)))
                 return Convert.ToInt16(returnedValue);
