@@ -43,12 +43,13 @@ namespace FenroNor.PlantSpecDrivenCommon
         [SuppressMessage("Reliability", "CA2000:Dispose objects before losing scope")]
         public NPOConditionsForm()
         {
-            // PlantToolsLanguageChanged is static, so it keeps this form reachable and reruns
-            // Localize on every language switch. Removing the handler before adding it keeps it
+            // PlantToolsLanguageChanged is static, so it keeps this form reachable until Dispose and
+            // reruns Localize on every language switch. Removing the handler before adding it keeps it
             // from being attached twice.
             PlantToolResources.PlantToolResources.PlantToolsLanguageChanged -= OnCurrentLanguageChanged;
             PlantToolResources.PlantToolResources.PlantToolsLanguageChanged += OnCurrentLanguageChanged;
             InitializeComponent();
+            _conditionTextBox.TextChanged += (s, e) => UpdateOkBtnState();
             SkinColorHelper.ApplySkinColors(this);
             // Localize has to run after InitializeComponent, because it writes into labels created
             // there.
@@ -226,6 +227,10 @@ namespace FenroNor.PlantSpecDrivenCommon
         /// </summary>
         protected override void Dispose(bool disposing)
         {
+            if (disposing)
+            {
+                PlantToolResources.PlantToolResources.PlantToolsLanguageChanged -= OnCurrentLanguageChanged;
+            }
             if (disposing && (components != null))
             {
                 components.Dispose();
