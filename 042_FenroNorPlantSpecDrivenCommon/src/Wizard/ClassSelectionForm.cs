@@ -119,7 +119,7 @@ namespace FenroNor.PlantSpecDrivenCommon.Wizard
             PlantToolResources.PlantToolResources.PlantToolsLanguageChanged -= OnCurrentLanguageChanged;
             // Removing before adding keeps the language-change handler attached only once, so
             // Localize runs once per language change. The static event holds a reference to this
-            // form, and no unsubscribe is made on close.
+            // form until it is closed, and the handler is attached again when the form is shown.
             PlantToolResources.PlantToolResources.PlantToolsLanguageChanged += OnCurrentLanguageChanged;
 
             // This call is required by the Windows Form Designer.
@@ -155,6 +155,25 @@ namespace FenroNor.PlantSpecDrivenCommon.Wizard
         private void OnCurrentLanguageChanged(object sender, EventArgs e)
         {
             Localize();
+        }
+
+        protected override void OnVisibleChanged(EventArgs e)
+        {
+            if (Visible)
+            {
+                PlantToolResources.PlantToolResources.PlantToolsLanguageChanged -= OnCurrentLanguageChanged;
+                PlantToolResources.PlantToolResources.PlantToolsLanguageChanged += OnCurrentLanguageChanged;
+                Localize();
+            }
+
+            base.OnVisibleChanged(e);
+        }
+
+        protected override void OnFormClosed(FormClosedEventArgs e)
+        {
+            PlantToolResources.PlantToolResources.PlantToolsLanguageChanged -= OnCurrentLanguageChanged;
+
+            base.OnFormClosed(e);
         }
 
         #region Private Functions
