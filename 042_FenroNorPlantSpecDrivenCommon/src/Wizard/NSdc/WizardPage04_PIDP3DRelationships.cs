@@ -285,8 +285,8 @@ namespace FenroNor.PlantSpecDrivenCommon.Wizard.NSdc
     {
       if (_pid_pnpid_propCombo.SelectedItem != null)
       {
-        // Text holds the display name of the chosen item, not its ValueMember.
-        NonSpecDrivenConfig.P3D_PIDPnPIDProperty = _pid_pnpid_propCombo.Text;
+        // SelectedValue holds the internal name of the chosen item (its ValueMember).
+        NonSpecDrivenConfig.P3D_PIDPnPIDProperty = _pid_pnpid_propCombo.SelectedValue as string;
       }
     }
 
@@ -506,16 +506,18 @@ namespace FenroNor.PlantSpecDrivenCommon.Wizard.NSdc
       if (ShowYNQuestion(PlantToolResources.Resources.PlantToolsResources.Nsdc_PnPIDComboDeleteBtnMsg) == DialogResult.Yes)
       {
         _pid_pnpid_propCombo.SelectedText = string.Empty;
-        // With no item selected AddPIDPnPIDPropertyToLinkConfig writes nothing, so the old
-        // identifier value stays in the config.
+        // With no item selected AddPIDPnPIDPropertyToLinkConfig writes nothing, so the stored
+        // identifier value is cleared explicitly.
         _pid_pnpid_propCombo.SelectedIndex = -1;
         _pid_pnpid_propCombo.Enabled = true;
         AddPIDPnPIDPropertyToLinkConfig();
+        NonSpecDrivenConfig.P3D_PIDPnPIDProperty = string.Empty;
         _mapDgv.Rows.Clear();
         _mapDgv.Enabled = false;
         // The grid was emptied just above, so this clears the saved map.
         AddGridValuetoLinkConfig();
         _deletePnPIDPropBtn.Enabled = false;
+        RaiseCompletedStatusChangedEvent();
       }
     }
 
