@@ -240,6 +240,10 @@ namespace FenroNor.PlantSpecDrivenCommon.Wizard.Sdc
         /// <param name="disposing">true if managed resources should be disposed; otherwise, false.</param>
         protected override void Dispose( bool disposing )
         {
+            if( disposing )
+            {
+                PlantToolResources.PlantToolResources.PlantToolsLanguageChanged -= OnCurrentLanguageChanged;
+            }
             if( disposing && (components != null) )
             {
                 components.Dispose();
