@@ -147,7 +147,8 @@ namespace FenroNor.PlantSpecDrivenCommon.Wizard.Sdc
                         }
 
                         //Store finally all settings in class wizard
-                        ValidateLinkFields();
+                        if (_assigncatalogcheck)
+                            ValidateLinkFields();
                     
               
             }
