@@ -201,6 +201,7 @@ namespace FenroNor.PlantSpecDrivenCommon.Wizard.Sdc
         {
             _tvClasses.Enabled = true;
             _dvWeldingClass.Enabled = true;
+            _dvBranchClass.Enabled = true;
             _btnAddWeldingClass.Enabled = true;
             _btnRemveWeldingClass.Enabled = true;
 
