@@ -334,7 +334,7 @@ namespace FenroNor.PlantSpecDrivenCommon.Wizard.Sdc {
         private List<string> GetOtherPortProperties() {
             // Other port properties are the external port properties that are not one of the known port properties.
             List<string> otherProperties = null;
-            if (this.Wizard.ExternalDataSource.TableNames.Contains("Port")) {
+            if (this.Wizard.ExternalDataSource != null && this.Wizard.ExternalDataSource.TableNames.Contains("Port")) {
                 List<string> columns = this.Wizard.ExternalDataSource.GetTableColumnNames("Port");
                 if (columns != null && columns.Count > 0) {
                     otherProperties = new List<string>();
@@ -428,7 +428,7 @@ namespace FenroNor.PlantSpecDrivenCommon.Wizard.Sdc {
                 // A port is stored only when at least one of its cells has a value; ports with
                 // every cell empty are left out, so GetPortInfo returns null for them on the next
                 // load.
-                if (portRow.Cells[this._sizeColumn.Name].Value != null || portRow.Cells[this._endTypeColumn.Name].Value != null || otherProperties != null) {
+                if (portRow.Cells[this._portColumn.Name].Value != null && (portRow.Cells[this._sizeColumn.Name].Value != null || portRow.Cells[this._endTypeColumn.Name].Value != null || otherProperties != null)) {
 
                     // The port cell text is written from PortName.ToString() when the grid is
                     // filled, so parsing it back always yields a defined PortName value.
@@ -523,7 +523,7 @@ namespace FenroNor.PlantSpecDrivenCommon.Wizard.Sdc {
             if (this._updatingControls) {
                 return;
             }
-            this._classpropertycombo.SelectedValue =  null;
+            this._classpropertycombo.SelectedIndex = -1;
             this._specpropertycombo.SelectedIndex = -1;
             this._deleteClassPropBtn.Enabled = false;
             this._deleteSpecPropBtn.Enabled = false;
@@ -533,7 +533,7 @@ namespace FenroNor.PlantSpecDrivenCommon.Wizard.Sdc {
             if (this._updatingControls) {
                 return;
             }
-            this._classpropertycombo.SelectedValue = null;
+            this._classpropertycombo.SelectedIndex = -1;
             this._specpropertycombo.SelectedIndex = -1;
             this._deleteClassPropBtn.Enabled = false;
             this._deleteSpecPropBtn.Enabled = false;
