@@ -810,10 +810,8 @@ namespace FenroNor.PlantSpecDrivenCommon.Wizard.Sdc
 						SpecDrivenConfig.PID3DRelationshipsSettings.PipeLineGroup_SpecProperty;
 
 				//The P&ID <--> 3D mapping grid is only filled when there is at least one mapping
-				//and the PnPID property is set (it can be null after a first load or an upgrade)
 				if (SpecDrivenConfig.PID3DRelationshipsSettings.PIDToP3DPropertiesMap != null &&
-					SpecDrivenConfig.PID3DRelationshipsSettings.PIDToP3DPropertiesMap.Count > 0 &&
-					SpecDrivenConfig.PID3DRelationshipsSettings.P3D_PIDPnPIDProperty != null)
+					SpecDrivenConfig.PID3DRelationshipsSettings.PIDToP3DPropertiesMap.Count > 0)
 				{
 					UpdateGrid();
 				}
@@ -971,16 +969,19 @@ namespace FenroNor.PlantSpecDrivenCommon.Wizard.Sdc
 				_pid_pnpid_propCombo.SelectedIndex = -1;
 				_pid_pnpid_propCombo.Enabled = true;
 				AddPnPIDProptoLinkConfig();
+				SpecDrivenConfig.PID3DRelationshipsSettings.P3D_PIDPnPIDProperty = null;
 
 				_pipeLineGroupSizeCombo.Enabled = false;
 				_pipeLineGroupSizeCombo.SelectedText = string.Empty;
 				_pipeLineGroupSizeCombo.SelectedIndex = -1;
 				AddPipeLineSizetoLinkConfig();
+				SpecDrivenConfig.PID3DRelationshipsSettings.PipeLineGroup_SizeProperty = string.Empty;
 
 				_pipeLineGroupSpecCombo.Enabled = false;
 				_pipeLineGroupSpecCombo.SelectedText = string.Empty;
 				_pipeLineGroupSpecCombo.SelectedIndex = -1;
 				AddPipeLineSpectoLinkConfig();
+				SpecDrivenConfig.PID3DRelationshipsSettings.PipeLineGroup_SpecProperty = string.Empty;
 
 				// Rows are cleared before the grid is saved, so the saved map list ends up empty.
 				_mapDGV.Rows.Clear();
@@ -1002,6 +1003,8 @@ namespace FenroNor.PlantSpecDrivenCommon.Wizard.Sdc
 			this._pipeLineGroupSpecCombo.SelectedIndex = -1;
 			AddPipeLineSizetoLinkConfig();
 			AddPipeLineSpectoLinkConfig();
+			SpecDrivenConfig.PID3DRelationshipsSettings.PipeLineGroup_SizeProperty = string.Empty;
+			SpecDrivenConfig.PID3DRelationshipsSettings.PipeLineGroup_SpecProperty = string.Empty;
 			this._deletePipeLineGrpSizeBtn.Enabled = false;
 			this._deletePipeLineGrpSpecBtn.Enabled = false;
 		}
@@ -1013,6 +1016,8 @@ namespace FenroNor.PlantSpecDrivenCommon.Wizard.Sdc
 			this._pipeLineGroupSpecCombo.SelectedIndex = -1;
 			AddPipeLineSizetoLinkConfig();
 			AddPipeLineSpectoLinkConfig();
+			SpecDrivenConfig.PID3DRelationshipsSettings.PipeLineGroup_SizeProperty = string.Empty;
+			SpecDrivenConfig.PID3DRelationshipsSettings.PipeLineGroup_SpecProperty = string.Empty;
 			this._deletePipeLineGrpSizeBtn.Enabled = false;
 			this._deletePipeLineGrpSpecBtn.Enabled = false;
 
