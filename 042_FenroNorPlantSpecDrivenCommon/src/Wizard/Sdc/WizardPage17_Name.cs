@@ -25,6 +25,7 @@ namespace FenroNor.PlantSpecDrivenCommon.Wizard.Sdc
             // for this instance, so Localize runs once per language change.
             PlantToolResources.PlantToolResources.PlantToolsLanguageChanged -= OnCurrentLanguageChanged;
             PlantToolResources.PlantToolResources.PlantToolsLanguageChanged += OnCurrentLanguageChanged;
+            Disposed += (s, e) => PlantToolResources.PlantToolResources.PlantToolsLanguageChanged -= OnCurrentLanguageChanged;
             
             InitializeComponent();
             Localize();
