@@ -156,7 +156,7 @@ namespace PlantCloudCLI
 
         private static void AssemblyLoadEventHandler(object sender, AssemblyLoadEventArgs args)
         {
-            _loadedDll[args.LoadedAssembly.FullName] = args.LoadedAssembly.Location;
+            _loadedDll[args.LoadedAssembly.FullName] = args.LoadedAssembly.IsDynamic ? string.Empty : args.LoadedAssembly.Location;
         }
 
         #endregion Library resolve handlers

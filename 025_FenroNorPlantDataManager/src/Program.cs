@@ -330,7 +330,7 @@ namespace FenroNor.PlantDataManager
             // Keyed by full name, so two loads of the same simple name with different versions or
             // keys keep separate entries; the value is the file location, which is empty for
             // assemblies loaded from bytes.
-            _loadedDll[args.LoadedAssembly.FullName] = assembly.Location;       // This is capable to identify multiple Plant Assembly instances
+            _loadedDll[args.LoadedAssembly.FullName] = assembly.IsDynamic ? string.Empty : assembly.Location;       // This is capable to identify multiple Plant Assembly instances
             string dllName = assembly.GetName().Name;
             if (dllName != null)
             {

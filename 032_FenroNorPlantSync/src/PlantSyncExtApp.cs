@@ -299,8 +299,8 @@ namespace FenroNor.PlantSync
         static void AssemblyLoadEventHandler(object sender, AssemblyLoadEventArgs args)
         {
             // Keyed by full name, so loading the same identity again only updates its location.
-            // Dynamic assemblies may have an empty Location.
-            _loadedDll[args.LoadedAssembly.FullName] = args.LoadedAssembly.Location;
+            // A dynamic assembly has no Location; it is recorded with an empty one.
+            _loadedDll[args.LoadedAssembly.FullName] = args.LoadedAssembly.IsDynamic ? string.Empty : args.LoadedAssembly.Location;
         }
 
         private static ILog Log => FenroNor.PlantToolLogger.LogHelper.Log();

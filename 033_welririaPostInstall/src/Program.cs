@@ -199,7 +199,7 @@ namespace welriria.PostInstall
         {
             // Keyed by full name, so a repeated load of the same identity overwrites its earlier
             // code base.
-            _loadedDll[args.LoadedAssembly.FullName] = args.LoadedAssembly.CodeBase; 
+            _loadedDll[args.LoadedAssembly.FullName] = args.LoadedAssembly.IsDynamic ? string.Empty : args.LoadedAssembly.CodeBase; 
         }
     }
 }

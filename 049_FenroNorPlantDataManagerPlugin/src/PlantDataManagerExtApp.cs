@@ -260,7 +260,7 @@ namespace FenroNor.PlantDataManagerPlugin
     {
       // Records every load keyed by full name, so loading the same assembly again only overwrites
       // its entry.
-      _loadedDll[args.LoadedAssembly.FullName] = args.LoadedAssembly.CodeBase;
+      _loadedDll[args.LoadedAssembly.FullName] = args.LoadedAssembly.IsDynamic ? string.Empty : args.LoadedAssembly.CodeBase;
     }
 
     #endregion
