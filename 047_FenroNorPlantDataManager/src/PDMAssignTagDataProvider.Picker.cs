@@ -729,7 +729,7 @@ namespace FenroNor.PlantDataManager
         private static Configs.AssignTagPropertiesConfig.UsedProperty FindOrAddProperty(Configs.AssignTagPropertiesConfig.UsedClass uc, string propName)
         {
             foreach (var up in uc.Properties)
-                if (up.Name == propName) return up;
+                if (up.Name == propName && string.IsNullOrEmpty(up.RelatedClass)) return up;
             // New properties start as Cleared until a state is applied.
             var newProp = new Configs.AssignTagPropertiesConfig.UsedProperty(propName, Configs.AssignTagPropertiesConfig.PropertyStates.Cleared);
             uc.Properties.Add(newProp);
@@ -739,7 +739,7 @@ namespace FenroNor.PlantDataManager
         /// <summary>
         /// PT-5210 v2.9 — after a tab-0 reorder of <paramref name="rootClassName"/>, reorders every
         /// configured descendant class's entries to the same name order; entries not named in
-        /// <paramref name="desiredOrder"/> follow in their previous order (one entry per name).
+        /// <paramref name="desiredOrder"/> follow in their previous order (one own entry per name).
         /// </summary>
         private void PropagateClassOrderToDescendants(Configs.AssignTagPropertiesConfig.UsedClasses config, PickerProjectType pt, string rootClassName, List<string> desiredOrder)
         {
@@ -760,17 +760,18 @@ namespace FenroNor.PlantDataManager
                     // them.
                     if (descendantUc == null) continue;
 
-                    // Related-class entries are reordered together with own entries by name here,
-                    // with no partition by related class.
+                    // Only own entries are placed by name; related-class entries follow in their
+                    // previous order.
                     var owns = new List<Configs.AssignTagPropertiesConfig.UsedProperty>(descendantUc.Properties);
                     var ownByName = new Dictionary<string, Configs.AssignTagPropertiesConfig.UsedProperty>(StringComparer.Ordinal);
                     foreach (var up in owns)
-                        if (!ownByName.ContainsKey(up.Name)) ownByName.Add(up.Name, up); // first-wins per name
+                        if (string.IsNullOrEmpty(up.RelatedClass) && !ownByName.ContainsKey(up.Name)) ownByName.Add(up.Name, up); // first-wins per name
                     var reorderedOwns = new List<Configs.AssignTagPropertiesConfig.UsedProperty>(owns.Count);
                     foreach (var n in desiredOrder)
                         if (ownByName.TryGetValue(n, out var u)) { reorderedOwns.Add(u); ownByName.Remove(n); }
                     foreach (var up in owns)
-                        if (ownByName.ContainsKey(up.Name)) { reorderedOwns.Add(up); ownByName.Remove(up.Name); }
+                        if (!string.IsNullOrEmpty(up.RelatedClass)) reorderedOwns.Add(up);
+                        else if (ownByName.ContainsKey(up.Name)) { reorderedOwns.Add(up); ownByName.Remove(up.Name); }
                     descendantUc.Properties = reorderedOwns;
                 }
             }
