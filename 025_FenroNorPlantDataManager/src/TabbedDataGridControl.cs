@@ -1689,7 +1689,7 @@ namespace FenroNor.PlantDataManager
         e.Handled = true;
         // just swallow the escape to prevent the default behavior wich is closing the window
       }
-      else if (e.KeyCode == Keys.Delete)
+      else if (e.KeyCode == Keys.Delete && Editable)
       {
         GridCell[] cells = _gridView.GetSelectedCells();
         var objChanges = new List<ObjectPropertyChangeData>();
