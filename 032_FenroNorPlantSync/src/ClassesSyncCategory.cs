@@ -2927,6 +2927,10 @@ namespace FenroNor.PlantSync
 
         private static void PresyncStyles(String styleName, StyleType type, Autodesk.AutoCAD.DatabaseServices.Database srcDb, Autodesk.AutoCAD.DatabaseServices.Database tgtDb, SyncItemField field)
         {
+            // The styles and the objects they refer to are read while these transactions are
+            // open; the getters commit their own transactions into them.
+            var srcTr = srcDb.TransactionManager.StartTransaction();
+            var tgtTr = tgtDb.TransactionManager.StartTransaction();
             try
             {
                 Autodesk.ProcessPower.Styles.Style styleOfSource = StyleTagUtils.GetStyleDBObject(srcDb, type, styleName);
@@ -2962,6 +2966,11 @@ namespace FenroNor.PlantSync
             {
                 Log.Error("[AreStylesEqual] - exception", ex);
                 throw;
+            }
+            finally
+            {
+                tgtTr.Dispose();
+                srcTr.Dispose();
             }
         }
 

@@ -2272,6 +2272,10 @@ namespace FenroNor.PlantSync
         /// </summary>
         private static void PresyncStyles(string styleName, StyleType type, Database srcDb, Database tgtDb, SyncItemField field)
         {
+            // The styles and the objects they refer to are read while these transactions are
+            // open; the getters commit their own transactions into them.
+            var srcTr = srcDb.TransactionManager.StartTransaction();
+            var tgtTr = tgtDb.TransactionManager.StartTransaction();
             try
             {
                 Style srcStyle = StyleTagUtils.GetStyleDBObject(srcDb, type, styleName);
@@ -2306,6 +2310,11 @@ namespace FenroNor.PlantSync
             {
                 Log.Error("[AreStylesEqual] - exception", ex);
                 throw;
+            }
+            finally
+            {
+                tgtTr.Dispose();
+                srcTr.Dispose();
             }
         }
 
