@@ -350,6 +350,7 @@ namespace FenroNor.PlantSync
                 var message = PlantToolsResources.Msg_SyntaxError + ": " + ex.Message;
                 GenericDialog.ShowError(windowsMessageBoxID, title, message);
                 Log.Error(PlantToolsResources.Msg_SyntaxError + ": " + ex.Message);
+                this.DialogResult = System.Windows.Forms.DialogResult.None;
                 return;
             }
 
