@@ -141,6 +141,7 @@ namespace FenroNor.PlantSync
             // each change.
             PlantToolResources.PlantToolResources.PlantToolsLanguageChanged -= OnCurrentLanguageChanged;
             PlantToolResources.PlantToolResources.PlantToolsLanguageChanged += OnCurrentLanguageChanged;
+            this.Disposed += (s, e) => PlantToolResources.PlantToolResources.PlantToolsLanguageChanged -= OnCurrentLanguageChanged;
 
             // The editors must exist before the tree is built. Building the tree can change the
             // focused node, and that runs UpdateSelectedNode, which calls Hide on every editor.

@@ -22,6 +22,7 @@ namespace FenroNor.PlantSyncCommon
             // subscription to the shared language event.
             PlantToolResources.PlantToolResources.PlantToolsLanguageChanged -= OnCurrentLanguageChanged;
             PlantToolResources.PlantToolResources.PlantToolsLanguageChanged += OnCurrentLanguageChanged;
+            this.Disposed += (s, e) => PlantToolResources.PlantToolResources.PlantToolsLanguageChanged -= OnCurrentLanguageChanged;
             // Localize runs after InitializeComponent and replaces the designer captions with
             // resource strings. The designer text shows only in the designer.
             InitializeComponent();

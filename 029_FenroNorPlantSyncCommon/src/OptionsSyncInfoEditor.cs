@@ -43,6 +43,7 @@ namespace FenroNor.PlantSyncCommon
             // change.
             PlantToolResources.PlantToolResources.PlantToolsLanguageChanged -= OnCurrentLanguageChanged;
             PlantToolResources.PlantToolResources.PlantToolsLanguageChanged += OnCurrentLanguageChanged;
+            this.Disposed += (s, e) => PlantToolResources.PlantToolResources.PlantToolsLanguageChanged -= OnCurrentLanguageChanged;
             // Localize must run after InitializeComponent because it works on the controls created
             // there.
             InitializeComponent();

@@ -23,10 +23,11 @@ namespace FenroNor.PlantSyncCommon
         public P3DLayerColorSettingsSyncInfoEditor()
         {
             // Removing the handler before adding it keeps a single subscription per instance, so
-            // Localize runs once per language change. The event is static, so the handler keeps
-            // this control reachable.
+            // Localize runs once per language change. The event is static, so the handler is
+            // removed when this control is disposed.
             PlantToolResources.PlantToolResources.PlantToolsLanguageChanged -= OnCurrentLanguageChanged;
             PlantToolResources.PlantToolResources.PlantToolsLanguageChanged += OnCurrentLanguageChanged;
+            this.Disposed += (s, e) => PlantToolResources.PlantToolResources.PlantToolsLanguageChanged -= OnCurrentLanguageChanged;
 
             InitializeComponent();            
             Localize();

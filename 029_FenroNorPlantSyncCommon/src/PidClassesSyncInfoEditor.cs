@@ -31,13 +31,14 @@ namespace FenroNor.PlantSyncCommon
 
         /// <summary>
         /// Unsubscribing before subscribing keeps the handler attached at most once to the static
-        /// PlantToolsLanguageChanged event. The static event holds a reference to this control, so
-        /// it stays reachable for as long as the subscription lasts.
+        /// PlantToolsLanguageChanged event. The static event holds a reference to this control
+        /// until it is disposed, which removes the subscription.
         /// </summary>
         public PidClassesSyncInfoEditor()
         {
             PlantToolResources.PlantToolResources.PlantToolsLanguageChanged -= OnCurrentLanguageChanged;
             PlantToolResources.PlantToolResources.PlantToolsLanguageChanged += OnCurrentLanguageChanged;
+            this.Disposed += (s, e) => PlantToolResources.PlantToolResources.PlantToolsLanguageChanged -= OnCurrentLanguageChanged;
 
             InitializeComponent();
 

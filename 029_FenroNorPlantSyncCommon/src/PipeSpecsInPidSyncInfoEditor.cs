@@ -34,6 +34,7 @@ namespace FenroNor.PlantSyncCommon
       // instance.
       FenroNor.PlantToolResources.PlantToolResources.PlantToolsLanguageChanged -= new EventHandler<FenroNor.PlantToolResources.LanguageCultureEventArgs>(OnCurrentLanguageChanged);
       FenroNor.PlantToolResources.PlantToolResources.PlantToolsLanguageChanged += new EventHandler<FenroNor.PlantToolResources.LanguageCultureEventArgs>(OnCurrentLanguageChanged);
+      this.Disposed += (s, e) => FenroNor.PlantToolResources.PlantToolResources.PlantToolsLanguageChanged -= new EventHandler<FenroNor.PlantToolResources.LanguageCultureEventArgs>(OnCurrentLanguageChanged);
 
       InitializeComponent();
 

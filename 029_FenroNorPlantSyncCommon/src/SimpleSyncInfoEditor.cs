@@ -26,10 +26,10 @@ namespace FenroNor.PlantSyncCommon
         public SimpleSyncInfoEditor(string groupBoxText, string syncDescription, string labelText = null)
         {
             // Unsubscribing before subscribing keeps the handler from being attached twice; the
-            // static event still holds this control after it closes, because nothing shown removes
-            // the handler.
+            // static event holds this control until it is disposed, which removes the handler.
             PlantToolResources.PlantToolResources.PlantToolsLanguageChanged -= OnCurrentLanguageChanged;
             PlantToolResources.PlantToolResources.PlantToolsLanguageChanged += OnCurrentLanguageChanged;
+            this.Disposed += (s, e) => PlantToolResources.PlantToolResources.PlantToolsLanguageChanged -= OnCurrentLanguageChanged;
             InitializeComponent();
 
             Localize();

@@ -1167,6 +1167,10 @@ namespace FenroNor.PlantSync
 
     protected override void Dispose(bool disposing)
     {
+      if (disposing)
+      {
+        PlantToolResources.PlantToolResources.PlantToolsLanguageChanged -= OnCurrentLanguageChanged;
+      }
       if (disposing && this.components != null)
       {
         this.components.Dispose();
