@@ -244,6 +244,7 @@ namespace FenroNor.PlantSpecDriven
             // This runs on every close path, including the close box, so the position from the
             // last session is what gets loaded next time.
             RegistrySettings.SaveFormSettings(PlantToolsResources.ApplicationPSD_Name, PartSelectionRegAlias, this);
+            FenroNor.PlantToolResources.PlantToolResources.PlantToolsLanguageChanged -= this.OnCurrentLanguageChanged;
         }
 
         /// <summary>
