@@ -594,6 +594,7 @@ namespace FenroNor.PlantSpecDrivenCommon.Wizard.Sdc
                                 _NPORuleDGV.Rows[e.RowIndex].Cells[1].Value = _conditionText;
                             }
                         }
+                        nPOCondForm.Dispose();
                     }
                     else
                     {
