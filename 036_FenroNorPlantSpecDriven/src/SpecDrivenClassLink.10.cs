@@ -662,7 +662,7 @@ namespace FenroNor.PlantSpecDriven
                 CleanUp();
             }
 
-            if (e.TableAction == PnPTableAction.ColumnDropped && e.Table == _pnpTable && e.Column != null && UsedClassColumns.Contains(e.Column.Name))
+            if (e.TableAction == PnPTableAction.RemoveColumn && e.Table == _pnpTable && e.Column != null && UsedClassColumns.Contains(e.Column.Name))
             {
                 string msg = string.Format(PlantToolsCommonStrings.ClassPropertyMissing, e.Column.Name, GetClassDisplayName(_pnpTable));
                 EditorHelper.WriteMessage(_specDrivenLinkConfig.Name, msg);

@@ -242,6 +242,8 @@ namespace FenroNor.PlantLink
             {
               doc.CommandWillStart += OnDocument_CommandWillStart;
               doc.CommandEnded += OnDocument_CommandEnded;
+              doc.CommandCancelled += OnDocument_CommandEnded;
+              doc.CommandFailed += OnDocument_CommandEnded;
             }
           }
           _drawingCreatedEventConnected = true;
@@ -648,6 +650,8 @@ namespace FenroNor.PlantLink
               {
                 doc.CommandWillStart -= OnDocument_CommandWillStart;
                 doc.CommandEnded -= OnDocument_CommandEnded;
+                doc.CommandCancelled -= OnDocument_CommandEnded;
+                doc.CommandFailed -= OnDocument_CommandEnded;
               }
               catch (Exception ex)
               {
@@ -1529,8 +1533,8 @@ namespace FenroNor.PlantLink
         }
       }
 
-      // user deleting/modifying a property (schema)
-      if (e.TableAction != PnPTableAction.ColumnChanged)
+      // user deleting a property (schema)
+      if (e.TableAction != PnPTableAction.RemoveColumn)
         return;
 
       // my table with removed column (is this check necessary?)
@@ -1666,6 +1670,8 @@ namespace FenroNor.PlantLink
       {
         e.Document.CommandEnded += OnDocument_CommandEnded;
         e.Document.CommandWillStart += OnDocument_CommandWillStart;
+        e.Document.CommandCancelled += OnDocument_CommandEnded;
+        e.Document.CommandFailed += OnDocument_CommandEnded;
       }
       catch (Exception ex)
       {
