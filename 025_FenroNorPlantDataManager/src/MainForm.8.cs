@@ -652,11 +652,15 @@ namespace FenroNor.PlantDataManager
                 {
                   WaitFormHelper.ShowWaitForm(this, PlantToolsResources.PlantCloud_DownloaingPlantProject);
                   // WaitFormHelper.CloseWaitForm is in a finally, so the wait form is closed even
-                  // when DownloadProject throws.
-                  string path;
+                  // when DownloadProject throws; the failure is logged and no project is opened.
+                  string path = null;
                   try
                   {
                     path = await CloudCliConsole.DownloadProject(thisProcess.Id, dialog.A360HubName, dialog.A360ProjectName, dialog.DocProjectName);
+                  }
+                  catch (Exception ex)
+                  {
+                    Log.Error("[OnPrjComboBoxEdit_SelectionChangeCommitted] - exception", ex);
                   }
                   finally
                   {

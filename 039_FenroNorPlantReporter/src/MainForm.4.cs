@@ -88,8 +88,8 @@ namespace FenroNor.PlantReporter
                             CloudCliConsole.CLIFileWatcherSkin = this.LookAndFeel.SkinName;
 
                             // Reached only for collaboration projects; the CLI is started per
-                            // project, and it is closed once in the outer finally only when at
-                            // least one cloud project was found.
+                            // project, and it is closed once, in the finally below or before the
+                            // rethrow, only when at least one cloud project was found.
                             await CloudCliConsole.Start(app.Id, Manager.Instance.CurrentAutoCADVersion);
                             if (!await CloudCliConsole.EnsureProjectLoggedIn(app.Id, projectFilePath))
                             {
@@ -143,7 +143,10 @@ namespace FenroNor.PlantReporter
                 {
                     Log.Error(ex.Message, ex);
                     // Rethrown so the outer handlers show the dialog; the refresh button then
-                    // stays hidden because ShowRefreshBtn is skipped.
+                    // stays hidden because ShowRefreshBtn is skipped. The finally that closes the
+                    // CLI further down is not reached from here, so the CLI is closed here first.
+                    if (isCloudProjectFound)
+                        CloudCliConsole.Close(app.Id);
                     throw;
                 }
 
@@ -187,15 +190,16 @@ namespace FenroNor.PlantReporter
                         /// Downloading revisions database file (last one)
                         bool isCollaborate = Utils.IsCollaborationProject(Path.GetDirectoryName(projectFilePath));
                         SettingsManager.Instance.CollaborationUtils = new CollaborationUtilsCli(Path.GetDirectoryName(projectFilePath), isCollaborate);
-                        // First throws if SetCurrentProjects did not create a manager for this
-                        // path, and that exception is not caught by the inner try.
-                        ProjectManager pm = Manager.Instance.CurrentProjectManagers.First(o => o.FilePath == projectFilePath);
-
-                        // RevisionsHandler and AddFile below read SettingsManager's MiscUtils, so
-                        // it must be switched to this project's utils first.
-                        SettingsManager.Instance.MiscUtils = pm.MiscUtils;
                         try
                         {
+                            // First throws if SetCurrentProjects did not create a manager for this
+                            // path, which the catch below logs and then moves on.
+                            ProjectManager pm = Manager.Instance.CurrentProjectManagers.First(o => o.FilePath == projectFilePath);
+
+                            // RevisionsHandler and AddFile below read SettingsManager's MiscUtils, so
+                            // it must be switched to this project's utils first.
+                            SettingsManager.Instance.MiscUtils = pm.MiscUtils;
+
                             // The path depends on the current project state rather than on
                             // projectFilePath, so the manager context set above decides which
                             // folder is used.
