@@ -202,7 +202,7 @@ namespace FenroNor.PlantProjectCollaboration
                 return false;
             }
 
-            var docFile = project.OwnerPlantProject.DocumentService.GetDocFile(dwg);
+            var docFile = project.OwnerPlantProject.DocumentService?.GetDocFile(dwg);
             // A drawing unknown to the document server counts as not checked out.
             return docFile != null && docFile.CheckedOut;
         }

@@ -120,8 +120,8 @@ namespace PlantCloudCLI
             }
             catch (Exception ex)
             {
-                // Only inner exceptions are logged; an exception with no inner one is swallowed
-                // without a log entry.
+                // Logs the exception itself and then each of its inner exceptions in turn.
+                Log.Error(ex.Message, ex);
                 while (ex.InnerException != null)
                 {
                     ex = ex.InnerException;

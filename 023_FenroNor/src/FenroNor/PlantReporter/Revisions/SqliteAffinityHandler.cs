@@ -253,7 +253,7 @@ namespace FenroNor.PlantReporter.Revisions
             if (ValueType.Equals(typeof(string))
                 && actualType.Equals(typeof(decimal)))
             {
-                return Convert.ToDecimal(returnedValue);
+                return Convert.ToDecimal(returnedValue, System.Globalization.CultureInfo.InvariantCulture);
             }
             if (ValueType.Equals(typeof(long))
                 && actualType.Equals(typeof(short)))
