@@ -2894,6 +2894,10 @@ namespace FenroNor.PlantSync
             Autodesk.AutoCAD.DatabaseServices.Database srcSymbolDb = _prjSyncer.SourceProject.SymbolStyleDb;
             Autodesk.AutoCAD.DatabaseServices.Database tgtSymbolDb = _prjSyncer.TargetProject.SymbolStyleDb;
 
+            // The tag formats are read while these transactions are open; the getter commits its
+            // own transaction into them.
+            var srcTr = srcSymbolDb.TransactionManager.StartTransaction();
+            var tgtTr = tgtSymbolDb.TransactionManager.StartTransaction();
             try
             {
                 TagFormat srcTag = StyleTagUtils.GetTagFormat(srcSymbolDb, tagName);
@@ -2922,6 +2926,11 @@ namespace FenroNor.PlantSync
             {
                 Log.Error("[PresyncTagAttributes] - exception", ex);
                 throw;
+            }
+            finally
+            {
+                tgtTr.Dispose();
+                srcTr.Dispose();
             }
         }
 
