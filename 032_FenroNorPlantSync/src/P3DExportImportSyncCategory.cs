@@ -198,8 +198,8 @@ namespace FenroNor.PlantSync
 					
 					case SyncStatus.Modified:
 					{
-						// When both projects resolve to the same file, deleting it before copying
-						// would destroy the only copy, so the field is skipped.
+						// When both projects resolve to the same file, a file cannot be copied
+						// onto itself, so the field is skipped.
 						if (PathHelper.AreFilePathsEqual(ieTag.SourcePath, ieTag.TargetPath))
 						{
 							continue;
@@ -207,13 +207,9 @@ namespace FenroNor.PlantSync
 
 						try
 						{
-							// File.Copy without overwrite throws if the target exists, hence the
-							// delete first.
-							if (File.Exists(ieTag.TargetPath))
-							{
-								File.Delete(ieTag.TargetPath);
-							}
-							File.Copy(ieTag.SourcePath, ieTag.TargetPath);
+							// File.Copy with overwrite replaces an existing target file, so the
+							// old target file stays in place if the copy cannot start.
+							File.Copy(ieTag.SourcePath, ieTag.TargetPath, true);
 						}
 						catch (Exception ex)
 						{

@@ -59,9 +59,9 @@ namespace FenroNor.PlantSync
 			_items.Add(item);
 
 			// Records the names that got a Modified or Deleted field, so that a view is not also
-			// added as unchanged. StringDictionary keys are case-insensitive, and Add throws if a
-			// target holds two views with the same name.
-			var processedViews = new StringDictionary();
+			// added as unchanged. Names are compared exactly, and a repeated name is simply kept
+			// once.
+			var processedViews = new HashSet<string>(StringComparer.Ordinal);
 
 			foreach (APps.ProjectDataView tgtView in tgtViews)
 			{
@@ -76,7 +76,7 @@ namespace FenroNor.PlantSync
 						var viewInfo = new ViewInfoTag(srcView, tgtView);
 
 						item.AddModifiedField(PlantToolResources.Resources.PlantToolsResources.ViewText, tgtView.Name, tgtView.Name, viewInfo);
-						processedViews.Add(tgtView.Name, null);
+						processedViews.Add(tgtView.Name);
 					}
 				}
 				else
@@ -86,11 +86,11 @@ namespace FenroNor.PlantSync
 						var viewInfo = new ViewInfoTag(null, tgtView);
 
 						item.AddDeletedField(PlantToolResources.Resources.PlantToolsResources.ViewText, tgtView.Name, viewInfo);
-						processedViews.Add(tgtView.Name, null);
+						processedViews.Add(tgtView.Name);
 					}
 				}
 
-				if (processedViews.ContainsKey(tgtView.Name) == false)
+				if (processedViews.Contains(tgtView.Name) == false)
 				{
 					item.AddNotModifiedField(PlantToolResources.Resources.PlantToolsResources.ViewText, tgtView.Name);
 				}
