@@ -239,7 +239,7 @@ namespace FenroNor.PlantDataManager
                     //Linked columns
                     for (int i = 0; i < _linkConfig.ComplexLinkingData.ExternalColumns.Count; i++) {
                         string extCol = _linkConfig.ComplexLinkingData.ExternalColumns[i];
-                        if (!result.ContainsKey(extCol)) {
+                        if (!result.ContainsKey(extCol) && _linkConfig.ComplexLinkingData.ClassProperties != null) {
                             string classCol = _linkConfig.ComplexLinkingData.ClassProperties[i];
                             result.Add(extCol, classCol);
                         }
