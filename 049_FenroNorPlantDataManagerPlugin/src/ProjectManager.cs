@@ -55,9 +55,8 @@ namespace FenroNor.PlantDataManagerPlugin
         {
             _plantProject = plantProject;
 
-            // Removing before adding keeps a single subscription, so the handler does not run
-            // twice when a new instance is built after a project close. The event is static, so an
-            // old instance stays subscribed until this runs.
+            // Removing before adding keeps this instance subscribed once. The event is static, so
+            // Dispose removes the handler of a closed project's instance.
             ACPDatabase.ACPRelationshipTypesChanged -= OnACPRelationshipTypesChanged;
             ACPDatabase.ACPRelationshipTypesChanged += OnACPRelationshipTypesChanged;
 
@@ -550,6 +549,8 @@ namespace FenroNor.PlantDataManagerPlugin
         {
             if (disposing)
             {
+                ACPDatabase.ACPRelationshipTypesChanged -= OnACPRelationshipTypesChanged;
+
                 // Every listed part manager is disposed. The Piping manager created outside 3D is
                 // never listed, so it is not disposed here.
                 foreach (ProjectPartManager projectPart in _projectParts)
