@@ -334,8 +334,9 @@ namespace FenroNor.PlantSpecDrivenCommon.Wizard
 
         #region IDisposable member
         /// <summary>
-        /// Releases the data-source registration taken by ExternalDataSource. Clearing the field
-        /// makes a second Dispose do nothing. If nothing was ever registered, no call is made.
+        /// Releases the data-source registration taken by ExternalDataSource and disposes the pages.
+        /// Clearing the field makes a second Dispose release nothing. If nothing was ever
+        /// registered, no call is made.
         /// </summary>
         public void Dispose()
         {
@@ -345,6 +346,13 @@ namespace FenroNor.PlantSpecDrivenCommon.Wizard
                 _configsMng.UnregisterDataSourceUser(this, _extDataSource.Path);
                 _extDataSource = null;
             }
+
+            // The wizard form disposes only the page it shows at close; the others release their
+            // language-change handler here.
+            foreach (var page in _sdc)
+                page.Dispose();
+            foreach (var page in _nsdc)
+                page.Dispose();
         }
         #endregion IDisposable member
 

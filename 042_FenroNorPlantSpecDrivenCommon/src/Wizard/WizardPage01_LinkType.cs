@@ -41,6 +41,7 @@ namespace FenroNor.PlantSpecDrivenCommon.Wizard
             // on the static event. The static event also keeps the page referenced for as long as
             // it stays subscribed.
             PlantToolResources.PlantToolsLanguageChanged += OnCurrentLanguageChanged;
+            Disposed += (s, e) => PlantToolResources.PlantToolsLanguageChanged -= OnCurrentLanguageChanged;
 
             //
             // Initialize component.

@@ -27,6 +27,7 @@ namespace FenroNor.PlantSpecDrivenCommon.Wizard.NSdc
             // for this instance.
             PlantToolResources.PlantToolResources.PlantToolsLanguageChanged -= OnCurrentLanguageChanged;
             PlantToolResources.PlantToolResources.PlantToolsLanguageChanged += OnCurrentLanguageChanged;
+            Disposed += (s, e) => PlantToolResources.PlantToolResources.PlantToolsLanguageChanged -= OnCurrentLanguageChanged;
             
             InitializeComponent();
             Localize();

@@ -41,6 +41,7 @@ namespace FenroNor.PlantSpecDrivenCommon.Wizard.NSdc
             // subscription on the static event. Adding twice would run Localize twice for each
             // language change.
             PlantToolResources.PlantToolResources.PlantToolsLanguageChanged += OnCurrentLanguageChanged;
+            Disposed += (s, e) => PlantToolResources.PlantToolResources.PlantToolsLanguageChanged -= OnCurrentLanguageChanged;
 
             InitializeComponent();
             Localize();

@@ -23,6 +23,7 @@ namespace FenroNor.PlantSpecDrivenCommon.Wizard.NSdc
       // Unsubscribing first keeps the handler from being added twice.
       PlantToolResources.PlantToolResources.PlantToolsLanguageChanged -= OnCurrentLanguageChanged;
       PlantToolResources.PlantToolResources.PlantToolsLanguageChanged += OnCurrentLanguageChanged;
+      Disposed += (s, e) => PlantToolResources.PlantToolResources.PlantToolsLanguageChanged -= OnCurrentLanguageChanged;
       InitializeComponent();
       SkinColorHelper.ApplySkinColors(this);
       Localize();

@@ -33,6 +33,7 @@ namespace FenroNor.PlantSpecDrivenCommon.Wizard.NSdc
             // Removing the handler before adding it keeps it from ever being attached twice to
             // this static event.
             PlantToolResources.PlantToolResources.PlantToolsLanguageChanged += OnCurrentLanguageChanged;
+            Disposed += (s, e) => PlantToolResources.PlantToolResources.PlantToolsLanguageChanged -= OnCurrentLanguageChanged;
 
             // Initialize Component and localize
             InitializeComponent();

@@ -60,6 +60,7 @@ namespace FenroNor.PlantSpecDrivenCommon.Wizard.Sdc
             // Unsubscribing first keeps a single handler for this control on the static language
             // event.
             PlantToolResources.PlantToolsLanguageChanged += OnCurrentLanguageChanged;
+            Disposed += (s, e) => PlantToolResources.PlantToolsLanguageChanged -= OnCurrentLanguageChanged;
 
             _wizard = wizard;
             _portColumnInfo = pci;

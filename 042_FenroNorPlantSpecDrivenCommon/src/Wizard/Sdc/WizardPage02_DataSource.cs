@@ -62,6 +62,7 @@ namespace FenroNor.PlantSpecDrivenCommon.Wizard.Sdc
             // second page instance, or a repeated call, from registering it twice.
             PlantToolResources.PlantToolResources.PlantToolsLanguageChanged -= OnCurrentLanguageChanged;
             PlantToolResources.PlantToolResources.PlantToolsLanguageChanged += OnCurrentLanguageChanged;
+            Disposed += (s, e) => PlantToolResources.PlantToolResources.PlantToolsLanguageChanged -= OnCurrentLanguageChanged;
 
             // This call is required by the designer.
             InitializeComponent();

@@ -64,6 +64,7 @@ namespace FenroNor.PlantSpecDrivenCommon.Wizard.Sdc
       // when language changed, refresh all labels
       PlantToolResources.PlantToolResources.PlantToolsLanguageChanged -= OnCurrentLanguageChanged;
       PlantToolResources.PlantToolResources.PlantToolsLanguageChanged += OnCurrentLanguageChanged;
+      Disposed += (s, e) => PlantToolResources.PlantToolResources.PlantToolsLanguageChanged -= OnCurrentLanguageChanged;
 
       InitializeComponent();
       Localize();

@@ -30,6 +30,7 @@ namespace FenroNor.PlantSpecDrivenCommon.Wizard.Sdc
             // page reachable for as long as it stays subscribed.
             PlantToolResources.PlantToolResources.PlantToolsLanguageChanged -= OnCurrentLanguageChanged;
             PlantToolResources.PlantToolResources.PlantToolsLanguageChanged += OnCurrentLanguageChanged;
+            Disposed += (s, e) => PlantToolResources.PlantToolResources.PlantToolsLanguageChanged -= OnCurrentLanguageChanged;
 
             InitializeComponent();
             Localize();

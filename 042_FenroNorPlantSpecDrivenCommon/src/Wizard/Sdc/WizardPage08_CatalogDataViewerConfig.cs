@@ -29,6 +29,7 @@ namespace FenroNor.PlantSpecDrivenCommon.Wizard.Sdc
     {
       PlantToolResources.PlantToolResources.PlantToolsLanguageChanged -= OnCurrentLanguageChanged;
       PlantToolResources.PlantToolResources.PlantToolsLanguageChanged += OnCurrentLanguageChanged;
+      Disposed += (s, e) => PlantToolResources.PlantToolResources.PlantToolsLanguageChanged -= OnCurrentLanguageChanged;
             
       InitializeComponent();
       Localize();

@@ -27,6 +27,7 @@ namespace FenroNor.PlantSpecDrivenCommon.Wizard.Sdc {
       // shared language event.
       FenroNor.PlantToolResources.PlantToolResources.PlantToolsLanguageChanged -= OnCurrentLanguageChanged;
       FenroNor.PlantToolResources.PlantToolResources.PlantToolsLanguageChanged += OnCurrentLanguageChanged;
+      Disposed += (s, e) => FenroNor.PlantToolResources.PlantToolResources.PlantToolsLanguageChanged -= OnCurrentLanguageChanged;
       InitializeComponent();
       Localize();
     }

@@ -63,6 +63,7 @@ namespace FenroNor.PlantSpecDrivenCommon.Wizard.Sdc
             // attach it twice.
             PlantToolResources.PlantToolResources.PlantToolsLanguageChanged -= OnCurrentLanguageChanged;
             PlantToolResources.PlantToolResources.PlantToolsLanguageChanged += OnCurrentLanguageChanged;
+            Disposed += (s, e) => PlantToolResources.PlantToolResources.PlantToolsLanguageChanged -= OnCurrentLanguageChanged;
 
             InitializeComponent();
             SkinColorHelper.ApplySkinColors(this);

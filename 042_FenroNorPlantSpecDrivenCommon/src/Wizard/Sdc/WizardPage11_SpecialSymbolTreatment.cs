@@ -52,6 +52,7 @@ namespace FenroNor.PlantSpecDrivenCommon.Wizard.Sdc
             // static, so this subscription keeps the page reachable until it is removed.
             PlantToolResources.PlantToolResources.PlantToolsLanguageChanged -= OnCurrentLanguageChanged;
             PlantToolResources.PlantToolResources.PlantToolsLanguageChanged += OnCurrentLanguageChanged;
+            Disposed += (s, e) => PlantToolResources.PlantToolResources.PlantToolsLanguageChanged -= OnCurrentLanguageChanged;
 
             InitializeComponent();
 

@@ -62,6 +62,7 @@ namespace FenroNor.PlantSpecDrivenCommon.Wizard.Sdc {
             // static language event.
             FenroNor.PlantToolResources.PlantToolResources.PlantToolsLanguageChanged -= this.OnCurrentLanguageChanged;
             FenroNor.PlantToolResources.PlantToolResources.PlantToolsLanguageChanged += this.OnCurrentLanguageChanged;
+            Disposed += (s, e) => FenroNor.PlantToolResources.PlantToolResources.PlantToolsLanguageChanged -= this.OnCurrentLanguageChanged;
 
             InitializeComponent();
             SkinColorHelper.ApplySkinColors(this);

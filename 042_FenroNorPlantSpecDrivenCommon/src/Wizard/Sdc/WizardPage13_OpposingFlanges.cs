@@ -100,6 +100,7 @@ namespace FenroNor.PlantSpecDrivenCommon.Wizard.Sdc
                 new EventHandler<LanguageCultureEventArgs>(OnCurrentLanguageChanged);
             PlantToolResources.PlantToolResources.PlantToolsLanguageChanged +=
                 new EventHandler<LanguageCultureEventArgs>(OnCurrentLanguageChanged);
+            Disposed += (s, e) => PlantToolResources.PlantToolResources.PlantToolsLanguageChanged -= OnCurrentLanguageChanged;
 
             InitializeComponent();
             SkinColorHelper.ApplySkinColors(this);
