@@ -19,6 +19,7 @@ using DocumentFormat.OpenXml.Spreadsheet;
 using FenroNor.PlantDataManager;
 using FenroNor.PlantToolsAllModule;
 using FenroNor.PlantToolsCommon.Cloud;
+using FenroNor.PlantCommonUI.AssignTag;
 using Microsoft.Win32;
 using FenroNor.Tests.Part017;
 using Xunit;
@@ -697,6 +698,44 @@ namespace FenroNor.Tests.Part025
                 Assert.Contains("PU-101", Assert.Single(Refusals));
                 Assert.Equal(new[] { "PU", "TK" }, PickListValues.Distinct());
                 Assert.Equal("PU-105", pid.ChangesManager.GetPropertyDataChange(tank, "Tag").PDMNewValue);
+            });
+        }
+
+        [Fact]
+        public void ForcingAClasssColumnSettingsOnItsSubclassesKeepsThoseOfTheOtherClasses()
+        {
+            RunBehindTheLicenceCheck(project =>
+            {
+                ProjectPartManager pid = project.ActivePart;
+                var classes = (ViewHandler)pid.GetViewByType(DataViewType.ProjectData);
+                // The user has laid out the columns of the equipment (a subclass of engineering items) and of the pipe lines.
+                TreeListNode equipment = Node(classes, "EngineeringItems", "Equipment"), lines = Node(classes, "PipeLines");
+                foreach (TreeListNode node in new[] { equipment, lines })
+                    pid.ProjectUserSettings.SetViewSettings(pid.PartTypeName, classes.Name, new ViewNodeSettings(ViewHandler.GetNodeName(node), ViewHandler.GetNodePath(node, "\\")));
+
+                classes.ForceColumnSettingsToSubClasses(Node(classes, "EngineeringItems"));
+
+                Assert.Null(pid.ProjectUserSettings.GetViewNodeColumnsSettings(pid.PartTypeName, classes.Name, ViewHandler.GetNodeName(equipment)));
+                Assert.NotNull(pid.ProjectUserSettings.GetViewNodeColumnsSettings(pid.PartTypeName, classes.Name, ViewHandler.GetNodeName(lines)));
+            });
+        }
+
+        [Fact]
+        public void TheTagSettingsKeepAPropertysStateBesideARelatedClassEntryOfTheSameName()
+        {
+            RunBehindTheLicenceCheck(project =>
+            {
+                var provider = new PDMAssignTagDataProvider(project.ActivePart, Pump(project.ActivePart, "TK-201"));
+                // The user picks the Type of the equipment's hand valves, then in a later session the equipment's own Type.
+                provider.BeginPickerSession();
+                provider.SetPickerPropertyState("Equipment", "Type", PickerPropertyState.Selected, PickerProjectType.PnId, false, "HandValves");
+                provider.CommitPickerSession();
+                provider.BeginPickerSession();
+                provider.SetPickerPropertyState("Equipment", "Type", PickerPropertyState.Mandatory, PickerProjectType.PnId, false);
+                provider.CommitPickerSession();
+
+                Assert.Equal(PickerPropertyState.Mandatory, provider.GetPickerPropertyState("Equipment", "Type", PickerProjectType.PnId));
+                Assert.Equal(PickerPropertyState.Selected, provider.GetPickerPropertyState("Equipment", "Type", PickerProjectType.PnId, "HandValves"));
             });
         }
 

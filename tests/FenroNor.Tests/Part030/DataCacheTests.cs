@@ -95,6 +95,19 @@ namespace FenroNor.Tests.Part030
         }
 
         [Fact]
+        public void AQueuedDeletionReachesTheCacheOfAUserWithAnApostrophe()
+        {
+            Save(ChangeOfTag("o'neill", "P-2", null));
+            var handler = Handler("o'neill");
+
+            handler.MarkForDeletion(DataCacheHandlerBase.ProjectPart.PnId, 42, "Tag", "O'Neill");
+            handler.CommitDeletions();
+            handler.Close();
+
+            Assert.False(Handler("o'neill").Load().PIDPartChanges.IsChanged(42));
+        }
+
+        [Fact]
         public void SavingForAUserWithoutACacheFileFails()
         {
             var handler = Handler("alice");
@@ -165,6 +178,19 @@ namespace FenroNor.Tests.Part030
 
             Assert.False(changes.IsChanged(42));
             Assert.True(changes.HasUnsavedChanges);
+        }
+
+        [Fact]
+        public void AnEditBackToTheDatabaseValueBringsBackAColleaguesChange()
+        {
+            var changes = ChangeOfTag("colleague", "P-3", null).PIDPartChanges;
+            changes.AddChange(42, new StringCollection { Drawing }, "Tag", "P-1", "P-2", ChangeSource.User, null);
+
+            changes.AddChange(42, new StringCollection { Drawing }, "Tag", "P-1", "P-1", ChangeSource.User, null);
+
+            PropertyDataChange change = changes.GetChange(42, "Tag");
+            Assert.Equal("colleague", change.User.User);
+            Assert.Equal("P-3", change.PDMNewValue);
         }
     }
 }

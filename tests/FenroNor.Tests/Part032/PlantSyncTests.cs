@@ -1,8 +1,11 @@
 using System;
+using System.IO;
 using System.Linq;
 using System.Windows.Forms;
 using Autodesk.AutoCAD.DatabaseServices;
 using Autodesk.ProcessPower.TagFormats;
+using FenroNor.PlantProjectConfig.Configs.PSSettings;
+using FenroNor.PlantProjectConfig.Configs.PSSettings.Enums;
 using FenroNor.PlantSync;
 using FenroNor.PlantToolsCommon;
 using Xunit;
@@ -97,6 +100,61 @@ namespace FenroNor.Tests.Part032
             Assert.Null(StyleTagUtils.GetTagFormat(target, "PumpTag"));
             // A drawing that holds no Plant dictionary yields no tag rather than an exception.
             Assert.Null(StyleTagUtils.GetTagFormat(new Database(false, true), "PumpTag"));
+        }
+
+        [Fact]
+        public void TheConfigurationDialogRefusesToSaveALoadedConfigurationOverAnotherOne()
+        {
+            new PlantSyncExtApp().Initialize();
+            PSSettings settings = Manager.Instance.Settings;
+            (SyncFilesLocationType type, string custom) = (settings.SyncFileLocationType, settings.SyncFilesCustomPath);
+            string folder = TestPaths.NewTempDir("pscf032_");
+            settings.SyncFileLocationType = SyncFilesLocationType.Custom;
+            settings.SyncFilesCustomPath = folder;
+            try
+            {
+                var pumps = SyncConfiguration.CreateNewSyncConfig(folder);
+                pumps.Name = "Pumps";
+                pumps.ProjectCategsProps.AddMissingItems = true;
+                pumps.ToXmlFile();
+                // Valves, saved in the shared folder by an earlier release, is not listed in the dialog.
+                var valves = SyncConfiguration.CreateNewSyncConfig(folder);
+                valves.Name = "Valves";
+                valves.FileNameFormats.OverwriteExistingItems = true;
+                valves.ToXmlFile();
+                File.WriteAllText(valves.FullFileName, File.ReadAllText(valves.FullFileName).Replace("SyncConfiguration2027", "SyncConfiguration2026"));
+                string valvesFile = File.ReadAllText(valves.FullFileName);
+
+                // The user loads Pumps, types the name Valves and presses OK: the name is refused (dialog 799).
+                string dialogId = null;
+                using (var form = new SyncConfigurationForm())
+                using (var timer = new Timer { Interval = 50 })
+                {
+                    timer.Tick += (s, e) =>
+                    {
+                        GenericDialogForm dialog = Application.OpenForms.OfType<GenericDialogForm>().FirstOrDefault(f => f.Visible);
+                        if (dialog == null)
+                            return;
+                        dialogId = dialog.Controls.Find("DialogId", true).Single().Text;
+                        dialog.DialogResult = DialogResult.OK;
+                    };
+                    Assert.True(form.SetCurrentSyncConfig(pumps.FullFileName));
+                    form.Show();
+                    Application.DoEvents();
+                    form.Controls.Find("_syncConfigCmbBox", true).Single().Text = "Valves";
+                    timer.Start();
+                    ((Button)form.Controls.Find("_okBtn", true).Single()).PerformClick();
+                    timer.Stop();
+                }
+
+                Assert.Equal("#00799", dialogId);
+                Assert.Equal(valvesFile, File.ReadAllText(valves.FullFileName));
+            }
+            finally
+            {
+                settings.SyncFileLocationType = type;
+                settings.SyncFilesCustomPath = custom;
+            }
         }
     }
 }

@@ -163,10 +163,31 @@ namespace FenroNor.Tests.Part032
             Assert.All(result.CategoriesResults, c => Assert.Equal(SyncResultType.Success, c.ResultType));
         }
 
-        /// <summary>Adds a class (a table derived from <paramref name="baseClass"/>) with string columns to the P&amp;ID database of the project.</summary>
-        private static void AddClass(string projectFile, string name, string baseClass, params string[] columns)
+        [Fact]
+        public void SynchronizeAppliesTheProjectCategoriesAfterOneThatTheUserLeftOut()
         {
-            string file = Path.Combine(Path.GetDirectoryName(projectFile), "ProcessPower.dcf");
+            string source = CreateProject("Source", new[] { "Site/Area", "Site/Unit", "Process/Fluid" }, new string[0]);
+            string target = CreateProject("Target", new[] { "Site/Area", "Old/Obsolete" }, new string[0]);
+            SyncManager manager = CreateSyncManager(SaveConfiguration(true, false, false), source, target);
+            manager.Presync();
+            PresyncResultItem entry = Flatten(Assert.Single(manager.GetPresyncResult()).PresyncResultItems)
+                .First(i => i.DisplayName == PlantToolsResources.ProjectPropertiesText && i.SyncCategoryBase != null);
+            // The user leaves out the first category (Site) in the preview.
+            entry.SyncCategoryBase.SyncItems.First(i => i.Name == "Site").DisabledFromPresnc = true;
+
+            ProjectSyncResult result = Assert.Single(Synchronize(manager));
+
+            Assert.Equal(SyncResultType.Success, result.ResultType);
+            Assert.Equal(new[] { "Process/Fluid", "Site/Area" }, ProjectProperties(target));
+        }
+
+        /// <summary>Adds a class (a table derived from <paramref name="baseClass"/>) with string columns to the P&amp;ID database of the project.</summary>
+        private static void AddClass(string projectFile, string name, string baseClass, params string[] columns) =>
+            AddDatabaseClass(Path.Combine(Path.GetDirectoryName(projectFile), "ProcessPower.dcf"), name, baseClass, columns);
+
+        /// <summary>Adds a class (a table derived from <paramref name="baseClass"/>) with string columns to the database <paramref name="file"/>.</summary>
+        private static void AddDatabaseClass(string file, string name, string baseClass, params string[] columns)
+        {
             PnPDatabase db = PnPDatabase.Open(file);
             var table = new PnPTable(name, db.Tables[baseClass], false);
             db.Tables.Add(table);
@@ -197,6 +218,31 @@ namespace FenroNor.Tests.Part032
             Assert.True(classes.Tables["Equipment"].IsKindOf("EngineeringItems"));
             Assert.True(classes.Tables["Equipment"].Columns.Contains("Type"));
             Assert.False(classes.Tables.Contains("Obsolete"));
+        }
+
+        [Fact]
+        public void PresyncListsAPipingClassThatTheTargetLacksWithItsProperties()
+        {
+            string source = CreateProject("Source", new string[0], new string[0]);
+            string target = CreateProject("Target", new string[0], new string[0]);
+            foreach (string project in new[] { source, target })
+            {
+                string file = Path.Combine(Path.GetDirectoryName(project), "Piping.dcf");
+                new PnPDatabase().SaveAs(file);
+                AddDatabaseClass(file, "PipingItems", PnPDatabase.PnPBase, "Tag");
+            }
+            AddDatabaseClass(Path.Combine(Path.GetDirectoryName(source), "Piping.dcf"), "Pipe", "PipingItems", "Size");
+            var config = SyncConfiguration.CreateNewSyncConfig(TestPaths.NewTempDir("pscf032_"));
+            config.P3dClasses.Classes.AddMissingItems = true;
+            config.ToXmlFile();
+            SyncManager manager = CreateSyncManager(config.FullFileName, source, target);
+            manager.Presync();
+
+            PresyncResultItem entry = Flatten(Assert.Single(manager.GetPresyncResult()).PresyncResultItems)
+                .First(i => i.DisplayName == PlantToolsResources.P3DClassesText && i.SyncCategoryBase != null);
+            SyncItem pipe = Assert.Single(entry.SyncCategoryBase.SyncItems.SelectMany(i => i.Items), i => i.Status == SyncStatus.New);
+            Assert.Equal(new[] { "Size=New" }, pipe.Fields.Select(f => f.NewValue + "=" + f.Status));
+            Assert.Equal(SyncResultType.Success, Assert.Single(Synchronize(manager)).ResultType);
         }
 
         [Fact]

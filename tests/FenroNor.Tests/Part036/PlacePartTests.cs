@@ -377,6 +377,110 @@ namespace FenroNor.Tests.Part036
         }
 
         [Fact]
+        public void APidValveLinkedToTwo3dPartsIsReportedWithItsOwnTag()
+        {
+            string folder = PsdTestProject.Create();
+            AddSpecAndValve(folder);
+            ObjectLocation location = ObjectLocation.None;
+            List<InconsistencyData> inconsistencies = null;
+            WinFormsThread.Run(() =>
+            {
+                ProjectManager pm = PsdTestProject.Open(folder, () => AddValveConfiguration(folder));
+                try
+                {
+                    DrawValveAndOpenModel(pm);
+                    var pidValve = new PlantObjectId(_valveRowId, PlantObjectType.Placed);
+                    string pidPnPId = PSDUtils.FormatPnPID(pidValve, pm.PidProjectPartManager);
+
+                    // Two 3D valves in the model drawing both hold the P&ID valve's PnPID in their link property.
+                    var part = pm.PipingProjectPartManager;
+                    var drawing = part.Project.GetPnPDrawingFiles().Single();
+                    var document = AcadApp.DocumentManager.MdiActiveDocument;
+                    PnPTable valves = part.PnPDatabase.Tables["Valve"];
+                    for (int i = 0; i < 2; i++)
+                    {
+                        PnPRow row = valves.NewRow();
+                        valves.Rows.Add(row);
+                        row["PIDPnPID"] = pidPnPId;
+                        using (var tr = document.Database.TransactionManager.StartTransaction())
+                        {
+                            var space = (BlockTableRecord)tr.GetObject(document.Database.CurrentSpaceId, OpenMode.ForWrite);
+                            var valve = new Part();
+                            space.AppendEntity(valve);
+                            tr.AddNewlyCreatedDBObject(valve, true);
+                            tr.Commit();
+                            part.DataLinksManager.Link(valve.ObjectId, row.RowId, drawing.Id);
+                        }
+                    }
+
+                    IBaseLink link = pm.ConfigsMng.LinkHandlers.Single(h => h.Name == "Hand valves").BaseLink;
+                    location = link.GetPIDObjectLocation(pidValve, out _, out inconsistencies);
+                }
+                finally
+                {
+                    PsdTestProject.Close();
+                }
+            }, top => top.Close(), 20000);
+
+            Assert.Equal(ObjectLocation.Inconsistent, location);
+            InconsistencyData inconsistency = Assert.Single(inconsistencies);
+            Assert.Equal(InconsistencyReason.MultipleLinked3DObject, inconsistency.Reason);
+            Assert.Equal("HV-101", inconsistency.PidTag);
+        }
+
+        [Fact]
+        public void ASizeOnlyThe3dValveHoldsIsReportedAsAnInconsistency()
+        {
+            string folder = PsdTestProject.Create();
+            AddSpecAndValve(folder);
+            var piping = PnPDatabase.Open(Path.Combine(folder, "Piping.dcf"));
+            piping.Tables["Valve"].Columns.Add(new PnPColumn("Size", typeof(string)));
+            piping.Save();
+            piping.Dispose();
+            ObjectLocation location = ObjectLocation.None;
+            List<InconsistencyData> inconsistencies = null;
+            WinFormsThread.Run(() =>
+            {
+                ProjectManager pm = PsdTestProject.Open(folder, () => AddValveConfiguration(folder));
+                try
+                {
+                    DrawValveAndOpenModel(pm);
+                    var pidValve = new PlantObjectId(_valveRowId, PlantObjectType.Placed);
+
+                    // The P&ID valve has no Size; the 3D valve linked to it has Size 100.
+                    pm.PidProjectPartManager.DataLinksManager.GetPnPDatabase().GetRow(_valveRowId)["Size"] = null;
+                    var part = pm.PipingProjectPartManager;
+                    var document = AcadApp.DocumentManager.MdiActiveDocument;
+                    PnPRow row = part.PnPDatabase.Tables["Valve"].NewRow();
+                    part.PnPDatabase.Tables["Valve"].Rows.Add(row);
+                    row["PIDPnPID"] = PSDUtils.FormatPnPID(pidValve, pm.PidProjectPartManager);
+                    row["Size"] = "100";
+                    using (var tr = document.Database.TransactionManager.StartTransaction())
+                    {
+                        var space = (BlockTableRecord)tr.GetObject(document.Database.CurrentSpaceId, OpenMode.ForWrite);
+                        var valve = new Part();
+                        space.AppendEntity(valve);
+                        tr.AddNewlyCreatedDBObject(valve, true);
+                        tr.Commit();
+                        part.DataLinksManager.Link(valve.ObjectId, row.RowId, part.Project.GetPnPDrawingFiles().Single().Id);
+                    }
+
+                    var link = (SpecDrivenClassLink)pm.ConfigsMng.LinkHandlers.Single(h => h.Name == "Hand valves").BaseLink;
+                    link.LinkConfig.PID3DRelationshipsSettings.PIDToP3DPropertiesMap[0].MappedProperties.Add(new PropertyPair { PIDProperty = "Size", P3DProperty = "Size", UseForInconsistencyCheck = true });
+                    location = link.GetPIDObjectLocation(pidValve, out _, out inconsistencies);
+                }
+                finally
+                {
+                    PsdTestProject.Close();
+                }
+            }, top => top.Close(), 20000);
+
+            Assert.Equal(ObjectLocation.Inconsistent, location);
+            var size = Assert.Single(Assert.Single(inconsistencies).PropertiesList);
+            Assert.Equal("Size=/100", size.PidProperty + "=" + size.PidPropertyValue + "/" + size.P3dPropertyValue);
+        }
+
+        [Fact]
         public void TheMainWindowKeepsTheSpecDrivenConfigurationOnceA3dObjectIsLinked()
         {
             string folder = PsdTestProject.Create();

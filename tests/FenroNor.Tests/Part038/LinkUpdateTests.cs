@@ -247,6 +247,30 @@ namespace FenroNor.Tests.Part038
         }
 
         [Fact]
+        public void RemovingAClassPropertyFailsOnlyTheLinksThatUseIt()
+        {
+            // An AutoCAD properties link of the pumps (Tag = TagNo) that sets their layer from the vendor.
+            var layers = new LinkConfiguration { Name = "PumpLayers", LinkType = LinkConfigType.AcadProperties, ClassType = ClassType.PID };
+            layers.ClassName = "Equipment";
+            layers.DataSource.DataSourceType = DataSourceType.SQLite;
+            layers.DataSource.DataSourceFileNameInternal = _source;
+            layers.DataSource.ExternalTableName = "PumpData";
+            layers.LinkedColumns.Add(new LinkedColumnInfo { ClassColumn = "Tag", ExternalColumn = "TagNo" });
+            layers.MappedAcadProperties.Add(new MappedAcadPropertyInfo { ExternalColumn = "Vendor", AcProperty = AcProperty.Layer });
+            _projectManager.LinksManager.AddNewLinkConfig(layers);
+            Exception Error(string link) => _projectManager.LinksManager.LinkConfigurationHandlers.Single(h => h.Name == link).LinkStatus.Error;
+            Assert.Null(Error("PumpLayers"));
+
+            // The user removes Flow, which only PumpFlows uses, from the pumps' class.
+            PnPTable equipment = PlantApplication.CurrentProject.ProjectParts["PnId"].DataLinksManager.GetPnPDatabase().Tables["Equipment"];
+            equipment.Columns.Remove(equipment.Columns["Flow"]);
+
+            Assert.NotNull(Error("PumpFlows"));
+            Assert.Null(Error("PumpVendors"));
+            Assert.Null(Error("PumpLayers"));
+        }
+
+        [Fact]
         public void TheLinkWizardDropsATableThatTheViewListLacks()
         {
             Sql("CREATE VIEW PumpView AS SELECT TagNo, Vendor FROM PumpData;");

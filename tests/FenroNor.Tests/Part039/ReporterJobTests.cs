@@ -247,5 +247,41 @@ namespace FenroNor.Tests.Part039
                 revisions.Dispose();
             }
         }
+
+        [Fact]
+        public void TheRevisionTableOfAReportWithoutVersionsListsItsRevisionsAndNoVersion()
+        {
+            string folder = CreateProject();
+            MethodInfo handle = typeof(Manager).GetMethod("HandleVersionRevisionArguments", BindingFlags.Instance | BindingFlags.NonPublic);
+            // The report program's facade (the data manager holds another of the same name).
+            System.Type facadeType = typeof(Manager).Assembly.GetType("FenroNor.PlantReporter.ReportingFacade");
+            MethodInfo bind = facadeType.GetMethod("BindRevisionSubreport", BindingFlags.Instance | BindingFlags.NonPublic);
+            object Run(string action, string number) => handle.Invoke(Manager.Instance, new object[] { new Manager.CommandLineArguments(new[] { "/PROJECT", Path.Combine(folder, "Project.xml"), "/CONFIG", "Pumps", action, number, "/QUIET" }), null });
+
+            // A revision and a version of the report, then the revision table of a report printed without versions.
+            DataTable table = InManager(folder, project =>
+            {
+                SettingsManager.Instance.PRSharedSettings.RevisionDefinitionEnabled = true;
+                return TagReport("Tag");
+            }, () =>
+            {
+                Assert.Equal(new object[] { AppReturnCode.Success, AppReturnCode.Success }, new[] { Run("/REVISION", "B"), Run("/VERSION", "C") });
+                ReportConfiguration config = TagReport("Tag");
+                config.IncludeRevisionTable = true;
+                config.IncludeVersions = false;
+                var layout = new XtraReport();
+                var detail = new DetailBand();
+                detail.Controls.Add(new XRSubreport { Name = "ACP_RevisionTable" });
+                layout.Bands.Add(detail);
+                var data = new System.Collections.ObjectModel.Collection<ReportData> { new ReportData(new DataTable(), null) };
+                using (var facade = (System.IDisposable)System.Activator.CreateInstance(facadeType, BindingFlags.Instance | BindingFlags.NonPublic, null, new object[] { data, config }, null))
+                {
+                    bind.Invoke(facade, new object[] { layout, null });
+                    return (DataTable)((XRSubreport)layout.FindControl("ACP_RevisionTable", true)).ReportSource.DataSource;
+                }
+            });
+
+            Assert.Equal(new[] { "R B" }, table.Rows.Cast<DataRow>().Select(r => r["VersionType"] + " " + r["VersionNumber"]));
+        }
     }
 }
