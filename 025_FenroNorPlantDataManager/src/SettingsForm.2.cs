@@ -40,15 +40,17 @@ namespace FenroNor.PlantDataManager
             // the settings object.
             if(_groupPLGChkbox.Checked && string.IsNullOrEmpty(_delimiterTextBox.Text))
             {
-                GenericDialog.ShowError(223, this, Resources.PlantToolsResources.ErrorText, Resources.PlantToolsResources.SettingsForm_DelimiterEmptyMsg);
-                Log.Error(Resources.PlantToolsResources.SettingsForm_DelimiterEmptyMsg);
+                GenericDialog.ShowError(223, this, PlantToolsResources.ErrorText, PlantToolsResources.SettingsForm_DelimiterEmptyMsg);
+                Log.Error(PlantToolsResources.SettingsForm_DelimiterEmptyMsg);
                 return;
             }
 
+            // Same rule for symbols: grouping needs a non-empty delimiter. The symbol text box is
+            // disabled when grouping is off, so an empty value is accepted in that case.
             if(_groupSymbolsChkbox.Checked && string.IsNullOrEmpty(_symbolDelimiterTextBox.Text))
             {
-                GenericDialog.ShowError(1391, this, Resources.PlantToolsResources.ErrorText, Resources.PlantToolsResources.SettingsForm_DelimiterEmptyMsg);
-                Log.Error(Resources.PlantToolsResources.SettingsForm_DelimiterEmptyMsg);
+                GenericDialog.ShowError(1391, this, PlantToolsResources.ErrorText, PlantToolsResources.SettingsForm_DelimiterEmptyMsg);
+                Log.Error(PlantToolsResources.SettingsForm_DelimiterEmptyMsg);
                 return;
             }
 
@@ -87,27 +89,8 @@ namespace FenroNor.PlantDataManager
             settings.OthersSettings.PurgeLocalDataCache = _purgeLocalDataCacheBox.Checked;
             settings.OthersSettings.GroupPLG = _groupPLGChkbox.Checked;
             settings.OthersSettings.DrawingNumberDelimiter = _delimiterTextBox.Text;
-
-            // The same rule is already checked on the control values before any settings are
-            // written, so this check does not leave partial edits in memory.
-            if(settings.OthersSettings.GroupPLG && string.IsNullOrEmpty(settings.OthersSettings.DrawingNumberDelimiter))
-            {
-                GenericDialog.ShowError(223, this, PlantToolsResources.ErrorText, PlantToolsResources.SettingsForm_DelimiterEmptyMsg);
-                Log.Error(PlantToolsResources.SettingsForm_DelimiterEmptyMsg);
-                return;
-            }
-
             settings.OthersSettings.GroupSymbols = _groupSymbolsChkbox.Checked;
             settings.OthersSettings.SymbolDrawingNumberDelimiter = _symbolDelimiterTextBox.Text;
-
-            // Same rule for symbols: grouping needs a non-empty delimiter. The symbol text box is
-            // disabled when grouping is off, so an empty value is accepted in that case.
-            if(settings.OthersSettings.GroupSymbols && string.IsNullOrEmpty(settings.OthersSettings.SymbolDrawingNumberDelimiter))
-            {
-                GenericDialog.ShowError(1391, this, PlantToolsResources.ErrorText, PlantToolsResources.SettingsForm_DelimiterEmptyMsg);
-                Log.Error(PlantToolsResources.SettingsForm_DelimiterEmptyMsg);
-                return;
-            }
 
             settings.SelectionBehaviour.SelectionListAutoComplete = _autocompleteYesRadioBtn.Checked;
             settings.SelectionBehaviour.RestrictToSelectionList = _restrictYesRadioBtn.Checked;
