@@ -222,18 +222,18 @@ namespace FenroNor.AcPlant.ExternalData
             // Runs whether or not the restore succeeded, so the database never stays in
             // SINGLE_USER mode.
             commText = "ALTER DATABASE [" + EscapeIdentifier(databaseName) + "] SET MULTI_USER";
-            commands.Add(new SqlCommand(commText, connection));
+            var multiUserCommand = new SqlCommand(commText, connection);
 
             try
             {
-                for (int i = 0; i < commands.Count - 1; i++)
+                foreach (var command in commands)
                 {
-                    commands[i].ExecuteNonQuery();
+                    command.ExecuteNonQuery();
                 }
             }
             finally
             {
-                commands[commands.Count - 1].ExecuteNonQuery();
+                multiUserCommand.ExecuteNonQuery();
             }
         }
 
