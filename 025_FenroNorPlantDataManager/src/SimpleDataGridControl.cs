@@ -1880,8 +1880,7 @@ namespace FenroNor.PlantDataManager
 
                     var gridRow = _gridView.GetAqaDataRow(selectedCell.RowHandle);
 
-                    var aqaColumn = ((DataTable)CurrentDataSource.Table).Columns[selectedCell.Column.FieldName] as PelberaDataColumn;
-                    if (gridRow == null || IsCellReadOnly(gridRow, aqaColumn))
+                    if (gridRow == null || IsCellReadOnly(selectedCell))
                     {
                         continue;
                     }
