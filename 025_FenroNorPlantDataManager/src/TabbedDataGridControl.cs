@@ -2208,14 +2208,14 @@ namespace FenroNor.PlantDataManager
                 riale.Items.AddRange(atd.Picklist.GetSortedValues());
 
                 riale.CustomItemDisplayText += On_ComboBoxEditor_CustomItemDisplayText;
-                riale.SetData(new AcquisitionAccessor(CurrentProjectPart, objId, propName));
               }
 
               _riCache[key] = ri;
             }
-            else if (ri is RepositoryItemAcquisitionListEdit cachedListEdit)
+
+            if (ri is RepositoryItemAcquisitionListEdit listEdit)
             {
-              cachedListEdit.SetData(new AcquisitionAccessor(CurrentProjectPart, objId, propName));
+              listEdit.SetData(new AcquisitionAccessor(CurrentProjectPart, objId, propName));
             }
 
             e.RepositoryItem = ri;
@@ -2228,16 +2228,12 @@ namespace FenroNor.PlantDataManager
               {
               };
 
-              if (ri is RepositoryItemAcquisitionEdit rise)
-              {
-                rise.SetData(new AcquisitionAccessor(CurrentProjectPart, objId, propName));
-              }
-
               _riCache[key] = ri;
             }
-            else if (ri is RepositoryItemAcquisitionEdit cachedEdit)
+
+            if (ri is RepositoryItemAcquisitionEdit rise)
             {
-              cachedEdit.SetData(new AcquisitionAccessor(CurrentProjectPart, objId, propName));
+              rise.SetData(new AcquisitionAccessor(CurrentProjectPart, objId, propName));
             }
 
             e.RepositoryItem = ri;
