@@ -710,7 +710,7 @@ namespace FenroNor.PlantReporterCommon.Revisions
 
                     foreach (var columnName in dateTimeColumnNames)
                     {
-                        if (!newDt.Columns.Contains(columnName) || !dt.Columns.Contains(columnName))
+                        if (!dt.Columns.Contains(columnName))
                         {
                             continue;
                         }
