@@ -274,20 +274,7 @@ namespace FenroNor.DevExpressUtils
                 }
                 else
                 {
-                    foreach (TreeListNode node in Nodes)
-                    {
-                        string key = GetTreeNodeIdentifier(node);
-                        if (_currentExpandedNodes != null && _currentExpandedNodes.Contains(key))
-                        {
-                            RaiseExpandCount();
-                            node.Expand();
-                        }
-
-                        if (!string.IsNullOrWhiteSpace(_currentSelectedNodeKey) && _currentSelectedNodeKey.Equals(key))
-                        {
-                            _currentSelectedNode = node;
-                        }
-                    }
+                    RestoreExpandedAndSelected(Nodes);
                 }
                 ClearSelection();
 
@@ -326,33 +313,37 @@ namespace FenroNor.DevExpressUtils
             {
                 if (e.Node?.Nodes != null)
                 {
-                    foreach (TreeListNode node in e.Node.Nodes)
-                    {
-                        string key = GetTreeNodeIdentifier(node);
-                        var isExpanded = false;
-                        if(_currentExpandedNodes != null)
-                        {
-                            isExpanded = _currentExpandedNodes.Contains(key);
-                        }
-                        
-                        if (isExpanded)
-                        {
-                            RaiseExpandCount();
-                            node.Expand();
-                        }
-
-                        if(!string.IsNullOrWhiteSpace(_currentSelectedNodeKey) && _currentSelectedNodeKey.Equals(key))
-                        {
-                            _currentSelectedNode = node;
-                        }
-                        
-                    }
+                    RestoreExpandedAndSelected(e.Node.Nodes);
                 }
             }
             catch (Exception exception)
             {
                 Log.Error(exception.Message, exception);
                 throw;
+            }
+        }
+
+        private void RestoreExpandedAndSelected(TreeListNodes nodes)
+        {
+            foreach (TreeListNode node in nodes)
+            {
+                string key = GetTreeNodeIdentifier(node);
+                var isExpanded = false;
+                if(_currentExpandedNodes != null)
+                {
+                    isExpanded = _currentExpandedNodes.Contains(key);
+                }
+
+                if (isExpanded)
+                {
+                    RaiseExpandCount();
+                    node.Expand();
+                }
+
+                if(!string.IsNullOrWhiteSpace(_currentSelectedNodeKey) && _currentSelectedNodeKey.Equals(key))
+                {
+                    _currentSelectedNode = node;
+                }
             }
         }
 
