@@ -13,8 +13,6 @@ namespace PlantCloudCLI
         /// <summary>
         /// Once set, the column check is skipped for later calls on the same database.
         /// </summary>
-        private static bool _isSettingsPropertyColumnCreated;
-
         private static PnPDatabase _isSettingsPropertyColumnDb;
 
         public static void RemoveProjectItem(PnPProjectItem projectItem)
@@ -200,11 +198,10 @@ namespace PlantCloudCLI
 
         private static void CreateIsSettingsColumn(PnPDatabase db, string isSettingsProperty)
         {
-            // The flag is set only after the column is known to exist in this database.
-            if (_isSettingsPropertyColumnCreated && ReferenceEquals(_isSettingsPropertyColumnDb, db))
+            // The database is kept only once the column is known to exist in it.
+            if (ReferenceEquals(_isSettingsPropertyColumnDb, db))
                 return;
 
-            _isSettingsPropertyColumnCreated = false;
             var dcx = db.Tables["PnPDrawings"];
             if (!dcx.Columns.Contains(isSettingsProperty))
             {
@@ -213,7 +210,6 @@ namespace PlantCloudCLI
                 dcx.SetColumnAttribute(isSettingsProperty, "TYPE", "PnPBooleanType");
             }
             _isSettingsPropertyColumnDb = db;
-            _isSettingsPropertyColumnCreated = true;
         }
     }
 }
