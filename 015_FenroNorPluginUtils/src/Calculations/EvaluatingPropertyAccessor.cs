@@ -695,12 +695,8 @@ namespace FenroNor.PluginUtils.Calculations
                     }
                     default:
                     {
-                        // A row with no linked graphic objects has no drawing. The method returns
-                        // early and leaves the drawing null.
-                        var      ids  = _project.DataLinksManager.FindAcPpObjectIds(row.RowId);
-                        if (ids == null || ids.First == null)  { return;}
-                        var      lid  = ids.First.Value;
-                        var      acDb = lid.DwgId;
+                        // A row with no linked graphic objects counts as DwgId -1.
+                        var      acDb = _project.DataLinksManager.FindAcPpObjectIds(row.RowId).First?.Value.DwgId ?? -1;
                         // A DwgId of -1 means there is no drawing. The method returns early and
                         // leaves the drawing null.
                         if (acDb == -1)  { return;}
