@@ -366,10 +366,6 @@ namespace FenroNor.PluginUtils.PlantLink.Wizard
                         row.Cells[_overrideAcqModeColum.Name].Value = map.OverrideAcquisitionMode;
                         row.Cells[_syncModeColumn.Name].Value = map.SyncMode;
                     }
-                    if (!isTableUpdatable)
-                    {
-                        _writeBackOptionColumn.ReadOnly = true;
-                    }
 
                     foreach (var extraneousColumn in extraneousColumns)
                     {

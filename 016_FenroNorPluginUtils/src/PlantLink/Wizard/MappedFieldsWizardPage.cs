@@ -349,8 +349,6 @@ namespace FenroNor.PluginUtils.PlantLink.Wizard
                         }
                     }
 
-                    if(!isUpdatable)
-                        _writeBackOptionColumn.ReadOnly = true;
                     // Removal waits until after the loop, because removing from MappedColumns
                     // while enumerating it would throw.
                     foreach (var removedInfo in toBeRemoved)
