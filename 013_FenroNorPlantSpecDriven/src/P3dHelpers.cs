@@ -472,16 +472,8 @@ namespace FenroNor.PlantSpecDriven
                 {
                     // Failures while adding a connector are passed on to the caller, and the
                     // part is then not registered with the transaction.
-                    try
-                    {
-                        Connector connector = part as Connector;
-                        pipeObjAdder.Add(connectionName, connectionPropColl, connector);
-                    }
-                    catch (Exception)
-                    {
-                        throw;
-                    }
-
+                    Connector connector = part as Connector;
+                    pipeObjAdder.Add(connectionName, connectionPropColl, connector);
                 }
 
                 // The id is read after the adder runs, since Add is what gives the part its

@@ -384,14 +384,10 @@ namespace FenroNor.PlantSpecDriven
                 }
                 else if (part.GetType() == typeof(Connector))
                 {
-                    try
-                    {
-                        Connector connector = part as Connector;
-                        // An exception from the adder is passed on, and the connector is then
-                        // not added to the database.
-                        pipeObjAdder.Add(connectionName, connectionPropColl, connector);
-                    }
-                    catch (Exception) { throw; }
+                    Connector connector = part as Connector;
+                    // An exception from the adder is passed on, and the connector is then
+                    // not added to the database.
+                    pipeObjAdder.Add(connectionName, connectionPropColl, connector);
                 }
                 objId = part.ObjectId;
                 tx.AddNewlyCreatedDBObject(part, true);
