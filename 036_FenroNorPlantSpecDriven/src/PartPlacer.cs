@@ -747,15 +747,7 @@ namespace FenroNor.PlantSpecDriven
 
             if (!IsPartPlacerCommand(globalCommandName)) return;
 
-            if (!string.IsNullOrEmpty(_previousSpecName))
-            {
-                P3dUISettings.CurrentSpec = _previousSpecName;
-            }
-
-            if (!string.IsNullOrEmpty(_previousSize))
-            {
-                P3dUISettings.CurrentSize = _previousSize;
-            }
+            RestorePreviousSpecAndSize();
 
             // Events are disconnected before the failure is raised, even after Dispose. Only the
             // notification is suppressed when disposed.
@@ -778,15 +770,7 @@ namespace FenroNor.PlantSpecDriven
                 // non-empty previous value was captured.
                 if (IsPartPlacerCommand(globalCommandName))
                 {
-                    if (!string.IsNullOrEmpty(_previousSpecName))
-                    {
-                        P3dUISettings.CurrentSpec = _previousSpecName;
-                    }
-
-                    if (!string.IsNullOrEmpty(_previousSize))
-                    {
-                        P3dUISettings.CurrentSize = _previousSize;
-                    }
+                    RestorePreviousSpecAndSize();
                 }
 
                 CleanUp();
@@ -815,6 +799,22 @@ namespace FenroNor.PlantSpecDriven
             {
                 Log.Error(ex.Message, ex);
                 throw;
+            }
+        }
+
+        /// <summary>
+        /// Restores the spec and size that were current before the command.
+        /// </summary>
+        private void RestorePreviousSpecAndSize()
+        {
+            if (!string.IsNullOrEmpty(_previousSpecName))
+            {
+                P3dUISettings.CurrentSpec = _previousSpecName;
+            }
+
+            if (!string.IsNullOrEmpty(_previousSize))
+            {
+                P3dUISettings.CurrentSize = _previousSize;
             }
         }
 
