@@ -34,7 +34,6 @@ namespace FenroNor.PlantSyncCommon
             // twice; the static event keeps a reference to this control.
             PlantToolResources.PlantToolResources.PlantToolsLanguageChanged -= OnCurrentLanguageChanged;
             PlantToolResources.PlantToolResources.PlantToolsLanguageChanged += OnCurrentLanguageChanged;
-            this.Disposed += (s, e) => PlantToolResources.PlantToolResources.PlantToolsLanguageChanged -= OnCurrentLanguageChanged;
             InitializeComponent();
             // Localize only sets the captions; the label text comes from the caller and is not
             // localized.
@@ -162,6 +161,10 @@ namespace FenroNor.PlantSyncCommon
             if (disposing && components != null)
             {
                 components.Dispose();
+            }
+            if (disposing)
+            {
+                PlantToolResources.PlantToolResources.PlantToolsLanguageChanged -= OnCurrentLanguageChanged;
             }
             base.Dispose(disposing);
         }

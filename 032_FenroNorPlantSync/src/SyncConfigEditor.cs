@@ -186,7 +186,6 @@ namespace FenroNor.PlantSync
             // instance is never subscribed twice, so a language change runs Localize only once.
             PlantToolResources.PlantToolResources.PlantToolsLanguageChanged -= OnCurrentLanguageChanged;
             PlantToolResources.PlantToolResources.PlantToolsLanguageChanged += OnCurrentLanguageChanged;
-            this.Disposed += (s, e) => PlantToolResources.PlantToolResources.PlantToolsLanguageChanged -= OnCurrentLanguageChanged;
 
             InitializeComponent();
             Localize();
@@ -1253,14 +1252,18 @@ namespace FenroNor.PlantSync
         }
 
         /// <summary>
-        /// Releases the designer components. The editors and child controls are released by the
-        /// base dispose.
+        /// Releases the designer components and removes the language handler. The editors and child
+        /// controls are released by the base dispose.
         /// </summary>
         protected override void Dispose(bool disposing)
         {
             if (disposing && components != null)
             {
                 components.Dispose();
+            }
+            if (disposing)
+            {
+                PlantToolResources.PlantToolResources.PlantToolsLanguageChanged -= OnCurrentLanguageChanged;
             }
             base.Dispose(disposing);
         }
