@@ -469,45 +469,37 @@ namespace FenroNor.PlantReporter
 
             // Process command line arguments.
             CommandLineArguments cmdLineArgs = null;
-            if (args != null && args.Length > 0)
+            // When an argument error occurs show always standard windows message,
+            // even in HIDDEN mode.
+            try
             {
-                // When an argument error occurs show always standard windows message,
-                // even in HIDDEN mode.
-                try
+                if (args != null && args.Length > 0)
                 {
                     cmdLineArgs = new CommandLineArguments(args);
                     _startedWithArguments = true;
                 }
-                catch (VersionRevisionArgumentException)
+                else if (File.Exists(MainForm.TempCommandLineArgsFile))
                 {
-                    return AppReturnCode.InvalidVersionRevisionArguments;
-                }
-                catch (ArgumentException)
-                {
-                    return AppReturnCode.InvalidCmdLineArgs;
+                    // The temporary argument file is consumed once. It is read and then deleted, so
+                    // the next start without arguments opens normally.
+                    try
+                    {
+                        cmdLineArgs = new CommandLineArguments(File.ReadLines(MainForm.TempCommandLineArgsFile).ToArray());
+                        _startedWithArguments = true;
+                    }
+                    finally
+                    {
+                        File.Delete(MainForm.TempCommandLineArgsFile);
+                    }
                 }
             }
-            else if (File.Exists(MainForm.TempCommandLineArgsFile))
+            catch (VersionRevisionArgumentException)
             {
-                // The temporary argument file is consumed once. It is read and then deleted, so
-                // the next start without arguments opens normally.
-                try
-                {
-                    cmdLineArgs = new CommandLineArguments(File.ReadLines(MainForm.TempCommandLineArgsFile).ToArray());
-                    _startedWithArguments = true;
-                }
-                catch (VersionRevisionArgumentException)
-                {
-                    return AppReturnCode.InvalidVersionRevisionArguments;
-                }
-                catch (ArgumentException)
-                {
-                    return AppReturnCode.InvalidCmdLineArgs;
-                }
-                finally
-                {
-                    File.Delete(MainForm.TempCommandLineArgsFile);
-                }
+                return AppReturnCode.InvalidVersionRevisionArguments;
+            }
+            catch (ArgumentException)
+            {
+                return AppReturnCode.InvalidCmdLineArgs;
             }
 
             try
