@@ -131,6 +131,11 @@ namespace FenroNor.Tests.Part039
             }
         }
 
+        /// <summary>Runs the report program's /REVISION or /VERSION argument on the Pumps report, as its command line does.</summary>
+        private static object RunVersionArgument(string folder, string action, string number) =>
+            typeof(Manager).GetMethod("HandleVersionRevisionArguments", BindingFlags.Instance | BindingFlags.NonPublic)
+                .Invoke(Manager.Instance, new object[] { new Manager.CommandLineArguments(new[] { "/PROJECT", Path.Combine(folder, "Project.xml"), "/CONFIG", "Pumps", action, number, "/QUIET" }), null });
+
         private static string[] Column(DataTable table, string name)
         {
             string column = table.Columns.Cast<DataColumn>().Select(c => c.ColumnName).Single(n => n.EndsWith(name));
@@ -224,8 +229,6 @@ namespace FenroNor.Tests.Part039
         public void ANewRevisionOfAReportIsCreatedAndReadBackWithItsNumber()
         {
             string folder = CreateProject();
-            MethodInfo handle = typeof(Manager).GetMethod("HandleVersionRevisionArguments", BindingFlags.Instance | BindingFlags.NonPublic);
-            object Run(string action) => handle.Invoke(Manager.Instance, new object[] { new Manager.CommandLineArguments(new[] { "/PROJECT", Path.Combine(folder, "Project.xml"), "/CONFIG", "Pumps", action, "B", "/QUIET" }), null });
 
             // Versions and revisions are switched on in the project's reporter settings. A
             // version of the same number is not the revision's duplicate.
@@ -233,7 +236,7 @@ namespace FenroNor.Tests.Part039
             {
                 SettingsManager.Instance.PRSharedSettings.RevisionDefinitionEnabled = true;
                 return TagReport("Tag");
-            }, () => new[] { Run("/REVISION"), Run("/VERSION") });
+            }, () => new[] { RunVersionArgument(folder, "/REVISION", "B"), RunVersionArgument(folder, "/VERSION", "B") });
 
             Assert.Equal(new object[] { AppReturnCode.Success, AppReturnCode.Success }, results);
             var revisions = new RevisionsHandler(Path.Combine(folder, "ACPlantTools"), null, folder, null, null);
@@ -252,11 +255,9 @@ namespace FenroNor.Tests.Part039
         public void TheRevisionTableOfAReportWithoutVersionsListsItsRevisionsAndNoVersion()
         {
             string folder = CreateProject();
-            MethodInfo handle = typeof(Manager).GetMethod("HandleVersionRevisionArguments", BindingFlags.Instance | BindingFlags.NonPublic);
             // The report program's facade (the data manager holds another of the same name).
             System.Type facadeType = typeof(Manager).Assembly.GetType("FenroNor.PlantReporter.ReportingFacade");
             MethodInfo bind = facadeType.GetMethod("BindRevisionSubreport", BindingFlags.Instance | BindingFlags.NonPublic);
-            object Run(string action, string number) => handle.Invoke(Manager.Instance, new object[] { new Manager.CommandLineArguments(new[] { "/PROJECT", Path.Combine(folder, "Project.xml"), "/CONFIG", "Pumps", action, number, "/QUIET" }), null });
 
             // A revision and a version of the report, then the revision table of a report printed without versions.
             DataTable table = InManager(folder, project =>
@@ -265,7 +266,7 @@ namespace FenroNor.Tests.Part039
                 return TagReport("Tag");
             }, () =>
             {
-                Assert.Equal(new object[] { AppReturnCode.Success, AppReturnCode.Success }, new[] { Run("/REVISION", "B"), Run("/VERSION", "C") });
+                Assert.Equal(new object[] { AppReturnCode.Success, AppReturnCode.Success }, new[] { RunVersionArgument(folder, "/REVISION", "B"), RunVersionArgument(folder, "/VERSION", "C") });
                 ReportConfiguration config = TagReport("Tag");
                 config.IncludeRevisionTable = true;
                 config.IncludeVersions = false;
