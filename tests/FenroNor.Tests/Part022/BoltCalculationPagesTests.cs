@@ -106,7 +106,7 @@ namespace FenroNor.Tests.Part022
             dataHandler.Commit();
         }
 
-        private static void Insert(PlantProjectConfig.DataHandler.DataHandler dataHandler, string table, params object[] values)
+        internal static void Insert(PlantProjectConfig.DataHandler.DataHandler dataHandler, string table, params object[] values)
         {
             DataTable structure = dataHandler.GetStructure(table);
             DataRow row = structure.NewRow();

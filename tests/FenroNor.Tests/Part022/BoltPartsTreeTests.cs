@@ -1,6 +1,5 @@
 using System;
 using System.Collections.Generic;
-using System.Data;
 using System.Linq;
 using DevExpress.XtraTreeList;
 using DevExpress.XtraTreeList.Nodes;
@@ -26,10 +25,7 @@ namespace FenroNor.Tests.Part022
                 var dataHandler = SettingsManager.Instance.BoltCalculationData.Settings.BoltParts.DataHandler;
                 foreach (string spec in new[] { "A100", "CS600" })
                 {
-                    DataRow row = dataHandler.GetStructure("Specs").NewRow();
-                    row["Guid"] = Guid.NewGuid();
-                    row["Spec"] = spec;
-                    Assert.True(dataHandler.InsertData("Specs", row));
+                    BoltCalculationPagesTests.Insert(dataHandler, "Specs", "Guid", Guid.NewGuid(), "Spec", spec);
                 }
                 Assert.True(dataHandler.Commit());
                 string selected = null;
