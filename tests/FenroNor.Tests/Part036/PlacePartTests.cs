@@ -249,6 +249,31 @@ namespace FenroNor.Tests.Part036
             AcadApp.DocumentManager.Open(pm.PipingProjectPartManager.Project.GetPnPDrawingFiles().Single().AbsoluteFileName, false);
         }
 
+        /// <summary>A 3D valve in the model drawing (the active one): a new row holding <paramref name="pidPnPId"/> (and the given size), and a part linked to it.</summary>
+        private static void Add3dValve(ProjectManager pm, string pidPnPId, string size = null)
+        {
+            var part = pm.PipingProjectPartManager;
+            PnPTable valves = part.PnPDatabase.Tables["Valve"];
+            PnPRow row = valves.NewRow();
+            valves.Rows.Add(row);
+            row["PIDPnPID"] = pidPnPId;
+            if (size != null)
+            {
+                row["Size"] = size;
+            }
+
+            var document = AcadApp.DocumentManager.MdiActiveDocument;
+            using (var tr = document.Database.TransactionManager.StartTransaction())
+            {
+                var space = (BlockTableRecord)tr.GetObject(document.Database.CurrentSpaceId, OpenMode.ForWrite);
+                var valve = new Part();
+                space.AppendEntity(valve);
+                tr.AddNewlyCreatedDBObject(valve, true);
+                tr.Commit();
+                part.DataLinksManager.Link(valve.ObjectId, row.RowId, part.Project.GetPnPDrawingFiles().Single().Id);
+            }
+        }
+
         /// <summary>
         /// Opens the palette, expands its tree (P&amp;ID, the drawing, its line group, the line), selects
         /// the node and clicks Place, with <paramref name="input"/> for the host's prompts; placing
@@ -393,25 +418,8 @@ namespace FenroNor.Tests.Part036
                     string pidPnPId = PSDUtils.FormatPnPID(pidValve, pm.PidProjectPartManager);
 
                     // Two 3D valves in the model drawing both hold the P&ID valve's PnPID in their link property.
-                    var part = pm.PipingProjectPartManager;
-                    var drawing = part.Project.GetPnPDrawingFiles().Single();
-                    var document = AcadApp.DocumentManager.MdiActiveDocument;
-                    PnPTable valves = part.PnPDatabase.Tables["Valve"];
-                    for (int i = 0; i < 2; i++)
-                    {
-                        PnPRow row = valves.NewRow();
-                        valves.Rows.Add(row);
-                        row["PIDPnPID"] = pidPnPId;
-                        using (var tr = document.Database.TransactionManager.StartTransaction())
-                        {
-                            var space = (BlockTableRecord)tr.GetObject(document.Database.CurrentSpaceId, OpenMode.ForWrite);
-                            var valve = new Part();
-                            space.AppendEntity(valve);
-                            tr.AddNewlyCreatedDBObject(valve, true);
-                            tr.Commit();
-                            part.DataLinksManager.Link(valve.ObjectId, row.RowId, drawing.Id);
-                        }
-                    }
+                    Add3dValve(pm, pidPnPId);
+                    Add3dValve(pm, pidPnPId);
 
                     IBaseLink link = pm.ConfigsMng.LinkHandlers.Single(h => h.Name == "Hand valves").BaseLink;
                     location = link.GetPIDObjectLocation(pidValve, out _, out inconsistencies);
@@ -449,21 +457,7 @@ namespace FenroNor.Tests.Part036
 
                     // The P&ID valve has no Size; the 3D valve linked to it has Size 100.
                     pm.PidProjectPartManager.DataLinksManager.GetPnPDatabase().GetRow(_valveRowId)["Size"] = null;
-                    var part = pm.PipingProjectPartManager;
-                    var document = AcadApp.DocumentManager.MdiActiveDocument;
-                    PnPRow row = part.PnPDatabase.Tables["Valve"].NewRow();
-                    part.PnPDatabase.Tables["Valve"].Rows.Add(row);
-                    row["PIDPnPID"] = PSDUtils.FormatPnPID(pidValve, pm.PidProjectPartManager);
-                    row["Size"] = "100";
-                    using (var tr = document.Database.TransactionManager.StartTransaction())
-                    {
-                        var space = (BlockTableRecord)tr.GetObject(document.Database.CurrentSpaceId, OpenMode.ForWrite);
-                        var valve = new Part();
-                        space.AppendEntity(valve);
-                        tr.AddNewlyCreatedDBObject(valve, true);
-                        tr.Commit();
-                        part.DataLinksManager.Link(valve.ObjectId, row.RowId, part.Project.GetPnPDrawingFiles().Single().Id);
-                    }
+                    Add3dValve(pm, PSDUtils.FormatPnPID(pidValve, pm.PidProjectPartManager), "100");
 
                     var link = (SpecDrivenClassLink)pm.ConfigsMng.LinkHandlers.Single(h => h.Name == "Hand valves").BaseLink;
                     link.LinkConfig.PID3DRelationshipsSettings.PIDToP3DPropertiesMap[0].MappedProperties.Add(new PropertyPair { PIDProperty = "Size", P3DProperty = "Size", UseForInconsistencyCheck = true });
