@@ -523,9 +523,9 @@ namespace FenroNor.Tests.Part025
                 // The valve, added in drawing D-1, is a pending task that keeps its body's class and owns its actuator, as 049's placer reads them.
                 PlantObjectId valve = Assert.Single(pid.NPOxUtils.GetRelatedTaskObjectIds(NPOTaskAction.Add), t => t.PlantObjectId.ClassName == "ControlValve").PlantObjectId;
                 Assert.Equal("GateValve", pid.NPOxUtils.GetObjectProperty(valve, "ACPBodyTypeClassName", out _));
-                Assert.Equal("Diaphragm", Assert.Single(pid.Database.ACPDatabase.GetOwnedObjects(valve, false)).ClassName);
+                PlantObjectId actuator = Assert.Single(pid.Database.ACPDatabase.GetOwnedObjects(valve, false));
+                Assert.Equal("Diaphragm", actuator.ClassName);
                 // and the actuator's owner is the valve (asked from the owned side, whose class the relationship's second role names)
-                PlantObjectId actuator = pid.Database.ACPDatabase.GetOwnedObjects(valve, false)[0];
                 Assert.Equal(valve.RowGuid, Assert.Single(pid.Database.ACPDatabase.GetOwners(actuator)).RowGuid);
             }, folder =>
             {
