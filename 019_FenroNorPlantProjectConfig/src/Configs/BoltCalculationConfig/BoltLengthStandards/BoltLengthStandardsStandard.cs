@@ -511,15 +511,9 @@ namespace FenroNor.PlantProjectConfig.Configs.BoltCalculationConfig.BoltLengthSt
 
                 if (valueChanges)
                 {
-                    // Reset clears the units, comment and cached lengths, so the next reads reload
-                    // the lengths from the database; the units and comment are kept as they were.
-                    var lengtUnit = LengtUnit;
-                    var weightUnit = WeightUnit;
-                    var comment = Comment;
+                    // Reset clears the cached lengths, so the next reads reload the lengths from
+                    // the database; the units and comment are kept as they were.
                     Reset();
-                    LengtUnit = lengtUnit;
-                    WeightUnit = weightUnit;
-                    Comment = comment;
                 }
             }
 
@@ -533,12 +527,6 @@ namespace FenroNor.PlantProjectConfig.Configs.BoltCalculationConfig.BoltLengthSt
 
         public void Reset()
         {
-            // These are the same defaults the field initialisers set, so a reset object looks like
-            // a newly constructed one without its constructor arguments.
-            _lengtUnit = "mm";
-            _weightUnit = "kg";
-            _comment = null;
-
             _isDeleted = false;
 
             _isFreshAdded = false;
