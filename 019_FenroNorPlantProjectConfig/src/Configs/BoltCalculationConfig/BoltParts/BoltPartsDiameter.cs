@@ -821,9 +821,7 @@ namespace FenroNor.PlantProjectConfig.Configs.BoltCalculationConfig.BoltParts
                     // baseline.
                     if (SaveCopy == null)
                     {
-                        var singleBoltPartsSave = SingleBoltPartsSave;
-                        MakeSaveCopy();
-                        SingleBoltPartsSave = singleBoltPartsSave;
+                        SaveCopy = Clone();
                     }
                 }
 

@@ -808,9 +808,8 @@ namespace FenroNor.PlantProjectConfig.Configs.BoltCalculationConfig.BoltParts
                     // load is kept.
                     if (SaveCopy == null)
                     {
-                        var jointsSave = JointsSave;
-                        MakeSaveCopy();
-                        JointsSave = jointsSave;
+                        SaveCopy = Clone();
+                        _jointNamesList = null;
                     }
                 }
                 return JointsList;

@@ -937,11 +937,7 @@ namespace FenroNor.PlantProjectConfig.Configs.BoltCalculationConfig.BoltParts
 					// The joint's save copy is only taken on first load, after the collection
 					// snapshot, so ResetChanges has a baseline.
 					if (SaveCopy == null)
-					{
-						var pressureClassesSave = PressureClassesSave;
-						MakeSaveCopy();
-						PressureClassesSave = pressureClassesSave;
-					}
+						SaveCopy = Clone();
 				}
 				return PressureClassesList;
 			}

@@ -60,8 +60,7 @@ namespace FenroNor.PlantProjectConfig.Configs.BoltCalculationConfig.BoltParts
                             NominalDiametersList.Add(newDiameter);
                         }
 
-                        // Takes the list snapshot only if none exists yet. MakeSaveCopy clears it
-                        // so that a new snapshot can be taken.
+                        // Takes the list snapshot only if none exists yet.
                         CollectionSave();
                     }
 
@@ -69,9 +68,7 @@ namespace FenroNor.PlantProjectConfig.Configs.BoltCalculationConfig.BoltParts
                     // other code is kept.
                     if (SaveCopy == null)
                     {
-                        var diametersSave = NominalDiametersSave;
-                        MakeSaveCopy();
-                        NominalDiametersSave = diametersSave;
+                        SaveCopy = Clone();
                     }
                 }
                 return NominalDiametersList;
