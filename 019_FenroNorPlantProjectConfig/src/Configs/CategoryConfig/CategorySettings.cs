@@ -550,9 +550,9 @@ namespace FenroNor.PlantProjectConfig.Configs.CategoryConfig
             bool createDefault = false;
             try
             {
-                // A given name is assigned to FileName, but that assignment has no effect
-                // because the getter recomputes the path, so the name is used directly below.
-                if (!string.IsNullOrWhiteSpace(categoryFileName))
+                // Only a blank name is assigned to FileName, and that assignment has no effect
+                // because the getter recomputes the path.
+                if (string.IsNullOrWhiteSpace(categoryFileName))
                 {
                     FileName = categoryFileName;
                 }
