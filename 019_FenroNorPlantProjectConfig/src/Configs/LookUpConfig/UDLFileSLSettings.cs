@@ -211,8 +211,8 @@ namespace FenroNor.PlantProjectConfig.Configs.LookUpConfig
         /// <param name="e"></param>
         public void OnDataSourceChanged(object source, FileSystemEventArgs e)
         {
-            // The flag stays true until something resets it. While it is set, both comparisons in
-            // UDLSLSettings report the settings as equal.
+            // The flag stays true until something resets it. While it is set, CompareBaseDefition
+            // in UDLSLSettings reports the settings as equal.
             IsDataSourceFileChanged = true;
             // Detaching here means a burst of Changed events from one write sets the flag once.
             // The handler is reattached after WaitTimerInterval.
