@@ -114,16 +114,8 @@ namespace FenroNor.PlantProjectConfig.Configs.SpecDrivenConfig
          Visible = src.Visible;
          ClassColumn = src.ClassColumn.StringCopy();
          ExternalColumn = src.ExternalColumn.StringCopy();
-         // When the source has no ClassNewColumnInfo, the target's one is cleared. A fresh
-         // Clone stays null because a new instance starts null.
-         if (src.ClassNewColumnInfo != null)
-         {
-            ClassNewColumnInfo = src.ClassNewColumnInfo?.Clone();
-         }
-         else
-         {
-            ClassNewColumnInfo = null;
-         }
+         // When the source has no ClassNewColumnInfo, the target's one is cleared.
+         ClassNewColumnInfo = src.ClassNewColumnInfo?.Clone();
          // The GUID is copied so that a clone compares equal to its source.
          MappedColumnInfoGuid = src.MappedColumnInfoGuid; // GUID belongs to target
       }

@@ -82,14 +82,7 @@ namespace FenroNor.PlantProjectConfig.Configs.SpecDrivenConfig.V1
             Visible = src.Visible;
             ClassColumn = src.ClassColumn.StringCopy();
             ExternalColumn = src.ExternalColumn.StringCopy();
-            if (src.ClassNewColumnInfo is not null)
-            {
-                ClassNewColumnInfo = src.ClassNewColumnInfo?.Clone();
-            }
-            else
-            {
-                ClassNewColumnInfo = null;
-            }
+            ClassNewColumnInfo = src.ClassNewColumnInfo?.Clone();
             MappedColumnInfoGuid = src.MappedColumnInfoGuid;
         }
 
