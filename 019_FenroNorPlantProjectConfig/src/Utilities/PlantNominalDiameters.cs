@@ -109,17 +109,11 @@ namespace FenroNor.PlantProjectConfig.Utilities
 
                                 // If a required column is missing, its index is -1 and the first
                                 // data row throws. The outer catch then reports the file as not
-                                // found.
+                                // found. A missing file skips this block, so it leaves the field
+                                // null and the next access tries the file again.
                                 _baseNominalDefinitions = new List<NominalDiameterClass>();
                                 while (!p.EndOfData)
                                 {
-                                    // Creating the list here also means a missing file leaves the
-                                    // field null. The getter then returns null, and the next
-                                    // access tries the file again.
-                                    if (_baseNominalDefinitions == null || _baseNominalDefinitions.Count == 0)
-                                    {
-                                        _baseNominalDefinitions = new List<NominalDiameterClass>();
-                                    }
                                     string[] fields = p.ReadFields();
                                     double value = Convert.ToDouble(fields[valueIndex], CultureInfo.InvariantCulture);
                                     string unit = fields[unitIndex];
