@@ -580,8 +580,8 @@ namespace FenroNor.PlantProjectConfig.Utilities
             }
         }
         /// <summary>
-        /// Adds the non-compound joints for one ordered pair of end conditions to _lappedJoints and
-        /// skips any joint already present. The list is created only when the first match is found.
+        /// Adds the non-compound joints for one ordered pair of end conditions to _lappedJoints,
+        /// which LappedJoints creates first, and skips any joint already present.
         /// </summary>
         static void LappedJoints_Sub(EndCondition endType1, EndCondition endType2)
         {
