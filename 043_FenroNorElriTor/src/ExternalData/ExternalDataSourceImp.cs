@@ -44,9 +44,9 @@ public abstract class ExternalDataSourceImp
                 Log.Error($"[{nameof(IsConnected)}]", e);
             }
 
-            // This only checks that a connection object exists, not that it is open. After a
-            // failed open the object stays assigned, so the result can still be true.
-            return !(_connection == null);
+            // This checks that a connection object exists and is open, so a failed open
+            // reports false.
+            return _connection != null && _connection.State == ConnectionState.Open;
         }
     }
 
@@ -70,9 +70,8 @@ public abstract class ExternalDataSourceImp
             {
                 Connect();
             }
-            // This re-check relies on IsConnected, which is true whenever a connection object
-            // exists. An unreachable source therefore usually fails later, inside CacheTables,
-            // rather than at this throw.
+            // This re-check relies on IsConnected, which is true only when the connection is
+            // open. An unreachable source therefore fails in Connect above or at this throw.
             if (!IsConnected)
             {
                 throw new Exception("Could not connect to database");
@@ -602,10 +601,10 @@ public abstract class ExternalDataSourceImp
 
                         using (DbDataAdapter adapter = CreateUpdateAdapter(tableForSave, linkColumns, changedRows[row], transactionSave))
                         {
-                            // The adapter updates from the full table on each pass, using a
+                            // The adapter updates only the row held by the clone, using a
                             // command built for that row's changed columns. Any exception rolls
                             // back the updates of every row.
-                            adapter.Update(table);
+                            adapter.Update(tableForSave);
                         }
                     }
                     transactionSave.Commit();
@@ -976,7 +975,7 @@ public abstract class ExternalDataSourceImp
 
     /// <summary>
     /// On Oracle, the schema can list tables the current user cannot query. Each one is probed, and
-    /// any that fail are removed. The removal loop compares names case-insensitively.
+    /// any that fail are removed. The removal loop matches the entry found by its listed name.
     /// </summary>
     private void CheckOracleTables()
     {
@@ -995,7 +994,7 @@ public abstract class ExternalDataSourceImp
                 {
                     for (int i = _tables.Count - 1; i >= 0; i--)
                     {
-                        if (_tables[i].Name.ToUpper() == tableName.ToUpper())
+                        if (_tables[i] == _tables[tableName])
                         {
                             _tables.Remove(_tables[i]);
                             break;
@@ -1021,7 +1020,7 @@ public abstract class ExternalDataSourceImp
                 {
                     for (int i = _views.Count - 1; i >= 0; i--)
                     {
-                        if (_views[i].Name.ToUpper() == viewName.ToUpper())
+                        if (_views[i] == _views[viewName])
                         {
                             _views.Remove(_views[i]);
                             break;
