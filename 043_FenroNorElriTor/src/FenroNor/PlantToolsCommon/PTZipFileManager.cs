@@ -91,7 +91,9 @@ namespace FenroNor.PlantToolsCommon
             if (!File.Exists(zipPath)) return Array.Empty<string>();
 
             // Normalize params
-            string folderEntryPath = GetEntryName(folderPath);
+            string folderEntryPath = string.IsNullOrEmpty(folderPath)
+                ? string.Empty
+                : GetEntryName(folderPath.TrimEnd(Path.DirectorySeparatorChar, Path.AltDirectorySeparatorChar) + Path.DirectorySeparatorChar);
             // An empty folder path stays empty, so every entry matches the prefix and the archive
             // root is listed.
             if (!string.IsNullOrEmpty(folderEntryPath) && !folderEntryPath.EndsWith("/"))
