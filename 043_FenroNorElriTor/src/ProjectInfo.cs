@@ -184,12 +184,11 @@ namespace FenroNor.ElriTor
         }
 
         /// <summary>
-        /// The hash comes from object identity, not from Id, so two equal drawings can hash
-        /// differently and hash-based lookups may not find an equal item.
+        /// The hash comes from Id, so two equal drawings hash alike.
         /// </summary>
         public override int GetHashCode()
         {
-            return base.GetHashCode();
+            return Id?.GetHashCode() ?? 0;
         }
 
         #endregion IEquatable implementation
@@ -396,11 +395,11 @@ namespace FenroNor.ElriTor
         }
 
         /// <summary>
-        /// Hash is identity-based while equality is by Name, so equal reports can hash differently.
+        /// Hash is by Name, matching equality, so equal reports hash alike.
         /// </summary>
         public override int GetHashCode()
         {
-            return base.GetHashCode();
+            return Name?.GetHashCode() ?? 0;
         }
 
         #endregion IEquatable implementation
