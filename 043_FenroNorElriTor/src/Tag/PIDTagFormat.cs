@@ -95,8 +95,7 @@ namespace FenroNor.ElriTor.Tag
        }
 
         /// <summary>
-        /// Copies the three strings; a null source field throws inside the try and is only logged,
-        /// leaving later fields unassigned.
+        /// Copies the three strings; a null source field is copied as null.
         /// </summary>
         public void AssignFrom(PIDTagFormat src, bool makeSaveCopy = false)
         {
