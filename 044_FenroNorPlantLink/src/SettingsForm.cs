@@ -226,8 +226,8 @@ namespace FenroNor.PlantLink
             }
 
             //update the readonly things
-            this._btnEditSqlPid.Enabled = this._chkRunSqlScriptsOnLoad.Checked;
-            this._btnEditSqlP3d.Enabled = this._chkRunSqlScriptsOnLoad.Checked;
+            this._btnEditSqlPid.Enabled = !this.ReadOnly && this._chkRunSqlScriptsOnLoad.Checked;
+            this._btnEditSqlP3d.Enabled = !this.ReadOnly && this._chkRunSqlScriptsOnLoad.Checked;
 
         }
         /// <summary>
@@ -928,7 +928,7 @@ namespace FenroNor.PlantLink
             // _okBtn
             // 
             _okBtn.AutoSize = false;
-            _okBtn.DialogResult = System.Windows.Forms.DialogResult.OK;
+            _okBtn.DialogResult = System.Windows.Forms.DialogResult.None;
             _okBtn.Dock = System.Windows.Forms.DockStyle.Fill;
             _okBtn.Location = new System.Drawing.Point(429, 330);
             _okBtn.MinimumSize = new System.Drawing.Size(80, 0);
