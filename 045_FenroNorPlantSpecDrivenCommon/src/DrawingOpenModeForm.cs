@@ -22,6 +22,7 @@ namespace FenroNor.PlantSpecDrivenCommon
             // event.
             PlantToolResources.PlantToolResources.PlantToolsLanguageChanged -= new System.EventHandler<FenroNor.PlantToolResources.LanguageCultureEventArgs>(this.OnCurrentLanguageChanged);
             PlantToolResources.PlantToolResources.PlantToolsLanguageChanged += new System.EventHandler<FenroNor.PlantToolResources.LanguageCultureEventArgs>(this.OnCurrentLanguageChanged);
+            this.Disposed += ( s, e ) => PlantToolResources.PlantToolResources.PlantToolsLanguageChanged -= new System.EventHandler<FenroNor.PlantToolResources.LanguageCultureEventArgs>(this.OnCurrentLanguageChanged);
             InitializeComponent();
             SkinColorHelper.ApplySkinColors(this);
             // Runs after InitializeComponent so the translated texts replace the designer's
