@@ -53,6 +53,7 @@ namespace FenroNor.PlantSpecDrivenCommon
             PlantToolResources.PlantToolResources.PlantToolsLanguageChanged -= OnCurrentLanguageChanged;
             PlantToolResources.PlantToolResources.PlantToolsLanguageChanged += OnCurrentLanguageChanged;
             InitializeComponent();
+            this._conditionTextBox.TextChanged += (s, e) => UpdateOkBtnState();
             SkinColorHelper.ApplySkinColors(this);
             Localize();
             // The image sits to the left of the show or hide text.
@@ -269,6 +270,10 @@ namespace FenroNor.PlantSpecDrivenCommon
 
         protected override void Dispose(bool disposing)
         {
+            if (disposing)
+            {
+                PlantToolResources.PlantToolResources.PlantToolsLanguageChanged -= OnCurrentLanguageChanged;
+            }
             if (disposing && (components != null))
             {
                 components.Dispose();
