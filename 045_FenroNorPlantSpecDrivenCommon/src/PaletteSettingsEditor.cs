@@ -714,6 +714,10 @@ namespace FenroNor.PlantSpecDrivenCommon
         {
             Settings.ClearSettings();
             UpdateClassesTree();
+
+            var clsDef = GetSelectedClassDefinition();
+            UpdateClassProperties(clsDef);
+            UpdateClassFilter(clsDef);
         }
 
         private void OnEditBtn_Click(object sender, EventArgs e)
@@ -899,6 +903,10 @@ namespace FenroNor.PlantSpecDrivenCommon
 
         protected override void Dispose(bool disposing)
         {
+            if (disposing)
+            {
+                PlantToolResources.PlantToolResources.PlantToolsLanguageChanged -= OnCurrentLanguageChanged;
+            }
             if (disposing && components != null)
             {
                 components.Dispose();
@@ -1126,6 +1134,7 @@ namespace FenroNor.PlantSpecDrivenCommon
             // 
             // _treeList
             // 
+            _treeList.ContextMenuStrip = _treeContextMenuStrip;
             _treeList.Dock = DockStyle.Fill;
             _treeList.Location = new Point(3, 26);
             _treeList.Name = "_treeList";
