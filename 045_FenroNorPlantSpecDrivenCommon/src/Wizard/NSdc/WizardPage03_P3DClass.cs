@@ -111,7 +111,7 @@ namespace FenroNor.PlantSpecDrivenCommon.Wizard.NSdc
       {
          // Cleared first so a stale name is not left when the lookup finds nothing.
          _selectedClassNameLbl.Text = null;
-         if (Wizard.Project == null)
+         if (Wizard.Project == null || Wizard.Project.PipingProjectPart == null)
          {
             return;
          }
