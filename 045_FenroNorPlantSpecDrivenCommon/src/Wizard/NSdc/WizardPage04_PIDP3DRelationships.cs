@@ -405,7 +405,7 @@ namespace FenroNor.PlantSpecDrivenCommon.Wizard.NSdc
             if (_pid_pnpid_propCombo.SelectedItem != null)
             {
                 // With no selection the stored value is left as it was, not cleared.
-                NonSpecDrivenConfig.P3D_PIDPnPIDProperty = _pid_pnpid_propCombo.Text;
+                NonSpecDrivenConfig.P3D_PIDPnPIDProperty = _pid_pnpid_propCombo.SelectedValue as string;
             }
         }
         
@@ -837,12 +837,14 @@ namespace FenroNor.PlantSpecDrivenCommon.Wizard.NSdc
                 _pid_pnpid_propCombo.SelectedIndex = -1;
                 _pid_pnpid_propCombo.Enabled = true;
                 AddPIDPnPIDPropertyToLinkConfig();
+                NonSpecDrivenConfig.P3D_PIDPnPIDProperty = string.Empty;
                 // Rows are cleared before rebuilding, so the configuration's mapping list ends up
                 // empty.
                 _mapDgv.Rows.Clear();
                 _mapDgv.Enabled = false;
                 AddGridValuetoLinkConfig();
                 _deletePnPIDPropBtn.Enabled = false;
+                RaiseCompletedStatusChangedEvent();
             }
         }
         #endregion
