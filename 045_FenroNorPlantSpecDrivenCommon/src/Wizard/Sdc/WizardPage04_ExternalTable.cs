@@ -163,6 +163,7 @@ namespace FenroNor.PlantSpecDrivenCommon.Wizard.Sdc
             }
 
             FillExternalEntityListBox();
+            _externalTablesListBox.SelectedItem = null;
             UpdateLabels();
             // Shows whatever the refilled list now has selected, which may be nothing.
             _selectedTableNameLbl.Text = _externalTablesListBox.SelectedItem as string;
