@@ -100,7 +100,10 @@ internal class WizardPage05_LinkedFields : LinkConfigWizardPage
             }
             // A ValidationException from here keeps the user on the page and shows its message.
             // Any other exception passes through to the caller.
-            ValidateLinkFields();
+            if (_assigncatalogcheck)
+            {
+                ValidateLinkFields();
+            }
         }
         catch (ValidationException ex)
         {
