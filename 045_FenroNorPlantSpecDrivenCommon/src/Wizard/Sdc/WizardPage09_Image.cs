@@ -218,6 +218,10 @@ namespace FenroNor.PlantSpecDrivenCommon.Wizard.Sdc
             {
                 components.Dispose();
             }
+            if (disposing)
+            {
+                PlantToolResources.PlantToolResources.PlantToolsLanguageChanged -= this.OnCurrentLanguageChanged;
+            }
             base.Dispose(disposing);
         }
 
