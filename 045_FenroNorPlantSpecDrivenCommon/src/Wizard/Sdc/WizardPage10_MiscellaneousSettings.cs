@@ -162,6 +162,7 @@ namespace FenroNor.PlantSpecDrivenCommon.Wizard.Sdc
         {
             _tvClasses.Enabled = true;
             _dvWeldingClass.Enabled = true;
+            _dvBranchClass.Enabled = true;
             _btnAddWeldingClass.Enabled = true;
             _btnRemveWeldingClass.Enabled = true;
 
@@ -631,6 +632,8 @@ namespace FenroNor.PlantSpecDrivenCommon.Wizard.Sdc
             UpdateBranchClassArrowState();
 
             BranchClass branchClassDataSource = rowGrid.Tag as BranchClass;
+            if (branchClassDataSource == null)
+                return;
             if (e.ColumnIndex == _dvBranchClass.Columns[_branchAssignCatalogDataGridColumn.Name].Index)
             {
                 // The flag is toggled on the BranchClass first and then mirrored into the cell.
@@ -828,7 +831,7 @@ namespace FenroNor.PlantSpecDrivenCommon.Wizard.Sdc
 
             // No change is made when the target is the current index or negative. For example,
             // MoveUp on row 0 gives -1.
-            if (currentIndex > -1 && newIndex > -1 && newIndex != currentIndex)
+            if (currentIndex > -1 && currentIndex < totalCount && newIndex > -1 && newIndex != currentIndex)
             {
                 var branchClasses = SpecDrivenConfig.MiscellaneousSettings.BranchSymbolClasses;
                 // RemoveAt followed by Insert at newIndex places the entry at newIndex in the
