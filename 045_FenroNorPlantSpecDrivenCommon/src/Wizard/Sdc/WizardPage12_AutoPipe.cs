@@ -323,8 +323,10 @@ namespace FenroNor.PlantSpecDrivenCommon.Wizard.Sdc
                 // Set again because this method has its own finally that clears the flag; it is
                 // cleared before UpdateControls' own finally runs.
                 _updatingControls = true; 
-                // The class and spec lists are built once and kept for later visits, so a change
-                // of class or data source after the first visit is not picked up here.
+                // The class and spec lists are rebuilt on every visit, so a change of class or
+                // data source after the first visit is picked up here.
+                _classPropertyCombobox_DataView = null;
+                _specPropertyCombobox_DataView = null;
                 if (_classPropertyCombobox_DataView == null)
                 {
                     DataTable dataTable = new DataTable();
@@ -420,7 +422,7 @@ namespace FenroNor.PlantSpecDrivenCommon.Wizard.Sdc
         private List<string> GetOtherPortProperties()
         {
             List<string> otherPortPropNames = null;
-            if (Wizard.ExternalDataSource.TableNames.Contains("Port"))
+            if (Wizard.ExternalDataSource != null && Wizard.ExternalDataSource.TableNames.Contains("Port"))
             {
                 List<string> portColumns = Wizard.ExternalDataSource.GetTableColumnNames("Port");
                 if(portColumns != null && portColumns.Count > 0)
