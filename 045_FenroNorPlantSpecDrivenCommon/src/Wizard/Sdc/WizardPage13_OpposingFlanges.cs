@@ -609,10 +609,10 @@ namespace FenroNor.PlantSpecDrivenCommon.Wizard.Sdc
                         // get the row itself.
                         DataGridViewRow row = _symbolNameGridView.Rows[_symbolNameGridView.Rows.Add()];
                         row.Tag = flangeInfo;
-                        // ContainsKey throws if SymbolName is null.
-                        string flangeSelected = _specialNaming.ContainsKey(flangeInfo.SymbolName) ? _specialNaming[flangeInfo.SymbolName] : flangeInfo.SymbolName;
+                        // ContainsKey throws on a null key, so a null name is passed through as is.
+                        string flangeSelected = flangeInfo.SymbolName != null && _specialNaming.ContainsKey(flangeInfo.SymbolName) ? _specialNaming[flangeInfo.SymbolName] : flangeInfo.SymbolName;
                         row.Cells[_flangeGridCombo.Name].Value = flangeSelected;
-                        string autopipeSymbolName = _specialNaming.ContainsKey(flangeInfo.AutopipeSymbolName) ? _specialNaming[flangeInfo.AutopipeSymbolName] : flangeInfo.AutopipeSymbolName;
+                        string autopipeSymbolName = flangeInfo.AutopipeSymbolName != null && _specialNaming.ContainsKey(flangeInfo.AutopipeSymbolName) ? _specialNaming[flangeInfo.AutopipeSymbolName] : flangeInfo.AutopipeSymbolName;
                         row.Cells[_opposingFlangeGridCombo.Name].Value = autopipeSymbolName;
                     }
 
@@ -1027,6 +1027,7 @@ namespace FenroNor.PlantSpecDrivenCommon.Wizard.Sdc
                 SpecDrivenConfig.OpposingFlangesSettings.DefaultFlangeSymbol = null;
 
                 ResetEndTypesForFlangesListSelection();
+                FlangeEndTypeLinkConfigInfo();
                 _clbEndTypesForFlanges.Enabled = false;
                 _lbExceptEndTypesForFlanges.Enabled = false;
                 _clbExceptEndTypesForFlanges.Enabled = false;
