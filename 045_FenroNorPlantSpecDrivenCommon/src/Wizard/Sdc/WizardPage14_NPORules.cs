@@ -411,6 +411,9 @@ namespace FenroNor.PlantSpecDrivenCommon.Wizard.Sdc
         {
             try
             {
+                _NPOOwnerPortComboBox.SelectedIndexChanged -= OnNPOOwnerPortComboBox_SelectedIndexChanged;
+                _NPOOwnerPortComboBox.DataSource = null;
+                _NPOOwnerPortComboBox.SelectedIndexChanged += OnNPOOwnerPortComboBox_SelectedIndexChanged;
                 _NPOOwnerPortComboBox.Items.Clear();
 
                 IClassDefinition classDef = null;
@@ -673,6 +676,7 @@ namespace FenroNor.PlantSpecDrivenCommon.Wizard.Sdc
                     // With MultiSelect off, only the first selected row is removed. If no row is
                     // selected, the message below is shown.
                     _NPORuleDGV.Rows.RemoveAt(_NPORuleDGV.SelectedRows[0].Index);
+                    AddGridToLinkConfig();
                     RaiseCompletedStatusChangedEvent();
                 }
             }
@@ -781,6 +785,7 @@ namespace FenroNor.PlantSpecDrivenCommon.Wizard.Sdc
         private void OnUupBtn_Click(object sender, EventArgs e)
         {
             int rows = _NPORuleDGV.Rows.Count;
+            if (_NPORuleDGV.SelectedCells.Count == 0 || _NPORuleDGV.SelectedCells[0].OwningRow.IsNewRow) return;
             int rowIndex = _NPORuleDGV.SelectedCells[0].OwningRow.Index;
 
             // The first row cannot move up.
