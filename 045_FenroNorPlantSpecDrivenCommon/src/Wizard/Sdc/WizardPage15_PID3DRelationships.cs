@@ -461,13 +461,17 @@ namespace FenroNor.PlantSpecDrivenCommon.Wizard.Sdc
 
         private void AddPipeLineSizetoLinkConfig()
         {
-            // A cleared combo saves nothing, so the earlier setting stays in the configuration.
-            // The delete buttons call these methods after clearing, and the stored value is left
-            // as it was.
+            // A cleared combo clears the setting in the configuration.
+            // The delete buttons call these methods after clearing, so the stored value is
+            // removed.
             if (_pipeLineGroupSizeCombo.SelectedItem != null)
             {
                 SpecDrivenConfig.PID3DRelationshipsSettings.PipeLineGroup_SizeProperty =
                     _pipeLineGroupSizeCombo.SelectedValue.ToString();
+            }
+            else
+            {
+                SpecDrivenConfig.PID3DRelationshipsSettings.PipeLineGroup_SizeProperty = null;
             }
         }
 
@@ -478,6 +482,10 @@ namespace FenroNor.PlantSpecDrivenCommon.Wizard.Sdc
                 SpecDrivenConfig.PID3DRelationshipsSettings.PipeLineGroup_SpecProperty =
                     _pipeLineGroupSpecCombo.SelectedValue.ToString();
             }
+            else
+            {
+                SpecDrivenConfig.PID3DRelationshipsSettings.PipeLineGroup_SpecProperty = null;
+            }
         }
 
         private void AddPnPIDProptoLinkConfig()
@@ -486,6 +494,10 @@ namespace FenroNor.PlantSpecDrivenCommon.Wizard.Sdc
             {
                 SpecDrivenConfig.PID3DRelationshipsSettings.P3D_PIDPnPIDProperty =
                     _pid_pnpid_propCombo.SelectedValue.ToString();
+            }
+            else
+            {
+                SpecDrivenConfig.PID3DRelationshipsSettings.P3D_PIDPnPIDProperty = null;
             }
         }
 
