@@ -694,6 +694,7 @@ namespace FenroNor.PlantSpecDrivenCommon.Wizard.Sdc {
         private CheckBox _storeValuesOnlyForPropsWithNoAttributeFlowChkBox;
 
         protected override void Dispose(bool disposing) {
+            PlantToolResources.PlantToolResources.PlantToolsLanguageChanged -= OnCurrentLanguageChanged;
             if (disposing && components != null) {
                 components.Dispose();
             }
