@@ -736,6 +736,11 @@ namespace FenroNor.PlantDataManager
 
 		protected override void Dispose(bool disposing)
 		{
+			if (disposing)
+			{
+				PlantToolResources.PlantToolResources.PlantToolsLanguageChanged -= OnCurrentLanguageChanged;
+				PlantToolSkins.PlantToolsSkinChanged -= OnCurrentSkinChanged;
+			}
 			if (disposing && components != null)
 			{
 				components.Dispose();
