@@ -753,6 +753,10 @@ namespace FenroNor.PlantDataManager
 			{
 				components.Dispose();
 			}
+			if( disposing )
+			{
+				PlantToolResources.PlantToolResources.PlantToolsLanguageChanged -= OnCurrentLanguageChanged;
+			}
 			base.Dispose( disposing );
 		}
 
