@@ -607,11 +607,11 @@ namespace FenroNor.PlantDataManager
             
             if(e.KeyCode == Keys.Delete)
             {
-                // Delete writes DBNull into each selected cell except those in read-only columns.
-                // No confirmation is asked.
+                // Delete writes DBNull into each selected cell except those in read-only or
+                // non-editable columns. No confirmation is asked.
                 foreach(GridCell cell in _gridView.GetSelectedCells())
                 {
-                    if(cell.Column.ReadOnly)
+                    if(cell.Column.ReadOnly || !cell.Column.OptionsColumn.AllowEdit)
                         continue;
 
                     _gridView.SetRowCellValue(cell.RowHandle, cell.Column, System.DBNull.Value);
