@@ -347,6 +347,10 @@ namespace FenroNor.PlantDataManager.DataImportExport
             {
                 components.Dispose();
             }
+            if (disposing)
+            {
+                PlantToolResources.PlantToolResources.PlantToolsLanguageChanged -= OnCurrentLanguageChanged;
+            }
             base.Dispose(disposing);
         }
         #endregion
