@@ -236,9 +236,9 @@ namespace FenroNor.PlantDataManager.DataImportExport
                     // DBNull values become their empty string here, so null fields appear as empty
                     // cells.
                     string cell = data != null ? data.ToString() : "";
-                    if (cell.Contains(listSeparator))
+                    if (cell.Contains(listSeparator) || cell.Contains("\"") || cell.Contains("\r") || cell.Contains("\n"))
                     {
-                        cell = "\"" + cell + "\"";
+                        cell = "\"" + cell.Replace("\"", "\"\"") + "\"";
                     }
                     if (j < columns - 1)
                     {
