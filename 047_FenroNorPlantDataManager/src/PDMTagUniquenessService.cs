@@ -102,15 +102,15 @@ namespace FenroNor.PlantDataManager
         public void NotifyObjectsChanged(IReadOnlyCollection<PlantObjectId> changedIds)
         {
             if (changedIds == null || changedIds.Count == 0) return;
-            // With nothing built there is no index to update; the next reader does a full build
-            // that already includes these changes.
-            if (_map == null && _byRowSlot == null) return; // nothing built yet
             // A huge changed set makes the incremental pass slower than the
             // rebuild it would skip.
             if (changedIds.Count > 500) { Invalidate(); return; }
 
             lock (_buildLock)
             {
+                // With nothing built there is no index to update; the next reader does a full build
+                // that already includes these changes.
+                if (_map == null && _byRowSlot == null) return; // nothing built yet
                 // A published map without a warm slot map cannot be updated incrementally, so
                 // everything is dropped instead. Invalidate re-enters _buildLock, which C#
                 // monitors allow on the same thread.
@@ -791,7 +791,7 @@ namespace FenroNor.PlantDataManager
                         else
                             SetPrimary(rowId, tagValue, t.PlantObjectId);
                     }
-                    if (t.Properties == null) continue;
+                    if (t.Properties == null || usedClass.Properties == null) continue;
                     foreach (var uprop in usedClass.Properties)
                     {
                         if (uprop == null) continue;
@@ -895,7 +895,7 @@ namespace FenroNor.PlantDataManager
                 foreach (var usedClass in classList)
                 {
                     var up = usedClass;
-                    if (up == null || string.IsNullOrEmpty(up.Name)) continue;
+                    if (up == null || string.IsNullOrEmpty(up.Name) || up.Properties == null) continue;
                     foreach (var uprop in up.Properties)
                     {
                         if (uprop == null) continue;
@@ -1006,6 +1006,7 @@ namespace FenroNor.PlantDataManager
                                             if (t == null) continue;
                                             int rowId = (int)t.PlantObjectId.RowId;
                                             ClearSlot(rowId, PrimarySlotKey);
+                                            if (uc.Properties == null) continue;
                                             foreach (var uprop in uc.Properties)
                                             {
                                                 if (uprop == null) continue;
@@ -1069,6 +1070,7 @@ namespace FenroNor.PlantDataManager
 
             // ---- Atomic publish step ----
 
+            ct.ThrowIfCancellationRequested();
             _propertyToSlot = propertyToSlot;
             _byRowSlot = byRowSlot;
             // everything dirty above was just folded into the fresh build
@@ -1212,7 +1214,7 @@ namespace FenroNor.PlantDataManager
             foreach (var usedClassSnap in classList)
             {
                 var up = usedClassSnap;
-                if (up == null || string.IsNullOrEmpty(up.Name)) continue;
+                if (up == null || string.IsNullOrEmpty(up.Name) || up.Properties == null) continue;
 
                 var configuredClassDefn = _projectPart.Database.GetClassDefinition(up.Name);
                 // Only configured classes whose hierarchy contains the row's class contribute
