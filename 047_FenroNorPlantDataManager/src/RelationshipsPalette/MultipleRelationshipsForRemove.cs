@@ -252,6 +252,7 @@ namespace FenroNor.PlantDataManager.RelationshipsPalette
             {
                 components.Dispose();
             }
+            PlantToolResources.PlantToolResources.PlantToolsLanguageChanged -= OnCurrentLanguageChanged;
             base.Dispose(disposing);
         }
 
