@@ -1060,6 +1060,7 @@ namespace FenroNor.PlantDataManager
 
 			if (adv == null)
 			{
+				_gridView.EndUpdate();
 				return;
 			}
 
@@ -1118,6 +1119,7 @@ namespace FenroNor.PlantDataManager
 			AqaDataTable dt = adv.Table;
 			if (dt == null)
 			{
+				_gridView.EndUpdate();
 				return;
 			}
 
@@ -1186,8 +1188,8 @@ namespace FenroNor.PlantDataManager
 
 			UpdateColumnsVisibility();
 
-			// This EndUpdate matches the BeginUpdate at the top only on this path. The two early
-			// returns above leave the BeginUpdate unmatched.
+			// This EndUpdate matches the BeginUpdate at the top on this path. The two early
+			// returns above end the update themselves.
 			_gridView.EndUpdate();
 
 			_gridView.CustomRowCellEdit += OnGridView_CustomRowCellEdit;
@@ -2395,10 +2397,10 @@ namespace FenroNor.PlantDataManager
 				return;
 			}
 			string propName = GetPropertyNameForColumn(e.Column);
-			// The cache key combines the row handle and the property name. For example, row 3 of
-			// "Tag" gives "3-Tag". The cache is recreated in Initialize, so editors from a
-			// previous node are never reused.
-			string riKey = $"{e.RowHandle}-{propName}";
+			// The cache key combines the object's id (row id, GUID and type) and the property
+			// name, so sorting or filtering never hands one object's editor to another. The cache
+			// is recreated in Initialize, so editors from a previous node are never reused.
+			string riKey = $"{objId}-{propName}";
 
 			// This may leave ri null. Each branch below either reuses the cached item or builds
 			// and caches a new one.
@@ -2594,7 +2596,7 @@ namespace FenroNor.PlantDataManager
 				var created = objectsChages.Find(o => o.Status == "Created");
 				// Two rows with the same timestamp mean the object was only created and never
 				// edited afterwards, so no history button is added.
-				if (objectModified.TimeStamp == created.TimeStamp)
+				if (created != null && objectModified.TimeStamp == created.TimeStamp)
 				{
 					// no changes
 					return;
