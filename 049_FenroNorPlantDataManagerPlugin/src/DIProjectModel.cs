@@ -151,7 +151,7 @@ namespace FenroNor.PlantDataManagerPlugin
 
             // Wenn nur 3D-Änderungen vorliegen, den Piping-Bereich aktivieren
             if (!_changesManager.HasPIDChanges && _changesManager.HasP3DChanges &&
-                 _prjMng.IsPartTypeAvailable(ProjectPartType.Piping))
+                 IsPartTypeAvailable(ProjectPartType.Piping))
             {
                 // Switching to Piping happens only when no P&ID changes and some 3D changes exist.
                 // The assignment to ActivePartType comes after this, as the last step, so the
