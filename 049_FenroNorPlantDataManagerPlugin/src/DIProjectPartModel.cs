@@ -1092,7 +1092,7 @@ namespace FenroNor.PlantDataManagerPlugin
                 int dwgId = _dlm.GetDrawingId( doc.Database );
                 // Drawings with no datalink record, or ones the user already had open when the
                 // session started, are left open.
-                if ( dwgId < 0 ) continue;           // no DLM record
+                if ( dwgId <= 0 ) continue;          // no DLM record
                 if ( _docIdsList == null ) continue;
                 if ( _docIdsList.Contains( dwgId ) ) continue; // user had it open; don't close
 
