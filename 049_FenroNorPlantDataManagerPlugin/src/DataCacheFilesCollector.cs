@@ -228,9 +228,6 @@ namespace FenroNor.PlantDataManagerPlugin
                 }
 
                 var items = part.ProjectItems.CollectAllItems().ToList();
-                // The cache path depends only on the project, so it is resolved once for all
-                // files.
-                var cachePath = DataCache.CurrentCachePath(MultipleDataCacheHandler.GetDataCacheDirectory(part.OwnerPlantProject.ProjectFolderPath));
                 foreach (var item in items)
                 {
                     var file = item as PnPProjectFile;
@@ -273,7 +270,7 @@ namespace FenroNor.PlantDataManagerPlugin
                     documentServer.CheckOut(file, "Checked out by PDM Plugin", true, null, out _);
 
                     DataCacheLock.DeleteLock(DataCacheLock.GetLockFilePath(file.AbsoluteFileName));
-                    DataCacheLock.CreateLockFile(cachePath);
+                    DataCacheLock.CreateLockFile(file.AbsoluteFileName);
                 }
 
                 return updatedItems;
@@ -424,8 +421,10 @@ namespace FenroNor.PlantDataManagerPlugin
 
                 // The handler is opened again after locking or checkout, so that it reads the
                 // files as they are on disk after any download or checkout. The handler opened for
-                // the ready check in the useDataCaches branch is overwritten here without being
-                // closed; only this second one is closed in the finally block.
+                // the ready check in the useDataCaches branch is closed first; this second one is
+                // closed in the finally block.
+                handler?.Close();
+                handler = null;
                 handler = GetDataCacheHandler(user, password, plantProject_, plantProject);
 
                 // The non-short-circuit '&' evaluates both operands, but the result is the same as
