@@ -229,6 +229,7 @@ namespace FenroNor.PlantDataManager
             catch (Exception x)
             {
                 Log.Error(x.Message, x);
+                editor.Text = item.Value;
             }
         }
 
@@ -400,6 +401,7 @@ namespace FenroNor.PlantDataManager
             {
                 components.Dispose();
             }
+            FenroNor.PlantToolResources.PlantToolResources.PlantToolsLanguageChanged -= OnCurrentLanguageChanged;
             base.Dispose(disposing);
         }
 
