@@ -252,8 +252,8 @@ namespace FenroNor.PlantDataManagerPlugin.GNPO
          // The _initialized guard makes repeated activations a no-op until the project closes.
          if (_initialized) return;
 
-         // _initialized is set even when no project is open, so a later call does nothing until a
-         // close resets the flag or the project-open handler runs.
+         // _initialized is set only when a project is open, so a later call loads a project that
+         // opened in the meantime.
          _currentProject = ProjectManager.GetCurrentProject();
          if (_currentProject != null)
          {
@@ -270,7 +270,7 @@ namespace FenroNor.PlantDataManagerPlugin.GNPO
             }
          }
 
-         _initialized = true;
+         _initialized = _currentProject != null;
          _view.UpdateView( GNPOUpdateReason.ActiveProjectChanged );
       }
 
