@@ -526,9 +526,8 @@ namespace FenroNor.PlantDataManagerPlugin.GNPO
 
         /// <summary>
         /// Which items are passed to the model depends on the ShowAllObjects setting. When it is
-        /// set, any project item, including folders, is selected. Otherwise only drawings are. Only
-        /// a node without a parent recurses, so the walk covers top-level nodes and their direct
-        /// children.
+        /// set, any project item, including folders, is selected. Otherwise only drawings are. Every
+        /// node with children recurses, so the walk covers the whole tree.
         /// </summary>
         private void CheckNodeRecurse(TreeListNode node, bool check, bool inverse)
         {
@@ -561,7 +560,7 @@ namespace FenroNor.PlantDataManagerPlugin.GNPO
                 }
             }
 
-            if (node.ParentNode == null)
+            if (node.HasChildren)
             {
                 foreach (TreeListNode childNode in node.Nodes)
                 {
@@ -994,8 +993,8 @@ namespace FenroNor.PlantDataManagerPlugin.GNPO
                 return;
             }
 
-            // The bound view is indexed directly with the grid row handle.
-            var dataRow = (PelberaDataRow)dataTable[e.RowHandle].Row;
+            // The row is resolved through the grid, so sorting and filtering map to the right row.
+            var dataRow = (PelberaDataRow)((PelberaRowView)gridViewRecords.GetRow(e.RowHandle)).Row;
 
             // Catalog parts use the Status006 colour and non-catalog parts use Status005. Other
             // object types keep the default colour.
