@@ -196,9 +196,13 @@ namespace FenroNor.PlantDataManagerPlugin
                     {
                         Log.Error(ex.Message, ex);
 
-                        // If Execute throws, no command event will fire, so the style's tag type
-                        // is restored here.
+                        // If Execute throws, no command event will fire, so the handlers are
+                        // detached, the style's tag type is restored and the failure is reported
+                        // (the owner then drops this placer) here.
+                        DisconnectDocEvents();
+                        DisconnectTableEvent();
                         ResetStyleTagPrompt(); 
+                        RaiseInsertFailed();
 
                         throw;
                     }
