@@ -443,6 +443,12 @@ namespace FenroNor.PlantDataManagerPlugin
 		{
       try
       {
+        // Make sure this is the command we want
+        if (!e.GlobalCommandName.Equals("SLINE", StringComparison.InvariantCultureIgnoreCase))
+        {
+          return;
+        }
+
         // Clean up events
         CleanUp();
         ResetStyleTagPrompt();
@@ -469,6 +475,12 @@ namespace FenroNor.PlantDataManagerPlugin
 		{
       try
       {
+        // Make sure this is the command we want
+        if (!e.GlobalCommandName.Equals("SLINE", StringComparison.InvariantCultureIgnoreCase))
+        {
+          return;
+        }
+
         // Clean up events
         CleanUp();
         ResetStyleTagPrompt();
