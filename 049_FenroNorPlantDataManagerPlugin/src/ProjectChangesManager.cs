@@ -96,17 +96,19 @@ namespace FenroNor.PlantDataManagerPlugin
             try
             {
                 ClearDataCache();
-                // Entries in _datacacheCache are kept as clones and only a clone is handed out, so
-                // edits to the current cache never alter the stored copy.
+                // Entries in _datacacheCache are clones of the loaded cache, so edits to the current
+                // cache never alter the stored copy.
                 if (_datacacheCache.ContainsKey(dataCacheFile))
                 {
-                    m_dataCache = _datacacheCache[dataCacheFile].Clone();
+                    _datacacheCache[dataCacheFile].Dispose();
+                    m_dataCache = _dataCacheHandler.Load(dataCacheFile);
+                    _datacacheCache[dataCacheFile] = m_dataCache.Clone();
                 }
                 else
                 {
                     m_dataCache = _dataCacheHandler.Load(dataCacheFile);
-                    // On first load, the file is read once and a clone is stored under its path
-                    // for later switches.
+                    // On first load, a clone is stored under its path; later switches read the
+                    // file again and replace it.
                     _datacacheCache.Add(dataCacheFile, m_dataCache.Clone());
                 }
                 UpdateView();
