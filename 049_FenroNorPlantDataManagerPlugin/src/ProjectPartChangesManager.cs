@@ -2585,7 +2585,7 @@ namespace FenroNor.PlantDataManagerPlugin
 
         /// <summary>
         /// Builds log entries for the change and each previous author. An entry by any user other
-        /// than the given one is logged as a reject. Entries are only kept for Undefined, or for a
+        /// than the given one is logged as a reject. Entries are only kept for an accept, or for a
         /// reject by the given user.
         /// </summary>
         private List<ChangeLogObject> PrepareLogsForObject(int objectId, StringCollection drawings, PropertyDataChange change, string user, DataAcceptedRejectedEventArg.OperationType status, bool isDrawingRow = false)
@@ -2596,7 +2596,7 @@ namespace FenroNor.PlantDataManagerPlugin
             var changes = new List<ChangeLogObject>();
 
             ChangeLogObject dataObj = DataCacheToChangeLog(objectId, change, changeStatus, isDrawingRow);
-            if (status == DataAcceptedRejectedEventArg.OperationType.Undefined || (change.User.User.Equals(user) && status == DataAcceptedRejectedEventArg.OperationType.Reject))
+            if (status == DataAcceptedRejectedEventArg.OperationType.Accept || (change.User.User.Equals(user) && status == DataAcceptedRejectedEventArg.OperationType.Reject))
                 changes.AddRange(SetDrawingsForObjectLog(drawings, dataObj));
 
             foreach (PropertyDataChange prev in change.PrevData)
@@ -2605,7 +2605,7 @@ namespace FenroNor.PlantDataManagerPlugin
                 if (!prev.User.User.Equals(user)) changeStatus = DataAcceptedRejectedEventArg.OperationType.Reject;
 
                 dataObj = DataCacheToChangeLog(objectId, prev, changeStatus, isDrawingRow);
-                if (status == DataAcceptedRejectedEventArg.OperationType.Undefined || (prev.User.User.Equals(user) && status == DataAcceptedRejectedEventArg.OperationType.Reject))
+                if (status == DataAcceptedRejectedEventArg.OperationType.Accept || (prev.User.User.Equals(user) && status == DataAcceptedRejectedEventArg.OperationType.Reject))
                     changes.AddRange(SetDrawingsForObjectLog(drawings, dataObj));
             }
 
