@@ -167,6 +167,8 @@ namespace FenroNor.PlantDataManagerPlugin
         {
             // With no parent the search starts under the first root node, skipping the root
             // itself; the TreeView overload below starts at the top level instead.
+            if (parentNode == null && treeView.Nodes.FirstNode == null)
+                return null;
             var nodes = (parentNode != null) ? parentNode.Nodes : treeView.Nodes.FirstNode.Nodes;
             foreach (TreeListNode node in nodes)
             {
