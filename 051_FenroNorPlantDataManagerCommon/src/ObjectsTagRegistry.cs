@@ -328,7 +328,7 @@ namespace FenroNor.PlantDataManagerCommon
     private void UpdateRegistryEntry(PlantObjectId objId, string newValue)
     {
       // A cleared or incomplete tag removes the object's old entry and drops the tag key once no
-      // object holds it. The id-to-tag entry is left in place here.
+      // object holds it. The id-to-tag entry is removed as well.
       if (string.IsNullOrEmpty(newValue) || TagUtils.IsComplete(newValue) == false)
       {
         // object's tag has just been cleared.
@@ -337,6 +337,7 @@ namespace FenroNor.PlantDataManagerCommon
           return;
 
         string oldValue = IdToTagDict[objId];
+        IdToTagDict.Remove(objId);
         if (TagToIdDict.ContainsKey(oldValue) == false)
           return;
 
