@@ -88,8 +88,8 @@ namespace FenroNor.PlantDataManagerCommon
 
         /// <summary>
         /// When a tag changes, copies it into From or To of each related object linked by
-        /// LineStartAsset or LineEndAsset, in either role, that defines the property. Each of From
-        /// and To is written at most once per change.
+        /// LineStartAsset or LineEndAsset, in either role, that defines the property. Every such
+        /// related object is written for each change.
         /// </summary>
         private void OnChangesManager_DataChangesEvent(object sender, PlantObjectChangesEventArgs e)
         {
@@ -100,16 +100,13 @@ namespace FenroNor.PlantDataManagerCommon
                     PlantObjectEditProposalInfo changeInfo = (PlantObjectEditProposalInfo)change;
                     if (changeInfo.PropertyName == "Tag")
                     {
-                        bool toSet = false;
-                        bool fromSet = false;
                         foreach (Relationship relationship in m_database.GetRelationships(changeInfo.PlantObjectId, RelationshipRole.Any, false))
                         {
-                            if (!fromSet && relationship.RelationshipName == "LineStartAsset")
+                            if (relationship.RelationshipName == "LineStartAsset")
                             {
                                 string relatedObjClassName = m_database.GetObjectClassName(relationship.RelatedPlantObjectId);
                                 if (m_database.IsClassPropertyDefined(relatedObjClassName, "From"))
                                 {
-                                    fromSet = true;
                                     var changeSourceObjProps = new List<ObjectPropertyPair>
                                     {
                                         new ObjectPropertyPair(changeInfo.PlantObjectId, "Tag")
@@ -119,12 +116,11 @@ namespace FenroNor.PlantDataManagerCommon
                                     m_changesMng.SetNewData(relationship.RelatedPlantObjectId, "From", changeInfo.NewValue, ChangeSource.Tag, changeSourceObjProps);
                                 }
                             }
-                            else if (!toSet && relationship.RelationshipName == "LineEndAsset")
+                            else if (relationship.RelationshipName == "LineEndAsset")
                             {
                                 string relatedObjectClassName = m_database.GetObjectClassName(relationship.RelatedPlantObjectId);
                                 if (m_database.IsClassPropertyDefined(relatedObjectClassName, "To"))
                                 {
-                                    toSet = true;
                                     var changeSourceObjProps = new List<ObjectPropertyPair>
                                     {
                                         new ObjectPropertyPair(changeInfo.PlantObjectId, "Tag")
