@@ -633,7 +633,7 @@ namespace FenroNor.PlantDataManager
 
         /// <summary>
         /// PT-5235 — swaps <paramref name="propertyName"/> with its neighbour in the session order
-        /// (seeded from GetPickerClassPropertyOrder on first move): direction -1 = up, +1 = down.
+        /// (refreshed from GetPickerClassPropertyOrder on each move): direction -1 = up, +1 = down.
         /// No-op at the boundary or when the name is not in the order.
         /// </summary>
         public void MovePickerProperty(string className, string propertyName, int direction, PickerProjectType projectType, string relatedClassName = null)
@@ -642,13 +642,10 @@ namespace FenroNor.PlantDataManager
             if (direction != -1 && direction != +1) return;
             EnsurePickerSession();
             string relKey = relatedClassName ?? string.Empty;
-            if (!_pickerSession.ClassOrder.TryGetValue((projectType, className, relKey), out var order))
-            {
-                // The order is seeded from the current computed order, so the first move works on
-                // what the user sees.
-                order = new List<string>(GetPickerClassPropertyOrder(className, projectType, relatedClassName));
-                _pickerSession.ClassOrder[(projectType, className, relKey)] = order;
-            }
+            // The order is refreshed from the current computed order, which keeps earlier moves, so
+            // every move works on what the user sees, selections made since the last move included.
+            var order = new List<string>(GetPickerClassPropertyOrder(className, projectType, relatedClassName));
+            _pickerSession.ClassOrder[(projectType, className, relKey)] = order;
             int from = order.IndexOf(propertyName);
             if (from < 0)
             {
