@@ -329,7 +329,8 @@ internal partial class MainForm : XtraFormWithHelpButton, IPalettesControler
 
         ViewHandlerBase viewHandlerBase = _viewsCmbBox.SelectedItem as ViewHandlerBase;
         ViewConfiguration viewConfiguration = _dataViewsContainer.GetViewConfiguration();
-        new ExportProgressForm(exportFilePath, exportDialog._includeChildNodes, selectedNode, viewHandlerBase as ViewHandler, viewConfiguration).ShowDialog(this);
+        using (var exportForm = new ExportProgressForm(exportFilePath, exportDialog._includeChildNodes, selectedNode, viewHandlerBase as ViewHandler, viewConfiguration))
+          exportForm.ShowDialog(this);
       }
     }
     catch (Exception ex)

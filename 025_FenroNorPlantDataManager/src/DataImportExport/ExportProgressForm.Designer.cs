@@ -16,6 +16,10 @@ partial class ExportProgressForm
         {
             components.Dispose();
         }
+        if (disposing)
+        {
+            PlantToolResources.PlantToolResources.PlantToolsLanguageChanged -= OnCurrentLanguageChanged;
+        }
         base.Dispose(disposing);
     }
 
