@@ -212,7 +212,7 @@ namespace FenroNor.PlantDataManager
     /// </summary>
     public void Initialize(TabbedViewHandler tabbedView, TreeListNode selectedNode, MainForm mainForm)
     {
-      // Cached cell editors are keyed by row handle, and those handles belong to the previous
+      // Cached cell editors are keyed by object id, and those objects belong to the previous
       // data. The cache is replaced before the new data is loaded.
       _riCache = new();
 
@@ -2068,10 +2068,11 @@ namespace FenroNor.PlantDataManager
 
       string propName = GetPropertyNameForColumn(e.Column);
 
-      // The cache key pairs the row handle with the property name, so each cell gets its own
-      // editor. For example, row 3 of "Tag" uses the key "3-Tag". Row handles change when rows are
-      // sorted or filtered, so Initialize replaces the cache whenever a new node is loaded.
-      var key = $"{e.RowHandle}-{propName}";
+      // The cache key pairs the object's id (row id, GUID and type) with the property name, so
+      // each cell gets its own editor and sorting or filtering never hands one object's editor
+      // (and its history button) to another. Initialize replaces the cache whenever a new node is
+      // loaded.
+      var key = $"{objId}-{propName}";
       // A miss leaves ri null. The branches below use that null to decide whether to build a new
       // editor or reuse the cached one.
       _riCache.TryGetValue(key, out RepositoryItem ri);
