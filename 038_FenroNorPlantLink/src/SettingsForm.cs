@@ -253,8 +253,7 @@ namespace FenroNor.PlantLink
             _chkCloseLoadedDwg.Checked = sharedSettings.DrawingPropertiesUpdate.CloseLoadedDwg;
             _chkZoomLoadedDwg.Checked = sharedSettings.DrawingPropertiesUpdate.ZoomLoadedDwg;
             
-            // ReadOnly disables only the editors. The two SQL edit buttons are still controlled by
-            // the run-scripts box below.
+            // ReadOnly disables the editors and, below, the two SQL edit buttons.
             if (ReadOnly)
             {
                 _chkAllowUpdateLoop.Enabled = false;
@@ -272,8 +271,8 @@ namespace FenroNor.PlantLink
 
             // The CheckedChanged handler may not fire when the loaded value matches the designer
             // default, so the buttons are synced here explicitly.
-            _btnEditSqlPid.Enabled = _chkRunSqlScriptsOnLoad.Checked;
-            _btnEditSqlP3d.Enabled = _chkRunSqlScriptsOnLoad.Checked;
+            _btnEditSqlPid.Enabled = !ReadOnly && _chkRunSqlScriptsOnLoad.Checked;
+            _btnEditSqlP3d.Enabled = !ReadOnly && _chkRunSqlScriptsOnLoad.Checked;
         }        
 
         /// <summary>
