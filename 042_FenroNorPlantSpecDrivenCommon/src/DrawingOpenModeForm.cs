@@ -46,10 +46,11 @@ namespace FenroNor.PlantSpecDrivenCommon
 
         private DrawingOpenModeForm()
         {
-            // Removing first keeps the handler attached once; the event is static, so the form
-            // stays referenced after it closes.
+            // Removing first keeps the handler attached once; it is removed again when the form
+            // is disposed.
             PlantToolResources.PlantToolResources.PlantToolsLanguageChanged -= OnCurrentLanguageChanged;
             PlantToolResources.PlantToolResources.PlantToolsLanguageChanged += OnCurrentLanguageChanged;
+            Disposed += (s, e) => PlantToolResources.PlantToolResources.PlantToolsLanguageChanged -= OnCurrentLanguageChanged;
             InitializeComponent();
             SkinColorHelper.ApplySkinColors(this);
             Localize();
