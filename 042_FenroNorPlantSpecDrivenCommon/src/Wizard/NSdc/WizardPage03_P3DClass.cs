@@ -169,7 +169,7 @@ namespace FenroNor.PlantSpecDrivenCommon.Wizard.NSdc
             // not showing a stale value.
             _selectedClassNameLbl.Text = null;
 
-            if (this.Wizard.Project == null) { return; }
+            if (this.Wizard.Project == null || this.Wizard.Project.PipingProjectPart == null) { return; }
 
             var classDef = this.Wizard.Project.PipingProjectPart.Database.GetClassDefinition(this.NonSpecDrivenConfig.P3DClassName);
 
