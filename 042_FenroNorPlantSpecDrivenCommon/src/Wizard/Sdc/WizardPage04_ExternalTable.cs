@@ -228,6 +228,7 @@ namespace FenroNor.PlantSpecDrivenCommon.Wizard.Sdc
 				return;
 
 			FillExternalEntityListBox();
+			_externalTablesListBox.SelectedItem = null;
 			UpdateLabels();
             _selectedTableNameLbl.Text = _externalTablesListBox.SelectedItem as string;
 		}
