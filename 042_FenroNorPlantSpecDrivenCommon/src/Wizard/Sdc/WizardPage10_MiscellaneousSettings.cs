@@ -789,6 +789,10 @@ namespace FenroNor.PlantSpecDrivenCommon.Wizard.Sdc
             UpdateBranchClassArrowState();
 
             BranchClass branchClass = gridDataRow.Tag as BranchClass;
+            if (branchClass == null)
+            {
+                return;
+            }
 
             if (e.ColumnIndex == _dvBranchClass.Columns[_branchAssignCatalogDataGridColumn.Name].Index)
             {
@@ -1038,7 +1042,7 @@ namespace FenroNor.PlantSpecDrivenCommon.Wizard.Sdc
 
             // The move only happens when the target differs from the current index. MoveUp from
             // row 0 gives -1 and is skipped.
-            if (iSelIdx > -1 && iOffset > -1 && iOffset != iSelIdx)
+            if (iSelIdx > -1 && iSelIdx < iRowCount && iOffset > -1 && iOffset != iSelIdx)
             {
                 // This reorders the config list by the grid index, so the grid rows and
                 // BranchSymbolClasses must stay in the same order with nothing filtered out
