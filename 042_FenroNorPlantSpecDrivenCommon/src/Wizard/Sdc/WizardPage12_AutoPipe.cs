@@ -250,9 +250,10 @@ namespace FenroNor.PlantSpecDrivenCommon.Wizard.Sdc {
             try {
                 this._updatingControls = true;
 
-                // The class and spec property views are built once and reused on later visits, so
-                // changes to the class definition or external table after the first visit are not
-                // picked up.
+                // The class and spec property views are rebuilt on every visit, so changes to the
+                // class definition or external table after the first visit are picked up.
+                this._classPropertyCombobox_DataView = null;
+                this._specPropertyCombobox_DataView = null;
                 if (this._classPropertyCombobox_DataView == null) {
                     DataTable propertiesTable = new DataTable();
                     propertiesTable.Columns.Add(NameColumn);
