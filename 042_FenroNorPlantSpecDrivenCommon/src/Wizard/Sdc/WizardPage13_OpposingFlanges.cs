@@ -539,11 +539,11 @@ namespace FenroNor.PlantSpecDrivenCommon.Wizard.Sdc
                             row.Tag = info;
                             // Values saved as "None" are shown as " None" so that they match the
                             // item in the opposing column.
-                            var displayText1 = _specialNaming.ContainsKey(info.SymbolName) ? _specialNaming[info.SymbolName] : info.SymbolName;
+                            var displayText1 = info.SymbolName != null && _specialNaming.ContainsKey(info.SymbolName) ? _specialNaming[info.SymbolName] : info.SymbolName;
 
                             row.Cells[_flangeGridCombo.Name].Value = displayText1;
                             var displayText2 =
-                                _specialNaming.ContainsKey(info.AutopipeSymbolName) ? _specialNaming[info.AutopipeSymbolName] : info.AutopipeSymbolName;
+                                info.AutopipeSymbolName != null && _specialNaming.ContainsKey(info.AutopipeSymbolName) ? _specialNaming[info.AutopipeSymbolName] : info.AutopipeSymbolName;
                             row.Cells[_opposingFlangeGridCombo.Name].Value = displayText2;
                         }
                         return;
@@ -852,9 +852,10 @@ namespace FenroNor.PlantSpecDrivenCommon.Wizard.Sdc
                 _defaultsymbol_combobox.Enabled = false;
                 SpecDrivenConfig.OpposingFlangesSettings.DefaultFlangeSymbol = null;
 
-                // Clears every Selected and Excepted flag in the cached list. The end types are
-                // saved only when FlangeEndTypeLinkConfigInfo next runs.
+                // Clears every Selected and Excepted flag in the cached list and saves the now
+                // empty end types.
                 ResetEndTypesForFlangesListSelection();
+                FlangeEndTypeLinkConfigInfo();
                 _clbEndTypesForFlanges.Enabled = false;
                 _lbExceptEndTypesForFlanges.Enabled = false;
                 _clbExceptEndTypesForFlanges.Enabled = false;
