@@ -346,11 +346,14 @@ namespace FenroNor.PlantSpecDrivenCommon.Wizard.Sdc
         {
             try
             {
+                // The old binding is dropped first, as Items.Clear throws on a bound combo. A
+                // missing class node yields no class definition and leaves the combo empty. Any
+                // failure leaves the combo empty without a message.
+                _NPOOwnerPortComboBox.SelectedIndexChanged -= OnNPOOwnerPortComboBox_SelectedIndexChanged;
+                _NPOOwnerPortComboBox.DataSource = null;
+                _NPOOwnerPortComboBox.SelectedIndexChanged += OnNPOOwnerPortComboBox_SelectedIndexChanged;
                 _NPOOwnerPortComboBox.Items.Clear();
                 IClassDefinition externalTable = null;
-                // A missing class node yields no class definition, and the combo keeps its old
-                // binding after Items.Clear. Any failure leaves the combo empty or unchanged
-                // without a message.
                 externalTable = Wizard.Project.PnIdProjectPart.Database.GetClassDefinition(SpecDrivenConfig.NotPlacedObjectRulesSettings.FastenerClassNode);
                 if (externalTable != null)
                 {
@@ -550,6 +553,7 @@ namespace FenroNor.PlantSpecDrivenCommon.Wizard.Sdc
                     // With no row selected, SelectedRows[0] throws. The catch then shows the hint
                     // to select a row. SelectedRows itself is never null.
                     _NPORuleDGV.Rows.RemoveAt(_NPORuleDGV.SelectedRows[0].Index);
+                    AddGridToLinkConfig();
                     RaiseCompletedStatusChangedEvent();
                 }
             }
@@ -640,8 +644,10 @@ namespace FenroNor.PlantSpecDrivenCommon.Wizard.Sdc
         private void OnUupBtn_Click(object sender, EventArgs e)
         {
             int totalRowCount = _NPORuleDGV.Rows.Count;
-            // SelectedCells[0] throws when nothing is selected. MultiSelect is off, so at most one
-            // cell is read here.
+            // Nothing is moved with no cell selected or on the new-row placeholder. MultiSelect is
+            // off, so at most one cell is read here.
+            if (_NPORuleDGV.SelectedCells.Count == 0 || _NPORuleDGV.SelectedCells[0].OwningRow.IsNewRow)
+                return;
             int selectedRowIndex = _NPORuleDGV.SelectedCells[0].OwningRow.Index;
             if (selectedRowIndex == 0)
                 return;
