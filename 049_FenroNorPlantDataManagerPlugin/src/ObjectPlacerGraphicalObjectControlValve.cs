@@ -206,15 +206,18 @@ namespace FenroNor.PlantDataManagerPlugin
                     ConnectDocEvents();
                     ConnectTableEvent();
                     // The tag prompt is hidden before the tool runs. If starting the tool throws,
-                    // the styles are restored at once, because no command event will come to
-                    // restore them.
+                    // the handlers are detached, the styles are restored and the failure is
+                    // reported at once, because no command event will come to do so.
                     DisableStyleTagPrompt();
                     _tool.Execute(0, _doc.Window, new System.Drawing.Point(100, 100), 0);
                 }
                 catch (System.Exception ex)
                 {
                     Log.Error(ex.Message, ex);
+                    DisconnectDocEvents();
+                    DisconnectTableEvent();
                     ResetStyleTagPrompt();
+                    RaiseInsertFailed();
                     throw;
                 }
             }

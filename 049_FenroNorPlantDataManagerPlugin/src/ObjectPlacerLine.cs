@@ -153,9 +153,12 @@ namespace FenroNor.PlantDataManagerPlugin
           }
           catch (Exception)
           {
-            // If the tool never starts, no command event will fire to restore the tag type, so it
-            // is restored here before rethrowing.
+            // If the tool never starts, no command event will fire, so the handlers are detached,
+            // the tag type is restored and the failure is reported here before rethrowing.
+            this.DisconnectDocEvents();
+            this.DisconnectTableEvent();
             this.ResetStyleTagPrompt();
+            this.RaiseInsertFailed();
             throw;
           }
         }
