@@ -41,7 +41,7 @@ namespace FenroNor.PlantDataManager
 
 			// Shown when a control valve class is chosen, so the body and actuator classes can be
 			// picked; cancelling leaves both outputs null and returns false.
-			BodyActuatorSelectionForm bodyActSelFrm = new BodyActuatorSelectionForm(
+			using BodyActuatorSelectionForm bodyActSelFrm = new BodyActuatorSelectionForm(
 				prjPartMng.Database.GetRootClassDefiniton(false), prjPartMng.ProjectPart.ProjectStandard
 				, prjPartMng.Database.PIDSymbolImages);
 
@@ -55,7 +55,7 @@ namespace FenroNor.PlantDataManager
 
 		internal static void LaunchAddNPODialog(ProjectPartManager prjPartMng, PlantObjectId ownerId, bool addGraphicalObject)
 		{
-			AddNotPlacedObjectForm newForm = new AddNotPlacedObjectForm(prjPartMng, ownerId, addGraphicalObject);
+			using AddNotPlacedObjectForm newForm = new AddNotPlacedObjectForm(prjPartMng, ownerId, addGraphicalObject);
 			newForm.ShowDialog();
 		}
 
