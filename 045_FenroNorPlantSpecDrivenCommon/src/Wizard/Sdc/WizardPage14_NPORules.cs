@@ -736,6 +736,7 @@ namespace FenroNor.PlantSpecDrivenCommon.Wizard.Sdc
                                 _NPORuleDGV.Rows[e.RowIndex].Cells[1].Value = _conditionText;
                             }
                         }
+                        ff.Dispose();
                     }
                     else
                     {
