@@ -739,6 +739,25 @@ namespace FenroNor.Tests.Part025
             });
         }
 
+        [Fact]
+        public void APropertyPickedAfterAMoveMovesInTheSameSession()
+        {
+            RunBehindTheLicenceCheck(project =>
+            {
+                var provider = new PDMAssignTagDataProvider(project.ActivePart, Pump(project.ActivePart, "TK-201"));
+                // The user picks the equipment's Type and Number, moves Number up, then picks Flow and moves it up.
+                provider.BeginPickerSession();
+                provider.SetPickerPropertyState("Equipment", "Type", PickerPropertyState.Selected, PickerProjectType.PnId, false);
+                provider.SetPickerPropertyState("Equipment", "Number", PickerPropertyState.Selected, PickerProjectType.PnId, false);
+                provider.MovePickerProperty("Equipment", "Number", -1, PickerProjectType.PnId);
+                provider.SetPickerPropertyState("Equipment", "Flow", PickerPropertyState.Selected, PickerProjectType.PnId, false);
+                int flow = provider.GetPickerClassPropertyOrder("Equipment", PickerProjectType.PnId).ToList().IndexOf("Flow");
+                provider.MovePickerProperty("Equipment", "Flow", -1, PickerProjectType.PnId);
+
+                Assert.Equal(flow - 1, provider.GetPickerClassPropertyOrder("Equipment", PickerProjectType.PnId).ToList().IndexOf("Flow"));
+            });
+        }
+
         /// <summary>
         /// Exports the equipment node of the class view to a workbook in the project folder. The export and import
         /// run what their progress windows run once shown (the windows start them on Activated, which no window

@@ -116,6 +116,29 @@ namespace FenroNor.Tests.Part036
             Assert.Equal(new[] { "P&ID", "PID-001" }, nodes);
         }
 
+        [Fact]
+        public void ClearingThePaletteSettingsAlsoClearsTheShownClassFilter()
+        {
+            var settings = new FenroNor.PlantProjectConfig.Configs.SpecDrivenConfig.PaletteSettings();
+            settings.SetClassFilter("EngineeringItems", "[Tag] = 'P-101'", false);
+            var shown = new List<string>();
+            RunOnProject(pm => { using (var editor = new PaletteSettingsEditor(pm, settings)) editor.ShowDialog(); }, top =>
+            {
+                if (top is PaletteSettingsEditor)
+                {
+                    var tree = All(top).OfType<DevExpress.XtraTreeList.TreeList>().Single();
+                    var filter = All(top).OfType<DevExpress.XtraFilterEditor.FilterEditorControl>().Single();
+                    tree.FocusedNode = tree.Nodes[0];
+                    shown.Add(tree.FocusedNode.Text + ": " + filter.FilterString);
+                    All(top).OfType<DevExpress.XtraEditors.SimpleButton>().Single(b => b.Name == "_clearSettingsBtn").PerformClick();
+                    shown.Add(filter.FilterString);
+                }
+                top.Close();
+            });
+
+            Assert.Equal(new[] { "EngineeringItems: [Tag] = 'P-101'", "" }, shown);
+        }
+
         /// <summary>
         /// A working copy of a cloud project on the host stand-in's local document service, whose store is the laid-out
         /// project: the drawings are only on the server. Opening the P&amp;ID drawing for editing downloads and checks it out.

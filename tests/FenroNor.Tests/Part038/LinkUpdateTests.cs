@@ -292,6 +292,17 @@ namespace FenroNor.Tests.Part038
         }
 
         [Fact]
+        public void TheSettingsDialogOpenedReadOnlyLeavesTheSqlScriptsClosed()
+        {
+            Manager.Instance.SharedSettings.SqlScripting.ExecuteSqlScriptsOnProjectLoad = true;
+            using (var form = new SettingsForm { ReadOnly = true })
+            {
+                form.Show();
+                Assert.False(form.Controls.Find("_btnEditSqlPid", true)[0].Enabled || form.Controls.Find("_btnEditSqlP3d", true)[0].Enabled);
+            }
+        }
+
+        [Fact]
         public void TheLinkWizardShowsEachPropertyOfAnAdvancedConditionUnderItsOwnDisplayName()
         {
             PnPTable equipment = PlantApplication.CurrentProject.ProjectParts["PnId"].DataLinksManager.GetPnPDatabase().Tables["Equipment"];

@@ -51,6 +51,7 @@ namespace FenroNor.Tests.Part049
             });
             string storeItem = Part032.CloudTargetTests.StoreItem(store, "ACPlantTools/PlantDataManager/PDMDataCache_alice.dcf").ToString();
             string changeCount = null;
+            bool locked = false;
             PdmTestProject.RunInHost(() =>
             {
                 PlantApplication.OpenProject(Path.Combine(second, "Project.xml"));
@@ -60,12 +61,14 @@ namespace FenroNor.Tests.Part049
                 var view = (DIView)((DIController)Manager.Instance.GetControllerFromName(Manager.Instance.DataImport)).ViewControl;
                 WinFormsThread.Find<DevExpress.XtraEditors.ComboBoxEdit>(view).Single().SelectedItem = view.DataCacheItems.Single(f => f.DisplayName == "alice");
                 changeCount = view.ChangeCountText;
+                locked = File.Exists(Path.Combine(second, "ACPlantTools/PlantDataManager/PDMDataCache_alice.dcf.lock"));
                 Application.OpenForms.Cast<Form>().Single(f => f.Text == "PlantDataManager").Hide();
             });
 
-            // Alice's cache is on the server, checked in; the second copy shows both her edits.
+            // Alice's cache is on the server, checked in; the second copy shows both her edits and, having checked her cache out, locks it.
             Assert.DoesNotContain("CheckedOutBy=\"" + System.Environment.UserName, storeItem);
             Assert.Equal("2", changeCount);
+            Assert.True(locked);
         }
     }
 }

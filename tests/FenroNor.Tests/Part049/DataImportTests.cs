@@ -57,14 +57,14 @@ namespace FenroNor.Tests.Part049
         }
 
         /// <summary>A project whose ACP database holds the drawing's row (as the plug-ins' drawing sync writes it), with alice's data cache.</summary>
-        private static string ProjectWithAlicesEdit(out int pumpRowId)
+        private static string ProjectWithAlicesEdit(out int pumpRowId, bool flow = true)
         {
             string folder = PdmTestProject.Create(out pumpRowId);
             string acpFile = Path.Combine(folder, "ACPlantTools", PlantDatabase.ACPProcessPowerFileName);
             var acp = PnPDatabase.Open(acpFile);
             PdmTestProject.AddRow(acp.Tables["PnPDrawings"], "PnPDrawingGuid", PdmTestProject.DrawingGuid, "Number", "D-1");
             acp.SaveAs(acpFile);
-            SaveAlicesEdit(folder, pumpRowId);
+            SaveAlicesEdit(folder, pumpRowId, flow: flow);
             return folder;
         }
 
@@ -104,6 +104,49 @@ namespace FenroNor.Tests.Part049
 
             Assert.Equal(3, pages.Count);
             Assert.Equal(new object[] { "new", 20.0 }, accepted);
+        }
+
+        /// <summary>
+        /// Alice's cache, chosen again after she saved it with a second edit, shows both of her edits; with accepted edits
+        /// logged, accepting them writes both to the project's change log.
+        /// </summary>
+        [Fact]
+        public void ACacheChosenAgainShowsItsLaterEditAndAcceptedEditsAreLogged()
+        {
+            string folder = ProjectWithAlicesEdit(out int pumpRowId, flow: false);
+            var counts = new List<string>();
+            PdmTestProject.RunInHost(() =>
+            {
+                PlantApplication.OpenProject(Path.Combine(folder, "Project.xml"));
+                new PlantDataManagerExtApp().Initialize();
+                new PelberaPlantDataManagerCommands().ImportData();
+                Manager.Instance.Settings.LoggingSettings.LogAcceptedChanges = true;
+                try
+                {
+                    var controller = (DIController)Manager.Instance.GetControllerFromName(Manager.Instance.DataImport);
+                    var view = (DIView)controller.ViewControl;
+                    DataCacheFileInfo alice = view.DataCacheItems.Single(f => f.DisplayName == "alice");
+                    WinFormsThread.Find<ComboBoxEdit>(view).Single().SelectedItem = alice;
+                    counts.Add(view.ChangeCountText);
+
+                    SaveAlicesEdit(folder, pumpRowId);
+                    controller.ActiveProjectModel.CurrentDataCacheFile = null;
+                    controller.ActiveProjectModel.CurrentDataCacheFile = alice;
+                    counts.Add(view.ChangeCountText);
+
+                    TreeList drawings = WinFormsThread.Find<TreeList>(view).Single();
+                    drawings.SetNodeCheckState(drawings.Nodes[0], CheckState.Checked);
+                    WinFormsThread.Find<SimpleButton>(view).Single(b => b.Text == FenroNor.PlantToolResources.Resources.PlantToolsResources.AcceptAllChanges).PerformClick();
+                }
+                finally
+                {
+                    Manager.Instance.Settings.LoggingSettings.LogAcceptedChanges = false;
+                }
+            });
+
+            Assert.Equal(new[] { "1", "2" }, counts);
+            var log = new FenroNor.AcPlant.ChangeLog.ChangeLog(folder, null, null).GetAsDataTable().Rows.Cast<System.Data.DataRow>();
+            Assert.Equal(new[] { "Description:Accept", "Flow:Accept" }, log.Select(r => r["PropertyName"] + ":" + r["Status"]).OrderBy(s => s));
         }
 
         [Fact]

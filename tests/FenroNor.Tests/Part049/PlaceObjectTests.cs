@@ -235,6 +235,51 @@ namespace FenroNor.Tests.Part049
             });
         }
 
+        /// <summary>
+        /// The page shown before any project opens loads the project that opens then; with only drawings shown (not all
+        /// objects), Select All of the drawings tree's menu selects the drawing in a folder too.
+        /// </summary>
+        [Fact]
+        public void PageShownBeforeTheProjectOpensLoadsItAndSelectAllTakesDrawingsInFolders()
+        {
+            string folder = TestPaths.NewTempDir("plant049_");
+            File.WriteAllText(Path.Combine(folder, "Project.xml"), "<PlantProject Name=\"New\" Version=\"24.3\" Unit=\"mm\">" +
+                "<ProjectPart Name=\"PnId\" Folder=\"PID DWG\" Database=\"ProcessPower.dcf\" /><ProjectPart Name=\"Misc\" Folder=\"Related Files\" /></PlantProject>");
+            Directory.CreateDirectory(Path.Combine(folder, "PID DWG", "Area 1"));
+            File.WriteAllText(Path.Combine(folder, "PID DWG", "D-1.dwg"), "");
+            File.WriteAllText(Path.Combine(folder, "PID DWG", "Area 1", "D-2.dwg"), "");
+            int selected = -1;
+            PdmTestProject.RunInHostShowingNoWindow(() =>
+            {
+                new PlantDataManagerExtApp().Initialize();
+                new PelberaPlantDataManagerCommands().ImportData();
+                Form palette = Application.OpenForms.Cast<Form>().Single(f => f.Text == "PlantDataManager");
+                TabControl pages = WinFormsThread.Find<TabControl>(palette).Single();
+                pages.SelectedTab = pages.TabPages.Cast<TabPage>().Single(p => p.Text == Manager.Instance.GNPO);
+                PlantApplication.OpenProject(Path.Combine(folder, "Project.xml"));
+                var views = WinFormsThread.Find<DevExpress.XtraEditors.ComboBoxEdit>(palette).Single(c => c.Name == "comboBoxEditViews");
+                views.SelectedItem = views.Properties.Items.OfType<DrawingViewHandler>().Single();
+                var options = Manager.Instance.Settings.ViewOptions;
+                bool showAll = options.ShowAllObjects;
+                options.ShowAllObjects = false;
+                try
+                {
+                    var args = new DevExpress.XtraTreeList.PopupMenuShowingEventArgs(null, System.Drawing.Point.Empty) { Menu = new DevExpress.Utils.Menu.DXPopupMenu() };
+                    typeof(GNPOView).GetMethod("OnTreeListDrawingsPopupMenuShowing", System.Reflection.BindingFlags.Instance | System.Reflection.BindingFlags.NonPublic)
+                        .Invoke(WinFormsThread.Find<GNPOView>(palette).Single(), new object[] { null, args });
+                    args.Menu.Items[0].PerformClick();
+                    selected = ((GNPOController)Manager.Instance.GetControllerFromName(Manager.Instance.GNPO)).ActiveProjectPartModel?.SelectedDrawings.Count ?? 0;
+                }
+                finally
+                {
+                    options.ShowAllObjects = showAll;
+                }
+                palette.Hide();
+            });
+
+            Assert.Equal(2, selected);
+        }
+
         private static AcPlant.Database.ClassDefinition ClassOf(ACPDatabase acp, string name) => new AcPlant.Database.ClassDefinition(acp.PnPDatabase.Tables[name]);
 
         /// <summary>The ACP relationship type of the two classes (as the ACP database names it) and the owner row owning the owned one.</summary>

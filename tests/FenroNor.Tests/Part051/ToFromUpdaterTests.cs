@@ -8,12 +8,13 @@ using Xunit;
 
 namespace FenroNor.Tests.Part051
 {
-    /// <summary>A line segment runs from pump P-1 to tank T-1.</summary>
+    /// <summary>A line segment runs from pump P-1 to tank T-1; a second line starts at the pump too.</summary>
     public class ToFromUpdaterTests
     {
         private static readonly PlantObjectId Line = new PlantObjectId(20, "g-20", PlantObjectType.Placed, "SLINE");
         private static readonly PlantObjectId Pump = new PlantObjectId(21, "g-21", PlantObjectType.Placed, "Pump");
         private static readonly PlantObjectId Tank = new PlantObjectId(22, "g-22", PlantObjectType.Placed, "Tank");
+        private static readonly PlantObjectId Line2 = new PlantObjectId(23, "g-23", PlantObjectType.Placed, "SLINE");
 
         private readonly ChangesManagerDouble _changes = new ChangesManagerDouble();
         private readonly ToFromUpdater _updater;
@@ -30,7 +31,7 @@ namespace FenroNor.Tests.Part051
             db.Setup(d => d.GetRelationships(Line, It.IsAny<RelationshipRole>(), false))
                 .Returns(new ReadOnlyCollection<Relationship>(new List<Relationship> { start, end }));
             db.Setup(d => d.GetRelationships(Pump, RelationshipRole.Any, false))
-                .Returns(new ReadOnlyCollection<Relationship>(new List<Relationship> { new Relationship(Pump, Line, "LineStartAsset", "Asset", "Line", false) }));
+                .Returns(new ReadOnlyCollection<Relationship>(new List<Relationship> { new Relationship(Pump, Line, "LineStartAsset", "Asset", "Line", false), new Relationship(Pump, Line2, "LineStartAsset", "Asset", "Line", false) }));
 
             _changes.Store(Pump, "Tag", "P-1");
             _changes.Store(Tank, "Tag", "T-1");
@@ -53,6 +54,7 @@ namespace FenroNor.Tests.Part051
             _changes.Object.SetNewData(Pump, "Tag", "P-2", ChangeSource.User, null);
 
             Assert.Equal("P-2", _changes.Get(Line, "From"));
+            Assert.Equal("P-2", _changes.Get(Line2, "From"));
             Assert.Null(_changes.Get(Line, "To"));
         }
     }
