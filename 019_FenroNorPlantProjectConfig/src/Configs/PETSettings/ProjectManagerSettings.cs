@@ -101,10 +101,10 @@ namespace FenroNor.PlantProjectConfig.Configs.PETSettings
                 }
                 else
                 {
-                    // Also reached when values differ from the saved copy or no copy exists; a
-                    // difference from an existing saved copy counts as a change without setting
-                    // the flag.
-                    return _hasChanges || ((object)SaveCopy != null && this != SaveCopy);
+                    // Also reached when values differ from the saved copy or no copy exists; with
+                    // the flag unset, an existing saved copy means the values differ from it, which
+                    // counts as a change without setting the flag.
+                    return _hasChanges || (object)SaveCopy != null;
                 }
             }
             set { _hasChanges = value; }
