@@ -327,12 +327,16 @@ namespace FenroNor.PlantProjectConfig.Configs.PlantReporterConfig.Revisions
 
             // The four legacy VersionType/VersionNumber columns are written first, then the
             // configured fields, which take precedence where a field produced the same column name.
+            object oldVersionType = ToCellValue(oldRevision?.RevisionType.Name());
+            object oldVersionNumber = ToCellValue(oldRevision?.Number);
+            object newVersionType = ToCellValue(newRevision?.RevisionType.Name());
+            object newVersionNumber = ToCellValue(newRevision?.Number);
             foreach (DataRow row in dt.Rows)
             {
-                row[VersionType1ColumnName] = ToCellValue(oldRevision?.RevisionType.Name());
-                row[VersionNumber1ColumnName] = ToCellValue(oldRevision?.Number);
-                row[VersionType2ColumnName] = ToCellValue(newRevision?.RevisionType.Name());
-                row[VersionNumber2ColumnName] = ToCellValue(newRevision?.Number);
+                row[VersionType1ColumnName] = oldVersionType;
+                row[VersionNumber1ColumnName] = oldVersionNumber;
+                row[VersionType2ColumnName] = newVersionType;
+                row[VersionNumber2ColumnName] = newVersionNumber;
 
                 for (int i = 0; i < count; i++)
                 {
