@@ -857,7 +857,6 @@ public class RevisionFields : ConfigsBase
                 // are not written over the existing file.
                 Log.Error(ex.Message, ex);
                 revisionFields = new RevisionFields();
-                fileExists = false;
                 readFailed = true;
             }
 
