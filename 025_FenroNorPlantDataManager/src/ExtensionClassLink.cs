@@ -102,11 +102,6 @@ namespace FenroNor.PlantDataManager
         {
             try
             {
-                // The _links list belongs to this link instance. Clean-up removes any external
-                // extension links it holds and empties the list
-                // before new groups are built.
-                CleanUp();
-
                 if (linkConfig.LinkDisabled)
                 {
                     _status.Status = PluginUtils.PlantLink.Status.Disabled;
