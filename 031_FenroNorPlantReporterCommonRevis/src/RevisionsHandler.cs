@@ -1633,13 +1633,7 @@ namespace FenroNor.PlantReporterCommon.Revisions
                     continue;
                 }
 
-                foreach (DataColumn column in sourceTable.Columns)
-                {
-                    if (!newRows.Columns.Contains(column.ColumnName))
-                    {
-                        newRows.Columns.Add(column.ColumnName, column.DataType);
-                    }
-                }
+                AddMissingColumns(sourceTable, newRows);
             }
 
             var revisionTypeIndex = newRows.Columns.IndexOf(revisionTypeColumn);
