@@ -4,7 +4,6 @@ using FenroNor.PlantSyncCommon;
 using Ap3dPps = Autodesk.ProcessPower.P3dProjectParts;
 using APps = Autodesk.ProcessPower.ProjectManager;
 using System.Collections.Generic;
-using System.Collections.Specialized;
 
 namespace FenroNor.PlantSync
 {

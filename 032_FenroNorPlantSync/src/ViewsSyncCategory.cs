@@ -3,7 +3,6 @@ using System.Collections.Generic;
 using System.Linq;
 
 using log4net;
-using System.Collections.Specialized;
 
 using FenroNor.PlantSyncCommon;
 using FenroNor.PlantToolResources.Resources;
