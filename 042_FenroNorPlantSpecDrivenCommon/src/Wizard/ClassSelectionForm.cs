@@ -119,8 +119,9 @@ namespace FenroNor.PlantSpecDrivenCommon.Wizard
             PlantToolResources.PlantToolResources.PlantToolsLanguageChanged -= OnCurrentLanguageChanged;
             // Removing before adding keeps the language-change handler attached only once, so
             // Localize runs once per language change. The static event holds a reference to this
-            // form until it is closed, and the handler is attached again when the form is shown.
+            // form until it is disposed.
             PlantToolResources.PlantToolResources.PlantToolsLanguageChanged += OnCurrentLanguageChanged;
+            Disposed += (s, e) => PlantToolResources.PlantToolResources.PlantToolsLanguageChanged -= OnCurrentLanguageChanged;
 
             // This call is required by the Windows Form Designer.
             InitializeComponent();
@@ -155,25 +156,6 @@ namespace FenroNor.PlantSpecDrivenCommon.Wizard
         private void OnCurrentLanguageChanged(object sender, EventArgs e)
         {
             Localize();
-        }
-
-        protected override void OnVisibleChanged(EventArgs e)
-        {
-            if (Visible)
-            {
-                PlantToolResources.PlantToolResources.PlantToolsLanguageChanged -= OnCurrentLanguageChanged;
-                PlantToolResources.PlantToolResources.PlantToolsLanguageChanged += OnCurrentLanguageChanged;
-                Localize();
-            }
-
-            base.OnVisibleChanged(e);
-        }
-
-        protected override void OnFormClosed(FormClosedEventArgs e)
-        {
-            PlantToolResources.PlantToolResources.PlantToolsLanguageChanged -= OnCurrentLanguageChanged;
-
-            base.OnFormClosed(e);
         }
 
         #region Private Functions
