@@ -975,7 +975,7 @@ public abstract class ExternalDataSourceImp
 
     /// <summary>
     /// On Oracle, the schema can list tables the current user cannot query. Each one is probed, and
-    /// any that fail are removed. The removal loop matches the entry found by its listed name.
+    /// any that fail are removed, each as the entry its listed name finds.
     /// </summary>
     private void CheckOracleTables()
     {
@@ -992,14 +992,7 @@ public abstract class ExternalDataSourceImp
             {
                 if (!TableOrViewExist(tableName))
                 {
-                    for (int i = _tables.Count - 1; i >= 0; i--)
-                    {
-                        if (_tables[i] == _tables[tableName])
-                        {
-                            _tables.Remove(_tables[i]);
-                            break;
-                        }
-                    }
+                    _tables.Remove(_tables[tableName]);
                 }
             }
         }
@@ -1018,14 +1011,7 @@ public abstract class ExternalDataSourceImp
             {
                 if (!TableOrViewExist(viewName))
                 {
-                    for (int i = _views.Count - 1; i >= 0; i--)
-                    {
-                        if (_views[i] == _views[viewName])
-                        {
-                            _views.Remove(_views[i]);
-                            break;
-                        }
-                    }
+                    _views.Remove(_views[viewName]);
                 }
             }
         }
