@@ -97,20 +97,14 @@ namespace FenroNor.PlantDataManagerPlugin
             {
                 ClearDataCache();
                 // Entries in _datacacheCache are clones of the loaded cache, so edits to the current
-                // cache never alter the stored copy.
-                if (_datacacheCache.ContainsKey(dataCacheFile))
+                // cache never alter the stored copy. Each switch reads the file again and replaces
+                // the clone stored under its path.
+                if (_datacacheCache.TryGetValue(dataCacheFile, out DataCache storedCopy))
                 {
-                    _datacacheCache[dataCacheFile].Dispose();
-                    m_dataCache = _dataCacheHandler.Load(dataCacheFile);
-                    _datacacheCache[dataCacheFile] = m_dataCache.Clone();
+                    storedCopy.Dispose();
                 }
-                else
-                {
-                    m_dataCache = _dataCacheHandler.Load(dataCacheFile);
-                    // On first load, a clone is stored under its path; later switches read the
-                    // file again and replace it.
-                    _datacacheCache.Add(dataCacheFile, m_dataCache.Clone());
-                }
+                m_dataCache = _dataCacheHandler.Load(dataCacheFile);
+                _datacacheCache[dataCacheFile] = m_dataCache.Clone();
                 UpdateView();
             }
             catch (Exception exc)
