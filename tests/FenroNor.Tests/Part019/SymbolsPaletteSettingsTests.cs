@@ -86,8 +86,6 @@ namespace FenroNor.Tests.Part019
             state.ShowHiddenSymbols = true;
             try
             {
-                new SymbolsPaletteStateV3();
-
                 Assert.True(new SymbolsPaletteStateV3().ShowHiddenSymbols);
             }
             finally
