@@ -233,42 +233,16 @@ namespace FenroNor.Tests.Part041
                 handler.CloseConnection();
                 var sqlite = new SqliteHelper(db);
                 sqlite.AddColumnToTable(sqlite.GetTableFromDatabase("ReportRevisions"), new DataColumn("Obsolete", typeof(string)));
-                sqlite.CloseConnection();
-
-                handler.LoadRevisionsDatabase();
-
-                DataTable table = handler.GetRevisionsTable();
-                Assert.False(table.Columns.Contains("Obsolete"));
-                Assert.Single(table.Rows);
-                Assert.Equal(handler.GetRevisionTableColumnNames().OrderBy(n => n), table.Columns.Cast<DataColumn>().Select(c => c.ColumnName).OrderBy(n => n));
-            }
-            finally
-            {
-                handler.Dispose();
-                SettingsTestProject.Close();
-            }
-        }
-
-        [Fact]
-        public void AnEmptyUnconfiguredColumnWithASpaceInItsNameIsDroppedOnLoad()
-        {
-            string folder = SettingsTestProject.Open();
-            string db = Path.Combine(folder, "ACPlantTools", "ACProject.db");
-            var handler = new RevisionsHandler(Path.Combine(folder, "ACPlantTools"), null, folder, null, null);
-            try
-            {
-                handler.LoadRevisionsDatabase();
-                Assert.True(handler.AddRevisionUnitsBatch("Pumps", new List<RevisionCreationUnit> { Unit("1", "{D1}", "P-101") }, out _));
-                handler.CloseConnection();
-                var sqlite = new SqliteHelper(db);
                 sqlite.AddColumnToTable(sqlite.GetTableFromDatabase("ReportRevisions"), new DataColumn("Checked By", typeof(string)));
                 sqlite.CloseConnection();
 
                 handler.LoadRevisionsDatabase();
 
                 DataTable table = handler.GetRevisionsTable();
+                Assert.False(table.Columns.Contains("Obsolete"));
                 Assert.False(table.Columns.Contains("Checked By"));
                 Assert.Single(table.Rows);
+                Assert.Equal(handler.GetRevisionTableColumnNames().OrderBy(n => n), table.Columns.Cast<DataColumn>().Select(c => c.ColumnName).OrderBy(n => n));
             }
             finally
             {
