@@ -147,7 +147,8 @@ namespace FenroNor.Tests.Part041
                 Assert.False(handler.NeedsDateTimeConversion());
                 handler.CloseConnection();
                 var sqlite = new SqliteHelper(db);
-                sqlite.ExecuteSql("UPDATE [ReportRevisions] SET [DateTime] = '12/31/2023 23:00:00'");
+                sqlite.AddColumnToTable(sqlite.GetTableFromDatabase("ReportRevisions"), new DataColumn("Approved", typeof(string)));
+                sqlite.ExecuteSql("UPDATE [ReportRevisions] SET [DateTime] = '12/31/2023 23:00:00', [Approved] = 'J. Berg'");
                 sqlite.CloseConnection();
 
                 Assert.True(handler.NeedsDateTimeConversion());
@@ -157,34 +158,9 @@ namespace FenroNor.Tests.Part041
                 string expected = DateTime.Parse("12/31/2023 23:00:00", CultureInfo.InvariantCulture).ToUniversalTime().ToString("o");
                 Assert.Equal(expected, handler.GetRevisionsTable().Rows[0]["DateTime"]);
                 Assert.Single(handler.GetRevisionsByGuid("Pumps", "{D1}"));
-            }
-            finally
-            {
-                handler.Dispose();
-                SettingsTestProject.Close();
-            }
-        }
-
-        [Fact]
-        public void AColumnOutsideTheConfigurationKeepsItsDataThroughTheDateConversion()
-        {
-            string folder = SettingsTestProject.Open();
-            string db = Path.Combine(folder, "ACPlantTools", "ACProject.db");
-            var handler = new RevisionsHandler(Path.Combine(folder, "ACPlantTools"), null, folder, null, null);
-            try
-            {
-                Assert.True(handler.AddRevisionUnitsBatch("Pumps", new List<RevisionCreationUnit> { Unit("1", "{D1}", "P-101") }, out _));
-                handler.CloseConnection();
-                var sqlite = new SqliteHelper(db);
-                sqlite.AddColumnToTable(sqlite.GetTableFromDatabase("ReportRevisions"), new DataColumn("Approved", typeof(string)));
-                sqlite.ExecuteSql("UPDATE [ReportRevisions] SET [DateTime] = '12/31/2023 23:00:00', [Approved] = 'J. Berg'");
-                sqlite.CloseConnection();
-
-                handler.ConvertDateTimesToUtc();
-
+                // A column outside the configuration keeps its data through the conversion.
                 DataRow row = handler.GetRevisionsTable().Rows.Cast<DataRow>().Single();
                 Assert.Equal("J. Berg", row["Approved"]);
-                Assert.False(handler.NeedsDateTimeConversion());
             }
             finally
             {
