@@ -1540,7 +1540,7 @@ namespace FenroNor.PluginUtils.Legend.Wizard
                         // group classes named below are left out of the tree.
                         foreach (IClassDefinition derivedClass in classDef.GetDerivedClasses())
                         {
-                            //  SPRO-3110 - Requirement to vanish groups
+                            // Requirement to vanish groups
                             if (derivedClass.Name.Equals("PipeLineGroup")
                                 || derivedClass.Name.Equals("SignalLineGroup")
                                 )
