@@ -890,7 +890,7 @@ namespace FenroNor.PluginUtils.PlantLink
 
     private void SetCurrentSkin()
     {
-      // Since Pluto work with PlantToolsCommon skin. Task 1412
+      // Since Pluto work with PlantToolsCommon skin.
       PlantToolSkins.PlantToolsSkinChanged -= OnCurrentSkinChanged;
 
       if (_isInsideExe)
@@ -907,7 +907,7 @@ namespace FenroNor.PluginUtils.PlantLink
           UserLookAndFeel.Default.SetSkinStyle(SkinStyle.DevExpress);
         }
 
-        // Since Pluto work with PlantToolsCommon skin. Task 1412
+        // Since Pluto work with PlantToolsCommon skin.
         PlantToolSkins.PlantToolsSkinChanged += OnCurrentSkinChanged;
       }
       else
