@@ -224,7 +224,7 @@ namespace FenroNor.PlantDataManagerPlugin
         /// <param name="newValue">New value for the property</param>
         public void SetNewData(PlantObjectId plantObjId, string propName, object newValue, ChangeSource changeSource, List<ObjectPropertyPair> changeSourceObjProps)
         {
-            // PT-4369: Normalize IP property name (Bug #1)
+            // Normalize IP property name
             propName = StringUtils.GetUndecoratedColumnName(propName);
 
             var newDataInfos = new List<ObjectPropertyChangeData>
@@ -246,7 +246,7 @@ namespace FenroNor.PlantDataManagerPlugin
         public void SetNewData(PlantObjectId plantObjId, string propName, object newValue, PlantObjectId currentlyTagEditedObject,
             ChangeSource changeSource, List<ObjectPropertyPair> changeSourceObjProps)
         {
-            // PT-4369: Normalize IP property name (Bug #1)
+            // Normalize IP property name
             propName = StringUtils.GetUndecoratedColumnName(propName);
 
             var newDataInfos = new List<ObjectPropertyChangeData>
@@ -490,7 +490,7 @@ namespace FenroNor.PlantDataManagerPlugin
         private void SetNewAcquisitionModeInternal(PlantObjectId plantObjId, string propertyName, 
             AcquisitionMode acqMode, ChangesGroup group, DateTime? timestamp, LockingInfo user = null)
         {
-            // PT-4369: Normalize IP property name (Bug #1)
+            // Normalize IP property name
             propertyName = StringUtils.GetUndecoratedColumnName(propertyName);
 
             // The database mode is read before anything changes. It becomes the old value of the
@@ -856,7 +856,7 @@ namespace FenroNor.PlantDataManagerPlugin
                                 // even when another user's value is chosen in the dialog.
                                 PropertyDataChange copyPropDataChange = propDataChange.Clone();
 
-                                // PT-2606: Select the User whose value should be imported
+                                // Select the User whose value should be imported
                                 if (Manager.Instance.Settings.ImportSettings.AskOnSeveralUsersEditConflict && 
                                     propDataChange.PrevData != null && propDataChange.PrevData.Count > 0)
                                 { 
@@ -960,7 +960,7 @@ namespace FenroNor.PlantDataManagerPlugin
                         if (!rejectedIds.Contains((int)change.ObjectId.RowId))
                             rejectedIds.Add((int)change.ObjectId.RowId);
 
-                        // PT-2240: We need also the original change logs
+                        // We need also the original change logs
                         changeLogsData.AddRange(PrepareLogsForObject(objId, objChange.Drawings, propDataChange, propDataChange.User.User, DataAcceptedRejectedEventArg.OperationType.Reject));
 
                         // remove the entry
@@ -1064,7 +1064,7 @@ namespace FenroNor.PlantDataManagerPlugin
                 // save the value
                 chgStatus = _dataCacheChanges.GetPropertyChangeStatus(row.RowId, undecoratedColumnName);
 
-                // PT-4369: Also check change sources — if any source object has a change,
+                // Also check change sources — if any source object has a change,
                 // this property's status should be upgraded (e.g., "From Another Drawing" from a link).
                 PropertyDataChange propDataChange = _dataCacheChanges.GetChange(row.RowId, undecoratedColumnName);
                 ChangeStatus sourceStatus = GetStatusFromChangeSources(propDataChange, 0);
@@ -1128,7 +1128,7 @@ namespace FenroNor.PlantDataManagerPlugin
         /// <summary>
         /// Record a change to a project-wide drawing property (CATEGORY 6 of the Export
         /// Mapper, e.g. "Dwg Name"). The value is not written to the project database until
-        /// the change is accepted — this is the deferred-write rule of PT-4679.
+        /// the change is accepted — this is the deferred-write rule.
         /// </summary>
         /// <param name="drawingGuid">Guid of the drawing whose PnPDrawings row is changed</param>
         /// <param name="propertyName">Name of the drawing property</param>
@@ -1148,9 +1148,9 @@ namespace FenroNor.PlantDataManagerPlugin
             // refused and logged.
             if (drawingRowId <= 0)
             {
-                // PT-4679 Bug1: no PnPDrawings row for this drawing -> recording the change would
+                // No PnPDrawings row for this drawing -> recording the change would
                 // only fail later when the value is written back, so refuse it here
-                Log.Error(string.Format("PT-4679: cannot record a property change for drawing <{0}> — it has no PnPDrawings row in this project part.", drawingGuid));
+                Log.Error(string.Format("Cannot record a property change for drawing <{0}> — it has no PnPDrawings row in this project part.", drawingGuid));
                 return;
             }
 
@@ -1162,7 +1162,7 @@ namespace FenroNor.PlantDataManagerPlugin
         }
 
         /// <summary>
-        /// Revert a pending project-wide drawing property change back to the project value (PT-4679).
+        /// Revert a pending project-wide drawing property change back to the project value.
         /// </summary>
         /// <param name="drawingGuid">Guid of the drawing whose PnPDrawings row is changed</param>
         /// <param name="propertyName">Name of the drawing property</param>
@@ -1171,7 +1171,7 @@ namespace FenroNor.PlantDataManagerPlugin
             if (_dataCacheChanges == null || string.IsNullOrWhiteSpace(drawingGuid) || string.IsNullOrWhiteSpace(propertyName))
                 return;
 
-            // PT-4679 Bug1: look the change up on the same drawing-attributed key that
+            // Look the change up on the same drawing-attributed key that
             // SetDrawingPropertyData recorded it under — never on a bare GUID key
             ObjectDataChange objChange = _dataCacheChanges.GetDrawingChange(drawingGuid);
             if (objChange == null)
@@ -1184,7 +1184,7 @@ namespace FenroNor.PlantDataManagerPlugin
         }
 
         /// <summary>
-        /// Get the change status of a project-wide drawing property (PT-4679).
+        /// Get the change status of a project-wide drawing property.
         /// </summary>
         /// <param name="drawingGuid">Guid of the drawing whose PnPDrawings row is changed</param>
         /// <param name="propertyName">Name of the drawing property</param>
@@ -1199,7 +1199,7 @@ namespace FenroNor.PlantDataManagerPlugin
 
         /// <summary>
         /// Get the change status of a project-wide drawing, reflecting the status of all of its
-        /// changed properties (PT-4679).
+        /// changed properties.
         /// </summary>
         /// <param name="drawingGuid">Guid of the drawing</param>
         /// <returns>Change status of the drawing</returns>
@@ -1221,7 +1221,7 @@ namespace FenroNor.PlantDataManagerPlugin
         }
 
         /// <summary>
-        /// True when the drawing has a deferred project-database property change (PT-4679).
+        /// True when the drawing has a deferred project-database property change.
         /// </summary>
         public bool HasDrawingPropertyChanges(string drawingGuid)
         {
@@ -1229,7 +1229,7 @@ namespace FenroNor.PlantDataManagerPlugin
         }
 
         /// <summary>
-        /// Get the pending (not yet written back) value of a drawing project property (PT-4679).
+        /// Get the pending (not yet written back) value of a drawing project property.
         /// </summary>
         /// <param name="drawingGuid">Guid of the drawing</param>
         /// <param name="propertyName">Name of the drawing property</param>
@@ -1247,7 +1247,7 @@ namespace FenroNor.PlantDataManagerPlugin
         }
 
         /// <summary>
-        /// Read the current database value of a drawing project property (PT-4679), used as the
+        /// Read the current database value of a drawing project property, used as the
         /// OldValue anchor when a drawing property change is recorded.
         /// </summary>
         private object GetDrawingPropertyProjectValue(string drawingGuid, string propertyName)
@@ -1293,7 +1293,7 @@ namespace FenroNor.PlantDataManagerPlugin
         }
 
         /// <summary>
-        /// Tooltip text for the pending change of a project-wide drawing property (PT-4679).
+        /// Tooltip text for the pending change of a project-wide drawing property.
         /// </summary>
         public string GetDrawingPropertyTooltipText(string drawingGuid, string propertyName)
         {
@@ -1506,7 +1506,7 @@ namespace FenroNor.PlantDataManagerPlugin
                     string user = propDataChange.User.User;
                     PropertyDataChange copyPropDataChange = propDataChange.Clone();
 
-                    // PT-2606: Select the User whose value should be imported
+                    // Select the User whose value should be imported
                     if (Manager.Instance.Settings.ImportSettings.AskOnSeveralUsersEditConflict &&
                         propDataChange.PrevData != null && propDataChange.PrevData.Count > 0)
                     {
@@ -1539,7 +1539,7 @@ namespace FenroNor.PlantDataManagerPlugin
                         // after them.
                         if (objPropPair.Key.IsDrawingChange)
                         {
-                            // PT-4679: drawing properties live in the single project database, so they are
+                            // Drawing properties live in the single project database, so they are
                             // committed to the Project part in an extra step after the normal object commit
                             drawingPropertyChanges.Add(Ic, copyPropDataChange);
                         }
@@ -1553,7 +1553,7 @@ namespace FenroNor.PlantDataManagerPlugin
                 if (placed.Count > 0)
                     CommitChanges(placed);
 
-                // PT-4679 Bug1: accepting drawing property changes writes the one shared project database
+                // Accepting drawing property changes writes the one shared project database
                 if (drawingPropertyChanges.Count > 0)
                     CommitDrawingPropertyChanges(drawingPropertyChanges);
             }
@@ -1617,7 +1617,7 @@ namespace FenroNor.PlantDataManagerPlugin
                 return;
             }
 
-            // PT-3690: measure AnalyzeChanges breakdown so the slow open/tab-switch path
+            // Measure AnalyzeChanges breakdown so the slow open/tab-switch path
             // can be diagnosed from PDM logs (changed-object scan + change propagation).
             var analyzeSw = Stopwatch.StartNew();
 
@@ -1725,7 +1725,7 @@ namespace FenroNor.PlantDataManagerPlugin
                 }
             }
 
-            // PT-4679 Bug1: drawing-keyed changes are checked against their own store and walked separately.
+            // Drawing-keyed changes are checked against their own store and walked separately.
             dataCacheModified = AnalyzeDrawingPropertyChanges() || dataCacheModified;
 
             if (dataCacheModified)
@@ -1733,7 +1733,7 @@ namespace FenroNor.PlantDataManagerPlugin
                 _changesMng.SaveDataCache();
             }
 
-            // PT-3690: enable the relationship cache of the database while the changes are
+            // Enable the relationship cache of the database while the changes are
             // propagated. Both flags are reset in finally{} so no state leaks outside this call.
             var propagateSw = Stopwatch.StartNew();
             // The relationship cache is used only while propagating and is always switched off
@@ -1789,7 +1789,7 @@ namespace FenroNor.PlantDataManagerPlugin
                     // all properties of the change belong to the same drawing
                     string drawingGuid = dataChange.Drawings[0];
 
-                    // PT-4679 Bug1: validate against the drawing-keyed row id, not a bare GUID
+                    // Validate against the drawing-keyed row id, not a bare GUID
                     if (_database.GetDrawingRowId(drawingGuid) <= 0)
                     {
                         // drawing no longer exists in the project part — remove the stale change
@@ -1881,7 +1881,7 @@ namespace FenroNor.PlantDataManagerPlugin
 
         /// <summary>
         /// Accepts project-wide drawing (PnPDrawings) property changes and commits them to the
-        /// single project database, grouped per drawing (PT-4679). Drawing rows belong to the
+        /// single project database, grouped per drawing. Drawing rows belong to the
         /// project database, not to the project part databases, so they must not go through the
         /// project part <see cref="CommitChanges"/> path.
         /// </summary>
@@ -1922,7 +1922,7 @@ namespace FenroNor.PlantDataManagerPlugin
                     propValues.Add(kv.Key.change.PDMNewValue?.ToString() ?? string.Empty);
                 }
 
-                // PT-4679: drawing properties live in the single project database, so
+                // Drawing properties live in the single project database, so
                 // all accepted changes of this drawing are applied at once. The drawing file is
                 // deliberately not opened by the PDM.
                 try
@@ -1937,10 +1937,10 @@ namespace FenroNor.PlantDataManagerPlugin
                 }
                 catch (Exception ex)
                 {
-                    // PT-4679 Bug3: an accept failure must be a reportable per-drawing outcome, not an
+                    // An accept failure must be a reportable per-drawing outcome, not an
                     // unhandled exception that aborts the whole accept (leaving the pending changes in
                     // place for a retry). Record it and move on to the next drawing.
-                    Log.Error(string.Format("PT-4679: failed to apply drawing properties of drawing row <{0}> — the changes stay pending.", drawingRowId), ex);
+                    Log.Error(string.Format("Failed to apply drawing properties of drawing row <{0}> — the changes stay pending.", drawingRowId), ex);
                     failedDrawings.Add(GetDrawingLabel(drawingRowId) + ": " + ex.Message);
                     continue;
                 }
@@ -1958,7 +1958,7 @@ namespace FenroNor.PlantDataManagerPlugin
                     {
                         // the project database record is already written; syncing the drawing
                         // file itself is best effort
-                        Log.Error(string.Format("PT-4679: failed to carry the property change of drawing row <{0}> into the drawing file; the project database is written.", drawingRowId), ex);
+                        Log.Error(string.Format("Failed to carry the property change of drawing row <{0}> into the drawing file; the project database is written.", drawingRowId), ex);
                     }
                 }
 
@@ -2000,7 +2000,7 @@ namespace FenroNor.PlantDataManagerPlugin
         }
 
         /// <summary>
-        /// Human readable identification of a drawing row for error messages (PT-4679 Bug4).
+        /// Human readable identification of a drawing row for error messages.
         /// </summary>
         private string GetDrawingLabel(int drawingRowId)
         {
@@ -2107,7 +2107,7 @@ namespace FenroNor.PlantDataManagerPlugin
             // rebuild from.
             SerializableDictionary<int, ObjectDataChange> userChanges = _dataCacheChanges.UserChanges;
 
-            //nothing changed, so we don't have to propagate changes - PT-3690 fast-skips the
+            //nothing changed, so we don't have to propagate changes - this fast-skips the
             //no-op open/tab-switch propagation without changing outcomes.
             if (userChanges.Count == 0)
             {
@@ -2263,7 +2263,7 @@ namespace FenroNor.PlantDataManagerPlugin
             // outermost call would treat itself as nested and never commit.
             bool currentlyInside = _insideChangePropagation;
 
-            // PT-2548 : This method is being called in recursive mode sometimes. This must be avoided.
+            // This method is being called in recursive mode sometimes. This must be avoided.
             if (!_insideChangePropagation)
             {
                 _insideChangePropagation = true;
@@ -2273,7 +2273,7 @@ namespace FenroNor.PlantDataManagerPlugin
             {
                 foreach (var newDataInfo in newDataInfos)
                 {
-                    // PT-2853: Don't treat NULL and Empty string as different
+                    // Don't treat NULL and Empty string as different
                     // the name must be differ in order to simulate a change
                     if (!ValueComparer.AreValuesEqual(newDataInfo.Value, GetObjectProperty(newDataInfo.ObjectId, newDataInfo.PropertyName)))
                     {
@@ -2341,7 +2341,7 @@ namespace FenroNor.PlantDataManagerPlugin
                             // A caller-supplied user wins over the user on the change data.
                             // Propagation replays a change under its original author, so a
                             // replayed import is not shown as an edit of the current user.
-                            if (user != null) // PT-1430: an import from PDM must not result in "own user changes"
+                            if (user != null) // an import from PDM must not result in "own user changes"
                             {
                                 userInfo = user;
                             }
@@ -2359,7 +2359,7 @@ namespace FenroNor.PlantDataManagerPlugin
                                 _dataCacheChanges.AddChange((int) curObjId.RowId, drawingGuids, keyValuePair.Key, currentDbValue, keyValuePair.Value.Value, keyValuePair.Value.ChangeSource, timestamp, userInfo);
                             }
 
-                            // PT-4369: Attach change source objects from ObjectPropertyChangeData
+                            // Attach change source objects from ObjectPropertyChangeData
                             // to the newly created PropertyDataChange in the data cache
                             AttachChangeSources((int)curObjId.RowId, keyValuePair.Key, dataInfo);
                         }
@@ -2400,7 +2400,7 @@ namespace FenroNor.PlantDataManagerPlugin
             }
             catch (Exception)
             {
-                // PT-2548: Only clear the buffer when propagation is not active (at top level)
+                // Only clear the buffer when propagation is not active (at top level)
                 // When _insideChangePropagation == true, this is a nested recursive call that 
                 // must not clear the entire buffer — it would corrupt the outer propagation loop's 
                 // iteration over _pendingChanges.
@@ -2525,7 +2525,7 @@ namespace FenroNor.PlantDataManagerPlugin
 
         }
 
-        // PT-4679 Bug1: identifies a drawing project property change by the drawing guid (vs
+        // Identifies a drawing project property change by the drawing guid (vs
         // ObjectDataChange.IsDrawingChange for object changes), in its own status dictionary slot
         private sealed class DrawingPropertyStatusKey
         {
