@@ -1338,7 +1338,7 @@ namespace FenroNor.PlantDataManagerPlugin
             var doc = OpenDrawing( dwgId, true );
             if ( doc == null )
             {
-                Log.Warn( $"PT-4679: drawing <{dwgId}> could not be opened to carry its property change into the drawing file; the project database is written." );
+                Log.Warn( $"Drawing <{dwgId}> could not be opened to carry its property change into the drawing file; the project database is written." );
                 return false;
             }
 
@@ -1350,7 +1350,7 @@ namespace FenroNor.PlantDataManagerPlugin
                 {
                     CloseDrawing( dwgId );
                 }
-                Log.Warn( $"PT-4679: drawing <{dwgId}> is read-only, so it cannot be given a new revision; the project database is written." );
+                Log.Warn( $"Drawing <{dwgId}> is read-only, so it cannot be given a new revision; the project database is written." );
                 return false;
             }
 
