@@ -489,9 +489,7 @@ namespace FenroNor.PluginUtils.PropertiesPalette
                 content1
             });
 
-            DialogResult dr = GenericDialog.ShowYNQuestion(313, mainInstruction, content);
-
-            return dr;
+            return GenericDialog.ShowYNQuestion(313, mainInstruction, content);
         }
 
         private void OnValueReset()
