@@ -118,9 +118,7 @@ namespace FenroNor.PluginUtils.PropertiesPalette
 
             // Grouping after all batches merges rows for the same GUID even if they came from
             // different queries.
-            var changeLogRowsByGuid = changeLogRows.GroupBy(o => o.PnPGuid).ToDictionary(o => o.Key ?? "", o => o.ToList());
-
-            return changeLogRowsByGuid;
+            return changeLogRows.GroupBy(o => o.PnPGuid).ToDictionary(o => o.Key ?? "", o => o.ToList());
         }
 
         public IObjectPropertyInfo GetHistoryTabPropertyInfo(string rowIdString, string propertyName)
@@ -238,8 +236,7 @@ namespace FenroNor.PluginUtils.PropertiesPalette
                 queryTable = _changelogDbProcessor.ExecuteQuery(query);
             }
 
-            var changeRows = ConvertToChangeRows(queryTable);
-            return changeRows;
+            return ConvertToChangeRows(queryTable);
         }
 
         private List<PropertyChangesHistoryRow> GetPropertyChangesHistoryRows(string rowIdString, string propertyName)
