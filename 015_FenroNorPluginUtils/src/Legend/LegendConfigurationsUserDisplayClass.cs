@@ -99,7 +99,7 @@ namespace FenroNor.PluginUtils.Legend
         /// <summary>
         /// Gets the ListSpace value of the legend area
         /// </summary>
-        public SpaceType SpaceType { get { return LegendArea?.ListSpace ?? (SpaceType)(-1); } }
+        public SpaceType SpaceType { get { return LegendArea?.ListSpace ?? SpaceType.Undefined; } }
 
         /// <summary>
         /// gets the localized name representation for <see cref="SpaceType"/>
