@@ -384,9 +384,7 @@ namespace FenroNor.PluginUtils.PlantLink.Wizard
         /// <returns>New node for the class definition.</returns>
         private static TreeNode CreateClassTreeNode(IClassDefinition clsDef)
         {
-            var treeNode = new TreeNode(clsDef.LocalizedDisplayName) { Tag = clsDef };
-
-            return treeNode;
+            return new TreeNode(clsDef.LocalizedDisplayName) { Tag = clsDef };
         }
 
         /// <summary>
