@@ -1558,8 +1558,7 @@ public partial class MainForm : XtraFormWithHelpButton
         if (!Directory.Exists(projectFilePathOrFolder))
         {
             // It is a file path (Project.xml), return its containing folder
-            string folder = Path.GetDirectoryName(projectFilePathOrFolder);
-            return folder;
+            return Path.GetDirectoryName(projectFilePathOrFolder);
         }
         return projectFilePathOrFolder;
     }
