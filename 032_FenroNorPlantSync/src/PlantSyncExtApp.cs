@@ -273,8 +273,7 @@ namespace FenroNor.PlantSync
         /// </summary>
         static Assembly CurrentDomain_AssemblyResolve(object sender, ResolveEventArgs args)
         {
-            Assembly res = PlantToolsAssemblyResolver.ResolveViaAppDomain(args, ModuleDirectories);
-            return res;
+            return PlantToolsAssemblyResolver.ResolveViaAppDomain(args, ModuleDirectories);
         }
 
         private static string _dummyLogFileName = null;
