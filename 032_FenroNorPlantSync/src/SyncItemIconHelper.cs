@@ -118,8 +118,7 @@ namespace FenroNor.PlantSync
         private static string GenerateSyncItemIconDescription(SyncItemType itemType, SyncStatus status, bool warning)
         {
             // Enum and bool values format by name, giving keys such as "Folder_New_True".
-            string descriptor = string.Format("{0}_{1}_{2}", itemType, status, warning);
-            return descriptor;
+            return string.Format("{0}_{1}_{2}", itemType, status, warning);
         }
     }
 }
