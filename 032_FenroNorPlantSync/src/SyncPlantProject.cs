@@ -1105,11 +1105,11 @@ namespace FenroNor.PlantSync
 
         internal string GetClassLocalizedName(IClassDefinition clsDef)
         {
-            string stringned = string.Empty;
+            string localizedName = string.Empty;
             var localizedStringType = AppStringTableReader.StringTableType.Classes;
-            if (!PlantProject.GetStringTableReader().FindLocalizedString(localizedStringType, clsDef.Name, ref stringned))
+            if (!PlantProject.GetStringTableReader().FindLocalizedString(localizedStringType, clsDef.Name, ref localizedName))
             {
-                stringned = clsDef.DisplayName;
+                localizedName = clsDef.DisplayName;
             }
 
             // Had to try LocalizedDisplayName with "SIS" Project Standard 
@@ -1117,23 +1117,22 @@ namespace FenroNor.PlantSync
             {
                 // EngineeringItems always returns LocalizedDisplayName, overriding any string
                 // table entry.
-                stringned = clsDef.LocalizedDisplayName;
-                return stringned;
+                return clsDef.LocalizedDisplayName;
             }
 
-            return stringned;
+            return localizedName;
 
         }
 
         internal string GetPropertyLocalizedName(IClassPropertyDefinition propDef)
         {
-            string stringned = string.Empty;
+            string localizedName = string.Empty;
             var localizedStringType = AppStringTableReader.StringTableType.Classes;
-            if (!PlantProject.GetStringTableReader().FindLocalizedString(localizedStringType, propDef.ClassDefinition.Name, propDef.Name, ref stringned))
+            if (!PlantProject.GetStringTableReader().FindLocalizedString(localizedStringType, propDef.ClassDefinition.Name, propDef.Name, ref localizedName))
             {
-                stringned = propDef.DisplayName;
+                localizedName = propDef.DisplayName;
             }
-            return stringned;
+            return localizedName;
         }
 
         /// <summary>
@@ -1143,14 +1142,14 @@ namespace FenroNor.PlantSync
         /// <returns></returns>
         internal string GetTagLocalizedName(string tagName)
         {
-            string stringned = tagName;
+            string localizedName = tagName;
             var localizedStringType = AppStringTableReader.StringTableType.Tags;
             // For a null or empty tag the lookup is skipped and the input is returned as it is.
-            if (!string.IsNullOrEmpty(tagName) && !PlantProject.GetStringTableReader().FindLocalizedString(localizedStringType, tagName, ref stringned))
+            if (!string.IsNullOrEmpty(tagName) && !PlantProject.GetStringTableReader().FindLocalizedString(localizedStringType, tagName, ref localizedName))
             {
-                stringned = tagName;
+                localizedName = tagName;
             }
-            return stringned;
+            return localizedName;
         }
 
         /// <summary>
@@ -1160,13 +1159,13 @@ namespace FenroNor.PlantSync
         /// <returns></returns>
         internal string GetAnnotationLocalizedName(string annotationName)
         {
-            string stringned = annotationName;
+            string localizedName = annotationName;
             var localizedStringType = AppStringTableReader.StringTableType.Notes;
-            if (!PlantProject.GetStringTableReader().FindLocalizedString(localizedStringType, annotationName, ref stringned))
+            if (!PlantProject.GetStringTableReader().FindLocalizedString(localizedStringType, annotationName, ref localizedName))
             {
-                stringned = annotationName;
+                localizedName = annotationName;
             }
-            return stringned;
+            return localizedName;
         }
 
         /// <summary>
@@ -1176,13 +1175,13 @@ namespace FenroNor.PlantSync
         /// <returns></returns>
         internal string GetGraphicalStyleLocalizedName(string graphicalName)
         {
-            string stringned = graphicalName;
+            string localizedName = graphicalName;
             var localizedStringType = AppStringTableReader.StringTableType.GraphicalStyles;
-            if (!PlantProject.GetStringTableReader().FindLocalizedString(localizedStringType, graphicalName, ref stringned))
+            if (!PlantProject.GetStringTableReader().FindLocalizedString(localizedStringType, graphicalName, ref localizedName))
             {
-                stringned = graphicalName;
+                localizedName = graphicalName;
             }
-            return stringned;
+            return localizedName;
         }
 
         /// <summary>
