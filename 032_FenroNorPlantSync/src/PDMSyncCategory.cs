@@ -257,11 +257,11 @@ namespace FenroNor.PlantSync
                 foreach (string strLinkSqlFile in listLinkConfigSqlFiles)
                 {
                     // Build the target project's path
-                    string strSom = Path.Combine(tgtProject, strLinkSqlFile);
+                    string tgtFilePath = Path.Combine(tgtProject, strLinkSqlFile);
 
                     // The file counts as present if it exists either in the zip store or loose on
                     // disk. Only when it is in neither is it proposed for adding.
-                    if (!tgtZip.FileExists(strSom) && !File.Exists(strSom))
+                    if (!tgtZip.FileExists(tgtFilePath) && !File.Exists(tgtFilePath))
                         itemTree.AddField(PlantToolsResources.PlantDataManagerSettings, @"", strLinkSqlFile, SyncStatus.New);
                 }
             }
@@ -272,18 +272,18 @@ namespace FenroNor.PlantSync
                 foreach (string strLinkSqlFile in listLinkConfigSqlFiles)
                 {
                     // Build the source project's child file path
-                    string strSom = Path.Combine(srcProject, strLinkSqlFile);
+                    string srcFilePath = Path.Combine(srcProject, strLinkSqlFile);
 
                     // Build the target project's file path
-                    string strTom = Path.Combine(tgtProject, strLinkSqlFile);
+                    string tgtFilePath = Path.Combine(tgtProject, strLinkSqlFile);
 
                     // The comparison uses the zip reader when the source file is in the zip store
                     // and plain disk files otherwise. An Update is proposed only when the contents
                     // differ.
-                    bool toAdd = srcZip.FileExists(strSom) ?
-                        FilesHaveSameContent(srcZip, strSom, tgtZip, strTom) : FilesHaveSameContent(strSom, strTom);
+                    bool sameContent = srcZip.FileExists(srcFilePath) ?
+                        FilesHaveSameContent(srcZip, srcFilePath, tgtZip, tgtFilePath) : FilesHaveSameContent(srcFilePath, tgtFilePath);
 
-                    if (!toAdd)
+                    if (!sameContent)
                     {
                         itemTree.AddField(PlantToolsResources.PlantDataManagerSettings, strLinkSqlFile, strLinkSqlFile, SyncStatus.Modified);
                         // Every file that will be replaced or removed is registered for backup
@@ -298,14 +298,14 @@ namespace FenroNor.PlantSync
                 foreach (string strLinkConfigFile in listLinkConfigFiles)
                 {
                     // Build the source project's child file path
-                    string sws = Path.Combine(srcProject, strLinkConfigFile);
+                    string srcFilePath = Path.Combine(srcProject, strLinkConfigFile);
 
                     // Build the target project's file path
-                    string tws = Path.Combine(tgtProject, strLinkConfigFile);
+                    string tgtFilePath = Path.Combine(tgtProject, strLinkConfigFile);
 
                     // Unlike the Add loop, this runs for every source link configuration, whether
                     // or not it already exists in the target.
-                    bool toAdd = !(FilesHaveSameContent(srcZip, sws, tgtZip, tws));
+                    bool toAdd = !(FilesHaveSameContent(srcZip, srcFilePath, tgtZip, tgtFilePath));
 
                     if (toAdd)
                     {
@@ -369,10 +369,10 @@ namespace FenroNor.PlantSync
                     bool exists = setLinkConfigDataSourceFilesTgt.Contains(filePathRel);
 
                     // Build the source project's child file path
-                    string sws = Path.Combine(srcProject, filePathRel);
+                    string srcFilePath = Path.Combine(srcProject, filePathRel);
 
                     // Build the target project's file path
-                    string tws = Path.Combine(tgtProject, filePathRel);
+                    string tgtFilePath = Path.Combine(tgtProject, filePathRel);
 
                     if (!exists)
                     {
@@ -381,7 +381,7 @@ namespace FenroNor.PlantSync
                     }
                     else
                     {
-                        bool toUpdate = !(FilesHaveSameContent(srcZip, sws, tgtZip, tws));
+                        bool toUpdate = !(FilesHaveSameContent(srcZip, srcFilePath, tgtZip, tgtFilePath));
 
                         if (toUpdate)
                         {
@@ -412,12 +412,12 @@ namespace FenroNor.PlantSync
                     if (setCalcConfigFilesTgt.Contains(strCalcConfigFile))
                     {
                         // Build the source project's child file path
-                        string sws = Path.Combine(srcProject, strCalcConfigFile);
+                        string srcFilePath = Path.Combine(srcProject, strCalcConfigFile);
 
                         // Build the target project's file path
-                        string tws = Path.Combine(tgtProject, strCalcConfigFile);
+                        string tgtFilePath = Path.Combine(tgtProject, strCalcConfigFile);
 
-                        bool toUPdate = !(FilesHaveSameContent(srcZip, sws, tgtZip, tws));
+                        bool toUPdate = !(FilesHaveSameContent(srcZip, srcFilePath, tgtZip, tgtFilePath));
 
                         if (toUPdate)
                         {
