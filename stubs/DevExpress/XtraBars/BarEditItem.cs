@@ -31,8 +31,7 @@ namespace DevExpress.XtraBars
             editor.Width = EditWidth;
             editor.EditValue = _editValue;
             editor.EditValueChanged += (s, e) => EditValue = editor.EditValue;
-            var host = new ToolStripControlHost(editor) { AutoSize = false, Width = EditWidth };
-            return host;
+            return new ToolStripControlHost(editor) { AutoSize = false, Width = EditWidth };
         }
         protected override void UpdateView(ToolStripItem v) { v.Enabled = Enabled; v.Visible = Visibility != BarItemVisibility.Never; v.ToolTipText = Hint; }
     }
