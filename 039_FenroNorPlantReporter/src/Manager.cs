@@ -884,7 +884,7 @@ namespace FenroNor.PlantReporter
         /// <summary>
         /// Seeds the report configurations (<c>.rcf</c> files and their layout/revlayout files) stored in the general
         /// (machine-wide) location into the report-files location of the current project (project zip file or
-        /// custom path) when that location is still empty (PT-5432).
+        /// custom path) when that location is still empty.
         /// </summary>
         internal void MigrateGeneralReportConfigsToProjectIfNeeded()
         {
@@ -938,14 +938,14 @@ namespace FenroNor.PlantReporter
                     return;
                 }
 
-                // PT-5432: the user confirms the seeding.
+                // The user confirms the seeding.
                 if (!ConfirmSeedReportConfigsFromGeneral())
                 {
                     return;
                 }
 
                 Log.Info(string.Format(
-                    "[PT-5432] Seeding {0} report config(s) from the General location into <{1}> (location: {2}).",
+                    "Seeding {0} report config(s) from the General location into <{1}> (location: {2}).",
                     generalReportSets.Count, targetDir, locationType));
 
                 string layoutExtension = ReportLayoutTemplate.GetReportLayoutExtension(out _);
@@ -1006,13 +1006,13 @@ namespace FenroNor.PlantReporter
             }
             catch (Exception ex)
             {
-                Log.Error("[PT-5432] Failed to seed report configs into the report-files location.", ex);
+                Log.Error("Failed to seed report configs into the report-files location.", ex);
             }
         }
 
         /// <summary>
         /// Asks the user before report configurations that only exist in the General location are seeded into
-        /// the report-files location of the project (PT-5432).
+        /// the report-files location of the project.
         /// </summary>
         private bool ConfirmSeedReportConfigsFromGeneral()
         {
@@ -1047,7 +1047,7 @@ namespace FenroNor.PlantReporter
         }
 
         /// <summary>
-        /// Repairs report files stored outside the PlantTools.zip root (PT-5660): escaped entries are moved into
+        /// Repairs report files stored outside the PlantTools.zip root: escaped entries are moved into
         /// the default report files location, the project-relative path is normalized and the report collection
         /// is rebuilt. Returns false when the repair could not be done and the open-time handling must be skipped.
         /// </summary>
@@ -1166,7 +1166,7 @@ namespace FenroNor.PlantReporter
             {
                 string layoutExtension = ReportLayoutTemplate.GetReportLayoutExtension(out _);
 
-                // PT-5432: check all files before copying. "Override", "Rename and copy" or "Ignore duplicates"
+                // Check all files before copying. "Override", "Rename and copy" or "Ignore duplicates"
                 // decision.
                 HashSet<string> duplicateReportSets = new HashSet<string>(StringComparer.OrdinalIgnoreCase);
                 // Duplicates are detected by report set name, case-insensitively, against the rcf
@@ -1227,7 +1227,7 @@ namespace FenroNor.PlantReporter
         }
 
         /// <summary>
-        /// PT-5432: copies one legacy report set without overriding existing files.
+        /// Copies one legacy report set without overriding existing files.
         /// </summary>
         private void CopyLegacyReportSet(string reportName, string sourceDir, string targetDir, string layoutExtension, LegacyDuplicateAction action, HashSet<string> duplicates)
         {
@@ -1286,7 +1286,7 @@ namespace FenroNor.PlantReporter
         }
 
         /// <summary>
-        /// PT-5432: adapts a layout file name to the renamed report set.
+        /// Adapts a layout file name to the renamed report set.
         /// </summary>
         private static string BuildDestFileName(string sourcePath, string reportName, string destName)
         {
@@ -1304,7 +1304,7 @@ namespace FenroNor.PlantReporter
         }
 
         /// <summary>
-        /// PT-5432: stores a legacy report file as text in the project zip file.
+        /// Stores a legacy report file as text in the project zip file.
         /// </summary>
         private void StoreLegacyReportFile(string sourcePath, string destFileName, string destDir, bool overwrite)
         {
@@ -1359,7 +1359,7 @@ namespace FenroNor.PlantReporter
         }
 
         /// <summary>
-        /// PT-5432: informational dialog before the migration of legacy report files.
+        /// Informational dialog before the migration of legacy report files.
         /// </summary>
         private void ShowLegacyReportFilesMigrationInfo(string projectFolder)
         {
@@ -1370,7 +1370,7 @@ namespace FenroNor.PlantReporter
         }
 
         /// <summary>
-        /// PT-5432: shown when legacy report files would overwrite existing report files in the target
+        /// Shown when legacy report files would overwrite existing report files in the target
         /// location. Override, rename and copy or ignore the duplicates - never overwritten silently.
         /// </summary>
         private int ShowLegacyDuplicateFilesDialog(string oldDirectory, string newDirectory)
@@ -1436,7 +1436,7 @@ namespace FenroNor.PlantReporter
         }
 
         /// <summary>
-        /// PT-5432: re-collects the report configurations for the target directory and persists the collection.
+        /// Re-collects the report configurations for the target directory and persists the collection.
         /// </summary>
         private void RebuildReportCollection(string targetDir)
         {
@@ -1460,7 +1460,7 @@ namespace FenroNor.PlantReporter
         }
 
         /// <summary>
-        /// PT-5432: migrates one report set (report config file plus layout/revlayout files) from the general
+        /// Migrates one report set (report config file plus layout/revlayout files) from the general
         /// location into the project zip file (entry name without directory) or a plain directory.
         /// </summary>
         private bool MigrateSingleReportSet(string reportName, string generalDir, string targetDir, string layoutExtension, bool toZip)
@@ -1499,7 +1499,7 @@ namespace FenroNor.PlantReporter
         }
 
         /// <summary>
-        /// PT-5432: stores a report file in the zip file (as text) or a plain directory.
+        /// Stores a report file in the zip file (as text) or a plain directory.
         /// </summary>
         private void StoreReportFile(string sourcePath, string fileName, string destDir, bool toZip)
         {
@@ -1515,7 +1515,7 @@ namespace FenroNor.PlantReporter
         }
 
         /// <summary>
-        /// PT-5432: finds the latest layout file of a report set by file version.
+        /// Finds the latest layout file of a report set by file version.
         /// </summary>
         private static string FindLatestLayoutFile(string reportName, string sourceDir, string baseExtension = null)
         {
@@ -1565,7 +1565,7 @@ namespace FenroNor.PlantReporter
         {
             string reportFilesDir = GetCurrentReportFilesDirectory();
 
-            // PT-5432: the project-specific location keeps its report configurations inside PlantTools.zip.
+            // The project-specific location keeps its report configurations inside PlantTools.zip.
             PlantProjectConfig.Configs.PRSettings.Enums.LocationType locationType = PlantProjectConfig.Configs.PRSettings.Enums.LocationType.General;
             if (Instance.IsCurrentProjectValid)
             {
@@ -1579,7 +1579,7 @@ namespace FenroNor.PlantReporter
 
         /// <summary>
         /// Gets the report file names in a given directory - or, when <paramref name="readFromZip"/> is set, in the
-        /// report files location inside the project zip file (PT-5432).
+        /// report files location inside the project zip file.
         /// </summary>
         /// <returns>string collection.</returns>
         internal StringCollection GetAvailableReportConfigs(string repFilesDir, bool readFromZip)
@@ -2468,7 +2468,7 @@ namespace FenroNor.PlantReporter
         /// <summary>
         /// Validates that drawing selection exists when project contains drawings but nothing is selected.
         /// </summary>
-        private void ValidateDrawingSelection()  // PT-4021
+        private void ValidateDrawingSelection()
         {
             // With whole-project data no drawing selection is needed.
             if (UseProjectData) return;
@@ -2629,8 +2629,8 @@ namespace FenroNor.PlantReporter
         /// <summary>
         /// Processes <c>/VERSION</c>, <c>/REVISION</c> and <c>/COMPARE</c>. Without <c>/PRINT</c> the version/
         /// revision is only stored; with <c>/PRINT</c> plus <c>/VERSION</c> or <c>/REVISION</c> the report is printed
-        /// afterwards using the just created data (PT-5408). With <c>/COMPARE</c> the stored snapshots are compared
-        /// and the compare result is printed (PT-5509).
+        /// afterwards using the just created data. With <c>/COMPARE</c> the stored snapshots are compared
+        /// and the compare result is printed.
         /// </summary>
         private AppReturnCode HandleVersionRevisionArguments(CommandLineArguments cmdLineArgs, out DataTable createdQueryTable)
         {
@@ -2640,7 +2640,7 @@ namespace FenroNor.PlantReporter
             {
                 if (PRSharedSettings == null || !PRSharedSettings.RevisionDefinitionEnabled)
                 {
-                    Log.Error("[PT-5408] Version/revision handling is not activated for the project.");
+                    Log.Error("Version/revision handling is not activated for the project.");
                     return ReportVersionRevisionError(cmdLineArgs, string.Format(CultureInfo.CurrentCulture,
                         PlantToolsResources.Msg_InvalidCommandLineArgument, GetActionSwitchName(cmdLineArgs)));
                 }
@@ -2655,7 +2655,7 @@ namespace FenroNor.PlantReporter
             }
             catch (Exception exception)
             {
-                Log.Error("[PT-5408] Command line version/revision action failed.", exception);
+                Log.Error("Command line version/revision action failed.", exception);
                 if (!cmdLineArgs.Quiet)
                 {
                     GenericDialog.ShowError(GenericDialogId.ID_1416, exception, PlantToolsResources.ErrorText);
@@ -2666,7 +2666,7 @@ namespace FenroNor.PlantReporter
         }
 
         /// <summary>
-        /// Creates a version/revision from the command line (PT-5509/PT-5408). The number is either given
+        /// Creates a version/revision from the command line. The number is either given
         /// or, with AUTO, calculated from the version/revision definition in the PlantReporter settings.
         /// The created version/revision is stored for the whole project.
         /// </summary>
@@ -2707,7 +2707,7 @@ namespace FenroNor.PlantReporter
                         : definitionSettings?.RevisionData != null;
                     if (!definitionConfigured)
                     {
-                        Log.Error("[PT-5408] " + switchName + " " + requestedNumber +
+                        Log.Error(switchName + " " + requestedNumber +
                                   ": no version/revision definition is configured for the project - the next number cannot be calculated.");
                         return ReportVersionRevisionError(cmdLineArgs, string.Format(CultureInfo.CurrentCulture,
                             PlantToolsResources.Msg_InvalidCommandLineArgument, switchName + " " + requestedNumber));
@@ -2722,7 +2722,7 @@ namespace FenroNor.PlantReporter
                 }
                 else if (existingNumbers.Contains(versionRevisionNumber))
                 {
-                    Log.Error(string.Format("[PT-5408] {0} <{1}> already exists for report <{2}>.", revisionType, versionRevisionNumber, reportName));
+                    Log.Error(string.Format("{0} <{1}> already exists for report <{2}>.", revisionType, versionRevisionNumber, reportName));
                     return ReportVersionRevisionError(cmdLineArgs, string.Format(CultureInfo.CurrentCulture,
                         PlantToolsResources.Msg_InvalidCommandLineArgument, switchName + " " + versionRevisionNumber));
                 }
@@ -2736,7 +2736,7 @@ namespace FenroNor.PlantReporter
                 {
                     if (errList != null && errList.Count > 0)
                     {
-                        Log.Error("[PT-5408] Query errors: " + string.Join("; ", errList));
+                        Log.Error("Query errors: " + string.Join("; ", errList));
                     }
 
                     return ReportVersionRevisionError(cmdLineArgs, PlantToolsResources.Msg_NoData);
@@ -2794,11 +2794,11 @@ namespace FenroNor.PlantReporter
                             string.Format(PlantToolsResources.RevisionCreationFailedMessage, failedUnitName),
                             PlantToolsResources.RevisionCreationRolledBack
                         });
-                    Log.Error(string.Format("[PT-5408] {0} <{1}> could not be created for report <{2}>.", revisionType, versionRevisionNumber, reportName));
+                    Log.Error(string.Format("{0} <{1}> could not be created for report <{2}>.", revisionType, versionRevisionNumber, reportName));
                     return ReportVersionRevisionError(cmdLineArgs, rollbackResult);
                 }
 
-                Log.Info(string.Format("[PT-5408] {0} <{1}> created for report <{2}>.", revisionType, versionRevisionNumber, reportName));
+                Log.Info(string.Format("{0} <{1}> created for report <{2}>.", revisionType, versionRevisionNumber, reportName));
 
                 // /PRINT: print the report with the just created version/revision.
                 if (cmdLineArgs.PrintAfterCreate)
@@ -2813,7 +2813,7 @@ namespace FenroNor.PlantReporter
                         || ReportDataGenerator.HasDrawingGuidColumn(queryTable);
                     createdQueryTable = useQueryTableAsImportTable ? queryTable : null;
 
-                    Log.Info(string.Format("[PT-5408] {0}: printing report <{1}> with {2} <{3}>.",
+                    Log.Info(string.Format("{0}: printing report <{1}> with {2} <{3}>.",
                         "/PRINT", reportName, revisionType, versionRevisionNumber));
                 }
 
@@ -2888,7 +2888,7 @@ namespace FenroNor.PlantReporter
                     }
 
                     // Checked out by someone else, so nothing is stored and false is returned.
-                    Log.Error("[PT-5408] ACProject.db is checked out by <" + checkedOutByUser + "> - the version/revision cannot be created.");
+                    Log.Error("ACProject.db is checked out by <" + checkedOutByUser + "> - the version/revision cannot be created.");
                 }
                 finally
                 {
@@ -2900,7 +2900,7 @@ namespace FenroNor.PlantReporter
                         }
                         catch (Exception ex)
                         {
-                            Log.Error("[PT-5656] <" + checkedOutFile + "> could not be checked in after a failed store. " + ex.Message, ex);
+                            Log.Error("<" + checkedOutFile + "> could not be checked in after a failed store. " + ex.Message, ex);
                         }
                     }
 
@@ -2926,7 +2926,7 @@ namespace FenroNor.PlantReporter
         }
 
         /// <summary>
-        /// Compares two stored version/revision snapshots and prints the compare result (PT-5509).
+        /// Compares two stored version/revision snapshots and prints the compare result.
         /// Without a <c>/SHOW</c> filter the compare is skipped.
         /// </summary>
         private AppReturnCode CompareVersionsRevisionsFromArguments(CommandLineArguments cmdLineArgs)
@@ -2956,7 +2956,7 @@ namespace FenroNor.PlantReporter
                 Revision oldRevision = FindRevisionByTypeAndNumber(existingRevisions, oldType, oldNumber);
                 if (oldRevision == null)
                 {
-                    Log.Error("[PT-5408] Snapshot <" + cmdLineArgs.CompareOldId + "> does not exist for report <" + reportName + ">.");
+                    Log.Error("Snapshot <" + cmdLineArgs.CompareOldId + "> does not exist for report <" + reportName + ">.");
                     return ReportVersionRevisionError(cmdLineArgs, string.Format(CultureInfo.CurrentCulture,
                         PlantToolsResources.Msg_InvalidCommandLineArgument, "/COMPARE " + cmdLineArgs.CompareOldId));
                 }
@@ -2964,7 +2964,7 @@ namespace FenroNor.PlantReporter
                 Revision newRevision = FindRevisionByTypeAndNumber(existingRevisions, newType, newNumber);
                 if (newRevision == null)
                 {
-                    Log.Error("[PT-5408] Snapshot <" + cmdLineArgs.CompareNewId + "> does not exist for report <" + reportName + ">.");
+                    Log.Error("Snapshot <" + cmdLineArgs.CompareNewId + "> does not exist for report <" + reportName + ">.");
                     return ReportVersionRevisionError(cmdLineArgs, string.Format(CultureInfo.CurrentCulture,
                         PlantToolsResources.Msg_InvalidCommandLineArgument, "/COMPARE " + cmdLineArgs.CompareNewId));
                 }
@@ -2973,7 +2973,7 @@ namespace FenroNor.PlantReporter
                 // case-sensitive.
                 if (oldRevision.RevisionType == newRevision.RevisionType && string.Equals(oldRevision.Number, newRevision.Number))
                 {
-                    Log.Error("[PT-5408] Cannot compare the snapshot <" + cmdLineArgs.CompareOldId + "> with itself.");
+                    Log.Error("Cannot compare the snapshot <" + cmdLineArgs.CompareOldId + "> with itself.");
                     return ReportVersionRevisionError(cmdLineArgs, string.Format(CultureInfo.CurrentCulture,
                         PlantToolsResources.Msg_InvalidCommandLineArgument, "/COMPARE " + cmdLineArgs.CompareOldId + " " + cmdLineArgs.CompareNewId));
                 }
@@ -2999,7 +2999,7 @@ namespace FenroNor.PlantReporter
                 CurrentReportConfiguration.Revision2 = new Revision(newRevision);
 
                 string exportResult = PrintComparisonData(prePrintModel, CurrentProjectManagers[0].ProjectFolder);
-                Log.Info("[PT-5408] Compared <" + cmdLineArgs.CompareOldId + "> with <" + cmdLineArgs.CompareNewId + "> for report <" + reportName + ">." +
+                Log.Info("Compared <" + cmdLineArgs.CompareOldId + "> with <" + cmdLineArgs.CompareNewId + "> for report <" + reportName + ">." +
                          (string.IsNullOrEmpty(exportResult) ? string.Empty : " Exported: <" + exportResult + ">"));
 
                 if (!cmdLineArgs.Quiet && !string.IsNullOrEmpty(exportResult))
@@ -3336,7 +3336,7 @@ namespace FenroNor.PlantReporter
                             break;
 
                         case "/VERSION":
-                            // The version number or AUTO follows. (PT-5509)
+                            // The version number or AUTO follows.
                             VersionNumber = string.Empty;
                             // A following switch is not taken as the value. The empty value then
                             // fails validation.
@@ -3349,7 +3349,7 @@ namespace FenroNor.PlantReporter
                             break;
 
                         case "/REVISION":
-                            // The revision number or AUTO follows. (PT-5509)
+                            // The revision number or AUTO follows.
                             RevisionNumber = string.Empty;
                             if (i + 1 < args.Length && !IsSwitchArgument(args[i + 1]))
                             {
@@ -3361,12 +3361,12 @@ namespace FenroNor.PlantReporter
 
                         case "/PRINT":
                             // Print the report right after the version/revision creation with the just created data
-                            // (see HandleVersionRevisionArguments) - PT-5408.
+                            // (see HandleVersionRevisionArguments).
                             PrintAfterCreate = true;
                             break;
 
                         case "/COMPARE":
-                            // The two stored versions/revisions to compare (PT-5509). The compare result is printed
+                            // The two stored versions/revisions to compare. The compare result is printed
                             // when /SHOW: is given - otherwise the compare is skipped.
                             CompareOldId = string.Empty;
                             CompareNewId = string.Empty;
@@ -3511,18 +3511,17 @@ namespace FenroNor.PlantReporter
 
             /// <summary>
             /// Compare settings for /COMPARE (carries CompareMode, FieldsSelectionMode, ValuesShowMode, delimiters and colors).
-            /// PT-5509.
             /// </summary>
             internal PrePrintSettings CompareSettings { get; }
 
             /// <summary>
             /// <c>true</c> when a /SHOW: filter is given for /COMPARE, so the compare result is printed.
-            /// Otherwise the compare is skipped. PT-5509.
+            /// Otherwise the compare is skipped.
             /// </summary>
             internal bool HasCompareShowFilter { get; }
 
             /// <summary>
-            /// /PRINT: the report is printed after /VERSION or /REVISION (see HandleVersionRevisionArguments) - PT-5408.
+            /// /PRINT: the report is printed after /VERSION or /REVISION (see HandleVersionRevisionArguments).
             /// </summary>
             internal bool PrintAfterCreate { get; }
 
@@ -3538,7 +3537,7 @@ namespace FenroNor.PlantReporter
 
             /// <summary>
             /// Parses the /COMPARE sub-options /DELIMITER:, /PREFIXNEW:, /PREFIXOLD:, /SUFFIXNEW: and /SUFFIXOLD:
-            /// (all optional, value as a connected string). PT-5509.
+            /// (all optional, value as a connected string).
             /// </summary>
             /// <returns><c>true</c> when the argument was one of those sub-options.</returns>
             private bool TryParseCompareSubOption(string currentArg)
@@ -3599,7 +3598,7 @@ namespace FenroNor.PlantReporter
             }
 
             /// <summary>
-            /// Validates the version/revision command line switches (PT-5509): at most one action
+            /// Validates the version/revision command line switches: at most one action
             /// (/VERSION, /REVISION, /COMPARE or /PREVIEW), a value for /VERSION and /REVISION and
             /// detectable version/revision/stage ids for /COMPARE. Sub-options that are only valid
             /// together with /COMPARE produce a warning when given without it (/PRINT is only valid with
@@ -3681,7 +3680,7 @@ namespace FenroNor.PlantReporter
                     }
                 }
 
-                // /PRINT is only valid with /VERSION or /REVISION (PT-5408).
+                // /PRINT is only valid with /VERSION or /REVISION.
                 if (PrintAfterCreate && VersionNumber == null && RevisionNumber == null)
                 {
                     Log.Warn("/PRINT is only valid with /VERSION or /REVISION and will be ignored.");
@@ -3707,7 +3706,7 @@ namespace FenroNor.PlantReporter
 
         /// <summary>
         /// Thrown when the version/revision/compare command line arguments cannot be used together - mapped to
-        /// <see cref="AppReturnCode.InvalidVersionRevisionArguments"/> by the start up (PT-5408).
+        /// <see cref="AppReturnCode.InvalidVersionRevisionArguments"/> by the start up.
         /// </summary>
         internal class VersionRevisionArgumentException : ArgumentException
         {
