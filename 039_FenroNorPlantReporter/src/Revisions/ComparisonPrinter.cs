@@ -727,7 +727,7 @@ namespace FenroNor.PlantReporter.Revisions
         /// </summary>
         private void OnDetailBand_BeforePrint(object sender, CancelEventArgs e)
         {
-            // Issue #2591: New page BeforePrint hide subsequent detail lines
+            // New page BeforePrint hide subsequent detail lines
             // When sender band BeforePrint event decides to cancel, then the other bands on the same ReportLayout will not be printed.
             // So I decide only to cancel those that have already been printed.
 
