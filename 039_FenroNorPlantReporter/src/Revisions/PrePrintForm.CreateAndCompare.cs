@@ -511,7 +511,7 @@ namespace FenroNor.PlantReporter.Revisions {
                         }
                         catch (Exception ex)
                         {
-                            Log.Error($"[PT-5656] <{revisionsDbToCommit}> could not be checked in after a failed store. {ex.Message}", ex);
+                            Log.Error($"<{revisionsDbToCommit}> could not be checked in after a failed store. {ex.Message}", ex);
                         }
                     }
                     // Close() pairs with the Start() call above and runs on every path out of the
