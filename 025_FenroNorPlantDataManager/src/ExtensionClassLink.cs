@@ -340,7 +340,7 @@ namespace FenroNor.PlantDataManager
 
         /// <summary>
         /// Retrieves value indicating whether all matching data in external datasource is not empty.
-        /// Returns false if no matching data is found (related to issue BEC-5392).
+        /// Returns false if no matching data is found.
         /// </summary>
         /// <param name="objId"></param>
         /// <returns></returns>
@@ -368,7 +368,7 @@ namespace FenroNor.PlantDataManager
 
         /// <summary>
         /// Retrieves value indicating whether all matching data in external datasource is not empty.
-        /// Returns false if no matching data is found (related to issue BEC-5392).
+        /// Returns false if no matching data is found.
         /// </summary>
         /// <param name="objId"></param>
         /// <param name="emptyLinkedClassProperties"> </param>

@@ -333,7 +333,7 @@ namespace FenroNor.PlantDataManager
         /// </summary>
         private void UpdateCurrentDataView()
         {
-            // Bug 38927: Editing the filter in Refreshes the list from the server and generates a new filter.
+            // Editing the filter in Refreshes the list from the server and generates a new filter.
             _isUpdatingView = true;
             _dataViewsContainer.SaveDataGridViewColumnsSettings();
             _dataViewsContainer.ClearDataSource();
@@ -416,7 +416,7 @@ namespace FenroNor.PlantDataManager
                                 selectedNode.Selected = true;
                                 this.UpdateCurrentDataViewEditor(selectedNode);
                             }
-                            // Bug 38927: Moved here for the same reasons as the _isUpdatingView = true before the large try block;
+                            // Moved here for the same reasons as the _isUpdatingView = true before the large try block;
                             // it should probably delay the Filter_Changed event enough to prevent a duplicate reload of the filter.
                             // This will introduce its own difference; the user filter will only update at the end
                             // of a selection in the list of properties, rather than with each property change in the filter editor.

@@ -165,7 +165,7 @@ namespace FenroNor.PlantDataManager
                       if (existsButUnlocked
                           && !await CloudCliConsole.FileExistsOnServer(process.Id, projectFilePath, currentUserCacheFilePath))
                       {
-                        Log.Warn($"Current user cache <{currentUserCacheFilePath}> is registered but has no server item - ignoring the dead registration (PT-5644).");
+                        Log.Warn($"Current user cache <{currentUserCacheFilePath}> is registered but has no server item - ignoring the dead registration.");
                       }
                       else
                       {

@@ -114,7 +114,7 @@ namespace FenroNor.PlantDataManager
         /// </summary>
         private System.Windows.Forms.Timer _tagConflictsRefreshTimer;
 
-        // ----- Phase 2: background baseline scan -----
+        // ----- Background baseline scan -----
 
         /// <summary>
         /// Cancellation source for the currently-running baseline scan, or null if
@@ -143,7 +143,7 @@ namespace FenroNor.PlantDataManager
         /// </summary>
         private bool _deferredRefreshPending;
 
-        // ----- Phase 2: scan-resolve handoff -----
+        // ----- Scan-resolve handoff -----
 
         /// <summary>
         /// Set on the UI thread by UpdateDocuments just before calling the breakable

@@ -575,7 +575,7 @@ namespace FenroNor.PlantDataManager
                     opts.AlwaysDeactivateInsert = uc.AlwaysDeactivateInsert;
                     opts.AdditionalPropertiesVisibility = ToPickerVisibility(uc.AdditionalPropertiesVisibility);
                 }
-                catch (Exception ex) { Log.Warn("[PT5624] DialogOptions: " + ex.Message); }
+                catch (Exception ex) { Log.Warn("DialogOptions: " + ex.Message); }
                 return opts;
             }
         }
@@ -1250,7 +1250,7 @@ namespace FenroNor.PlantDataManager
                         progress?.Report((filled, total));
                 }
                 swFill.Stop();
-                Log.Info($"[ExTags] GetExistingTagsTable mode={mode}: filled {filled}/{total} rows × {additionalProps.Count} props in {swFill.ElapsedMilliseconds} ms (PT-5331 batched placed reads)");
+                Log.Info($"[ExTags] GetExistingTagsTable mode={mode}: filled {filled}/{total} rows × {additionalProps.Count} props in {swFill.ElapsedMilliseconds} ms (batched placed reads)");
 
                 // Captions and column positions are fixed after filling, because columns were
                 // added in discovery order.

@@ -1423,7 +1423,7 @@ namespace FenroNor.PlantDataManager
             if (drawingRowId <= 0)
             {
                 // A drawing without a row in this project part can't carry a change.
-                Log.Error("PT-4679: cannot record a property change for drawing <" + drawingGuid + "> — it has no PnPDrawings row in this project part.");
+                Log.Error("Cannot record a property change for drawing <" + drawingGuid + "> — it has no PnPDrawings row in this project part.");
                 return;
             }
 
