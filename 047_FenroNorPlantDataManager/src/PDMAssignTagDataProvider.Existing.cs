@@ -84,7 +84,7 @@ namespace FenroNor.PlantDataManager
                             if (cancellationToken.IsCancellationRequested) break;
                             // Rows with a pending remove task are skipped here, and the count is
                             // logged below.
-                            if (npoActive && npoUtils.HasRemoveTask(objId.RowGuid)) { npoSkippedRemoved++; continue; } // PT-5252: NPO-removed row
+                            if (npoActive && npoUtils.HasRemoveTask(objId.RowGuid)) { npoSkippedRemoved++; continue; } // NPO-removed row
                             try
                             {
                                 // The Tag is read through the change manager, so an unsaved edit
@@ -126,7 +126,7 @@ namespace FenroNor.PlantDataManager
                             if (nt == null) continue;
                             try
                             {
-                                PlantObjectId pdmId = nt.PlantObjectId;          // PlantObjectId (PT-5180)
+                                PlantObjectId pdmId = nt.PlantObjectId;
                                 string objectClassName = pdmId.ClassName;
                                 if (string.IsNullOrEmpty(objectClassName)) continue;
                                 string classTag = _ppm.Database.GetTagTableName(objectClassName);
@@ -225,7 +225,7 @@ namespace FenroNor.PlantDataManager
                 Log.Debug($"[ExTags] GetExistingTagsTable mode={mode}: about to fill {totalRows} rows ({allPropertyNames.Count} properties)");
                 progress?.Report((0, totalRows));
 
-                // PT-5331: Placed PO rows read every property in ONE call per row
+                // Placed PO rows read every property in ONE call per row
                 // (GetObjectProperties) instead of one service call per property — row order unchanged.
                 var placedNames = new System.Collections.Specialized.StringCollection();
                 foreach (string el in allPropertyNames) placedNames.Add(el);
@@ -271,7 +271,7 @@ namespace FenroNor.PlantDataManager
                     if (doneRows % progressInterval == 0 || doneRows == totalRows) progress?.Report((doneRows, totalRows));
                 }
                 swFill.Stop();
-                Log.Info($"[ExTags] GetExistingTagsTable mode={mode}: filled {doneRows}/{totalRows} rows × {allPropertyNames.Count} props in {swFill.ElapsedMilliseconds} ms (PT-5331 batched placed reads)");
+                Log.Info($"[ExTags] GetExistingTagsTable mode={mode}: filled {doneRows}/{totalRows} rows × {allPropertyNames.Count} props in {swFill.ElapsedMilliseconds} ms (batched placed reads)");
 
                 // Column order is only fixed up after filling, because the property columns were
                 // added before PnPGuid and not in display order.
@@ -370,7 +370,7 @@ namespace FenroNor.PlantDataManager
         }
 
         /// <summary>
-        /// PT-5176 (B2): in-place row patch of the existing-tags DataTable for the single affected object.
+        /// In-place row patch of the existing-tags DataTable for the single affected object.
         /// Reads Tag/class/PnID/every property column fresh (placed objects in one batched call), then
         /// replaces the existing row in-place, adds it, or drops it when the object no longer carries a Tag.
         /// </summary>
@@ -428,7 +428,7 @@ namespace FenroNor.PlantDataManager
                 if (table.Columns.Contains("PnID"))
                     row["PnID"] = ResolveDwgDisplay(_objectId, new Dictionary<string, string>(StringComparer.OrdinalIgnoreCase));
                 row["PnPID"] = pnpId;
-                // PT-5331: batched placed read (same single-call contract as the row fill).
+                // Batched placed read (same single-call contract as the row fill).
                 object[] patchBatch = null;
                 if (_objectId.IsPlaced)
                 {

@@ -42,7 +42,7 @@ namespace FenroNor.PlantDataManager
 
         /// <summary>
         /// Applies the set of picker edits accumulated since BeginPickerSession in a single
-        /// AssignTagPropertiesConfiguration.Save (PT-5201-pdm). Skips the disk write and the
+        /// AssignTagPropertiesConfiguration.Save. Skips the disk write and the
         /// zip checkout/checkin entirely if the config reports no changes.
         /// </summary>
         public void CommitPickerSession()
@@ -72,7 +72,7 @@ namespace FenroNor.PlantDataManager
                     Log.Debug($"CommitPickerSession: ApplyTagFormatToConfig pt={pt} cls={cls} prop={prop} format='{kvp.Value}'");
                     ApplyTagFormatToConfig(config, pt, cls, prop, kvp.Value);
                 }
-                // PT-5275/PT-5277: related-container entries — state and format applied together per key.
+                // Related-container entries — state and format applied together per key.
                 if (_pickerSession.RelatedStates.Count > 0 || _pickerSession.RelatedFormats.Count > 0)
                 {
                     // Keys from both dictionaries are merged, so an entry that only changed its
@@ -95,7 +95,7 @@ namespace FenroNor.PlantDataManager
                     var (pt, cls, rel) = kvp.Key;
                     Log.Debug($"CommitPickerSession: ApplyClassOrderToConfig(cls={cls}, related={rel}, order=[{string.Join(",", kvp.Value)}])");
                     ApplyClassOrderToConfig(config, pt, cls, rel, kvp.Value);
-                    // PT-5210 v2.9: tab-0 moves must also update each descendant's own-class order,
+                    // Tab-0 moves must also update each descendant's own-class order,
                     // otherwise the dialog reload sees the pre-edit order for subclasses.
                     if (string.IsNullOrEmpty(rel))
                         PropagateClassOrderToDescendants(config, pt, cls, kvp.Value);
@@ -207,7 +207,7 @@ namespace FenroNor.PlantDataManager
         }
 
         /// <summary>
-        /// PT-5558: every class related to <paramref name="leafClassName"/> through its own hierarchy
+        /// Every class related to <paramref name="leafClassName"/> through its own hierarchy
         /// (itself and all BaseClasses), in either relationship direction, via the database's
         /// relationship types. Classes inside the hierarchy itself are not listed.
         /// </summary>
@@ -260,7 +260,7 @@ namespace FenroNor.PlantDataManager
 
         public PickerPropertyState GetPickerPropertyState(string className, string propertyName, PickerProjectType projectType, string relatedClassName = null)
         {
-            if (!string.IsNullOrEmpty(relatedClassName)) // related-container entry (PT-5277 §6)
+            if (!string.IsNullOrEmpty(relatedClassName)) // related-container entry
             {
                 // A session value takes precedence over the config for related entries too.
                 if (_pickerSession != null && _pickerSession.RelatedStates.TryGetValue((projectType, className, propertyName, relatedClassName), out var sessionRelState))
@@ -334,7 +334,7 @@ namespace FenroNor.PlantDataManager
             }
         }
 
-        public string GetPickerPropertyAdditionalTagFormat(string className, string propertyName, PickerProjectType projectType, string relatedClassName = null) // AP48 per-property format
+        public string GetPickerPropertyAdditionalTagFormat(string className, string propertyName, PickerProjectType projectType, string relatedClassName = null) // per-property format
         {
             if (!string.IsNullOrEmpty(relatedClassName))
             {
@@ -347,7 +347,7 @@ namespace FenroNor.PlantDataManager
                 if (projectType != ProjectType) return null; // host-mismatch scope rule (1D)
                 IClassDefinition cls0 = _ppm?.Database?.GetClassDefinition(className);
                 if (cls0 == null) return null;
-                var settings = SettingsManager.Instance?.AssignTagPropertiesConfiguration; // PT-5560: committed config is the baseline under any session Formats entries
+                var settings = SettingsManager.Instance?.AssignTagPropertiesConfiguration; // committed config is the baseline under any session Formats entries
                 var classes = projectType == PickerProjectType.P3d ? settings?.P3dClasses : settings?.PnIdClasses;
                 // Walks from the leaf up. At each class, a session entry is checked before the
                 // config.
@@ -357,7 +357,7 @@ namespace FenroNor.PlantDataManager
                     {
                         // An empty session format at one class falls through to the base classes
                         // and does not block them.
-                        if (string.IsNullOrEmpty(sessionAdditionalFmt)) continue; // PT-5277 Part D fallthrough
+                        if (string.IsNullOrEmpty(sessionAdditionalFmt)) continue; // fallthrough
                         return sessionAdditionalFmt;
                     }
                     if (classes == null) continue;
@@ -392,7 +392,7 @@ namespace FenroNor.PlantDataManager
             _pickerSession.Formats[(projectType, className, propertyName)] = formatName ?? string.Empty;
         }
 
-        /// <summary>Related-container entry lookup — translates config.PropertyStates to PickerPropertyState (PT-5274).</summary>
+        /// <summary>Related-container entry lookup — translates config.PropertyStates to PickerPropertyState.</summary>
         private PickerPropertyState GetRelatedEntryStateFromConfig(string containerClass, string propertyName, string relatedClassName, PickerProjectType pt)
         {
             try
@@ -454,7 +454,7 @@ namespace FenroNor.PlantDataManager
                     if (string.Equals(p.Name, propertyName, StringComparison.Ordinal)
                         && string.Equals(p.RelatedClass ?? string.Empty, relatedClassName ?? string.Empty, StringComparison.Ordinal))
                     { up = p; break; }
-                // PT-5277 §8: cleared state + no explicit format → drop the related entry.
+                // Cleared state + no explicit format → drop the related entry.
                 if (newState != null && newState.Value == PickerPropertyState.Cleared && !formatExplicit)
                 {
                     if (up != null) uc.Properties.Remove(up);
@@ -507,7 +507,7 @@ namespace FenroNor.PlantDataManager
         }
 
         /// <summary>
-        /// PT-5509 Issue 3: walks the class hierarchy (leaf → base) and returns the FIRST class whose
+        /// Walks the class hierarchy (leaf → base) and returns the FIRST class whose
         /// committed or session-pending state for this property is Selected. If none is Selected,
         /// falls back to <paramref name="leafClassName"/>.
         /// </summary>
@@ -534,8 +534,8 @@ namespace FenroNor.PlantDataManager
             var selected = new List<string>();
             var seen = new HashSet<string>(StringComparer.Ordinal);
 
-            // PT-5275/PT-5277: single-class enumeration for related-container view; full hierarchy walk for
-            // native container view (PT-5509 Issue 2b: class hierarchy, not the runtime object class).
+            // Single-class enumeration for related-container view; full hierarchy walk for
+            // native container view (class hierarchy, not the runtime object class).
             var hierarchy = new List<string>();
             var hierarchySeen = new HashSet<string>(StringComparer.Ordinal);
             if (relatedEnumeration)
@@ -574,7 +574,7 @@ namespace FenroNor.PlantDataManager
                             if (!string.Equals(propRel, relKey, StringComparison.Ordinal)) continue;
                             if (p.State != Configs.AssignTagPropertiesConfig.PropertyStates.Selected
                                 && p.State != Configs.AssignTagPropertiesConfig.PropertyStates.Mandatory) continue;
-                            if (seen.Add(p.Name)) selected.Add(p.Name); // PT-5274: order is name-keyed per class
+                            if (seen.Add(p.Name)) selected.Add(p.Name); // order is name-keyed per class
                         }
                         // Only the first class entry with the owner's name is read.
                         break;
@@ -617,7 +617,7 @@ namespace FenroNor.PlantDataManager
                 }
             }
 
-            // PT-5235: a session order for (projectType, className, relatedClassName) wins; names it
+            // A session order for (projectType, className, relatedClassName) wins; names it
             // doesn't mention keep their config/session order at the end. Membership stays as computed above.
             if (_pickerSession != null && _pickerSession.ClassOrder.TryGetValue((projectType, className, relKey), out var overrideOrder))
             {
@@ -632,7 +632,7 @@ namespace FenroNor.PlantDataManager
         }
 
         /// <summary>
-        /// PT-5235 — swaps <paramref name="propertyName"/> with its neighbour in the session order
+        /// Swaps <paramref name="propertyName"/> with its neighbour in the session order
         /// (refreshed from GetPickerClassPropertyOrder on each move): direction -1 = up, +1 = down.
         /// No-op at the boundary or when the name is not in the order.
         /// </summary>
@@ -734,7 +734,7 @@ namespace FenroNor.PlantDataManager
         }
 
         /// <summary>
-        /// PT-5210 v2.9 — after a tab-0 reorder of <paramref name="rootClassName"/>, reorders every
+        /// After a tab-0 reorder of <paramref name="rootClassName"/>, reorders every
         /// configured descendant class's entries to the same name order; entries not named in
         /// <paramref name="desiredOrder"/> follow in their previous order (one own entry per name).
         /// </summary>
@@ -783,7 +783,7 @@ namespace FenroNor.PlantDataManager
             string relKey = relatedClassName ?? string.Empty;
             bool relatedEnum = !string.IsNullOrEmpty(relKey);
 
-            // PT-5277 §9.4' — partition the class's properties by RelatedClass: only the in-scope
+            // Partition the class's properties by RelatedClass: only the in-scope
             // partition (RelatedClass == relKey) is reordered; other entries pass through in place.
             var uc = FindOrAddClass(list, className);
             var others = new List<Configs.AssignTagPropertiesConfig.UsedProperty>();
@@ -810,7 +810,7 @@ namespace FenroNor.PlantDataManager
                 }
                 else if (!relatedEnum)
                 {
-                    // Native-view AP66: a name missing from the config is added as Mandatory.
+                    // Native view: a name missing from the config is added as Mandatory.
                     reordered.Add(new Configs.AssignTagPropertiesConfig.UsedProperty(name, Configs.AssignTagPropertiesConfig.PropertyStates.Mandatory));
                 }
             }
@@ -818,7 +818,7 @@ namespace FenroNor.PlantDataManager
                 if (inScopeByName.ContainsKey(up.Name)) { reordered.Add(up); inScopeByName.Remove(up.Name); }
 
             // Index-merge back into the original list at in-scope slots — other-container
-            // entries keep their exact positions (PT-4515 invariant).
+            // entries keep their exact positions.
             var final = new List<Configs.AssignTagPropertiesConfig.UsedProperty>(transit.Count + desiredOrder.Count);
             int idx = 0;
             foreach (var up in transit)

@@ -43,10 +43,10 @@ namespace FenroNor.PlantDataManager
         private readonly string _primaryTagFormatName; // null / "" when the class has no default format
 
         // "__primary__" is the reserved slot key for the primary Tag format; any non-empty string
-        // that is not this constant is an additional per-property format name (AP48 multi-format GT).
+        // that is not this constant is an additional per-property format name (multi-format GT).
         private const string PrimarySlotKey = "__primary__";
 
-        // AP48 multi-format GT: effective tag value → every object carrying it and the slot it
+        // Multi-format GT: effective tag value → every object carrying it and the slot it
         // occupies. Built lazily once per instance from the placed-object registry, unsaved
         // primary/additional edits and pending NPO tasks.
         private Dictionary<string, List<(PlantObjectId Id, string Slot)>> _effectiveTagMap;
@@ -105,7 +105,7 @@ namespace FenroNor.PlantDataManager
 
         /// <summary>
         /// Resolves every distinct non-empty AdditionalTagFormat configured in the
-        /// <c>AssignTagPropertiesConfig</c> for this object's class hierarchy (PT-5095). Walks the full
+        /// <c>AssignTagPropertiesConfig</c> for this object's class hierarchy. Walks the full
         /// hierarchy, de-duplicates format names (one TagFormat per distinct name, the primary format
         /// excluded). A name that doesn't resolve to a format is skipped but still recorded as seen.
         /// </summary>
@@ -152,7 +152,7 @@ namespace FenroNor.PlantDataManager
         }
 
         /// <summary>
-        /// PT-5545: "Tag" ∪ the Property parts of the class's own tag format ∪ every AssignTagPropertiesConfig
+        /// "Tag" ∪ the Property parts of the class's own tag format ∪ every AssignTagPropertiesConfig
         /// property bound to an AdditionalTagFormat (whole class hierarchy) and that format's Property parts.
         /// A project-type mismatch returns empty.
         /// </summary>
@@ -216,7 +216,7 @@ namespace FenroNor.PlantDataManager
 
         /// <inheritdoc />
         /// <remarks>
-        /// G7 (PT-5596): "Tag" plus every AssignTagPropertiesConfig property with a non-empty
+        /// "Tag" plus every AssignTagPropertiesConfig property with a non-empty
         /// AdditionalTagFormat over the class hierarchy. A project-type mismatch returns empty.
         /// </remarks>
         public System.Collections.Generic.IReadOnlyCollection<string> GetTagTargetPropertyNames(string className, PickerProjectType projectType)
@@ -254,7 +254,7 @@ namespace FenroNor.PlantDataManager
             return names;
         }
 
-        /// <summary>Adds every part whose TagPartType is Property (named tag parts, PT-5542) to the given set.</summary>
+        /// <summary>Adds every part whose TagPartType is Property (named tag parts) to the given set.</summary>
         private void AddTagFormatPartsToSet(string tagFormatName, HashSet<string> set)
         {
             try
@@ -420,7 +420,7 @@ namespace FenroNor.PlantDataManager
             return items;
         }
 
-        /// <summary>PT-5236 AP56 — current value of the palette's RestrictValuesToPickList.</summary>
+        /// <summary>Current value of the palette's RestrictValuesToPickList.</summary>
         public bool RestrictValuesToPickList
         {
             get
@@ -430,7 +430,7 @@ namespace FenroNor.PlantDataManager
             }
         }
 
-        /// <summary>PT-5236 AP57 — current value of the palette's AutocompletePickList.</summary>
+        /// <summary>Current value of the palette's AutocompletePickList.</summary>
         public bool AutocompletePickList
         {
             get
@@ -440,7 +440,7 @@ namespace FenroNor.PlantDataManager
             }
         }
 
-        /// <summary>PT-5608 — current value of the palette's DropDownRows (8 by default).</summary>
+        /// <summary>Current value of the palette's DropDownRows (8 by default).</summary>
         public int DropDownRows
         {
             get
@@ -452,7 +452,7 @@ namespace FenroNor.PlantDataManager
         }
 
         /// <summary>
-        /// PT-5324: keys the dialog's existing-tags cache by the class's tag table name; an empty table
+        /// Keys the dialog's existing-tags cache by the class's tag table name; an empty table
         /// name falls back to the class name.
         /// </summary>
         public string ExistingTagsClassScopeKey
@@ -469,7 +469,7 @@ namespace FenroNor.PlantDataManager
         }
 
         /// <summary>
-        /// G3 / PT-5032: whether the dialog may reuse a previously cached existing-tags table
+        /// Whether the dialog may reuse a previously cached existing-tags table
         /// (<c>true</c>) or must build a fresh one each time (<c>false</c>), from the CacheExistingTags setting.
         /// </summary>
         public bool ReuseExistingTagsCache
@@ -528,7 +528,7 @@ namespace FenroNor.PlantDataManager
                     opts.AlwaysDeactivateInsert = settings.AlwaysDeactivateInsert;
                     opts.AdditionalPropertiesVisibility = ToPickerVisibility(settings.AdditionalPropertiesVisibility);
                 }
-                catch (Exception ex) { Log.Warn("[PT5624] DialogOptions: " + ex.Message); }
+                catch (Exception ex) { Log.Warn("DialogOptions: " + ex.Message); }
                 return opts;
             }
         }
@@ -848,11 +848,11 @@ namespace FenroNor.PlantDataManager
                                 // entries stay in the config but are hidden.
                                 if (p.State != Configs.AssignTagPropertiesConfig.PropertyStates.Selected
                                     && p.State != Configs.AssignTagPropertiesConfig.PropertyStates.Mandatory) continue;
-                                if (seenFromConfig.Add(p.Name)) names.Add(p.Name); // PT-5274: per-column unique name contract
+                                if (seenFromConfig.Add(p.Name)) names.Add(p.Name); // per-column unique name contract
                             }
                         }
 
-                // PT-5277 Part A: merge the session's related states over the committed-config-derived
+                // Merge the session's related states over the committed-config-derived
                 // names so a just-toggled related column reaches the grid live, then apply the session's
                 // order for this related tab.
                 if (_pickerSession != null)
@@ -895,7 +895,7 @@ namespace FenroNor.PlantDataManager
             return names;
         }
 
-        public List<string> GetAnnotationStyleNames() => new List<string>(); // AP35/AP36 — PDM has no annotation model.
+        public List<string> GetAnnotationStyleNames() => new List<string>(); // PDM has no annotation model.
 
         public string GetClassDefaultAnnotationStyleName() => null;
 
