@@ -397,7 +397,7 @@ namespace FenroNor.PlantProjectSetup.PlantProjectSetup
                         // Conditions whose P&ID or 3D property no longer exists on either class
                         // are left out of the grid. The next save from the grid then drops them
                         // from the configuration as well.
-                        Log.Warn(string.Format("PT-2325: dropping stale link condition <{0}> of" +
+                        Log.Warn(string.Format("Dropping stale link condition <{0}> of" +
                             " class <{1}>", condition, _classDefinition.Name));
                         continue;
                     }
