@@ -38,14 +38,14 @@ namespace FenroNor.PlantProjectSetup.PlantProjectSetup
           DisplayName = PlantToolsResources.ChangeLogSetup_Caption,
           HelpSource = "ChangeLogSetup"
         };
-        plantProjectSetup.ClassTreeNodes.Add((DataNodeTree) changeLogSetupTreeNode);
+        plantProjectSetup.ClassTreeNodes.Add(changeLogSetupTreeNode);
       }
       catch (Exception ex)
       {
-        GenericDialog.ShowError(288, (IWin32Window) plantProjectSetup, string.Format("{0} ({1})", (object) plantProjectSetup.Text, (object) "GetChangeLogSetupTreeNode "), ex.Message, ex);
+        GenericDialog.ShowError(288, plantProjectSetup, string.Format("{0} ({1})", plantProjectSetup.Text, "GetChangeLogSetupTreeNode "), ex.Message, ex);
         // With one value, Join returns ex.Message alone and the context string is not part of the
         // log line.
-        Log.Error(string.Join(string.Format("{0} ({1})", (object) plantProjectSetup.Text, (object) "GetChangeLogSetupTreeNode "), ex.Message), ex);
+        Log.Error(string.Join(string.Format("{0} ({1})", plantProjectSetup.Text, "GetChangeLogSetupTreeNode "), ex.Message), ex);
       }
     }
   }

@@ -39,14 +39,14 @@ namespace FenroNor.PlantProjectSetup.PlantProjectSetup
           DisplayName = PlantToolsResources.RuleBasedBlocks_SetupWindow_Caption,
           HelpSource = "RuleBasedBlocks_SetupWindow"
         };
-        plantProjectSetup.ClassTreeNodes.Add((DataNodeTree) rulesTreeNode);
+        plantProjectSetup.ClassTreeNodes.Add(rulesTreeNode);
       }
       catch (Exception ex)
       {
-        GenericDialog.ShowError(287, (IWin32Window) plantProjectSetup, string.Format("{0} ({1})", (object) plantProjectSetup.Text, (object) "GetInsertionRulesTreeNode "), ex.Message, ex);
+        GenericDialog.ShowError(287, plantProjectSetup, string.Format("{0} ({1})", plantProjectSetup.Text, "GetInsertionRulesTreeNode "), ex.Message, ex);
         // string.Join uses the context text as the separator; with only the message as a value,
         // the logged text is just ex.Message.
-        Log.Error(string.Join(string.Format("{0} ({1})", (object) plantProjectSetup.Text, (object) "GetInsertionRulesTreeNode "), ex.Message), ex);
+        Log.Error(string.Join(string.Format("{0} ({1})", plantProjectSetup.Text, "GetInsertionRulesTreeNode "), ex.Message), ex);
       }
     }
   }

@@ -37,13 +37,13 @@ namespace FenroNor.PlantProjectSetup.PlantProjectSetup.PlantExpressTools
           DisplayName = PlantToolsResources.Node_PlantToolsSettings_PlantExpressTools_BoltCalculation_Length,
           HelpSource = "Node_PlantToolsSettings_PlantExpressTools_BoltCalculation_Length"
         };
-        plantProjectSetup.ClassTreeNodes.Add((DataNodeTree) calculationLengthTreeNode);
+        plantProjectSetup.ClassTreeNodes.Add(calculationLengthTreeNode);
       }
       catch (Exception ex)
       {
-        FenroNor.PlantToolsCommon.GenericDialog.ShowError(283, (IWin32Window) plantProjectSetup, string.Format("{0} ({1})", (object) plantProjectSetup.Text, (object) "GetBoltCalculationLengthTreeNode "), ex.Message, ex);
+        FenroNor.PlantToolsCommon.GenericDialog.ShowError(283, plantProjectSetup, string.Format("{0} ({1})", plantProjectSetup.Text, "GetBoltCalculationLengthTreeNode "), ex.Message, ex);
         // Join over one value gives only ex.Message; the context string is not in the log line.
-        Log.Error(string.Join(string.Format("{0} ({1})", (object)plantProjectSetup.Text, (object)"GetBoltCalculationLengthTreeNode "), ex.Message), ex);
+        Log.Error(string.Join(string.Format("{0} ({1})", plantProjectSetup.Text, "GetBoltCalculationLengthTreeNode "), ex.Message), ex);
       }
     }
   }

@@ -37,13 +37,13 @@ namespace FenroNor.PlantProjectSetup.PlantProjectSetup.PlantExpressTools
           DisplayName = PlantToolsResources.Node_PlantToolsSettings_PlantExpressTools_BoltCalculation_Parts,
           HelpSource = "Node_PlantToolsSettings_PlantExpressTools_BoltCalculation_Parts"
         };
-        plantProjectSetup.ClassTreeNodes.Add((DataNodeTree) calculationPartsTreeNode);
+        plantProjectSetup.ClassTreeNodes.Add(calculationPartsTreeNode);
       }
       catch (Exception ex)
       {
-        FenroNor.PlantToolsCommon.GenericDialog.ShowError(284, (IWin32Window) plantProjectSetup, string.Format("{0} ({1})", (object) plantProjectSetup.Text, (object) "GetBoltCalculationPartsTreeNode "), ex.Message, ex);
+        FenroNor.PlantToolsCommon.GenericDialog.ShowError(284, plantProjectSetup, string.Format("{0} ({1})", plantProjectSetup.Text, "GetBoltCalculationPartsTreeNode "), ex.Message, ex);
         // With a single value, Join returns ex.Message alone and the context text is dropped.
-        Log.Error(string.Join(string.Format("{0} ({1})", (object)plantProjectSetup.Text, (object)"GetBoltCalculationPartsTreeNode "), ex.Message), ex);
+        Log.Error(string.Join(string.Format("{0} ({1})", plantProjectSetup.Text, "GetBoltCalculationPartsTreeNode "), ex.Message), ex);
       }
     }
   }

@@ -35,7 +35,7 @@ namespace FenroNor.PlantProjectSetup.PlantProjectSetup.PlantExpressTools
           ResourceObject = PlantToolsResources.PET_BoltCalculation,
           HelpSource = "Node_PlantToolsSettings_PlantExpressTools_BoltCalculation"
         };
-        plantProjectSetup.ClassTreeNodes.Add((DataNodeTree) boltCalculationRootTreeNode);
+        plantProjectSetup.ClassTreeNodes.Add(boltCalculationRootTreeNode);
         // During initialisation the cached bolt parts and length standards are dropped and a
         // refresh is flagged. This happens before the child pages are built, so they reload the
         // data rather than show old data.
@@ -44,19 +44,19 @@ namespace FenroNor.PlantProjectSetup.PlantProjectSetup.PlantExpressTools
           // Set the refresh flag together with clearing both caches; the three values are changed
           // as a unit.
           FenroNor.PlantProjectConfig.SettingsManager.Instance.BoltCalculationData.Settings.IsBoltPartForRefresh = true;
-          FenroNor.PlantProjectConfig.SettingsManager.Instance.BoltCalculationData.Settings.BoltParts = (FenroNor.PlantProjectConfig.Configs.BoltCalculationConfig.BoltParts.BoltParts) null;
-          FenroNor.PlantProjectConfig.SettingsManager.Instance.BoltCalculationData.Settings.BoltLengthStandards = (FenroNor.PlantProjectConfig.Configs.BoltCalculationConfig.BoltLengthStandards.BoltLengthStandards) null;
+          FenroNor.PlantProjectConfig.SettingsManager.Instance.BoltCalculationData.Settings.BoltParts = null;
+          FenroNor.PlantProjectConfig.SettingsManager.Instance.BoltCalculationData.Settings.BoltLengthStandards = null;
         }
         // Child order here is the order in which the pages appear in the tree.
-        PlantExpressToolsBoltCalculationSetupSetup.GetBoltCalculationSetupTreeNode(plantProjectSetup, (DataNodeTree) boltCalculationRootTreeNode);
-        PlantExpressToolsBoltCalculationLengthSetup.GetBoltCalculationLengthTreeNode(plantProjectSetup, (DataNodeTree) boltCalculationRootTreeNode);
-        PlantExpressToolsBoltCalculationPartsSetup.GetBoltCalculationPartsTreeNode(plantProjectSetup, (DataNodeTree) boltCalculationRootTreeNode);
+        PlantExpressToolsBoltCalculationSetupSetup.GetBoltCalculationSetupTreeNode(plantProjectSetup, boltCalculationRootTreeNode);
+        PlantExpressToolsBoltCalculationLengthSetup.GetBoltCalculationLengthTreeNode(plantProjectSetup, boltCalculationRootTreeNode);
+        PlantExpressToolsBoltCalculationPartsSetup.GetBoltCalculationPartsTreeNode(plantProjectSetup, boltCalculationRootTreeNode);
       }
       catch (Exception ex)
       {
         // The dialog code here matches the one used for the off-page connector root.
-        FenroNor.PlantToolsCommon.GenericDialog.ShowError(282, (IWin32Window) plantProjectSetup, string.Format("{0} ({1})", (object) plantProjectSetup.Text, (object) "GetBoltCalculationTreeNode "), ex.Message, ex);
-        Log.Error(string.Join(string.Format("{0} ({1})", (object)plantProjectSetup.Text, (object)"GetBoltCalculationTreeNode "), ex.Message), ex);
+        FenroNor.PlantToolsCommon.GenericDialog.ShowError(282, plantProjectSetup, string.Format("{0} ({1})", plantProjectSetup.Text, "GetBoltCalculationTreeNode "), ex.Message, ex);
+        Log.Error(string.Join(string.Format("{0} ({1})", plantProjectSetup.Text, "GetBoltCalculationTreeNode "), ex.Message), ex);
       }
     }
   }

@@ -37,13 +37,13 @@ namespace FenroNor.PlantProjectSetup.PlantProjectSetup.PlantExpressTools
           DisplayName = PlantToolsResources.Node_PlantToolsSettings_PlantExpressTools_BoltCalculation_Setup,
           HelpSource = "Node_PlantToolsSettings_PlantExpressTools_BoltCalculation_Setup"
         };
-        plantProjectSetup.ClassTreeNodes.Add((DataNodeTree) calculationSetupTreeNode);
+        plantProjectSetup.ClassTreeNodes.Add(calculationSetupTreeNode);
       }
       catch (Exception ex)
       {
-        FenroNor.PlantToolsCommon.GenericDialog.ShowError(285, (IWin32Window) plantProjectSetup, string.Format("{0} ({1})", (object) plantProjectSetup.Text, (object) "GetBoltCalculationSetupTreeNode "), ex.Message, ex);
+        FenroNor.PlantToolsCommon.GenericDialog.ShowError(285, plantProjectSetup, string.Format("{0} ({1})", plantProjectSetup.Text, "GetBoltCalculationSetupTreeNode "), ex.Message, ex);
         // Join with one value keeps only ex.Message; the context string is not logged.
-        Log.Error(string.Join(string.Format("{0} ({1})", (object)plantProjectSetup.Text, (object)"GetBoltCalculationSetupTreeNode "), ex.Message), ex);
+        Log.Error(string.Join(string.Format("{0} ({1})", plantProjectSetup.Text, "GetBoltCalculationSetupTreeNode "), ex.Message), ex);
       }
     }
   }

@@ -35,16 +35,16 @@ namespace FenroNor.PlantProjectSetup.PlantProjectSetup.PlantExpressTools
           HelpSource = "PET_OffPageManager"
         };
         // The parent is added before its children, so they follow it in ClassTreeNodes.
-        plantProjectSetup.ClassTreeNodes.Add((DataNodeTree) opcTreeNode);
+        plantProjectSetup.ClassTreeNodes.Add(opcTreeNode);
 
-        PlantExpressToolsOffPageConnectorsGeneral.GetTreeNode(plantProjectSetup, (DataNodeTree)opcTreeNode);
-        PlantExpressToolsOffPageConnectorsMappings.GetTreeNode(plantProjectSetup, (DataNodeTree)opcTreeNode);
+        PlantExpressToolsOffPageConnectorsGeneral.GetTreeNode(plantProjectSetup, opcTreeNode);
+        PlantExpressToolsOffPageConnectorsMappings.GetTreeNode(plantProjectSetup, opcTreeNode);
       }
       catch (Exception ex)
       {
         // This dialog code matches the one used for the bolt calculation root.
-        GenericDialog.ShowError(282, (IWin32Window) plantProjectSetup, string.Format("{0} ({1})", (object) plantProjectSetup.Text, (object) "GetOffPageConnectorsTreeNode"), ex.Message, ex);
-        Log.Error(string.Join(string.Format("{0} ({1})", (object) plantProjectSetup.Text, (object) "GetOffPageConnectorsTreeNode"), ex.Message), ex);
+        GenericDialog.ShowError(282, plantProjectSetup, string.Format("{0} ({1})", plantProjectSetup.Text, "GetOffPageConnectorsTreeNode"), ex.Message, ex);
+        Log.Error(string.Join(string.Format("{0} ({1})", plantProjectSetup.Text, "GetOffPageConnectorsTreeNode"), ex.Message), ex);
       }
     }
   }

@@ -38,13 +38,13 @@ namespace FenroNor.PlantProjectSetup.PlantProjectSetup.PlantExpressTools
           DisplayName = PlantToolsResources.OPC_Settings_TreeListNode_General,
           HelpSource = "OPC_Settings_TreeListNode_General"
         };
-        plantProjectSetup.ClassTreeNodes.Add((DataNodeTree) connectorsGeneralTreeNode);
+        plantProjectSetup.ClassTreeNodes.Add(connectorsGeneralTreeNode);
       }
       catch (Exception ex)
       {
         // Uses the same dialog code as the mappings page.
-        GenericDialog.ShowError(283, (IWin32Window) plantProjectSetup, string.Format("{0} ({1})", (object) plantProjectSetup.Text, (object) "GetOffPageConnectorsGeneralTreeNode "), ex.Message, ex);
-        Log.Error(string.Join(string.Format("{0} ({1})", (object) plantProjectSetup.Text,  "GetOffPageConnectorsGeneralTreeNode "), ex.Message), ex);
+        GenericDialog.ShowError(283, plantProjectSetup, string.Format("{0} ({1})", plantProjectSetup.Text, "GetOffPageConnectorsGeneralTreeNode "), ex.Message, ex);
+        Log.Error(string.Join(string.Format("{0} ({1})", plantProjectSetup.Text,  "GetOffPageConnectorsGeneralTreeNode "), ex.Message), ex);
       }
     }
   }

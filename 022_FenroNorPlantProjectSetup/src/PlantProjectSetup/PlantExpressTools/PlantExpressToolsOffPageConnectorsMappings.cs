@@ -36,14 +36,14 @@ namespace FenroNor.PlantProjectSetup.PlantProjectSetup.PlantExpressTools
           DisplayName = PlantToolsResources.OPC_Settings_TreeListNode_Mapping,
           HelpSource = "OPC_Settings_TreeListNode_Mapping"
         };
-        plantProjectSetup.ClassTreeNodes.Add((DataNodeTree) connectorsMappingsTreeNode);
+        plantProjectSetup.ClassTreeNodes.Add(connectorsMappingsTreeNode);
       }
       catch (Exception ex)
       {
         // Uses the same dialog code as the general page.
-        GenericDialog.ShowError(283, (IWin32Window) plantProjectSetup, string.Format("{0} ({1})", (object) plantProjectSetup.Text, (object) "GetOffPageConnectorsMappingsTreeNode "), ex.Message, ex);
+        GenericDialog.ShowError(283, plantProjectSetup, string.Format("{0} ({1})", plantProjectSetup.Text, "GetOffPageConnectorsMappingsTreeNode "), ex.Message, ex);
         // Join over one value leaves just ex.Message in the log text.
-        Log.Error(string.Join(string.Format("{0} ({1})", (object) plantProjectSetup.Text, (object) "GetOffPageConnectorsMappingsTreeNode "), ex.Message), ex);
+        Log.Error(string.Join(string.Format("{0} ({1})", plantProjectSetup.Text, "GetOffPageConnectorsMappingsTreeNode "), ex.Message), ex);
       }
     }
   }

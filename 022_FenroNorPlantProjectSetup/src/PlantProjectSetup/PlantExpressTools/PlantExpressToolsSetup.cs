@@ -38,18 +38,18 @@ namespace FenroNor.PlantProjectSetup.PlantProjectSetup.PlantExpressTools
           HelpSource = "Node_PlantToolsSettings_PlantExpressTools"
         };
         // The root is added before its children, so it comes before them in ClassTreeNodes.
-        plantProjectSetup.ClassTreeNodes.Add((DataNodeTree) petRootTreeNode);
+        plantProjectSetup.ClassTreeNodes.Add(petRootTreeNode);
 
         // The calls run in this order, which sets the order of the child branches in the tree.
-        PlantExpressToolsBoltCalculationSetup.GetBoltCalculationTreeNode(plantProjectSetup, (DataNodeTree)petRootTreeNode);
-        PlantExpressToolsSymbolInsertionRules.GetTreeNode(plantProjectSetup, (DataNodeTree)petRootTreeNode);
-        PlantExpressToolsChangeLogSetup.GetTreeNode(plantProjectSetup, (DataNodeTree)petRootTreeNode);
-        PlantExpressToolsOffPageConnectors.GetTreeNode(plantProjectSetup, (DataNodeTree)petRootTreeNode);
+        PlantExpressToolsBoltCalculationSetup.GetBoltCalculationTreeNode(plantProjectSetup, petRootTreeNode);
+        PlantExpressToolsSymbolInsertionRules.GetTreeNode(plantProjectSetup, petRootTreeNode);
+        PlantExpressToolsChangeLogSetup.GetTreeNode(plantProjectSetup, petRootTreeNode);
+        PlantExpressToolsOffPageConnectors.GetTreeNode(plantProjectSetup, petRootTreeNode);
       }
       catch (Exception ex)
       {
-        GenericDialog.ShowError(286, (IWin32Window) plantProjectSetup, string.Format("{0} ({1})", (object) plantProjectSetup.Text, (object) "GetPlantExpressToolsSettingsTreeNode "), ex.Message, ex);
-        Log.Error(string.Join(string.Format("{0} ({1})", (object) plantProjectSetup.Text, (object) "GetPlantExpressToolsSettingsTreeNode "), ex.Message), ex);
+        GenericDialog.ShowError(286, plantProjectSetup, string.Format("{0} ({1})", plantProjectSetup.Text, "GetPlantExpressToolsSettingsTreeNode "), ex.Message, ex);
+        Log.Error(string.Join(string.Format("{0} ({1})", plantProjectSetup.Text, "GetPlantExpressToolsSettingsTreeNode "), ex.Message), ex);
       }
     }
   }
