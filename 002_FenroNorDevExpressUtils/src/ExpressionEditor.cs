@@ -145,18 +145,18 @@ namespace FenroNor.DevExpressUtils
 
                 // This entry is a comment template, not a callable function, so it has no argument
                 // types and no operator.
-                FunctionInfo fti2 = new FunctionInfo();
-                fti2.ArgumentTypes = null;
-                fti2.CaretOffset = 6;
-                fti2.Category = PlantToolsResources.ExpressionEditor_Options_Category;
-                fti2.CustomFunctionOperator = null;
-                fti2.Description = PlantToolsResources.ExpressionEditor_Options_Description;
+                FunctionInfo ignoreExceptionInfo = new FunctionInfo();
+                ignoreExceptionInfo.ArgumentTypes = null;
+                ignoreExceptionInfo.CaretOffset = 6;
+                ignoreExceptionInfo.Category = PlantToolsResources.ExpressionEditor_Options_Category;
+                ignoreExceptionInfo.CustomFunctionOperator = null;
+                ignoreExceptionInfo.Description = PlantToolsResources.ExpressionEditor_Options_Description;
                 // Newlines wrap the text so the comment stands on a line of its own.
-                fti2.DisplayName = Environment.NewLine + "/* IgnoreException:  */" + Environment.NewLine;
-                fti2.FunctionCategory = PlantToolsResources.ExpressionEditor_Options_FunctionCategory;
-                fti2.Name = "IgnoreException";
-                fti2.UsageSample = "/* IgnoreException: System.ArgumentOutOfRangeException */";
-                ctrl.Context.Functions.Add(fti2);
+                ignoreExceptionInfo.DisplayName = Environment.NewLine + "/* IgnoreException:  */" + Environment.NewLine;
+                ignoreExceptionInfo.FunctionCategory = PlantToolsResources.ExpressionEditor_Options_FunctionCategory;
+                ignoreExceptionInfo.Name = "IgnoreException";
+                ignoreExceptionInfo.UsageSample = "/* IgnoreException: System.ArgumentOutOfRangeException */";
+                ctrl.Context.Functions.Add(ignoreExceptionInfo);
 
                 using (ExpressionEditorView dlg = new ExpressionEditorView(ctrl.LookAndFeel, ctrl))
                 {
