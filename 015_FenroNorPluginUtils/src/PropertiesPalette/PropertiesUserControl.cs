@@ -1282,19 +1282,19 @@ namespace FenroNor.PluginUtils.PropertiesPalette
                             // Moving properties inside the same Group - REORDER.
                             if (gridRow.OwnerGroupName == groupDef.Name)
                             {
-                                int sourcePropsz = groupDef.Properties.FindPropertyIndex(prop);
-                                if ((sourcePropsz != -1) && (sourcePropsz != propIdx))
+                                int sourcePropIdx = groupDef.Properties.FindPropertyIndex(prop);
+                                if ((sourcePropIdx != -1) && (sourcePropIdx != propIdx))
                                 {
-                                    groupDef.Properties.RemoveAt(sourcePropsz);
+                                    groupDef.Properties.RemoveAt(sourcePropIdx);
                                     if (propIdx >= 0 && propIdx <= groupDef.Properties.Count)
                                     {
                                         // Once the source is removed, targets after it shift up by
                                         // one; for example, moving index 1 to 4 inserts at 3.
-                                        if (propIdx < sourcePropsz)
+                                        if (propIdx < sourcePropIdx)
                                         {
                                             groupDef.Properties.Insert(propIdx, prop.Clone());
                                         }
-                                        else if (propIdx > sourcePropsz)
+                                        else if (propIdx > sourcePropIdx)
                                         {                                     
                                             groupDef.Properties.Insert(propIdx - 1, prop.Clone());
                                         }    
@@ -1388,7 +1388,7 @@ namespace FenroNor.PluginUtils.PropertiesPalette
                             
                             // With InvalidIdx each group is appended in drag order; otherwise they
                             // fill slots one after another from the drop point.
-                            if (dropIndex == -1)
+                            if (dropIndex == InvalidIdx)
                             {
                                 // Simplest case - just add to the end.
                                 _paletteConfigHandler.SetGroupOrder(_category, _classConfig.ClassName, ActiveTabName, groupDef.Name, dropIndex);
