@@ -46,8 +46,8 @@ namespace FenroNor.PlantSync
 
             try {
                 using (Transaction tr = db.TransactionManager.StartTransaction()) {
-                    DBDictionary nrtGroupDict = (DBDictionary)tr.GetObject(db.NamedObjectsDictionaryId, OpenMode.ForRead);
-                    DBDictionary acadPNPDict = (DBDictionary)tr.GetObject(nrtGroupDict.GetAt("Autodesk_PNP"), OpenMode.ForRead);
+                    DBDictionary namedObjects = (DBDictionary)tr.GetObject(db.NamedObjectsDictionaryId, OpenMode.ForRead);
+                    DBDictionary acadPNPDict = (DBDictionary)tr.GetObject(namedObjects.GetAt("Autodesk_PNP"), OpenMode.ForRead);
                     DBDictionary pnpTagFormatDict = (DBDictionary)tr.GetObject(acadPNPDict.GetAt("PNP_TAGFORMAT"), OpenMode.ForRead);
                     foreach (DBDictionaryEntry ent in pnpTagFormatDict) {
                         // Entries that are not TagFormat objects give null from the as-cast and
@@ -80,8 +80,8 @@ namespace FenroNor.PlantSync
                 }
 
                 using (Transaction tr = tgtDb.TransactionManager.StartTransaction()) {
-                    DBDictionary nrtGroupDict = (DBDictionary)tr.GetObject(tgtDb.NamedObjectsDictionaryId, OpenMode.ForRead);
-                    DBDictionary acadPNPDict = (DBDictionary)tr.GetObject(nrtGroupDict.GetAt("Autodesk_PNP"), OpenMode.ForRead);
+                    DBDictionary namedObjects = (DBDictionary)tr.GetObject(tgtDb.NamedObjectsDictionaryId, OpenMode.ForRead);
+                    DBDictionary acadPNPDict = (DBDictionary)tr.GetObject(namedObjects.GetAt("Autodesk_PNP"), OpenMode.ForRead);
                     string dictName = GetDictionaryName(type);
                     DBDictionary pnpStyleDict = (DBDictionary)tr.GetObject(acadPNPDict.GetAt(dictName), OpenMode.ForRead);
                     // GetAt throws when the name is missing, so a style absent from the target
@@ -168,8 +168,8 @@ namespace FenroNor.PlantSync
                     }
 
                     using (Transaction tr = tgtDb.TransactionManager.StartTransaction()) {
-                        DBDictionary nrtGroupDict = (DBDictionary)tr.GetObject(tgtDb.NamedObjectsDictionaryId, OpenMode.ForRead);
-                        DBDictionary acadPNPDict = (DBDictionary)tr.GetObject(nrtGroupDict.GetAt("Autodesk_PNP"), OpenMode.ForRead);
+                        DBDictionary namedObjects = (DBDictionary)tr.GetObject(tgtDb.NamedObjectsDictionaryId, OpenMode.ForRead);
+                        DBDictionary acadPNPDict = (DBDictionary)tr.GetObject(namedObjects.GetAt("Autodesk_PNP"), OpenMode.ForRead);
                         DBDictionary pnpTagFormatDict = (DBDictionary)tr.GetObject(acadPNPDict.GetAt("PNP_TAGFORMAT"), OpenMode.ForRead);
                         // GetAt throws on a missing key, which the catch logs and rethrows, so the
                         // null branch is only hit when the entry is not a TagFormat.
@@ -373,8 +373,8 @@ namespace FenroNor.PlantSync
         {
             try {
                 using (Transaction tr = db.TransactionManager.StartTransaction()) {
-                    DBDictionary nrtGroupDict = (DBDictionary)tr.GetObject(db.NamedObjectsDictionaryId, OpenMode.ForRead);
-                    DBDictionary acadPNPDict = (DBDictionary)tr.GetObject(nrtGroupDict.GetAt("Autodesk_PNP"), OpenMode.ForRead);
+                    DBDictionary namedObjects = (DBDictionary)tr.GetObject(db.NamedObjectsDictionaryId, OpenMode.ForRead);
+                    DBDictionary acadPNPDict = (DBDictionary)tr.GetObject(namedObjects.GetAt("Autodesk_PNP"), OpenMode.ForRead);
                     DBDictionary pnpTagFormatDict = (DBDictionary)tr.GetObject(acadPNPDict.GetAt("PNP_TAGFORMAT"), OpenMode.ForRead);
                     // A linear scan matching on the Name property rather than the dictionary key,
                     // so the first TagFormat with that name wins.
@@ -400,8 +400,8 @@ namespace FenroNor.PlantSync
             try {
                 using (Transaction tr = db.TransactionManager.StartTransaction()) {
 
-                    DBDictionary nrtGroupDict = (DBDictionary)tr.GetObject(db.NamedObjectsDictionaryId, OpenMode.ForRead);
-                    DBDictionary acadPNPDict = (DBDictionary)tr.GetObject(nrtGroupDict.GetAt("Autodesk_PNP"), OpenMode.ForRead);
+                    DBDictionary namedObjects = (DBDictionary)tr.GetObject(db.NamedObjectsDictionaryId, OpenMode.ForRead);
+                    DBDictionary acadPNPDict = (DBDictionary)tr.GetObject(namedObjects.GetAt("Autodesk_PNP"), OpenMode.ForRead);
                     string styleDictName = GetDictionaryName(type);
 
                     DBDictionary pnpSymbolDict = (DBDictionary)tr.GetObject(acadPNPDict.GetAt(styleDictName), OpenMode.ForRead); 
@@ -506,8 +506,8 @@ namespace FenroNor.PlantSync
         {
             try {
                 using (Transaction tr = db.TransactionManager.StartTransaction()) {
-                    DBDictionary nrtGroupDict = (DBDictionary)tr.GetObject(db.NamedObjectsDictionaryId, OpenMode.ForRead);
-                    DBDictionary acadPNPDict = (DBDictionary)tr.GetObject(nrtGroupDict.GetAt("Autodesk_PNP"), OpenMode.ForRead);
+                    DBDictionary namedObjects = (DBDictionary)tr.GetObject(db.NamedObjectsDictionaryId, OpenMode.ForRead);
+                    DBDictionary acadPNPDict = (DBDictionary)tr.GetObject(namedObjects.GetAt("Autodesk_PNP"), OpenMode.ForRead);
                     // The dictionary is opened for write only to take its id; the transaction ends
                     // without commit.
                     return ((DBDictionary)tr.GetObject(acadPNPDict.GetAt("PNP_TAGFORMAT"), OpenMode.ForWrite)).ObjectId;
@@ -524,8 +524,8 @@ namespace FenroNor.PlantSync
             try {
                 using (Transaction tr = db.TransactionManager.StartTransaction()) {
 
-                    DBDictionary nrtGroupDict = (DBDictionary)tr.GetObject(db.NamedObjectsDictionaryId, OpenMode.ForRead);
-                    DBDictionary acadPNPDict = (DBDictionary)tr.GetObject(nrtGroupDict.GetAt("Autodesk_PNP"), OpenMode.ForRead);
+                    DBDictionary namedObjects = (DBDictionary)tr.GetObject(db.NamedObjectsDictionaryId, OpenMode.ForRead);
+                    DBDictionary acadPNPDict = (DBDictionary)tr.GetObject(namedObjects.GetAt("Autodesk_PNP"), OpenMode.ForRead);
                     string dictName = GetDictionaryName(type);
 
                     // Same as for tags: opened for write only to return its id, with no commit.
@@ -541,8 +541,8 @@ namespace FenroNor.PlantSync
         static DBDictionary GetDictionary(Database db, Transaction tr, StyleType type, OpenMode openMode)
         {
             try {
-                DBDictionary nrtGroupDict = (DBDictionary)tr.GetObject(db.NamedObjectsDictionaryId, OpenMode.ForRead);
-                DBDictionary acadPNPDict = (DBDictionary)tr.GetObject(nrtGroupDict.GetAt("Autodesk_PNP"), OpenMode.ForRead);
+                DBDictionary namedObjects = (DBDictionary)tr.GetObject(db.NamedObjectsDictionaryId, OpenMode.ForRead);
+                DBDictionary acadPNPDict = (DBDictionary)tr.GetObject(namedObjects.GetAt("Autodesk_PNP"), OpenMode.ForRead);
                 string dictName = GetDictionaryName(type);
                 // Returns null when any dictionary on the path is missing or the type gives an
                 // empty name; callers using it straight away get a NullReferenceException.
@@ -843,8 +843,8 @@ namespace FenroNor.PlantSync
             try {
                 using (Transaction tr = db.TransactionManager.StartTransaction()) {
 
-                    DBDictionary nrtGroupDict = (DBDictionary)tr.GetObject(db.NamedObjectsDictionaryId, OpenMode.ForRead);
-                    DBDictionary acadPNPDict = (DBDictionary)tr.GetObject(nrtGroupDict.GetAt("Autodesk_PNP"), OpenMode.ForRead);
+                    DBDictionary namedObjects = (DBDictionary)tr.GetObject(db.NamedObjectsDictionaryId, OpenMode.ForRead);
+                    DBDictionary acadPNPDict = (DBDictionary)tr.GetObject(namedObjects.GetAt("Autodesk_PNP"), OpenMode.ForRead);
                     string dictName = GetDictionaryName(type);
 
                     DBDictionary pnpSymbolDict = (DBDictionary)tr.GetObject(acadPNPDict.GetAt(dictName), OpenMode.ForRead);
@@ -886,8 +886,8 @@ namespace FenroNor.PlantSync
             try {
                 using (Transaction tr = db.TransactionManager.StartTransaction()) {
 
-                    DBDictionary nrtGroupDict = (DBDictionary)tr.GetObject(db.NamedObjectsDictionaryId, OpenMode.ForRead);
-                    DBDictionary acadPNPDict = (DBDictionary)tr.GetObject(nrtGroupDict.GetAt("Autodesk_PNP"), OpenMode.ForRead);
+                    DBDictionary namedObjects = (DBDictionary)tr.GetObject(db.NamedObjectsDictionaryId, OpenMode.ForRead);
+                    DBDictionary acadPNPDict = (DBDictionary)tr.GetObject(namedObjects.GetAt("Autodesk_PNP"), OpenMode.ForRead);
 
                     // Validate dictionary
                     if (!acadPNPDict.Contains(dictionaryName)) {
