@@ -527,7 +527,7 @@ namespace FenroNor.PlantSync
             // Create a backup in a temporary location and use it for recovering
             // the current project if something has gone wrong with the new project
             string backupFolderPath = null;
-            bool tmoBackupCreated = false;
+            bool tempBackupCreated = false;
             // A plain folder backup made by the user's setting doubles as the restore point. An
             // archive backup, or no backup at all, means a separate copy goes to a temp folder for
             // restoring.
@@ -548,7 +548,7 @@ namespace FenroNor.PlantSync
                     backup.Commit();
                     // This flag is set only after the temp copy is committed. Cleanup checks it,
                     // so it deletes only the temp copy and never the user's backup folder.
-                    tmoBackupCreated = true;
+                    tempBackupCreated = true;
                 }
                 catch (Exception ex)
                 {
@@ -661,7 +661,7 @@ namespace FenroNor.PlantSync
                 {
                     // Directory.Delete with true removes the temp backup recursively. Failures
                     // here are only warnings, so the sync result is not changed.
-                    if (tmoBackupCreated 
+                    if (tempBackupCreated 
                         && !string.IsNullOrEmpty(backupFolderPath)
                         && Directory.Exists(backupFolderPath))
                     {
