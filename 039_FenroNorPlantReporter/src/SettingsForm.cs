@@ -550,12 +550,12 @@ namespace FenroNor.PlantReporter
 			_customPathTxtBox.Enabled = _repFilesLocCustomRadioBtn.Checked;
 
 			// AutoCAD Version
-			_v2027RadioBtn.Checked = (int)reportSettings.PlantDataSettings.AutoCADVersion == 2027;
-			_v2022RadioBtn.Checked = (int)reportSettings.PlantDataSettings.AutoCADVersion == 2022;
-			_v2023RadioBtn.Checked = (int)reportSettings.PlantDataSettings.AutoCADVersion == 2023;
-			_v2024RadioBtn.Checked = (int)reportSettings.PlantDataSettings.AutoCADVersion == 2024;
-			_v2025RadioBtn.Checked = (int)reportSettings.PlantDataSettings.AutoCADVersion == 2025;
-			_v2026RadioBtn.Checked = (int)reportSettings.PlantDataSettings.AutoCADVersion == 2026;
+			_v2027RadioBtn.Checked = reportSettings.PlantDataSettings.AutoCADVersion == AutoCADVersion.AC2027;
+			_v2022RadioBtn.Checked = reportSettings.PlantDataSettings.AutoCADVersion == AutoCADVersion.AC2022;
+			_v2023RadioBtn.Checked = reportSettings.PlantDataSettings.AutoCADVersion == AutoCADVersion.AC2023;
+			_v2024RadioBtn.Checked = reportSettings.PlantDataSettings.AutoCADVersion == AutoCADVersion.AC2024;
+			_v2025RadioBtn.Checked = reportSettings.PlantDataSettings.AutoCADVersion == AutoCADVersion.AC2025;
+			_v2026RadioBtn.Checked = reportSettings.PlantDataSettings.AutoCADVersion == AutoCADVersion.AC2026;
 
 			// Report Designer
 			_normalDesignerRadioBtn.Checked = reportSettings.GeneralSettings.ReportDesigner == Configuration.PRSettings.Enums.ReportDesigner.Normal;
@@ -1213,7 +1213,7 @@ namespace FenroNor.PlantReporter
 			int defaultRadio = 0;
 			bool showCheckBox = true;
 			var result = GenericDialog.ShowTaskBox(
-				1263,
+				GenericDialogId.ID_1263,
 				-1,
 				this,
 				null,
