@@ -396,7 +396,7 @@ namespace FenroNor.PlantReporter {
                     // The collaboration icon depends on the AutoCAD version. From 2027 on it
                     // follows the light or dark color scheme, taken from the skin when running
                     // standalone and from AutoCAD otherwise.
-                    _prjComboBoxEdit_ImageList.Images.Add("BIM360", (int)Manager.Instance.CurrentAutoCADVersion >= 2027 ? (AllModuleSettings.IsInsideExe ? FenroNor.ElriTor.ColorSchemeExtension.GetColorSchemeFromSkinName(SkinStyleManager.Instance.PreferedSkin) : AcPlant.AcadColorSchemeUtils.GetAutocadColorScheme()) == FenroNor.ElriTor.ColorScheme.Light ? PlantToolsResources.Forma_16x16 : PlantToolsResources.Forma_16x16_Dark : PlantToolsResources.AutodeskCollaborationCloud_16x16);
+                    _prjComboBoxEdit_ImageList.Images.Add("BIM360", Manager.Instance.CurrentAutoCADVersion >= AutoCADVersion.AC2027 ? (AllModuleSettings.IsInsideExe ? FenroNor.ElriTor.ColorSchemeExtension.GetColorSchemeFromSkinName(SkinStyleManager.Instance.PreferedSkin) : AcPlant.AcadColorSchemeUtils.GetAutocadColorScheme()) == FenroNor.ElriTor.ColorScheme.Light ? PlantToolsResources.Forma_16x16 : PlantToolsResources.Forma_16x16_Dark : PlantToolsResources.AutodeskCollaborationCloud_16x16);
                     _prjComboBoxEdit_ImageList.Images.Add("VAULT", PlantToolsResources.PrjVault);
                 }
 
