@@ -590,8 +590,7 @@ namespace FenroNor.PlantReporter
             }
 
             ClassListItem classListItem = m_includedClassesGridView.GetRow(selectedRow) as ClassListItem;
-            string selectedClass = classListItem?.GetQueryDefItem()?.ClassName;
-            return selectedClass;
+            return classListItem?.GetQueryDefItem()?.ClassName;
         }
 
         private string GetRelatedBaseClass(string className)
