@@ -121,8 +121,7 @@ namespace FenroNor.PlantReporterCommon.Revisions
             string decoratedName = DecorateTableNameForSqlQuery(tableName);
             // The bracketed name goes inside a string literal for OBJECT_ID, so its single quotes
             // are doubled there; the DROP target keeps the plain bracketed form.
-            string sqlStatement = string.Format( "IF OBJECT_ID('{0}', 'U') IS NOT NULL DROP TABLE {1}", decoratedName.Replace("'", "''"), decoratedName);
-            return sqlStatement;
+            return string.Format( "IF OBJECT_ID('{0}', 'U') IS NOT NULL DROP TABLE {1}", decoratedName.Replace("'", "''"), decoratedName);
         }
 
         private static void ReplaceColumnDataType(DataTable dt, string columnName, Type actualType)
