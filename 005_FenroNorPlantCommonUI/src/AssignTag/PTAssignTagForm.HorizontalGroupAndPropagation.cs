@@ -483,7 +483,7 @@ namespace FenroNor.PlantCommonUI.AssignTag
                             ? PlantToolsResources.PropertiesPalette_Acquisition
                             : PlantToolsResources.PropertiesPalette_Override,
                         Enabled = !isReadOnly,
-                        Tag = "pt5088:acq"
+                        Tag = "acquisitionMode"
                     };
                     editItem.Buttons.Add(acqButton);
                     acqCells[map.fieldName] = new AcquisitionCellInfo
@@ -509,7 +509,7 @@ namespace FenroNor.PlantCommonUI.AssignTag
                         // This item can carry both this handler and the number-helper handler
                         // below. Each handler acts only on buttons with its own tag and ignores
                         // the others.
-                        if (buttonTag == null || buttonTag != "pt5088:acq")
+                        if (buttonTag == null || buttonTag != "acquisitionMode")
                         {
                             return;
                         }
@@ -555,13 +555,13 @@ namespace FenroNor.PlantCommonUI.AssignTag
                         {
                             Image = PlantToolsResources.TagNumericLowestAvailable,
                             ToolTip = "Next available number",
-                            Tag = "pt5088:n"
+                            Tag = "lowestFreeNumber"
                         };
                         EditorButton maxButton = new EditorButton(ButtonPredefines.Glyph)
                         {
                             Image = PlantToolsResources.TagNumericMaxPlus1,
                             ToolTip = "Highest used number + 1",
-                            Tag = "pt5088:N"
+                            Tag = "maxNumberPlusOne"
                         };
                         // Resulting button order is lowest free, then max + 1, then
                         // auto-generation, with any acquisition button after them.
@@ -577,7 +577,7 @@ namespace FenroNor.PlantCommonUI.AssignTag
                         {
                             Image = AutogenGlyph,
                             ToolTip = $"Next number from the {scope} auto generation property \"{map.part.AutoGenProperty}\"",
-                            Tag = "pt5633:auto"
+                            Tag = "autogenCounter"
                         };
                         // The auto-generation button goes after the two numeric buttons when they
                         // exist, otherwise first.
@@ -588,15 +588,15 @@ namespace FenroNor.PlantCommonUI.AssignTag
                     {
                         string buttonTag = e.Button?.Tag as string;
                         NumberPickMode pickMode;
-                        if (buttonTag == "pt5088:n")
+                        if (buttonTag == "lowestFreeNumber")
                         {
                             pickMode = NumberPickMode.LowestFree;
                         }
-                        else if (buttonTag == "pt5088:N")
+                        else if (buttonTag == "maxNumberPlusOne")
                         {
                             pickMode = NumberPickMode.MaxPlusOne;
                         }
-                        else if (buttonTag == "pt5633:auto")
+                        else if (buttonTag == "autogenCounter")
                         {
                             pickMode = NumberPickMode.AutogenCounter;
                         }
