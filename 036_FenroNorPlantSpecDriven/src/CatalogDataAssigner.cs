@@ -251,7 +251,7 @@ namespace FenroNor.PlantSpecDriven
                             && string.IsNullOrWhiteSpace(_specLink.PidProjectPartMng.GetObjectPropertyAsString(plantObjectId, "Size"))
                             && _specLink.HasAssignedCatalogData(plantObjectId))
                         {
-                            Log.Info("[CheckAssignCatalogData] - No catalog data found for object '" + displayName + "' and its Size is empty/unresolved. Keeping the previously assigned catalog data instead of clearing the mapped fields (PT-4848).");
+                            Log.Info("[CheckAssignCatalogData] - No catalog data found for object '" + displayName + "' and its Size is empty/unresolved. Keeping the previously assigned catalog data instead of clearing the mapped fields.");
                             return;
                         }
                     }
