@@ -37,9 +37,9 @@ namespace FenroNor.PlantProjectSetup.PlantProjectSetup
     /// </summary>
     private List<string> GetPartLongDescFormulaList( bool isFamilyLongDesc, bool baseInit, string partType, BoltPartsClassType propertyClassType = (BoltPartsClassType)(-1))
     {
-      List<string> longDescFormulaList = (List<string>) null;
+      List<string> longDescFormulaList = null;
       string columnName = !isFamilyLongDesc ? "PartSizeLongDesc" : "PartFamilyLongDesc";
-      Dictionary<string, List<string>> dictionary = (Dictionary<string, List<string>>) null;
+      Dictionary<string, List<string>> dictionary = null;
       if (string.IsNullOrEmpty(partType))
         partType = partType = this.PropertyPartType;
       if (propertyClassType == (BoltPartsClassType)(-1))
@@ -71,11 +71,11 @@ namespace FenroNor.PlantProjectSetup.PlantProjectSetup
               {
                 // Single quotes are doubled for the SQL literal, so a part type of O'Ring becomes
                 // 'O''Ring'.
-                string queryExpr = string.Format("{0} = '{1}'", (object) DataHandler.DecorateNameForSqlQuery("PartType"), (object) partType.Replace("'", "''"));
+                string queryExpr = string.Format("{0} = '{1}'", DataHandler.DecorateNameForSqlQuery("PartType"), partType.Replace("'", "''"));
                 longDescFormulaList = selectedTreeData.DataHandler.GetValues("BoltPartDefinitions", new List<string>()
                 {
                   columnName
-                }, queryExpr, true).AsEnumerable().Select<DataRow, string>((Func<DataRow, string>) (o => o.Field<string>(columnName))).ToList<string>();
+                }, queryExpr, true).AsEnumerable().Select<DataRow, string>(o => o.Field<string>(columnName)).ToList<string>();
                 longDescFormulaList.Sort();
                 // Only the filtered result is cached. The unfiltered and default lists below are
                 // rebuilt on every call that reaches them.
@@ -88,7 +88,7 @@ namespace FenroNor.PlantProjectSetup.PlantProjectSetup
                 longDescFormulaList = selectedTreeData.DataHandler.GetValues("BoltPartDefinitions", new List<string>()
                 {
                   columnName
-                }, (string) null, true).AsEnumerable().Select<DataRow, string>((Func<DataRow, string>) (r => r.Field<string>(columnName))).ToList<string>();
+                }, null, true).AsEnumerable().Select<DataRow, string>(r => r.Field<string>(columnName)).ToList<string>();
                 longDescFormulaList.Sort();
               }
               if (longDescFormulaList == null || longDescFormulaList.Count == 0)
@@ -139,9 +139,9 @@ namespace FenroNor.PlantProjectSetup.PlantProjectSetup
     private void AddPartLongDescFormulaList(bool isFamilyLongDesc, string expression,
       string partType)
     {
-      List<string> stringList = (List<string>) null;
+      List<string> stringList = null;
       string key = !isFamilyLongDesc ? "PartSizeLongDesc" : "PartFamilyLongDesc";
-      Dictionary<string, List<string>> dictionary = (Dictionary<string, List<string>>) null;
+      Dictionary<string, List<string>> dictionary = null;
       if (string.IsNullOrEmpty(partType))
         partType = partType = this.PropertyPartType;
       if (PlantProjectSetupControlBoltCalculationPartsContent._partLongDescFormulaLists == null)
@@ -165,7 +165,7 @@ namespace FenroNor.PlantProjectSetup.PlantProjectSetup
     /// </summary>
     private DataTable GetPartLongDescFormulaLDataTable(bool isFamilyLongDesc, bool baseInit, string partType)
     {
-      DataTable descFormulaLdataTable = (DataTable) null;
+      DataTable descFormulaLdataTable = null;
       if (string.IsNullOrEmpty(partType))
         partType = this.PropertyPartType;
       BoltPartsDiameter selectedTreeData = this.SelectedTreeData as BoltPartsDiameter;
@@ -239,7 +239,7 @@ namespace FenroNor.PlantProjectSetup.PlantProjectSetup
               CategorizedPropertyObject propertyObject = boltPartsPart[isFamilyLongDesc ? "PartFamilyLongDesc" : "PartSizeLongDesc"];
               if (propertyObject != null)
               {
-                propertyObject.ValueObject = (object) expression;
+                propertyObject.ValueObject = expression;
                 // All three grids are refreshed because each of them can show the long
                 // description.
                 this._dgBoltDefSet.RefreshDataSource();
@@ -269,8 +269,8 @@ namespace FenroNor.PlantProjectSetup.PlantProjectSetup
       }
       RepositoryItemLookUpEditHints item = this._lePartFamilyLongDescEdit;
       DataTable formulaLdataTable = this.GetPartLongDescFormulaLDataTable(true, false, partType);
-      (item as RepositoryItemLookUpEditHints).DataSource = (object) formulaLdataTable;
-      return (RepositoryItem) item;
+      item.DataSource = formulaLdataTable;
+      return item;
     }
 
     private void OnPartFamilyLongDescEdit_Click(object sender, EventArgs e)
@@ -302,8 +302,8 @@ namespace FenroNor.PlantProjectSetup.PlantProjectSetup
       }
       RepositoryItemLookUpEditHints item = this._lePartSizeLongDescEdit;
       DataTable formulaLdataTable = this.GetPartLongDescFormulaLDataTable(false, false, partType);
-      (item as RepositoryItemLookUpEditHints).DataSource = (object) formulaLdataTable;
-      return (RepositoryItem) item;
+      item.DataSource = formulaLdataTable;
+      return item;
     }
 
     private void OnPartSizeLongDescEdit_Click(object sender, EventArgs e)
@@ -338,14 +338,14 @@ namespace FenroNor.PlantProjectSetup.PlantProjectSetup
       listEditor.Name = name;
       listEditor.ShowFooter = false;
       listEditor.ShowHeader = false;
-      listEditor.DataSource = (object) valueList;
+      listEditor.DataSource = valueList;
       return listEditor;
     }
 
     public RepositoryItemLookUpEdit GetUnitEditor(UnitType unitType)
     {
-      string name = (string) null;
-      List<string> valueList = (List<string>) null;
+      string name = null;
+      List<string> valueList = null;
       // Nominal, length and any other unit type share this one list instance.
       List<string> lengthUnits = new List<string>()
       {
@@ -386,7 +386,7 @@ namespace FenroNor.PlantProjectSetup.PlantProjectSetup
         this._leNominalUnitEdit.EditValueChanged += new EventHandler(this.OnNominalUnitEdit_EditValueChanged);
         this._leNominalUnitEdit.Popup += new EventHandler(this.OnNominalUnitEdit_Popup);
       }
-      return (RepositoryItem) this._leNominalUnitEdit;
+      return this._leNominalUnitEdit;
     }
 
     private void OnNominalUnitEdit_EditValueChanged(object sender, EventArgs e)
@@ -409,7 +409,7 @@ namespace FenroNor.PlantProjectSetup.PlantProjectSetup
         this._leLengthUnitEdit.EditValueChanged += new EventHandler(this.OnLengthUnitEdit_EditValueChanged);
         this._leLengthUnitEdit.Popup += new EventHandler(this.OnLengthUnitEdit_Popup);
       }
-      return (RepositoryItem) this._leLengthUnitEdit;
+      return this._leLengthUnitEdit;
     }
 
     private void OnLengthUnitEdit_EditValueChanged(object sender, EventArgs e)
@@ -434,7 +434,7 @@ namespace FenroNor.PlantProjectSetup.PlantProjectSetup
         this._leWeightUnitEdit.EditValueChanged += new EventHandler(this.OnWeightUnitEdit_EditValueChanged);
         this._leWeightUnitEdit.Popup += new EventHandler(this.OnWeightUnitEdit_Popup);
       }
-      return (RepositoryItem) this._leWeightUnitEdit;
+      return this._leWeightUnitEdit;
     }
 
     private void OnWeightUnitEdit_EditValueChanged(object sender, EventArgs e)
@@ -469,14 +469,14 @@ namespace FenroNor.PlantProjectSetup.PlantProjectSetup
           DisplayMember = "PressureClass"
         };
         // The data source is filled once, with the full shared list, when the item is created.
-        this._lePressureClassEdit.DataSource = (object) this.GetPressureClassDataTable(true, (string) null);
+        this._lePressureClassEdit.DataSource = this.GetPressureClassDataTable(true, null);
         this._lePressureClassEdit.Validating += new CancelEventHandler(this.OnPressureClassEdit_Validating);
         this._lePressureClassEdit.Closed += new ClosedEventHandler(this.OnPressureClassEdit_Closed);
       }
       RepositoryItemLookUpEdit lePressureClassEdit = this._lePressureClassEdit;
       // The pressure class is always editable, whatever the caller passed in.
       isReadOnly = false;
-      return (RepositoryItem) lePressureClassEdit;
+      return lePressureClassEdit;
     }
 
     /// <summary>
@@ -486,13 +486,13 @@ namespace FenroNor.PlantProjectSetup.PlantProjectSetup
     /// </summary>
     private List<string> GetPressureClassesList(bool baseInit, string currentPressureClass = null, List<string> usedPressureClasses = null)
     {
-      List<string> stringList = (List<string>) null;
+      List<string> stringList = null;
       BoltParts boltParts = SettingsManager.Instance.BoltCalculationData.Settings.BoltParts;
       if (baseInit)
-        currentPressureClass = (string) null;
+        currentPressureClass = null;
       if (baseInit)
       {
-        stringList = new List<string>((IEnumerable<string>) boltParts.PressureClassesList);
+        stringList = new List<string>(boltParts.PressureClassesList);
       }
       else
       {
@@ -517,13 +517,13 @@ namespace FenroNor.PlantProjectSetup.PlantProjectSetup
       Dictionary<string, string[]> sortDict = new Dictionary<string, string[]>();
       // Natural order, ignoring case, puts "cl 300" before "CL 1500". sortDict is shared across
       // the comparisons of this one sort only.
-      Comparison<string> comparison = (Comparison<string>) ((x, y) => StringUtils.NaturalCompare(x.ToUpper(), y.ToUpper(), sortDict));
+      Comparison<string> comparison = (x, y) => StringUtils.NaturalCompare(x.ToUpper(), y.ToUpper(), sortDict);
       pressureClassesList.Sort(comparison);
     }
 
     private DataTable GetPressureClassDataTable(bool baseInit, string currentPressureClass = null, List<string> usedPressureClasses = null)
     {
-      DataTable pressureClassDataTable = (DataTable) null;
+      DataTable pressureClassDataTable = null;
       pressureClassDataTable = new DataTable();
       DataColumn column = new DataColumn("PressureClass", typeof (string))
       {
@@ -532,7 +532,7 @@ namespace FenroNor.PlantProjectSetup.PlantProjectSetup
       };
       pressureClassDataTable.Columns.Add(column);
       foreach (string classesClass in this.GetPressureClassesList(baseInit, currentPressureClass, usedPressureClasses))
-        pressureClassDataTable.Rows.Add((object) classesClass);
+        pressureClassDataTable.Rows.Add(classesClass);
       return pressureClassDataTable;
     }
 
@@ -550,10 +550,10 @@ namespace FenroNor.PlantProjectSetup.PlantProjectSetup
       // That is why more than one match means a duplicate.
       selectedTreeData.Pressure = pressure;
       // Clears the previous error so a corrected value no longer shows it.
-      selectedTreeData.PressureClassErrorText = (string) null;
+      selectedTreeData.PressureClassErrorText = null;
       if (string.IsNullOrEmpty(pressure))
         selectedTreeData.PressureClassErrorText = PlantToolsResources.BoltCalculationSetup_Error_EmptyPressureClassName;
-      else if (parent.PressureClasses != null && parent.PressureClasses.Where<BoltPartsPressure>((Func<BoltPartsPressure, bool>) (o => o.Pressure.Equals(pressure, StringComparison.CurrentCultureIgnoreCase))).ToList<BoltPartsPressure>().Count > 1)
+      else if (parent.PressureClasses != null && parent.PressureClasses.Where<BoltPartsPressure>(o => o.Pressure.Equals(pressure, StringComparison.CurrentCultureIgnoreCase)).ToList<BoltPartsPressure>().Count > 1)
         selectedTreeData.PressureClassErrorText = PlantToolsResources.BoltCalculationSetup_Error_DuplicatePressureClass;
       // Only an accepted value joins the shared list, so empty and duplicate names are never
       // added.
@@ -581,7 +581,7 @@ namespace FenroNor.PlantProjectSetup.PlantProjectSetup
     private string GenerateNewPressureClassName(BoltPartsJoint joint)
     {
       List<string> usedPressureClasses = joint.UsedPressureClasses;
-      List<string> classesList = this.GetPressureClassesList(false, (string) null, usedPressureClasses);
+      List<string> classesList = this.GetPressureClassesList(false, null, usedPressureClasses);
       string pressureClassName = PlantToolsResources.BoltCalculationSetup_Undefined;
       if (classesList != null && classesList.Count > 0)
       {
@@ -592,7 +592,7 @@ namespace FenroNor.PlantProjectSetup.PlantProjectSetup
         int num = 1;
         do
         {
-          pressureClassName = string.Format("<{0} {1:000}>", (object) PlantToolsResources.BoltCalculationSetup_Undefined, (object) num);
+          pressureClassName = string.Format("<{0} {1:000}>", PlantToolsResources.BoltCalculationSetup_Undefined, num);
           ++num;
         }
         while (usedPressureClasses.Contains(pressureClassName));
