@@ -43,7 +43,7 @@ namespace FileCleaner
                     // True means the header is still pending: it is written once, just before the
                     // first listed file that exists, so a run that finds nothing leaves the log
                     // untouched.
-                    bool logHeaderWritten = true;
+                    bool logHeaderPending = true;
                     bool trailingEmptyLine = false;
                     if (File.Exists(fileDefinition))
                     {
@@ -58,7 +58,7 @@ namespace FileCleaner
                                 string fileForDeletion = Path.Combine(pathForDeletion, line);
                                 if (File.Exists(fileForDeletion))
                                 {
-                                    if (logHeaderWritten)
+                                    if (logHeaderPending)
                                     {
                                         LogToFile(string.Empty);
                                         LogToFile("--------------------------------------------------------------------------------");
@@ -69,7 +69,7 @@ namespace FileCleaner
                                         LogToFile("fileDefinition: <" + fileDefinition + ">");
                                         LogToFile(string.Empty);
                                         LogToFile(string.Empty);
-                                        logHeaderWritten = false;
+                                        logHeaderPending = false;
                                     }
                                     // The path is logged before the delete is attempted, so the
                                     // status line always follows its own path.
