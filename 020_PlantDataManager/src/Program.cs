@@ -72,8 +72,8 @@ namespace PlantDataManager
 
             string executableName = $"PlantDataManager.{netMode}.exe";
             string startupFolder = null;
-            string startupFolderPath = Assembly.GetEntryAssembly().Location;
-            string startupFolderDirectory = Path.GetDirectoryName(startupFolderPath);
+            string entryAssemblyPath = Assembly.GetEntryAssembly().Location;
+            string startupFolderDirectory = Path.GetDirectoryName(entryAssemblyPath);
             if (!string.IsNullOrWhiteSpace(startupFolderDirectory))
             {
                 // For netMode "NetCore" this gives <exe folder>\PlantDataManager.NetCore, which
