@@ -598,7 +598,7 @@ namespace FenroNor.PlantReporter
 #pragma warning disable CA1031 // Do not catch general exception types
 			try
 			{
-				ReportDataGenerator.GetRevisionsTable1(new List<ColumnInfo>() { newColumnInfo });
+				ReportDataGenerator.GetRevisionsTable(new List<ColumnInfo>() { newColumnInfo });
 			}
 			catch
 			{

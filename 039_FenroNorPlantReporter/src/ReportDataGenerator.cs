@@ -406,10 +406,10 @@ namespace FenroNor.PlantReporter
 
         private static DataTable GetTableSourceData(List<ProjectManager> prjMngList, QueryDefinition queryDef)
         {
-            return (GetRevisionsTable2(queryDef));
+            return (GetRevisionsTableForQuery(queryDef));
         }
 
-        internal static DataTable GetRevisionsTable1(List<ColumnInfo> columnInfoList)
+        internal static DataTable GetRevisionsTable(List<ColumnInfo> columnInfoList)
         {
             RevisionsHandler repRevHandler = Manager.Instance.RevisionsHandler;
             DataTable dt = repRevHandler.GetRevisionsTable(columnInfoList);
@@ -1543,7 +1543,7 @@ namespace FenroNor.PlantReporter
             return dView;
         }
 
-        private static DataTable GetRevisionsTable2(QueryDefinition queryDef)
+        private static DataTable GetRevisionsTableForQuery(QueryDefinition queryDef)
         {
             // Check
             if ((queryDef == null) || (queryDef.QueryType != QueryType.Revisions))
@@ -1560,7 +1560,7 @@ namespace FenroNor.PlantReporter
             }
 
             // Obtaining the data
-            return GetRevisionsTable1(queryDef.Items[0].ColumnInfos);
+            return GetRevisionsTable(queryDef.Items[0].ColumnInfos);
         }
 
         /// <summary>
