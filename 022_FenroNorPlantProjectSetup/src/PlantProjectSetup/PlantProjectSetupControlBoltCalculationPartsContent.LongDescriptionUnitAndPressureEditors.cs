@@ -35,14 +35,14 @@ namespace FenroNor.PlantProjectSetup.PlantProjectSetup
     /// BoltPartsDiameter. Sources are tried in order: the static cache, a query filtered by part
     /// type, an unfiltered query over all definitions, then built-in defaults.
     /// </summary>
-    private List<string> GetPartLongDescFormulaList( bool isFamilyLongDesc, bool baseInit, string partType, BoltPartsClassType propertyClassType = (BoltPartsClassType)(-1))
+    private List<string> GetPartLongDescFormulaList( bool isFamilyLongDesc, bool baseInit, string partType, BoltPartsClassType propertyClassType = BoltPartsClassType.None)
     {
       List<string> longDescFormulaList = null;
       string columnName = !isFamilyLongDesc ? "PartSizeLongDesc" : "PartFamilyLongDesc";
       Dictionary<string, List<string>> dictionary = null;
       if (string.IsNullOrEmpty(partType))
         partType = partType = this.PropertyPartType;
-      if (propertyClassType == (BoltPartsClassType)(-1))
+      if (propertyClassType == BoltPartsClassType.None)
         propertyClassType = this.PropertyClassType;
       if (propertyClassType == BoltPartsClassType.Part)
       {
@@ -204,11 +204,11 @@ namespace FenroNor.PlantProjectSetup.PlantProjectSetup
     /// Opens the expression editor for the family or size long description and loops until it has a
     /// non-empty expression.
     /// </summary>
-    private void CallExpressionEditor(bool isFamilyLongDesc, string partType, BoltPartsClassType propertyClassType = (BoltPartsClassType)(-1))
+    private void CallExpressionEditor(bool isFamilyLongDesc, string partType, BoltPartsClassType propertyClassType = BoltPartsClassType.None)
     {
       if (string.IsNullOrEmpty(partType))
         partType = partType = this.PropertyPartType;
-      if (propertyClassType == (BoltPartsClassType)(-1))
+      if (propertyClassType == BoltPartsClassType.None)
         propertyClassType = this.PropertyClassType;
       if (propertyClassType == BoltPartsClassType.Part)
       {

@@ -193,7 +193,7 @@ namespace FenroNor.PlantProjectSetup.PlantProjectSetup
         /// Casting -1 to the enum is a sentinel for "no class type selected yet", since it lies
         /// outside the normal enum values.
         /// </summary>
-        private BoltPartsClassType _propertyClassType = (BoltPartsClassType)(-1);
+        private BoltPartsClassType _propertyClassType = BoltPartsClassType.None;
 
         public PlantProjectSetupControlBoltCalculationPartsContent(PlantProjectSetup plantProjectSetupControl,
             SplitGroupPanel viewPanel)
