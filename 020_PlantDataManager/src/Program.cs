@@ -155,9 +155,7 @@ namespace PlantDataManager
                 // rewritten, while reading matched that node name anywhere in the document.
                 doc.Elements("Settings")
                     .Elements("AutocadVersion")
-                    .Select(elem => {
-                        return elem;
-                    }).ToList().ForEach(elem =>
+                    .ToList().ForEach(elem =>
                     {
                         elem.Value = updateAutocadVersion;
                     });
