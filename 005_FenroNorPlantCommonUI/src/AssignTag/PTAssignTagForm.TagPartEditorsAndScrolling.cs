@@ -427,7 +427,7 @@ namespace FenroNor.PlantCommonUI.AssignTag
                 layout.HorizontalScroll.Maximum = 0;
                 layout.AutoScroll = true;
             }
-            catch (Exception ex) { Log.Warn("[PT5624] SetVerticalOnlyScrolling: " + ex.Message); }
+            catch (Exception ex) { Log.Warn("SetVerticalOnlyScrolling: " + ex.Message); }
         }
 
         /// <summary>
@@ -510,7 +510,7 @@ namespace FenroNor.PlantCommonUI.AssignTag
             }
             catch (Exception ex)
             {
-                Log.Warn("[PT5652] EnableOverlayScrolling: " + ex.Message);
+                Log.Warn("EnableOverlayScrolling: " + ex.Message);
             }
         }
 
@@ -532,7 +532,7 @@ namespace FenroNor.PlantCommonUI.AssignTag
             }
             catch (Exception ex)
             {
-                Log.Warn("[PT5652] DisableOverlayScrolling: " + ex.Message);
+                Log.Warn("DisableOverlayScrolling: " + ex.Message);
             }
         }
 

@@ -774,7 +774,7 @@ namespace FenroNor.PlantCommonUI.AssignTag
                         out prefix,
                         out step))
                 {
-                    Log.Info($"[PT5633] autogen counter <{part.AutoGenProperty}> not available (drawingScoped={drawingScoped}).");
+                    Log.Info($"autogen counter <{part.AutoGenProperty}> not available (drawingScoped={drawingScoped}).");
                     return false;
                 }
 
@@ -907,7 +907,7 @@ namespace FenroNor.PlantCommonUI.AssignTag
                         }
                         catch (Exception ex)
                         {
-                            Log.Error($"[PT5633] advancing counter <{tpe.TagPart.AutoGenProperty}>: {ex.Message}", ex);
+                            Log.Error($"advancing counter <{tpe.TagPart.AutoGenProperty}>: {ex.Message}", ex);
                         }
                     }
                 }

@@ -723,7 +723,7 @@ namespace FenroNor.PlantCommonUI.AssignTag
                     if (!_dataProvider.TryResolveRelatedInstance(cls))
                     {
                         _unresolvedRelatedClasses.Add(cls);
-                        Log.Info($"[PT5655] no {cls} resolvable for {_dataProvider.ClassName} — its tag parts render as \"?\".");
+                        Log.Info($"no {cls} resolvable for {_dataProvider.ClassName} — its tag parts render as \"?\".");
                     }
                 }
             }
