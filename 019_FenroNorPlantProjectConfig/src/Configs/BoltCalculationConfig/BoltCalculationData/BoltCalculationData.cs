@@ -122,7 +122,7 @@ namespace FenroNor.PlantProjectConfig.Configs.BoltCalculationConfig.BoltCalculat
 				var isImperialMetric = myProject.ProjectUnits == ProjectUnitsType.ImperialMetric.ToString();
 
 				// get spec with bolt objects for the group
-				// follow the same way as in PlantJointConfigurations (NominalDiameterClass on instead of equal string values) (SPG-4821)
+				// follow the same way as in PlantJointConfigurations (NominalDiameterClass on instead of equal string values)
 				if (string.IsNullOrEmpty(specName) || !boltPartsSpec.SpecNamesList.Contains(specName))
 				{
 					if (string.IsNullOrEmpty(alternativeSpecName) || !boltPartsSpec.SpecNamesList.Contains(alternativeSpecName))
@@ -200,7 +200,7 @@ namespace FenroNor.PlantProjectConfig.Configs.BoltCalculationConfig.BoltCalculat
 									// is used.
 									if (jointObj != null && j.IsImperialMetric == jointObj.IsImperialMetric)
 									{
-										// SPG-7038: try to find a joint with same metric/imperial measurement as the first joint
+										// try to find a joint with same metric/imperial measurement as the first joint
 										jointName = j.Name;
 										jointNameOk = true;
 										break;
@@ -271,7 +271,7 @@ namespace FenroNor.PlantProjectConfig.Configs.BoltCalculationConfig.BoltCalculat
 		{
 			var resultEndType = baseEndType;
 
-			// May 2025: SPG-10473 - try to find a matching end condition for wafer-end conditions if any available
+			// try to find a matching end condition for wafer-end conditions if any available
 			if (!string.IsNullOrEmpty(baseEndType))
 			{
 				foreach (string endCondition in endConditions)
@@ -328,13 +328,13 @@ namespace FenroNor.PlantProjectConfig.Configs.BoltCalculationConfig.BoltCalculat
 				var boltPartsJointData = flangeStdData[flangedGroup.ReferenceJointName];  // FindByJointName
 				if (boltPartsJointData == null)
 				{
-					// SPG-7038: check if the joint configuration applies wafer-end condition first, this may lead into another joint to process
+					// check if the joint configuration applies wafer-end condition first, this may lead into another joint to process
 					if (PlantJointConfigurations.IsFlangedAndWaferJoint(flangedGroup.ReferenceJointName))
 					{
-						// May 2025: SPG-10473 - store the original joint and end conditions if not done before
+						// store the original joint and end conditions if not done before
 						var jointObj = PlantJointConfigurations.GetJoint(flangedGroup.ReferenceJointName);
 
-						// May 2025: SPG-10473 - update end types if there are wafer-end connections available
+						// update end types if there are wafer-end connections available
 						flangedGroup.FirstEndType = UpdateEndType(jointObj, flangedGroup.FirstEndType);
 						flangedGroup.SecondEndType = UpdateEndType(jointObj, flangedGroup.SecondEndType);
 
@@ -371,7 +371,7 @@ namespace FenroNor.PlantProjectConfig.Configs.BoltCalculationConfig.BoltCalculat
 							classes.Add(nc2);
 						}
 
-						// SPG-7038: update ND checks for additional imperial/metric diameters
+						// update ND checks for additional imperial/metric diameters
 						if (isImperialMetric)
 						{
 							var nc1b = PlantNominalDiameters.GetNominalDiameterClass(nc1.AlternativeNominalDiameter, nc1.AlternativeNominalUnit);
@@ -417,7 +417,7 @@ namespace FenroNor.PlantProjectConfig.Configs.BoltCalculationConfig.BoltCalculat
 								// changed.
 								if (check > 0)
 								{
-									// check if other nominal diameter can be changed (SPG-7038)
+									// check if other nominal diameter can be changed
 									if (flangedGroup.FirstNominalDiameter == nominalDiameter && flangedGroup.FirstNominalUnit == nominalUnit)
 									{
 										flangedGroup.SecondNominalDiameter = nominalDiameter;
@@ -618,7 +618,7 @@ namespace FenroNor.PlantProjectConfig.Configs.BoltCalculationConfig.BoltCalculat
 									var boltSizeDimensions = boltStandard[singleObj.BoltSize];
 									if (boltSizeDimensions != null && boltSizeDimensions.Count > 0)
 									{
-										// check if unit change is required (SPG-7038)
+										// check if unit change is required
 										var boltSize = boltSizeDimensions[0];
 										var lengthFactor = Utilities.Utilities.GetLengthConversionFactor(boltStandard.LengtUnit, flangedGroup.ProjectLengthUnit);
 										// Each repeat adds one stacked part length, such as a nut
@@ -740,7 +740,7 @@ namespace FenroNor.PlantProjectConfig.Configs.BoltCalculationConfig.BoltCalculat
 			{
 				var boltLengthStandards = Settings.BoltLengthStandards;
 
-				// SPG-5035: user defined length required
+				// user defined length required
 				if (isUserDefinedLength)
 				{
 					overAllBoltLength = flangedGroup.UserDefinedLength;
@@ -778,20 +778,20 @@ namespace FenroNor.PlantProjectConfig.Configs.BoltCalculationConfig.BoltCalculat
 						var boltSizeList = new Dictionary<double, BoltLengthStandardsSize>();
 						if (boltSizeDimensions != null && boltSizeDimensions.Count > 0)
 						{
-							// get conversion factor for the length (SPG-7038)
+							// get conversion factor for the length
 							var boltLengthStandardsLengthUnitFactor = Utilities.Utilities.GetLengthConversionFactor(boltStandard.LengtUnit, flangedGroup.ProjectLengthUnit);
 
 							var lengthValues = new List<double>();
 							foreach (var boltSize in boltSizeDimensions)
 							{
-								// convert lenght unit to project unit(SPG-7038)
+								// convert lenght unit to project unit
 								var convertedLength = Math.Round(boltSize.StandardLength * boltLengthStandardsLengthUnitFactor, 3);
 								lengthValues.Add(convertedLength);
 								boltSizeList[convertedLength] = boltSize;
 							}
 							lengthValues.Sort();
 
-							// SPG-7038: Allow to downgrade the bolt length in case of lug sets
+							// Allow to downgrade the bolt length in case of lug sets
 							var lengthSelection = 0.0;
 							// Lug sets take the longest standard length not above the computed
 							// length. All others take the shortest standard length at or above it.
@@ -810,7 +810,7 @@ namespace FenroNor.PlantProjectConfig.Configs.BoltCalculationConfig.BoltCalculat
 							// standard length of 0 would also land here.
 							if (lengthSelection == 0.0)
 							{
-								// SPG-9420: Provide a more meaningful error message when no appropriate options available for the calculated bolt length
+								// Provide a more meaningful error message when no appropriate options available for the calculated bolt length
 								var lengthFactor = Utilities.Utilities.GetLengthConversionFactor(flangedGroup.ProjectLengthUnit, boltStandard.LengtUnit);
 								flangedGroup.AddError(string.Format(PlantToolsResources.BoltCalculationData_GetBoltParts_Error5,
 									boltObjDefinition.PartType,
@@ -1057,7 +1057,7 @@ namespace FenroNor.PlantProjectConfig.Configs.BoltCalculationConfig.BoltCalculat
 
 		public string GetBoltPropertyDisplayName(string propertyName)
 		{
-			// bolt object names (same as in PCE) with renaming (SPG-6149)
+			// bolt object names (same as in PCE) with renaming
 			var propertyNameAdjust = propertyName;
 			var displayName = propertyName;
 			switch (propertyName)
@@ -1215,7 +1215,7 @@ namespace FenroNor.PlantProjectConfig.Configs.BoltCalculationConfig.BoltCalculat
 			_settings = BoltCalculationSettings.Instance.Load(fileName);
 			_settings.ForceRefresh = forceRefresh;
 
-			FireSyncTablesAndJointsEvent(); // SPG-4528
+			FireSyncTablesAndJointsEvent();
 		}
 
 		public static void FireSyncTablesAndJointsEvent()
