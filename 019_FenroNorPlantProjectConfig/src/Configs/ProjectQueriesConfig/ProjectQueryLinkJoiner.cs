@@ -15,7 +15,7 @@ using log4net;
 
 namespace FenroNor.PlantProjectConfig.Configs.ProjectQueriesConfig {
     /// <summary>
-    ///     Implements the P&amp;ID-3D object link (PT-2325) of the Project Queries: every P&amp;ID row is matched
+    ///     Implements the P&amp;ID-3D object link of the Project Queries: every P&amp;ID row is matched
     ///     with the object of the linked 3D project part.
     /// </summary>
     internal sealed class ProjectQueryLinkJoiner : IDisposable {
@@ -61,19 +61,19 @@ namespace FenroNor.PlantProjectConfig.Configs.ProjectQueriesConfig {
                 try {
                     MatchRows(pidSource, query, p3dTable, p3dQuery, linkedClasses, linkErrors);
                 } catch (Exception ex) {
-                    Log.Error("PT-2325: P&ID-3D link matching failed", ex);
+                    Log.Error("P&ID-3D link matching failed", ex);
                     Report(linkErrors, "P&ID-3D link: " + ex.Message);
                 }
                 return joiner;
             } catch (Exception ex) {
-                Log.Error("PT-2325: could not build the 3D side of the P&ID-3D link", ex);
+                Log.Error("could not build the 3D side of the P&ID-3D link", ex);
                 Report(linkErrors, "P&ID-3D link: " + ex.Message);
                 return null;
             }
         }
 
         /// <summary>
-        ///     The 3D object a P&amp;ID row is linked with (PT-2325); false when the row has no link.
+        ///     The 3D object a P&amp;ID row is linked with; false when the row has no link.
         /// </summary>
         internal static bool TryGetMatch(DataRow pidRow, out DataRow p3dRow, out string p3dClassName) {
             p3dRow = null;
@@ -183,7 +183,7 @@ namespace FenroNor.PlantProjectConfig.Configs.ProjectQueriesConfig {
 
         /// <summary>
         ///     Per linked class: the 3D rows are matched against all P&amp;ID rows of that class and the result is
-        ///     stored per P&amp;ID row in the <see cref="Matches" /> table (PT-2325). The 3D table is the single
+        ///     stored per P&amp;ID row in the <see cref="Matches" /> table. The 3D table is the single
         ///     link target - several P&amp;ID rows may share one 3D object.
         /// </summary>
         private static void MatchRows(PelberaDataTable pidSource, ProjectQuery query, PelberaDataTable p3dTable,
@@ -220,7 +220,7 @@ namespace FenroNor.PlantProjectConfig.Configs.ProjectQueriesConfig {
                     }
                 }
                 if (ambiguousRows > 0) {
-                    Log.Info("PT-2325: link " + entry.ClassName + " -> " + entry.Link.P3dClassName + ": " + ambiguousRows +
+                    Log.Info("link " + entry.ClassName + " -> " + entry.Link.P3dClassName + ": " + ambiguousRows +
                         " row(s) matched more than one 3D object; the first match is used");
                 }
                 if (!string.IsNullOrEmpty(matcher.Error)) {
@@ -360,7 +360,7 @@ namespace FenroNor.PlantProjectConfig.Configs.ProjectQueriesConfig {
                     ExpressionEvaluator evaluator = new ExpressionEvaluator(new PropertyAccessorContextDescriptor(), criteria, true);
                     return new LinkMatcher(null, p3dRows, entry.ClassName, link.P3dClassName, null, evaluator, parameters ?? new OperandValue[0]);
                 } catch (Exception ex) {
-                    Log.Error("PT-2325: link " + entry.ClassName + " -> " + link.P3dClassName + " - could not parse <" + link.ComplexCondition + ">", ex);
+                    Log.Error("link " + entry.ClassName + " -> " + link.P3dClassName + " - could not parse <" + link.ComplexCondition + ">", ex);
                     // A parse failure still returns a matcher, so the caller can read Error and
                     // report the class; the matcher itself never matches.
                     return new LinkMatcher(null, p3dRows, entry.ClassName, link.P3dClassName, null, null, null) { Error = ex.Message };
@@ -387,7 +387,7 @@ namespace FenroNor.PlantProjectConfig.Configs.ProjectQueriesConfig {
                     // the class after the loop, instead of once per row.
                     _evaluationFailed = true;
                     Error = ex.Message;
-                    Log.Error("PT-2325: link evaluation failed, remaining rows stay unmatched", ex);
+                    Log.Error("link evaluation failed, remaining rows stay unmatched", ex);
                     return null;
                 }
             }

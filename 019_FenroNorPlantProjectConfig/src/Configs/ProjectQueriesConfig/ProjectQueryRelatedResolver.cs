@@ -11,7 +11,7 @@ namespace FenroNor.PlantProjectConfig.Configs.ProjectQueriesConfig
 {
 	/// <summary>
 	/// Resolves, for every row of a merged Data View table, the rows of the related map
-	/// classes linked to that row through the P3D relationships (PT-2325).
+	/// classes linked to that row through the P3D relationships.
 	/// </summary>
 	/// <remarks>
 	/// The data source is a second <c>PelberaDataTable</c> of the same merged shape, built from
@@ -47,7 +47,7 @@ namespace FenroNor.PlantProjectConfig.Configs.ProjectQueriesConfig
 		/// Builds the related-class source table and matches it to every row of
 		/// <paramref name="source"/>. Returns null when the query has no related map
 		/// classes or when the related-class table could not be built; build errors
-		/// are added to <paramref name="errors"/> (PT-2325).
+		/// are added to <paramref name="errors"/>.
 		/// </summary>
 		internal static ProjectQueryRelatedResolver Apply(PelberaDataTable source, ProjectQuery query,
 			IDatabase_ database, INPOUtils npoUtils, DataViewObjectType objectType, ICollection<string> errors)
@@ -80,7 +80,7 @@ namespace FenroNor.PlantProjectConfig.Configs.ProjectQueriesConfig
 				catch (Exception ex)
 				{
 					// Cells stay empty but the data view stays usable.
-					Log.Error("PT-2325: related-class matching failed", ex);
+					Log.Error("related-class matching failed", ex);
 					Report(errors, "Related classes: " + ex.Message);
 				}
 
@@ -88,7 +88,7 @@ namespace FenroNor.PlantProjectConfig.Configs.ProjectQueriesConfig
 			}
 			catch (Exception ex)
 			{
-				Log.Error("PT-2325: could not build the related-class side of the view", ex);
+				Log.Error("could not build the related-class side of the view", ex);
 				Report(errors, "Related classes: " + ex.Message);
 				return null;
 			}
@@ -97,7 +97,7 @@ namespace FenroNor.PlantProjectConfig.Configs.ProjectQueriesConfig
 		/// <summary>
 		/// Returns true when the row has a match for the related map class.
 		/// No match (out row = null, false) also for an empty name or when no match
-		/// was stored for the row (PT-2325).
+		/// was stored for the row.
 		/// </summary>
 		internal static bool TryGetMatch(DataRow sourceRow, string relatedClassName, out DataRow relatedRow)
 		{
@@ -112,7 +112,7 @@ namespace FenroNor.PlantProjectConfig.Configs.ProjectQueriesConfig
 
 		/// <summary>
 		/// True when the name is neither a class of the query nor the P3D class of one
-		/// of its class links (PT-2325: the select class keeps its normal behavior).
+		/// of its class links (the select class keeps its normal behavior).
 		/// </summary>
 		internal static bool IsRelatedMapClass(ProjectQuery query, string className)
 		{
@@ -229,7 +229,7 @@ namespace FenroNor.PlantProjectConfig.Configs.ProjectQueriesConfig
 
 		/// <summary>
 		/// Resolves, for every source row, the related-class row in the related source
-		/// table. Ambiguous relationships log an Info diagnostics (PT-2325).
+		/// table. Ambiguous relationships log an Info diagnostics.
 		/// </summary>
 		private static void MatchRows(PelberaDataTable source, PelberaDataTable relatedTable,
 			ProjectQuery relatedQuery, IDatabase_ database, ICollection<string> errors)
@@ -281,7 +281,7 @@ namespace FenroNor.PlantProjectConfig.Configs.ProjectQueriesConfig
 			// line.
 			foreach (var pair in ambiguousRowsByClass)
 			{
-				Log.Info($"PT-2325: related class {pair.Key}: {pair.Value} row(s) related to more " +
+				Log.Info($"related class {pair.Key}: {pair.Value} row(s) related to more " +
 					"than one object; the first match is used");
 			}
 		}

@@ -434,7 +434,7 @@ namespace FenroNor.PlantProjectConfig.Configs.ProjectQueriesConfig
 		public override bool GetAdditionalSettingFiles(ref List<string> additionalSettingFiles, bool forDownload = false) => false;
 
 		/// <summary>
-		/// Persists the queries file when something changed (PT-2320).
+		/// Persists the queries file when something changed.
 		/// </summary>
 		public bool ApplyChanges(Autodesk.ProcessPower.ProjectManager.Project prj, bool isLastPrj, ref bool prjDbChanges, Dictionary<string, object> valueSave)
 		{
