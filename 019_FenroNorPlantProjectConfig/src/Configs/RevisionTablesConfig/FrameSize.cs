@@ -41,7 +41,7 @@ namespace FenroNor.PlantProjectConfig.Configs.RevisionTablesConfig
 	}
 
 	/// <summary>
-	/// One mapping of a data view field onto a frame block attribute tag (PT-2366).
+	/// One mapping of a data view field onto a frame block attribute tag.
 	/// </summary>
 	[Serializable]
 	public class RevisionTableFieldMapping
@@ -87,7 +87,7 @@ namespace FenroNor.PlantProjectConfig.Configs.RevisionTablesConfig
 		public List<RevisionTableFieldMapping> TableRowFieldMappings { get; set; } =
 			new List<RevisionTableFieldMapping>();
 
-		// frame block the header of the frame is taken from (PT-2366)
+		// frame block the header of the frame is taken from
 		public RevisionTableHeaderSourceType HeaderSource { get; set; } = RevisionTableHeaderSourceType.FromBlock;
 
 		public string HeaderDrawingValue { get; set; } = string.Empty;
@@ -192,8 +192,7 @@ namespace FenroNor.PlantProjectConfig.Configs.RevisionTablesConfig
 		public bool RevertOrder { get; set; }
 
 		/// <summary>
-		/// Collects the project file references of the row and header block sources
-		/// (PT-2349, PT-2366).
+		/// Collects the project file references of the row and header block sources.
 		/// </summary>
 		public bool GetAdditionalSettingFiles(ref List<string> additionalSettingFiles)
 		{
