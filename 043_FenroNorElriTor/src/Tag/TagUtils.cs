@@ -44,7 +44,7 @@ namespace FenroNor.ElriTor.Tag
         }
 
         /// <summary>
-        /// Normalizes a tag value into the canonical reservation key (ticket #426).
+        /// Normalizes a tag value into the canonical reservation key.
         /// A trailing-? tag yields an identical key whether allocated from an
         /// autogen value or a modal-entered V counter; a mid-tag ? yields the
         /// empty key (inexpressible in a TagFormat, exempt from enforcement).
