@@ -112,7 +112,7 @@ namespace FenroNor.PlantDataManagerCommon
 
                     var newPendingTag = conflict.GetNewTagValue(conflictObject);
 
-                    Log.Info($"[PT5088 ResolveTagConflicts] objId=<{conflictObject}> IsPlaced=<{conflictObject.IsPlaced}> IsGNP=<{conflictObject.IsGraphicalNotPlaced}> IsNGNP=<{conflictObject.IsNonGraphicalNotPlaced}> prop=<{objectProperty}> newValue=<{newPendingTag}>");
+                    Log.Info($"[ResolveTagConflicts] objId=<{conflictObject}> IsPlaced=<{conflictObject.IsPlaced}> IsGNP=<{conflictObject.IsGraphicalNotPlaced}> IsNGNP=<{conflictObject.IsNonGraphicalNotPlaced}> prop=<{objectProperty}> newValue=<{newPendingTag}>");
 
                     // Only Tag writes mark the object as currently tag-edited, which keeps the
                     // edit-event handler from rebuilding that tag over the chosen value.
@@ -134,16 +134,16 @@ namespace FenroNor.PlantDataManagerCommon
                             null);
                     }
 
-                    // PT5088 read-back: verify the property reflects the new value
+                    // Read-back: verify the property reflects the new value
                     // immediately after SetNewData.
                     try
                     {
                         object check = _changesManager.GetObjectProperty(conflictObject, objectProperty);
-                        Log.Info($"[PT5088 ResolveTagConflicts] read-back objId=<{conflictObject}> prop=<{objectProperty}> value=<{check}>");
+                        Log.Info($"[ResolveTagConflicts] read-back objId=<{conflictObject}> prop=<{objectProperty}> value=<{check}>");
                     }
                     catch (Exception ex)
                     {
-                        Log.Warn("[PT5088 ResolveTagConflicts] read-back failed: " + ex.Message);
+                        Log.Warn("[ResolveTagConflicts] read-back failed: " + ex.Message);
                     }
                 }
             }
