@@ -35,7 +35,7 @@ namespace FenroNor.PlantSpecDrivenCommon.Wizard.NSdc
 
         public WizardPage03_P3DClass(LinkConfigWizard wizard): base(wizard)
         {
-            // unregister first,FOM-528
+            // unregister first
             PlantToolResources.PlantToolResources.PlantToolsLanguageChanged -= OnCurrentLanguageChanged;
             // The handler is removed before it is added, so this page holds at most one
             // subscription on the static event. Adding twice would run Localize twice for each
@@ -279,7 +279,7 @@ namespace FenroNor.PlantSpecDrivenCommon.Wizard.NSdc
             if (classDef != null)
             {
 
-                //FOM-5591   Only Equipment and Nozzle Config are supported for NonSpecDriven configs
+                //Only Equipment and Nozzle Config are supported for NonSpecDriven configs
 
                 if (classDef.Name.Equals("Equipment") || classDef.Name.Equals("Nozzle"))
                 {
