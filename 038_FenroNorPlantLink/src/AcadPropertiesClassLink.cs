@@ -3206,7 +3206,6 @@ namespace FenroNor.PlantLink
           return;
         }
 
-        // ACADGE-370
         _changingProperty = true;
 
         // During a command, the row is queued and handled in CommandEnded. The list keeps each row
@@ -3331,12 +3330,10 @@ namespace FenroNor.PlantLink
 
       _newobjectplacing = false;
 
-      // ACADGE-370
       if (e.GlobalCommandName.Contains("ERASE"))
       {
         _eraseCommandExecuting = false;
       }
-      // end ACADGE-370
 
       try
       {
@@ -3348,7 +3345,6 @@ namespace FenroNor.PlantLink
           _objectsToUpdate.RemoveAt(0);
           try
           {
-            // ACADGE-370
             _changingProperty = true;
 
             // ** Update objects
