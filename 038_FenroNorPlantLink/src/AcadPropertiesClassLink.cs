@@ -1295,12 +1295,10 @@ namespace FenroNor.PlantLink
                       case AcProperty.LineTypeScale:
                         if (!string.IsNullOrEmpty(extValueString))
                         {
-                          // The value is compared against the entity's linetype scale, even though
-                          // the variable name says transparency.
-                          double transparencyValue;
-                          if (double.TryParse(extValueString.Replace(',', '.'), NumberStyles.Any, new CultureInfo("en"), out transparencyValue))
+                          double lineTypeScaleValue;
+                          if (double.TryParse(extValueString.Replace(',', '.'), NumberStyles.Any, new CultureInfo("en"), out lineTypeScaleValue))
                           {
-                            if (ent.LinetypeScale != transparencyValue)
+                            if (ent.LinetypeScale != lineTypeScaleValue)
                             {
                               match = false;
                             }
