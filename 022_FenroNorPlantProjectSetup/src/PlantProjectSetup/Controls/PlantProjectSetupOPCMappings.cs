@@ -327,9 +327,7 @@ namespace FenroNor.PlantProjectSetup.PlantProjectSetup.Controls
             var path = System.IO.Path.Combine(System.IO.Path.GetDirectoryName(Assembly.GetAssembly(GetType()).Location) ?? string.Empty, directory);
 
             // Create a plant project from the PnId project
-            var plantProject = new PlantProject_(PlantApplication.CurrentProject.FileName, path, new SignIn(), true, true);
-
-            return plantProject;
+            return new PlantProject_(PlantApplication.CurrentProject.FileName, path, new SignIn(), true, true);
         }
 
         /// <summary>

@@ -15,8 +15,7 @@ namespace FenroNor.PlantExpressTools.InsertByRules
     {
         public static T LoadFromXML<T>(string fileName)
         {
-            T result = Deserialize<T>(fileName);
-            return result;
+            return Deserialize<T>(fileName);
         }
 
         private static T Deserialize<T>(string fileName)
