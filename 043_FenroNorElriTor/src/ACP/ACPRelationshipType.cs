@@ -231,12 +231,12 @@ namespace FenroNor.ElriTor.ACP
       }
       // The cast to object forces a reference null check and avoids recursing into the overloaded
       // ==.
-      ACPRelationshipType second_workaround = second as ACPRelationshipType;
-      if ((object)second_workaround == null)
+      ACPRelationshipType secondRelationshipType = second as ACPRelationshipType;
+      if ((object)secondRelationshipType == null)
       {
         return false;
       }
-      return Compare(second_workaround);
+      return Compare(secondRelationshipType);
     }
 
     public static bool operator ==(ACPRelationshipType first, ACPRelationshipType second)
@@ -257,15 +257,15 @@ namespace FenroNor.ElriTor.ACP
     {
       // Mixes the same fields Compare uses, so equal objects hash equally. ?? binds looser than ^,
       // so a null Owner resets the running value to 0 instead of mixing in 0.
-      int temp = unchecked(7 * 3);
+      int hash = unchecked(7 * 3);
       unchecked
       {
-        temp = (temp ^ Owner?.GetHashCode() ?? 0) * 3;
-        temp = (temp ^ Owned?.GetHashCode() ?? 0) * 3;
-        temp = (temp ^ ReadOnly.GetHashCode()) * 3;
-        temp = temp ^ RowId.GetHashCode();
+        hash = (hash ^ Owner?.GetHashCode() ?? 0) * 3;
+        hash = (hash ^ Owned?.GetHashCode() ?? 0) * 3;
+        hash = (hash ^ ReadOnly.GetHashCode()) * 3;
+        hash = hash ^ RowId.GetHashCode();
       }
-      return temp;
+      return hash;
     }
   }
 }
