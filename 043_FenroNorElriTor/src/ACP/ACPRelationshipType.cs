@@ -132,9 +132,7 @@ namespace FenroNor.ElriTor.ACP
     /// </returns>
     public bool IsValid()
     {
-      bool result = true;
-
-      return result;
+      return true;
     }
 
     public ACPRelationshipType Clone(bool makeSaveCopy = false)
