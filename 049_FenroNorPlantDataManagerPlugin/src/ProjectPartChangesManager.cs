@@ -113,7 +113,7 @@ namespace FenroNor.PlantDataManagerPlugin
                 return MergeStatuses(ownStatus, sourceStatus);
             }
             // A status of 0 means no change.
-            return (ChangeStatus)0;
+            return ChangeStatus.None;
         }
 
         /// <summary>
@@ -132,7 +132,7 @@ namespace FenroNor.PlantDataManagerPlugin
                 ChangeStatus inheritedStatus = GetInheritedStatusForObject((int)objId.RowId);
                 return MergeStatuses(objectStatus, inheritedStatus);
             }
-            return (ChangeStatus)0;
+            return ChangeStatus.None;
         }
 
         /// <summary>
@@ -144,9 +144,9 @@ namespace FenroNor.PlantDataManagerPlugin
         private ChangeStatus GetStatusFromChangeSources(PropertyDataChange change, int depth)
         {
             if (_dataCacheChanges == null || change == null || change.ChangeSourceObjects == null || depth >= MaxChangeSourceDepth)
-                return (ChangeStatus)0;
+                return ChangeStatus.None;
 
-            ChangeStatus result = (ChangeStatus)0;
+            ChangeStatus result = ChangeStatus.None;
             foreach (ObjectPropertyPair srcPair in change.ChangeSourceObjects)
             {
                 if (srcPair == null) continue;
@@ -182,9 +182,9 @@ namespace FenroNor.PlantDataManagerPlugin
         {
             ObjectDataChange objChange = _dataCacheChanges?.GetChange(rowId);
             if (objChange == null)
-                return (ChangeStatus)0;
+                return ChangeStatus.None;
 
-            ChangeStatus result = (ChangeStatus)0;
+            ChangeStatus result = ChangeStatus.None;
             foreach (string propName in objChange.GetChangedProperties())
             {
                 PropertyDataChange propChange = objChange.GetChange(propName);
@@ -1078,7 +1078,7 @@ namespace FenroNor.PlantDataManagerPlugin
         {
             if (_dataCacheChanges == null)
             {
-                return (ChangeStatus) 0;
+                return ChangeStatus.None;
             }
 
 
@@ -1094,7 +1094,7 @@ namespace FenroNor.PlantDataManagerPlugin
             foreach (int objId in _dataCacheChanges.GetChangedObjectIds())
             {
                 ObjectDataChange objChange = _dataCacheChanges.GetChange(objId);
-                if (objChange != null && objChange.GetDrawingChangeStatus(drawingGuid) != (ChangeStatus)0)
+                if (objChange != null && objChange.GetDrawingChangeStatus(drawingGuid) != ChangeStatus.None)
                 {
                     ChangeStatus inherited = GetInheritedStatusForObject(objId);
                     status = MergeStatuses(status, inherited);
@@ -1116,7 +1116,7 @@ namespace FenroNor.PlantDataManagerPlugin
         {
             if (_dataCacheChanges == null)
             {
-                return (ChangeStatus)0;
+                return ChangeStatus.None;
             }
 
             ChangeStatus ownStatus = _dataCacheChanges.GetObjectChangeStatus(objectId);
@@ -1192,7 +1192,7 @@ namespace FenroNor.PlantDataManagerPlugin
         public ChangeStatus GetDrawingPropertyChangeStatus(string drawingGuid, string propertyName)
         {
             if (_dataCacheChanges == null)
-                return (ChangeStatus)0;
+                return ChangeStatus.None;
 
             return _dataCacheChanges.GetDrawingPropertyChangeStatus(drawingGuid, StringUtils.GetUndecoratedColumnName(propertyName));
         }
@@ -1206,7 +1206,7 @@ namespace FenroNor.PlantDataManagerPlugin
         public ChangeStatus GetDrawingPropertyChangeStatus(string drawingGuid)
         {
             if (_dataCacheChanges == null)
-                return (ChangeStatus)0;
+                return ChangeStatus.None;
 
             // The key has its own type, so a drawing property status is never mixed up with the
             // general drawing status that GetDrawingChangeStatus caches under the plain GUID
