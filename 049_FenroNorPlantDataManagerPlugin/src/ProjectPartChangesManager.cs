@@ -304,8 +304,7 @@ namespace FenroNor.PlantDataManagerPlugin
         /// <returns></returns>
         public Dictionary<PlantObjectId, string> GetNPOTagDataCacheChanges()
         {
-            Dictionary<PlantObjectId, string> changedTagObjIds = new Dictionary<PlantObjectId, string>();
-            return changedTagObjIds;
+            return new Dictionary<PlantObjectId, string>();
         }
 
         /// <summary>
