@@ -1526,7 +1526,7 @@ namespace FenroNor.PlantDataManagerPlugin
 
                     if (!String.IsNullOrEmpty(user))
                     {
-                        var Ic = new CommitChange
+                        var commitChange = new CommitChange
                                  {
                                      objectId = objPropPair.Key.ObjectId,
                                      change = propDataChange,
@@ -1540,11 +1540,11 @@ namespace FenroNor.PlantDataManagerPlugin
                         {
                             // Drawing properties live in the single project database, so they are
                             // committed to the Project part in an extra step after the normal object commit
-                            drawingPropertyChanges.Add(Ic, copyPropDataChange);
+                            drawingPropertyChanges.Add(commitChange, copyPropDataChange);
                         }
                         else
                         {
-                            placed.Add(Ic, copyPropDataChange);
+                            placed.Add(commitChange, copyPropDataChange);
                         }
                     }
                 }
@@ -2570,8 +2570,8 @@ namespace FenroNor.PlantDataManagerPlugin
             {
                 if (obj is CommitChange)
                 {
-                    var temp = obj as CommitChange;
-                    return objectId == temp.objectId && change.Equals(temp.change);
+                    var other = obj as CommitChange;
+                    return objectId == other.objectId && change.Equals(other.change);
                 }
                 return base.Equals(obj);
             }
