@@ -110,8 +110,7 @@ namespace FenroNor.PlantSpecDrivenCommon.Wizard.NSdc
 
     private DialogResult ShowYNQuestion(string msg)
     {
-      var dialogResult = GenericDialog.ShowYNQuestion(823, this, PlantToolsResources.LinkConfigurations, msg);
-      return dialogResult;
+      return GenericDialog.ShowYNQuestion(823, this, PlantToolsResources.LinkConfigurations, msg);
     }
 
     #region Localization
