@@ -168,7 +168,7 @@ namespace FenroNor.ElriTor
 					int denominator;
 					if (int.TryParse(arr[2], out denominator))
 					{
-						return (upperPart + ((double)lowerPart/(double)denominator));
+						return (upperPart + ((double)lowerPart/denominator));
 					}
 				}
 			}
