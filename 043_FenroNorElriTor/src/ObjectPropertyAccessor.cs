@@ -28,9 +28,7 @@ namespace FenroNor.ElriTor
             {
                 // NullConvert is not used on this path, so the value comes back exactly as the
                 // accessor returns it, null included.
-                object val = _objDataAccessor.GetObjectProperty(_objId, propertyName);
-
-                return val;
+                return _objDataAccessor.GetObjectProperty(_objId, propertyName);
             }
         }
 
