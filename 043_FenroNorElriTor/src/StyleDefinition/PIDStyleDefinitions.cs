@@ -77,8 +77,7 @@ namespace FenroNor.ElriTor.StyleDefinition
         {
             // The closing ">" after (V1) has no opening counterpart. It is kept because callers
             // may match this text.
-            var s = $"{base.ToString()} <{ClassName}>, <{StyleName}>, <{SymbolName}> (V1)>";
-            return s;
+            return $"{base.ToString()} <{ClassName}>, <{StyleName}>, <{SymbolName}> (V1)>";
         }
 
         public bool GetAdditionalSettingFiles(ref List<string> additionalSettingFiles)
