@@ -19,9 +19,9 @@ namespace FenroNor.PlantDataManagerPlugin
         {
             // Each channel is the integer average of the two colors, e.g. R 255 and 245 give 250;
             // the base color's alpha is dropped and the result is opaque.
-            var argb1 = (int)((baseColor.R + maskColor.R) / 2);
-            var argb2 = (int)((baseColor.G + maskColor.G) / 2);
-            var argb3 = (int)((baseColor.B + maskColor.B) / 2);
+            var argb1 = (baseColor.R + maskColor.R) / 2;
+            var argb2 = (baseColor.G + maskColor.G) / 2;
+            var argb3 = (baseColor.B + maskColor.B) / 2;
 
             return Color.FromArgb(255, argb1, argb2, argb3);
         }
