@@ -140,7 +140,7 @@ namespace FenroNor.PlantDataManagerPlugin.DataImport
 			}
 			catch (Exception ex)
 			{
-				Log.Error((object)"[OnProjectManager_ProjectOpened] - ex", ex);
+				Log.Error("[OnProjectManager_ProjectOpened] - ex", ex);
 			}
 		}
 
@@ -152,7 +152,7 @@ namespace FenroNor.PlantDataManagerPlugin.DataImport
 			}
 			catch (Exception ex)
 			{
-				Log.Error((object)"[OnProjectManager_CurrentProjectClosing] - ex", ex);
+				Log.Error("[OnProjectManager_CurrentProjectClosing] - ex", ex);
 			}
 		}
 
@@ -255,7 +255,7 @@ namespace FenroNor.PlantDataManagerPlugin.DataImport
 			}
 			catch (Exception e)
 			{
-				Log.Error((object)"[CleanUp] - ex", e);
+				Log.Error("[CleanUp] - ex", e);
 				// Also written to the editor command line so the user sees the failure; the
 				// exception is not rethrown.
 				AcPlant.EditorHelper.WriteMessage("[PDM] Error when closing DataImport tab: " + e.Message);
