@@ -222,9 +222,7 @@ namespace FenroNor.PlantDataManagerPlugin
                     {
                         foreach (DrawingFileProjectItem drawingFileProjectItem in drawings)
                         {
-                            DrawingFileProjectItem dwgProjectItem = (DrawingFileProjectItem)drawingFileProjectItem;
-
-                            NPOxUtils.LoadNPODrawing(dwgProjectItem.Id, projectPartType.AsProjectPart());
+                            NPOxUtils.LoadNPODrawing(drawingFileProjectItem.Id, projectPartType.AsProjectPart());
                         }
                     }
                 }
