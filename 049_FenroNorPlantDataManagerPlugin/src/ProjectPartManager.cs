@@ -292,8 +292,8 @@ namespace FenroNor.PlantDataManagerPlugin
 
             // A fresh collection is built on every call, unlike GetDrawings, so reports reflect
             // the current project.
-            var nmbrs = _project.GetReportNames();
-            foreach (var item in nmbrs)
+            var reportNames = _project.GetReportNames();
+            foreach (var item in reportNames)
             {
                 string fullName = _project.GetReportResolvedPathName(item);
                 var rpt = new FenroNor.ElriTor.ReportFileProjectItem(
