@@ -24,9 +24,8 @@ namespace FenroNor.PlantDataManagerPlugin
          {
             foreach (ReportFileProjectItem report in reports)
             {
-               // The cast to FileProjectItem is needed to read ResolvedFileName; the report file
-               // path comes from there.
-               var ri = new ProjectReportsDataView.ReportInfo( report.Name, ((FileProjectItem)report).ResolvedFileName );
+               // The report file path comes from ResolvedFileName.
+               var ri = new ProjectReportsDataView.ReportInfo( report.Name, report.ResolvedFileName );
                _reportInfoCol.Add( ri );
             }
          }
