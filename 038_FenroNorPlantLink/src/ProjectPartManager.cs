@@ -246,9 +246,7 @@ namespace FenroNor.PlantLink
 		public string GetProjectProperty(string category, string property)
 		{
 			ProjectProperty prjProp = new ProjectProperty(category, property);
-            string retVal = _project.GetProjectPropertyValue(prjProp);
-            
-            return retVal;
+            return _project.GetProjectPropertyValue(prjProp);
 		}
 
         public object GetObjectProperty(PlantObjectId objId, string propName)
