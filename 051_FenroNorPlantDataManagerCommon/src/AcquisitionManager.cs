@@ -145,24 +145,24 @@ namespace FenroNor.PlantDataManagerCommon
             if (acqRule.Operator is RuleOperator.AnyRelatedTableColumnOperator op1)
             {
                 bool first = true;
-                bool multiple = true;
+                bool allEqual = true;
                 var objRelationships = _database.GetRelationships( objectId, RelationshipRole.Any, false );
                 foreach (var rel in objRelationships)
                 {
                     string relObjClassName = _database.GetObjectClassName(rel.RelatedPlantObjectId);
                     if (_database.AreClassesRelated(op1.TableName, relObjClassName))
                     {
-                        object temp = _changesMng.GetObjectProperty( rel.RelatedPlantObjectId, op1.ColumnName);
+                        object relatedValue = _changesMng.GetObjectProperty( rel.RelatedPlantObjectId, op1.ColumnName);
 
-                        if( ! (temp is string tempStr && string.IsNullOrEmpty(tempStr)) )
+                        if( ! (relatedValue is string relatedText && string.IsNullOrEmpty(relatedText)) )
                         {
                             if (!first)
                             {
-                                if (!Equals(val, temp))
+                                if (!Equals(val, relatedValue))
                                 {
-                                    // Despite its name, multiple turns false as soon as two
-                                    // non-empty values differ.
-                                    multiple = false;
+                                    // allEqual turns false as soon as two non-empty values
+                                    // differ.
+                                    allEqual = false;
                                 }
                             }
                             else
@@ -174,12 +174,12 @@ namespace FenroNor.PlantDataManagerCommon
                                 acqSourceObjPropList = new List<ObjectPropertyPair>();
 
                             acqSourceObjPropList.Add(new ObjectPropertyPair( rel.RelatedPlantObjectId, op1.ColumnName));
-                            val = temp;
+                            val = relatedValue;
                         }
                     }
                 }
 
-                if (acqSourceObjPropList is {Count: > 1} && !multiple)
+                if (acqSourceObjPropList is {Count: > 1} && !allEqual)
                 {
                     val = DBNull.Value;
                 }
@@ -187,7 +187,7 @@ namespace FenroNor.PlantDataManagerCommon
             else if (acqRule.Operator is RuleOperator.RelatedTableColumnOperator op2)
             {
                 bool first = true;
-                bool multiple = true;
+                bool allEqual = true;
 
                 var objRelationships = _database.GetRelationships( objectId, RelationshipRole.Any, false);
                 foreach (var rel in objRelationships)
@@ -206,15 +206,15 @@ namespace FenroNor.PlantDataManagerCommon
                     string relObjClassName = _database.GetObjectClassName(rel.RelatedPlantObjectId);
                     if ( _database.AreClassesRelated(op2.TableName, relObjClassName))
                     {  
-                        object temp = _changesMng.GetObjectProperty(rel.RelatedPlantObjectId, op2.ColumnName);
+                        object relatedValue = _changesMng.GetObjectProperty(rel.RelatedPlantObjectId, op2.ColumnName);
 
-                        if( ! (temp is string tempStr && string.IsNullOrEmpty(tempStr)) )
+                        if( ! (relatedValue is string relatedText && string.IsNullOrEmpty(relatedText)) )
                         {
                             if (!first)
                             {
-                                if (!Equals(val, temp))
+                                if (!Equals(val, relatedValue))
                                 {
-                                    multiple = false;
+                                    allEqual = false;
                                 }
                             }
                             else
@@ -227,12 +227,12 @@ namespace FenroNor.PlantDataManagerCommon
 
                             acqSourceObjPropList.Add( 
                                 new ObjectPropertyPair( rel.RelatedPlantObjectId, op2.ColumnName));
-                            val = temp;
+                            val = relatedValue;
                         }
                     }
                 }
 
-                if (acqSourceObjPropList is {Count: > 1} && !multiple)
+                if (acqSourceObjPropList is {Count: > 1} && !allEqual)
                 {
                     val = DBNull.Value;
                 }
