@@ -36,8 +36,8 @@ namespace FenroNor.PlantSpecDriven
     {
       // Both outputs stay null unless something is found, so callers must null-check rather than
       // expect empty lists.
-      p3dRowIds = (List<int>) null;
-      inconsistencies = (List<InconsistencyData>) null;
+      p3dRowIds = null;
+      inconsistencies = null;
       ObjectLocation pidObjectLocation = ObjectLocation.None;
       try
       {
@@ -54,7 +54,7 @@ namespace FenroNor.PlantSpecDriven
           string objectClassname1 = this.PidProjectPartMng.GetObjectClassname(pidObjId);
           string objectPropertyAsString2 = this.PipingProjectPartMng.GetObjectPropertyAsString(id, "Tag");
           string objectClassname2 = this.PipingProjectPartMng.GetObjectClassname(id);
-          InconsistencyData inconsistencyData = new InconsistencyData(pidObjId, objectClassname1, id, objectClassname2, objectPropertyAsString1, objectPropertyAsString2, (string) null, new InconsistencyReason?(InconsistencyReason.MultipleLinked3DObject), InconsistencyUpdateType.PIDToP3DCopy);
+          InconsistencyData inconsistencyData = new InconsistencyData(pidObjId, objectClassname1, id, objectClassname2, objectPropertyAsString1, objectPropertyAsString2, null, InconsistencyReason.MultipleLinked3DObject, InconsistencyUpdateType.PIDToP3DCopy);
           if (inconsistencies == null)
             inconsistencies = new List<InconsistencyData>();
           inconsistencies.Add(inconsistencyData);
@@ -83,7 +83,7 @@ namespace FenroNor.PlantSpecDriven
       }
       catch (Exception ex)
       {
-        FenroNor.PlantSpecDriven.SpecDrivenClassLink.Log.Error((object) ex.Message, ex);
+        FenroNor.PlantSpecDriven.SpecDrivenClassLink.Log.Error(ex.Message, ex);
         return pidObjectLocation;
       }
     }
@@ -92,7 +92,7 @@ namespace FenroNor.PlantSpecDriven
       FenroNor.ElriTor.PlantObjectId pidObjId,
       out List<int> p3dRowIds)
     {
-      p3dRowIds = (List<int>) null;
+      p3dRowIds = null;
       List<InconsistencyData> inconsistencies;
       // The inconsistency list is discarded; use the three-argument overload when mismatches
       // matter.
@@ -105,7 +105,7 @@ namespace FenroNor.PlantSpecDriven
       out InconsistencyData inconsistencyData)
     {
       pidObjId = FenroNor.ElriTor.PlantObjectId.Null;
-      inconsistencyData = (InconsistencyData) null;
+      inconsistencyData = null;
       ObjectLocation p3dObjectLocation = ObjectLocation.None;
       try
       {
@@ -123,7 +123,7 @@ namespace FenroNor.PlantSpecDriven
       }
       catch (Exception ex)
       {
-        FenroNor.PlantSpecDriven.SpecDrivenClassLink.Log.Error((object) ex.Message, ex);
+        FenroNor.PlantSpecDriven.SpecDrivenClassLink.Log.Error(ex.Message, ex);
         // Unlike the P&ID lookup, errors here propagate to the caller after logging.
         throw;
       }
@@ -141,7 +141,7 @@ namespace FenroNor.PlantSpecDriven
       }
       catch (Exception ex)
       {
-        FenroNor.PlantSpecDriven.SpecDrivenClassLink.Log.Error((object) $"<{(object) p3dObjId}>: {ex.Message}", ex);
+        FenroNor.PlantSpecDriven.SpecDrivenClassLink.Log.Error($"<{p3dObjId}>: {ex.Message}", ex);
         throw;
       }
     }
@@ -160,7 +160,7 @@ namespace FenroNor.PlantSpecDriven
       }
       catch (Exception ex)
       {
-        FenroNor.PlantSpecDriven.SpecDrivenClassLink.Log.Error((object) $"<{(object) p3dObjId}>: {ex.Message}", ex);
+        FenroNor.PlantSpecDriven.SpecDrivenClassLink.Log.Error($"<{p3dObjId}>: {ex.Message}", ex);
         correspondingPidObject = FenroNor.ElriTor.PlantObjectId.Null;
         return correspondingPidObject;
       }
@@ -238,7 +238,7 @@ namespace FenroNor.PlantSpecDriven
               // The P&ID id is matched as a quoted literal in the row filter, so single quotes are
               // doubled to keep an id containing an apostrophe from breaking the filter
               // expression.
-              string filter = string.Format("{0}='{1}'", (object) this._specDrivenLinkConfig.PID3DRelationshipsSettings.P3D_PIDPnPIDProperty, (object) pnPid?.Replace("'", "''"));
+              string filter = string.Format("{0}='{1}'", this._specDrivenLinkConfig.PID3DRelationshipsSettings.P3D_PIDPnPIDProperty, pnPid?.Replace("'", "''"));
               PnPRow[] pnProwArray = table.Select(filter);
               if (pnProwArray != null && pnProwArray.Length != 0)
               {
@@ -272,7 +272,7 @@ namespace FenroNor.PlantSpecDriven
     /// <summary>
     /// Clearing the stored P&amp;ID id is what breaks the link from the 3D side.
     /// </summary>
-    public void RemoveDeletedPnPIDFrom3DObject(FenroNor.ElriTor.PlantObjectId p3dObjId) => this.PipingDataLinksMng.SetObjectProperty((int) p3dObjId.RowId, this._specDrivenLinkConfig.PID3DRelationshipsSettings.P3D_PIDPnPIDProperty, (string) null);
+    public void RemoveDeletedPnPIDFrom3DObject(FenroNor.ElriTor.PlantObjectId p3dObjId) => this.PipingDataLinksMng.SetObjectProperty((int) p3dObjId.RowId, this._specDrivenLinkConfig.PID3DRelationshipsSettings.P3D_PIDPnPIDProperty, null);
 
     public List<string> GetNPOClassNames()
     {
@@ -337,7 +337,7 @@ namespace FenroNor.PlantSpecDriven
       }
       catch (Exception ex)
       {
-        FenroNor.PlantSpecDriven.SpecDrivenClassLink.Log.Error((object) "[Dispose] - error", ex);
+        FenroNor.PlantSpecDriven.SpecDrivenClassLink.Log.Error("[Dispose] - error", ex);
       }
     }
 
@@ -349,7 +349,7 @@ namespace FenroNor.PlantSpecDriven
       {
         List<string> list = new List<string>();
         // An empty list is returned when branch symbol classes are not configured.
-        if (this._specDrivenLinkConfig != (SpecDrivenLinkConfiguration) null && this._specDrivenLinkConfig.MiscellaneousSettings.BranchSymbolClasses != null && this._specDrivenLinkConfig.MiscellaneousSettings.BranchSymbolClasses.Count > 0)
+        if (this._specDrivenLinkConfig != null && this._specDrivenLinkConfig.MiscellaneousSettings.BranchSymbolClasses != null && this._specDrivenLinkConfig.MiscellaneousSettings.BranchSymbolClasses.Count > 0)
           list = this._specDrivenLinkConfig.MiscellaneousSettings.BranchSymbolClasses.Select<BranchClass, string>((Func<BranchClass, string>) (o => o.ClassName)).ToList<string>();
         return list;
       }
@@ -363,7 +363,7 @@ namespace FenroNor.PlantSpecDriven
 
     internal DataLinksManager PidDataLinksMng => this._prjMng.PidProjectPartManager.DataLinksManager;
 
-    internal DataLinksManager PipingDataLinksMng => this._prjMng.PipingProjectPartManager == null ? (DataLinksManager) null : this._prjMng.PipingProjectPartManager.DataLinksManager;
+    internal DataLinksManager PipingDataLinksMng => this._prjMng.PipingProjectPartManager == null ? null : this._prjMng.PipingProjectPartManager.DataLinksManager;
 
     internal PnPDatabase PnIdDb => this._prjMng.PidProjectPartManager.PnPDatabase;
 
@@ -494,7 +494,7 @@ namespace FenroNor.PlantSpecDriven
         {
           string mainInstruction = PlantToolsResources.Msg_CatalogDataNotEnabled_MainInstruction;
           string content0 = PlantToolsResources.Msg_CatalogDataNotEnabled_Content0;
-          string content = string.Join("|", (IEnumerable<string>) new List<string>()
+          string content = string.Join("|", new List<string>()
           {
             content0
           });
@@ -510,7 +510,7 @@ namespace FenroNor.PlantSpecDriven
         {
           if (isUserInitiated)
           {
-            GenericDialog.ShowInfo(string.Format(PlantToolsResources.Msg_CatalogDataNotConfiguredForClass, (object) className));
+            GenericDialog.ShowInfo(string.Format(PlantToolsResources.Msg_CatalogDataNotConfiguredForClass, className));
             string mainInstruction = PlantToolsResources.Msg_CatalogDataNotConfiguredForClass_MainInstruction;
             string empty = string.Empty;
             int count = this._specDrivenLinkConfig.ClassSelectedSettings.ClassNames.Count;
@@ -522,8 +522,8 @@ namespace FenroNor.PlantSpecDriven
                 empty += index + 1 == count ? " " + PlantToolsResources.Msg_CatalogDataNotConfiguredForClass_Content0_Or + " " : ", ";
               empty = empty + "'" + this._specDrivenLinkConfig.ClassSelectedSettings.ClassNames[index] + "'";
             }
-            string content0 = string.Format(PlantToolsResources.Msg_CatalogDataNotConfiguredForClass_Content0_Base, (object) empty);
-            string content = string.Join("|", (IEnumerable<string>) new List<string>()
+            string content0 = string.Format(PlantToolsResources.Msg_CatalogDataNotConfiguredForClass_Content0_Base, empty);
+            string content = string.Join("|", new List<string>()
             {
               content0
             });
@@ -549,14 +549,14 @@ namespace FenroNor.PlantSpecDriven
       out bool hasSpecColumn)
     {
       hasSpecColumn = false;
-      string specName = (string) null;
+      string specName = null;
       hasSpecColumn = this.PidProjectPartMng.HasProperty(plantObjectId, this._specDrivenLinkConfig.LinkedFieldsSettings.SpecColumn);
       if (hasSpecColumn)
       {
         string propertyAsString = this.PidProjectPartMng.GetObjectPropertyAsString(plantObjectId, this._specDrivenLinkConfig.LinkedFieldsSettings.SpecColumn);
         // A spec that is blank or fails validation is returned as null, the same as having no spec
         // column; hasSpecColumn tells these cases apart.
-        specName = string.IsNullOrWhiteSpace(propertyAsString) ? (string) null : (this.ValidateSpec(propertyAsString) ? propertyAsString : (string) null);
+        specName = string.IsNullOrWhiteSpace(propertyAsString) ? null : (this.ValidateSpec(propertyAsString) ? propertyAsString : null);
       }
       return specName;
     }
@@ -581,7 +581,7 @@ namespace FenroNor.PlantSpecDriven
           if (specManager.GetRepository(specName) != null)
           {
             string[] availablePartTypes = specManager.GetAvailablePartTypes(specName);
-            if (availablePartTypes != null && ((IEnumerable<string>) availablePartTypes).Count<string>() > 0)
+            if (availablePartTypes != null && availablePartTypes.Count<string>() > 0)
             {
               validateSpec = true;
               flag = false;
@@ -590,7 +590,7 @@ namespace FenroNor.PlantSpecDriven
         }
         catch (Exception ex)
         {
-          FenroNor.PlantSpecDriven.SpecDrivenClassLink.Log.Error((object) ("[" + specName + "]: " + ex.Message), ex);
+          FenroNor.PlantSpecDriven.SpecDrivenClassLink.Log.Error("[" + specName + "]: " + ex.Message, ex);
         }
         if (flag)
         {
@@ -599,12 +599,12 @@ namespace FenroNor.PlantSpecDriven
           // and log warning are always written.
           if (!DoNotShowAgainFlagDialogResultStorage.GetDefinition(dialogResultStorageKey).DoNotShowAgainFlag)
           {
-            GenericDialog.ShowWarning(dialogResultStorageKey, (System.Windows.Forms.IWin32Window) null, string.Format(PlantToolsResources.SpecNotValidMessage_Instruction, (object) specName), PlantToolsResources.SpecNotValidMessage_Content, true);
+            GenericDialog.ShowWarning(dialogResultStorageKey, (System.Windows.Forms.IWin32Window) null, string.Format(PlantToolsResources.SpecNotValidMessage_Instruction, specName), PlantToolsResources.SpecNotValidMessage_Content, true);
           }
           // Bold and italic tags are stripped and the spec name is quoted so the dialog text reads
           // cleanly on the command line.
-          EditorHelper.WriteLine(string.Format(PlantToolsResources.SpecNotValidMessage_Instruction.Replace("{0}", "\"{0}\"").Replace("<b>", string.Empty).Replace("</b>", string.Empty).Replace("<i>", string.Empty).Replace("</i>", string.Empty), (object) specName));
-          FenroNor.PlantSpecDriven.SpecDrivenClassLink.Log.Warn((object) ("Unable to load spec file <" + specName + ">"));
+          EditorHelper.WriteLine(string.Format(PlantToolsResources.SpecNotValidMessage_Instruction.Replace("{0}", "\"{0}\"").Replace("<b>", string.Empty).Replace("</b>", string.Empty).Replace("<i>", string.Empty).Replace("</i>", string.Empty), specName));
+          FenroNor.PlantSpecDriven.SpecDrivenClassLink.Log.Warn("Unable to load spec file <" + specName + ">");
         }
         this._validatedSpecs[specName] = validateSpec;
       }
@@ -660,15 +660,15 @@ namespace FenroNor.PlantSpecDriven
         // The object being written is recorded for the duration of the write and reset in finally,
         // even when setting properties fails.
         this._currentlySettingObjectProperties = plantObjectId;
-        this.PidProjectPartMng.SetObjectProperties(plantObjectId, ((IEnumerable<string>) columnList).ToList(), ((IEnumerable<object>) objList).ToList());
+        this.PidProjectPartMng.SetObjectProperties(plantObjectId, columnList.ToList(), objList.ToList());
       }
       catch (Exception ex)
       {
-        FenroNor.PlantSpecDriven.SpecDrivenClassLink.Log.Error((object) ("[AssignPartRow] " + this._specDrivenLinkConfig.Name), ex);
+        FenroNor.PlantSpecDriven.SpecDrivenClassLink.Log.Error("[AssignPartRow] " + this._specDrivenLinkConfig.Name, ex);
         string exceptionMessage = ExceptionHelper.GetExceptionMessage(ex);
         // The failure is rethrown as a PSDException carrying the readable message, with the
         // original exception kept as the inner one.
-        throw new PSDException(string.Format(PlantToolsResources.Msg_FailedToAssignCatalogData, (object) exceptionMessage), ex);
+        throw new PSDException(string.Format(PlantToolsResources.Msg_FailedToAssignCatalogData, exceptionMessage), ex);
       }
       finally
       {
