@@ -688,7 +688,7 @@ namespace FenroNor.PlantSpecDriven
                                     // only once per session, keyed as "PID|class|property".
                                     if (!ConfigsManager.MissingColumnsCheck.Contains(checkedKey))
                                     {
-                                        Log.Warn($"Property '{propertyPair.PIDProperty}' does not exist for PID object '{(long)pidPlObjId.RowId}' inside class '{pidClassName}'.");
+                                        Log.Warn($"Property '{propertyPair.PIDProperty}' does not exist for PID object '{pidPlObjId.RowId}' inside class '{pidClassName}'.");
                                         ConfigsManager.MissingColumnsCheck.Add(checkedKey);
                                     }
                                     allPropertiesExists = false;
