@@ -700,7 +700,7 @@ namespace FenroNor.PlantSpecDriven
                 foreach (int plgId in plgIds)
                 {
 
-                    dwgsIds.Add((int)plgId);
+                    dwgsIds.Add(plgId);
                 }
                 dwgID = dwgsIds[0];
             }
