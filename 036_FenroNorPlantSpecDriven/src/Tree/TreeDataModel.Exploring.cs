@@ -306,7 +306,7 @@ namespace FenroNor.PlantSpecDriven.Tree
             if (plsIds.Count <= 1) return plsIds;
             List<int> sortedPlsIds = new List<int>();
             List<int> assetPlsIds = new List<int>();
-            List<int> plsIdsToSort = new List<int>((IEnumerable<int>)plsIds);
+            List<int> plsIdsToSort = new List<int>(plsIds);
             bool hasFirst = false;
             bool hasLast = false;
             // Each call places exactly one segment and returns its id, so the loop ends after one
