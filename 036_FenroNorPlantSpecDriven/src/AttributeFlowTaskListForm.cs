@@ -374,8 +374,7 @@ internal partial class AttributeFlowTaskListForm : XtraFormWithHelpButton
             try
             {
                 // The last argument is forReadOnly, so the drawing opens for editing.
-                Document dwg = Autodesk.AutoCAD.ApplicationServices.DocumentCollectionExtension.Open(Autodesk.AutoCAD.ApplicationServices.Core.Application.DocumentManager, dwgTag.DwgFilePath, false);
-                return dwg;
+                return Autodesk.AutoCAD.ApplicationServices.DocumentCollectionExtension.Open(Autodesk.AutoCAD.ApplicationServices.Core.Application.DocumentManager, dwgTag.DwgFilePath, false);
             }
             catch (System.Exception ex)
             {

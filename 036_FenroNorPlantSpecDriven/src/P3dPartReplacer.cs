@@ -113,8 +113,7 @@ namespace FenroNor.PlantSpecDriven
             scNames.Add("SizeRecordId");
             scValues.Add(_sizeRecordId);
 
-            SpecPart? spec = P3dHelpers.FetchSpecPart(specName, nd.Value, className, scNames, scValues);
-            return spec;
+            return P3dHelpers.FetchSpecPart(specName, nd.Value, className, scNames, scValues);
         }
     }
 }

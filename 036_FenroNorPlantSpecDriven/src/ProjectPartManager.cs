@@ -828,8 +828,7 @@ namespace FenroNor.PlantSpecDriven {
         }
 
         internal string GetPipeLineSegmentName(PlantObjectId plantObjId) {
-            var tagName = GetObjectPropertyAsString(plantObjId, "Tag");
-            return tagName;
+            return GetObjectPropertyAsString(plantObjId, "Tag");
         }
 
         internal string GetObjectClassname(int pnpId) {
@@ -1280,8 +1279,7 @@ namespace FenroNor.PlantSpecDriven {
         public int GetPipeLinePipeLineGroup(int lineRowId) {
             Autodesk.ProcessPower.DataObjects.PnPRowIdArray rowIds = DataLinksManager.GetRelatedRowIds("PipeLineGroupRelationship", "PipeLine", lineRowId, "PipeLineGroup");
             if ((null != rowIds) && (rowIds.Count > 0)) {
-                var pipeLineGroupId = rowIds.First.Value;
-                return pipeLineGroupId;
+                return rowIds.First.Value;
             }
             return -1;
         }

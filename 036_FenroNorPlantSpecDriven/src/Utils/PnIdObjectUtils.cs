@@ -232,8 +232,7 @@ namespace FenroNor.PlantSpecDriven.Utils
                         double dx = np.X - currentPoint.X;
                         double dy = np.Y - currentPoint.Y;
                         double r = Math.Atan2(dy, dx);
-                        var angle = r * (180.0 / Math.PI);
-                        return angle;
+                        return r * (180.0 / Math.PI);
                     }
                     // Couldnt fetch adjacent point to calculate the angle
                 }
