@@ -69,7 +69,7 @@ namespace FenroNor.PlantDataManager
 				try { Manager.Instance.Initialize(); }
 				catch (Exception e)
 				{
-					PlantToolsCommon.GenericDialog.ShowError(83, (string)PlantToolResources.Resources.PlantToolsResources.ErrorText, e.Message, e);
+					PlantToolsCommon.GenericDialog.ShowError(83, PlantToolResources.Resources.PlantToolsResources.ErrorText, e.Message, e);
 					Log.Error(e.Message, e);
 					returnValue = -2;
 					// This return still runs the finally block, which exits the process with -2.
@@ -87,7 +87,7 @@ namespace FenroNor.PlantDataManager
 			catch (Exception e)
 			{
 				Log.Fatal("[Base Initialize] - PlantDataManager Desktop ... error", e);
-				PlantToolsCommon.GenericDialog.ShowError(84, (string)PlantToolResources.Resources.PlantToolsResources.ErrorText, e.Message, e);
+				PlantToolsCommon.GenericDialog.ShowError(84, PlantToolResources.Resources.PlantToolsResources.ErrorText, e.Message, e);
 				Log.Error(e.Message, e);
 			}
 			finally
