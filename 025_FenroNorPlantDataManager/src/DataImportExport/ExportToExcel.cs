@@ -279,7 +279,7 @@ namespace FenroNor.PlantDataManager.DataImportExport
 
 				// This may update parentSheetName, which the TAG column and reference formulas
 				// below then use.
-				var secondaryTagFormulas = BuildSecondaryTagFormulas(mSpreadSheet, mSheet, plantObjId, (int)rowIndex, ref parentSheetName, includeChildNode);
+				var secondaryTagFormulas = BuildSecondaryTagFormulas(mSpreadSheet, mSheet, plantObjId, rowIndex, ref parentSheetName, includeChildNode);
 
 				for (int colIndx = 0; colIndx < dt.Columns.Count; colIndx++)
 				{
@@ -302,7 +302,7 @@ namespace FenroNor.PlantDataManager.DataImportExport
 					{
 						if (tagFormat != null)
 						{
-							cellFormula = GetTagCell(mSpreadSheet, tagFormat, cellValue, searchStrings, tagValues, (int)rowIndex, separator, parentSheetName, mSheet, rowData.PlantObjectId, includeChildNode);
+							cellFormula = GetTagCell(mSpreadSheet, tagFormat, cellValue, searchStrings, tagValues, rowIndex, separator, parentSheetName, mSheet, rowData.PlantObjectId, includeChildNode);
 						}
 					}
 					else
