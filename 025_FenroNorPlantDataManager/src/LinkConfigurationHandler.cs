@@ -405,8 +405,7 @@ namespace FenroNor.PlantDataManager
 			if (!objId.IsValid)
 				return null;
 
-			DataRow result = _classLink.GetMappedDataRow(objId);
-			return result;
+			return _classLink.GetMappedDataRow(objId);
 		}
 
 		public DataRow GetMappedDataRow(PlantObjectId objId, IPropertyAccessor propertyAccessor)
@@ -416,8 +415,7 @@ namespace FenroNor.PlantDataManager
 			if (!objId.IsValid)
 				return null;
 
-			DataRow result = _classLink.GetMappedDataRow(objId, propertyAccessor);
-			return result;
+			return _classLink.GetMappedDataRow(objId, propertyAccessor);
 		}
 
 		public Boolean IsSyncModeUsed(SyncMode syncMode)

@@ -531,8 +531,7 @@ namespace FenroNor.PlantDataManager
 
             // Relabels Button6 with the select text. The dictionary is created by the ref call.
             GenericDialog.ChangeButtonText(GenericDialogButtonKey.Button6, PlantToolsResources.SelectBtn, ref dict);
-            DialogResult result = GenericDialog.ShowInfo(1339, this, mainInstruction, content, dict);
-            return result;
+            return GenericDialog.ShowInfo(1339, this, mainInstruction, content, dict);
         }
         #endregion
 

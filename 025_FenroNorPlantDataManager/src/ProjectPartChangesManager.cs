@@ -1616,8 +1616,7 @@ namespace FenroNor.PlantDataManager
             // empty tooltip.
             if (objectId.IsNotPlaced)
                 return null;
-            var result = _dataCacheChanges.GetChange((int)objectId.RowId, propertyName);
-            return result;
+            return _dataCacheChanges.GetChange((int)objectId.RowId, propertyName);
         }
 
         internal string GetTooltipText(PlantObjectId objectId, string propertyName)
