@@ -20,7 +20,7 @@ namespace FenroNor.DataCacheLibrary
 
 		protected readonly IPlantProject_ PlantProject;
 		public readonly string DbDirectory;
-		// PT-5155: performance optimization (cache instead of query DB per property change)
+		// performance optimization (cache instead of query DB per property change)
 		protected Dictionary<string, int> RowGuidToRowIdDict;
 
 		#endregion
@@ -86,7 +86,7 @@ namespace FenroNor.DataCacheLibrary
 			}
 		}
 
-		// cf. PT-4368: implemented for JSON cache to improve performance.
+		// implemented for JSON cache to improve performance.
 		public virtual string GetDataCacheFilesSignature()
 		{
 			return null;
@@ -113,7 +113,7 @@ namespace FenroNor.DataCacheLibrary
 					return;
 				}
 
-				// PT-4252: Previously, also rows of other users were removed during import.
+				// Previously, also rows of other users were removed during import.
 				// However, keep in mind that removal of rows should be limited to pending changes
 
 				DataTable usersTable;
@@ -150,7 +150,7 @@ namespace FenroNor.DataCacheLibrary
 					return;
 				}
 
-				// PT-5155: performance optimization (cache instead of query DB per property change)
+				// performance optimization (cache instead of query DB per property change)
 				InitializeRowGuidToRowIdDict();
 				var duplicateRows = new List<int>();
 				var propertiesToDelete = new List<(int rowId, string propertyName)>();
@@ -177,7 +177,7 @@ namespace FenroNor.DataCacheLibrary
 							else if (!isDrawingRow && !hasProperty.Invoke(rowId, propertyName))
 							{
 								// drawing rows keep their PnPDrawings row id and canonical property name,
-								// so never drop them through this object-property probe (PT-4679)
+								// so never drop them through this object-property probe
 								propertiesToDelete.Add((rowIdInDataCache, propertyName));
 							}
 						}
@@ -198,7 +198,7 @@ namespace FenroNor.DataCacheLibrary
 
 				if (duplicateRows.Any())
 				{
-					// PT-3880: ready for import = 1 -> removes also rows of other users
+					// ready for import = 1 -> removes also rows of other users
 					RemoveObjects(dbProcessor, projectPart, duplicateRows);
 				}
 				if (propertiesToDelete.Any())
@@ -409,7 +409,7 @@ namespace FenroNor.DataCacheLibrary
 					AssociatedFileName = dbPath
 				};
 
-				// PT-5155: performance optimization (cache instead of query DB per property change)
+				// performance optimization (cache instead of query DB per property change)
 				RowGuidToRowIdDict = null;
 
 				foreach (var user in users)
@@ -742,7 +742,7 @@ namespace FenroNor.DataCacheLibrary
 				{
 					Log.Error(ex.Message, ex);
 					// Do not leave the user with neither the old nor the new changes, and offer a rescue copy to the
-					// user rather than silently losing them (PT-5157).
+					// user rather than silently losing them.
 					RestorePreviousRows(dbProcessor, owner, oldSqlData);
 					string rescueFile = WriteRescueCopy(params_Insert, owner);
 					// The rescue path is put into the message when a file was written; otherwise
@@ -833,7 +833,7 @@ namespace FenroNor.DataCacheLibrary
 
 		/// <summary>
 		/// Writes the pending changes that could not be saved to a CSV file in the user's PDM rescue folder,
-		/// so the work is not lost (PT-5157). Returns the file path, or an empty string if nothing was written.
+		/// so the work is not lost. Returns the file path, or an empty string if nothing was written.
 		/// </summary>
 		private static string WriteRescueCopy(List<Dictionary<string, object>> rows, string owner)
 		{
@@ -949,7 +949,7 @@ namespace FenroNor.DataCacheLibrary
 			}
 		}
 
-		// PT-4368: converts faster from DataTable to DataCache (serializable dictionary)
+		// converts faster from DataTable to DataCache (serializable dictionary)
 		private DataCache DataCacheFromReader(DataTable dt)
 		{
 			DataCache result = new DataCache();
@@ -961,7 +961,7 @@ namespace FenroNor.DataCacheLibrary
 				if (dt.Rows.Count > 0)
 				{
 					var existsPnPGuidColumn = ExistsPnPGuidColumn(dt);
-					// PT-5155: performance optimization (cache instead of query DB per property change)
+					// performance optimization (cache instead of query DB per property change)
 					InitializeRowGuidToRowIdDict();
 
 					var existsRowTypeColumn = ExistsRowTypeColumn(dt);
@@ -969,7 +969,7 @@ namespace FenroNor.DataCacheLibrary
 					var pnidDataTypeDict = new Dictionary<string, Type>();
 					var p3dDataTypeDict = new Dictionary<string, Type>();
 
-					// PT-5379: resolve every cached property's DataType ONCE up-front per
+					// resolve every cached property's DataType ONCE up-front per
 					// (part, drawing-vs-object scope, property) instead of once per row. Drawing rows carry the
 					// PnPDrawings row id + the canonical property name and are typed from PnPDrawings, not from PnPBase.
 					foreach (DataRow row in dt.Rows)
@@ -1001,7 +1001,7 @@ namespace FenroNor.DataCacheLibrary
 						}
 					}
 
-					// PT-5380: resolve each distinct user's LockingInfo ONCE instead of calling
+					// resolve each distinct user's LockingInfo ONCE instead of calling
 					// LockingInfo.WithUser(user) per row.
 					var lockingInfoByUser = new Dictionary<string, LockingInfo>();
 					// One LockingInfo per distinct user, shared by all rows of that user.
@@ -1032,7 +1032,7 @@ namespace FenroNor.DataCacheLibrary
 						var rowType = GetRowType(row, existsRowTypeColumn);
 						var cacheKey = DataTypeCacheKey(propertyName, rowType);
 						var rowIdInProject = GetRowIdInProject(row, existsPnPGuidColumn, part, rowType);
-						// PT-5406: a drawing row whose drawing has no PnPDrawings entry yields no row id
+						// a drawing row whose drawing has no PnPDrawings entry yields no row id
 						// (GetDrawingRowIdInProject -> -1); it is dropped with a warning instead of being
 						// forwarded under a bogus PnPGuid.
 						if (rowIdInProject <= -1)
@@ -1040,7 +1040,7 @@ namespace FenroNor.DataCacheLibrary
 							if (rowType == DataCacheRowType.Drawing)
 							{
 								Log.Warn(
-									$"PT-4679: dropping pending drawing-property change on property <{propertyName}> — " +
+									$"dropping pending drawing-property change on property <{propertyName}> — " +
 									$"drawing <{row["Drawing"]}> has no PnPDrawings row in part <{part}>.");
 							}
 
@@ -1059,13 +1059,13 @@ namespace FenroNor.DataCacheLibrary
 							{
 								if (pnIdChanges.ContainsKey(objectDataChange.ObjectId))
 								{
-									// PT-5039: the same logical row may exist for multiple drawings with the same ObjectId.
+									// the same logical row may exist for multiple drawings with the same ObjectId.
 									if (!pnIdChanges[objectDataChange.ObjectId].Drawings.Contains(objectDataChange.Drawings[0]))
 									{
 										pnIdChanges[objectDataChange.ObjectId].Drawings.Add(objectDataChange.Drawings[0]);
 									}
 
-									// PT-5306: merge the property changes of THIS row without overwriting the
+									// merge the property changes of THIS row without overwriting the
 									// accumulated entries; an already present property is kept.
 									foreach (KeyValuePair<string, PropertyDataChange> kv in objectDataChange.Changes)
 									{
@@ -1088,8 +1088,8 @@ namespace FenroNor.DataCacheLibrary
 							{
 								if (p3dChanges.ContainsKey(objectDataChange.ObjectId))
 								{
-									// PT-5039: same logical row may exist for multiple drawings with same ObjectId.
-									// PT-5306: see the PnID branch above for the merge rationale
+									// same logical row may exist for multiple drawings with same ObjectId.
+									// see the PnID branch above for the merge rationale
 									var existingObj = p3dChanges[objectDataChange.ObjectId];
 									if (!existingObj.Drawings.Contains(objectDataChange.Drawings[0]))
 									{
@@ -1171,7 +1171,7 @@ namespace FenroNor.DataCacheLibrary
 			return rowType == DataCacheRowType.Drawing ? $"PnPDrawings.{propertyName}" : propertyName;
 		}
 
-		// PT-5155: prepare dict with all row ids of the project, which actually holds more rows than required.
+		// prepare dict with all row ids of the project, which actually holds more rows than required.
 		private void InitializeRowGuidToRowIdDict()
 		{
 			// Built only once; Load resets it to null to force a refresh.
@@ -1236,14 +1236,14 @@ namespace FenroNor.DataCacheLibrary
 
 				if (row["PDMNewValue"] != DBNull.Value)
 				{
-					// PT-5409: the "PDMNewValue" field holds the proposed/new value; it is converted to dataType here.
+					// the "PDMNewValue" field holds the proposed/new value; it is converted to dataType here.
 					string strNewVal = row["PDMNewValue"].ToString();
 					object newVal = DBNull.Value;
 					if (dataType != null)
 					{
 						try
 						{
-							// PT-5380: empty -> DBNull unless dataType is string (an intent to clear).
+							// empty -> DBNull unless dataType is string (an intent to clear).
 							bool empty = string.IsNullOrEmpty(strNewVal);
 							// A failed conversion leaves newVal as DBNull, while the old value
 							// below falls back to its raw string.
@@ -1270,7 +1270,7 @@ namespace FenroNor.DataCacheLibrary
 
 				if (row["PDMOldValue"] != DBNull.Value)
 				{
-					// PT-5409: PDMOldValue is converted by dataType like the new value; it stays a string
+					// PDMOldValue is converted by dataType like the new value; it stays a string
 					// if no dataType is known.
 					string strOldVal = row["PDMOldValue"].ToString();
 					object oldVal = strOldVal;
@@ -1278,11 +1278,11 @@ namespace FenroNor.DataCacheLibrary
 					{
 						try
 						{
-							// PT-5380: empty -> DBNull unless dataType is string (an intent to clear).
+							// empty -> DBNull unless dataType is string (an intent to clear).
 							bool empty = string.IsNullOrEmpty(strOldVal);
 							oldVal = empty && dataType != typeof(string)
 								? DBNull.Value
-								// PT-5406: invariant culture, like the new value.
+								// invariant culture, like the new value.
 								: Convert.ChangeType(strOldVal, dataType, System.Globalization.CultureInfo.InvariantCulture);
 						}
 						catch (Exception ex)
@@ -1373,7 +1373,7 @@ namespace FenroNor.DataCacheLibrary
 			return GetRowIdInProject(row, existsPnPGuidColumn);
 		}
 
-		// PT-5155: use dict to query rowId, in order to improve performance.
+		// use dict to query rowId, in order to improve performance.
 		protected int GetRowIdInProject(DataRow row, bool existsPnPGuidColumn)
 		{
 			int rowId;
@@ -1462,7 +1462,7 @@ namespace FenroNor.DataCacheLibrary
 
 						foreach (var propChange in changesToPersist)
 						{
-							// PT-5155: Only the current user's changes are persisted. This prevents broken rows
+							// Only the current user's changes are persisted. This prevents broken rows
 							// when changes list contains changes of another user.
 							if (!BelongsToCacheOwner(propChange, owner))
 							{
@@ -1483,7 +1483,7 @@ namespace FenroNor.DataCacheLibrary
 								if (objectDataChange.Value.IsDrawingChange && string.IsNullOrWhiteSpace(pnpGuid))
 								{
 									Log.Error(
-										$"PT-4679: skipping drawing-property row for drawing <{drawing}>, property <{propChange.PropertyName}> — " +
+										$"skipping drawing-property row for drawing <{drawing}>, property <{propChange.PropertyName}> — " +
 										$"the PnPDrawings row id <{objectDataChange.Value.ObjectId}> has no PnPGuid in the project database.");
 									continue;
 								}
@@ -1513,7 +1513,7 @@ namespace FenroNor.DataCacheLibrary
 									tempRow.Add("PDMOldValue", propChange.PDMOldValue);
 								}
 
-								// PT-5291 (PT-5294): persist acquisition modes explicitly when they changed.
+								// persist acquisition modes explicitly when they changed.
 								if (propChange.IsAcquisitionModeChanged)
 								{
 									tempRow.Add("AcquisitionModeOldValue", propChange.AcquisitionModeOldValue);
@@ -1526,7 +1526,7 @@ namespace FenroNor.DataCacheLibrary
 									tempRow.Add("AcquisitionModeNewValue", null);
 								}
 
-								tempRow.Add("TimeStamp", propChange.Timestamp.ToUniversalTime().ToString("o")); // PT-5384: UTC round-trip
+								tempRow.Add("TimeStamp", propChange.Timestamp.ToUniversalTime().ToString("o")); // UTC round-trip
 
 								// Drawing must parse as a Guid; a malformed drawing string throws
 								// and aborts the whole save before any row is removed.
@@ -1543,7 +1543,7 @@ namespace FenroNor.DataCacheLibrary
 
 				if (skippedForeign > 0)
 				{
-					Log.Debug($"[DataCachePartToDict] {part}: skipped {skippedForeign} change(s) of other users - the cache of <{owner}> only stores that user's changes (PT-5580)");
+					Log.Debug($"[DataCachePartToDict] {part}: skipped {skippedForeign} change(s) of other users - the cache of <{owner}> only stores that user's changes");
 				}
 
 				return result;
@@ -1576,7 +1576,7 @@ namespace FenroNor.DataCacheLibrary
 
 				// UTC round-trip format, as for TimeStamp, so the stamp reads the same in every
 				// locale.
-				var saveTimeStamp = DateTime.Now.ToUniversalTime().ToString("o"); // PT-5384: UTC round-trip
+				var saveTimeStamp = DateTime.Now.ToUniversalTime().ToString("o"); // UTC round-trip
 
 				Dictionary<string, object> params_Updated = new Dictionary<string, object>
 				{
