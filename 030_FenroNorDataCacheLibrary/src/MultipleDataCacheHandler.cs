@@ -28,7 +28,7 @@ namespace FenroNor.DataCacheLibrary
         {
             _collaborationUtils = collaborationUtils;
             _miscUtils = miscUtils;
-            // PT-5598: Users mapped case-insensitively - "ADPsub" and "adpsub" share one cache entry
+            // Users mapped case-insensitively - "ADPsub" and "adpsub" share one cache entry
             _dbProcessors = new Dictionary<string, IADBProcessor>(StringComparer.OrdinalIgnoreCase);
             foreach (IADBProcessor dbProcessor in dbProcessors)
             {
@@ -64,7 +64,7 @@ namespace FenroNor.DataCacheLibrary
                 }
             }
             if (!string.Equals(storedUser, user, StringComparison.Ordinal))
-                Log.Info($"[MultipleDataCacheHandler] user <{user}> resolved to data cache of <{storedUser}> - the names differ in case only (PT-5598)");
+                Log.Info($"[MultipleDataCacheHandler] user <{user}> resolved to data cache of <{storedUser}> - the names differ in case only");
             return true;
         }
 
