@@ -31,7 +31,7 @@ namespace FenroNor.PlantProjectSetup.PlantProjectSetup
                 };
                 // If this fails, the error is shown and logged, the node is left out and the
                 // caller goes on.
-                plantProjectSetup.ClassTreeNodes.Add((DataNodeTree)dataNodeDrawing);
+                plantProjectSetup.ClassTreeNodes.Add(dataNodeDrawing);
             }
             catch (Exception ex)
             {

@@ -30,7 +30,7 @@ namespace FenroNor.PlantProjectSetup.PlantProjectSetup
                     HelpSource = "Node_GeneralSettings_ProjectProperties"
                 };
                 // Any failure is shown to the user and logged, and does not throw to the caller.
-                plantProjectSetup.ClassTreeNodes.Add((DataNodeTree)dataNodeProject);
+                plantProjectSetup.ClassTreeNodes.Add(dataNodeProject);
             }
             catch (Exception ex)
             {

@@ -28,7 +28,7 @@ namespace FenroNor.PlantProjectSetup.PlantProjectSetup
                 };
                 // The parent must be in ClassTreeNodes before its children are built, since they
                 // take it as ParentNode.
-                plantProjectSetup.ClassTreeNodes.Add((DataNodeTree)dataNodeGeneral);
+                plantProjectSetup.ClassTreeNodes.Add(dataNodeGeneral);
 
                 // Project properties are added before drawing properties, and the tree keeps this
                 // order.

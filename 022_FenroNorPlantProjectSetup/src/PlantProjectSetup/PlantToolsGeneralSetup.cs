@@ -28,7 +28,7 @@ namespace FenroNor.PlantProjectSetup.PlantProjectSetup
                     DisplayName = PlantToolsResources.Node_GeneralSettings,
                     HelpSource = "Node_GeneralSettings"
                 };
-                plantProjectSetup.ClassTreeNodes.Add((DataNodeTree)dataNode);
+                plantProjectSetup.ClassTreeNodes.Add(dataNode);
             }
             catch (Exception ex)
             {

@@ -32,7 +32,7 @@ namespace FenroNor.PlantProjectSetup.PlantProjectSetup
                     HelpSource = "Node_PlantToolsSettings"
                 };
                 // The root is added first because every child node below gets it as ParentNode.
-                plantProjectSetup.ClassTreeNodes.Add((DataNodeTree)dataNodeSettings);
+                plantProjectSetup.ClassTreeNodes.Add(dataNodeSettings);
 
                 // Both sides test the same key, so the general node is left out only for the
                 // express tools module.

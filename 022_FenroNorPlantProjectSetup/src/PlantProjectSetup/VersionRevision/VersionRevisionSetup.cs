@@ -39,24 +39,24 @@ namespace FenroNor.PlantProjectSetup.PlantProjectSetup.VersionRevision
         bool isProjectLoaded = SettingsManager.Instance.IsProjectLoaded;
         // The root is added even with no project loaded, but disabled and without child pages.
         nodeBase.SetIsEnabled(isProjectLoaded);
-        plantProjectSetup.ClassTreeNodes.Add((DataNodeTree) nodeBase);
+        plantProjectSetup.ClassTreeNodes.Add(nodeBase);
         // The child pages work on project settings, so they are only built once a project is
         // loaded.
         if (!isProjectLoaded)
           return;
-        VersionRevisionSetupGeneral.GetVersionRevisionSetupGeneralTreeNode(plantProjectSetup, (DataNodeTree) nodeBase);
-        VersionRevisionSetupRevisionFields.GetVersionRevisionSetupRevisionFieldsTreeNode(plantProjectSetup, (DataNodeTree) nodeBase);
+        VersionRevisionSetupGeneral.GetVersionRevisionSetupGeneralTreeNode(plantProjectSetup, nodeBase);
+        VersionRevisionSetupRevisionFields.GetVersionRevisionSetupRevisionFieldsTreeNode(plantProjectSetup, nodeBase);
         // The drawing table tool module gets general and revision-field pages but no
         // revision-table page.
         if (plantProjectSetup.CurrentModuleKey == FenroNor.PlantToolsAllModule.ModuleKey.None)
           return;
-        VersionRevisionSetupRevisionTable.GetVersionRevisionSetupRevisionTableTreeNode(plantProjectSetup, (DataNodeTree) nodeBase);
+        VersionRevisionSetupRevisionTable.GetVersionRevisionSetupRevisionTableTreeNode(plantProjectSetup, nodeBase);
       }
       catch (Exception ex)
       {
         // A failure in the root's own setup stops the branch here; a child builder handles its own
         // errors and never reaches this catch.
-        GenericDialog.ShowError(1363, (IWin32Window) plantProjectSetup, plantProjectSetup.Text + " (GetVersionRevisionSetupSettingsTreeNode)", ex.Message, ex);
+        GenericDialog.ShowError(1363, plantProjectSetup, plantProjectSetup.Text + " (GetVersionRevisionSetupSettingsTreeNode)", ex.Message, ex);
         Log.Error(string.Join(plantProjectSetup.Text + " (GetVersionRevisionSetupSettingsTreeNode)", ex.Message), ex);
       }
     }

@@ -38,11 +38,11 @@ namespace FenroNor.PlantProjectSetup.PlantProjectSetup.VersionRevision
           DisplayName = PlantToolsResources.Node_PlantToolsSettings_VersionRevision_Setup_General,
           HelpSource = "Node_PlantToolsSettings_VersionRevision_Setup_General"
         };
-        plantProjectSetup.ClassTreeNodes.Add((DataNodeTree) nodeBase);
+        plantProjectSetup.ClassTreeNodes.Add(nodeBase);
       }
       catch (Exception ex)
       {
-        GenericDialog.ShowError(1364, (IWin32Window) plantProjectSetup, plantProjectSetup.Text + " (GetVersionRevisionSetupGeneralTreeNode )", ex.Message, ex);
+        GenericDialog.ShowError(1364, plantProjectSetup, plantProjectSetup.Text + " (GetVersionRevisionSetupGeneralTreeNode )", ex.Message, ex);
         // Join with one value gives only ex.Message; the context string is not logged.
         Log.Error(string.Join(plantProjectSetup.Text + " (GetVersionRevisionSetupGeneralTreeNode )", ex.Message), ex);
       }

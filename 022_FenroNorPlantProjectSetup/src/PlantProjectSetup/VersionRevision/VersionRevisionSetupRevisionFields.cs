@@ -38,11 +38,11 @@ namespace FenroNor.PlantProjectSetup.PlantProjectSetup.VersionRevision
           DisplayName = PlantToolsResources.Node_PlantToolsSettings_VersionRevision_Setup_RevisionFields,
           HelpSource = "Node_PlantToolsSettings_VersionRevision_Setup_RevisionFields"
         };
-        plantProjectSetup.ClassTreeNodes.Add((DataNodeTree) nodeBase);
+        plantProjectSetup.ClassTreeNodes.Add(nodeBase);
       }
       catch (Exception ex)
       {
-        GenericDialog.ShowError(1367, (IWin32Window) plantProjectSetup, plantProjectSetup.Text + " (GetVersionRevisionSetupRevisionFieldsTreeNode )", ex.Message, ex);
+        GenericDialog.ShowError(1367, plantProjectSetup, plantProjectSetup.Text + " (GetVersionRevisionSetupRevisionFieldsTreeNode )", ex.Message, ex);
         // Join over one value yields just ex.Message, so the log holds only the exception text.
         Log.Error(string.Join(plantProjectSetup.Text + " (GetVersionRevisionSetupRevisionFieldsTreeNode )", ex.Message), ex);
       }

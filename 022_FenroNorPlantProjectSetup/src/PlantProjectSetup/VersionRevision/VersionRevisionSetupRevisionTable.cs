@@ -38,11 +38,11 @@ namespace FenroNor.PlantProjectSetup.PlantProjectSetup.VersionRevision
           DisplayName = PlantToolsResources.Node_PlantToolsSettings_VersionRevision_Setup_RevisionTable,
           HelpSource = "Node_PlantToolsSettings_VersionRevision_Setup_RevisionTable"
         };
-        plantProjectSetup.ClassTreeNodes.Add((DataNodeTree) nodeBase);
+        plantProjectSetup.ClassTreeNodes.Add(nodeBase);
       }
       catch (Exception ex)
       {
-        GenericDialog.ShowError(1368, (IWin32Window) plantProjectSetup, plantProjectSetup.Text + " (GetVersionRevisionSetupRevisionTableTreeNode )", ex.Message, ex);
+        GenericDialog.ShowError(1368, plantProjectSetup, plantProjectSetup.Text + " (GetVersionRevisionSetupRevisionTableTreeNode )", ex.Message, ex);
         // Join over one value leaves only ex.Message in the log text.
         Log.Error(string.Join(plantProjectSetup.Text + " (GetVersionRevisionSetupRevisionTableTreeNode )", ex.Message), ex);
       }
