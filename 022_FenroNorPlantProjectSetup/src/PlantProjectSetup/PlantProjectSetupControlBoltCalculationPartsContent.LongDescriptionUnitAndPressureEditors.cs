@@ -227,7 +227,7 @@ namespace FenroNor.PlantProjectSetup.PlantProjectSetup
         // is non-empty. With an empty description, the dialog reopens.
         while (string.IsNullOrEmpty(expression))
         {
-          if (expressionEditor.ShowDialog((IWin32Window) this, messageBoxText) == System.Windows.Forms.DialogResult.OK)
+          if (expressionEditor.ShowDialog(this, messageBoxText) == System.Windows.Forms.DialogResult.OK)
           {
             expression = expressionEditor.Expression;
             if (!string.IsNullOrEmpty(expression))

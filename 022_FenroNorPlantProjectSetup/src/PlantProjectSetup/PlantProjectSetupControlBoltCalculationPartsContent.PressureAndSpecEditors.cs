@@ -115,8 +115,6 @@ namespace FenroNor.PlantProjectSetup.PlantProjectSetup
             // attached only here, so they are never attached twice.
             if (_leSpecEdit == null)
             {
-                PlantProjectSetupControlBoltCalculationPartsContent owner = this;
-               
                 RepositoryItemLookUpEdit reMatEdit = new RepositoryItemLookUpEdit()
                 {
                     AcceptEditorTextAsNewValue = DefaultBoolean.True,
@@ -130,7 +128,7 @@ namespace FenroNor.PlantProjectSetup.PlantProjectSetup
                     ValueMember = "Spec",
                     DisplayMember = "Spec"
                 };
-                owner._leSpecEdit = reMatEdit;
+                _leSpecEdit = reMatEdit;
 
                 _leSpecEdit.Columns.AddRange(new LookUpColumnInfo[]
                 {
@@ -145,9 +143,9 @@ namespace FenroNor.PlantProjectSetup.PlantProjectSetup
                 _leSpecEdit.Closed += OnSpecEdit_Closed;
             }
 
-            RepositoryItemLookUpEdit repositoryEditor = (RepositoryItemLookUpEdit)_leSpecEdit;
+            RepositoryItemLookUpEdit repositoryEditor = _leSpecEdit;
             isReadOnly = false;
-            return (RepositoryItem)repositoryEditor;
+            return repositoryEditor;
         }
         private void OnSpecEdit_Validating(object sender, CancelEventArgs e)
         {
