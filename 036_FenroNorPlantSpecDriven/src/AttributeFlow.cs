@@ -72,7 +72,7 @@ namespace FenroNor.PlantSpecDriven
         private static DataLinksManager _dlm;
 
         private readonly int _groupId;
-        private readonly Tolerance _tolerance = new Tolerance(0.1, 0.1);
+        private readonly Tolerance _tolerance = new Tolerance(ToleranceValue, ToleranceValue);
 
         private Autopipe _autopipe;
         private CatalogDataAssigner _catalogDataAssigner;
