@@ -37,7 +37,7 @@ namespace FenroNor.PlantSpecDriven.Utils
         /// <summary>
         /// Tolerance pour comparer les points
         /// </summary>
-        public static readonly Tolerance DefaultTolerance = new Tolerance(0.1, 0.1);
+        public static readonly Tolerance DefaultTolerance = new Tolerance(ToleranceValue, ToleranceValue);
         /// <summary>
         /// Matches the point tolerance of DefaultTolerance above.
         /// </summary>
