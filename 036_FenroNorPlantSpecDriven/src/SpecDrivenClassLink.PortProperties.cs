@@ -230,7 +230,7 @@ namespace FenroNor.PlantSpecDriven
                 // The absolute tolerance matches the epsilon used by the single-point endpoint
                 // checks below, so both search paths treat points as coincident at the same 0.0001
                 // distance.
-                Tolerance tolerance = new Tolerance((double)1 / (double)1E+12, epsilon);
+                Tolerance tolerance = new Tolerance(1 / 1E+12, epsilon);
                 using (var transaction = doc.TransactionManager.StartTransaction())
                 {
                     try
