@@ -56,7 +56,7 @@ namespace FenroNor.AcPlant.Extensions
 
 		/// <summary>
 		/// Return the row id from the row guid
-		/// This function id provisional till the issue (HPPPR-66913,Proceservice13.2_Using Skey Parameter as a Query)
+		/// This function id provisional till the issue (Using Skey Parameter as a Query)
 		/// will be fixed, meanwhile it is an equal implementation of the PnPDatabase.GetRowId().
 		/// </summary>
 		/// <param name="rowGuid">The guid of the row</param>
