@@ -11,7 +11,7 @@ namespace FenroNor.PlantCommonUI.AssignTag
 {
     /// <summary>
     /// The layout members the other pieces call: the two-row container of the Annotation and
-    /// Additional Properties groups under the tag group (PT5633), the group visibility options,
+    /// Additional Properties groups under the tag group, the group visibility options,
     /// the automatic form height, the existing-tags row buttons and the uniqueness warmup.
     /// </summary>
     public partial class PTAssignTagForm : XtraFormWithHelpButton
@@ -328,7 +328,7 @@ namespace FenroNor.PlantCommonUI.AssignTag
         }
 
         /// <summary>
-        /// PT5371: prepares the provider's uniqueness data in the background once the form is shown,
+        /// Prepares the provider's uniqueness data in the background once the form is shown,
         /// with the progress bar under the tag groups; then the tag previews are checked for
         /// uniqueness. Closing the form cancels the warmup.
         /// </summary>

@@ -223,7 +223,7 @@ private void ExpandExistingTagsPanel()
 
 /// <summary>
 /// Verbose dump of the form and SplitContainer layout state. Reads only - changes no form state.
-/// Filter on <c>[PT5088-DUMP ...]</c> in the log file.
+/// Filter on <c>[DUMP ...]</c> in the log file.
 /// </summary>
 private void DumpExistingTagsLayoutState(string label)
 {
@@ -232,7 +232,7 @@ private void DumpExistingTagsLayoutState(string label)
 		DevExpress.XtraEditors.SplitContainerControl sc = _formSplitContainer;
 		if (sc == null)
 		{
-			Log.Info($"[PT5088-DUMP {label}] _formSplitContainer is null");
+			Log.Info($"[DUMP {label}] _formSplitContainer is null");
 			return;
 		}
 
@@ -259,7 +259,7 @@ private void DumpExistingTagsLayoutState(string label)
 		int tagRowCalc = CalculateTagRowHeight();
 		int groupChrome = GroupChromeHeight();
 
-		string m = $"[PT5088-DUMP {label}]" +
+		string m = $"[DUMP {label}]" +
 			$" Form.Width={formWidth} Form.ClientSize.W={formClientWidth} SC.Width={scWidth}" +
 			$" SC.PanelVisibility={scPanelVisibility} SC.FixedPanel={scFixedPanel} SC.SplitterPosition={scSplitterPosition}" +
 			$" Panel1.Width={panel1Width} Panel1.MinSize={panel1MinSize}" +

@@ -28,15 +28,15 @@ namespace FenroNor.PlantCommonUI.AssignTag
         private readonly IAssignTagDataProvider _dataProvider;
         private readonly string _registryPrefix;
 
-        // PT5088: picklist behavior (snapshotted once at construct time).
+        // Picklist behavior (snapshotted once at construct time).
         private readonly bool _restrictToPickList;
         private readonly bool _autocompletePickList;
         private readonly int _dropDownRows;
 
-        // PT5531: guard for the bidirectional explicit-value propagation.
+        // Guard for the bidirectional explicit-value propagation.
         private bool _isPropagatingTagPropertyValue;
 
-        // PT5672: pooled overlay scrollbar bookkeeping.
+        // Pooled overlay scrollbar bookkeeping.
         private DevExpress.XtraEditors.VScrollBar _overlayScrollBar;
         private System.Drawing.Rectangle _overlayContentArea;
 
@@ -65,9 +65,9 @@ namespace FenroNor.PlantCommonUI.AssignTag
         private CancellationTokenSource _existingTagsCts;
         private bool _uniquenessReady;
         private ProgressBarControl _uniquenessProgressBar;
-        // PT5683: inline red P3D-conflict notice.
+        // Inline red P3D-conflict notice.
         private LabelControl _p3dConflictLabel;
-        // PT5371: cancelable background warmup that populates ExistingTagsCache.
+        // Cancelable background warmup that populates ExistingTagsCache.
         private CancellationTokenSource _uniquenessWarmupCts;
 
         private const int _splitterGlyph = 5;
@@ -81,14 +81,14 @@ namespace FenroNor.PlantCommonUI.AssignTag
         private SimpleButton _btnEditModeToggle;
         private bool _editModeActive;
 
-        // PT5088: read-only flags + window configuration handed to us by the host.
+        // Read-only flags + window configuration handed to us by the host.
         private readonly AssignTagDialogOptions _dialogOptions;
 
-        // PT5653 — cached CUI-row presence checks.
+        // Cached CUI-row presence checks.
         private bool _hasAdditionalPropertyRows;
         private bool _hasAnnotationStyles;
 
-        // PT5633 — two-row container hosting _grpAnnotation + _grpAdditionalProperties.
+        // Two-row container hosting _grpAnnotation + _grpAdditionalProperties.
         private TableLayoutPanel _bottomGroupsLayout;
         private int _bottomRowHeight;
         private const int VerticalGroupGap = 3;
@@ -100,10 +100,10 @@ namespace FenroNor.PlantCommonUI.AssignTag
 
         private System.Windows.Forms.Timer _collapseTimer;
 
-        // PT5634 — single hover flag covers both states.
+        // Single hover flag covers both states.
         private DevExpress.XtraEditors.GroupControl _hoveredGroup;
 
-        // PT5634 — currently expanded bottom-row GroupControl (null = collapsed).
+        // Currently expanded bottom-row GroupControl (null = collapsed).
         private DevExpress.XtraEditors.GroupControl _expandedGroup;
 
         private PTAssignTagForm.EffectiveGroupState _annotationState;
@@ -161,13 +161,13 @@ namespace FenroNor.PlantCommonUI.AssignTag
         /// </summary>
         public bool ReuseTagRequested { get; private set; }
 
-        // PT5150 — tag-format groups hold all tag property editors.
+        // Tag-format groups hold all tag property editors.
         private readonly System.Collections.Generic.List<TagFormatGroup> _tagFormatGroups
             = new System.Collections.Generic.List<TagFormatGroup>();
         private readonly System.Collections.Generic.List<AdditionalPropertyEditor> _additionalPropertyEditors
             = new System.Collections.Generic.List<AdditionalPropertyEditor>();
 
-        // PT5833: class names for which TryResolveRelatedInstance returned false.
+        // Class names for which TryResolveRelatedInstance returned false.
         // Populated in BuildTagFormatGroups.
         private readonly HashSet<string> _unresolvedRelatedClasses
             = new HashSet<string>(StringComparer.Ordinal);
@@ -181,7 +181,7 @@ namespace FenroNor.PlantCommonUI.AssignTag
         private readonly System.Collections.Generic.List<EditModeRow> _editModeRows
             = new System.Collections.Generic.List<EditModeRow>();
 
-        // GROUP 6: PT5154 — cached group chrome thickness.
+        // Cached group chrome thickness.
         private int _groupChromeCache = -1;
 
         public PTAssignTagForm(
@@ -198,7 +198,7 @@ namespace FenroNor.PlantCommonUI.AssignTag
             this._dropDownRows = _dataProvider.DropDownRows;
             // If the host gives no options, defaults are used, so _dialogOptions is never null.
             _dialogOptions = _dataProvider.DialogOptions ?? new AssignTagDialogOptions();
-            Log.Info($"[PT5088-PICKLIST] settings: Restrict={_restrictToPickList} " +
+            Log.Info($"[PICKLIST] settings: Restrict={_restrictToPickList} " +
                      $"Autocomplete={_autocompletePickList} DropDownRows={_dropDownRows}");
 
             // Align the existing-tags cache with the host project BEFORE any row
@@ -216,7 +216,7 @@ namespace FenroNor.PlantCommonUI.AssignTag
             BuildBottomGroupsLayout();
             TraceStartupStep("InitializeComponent+Localize");
 
-            // PT5672: process-wide message filter to intercept mouse-wheel
+            // Process-wide message filter to intercept mouse-wheel
             // anywhere over this form; removed again when the form closes.
             OverlayWheelFilter wheelFilter = new OverlayWheelFilter(this);
             // The filter is process-wide, so it has to be removed when the form closes, or it
@@ -245,7 +245,7 @@ namespace FenroNor.PlantCommonUI.AssignTag
             UpdateAllTagPreviews();
             TraceStartupStep("UpdateAllTagPreviews");
 
-            // PT5371: kick off cancelable background warmup once the form is
+            // Kick off cancelable background warmup once the form is
             // shown, unless the caller already seeded the uniqueness cache.
             if (!_uniquenessReady)
             {
@@ -281,11 +281,11 @@ namespace FenroNor.PlantCommonUI.AssignTag
                 try { _existingTagsCts?.Cancel(); }
                 catch (Exception ex) { Log.Warn("[ExTags] close cancel: " + ex.Message); }
 
-                // PT5436: cancel any in-flight warmup so the background scan stops.
+                // Cancel any in-flight warmup so the background scan stops.
                 try { _uniquenessWarmupCts?.Cancel(); }
                 catch (Exception ex) { Log.Warn("[Warmup] close cancel: " + ex.Message); }
 
-                // PT5851: a tag was assigned this session, so patch or invalidate
+                // A tag was assigned this session, so patch or invalidate
                 // the shared existing-tags cache.
                 if (DialogResult == System.Windows.Forms.DialogResult.OK)
                 {
@@ -301,7 +301,7 @@ namespace FenroNor.PlantCommonUI.AssignTag
                     }
                 }
 
-                // PT5714: if Edit mode is still active when the form closes,
+                // If Edit mode is still active when the form closes,
                 // roll back the picker session and leave edit mode.
                 if (_editModeActive)
                 {
@@ -345,7 +345,7 @@ namespace FenroNor.PlantCommonUI.AssignTag
                 return;
             }
 
-            // PT5088-bugfix: when the host explicitly hides the panel, skip the
+            // When the host explicitly hides the panel, skip the
             // entire restore path.
             if (_dialogOptions.HideExistingTagsButton)
             {
@@ -562,7 +562,7 @@ namespace FenroNor.PlantCommonUI.AssignTag
                         SetTPEValue(p, prev);
                     }
 
-                    // PT5838: restore the per-cell acquisition mode onto the
+                    // Restore the per-cell acquisition mode onto the
                     // freshly-built editor.
                     if (prevModes.TryGetValue(key, out AcquisitionMode prevMode))
                     {
@@ -626,7 +626,7 @@ namespace FenroNor.PlantCommonUI.AssignTag
             RefreshAutoHeight();
         }
 
-        // PT5088-PICKLIST: wire a combo-box repository item to honor the host's
+        // Wire a combo-box repository item to honor the host's
         // picklist policy. Sets DropDownRows when supplied; enables PopupSizeable;
         // opts in/out of AutoComplete; and disables the text editor when values
         // are restricted to the pick list.
@@ -645,7 +645,7 @@ namespace FenroNor.PlantCommonUI.AssignTag
         }
 
         /// <summary>
-        /// PT5517/PT5518: shows "{Key} - {Description}" for a pick-list row that
+        /// Shows "{Key} - {Description}" for a pick-list row that
         /// has a description, otherwise just "{Key}". Values without a matching
         /// row keep their default display text.
         /// </summary>
@@ -704,7 +704,7 @@ namespace FenroNor.PlantCommonUI.AssignTag
                 return;
             }
 
-            // PT5833: collect the related classes whose instance cannot be
+            // Collect the related classes whose instance cannot be
             // resolved for cross-class tag parts.
             _unresolvedRelatedClasses.Clear();
             foreach (AdditionalTagFormatInfo info in entries)
@@ -719,7 +719,7 @@ namespace FenroNor.PlantCommonUI.AssignTag
                     if (string.IsNullOrEmpty(cls) ||
                         p.TagPartType != TagPartType.OtherObject ||
                         _unresolvedRelatedClasses.Contains(cls)) continue;
-                    // PT5655: one-time trace per unresolvable cross-class part.
+                    // One-time trace per unresolvable cross-class part.
                     if (!_dataProvider.TryResolveRelatedInstance(cls))
                     {
                         _unresolvedRelatedClasses.Add(cls);
@@ -733,7 +733,7 @@ namespace FenroNor.PlantCommonUI.AssignTag
                 // Single-format path.
                 _grpTagProperties.Text = string.Format(
                     PlantToolsResources.AssignTag_TagPropertiesGroup, entries[0].DisplayName);
-                _tagPropertiesLayout.AutoScroll = true;  // PT5659: taller single-class envelopes need a scrollbar.
+                _tagPropertiesLayout.AutoScroll = true;  // Taller single-class envelopes need a scrollbar.
                 TagFormatGroup primaryGroup = BuildOneTagFormatGroup(entries[0].TagFormat, _tagPropertiesLayout);
                 primaryGroup.TargetPropertyName = entries[0].TargetPropertyName;
                 _tagFormatGroups.Add(primaryGroup);
@@ -825,14 +825,14 @@ namespace FenroNor.PlantCommonUI.AssignTag
                 }
             }
 
-            // PT5660 — prime autogen defaults into the per-cell editors before
+            // Prime autogen defaults into the per-cell editors before
             // the initial preview is built.
             PrefillAutogenParts();
 
             ApplyBottomGroupMargins(false, false);
         }
 
-        // PT5556: per-part label derived from TagPart metadata. Related-class
+        // Per-part label derived from TagPart metadata. Related-class
         // parts are shown as "ClassName.PropertyName"; a format string, when
         // present, is appended in parentheses.
         private string BuildPartLabel(FenroNor.ElriTor.Tag.TagPart part)
