@@ -100,10 +100,10 @@ namespace FenroNor.PlantProjectSetup.PlantProjectSetup
 
     private void SortLengthGrid()
     {
-      ((ColumnView)_gvLength).BeginSort();
+      _gvLength.BeginSort();
       try
       {
-        ((ColumnView)_gvLength).ClearSorting();
+        _gvLength.ClearSorting();
         // Column to sort
         _dgLengthSizeNameColumn.SortOrder = _isSortDescending ? DevExpress.Data.ColumnSortOrder.Descending : DevExpress.Data.ColumnSortOrder.Ascending;
         // Both columns get the same direction because Compare handles the direction itself through
@@ -112,7 +112,7 @@ namespace FenroNor.PlantProjectSetup.PlantProjectSetup
       }
       finally
       {
-        ((ColumnView)_gvLength).EndSort();
+        _gvLength.EndSort();
       }
     }
 

@@ -383,7 +383,7 @@ namespace FenroNor.PlantProjectSetup.PlantProjectSetup
 
         private Int32 GetDatasourceIndex(Int32 rowIdx)
         {
-            return (Int32)_dvLevelOfDetail.GetDataSourceRowIndex(rowIdx);
+            return _dvLevelOfDetail.GetDataSourceRowIndex(rowIdx);
         }
 
         #endregion
