@@ -345,7 +345,7 @@ namespace FenroNor.PlantSpecDriven.Utils
                 // after are ignored.
                 if (obj.ObjectId == assetObjId)
                 {
-                    assetObj = (LineObject)obj;
+                    assetObj = obj;
                     if (i > 0)
                     {
                         prevObj = (LineObject)col[i-1];
@@ -355,7 +355,7 @@ namespace FenroNor.PlantSpecDriven.Utils
                         nextObj = (LineObject)col[i+1];
                         if (nextObj.ObjectId == assetObjId)
                         {
-                            assetObj = (LineObject)nextObj;
+                            assetObj = nextObj;
                             if (i < col.Count - 2)
                             {
                                 // Peek the next next
@@ -552,7 +552,7 @@ namespace FenroNor.PlantSpecDriven.Utils
                     LineObject obj = col[i];
                     if (obj.ObjectId == assetObjId)
                     {
-                        assetObj = (LineObject)obj;
+                        assetObj = obj;
                         if (i > 0)
                         {
                             prevObj = col[i - 1];
@@ -598,7 +598,7 @@ namespace FenroNor.PlantSpecDriven.Utils
                 var obj = col[i];
                 if (obj.ObjectId == assetObjId)
                 {
-                    assetObj = (LineObject)obj;
+                    assetObj = obj;
                     if (i < col.Count - 1)
                     {
                         nextObj = col[i + 1];
@@ -607,7 +607,7 @@ namespace FenroNor.PlantSpecDriven.Utils
                         // With no object after it, next is null.
                         if (nextObj.ObjectId == assetObjId)
                         {
-                            assetObj = (LineObject)nextObj;
+                            assetObj = nextObj;
                             if (i < col.Count - 2)
                             {
                                 // Peek the next next
