@@ -136,7 +136,7 @@ namespace PlantCloudCLI
                         }
                         catch (Exception createEx)
                         {
-                            // PT-5641: a 409 Conflict here usually comes from an empty, unregistered folder left
+                            // A 409 Conflict here usually comes from an empty, unregistered folder left
                             // behind by an interrupted run. Such a folder is removed and the creation is retried once.
                             if (IsConflict(createEx) && TryRemoveDeadDocsFolder(documentServer, parent, segName))
                             {
@@ -186,7 +186,7 @@ namespace PlantCloudCLI
         }
 
         /// <summary>
-        /// PT-5641 self-heal: when the parent folder on the live server still lists <paramref name="folderName"/>
+        /// Self-heal: when the parent folder on the live server still lists <paramref name="folderName"/>
         /// as an empty, unregistered folder, it is removed so that the retried CreateFolder can register a new one.
         /// A folder with content is never touched.
         /// </summary>
@@ -285,7 +285,7 @@ namespace PlantCloudCLI
                 ((Task)deleteMethod.Invoke(projectsClient, new object[] { request, CancellationToken.None })).GetAwaiter().GetResult();
                 try { projectsService.GetType().GetMethod("ReleaseClient", new[] { typeof(string), typeof(string) })?.Invoke(projectsService, new object[] { region, sessionId }); }
                 catch (Exception relEx) { Log.Debug($"TryRemoveDeadDocsFolder: ReleaseClient failed ({relEx.Message})."); }
-                Log.Info($"TryRemoveDeadDocsFolder: removed the empty, unregistered Docs folder <{folderName}> ({realUrn}) so it can be recreated and registered (PT-5641 self-heal).");
+                Log.Info($"TryRemoveDeadDocsFolder: removed the empty, unregistered Docs folder <{folderName}> ({realUrn}) so it can be recreated and registered (self-heal).");
                 return true;
             }
             catch (Exception ex)
@@ -296,7 +296,7 @@ namespace PlantCloudCLI
         }
 
         /// <summary>
-        /// PT-5641: tells the user why a save cannot reach the server instead of silently leaving the
+        /// Tells the user why a save cannot reach the server instead of silently leaving the
         /// project out of sync, and how to repair it manually: remove the folder, save again,
         /// and the project pushes and registers a fresh one.
         /// </summary>
@@ -660,7 +660,7 @@ namespace PlantCloudCLI
             {
                 documentService.RemoveProjectItem(projectFolder);
                 // (!) No CheckIn required.
-                // PT-5727: a Plant 3D 2026 folder removal is reported as conflicted the same way a file removal is.
+                // A Plant 3D 2026 folder removal is reported as conflicted the same way a file removal is.
                 Retry(() =>
                 {
                     documentService.RemoveProjectItem(projectFolder);
@@ -681,7 +681,7 @@ namespace PlantCloudCLI
 
             if (FileExistsOnServer(projectFile))
             {
-                // PT-5727 (QA): "Remove selected files from server" refuses a file that still has a pending,
+                // "Remove selected files from server" refuses a file that still has a pending,
                 // unsaved change ("Reference Lock Violation", 409). The file has to leave the collaboration
                 // project completely - the server version, the local cache and the xref - so RemoveProjectItem
                 // is retried like every other ACC Docs write.
@@ -769,7 +769,7 @@ namespace PlantCloudCLI
 
         /// <summary>
         /// The server answers such a removal with "Reference Lock Violation" if the item is still checked out - because an
-        /// earlier save of this project failed while writing and left the check-out behind (PT-5728).
+        /// earlier save of this project failed while writing and left the check-out behind.
         /// If somebody else owns the check-out, or if it was opened on another machine, the item simply stays on the server.
         /// Only a check-out of the current user on THIS machine is undone.
         /// </summary>
@@ -1357,7 +1357,7 @@ namespace PlantCloudCLI
                 return null;
             }
 
-            // PT-5720: look up only the one row by its primary key.
+            // Look up only the one row by its primary key.
             return db.Tables["PnPDrawings"]?.Rows.Find(item.Id);
         }
     }
