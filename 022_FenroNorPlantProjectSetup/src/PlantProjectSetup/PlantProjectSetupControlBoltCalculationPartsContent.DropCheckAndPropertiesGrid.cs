@@ -60,21 +60,21 @@ namespace FenroNor.PlantProjectSetup.PlantProjectSetup
                 List<string> hierarchy = new List<string>();
                 // Builds the target path from just below the root down to the target itself. Each
                 // name is inserted at the front, so the list reads from the top down.
-                var tmp = target;
-                while (tmp.ClassType != BoltPartsClassType.Base)
+                var pathNode = target;
+                while (pathNode.ClassType != BoltPartsClassType.Base)
                 {
-                    hierarchy.Insert(0, tmp.DisplayName);
-                    tmp = tmp.Parent;
+                    hierarchy.Insert(0, pathNode.DisplayName);
+                    pathNode = pathNode.Parent;
                 }
 
                 List<string> sourceHierarchy = new List<string>();
                 // The source path starts at the dragged part's parent, so both lists describe
                 // containers rather than the dragged part itself.
-                tmp = dragNodeBase.Parent;
-                while (tmp.ClassType != BoltPartsClassType.Base)
+                pathNode = dragNodeBase.Parent;
+                while (pathNode.ClassType != BoltPartsClassType.Base)
                 {
-                    sourceHierarchy.Insert(0, tmp.DisplayName);
-                    tmp = tmp.Parent;
+                    sourceHierarchy.Insert(0, pathNode.DisplayName);
+                    pathNode = pathNode.Parent;
                 }
 
                 // Finds the first level where the two paths differ and drops the shared leading

@@ -589,11 +589,11 @@ namespace FenroNor.PlantProjectSetup.PlantProjectSetup
       }
       else
       {
-        int num = 1;
+        int index = 1;
         do
         {
-          pressureClassName = string.Format("<{0} {1:000}>", PlantToolsResources.BoltCalculationSetup_Undefined, num);
-          ++num;
+          pressureClassName = string.Format("<{0} {1:000}>", PlantToolsResources.BoltCalculationSetup_Undefined, index);
+          ++index;
         }
         while (usedPressureClasses.Contains(pressureClassName));
       }

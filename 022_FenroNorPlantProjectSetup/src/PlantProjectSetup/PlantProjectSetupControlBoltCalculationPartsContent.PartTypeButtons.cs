@@ -66,25 +66,25 @@ namespace FenroNor.PlantProjectSetup.PlantProjectSetup
                 {
                     return;
                 }
-                bool flag = false;
+                bool canAdd = false;
                 string unAssignPart;
                 bool isNullOrZeroOrGuid;
                 var unUsedTypes = parent.GetUnUsedPartTypes(out isNullOrZeroOrGuid, out unAssignPart, null);
                 // A null or empty list of unused part types disables the add button.
-                flag = unUsedTypes != null && unUsedTypes.Count > 0;
-                this._tbBoltDefParts.AddBtn.Enabled = flag;
-                bool flag2 = false;
-                bool flag3 = false;
+                canAdd = unUsedTypes != null && unUsedTypes.Count > 0;
+                this._tbBoltDefParts.AddBtn.Enabled = canAdd;
+                bool canDelete = false;
+                bool canRestore = false;
                 // Delete and restore are mutually exclusive for the focused row. With no focused
                 // part type, both stay disabled.
                 var singlePart = this.GetCurrentSelectedPartTypeData(this._gvBoltDefParts, this._gvBoltDefParts.FocusedRowHandle);
                 if (singlePart != null)
                 {
-                    flag2 = !singlePart.IsDeleted;
-                    flag3 = singlePart.IsDeleted;
+                    canDelete = !singlePart.IsDeleted;
+                    canRestore = singlePart.IsDeleted;
                 }
-                this._tbBoltDefParts.DeleteBtn.Enabled = flag2;
-                this._tbBoltDefParts.RestoreBtn.Enabled = flag3;
+                this._tbBoltDefParts.DeleteBtn.Enabled = canDelete;
+                this._tbBoltDefParts.RestoreBtn.Enabled = canRestore;
                 // Records whether the diameter was error-free before validation, so the tree and
                 // the unsaved-changes flag are refreshed only when validation flips that state.
                 bool isNominalDiameterError = string.IsNullOrEmpty(parent.NominalDiameterErrorText);
