@@ -16,11 +16,11 @@ namespace FenroNor.PlantProjectSetup.PlantProjectSetup
         /// <summary>
         /// Listeners get a null sender; assigning the same value raises no event.
         /// </summary>
-        public static int SplitterPosition1 { get { return _splitterPosition1; } set { int temp = _splitterPosition1; _splitterPosition1 = value; if (temp != _splitterPosition1) SplitterPosition1Changed?.Invoke(null, EventArgs.Empty); } }
+        public static int SplitterPosition1 { get { return _splitterPosition1; } set { int oldValue = _splitterPosition1; _splitterPosition1 = value; if (oldValue != _splitterPosition1) SplitterPosition1Changed?.Invoke(null, EventArgs.Empty); } }
 
         private static int _splitterPosition2 = -1;
         public static event EventHandler SplitterPosition2Changed;
-        public static int SplitterPosition2 { get { return _splitterPosition2; } set { int temp = _splitterPosition2; _splitterPosition2 = value; if (temp != _splitterPosition2) SplitterPosition2Changed?.Invoke(null, EventArgs.Empty); } }
+        public static int SplitterPosition2 { get { return _splitterPosition2; } set { int oldValue = _splitterPosition2; _splitterPosition2 = value; if (oldValue != _splitterPosition2) SplitterPosition2Changed?.Invoke(null, EventArgs.Empty); } }
 
         private static string _lastSelectedClass;
         public static event EventHandler LastSelectedClassChanged;
@@ -28,11 +28,11 @@ namespace FenroNor.PlantProjectSetup.PlantProjectSetup
         /// Strings compare by value here, so reassigning equal text raises no event, while null to
         /// empty does.
         /// </summary>
-        public static string LastSelectedClass { get { return _lastSelectedClass; } set { string temp = _lastSelectedClass; _lastSelectedClass = value; if (temp != _lastSelectedClass) LastSelectedClassChanged?.Invoke(null, EventArgs.Empty); } }
+        public static string LastSelectedClass { get { return _lastSelectedClass; } set { string oldValue = _lastSelectedClass; _lastSelectedClass = value; if (oldValue != _lastSelectedClass) LastSelectedClassChanged?.Invoke(null, EventArgs.Empty); } }
 
         private static string _lastSelectedCategory;
         public static event EventHandler LastSelectedCategoryChanged;
-        public static string LastSelectedCategory { get { return _lastSelectedCategory; } set { string temp = _lastSelectedCategory; _lastSelectedCategory = value; if (temp != _lastSelectedCategory) LastSelectedCategoryChanged?.Invoke(null, EventArgs.Empty); } }
+        public static string LastSelectedCategory { get { return _lastSelectedCategory; } set { string oldValue = _lastSelectedCategory; _lastSelectedCategory = value; if (oldValue != _lastSelectedCategory) LastSelectedCategoryChanged?.Invoke(null, EventArgs.Empty); } }
 
         /// <summary>
         /// Plain property with no change event, so nothing is told when it changes.
@@ -41,7 +41,7 @@ namespace FenroNor.PlantProjectSetup.PlantProjectSetup
 
         private static string _lastSelectedProperty;
         public static event EventHandler LastSelectedPropertyChanged;
-        public static string LastSelectedProperty { get { return _lastSelectedProperty; } set { string temp = _lastSelectedProperty; _lastSelectedProperty = value; if (temp != _lastSelectedProperty) LastSelectedPropertyChanged?.Invoke(null, EventArgs.Empty); } }
+        public static string LastSelectedProperty { get { return _lastSelectedProperty; } set { string oldValue = _lastSelectedProperty; _lastSelectedProperty = value; if (oldValue != _lastSelectedProperty) LastSelectedPropertyChanged?.Invoke(null, EventArgs.Empty); } }
 
         public static bool ShowMarkedForRemoveProperties { get; set; }
 
@@ -51,6 +51,6 @@ namespace FenroNor.PlantProjectSetup.PlantProjectSetup
         /// Setting this property raises BoltCalculationSetupAdvancedExpandedChanged, whose name
         /// lacks "Is".
         /// </summary>
-        public static bool BoltCalculationSetupIsAdvancedExpanded { get { return _boltCalculationSetupIsAdvancedExpanded; } set { bool temp = _boltCalculationSetupIsAdvancedExpanded; _boltCalculationSetupIsAdvancedExpanded = value; if (temp != _boltCalculationSetupIsAdvancedExpanded) BoltCalculationSetupAdvancedExpandedChanged?.Invoke(null, EventArgs.Empty); } }
+        public static bool BoltCalculationSetupIsAdvancedExpanded { get { return _boltCalculationSetupIsAdvancedExpanded; } set { bool oldValue = _boltCalculationSetupIsAdvancedExpanded; _boltCalculationSetupIsAdvancedExpanded = value; if (oldValue != _boltCalculationSetupIsAdvancedExpanded) BoltCalculationSetupAdvancedExpandedChanged?.Invoke(null, EventArgs.Empty); } }
     }
 }
