@@ -41,20 +41,20 @@ namespace FenroNor.PlantSpecDriven
       ObjectLocation pidObjectLocation = ObjectLocation.None;
       try
       {
-        bool flag1 = this.PidProjectPartMng.IsObjectOfType(pidObjId, "PipeLineGroup");
-        bool flag2 = this.PidProjectPartMng.IsObjectOfType(pidObjId, "PipeLines");
+        bool isPipeLineGroup = this.PidProjectPartMng.IsObjectOfType(pidObjId, "PipeLineGroup");
+        bool isPipeLine = this.PidProjectPartMng.IsObjectOfType(pidObjId, "PipeLines");
         p3dRowIds = this.GetCorrespondingP3DObjects(pidObjId);
         // A single P&ID object that is not a line group or pipe line should map to at most one 3D
         // row. With more than one match, only the first row is reported as a Replace inconsistency
         // and the object counts as Disconnected without checking the others.
-        if (!flag1 && !flag2 && p3dRowIds != null && p3dRowIds.Count > 1)
+        if (!isPipeLineGroup && !isPipeLine && p3dRowIds != null && p3dRowIds.Count > 1)
         {
           FenroNor.ElriTor.PlantObjectId id = new FenroNor.ElriTor.PlantObjectId(p3dRowIds[0], FenroNor.ElriTor.PlantObjectType.Placed);
-          string objectPropertyAsString1 = this.PidProjectPartMng.GetObjectPropertyAsString(pidObjId, "Tag");
-          string objectClassname1 = this.PidProjectPartMng.GetObjectClassname(pidObjId);
-          string objectPropertyAsString2 = this.PipingProjectPartMng.GetObjectPropertyAsString(id, "Tag");
-          string objectClassname2 = this.PipingProjectPartMng.GetObjectClassname(id);
-          InconsistencyData inconsistencyData = new InconsistencyData(pidObjId, objectClassname1, id, objectClassname2, objectPropertyAsString1, objectPropertyAsString2, null, InconsistencyReason.MultipleLinked3DObject, InconsistencyUpdateType.PIDToP3DCopy);
+          string pidTag = this.PidProjectPartMng.GetObjectPropertyAsString(pidObjId, "Tag");
+          string pidClassName = this.PidProjectPartMng.GetObjectClassname(pidObjId);
+          string p3dTag = this.PipingProjectPartMng.GetObjectPropertyAsString(id, "Tag");
+          string p3dClassName = this.PipingProjectPartMng.GetObjectClassname(id);
+          InconsistencyData inconsistencyData = new InconsistencyData(pidObjId, pidClassName, id, p3dClassName, pidTag, p3dTag, null, InconsistencyReason.MultipleLinked3DObject, InconsistencyUpdateType.PIDToP3DCopy);
           if (inconsistencies == null)
             inconsistencies = new List<InconsistencyData>();
           inconsistencies.Add(inconsistencyData);
@@ -177,20 +177,20 @@ namespace FenroNor.PlantSpecDriven
         return p3dRowIds;
       DataLinksManager pipingDataLinksMng = this.PipingDataLinksMng;
       PnPDatabase osPnPdb = pipingDataLinksMng.GetPnPDatabase();
-      List<string> stringList = new List<string>();
+      List<string> p3dTableNames = new List<string>();
       bool isPipingGroup;
       // Line groups are matched only against the 3D line group table; every other object is
       // matched against engineering items, and lines are also matched against connectors.
       if (this.PidProjectPartMng.IsObjectOfType(pidObjId, "PipeLineGroup"))
       {
-        stringList.Add("P3dLineGroup");
+        p3dTableNames.Add("P3dLineGroup");
         isPipingGroup = true;
       }
       else
       {
-        stringList.Add("EngineeringItems");
+        p3dTableNames.Add("EngineeringItems");
         if (this.PidProjectPartMng.IsObjectOfType(pidObjId, "Lines"))
-          stringList.Add("P3dConnector");
+          p3dTableNames.Add("P3dConnector");
         isPipingGroup = false;
       }
       List<FenroNor.ElriTor.PlantObjectId> plantObjectIdList = new List<FenroNor.ElriTor.PlantObjectId>()
@@ -202,39 +202,39 @@ namespace FenroNor.PlantSpecDriven
       // repeated asset is added twice.
       if (includeLineObjects)
       {
-        List<List<int>> intListList = new List<List<int>>();
-        intListList.Add(this.PidProjectPartMng.GetInLineAssets(pidObjId));
-        intListList.Add(this.PidProjectPartMng.GetLineStartAssets(pidObjId));
-        intListList.Add(this.PidProjectPartMng.GetLineEndAssets(pidObjId));
-        List<int> intList = new List<int>() { (int) pidObjId.RowId };
-        foreach (List<int> source in intListList)
+        List<List<int>> assetRowIdLists = new List<List<int>>();
+        assetRowIdLists.Add(this.PidProjectPartMng.GetInLineAssets(pidObjId));
+        assetRowIdLists.Add(this.PidProjectPartMng.GetLineStartAssets(pidObjId));
+        assetRowIdLists.Add(this.PidProjectPartMng.GetLineEndAssets(pidObjId));
+        List<int> seenRowIds = new List<int>() { (int) pidObjId.RowId };
+        foreach (List<int> assetRowIds in assetRowIdLists)
         {
-          foreach (int rowID in source)
+          foreach (int rowID in assetRowIds)
           {
-            if (!intList.Contains(rowID))
+            if (!seenRowIds.Contains(rowID))
             {
               FenroNor.ElriTor.PlantObjectId plantObjectId = this.PidDataLinksMng.RowIdToPlantObjectId(rowID);
               // Only start, end and in-line rows that are themselves in-line assets are added as
               // search ids; other rows are marked seen and skipped.
               if (this.PidProjectPartMng.IsObjectOfType(plantObjectId, "InLineAssets"))
                 plantObjectIdList.Add(plantObjectId);
-              intList.Add(rowID);
+              seenRowIds.Add(rowID);
             }
           }
         }
       }
-      foreach (string str in stringList)
+      foreach (string tableName in p3dTableNames)
       {
         // Tables or columns missing from the piping database are skipped silently and yield no
         // matches.
-        if (osPnPdb.Tables.Contains(str))
+        if (osPnPdb.Tables.Contains(tableName))
         {
-          PnPTable table = osPnPdb.Tables[str];
+          PnPTable table = osPnPdb.Tables[tableName];
           if (table.AllColumns.Contains(this._specDrivenLinkConfig.PID3DRelationshipsSettings.P3D_PIDPnPIDProperty))
           {
-            foreach (FenroNor.ElriTor.PlantObjectId plantObjectId1 in plantObjectIdList)
+            foreach (FenroNor.ElriTor.PlantObjectId searchObjId in plantObjectIdList)
             {
-              string pnPid = PSDUtils.FormatPnPID(plantObjectId1, this.PidProjectPartMng);
+              string pnPid = PSDUtils.FormatPnPID(searchObjId, this.PidProjectPartMng);
               // The P&ID id is matched as a quoted literal in the row filter, so single quotes are
               // doubled to keep an id containing an apostrophe from breaking the filter
               // expression.
@@ -244,10 +244,10 @@ namespace FenroNor.PlantSpecDriven
               {
                 foreach (PnPRow pnProw in pnProwArray)
                 {
-                  string str2 = pnProw[this._specDrivenLinkConfig.PID3DRelationshipsSettings.P3D_PIDPnPIDProperty]?.ToString();
+                  string storedPnPid = pnProw[this._specDrivenLinkConfig.PID3DRelationshipsSettings.P3D_PIDPnPIDProperty]?.ToString();
                   // Table.Select may match loosely, so each row's stored id is compared again by
                   // exact string equality before it is accepted.
-                  if (!string.IsNullOrEmpty(str2) && !(str2 != pnPid))
+                  if (!string.IsNullOrEmpty(storedPnPid) && !(storedPnPid != pnPid))
                   {
                     // Line groups are kept only when the piping side still reports them valid;
                     // other rows are kept only while they still have data links, so rows left over
@@ -276,7 +276,7 @@ namespace FenroNor.PlantSpecDriven
 
     public List<string> GetNPOClassNames()
     {
-      List<string> stringList = new List<string>();
+      List<string> npoClassNames = new List<string>();
       List<AutopipeNPORule> autopipeNpoRules = this._specDrivenLinkConfig.NotPlacedObjectRulesSettings.AutopipeNPORules;
       if (autopipeNpoRules != null && autopipeNpoRules.Count > 0)
       {
@@ -287,24 +287,24 @@ namespace FenroNor.PlantSpecDriven
             foreach (AutopipeNPORule.NGNPO ngnpo in autopipeNpoRule.NGNPOList)
             {
               // Blank class names are ignored and duplicates across rules are listed only once.
-              if (!string.IsNullOrWhiteSpace(ngnpo.ClassName) && !stringList.Contains(ngnpo.ClassName))
-                stringList.Add(ngnpo.ClassName);
+              if (!string.IsNullOrWhiteSpace(ngnpo.ClassName) && !npoClassNames.Contains(ngnpo.ClassName))
+                npoClassNames.Add(ngnpo.ClassName);
             }
           }
         }
       }
-      return stringList;
+      return npoClassNames;
     }
 
     public List<FenroNor.ElriTor.PlantObjectId> CollectOrphanNPOs()
     {
       List<string> npoClassNames = this.GetNPOClassNames();
-      List<FenroNor.ElriTor.PlantObjectId> plantObjectIdList1 = new List<FenroNor.ElriTor.PlantObjectId>();
+      List<FenroNor.ElriTor.PlantObjectId> orphanNpos = new List<FenroNor.ElriTor.PlantObjectId>();
       if (this.PidProjectPartMng.ACPDatabase != null)
       {
-        foreach (string str in npoClassNames)
+        foreach (string npoClassName in npoClassNames)
         {
-          List<FenroNor.ElriTor.PlantObjectId> objectsOfClassType = this.PidProjectPartMng.ACPDatabase.GetObjectsOfClassType(str);
+          List<FenroNor.ElriTor.PlantObjectId> objectsOfClassType = this.PidProjectPartMng.ACPDatabase.GetObjectsOfClassType(npoClassName);
           if (objectsOfClassType != null && objectsOfClassType.Count > 0)
           {
             foreach (FenroNor.ElriTor.PlantObjectId plantObjectId in objectsOfClassType)
@@ -313,14 +313,14 @@ namespace FenroNor.PlantSpecDriven
               // An NPO counts as orphaned when nothing owns it, or when its only owner is a placed
               // line rather than a placing object.
               if (owners == null || owners.Count == 0)
-                plantObjectIdList1.Add(plantObjectId);
+                orphanNpos.Add(plantObjectId);
               else if (owners.Count == 1 && owners[0].IsPlaced && this.PidProjectPartMng.IsObjectOfType(owners[0], "Lines"))
-                plantObjectIdList1.Add(plantObjectId);
+                orphanNpos.Add(plantObjectId);
             }
           }
         }
       }
-      return plantObjectIdList1;
+      return orphanNpos;
     }
 
     public void ClearDataCache() => this.CleanUpCatalogCache();
@@ -436,14 +436,14 @@ namespace FenroNor.PlantSpecDriven
       bool includeNozzles,
       bool includeAutopipeFlanges)
     {
-      List<int> intList1 = new List<int>();
+      List<int> lineRowIds = new List<int>();
       foreach (ObjectId line in lines)
-        intList1.Add(this.PidDataLinksMng.ObjectIdToRowId(line));
-      List<int> intList2 = new List<int>();
-      foreach (int lineId in intList1)
-        this.PidProjectPartMng.GetLineAssetsAndNozzles(lineId, includeNozzles, ref intList2, this._specDrivenLinkConfig);
+        lineRowIds.Add(this.PidDataLinksMng.ObjectIdToRowId(line));
+      List<int> assetAndNozzleRowIds = new List<int>();
+      foreach (int lineId in lineRowIds)
+        this.PidProjectPartMng.GetLineAssetsAndNozzles(lineId, includeNozzles, ref assetAndNozzleRowIds, this._specDrivenLinkConfig);
       List<ObjectId> assetsAndNozzlesOnLines = new List<ObjectId>();
-      foreach (int rowId in intList2)
+      foreach (int rowId in assetAndNozzleRowIds)
       {
         ObjectId objId = this.PidDataLinksMng.RowIdToObjectId(rowId);
         // Row ids that no longer resolve to a live drawing object are dropped.
@@ -512,17 +512,17 @@ namespace FenroNor.PlantSpecDriven
           {
             GenericDialog.ShowInfo(string.Format(PlantToolsResources.Msg_CatalogDataNotConfiguredForClass, className));
             string mainInstruction = PlantToolsResources.Msg_CatalogDataNotConfiguredForClass_MainInstruction;
-            string empty = string.Empty;
+            string classNameList = string.Empty;
             int count = this._specDrivenLinkConfig.ClassSelectedSettings.ClassNames.Count;
             // For three names the separators come out as ", " before the second and " or " before
             // the last.
             for (int index = 0; index < count; ++index)
             {
               if (index > 0)
-                empty += index + 1 == count ? " " + PlantToolsResources.Msg_CatalogDataNotConfiguredForClass_Content0_Or + " " : ", ";
-              empty = empty + "'" + this._specDrivenLinkConfig.ClassSelectedSettings.ClassNames[index] + "'";
+                classNameList += index + 1 == count ? " " + PlantToolsResources.Msg_CatalogDataNotConfiguredForClass_Content0_Or + " " : ", ";
+              classNameList = classNameList + "'" + this._specDrivenLinkConfig.ClassSelectedSettings.ClassNames[index] + "'";
             }
-            string content0 = string.Format(PlantToolsResources.Msg_CatalogDataNotConfiguredForClass_Content0_Base, empty);
+            string content0 = string.Format(PlantToolsResources.Msg_CatalogDataNotConfiguredForClass_Content0_Base, classNameList);
             string content = string.Join("|", new List<string>()
             {
               content0
@@ -563,7 +563,7 @@ namespace FenroNor.PlantSpecDriven
 
     internal bool ValidateSpec(string specName)
     {
-      bool flag = true;
+      bool warnUser = true;
       bool validateSpec = false;
       // Each spec name is checked once per instance, and failures are cached as well, so the
       // warning appears at most once per spec.
@@ -584,7 +584,7 @@ namespace FenroNor.PlantSpecDriven
             if (availablePartTypes != null && availablePartTypes.Count<string>() > 0)
             {
               validateSpec = true;
-              flag = false;
+              warnUser = false;
             }
           }
         }
@@ -592,7 +592,7 @@ namespace FenroNor.PlantSpecDriven
         {
           FenroNor.PlantSpecDriven.SpecDrivenClassLink.Log.Error("[" + specName + "]: " + ex.Message, ex);
         }
-        if (flag)
+        if (warnUser)
         {
           int dialogResultStorageKey = 1171;
           // The dialog honours the user's do-not-show-again choice, but the command-line message
