@@ -350,7 +350,7 @@ namespace FenroNor.PlantSpecDriven
         List<string> list = new List<string>();
         // An empty list is returned when branch symbol classes are not configured.
         if (this._specDrivenLinkConfig != null && this._specDrivenLinkConfig.MiscellaneousSettings.BranchSymbolClasses != null && this._specDrivenLinkConfig.MiscellaneousSettings.BranchSymbolClasses.Count > 0)
-          list = this._specDrivenLinkConfig.MiscellaneousSettings.BranchSymbolClasses.Select<BranchClass, string>((Func<BranchClass, string>) (o => o.ClassName)).ToList<string>();
+          list = this._specDrivenLinkConfig.MiscellaneousSettings.BranchSymbolClasses.Select<BranchClass, string>(o => o.ClassName).ToList<string>();
         return list;
       }
     }
