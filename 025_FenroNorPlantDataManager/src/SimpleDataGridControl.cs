@@ -366,7 +366,7 @@ namespace FenroNor.PlantDataManager
                     }
                     else if (aqaCol.IsAcquisitionColumn)
                     {
-                        gridCol.ImageOptions.Image = (Image)PlantToolsResources.AcquisitionPropertyImage;
+                        gridCol.ImageOptions.Image = PlantToolsResources.AcquisitionPropertyImage;
                     }
 
                     if (gridCol.FieldName.Equals("PnID"))
@@ -746,7 +746,7 @@ namespace FenroNor.PlantDataManager
 
                         GridCell cell = selectedCells[i];
                         var row = _gridView.GetAqaDataRow(cell.RowHandle);
-                        var column = ((DataTable)dataView.Table).Columns[cell.Column.FieldName] as PelberaDataColumn;
+                        var column = dataView.Table.Columns[cell.Column.FieldName] as PelberaDataColumn;
                         if (row != null && column != null && !IsCellReadOnly(row, column))
                         {
                             valuesToDelete.Add(new Tuple<PelberaDataRow, PelberaDataColumn>(row, column));
@@ -853,7 +853,7 @@ namespace FenroNor.PlantDataManager
                                                 if (dataColumnIndex != -1 && !IsCellReadOnly(rowHandle, _gridView.Columns[dataColumnIndex]))
                                                 {
                                                     var row = _gridView.GetAqaDataRow(rowHandle);
-                                                    var column = ((DataTable)dataView.Table).Columns[_gridView.Columns[dataColumnIndex].FieldName] as PelberaDataColumn;
+                                                    var column = dataView.Table.Columns[_gridView.Columns[dataColumnIndex].FieldName] as PelberaDataColumn;
                                                     valuesToEdit.Add(new Tuple<PelberaDataRow, PelberaDataColumn, string>(row, column, cellValues[rowOffset][columnOffset]));
                                                 }
                                             }
@@ -874,7 +874,7 @@ namespace FenroNor.PlantDataManager
 
                             GridCell cell = cells[i];
                             var row = _gridView.GetAqaDataRow(cell.RowHandle);
-                            var column = ((DataTable)dataView.Table).Columns[cell.Column.FieldName] as PelberaDataColumn;
+                            var column = dataView.Table.Columns[cell.Column.FieldName] as PelberaDataColumn;
                             if (row != null && column != null && !IsCellReadOnly(row, column))
                             {
                                 valuesToEdit.Add(new Tuple<PelberaDataRow, PelberaDataColumn, string>(row, column, clipboardText));
@@ -1086,7 +1086,7 @@ namespace FenroNor.PlantDataManager
             // Row ids are collected in the current visible order, including filtering and sorting.
             for (int i = 0; i < _gridView.RowCount; i++)
             {
-                PelberaDataRow row = (_gridView.GetRow(i) as PelberaRowView)?.Row as PelberaDataRow;
+                PelberaDataRow row = (_gridView.GetRow(i) as PelberaRowView)?.Row;
                 if (row != null)
                 {
                     dataRowIds.Add(row.RowId);
@@ -1331,7 +1331,7 @@ namespace FenroNor.PlantDataManager
                 var row = _gridView.GetAqaDataRow(rowHandle);
                 if (row != null)
                 {
-                    var column = ((DataTable)CurrentDataSource.Table).Columns[gridCol.FieldName] as PelberaDataColumn;
+                    var column = CurrentDataSource.Table.Columns[gridCol.FieldName] as PelberaDataColumn;
                     return IsCellReadOnly(row, column);
                 }
             }
@@ -1399,10 +1399,10 @@ namespace FenroNor.PlantDataManager
                         if (row != null)
                         {
                             string colName = selectedCell.Column.FieldName;
-                            var column = ((DataTable)dataView.Table).Columns[colName] as PelberaDataColumn;
+                            var column = dataView.Table.Columns[colName] as PelberaDataColumn;
                             if (!IsCellReadOnly(row, column))
                             {
-                                if (PlantDataManagerCommon.Utils.IsDataTypeMatch(clipboardText, ((DataTable)dataView.Table).Columns[colName].DataType))
+                                if (PlantDataManagerCommon.Utils.IsDataTypeMatch(clipboardText, dataView.Table.Columns[colName].DataType))
                                 {
                                     return true;
                                 }
@@ -1511,7 +1511,7 @@ namespace FenroNor.PlantDataManager
             if (row != null && gridColumn != null)
             {
                 string colName = gridColumn.FieldName;
-                var column = ((DataTable)dataView.Table).Columns[colName] as PelberaDataColumn;
+                var column = dataView.Table.Columns[colName] as PelberaDataColumn;
                 PasteValue(row, column, text);
             }
         }
@@ -1536,7 +1536,7 @@ namespace FenroNor.PlantDataManager
 
                     var column = aqaRow.Table.Columns[colName] as PelberaDataColumn;
 
-                    if (column.IsRelatedColumn || !PlantDataManagerCommon.Utils.IsDataTypeMatch(pasteText, ((DataTable)dataView.Table).Columns[colName].DataType))
+                    if (column.IsRelatedColumn || !PlantDataManagerCommon.Utils.IsDataTypeMatch(pasteText, dataView.Table.Columns[colName].DataType))
                     {
                         continue;
                     }
@@ -1577,7 +1577,7 @@ namespace FenroNor.PlantDataManager
             {
                 return;
             }
-            if (PlantDataManagerCommon.Utils.IsDataTypeMatch(text, ((DataTable)dataView.Table).Columns[colName].DataType))
+            if (PlantDataManagerCommon.Utils.IsDataTypeMatch(text, dataView.Table.Columns[colName].DataType))
             {
                 CurrentProject.ActivePart.ChangesManager.SetNewData(aqaDataRow.PlantObjectId, colName, text, ChangeSource.User);
             }
@@ -1776,7 +1776,7 @@ namespace FenroNor.PlantDataManager
 
             var aqaRow = _gridView.GetRow(e.RowHandle) as PelberaRowView;
             
-            var selectedRow = aqaRow?.Row as PelberaDataRow;
+            var selectedRow = aqaRow?.Row;
             if (selectedRow == null)
             {
                 return;
@@ -2054,7 +2054,7 @@ namespace FenroNor.PlantDataManager
 
             var aqaRow = _gridView.GetRow(e.RowHandle) as PelberaRowView;
 
-            var aqaDataRow = aqaRow?.Row as PelberaDataRow;
+            var aqaDataRow = aqaRow?.Row;
             if (aqaDataRow == null)
             {
                 return;
@@ -2450,7 +2450,7 @@ namespace FenroNor.PlantDataManager
             var aqaRow = _gridView.GetRow(rowHandle) as PelberaRowView;
             
 
-            var selectedRow = aqaRow?.Row as PelberaDataRow;
+            var selectedRow = aqaRow?.Row;
 
             if (selectedRow == null)
             {
@@ -2574,7 +2574,7 @@ namespace FenroNor.PlantDataManager
 
             foreach (PelberaRowView rowView in e)
             {
-                var aqaRow = rowView?.Row as PelberaDataRow;
+                var aqaRow = rowView?.Row;
                 if (aqaRow != null)
                 {
                     if (_objectsWithChangeHistory.Contains(aqaRow.PlantObjectId.RowGuid))
@@ -2588,7 +2588,7 @@ namespace FenroNor.PlantDataManager
 
             foreach (var r in rowViews)
             {
-                var aqaRow2 = (PelberaDataRow)r.Row;
+                var aqaRow2 = r.Row;
 
                 var id = new PropertiesPaletteObjectId(aqaRow2.PlantObjectId);
 
@@ -3294,7 +3294,7 @@ namespace FenroNor.PlantDataManager
             // 
             // _propertiesToolStripMenuItem
             // 
-            _propertiesToolStripMenuItem.Image = (Image)PlantToolsResources.PDMPropertiesPaletteGreen;
+            _propertiesToolStripMenuItem.Image = PlantToolsResources.PDMPropertiesPaletteGreen;
             _propertiesToolStripMenuItem.Name = "_propertiesToolStripMenuItem";
             _propertiesToolStripMenuItem.Size = new Size(258, 22);
             _propertiesToolStripMenuItem.Text = "Properties";
@@ -3302,7 +3302,7 @@ namespace FenroNor.PlantDataManager
             // 
             // _relationshipsToolStripMenuItem
             // 
-            _relationshipsToolStripMenuItem.Image = (Image)PlantToolsResources.RelationshipPanel;
+            _relationshipsToolStripMenuItem.Image = PlantToolsResources.RelationshipPanel;
             _relationshipsToolStripMenuItem.Name = "_relationshipsToolStripMenuItem";
             _relationshipsToolStripMenuItem.Size = new Size(258, 22);
             _relationshipsToolStripMenuItem.Text = "Relationships";
@@ -3310,7 +3310,7 @@ namespace FenroNor.PlantDataManager
             // 
             // _tagConflictsToolStripMenuItem
             // 
-            _tagConflictsToolStripMenuItem.Image = (Image)PlantToolsResources.TagConflict;
+            _tagConflictsToolStripMenuItem.Image = PlantToolsResources.TagConflict;
             _tagConflictsToolStripMenuItem.Name = "_tagConflictsToolStripMenuItem";
             _tagConflictsToolStripMenuItem.Size = new Size(258, 22);
             _tagConflictsToolStripMenuItem.Text = "Tag Conflicts";
@@ -3365,7 +3365,7 @@ namespace FenroNor.PlantDataManager
             // 
             // _addOwnedNGNPOToolStripMenuItem
             // 
-            _addOwnedNGNPOToolStripMenuItem.Image = (Image)PlantToolsResources.AddNGNPOBmp;
+            _addOwnedNGNPOToolStripMenuItem.Image = PlantToolsResources.AddNGNPOBmp;
             _addOwnedNGNPOToolStripMenuItem.Name = "_addOwnedNGNPOToolStripMenuItem";
             _addOwnedNGNPOToolStripMenuItem.Size = new Size(258, 22);
             _addOwnedNGNPOToolStripMenuItem.Text = "Add owned object without graphic";
@@ -3373,7 +3373,7 @@ namespace FenroNor.PlantDataManager
             // 
             // _addOwnedGNPOToolStripMenuItem
             // 
-            _addOwnedGNPOToolStripMenuItem.Image = (Image)PlantToolsResources.AddGNPOBmp;
+            _addOwnedGNPOToolStripMenuItem.Image = PlantToolsResources.AddGNPOBmp;
             _addOwnedGNPOToolStripMenuItem.Name = "_addOwnedGNPOToolStripMenuItem";
             _addOwnedGNPOToolStripMenuItem.Size = new Size(258, 22);
             _addOwnedGNPOToolStripMenuItem.Text = "Add owned object with graphic";
