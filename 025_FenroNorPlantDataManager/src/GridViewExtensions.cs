@@ -139,7 +139,7 @@ namespace FenroNor.PlantDataManager
         {
             // Returns null for group rows, invalid handles, or rows that are not PelberaRowView.
             if (gridView.GetRow(rowHandle) is PelberaRowView rowView)
-                return rowView.Row as PelberaDataRow;
+                return rowView.Row;
 
             return null;
         }

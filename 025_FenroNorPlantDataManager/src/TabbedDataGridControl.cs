@@ -2749,7 +2749,7 @@ namespace FenroNor.PlantDataManager
       var allIds = new List<IObjectId>();
       foreach (var rowView in objectsWithHistory)
       {
-        var row = (PelberaDataRow)rowView.Row;
+        var row = rowView.Row;
         var objId = new PropertiesPaletteObjectId(row.PlantObjectId);
 
         allIds.Add(objId);

@@ -104,7 +104,7 @@ namespace FenroNor.PlantDataManager
                 // Copy all rows
                 foreach (PelberaDataRow row in tbl.Rows)
                 {
-                    PelberaDataRow newRow = dt.NewRow() as PelberaDataRow;
+                    PelberaDataRow newRow = dt.NewRow();
                     foreach (DataColumn col in row.Table.Columns)
                     {
                         if (!dt.Columns.Contains(col.ColumnName)) continue;
