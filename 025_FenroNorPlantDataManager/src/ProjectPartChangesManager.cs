@@ -65,7 +65,7 @@ namespace FenroNor.PlantDataManager
             {
                 if (drawing != null)
                 {
-                    var draw = (DrawingFileProjectItem)drawing;
+                    var draw = drawing;
                     NPOxUtils.LoadNPODrawing(draw.Id, prjPartMng.PartType.AsProjectPart());
                 }
             }
@@ -106,19 +106,19 @@ namespace FenroNor.PlantDataManager
         }
 
         public void SetObjectProperty_Xml(PlantObjectId plantObjectId, string propertyName, object value) =>
-            ((IObjectDataAccessor)_database.ACPDatabase).SetObjectProperty_Xml(plantObjectId, propertyName, value);
+            _database.ACPDatabase.SetObjectProperty_Xml(plantObjectId, propertyName, value);
 
         public void SetObjectProperties_Xml(PlantObjectId plantObjectId, List<string> propNames, List<object> values) =>
-            ((IObjectDataAccessor)_database.ACPDatabase).SetObjectProperties_Xml(plantObjectId, propNames, values);
+            _database.ACPDatabase.SetObjectProperties_Xml(plantObjectId, propNames, values);
 
         public void SetObjectProperties_Xml(PlantObjectId plantObjectId, Dictionary<string, object> propertiesToChange) =>
-            ((IObjectDataAccessor)_database.ACPDatabase).SetObjectProperties_Xml(plantObjectId, propertiesToChange);
+            _database.ACPDatabase.SetObjectProperties_Xml(plantObjectId, propertiesToChange);
 
         public AcquisitionMode GetAcquisitionMode_Xml(PlantObjectId plantObjId, string propertyName) =>
-            ((IObjectDataAccessor)_database.ACPDatabase).GetAcquisitionMode_Xml(plantObjId, propertyName);
+            _database.ACPDatabase.GetAcquisitionMode_Xml(plantObjId, propertyName);
 
         public void SetAcquisitionMode_Xml(PlantObjectId plantObjId, string propertyName, AcquisitionMode newAcquisitionMode) =>
-            ((IObjectDataAccessor)_database.ACPDatabase).SetAcquisitionMode_Xml(plantObjId, propertyName, newAcquisitionMode);
+            _database.ACPDatabase.SetAcquisitionMode_Xml(plantObjId, propertyName, newAcquisitionMode);
 
         public ChangeStatus GetPropChangeStatus(PlantObjectId objId, string propertyName)
         {
@@ -294,7 +294,7 @@ namespace FenroNor.PlantDataManager
                 return AcquisitionMode.None;
 
             if (!objId.IsPlaced)
-                return ((IObjectDataAccessor)_database.ACPDatabase).GetAcquisitionMode_Xml(objId, propertyName);
+                return _database.ACPDatabase.GetAcquisitionMode_Xml(objId, propertyName);
 
             // For placed objects a pending mode from the cache takes precedence over the stored
             // mode. None counts as no pending mode.
@@ -302,7 +302,7 @@ namespace FenroNor.PlantDataManager
             if (pendingMode != AcquisitionMode.None)
                 return pendingMode;
 
-            return ((IObjectDataAccessor)_database).GetAcquisitionMode(objId, propertyName);
+            return _database.GetAcquisitionMode(objId, propertyName);
         }
 
         public void SetAcquisitionMode(PlantObjectId plantObjId, string propertyName, AcquisitionMode acquisitionMode)
@@ -316,7 +316,7 @@ namespace FenroNor.PlantDataManager
             propertyName = StringUtils.GetUndecoratedColumnName(propertyName);
             // The old mode is read from the database before anything changes. It is the mode
             // recorded as the old value.
-            AcquisitionMode oldMode = ((IObjectDataAccessor)_database).GetAcquisitionMode(plantObjId, propertyName);
+            AcquisitionMode oldMode = _database.GetAcquisitionMode(plantObjId, propertyName);
 
             if (acqMode == AcquisitionMode.Acquire)
             {
@@ -338,7 +338,7 @@ namespace FenroNor.PlantDataManager
             }
             else
             {
-                ((IObjectDataAccessor)_database.ACPDatabase).SetAcquisitionMode_Xml(plantObjId, propertyName, acqMode);
+                _database.ACPDatabase.SetAcquisitionMode_Xml(plantObjId, propertyName, acqMode);
             }
 
             // The status cache is cleared after every mode change so grids and trees don't show a
@@ -384,14 +384,14 @@ namespace FenroNor.PlantDataManager
         public object GetObjectProperty(IDatabase_ _database, PlantObjectId objId, string propName)
         {
             if (!objId.IsNotPlaced)
-                return ((IObjectDataAccessor)_database).GetObjectProperty(objId, propName);
+                return _database.GetObjectProperty(objId, propName);
 
             bool handled = false;
             // NPOxUtils can report a property as handled even when its value is null. The database
             // is asked only when the value is null and NPOxUtils did not handle it.
             object value = NPOxUtils?.GetObjectProperty(objId, propName, out handled);
             if (value == null && !handled)
-                value = ((IObjectDataAccessor)_database).GetObjectProperty(objId, propName);
+                value = _database.GetObjectProperty(objId, propName);
             return value;
         }
 
@@ -461,7 +461,7 @@ namespace FenroNor.PlantDataManager
                 // the same order. Index i therefore maps back through remaining[i].Value. For
                 // example, with names [A,B,C] and only B pending, remaining is [(A,0),(C,2)],
                 // dbValues[1] goes to values[2].
-                object[] dbValues = ((IObjectDataAccessor)_database).GetObjectProperties(objId, dbPropertyNames);
+                object[] dbValues = _database.GetObjectProperties(objId, dbPropertyNames);
                 for (int i = 0; i < dbPropertyNames.Count; i++)
                 {
                     values[remaining[i].Value] = dbValues[i];
@@ -637,7 +637,7 @@ namespace FenroNor.PlantDataManager
                         // kept.
                         if (objId.IsPlaced)
                         {
-                            object storedValue = ((IObjectDataAccessor)_database).GetObjectProperty(objId, kvp.Key);
+                            object storedValue = _database.GetObjectProperty(objId, kvp.Key);
                             var drawingGuids = _database.GetObjectDrawingGuids(objId);
                             // A user saved on the edit comes first, then the remote user given to
                             // this call, then the current user.
@@ -689,13 +689,13 @@ namespace FenroNor.PlantDataManager
                                     // checked out. If it can't, the edit is silently not stored,
                                     // but an accepted event is still raised below.
                                     if (NPOUtils.CheckOutIfRequired(drawingGuid, _drawingname))
-                                        ((IObjectDataAccessor)_database.ACPDatabase).SetObjectProperty_Xml(objId, kvp.Key, dataInfo.Value);
+                                        _database.ACPDatabase.SetObjectProperty_Xml(objId, kvp.Key, dataInfo.Value);
                                     cloudUtils.Close();
                                 }
                             }
                             else
                             {
-                                object originalValue = ((IObjectDataAccessor)_database).GetObjectProperty(objId, kvp.Key);
+                                object originalValue = _database.GetObjectProperty(objId, kvp.Key);
                                 var drawingGuids = _database.GetObjectDrawingGuids(objId);
                                 var lockingInfo = kvp.Value.User ?? user ?? LockingInfo.Current;
                                 if (dataInfo.ChangeData != null)
@@ -793,7 +793,7 @@ namespace FenroNor.PlantDataManager
                                 // The acquisition mode stored in the database is recorded with the
                                 // current value. Conflict detection can then compare both value
                                 // and mode.
-                                AcquisitionMode acqMode = ((IObjectDataAccessor)_database).GetAcquisitionMode(new PlantObjectId(rowId, PlantObjectType.Placed), propName);
+                                AcquisitionMode acqMode = _database.GetAcquisitionMode(new PlantObjectId(rowId, PlantObjectType.Placed), propName);
                                 objChange.SetPropertyCurrentDbValue(propName, dbValue, acqMode);
                             }
                         }
@@ -1072,7 +1072,7 @@ namespace FenroNor.PlantDataManager
                         }
                         else
                         {
-                            AcquisitionMode acqMode = ((IObjectDataAccessor)_database).GetAcquisitionMode(new PlantObjectId(rowId, PlantObjectType.Placed), propName);
+                            AcquisitionMode acqMode = _database.GetAcquisitionMode(new PlantObjectId(rowId, PlantObjectType.Placed), propName);
                             objChange.SetPropertyCurrentDbValue(propName, dbValue, acqMode);
                         }
                     }
