@@ -198,7 +198,7 @@ namespace FenroNor.PlantDataManager
                 }
 
                 // Only write if value changed
-                string currentValue = ((IObjectDataAccessor)_changesManager).GetObjectProperty(objId, entry.DestinationPropertyName)?.ToString()
+                string currentValue = _changesManager.GetObjectProperty(objId, entry.DestinationPropertyName)?.ToString()
                                       ?? string.Empty;
                 // Null is treated as empty on both sides, so a missing property and an empty value
                 // count as equal and cause no write. This also stops repeated writes of the same
@@ -269,7 +269,7 @@ namespace FenroNor.PlantDataManager
 
             foreach (var entry in entries)
             {
-                var value = ((IObjectDataAccessor)_changesManager).GetObjectProperty(objId, entry.DestinationPropertyName);
+                var value = _changesManager.GetObjectProperty(objId, entry.DestinationPropertyName);
                 result[entry.TagFormatName] = new KeyValuePair<string, string>(
                     entry.DestinationPropertyName,
                     value?.ToString() ?? string.Empty);
