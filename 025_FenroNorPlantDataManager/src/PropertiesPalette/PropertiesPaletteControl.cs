@@ -215,7 +215,7 @@ namespace FenroNor.PlantDataManager.PropertiesPalette
                 var relatedObjectsAccessor = new RelatedClassesAccessor(Manager.Instance.CurrentProject.ActivePart);
 
                 // set events
-                _objectPropertyHandler = (ObjectPropertyAccessor)objectPropertyAccessor;
+                _objectPropertyHandler = objectPropertyAccessor;
                 // The handler is removed before it is added so a repeated subscription on the
                 // accessor can never run the refresh twice.
                 _objectPropertyHandler.DataChanged -= OnPaletteSetHandler_DataChanged;

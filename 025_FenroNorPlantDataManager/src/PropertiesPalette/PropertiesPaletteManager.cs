@@ -68,9 +68,9 @@ namespace FenroNor.PlantDataManager.PropertiesPalette
             PlantToolResources.PlantToolResources.PlantToolsLanguageChanged += OnCurrentLanguageChangedXXX;
 
             // Null when nothing is stored or the stored value is not a string.
-            _lastUsedTabName = RegistrySettings.LoadSetting(Resources.ApplicationPDM_Name, PropertiesPaletteRegKey, LastUsedTabRegName) as string;
+            _lastUsedTabName = RegistrySettings.LoadSetting(Resources.ApplicationPDM_Name, PropertiesPaletteRegKey, LastUsedTabRegName);
 
-            string regTabsPageOrientation = RegistrySettings.LoadSetting(Resources.ApplicationPDM_Name, PropertiesPaletteRegKey, TabsOrientationRegName) as string;
+            string regTabsPageOrientation = RegistrySettings.LoadSetting(Resources.ApplicationPDM_Name, PropertiesPaletteRegKey, TabsOrientationRegName);
             if ( !string.IsNullOrEmpty(regTabsPageOrientation) )
             {
                 // If parsing fails, TryParse sets the field to the enum default, so a bad stored
