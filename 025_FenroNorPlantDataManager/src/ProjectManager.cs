@@ -895,7 +895,7 @@ internal class ProjectManager : IDisposable
 
         if (NPOxUtils != null)
         {
-            ((IDisposable)NPOxUtils).Dispose();
+            NPOxUtils.Dispose();
             NPOxUtils = null;
         }
 
