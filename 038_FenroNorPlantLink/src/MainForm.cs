@@ -268,8 +268,8 @@ namespace FenroNor.PlantLink
             _prjNameLbl.Text = currentProject != null ? currentProject.FilePath : string.Empty;
 
             _linkConfigurationsUserControl.SetCurrentProject(
-                    (IPlantProject_)currentProject,
-                    (ILinkConfigurationsManager)currentProject?.LinksManager
+                    currentProject,
+                    currentProject?.LinksManager
             );
         }
 
