@@ -374,7 +374,7 @@ namespace FenroNor.PlantSpecDrivenCommon.Wizard.Sdc
                     // dialog that follows has a file to edit.
                     saveFileDialog.OpenFile().Close();
 
-                    ((FenroNor.PlantProjectSetup.ImportExport.InvokeUdlProperties)InvokeUdlProperties.Instance).Fire(saveFileDialog.FileName);
+                    InvokeUdlProperties.Instance.Fire(saveFileDialog.FileName);
                     TryConnect();
                 }
                 catch (Exception ex)
@@ -394,7 +394,7 @@ namespace FenroNor.PlantSpecDrivenCommon.Wizard.Sdc
 
         private void OnBtnUdlEdit_Click(object sender, EventArgs e)
         {
-            ((FenroNor.PlantProjectSetup.ImportExport.InvokeUdlProperties)InvokeUdlProperties.Instance).Fire(_txtUdl.Text);
+            InvokeUdlProperties.Instance.Fire(_txtUdl.Text);
         }
 
 
