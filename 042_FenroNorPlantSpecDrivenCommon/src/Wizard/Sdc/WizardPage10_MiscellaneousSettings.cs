@@ -667,7 +667,7 @@ namespace FenroNor.PlantSpecDrivenCommon.Wizard.Sdc
                         // The row Tag holds the same BranchClass object that is in the config
                         // list. Edits made through the grid change the config entry directly, and
                         // IsCompleted reads this Tag.
-                        gridRow.Tag = (Object)branchClass;
+                        gridRow.Tag = branchClass;
                     }
 
                 }
