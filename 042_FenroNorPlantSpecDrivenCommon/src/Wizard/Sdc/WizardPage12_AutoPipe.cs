@@ -140,8 +140,8 @@ namespace FenroNor.PlantSpecDrivenCommon.Wizard.Sdc {
             this.Localize();
         }
         private void SetVisualStyle() {
-            this._deleteClassPropBtn.ImageOptions.Image = SkinColorHelper.MakeTransparentImage((System.Drawing.Image)PlantToolsResources.DeleteImage, Color.White);
-            this._deleteSpecPropBtn.ImageOptions.Image = SkinColorHelper.MakeTransparentImage((System.Drawing.Image)PlantToolsResources.DeleteImage, Color.White);
+            this._deleteClassPropBtn.ImageOptions.Image = SkinColorHelper.MakeTransparentImage(PlantToolsResources.DeleteImage, Color.White);
+            this._deleteSpecPropBtn.ImageOptions.Image = SkinColorHelper.MakeTransparentImage(PlantToolsResources.DeleteImage, Color.White);
         }
         /// <summary>
         /// Updates the page controls using the current link configuration object.
