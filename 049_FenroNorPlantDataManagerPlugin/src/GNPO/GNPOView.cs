@@ -946,7 +946,7 @@ namespace FenroNor.PlantDataManagerPlugin.GNPO
                 var view = gridViewRecords.GetRow(selectedRows[index]) as PelberaRowView;
                 if (view != null)
                 {
-                    dataRow = view.Row as PelberaDataRow;
+                    dataRow = view.Row;
                 }
                 
                 if (dataRow != null && !objectIds.Contains(dataRow.PlantObjectId))
@@ -994,7 +994,7 @@ namespace FenroNor.PlantDataManagerPlugin.GNPO
             }
 
             // The row is resolved through the grid, so sorting and filtering map to the right row.
-            var dataRow = (PelberaDataRow)((PelberaRowView)gridViewRecords.GetRow(e.RowHandle)).Row;
+            var dataRow = ((PelberaRowView)gridViewRecords.GetRow(e.RowHandle)).Row;
 
             // Catalog parts use the Status006 colour and non-catalog parts use Status005. Other
             // object types keep the default colour.
