@@ -443,7 +443,7 @@ namespace FenroNor.PlantDataManagerPlugin
             var singleCacheFile = SingleDataCacheHandler.GetProjectDataCacheFilePath(projectMng.ProjectFolder);
             if (File.Exists(singleCacheFile))
             {
-                var handler = new SingleDataCacheHandler(ADBProcessor.GetProcessor(singleCacheFile, projectMng.User, projectMng.Password), (FenroNor.ElriTor.IPlantProject_)projectMng);
+                var handler = new SingleDataCacheHandler(ADBProcessor.GetProcessor(singleCacheFile, projectMng.User, projectMng.Password), projectMng);
                 handler.Migrate(SettingsManager.Instance.CollaborationUtils, SettingsManager.Instance.MiscUtils, 
                     (filePath) =>
                     {
@@ -467,7 +467,7 @@ namespace FenroNor.PlantDataManagerPlugin
             }
             // The handler returned is always the multiple-file kind, even after a migration from a
             // single file.
-            return new MultipleDataCacheHandler(processors, (FenroNor.ElriTor.IPlantProject_)projectMng, SettingsManager.Instance.CollaborationUtils, SettingsManager.Instance.MiscUtils);
+            return new MultipleDataCacheHandler(processors, projectMng, SettingsManager.Instance.CollaborationUtils, SettingsManager.Instance.MiscUtils);
         }
         private void OnProjectPartChangesManagerDataAcceptedRejectedEvent(object sender, DataAcceptedRejectedEventArg e)
         {
