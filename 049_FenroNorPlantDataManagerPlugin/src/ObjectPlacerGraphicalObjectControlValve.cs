@@ -91,7 +91,7 @@ namespace FenroNor.PlantDataManagerPlugin
 
             // The body type class comes from the valve record. It must be non-empty and exist in
             // the project, because it is registered below as the last used body type.
-            string defaultBodyTypeClassName = ((IObjectDataAccessor)database).GetObjectProperty(controlValveObjectId, "ACPBodyTypeClassName").ToString();
+            string defaultBodyTypeClassName = database.GetObjectProperty(controlValveObjectId, "ACPBodyTypeClassName").ToString();
 
             if (string.IsNullOrEmpty(defaultBodyTypeClassName))
             {
