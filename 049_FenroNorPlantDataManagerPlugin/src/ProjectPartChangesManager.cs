@@ -430,19 +430,19 @@ namespace FenroNor.PlantDataManagerPlugin
         }
 
         public void SetObjectProperty_Xml(PlantObjectId plantObjectId, string propertyName, object value) =>
-            ((IObjectDataAccessor)_database.ACPDatabase).SetObjectProperty_Xml(plantObjectId, propertyName, value);
+            _database.ACPDatabase.SetObjectProperty_Xml(plantObjectId, propertyName, value);
 
         public void SetObjectProperties_Xml(PlantObjectId plantObjectId, List<string> propNames, List<object> values) =>
-            ((IObjectDataAccessor)_database.ACPDatabase).SetObjectProperties_Xml(plantObjectId, propNames, values);
+            _database.ACPDatabase.SetObjectProperties_Xml(plantObjectId, propNames, values);
 
         public void SetObjectProperties_Xml(PlantObjectId plantObjectId, Dictionary<string, object> propertiesToChange) =>
-            ((IObjectDataAccessor)_database.ACPDatabase).SetObjectProperties_Xml(plantObjectId, propertiesToChange);
+            _database.ACPDatabase.SetObjectProperties_Xml(plantObjectId, propertiesToChange);
 
         public AcquisitionMode GetAcquisitionMode_Xml(PlantObjectId plantObjId, string propertyName) =>
-            ((IObjectDataAccessor)_database.ACPDatabase).GetAcquisitionMode_Xml(plantObjId, propertyName);
+            _database.ACPDatabase.GetAcquisitionMode_Xml(plantObjId, propertyName);
 
         public void SetAcquisitionMode_Xml(PlantObjectId plantObjId, string propertyName, AcquisitionMode newAcquisitionMode) =>
-            ((IObjectDataAccessor)_database.ACPDatabase).SetAcquisitionMode_Xml(plantObjId, propertyName, newAcquisitionMode);
+            _database.ACPDatabase.SetAcquisitionMode_Xml(plantObjId, propertyName, newAcquisitionMode);
 
         /// <summary>
         /// Get the acquisition mode of an arbitrary property of an object
