@@ -473,14 +473,12 @@ namespace FenroNor.PlantLink
         public PlantObjectId GetPlantObjectId(string objGuid, out string dwgGuid, string objTypeString)
         {
             dwgGuid = null;
-            PlantObjectId id = PlantObjectId.Null;
             return Database.GetPlantObjectId(objGuid, out dwgGuid, objTypeString);
         }
 
         public PlantObjectId GetPlantObjectId(long pnpId, out string dwgGuid, string objTypeString)
         {
             dwgGuid = null;
-            PlantObjectId id = PlantObjectId.Null;
             // The long id is cast to int, so values beyond the int range wrap around before
             // lookup.
             return GetPlantObjectId((int)pnpId, out dwgGuid, objTypeString);
@@ -489,7 +487,6 @@ namespace FenroNor.PlantLink
         public PlantObjectId GetPlantObjectId(int pnpId, out string dwgGuid, string objTypeString)
         {
             dwgGuid = null;
-            PlantObjectId id = PlantObjectId.Null;
             // The row id is turned into its object guid first, and the guid overload of the
             // database lookup then fills in the drawing guid.
             string objectGuid = GetObjectGuid(pnpId);
