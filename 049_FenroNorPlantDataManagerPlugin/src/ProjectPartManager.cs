@@ -601,7 +601,6 @@ namespace FenroNor.PlantDataManagerPlugin
         GetPlantObjectId(string objGuid, out string dwgGuid, string objTypeString)
         {
             dwgGuid = null;
-            PlantObjectId objId = PlantObjectId.Null;
 
             return this.Database.GetPlantObjectId(objGuid, out dwgGuid, objTypeString);
         }
@@ -610,7 +609,6 @@ namespace FenroNor.PlantDataManagerPlugin
         GetPlantObjectId(long pnpId, out string dwgGuid, string objTypeString)
         {
             dwgGuid = null;
-            PlantObjectId objId = PlantObjectId.Null;
 
             // The long id is narrowed to int before lookup; values outside the int range wrap
             // rather than fail.
@@ -621,7 +619,6 @@ namespace FenroNor.PlantDataManagerPlugin
         GetPlantObjectId(int pnpId, out string dwgGuid, string objTypeString)
         {
             dwgGuid = null;
-            PlantObjectId objId = PlantObjectId.Null;
 
             // The row id is first turned into a GUID, so this takes the same path as the GUID
             // overload and fills dwgGuid the same way.
