@@ -366,7 +366,6 @@ namespace FenroNor.PlantDataManagerPlugin
 
         internal List<KeyValuePair<int, PropertyDataChange>> SetObjectsProperties( List<KeyValuePair<int, PropertyDataChange>> changes )
         {
-            var logData = new List<LogInfo>();
             var skippedObjList = new List<KeyValuePair<int, PropertyDataChange>>();
             var rowIdBeingProcessed = -1;
             var tagChanges = new Dictionary<int, List<KeyValuePair<int, PropertyDataChange>>>();
