@@ -235,7 +235,6 @@ namespace FenroNor.PlantDataManagerCommon
             {
                 foreach (var t in npos)
                 {
-                    Guid key = t.Key;
                     ObjectTagInfo info = t.Value;
                     PlantObjectId objId = info.ObjectId;
 
