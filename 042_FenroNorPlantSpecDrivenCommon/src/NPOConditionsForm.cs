@@ -114,7 +114,6 @@ namespace FenroNor.PlantSpecDrivenCommon
         }
         private void UpdateShowHideBtn()
         {
-            int loct = _NPOConditionsExampleBufferedTableLayoutPanel.Height;
             UpdateShowHideBtnImage();
 
             m_showHideBtn.Text = isVisible ? Resources.PlantToolsResources.NPOExample_HideFilterExamplesBtn : Resources.PlantToolsResources.NPOExample_ShowFilterExamplesBtn;
