@@ -643,7 +643,6 @@ namespace FenroNor.PlantSpecDrivenCommon.Wizard.Sdc
 
         private void OnUupBtn_Click(object sender, EventArgs e)
         {
-            int totalRowCount = _NPORuleDGV.Rows.Count;
             // Nothing is moved with no cell selected or on the new-row placeholder. MultiSelect is
             // off, so at most one cell is read here.
             if (_NPORuleDGV.SelectedCells.Count == 0 || _NPORuleDGV.SelectedCells[0].OwningRow.IsNewRow)
