@@ -294,8 +294,7 @@ namespace FenroNor.PlantProjectCollaboration
             var isValidCategoryPath = Category.IsValidCategoryPath(checkPath);
             if (!isValidCategoryPath) return false;
 
-            var isValidVariablePath = PathVariablesUtilities.IsValidCategoryPath(checkPath, this.FolderPath, this.FolderPath);
-            return isValidVariablePath;
+            return PathVariablesUtilities.IsValidCategoryPath(checkPath, this.FolderPath, this.FolderPath);
         }
 
         public bool IsExternal { get; set; }
