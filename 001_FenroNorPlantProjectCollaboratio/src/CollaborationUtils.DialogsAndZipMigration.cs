@@ -184,8 +184,7 @@ namespace FenroNor.PlantProjectCollaboration
         /// <returns></returns>
         public static string GetResolvedFolderPath(PnPProjectFolder pnpProjectFolder)
         {
-            var prjFolderPath = pnpProjectFolder.OwnerProject.GetLocalResolvedFolderPath(pnpProjectFolder);
-            return prjFolderPath;
+            return pnpProjectFolder.OwnerProject.GetLocalResolvedFolderPath(pnpProjectFolder);
         }
 
         /// <summary>

@@ -230,8 +230,7 @@ namespace FenroNor.PlantProjectCollaboration
       }
 
       var pnpTable = pnpDatabase.Tables["PnPDrawings"];
-      var row = pnpTable?.Rows.Find(item.Id);
-      return row;
+      return pnpTable?.Rows.Find(item.Id);
     }
 
     /// <summary>
@@ -548,8 +547,7 @@ namespace FenroNor.PlantProjectCollaboration
       }
 
       var part = GetProjectPart(project, projectPart);
-      var projectFile = part?.FindProjectFileByPath(filePath);
-      return projectFile;
+      return part?.FindProjectFileByPath(filePath);
     }
 
     private static Project GetProjectPart(PlantProject project, string projectPart)
