@@ -102,15 +102,15 @@ namespace FenroNor.PlantSpecDriven
                         // side; any other neighbour leaves both sides unset.
                         foreach (Connection item in cmColl)
                         {
-                            Connector tmp = tr.GetObject(item.ObjectId2, OpenMode.ForWrite) as Connector;
-                            if (tmp == null)
+                            Connector connector = tr.GetObject(item.ObjectId2, OpenMode.ForWrite) as Connector;
+                            if (connector == null)
                                 continue;
-                            foreach (Connection item2 in cm.GetConnections(tmp))
+                            foreach (Connection item2 in cm.GetConnections(connector))
                             {
                                 if (item2.ObjectId2 == _p3dFlangedObjId)
                                 {
-                                    valveFlangeXAxis = tmp.XAxis;
-                                    valveFlangeZAxis = tmp.ZAxis;
+                                    valveFlangeXAxis = connector.XAxis;
+                                    valveFlangeZAxis = connector.ZAxis;
                                     valveFlangePort = item2.Port1.Name;
                                     // Port names are recorded per side so the new flange and
                                     // connectors can be wired with the same names the old ones
@@ -122,8 +122,8 @@ namespace FenroNor.PlantSpecDriven
                                 }
                                 else if (_prjMng.PipingProjectPartManager.DataLinksManager.IsObjectOfType(item2.ObjectId2, "Pipe"))
                                 {
-                                    flangePipeXAxis = tmp.XAxis;
-                                    flangePipeZAxis = tmp.ZAxis;
+                                    flangePipeXAxis = connector.XAxis;
+                                    flangePipeZAxis = connector.ZAxis;
                                     flangePipePort = item2.Port1.Name;
                                     pipeConnectorFlangePort = item.Port2.Name;
                                     pipeFlangePort = item2.Port2.Name;
@@ -141,14 +141,14 @@ namespace FenroNor.PlantSpecDriven
                             // once erased.
                             foreach (Connection item in cmColl)
                             {
-                                Connector tmp = newTr.GetObject(item.ObjectId2, OpenMode.ForWrite) as Connector;
-                                if (tmp == null)
+                                Connector connector = newTr.GetObject(item.ObjectId2, OpenMode.ForWrite) as Connector;
+                                if (connector == null)
                                     continue;
-                                foreach (Connection item2 in cm.GetConnections(tmp))
+                                foreach (Connection item2 in cm.GetConnections(connector))
                                 {
                                     cm.Disconnect(item2.ObjectId1, item2.ObjectId2);
                                 }
-                                tmp.Erase();
+                                connector.Erase();
                             }
                             newTr.Commit();
                         }
