@@ -508,13 +508,13 @@ namespace FenroNor.PlantSpecDriven
             var key = BranchSymbolLines.GetKey(mainLine, branchLine);
             if (!_linesToUpdateBranchSymbolDefinitions.ContainsKey(key) & isNew)
             {
-                var tmp = new BranchSymbolLines
+                var branchSymbolLines = new BranchSymbolLines
                 {
                     MainLine = mainLine,
                     BranchLine = branchLine,
                 };
-                _linesToUpdateBranchSymbolDefinitions[key] = tmp;
-                return tmp;
+                _linesToUpdateBranchSymbolDefinitions[key] = branchSymbolLines;
+                return branchSymbolLines;
             }
             if (_linesToUpdateBranchSymbolDefinitions.ContainsKey(key))
             {
@@ -609,8 +609,8 @@ namespace FenroNor.PlantSpecDriven
                                             // first distance is taken as it is.
                                             branchClass.MinAxisLength = branchClass.MinAxisLength == 0.0 ? distance : Math.Min(branchClass.MinAxisLength, distance);
                                             branchClass.MaxAxisLength = branchClass.MaxAxisLength == 0.0 ? distance : Math.Max(branchClass.MaxAxisLength, distance);
-                                            double tmp = distance * 0.5;
-                                            eqTol = eqTol == 0.0 ? tmp : Math.Min(eqTol, tmp);
+                                            double halfDistance = distance * 0.5;
+                                            eqTol = eqTol == 0.0 ? halfDistance : Math.Min(eqTol, halfDistance);
                                         }
                                     }
                                 }
