@@ -120,8 +120,8 @@ namespace FenroNor.PlantProjectSetup.PlantProjectSetup.Controls
         /// <summary>
         /// Order matters here. _isInit suppresses the change handlers while controls are filled.
         /// UpdateData must run before anything reads HasChanges, because HasChanges goes through
-        /// _dataNode. IsDataChanged runs only after _isInit is cleared, so the dependent enabling
-        /// and the change flag are computed once from the loaded values.
+        /// _dataNode. UpdateDependentControlsAndHasChanges runs only after _isInit is cleared, so
+        /// the dependent enabling and the change flag are computed once from the loaded values.
         /// </summary>
         public PlantProjectSetupOPCGeneral(PlantProjectSetup plantProjectSetup)
         {
@@ -167,10 +167,10 @@ namespace FenroNor.PlantProjectSetup.PlantProjectSetup.Controls
 
 	        _isInit = false;
 
-            IsDataChanged();
+            UpdateDependentControlsAndHasChanges();
 
-	        // Locked projects show the values read-only. LockUI runs after IsDataChanged because
-	        // IsDataChanged re-enables dependent controls.
+	        // Locked projects show the values read-only. LockUI runs after
+	        // UpdateDependentControlsAndHasChanges because that re-enables dependent controls.
 	        if(plantProjectSetup.LockedMode)
             {
                 LockUI();
@@ -268,7 +268,8 @@ namespace FenroNor.PlantProjectSetup.PlantProjectSetup.Controls
             chkMergeAllWhenConnecting.Checked = OpcSettings.MergeAllWhenConnecting;
             chkNoDialogWhenDisconnecting.Checked = OpcSettings.NoDialogWhenDisconnecting;
 		    // A stored -1 is turned into 0 here and written back to the settings object, so later
-		    // comparisons in IsDataChanged see the same 0 that the combo shows.
+		    // comparisons in UpdateDependentControlsAndHasChanges see the same 0 that the combo
+		    // shows.
 		    if (OpcSettings.DisconnectDialogOption == -1)
 		    {
 			    OpcSettings.DisconnectDialogOption = 0;
@@ -384,7 +385,7 @@ namespace FenroNor.PlantProjectSetup.PlantProjectSetup.Controls
 				return;
 			}
 
-			IsDataChanged();
+			UpdateDependentControlsAndHasChanges();
 		}
 
         private void OnSelectedIndexChanged(object sender, EventArgs e)
@@ -394,15 +395,14 @@ namespace FenroNor.PlantProjectSetup.PlantProjectSetup.Controls
                 return;
             }
 
-            IsDataChanged();
+            UpdateDependentControlsAndHasChanges();
         }
 
         /// <summary>
-        /// Despite the name this returns nothing. It first enables each dependent control only
-        /// while its parent "no dialog" box is checked, then compares every control with the stored
-        /// settings and pushes the result into HasChanges.
+        /// Enables each dependent control only while its parent "no dialog" box is checked, then
+        /// compares every control with the stored settings and pushes the result into HasChanges.
         /// </summary>
-        private void IsDataChanged()
+        private void UpdateDependentControlsAndHasChanges()
 		{
 		    chkMergeAllWhenConnecting.Enabled = chkNoDialogIfMergingMultipleSegments.Checked;
 		    lbMergeAllWhenConnecting.Enabled = chkNoDialogIfMergingMultipleSegments.Checked;
