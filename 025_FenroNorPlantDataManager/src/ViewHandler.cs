@@ -400,9 +400,8 @@ namespace FenroNor.PlantDataManager
             }
             catch (FenroNor.PlantToolsCommon.AcPlantException ex)
             {
-                AcPlantException ex2 = ex;
-                Log.Error("[GetData] - exception", ex2);
-                throw new PDMException(ex2.Message, ex2);
+                Log.Error("[GetData] - exception", ex);
+                throw new PDMException(ex.Message, ex);
             }
         }
 
