@@ -65,8 +65,7 @@ namespace FenroNor.PlantDataManager
             {
                 if (drawing != null)
                 {
-                    var draw = drawing;
-                    NPOxUtils.LoadNPODrawing(draw.Id, prjPartMng.PartType.AsProjectPart());
+                    NPOxUtils.LoadNPODrawing(drawing.Id, prjPartMng.PartType.AsProjectPart());
                 }
             }
             // The non-placed cache is created fresh and is never replaced. Only the placed cache
