@@ -478,7 +478,7 @@ namespace FenroNor.PlantDataManagerPlugin
 
                     try
                     {
-                        var sw6 = Stopwatch.StartNew( );
+                        var swApplyChanges = Stopwatch.StartNew( );
                         // Changes are applied in two passes over each drawing. Pass 0 applies only
                         // user-sourced changes and pass 1 applies all other sources, so user edits
                         // are written before the rest.
@@ -580,8 +580,8 @@ namespace FenroNor.PlantDataManagerPlugin
                                 }
                             }
                         }
-                        sw6.Stop( );
-                        if ( Log.IsDebugEnabled ) Log.Debug( $"[ImportPerf] dwg {dwgId}: applyChanges={sw6.ElapsedMilliseconds}ms" );
+                        swApplyChanges.Stop( );
+                        if ( Log.IsDebugEnabled ) Log.Debug( $"[ImportPerf] dwg {dwgId}: applyChanges={swApplyChanges.ElapsedMilliseconds}ms" );
                     }
                     catch ( Exception ex )
                     {
@@ -610,7 +610,7 @@ namespace FenroNor.PlantDataManagerPlugin
                     }
                     try
                     {
-                        var sw7 = Stopwatch.StartNew( );
+                        var swAcceptAndSave = Stopwatch.StartNew( );
                         // Changes are accepted for this drawing alone before it is saved. A later
                         // failure in another drawing therefore cannot roll back drawings that were
                         // already saved.
@@ -619,8 +619,8 @@ namespace FenroNor.PlantDataManagerPlugin
                         //Ensures proper running of commands to clean graphics from reports,
                         //and updates the drawing with new properties
                         SaveDrawing( dwgId );
-                        sw7.Stop( );
-                        if ( Log.IsDebugEnabled ) Log.Debug( $"[ImportPerf] dwg {dwgId}: acceptAndSave={sw7.ElapsedMilliseconds}ms" );
+                        swAcceptAndSave.Stop( );
+                        if ( Log.IsDebugEnabled ) Log.Debug( $"[ImportPerf] dwg {dwgId}: acceptAndSave={swAcceptAndSave.ElapsedMilliseconds}ms" );
                     }
                     catch ( Exception ex )
                     {
