@@ -876,7 +876,7 @@ namespace FenroNor.PlantDataManagerPlugin
                                     if (!acceptedIds.Contains((int)change.ObjectId.RowId))
                                         acceptedIds.Add((int)change.ObjectId.RowId);
 
-                                    var CC = new CommitChange
+                                    var commitChange = new CommitChange
                                                  {
                                                      objectId = objId,
                                                      change = propDataChange,
@@ -885,7 +885,7 @@ namespace FenroNor.PlantDataManagerPlugin
                                                 };
                                     // CommitChange.GetHashCode is the reference hash, so each new
                                     // instance is a separate key and Add never meets a duplicate.
-                                    dict.Add(CC, copyPropDataChange);
+                                    dict.Add(commitChange, copyPropDataChange);
                                 }
                             }
                         }
