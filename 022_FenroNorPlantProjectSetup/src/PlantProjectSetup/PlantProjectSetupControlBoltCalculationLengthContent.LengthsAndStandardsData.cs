@@ -346,7 +346,7 @@ namespace FenroNor.PlantProjectSetup.PlantProjectSetup
 
             _isTreeSortNatural = true;
             _isTreeSortDescending = false;
-            _isSTreeortIgnoreCase = true;
+            _isTreeSortIgnoreCase = true;
 
             _tbStandards.OnAddBtnClick = new EventHandler(OnAddPartTypeBtn_Click);
             _tbStandards.OnDeleteBtnClick = new EventHandler(this.OnDeleteTreeItemBtn_Click);

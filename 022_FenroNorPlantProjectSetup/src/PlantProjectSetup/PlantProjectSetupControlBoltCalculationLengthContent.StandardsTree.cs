@@ -283,7 +283,7 @@ namespace FenroNor.PlantProjectSetup.PlantProjectSetup
 		}
 
 		/// <summary>
-		/// Compares two BoltLengthStandardsBase items according to its values and depending on _isTreeSortNatural, _isTreeSortDescending and _isSTreeortIgnoreCase.
+		/// Compares two BoltLengthStandardsBase items according to its values and depending on _isTreeSortNatural, _isTreeSortDescending and _isTreeSortIgnoreCase.
 		/// </summary>
 		/// <param name="firstNode">First node PartType.</param>
 		/// <param name="secondNode">Second node PartType.</param>
@@ -295,8 +295,8 @@ namespace FenroNor.PlantProjectSetup.PlantProjectSetup
 				// For comparing we just use the upper string. This does not interfere with multilanguage, because we use the English text part only.
 				// Comparing the upper string do not work for the following examples: b20/b1 b20/b2 b20/b3 b200/b1 b200/b2 b200/b3 b200/b4 b200/b5 b20/b6 b20/b7 b20/b8 b20/b9 bb20/1 bb20/2 bb20/3 bb200/1 bb200/2 bb200/3 bb200/4 bb200/5
 				// However, because we just have some LengthStandards requiring a natural sort algorithm, this is ok.
-				string firstString = _isSTreeortIgnoreCase ? firstNode.Name.ToUpper() : firstNode.Name;
-				string secondString = _isSTreeortIgnoreCase ? secondNode.Name.ToUpper() : secondNode.Name;
+				string firstString = _isTreeSortIgnoreCase ? firstNode.Name.ToUpper() : firstNode.Name;
+				string secondString = _isTreeSortIgnoreCase ? secondNode.Name.ToUpper() : secondNode.Name;
 				int result = 0;
 
 				if (_isTreeSortNatural == true)

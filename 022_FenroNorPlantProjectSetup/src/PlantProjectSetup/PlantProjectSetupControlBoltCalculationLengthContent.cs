@@ -90,7 +90,7 @@ namespace FenroNor.PlantProjectSetup.PlantProjectSetup
         private bool _isSortIgnoreCase = true;
         private List<Guid> _expandedTreeNodes = new List<Guid>();
         private bool _isTreeSortNatural = true;
-        private bool _isSTreeortIgnoreCase = true;
+        private bool _isTreeSortIgnoreCase = true;
 
         // designer controls
         private System.ComponentModel.IContainer components;
