@@ -68,7 +68,7 @@ namespace FenroNor.PlantProjectSetup.PlantProjectSetup
                 RaiseNotifyHasChangesEvent();
             }
         }
-        private void OnPressureCopAsy_ButtonClick(Object sender, EventArgs e)
+        private void OnPressureCopyAs_ButtonClick(Object sender, EventArgs e)
         {
             TreeListNode item = _tlPartsTree.FocusedNode;
             if (!item.Expanded)
@@ -321,7 +321,7 @@ namespace FenroNor.PlantProjectSetup.PlantProjectSetup
             // Sorting is natural, ascending and ignores case.
             _isTreeSortNatural = true;
             _isTreeSortDescending = false;
-            _isSTreeortIgnoreCase = true;
+            _isTreeSortIgnoreCase = true;
 
 
             _tbPartsTree.OnAddBtnClick = OnAddTreeItemBtn_Click;

@@ -192,7 +192,7 @@ namespace FenroNor.PlantProjectSetup.PlantProjectSetup
                     break;
                 case BoltPartsClassType.PressureClass:
                     addButton.Click += OnPressureAddDiameter_ButtonClick;
-                    copyAsButton.Click += OnPressureCopAsy_ButtonClick;
+                    copyAsButton.Click += OnPressureCopyAs_ButtonClick;
                     break;
                 case BoltPartsClassType.NominalDiameter:
                     copyAsButton.Click += OnDiameterCopyAs_ButtonClick;

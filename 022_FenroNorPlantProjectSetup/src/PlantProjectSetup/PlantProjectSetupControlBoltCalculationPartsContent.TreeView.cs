@@ -356,12 +356,12 @@ namespace FenroNor.PlantProjectSetup.PlantProjectSetup
             {
                 // In ignore-case mode both names and the default spec name are upper-cased, so
                 // that the default name still matches.
-                var defNameForCompare = _isSTreeortIgnoreCase
+                var defNameForCompare = _isTreeSortIgnoreCase
                     ? BoltPartsSpec.DefaultSpecName.ToUpper()
                     : BoltPartsSpec.DefaultSpecName;
 
-                var nameFFN = _isSTreeortIgnoreCase ? firstNode.Name.ToUpper() : firstNode.Name;
-                var nameTSN = _isSTreeortIgnoreCase ? secondNode.Name.ToUpper() : secondNode.Name;
+                var nameFFN = _isTreeSortIgnoreCase ? firstNode.Name.ToUpper() : firstNode.Name;
+                var nameTSN = _isTreeSortIgnoreCase ? secondNode.Name.ToUpper() : secondNode.Name;
                 // Both sides of this check test the first node, so the default-spec rule runs
                 // whenever the first node is a spec.
                 if (firstNode.ClassType == BoltPartsClassType.Spec && firstNode.ClassType == BoltPartsClassType.Spec)

@@ -167,7 +167,7 @@ namespace FenroNor.PlantProjectSetup.PlantProjectSetup
         /// </summary>
         private double _statusStripLabelTimerInterval = 10000; //10 seconds statusStripLabelTimer_Elapsed
         private bool _isTreeSortNatural = true;
-        private bool _isSTreeortIgnoreCase = true;
+        private bool _isTreeSortIgnoreCase = true;
         /// <summary>
         /// -1 means no grid row has been focused by an editor yet.
         /// </summary>
