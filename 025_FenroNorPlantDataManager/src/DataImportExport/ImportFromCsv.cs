@@ -15,7 +15,6 @@ using LogHelper = FenroNor.PlantToolLogger.LogHelper;
 
 namespace FenroNor.PlantDataManager.DataImportExport
 {
-    // Import, step 4
     internal class ImportFromCsv
     {
         private static ILog Log => LogHelper.Log();
@@ -254,7 +253,6 @@ namespace FenroNor.PlantDataManager.DataImportExport
                                         // create a change entry.
                                         if (!ValueComparer.AreValuesEqual(currentValueInPdl, value))
                                         {
-                                            // Import, step 5
                                             if (ImportProgressForm.CurrentProject.ActivePart.ChangesManager.GetAcquisitionMode(s, colName) == AcquisitionMode.None)
                                                 ImportProgressForm.CurrentProject.ActivePart.ChangesManager.SetAcquisitionMode(s, colName, AcquisitionMode.None);
 
