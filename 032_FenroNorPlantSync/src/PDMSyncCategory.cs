@@ -571,8 +571,8 @@ namespace FenroNor.PlantSync
 
                 // create paths for source and target.
                 // get the value of the field, relative to project path. Add this path to the project path
-                string fromFile = srcProject + Path.DirectorySeparatorChar + field.ActualValue as string;
-                string toFile = tgtProject + Path.DirectorySeparatorChar + field.NewValue as string;
+                string fromFile = srcProject + Path.DirectorySeparatorChar + field.ActualValue;
+                string toFile = tgtProject + Path.DirectorySeparatorChar + field.NewValue;
 
                 switch (field.Status)
                 {
@@ -587,8 +587,8 @@ namespace FenroNor.PlantSync
                             {
                                 // read from zip and write to zip
                                 var bytes = srcZip.ReadFileBytesFromZip(
-                                    srcProject + Path.DirectorySeparatorChar + field.ActualValue as string);
-                                tgtZip.AddFileToZip(tgtProject + Path.DirectorySeparatorChar + field.NewValue as string, 
+                                    srcProject + Path.DirectorySeparatorChar + field.ActualValue);
+                                tgtZip.AddFileToZip(tgtProject + Path.DirectorySeparatorChar + field.NewValue, 
                                     bytes);
                             }
                             else
@@ -601,8 +601,8 @@ namespace FenroNor.PlantSync
                                 if (File.Exists(toFile) & targetIsCloudProject)
                                     a = _prjSyncer.TargetProject.CheckOutFile(toFile, "Misc");
 
-                                File.Copy(srcProject + Path.DirectorySeparatorChar + field.ActualValue as string, 
-                                    tgtProject + Path.DirectorySeparatorChar + field.NewValue as string, true);
+                                File.Copy(srcProject + Path.DirectorySeparatorChar + field.ActualValue, 
+                                    tgtProject + Path.DirectorySeparatorChar + field.NewValue, true);
 
                                 // Check in the file
                                 if (File.Exists(toFile) && a)
@@ -623,13 +623,13 @@ namespace FenroNor.PlantSync
                             // Zip-stored sources are written into the target zip only when the
                             // target does not already hold the entry, so Add never replaces
                             // content.
-                            if (srcZip.FileExists(srcProject + Path.DirectorySeparatorChar + field.NewValue as string))
+                            if (srcZip.FileExists(srcProject + Path.DirectorySeparatorChar + field.NewValue))
                             {
                                 // read from zip and write to zip
                                 if (!(tgtZip.FileExists(toFile)))
                                 {
                                     var bytes = srcZip.ReadFileBytesFromZip(
-                                        srcProject + Path.DirectorySeparatorChar + field.NewValue as string);
+                                        srcProject + Path.DirectorySeparatorChar + field.NewValue);
                                     tgtZip.AddFileToZip(toFile, bytes);
                                 }
                             }
@@ -639,10 +639,10 @@ namespace FenroNor.PlantSync
                                 // before copying. Copy is called without overwrite, so an existing
                                 // target file is kept.
                                 Directory.CreateDirectory(tgtProject + Path.DirectorySeparatorChar +
-                                                          Path.GetDirectoryName(field.NewValue as string));
+                                                          Path.GetDirectoryName(field.NewValue));
 
                                 if (!File.Exists(toFile))
-                                    File.Copy(srcProject + Path.DirectorySeparatorChar + field.NewValue as string, 
+                                    File.Copy(srcProject + Path.DirectorySeparatorChar + field.NewValue, 
                                         toFile);
 
                                 // check if the file can be added to the target project
@@ -651,7 +651,7 @@ namespace FenroNor.PlantSync
                                     // The copied file is registered in the target only if the
                                     // source project tracks it as a miscellaneous file.
                                     if (_prjSyncer.SourceProject.ExistsInMiscProject(
-                                        srcProject + Path.DirectorySeparatorChar + field.NewValue as string))
+                                        srcProject + Path.DirectorySeparatorChar + field.NewValue))
                                     {
                                         // IF project collab
                                         if (targetIsCloudProject)
@@ -675,7 +675,7 @@ namespace FenroNor.PlantSync
                         {
                             // Remove fields carry the path in ActualValue and an empty NewValue,
                             // so the target path is rebuilt from ActualValue.
-                            toFile = tgtProject + Path.DirectorySeparatorChar + field.ActualValue as string;
+                            toFile = tgtProject + Path.DirectorySeparatorChar + field.ActualValue;
 
                             if (tgtZip.FileExists(toFile))
                             {
