@@ -33,7 +33,7 @@ namespace FenroNor.PlantSync
         {
             try
             {
-                ((Form)Manager.Instance.GetMainForm()).ShowDialog();
+                Manager.Instance.GetMainForm().ShowDialog();
             }
             catch (System.Exception ex)
             {
