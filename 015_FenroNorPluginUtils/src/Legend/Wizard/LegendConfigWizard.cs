@@ -56,9 +56,9 @@ namespace FenroNor.PluginUtils.Legend.Wizard
             // page number, so it must stay fifth.
             _legendConfigWizardPages = new List<LegendConfigWizardPage>
             {
-                (LegendConfigWizardPage)_classPage, (LegendConfigWizardPage)_titleBlockPage,
-                (LegendConfigWizardPage)_legendOrientationPage,(LegendConfigWizardPage)_legendAreaWizardPage,
-                (LegendConfigWizardPage)_nameWizardPage
+                _classPage, _titleBlockPage,
+                _legendOrientationPage,_legendAreaWizardPage,
+                _nameWizardPage
             };
         }
 
