@@ -540,7 +540,7 @@ namespace FenroNor.PluginUtils.PlantLink.Wizard
         #region IWizard Members
         public UtilsCommon.IWizardPage GetStartupPage()
         {
-            return (UtilsCommon.IWizardPage)_dataSourcePage;
+            return _dataSourcePage;
         }
 
         public UtilsCommon.IWizardPage GetNextPage(UtilsCommon.IWizardPage currentPage)
@@ -561,7 +561,7 @@ namespace FenroNor.PluginUtils.PlantLink.Wizard
             if (pageIndex >= pages.Count)
                 return null;
 
-            return (UtilsCommon.IWizardPage)pages[pageIndex];
+            return pages[pageIndex];
         }
         public UtilsCommon.IWizardPage GetPreviousPage(UtilsCommon.IWizardPage currentPage)
         {
@@ -577,7 +577,7 @@ namespace FenroNor.PluginUtils.PlantLink.Wizard
             if (pageIndex < 0)
                 return null;
 
-            return (UtilsCommon.IWizardPage)pages[pageIndex];
+            return pages[pageIndex];
         }
         public UtilsCommon.IWizardPage GetPage(int pageNumber)
         {
@@ -590,7 +590,7 @@ namespace FenroNor.PluginUtils.PlantLink.Wizard
             curPage.CurrentPageNumber = pageIndex + 1;
             curPage.MaxPageNumbers = pages.Count;
 
-            return (UtilsCommon.IWizardPage)curPage;
+            return curPage;
         }
 
         #endregion
