@@ -248,7 +248,7 @@ namespace FenroNor.DevExpressUtils
 
             using (System.Drawing.Graphics g = _icbGeneralLineType.CreateGraphics())
             {
-                double heightMM = Math.Round(((double)key / 100.0), 3);
+                double heightMM = Math.Round((key / 100.0), 3);
                 float xDpi = g.DpiY;
                 dHeight = (heightMM * xDpi) / 25.4 * scaleFact;
             }

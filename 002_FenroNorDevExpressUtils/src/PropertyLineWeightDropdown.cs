@@ -198,7 +198,7 @@ namespace FenroNor.DevExpressUtils
 
             using (System.Drawing.Graphics g = _icbGeneralLineWeight.CreateGraphics())
             {
-                double heightMM = Math.Round(((double)key / 100.0), 3);
+                double heightMM = Math.Round((key / 100.0), 3);
                 float xDpi = g.DpiY;
                 dHeight = (heightMM * xDpi) / 25.4 * scaleFact;
             }
