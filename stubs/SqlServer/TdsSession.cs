@@ -89,7 +89,7 @@ namespace SqlServerStub
                     break;
                 case 0x01:
                     reader.SkipAllHeaders();
-                    string batch = reader.Unicode((int)(reader.Length - reader.Position) / 2);
+                    string batch = reader.Unicode((reader.Length - reader.Position) / 2);
                     _state.Log(batch);
                     new StatementRunner(_state, this, _response).Run(batch, new Dictionary<string, object>(), TdsResponse.Done);
                     break;
