@@ -139,7 +139,7 @@ namespace DevExpress.XtraReports.UI
                 case SummaryFunc.Max: result = numbers.Count > 0 ? numbers.Max() : (object)null; break;
                 default: result = numbers.Sum(); break;
             }
-            string format = (label.DataBindings["Text"] as XRBinding)?.FormatString ?? label.TextFormatString;
+            string format = label.DataBindings["Text"]?.FormatString ?? label.TextFormatString;
             var e = new TextFormatEventArgs(format, result);
             label.RaiseSummaryCalculated(e);
             return e.Text;
