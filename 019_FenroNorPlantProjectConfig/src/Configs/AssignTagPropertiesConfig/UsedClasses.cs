@@ -810,8 +810,7 @@ namespace FenroNor.PlantProjectConfig.Configs.AssignTagPropertiesConfig
         {
             try
             {
-                Boolean overrideStandardDialog = SettingsManager.Instance.PETSettings?.AssignTagSettings?.OverrideStandardDialog ?? false;
-                return overrideStandardDialog;
+                return SettingsManager.Instance.PETSettings?.AssignTagSettings?.OverrideStandardDialog ?? false;
             }
             catch (Exception ex)
             {
