@@ -129,8 +129,7 @@ namespace FenroNor.PlantProjectConfig.Configs.AssignTagPropertiesConfig
 
         public Boolean AreTablesMissing()
         {
-            Boolean retval = false;
-            return retval;
+            return false;
         }
 
         public Boolean HasErrors()
