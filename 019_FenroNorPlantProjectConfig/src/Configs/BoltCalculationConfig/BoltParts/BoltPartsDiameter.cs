@@ -1109,8 +1109,7 @@ namespace FenroNor.PlantProjectConfig.Configs.BoltCalculationConfig.BoltParts
         {
             get
             {
-                List<string> partTypeKeys = SingleBoltParts.Select(o => o.PartType).ToList();
-                return partTypeKeys;
+                return SingleBoltParts.Select(o => o.PartType).ToList();
             }
         }
 
