@@ -227,8 +227,7 @@ namespace FenroNor.PlantProjectConfig.Configs.CalculationConfig
 
         public bool IsValid()
         {
-            bool result = true;
-            return result;
+            return true;
         }
 
         public CalculationConfigurationCollection Clone(bool makeSaveCopy = false)
@@ -423,8 +422,7 @@ namespace FenroNor.PlantProjectConfig.Configs.CalculationConfig
 
         private CalculationConfigurationCollection CreateDefaultCalculationConfigurationCollection()
         {
-            CalculationConfigurationCollection func = new CalculationConfigurationCollection();
-            return func;
+            return new CalculationConfigurationCollection();
         }
 
 
