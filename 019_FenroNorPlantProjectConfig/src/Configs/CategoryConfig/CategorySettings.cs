@@ -293,8 +293,7 @@ namespace FenroNor.PlantProjectConfig.Configs.CategoryConfig
 
         public bool AreTablesMissing()
         {
-            var result = false;
-            return result;
+            return false;
         }
 
         public bool HasErrors()
