@@ -41,14 +41,12 @@ namespace FenroNor.PlantProjectConfig.Configs.ClashSettings
 
         public bool AreTablesMissing()
         {
-            bool isMissing = false;
-            return isMissing;
+            return false;
         }
 
         public bool HasErrors()
         {
-            bool hasError = false;
-            return hasError;
+            return false;
         }
 
         public void MakeSaveCopy()
