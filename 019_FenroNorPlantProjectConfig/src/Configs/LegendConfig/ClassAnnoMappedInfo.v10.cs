@@ -116,14 +116,12 @@ namespace FenroNor.PlantProjectConfig.Configs.LegendConfig
 
     public bool AreTablesMissing()
     {
-      bool result = false;
-      return result;
+      return false;
     }
 
     public bool HasErrors()
     {
-      bool result = false;
-      return result;
+      return false;
     }
 
     /// <summary>
