@@ -87,14 +87,12 @@ namespace FenroNor.PlantProjectConfig.Configs.LegendConfig
 
     public bool AreTablesMissing()
     {
-      bool result = false;
-      return result;
+      return false;
     }
 
     public bool HasErrors()
     {
-      bool result = false;
-      return result;
+      return false;
     }
 
     public void MakeSaveCopy()
