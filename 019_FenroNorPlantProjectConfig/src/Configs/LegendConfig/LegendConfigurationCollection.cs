@@ -399,8 +399,7 @@ namespace FenroNor.PlantProjectConfig.Configs.LegendConfig
 
         private LegendConfigurationCollection CreateDefaultLegendConfigurationCollection()
         {
-            var settings = new LegendConfigurationCollection();
-            return settings;
+            return new LegendConfigurationCollection();
         }
 
         /// <summary>
