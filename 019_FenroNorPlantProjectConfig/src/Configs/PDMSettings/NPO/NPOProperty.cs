@@ -241,8 +241,7 @@ public class NPOProperty
     /// <returns></returns>
     public bool IsValid()
     {
-        bool isValid = true;
-        return isValid;
+        return true;
     }
 
     /// <summary>
