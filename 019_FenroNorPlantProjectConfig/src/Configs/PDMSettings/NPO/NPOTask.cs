@@ -460,8 +460,7 @@ public class NPOTask : IComparable
     /// <returns></returns>
     public bool IsValid()
     {
-        bool isValid = true;
-        return isValid;
+        return true;
     }
 
     /// <summary>
