@@ -247,8 +247,7 @@ namespace FenroNor.PlantProjectConfig.Configs.PDMSettings
 
         public bool IsValid()
         {
-            bool result = true;
-            return result;
+            return true;
         }
 
         public PDMSettingsEXE Clone(bool makeSaveCopy = false)
