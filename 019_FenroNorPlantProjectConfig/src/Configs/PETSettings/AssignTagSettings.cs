@@ -42,8 +42,7 @@ namespace FenroNor.PlantProjectConfig.Configs.PETSettings
         {
             // Returns true whenever SaveCopy is null, because a null value never equals an
             // instance.
-            var result = this != SaveCopy || AreTablesMissing();
-            return result;
+            return this != SaveCopy || AreTablesMissing();
         }
         /// <summary>
         /// no tables used
