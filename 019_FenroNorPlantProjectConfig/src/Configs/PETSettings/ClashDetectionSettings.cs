@@ -137,8 +137,7 @@ namespace FenroNor.PlantProjectConfig.Configs.PETSettings
         public bool HasChanges()
         {
             // Returns true whenever SaveCopy is null.
-            var result = this != SaveCopy || AreTablesMissing();
-            return result;
+            return this != SaveCopy || AreTablesMissing();
         }
 
         /// <summary>
