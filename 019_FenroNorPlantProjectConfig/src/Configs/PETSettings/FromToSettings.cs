@@ -230,8 +230,7 @@ namespace FenroNor.PlantProjectConfig.Configs.PETSettings
 
         public bool AreTablesMissing()
         {
-            bool hasMissingTables = false;
-            return hasMissingTables;
+            return false;
         }
 
         public bool HasErrors()
