@@ -63,8 +63,7 @@ namespace FenroNor.PlantProjectConfig.Configs.PETSettings
 
         public bool AreTablesMissing()
         {
-            bool hasMissingTables = false;
-            return hasMissingTables;
+            return false;
         }
 
         public bool HasErrors()
