@@ -79,8 +79,7 @@ namespace FenroNor.PlantProjectConfig.Configs.PETSettings
         {
             get
             {
-                string filePath = System.IO.Path.Combine(AppDataPath, SetupFileName);
-                return filePath;
+                return System.IO.Path.Combine(AppDataPath, SetupFileName);
             }
         }
 
