@@ -287,8 +287,7 @@ namespace FenroNor.PlantProjectConfig.Configs.PETSettings
         public bool HasChanges()
         {
             // Until MakeSaveCopy has run, SaveCopy is null, and this always returns true.
-            var result = this != SaveCopy || AreTablesMissing();
-            return result;
+            return this != SaveCopy || AreTablesMissing();
         }
         /// <summary>
         /// check if tables are missing. Currently no tables are used in this settings version
