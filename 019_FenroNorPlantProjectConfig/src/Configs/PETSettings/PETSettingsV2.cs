@@ -308,8 +308,7 @@ namespace FenroNor.PlantProjectConfig.Configs.PETSettings
         {
             // Returns true whenever SaveCopy is null, for example right after loading and before
             // MakeSaveCopy.
-            var result = this != SaveCopy || AreTablesMissing();
-            return result;
+            return this != SaveCopy || AreTablesMissing();
         }
 
         /// <summary>
