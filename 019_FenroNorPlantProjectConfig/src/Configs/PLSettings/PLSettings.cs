@@ -101,8 +101,7 @@ namespace FenroNor.PlantProjectConfig.Configs.PLSettings
 
 		public bool HasErrors()
 		{
-			bool result = false;
-			return result;
+			return false;
 		}
 		public void MakeSaveCopy()
 		{
