@@ -142,8 +142,7 @@ namespace FenroNor.PlantProjectConfig.Configs.PRSettings
 
 		public bool IsValid()
 		{
-			var ret = true;
-			return ret;
+			return true;
 		}
 
 
