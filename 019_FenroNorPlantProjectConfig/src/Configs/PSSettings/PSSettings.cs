@@ -186,8 +186,7 @@ namespace FenroNor.PlantProjectConfig.Configs.PSSettings
             }
             else
             {
-                string folderPath = Commands.P360WorkingFolder.Trim();
-                return folderPath;
+                return Commands.P360WorkingFolder.Trim();
             }
         }
 
