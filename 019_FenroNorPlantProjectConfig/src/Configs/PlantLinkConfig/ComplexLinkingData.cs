@@ -30,8 +30,7 @@ namespace FenroNor.PlantProjectConfig.Configs.PlantLinkConfig
 
     public bool HasChanges()
     {
-      bool rc = false || AreTablesMissing();
-      return rc;
+      return false || AreTablesMissing();
     }
     public bool AreTablesMissing()
     {
@@ -205,8 +204,7 @@ namespace FenroNor.PlantProjectConfig.Configs.PlantLinkConfig
     /// </summary>
     public bool GetAdditionalSettingFiles(ref List<string> additionalSettingFiles)
     {
-      bool rc = false;
-      return rc;
+      return false;
     }
   }
 }
