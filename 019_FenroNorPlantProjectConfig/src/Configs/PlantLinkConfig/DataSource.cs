@@ -142,8 +142,7 @@ namespace FenroNor.PlantProjectConfig.Configs.PlantLinkConfig
 
     public bool HasChanges()
     {
-      bool rc = false || AreTablesMissing();
-      return rc;
+      return false || AreTablesMissing();
     }
     public bool AreTablesMissing()
     {
