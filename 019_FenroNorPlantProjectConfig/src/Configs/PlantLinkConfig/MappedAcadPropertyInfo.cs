@@ -43,8 +43,7 @@ namespace FenroNor.PlantProjectConfig.Configs.PlantLinkConfig
 
     public bool HasChanges()
     {
-      bool rc = false || AreTablesMissing();
-      return rc;
+      return false || AreTablesMissing();
     }
     public bool AreTablesMissing()
     {
@@ -141,8 +140,7 @@ namespace FenroNor.PlantProjectConfig.Configs.PlantLinkConfig
     /// </summary>
     public bool GetAdditionalSettingFiles(ref List<string> additionalSettingFiles)
     {
-      bool rc = false;
-      return rc;
+      return false;
     }
   }
 }
