@@ -128,8 +128,7 @@ namespace FenroNor.PlantProjectConfig.Configs.PlantLinkConfig
 
     public bool HasChanges()
     {
-      bool rc = false || AreTablesMissing();
-      return rc;
+      return false || AreTablesMissing();
     }
     public bool AreTablesMissing()
     {
@@ -261,8 +260,7 @@ namespace FenroNor.PlantProjectConfig.Configs.PlantLinkConfig
     /// </summary>
     public bool GetAdditionalSettingFiles(ref List<string> additionalSettingFiles)
     {
-      bool rc = false;
-      return rc;
+      return false;
     }
   }
 }
