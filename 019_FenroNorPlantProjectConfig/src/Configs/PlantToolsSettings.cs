@@ -124,8 +124,7 @@ namespace FenroNor.PlantProjectConfig.Configs
 
         public bool HasErrors()
         {
-            bool retVal = false;
-            return retVal;
+            return false;
         }
 
         public void MakeSaveCopy()
@@ -137,8 +136,7 @@ namespace FenroNor.PlantProjectConfig.Configs
 
         public bool IsValid()
         {
-            bool retVal = true;
-            return retVal;
+            return true;
         }
         #endregion
 
