@@ -135,8 +135,7 @@ namespace FenroNor.PlantProjectConfig.Configs.SelectionListSettings
 			if (first.GetType() != second.GetType()) return false;
 			var def = (ASLSettings)first;
 			var defSecond = (ASLSettings)second;
-			var isEqual = def.Compare(defSecond);
-			return isEqual;
+			return def.Compare(defSecond);
 		}
 
 		public override bool Equals(object second)
