@@ -26,8 +26,7 @@ namespace FenroNor.PlantProjectConfig.Configs.SelectionListSettings
 		{
 			var project = ProjectUtils.GetCurrentProjectPart(prjPart);
 			if (project == null) throw new PTException(string.Format(PlantToolsResources.ProjectPartNotAvailable, prjPart));
-			var retVal = Import(project, selListName, fileName, importMode, hasHeaderRow, csvSeparator);
-			return retVal;
+			return Import(project, selListName, fileName, importMode, hasHeaderRow, csvSeparator);
 		}
 
 		private static bool Import(Project project, string selListName, string fileName, SLImportMode importMode, bool hasHeaderRow, string csvSeparator)
@@ -46,8 +45,7 @@ namespace FenroNor.PlantProjectConfig.Configs.SelectionListSettings
 				reader = new SLExcelReader(fileName);
 			}
 			var values = reader.ReadValues(hasHeaderRow);
-			var retVal = Import(project, values, selListName, importMode);
-			return retVal;
+			return Import(project, values, selListName, importMode);
 		}
 
 		public static void Import(ProjectPart prjPart, List<SLValue> values, string selListName, SLImportMode importMode)
