@@ -540,8 +540,7 @@ namespace FenroNor.PlantProjectConfig.Configs.SelectionListSettings
         #region Load()
         private SelectionListSettingsCollection CreateDefaultSelectionListSettingsCollection()
         {
-            SelectionListSettingsCollection defSettingsCollect = new SelectionListSettingsCollection();
-            return defSettingsCollect;
+            return new SelectionListSettingsCollection();
         }
 
         public SelectionListSettingsCollection Load()
