@@ -104,8 +104,7 @@ namespace FenroNor.PlantProjectConfig.Configs.SelectionListSettings
                 // The connection string is read from the data link file and then given a server
                 // connect timeout.
                 string connString = GetConnectionString();
-                string newConnString = UdlHelper.ApplySqlServerConnectTimeout(connString);
-                return newConnString;
+                return UdlHelper.ApplySqlServerConnectTimeout(connString);
             }
         }
         #endregion
