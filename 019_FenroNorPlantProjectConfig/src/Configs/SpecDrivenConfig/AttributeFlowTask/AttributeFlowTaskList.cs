@@ -499,8 +499,7 @@ namespace FenroNor.PlantProjectConfig.Configs.SpecDrivenConfig.AttributeFlowTask
             GenericDialog.ChangeButtonText(GenericDialogButtonKey.Retry, "&" + FenroNor.PlantToolResources.Resources.PlantToolsResources.AFCannotCheckOutDialog_Retry, ref userDefinedButtons);
 
 
-            DialogResult dialogResult = GenericDialog.ShowOkCancelInfo(1260, null, caption, content, userDefinedButtons);
-            return dialogResult;
+            return GenericDialog.ShowOkCancelInfo(1260, null, caption, content, userDefinedButtons);
         }
     } // AttributeFlowTaskList
 }
