@@ -57,8 +57,7 @@ namespace FenroNor.PlantProjectConfig.Configs.SpecDrivenConfig
       {
          get
          {
-            var isNew = ClassNewColumnInfo != null;
-            return isNew;
+            return ClassNewColumnInfo != null;
          }
       }
 
