@@ -382,8 +382,7 @@ namespace FenroNor.PlantProjectConfig.Configs.SpecDrivenConfig.NonSpecDrivenLink
         /// </summary>
         public static NonSpecDrivenLinkConfiguration CreateNew()
         {
-            NonSpecDrivenLinkConfiguration settings = new NonSpecDrivenLinkConfiguration();
-            return settings;
+            return new NonSpecDrivenLinkConfiguration();
         }
 
         /// <summary>
