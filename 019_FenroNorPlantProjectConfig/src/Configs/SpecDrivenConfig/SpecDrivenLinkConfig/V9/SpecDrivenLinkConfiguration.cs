@@ -2377,8 +2377,7 @@ namespace FenroNor.PlantProjectConfig.Configs.SpecDrivenConfig.SpecDrivenLinkCon
 
         public static SpecDrivenLinkConfiguration CreateNew()
         {
-	        var config = new SpecDrivenLinkConfiguration();
-	        return config;
+	        return new SpecDrivenLinkConfiguration();
         }
 
         /// <summary>
