@@ -64,8 +64,7 @@ namespace FenroNor.PlantProjectConfig.Configs.SymbolsPaletteConfig {
       }
 
       public override string ToString() {
-         string ret = $"{base.ToString()}: <{CustomObjectType}>, <{Name}>, <{Identifier}>, <{StyleName}>";
-         return ret;
+         return $"{base.ToString()}: <{CustomObjectType}>, <{Name}>, <{Identifier}>, <{StyleName}>";
       }
 
       /// <summary>
