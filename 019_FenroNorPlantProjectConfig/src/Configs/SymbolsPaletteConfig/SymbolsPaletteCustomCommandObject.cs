@@ -241,8 +241,7 @@ namespace FenroNor.PlantProjectConfig.Configs.SymbolsPaletteConfig {
       }
 
       public override string ToString() {
-         string ret = $"{base.ToString()}: <{CustomObjectType}>, <{Name}>, <{Identifier}>, <{Macro}>";
-         return ret;
+         return $"{base.ToString()}: <{CustomObjectType}>, <{Name}>, <{Identifier}>, <{Macro}>";
       }
 
       public bool Compare(SymbolsPaletteCustomCommandObject second) {
