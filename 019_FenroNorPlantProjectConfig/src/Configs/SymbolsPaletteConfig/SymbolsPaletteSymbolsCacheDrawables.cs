@@ -116,8 +116,7 @@ namespace FenroNor.PlantProjectConfig.Configs.SymbolsPaletteConfig
 
         public bool AreTablesMissing()
         {
-            bool result = false;
-            return result;
+            return false;
         }
 
         /// <summary>
