@@ -93,8 +93,7 @@ namespace FenroNor.PlantProjectConfig.Configs.SymbolsPaletteConfig
 
         public bool AreTablesMissing()
         {
-            bool result = false;
-            return result;
+            return false;
         }
 
         public bool HasErrors()
