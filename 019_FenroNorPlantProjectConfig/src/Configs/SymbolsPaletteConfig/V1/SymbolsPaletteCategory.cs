@@ -86,8 +86,7 @@ namespace FenroNor.PlantProjectConfig.Configs.SymbolsPaletteConfig.V1
     {
       get
       {
-        bool hasErrors = false;
-        return hasErrors;
+        return false;
       }
     }
 
