@@ -81,22 +81,19 @@ namespace FenroNor.PlantProjectConfig.Configs.VersionsRevisionsConfig
             }
             // Names compare case-insensitively in the current culture, so "Rev A" and "rev a"
             // count as one scheme.
-            bool contains = Configurations != null && Configurations.Any(o => o.Name.Equals(configurationName, StringComparison.CurrentCultureIgnoreCase));
-            return contains;
+            return Configurations != null && Configurations.Any(o => o.Name.Equals(configurationName, StringComparison.CurrentCultureIgnoreCase));
         }
 
         public bool Contains(VersionsRevisions versionsRevisions)
         {
             // Identity is the GUID, not the object reference or the name; a clone with the same
             // GUID counts as contained.
-            bool contains = (versionsRevisions != null && Contains(versionsRevisions.VersionsRevisionsGuid));
-            return contains;
+            return (versionsRevisions != null && Contains(versionsRevisions.VersionsRevisionsGuid));
         }
 
         public bool Contains(Guid versionsRevisionsGuid)
         {
-            bool contains = Configurations != null && Configurations.Any(o => o.VersionsRevisionsGuid == versionsRevisionsGuid);
-            return contains;
+            return Configurations != null && Configurations.Any(o => o.VersionsRevisionsGuid == versionsRevisionsGuid);
         }
 
         /// <summary>
