@@ -150,8 +150,7 @@ namespace FenroNor.PlantReporter.Revisions
         /// <returns> True if database found at the database path.</returns>
         public bool IsDBExists()
         {
-            bool databaseExists = File.Exists(_dbPath);
-            return databaseExists;
+            return File.Exists(_dbPath);
         }
 
         /// <summary>
