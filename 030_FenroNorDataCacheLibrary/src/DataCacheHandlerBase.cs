@@ -317,8 +317,7 @@ namespace FenroNor.DataCacheLibrary
 					sql = $"SELECT top 1 SaveTimeStamp, ReadyForImport FROM [{DB_TABLE_NAME}] WHERE [User] = '{username}'";
 				}
 
-				DataTable result = dbProcessor.ExecuteQuery(sql);
-				return result;
+				return dbProcessor.ExecuteQuery(sql);
 			}
 			catch (Exception ex)
 			{
@@ -789,8 +788,7 @@ namespace FenroNor.DataCacheLibrary
 					dataTable = dbProcessor.ExecuteQuery(sql);
 				}
 
-				bool result = dataTable != null && dataTable.Rows.Count > 0;
-				return result;
+				return dataTable != null && dataTable.Rows.Count > 0;
 			}
 			catch (Exception ex)
 			{
