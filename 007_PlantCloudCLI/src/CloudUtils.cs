@@ -495,7 +495,7 @@ namespace PlantCloudCLI
             finally
             {
                 //Close the progress dialog (if it is still shown) no matter what happens above.
-                ((Form)progressDlg)?.Close();
+                progressDlg?.Close();
                 ProgressDialog.MaxFormWidth = oldMaxFormWidth;
             }
         }
@@ -569,7 +569,7 @@ namespace PlantCloudCLI
             finally
             {
                 //Close the progress dialog (if it is still shown) no matter what happens above.
-                ((Form)progressDlg)?.Close();
+                progressDlg?.Close();
                 ProgressDialog.MaxFormWidth = oldMaxFormWidth;
             }
         }
