@@ -257,7 +257,7 @@ namespace FenroNor.PlantCommonUI
 
             var old = treeView.TopVisibleNodeIndex;
 
-            var topNodeCount = (int)treeView.ViewInfo.RowsInfo.Rows.Count;
+            var topNodeCount = treeView.ViewInfo.RowsInfo.Rows.Count;
 
             // The division is integer division, so Math.Floor has no further effect. For 9 rows,
             // the offset is 4.
