@@ -982,7 +982,7 @@ namespace FenroNor.PlantSpecDriven
 
                 SelectionFilter filter = null;
                 if (!string.IsNullOrEmpty(selectType))
-                    filter = new SelectionFilter(new Acm.TypedValue[] { new Acm.TypedValue((int)DxfCode.Start, (string)selectType) });
+                    filter = new SelectionFilter(new Acm.TypedValue[] { new Acm.TypedValue((int)DxfCode.Start, selectType) });
 
                 PromptSelectionResult psr = ed.SelectCrossingWindow(point1, point2, filter);
                 return psr.Value;
