@@ -419,8 +419,7 @@ namespace FenroNor.PlantSpecDriven
                         try
                         {
                             // Opened writable (read-only flag false).
-                            var dwgDoc = Application.DocumentManager.Open(dwgTag.DwgFilePath, false);
-                            return dwgDoc;
+                            return Application.DocumentManager.Open(dwgTag.DwgFilePath, false);
                         }
                         catch (Exception openEx)
                         {
