@@ -2337,9 +2337,9 @@ namespace FenroNor.PlantDataManager
                 if (ribe != null)
                 {
                     // Check if the repository item already has a "show changes history" history button, to avoid adding another one
-                    var buttonExists = ribe.Buttons.All(b => b.ToolTip != PlantToolsResources.PropertiesPalette_ShowChangeHistory);
+                    var buttonMissing = ribe.Buttons.All(b => b.ToolTip != PlantToolsResources.PropertiesPalette_ShowChangeHistory);
 
-                    if (buttonExists)
+                    if (buttonMissing)
                     {
                         var button = new EditorButton { Kind = ButtonPredefines.Glyph, Image = imgOrange, ToolTip = PlantToolsResources.PropertiesPalette_ShowChangeHistory };
                         ribe.Buttons.Add(button);
