@@ -42,7 +42,7 @@ namespace FenroNor.PlantProjectConfig.Configs.SpecDrivenConfig
     {
       get
       {
-        if (PaletteSettings._instance == (PaletteSettings) null)
+        if (PaletteSettings._instance == null)
           PaletteSettings._instance = new PaletteSettings();
         return PaletteSettings._instance;
       }
@@ -147,7 +147,7 @@ namespace FenroNor.PlantProjectConfig.Configs.SpecDrivenConfig
     public void SetClassExcluded(IClassDefinition clsDef, bool isP3D, bool excluded)
     {
       PaletteSettings.ClassInfo classInfo = this.GetClassInfo(clsDef.Name, isP3D);
-      if (classInfo == (PaletteSettings.ClassInfo) null)
+      if (classInfo == null)
         classInfo = this.AddNewClassInfo(clsDef.Name, isP3D);
       classInfo.IsExcluded = new bool?(excluded);
       this.PropagateExcludedFlagToDerivedClasses(clsDef, isP3D);
@@ -156,7 +156,7 @@ namespace FenroNor.PlantProjectConfig.Configs.SpecDrivenConfig
     public void SetClassFilter(string className, string filter, bool isP3D)
     {
       PaletteSettings.ClassInfo classInfo = this.GetClassInfo(className, isP3D);
-      if (classInfo == (PaletteSettings.ClassInfo) null)
+      if (classInfo == null)
       {
         PaletteSettings.ClassInfo classInfo1 = this.AddNewClassInfo(className, isP3D);
         classInfo1.Filter = filter;
@@ -168,7 +168,7 @@ namespace FenroNor.PlantProjectConfig.Configs.SpecDrivenConfig
     public void SetClassExpression(string className, string expression, bool isP3D)
     {
       PaletteSettings.ClassInfo classInfo = this.GetClassInfo(className, isP3D);
-      if (classInfo == (PaletteSettings.ClassInfo) null)
+      if (classInfo == null)
       {
         PaletteSettings.ClassInfo classInfo1 = this.AddNewClassInfo(className, isP3D);
         classInfo1.Expression = expression;
@@ -203,7 +203,7 @@ namespace FenroNor.PlantProjectConfig.Configs.SpecDrivenConfig
     {
       bool? nullable = new bool?();
       PaletteSettings.ClassInfo classInfo = this.GetClassInfo(clsDef.Name, isP3D);
-      if (classInfo != (PaletteSettings.ClassInfo) null)
+      if (classInfo != null)
       {
         nullable = classInfo.IsExcluded;
         if (nullable.HasValue)
@@ -217,7 +217,7 @@ namespace FenroNor.PlantProjectConfig.Configs.SpecDrivenConfig
         {
           classInfo = this.GetClassInfo(baseClass.Name, isP3D);
           bool? nullable1;
-          if (!(classInfo != (PaletteSettings.ClassInfo) null))
+          if (!(classInfo != null))
           {
             nullable1 = new bool?();
           }
@@ -276,25 +276,25 @@ namespace FenroNor.PlantProjectConfig.Configs.SpecDrivenConfig
     {
       List<PaletteSettings.ClassInfo> classInfoList = isP3D ? this.P3DClassesWork : this.PIDClassesWork;
       if (classInfoList == null)
-        return (PaletteSettings.ClassInfo) null;
+        return null;
       foreach (PaletteSettings.ClassInfo classInfo in classInfoList)
       {
         if (string.Equals(classInfo.ClassName, className, StringComparison.OrdinalIgnoreCase))
           return classInfo;
       }
-      return (PaletteSettings.ClassInfo) null;
+      return null;
     }
 
     private string GetClassOwnFilter(string className, bool isP3D)
     {
       PaletteSettings.ClassInfo classInfo = this.GetClassInfo(className, isP3D);
-      return classInfo == (PaletteSettings.ClassInfo) null ? (string) null : classInfo.Filter;
+      return classInfo == null ? null : classInfo.Filter;
     }
 
     private string GetClassOwnExpression(string className, bool isP3D)
     {
       PaletteSettings.ClassInfo classInfo = this.GetClassInfo(className, isP3D);
-      return classInfo == (PaletteSettings.ClassInfo) null ? (string) null : classInfo.Expression;
+      return classInfo == null ? null : classInfo.Expression;
     }
 
     /// <summary>
@@ -306,7 +306,7 @@ namespace FenroNor.PlantProjectConfig.Configs.SpecDrivenConfig
       foreach (IClassDefinition classDef in clsDef.GetDerivedClasses())
       {
         PaletteSettings.ClassInfo classInfo = this.GetClassInfo(classDef.Name, isP3D);
-        if (classInfo != (PaletteSettings.ClassInfo) null)
+        if (classInfo != null)
           classInfo.IsExcluded = new bool?();
         this.PropagateExcludedFlagToDerivedClasses(classDef, isP3D);
       }
@@ -483,7 +483,7 @@ namespace FenroNor.PlantProjectConfig.Configs.SpecDrivenConfig
         {
           PaletteSettings.ClassInfo pidClassInfo2 = pidClassInfo;
           PaletteSettings.ClassInfo second1 = System.Linq.Enumerable.FirstOrDefault<PaletteSettings.ClassInfo>(second.PIDClassesWork, (System.Func<PaletteSettings.ClassInfo, bool>) (o => o.ClassName.Equals(pidClassInfo2.ClassName)));
-          if (second1 == (PaletteSettings.ClassInfo) null || pidClassInfo != second1)
+          if (second1 == null || pidClassInfo != second1)
             return false;
         }
       }
@@ -497,7 +497,7 @@ namespace FenroNor.PlantProjectConfig.Configs.SpecDrivenConfig
         {
           PaletteSettings.ClassInfo p3dClassInfo2 = p3dClassInfo;
           PaletteSettings.ClassInfo second2 = System.Linq.Enumerable.FirstOrDefault<PaletteSettings.ClassInfo>(second.P3DClassesWork, (System.Func<PaletteSettings.ClassInfo, bool>) (o => o.ClassName.Equals(p3dClassInfo2.ClassName)));
-          if (second2 == (PaletteSettings.ClassInfo) null || p3dClassInfo != second2)
+          if (second2 == null || p3dClassInfo != second2)
             return false;
         }
       }
@@ -570,7 +570,7 @@ namespace FenroNor.PlantProjectConfig.Configs.SpecDrivenConfig
         string projectFolderPath = PlantApplication.CurrentProject?.ProjectFolderPath;
         // Null when no project is open or the project has no folder; Load and Save both rely on
         // this path.
-        return string.IsNullOrEmpty(projectFolderPath) ? (string) null : Path.Combine(projectFolderPath, "ACPlantTools\\PlantSpecDriven", "PaletteSettings.xml");
+        return string.IsNullOrEmpty(projectFolderPath) ? null : Path.Combine(projectFolderPath, "ACPlantTools\\PlantSpecDriven", "PaletteSettings.xml");
       }
     }
 
@@ -578,7 +578,7 @@ namespace FenroNor.PlantProjectConfig.Configs.SpecDrivenConfig
 
     public PaletteSettings Load()
     {
-      PaletteSettings config = (PaletteSettings) null;
+      PaletteSettings config = null;
       bool flag = false;
       string projectFilePath = PaletteSettings.FileName;
       try
@@ -602,7 +602,7 @@ namespace FenroNor.PlantProjectConfig.Configs.SpecDrivenConfig
           }
           // A missing or unreadable file falls back to defaults, which are then marked for
           // writing.
-          if (config == (PaletteSettings) null)
+          if (config == null)
           {
             config = PaletteSettings.CreateDefaultConfiguration(projectFilePath);
             flag = true;
@@ -614,7 +614,7 @@ namespace FenroNor.PlantProjectConfig.Configs.SpecDrivenConfig
       {
         PaletteSettings.Log.Error((object) $"Loading <{projectFilePath}>", ex);
       }
-      if (config != (PaletteSettings) null)
+      if (config != null)
       {
         // The version is stamped as current even for an upgraded file, so the next load reads this
         // file directly instead of going through the older loader again.
