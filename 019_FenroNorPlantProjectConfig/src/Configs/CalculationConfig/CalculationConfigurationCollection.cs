@@ -196,7 +196,7 @@ namespace FenroNor.PlantProjectConfig.Configs.CalculationConfig
 
         public static void RaisePaletteConfigurationChanged()
         {
-            PaletteConfigurationChanged?.Invoke((object)null, EventArgs.Empty);
+            PaletteConfigurationChanged?.Invoke(null, EventArgs.Empty);
         }
 
         [XmlIgnore]
@@ -357,7 +357,7 @@ namespace FenroNor.PlantProjectConfig.Configs.CalculationConfig
                 foreach (string str in _collection) {
                     // The hash depends on the order of names, while Compare does not, so two equal
                     // collections in different order can give different hashes.
-                    num = num * 3 ^ (str != (string)null ? str.GetHashCode() : 0);
+                    num = num * 3 ^ (str != null ? str.GetHashCode() : 0);
                 }
             }
             return num;
