@@ -227,7 +227,7 @@ public class NPODrawing : SettingsBase
 
             // The FileName getter recomputes the name from DwgGuid, so this assignment is replaced
             // on the next read.
-            FileName = (string)src.FileName.StringCopy();
+            FileName = src.FileName.StringCopy();
             SettingsVersion = _settingsVersion;
         }
         catch (Exception e)
