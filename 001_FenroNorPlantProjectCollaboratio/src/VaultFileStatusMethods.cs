@@ -120,12 +120,11 @@ namespace FenroNor.PlantProjectCollaboration
                             {
                                 vaultStatus |= CollaborationDataNodeBase.VaultFileStatus.NotSameHeadRevision;
                             }
-                            // Bit 16 is tested by raw value, so it stays in step with the enum
-                            // only while its flag values stay the same. This check runs after the
+                            // The NotCheckout flag is tested. This check runs after the
                             // revision flags are set, so a NotSameHeadRevision set just above can
                             // let it through. IsLocalFileNewer also returns false when the
                             // server copy is checked out.
-                            if (((int)vaultStatus & 16) != 0 && IsLocalFileNewer(docFile, projectFile))
+                            if ((vaultStatus & CollaborationDataNodeBase.VaultFileStatus.NotCheckout) != 0 && IsLocalFileNewer(docFile, projectFile))
                             {
                                 vaultStatus |= CollaborationDataNodeBase.VaultFileStatus.NewerVersion;
                             }
