@@ -272,7 +272,7 @@ namespace FenroNor.PlantReporter
                 PRSharedSettings prSharedSettings = null;
                 if (Manager.Instance.IsCurrentProjectValid)
                 {
-                    prSharedSettings = (PRSharedSettings)SettingsManager.Instance.PRSharedSettings;
+                    prSharedSettings = SettingsManager.Instance.PRSharedSettings;
                 }
                 return prSharedSettings;
             }
