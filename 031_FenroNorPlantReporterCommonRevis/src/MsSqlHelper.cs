@@ -825,7 +825,7 @@ WHERE
                     insertStatement.Append($"{columnName}) VALUES (");
                 }
 
-                parameters.Add((string)$"@p{i}");
+                parameters.Add($"@p{i}");
             }
 
             for (int i = 0; i < n; i++)
