@@ -172,7 +172,7 @@ namespace FenroNor.PlantDataManager
         private System.Collections.Generic.HashSet<string> CollectTagFormatRelatedPropertyNames(string className)
         {
             System.Collections.Generic.HashSet<string> names = new System.Collections.Generic.HashSet<string>(System.StringComparer.Ordinal);
-            names.Add("Tag"); // Part 1A — explicit invariant, not a template side effect
+            names.Add("Tag"); // explicit invariant, not a template side effect
             if (string.IsNullOrEmpty(className)) return names;
             try
             {
@@ -225,7 +225,7 @@ namespace FenroNor.PlantDataManager
             // Ordinal comparison, so property names that differ only in case are kept as separate
             // entries.
             HashSet<string> names = new HashSet<string>(StringComparer.Ordinal);
-            names.Add("Tag"); // Part 1A — explicit invariant, never a template side effect
+            names.Add("Tag"); // explicit invariant, never a template side effect
             if (string.IsNullOrEmpty(className)) return names;
             try
             {
@@ -632,7 +632,7 @@ namespace FenroNor.PlantDataManager
             try
             {
                 HashSet<string> fixedAndFormatNames = new HashSet<string>(StringComparer.Ordinal);
-                fixedAndFormatNames.Add("Tag"); // Part 1A — explicit invariant, not a template side effect
+                fixedAndFormatNames.Add("Tag"); // explicit invariant, not a template side effect
                 // Parts of the primary format are already edited through the tag editor, so they
                 // are not repeated as extra columns.
                 if (_primaryTagFormat != null)
