@@ -612,7 +612,7 @@ namespace FenroNor.PlantProjectConfig.Configs.SpecDrivenConfig
       }
       catch (Exception ex)
       {
-        PaletteSettings.Log.Error((object) $"Loading <{projectFilePath}>", ex);
+        PaletteSettings.Log.Error($"Loading <{projectFilePath}>", ex);
       }
       if (config != null)
       {
@@ -653,7 +653,7 @@ namespace FenroNor.PlantProjectConfig.Configs.SpecDrivenConfig
       }
       catch (Exception ex)
       {
-        PaletteSettings.Log.Error((object) "[Save] - ex", ex);
+        PaletteSettings.Log.Error("[Save] - ex", ex);
         throw;
       }
       // The snapshot is refreshed only after a successful write; when the write throws, the old
