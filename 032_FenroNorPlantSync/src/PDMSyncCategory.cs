@@ -594,18 +594,18 @@ namespace FenroNor.PlantSync
                             else
                             {
                                 // Checkout the file, if necessary
-                                bool a = false;
+                                bool checkedOut = false;
                                 // The single & evaluates both operands. A check-out is attempted
                                 // only for an existing file in a collaboration target, and the
                                 // check-in below runs only if that check-out returned true.
                                 if (File.Exists(toFile) & targetIsCloudProject)
-                                    a = _prjSyncer.TargetProject.CheckOutFile(toFile, "Misc");
+                                    checkedOut = _prjSyncer.TargetProject.CheckOutFile(toFile, "Misc");
 
                                 File.Copy(srcProject + Path.DirectorySeparatorChar + field.ActualValue, 
                                     tgtProject + Path.DirectorySeparatorChar + field.NewValue, true);
 
                                 // Check in the file
-                                if (File.Exists(toFile) && a)
+                                if (File.Exists(toFile) && checkedOut)
                                     _prjSyncer.TargetProject.CheckInFile(toFile, "Misc");
                             }
                         }
