@@ -27,7 +27,7 @@ namespace FenroNor.PlantProjectConfig.Configs.SpecDrivenConfig
     /// flow sort order on.
     /// </summary>
     public PaletteSettings()
-      : base(PaletteSettings._settingsId, PaletteSettings.FileName, 3)
+      : base(PaletteSettings._settingsId, PaletteSettings.FileName, ActualSettingsVersion)
     {
       ClearSettings();
     }
@@ -587,9 +587,9 @@ namespace FenroNor.PlantProjectConfig.Configs.SpecDrivenConfig
         {
           if (ConfigsBase.FileExists(projectFilePath))
           {
-            int num = 3;
+            int num = ActualSettingsVersion;
             if (ConfigsBase.FileExists(projectFilePath))
-              num = ConfigsBase.GetVersion(projectFilePath, 3, 1);
+              num = ConfigsBase.GetVersion(projectFilePath, ActualSettingsVersion, 1);
             // Files older than version 3 are read with the V2 loader and converted; the default of
             // 3 means a missing version reads as current.
             if (num < 3)
@@ -618,7 +618,7 @@ namespace FenroNor.PlantProjectConfig.Configs.SpecDrivenConfig
       {
         // The version is stamped as current even for an upgraded file, so the next load reads this
         // file directly instead of going through the older loader again.
-        config.SettingsVersion = 3;
+        config.SettingsVersion = ActualSettingsVersion;
         // Working lists are rebuilt from the deserialized XML lists as copies, so edits cannot
         // reach the XML lists until Save copies them back.
         config.ClassInfosFromXml();
@@ -648,7 +648,7 @@ namespace FenroNor.PlantProjectConfig.Configs.SpecDrivenConfig
         // edit only the working lists.
         this.ClassInfosToXml();
         string projectFilePath = PaletteSettings.FileName;
-        this.SettingsVersion = 3;
+        this.SettingsVersion = ActualSettingsVersion;
         this.ToXmlFile<PaletteSettings>(this, projectFilePath);
       }
       catch (Exception ex)
