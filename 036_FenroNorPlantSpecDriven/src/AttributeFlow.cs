@@ -221,9 +221,7 @@ namespace FenroNor.PlantSpecDriven
                     // first failed upgrade the message changes to the retry text, code 841.
                     do
                     {
-                        string retryMainInstruction = mainInstruction;
-                        string retryContent = fullContent;
-                        if (GenericDialog.ShowYNQuestion(errorCode, retryMainInstruction, retryContent) == DialogResult.Yes)
+                        if (GenericDialog.ShowYNQuestion(errorCode, mainInstruction, fullContent) == DialogResult.Yes)
                         {
                             Document.UpgradeDocOpen();
                             if (Document.IsReadOnly)
@@ -1683,9 +1681,7 @@ namespace FenroNor.PlantSpecDriven
                         bool retryAgain;
                         do
                         {
-                            string retryMainInstruction = mainInstruction;
-                            string retryContent = fullContent;
-                            if (GenericDialog.ShowYNQuestion(errorCode, retryMainInstruction, retryContent) ==
+                            if (GenericDialog.ShowYNQuestion(errorCode, mainInstruction, fullContent) ==
                                 DialogResult.Yes)
                             {
                                 docToProcess.UpgradeDocOpen();
@@ -1729,9 +1725,7 @@ namespace FenroNor.PlantSpecDriven
                         bool retryAgain;
                         do
                         {
-                            string retryMainInstruction = mainInstruction;
-                            string retryContent = fullContent;
-                            if (GenericDialog.ShowYNQuestion(errorCode, retryMainInstruction, retryContent) ==
+                            if (GenericDialog.ShowYNQuestion(errorCode, mainInstruction, fullContent) ==
                                 DialogResult.Yes)
                             {
                                 docToProcess.UpgradeDocOpen();
