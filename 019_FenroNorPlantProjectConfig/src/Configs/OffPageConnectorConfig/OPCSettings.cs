@@ -282,7 +282,7 @@ public sealed class OPCSettings : ConfigsBase
             {
                 settings.NoDialogWhenDisconnecting = false;
             }
-            settings.SettingsVersion = 2;
+            settings.SettingsVersion = ActualSettingsVersion;
             // The save copy is taken before missing colours are appended. Any colours added below
             // therefore make HasChanges true, so the next ApplyChanges writes them to disk.
             settings?.MakeSaveCopy();
