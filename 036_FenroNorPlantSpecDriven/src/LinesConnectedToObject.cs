@@ -20,9 +20,9 @@ namespace FenroNor.PlantSpecDriven
         private static ILog Log => LogHelper.Log();
 
         /// <summary>
-        /// True for one or more connected lines, despite the name.
+        /// True for one or more connected lines.
         /// </summary>
-        public bool IsConnectedToMoreLines => LineSegmentIds is not null && LineSegmentIds.Count > 0;
+        public bool HasConnectedLines => LineSegmentIds is not null && LineSegmentIds.Count > 0;
 
         public int NumberOfLineConnections
         {

@@ -770,7 +770,7 @@ namespace FenroNor.PlantSpecDriven
                                 // at None, the object touches more than one line, and those lines
                                 // disagree on the property. This keeps an acquisition the user
                                 // already chose from being overwritten.
-                                if (linesConnectedToObject.IsConnectedToMoreLines &&
+                                if (linesConnectedToObject.HasConnectedLines &&
                                     this.PidProjectPartMng.GetAcquisitionMode(plantObjectId, assetPropName) == AcquisitionMode.None &&
                                     linesConnectedToObject.LineSegmentIds != null && ArePropertiesDifferent(linesConnectedToObject.LineSegmentIds, propertyName))
 

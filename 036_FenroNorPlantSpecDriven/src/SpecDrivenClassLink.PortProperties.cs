@@ -359,7 +359,7 @@ namespace FenroNor.PlantSpecDriven
                     }
                 }
 
-                return linesConnectedToObject.IsConnectedToMoreLines;
+                return linesConnectedToObject.HasConnectedLines;
             }
             catch (Exception ex)
             {
