@@ -49,7 +49,7 @@ namespace FenroNor.PlantProjectConfig.Configs.ClashSettings
         /// A new instance holds no drawings. It is only filled by AssignFrom, AddIgnoredClash or
         /// XML deserialization.
         /// </summary>
-        public ClashSettings() : base(_settingsId, CalcFileName, 1)
+        public ClashSettings() : base(_settingsId, CalcFileName, ActualSettingsVersion)
         { }
 
         #endregion // Construction
