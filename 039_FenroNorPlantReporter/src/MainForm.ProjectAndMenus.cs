@@ -134,7 +134,7 @@ namespace FenroNor.PlantReporter
                     // now update drawings for selected category!
                     UpdateDrawings();
 
-                    var filePath2 = CurrentProjectManagers[0].FilePath;
+                    var firstProjectFilePath = CurrentProjectManagers[0].FilePath;
                     ComboBoxProjectItem prjItem = null;
 
                     // Single throws InvalidOperationException both when there is no match and when
@@ -144,7 +144,7 @@ namespace FenroNor.PlantReporter
                     {
                         prjItem =
                             _prjComboBoxEdit.Properties.Items.Single(o =>
-                                    (o as ComboBoxProjectItem).Value.Equals(filePath2)) as
+                                    (o as ComboBoxProjectItem).Value.Equals(firstProjectFilePath)) as
                                 ComboBoxProjectItem;
                     }
                     catch (InvalidOperationException)
@@ -154,7 +154,7 @@ namespace FenroNor.PlantReporter
 
                     if (prjItem == null)
                     {
-                        prjItem = CreateComboBoxProjectItem(filePath2);
+                        prjItem = CreateComboBoxProjectItem(firstProjectFilePath);
                         _prjComboBoxEdit.Properties.Items.Insert(0, prjItem);
                         // Inserting at the top shifts the later items down, so the next insert
                         // index moves with them.
