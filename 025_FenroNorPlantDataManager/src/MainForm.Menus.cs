@@ -293,7 +293,7 @@ namespace FenroNor.PlantDataManager
 
     private void OnCleanupDocumentLinksMenuItem_Click(object sender, ItemClickEventArgs e)
     {
-      // PCSPECIAL_1755 - No doc links exist for .NET Core
+      // No doc links exist for .NET Core
     }
 
     private void OnAddNGNPOToolStripBtn_Click(object sender, ItemClickEventArgs e)
@@ -416,7 +416,7 @@ namespace FenroNor.PlantDataManager
 
     private void OnLinkConfigurationsToolStripMenuItem_Click(object sender, ItemClickEventArgs e)
     {
-      // PCSPECIAL_1755 - Always open zip for .NET Core since we never cache disk links, to ensure case-sensitivity is respected
+      // Always open zip for .NET Core since we never cache disk links, to ensure case-sensitivity is respected
       if (CurrentProject == null)
         return;
 
@@ -443,7 +443,7 @@ namespace FenroNor.PlantDataManager
         // and turns the file monitor back on.
         if (!SettingsManager.Instance.OpenZipFile())
           return;
-        FileChangeMonitor.Enabled = false; // PCSPECIAL_1851 - temporarily disable file change watching while updating zip contents to avoid false file change notifications
+        FileChangeMonitor.Enabled = false; // Temporarily disable file change watching while updating zip contents to avoid false file change notifications
 
         new LinkConfigurationsForm(CurrentProject.PlantProject, CurrentProject.LinksManager) { Owner = this }.ShowDialog();
         // The palette configuration cache is cleared after the dialog, since the link

@@ -373,7 +373,7 @@ namespace FenroNor.PlantDataManager
             _symbolDelimiterTextBox.Enabled = _groupSymbolsChkbox.Checked;
             _runSqlScriptsChkBox.Checked = settings.ExecuteSqlScriptsOnProjectLoad;
 
-            // 26081 - Autosave settings
+            // Autosave settings
             if (settings.AutosaveSettings != null)
             {
                 _enableAutosaveChkBox.Checked = settings.AutosaveSettings.Enabled;
