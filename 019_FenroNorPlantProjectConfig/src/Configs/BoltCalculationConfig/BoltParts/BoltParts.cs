@@ -402,10 +402,10 @@ FROM [NominalDiameters];";
         };
         foreach (var tableName in partListTables)
         {
-          var asdf = dHan.GetTableColumns(tableName);
-          if (asdf != null)
+          var tableColumns = dHan.GetTableColumns(tableName);
+          if (tableColumns != null)
           {
-            foreach (DataRow row in asdf.Rows)
+            foreach (DataRow row in tableColumns.Rows)
             {
               var columnName = row["ColumnName"].ToString();
               // Columns in the ignore list or already defined are skipped. For example,
@@ -1566,13 +1566,13 @@ FROM   ([BoltPartDefinitionsLink]
           {
             name = "FlangeStd";
           }
-          var asdf = dataHandlerRef.GetValues("EngineeringItems", new List<string>
+          var flangeStandardValues = dataHandlerRef.GetValues("EngineeringItems", new List<string>
           {
             name,
             "ShortDescription",
           }, null, true);
 
-          foreach (DataRow item in asdf.Rows)
+          foreach (DataRow item in flangeStandardValues.Rows)
           {
             if (_catalogFlangeStandardsList == null)
             {
