@@ -78,7 +78,7 @@ namespace FenroNor.PlantProjectSetup.LookupSettings
             _settings = settings;
             // The copy holds the values as they were on entry. RestoreContent reapplies them after
             // FillContent has chosen defaults.
-            _copy = (SQLiteSLSettings)settings.Copy();
+            _copy = settings.Copy();
             _settings.FileNameInternal = filePath;
 
             RestoreContent();

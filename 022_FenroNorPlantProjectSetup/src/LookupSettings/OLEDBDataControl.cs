@@ -143,7 +143,7 @@ namespace FenroNor.PlantProjectSetup.LookupSettings
 			// name, data source type and column names on _settings. RestoreContent then reapplies
 			// the user's earlier choices from this copy.
 			_copy = settings.Copy();
-			((UDLFileSLSettings)_settings).FileNameInternal = filePath;
+			_settings.FileNameInternal = filePath;
 			RestoreContent();
 		} 
 		#endregion
@@ -228,9 +228,9 @@ namespace FenroNor.PlantProjectSetup.LookupSettings
 			// Earlier choices are restored only when the copy and the current settings point to
 			// the same file, compared ignoring case. If either file name is empty, or they differ,
 			// the control keeps the defaults that FillContent chose.
-			if (_copy != null && string.IsNullOrEmpty(((UDLFileSLSettings)_copy).FileName) == false && string.IsNullOrEmpty(((UDLFileSLSettings)_settings).FileName) == false
+			if (_copy != null && string.IsNullOrEmpty(_copy.FileName) == false && string.IsNullOrEmpty(_settings.FileName) == false
 				//filenames are equqal (ignore case to be as close to machne as possible)
-				&& ((UDLFileSLSettings)_copy).FileName.Equals(((UDLFileSLSettings)_settings).FileName, StringComparison.CurrentCultureIgnoreCase))
+				&& _copy.FileName.Equals(_settings.FileName, StringComparison.CurrentCultureIgnoreCase))
 			{
 				if (!string.IsNullOrEmpty(_copy.TableName))
 				{
@@ -320,7 +320,7 @@ namespace FenroNor.PlantProjectSetup.LookupSettings
 			// name, table, value column and description column must all be non-empty, and the
 			// first empty one makes the result false.
 			GetSettings();
-			isvalid = !string.IsNullOrEmpty(((UDLFileSLSettings)_settings).FileNameInternal);
+			isvalid = !string.IsNullOrEmpty(_settings.FileNameInternal);
 			isvalid = isvalid ? isvalid &&!string.IsNullOrEmpty(_settings.TableName) : isvalid;
 			isvalid = isvalid ? isvalid && !string.IsNullOrEmpty(_settings.ValueColumnName) : isvalid;
 			isvalid = isvalid ? isvalid && !string.IsNullOrEmpty(_settings.DescriptionColumnName) : isvalid;			
@@ -334,7 +334,7 @@ namespace FenroNor.PlantProjectSetup.LookupSettings
 		/// <returns></returns>
 		public ASLSettings GetSettings()
         {
-			((UDLFileSLSettings)_settings).FileNameInternal = _filePath;
+			_settings.FileNameInternal = _filePath;
 			// A null selection leaves the earlier value in place. A column name cleared elsewhere
 			// therefore stays null.
 			if (m_tablesList.SelectedItem != null)
