@@ -359,7 +359,7 @@ namespace FenroNor.PlantProjectSetup.CategorySettingsEditor
         public new DialogResult ShowDialog()
         {
             // just call it, if the check has not been performed this session
-            CategorySettings settings = (CategorySettings)SettingsManager.Instance.CategorySettings;
+            CategorySettings settings = SettingsManager.Instance.CategorySettings;
             // The check runs before the clone is made, so the editor always starts from settings
             // whose version revision key has already been validated.
             settings.ValidateVersionRevisionKey(true);
@@ -370,7 +370,7 @@ namespace FenroNor.PlantProjectSetup.CategorySettingsEditor
 
             // Editing happens on a clone so the live settings stay untouched until OK; the clone
             // is copied back with AssignFrom only when it reports changes.
-            CategorySettings editSettings = settings.Clone() as CategorySettings;  // this will ensure that events are not fired when the actual settings are modified.
+            CategorySettings editSettings = settings.Clone();  // this will ensure that events are not fired when the actual settings are modified.
             
             InitializeEditor(editSettings, userAllowedEdit);
 

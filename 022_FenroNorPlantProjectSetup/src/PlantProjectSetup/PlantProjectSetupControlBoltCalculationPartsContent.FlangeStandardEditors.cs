@@ -396,7 +396,7 @@ namespace FenroNor.PlantProjectSetup.PlantProjectSetup
                 // The saved copy is a clone taken right after the joint is created, so later edits
                 // can be compared with, or reverted to, the state it was added in.
                 BoltPartsJoint joint = flangeStd.AddJoint(flangeStd.GenerateNewJointDefinition());
-                joint.SaveCopy = (BoltPartsJoint)joint.Clone();
+                joint.SaveCopy = joint.Clone();
                 joint.IsNew = true;
                 SelectedTreeData = joint;
                 // The previously fresh node is reset before the new one is recorded, so only one
@@ -443,7 +443,7 @@ namespace FenroNor.PlantProjectSetup.PlantProjectSetup
                     string newName = GenerateNewFlangeStandardName(spec, out string comment);
                     // The copy gets the generated name and comment and is marked new and fresh so
                     // it behaves like a freshly added standard.
-                    BoltPartsFlangeStandard copy = (BoltPartsFlangeStandard)flangeStd.CopyAs(spec, newName, comment);
+                    BoltPartsFlangeStandard copy = flangeStd.CopyAs(spec, newName, comment);
                     copy.IsNew= true;
                     copy.IsFreshAdded= true;
                     SelectedTreeData = copy;

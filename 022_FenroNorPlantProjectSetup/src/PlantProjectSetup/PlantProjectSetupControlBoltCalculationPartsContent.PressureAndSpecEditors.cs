@@ -51,7 +51,7 @@ namespace FenroNor.PlantProjectSetup.PlantProjectSetup
                 BoltPartsDiameter newData = new BoltPartsDiameter(pressureParent, nd.NominalDiameter, nd.NominalUnit, Guid.NewGuid(), false);
                 // A snapshot is cloned right after creation so the new node can be restored to its
                 // first state.
-                newData.SaveCopy = newData.Clone() as BoltPartsDiameter;
+                newData.SaveCopy = newData.Clone();
                 newData.IsNew = true;
                 pressureParent.NominalDiameters.Add(newData);
                 // Default parts are added only after the diameter is in its parent's list.
@@ -89,7 +89,7 @@ namespace FenroNor.PlantProjectSetup.PlantProjectSetup
                     BoltPartsJoint jointParent = SpecParent.Parent;
                     string presureName = GenerateNewPressureClassName(jointParent);
                     BoltPartsPressure newData = SpecParent.CopyAs(jointParent, presureName);
-                    newData.SaveCopy = newData.Clone() as BoltPartsPressure;
+                    newData.SaveCopy = newData.Clone();
                     newData.IsNew = true;
                     newData.IsFreshAdded = true;
                     SelectedTreeData = newData;
@@ -221,7 +221,7 @@ namespace FenroNor.PlantProjectSetup.PlantProjectSetup
                 // new entry fits that spec.
                 string standardName = SpecParent.GenerateNewFlangeStandardDefinition(out string diameter);
                 BoltPartsFlangeStandard newData = SpecParent.AddFlangeStandard(standardName, diameter);
-                newData.SaveCopy = newData.Clone() as BoltPartsFlangeStandard;
+                newData.SaveCopy = newData.Clone();
                 newData.IsNew = true;
                 SelectedTreeData = newData;
                 ResetFreshAddedTreeNode();

@@ -304,7 +304,7 @@ namespace FenroNor.PlantProjectSetup.PlantProjectSetup
 
             // The save copy is taken from the fresh object before IsNew is set. Later change
             // checks, such as the OrderId comparison when moving, compare against this baseline.
-            categoryData.SaveCopy = categoryData.Clone() as CategoryData; //refresh savecopy
+            categoryData.SaveCopy = categoryData.Clone(); //refresh savecopy
             categoryData.IsNew = true;
             CurrentCategories.Add(categoryData);
 
@@ -1114,7 +1114,7 @@ namespace FenroNor.PlantProjectSetup.PlantProjectSetup
 
             // The baseline copy is taken before the new and fresh flags are set, so it holds the
             // initial values for later change detection.
-            propertyData.SaveCopy = propertyData.Clone() as PropertyData; //refresh savecopy
+            propertyData.SaveCopy = propertyData.Clone(); //refresh savecopy
             propertyData.IsNew = true;
             propertyData.IsFreshAdded = true;
             CurrentProperties.Add(propertyData);

@@ -199,7 +199,7 @@ namespace FenroNor.PlantProjectSetup.PlantProjectSetup
             {
                 // The working copy is what the page edits; it is created once, so reopening the
                 // node keeps unsaved edits, and the stored settings stay untouched until saved.
-                this._dataNode.PlantToolsSettingsWorkData = this._dataNode.PlantToolsSettings?.Clone() as PlantToolsSettings;
+                this._dataNode.PlantToolsSettingsWorkData = this._dataNode.PlantToolsSettings?.Clone();
             }
             UpdateLanguageData();
             UpdateSkinStyleData();

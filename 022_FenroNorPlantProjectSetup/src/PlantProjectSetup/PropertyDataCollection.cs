@@ -32,7 +32,7 @@ namespace FenroNor.PlantProjectSetup.PlantProjectSetup
             get
             {
                 return (from o in _collection
-                        where ((PropertyData)o).Name.ToString() == name
+                        where o.Name.ToString() == name
                         select o).SingleOrDefault<PropertyData>();
             }
         }
