@@ -152,7 +152,7 @@ namespace FenroNor.PlantProjectSetup.PlantProjectSetup
                     _project = LoadPlantProject();
                 }
 
-                return _project as IPlantProject_;
+                return _project;
             }
         }
 

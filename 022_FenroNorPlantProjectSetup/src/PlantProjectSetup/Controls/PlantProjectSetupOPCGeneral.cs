@@ -159,7 +159,7 @@ namespace FenroNor.PlantProjectSetup.PlantProjectSetup.Controls
 
             Text = string.Empty;
 
-            _plantProject = LoadPlantProject() as FenroNor.ElriTor.IPlantProject_;
+            _plantProject = LoadPlantProject();
 
             UpdateData();
             Localize();

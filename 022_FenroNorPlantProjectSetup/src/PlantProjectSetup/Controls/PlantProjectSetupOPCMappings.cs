@@ -112,7 +112,7 @@ namespace FenroNor.PlantProjectSetup.PlantProjectSetup.Controls
 
             // The project must be loaded before the class lists, and both must be ready before
             // UpdateData and PopulateClassesTree use them.
-            _plantProject = LoadPlantProject() as IPlantProject_;
+            _plantProject = LoadPlantProject();
             
             _connectorClassDefinitions = GetConnectorClassDefinitions(_plantProject);
             _extraClassDefinitions = GetExtraClassDefinitions(_plantProject);
