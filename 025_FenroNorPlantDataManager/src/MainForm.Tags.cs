@@ -215,7 +215,7 @@ namespace FenroNor.PlantDataManager
                 var allSlots = new HashSet<string>(beforeDict.Keys);
                 allSlots.UnionWith(afterDict.Keys);
 
-                string docLabel = null, cov1 = null;
+                string docLabel = null, drawingNumbers = null;
                 foreach (var slot in allSlots)
                 {
                     // A slot present on only one side counts as empty on the other, so a slot that
@@ -233,14 +233,14 @@ namespace FenroNor.PlantDataManager
                     if (docLabel == null)
                     {
                         docLabel = db.GetLocalizedClassDisplayName(db.GetObjectClassName(objId));
-                        cov1 = JoinDrawingNumbers(db, objId);
+                        drawingNumbers = JoinDrawingNumbers(db, objId);
                     }
                     // A slot whose new value is still incomplete is reported as a remaining
                     // conflict, not as updated.
                     string message = TagUtils.IsComplete(updatedValue)
                         ? PlantToolsResources.Tags_StatusUpdated
                         : PlantToolsResources.Tags_StatusConflictRemains;
-                    result.AddResult(objId.RowId.ToString(), cov1, docLabel, slot, origValue, updatedValue, message);
+                    result.AddResult(objId.RowId.ToString(), drawingNumbers, docLabel, slot, origValue, updatedValue, message);
                 }
             }
 
@@ -314,32 +314,32 @@ namespace FenroNor.PlantDataManager
         private static string JoinDrawingNumbers(IDatabase_ db, PlantObjectId objId)
         {
             // Covers all folders the object appears in, comma-separated.
-            string cov1 = null;
-            var covs = db.GetObjectDrawingNumbers(objId);
+            string drawingNumbers = null;
+            var numbers = db.GetObjectDrawingNumbers(objId);
             // Empty entries are skipped, so ["A", "", "B"] becomes "A, B".
-            if (covs != null && covs.Count > 0)
+            if (numbers != null && numbers.Count > 0)
             {
-                foreach (var c in covs)
+                foreach (var c in numbers)
                 {
                     if (string.IsNullOrEmpty(c)) continue;
-                    cov1 = string.IsNullOrEmpty(cov1) ? c : cov1 + ", " + c;
+                    drawingNumbers = string.IsNullOrEmpty(drawingNumbers) ? c : drawingNumbers + ", " + c;
                 }
             }
 
             // Fallback: cache may not have GUID → Number; resolve via DrawingGuid + ACP.
-            if (string.IsNullOrWhiteSpace(cov1))
+            if (string.IsNullOrWhiteSpace(drawingNumbers))
             {
                 try
                 {
                     var drawingGuid = db.ACPDatabase?.GetObjectDrawingGuid(objId);
                     if (!string.IsNullOrEmpty(drawingGuid))
                     {
-                        string cov2;
-                        var filePath = db.ACPDatabase.GetDrawingName(drawingGuid, out cov2);
+                        string fullDwgPath;
+                        var filePath = db.ACPDatabase.GetDrawingName(drawingGuid, out fullDwgPath);
                         if (!string.IsNullOrEmpty(filePath))
                         {
                             string withoutExt = System.IO.Path.GetFileNameWithoutExtension(filePath);
-                            cov1 = "<" + withoutExt + ">";
+                            drawingNumbers = "<" + withoutExt + ">";
                         }
                     }
                 }
@@ -350,7 +350,7 @@ namespace FenroNor.PlantDataManager
                 }
             }
 
-            return cov1 ?? string.Empty;
+            return drawingNumbers ?? string.Empty;
         }
 
         // Event to handle update links button
@@ -495,10 +495,10 @@ namespace FenroNor.PlantDataManager
             try
             {
                 var parts = new List<string>();
-                var covs = db.GetObjectDrawingNumbers(id);
-                if (covs != null)
+                var numbers = db.GetObjectDrawingNumbers(id);
+                if (numbers != null)
                 {
-                    foreach (var c in covs)
+                    foreach (var c in numbers)
                         if (!string.IsNullOrEmpty(c)) parts.Add(c);
                 }
 
@@ -513,8 +513,8 @@ namespace FenroNor.PlantDataManager
                         foreach (var g in guids)
                         {
                             if (string.IsNullOrEmpty(g)) continue;
-                            string cov2;
-                            var filePath = acpDb.GetDrawingName(g, out cov2);
+                            string fullDwgPath;
+                            var filePath = acpDb.GetDrawingName(g, out fullDwgPath);
                             if (!string.IsNullOrWhiteSpace(filePath))
                                 parts.Add("<" + Path.GetFileNameWithoutExtension(filePath) + ">");
                         }
