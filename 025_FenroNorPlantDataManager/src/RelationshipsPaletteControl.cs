@@ -554,19 +554,19 @@ namespace FenroNor.PlantDataManager
 					return;
 				}
 				Skin skin = CommonSkins.GetSkin(LookAndFeel);
-				Color color = Color.Transparent;
-				Color color2 = BaseTextColor;
+				Color backColor = Color.Transparent;
+				Color foreColor = BaseTextColor;
 				if (e.Node.Tag is NodeTag nodeTag)
 				{
-					color2 = GetNodeForeColorForObjectType(nodeTag.ObjectId);
+					foreColor = GetNodeForeColorForObjectType(nodeTag.ObjectId);
 				}
 				if (e.Node.Focused)
 				{
-					color = skin.Colors[CommonColors.Highlight];
-					color2 = skin.Colors[CommonColors.HighlightText];
+					backColor = skin.Colors[CommonColors.Highlight];
+					foreColor = skin.Colors[CommonColors.HighlightText];
 				}
-				e.Appearance.ForeColor = color2;
-				e.Appearance.BackColor = color;
+				e.Appearance.ForeColor = foreColor;
+				e.Appearance.BackColor = backColor;
 			}
 			catch (Exception)
 			{
