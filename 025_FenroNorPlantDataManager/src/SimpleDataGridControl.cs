@@ -1585,8 +1585,8 @@ namespace FenroNor.PlantDataManager
 
         private void ResetValue(Func<PropertyDataChange, object> getValue)
         {
-            int rower = _gridView.FocusedRowHandle;
-            var aqaRow = _gridView.GetAqaDataRow(rower);
+            int focusedRowHandle = _gridView.FocusedRowHandle;
+            var aqaRow = _gridView.GetAqaDataRow(focusedRowHandle);
             var objId = GetCurrentObjectId();
             var propName = GetPropertyNameForColumn(_gridView.FocusedColumn, aqaRow);
             if (string.IsNullOrEmpty(propName))
