@@ -344,8 +344,8 @@ namespace FenroNor.PlantDataManager
 
             for (int num = 0; num < node.Nodes.Count; num++)
             {
-                TreeListNode treeListNode2 = node.Nodes[num];
-                if (!hashSet.Contains((treeListNode2.Tag as TreeNodeTag)?.NodeView.GetHashCode().ToString()))
+                TreeListNode existingChild = node.Nodes[num];
+                if (!hashSet.Contains((existingChild.Tag as TreeNodeTag)?.NodeView.GetHashCode().ToString()))
                 {
                     node.Nodes.RemoveAt(num);
                     // Step back after RemoveAt so the element shifted into this index is not
