@@ -67,8 +67,7 @@ namespace FenroNor.PlantProjectCollaboration
                 if (_pnpDrawingsTable != null) return _pnpDrawingsTable;
                 if (ProjectMisc == null) return _pnpDrawingsTable;
 
-                var pnPTable = ProjectMisc.DataLinksManager.GetPnPDatabase().Tables["PnPDrawings"];
-                _pnpDrawingsTable = pnPTable;
+                _pnpDrawingsTable = ProjectMisc.DataLinksManager.GetPnPDatabase().Tables["PnPDrawings"];
                 return _pnpDrawingsTable;
             }
         }
