@@ -166,8 +166,7 @@ namespace FenroNor.PlantProjectCollaboration
             bool dialogIdFlag = false;
             // The dialog id text is shown in the status bar item. The flag is passed by reference
             // as the call requires, and its result is not used here.
-            string dialogIdString = GenericDialogForm.FormatDialogId(1297, ref dialogIdFlag);
-            _bsiDialogId.Caption = dialogIdString;
+            _bsiDialogId.Caption = GenericDialogForm.FormatDialogId(1297, ref dialogIdFlag);
 
             Text = PlantToolsResources.CheckOut_Dialog_Title;
 
@@ -436,8 +435,7 @@ namespace FenroNor.PlantProjectCollaboration
 
             if (nodeData.NodeType == DataNodeType.Category) // for category setting
             {
-                string categoryName = nodeData.DisplayName;
-                _lbDetails1Description.Text = categoryName;
+                _lbDetails1Description.Text = nodeData.DisplayName;
                 _lbDetails1Description.Visible = true;
                 _lbDetails1Value.Visible = false;
             }
