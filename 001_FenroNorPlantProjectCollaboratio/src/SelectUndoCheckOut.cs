@@ -84,8 +84,7 @@ namespace FenroNor.PlantProjectCollaboration
         {
             int    dialogId  = 1300;
             bool isStandard = false;
-            var    sDialogId = GenericDialogForm.FormatDialogId(dialogId, ref isStandard);
-            _bsiDialogId.Caption = sDialogId;
+            _bsiDialogId.Caption = GenericDialogForm.FormatDialogId(dialogId, ref isStandard);
 
             Text = SysIcon.PETSelectUndoCheckOut_Editor_Title;
 
