@@ -296,8 +296,7 @@ namespace FenroNor.PlantCommonUI
                         // built.
                         var cell = gridRow.Cells[1];
                         var cellTag = (CellTag)cell.Tag;
-                        var cellValue = _objectDataAccessor.GetObjectProperty(_currentPlantObjId, cellTag.PropertyName);
-                        cell.Value = cellValue;
+                        cell.Value = _objectDataAccessor.GetObjectProperty(_currentPlantObjId, cellTag.PropertyName);
 
                         // Update the acq state of the cell.
                         if (cellTag.CellAcqMode != CellAcquisitionMode.None)
