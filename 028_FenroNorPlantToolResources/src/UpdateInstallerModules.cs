@@ -223,8 +223,7 @@ namespace FenroNor.PlantToolResources
                 {
                     // Create truncates an existing file, so stale XML is never left after the new
                     // content.
-                    var fMode = FileMode.Create;
-                    using (var fs = new FileStream(fileName, fMode, FileAccess.Write))
+                    using (var fs = new FileStream(fileName, FileMode.Create, FileAccess.Write))
                     {
                         XmlSerializer serializer = new XmlSerializer(typeof(UpdateInstallerModules));
                         serializer.Serialize(fs, this);
