@@ -459,7 +459,7 @@ namespace FenroNor.PlantProjectSetup.PlantProjectSetup
                     {
                         projectTable.Columns.Remove(projectColumn);
                         // String columns get a length of 255; other types pass -1.
-                        PnPColumn newProjectColumn = new PnPColumn(this.ColumnName, this.PropertyType, (this.PropertyType == typeof(String)) ? 255 : -1);
+                        PnPColumn newProjectColumn = new PnPColumn(this.ColumnName, this.PropertyType, (this.PropertyType == typeof(String)) ? PnPDatabase.DefaultStringValueLength : -1);
                         projectTable.Columns.Add(newProjectColumn);
                         // The ISNEWCREATION attribute is written to the rebuilt column and read
                         // back to confirm it was stored.
