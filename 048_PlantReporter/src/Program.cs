@@ -168,7 +168,7 @@ namespace PlantReporter
                 XDocument doc = XDocument.Load(setupFilePath);
                 // This reads only PlantData elements directly under a Settings root. The read in
                 // Main finds PlantData at any depth.
-                foreach (XElement plantDataEl in doc.Elements("Settings").Elements("PlantData").Select(c => c))
+                foreach (XElement plantDataEl in doc.Elements("Settings").Elements("PlantData"))
                 {
                     plantDataEl.Attribute("autocadVersion").Value = updateAutocadVersion;
                 }
