@@ -183,7 +183,7 @@ namespace FenroNor.PlantProjectConfig.Configs.SymbolsPaletteConfig
                 else if (key < 0)
                 {
                     // Other negative keys are drawn as 25, i.e. 0.25 mm.
-                    keyValue = 25;
+                    keyValue = (int)LineWeight.LineWeight025;
                 }
 
                 double scaleNet = 1.0;
