@@ -379,9 +379,9 @@ namespace FenroNor.PlantDataManager
 					string plantObjAName = PlantObjectNameGenerator.GenerateName(ownersIds[0], _plantDb, _prjPartMng.ChangesManager);
 					string plantObjBName = PlantObjectNameGenerator.GenerateName(ownedId, _plantDb, _prjPartMng.ChangesManager);
 					string mainInstruction = PlantToolsResources.Msg_RelationshipDeleteConfirmation_MainInstruction;
-					string item = string.Format(PlantToolsResources.Msg_RelationshipDeleteConfirmation_Content0_Line0, plantObjAName, plantObjBName);
-					string item2 = PlantToolsResources.Msg_RelationshipDeleteConfirmation_Content0_Line1;
-					string content = string.Join(Environment.NewLine, new List<string> { item, item2 });
+					string line0 = string.Format(PlantToolsResources.Msg_RelationshipDeleteConfirmation_Content0_Line0, plantObjAName, plantObjBName);
+					string line1 = PlantToolsResources.Msg_RelationshipDeleteConfirmation_Content0_Line1;
+					string content = string.Join(Environment.NewLine, new List<string> { line0, line1 });
 					// Joining a single item with "|" leaves the text unchanged; the pipe separates
 					// content parts for the dialog.
 					string content2 = string.Join("|", new List<string> { content });
@@ -416,21 +416,21 @@ namespace FenroNor.PlantDataManager
 		/// </summary>
 		private bool HasObjectChildren(PlantObjectId plantObjectId)
 		{
-			bool flag = false;
+			bool hasChildInTree = false;
 			List<PlantObjectId> ownedObjects = _plantDb.ACPDatabase.GetOwnedObjects(plantObjectId);
 			List<PlantObjectId> objectsInTree = ObjectsInTree;
 			if (ownedObjects != null && ownedObjects.Count > 0 && objectsInTree != null && objectsInTree.Count > 0)
 			{
 				foreach (PlantObjectId ownerX in ownedObjects)
 				{
-					flag = objectsInTree.Any((PlantObjectId o) => ownerX.RowId == o.RowId || (ownerX.RowGuid != null && ownerX.RowGuid.Equals(o.RowGuid)));
-					if (flag)
+					hasChildInTree = objectsInTree.Any((PlantObjectId o) => ownerX.RowId == o.RowId || (ownerX.RowGuid != null && ownerX.RowGuid.Equals(o.RowGuid)));
+					if (hasChildInTree)
 					{
 						break;
 					}
 				}
 			}
-			return flag;
+			return hasChildInTree;
 		}
 
 		private List<PlantObjectId> ObjectsInTree
@@ -770,7 +770,7 @@ namespace FenroNor.PlantDataManager
 			_destObjId = PlantObjectId.Null;
 			if (e.InsertType != InsertType.None)
 			{
-				bool flag = true;
+				bool canRelate = true;
 				try
 				{
 					TreeList treeList = e.Target as TreeList;
@@ -787,8 +787,8 @@ namespace FenroNor.PlantDataManager
 						foreach (KeyValuePair<PlantObjectId, TreeListNode> currentDragDropObject in _currentDragDropObjects)
 						{
 							PlantObjectId key = currentDragDropObject.Key;
-							flag = OwnerOwnedRelator.Instance.CanRelateObjects(plantObjectId, key);
-							if (!flag)
+							canRelate = OwnerOwnedRelator.Instance.CanRelateObjects(plantObjectId, key);
+							if (!canRelate)
 							{
 								break;
 							}
@@ -797,9 +797,9 @@ namespace FenroNor.PlantDataManager
 				}
 				catch (Exception)
 				{
-					flag = false;
+					canRelate = false;
 				}
-				if (!flag)
+				if (!canRelate)
 				{
 					e.Cursor = Cursors.No;
 					e.Action = DragDropActions.None;
