@@ -83,8 +83,8 @@ namespace FenroNor.PlantDataManager
             // been rolled back.
             _viewTreeView.Invalidate();
             _drawingsTreeView.Invalidate();
-            var node1 = _viewTreeView.Selection.FirstOrDefault();
-            UpdateCurrentDataViewEditor(node1);
+            var selectedNode = _viewTreeView.Selection.FirstOrDefault();
+            UpdateCurrentDataViewEditor(selectedNode);
 
             _removeUserChanges.Enabled = CurrentProject.HasCurrentUserChanges();
 
