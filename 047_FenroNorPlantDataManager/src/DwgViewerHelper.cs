@@ -41,12 +41,12 @@ namespace FenroNor.PlantDataManager
             if (string.IsNullOrEmpty(filePath)) return;
             if (!File.Exists(filePath))
             {
-                string text = PlantToolResources.Resources.PlantToolsResources.Msg_FileNotFound_MainInstruction;
-                string text2 = string.Format(PlantToolResources.Resources.PlantToolsResources.Msg_FileNotFound_Content0, filePath);
+                string mainInstruction = PlantToolResources.Resources.PlantToolsResources.Msg_FileNotFound_MainInstruction;
+                string content0 = string.Format(PlantToolResources.Resources.PlantToolsResources.Msg_FileNotFound_Content0, filePath);
                 // Messages are joined with "|", the separator the dialog splits into content
                 // lines.
-                string msg = string.Join("|", new[] { text2 });
-                GenericDialog.ShowError(160, owner, text, msg);
+                string msg = string.Join("|", new[] { content0 });
+                GenericDialog.ShowError(160, owner, mainInstruction, msg);
                 Log.Error(msg);
             }
             else try
@@ -107,15 +107,15 @@ namespace FenroNor.PlantDataManager
 
         private static DialogResult ShowSelectTrueViewDialog(IWin32Window owner)
         {
-            string text = PlantToolResources.Resources.PlantToolsResources.Msg_SelectTrueView_MainInstruction;
-            string text2 = PlantToolResources.Resources.PlantToolsResources.Msg_SelectTrueView_Content0;
-            string text3 = PlantToolResources.Resources.PlantToolsResources.Msg_SelectTrueView_Content1;
-            string msg = string.Join("|", new[] { text2, text3 });
+            string mainInstruction = PlantToolResources.Resources.PlantToolsResources.Msg_SelectTrueView_MainInstruction;
+            string content0 = PlantToolResources.Resources.PlantToolsResources.Msg_SelectTrueView_Content0;
+            string content1 = PlantToolResources.Resources.PlantToolsResources.Msg_SelectTrueView_Content1;
+            string msg = string.Join("|", new[] { content0, content1 });
             Dictionary<GenericDialogButtonKey, string> dict = null;
             // The second button is relabelled as the select action; the passed dictionary starts
             // as null.
             GenericDialog.ChangeButtonText(GenericDialogButtonKey.Button2, PlantToolResources.Resources.PlantToolsResources.SelectBtn, ref dict);
-            return GenericDialog.ShowInfo(1339, owner, text, msg, dict);
+            return GenericDialog.ShowInfo(1339, owner, mainInstruction, msg, dict);
         }
     }
 }
