@@ -155,8 +155,8 @@ namespace FenroNor.DataCacheLibrary
                 // One database may hold several users, and all of them are merged into one result.
                 foreach (string user in GetUsers(dbProcessor))
                 {
-                    DataCache dataCache_ = Load(dbProcessor, user);
-                    dataCache.Merge(dataCache_);
+                    DataCache userDataCache = Load(dbProcessor, user);
+                    dataCache.Merge(userDataCache);
                 }
             }
 
