@@ -247,22 +247,22 @@ namespace FenroNor.PlantDataManager
 		/// </summary>
 		private ReadOnlyCollection<Relationship> CleanRelations(ReadOnlyCollection<Relationship> relationsSource)
 		{
-			List<Relationship> list = new List<Relationship>();
-			List<Relationship> list2 = relationsSource.Where((Relationship o) => o.IsACPRelationshipType).ToList();
-			List<string> list3 = new List<string>();
-			foreach (Relationship item in list2)
+			List<Relationship> cleaned = new List<Relationship>();
+			List<Relationship> acpRelations = relationsSource.Where((Relationship o) => o.IsACPRelationshipType).ToList();
+			List<string> acpKeys = new List<string>();
+			foreach (Relationship acpRelation in acpRelations)
 			{
-				list3.Add(RelationCreateCheckStr(item));
+				acpKeys.Add(RelationCreateCheckStr(acpRelation));
 			}
-			foreach (Relationship item2 in relationsSource)
+			foreach (Relationship relation in relationsSource)
 			{
-				string value = RelationCreateCheckStr(item2);
-				if (!list3.Contains(value) || list2.Contains(item2))
+				string key = RelationCreateCheckStr(relation);
+				if (!acpKeys.Contains(key) || acpRelations.Contains(relation))
 				{
-					list.Add(item2);
+					cleaned.Add(relation);
 				}
 			}
-			return list.AsReadOnly();
+			return cleaned.AsReadOnly();
 		}
 
 		/// <summary>
