@@ -1029,8 +1029,7 @@ namespace FenroNor.PlantDataManager
 			{
 				SortHistoryNewToOld = ChangeLoggingSettings.ChangeLogOrder == 0
 			};
-			var infoCreator = new PropertyChangeInfoCreator(infoProvider);
-			return infoCreator;
+			return new PropertyChangeInfoCreator(infoProvider);
 		}
 
 		/// <summary>
