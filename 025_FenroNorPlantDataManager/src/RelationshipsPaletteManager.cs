@@ -17,8 +17,8 @@ namespace FenroNor.PlantDataManager
 		public RelationshipsPaletteManager() {
 			// Removing before adding keeps one subscription to the static language event; a second
 			// subscribe would call Localize twice per change.
-			PlantToolResources.PlantToolResources.PlantToolsLanguageChanged -= new EventHandler<FenroNor.PlantToolResources.LanguageCultureEventArgs>(OnCurrentLanguageChangedXXX);
-			PlantToolResources.PlantToolResources.PlantToolsLanguageChanged += new EventHandler<FenroNor.PlantToolResources.LanguageCultureEventArgs>(OnCurrentLanguageChangedXXX);
+			PlantToolResources.PlantToolResources.PlantToolsLanguageChanged -= new EventHandler<FenroNor.PlantToolResources.LanguageCultureEventArgs>(OnCurrentLanguageChanged);
+			PlantToolResources.PlantToolResources.PlantToolsLanguageChanged += new EventHandler<FenroNor.PlantToolResources.LanguageCultureEventArgs>(OnCurrentLanguageChanged);
 		}
 
 		public event EventHandler<PlantObjectSelectionEventArgs> SelectObjectEvent = null;
@@ -87,7 +87,7 @@ namespace FenroNor.PlantDataManager
 			}
 		}
 
-		private void OnCurrentLanguageChangedXXX(object sender, EventArgs e) {
+		private void OnCurrentLanguageChanged(object sender, EventArgs e) {
 			if (_relationshipsControl != null) {
 				_relationshipsControl.Localize();
 			}

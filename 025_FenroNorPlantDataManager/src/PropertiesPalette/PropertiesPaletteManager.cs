@@ -62,10 +62,10 @@ namespace FenroNor.PlantDataManager.PropertiesPalette
         public PropertiesPaletteManager()
         {
             // always unsubscribed before subscribe
-            PlantToolResources.PlantToolResources.PlantToolsLanguageChanged -= OnCurrentLanguageChangedXXX;
+            PlantToolResources.PlantToolResources.PlantToolsLanguageChanged -= OnCurrentLanguageChanged;
             // The event is static, so this subscription keeps the manager reachable. Removing the
             // handler first keeps at most one registration per instance.
-            PlantToolResources.PlantToolResources.PlantToolsLanguageChanged += OnCurrentLanguageChangedXXX;
+            PlantToolResources.PlantToolResources.PlantToolsLanguageChanged += OnCurrentLanguageChanged;
 
             // Null when nothing is stored or the stored value is not a string.
             _lastUsedTabName = RegistrySettings.LoadSetting(Resources.ApplicationPDM_Name, PropertiesPaletteRegKey, LastUsedTabRegName);
@@ -444,7 +444,7 @@ namespace FenroNor.PlantDataManager.PropertiesPalette
             RegistrySettings.SaveSetting(Resources.ApplicationPDM_Name, PropertiesPaletteRegKey, TabsOrientationRegName, _tabsOrientation.ToString());
         }
 
-        private void OnCurrentLanguageChangedXXX(object sender, System.EventArgs e)
+        private void OnCurrentLanguageChanged(object sender, System.EventArgs e)
         {
             // With no control yet, there is nothing to relocalize.
             if ( _propertiesControl != null )
