@@ -67,7 +67,7 @@ namespace FenroNor.PlantDataManager.PropertiesPalette
             // handler first keeps at most one registration per instance.
             PlantToolResources.PlantToolResources.PlantToolsLanguageChanged += OnCurrentLanguageChanged;
 
-            // Null when nothing is stored or the stored value is not a string.
+            // Null when nothing is stored.
             _lastUsedTabName = RegistrySettings.LoadSetting(Resources.ApplicationPDM_Name, PropertiesPaletteRegKey, LastUsedTabRegName);
 
             string regTabsPageOrientation = RegistrySettings.LoadSetting(Resources.ApplicationPDM_Name, PropertiesPaletteRegKey, TabsOrientationRegName);
