@@ -523,8 +523,7 @@ namespace FenroNor.PlantProjectSetup.PlantProjectSetup
 
     private DataTable GetPressureClassDataTable(bool baseInit, string currentPressureClass = null, List<string> usedPressureClasses = null)
     {
-      DataTable pressureClassDataTable = null;
-      pressureClassDataTable = new DataTable();
+      DataTable pressureClassDataTable = new DataTable();
       DataColumn column = new DataColumn("PressureClass", typeof (string))
       {
         MaxLength = 255,
