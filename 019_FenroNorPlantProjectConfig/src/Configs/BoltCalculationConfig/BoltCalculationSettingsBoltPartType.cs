@@ -264,7 +264,7 @@ namespace FenroNor.PlantProjectConfig.Configs.BoltCalculationConfig
             {
                 return false;
             }
-            bool result = (ClassName == second.ClassName &&
+            return (ClassName == second.ClassName &&
                     (DisplayName == second.DisplayName) &&
                     PartType == second.PartType &&
                     IsBolt == second.IsBolt &&
@@ -273,7 +273,6 @@ namespace FenroNor.PlantProjectConfig.Configs.BoltCalculationConfig
                     IsHidden == second.IsHidden &&
                     (IsNew == IsDeleted || (IsDeleted == second.IsDeleted && IsNew == second.IsNew))
                     );
-            return result;
         }
         #endregion
 
