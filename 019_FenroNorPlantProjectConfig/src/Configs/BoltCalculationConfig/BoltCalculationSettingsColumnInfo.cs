@@ -131,7 +131,7 @@ namespace FenroNor.PlantProjectConfig.Configs.BoltCalculationConfig
             {
                 return false;
             }
-            bool result = (
+            return (
                 Name == second.Name &&
                     PropertyName == second.PropertyName &&
                     DisplayName == second.DisplayName &&
@@ -139,7 +139,6 @@ namespace FenroNor.PlantProjectConfig.Configs.BoltCalculationConfig
                     MaxSize == second.MaxSize &&
                     IsPortProperty == second.IsPortProperty &&
                     IsFastenerProperty == second.IsFastenerProperty);
-            return result;
         }
 
         #endregion
