@@ -274,7 +274,7 @@ namespace FenroNor.PlantProjectConfig.Configs.BoltCalculationConfig
             // Entries that are both new and deleted are left out; all others must match the other
             // level in count and by class name lookup. A duplicate class name in the other level
             // makes the lookup null, so the comparison fails.
-            bool result = (BoltLevel == second.BoltLevel && (
+            return (BoltLevel == second.BoltLevel && (
                         // Either PartClasses are the same
                         (PartClasses.ToList().Where(o => (
                             // Part class is neither new nor deleted
@@ -296,7 +296,6 @@ namespace FenroNor.PlantProjectConfig.Configs.BoltCalculationConfig
                             )
                             ).All(o => o == second[o.ClassName])) == true))
                     );
-            return result;
         }
         #endregion
 
