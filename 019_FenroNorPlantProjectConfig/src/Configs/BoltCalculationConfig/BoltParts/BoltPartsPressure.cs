@@ -805,7 +805,7 @@ namespace FenroNor.PlantProjectConfig.Configs.BoltCalculationConfig.BoltParts
                 return false;
             }
 
-            var isEqual =
+            return
                 Guid == second.Guid &&
                 Name == second.Name &&
                 Pressure == second.Pressure &&
@@ -815,7 +815,6 @@ namespace FenroNor.PlantProjectConfig.Configs.BoltCalculationConfig.BoltParts
                 IsHidden == second.IsHidden &&
                 (IsNew == IsDeleted ||
                  IsDeleted == second.IsDeleted && IsNew == second.IsNew);
-            return isEqual;
         }
 
         public static bool Equals(object first, object second)
