@@ -199,13 +199,12 @@ namespace FenroNor.PlantProjectConfig.Configs.SpecDrivenConfig
             // The hash covers the same five fields as Compare, so equal objects hash the same.
             // Multiplication binds tighter than XOR. With UseAsFilter true and Visible false: 21 ^
             // 1 = 20, then 20 * 3 = 60, then 60 ^ 0 = 60.
-            int hash = (((((7 * 3)
+            return (((((7 * 3)
                ^ (UseAsFilter.GetHashCode()))
                * 3 ^ (Visible.GetHashCode()))
                * 3 ^ (ClassColumn != null ? ClassColumn.GetHashCode() : 0))
                * 3 ^ (ExternalColumn != null ? ExternalColumn.GetHashCode() : 0))
                * 3 ^ LinkedPortColumnInfoGuid.GetHashCode();
-            return hash;
          }
       }
 
