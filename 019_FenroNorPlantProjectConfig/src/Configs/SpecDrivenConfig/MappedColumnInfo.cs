@@ -215,14 +215,13 @@ namespace FenroNor.PlantProjectConfig.Configs.SpecDrivenConfig
             // The hash covers the same six fields as Compare. A null string or a null
             // ClassNewColumnInfo adds 0. With IsKey true and Visible true: 21 ^ 1 = 20, then 20 *
             // 3 ^ 1 = 61.
-            int hash = ((((((7 * 3)
+            return ((((((7 * 3)
                ^ (IsKey.GetHashCode()))
                * 3 ^ (Visible.GetHashCode()))
                * 3 ^ (ClassColumn != null ? ClassColumn.GetHashCode() : 0))
                * 3 ^ (ExternalColumn != null ? ExternalColumn.GetHashCode() : 0))
                   * 3 ^ (ClassNewColumnInfo != null ? ClassNewColumnInfo.GetHashCode() : 0))
                * 3 ^ MappedColumnInfoGuid.GetHashCode();
-            return hash;
          }
       }
 
