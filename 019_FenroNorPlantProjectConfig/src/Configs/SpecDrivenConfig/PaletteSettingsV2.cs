@@ -433,9 +433,8 @@ namespace FenroNor.PlantProjectConfig.Configs.SpecDrivenConfig
                 // is null.
                 string projectFolder = PlantApplication.CurrentProject?.ProjectFolderPath;
                 // somehow the projects folder path is invalid first time in.
-                var result = string.IsNullOrEmpty(projectFolder) ? null : Path.Combine(projectFolder,
+                return string.IsNullOrEmpty(projectFolder) ? null : Path.Combine(projectFolder,
                     "ACPlantTools\\PlantSpecDriven", PlantSpecDrivenPaletteSettingsConfigurationFile);
-                return result;
             }
         }
 
