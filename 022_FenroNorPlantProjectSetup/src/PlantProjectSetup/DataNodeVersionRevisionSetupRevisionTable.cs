@@ -49,9 +49,9 @@ namespace FenroNor.PlantProjectSetup.PlantProjectSetup
     /// </summary>
     public override bool ApplyChanges(Project prj, bool isLastPrj, ref bool prjDbChanges, Dictionary<string, object> valueSave)
     {
-      bool flag = SettingsManager.Instance.RevisionTables.ApplyChanges(prj, isLastPrj, ref prjDbChanges, valueSave);
+      bool applied = SettingsManager.Instance.RevisionTables.ApplyChanges(prj, isLastPrj, ref prjDbChanges, valueSave);
       this._isChanged = false;
-      return flag;
+      return applied;
     }
 
     /// <summary>
