@@ -468,7 +468,7 @@ namespace FenroNor.AcPlant.ACP
                         // up there by its absolute value with type 1. A positive RowId is looked
                         // up in the external database with type 2. For example, -42 reads row 42
                         // of the target database and 42 reads row 42 of the external one.
-                        PlantObjectType objectType =  (PlantObjectType)(rowId1 < 0 ? 1 : 2);
+                        PlantObjectType objectType =  rowId1 < 0 ? PlantObjectType.Placed : PlantObjectType.NonGraphicalNotPlaced;
                         PnPRow objectRow1 = (rowId1 < 0 ? migrateIntoDbPnPDatabase.GetRow(objectId) : externalAcpPnPDatabase.GetRow(objectId));
                         bool row1Exists = objectRow1 != null;
 
@@ -476,7 +476,7 @@ namespace FenroNor.AcPlant.ACP
                         object value2 = acpRelationshipRow["RowId2"];
                         rowId2 = value2 != null && value2 != DBNull.Value ? Convert.ToInt32(value2) : -1; //id for connected object
                         int objectId_2 = Math.Abs(rowId2);
-                        PlantObjectType objectType_2 = (PlantObjectType)(rowId2 < 0 ? 1 : 2); //Prepare for lightweight connections
+                        PlantObjectType objectType_2 = rowId2 < 0 ? PlantObjectType.Placed : PlantObjectType.NonGraphicalNotPlaced; //Prepare for lightweight connections
                         PnPRow objectRow2 = (rowId2 < 0 ? migrateIntoDbPnPDatabase.GetRow(objectId_2) : externalAcpPnPDatabase.GetRow(objectId_2));
                         bool row2Exists = objectRow2 != null;
 
