@@ -39,9 +39,9 @@ namespace FenroNor.PlantProjectSetup.PlantProjectSetup
     {
       List<string> longDescFormulaList = null;
       string columnName = !isFamilyLongDesc ? "PartSizeLongDesc" : "PartFamilyLongDesc";
-      Dictionary<string, List<string>> dictionary = null;
+      Dictionary<string, List<string>> partTypeFormulaLists = null;
       if (string.IsNullOrEmpty(partType))
-        partType = partType = this.PropertyPartType;
+        partType = this.PropertyPartType;
       if (propertyClassType == BoltPartsClassType.None)
         propertyClassType = this.PropertyClassType;
       if (propertyClassType == BoltPartsClassType.Part)
@@ -56,11 +56,11 @@ namespace FenroNor.PlantProjectSetup.PlantProjectSetup
             if (PlantProjectSetupControlBoltCalculationPartsContent._partLongDescFormulaLists == null)
               PlantProjectSetupControlBoltCalculationPartsContent._partLongDescFormulaLists = new Dictionary<string, Dictionary<string, List<string>>>();
             if (PlantProjectSetupControlBoltCalculationPartsContent._partLongDescFormulaLists.ContainsKey(columnName))
-              dictionary = PlantProjectSetupControlBoltCalculationPartsContent._partLongDescFormulaLists[columnName];
+              partTypeFormulaLists = PlantProjectSetupControlBoltCalculationPartsContent._partLongDescFormulaLists[columnName];
             else
-              PlantProjectSetupControlBoltCalculationPartsContent._partLongDescFormulaLists[columnName] = dictionary = new Dictionary<string, List<string>>();
-            if (dictionary.ContainsKey(partType))
-              longDescFormulaList = dictionary[partType];
+              PlantProjectSetupControlBoltCalculationPartsContent._partLongDescFormulaLists[columnName] = partTypeFormulaLists = new Dictionary<string, List<string>>();
+            if (partTypeFormulaLists.ContainsKey(partType))
+              longDescFormulaList = partTypeFormulaLists[partType];
             // An empty cached list counts as a miss, so a cache hit never prevents the fallbacks
             // below from running.
             if (longDescFormulaList == null || longDescFormulaList.Count == 0)
@@ -79,7 +79,7 @@ namespace FenroNor.PlantProjectSetup.PlantProjectSetup
                 longDescFormulaList.Sort();
                 // Only the filtered result is cached. The unfiltered and default lists below are
                 // rebuilt on every call that reaches them.
-                dictionary[partType] = longDescFormulaList;
+                partTypeFormulaLists[partType] = longDescFormulaList;
               }
               // No definitions exist for this part type, so formulas used by any part type are
               // offered instead.
@@ -139,23 +139,23 @@ namespace FenroNor.PlantProjectSetup.PlantProjectSetup
     private void AddPartLongDescFormulaList(bool isFamilyLongDesc, string expression,
       string partType)
     {
-      List<string> stringList = null;
+      List<string> formulaList = null;
       string key = !isFamilyLongDesc ? "PartSizeLongDesc" : "PartFamilyLongDesc";
-      Dictionary<string, List<string>> dictionary = null;
+      Dictionary<string, List<string>> partTypeFormulaLists = null;
       if (string.IsNullOrEmpty(partType))
-        partType = partType = this.PropertyPartType;
+        partType = this.PropertyPartType;
       if (PlantProjectSetupControlBoltCalculationPartsContent._partLongDescFormulaLists == null)
         PlantProjectSetupControlBoltCalculationPartsContent._partLongDescFormulaLists = new Dictionary<string, Dictionary<string, List<string>>>();
       if (PlantProjectSetupControlBoltCalculationPartsContent._partLongDescFormulaLists.ContainsKey(key))
-        dictionary = PlantProjectSetupControlBoltCalculationPartsContent._partLongDescFormulaLists[key];
+        partTypeFormulaLists = PlantProjectSetupControlBoltCalculationPartsContent._partLongDescFormulaLists[key];
       else
-        PlantProjectSetupControlBoltCalculationPartsContent._partLongDescFormulaLists[key] = dictionary = new Dictionary<string, List<string>>();
-      if (dictionary.ContainsKey(partType))
-        stringList = dictionary[partType];
+        PlantProjectSetupControlBoltCalculationPartsContent._partLongDescFormulaLists[key] = partTypeFormulaLists = new Dictionary<string, List<string>>();
+      if (partTypeFormulaLists.ContainsKey(partType))
+        formulaList = partTypeFormulaLists[partType];
       else
-        dictionary[partType] = stringList = new List<string>();
-      stringList.Add(expression);
-      stringList.Sort();
+        partTypeFormulaLists[partType] = formulaList = new List<string>();
+      formulaList.Add(expression);
+      formulaList.Sort();
     }
 
     /// <summary>
@@ -207,7 +207,7 @@ namespace FenroNor.PlantProjectSetup.PlantProjectSetup
     private void CallExpressionEditor(bool isFamilyLongDesc, string partType, BoltPartsClassType propertyClassType = BoltPartsClassType.None)
     {
       if (string.IsNullOrEmpty(partType))
-        partType = partType = this.PropertyPartType;
+        partType = this.PropertyPartType;
       if (propertyClassType == BoltPartsClassType.None)
         propertyClassType = this.PropertyClassType;
       if (propertyClassType == BoltPartsClassType.Part)
@@ -486,24 +486,24 @@ namespace FenroNor.PlantProjectSetup.PlantProjectSetup
     /// </summary>
     private List<string> GetPressureClassesList(bool baseInit, string currentPressureClass = null, List<string> usedPressureClasses = null)
     {
-      List<string> stringList = null;
+      List<string> pressureClassList = null;
       BoltParts boltParts = SettingsManager.Instance.BoltCalculationData.Settings.BoltParts;
       if (baseInit)
         currentPressureClass = null;
       if (baseInit)
       {
-        stringList = new List<string>(boltParts.PressureClassesList);
+        pressureClassList = new List<string>(boltParts.PressureClassesList);
       }
       else
       {
-        stringList = new List<string>();
-        foreach (string pressureClasses in boltParts.PressureClassesList)
+        pressureClassList = new List<string>();
+        foreach (string pressureClass in boltParts.PressureClassesList)
         {
-          if (usedPressureClasses == null || !usedPressureClasses.Contains(pressureClasses) || !(pressureClasses != currentPressureClass))
-            stringList.Add(pressureClasses);
+          if (usedPressureClasses == null || !usedPressureClasses.Contains(pressureClass) || !(pressureClass != currentPressureClass))
+            pressureClassList.Add(pressureClass);
         }
       }
-      return stringList;
+      return pressureClassList;
     }
 
     private void AddToPressureClassList(string pressure)
