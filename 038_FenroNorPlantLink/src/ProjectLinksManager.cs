@@ -921,7 +921,7 @@ namespace FenroNor.PlantLink
                             }
                         }
 
-                        // BUG fix 26246: Replication: The tag's emoved from the Equipment tagClass, on load, when the status is Warning for the link config. (The Tag Class doesn't exist in the database)
+                        // Replication: The tag's emoved from the Equipment tagClass, on load, when the status is Warning for the link config. (The Tag Class doesn't exist in the database)
                         if (linkConfig != null && CreateAddLinkConfigHandler(linkConfig).LinkStatus.Status == Status.Fail)
                         {
                             success = false;
