@@ -190,8 +190,8 @@ namespace FenroNor.PlantProjectSetup.PlantProjectSetup
         };
         private List<string> m_fieldNamesInExpression = new List<string>();
         /// <summary>
-        /// Casting -1 to the enum is a sentinel for "no class type selected yet", since it lies
-        /// outside the normal enum values.
+        /// BoltPartsClassType.None (-1) is the sentinel for "no class type selected yet"; it lies below
+        /// the real class types.
         /// </summary>
         private BoltPartsClassType _propertyClassType = BoltPartsClassType.None;
 
