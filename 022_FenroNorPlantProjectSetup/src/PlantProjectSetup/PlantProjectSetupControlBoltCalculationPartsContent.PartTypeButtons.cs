@@ -87,11 +87,11 @@ namespace FenroNor.PlantProjectSetup.PlantProjectSetup
                 this._tbBoltDefParts.RestoreBtn.Enabled = canRestore;
                 // Records whether the diameter was error-free before validation, so the tree and
                 // the unsaved-changes flag are refreshed only when validation flips that state.
-                bool isNominalDiameterError = string.IsNullOrEmpty(parent.NominalDiameterErrorText);
+                bool wasNominalDiameterValid = string.IsNullOrEmpty(parent.NominalDiameterErrorText);
                 parent.Validate();
                 // Validation that leaves the error state unchanged causes no tree refresh and no
                 // change notification.
-                if (isNominalDiameterError != string.IsNullOrEmpty(parent.NominalDiameterErrorText))
+                if (wasNominalDiameterValid != string.IsNullOrEmpty(parent.NominalDiameterErrorText))
                 {
                     this.UpdateTreeData(false);
                     this.RaiseNotifyHasChangesEvent();
