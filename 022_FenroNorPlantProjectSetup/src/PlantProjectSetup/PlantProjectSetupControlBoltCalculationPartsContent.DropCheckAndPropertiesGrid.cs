@@ -510,7 +510,7 @@ namespace FenroNor.PlantProjectSetup.PlantProjectSetup
             _dgProperties.DataSource = null;
             _dgProperties.Tag = null;
 
-            // Guid.Empty and Undefined mark that no property set is shown. The read-only and
+            // Guid.Empty and None mark that no property set is shown. The read-only and
             // new/deleted flags keep their last values.
             PropertyGuid = Guid.Empty;
             PropertyClassType = BoltPartsClassType.None;
