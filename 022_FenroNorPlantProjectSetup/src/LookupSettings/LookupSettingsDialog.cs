@@ -181,8 +181,7 @@ namespace FenroNor.PlantProjectSetup.LookupSettings {
 
             // The designer gives these buttons captions and plain tooltips. They are blanked so
             // only the localized SuperTip, chosen by button kind, is shown.
-            foreach (EditorButton item in _beDataSource_Select_OleDb.Properties.Buttons) {
-                EditorButton button = item;
+            foreach (EditorButton button in _beDataSource_Select_OleDb.Properties.Buttons) {
                 button.Caption = String.Empty;
                 button.ToolTip = String.Empty;
 
@@ -199,8 +198,7 @@ namespace FenroNor.PlantProjectSetup.LookupSettings {
                 }
             }
 
-            foreach (EditorButton item in _beDataSource_Select_SQLite.Properties.Buttons) {
-                EditorButton button = item;
+            foreach (EditorButton button in _beDataSource_Select_SQLite.Properties.Buttons) {
                 button.Caption = string.Empty;
                 button.ToolTip = String.Empty;
                 if (button.Kind == ButtonPredefines.Ellipsis) {
