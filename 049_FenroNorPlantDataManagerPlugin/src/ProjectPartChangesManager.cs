@@ -103,7 +103,7 @@ namespace FenroNor.PlantDataManagerPlugin
         public ChangeStatus GetPropChangeStatus(PlantObjectId objId, string propertyName)
         {
             // Change data is kept per placed object row. Objects that are not placed never have a
-            // cached status and always report 0.
+            // cached status and always report ChangeStatus.None.
             if (_dataCacheChanges != null && objId.IsPlaced)
             {
                 string undecoratedColName = StringUtils.GetUndecoratedColumnName(propertyName);
@@ -112,7 +112,7 @@ namespace FenroNor.PlantDataManagerPlugin
                 ChangeStatus sourceStatus = GetStatusFromChangeSources(propDataChange, 0);
                 return MergeStatuses(ownStatus, sourceStatus);
             }
-            // A status of 0 means no change.
+            // ChangeStatus.None means no change.
             return ChangeStatus.None;
         }
 
@@ -1036,8 +1036,8 @@ namespace FenroNor.PlantDataManagerPlugin
 
         internal ChangeStatus GetPropChangeStatus(PelberaDataRow row, string columnName)
         {
-            // A status of 0 means no change. Every early return below reports no change.
-            ChangeStatus chgStatus = 0;
+            // ChangeStatus.None means no change. Every early return below reports no change.
+            ChangeStatus chgStatus = ChangeStatus.None;
 
             if (_dataCacheChanges == null)
             {
