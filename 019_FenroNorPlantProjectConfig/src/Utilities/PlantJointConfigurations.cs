@@ -1178,8 +1178,8 @@ namespace FenroNor.PlantProjectConfig.Utilities
         /// </summary>
         public static bool JointContainsLap(ArrayList endConditions)
         {
-            List<string> instrumentyfyingComponens = endConditions.Cast<string>().ToList().Where(o => LapCheck.IsMatch(o)).ToList();
-            return instrumentyfyingComponens != null && instrumentyfyingComponens.Count > 0;
+            List<string> lapEndConditions = endConditions.Cast<string>().ToList().Where(o => LapCheck.IsMatch(o)).ToList();
+            return lapEndConditions != null && lapEndConditions.Count > 0;
         }
 
         static readonly Regex LugCheck = new Regex(@"\A.*LUG.*\z", RegexOptions.IgnoreCase);
