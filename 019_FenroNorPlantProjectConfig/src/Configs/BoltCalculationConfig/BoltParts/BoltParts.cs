@@ -1704,8 +1704,8 @@ FROM   ([BoltPartDefinitionsLink]
                     // Entries are matched by NominalDiameterKey. A diameter already in the
                     // predefined list is not added again from the catalogs, and the list is
                     // re-sorted only when something was added.
-                    var dummy = _nominalDiametersList.Find(o => o.NominalDiameterKey == nominalClass.NominalDiameterKey);
-                    if (dummy == null)
+                    var existingDiameter = _nominalDiametersList.Find(o => o.NominalDiameterKey == nominalClass.NominalDiameterKey);
+                    if (existingDiameter == null)
                     {
                       _nominalDiametersList.Add(nominalClass);
                       isUpdate = true;
@@ -1725,8 +1725,8 @@ FROM   ([BoltPartDefinitionsLink]
                 double nominalDiameter = Convert.ToDouble(dataRow["NominalDiameter"]);
                 string nominalUnit = dataRow["NominalUnit"].ToString();
                 var nominalDiameterKey = NominalDiameterClass.GenerateNominalKey(nominalDiameter, nominalUnit);
-                var dummy = _nominalDiametersList.Find(o => o.NominalDiameterKey == nominalDiameterKey);
-                if (dummy == null)
+                var existingDiameter = _nominalDiametersList.Find(o => o.NominalDiameterKey == nominalDiameterKey);
+                if (existingDiameter == null)
                 {
                   var nominalClass = PlantNominalDiameters.GetNominalDiameterClass(nominalDiameter, nominalUnit);
                   _nominalDiametersList.Add(nominalClass);
