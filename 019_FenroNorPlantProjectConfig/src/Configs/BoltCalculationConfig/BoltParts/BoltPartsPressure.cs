@@ -97,15 +97,15 @@ namespace FenroNor.PlantProjectConfig.Configs.BoltCalculationConfig.BoltParts
                 // that class key is returned.
                 NominalDiameterClass nominalClass = PlantNominalDiameters.GetNominalDiameterClass(key);
 
-                var temp = NominalDiameters
+                var matchingDiameters = NominalDiameters
                     .Where(o => o.NominalDiameterKey == nominalClass.NominalDiameterKey).ToList();
                 // An empty match gives null, not an empty list.
-                if (temp.Count <= 0)
+                if (matchingDiameters.Count <= 0)
                 {
                     return null;
                 }
 
-                return temp;
+                return matchingDiameters;
             }
         }
 
