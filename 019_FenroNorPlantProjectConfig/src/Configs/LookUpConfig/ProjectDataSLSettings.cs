@@ -118,8 +118,7 @@ public class ProjectDataSLSettings : ASLSettings
             }
             else
             {
-                List<string> temp = _columns.Distinct().ToList();
-                _columns = temp;
+                _columns = _columns.Distinct().ToList();
             }
             return _columns;
         }   
@@ -127,8 +126,7 @@ public class ProjectDataSLSettings : ASLSettings
         {
             if (value != null )
             {
-                List<string> temp = value.Distinct().ToList();
-                _columns = temp;
+                _columns = value.Distinct().ToList();
             }
             else
             {
@@ -172,8 +170,7 @@ public class ProjectDataSLSettings : ASLSettings
             }
             else
             {
-                List<string> temp = _columnOrder.Distinct().ToList();
-                _columnOrder = temp;
+                _columnOrder = _columnOrder.Distinct().ToList();
             }
             return _columnOrder;
         }
@@ -181,8 +178,7 @@ public class ProjectDataSLSettings : ASLSettings
         {
             if (value != null)
             {
-                List<string> temp = value.Distinct().ToList();
-                _columnOrder = temp;
+                _columnOrder = value.Distinct().ToList();
             }
             else
             {
