@@ -465,8 +465,8 @@ namespace FenroNor.AcPlant.ACP
                         rowId1 = value1 != null && value1 != DBNull.Value ? Convert.ToInt32(value1) : -1;
                         int objectId = Math.Abs(rowId1);
                         // A negative RowId marks an object already in the target database, looked
-                        // up there by its absolute value with type 1. A positive RowId is looked
-                        // up in the external database with type 2. For example, -42 reads row 42
+                        // up there by its absolute value with type Placed. A positive RowId is looked
+                        // up in the external database with type NonGraphicalNotPlaced. For example, -42 reads row 42
                         // of the target database and 42 reads row 42 of the external one.
                         PlantObjectType objectType =  rowId1 < 0 ? PlantObjectType.Placed : PlantObjectType.NonGraphicalNotPlaced;
                         PnPRow objectRow1 = (rowId1 < 0 ? migrateIntoDbPnPDatabase.GetRow(objectId) : externalAcpPnPDatabase.GetRow(objectId));
