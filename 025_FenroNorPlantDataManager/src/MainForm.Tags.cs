@@ -334,8 +334,7 @@ namespace FenroNor.PlantDataManager
                     var drawingGuid = db.ACPDatabase?.GetObjectDrawingGuid(objId);
                     if (!string.IsNullOrEmpty(drawingGuid))
                     {
-                        string fullDwgPath;
-                        var filePath = db.ACPDatabase.GetDrawingName(drawingGuid, out fullDwgPath);
+                        var filePath = db.ACPDatabase.GetDrawingName(drawingGuid, out _);
                         if (!string.IsNullOrEmpty(filePath))
                         {
                             string withoutExt = System.IO.Path.GetFileNameWithoutExtension(filePath);
@@ -513,8 +512,7 @@ namespace FenroNor.PlantDataManager
                         foreach (var g in guids)
                         {
                             if (string.IsNullOrEmpty(g)) continue;
-                            string fullDwgPath;
-                            var filePath = acpDb.GetDrawingName(g, out fullDwgPath);
+                            var filePath = acpDb.GetDrawingName(g, out _);
                             if (!string.IsNullOrWhiteSpace(filePath))
                                 parts.Add("<" + Path.GetFileNameWithoutExtension(filePath) + ">");
                         }
