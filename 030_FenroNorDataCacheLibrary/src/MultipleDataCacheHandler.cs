@@ -295,9 +295,8 @@ namespace FenroNor.DataCacheLibrary
         {
             // Apostrophes are doubled so that values fit inside single-quoted SQL literals. The
             // unescaped user, as the cache spells it, is the dictionary key.
-            TryGetProcessor(user, out _, out user);
-            string key = user;
-            user = EscapeApostrophe(user);
+            TryGetProcessor(user, out _, out string key);
+            user = EscapeApostrophe(key);
             propName = propName?.Replace("'", "''");
             var uid = PlantProject.GetObjectGuid(objId);
             // The object's guid is preferred when it has one; otherwise its numeric id is used.
