@@ -145,7 +145,6 @@ namespace FenroNor.Tests.Part039
             foreach (string file in new[] { "Project.xml", "ProcessPower.dcf", "DocumentServer.slnk" })
                 File.Copy(Path.Combine(folder, file), Path.Combine(other, file));
             PropertyInfo report = typeof(Manager).GetProperty(nameof(Manager.CurrentReportConfiguration), BindingFlags.Instance | BindingFlags.NonPublic);
-            MethodInfo handle = typeof(Manager).GetMethod("HandleVersionRevisionArguments", BindingFlags.Instance | BindingFlags.NonPublic);
             object result = null;
             InOpenedProject(folder, () =>
             {
@@ -153,8 +152,7 @@ namespace FenroNor.Tests.Part039
                 report.SetValue(Manager.Instance, ReporterJobTests.TagReport("Tag"));
                 try
                 {
-                    var arguments = new Manager.CommandLineArguments(new[] { "/PROJECT", Path.Combine(folder, "Project.xml"), "/CONFIG", "Pumps", "/REVISION", "B", "/QUIET" });
-                    result = handle.Invoke(Manager.Instance, new object[] { arguments, null });
+                    result = ReporterJobTests.RunVersionArgument(folder, "/REVISION", "B");
                 }
                 finally
                 {

@@ -132,7 +132,7 @@ namespace FenroNor.Tests.Part039
         }
 
         /// <summary>Runs the report program's /REVISION or /VERSION argument on the Pumps report, as its command line does.</summary>
-        private static object RunVersionArgument(string folder, string action, string number) =>
+        internal static object RunVersionArgument(string folder, string action, string number) =>
             typeof(Manager).GetMethod("HandleVersionRevisionArguments", BindingFlags.Instance | BindingFlags.NonPublic)
                 .Invoke(Manager.Instance, new object[] { new Manager.CommandLineArguments(new[] { "/PROJECT", Path.Combine(folder, "Project.xml"), "/CONFIG", "Pumps", action, number, "/QUIET" }), null });
 
