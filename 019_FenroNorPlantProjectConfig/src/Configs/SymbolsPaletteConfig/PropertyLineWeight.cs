@@ -196,7 +196,7 @@ namespace FenroNor.PlantProjectConfig.Configs.SymbolsPaletteConfig
 
                     // Key/100 gives millimetres, times DPI/25.4 gives pixels: key 50 at 96 dpi and
                     // ScaleFact 1 is 0.50 * 96 / 25.4 ≈ 1.89 px.
-                    scaleNet = ((Math.Round(((double)keyValue) / 100.0, 3)) * (double)img.DpiY) / 25.4 * scaleFact;
+                    scaleNet = (Math.Round(((double)keyValue) / 100.0, 3) * (double)img.DpiY) / 25.4 * scaleFact;
                 }
                 curImageBmp = bmp;
 
@@ -276,7 +276,7 @@ namespace FenroNor.PlantProjectConfig.Configs.SymbolsPaletteConfig
             get
             {
                 // Key 25 gives 0.25 / 25.4 = 0.00984, rounded to 0.010".
-                double inch = (Math.Round(((double)Key) / 100.0 / 25.4, 3));
+                double inch = Math.Round(((double)Key) / 100.0 / 25.4, 3);
                 string valueIn = $"{inch:0.000}\"";
 
                 return valueIn;
@@ -288,7 +288,7 @@ namespace FenroNor.PlantProjectConfig.Configs.SymbolsPaletteConfig
             get
             {
                 // Key 25 gives "0.25 mm".
-                double mm = (Math.Round(((double)Key) / 100.0, 2));
+                double mm = Math.Round(((double)Key) / 100.0, 2);
                 string valueMm = $"{mm:0.00} mm";
 
                 return valueMm;
