@@ -103,8 +103,7 @@ namespace FenroNor.PlantProjectConfig.Configs.SelectionListSettings
             {
                 // The connection string is read from the data link file and then given a server
                 // connect timeout.
-                string connString = GetConnectionString();
-                return UdlHelper.ApplySqlServerConnectTimeout(connString);
+                return UdlHelper.ApplySqlServerConnectTimeout(GetConnectionString());
             }
         }
         #endregion
