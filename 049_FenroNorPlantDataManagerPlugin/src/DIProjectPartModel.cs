@@ -1718,24 +1718,6 @@ namespace FenroNor.PlantDataManagerPlugin
             }
         }
 
-        private class LogInfo
-        {
-            public LogInfo( int rowId, string tag, string fieldName, string oldvalue, string newValue, string logSourceName )
-            {
-                this.RowId = rowId;
-                this.Tag = tag;
-                this.FieldName = fieldName;
-                this.OldValue = oldvalue;
-                this.NewValue = newValue;
-                this.LogSourceName = logSourceName;
-            }
-            public int RowId { get; }
-            public string Tag { get; }
-            public string FieldName { get; }
-            public string OldValue { get; }
-            public string NewValue { get; }
-            public string LogSourceName { get; }
-        }
         #endregion
 
         private void OnDataLink_OperationOccurred( object sender, DataLinkEventArgs e )
