@@ -229,8 +229,7 @@ namespace FenroNor.PlantProjectCollaboration
         return null;
       }
 
-      var pnpTable = pnpDatabase.Tables["PnPDrawings"];
-      return pnpTable?.Rows.Find(item.Id);
+      return pnpDatabase.Tables["PnPDrawings"]?.Rows.Find(item.Id);
     }
 
     /// <summary>
