@@ -586,10 +586,8 @@ namespace FenroNor.PlantSync
                             if (tgtZip.FileExists(toFile))
                             {
                                 // read from zip and write to zip
-                                var bytes = srcZip.ReadFileBytesFromZip(
-                                    srcProject + Path.DirectorySeparatorChar + field.ActualValue);
-                                tgtZip.AddFileToZip(tgtProject + Path.DirectorySeparatorChar + field.NewValue, 
-                                    bytes);
+                                var bytes = srcZip.ReadFileBytesFromZip(fromFile);
+                                tgtZip.AddFileToZip(toFile, bytes);
                             }
                             else
                             {
@@ -601,8 +599,7 @@ namespace FenroNor.PlantSync
                                 if (File.Exists(toFile) & targetIsCloudProject)
                                     checkedOut = _prjSyncer.TargetProject.CheckOutFile(toFile, "Misc");
 
-                                File.Copy(srcProject + Path.DirectorySeparatorChar + field.ActualValue, 
-                                    tgtProject + Path.DirectorySeparatorChar + field.NewValue, true);
+                                File.Copy(fromFile, toFile, true);
 
                                 // Check in the file
                                 if (File.Exists(toFile) && checkedOut)
