@@ -326,7 +326,6 @@ namespace FenroNor.PlantSpecDriven
                                             double? highestSize = PidProjectPartMng.GetHighestSize(plantObjId);
                                             if (highestSize.HasValue)
                                             {
-                                                pidPartAttrValue = highestSize.ToString();
                                                 nominalDiameterValue = highestSize.Value;
                                             }
                                         }
@@ -335,11 +334,9 @@ namespace FenroNor.PlantSpecDriven
                                             double? lowestSize = PidProjectPartMng.GetLowestSize(plantObjId);
                                             if (lowestSize.HasValue)
                                             {
-                                                pidPartAttrValue = lowestSize.ToString();
                                                 nominalDiameterValue = lowestSize.Value;
                                             }
                                         }
-
                                     }
 
                                     condition = GeneratePortNominalConditionStatement(dataTable, portColumn.PortName,
