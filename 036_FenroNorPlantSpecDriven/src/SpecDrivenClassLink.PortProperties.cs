@@ -679,11 +679,7 @@ namespace FenroNor.PlantSpecDriven
                         }
                         // The first port's spec wins. If it is empty, the first non-empty spec of
                         // a later port is used.
-                        string specToSet = specList[0];
-                        if (string.IsNullOrEmpty(specToSet))
-                        {
-                            specToSet = specList.FirstOrDefault(s => !string.IsNullOrEmpty(s));
-                        }
+                        string specToSet = specList.FirstOrDefault(s => !string.IsNullOrEmpty(s));
                         PidDataLinksMng.SetObjectProperty(objId, _specDrivenLinkConfig.LinkedFieldsSettings.SpecColumn, specToSet);
                     }
 
