@@ -355,14 +355,14 @@ namespace FenroNor.PlantSpecDriven
                         // port 1.
                         if (port1PipeRow.Table.IsKindOf("P3dConnector"))
                         {
-                            var port2PipeRow = p3dDatabase.GetRow(tmpPartId);
+                            var connectedPartRow = p3dDatabase.GetRow(tmpPartId);
 
-                            var nominalUnit = (string)port2PipeRow["NominalUnit"];
-                            var nominalDiameter = (double)port2PipeRow["NominalDiameter"];
+                            var nominalUnit = (string)connectedPartRow["NominalUnit"];
+                            var nominalDiameter = (double)connectedPartRow["NominalDiameter"];
 
                             port1PipeNominalDiameter = new NominalDiameter(nominalUnit, nominalDiameter);
 
-                            if (port2PipeRow.RowId == singleBranchFittingRowId)
+                            if (connectedPartRow.RowId == singleBranchFittingRowId)
                             {
                                 isInFreeSpace = true;
                             }
