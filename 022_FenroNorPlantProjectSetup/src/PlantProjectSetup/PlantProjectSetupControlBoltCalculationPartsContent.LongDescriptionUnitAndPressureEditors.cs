@@ -473,10 +473,9 @@ namespace FenroNor.PlantProjectSetup.PlantProjectSetup
         this._lePressureClassEdit.Validating += new CancelEventHandler(this.OnPressureClassEdit_Validating);
         this._lePressureClassEdit.Closed += new ClosedEventHandler(this.OnPressureClassEdit_Closed);
       }
-      RepositoryItemLookUpEdit lePressureClassEdit = this._lePressureClassEdit;
       // The pressure class is always editable, whatever the caller passed in.
       isReadOnly = false;
-      return lePressureClassEdit;
+      return this._lePressureClassEdit;
     }
 
     /// <summary>

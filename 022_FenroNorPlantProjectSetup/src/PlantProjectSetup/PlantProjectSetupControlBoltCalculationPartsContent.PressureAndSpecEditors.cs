@@ -115,7 +115,7 @@ namespace FenroNor.PlantProjectSetup.PlantProjectSetup
             // attached only here, so they are never attached twice.
             if (_leSpecEdit == null)
             {
-                RepositoryItemLookUpEdit reMatEdit = new RepositoryItemLookUpEdit()
+                _leSpecEdit = new RepositoryItemLookUpEdit()
                 {
                     AcceptEditorTextAsNewValue = DefaultBoolean.True,
                     AllowNullInput = DefaultBoolean.False,
@@ -128,7 +128,6 @@ namespace FenroNor.PlantProjectSetup.PlantProjectSetup
                     ValueMember = "Spec",
                     DisplayMember = "Spec"
                 };
-                _leSpecEdit = reMatEdit;
 
                 _leSpecEdit.Columns.AddRange(new LookUpColumnInfo[]
                 {
@@ -143,9 +142,8 @@ namespace FenroNor.PlantProjectSetup.PlantProjectSetup
                 _leSpecEdit.Closed += OnSpecEdit_Closed;
             }
 
-            RepositoryItemLookUpEdit repositoryEditor = _leSpecEdit;
             isReadOnly = false;
-            return repositoryEditor;
+            return _leSpecEdit;
         }
         private void OnSpecEdit_Validating(object sender, CancelEventArgs e)
         {
