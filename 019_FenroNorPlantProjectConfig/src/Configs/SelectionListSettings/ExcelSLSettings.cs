@@ -81,12 +81,10 @@ namespace FenroNor.PlantProjectConfig.Configs.SelectionListSettings
             var dataSource = new FenroNor.PlantProjectConfig.Utilities.ExcelDataSource(FileNameProcessed);
             var dt = dataSource.GetSheetData(SheetName, HasHeaderRow);
 
-      // Rows are walked by index so the first row can be skipped when it holds the header text.
+      // Rows are walked by index. With a header row, GetSheetData has already taken the header
+      // text as the column names, so every row is a data row.
       for (int i = 0; i < dt.Rows.Count; i++)
       {
-        if (HasHeaderRow && i == 0)
-          continue;
-
         SLValue slValue = new SLValue();
 
         // Without configured column names, column 0 gives the value and column 1 gives the
