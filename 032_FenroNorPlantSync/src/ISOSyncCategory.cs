@@ -287,11 +287,13 @@ namespace FenroNor.PlantSync
                         case SyncStatus.New:
                             try
                             {
-                                // The target style folder is deleted before copying so that files
+                                // The target style's files are deleted before copying so that files
                                 // absent from the source do not survive. The excluded log and
-                                // settings files are lost too, since the copy skips them.
+                                // settings files are the target's own: the copy skips them, so they stay.
                                 if (Directory.Exists(tgtIsoTypeDir))
-                                    Directory.Delete(tgtIsoTypeDir, true);
+                                    foreach (string tgtFile in Directory.GetFiles(tgtIsoTypeDir, "*", SearchOption.AllDirectories))
+                                        if (!ExcludeFiles.Contains(Path.GetFileName(tgtFile), StringComparer.OrdinalIgnoreCase))
+                                            File.Delete(tgtFile);
 
                                 if (Directory.Exists(srcIsoTypeDir))
                                     CopyDirectoryRecursively(srcIsoTypeDir, tgtIsoTypeDir);

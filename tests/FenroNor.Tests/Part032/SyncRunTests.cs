@@ -439,5 +439,32 @@ namespace FenroNor.Tests.Part032
             manager.Presync();
             Assert.All(manager.GetPresyncResult(), r => Assert.Empty(Changes(r, PlantToolsResources.PlantDataManagerSettings, (i, f) => f.Name)));
         }
+
+        [Fact]
+        public void SynchronizeOverwritesAnIsoStyleAndKeepsTheTargetsOwnPipelineSettings()
+        {
+            string source = CreateProject("Source", new string[0], new string[0]);
+            string target = CreateProject("Target", new string[0], new string[0]);
+            string sourceStyle = Path.Combine(Path.GetDirectoryName(source), "Isometric", "Final");
+            string targetStyle = Path.Combine(Path.GetDirectoryName(target), "Isometric", "Final");
+            Directory.CreateDirectory(sourceStyle);
+            Directory.CreateDirectory(targetStyle);
+            File.WriteAllText(Path.Combine(sourceStyle, "IsoConfig.xml"), "<IsoConfig Version=\"2\" />");
+            File.WriteAllText(Path.Combine(targetStyle, "IsoConfig.xml"), "<IsoConfig Version=\"1\" />");
+            File.WriteAllText(Path.Combine(targetStyle, "Obsolete.xml"), "<Obsolete />");
+            File.WriteAllText(Path.Combine(targetStyle, "PipelinesSettings.xml"), "<Pipelines />");
+            var config = SyncConfiguration.CreateNewSyncConfig(TestPaths.NewTempDir("pscf032_"));
+            config.ISOFile.OverwriteIsoStyle = true;
+            config.ToXmlFile();
+            SyncManager manager = CreateSyncManager(config.FullFileName, source, target);
+            manager.Presync();
+
+            Assert.Equal(SyncResultType.Success, Assert.Single(Synchronize(manager)).ResultType);
+
+            Assert.Equal("<IsoConfig Version=\"2\" />", File.ReadAllText(Path.Combine(targetStyle, "IsoConfig.xml")));
+            Assert.False(File.Exists(Path.Combine(targetStyle, "Obsolete.xml")));
+            // The target's own pipeline settings, which the style copy skips, stay.
+            Assert.Equal("<Pipelines />", File.ReadAllText(Path.Combine(targetStyle, "PipelinesSettings.xml")));
+        }
     }
 }
