@@ -567,7 +567,7 @@ namespace FenroNor.PlantToolResources.Resources {
         }
         
         /// <summary>
-        ///   Looks up a localized string similar to No xml file containing {0} display setup could be found. Ensure the file {1a} exists, is valid and can be read by Variable Content AddIn..
+        ///   Looks up a localized string similar to No xml file containing {0} display setup could be found. Ensure the file exists, is valid and can be read by Variable Content AddIn..
         /// </summary>
         public static string NoClassSetupFoundFormat_Content0 {
             get {

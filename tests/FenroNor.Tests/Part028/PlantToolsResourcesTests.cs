@@ -38,5 +38,12 @@ namespace FenroNor.Tests.Part028
                 PlantToolsResources.Culture = culture;
             }
         }
+
+        [Fact]
+        public void TheMissingClassSetupMessageNamesTheClass()
+        {
+            // As the properties palette (025) formats it for an object whose class has no setup.
+            Assert.Contains("'Pump'", string.Format(PlantToolsResources.NoClassSetupFoundFormat_Content0, "'Pump'"));
+        }
     }
 }
