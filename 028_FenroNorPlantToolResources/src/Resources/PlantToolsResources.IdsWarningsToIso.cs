@@ -1653,7 +1653,7 @@ namespace FenroNor.PlantToolResources.Resources {
         }
         
         /// <summary>
-        ///   Looks up a localized string similar to P&amp;ID To Plant3D Copy.
+        ///   Looks up a localized string similar to Plant3D To P&amp;ID Copy.
         /// </summary>
         public static string InconsistencyUpdateType_P3DToPIDCopy {
             get {
@@ -1663,7 +1663,7 @@ namespace FenroNor.PlantToolResources.Resources {
         }
         
         /// <summary>
-        ///   Looks up a localized string similar to Plant3D To P&amp;ID Copy.
+        ///   Looks up a localized string similar to P&amp;ID To Plant3D Copy.
         /// </summary>
         public static string InconsistencyUpdateType_PIDToP3DCopy {
             get {

@@ -1,6 +1,7 @@
 using System;
 using System.Globalization;
 using System.Reflection;
+using FenroNor.PlantProjectConfig.Configs.SpecDrivenConfig.Enums;
 using FenroNor.PlantToolResources;
 using FenroNor.PlantToolResources.Resources;
 using Xunit;
@@ -44,6 +45,15 @@ namespace FenroNor.Tests.Part028
         {
             // As the properties palette (025) formats it for an object whose class has no setup.
             Assert.Contains("'Pump'", string.Format(PlantToolsResources.NoClassSetupFoundFormat_Content0, "'Pump'"));
+        }
+
+        [Fact]
+        public void TheCopyDirectionsAreNamedAsTheInconsistenciesPaletteAppliesThem()
+        {
+            // 036 copies a PIDToP3DCopy row from P&ID to 3D (OnCopyPIDTo3D), a P3DToPIDCopy row the other way.
+            Assert.Equal("P&ID To Plant3D Copy", InconsistencyUpdateType.PIDToP3DCopy.DisplayName());
+            Assert.Equal("Plant3D To P&ID Copy", InconsistencyUpdateType.P3DToPIDCopy.DisplayName());
+            Assert.Equal(InconsistencyUpdateType.PIDToP3DCopy, "P&ID To Plant3D Copy".ToInconsistencyUpdateType());
         }
     }
 }
