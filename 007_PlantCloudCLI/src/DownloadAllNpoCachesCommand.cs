@@ -23,7 +23,7 @@ namespace PlantCloudCLI
 
         /// <summary>
         /// The optional group matches a GUID bare, in parentheses or in braces, right after "NPO_";
-        /// only bare GUIDs later match the drawing dictionary keys.
+        /// its brackets are trimmed before it is matched with the drawing dictionary keys.
         /// </summary>
         private static readonly Regex GetDwgIdFromFileName = new(@"^NPO_(?<dwgId>[A-F0-9]{8}(?:-[A-F0-9]{4}){3}-[A-F0-9]{12}|\([A-F0-9]{8}(?:-[A-F0-9]{4}){3}-[A-F0-9]{12}\)|\{[A-F0-9]{8}(?:-[A-F0-9]{4}){3}-[A-F0-9]{12}\})",
             RegexOptions.Multiline | RegexOptions.IgnoreCase);
@@ -180,7 +180,7 @@ namespace PlantCloudCLI
                             }
                         }
                     }
-                    dwgGuid = dwgIdStr.ToUpper();
+                    dwgGuid = dwgIdStr.Trim('{', '}', '(', ')').ToUpper();
                     if (drawings != null && drawings.TryGetValue(dwgGuid, out PnPProjectDrawing? drawing))
                     {
                         Log.Info(StringUtils.DebuStartEndMsg($"adding <{npoFile}> ({drawing}) to collaboration server"));

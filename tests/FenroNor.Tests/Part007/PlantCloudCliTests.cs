@@ -457,6 +457,42 @@ namespace FenroNor.Tests.Part007
             }
         }
 
+        /// <summary>
+        /// An NPO cache named by its drawing's GUID in braces, which the Misc part doesn't list yet, is
+        /// added to it and put on the server by the NPO download's first sweep, as one named by the bare GUID is.
+        /// </summary>
+        [Fact]
+        public void NpoCacheNamedByItsDrawingGuidInBracesIsAddedAndCheckedIn()
+        {
+            string store = PutOnServer(Path.Combine("Cloud", "Hub", "Plant", "P"), "CloudDocumentService", out string project);
+            string local = Path.GetDirectoryName(project);
+            // A P&ID part with one drawing, and a Piping part, in the project and its server copy.
+            foreach (string folder in new[] { local, store })
+            {
+                string xml = Path.Combine(folder, "Project.xml");
+                File.WriteAllText(xml, File.ReadAllText(xml).Replace("<ProjectPart Name=\"Misc\"",
+                    "<ProjectPart Name=\"PnId\" Folder=\"PID DWG\" /><ProjectPart Name=\"Piping\" Folder=\"Plant 3D Models\" /><ProjectPart Name=\"Misc\""));
+                Directory.CreateDirectory(Path.Combine(folder, "PID DWG"));
+                Directory.CreateDirectory(Path.Combine(folder, "Plant 3D Models"));
+                File.WriteAllText(Path.Combine(folder, "PID DWG", "P-1.dwg"), "");
+            }
+            string guid = Autodesk.ProcessPower.ProjectManager.PlantProject.LoadProject(project, false).ProjectParts["PnId"].GetPnPDrawingFiles().Single().Guid;
+            string npo = Path.Combine(local, "ACPlantTools", "PlantDataManager", $"NPO_{Guid.Parse(guid):B}.xml");
+            Directory.CreateDirectory(Path.GetDirectoryName(npo));
+            File.WriteAllText(npo, "npo");
+            CloudCliConsole.Start(AppId, AutoCADVersion.Undefined).GetAwaiter().GetResult();
+            try
+            {
+                CloudCliConsole.LoadProject(AppId, project).GetAwaiter().GetResult();
+                CloudCliConsole.DownloadAllNpoCaches(AppId).GetAwaiter().GetResult();
+                Assert.Equal("npo", File.ReadAllText(Path.Combine(store, "ACPlantTools", "PlantDataManager", Path.GetFileName(npo))));
+            }
+            finally
+            {
+                CloudCliConsole.Close(AppId);
+            }
+        }
+
         /// <summary>A project file that can't be loaded is no signed-in project.</summary>
         [Fact]
         public void ProjectThatFailsToLoadIsNotReportedSignedIn()
