@@ -106,13 +106,14 @@ namespace FenroNor.PlantCommonUI
 				}
 			}
 			// Unknown text is added both to the column's items and to this control so it can be
-			// selected and later displayed.
+			// selected and later displayed; not to a DataGridViewCustomComboBoxColumn's items: its
+			// cells take their list from its Picklist, which column items reaching every cell hide.
 			if (!blFound)
 			{
 				if (this.EditingControlDataGridView.CurrentCell != null)
 				{
 					DataGridViewComboBoxColumn col  = this.EditingControlDataGridView.CurrentCell.OwningColumn as DataGridViewComboBoxColumn;
-					if(col!=null)
+					if(col!=null && !(col is DataGridViewCustomComboBoxColumn))
 						col.Items.Add(strText);
 				}
 				nSelIndx = this.Items.Add(strText);
