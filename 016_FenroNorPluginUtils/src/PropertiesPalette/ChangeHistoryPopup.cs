@@ -396,8 +396,9 @@ namespace FenroNor.PluginUtils.PropertiesPalette
         private void RestorePropertyValue(string currentPropertyValue, string currentAcquisitionMode,
             string restorePropertyValue, string restoreAcquisitionMode)
         {
-            // Modes are compared as enum names. The dialog appears only for Tool/Override
-            // combinations; every other mode restores silently.
+            // Modes are compared as enum names. With a current mode of Tool or Override a history
+            // mode other than Tool (an empty one too) is restored as Override, after the dialog;
+            // every other current mode restores silently.
             if (currentAcquisitionMode == $"{AcquisitionMode.Tool}")
             {
                 if (restoreAcquisitionMode == $"{AcquisitionMode.Tool}")
@@ -420,10 +421,11 @@ namespace FenroNor.PluginUtils.PropertiesPalette
                         }
                     }
                 }
-                else if (restoreAcquisitionMode == $"{AcquisitionMode.Override}")
+                else
                 {
-                    // Restoring an overridden value onto a tool-acquired property always asks,
-                    // even when the values are equal, since the mode still changes to Override.
+                    // Restoring an overridden value (or one of another mode) onto a tool-acquired
+                    // property always asks, even when the values are equal, since the mode still
+                    // changes to Override.
                     string changeOption = $"{AcquisitionMode.Override}";
                     if (ShowAcquisitionModeChangeDialog(restorePropertyValue,
                             currentPropertyValue,
@@ -472,10 +474,10 @@ namespace FenroNor.PluginUtils.PropertiesPalette
                         }
                     }
                 }
-                else if (restoreAcquisitionMode == $"{AcquisitionMode.Override}")
+                else
                 {
-                    // Override to Override keeps the mode and only writes the value, but still
-                    // asks for confirmation first.
+                    // Override (or another mode) to Override keeps the mode and only writes the
+                    // value, but still asks for confirmation first.
                     if (currentPropertyValue != restorePropertyValue)
                     {
                         string changeOption = $"{AcquisitionMode.Override}";
