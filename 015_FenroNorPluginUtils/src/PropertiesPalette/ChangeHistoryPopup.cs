@@ -342,8 +342,8 @@ namespace FenroNor.PluginUtils.PropertiesPalette
         private void RestorePropertyValue(string currentPropertyValue, string currentAcquisitionMode,
             string restorePropertyValue, string restoreAcquisitionMode)
         {
-            // Each branch compares enum names as text. A history mode that matches neither
-            // Acquiring nor Override does nothing inside the Acquiring and Override branches. A
+            // Each branch compares enum names as text. Inside the Acquiring and Override branches a
+            // history mode other than Acquiring (an empty one too) is restored as Override. A
             // current mode that matches neither sets the value directly, with no dialog.
             if (currentAcquisitionMode == $"{AcquisitionMode.Acquire}")
             {
@@ -367,9 +367,9 @@ namespace FenroNor.PluginUtils.PropertiesPalette
                     }
                     // else restored value is the same, no-op
                 }
-                else if (restoreAcquisitionMode == $"{AcquisitionMode.Override}")
+                else
                 {
-                    // restore in override mode
+                    // restore in override mode (or a mode other than acquiring)
                     // acquiring mode must not be set to that value, override mode must be set to that value
                     if (ShowAcquisitionModeChangeDialog(restorePropertyValue, currentPropertyValue,
                             restorePropertyValue, restoreAcquisitionMode, currentAcquisitionMode,
@@ -410,9 +410,9 @@ namespace FenroNor.PluginUtils.PropertiesPalette
                         }
                     }
                 }
-                else if (restoreAcquisitionMode == $"{AcquisitionMode.Override}")
+                else
                 {
-                    // restore in override mode
+                    // restore in override mode (or a mode other than acquiring)
                     if (currentPropertyValue != restorePropertyValue)
                     {
                         // override mode must be set to that value
