@@ -258,10 +258,8 @@ public class ClassTreeHandler
 
         foreach (TreeListNode rootNode in sourceTree.Nodes)
         {
-            // CopyNode already appends the node to destTree through AppendNode. The extra
-            // Nodes.Add call is made on that node after it has already been appended.
+            // CopyNode already appends the node to destTree through AppendNode.
             TreeListNode? newRootNode = CopyNode(rootNode, destTree);
-            destTree.Nodes.Add(newRootNode);
             CopyChildNodes(rootNode, newRootNode);
         }
     }

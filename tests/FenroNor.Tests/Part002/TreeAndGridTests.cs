@@ -6,9 +6,12 @@ using System.Windows.Forms;
 using DevExpress.XtraGrid;
 using DevExpress.XtraGrid.Columns;
 using DevExpress.XtraGrid.Views.Grid;
+using DevExpress.XtraTreeList;
 using DevExpress.XtraTreeList.Columns;
 using DevExpress.XtraTreeList.Nodes;
 using FenroNor.DevExpressUtils;
+using FenroNor.ElriTor;
+using Moq;
 using Xunit;
 
 namespace FenroNor.Tests.Part002
@@ -98,6 +101,30 @@ namespace FenroNor.Tests.Part002
                 tree.ClearFilter();
                 Assert.Equal("", tree.SearchText);
                 Assert.Equal(new[] { "start", "finish", "clear" }, events);
+            }
+        }
+
+        [Fact]
+        public void TheClassTreeIsCopiedWithEachRootNodeOnce()
+        {
+            using (var form = new Form())
+            {
+                TreeList source = new TreeList(), copy = new TreeList();
+                foreach (TreeList tree in new[] { source, copy })
+                {
+                    tree.Columns.Add(new TreeListColumn { FieldName = "Name", Caption = "Class", Visible = true });
+                    form.Controls.Add(tree);
+                }
+                IClassDefinition Class(string name) => Mock.Of<IClassDefinition>(c => c.Name == name && c.LocalizedDisplayName == name);
+                TreeListNode equipment = source.AppendNode(new object[] { "Equipment" }, null);
+                equipment.Tag = Class("Equipment");
+                source.AppendNode(new object[] { "Pumps" }, equipment).Tag = Class("Pumps");
+                source.AppendNode(new object[] { "Lines" }, null).Tag = Class("Lines");
+
+                ClassTreeHandler.CopyTreeStructure(source, copy);
+
+                Assert.Equal(new[] { "Equipment", "Lines" }, copy.Nodes.Select(n => ((IClassDefinition)n.Tag).Name));
+                Assert.Equal(new[] { "Equipment", "Pumps", "Lines" }, ClassTreeHandler.GetAllClasses(copy).Select(c => c.Name));
             }
         }
 
