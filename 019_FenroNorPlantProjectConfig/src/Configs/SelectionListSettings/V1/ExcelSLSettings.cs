@@ -60,13 +60,10 @@ namespace FenroNor.PlantProjectConfig.Configs.SelectionListSettings.V1
       ExcelDataSource excelDataSource = new ExcelDataSource(this.FileNameProcessed);
       DataTable dataTable = excelDataSource.GetSheetData(this.SheetName, this.HasHeaderRow);
 
+      // With a header row, GetSheetData has already taken it as the column names, so every row
+      // is a data row.
       for (int i = 0; i < dataTable.Rows.Count; i++)
       {
-        // With a header row, the first data row is skipped as well as being passed to
-        // GetSheetData.
-        if ((this.HasHeaderRow) && (i == 0))
-          continue;
-
         SLValue sLValue = new SLValue();
 
         // By default the first column is the value and the second is the description.
