@@ -189,7 +189,7 @@ namespace FenroNor.AcPlant.Database
 
                 string queryConstraint = "";
                 if (unique != null && unique.Count > 0)
-                    queryConstraint = ",\n\tCONSTRAINT unique_constaraint UNIQUE(" + string.Join(",", unique.ToArray()) + ")\n";
+                    queryConstraint = ",\n\tCONSTRAINT [" + name + "_unique_constaraint] UNIQUE(" + string.Join(",", unique.ToArray()) + ")\n";
                 queryMain += queryConstraint;
 
                 queryMain += ")";
@@ -454,9 +454,10 @@ namespace FenroNor.AcPlant.Database
 
         private List<string> GetConstraintFields(string tableName)
         {
-            // Query to get the fields defined in the 'unique_constaraint' for a table
+            // Query to get the fields defined in the '<table>_unique_constaraint' (or an older
+            // database's 'unique_constaraint') for a table
             string query = "SELECT COLUMN_NAME FROM INFORMATION_SCHEMA.CONSTRAINT_COLUMN_USAGE " +
-                           "WHERE TABLE_NAME = @tableName AND CONSTRAINT_NAME = 'unique_constaraint'";
+                           "WHERE TABLE_NAME = @tableName AND CONSTRAINT_NAME IN ('unique_constaraint', @tableName + '_unique_constaraint')";
 
             var constraints = new List<string>();
 
