@@ -1,4 +1,4 @@
-// Stand-in for SQL Server: runs the statements of a batch or sp_executesql on the databases in memory (the migration's statements and the two queries it asks).
+// Stand-in for SQL Server: runs the statements of a batch or sp_executesql on the databases in memory (the migration's statements and the two queries it asks, and a table asked for by name).
 using System;
 using System.Collections.Generic;
 using System.Globalization;
@@ -95,6 +95,14 @@ namespace SqlServerStub
                 Database database = Current();
                 var table = new Table(Unquote(m.Groups["name"].Value), m.Groups["columns"].Value);
                 NameIsFree(database, table.Name);
+                foreach (string constraint in ConstraintNames(table.Definition))
+                {
+                    // A constraint's name is taken only once in a database.
+                    if (database.Tables.Values.Any(t => ConstraintNames(t.Definition).Contains(constraint, StringComparer.OrdinalIgnoreCase)))
+                    {
+                        throw new ServerError(2714, string.Format("There is already an object named '{0}' in the database.", constraint));
+                    }
+                }
                 database.Tables.Add(table.Name, table);
                 Record(() => database.Tables.Remove(table.Name));
                 _response.DoneToken(doneToken, more, 0, 0);
@@ -160,13 +168,14 @@ namespace SqlServerStub
                 }
                 Answer(result, more, doneToken);
             }
-            else if ((m = Regex.Match(statement, @"^select\s+\*\s+from\s+(?:dbo\s*\.\s*)?sysobjects\s+where\s+\[?xtype\]?\s*=\s*'(?<type>U|V)\s*'\s+order\s+by\s+\[?name\]?$", Options)).Success)
+            else if ((m = Regex.Match(statement, @"^select\s+\*\s+from\s+(?:dbo\s*\.\s*)?sysobjects\s+where\s+(?:\[?name\]?\s*=\s*(?<value>\S+)\s+and\s+)?\[?xtype\]?\s*=\s*'(?<type>U|V)\s*'(?:\s+order\s+by\s+\[?name\]?)?$", Options)).Success)
             {
                 Database database = Current();
                 var result = new ResultSet("name", "id", "xtype");
                 string type = m.Groups["type"].Value.ToUpperInvariant();
+                object wanted = m.Groups["value"].Success ? Value(m.Groups["value"].Value) : null;
                 IEnumerable<string> names = type == "U" ? database.Tables.Keys : database.Views.Keys;
-                foreach (string name in names.OrderBy(n => n, StringComparer.OrdinalIgnoreCase))
+                foreach (string name in names.Where(n => wanted == null || string.Equals(n, wanted as string, StringComparison.OrdinalIgnoreCase)).OrderBy(n => n, StringComparer.OrdinalIgnoreCase))
                 {
                     result.Rows.Add(new object[] { name, (database.Id << 16) + result.Rows.Count + 1, type });
                 }
@@ -223,6 +232,10 @@ namespace SqlServerStub
                 throw new ServerError(2714, string.Format("There is already an object named '{0}' in the database.", name));
             }
         }
+
+        /// <summary>The names of the constraints that a CREATE TABLE's column list declares.</summary>
+        private static IEnumerable<string> ConstraintNames(string definition) =>
+            Regex.Matches(definition, @"\bconstraint\s+(?<name>" + Name + ")", Options).Cast<Match>().Select(c => Unquote(c.Groups["name"].Value));
 
         /// <summary>A parameter (@name), NULL, a string literal or a number.</summary>
         private object Value(string text)

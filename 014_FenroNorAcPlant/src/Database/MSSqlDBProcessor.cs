@@ -214,9 +214,10 @@ namespace FenroNor.AcPlant.Database
                 var uniqueConstraint = "";
                 if (unique != null && unique.Count > 0)
                 {
-                    // This constraint name must stay spelled exactly as GetConstraintFields
-                    // queries it. Insert finds its merge keys by this name.
-                    uniqueConstraint = ",\n\tCONSTRAINT unique_constaraint UNIQUE(" + String.Join(",", unique.ToArray()) + ")\n";
+                    // The constraint is named after its table, as a constraint name is taken only
+                    // once in a database, and must stay spelled as GetConstraintFields queries it.
+                    // Insert finds its merge keys by this name.
+                    uniqueConstraint = ",\n\tCONSTRAINT [" + name + "_unique_constaraint] UNIQUE(" + String.Join(",", unique.ToArray()) + ")\n";
                 }
                 sql += uniqueConstraint;
                 sql += ")";
@@ -328,8 +329,8 @@ namespace FenroNor.AcPlant.Database
 
         public override void Insert(string tableName, Dictionary<string, object> data)
         {
-            // The merge keys are the columns of this table's unique_constaraint. With none, a
-            // plain INSERT is used instead.
+            // The merge keys are the columns of this table's <table>_unique_constaraint (or the
+            // unique_constaraint of an older database). With none, a plain INSERT is used instead.
             List<string> constraintFields = GetConstraintFields(tableName);
             string target = "[Target]";
             string source = "[Source]";
@@ -499,7 +500,7 @@ VALUES ({8});", tableName, target, constraintKeysStr,
 
         private List<string> GetConstraintFields(string tableName)
         {
-            string sql = "SELECT COLUMN_NAME FROM INFORMATION_SCHEMA.CONSTRAINT_COLUMN_USAGE WHERE TABLE_NAME = @tableName AND CONSTRAINT_NAME = 'unique_constaraint'";
+            string sql = "SELECT COLUMN_NAME FROM INFORMATION_SCHEMA.CONSTRAINT_COLUMN_USAGE WHERE TABLE_NAME = @tableName AND CONSTRAINT_NAME IN ('unique_constaraint', @tableName + '_unique_constaraint')";
             List<string> constraintFields = new List<string>();
             var command = CreateCommand(sql);
             command.Parameters.AddWithValue("@tableName", (object)tableName ?? DBNull.Value);

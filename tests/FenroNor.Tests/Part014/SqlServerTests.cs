@@ -1,14 +1,17 @@
 using System;
+using System.Collections.Generic;
 using System.Data.SqlClient;
 using System.IO;
+using System.Net;
 using FenroNor.AcPlant.Database;
 using FenroNor.AcPlant.ExternalData;
 using FenroNor.ElriTor;
+using SqlServerStub;
 using Xunit;
 
 namespace FenroNor.Tests.Part014
 {
-    /// <summary>No SQL Server runs here: what the code computes before it connects, and how a failed connection reports.</summary>
+    /// <summary>No SQL Server runs here: what the code computes before it connects, how a failed connection reports, and what the server processor makes on the SQL Server stand-in (stubs/SqlServer).</summary>
     public class SqlServerTests
     {
         /// <summary>Nothing listens on port 1 of this machine, so connecting fails at once.</summary>
@@ -47,6 +50,37 @@ namespace FenroNor.Tests.Part014
             Assert.False(processor.IsSQLite());
             Assert.False(processor.IsDBExists());
             Assert.ThrowsAny<SqlException>(() => processor.HasConnection());
+        }
+
+        [Fact]
+        public void TablesWithUniqueColumnsShareOneServerDatabase()
+        {
+            var server = new TdsListener(new ServerState(new StringWriter()));
+            server.Start(IPAddress.Loopback, 0);
+            string link = Path.Combine(TestPaths.NewTempDir(), "cache.dcf");
+            File.WriteAllText(link,
+                "<DatabaseLink>" +
+                "<Parameter><Name>DatabaseEngine</Name><Value>SqlServer</Value></Parameter>" +
+                "<Parameter><Name>Data Source</Name><Value>127.0.0.1," + server.Port + "</Value></Parameter>" +
+                "<Parameter><Name>Initial Catalog</Name><Value>Plant</Value></Parameter>" +
+                "</DatabaseLink>");
+            var processor = (MSSqlDBProcessor)ADBProcessor.GetProcessor(link, "bob", "secret");
+            try
+            {
+                processor.CreateDataBase();
+                var columns = new Dictionary<string, string> { { "Tag", "VARCHAR(255)" }, { "Size", "int" } };
+                processor.CreateTable("Pumps", columns, new List<string> { "[Tag]" });
+                processor.CreateTable("Valves", columns, new List<string> { "[Tag]" });
+
+                Assert.True(processor.IsTableExists("Pumps"));
+                Assert.True(processor.IsTableExists("Valves"));
+            }
+            finally
+            {
+                processor.Dispose();
+                SqlConnection.ClearAllPools();
+                server.Stop();
+            }
         }
 
         [Fact]
