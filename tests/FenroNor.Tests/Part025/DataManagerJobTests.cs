@@ -880,5 +880,36 @@ namespace FenroNor.Tests.Part025
                 db.SaveAs(file);
             });
         }
+
+        [Fact]
+        public void PreviewingAReportLeavesReportScriptsDeniedOnceItsDocumentIsMade()
+        {
+            RunBehindTheLicenceCheck(project =>
+            {
+                var layout = new DevExpress.XtraReports.UI.XtraReport();
+                layout.Bands.Add(new DevExpress.XtraReports.UI.ReportHeaderBand());
+                var config = new FenroNor.PlantProjectConfig.Configs.PlantReporterConfig.ReportConfiguration { Name = "Pumps" };
+                using (var stream = new MemoryStream())
+                {
+                    layout.SaveLayoutToXml(stream);
+                    config.ReportLayout = System.Text.Encoding.UTF8.GetString(stream.ToArray());
+                }
+
+                // The data manager's facade (the report program holds another of the same name).
+                Type facadeType = typeof(Manager).Assembly.GetType("FenroNor.PlantReporter.ReportingFacade");
+                const System.Reflection.BindingFlags flags = System.Reflection.BindingFlags.Instance | System.Reflection.BindingFlags.NonPublic;
+                using (var viewer = new DevExpress.XtraPrinting.Preview.DocumentViewer())
+                using (var facade = (IDisposable)Activator.CreateInstance(facadeType, flags, null, new object[] { project.ActivePart, config, viewer }, null))
+                {
+                    // While the document is made, its scripts run as the report settings allow (by default they do).
+                    var report = (DevExpress.XtraReports.UI.XtraReport)facadeType.GetField("_report", flags).GetValue(facade);
+                    var modes = new System.Collections.Generic.List<DevExpress.XtraReports.Security.ExecutionMode>();
+                    report.Bands[DevExpress.XtraReports.UI.BandKind.ReportHeader].BeforePrint += (s, e) => modes.Add(DevExpress.XtraReports.Security.ScriptPermissionManager.GlobalInstance.Mode);
+                    facadeType.GetMethod("Preview", flags).Invoke(facade, null);
+                    Assert.Equal(DevExpress.XtraReports.Security.ExecutionMode.Unrestricted, Assert.Single(modes));
+                    Assert.Equal(DevExpress.XtraReports.Security.ExecutionMode.Deny, DevExpress.XtraReports.Security.ScriptPermissionManager.GlobalInstance.Mode);
+                }
+            });
+        }
     }
 }

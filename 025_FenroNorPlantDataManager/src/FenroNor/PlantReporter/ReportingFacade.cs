@@ -10,6 +10,7 @@ using FenroNor.ElriTor;
 using FenroNor.DataCacheLibrary;
 using FenroNor.PlantDataManager;
 using FenroNor.PlantDataManager.Reports;
+using FenroNor.PlantProjectConfig;
 using FenroNor.PlantProjectConfig.Configs.PlantReporterConfig;
 using FenroNor.PlantToolLogger;
 using FenroNor.PlantToolsCommon;
@@ -90,25 +91,35 @@ namespace FenroNor.PlantReporter
 
         internal void Preview()
         {
-          SetScriptPermission((new ScriptPermissionManager(ExecutionMode.Unrestricted)));
-            _repDataCol = ReportDataGenerator.GetReportData(Manager.Instance.CurrentProject, _repConfig, true);
-            
-            if(_repDataCol.Count > 0)
+            // Scripts run only while the document is made, as the report settings allow; then they are denied again.
+            SetScriptPermission(SettingsManager.Instance.PRSettings.GeneralSettings.AllowSqlScriptsInReports
+                ? new ScriptPermissionManager(ExecutionMode.Unrestricted)
+                : new ScriptPermissionManager(ExecutionMode.Deny));
+            try
             {
-                _report.DataSource = _repDataCol[0].DataTable;
-                List<XRControl> boundControls = GetBoundControls(_report);
-                foreach (XRControl brick in boundControls)
+                _repDataCol = ReportDataGenerator.GetReportData(Manager.Instance.CurrentProject, _repConfig, true);
+                
+                if(_repDataCol.Count > 0)
                 {
-                    brick.BeforePrint += OnBoundCtrl_BeforePrint;
-                    brick.AfterPrint += BoundCtrl_AfterPrint;
-                    brick.PreviewDoubleClick += OnBoundCtrl_PreviewDoubleClick;
+                    _report.DataSource = _repDataCol[0].DataTable;
+                    List<XRControl> boundControls = GetBoundControls(_report);
+                    foreach (XRControl brick in boundControls)
+                    {
+                        brick.BeforePrint += OnBoundCtrl_BeforePrint;
+                        brick.AfterPrint += BoundCtrl_AfterPrint;
+                        brick.PreviewDoubleClick += OnBoundCtrl_PreviewDoubleClick;
+                    }
                 }
+                else
+                {
+                    _report.DataSource = null;
+                }
+                _report.CreateDocument(true);
             }
-            else
+            finally
             {
-                _report.DataSource = null;
+                SetScriptPermission(new ScriptPermissionManager(ExecutionMode.Deny));
             }
-            _report.CreateDocument(true);
             _docViewer.DocumentSource = _report;
         }
 
