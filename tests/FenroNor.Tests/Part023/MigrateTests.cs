@@ -164,6 +164,8 @@ namespace FenroNor.Tests.Part023
             Assert.Contains("CREATE TABLE [PnPSys_PnPBase_PnPID] (", log);
             Assert.Contains("INSERT INTO [PnPSys_PnPBase_PnPID] ([PnPID], [Tag], [Size]) VALUES (@p0, @p1, @p2);  -- @p0 = 2, @p1 = N'P-102', @p2 = 4", log);
             Assert.Contains("CREATE VIEW [BigPumps] AS ", log);
+            // The link names no GrantPublicRole: the new databases give the server's users no rights of their own.
+            Assert.DoesNotContain("grant control to public", log);
 
             // Each SQLite file is now its link to its server database; its backup copy stays beside it.
             string tools = Path.Combine(project, "ACPlantTools");

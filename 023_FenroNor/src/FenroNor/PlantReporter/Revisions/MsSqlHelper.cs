@@ -20,9 +20,9 @@ namespace FenroNor.PlantReporter.Revisions {
         private readonly DataLink _link;
         SqlTransaction transaction = null;
         /// <summary>
-        /// Defaults to true. A GrantPublicRole entry in the connection file can turn it off.
+        /// Defaults to false. A GrantPublicRole entry in the connection file can turn it on.
         /// </summary>
-        private readonly bool _grantPublicRole = true;
+        private readonly bool _grantPublicRole = false;
 
         #endregion
 
