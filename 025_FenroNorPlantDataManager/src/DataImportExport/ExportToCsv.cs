@@ -88,15 +88,15 @@ internal class ExportToCsv
         {
             ViewHandler.ExploreNode(node);
 
-            // Child names are always built from the root path, not the parent's path. For
-            // "C:\out\area.csv" and child "P-1" the file is "C:\out\area-P-1.csv", and a
-            // grandchild "V-2" gives "C:\out\area-V-2.csv". Children with the same name write to
-            // the same file.
+            // Child names are built from the parent's path. For "C:\out\area.csv" and child "P-1"
+            // the file is "C:\out\area-P-1.csv", and its child "V-2" gives
+            // "C:\out\area-P-1-V-2.csv", so nodes of one name under different parents keep
+            // files of their own.
             csvFilePath = rootFilePath.Substring(0, rootFilePath.LastIndexOf(".", StringComparison.Ordinal));
             csvFilePath = $"{csvFilePath}-{node[0]}.csv";
             // The result of the child call is ignored, so a failing child does not change the
             // value returned for its parent.
-            WriteCsvForAllChildNodes(rootFilePath, csvFilePath, node);
+            WriteCsvForAllChildNodes(csvFilePath, csvFilePath, node);
         }
 
         return true;

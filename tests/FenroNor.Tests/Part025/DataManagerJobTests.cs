@@ -882,6 +882,36 @@ namespace FenroNor.Tests.Part025
         }
 
         [Fact]
+        public void ExportsAViewNodeWithItsChildrenToCsvEachNodeInAFileOfItsOwn()
+        {
+            RunBehindTheLicenceCheck(project =>
+            {
+                var custom = (ViewHandler)project.ActivePart.GetViewByType(DataViewType.CustomView);
+                TreeListNode view = Node(custom, "Pumps by type");
+                ViewHandler.ExploreNode(view);
+                string file = Path.Combine(project.ProjectFolder, "Pumps.csv");
+                using (var export = new ExportProgressForm(file, true, view, custom, null))
+                {
+                    new ExportToCsv(export, file, true).Export();
+                }
+
+                // The type PU holds both pumps; the number PU below it (the second pump) has a file of its own.
+                string[] type = File.ReadAllLines(Path.Combine(project.ProjectFolder, "Pumps-PU.csv"));
+                Assert.Contains(type, l => l.Contains("PU-101"));
+                Assert.Contains(type, l => l.Contains("PU-102"));
+                Assert.Contains(File.ReadAllLines(Path.Combine(project.ProjectFolder, "Pumps-PU-PU.csv")), l => l.Contains("PU-102"));
+            }, folder =>
+            {
+                string projectFile = Path.Combine(folder, "Project.xml");
+                File.WriteAllText(projectFile, File.ReadAllText(projectFile).Replace("</View>", "<Level Object=\"Equipment\" Property=\"Number\" /></View>"));
+                string file = Path.Combine(folder, "ProcessPower.dcf");
+                PnPDatabase db = PnPDatabase.Open(file);
+                db.Tables["Equipment"].Select().Single(r => (string)r["Tag"] == "PU-102")["Number"] = "PU";
+                db.SaveAs(file);
+            });
+        }
+
+        [Fact]
         public void PreviewingAReportLeavesReportScriptsDeniedOnceItsDocumentIsMade()
         {
             RunBehindTheLicenceCheck(project =>
