@@ -769,9 +769,9 @@ namespace FenroNor.PlantDataManager.DataImportExport
                 {
                     // An acquisition mode of None is switched to Manual before the value is
                     // written. Modes that are already set are left unchanged.
-                    if (ImportProgressForm.CurrentProject.ActivePart.ChangesManager.GetAcquisitionMode(item.ObjectId, item.ExcelColumn) == AcquisitionMode.None)
+                    if (ImportProgressForm.CurrentProject.ActivePart.ChangesManager.GetAcquisitionMode(item.ObjectId, item.PropertyName) == AcquisitionMode.None)
                     {
-                        ImportProgressForm.CurrentProject.ActivePart.ChangesManager.SetAcquisitionMode(item.ObjectId, item.ExcelColumn, AcquisitionMode.Override);
+                        ImportProgressForm.CurrentProject.ActivePart.ChangesManager.SetAcquisitionMode(item.ObjectId, item.PropertyName, AcquisitionMode.Override);
                     }
 
                     // Each queued change is applied on its own. A failure records a field error

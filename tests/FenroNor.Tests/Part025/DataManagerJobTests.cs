@@ -912,6 +912,26 @@ namespace FenroNor.Tests.Part025
         }
 
         [Fact]
+        public void ImportsAnXlsxValueOfAPropertyWithADisplayName()
+        {
+            RunBehindTheLicenceCheck(project =>
+            {
+                ProjectPartManager pid = project.ActivePart;
+                string file = ExportEquipment(project);
+                ChangeCell(file, "12.5", "20");
+                DataImportResult result = ImportWorkbook(file);
+                Assert.False(result.HasErrors, string.Join("; ", result.DataImportErrors.Select(e => e.Description)));
+                Assert.Equal(20.0, pid.ChangesManager.GetPropertyDataChange(Pump(pid, "PU-101"), "Flow").PDMNewValue);
+            }, folder =>
+            {
+                string file = Path.Combine(folder, "ProcessPower.dcf");
+                PnPDatabase db = PnPDatabase.Open(file);
+                db.Tables["Equipment"].SetColumnAttribute("Flow", PnPDatabase.DisplayNameAttribute, "Flow rate");
+                db.SaveAs(file);
+            });
+        }
+
+        [Fact]
         public void PreviewingAReportLeavesReportScriptsDeniedOnceItsDocumentIsMade()
         {
             RunBehindTheLicenceCheck(project =>
