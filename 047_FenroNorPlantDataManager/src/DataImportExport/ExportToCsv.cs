@@ -100,11 +100,11 @@ namespace FenroNor.PlantDataManager.DataImportExport
                 // Validation is necessary so that hidden node will not get into the csv file 
                 ViewHandler.ExploreNode(node);
 
-                // Always built from the root path, so grandchildren share the root's prefix rather
-                // than their parent's.
+                // Built from the parent's path, so grandchildren carry their parent's name too and
+                // nodes of one name under different parents keep files of their own.
                 csvFilePath = rootFilePath.Substring(0, rootFilePath.LastIndexOf(".", StringComparison.Ordinal));
                 csvFilePath = $@"{csvFilePath}-{node[0]}.csv";
-                WriteCsvForAllChildNodes(rootFilePath, csvFilePath, node);
+                WriteCsvForAllChildNodes(csvFilePath, csvFilePath, node);
             }
 
             return true;
