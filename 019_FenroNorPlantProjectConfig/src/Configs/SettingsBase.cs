@@ -446,7 +446,7 @@ namespace FenroNor.PlantProjectConfig.Configs
                 Log.Info("File <" + filePath + "> saved");
 
                 // Local files stay off the project and server. Otherwise, when checkIn is false
-                // the file is added without keeping it checked out.
+                // the file is not checked in (in a collaboration project it is not added at all).
                 if (!isLocal)
                 {
                     if (checkIn)
@@ -455,7 +455,7 @@ namespace FenroNor.PlantProjectConfig.Configs
                     }
                     else
                     {
-                        AddFileCollectionToMisc(filePath, false);
+                        AddFileCollectionToMisc(filePath, false, checkIn);
                     }
                 }
             }
