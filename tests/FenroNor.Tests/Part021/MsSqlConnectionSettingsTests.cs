@@ -41,7 +41,8 @@ namespace FenroNor.Tests.Part021
 
             var signIn = new MsSqlConnectionSettings(WriteLink("False"));
             Assert.False(signIn.IntegratedSequrity);
-            Assert.Equal("Provider=SQLOLEDB.1;Data Source=SRV01\\PLANT;Initial Catalog=Demo_PnId;Integrated Security=True;", signIn.ToString());
+            // A sign-in to the server asks for no Windows authentication.
+            Assert.Equal("Provider=SQLOLEDB.1;Data Source=SRV01\\PLANT;Initial Catalog=Demo_PnId;", signIn.ToString());
         }
 
         [Fact]
