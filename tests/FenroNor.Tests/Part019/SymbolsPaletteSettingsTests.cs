@@ -3,6 +3,7 @@ using System.IO;
 using System.Linq;
 using System.Xml.Linq;
 using Autodesk.AutoCAD.ApplicationServices.Core;
+using FenroNor.DevExpressUtils;
 using FenroNor.PlantProjectConfig;
 using FenroNor.PlantProjectConfig.Configs.SymbolsPaletteConfig;
 using FenroNor.PlantProjectConfig.Configs.VersionsRevisionsConfig;
@@ -36,6 +37,16 @@ namespace FenroNor.Tests.Part019
             {
                 document.CloseAndDiscard();
             }
+        }
+
+        [Fact]
+        public void ATransparencyByLayerWrittenForAToolIsReadBackByLayer()
+        {
+            var written = new PropertyTransparency(PropertyTransparencySlider.TransparencyMode.ByLayer, 0);
+
+            var read = new PropertyTransparency(XElement.Parse(written.AsToolsXml()));
+
+            Assert.Equal(PropertyTransparencySlider.TransparencyMode.ByLayer, read.Mode);
         }
 
         [Fact]

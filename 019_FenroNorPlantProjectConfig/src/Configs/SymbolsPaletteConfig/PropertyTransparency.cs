@@ -169,10 +169,12 @@ namespace FenroNor.PlantProjectConfig.Configs.SymbolsPaletteConfig
 						XAttribute valueAttr = propValElement.Attribute("value");
 						if (valueAttr != null)
 						{
-							var value = valueAttr.Value;
+							// The leading underscore of the keywords that AsToolsXml writes
+							// ("_ByLayer") is dropped before the match.
+							var value = valueAttr.Value.TrimStart('_');
 
-							// The match is exact and case-sensitive; "_ByLayer" or "bylayer" falls
-							// through to the numeric branch.
+							// The match is exact and case-sensitive; "bylayer" falls through to the
+							// numeric branch.
 							if (value.Equals("ByLayer"))
 							{
 								Mode = PropertyTransparencySlider.TransparencyMode.ByLayer;
