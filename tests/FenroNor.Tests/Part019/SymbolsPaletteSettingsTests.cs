@@ -50,6 +50,24 @@ namespace FenroNor.Tests.Part019
         }
 
         [Fact]
+        public void AnEditOfTheSharedPaletteSettingsAfterASaveCopyReachesThem()
+        {
+            SymbolsPaletteSettings settings = SymbolsPaletteSettings.Instance;
+            bool kept = settings.ShowCustomClasses;
+            settings.MakeSaveCopy();
+            try
+            {
+                SymbolsPaletteSettings.Instance.ShowCustomClasses = !kept;
+
+                Assert.True(settings.HasChanges());
+            }
+            finally
+            {
+                settings.ShowCustomClasses = kept;
+            }
+        }
+
+        [Fact]
         public void ACorruptVersionsRevisionsFileGivesTheDefaultSchemes()
         {
             string folder = SettingsTestProject.Open();

@@ -36,8 +36,8 @@ namespace FenroNor.PlantProjectConfig.Configs.SymbolsPaletteConfig
         public SymbolsPaletteSettings()
         {
             // Every construction replaces the shared instance, including the temporary objects
-            // made by Clone and MakeSaveCopy. Instance therefore returns the most recently built
-            // object.
+            // made by Clone and MakeSaveCopy; only a clone of the shared instance gives it back
+            // to Instance afterwards.
             _instance = this;
         }
 
@@ -137,6 +137,7 @@ namespace FenroNor.PlantProjectConfig.Configs.SymbolsPaletteConfig
 
         public SymbolsPaletteSettings Clone(bool makeSaveCopy = false)
         {
+            bool isInstance = ReferenceEquals(_instance, this);
             SymbolsPaletteSettings res = new SymbolsPaletteSettings();
             try
             {
@@ -150,6 +151,10 @@ namespace FenroNor.PlantProjectConfig.Configs.SymbolsPaletteConfig
                     res.SaveCopy.AssignFrom(this);
                 }
 
+                if (isInstance)
+                {
+                    _instance = this;
+                }
                 return res;
             }
             catch (System.Exception ex)
