@@ -495,8 +495,8 @@ namespace FenroNor.PlantProjectConfig.Configs.SpecDrivenConfig.AttributeFlowTask
             // Add mnemonic to the control for easy keyboard navigation
             Dictionary<GenericDialogButtonKey, string> userDefinedButtons = null;
             // The leading & turns the next letter into the keyboard access key for the Retry
-            // button.
-            GenericDialog.ChangeButtonText(GenericDialogButtonKey.Retry, "&" + FenroNor.PlantToolResources.Resources.PlantToolsResources.AFCannotCheckOutDialog_Retry, ref userDefinedButtons);
+            // button, which is the OK button renamed: OK means retry.
+            GenericDialog.ChangeButtonText(GenericDialogButtonKey.OK, "&" + FenroNor.PlantToolResources.Resources.PlantToolsResources.AFCannotCheckOutDialog_Retry, ref userDefinedButtons);
 
 
             return GenericDialog.ShowOkCancelInfo(1260, null, caption, content, userDefinedButtons);
