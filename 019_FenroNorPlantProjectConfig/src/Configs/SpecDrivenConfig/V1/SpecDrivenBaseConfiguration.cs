@@ -34,6 +34,7 @@ namespace FenroNor.PlantProjectConfig.Configs.SpecDrivenConfig.V1
 
 
         private bool _isLoaded;
+        private bool _isCloning;
 		
 		[XmlIgnore]
 		public bool IsLinkDisabled { get; set; }
@@ -78,11 +79,10 @@ namespace FenroNor.PlantProjectConfig.Configs.SpecDrivenConfig.V1
 		private static bool _isLoading = false;
 
 		/// <summary>
-		/// Backed by the same static field as IsLoading, so setting it on one instance changes
-		/// IsLoading for all of them.
+		/// Kept per instance, so cloning one configuration leaves the static IsLoading as it is.
 		/// </summary>
 		[XmlIgnore]
-		public bool IsCloning { get => _isLoading; set => _isLoading = value; }
+		public bool IsCloning { get => _isCloning; set => _isCloning = value; }
 	
 
 		[XmlIgnore]
