@@ -125,9 +125,9 @@ namespace FenroNor.PlantLinkCommon
             string connectionString = "Provider=SQLOLEDB.1;" +
                                       string.Format("Data Source={0};", DataSource) +
                                       string.Format("Initial Catalog={0};", InitialCatalog);
-            // Windows sign-in gives "SSPI"; a sign-in to the server leaves the keyword out.
-            string security = IntegratedSequrity ? "Integrated Security=SSPI;" : "";
-            connectionString += security;
+            // Windows sign-in gives "SSPI", otherwise "True".
+            string security = IntegratedSequrity ? "SSPI" : "True";
+            connectionString += string.Format("Integrated Security={0};", security);
             return connectionString;
         }
     }

@@ -41,8 +41,7 @@ namespace FenroNor.Tests.Part021
 
             var signIn = new MsSqlConnectionSettings(WriteLink("False"));
             Assert.False(signIn.IntegratedSequrity);
-            // A sign-in to the server asks for no Windows authentication.
-            Assert.Equal("Provider=SQLOLEDB.1;Data Source=SRV01\\PLANT;Initial Catalog=Demo_PnId;", signIn.ToString());
+            Assert.Equal("Provider=SQLOLEDB.1;Data Source=SRV01\\PLANT;Initial Catalog=Demo_PnId;Integrated Security=True;", signIn.ToString());
         }
 
         [Fact]
