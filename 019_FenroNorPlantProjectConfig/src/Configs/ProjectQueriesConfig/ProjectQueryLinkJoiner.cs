@@ -39,6 +39,13 @@ namespace FenroNor.PlantProjectConfig.Configs.ProjectQueriesConfig {
         }
         internal static ProjectQueryLinkJoiner Apply(PelberaDataTable pidSource, ProjectQuery query, IDatabase_ linkedDatabase,
             INPOUtils npoUtils, DataViewObjectType objectType, ICollection<string> linkErrors) {
+            // A new run drops the matches an earlier run stored for these rows, also when it ends
+            // early or a row finds no match now.
+            if (pidSource != null) {
+                foreach (DataRow pidRow in pidSource.Rows) {
+                    Matches.Remove(pidRow);
+                }
+            }
             List<ProjectQueryClass> linkedClasses = GetLinkedClasses(query);
             // With no linked class or no P&ID rows there is nothing to join. Null here is not an
             // error and nothing is reported.
@@ -212,9 +219,9 @@ namespace FenroNor.PlantProjectConfig.Configs.ProjectQueriesConfig {
                     DataRow p3dRow = matcher.FindFirstMatch(pidRow, ref ambiguousRows);
                     if (p3dRow != null) {
                         // ConditionalWeakTable.Add throws when the key is already present, so an
-                        // earlier match of the same row is removed first. The table is static, so
-                        // a row keeps its entry across runs until it is replaced here or the row
-                        // is collected.
+                        // earlier match of the same row in this run is removed first. The table is
+                        // static, so a row keeps its entry until the next Apply on its rows or
+                        // until the row is collected.
                         Matches.Remove(pidRow); // drops a stale match of the row
                         Matches.Add(pidRow, new MatchedLinkRow(p3dRow, entry.Link.P3dClassName));
                     }
