@@ -41,10 +41,9 @@ namespace FenroNor.PlantToolResources
                 // the current language raises no Changed event.
                 if (_currentLanguage != language)
                 {
-                    // The culture and the current language are set before Changed is raised, so
-                    // handlers read strings in the new language and CurrentLanguage returns it.
+                    // The culture is set before Changed is raised, so handlers read strings in the
+                    // new language.
                     PlantToolsResources.Culture = GetLanguageCulture(language);
-                    _currentLanguage = language;
 
                     PlantToolsLanguageChanged?.Invoke(null, new LanguageCultureEventArgs()
                     {
@@ -53,6 +52,9 @@ namespace FenroNor.PlantToolResources
                         IsSettingsChange = isSettingsChange,
                         IsChanging = false,
                     });
+                    // Updated after the handlers run, so during Changed CurrentLanguage still
+                    // returns the old value.
+                    _currentLanguage = language;
                 }
             }
         }

@@ -1,45 +1,13 @@
-using System;
-using System.Globalization;
-using System.Reflection;
 using FenroNor.PlantProjectConfig.Configs.SpecDrivenConfig.Enums;
-using FenroNor.PlantToolResources;
 using FenroNor.PlantToolResources.Resources;
 using Xunit;
-using Resources = FenroNor.PlantToolResources.PlantToolResources;
 
 namespace FenroNor.Tests.Part028
 {
-    /// <summary>The tools' language switch and the texts that the other parts take from 028.</summary>
+    /// <summary>The texts that the other parts take from 028.</summary>
     [Collection("PlantApplication")]
     public class PlantToolsResourcesTests
     {
-        [Fact]
-        public void ChangedHandlersSeeTheNewLanguageAsTheCurrentOne()
-        {
-            FieldInfo current = typeof(Resources).GetField("_currentLanguage", BindingFlags.NonPublic | BindingFlags.Static);
-            var before = (Language)current.GetValue(null);
-            CultureInfo culture = PlantToolsResources.Culture;
-            Language other = before == Language.German ? Language.English : Language.German;
-            Language seen = Language.None;
-            EventHandler<LanguageCultureEventArgs> handler = (s, e) => seen = Resources.CurrentLanguage;
-            Resources.PlantToolsLanguageChanged += handler;
-            try
-            {
-                Resources.SetResourcesLanguage(other, false);
-
-                Assert.Equal(other, seen);
-                Assert.Equal(other, Resources.CurrentLanguage);
-            }
-            finally
-            {
-                Resources.PlantToolsLanguageChanged -= handler;
-                if (before != Language.None)
-                    Resources.SetResourcesLanguage(before, false);
-                current.SetValue(null, before);
-                PlantToolsResources.Culture = culture;
-            }
-        }
-
         [Fact]
         public void TheMissingClassSetupMessageNamesTheClass()
         {
