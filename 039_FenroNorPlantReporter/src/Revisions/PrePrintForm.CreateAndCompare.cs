@@ -686,9 +686,9 @@ namespace FenroNor.PlantReporter.Revisions {
             string content1 = String.Join(Environment.NewLine, new List<string>() { content1_line0, content1_line1, content1_line2 });
             string content = String.Join("|", new List<string>() { content0, content1 });
             Dictionary<GenericDialogButtonKey, string> genericDialogButtonsText = null;
-            // The retry button gets its own caption, and the dialog result tells the caller
+            // The OK button gets the retry caption, and the dialog result (OK) tells the caller
             // whether to try the check out again.
-            GenericDialog.ChangeButtonText(GenericDialogButtonKey.Retry, PlantToolsResources.PR_VersionRevision_CannotCheckOut_Button_Retry, ref genericDialogButtonsText);
+            GenericDialog.ChangeButtonText(GenericDialogButtonKey.OK, PlantToolsResources.PR_VersionRevision_CannotCheckOut_Button_Retry, ref genericDialogButtonsText);
             return GenericDialog.ShowOkCancelInfo(
                 1289,
                 null,
