@@ -522,14 +522,14 @@ namespace FenroNor.PlantSpecDriven
             w1.LeftQuerySpecification = new PnPTableQuerySpecification("PnPDataLinks");
             w1.LeftJoinColumns = new System.Collections.Specialized.StringCollection();
             w1.LeftJoinColumns.Add("DwgId");
-            w1.JoinOperation = JoinType.Left;
+            w1.JoinOperation = JoinType.Inner;
             // 
             //          Query Drawings where Drawing.PnPId=DataLinks.DwgId
             //               and 
             //              Query Where DataLinks.RowId = Equipment.RowId <Right>
 
             PnPEqualJoinQuerySpecification w = new PnPEqualJoinQuerySpecification();
-            // Outer join: Equipment.PnPID matched against the data link's RowId, so each result
+            // Inner join: Equipment.PnPID matched against the data link's RowId, so each result
             // row is a piece of equipment placed in the drawing.
             w.RightJoinColumns = new System.Collections.Specialized.StringCollection();
             w.RightJoinColumns.Add("RowId");
@@ -537,7 +537,7 @@ namespace FenroNor.PlantSpecDriven
             w.RightQuerySpecification = w1;
             w.LeftJoinColumns = new System.Collections.Specialized.StringCollection();
             w.LeftJoinColumns.Add(PnPDatabase.PnPID);
-            w.JoinOperation = JoinType.Left;
+            w.JoinOperation = JoinType.Inner;
 
             var rowIds = new List<int>();
 

@@ -116,6 +116,30 @@ namespace FenroNor.Tests.Part036
             Assert.Equal(new[] { "P&ID", "PID-001" }, nodes);
         }
 
+        /// <summary>The palette's equipment of a model drawing: a drawing holding the pump and a pipe, while a second pump is placed in no drawing, gives the pump alone.</summary>
+        [Fact]
+        public void AModelDrawingsEquipmentIsTheEquipmentPlacedInIt()
+        {
+            List<int> equipment = null;
+            RunOnProject(pm =>
+            {
+                var part = pm.PipingProjectPartManager;
+                int dwgId = part.Project.GetPnPDrawingFiles().Single().Id;
+                PsdTestProject.AddRow(part.PnPDatabase.Tables["Equipment"], "Tag", "P-102");
+                int pipe = PsdTestProject.AddRow(part.PnPDatabase.Tables["Pipe"], "Tag", "100-CS300-001");
+                // The part's links table (as the host's part database has it): the pump and the pipe are in the drawing.
+                var links = PsdTestProject.AddTable(part.PnPDatabase, "PnPDataLinks", part.PnPDatabase.Tables["PnPBase"], "RowId", typeof(int), "DwgId", typeof(int));
+                foreach (int rowId in new[] { PsdTestProject.P3dPumpRowId, pipe })
+                {
+                    PsdTestProject.AddRow(links, "RowId", rowId, "DwgId", dwgId);
+                }
+
+                equipment = part.GetEquipmentInDrawing(dwgId);
+            }, top => top.Close());
+
+            Assert.Equal(new[] { PsdTestProject.P3dPumpRowId }, equipment);
+        }
+
         [Fact]
         public void ClearingThePaletteSettingsAlsoClearsTheShownClassFilter()
         {
