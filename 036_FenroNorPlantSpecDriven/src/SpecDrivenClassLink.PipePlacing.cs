@@ -591,10 +591,10 @@ namespace FenroNor.PlantSpecDriven
                         {
                         int pnidRowId = -1;
                         bool isGuid = false;
-                        pnidRowId = PSDUtils.GetPnIdRowIdFromPetGuid(this.PipingDataLinksMng, pnPRowIdStr, out isGuid);
+                        pnidRowId = PSDUtils.GetPnIdRowIdFromPetGuid(this.PidDataLinksMng, pnPRowIdStr, out isGuid);
                         if (pnidRowId != -1)
                             {
-                            pnIdAndP3dOverridePlgPlantObjId = this.GetNewP3dPlantObjectId(pnidRowId, PlantObjectType.Placed);
+                            pnIdAndP3dOverridePlgPlantObjId = this.GetNewPlantObjectId(pnidRowId, PlantObjectType.Placed);
                             }
                         }
 

@@ -503,8 +503,11 @@ namespace FenroNor.Tests.Part036
             Assert.True(active);
         }
 
-        [Fact]
-        public void APidLineIsRoutedFromThePaletteAsA3dPipeWithItsLinkedProperties()
+        /// <summary><paramref name="groupLinkedBefore"/>: the model's line group already holds the PnPID of another P&amp;ID line group, which then stays its link.</summary>
+        [Theory]
+        [InlineData(false)]
+        [InlineData(true)]
+        public void APidLineIsRoutedFromThePaletteAsA3dPipeWithItsLinkedProperties(bool groupLinkedBefore)
         {
             string folder = PsdTestProject.Create();
             AddSpecAndValve(folder);
@@ -522,6 +525,15 @@ namespace FenroNor.Tests.Part036
                     try
                     {
                         DrawValveAndOpenModel(pm);
+                        int linkedGroup = _groupRowId;
+                        if (groupLinkedBefore)
+                        {
+                            PnPTable pidGroups = pm.PidProjectPartManager.PnPDatabase.Tables["PipeLineGroups"];
+                            PnPRow other = pidGroups.NewRow();
+                            pidGroups.Rows.Add(other);
+                            linkedGroup = other.RowId;
+                            pm.PipingProjectPartManager.PnPDatabase.GetRow(_p3dGroupRowId)["PIDPnPID"] = PSDUtils.FormatPnPID(new PlantObjectId(linkedGroup, PlantObjectType.Placed), pm.PidProjectPartManager);
+                        }
 
                         // Route on the line sends the host's pipe routing command, with the line's
                         // size and spec, to the command line; the host runs it after the click and
@@ -535,7 +547,7 @@ namespace FenroNor.Tests.Part036
                         }
 
                         pidPnPId = PSDUtils.FormatPnPID(new PlantObjectId(_lineRowId, PlantObjectType.Placed), pm.PidProjectPartManager);
-                        groupPnPId = PSDUtils.FormatPnPID(new PlantObjectId(_groupRowId, PlantObjectType.Placed), pm.PidProjectPartManager);
+                        groupPnPId = PSDUtils.FormatPnPID(new PlantObjectId(linkedGroup, PlantObjectType.Placed), pm.PidProjectPartManager);
                         linkedGroupPnPId = Convert.ToString(pm.PipingProjectPartManager.PnPDatabase.GetRow(_p3dGroupRowId)["PIDPnPID"]);
                         PnPRow row = pm.PipingProjectPartManager.PnPDatabase.Tables["Pipe"].Select().SingleOrDefault();
                         if (row != null)
@@ -571,7 +583,8 @@ namespace FenroNor.Tests.Part036
             Assert.Equal(PipeSizeRecord, placed["SizeRecordId"]);
             Assert.Equal("2000", placed["Length"]);
 
-            // The host routed the pipe into the model's line group of the line's number, and the plug-in linked that group to the P&ID line group.
+            // The host routed the pipe into the model's line group of the line's number, and the plug-in linked that group to the P&ID line group
+            // (or kept the one it was linked to).
             Assert.Equal(new[] { _p3dGroupRowId }, groupOfPipe);
             Assert.Equal(groupPnPId, linkedGroupPnPId);
         }
