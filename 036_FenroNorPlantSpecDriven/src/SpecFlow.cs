@@ -355,9 +355,9 @@ namespace FenroNor.PlantSpecDriven
 			}
 			finally
 			{
-				// Exactly one path continues the walk: either this block or the assigner's
-				// Completed handler, never both.
-				if (!catassignerOwnsTheEndOfTheProcess)
+				// Exactly one path continues the walk: this block, the assigner's Completed
+				// handler, or for a symbol not related to a spec ProcessNextObject, never two.
+				if (!catassignerOwnsTheEndOfTheProcess && !notSpecRelatesSymbol)
 				{
 					// we're done for this element, because catAssigner
 					// doesn't own the end of the asynchronous process,
