@@ -76,7 +76,7 @@ internal class ExportToCsv
     /// <returns>
     /// false in case of error, true if successful
     /// </returns>
-    private bool WriteCsvForAllChildNodes(string rootFilePath, string csvFilePath, TreeListNode treeNode)
+    private bool WriteCsvForAllChildNodes(string parentFilePath, string csvFilePath, TreeListNode treeNode)
     {
         _exportProgressForm.Step($"{PlantToolResources.Resources.PlantToolsResources.MSG_Exporting} '{treeNode[0]}'");
         if (!WriteCsvFile(csvFilePath, treeNode))
@@ -92,7 +92,7 @@ internal class ExportToCsv
             // the file is "C:\out\area-P-1.csv", and its child "V-2" gives
             // "C:\out\area-P-1-V-2.csv", so nodes of one name under different parents keep
             // files of their own.
-            csvFilePath = rootFilePath.Substring(0, rootFilePath.LastIndexOf(".", StringComparison.Ordinal));
+            csvFilePath = parentFilePath.Substring(0, parentFilePath.LastIndexOf(".", StringComparison.Ordinal));
             csvFilePath = $"{csvFilePath}-{node[0]}.csv";
             // The result of the child call is ignored, so a failing child does not change the
             // value returned for its parent.

@@ -85,7 +85,7 @@ namespace FenroNor.PlantDataManager.DataImportExport
         /// <summary>
         /// Writes all child nodes into Csv file
         /// </summary>
-        private bool WriteCsvForAllChildNodes(string rootFilePath, string csvFilePath, TreeListNode treeNode)
+        private bool WriteCsvForAllChildNodes(string parentFilePath, string csvFilePath, TreeListNode treeNode)
         {
             _exportProgressForm.Step($@"{PlantToolsResources.MSG_Exporting} '{treeNode[0]}'");
             if (!WriteCsvFile(csvFilePath, treeNode))
@@ -102,7 +102,7 @@ namespace FenroNor.PlantDataManager.DataImportExport
 
                 // Built from the parent's path, so grandchildren carry their parent's name too and
                 // nodes of one name under different parents keep files of their own.
-                csvFilePath = rootFilePath.Substring(0, rootFilePath.LastIndexOf(".", StringComparison.Ordinal));
+                csvFilePath = parentFilePath.Substring(0, parentFilePath.LastIndexOf(".", StringComparison.Ordinal));
                 csvFilePath = $@"{csvFilePath}-{node[0]}.csv";
                 WriteCsvForAllChildNodes(csvFilePath, csvFilePath, node);
             }
