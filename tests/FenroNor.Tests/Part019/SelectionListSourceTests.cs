@@ -25,8 +25,9 @@ namespace FenroNor.Tests.Part019
         [Fact]
         public void AnExcelSheetWithAHeaderRowGivesEveryDataRow()
         {
-            var settings = new ExcelSLSettings { FileName = PumpsWorkbook(), SheetName = "Pumps", HasHeaderRow = true, DataColumnName = "Tag", DescriptionColumnName = "Text" };
-            var oldSettings = new PlantProjectConfig.Configs.SelectionListSettings.V1.ExcelSLSettings { FileName = PumpsWorkbook(), SheetName = "Pumps", HasHeaderRow = true, DataColumnName = "Tag", DescriptionColumnName = "Text" };
+            string workbook = PumpsWorkbook();
+            var settings = new ExcelSLSettings { FileName = workbook, SheetName = "Pumps", HasHeaderRow = true, DataColumnName = "Tag", DescriptionColumnName = "Text" };
+            var oldSettings = new PlantProjectConfig.Configs.SelectionListSettings.V1.ExcelSLSettings { FileName = workbook, SheetName = "Pumps", HasHeaderRow = true, DataColumnName = "Tag", DescriptionColumnName = "Text" };
 
             Assert.Equal(new[] { "P-1:Feed pump", "P-2:Spare pump" }, settings.GetSLValues().Select(v => v.Value + ":" + v.Description));
             Assert.Equal(new[] { "P-1:Feed pump", "P-2:Spare pump" }, oldSettings.GetSLValues().Select(v => v.Value + ":" + v.Description));
