@@ -19,8 +19,9 @@ namespace FenroNor.PlantProjectCollaboration
         }
 
         /// <summary>
-        /// Runs once per node. It only ever ticks nodes; nodes whose data is unchecked or not
-        /// checkable keep whatever state they already have.
+        /// Runs once per node. It ticks nodes whose data is checked and checkable, with their
+        /// subtree, and marks unticked parents Indeterminate; other nodes keep their state unless
+        /// such a walk reaches them.
         /// </summary>
         public override void Execute(TreeListNode node)
         {
@@ -38,7 +39,7 @@ namespace FenroNor.PlantProjectCollaboration
                         node.CheckState = CheckState.Checked;
                         UpdateChildren(node);
                         // Children are ticked before the parent walk. Each step of that walk reads
-                        // the state of the node it is given.
+                        // the state of the parent of the node it is given.
                         UpdateParent(node);
                     }
                 }
@@ -59,10 +60,10 @@ namespace FenroNor.PlantProjectCollaboration
                 {
                     var checkable = nodeData.CanGetCheckedMode();
                     var gotchecked = nodeData.Checked;
-                    // Climbs only while the node is checked and checkable in data but not shown as
-                    // Checked. Each parent it reaches becomes Indeterminate, and the climb stops
-                    // at the root.
-                    if (node.ParentNode != null & gotchecked & checkable && node.CheckState != CheckState.Checked)
+                    // Climbs only while the node is checked and checkable in data and its parent is
+                    // not shown as Checked. Each parent it reaches becomes Indeterminate, and the
+                    // climb stops at the root.
+                    if (node.ParentNode != null & gotchecked & checkable && node.ParentNode.CheckState != CheckState.Checked)
                     {
                         node.ParentNode.CheckState = CheckState.Indeterminate;
                         UpdateParent(node.ParentNode);
