@@ -221,18 +221,15 @@ namespace FenroNor.ElriTor {
         }
 
         /// <summary>
-        /// The hash mixes in RowId, the GUID and the class name, while Compare can ignore them. Two
-        /// ids that are equal by Compare can therefore hash differently, for example when one has a
-        /// GUID and the other has none.
+        /// The hash mixes in only the object type and RowId, as Compare can ignore the GUID and the
+        /// class name when one side has none. Two ids that Compare matches by their GUIDs under
+        /// different row ids still hash differently.
         /// </summary>
         public override int GetHashCode() {
             int hash = 17;
 
             hash = hash * 23 + ObjectType.GetHashCode();
-            // The GUID is lower-cased because Compare ignores case for it.
-            hash = hash * 23 + (string.IsNullOrWhiteSpace(RowGuid) ? 0 : RowGuid.ToLowerInvariant().GetHashCode());
             hash = hash * 23 + RowId.GetHashCode();
-            hash = hash * 23 + (string.IsNullOrWhiteSpace(ClassName) ? 0 : ClassName.GetHashCode());
 
             return hash;
         }

@@ -41,6 +41,17 @@ namespace FenroNor.Tests.Part043
         }
 
         [Fact]
+        public void IdsThatCompareEqualAreOneKeyInASet()
+        {
+            var bare = new PlantObjectId(42, PlantObjectType.Placed);
+            var full = new PlantObjectId(42, "6F9619FF-8B86-D011-B42D-00C04FC964FF", PlantObjectType.Placed, "CentrifugalPump");
+
+            Assert.True(full.Compare(bare));
+            Assert.True(new HashSet<PlantObjectId> { full }.Contains(bare));
+            Assert.Single(new[] { full, bare }.Distinct());
+        }
+
+        [Fact]
         public void PicklistValuesSortBySizeThenText()
         {
             var values = new List<string> { "10", "2.0", "1 1/2\"", "", "2", "1/2\"" };
