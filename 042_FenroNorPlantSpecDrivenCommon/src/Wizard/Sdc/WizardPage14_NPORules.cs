@@ -426,8 +426,12 @@ namespace FenroNor.PlantSpecDrivenCommon.Wizard.Sdc
         {
             // Rebuilds the rule list from scratch in grid order, so the row order becomes the rule
             // order. Rows with no class, including the new-row placeholder, are skipped. Each row
-            // yields exactly one NGNPO entry.
+            // yields exactly one NGNPO entry; the rows that UpdateGrid made from one rule's entries
+            // carry that rule in their Tag and, while they follow each other with the same class
+            // and conditions, give their entries to one rule again.
             SpecDrivenConfig.NotPlacedObjectRulesSettings.AutopipeNPORules.Clear();
+            AutopipeNPORule lastRule = null;
+            object lastTag = null;
             foreach(DataGridViewRow row in _NPORuleDGV.Rows)
             {
                 AutopipeNPORule autoPipeRule = new AutopipeNPORule();
@@ -443,6 +447,13 @@ namespace FenroNor.PlantSpecDrivenCommon.Wizard.Sdc
                     if (row.Cells[_onePerConneGridColumn.Name].Value != null)
                         nGNPO.OnePerConnection = (bool)row.Cells[_onePerConneGridColumn.Name].Value;
                     autoPipeRule.NGNPOList.Add(nGNPO);
+                    if (row.Tag != null && row.Tag == lastTag && autoPipeRule.ClassName == lastRule.ClassName && autoPipeRule.Conditions == lastRule.Conditions)
+                    {
+                        lastRule.NGNPOList.Add(nGNPO);
+                        continue;
+                    }
+                    lastRule = autoPipeRule;
+                    lastTag = row.Tag;
                     SpecDrivenConfig.NotPlacedObjectRulesSettings.AutopipeNPORules.Add(autoPipeRule);
                 }
             }
@@ -486,8 +497,8 @@ namespace FenroNor.PlantSpecDrivenCommon.Wizard.Sdc
             {
                 _updatingControls = true;
                 // UpdateGrid writes one grid row per NGNPO entry and tags every row with its
-                // parent rule. A rule with two NGNPO entries therefore becomes two rows, and
-                // AddGridToLinkConfig later saves those as two rules.
+                // parent rule. A rule with two NGNPO entries therefore becomes two rows, which
+                // AddGridToLinkConfig later saves as one rule again.
                 _NPORuleDGV.Rows.Clear();
                 foreach (AutopipeNPORule rule in SpecDrivenConfig.NotPlacedObjectRulesSettings.AutopipeNPORules)
                 {
