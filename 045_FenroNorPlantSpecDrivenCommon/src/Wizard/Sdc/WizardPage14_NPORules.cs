@@ -506,12 +506,16 @@ namespace FenroNor.PlantSpecDrivenCommon.Wizard.Sdc
         /// <summary>
         /// The saved rule list is cleared and rebuilt from the grid in row order, so the row order
         /// becomes the rule order. Rows without a class, including the new-row placeholder, are
-        /// skipped. Each rule gets exactly one entry with the class for parts that are not placed
-        /// and the one-per-connection flag. A missing flag stays at its default.
+        /// skipped. Each row gives one entry with the class for parts that are not placed and the
+        /// one-per-connection flag. A missing flag stays at its default. The rows that UpdateGrid
+        /// made from one rule's entries carry that rule in their Tag and, while they follow each
+        /// other with the same class and conditions, give their entries to one rule again.
         /// </summary>
         private void AddGridToLinkConfig()
         {
             SpecDrivenConfig.NotPlacedObjectRulesSettings.AutopipeNPORules.Clear();
+            AutopipeNPORule lastRule = null;
+            object lastTag = null;
 
             foreach (DataGridViewRow row in _NPORuleDGV.Rows)
             {
@@ -543,6 +547,14 @@ namespace FenroNor.PlantSpecDrivenCommon.Wizard.Sdc
 
                     rule.NGNPOList.Add(ngnpo);
 
+                    if (row.Tag != null && row.Tag == lastTag && rule.ClassName == lastRule.ClassName && rule.Conditions == lastRule.Conditions)
+                    {
+                        lastRule.NGNPOList.Add(ngnpo);
+                        continue;
+                    }
+
+                    lastRule = rule;
+                    lastTag = row.Tag;
                     SpecDrivenConfig.NotPlacedObjectRulesSettings.AutopipeNPORules.Add(rule);   // add it to the list
                 }
 
@@ -594,8 +606,8 @@ namespace FenroNor.PlantSpecDrivenCommon.Wizard.Sdc
 
         /// <summary>
         /// Each entry of a rule becomes its own row, and each row keeps the rule it came from in
-        /// its Tag. Because of this, a rule with two entries shows as two rows, and saving turns
-        /// them into two rules.
+        /// its Tag. Because of this, a rule with two entries shows as two rows, which saving turns
+        /// into one rule again.
         /// </summary>
         private void UpdateGrid()
         {
