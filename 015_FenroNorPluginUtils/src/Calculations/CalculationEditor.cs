@@ -1143,9 +1143,9 @@ namespace FenroNor.PluginUtils.Calculations
         {
             try
             {
-                // The drawing part is chosen from the P&ID-classes radio alone. Every other
-                // selection uses the piping drawings part.
-                ProjectPartType projectPartType = _pidClassesRadioBtn.Checked ? ProjectPartType.PnId : ProjectPartType.Piping;
+                // The drawing part follows the selected part: P&ID classes and drawings use the
+                // P&ID part, ortho drawings the ortho part, the others the piping part.
+                ProjectPartType projectPartType = _pidClassesRadioBtn.Checked || _pidDrawingRadioBtn.Checked ? ProjectPartType.PnId : _orthoDrawingRadioBtn.Checked ? ProjectPartType.Ortho : ProjectPartType.Piping;
                 return CalculationsUtils.GetDrawingCategorizedProperties(_project.GetProjectPart(projectPartType));
             }
             catch (Exception e)

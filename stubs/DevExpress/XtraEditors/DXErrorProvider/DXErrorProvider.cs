@@ -10,7 +10,7 @@ using System.Windows.Forms;
 namespace DevExpress.XtraEditors.DXErrorProvider
 {
     /// <summary>Error marks beside controls, through a WinForms error provider.</summary>
-    public class DXErrorProvider : Component
+    public class DXErrorProvider : Component, ISupportInitialize
     {
         private readonly ErrorProvider _provider = new ErrorProvider { BlinkStyle = ErrorBlinkStyle.NeverBlink };
         private readonly Dictionary<Control, string> _errors = new Dictionary<Control, string>();
@@ -40,6 +40,8 @@ namespace DevExpress.XtraEditors.DXErrorProvider
         public void ClearErrors() { foreach (var c in _errors.Keys.ToList()) _provider.SetError(c, ""); _errors.Clear(); _types.Clear(); }
         public void SetIconAlignment(Control control, ErrorIconAlignment alignment) => _provider.SetIconAlignment(control, alignment);
         public void UpdateBinding() { }
+        public void BeginInit() { }
+        public void EndInit() { }
         private static readonly Dictionary<ErrorType, Image> _icons = new Dictionary<ErrorType, Image>();
         /// <summary>The 16x16 icon of an error type (the system's error, warning or information icon); null for None.</summary>
         public static Image GetErrorIconInternal(ErrorType errorType)
