@@ -125,8 +125,8 @@ namespace FenroNor.PlantLinkCommon
             string connectionString = "Provider=SQLOLEDB.1;" +
                                       string.Format("Data Source={0};", DataSource) +
                                       string.Format("Initial Catalog={0};", InitialCatalog);
-            // Windows sign-in gives "SSPI", otherwise "True".
-            string security = IntegratedSequrity ? "SSPI" : "True";
+            // Windows sign-in gives "SSPI", otherwise "False".
+            string security = IntegratedSequrity ? "SSPI" : "False";
             connectionString += string.Format("Integrated Security={0};", security);
             return connectionString;
         }

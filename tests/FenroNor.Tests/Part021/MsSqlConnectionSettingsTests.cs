@@ -41,7 +41,7 @@ namespace FenroNor.Tests.Part021
 
             var signIn = new MsSqlConnectionSettings(WriteLink("False"));
             Assert.False(signIn.IntegratedSequrity);
-            Assert.Equal("Provider=SQLOLEDB.1;Data Source=SRV01\\PLANT;Initial Catalog=Demo_PnId;Integrated Security=True;", signIn.ToString());
+            Assert.Equal("Provider=SQLOLEDB.1;Data Source=SRV01\\PLANT;Initial Catalog=Demo_PnId;Integrated Security=False;", signIn.ToString());
         }
 
         [Fact]
