@@ -2,6 +2,7 @@ using System;
 using System.Windows.Forms;
 using System.Threading;
 using System.Collections.Generic;
+using System.Globalization;
 using System.Linq;
 using DocumentFormat.OpenXml.Packaging;
 using DocumentFormat.OpenXml.Spreadsheet;
@@ -495,10 +496,10 @@ namespace FenroNor.PlantDataManager.DataImportExport
                                             }
                                             else
                                             {
-                                                // double.TryParse uses the current culture. A value
-                                                // written with a different decimal separator may
-                                                // fail to parse or parse to a different number.
-                                                if (double.TryParse((string)newValue, out double doubleValue))
+                                                // A number cell holds its invariant form ("1.5");
+                                                // text that is no such number, as the export
+                                                // writes it, is read in the current culture.
+                                                if (double.TryParse((string)newValue, NumberStyles.Float, CultureInfo.InvariantCulture, out double doubleValue) || double.TryParse((string)newValue, out doubleValue))
                                                 {
                                                     AddValueChange(objId, columnName, doubleValue, currentValue, sheetName, rowCount, prop.LocalizedDisplayName, changes, objIdColumnChanges);
                                                 }

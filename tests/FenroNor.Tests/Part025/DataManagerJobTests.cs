@@ -932,6 +932,39 @@ namespace FenroNor.Tests.Part025
         }
 
         [Fact]
+        public void ImportsAnXlsxNumberCellUnderACultureWithADecimalComma()
+        {
+            RunBehindTheLicenceCheck(project =>
+            {
+                ProjectPartManager pid = project.ActivePart;
+                System.Globalization.CultureInfo culture = System.Threading.Thread.CurrentThread.CurrentCulture;
+                System.Threading.Thread.CurrentThread.CurrentCulture = new System.Globalization.CultureInfo("de-DE");
+                try
+                {
+                    string file = ExportEquipment(project);
+                    // The user types 20.5 over pump PU-101's flow (12,5 as exported): the workbook stores a number cell.
+                    using (SpreadsheetDocument workbook = SpreadsheetDocument.Open(file, true))
+                    {
+                        Worksheet sheet = workbook.WorkbookPart.WorksheetParts.First(w => w.Worksheet.Descendants<CellValue>().Any(v => v.Text == "12,5")).Worksheet;
+                        CellValue value = sheet.Descendants<CellValue>().First(v => v.Text == "12,5");
+                        value.Text = "20.5";
+                        ((Cell)value.Parent).DataType = null;
+                        sheet.Save();
+                    }
+
+                    DataImportResult result = ImportWorkbook(file);
+                    Assert.False(result.HasErrors, string.Join("; ", result.DataImportErrors.Select(e => e.Description)));
+                    Assert.Equal(20.5, pid.ChangesManager.GetPropertyDataChange(Pump(pid, "PU-101"), "Flow").PDMNewValue);
+                    Assert.Null(pid.ChangesManager.GetPropertyDataChange(Pump(pid, "PU-102"), "Flow"));
+                }
+                finally
+                {
+                    System.Threading.Thread.CurrentThread.CurrentCulture = culture;
+                }
+            });
+        }
+
+        [Fact]
         public void PreviewingAReportLeavesReportScriptsDeniedOnceItsDocumentIsMade()
         {
             RunBehindTheLicenceCheck(project =>
