@@ -341,6 +341,11 @@ namespace FenroNor.PlantSync
                                     trgChecked = _prjSyncer.TargetProject.CheckOutFile(trgFile, "Misc");
                                 }
 
+                                // As for spec files: the read-only flag is cleared when the file may be written.
+                                if (trgChecked || !isTargetProjectCollaborationProject)
+                                {
+                                    ClearReadOnly(trgFile);
+                                }
                                 File.Copy(srcFile, trgFile, true);
 
                                 if (File.Exists(trgFile) & trgChecked)
