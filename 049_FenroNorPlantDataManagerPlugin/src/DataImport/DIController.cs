@@ -75,9 +75,9 @@ namespace FenroNor.PlantDataManagerPlugin.DataImport
 				{
 					_view.UpdateView(DIUpdateReason.ActiveProjectChanged);
 				}
-				// Set even when no project is open, so an open project is picked up only through
-				// ProjectOpened, and only while the tab is active.
-				_initialized = true;
+				// Set only once a model is built, so a project opened while the tab was inactive or
+				// before it was first shown is picked up at the next activation.
+				_initialized = _prjModel != null;
 			}
 		}
 

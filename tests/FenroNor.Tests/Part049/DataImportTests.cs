@@ -177,5 +177,30 @@ namespace FenroNor.Tests.Part049
             PnPRow pump = PnPDatabase.Open(Path.Combine(folder, "ProcessPower.dcf")).GetRow(pumpRowId);
             Assert.Equal(new object[] { "new", 20.0 }, new[] { pump["Description"], pump["Flow"] });
         }
+
+        /// <summary>
+        /// The page, shown with no project open and left for another page while a project opens, builds the
+        /// project's model when it is shown again.
+        /// </summary>
+        [Fact]
+        public void APageShownBeforeTheProjectOpensBuildsItsModelWhenShownAgain()
+        {
+            string folder = PdmTestProject.Create(out _);
+            object model = null;
+            PdmTestProject.RunInHost(() =>
+            {
+                new PlantDataManagerExtApp().Initialize();
+                new PelberaPlantDataManagerCommands().ImportData();
+                Form palette = Application.OpenForms.Cast<Form>().Single(f => f.Text == "PlantDataManager");
+                TabControl pages = WinFormsThread.Find<TabControl>(palette).Single();
+                pages.SelectedTab = pages.TabPages.Cast<TabPage>().Single(p => p.Text == Manager.Instance.GNPO);
+                PlantApplication.OpenProject(Path.Combine(folder, "Project.xml"));
+                pages.SelectedTab = pages.TabPages.Cast<TabPage>().Single(p => p.Text == Manager.Instance.DataImport);
+                model = ((DIController)Manager.Instance.GetControllerFromName(Manager.Instance.DataImport)).ActiveProjectModel;
+                palette.Hide();
+            });
+
+            Assert.NotNull(model);
+        }
     }
 }
