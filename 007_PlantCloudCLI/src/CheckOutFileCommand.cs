@@ -43,6 +43,7 @@ internal sealed class CheckOutFileCommand
         }
         catch (Exception ex)
         {
+            Log.Error(ex.Message, ex);
             while (ex.InnerException != null)
             {
                 ex = ex.InnerException;

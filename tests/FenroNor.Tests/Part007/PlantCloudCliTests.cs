@@ -510,6 +510,38 @@ namespace FenroNor.Tests.Part007
             }
         }
 
+        /// <summary>
+        /// The errors that the console logged under a command's class (in LogHelper's default file: no log4net
+        /// file lies beside the plug-in).
+        /// </summary>
+        private static int LoggedErrors(string command)
+        {
+            string log = Path.Combine(Path.GetTempPath(), "FenroNor", "PlantCloudCLI.log");
+            if (!File.Exists(log))
+                return 0;
+            using (var reader = new StreamReader(new FileStream(log, FileMode.Open, FileAccess.Read, FileShare.ReadWrite | FileShare.Delete)))
+                return reader.ReadToEnd().Split('\n').Count(l => l.Contains(" ERROR PlantCloudCLI." + command + " - "));
+        }
+
+        /// <summary>A check-out that fails (a Guid that no file of the project has, in a project without a P&amp;ID part) is logged.</summary>
+        [Fact]
+        public void FailedCheckOutIsLogged()
+        {
+            PutOnServer(Path.Combine("Cloud", "Hub", "Plant", "P"), "CloudDocumentService", out string project);
+            CloudCliConsole.Start(AppId, AutoCADVersion.Undefined).GetAwaiter().GetResult();
+            try
+            {
+                CloudCliConsole.LoadProject(AppId, project).GetAwaiter().GetResult();
+                int errors = LoggedErrors("CheckOutFileCommand");
+                CloudCliConsole.CheckOutFile(AppId, project, "{" + Guid.NewGuid() + "}").GetAwaiter().GetResult();
+                Assert.Equal(errors + 1, LoggedErrors("CheckOutFileCommand"));
+            }
+            finally
+            {
+                CloudCliConsole.Close(AppId);
+            }
+        }
+
         [Fact]
         public void StartedWithoutAnAppTheCommandFailsAfterWaitingForItsEntry()
         {
