@@ -48,6 +48,7 @@ namespace PlantCloudCLI
             }
             catch (Exception exception)
             {
+                Log.Error(exception.Message, exception);
                 while (exception.InnerException != null)
                 {
                     exception = exception.InnerException;
@@ -78,6 +79,7 @@ namespace PlantCloudCLI
             }
             catch (Exception exception)
             {
+                Log.Error(exception.Message, exception);
                 while (exception.InnerException != null)
                 {
                     exception = exception.InnerException;
@@ -184,6 +186,7 @@ namespace PlantCloudCLI
             }
             catch (Exception exception)
             {
+                Log.Error(exception.Message, exception);
                 while (exception.InnerException != null)
                 {
                     exception = exception.InnerException;

@@ -542,6 +542,26 @@ namespace FenroNor.Tests.Part007
             }
         }
 
+        /// <summary>The relationship types sweep of a project without a PlantDataManager folder logs why it checked nothing in.</summary>
+        [Fact]
+        public void RelationshipTypesSweepWithoutItsFolderIsLogged()
+        {
+            PutOnServer(Path.Combine("Cloud", "Hub", "Plant", "P"), "CloudDocumentService", out string project);
+            CloudCliConsole.Start(AppId, AutoCADVersion.Undefined).GetAwaiter().GetResult();
+            try
+            {
+                CloudCliConsole.LoadProject(AppId, project).GetAwaiter().GetResult();
+                int errors = LoggedErrors("DownloadAllRelationshipTypesCommand");
+                var file = new CloudCliCommandFile(AppId);
+                file.WaitForEnd(file.AddCommand("DownloadAllRelationship").Id, TimeSpan.FromSeconds(60));
+                Assert.Equal(errors + 1, LoggedErrors("DownloadAllRelationshipTypesCommand"));
+            }
+            finally
+            {
+                CloudCliConsole.Close(AppId);
+            }
+        }
+
         [Fact]
         public void StartedWithoutAnAppTheCommandFailsAfterWaitingForItsEntry()
         {
