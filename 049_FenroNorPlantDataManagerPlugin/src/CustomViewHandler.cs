@@ -79,8 +79,8 @@ namespace FenroNor.PlantDataManagerPlugin
                 }
 
                 bool usePartChanges = false;
-                // Changed objects are added to the view only when empty columns are shown.
-                if (!Manager.Instance.Settings.ViewOptions.HideEmptyColumns)
+                // Only the changed objects are shown unless all objects are shown.
+                if (!Manager.Instance.Settings.ViewOptions.ShowAllObjects)
                 {
                     List<PlantObjectId> changedIds = null;
                     if (_changesMng != null)
@@ -177,7 +177,7 @@ namespace FenroNor.PlantDataManagerPlugin
             if (_dataView == null && _selectedDwgGuids != null && _selectedDwgGuids.Count > 0)
             {
                 bool usePartChanges = false;
-                if (!Manager.Instance.Settings.ViewOptions.HideEmptyColumns)
+                if (!Manager.Instance.Settings.ViewOptions.ShowAllObjects)
                 {
                     List<PlantObjectId> changedIds = null;
                     if (_changesMng != null)

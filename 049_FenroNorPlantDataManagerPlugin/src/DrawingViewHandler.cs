@@ -43,9 +43,9 @@ namespace FenroNor.PlantDataManagerPlugin
                {
                   bool dataViewCreated = false;
 
-                  // The changed-objects overload is tried only while HideEmptyColumns is off;
+                  // The changed-objects overload is tried only while ShowAllObjects is off;
                   // otherwise, or when no changed IDs come back, the full view is built.
-                  if (!Manager.Instance.Settings.ViewOptions.HideEmptyColumns)
+                  if (!Manager.Instance.Settings.ViewOptions.ShowAllObjects)
                   {
                      List<PlantObjectId> idChangedPlantObjects = null;
                      if (_changesMng != null)

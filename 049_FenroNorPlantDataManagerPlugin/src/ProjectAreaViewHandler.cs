@@ -58,8 +58,8 @@ namespace FenroNor.PlantDataManagerPlugin
                bool dataViewCreated = false;
 
                // As in the drawing view, the changed-objects filter is tried only while
-               // HideEmptyColumns is off.
-               if (!Manager.Instance.Settings.ViewOptions.HideEmptyColumns)
+               // ShowAllObjects is off.
+               if (!Manager.Instance.Settings.ViewOptions.ShowAllObjects)
                {
                   List<PlantObjectId> idChangedPlantObjects = null;
                   if (_changesMng != null)

@@ -35,8 +35,7 @@ namespace FenroNor.PlantDataManagerPlugin
          {
             bool dataViewCreated = false;
 
-            // The filter here depends on ShowAllObjects, not on HideEmptyColumns as in the other
-            // handlers.
+            // The filter here depends on ShowAllObjects, as in the other handlers.
             if (!Manager.Instance.Settings.ViewOptions.ShowAllObjects)
             {
                List<PlantObjectId> idChangedPlantObjects = null;
