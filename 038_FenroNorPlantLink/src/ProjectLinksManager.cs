@@ -177,10 +177,10 @@ namespace FenroNor.PlantLink
                 {
                     imp.PathVariables = _pathVars;
                     extDataSource = new ExternalDataSource(imp);
+                    _extDataSources.Add(extDataSource);
                 }
-                // For a DataSourceType outside OleDb and SQLite, imp stays null and a null entry
-                // is added to _extDataSources. The method still returns null.
-                _extDataSources.Add(extDataSource);
+                // For a DataSourceType outside OleDb and SQLite, imp stays null and nothing is
+                // added to _extDataSources. The method returns null.
             }
             if (extDataSource == null)
             {

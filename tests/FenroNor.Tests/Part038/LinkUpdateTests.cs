@@ -233,6 +233,22 @@ namespace FenroNor.Tests.Part038
         }
 
         [Fact]
+        public void ALinkToAnExcelSourceLeavesALinkToAnotherSourceWorking()
+        {
+            LinkConfiguration sheet = SourceLink("PumpSheet", "Vendor");
+            sheet.DataSource.DataSourceType = DataSourceType.Excel;
+            sheet.DataSource.DataSourceFileNameInternal = Path.Combine(_folder, "Pumps.xlsx");
+            File.WriteAllText(sheet.DataSource.DataSourceFileNameInternal, string.Empty);
+            _projectManager.LinksManager.AddNewLinkConfig(sheet);
+            File.Copy(_source, Path.Combine(_folder, "Other.sqlite"));
+            LinkConfiguration other = SourceLink("OtherVendors", "Vendor");
+            other.DataSource.DataSourceFileNameInternal = Path.Combine(_folder, "Other.sqlite");
+            _projectManager.LinksManager.AddNewLinkConfig(other);
+
+            Assert.Null(_projectManager.LinksManager.LinkConfigurationHandlers.Single(h => h.Name == "OtherVendors").LinkStatus.Error);
+        }
+
+        [Fact]
         public void RefreshLinksShowsChangedSourceValues()
         {
             string Vendors() => string.Join(",", _projectManager.LinksManager.LinkConfigurationHandlers.Single(h => h.Name == "PumpVendors")
