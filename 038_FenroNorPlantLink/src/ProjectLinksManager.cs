@@ -245,8 +245,8 @@ namespace FenroNor.PlantLink
         }
         internal bool UpdateLinks(bool updateDwgProps = false)
         {
-            // This mode flag stays set after the call returns. The next UpdateLinks,
-            // UpdateLinksInDrawing or save event reads whatever value was last set here.
+            // This mode flag holds for this run and is cleared when it returns, so a later save
+            // event updates the ordinary links.
             _updateDwgProps = updateDwgProps;
             bool multiDwgPropUpdateWarningShown = false;
 
@@ -255,6 +255,7 @@ namespace FenroNor.PlantLink
             if (_linkHandlers.Count == 0)
             {
                 AcPlant.EditorHelper.WriteMessage($"[PlantLink] {PlantToolResources.Resources.PlantToolsResources.Msg_NoLinksInTheProject}");
+                _updateDwgProps = false;
                 return true;
             }
 
@@ -262,6 +263,7 @@ namespace FenroNor.PlantLink
             if (_updateScope == null)
             {
                 //User cancelled.
+                _updateDwgProps = false;
                 return true;
             }
 
@@ -272,9 +274,10 @@ namespace FenroNor.PlantLink
             }
             finally
             {
-                // Clearing the scope restores unscoped behavior for later single-drawing and
-                // on-save updates.
+                // Clearing the scope and the mode restores unscoped behavior for later
+                // single-drawing and on-save updates.
                 _updateScope = null;
+                _updateDwgProps = false;
             }
         }
 

@@ -233,6 +233,20 @@ namespace FenroNor.Tests.Part038
         }
 
         [Fact]
+        public void ASaveAfterADrawingPropertiesUpdateUpdatesTheLinksThatUpdateOnSave()
+        {
+            LinkConfiguration onSave = SourceLink("PumpVendorsOnSave", "Vendor");
+            onSave.MappedColumns[0].SyncMode = SyncMode.OnDrawingSave;
+            _projectManager.LinksManager.AddNewLinkConfig(onSave);
+            Run(PelberaPlantLinkCommands.PelberaPlUpdateDwgPropertiesLinksCommand);
+
+            // QSAVE, as the host ends it.
+            _drawing.RaiseCommandEnded("QSAVE", false);
+
+            Assert.Equal(new[] { "Acme", "Borg", "" }, Column("Equipment", "Vendor"));
+        }
+
+        [Fact]
         public void ALinkToAnExcelSourceLeavesALinkToAnotherSourceWorking()
         {
             LinkConfiguration sheet = SourceLink("PumpSheet", "Vendor");
