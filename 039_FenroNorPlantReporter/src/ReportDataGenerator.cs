@@ -1327,9 +1327,9 @@ namespace FenroNor.PlantReporter
                     {
                         // Obtain the AutoCAD extension in the format used by the option files ("2018", ...).
                         string autoCadExtension = string.Empty;
-                        // The switch covers every supported version explicitly, and Acad2021 has
-                        // no case. Any version without a case stops the whole preparation with a
-                        // PRException rather than loading an option file with the wrong suffix.
+                        // The switch covers every supported version explicitly. Any version
+                        // without a case stops the whole preparation with a PRException rather
+                        // than loading an option file with the wrong suffix.
                         // The AcPlantException handler does not catch it.
                         switch (Manager.Instance.PRSettings.PlantDataSettings.AutoCADVersion)
                         {
@@ -1378,6 +1378,10 @@ namespace FenroNor.PlantReporter
 
                             case AutoCADVersion.AC2020:
                                 autoCadExtension = "2020";
+                                break;
+
+                            case AutoCADVersion.AC2021:
+                                autoCadExtension = "2021";
                                 break;
 
                             case AutoCADVersion.AC2022:

@@ -153,6 +153,24 @@ namespace FenroNor.Tests.Part039
         }
 
         [Fact]
+        public void AQueryWithAnOptionFileRunsWithTheVersion2021Setting()
+        {
+            QueryDefinition query = EquipmentQuery(SortOrderType.Ascending);
+            query.Items[0].QueryDefinitionFile = "Equipment.xml";
+            var plantData = SettingsManager.Instance.PRSettings.PlantDataSettings;
+            AutoCADVersion version = plantData.AutoCADVersion;
+            plantData.AutoCADVersion = AutoCADVersion.AC2021;
+            try
+            {
+                Assert.Equal(new[] { "P-101", "P-102", "P-103" }, Tags(RunQuery(CreateProject(), query)));
+            }
+            finally
+            {
+                plantData.AutoCADVersion = version;
+            }
+        }
+
+        [Fact]
         public void AQueryOfAClassTheProjectLacksIsRefused()
         {
             QueryDefinition query = EquipmentQuery(SortOrderType.None);
