@@ -260,9 +260,8 @@ namespace FenroNor.PlantDataManager.Reports
                     {
                         var appVersion = string.Empty;
                         // Picks the version suffix for the query file name from the configured CAD
-                        // version. Any version not listed here, including ones skipped in the
-                        // list, throws, so a new version needs a case before its query files can
-                        // be used.
+                        // version. Any version not listed here throws, so a new version needs a
+                        // case before its query files can be used.
                         switch (Manager.Instance.Settings.AutoCADVersion)
                         {
                             case PlantToolsCommon.AutoCADVersion.AC2009:
@@ -300,6 +299,9 @@ namespace FenroNor.PlantDataManager.Reports
                                 break;
                             case PlantToolsCommon.AutoCADVersion.AC2020:
                                 appVersion = "2020";
+                                break;
+                            case PlantToolsCommon.AutoCADVersion.AC2021:
+                                appVersion = "2021";
                                 break;
                             case PlantToolsCommon.AutoCADVersion.AC2022:
                                 appVersion = "2022";
