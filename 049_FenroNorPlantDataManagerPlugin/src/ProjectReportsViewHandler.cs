@@ -50,7 +50,7 @@ namespace FenroNor.PlantDataManagerPlugin
          {
             bool dataViewCreated = false;
 
-            if (!Manager.Instance.Settings.ViewOptions.HideEmptyColumns)
+            if (!Manager.Instance.Settings.ViewOptions.ShowAllObjects)
             {
                List<PlantObjectId> idChangedPlantObjects = null;
                if (_changesMng != null)

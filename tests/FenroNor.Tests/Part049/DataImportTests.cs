@@ -202,5 +202,40 @@ namespace FenroNor.Tests.Part049
 
             Assert.NotNull(model);
         }
+
+        /// <summary>
+        /// With all objects shown (and empty columns shown), the reports view is not narrowed to the changed objects.
+        /// </summary>
+        [Fact]
+        public void WithAllObjectsShownTheReportsViewIsNotNarrowedToTheChangedObjects()
+        {
+            string folder = PdmTestProject.Create(out int pumpRowId);
+            List<PlantObjectId> filter = new List<PlantObjectId>();
+            PdmTestProject.RunInHost(() =>
+            {
+                PlantApplication.OpenProject(Path.Combine(folder, "Project.xml"));
+                var options = Manager.Instance.Settings.ViewOptions;
+                bool showAll = options.ShowAllObjects, hideEmpty = options.HideEmptyColumns;
+                options.ShowAllObjects = true;
+                options.HideEmptyColumns = false;
+                try
+                {
+                    IProjectPart_ part = FenroNor.PlantDataManagerPlugin.ProjectManager.GetCurrentProject().GetProjectPartManager(ProjectPartType.PnId);
+                    var changes = Mock.Of<PlantDataManagerCommon.IProjectPartChangesManager>(c =>
+                        c.GetChangedObjectIds() == new List<PlantObjectId> { new PlantObjectId(pumpRowId, PlantObjectType.Placed) });
+                    var reports = new System.Collections.ObjectModel.Collection<ReportFileProjectItem> { new ReportFileProjectItem(part, Path.Combine(folder, "R.xml"), "R", false) };
+                    var handler = new ProjectReportsViewHandler(part, changes, FenroNor.ElriTor.Enums.DataViewObjectType.Placed, reports);
+                    handler.CreateRootTreeNode(new TreeList());
+                    filter = handler.ActiveNodeView.NodeView.ParentDataView.FilteredObjectIds;
+                }
+                finally
+                {
+                    options.ShowAllObjects = showAll;
+                    options.HideEmptyColumns = hideEmpty;
+                }
+            });
+
+            Assert.Null(filter);
+        }
     }
 }
