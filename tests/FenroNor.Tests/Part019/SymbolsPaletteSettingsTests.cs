@@ -9,6 +9,7 @@ using FenroNor.PlantProjectConfig.Configs.SymbolsPaletteConfig;
 using FenroNor.PlantProjectConfig.Configs.VersionsRevisionsConfig;
 using FenroNor.PlantToolsCommon;
 using Xunit;
+using V1 = FenroNor.PlantProjectConfig.Configs.SymbolsPaletteConfig.V1;
 
 namespace FenroNor.Tests.Part019
 {
@@ -120,6 +121,53 @@ namespace FenroNor.Tests.Part019
             finally
             {
                 state.ShowHiddenSymbols = kept;
+            }
+        }
+
+        [Fact]
+        public void AnAddedCategoryOfTheSecondFormatThatCouldNotBeWrittenStaysAChange()
+        {
+            string folder = SettingsTestProject.Open();
+            try
+            {
+                var categories = new V1.SymbolsPaletteCategories();
+                categories.MakeSaveCopy();
+                categories.AddCategory(new V1.SymbolsPaletteCategory("Pumps"));
+
+                SaveWithAnUnreadableSettingsZip(folder, categories.Save);
+
+                Assert.True(categories.HasChanges());
+            }
+            finally
+            {
+                SettingsTestProject.Close();
+            }
+        }
+
+        /// <summary>Runs a save while the project's settings zip is no zip, closing the error message shown.</summary>
+        private static void SaveWithAnUnreadableSettingsZip(string folder, Action save)
+        {
+            string zip = new PTZipFileManager(folder).GetZipFilePath();
+            byte[] kept = File.Exists(zip) ? File.ReadAllBytes(zip) : null;
+            Directory.CreateDirectory(Path.GetDirectoryName(zip));
+            File.WriteAllText(zip, "not a zip");
+            try
+            {
+                using (var timer = new System.Windows.Forms.Timer { Interval = 50 })
+                {
+                    timer.Tick += (s, e) =>
+                    {
+                        foreach (GenericDialogForm form in System.Windows.Forms.Application.OpenForms.OfType<GenericDialogForm>().Where(f => f.Visible).ToList())
+                            form.DialogResult = System.Windows.Forms.DialogResult.OK;
+                    };
+                    timer.Start();
+                    save();
+                    timer.Stop();
+                }
+            }
+            finally
+            {
+                if (kept == null) File.Delete(zip); else File.WriteAllBytes(zip, kept);
             }
         }
     }

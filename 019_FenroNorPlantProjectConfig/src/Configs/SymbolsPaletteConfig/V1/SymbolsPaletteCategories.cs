@@ -383,9 +383,9 @@ namespace FenroNor.PlantProjectConfig.Configs.SymbolsPaletteConfig.V1
         {
           GenericDialog.ShowError(569, PlantToolsResources.ErrorText, PlantToolsResources.Msg_FailedToSaveCategories, ex);
           Log.Error(PlantToolsResources.Msg_FailedToSaveCategories, ex);
+          return;
         }
-        // Runs even when writing failed, so a failed save is not retried by the next Save unless
-        // further edits are made.
+        // Reached only when writing succeeded, so a failed save is retried by the next Save.
         _saveCopy = Clone(false);
       }
     }
