@@ -9,6 +9,7 @@ using FenroNor.PlantProjectConfig.Configs.SymbolsPaletteConfig;
 using FenroNor.PlantProjectConfig.Configs.VersionsRevisionsConfig;
 using FenroNor.PlantToolsCommon;
 using Xunit;
+using V0 = FenroNor.PlantProjectConfig.Configs.SymbolsPaletteConfig.V0;
 using V1 = FenroNor.PlantProjectConfig.Configs.SymbolsPaletteConfig.V1;
 
 namespace FenroNor.Tests.Part019
@@ -121,6 +122,26 @@ namespace FenroNor.Tests.Part019
             finally
             {
                 state.ShowHiddenSymbols = kept;
+            }
+        }
+
+        [Fact]
+        public void AnAddedCategoryOfTheFirstFormatThatCouldNotBeWrittenStaysAChange()
+        {
+            string folder = SettingsTestProject.Open();
+            try
+            {
+                var categories = new V0.SymbolsPaletteCategories();
+                categories.MakeSaveCopy();
+                categories.AddCategory(new V0.SymbolsPaletteCategory("Pumps"));
+
+                SaveWithAnUnreadableSettingsZip(folder, categories.Save);
+
+                Assert.True(categories.HasChanges());
+            }
+            finally
+            {
+                SettingsTestProject.Close();
             }
         }
 

@@ -328,10 +328,10 @@ namespace FenroNor.PlantProjectConfig.Configs.SymbolsPaletteConfig.V0
                 {
                     GenericDialog.ShowError((int)ErrorMessageId.Err0569, PlantToolsResources.ErrorText, PlantToolsResources.Msg_FailedToSaveCategories, e);
                     Log.Error(PlantToolsResources.Msg_FailedToSaveCategories, e);
+                    return;
                 }
 
-                // The save copy is refreshed even when writing failed, so a failed save stops
-                // counting as a change.
+                // Reached only when writing succeeded, so a failed save still counts as a change.
                 _saveCopy = Clone(false);
             }
         }
