@@ -126,6 +126,24 @@ namespace FenroNor.Tests.Part019
         }
 
         [Fact]
+        public void AChangeOfTheHiddenImageOpacityAloneIsAChangeOfThePaletteSettings()
+        {
+            SymbolsPaletteSettings settings = SymbolsPaletteSettings.Instance;
+            double kept = settings.ClassHiddenImageOpacity;
+            settings.MakeSaveCopy();
+            try
+            {
+                settings.ClassHiddenImageOpacity = kept + 0.2;
+
+                Assert.True(settings.HasChanges());
+            }
+            finally
+            {
+                settings.ClassHiddenImageOpacity = kept;
+            }
+        }
+
+        [Fact]
         public void AnAddedCategoryOfTheFirstFormatThatCouldNotBeWrittenStaysAChange()
         {
             string folder = SettingsTestProject.Open();

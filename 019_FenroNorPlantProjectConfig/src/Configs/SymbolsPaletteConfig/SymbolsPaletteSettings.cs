@@ -204,8 +204,6 @@ namespace FenroNor.PlantProjectConfig.Configs.SymbolsPaletteConfig
             {
                 return false;
             }
-            // ClassHiddenImageOpacity is not compared, so a change to opacity alone does not make
-            // HasChanges true. GetHashCode does include it.
             return OpenOnStartup == second.OpenOnStartup
                 && ShowOnlyGraphical == second.ShowOnlyGraphical
                 && SymbolCaption == second.SymbolCaption
@@ -214,7 +212,8 @@ namespace FenroNor.PlantProjectConfig.Configs.SymbolsPaletteConfig
                 && ShowCustomClasses == second.ShowCustomClasses
                 && ShowPropertiesMigrated == second.ShowPropertiesMigrated
                 && CopySymbolsImagesAlwaysToProject == second.CopySymbolsImagesAlwaysToProject
-                && CloseToolPalette == second.CloseToolPalette;
+                && CloseToolPalette == second.CloseToolPalette
+                && ClassHiddenImageOpacity == second.ClassHiddenImageOpacity;
         }
 
         /// <summary>
