@@ -1,4 +1,5 @@
 using System;
+using System.Drawing;
 using System.IO;
 using System.Linq;
 using System.Xml.Linq;
@@ -123,6 +124,20 @@ namespace FenroNor.Tests.Part019
             {
                 state.ShowHiddenSymbols = kept;
             }
+        }
+
+        [Fact]
+        public void AFolderItemWithImagesAndAParentIsUnchangedAgainstItsSaveCopy()
+        {
+            var item = new SymbolsPaletteCustomFolderItemObject(@"C:\Symbols\Pump.dwg")
+            {
+                Icon = new Bitmap(16, 16), ThumbNail = new Bitmap(64, 64), ThumbnailLoaded = true,
+                Parent = new SymbolsPaletteCustomFolder { Name = "Symbols" }
+            };
+
+            item.MakeSaveCopy();
+
+            Assert.True(item.Compare(item.SaveCopy));
         }
 
         [Fact]

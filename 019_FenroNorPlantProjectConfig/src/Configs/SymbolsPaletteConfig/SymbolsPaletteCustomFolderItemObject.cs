@@ -91,9 +91,9 @@ namespace FenroNor.PlantProjectConfig.Configs.SymbolsPaletteConfig
             return rObject;
         }
         /// <summary>
-        /// Strings and images are copied so the copy shares no mutable image with the source. The
-        /// parent folder is cloned too, and with makeSaveCopy the source's parent first takes its
-        /// own save copy.
+        /// Strings are copied; the images are shared with the source, as Compare tests them by
+        /// reference. The parent folder is cloned, and with makeSaveCopy the source's parent first
+        /// takes its own save copy.
         /// </summary>
         public void AssignFrom(SymbolsPaletteCustomFolderItemObject src, bool makeSaveCopy = false)
         {
@@ -104,8 +104,9 @@ namespace FenroNor.PlantProjectConfig.Configs.SymbolsPaletteConfig
             LightPathSymbol = src.LightPathSymbol?.StringCopy();
             UseIdentImages = src.UseIdentImages;
             FilePath = src.FilePath?.StringCopy();
-            Icon = (Image?)src.Icon?.Clone();
-            ThumbNail = (Image?)src.ThumbNail?.Clone();
+            Icon = src.Icon;
+            ThumbNail = src.ThumbNail;
+            ThumbnailLoaded = src.ThumbnailLoaded;
             if (makeSaveCopy)
             {
                 // This must come before Parent is cloned below, so the parent's save copy reflects
@@ -117,8 +118,8 @@ namespace FenroNor.PlantProjectConfig.Configs.SymbolsPaletteConfig
 
         [XmlIgnore] public SymbolsPaletteCustomFolderItemObject? CloneSource { get; set; }
         /// <summary>
-        /// Icon, ThumbNail and Parent are compared by reference, so a clone, which holds copied
-        /// images and a cloned parent, differs from its source whenever any of those is set.
+        /// Icon and ThumbNail are compared by reference, which a clone shares with its source;
+        /// Parent is compared through the folders' own operator.
         /// </summary>
         public bool Compare(SymbolsPaletteCustomFolderItemObject? second)
         {
