@@ -51,8 +51,8 @@ namespace FenroNor.PlantProjectConfig.Utilities
               // first cell.
               if (!string.IsNullOrEmpty(values[0]))
               {
-                // The first kept line sets the column set. A later line with more fields than that
-                // first line cannot be added to the table.
+                // The first kept line sets the column set. Fields of a later line beyond it are left
+                // out.
                 if (_readHeader)
                 {
                   _header = new List<string>();
@@ -89,7 +89,7 @@ namespace FenroNor.PlantProjectConfig.Utilities
 
                 retVal.NewRow();
                 var rows = new List<object>();
-                foreach (string v in values) { rows.Add(v); }
+                foreach (string v in values) { if (rows.Count < retVal.Columns.Count) rows.Add(v); }
                 retVal.Rows.Add(rows.ToArray());
               }
             }

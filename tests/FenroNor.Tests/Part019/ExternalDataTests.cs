@@ -52,6 +52,17 @@ namespace FenroNor.Tests.Part019
         }
 
         [Fact]
+        public void ACsvLineWithATrailingSeparatorIsReadWithTheOtherLines()
+        {
+            string file = Path.Combine(TestPaths.NewTempDir("csv_"), "Pumps.csv");
+            File.WriteAllText(file, "Tag;Text\nP-1;Feed pump;\nP-2;Spare pump\n");
+
+            DataTable read = new CsvDataSource(file, ";").GetSheetData(true);
+
+            Assert.Equal(new[] { "Feed pump", "Spare pump" }, read.Rows.Cast<DataRow>().Select(r => (string)r["Text"]));
+        }
+
+        [Fact]
         public void TheXlsxWriterProducesAWorkbookThatReadsBackWithTheSameCells()
         {
             string file = Path.Combine(TestPaths.NewTempDir("xlsx_"), "Export.xlsx");
