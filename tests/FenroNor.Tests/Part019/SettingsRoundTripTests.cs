@@ -8,6 +8,7 @@ using System.Xml.Linq;
 using FenroNor.ElriTor.Enums;
 using FenroNor.PlantProjectConfig;
 using FenroNor.PlantProjectConfig.Configs;
+using FenroNor.PlantProjectConfig.Configs.CalculationConfig;
 using FenroNor.PlantProjectConfig.Configs.Enums;
 using FenroNor.PlantProjectConfig.Configs.PDMSettings;
 using FenroNor.PlantProjectConfig.Configs.PDMSettings.NPO;
@@ -47,6 +48,26 @@ namespace FenroNor.Tests.Part019
                 LinkConfiguration link = SavedLink(collection, "Pumps.Vendor");
 
                 Assert.Equal("Pumps.Vendor", collection[link.FileName]?.Name);
+            }
+            finally
+            {
+                SettingsTestProject.Close();
+            }
+        }
+
+        [Fact]
+        public void ACalculationOfAPropertyWhoseNameHoldsAHyphenIsLoadedBack()
+        {
+            SettingsTestProject.Open();
+            try
+            {
+                CalculationConfigurationCollection collection = SettingsManager.Instance.CalculationConfigurationCollection;
+                var calculation = new CalculationConfiguration { ClassName = "Pump", PropertyName = "Part-No" };
+                calculation.Save(true);
+
+                CalculationConfiguration loaded = CalculationConfiguration.Load(calculation.FileName, false);
+
+                Assert.Equal("Part-No", loaded?.PropertyName);
             }
             finally
             {

@@ -53,11 +53,10 @@ namespace FenroNor.PlantProjectConfig.Configs.CalculationConfig
         private bool? _isAcadProperty;
 
         /// <summary>
-        /// Splits "ClassType-ClassName-PropertyName". Each part excludes '-', so names containing a
-        /// hyphen fail to match or split at the wrong place; only the first match in the text is
-        /// used.
+        /// Splits "ClassType-ClassName-PropertyName" at its first two hyphens; the property name
+        /// takes the rest, so the three parts join again to the same name.
         /// </summary>
-        static Regex _splitConfigurationName = new Regex("(?<ClassType>[^-]*)-(?<ClassName>[^-]*)-(?<PropertyName>[^-]*)", RegexOptions.IgnoreCase | RegexOptions.Multiline);
+        static Regex _splitConfigurationName = new Regex("(?<ClassType>[^-]*)-(?<ClassName>[^-]*)-(?<PropertyName>.*)", RegexOptions.IgnoreCase | RegexOptions.Multiline);
 
 
         /// <summary>
