@@ -931,9 +931,8 @@ namespace FenroNor.PlantProjectConfig.Configs.BoltCalculationConfig.BoltParts
                     switch (key)
                     {
                         case "PartType":
-                            // The view is matched on the requested name, not on the mapped "Bolt"
-                            // value held in partType.
-                            value = string.Format("'{0}'", EscapeSqlValue(partTypeName));
+                            // The view is matched on partType, so a BoltSet is looked up as "Bolt".
+                            value = string.Format("'{0}'", EscapeSqlValue(partType));
                             break;
                         case "IsLugSet":
                             value = string.Format("{0}", Parent.Parent.IsLugSet ? 1 : 0);
