@@ -507,6 +507,9 @@ namespace FenroNor.PlantLink
             {
                 return;
             }
+            // The mode holds for this drawing and is given back when it returns, so a later save
+            // event updates the ordinary links; within an UpdateLinks run it stays that run's mode.
+            bool updateDwgPropsBefore = _updateDwgProps;
             _updateDwgProps = updateDwgProps;
 
             string projectPartName;
@@ -514,12 +517,14 @@ namespace FenroNor.PlantLink
             if(!IsDocumentInCurrentProject(doc, out projectPartName))
             {
                 AcPlant.EditorHelper.WriteMessage($"[PlantLink] {PlantToolResources.Resources.PlantToolsResources.Msg_DrawingDoesNotBelongToCurrentProject_Content0}");
+                _updateDwgProps = updateDwgPropsBefore;
                 return;
             }
 
             if (_linkHandlers.Count == 0)
             {
                 AcPlant.EditorHelper.WriteMessage($"[PlantLink] {PlantToolResources.Resources.PlantToolsResources.Msg_NoLinksInTheProject}");
+                _updateDwgProps = updateDwgPropsBefore;
                 return;
             }
 
@@ -569,10 +574,12 @@ namespace FenroNor.PlantLink
             if (noActiveHandlers)
             {
                 AcPlant.EditorHelper.WriteMessage($"[PlantLink] {PlantToolResources.Resources.PlantToolsResources.Msg_NoActiveLinksInTheProject_Content0}");
+                _updateDwgProps = updateDwgPropsBefore;
                 return;
             }
 
             SaveDrawing(doc);
+            _updateDwgProps = updateDwgPropsBefore;
         }
 
         void CheckOutAndUpdateProjectDrawings()

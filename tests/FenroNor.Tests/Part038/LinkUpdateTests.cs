@@ -247,6 +247,19 @@ namespace FenroNor.Tests.Part038
         }
 
         [Fact]
+        public void ASaveAfterADrawingPropertiesUpdateOfTheCurrentDrawingUpdatesTheLinksThatUpdateOnSave()
+        {
+            LinkConfiguration onSave = SourceLink("PumpVendorsOnSave", "Vendor");
+            onSave.MappedColumns[0].SyncMode = SyncMode.OnDrawingSave;
+            _projectManager.LinksManager.AddNewLinkConfig(onSave);
+            Run(PelberaPlantLinkCommands.PelberaPlUpdateDwgPropertiesLinksInCurrentDrawingCommand);
+
+            _drawing.RaiseCommandEnded("QSAVE", false);
+
+            Assert.Equal(new[] { "Acme", "Borg", "" }, Column("Equipment", "Vendor"));
+        }
+
+        [Fact]
         public void ALinkToAnExcelSourceLeavesALinkToAnotherSourceWorking()
         {
             LinkConfiguration sheet = SourceLink("PumpSheet", "Vendor");
