@@ -245,9 +245,6 @@ namespace FenroNor.PlantLink
         }
         internal bool UpdateLinks(bool updateDwgProps = false)
         {
-            // This mode flag holds for this run and is cleared when it returns, so a later save
-            // event updates the ordinary links.
-            _updateDwgProps = updateDwgProps;
             bool multiDwgPropUpdateWarningShown = false;
 
             // Returning true for an empty project or a cancelled dialog means "not aborted". Only
@@ -255,7 +252,6 @@ namespace FenroNor.PlantLink
             if (_linkHandlers.Count == 0)
             {
                 AcPlant.EditorHelper.WriteMessage($"[PlantLink] {PlantToolResources.Resources.PlantToolsResources.Msg_NoLinksInTheProject}");
-                _updateDwgProps = false;
                 return true;
             }
 
@@ -263,10 +259,12 @@ namespace FenroNor.PlantLink
             if (_updateScope == null)
             {
                 //User cancelled.
-                _updateDwgProps = false;
                 return true;
             }
 
+            // This mode flag holds for this run and is cleared when it returns, so a later save
+            // event updates the ordinary links.
+            _updateDwgProps = updateDwgProps;
             try
             {
 
@@ -507,26 +505,24 @@ namespace FenroNor.PlantLink
             {
                 return;
             }
-            // The mode holds for this drawing and is given back when it returns, so a later save
-            // event updates the ordinary links; within an UpdateLinks run it stays that run's mode.
-            bool updateDwgPropsBefore = _updateDwgProps;
-            _updateDwgProps = updateDwgProps;
 
             string projectPartName;
             
             if(!IsDocumentInCurrentProject(doc, out projectPartName))
             {
                 AcPlant.EditorHelper.WriteMessage($"[PlantLink] {PlantToolResources.Resources.PlantToolsResources.Msg_DrawingDoesNotBelongToCurrentProject_Content0}");
-                _updateDwgProps = updateDwgPropsBefore;
                 return;
             }
 
             if (_linkHandlers.Count == 0)
             {
                 AcPlant.EditorHelper.WriteMessage($"[PlantLink] {PlantToolResources.Resources.PlantToolsResources.Msg_NoLinksInTheProject}");
-                _updateDwgProps = updateDwgPropsBefore;
                 return;
             }
+            // The mode holds for this drawing and is given back when it returns, so a later save
+            // event updates the ordinary links; within an UpdateLinks run it stays that run's mode.
+            bool updateDwgPropsBefore = _updateDwgProps;
+            _updateDwgProps = updateDwgProps;
 
             var sharedSettings = Manager.Instance.SharedSettings;
             bool noActiveHandlers = true;
