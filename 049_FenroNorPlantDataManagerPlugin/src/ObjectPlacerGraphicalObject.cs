@@ -41,7 +41,7 @@ namespace FenroNor.PlantDataManagerPlugin
 
         private readonly DataLinksManager _dataLinksManager;
         private readonly PnPTable _table;
-        private readonly Tool _tool;
+        private Tool _tool;
         private readonly PlantObjectId _objectId;
         private readonly string _symbolName;
         private bool _resetTag;
@@ -222,7 +222,8 @@ namespace FenroNor.PlantDataManagerPlugin
         {
             try
             {
-                // This always places again; it never checks whether the item is already placed.
+                // This places again until cleanup drops the tool; it never checks whether the item
+                // is already placed.
                 Place();
             }
             catch (System.Exception ex)
@@ -258,10 +259,12 @@ namespace FenroNor.PlantDataManagerPlugin
                 DisconnectTableEvent();
 
                 // After disposal, cleanup runs again from each command event, so repeated
-                // disconnects and disposal must be harmless.
+                // disconnects and disposal must be harmless; the disposed tool is dropped, so a
+                // later Place or Eval runs no tool.
                 if (_tool != null)
                 {
                     _tool.Dispose();
+                    _tool = null;
                 }
             }
             catch (System.Exception ex)

@@ -139,6 +139,52 @@ namespace FenroNor.Tests.Part049
         }
 
         /// <summary>
+        /// The placer of HV-1 places it; once the placement command has ended and the placer has let its tool go, a further
+        /// Eval runs no tool again: the drawing gets no second hand valve.
+        /// </summary>
+        [Fact]
+        public void PlacerWhosePlacementEndedRunsNoToolAgain()
+        {
+            string folder = PdmTestProject.Create(out _);
+            int rows = -1;
+            PdmTestProject.RunInHostShowingNoWindow(() =>
+            {
+                PlantApplication.OpenProject(Path.Combine(folder, "Project.xml"));
+                PnPDatabase pid = PlantApplication.ProjectPart("PnId").DataLinksManager.GetPnPDatabase();
+                var valves = new PnPTable("HandValves", pid.Tables[PnPDatabase.PnPBase], false);
+                pid.Tables.Add(valves);
+                valves.Columns.Add(new PnPColumn("Tag", typeof(string)));
+                valves.SetTableAttribute("GraphicalStyleName", "HV", "String");
+                Document doc = AcadApp.DocumentManager.Open(Path.Combine(folder, PdmTestProject.DrawingFile));
+                using (Transaction tr = doc.Database.TransactionManager.StartTransaction())
+                {
+                    ((DBDictionary)tr.GetObject(doc.Database.NamedObjectsDictionaryId, OpenMode.ForWrite)).SetAt("HV", new AssetStyle { Name = "HV", ClassName = "HandValves", SymbolName = "HV" });
+                    tr.Commit();
+                }
+
+                new PlantDataManagerExtApp().Initialize();
+                new PelberaPlantDataManagerCommands().ImportData();
+                Form palette = Application.OpenForms.Cast<Form>().Single(f => f.Text == "PlantDataManager");
+                TabControl pages = WinFormsThread.Find<TabControl>(palette).Single();
+                pages.SelectedTab = pages.TabPages.Cast<TabPage>().Single(p => p.Text == Manager.Instance.GNPO);
+                var database = ((GNPOController)Manager.Instance.GetControllerFromName(Manager.Instance.GNPO)).ActiveProjectPartModel.Database;
+                DataLinksManager links = PlantApplication.ProjectPart("PnId").DataLinksManager;
+                using (var placer = new ObjectPlacerGraphicalObject(PlantApplication.ProjectPart("PnId"), database, doc,
+                    links.GetDrawingGuid(links.GetDrawingId(doc.Database)), ((ACPDatabase)database.ACPDatabase).GetObjectsOfClassType("HandValves").Single()))
+                {
+                    placer.Place();
+                    placer.Eval();
+                }
+
+                rows = valves.Select().Length;
+                doc.CloseAndDiscard();
+                palette.Hide();
+            });
+
+            Assert.Equal(1, rows);
+        }
+
+        /// <summary>
         /// A fresh project (no data files: the host makes the parts' databases) opens the page's view with no error; the page's
         /// drawings tree, whose checks pick the drawings it shows the objects of, lists the P&amp;ID part's drawings, one in a folder under the folder;
         /// the project view's root class lists no object (the host's project and drawing rows are none).
