@@ -1276,7 +1276,7 @@ namespace PlantCloudCLI
                     if (++retries >= maxRetries)
                     {
                         Log.Error($"{operation.Method.Name}: {retries} = {maxRetries}");
-                        break;
+                        throw;
                     }
                     Log.Debug($"{operation.Method.Name}: {retries}");
                     System.Threading.Thread.Sleep(retryIntervalSeconds * 1000);

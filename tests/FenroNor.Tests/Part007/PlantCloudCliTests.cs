@@ -511,6 +511,36 @@ namespace FenroNor.Tests.Part007
         }
 
         /// <summary>
+        /// A file that the server keeps (another user holds it checked out) stays in the project when its removal
+        /// from the server fails, once the retries are spent.
+        /// </summary>
+        [Fact]
+        public void FileThatTheServerKeepsStaysInTheProject()
+        {
+            string store = PutOnServer(Path.Combine("Cloud", "Hub", "Plant", "P"), "CloudDocumentService", out string project);
+            string b = Path.Combine(Path.GetDirectoryName(project), "Misc", "b.txt");
+            CloudCliConsole.Start(AppId, AutoCADVersion.Undefined).GetAwaiter().GetResult();
+            try
+            {
+                CloudCliConsole.LoadProject(AppId, project).GetAwaiter().GetResult();
+                File.WriteAllText(b, "b");
+                CloudCliConsole.CreateProjectFile(AppId, project, b).GetAwaiter().GetResult();
+                CloudCliConsole.AddFileToServer(AppId, project, b).GetAwaiter().GetResult();
+                XDocument index = XDocument.Load(Path.Combine(store, "DocumentStore.xml"));
+                index.Root.Elements("Item").Single(i => (string)i.Attribute("Path") == "Misc/b.txt").SetAttributeValue("CheckedOutBy", "other");
+                index.Save(Path.Combine(store, "DocumentStore.xml"));
+
+                CloudCliConsole.RemoveFileFromServer(AppId, project, b).GetAwaiter().GetResult();
+                Assert.True(File.Exists(Path.Combine(store, "Misc", "b.txt")));
+                Assert.True(CloudCliConsole.ExistsInMisc(AppId, project, b).GetAwaiter().GetResult());
+            }
+            finally
+            {
+                CloudCliConsole.Close(AppId);
+            }
+        }
+
+        /// <summary>
         /// The errors that the console logged under a command's class (in LogHelper's default file: no log4net
         /// file lies beside the plug-in).
         /// </summary>
