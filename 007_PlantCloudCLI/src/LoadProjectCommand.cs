@@ -57,11 +57,12 @@ namespace PlantCloudCLI
             catch (Exception e)
             {
                 Log.Error(e.Message, e);
+                loadStatus = "Failed";
                 throw;
             }
             finally
             {
-                // Runs before the rethrow, so unexpected errors still end the command with "OK".
+                // Runs before the rethrow, so unexpected errors end the command with "Failed".
                 _file.EndCommand(loadStatus);
             }
         }

@@ -510,6 +510,24 @@ namespace FenroNor.Tests.Part007
             }
         }
 
+        /// <summary>A project file that can't be loaded ends the LoadProject command as failed, not as loaded.</summary>
+        [Fact]
+        public void ProjectThatFailsToLoadIsReportedAsFailed()
+        {
+            string project = Path.Combine(TestPaths.NewTempDir("p007_"), "Project.xml");
+            File.WriteAllText(project, "<Drawing />");
+            CloudCliConsole.Start(AppId, AutoCADVersion.Undefined).GetAwaiter().GetResult();
+            try
+            {
+                var file = new CloudCliCommandFile(AppId);
+                Assert.Equal(new[] { "Failed" }, file.WaitForEnd(file.AddCommand("LoadProject", project).Id, TimeSpan.FromSeconds(60)));
+            }
+            finally
+            {
+                CloudCliConsole.Close(AppId);
+            }
+        }
+
         /// <summary>
         /// A file that the server keeps (another user holds it checked out) stays in the project when its removal
         /// from the server fails, once the retries are spent.
