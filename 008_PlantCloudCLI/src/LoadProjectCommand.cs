@@ -24,7 +24,8 @@ namespace PlantCloudCLI
         public string Execute(CloudUtils utils)
         {
             // The status written to the command file is separate from the return value: "OK" with
-            // the XML, "OK" with null when no project loads, or "LoginFailed" with null.
+            // the XML, "OK" with null when no project loads, "LoginFailed" with null, or "Failed"
+            // when loading throws.
             var retVal = "OK";
             try
             {
@@ -40,8 +41,7 @@ namespace PlantCloudCLI
             catch (Exception e)
             {
                 Log.Error(e.Message, e);
-                // Rethrows after logging; the finally block still reports "OK" because only a
-                // login failure changes retVal.
+                retVal = "Failed";
                 throw;
             }
             finally
