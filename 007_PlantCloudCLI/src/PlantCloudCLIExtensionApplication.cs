@@ -121,7 +121,7 @@ namespace PlantCloudCLI
                             $"{Environment.NewLine}    " +
                             $"Details: {a.FullName}" +
                             $"{Environment.NewLine}    " +
-                            $"CodeBase: {ass.Location}" +
+                            $"CodeBase: {(ass.IsDynamic ? string.Empty : ass.Location)}" +
                             $"{Environment.NewLine}{sep}{Environment.NewLine}";
 
                     first = false;

@@ -558,6 +558,24 @@ namespace FenroNor.Tests.Part007
             }
         }
 
+        /// <summary>The loaded-assemblies dump, which the plug-in writes when its start fails, lists a dynamic (emitted) assembly too.</summary>
+        [Fact]
+        public void LoadedAssembliesDumpListsADynamicAssembly()
+        {
+            string name = "p007dyn_" + Guid.NewGuid().ToString("N");
+            System.Reflection.Emit.AssemblyBuilder.DefineDynamicAssembly(new System.Reflection.AssemblyName(name), System.Reflection.Emit.AssemblyBuilderAccess.Run);
+            PlantCloudCLI.PlantCloudCLIExtensionApplication.LogLoadedAssemlyDefinitions();
+            FileInfo dump = new DirectoryInfo(Path.GetTempPath()).GetFiles("PlantCloudCLI_LoadedAssemblies_*.log").OrderByDescending(f => f.LastWriteTimeUtc).First();
+            try
+            {
+                Assert.Contains(name, File.ReadAllText(dump.FullName));
+            }
+            finally
+            {
+                dump.Delete();
+            }
+        }
+
         /// <summary>
         /// The errors that the console logged under a command's class (in LogHelper's default file: no log4net
         /// file lies beside the plug-in).
