@@ -107,7 +107,7 @@ namespace PlantCloudCLI
                         retStr += $"{devider}{Environment.NewLine}";
                     Assembly asb = _allLoadedDll[key];
                     AssemblyName assemblyName = asb.GetName();
-                    retStr += $"{key}{Environment.NewLine}    Assembly Version: {assemblyName.Version}{Environment.NewLine}    Details: {assemblyName.FullName}{Environment.NewLine}    CodeBase: {asb.Location}{Environment.NewLine}{devider}{Environment.NewLine}";
+                    retStr += $"{key}{Environment.NewLine}    Assembly Version: {assemblyName.Version}{Environment.NewLine}    Details: {assemblyName.FullName}{Environment.NewLine}    CodeBase: {(asb.IsDynamic ? string.Empty : asb.Location)}{Environment.NewLine}{devider}{Environment.NewLine}";
                     first = false;
                 }
                 return retStr;
@@ -134,7 +134,7 @@ namespace PlantCloudCLI
         // "un-hide" run time resolved assemblies
         static void AssemblyLoadEventHandler(object sender, AssemblyLoadEventArgs args)
         {
-            _loadedDll[args.LoadedAssembly.FullName] = args.LoadedAssembly.Location;
+            _loadedDll[args.LoadedAssembly.FullName] = args.LoadedAssembly.IsDynamic ? string.Empty : args.LoadedAssembly.Location;
         }
 
         public void Terminate()
