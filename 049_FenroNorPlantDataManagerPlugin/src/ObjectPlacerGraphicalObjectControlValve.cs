@@ -25,7 +25,7 @@ namespace FenroNor.PlantDataManagerPlugin
     /// </summary>
     class ObjectPlacerGraphicalObjectControlValve : ObjectPlacerBase
     {
-        readonly Tool _tool = null;
+        Tool _tool = null;
         readonly PnPTable _controlValveTable = null;
         readonly PnPTable _actuatorTable = null;
         readonly PlantObjectId _controlValveObjectId;
@@ -253,6 +253,7 @@ namespace FenroNor.PlantDataManagerPlugin
             if (_tool != null)
             {
                 _tool.Dispose();
+                _tool = null;
             }
         }
 

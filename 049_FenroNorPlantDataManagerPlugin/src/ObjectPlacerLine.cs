@@ -211,6 +211,7 @@ namespace FenroNor.PlantDataManagerPlugin
         if (this._tool != null)
         {
           this._tool.Dispose();
+          this._tool = null;
         }
       }
       catch (Exception ex)
@@ -563,7 +564,7 @@ namespace FenroNor.PlantDataManagerPlugin
 
     #region Instance Variables
     private readonly PnPTable _table;
-    private readonly Tool _tool;
+    private Tool _tool;
     private readonly PlantObjectId _lineObjectId;
     private readonly PlantObjectId _groupObjectId;
     private readonly string _symbolName;

@@ -147,39 +147,91 @@ namespace FenroNor.Tests.Part049
         {
             string folder = PdmTestProject.Create(out _);
             int rows = -1;
-            PdmTestProject.RunInHostShowingNoWindow(() =>
+            PlaceAndEvalAgain(folder, new AssetStyle { Name = "HV", ClassName = "HandValves", SymbolName = "HV" }, pid =>
             {
-                PlantApplication.OpenProject(Path.Combine(folder, "Project.xml"));
-                PnPDatabase pid = PlantApplication.ProjectPart("PnId").DataLinksManager.GetPnPDatabase();
-                var valves = new PnPTable("HandValves", pid.Tables[PnPDatabase.PnPBase], false);
-                pid.Tables.Add(valves);
-                valves.Columns.Add(new PnPColumn("Tag", typeof(string)));
-                valves.SetTableAttribute("GraphicalStyleName", "HV", "String");
-                Document doc = AcadApp.DocumentManager.Open(Path.Combine(folder, PdmTestProject.DrawingFile));
-                using (Transaction tr = doc.Database.TransactionManager.StartTransaction())
-                {
-                    ((DBDictionary)tr.GetObject(doc.Database.NamedObjectsDictionaryId, OpenMode.ForWrite)).SetAt("HV", new AssetStyle { Name = "HV", ClassName = "HandValves", SymbolName = "HV" });
-                    tr.Commit();
-                }
+                PdmTestProject.AddTable(pid, "HandValves", pid.Tables[PnPDatabase.PnPBase], "Tag", typeof(string)).SetTableAttribute("GraphicalStyleName", "HV", "String");
+            }, (database, doc, dwgGuid) => new ObjectPlacerGraphicalObject(PlantApplication.ProjectPart("PnId"), database, doc, dwgGuid,
+                ((ACPDatabase)database.ACPDatabase).GetObjectsOfClassType("HandValves").Single()),
+                pid => rows = pid.Tables["HandValves"].Select().Length);
 
-                new PlantDataManagerExtApp().Initialize();
-                new PelberaPlantDataManagerCommands().ImportData();
-                Form palette = Application.OpenForms.Cast<Form>().Single(f => f.Text == "PlantDataManager");
-                TabControl pages = WinFormsThread.Find<TabControl>(palette).Single();
-                pages.SelectedTab = pages.TabPages.Cast<TabPage>().Single(p => p.Text == Manager.Instance.GNPO);
-                var database = ((GNPOController)Manager.Instance.GetControllerFromName(Manager.Instance.GNPO)).ActiveProjectPartModel.Database;
-                DataLinksManager links = PlantApplication.ProjectPart("PnId").DataLinksManager;
-                using (var placer = new ObjectPlacerGraphicalObject(PlantApplication.ProjectPart("PnId"), database, doc,
-                    links.GetDrawingGuid(links.GetDrawingId(doc.Database)), ((ACPDatabase)database.ACPDatabase).GetObjectsOfClassType("HandValves").Single()))
-                {
-                    placer.Place();
-                    placer.Eval();
-                }
+            Assert.Equal(1, rows);
+        }
 
-                rows = valves.Select().Length;
-                doc.CloseAndDiscard();
-                palette.Hide();
-            });
+        /// <summary>The same for the placer of a not placed control valve: Eval after its placement places no second valve.</summary>
+        [Fact]
+        public void ControlValvePlacerWhosePlacementEndedRunsNoToolAgain()
+        {
+            string folder = PdmTestProject.Create(out _);
+            string acpFile = Path.Combine(folder, "ACPlantTools", AcPlant.Database.PlantDatabase.ACPProcessPowerFileName);
+            PnPDatabase acp = PnPDatabase.Open(acpFile);
+            PnPTable acpRoot = acp.Tables[PnPDatabase.PnPBase];
+            PdmTestProject.AddTable(acp, "ControlValve", acpRoot, "Tag", typeof(string));
+            PdmTestProject.AddTable(acp, "GateValveBody", acpRoot);
+            PdmTestProject.AddTable(acp, "DiaphragmActuator", PdmTestProject.AddTable(acp, "Actuators", acpRoot));
+            PdmTestProject.AddRow(acp.Tables["ACPRelationshipTypes"], "Owner", "ControlValve", "Owned", "Actuators");
+            acp.SaveAs(acpFile);
+
+            int rows = -1;
+            PlaceAndEvalAgain(folder, new AssetStyle { Name = "CV", ClassName = "ControlValve", SymbolName = "CV" }, pid =>
+            {
+                PnPTable root = pid.Tables[PnPDatabase.PnPBase];
+                PdmTestProject.AddTable(pid, "ControlValve", root, "Tag", typeof(string)).SetTableAttribute("GraphicalStyleName", "CV", "String");
+                PdmTestProject.AddTable(pid, "GateValveBody", root);
+                PdmTestProject.AddTable(pid, "DiaphragmActuator", PdmTestProject.AddTable(pid, "Actuators", root));
+                var valveActuators = new PnPRelationshipType("AssetNonEngineeringRelationship");
+                valveActuators.RoleTypes.Add(new PnPRoleType("Asset", "ControlValve", RoleCardinality.Many));
+                valveActuators.RoleTypes.Add(new PnPRoleType("NonEngineering", "Actuators", RoleCardinality.Many));
+                pid.RelationshipTypes.Add(valveActuators);
+            }, (database, doc, dwgGuid) =>
+            {
+                var a = (ACPDatabase)database.ACPDatabase;
+                PlantObjectId valve = a.AddNPO(ClassOf(a, "ControlValve"), ClassOf(a, "GateValveBody"), ClassOf(a, "DiaphragmActuator"), null, true, PlantToolsCommon.User.CurrentUser);
+                return new ObjectPlacerGraphicalObjectControlValve(PlantApplication.ProjectPart("PnId"), database, doc, dwgGuid, valve, a.GetOwnedObjects(valve, false).Single());
+            }, pid => rows = pid.Tables["ControlValve"].Select().Length);
+
+            Assert.Equal(1, rows);
+        }
+
+        /// <summary>The same for the placer of a not placed pipe line: Eval after its line is drawn draws no second line.</summary>
+        [Fact]
+        public void LinePlacerWhosePlacementEndedRunsNoToolAgain()
+        {
+            string folder = PdmTestProject.Create(out _);
+            string acpFile = Path.Combine(folder, "ACPlantTools", AcPlant.Database.PlantDatabase.ACPProcessPowerFileName);
+            PnPDatabase acp = PnPDatabase.Open(acpFile);
+            PnPTable acpRoot = acp.Tables[PnPDatabase.PnPBase];
+            int line = PdmTestProject.AddRow(PdmTestProject.AddTable(acp, "PipeLines", PdmTestProject.AddTable(acp, "Lines", acpRoot), "Tag", typeof(string)),
+                "Tag", "PL-1", ACPDatabase.ObjectTypeColumn, (int)PlantObjectType.GraphicalNotPlaced);
+            int group = PdmTestProject.AddRow(PdmTestProject.AddTable(acp, "PipeLineGroup", acpRoot, "Tag", typeof(string)), "Tag", "G-1");
+            Own(acp, "PipeLineGroup", group, "Lines", line);
+            acp.SaveAs(acpFile);
+
+            int rows = -1;
+            System.IO.TextReader previousInput = Editor.Input;
+            // The points of the line, then Enter; and the same again for any second line command.
+            Editor.Input = new StringReader("0,0\n100,0\n\n0,50\n100,50\n\n");
+            try
+            {
+                PlaceAndEvalAgain(folder, new LineStyle { Name = "PL", ClassName = "PipeLines" }, pid =>
+                {
+                    PnPTable root = pid.Tables[PnPDatabase.PnPBase];
+                    PdmTestProject.AddTable(pid, "PipeLines", PdmTestProject.AddTable(pid, "Lines", root), "Tag", typeof(string)).SetTableAttribute("GraphicalStyleName", "PL", "String");
+                    PdmTestProject.AddTable(pid, "PipeLineGroup", root, "Tag", typeof(string));
+                    var groupLines = new PnPRelationshipType("PipeLineGroupRelationship");
+                    groupLines.RoleTypes.Add(new PnPRoleType("PipeLine", "PipeLines", RoleCardinality.Many));
+                    groupLines.RoleTypes.Add(new PnPRoleType("PipeLineGroup", "PipeLineGroup", RoleCardinality.One));
+                    pid.RelationshipTypes.Add(groupLines);
+                }, (database, doc, dwgGuid) =>
+                {
+                    var a = (ACPDatabase)database.ACPDatabase;
+                    PlantObjectId lineId = a.GetObjectsOfClassType("PipeLines").Single();
+                    return new ObjectPlacerLine(PlantApplication.ProjectPart("PnId"), database, doc, dwgGuid, lineId, a.GetOwners(lineId, "PipeLineGroup")[0]);
+                }, pid => rows = pid.Tables["PipeLines"].Select().Length);
+            }
+            finally
+            {
+                Editor.Input = previousInput;
+            }
 
             Assert.Equal(1, rows);
         }
@@ -372,6 +424,45 @@ namespace FenroNor.Tests.Part049
                 doc.CloseAndDiscard();
 
                 check(acp, pid);
+                palette.Hide();
+            });
+        }
+
+        /// <summary>
+        /// As <see cref="Place"/>, but with the placer <paramref name="placer"/> makes for the open drawing D-1 (from the page's
+        /// database and the drawing's guid): it places, then is evaluated again, then disposed; <paramref name="check"/> gets the
+        /// P&amp;ID database before the drawing closes.
+        /// </summary>
+        private static void PlaceAndEvalAgain(string folder, Style style, System.Action<PnPDatabase> classes,
+            System.Func<IDatabase_, Document, string, IObjectPlacer> placer, System.Action<PnPDatabase> check)
+        {
+            PdmTestProject.RunInHostShowingNoWindow(() =>
+            {
+                PlantApplication.OpenProject(Path.Combine(folder, "Project.xml"));
+                DataLinksManager links = PlantApplication.ProjectPart("PnId").DataLinksManager;
+                PnPDatabase pid = links.GetPnPDatabase();
+                classes(pid);
+                Document doc = AcadApp.DocumentManager.Open(Path.Combine(folder, PdmTestProject.DrawingFile));
+                using (Transaction tr = doc.Database.TransactionManager.StartTransaction())
+                {
+                    ((DBDictionary)tr.GetObject(doc.Database.NamedObjectsDictionaryId, OpenMode.ForWrite)).SetAt(style.Name, style);
+                    tr.Commit();
+                }
+
+                new PlantDataManagerExtApp().Initialize();
+                new PelberaPlantDataManagerCommands().ImportData();
+                Form palette = Application.OpenForms.Cast<Form>().Single(f => f.Text == "PlantDataManager");
+                TabControl pages = WinFormsThread.Find<TabControl>(palette).Single();
+                pages.SelectedTab = pages.TabPages.Cast<TabPage>().Single(p => p.Text == Manager.Instance.GNPO);
+                IDatabase_ database = ((GNPOController)Manager.Instance.GetControllerFromName(Manager.Instance.GNPO)).ActiveProjectPartModel.Database;
+                using (IObjectPlacer objectPlacer = placer(database, doc, links.GetDrawingGuid(links.GetDrawingId(doc.Database))))
+                {
+                    objectPlacer.Place();
+                    objectPlacer.Eval();
+                }
+
+                check(pid);
+                doc.CloseAndDiscard();
                 palette.Hide();
             });
         }
