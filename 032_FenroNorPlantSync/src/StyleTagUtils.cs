@@ -803,6 +803,7 @@ namespace FenroNor.PlantSync
             // When the source turns auto-nozzle off the target nozzle style is cleared; when it is
             // on, whether changed or not, the nozzle style is looked up again.
             if (srcAssetStyle.AutoNozzle != tgtAssetStyle.AutoNozzle) {
+                tgtAssetStyle.AutoNozzle = srcAssetStyle.AutoNozzle;
                 if (!srcAssetStyle.AutoNozzle) {
                     tgtAssetStyle.AutoNozzleStyleId = ObjectId.Null;
                 }

@@ -3,6 +3,7 @@ using System.IO;
 using System.Linq;
 using System.Windows.Forms;
 using Autodesk.AutoCAD.DatabaseServices;
+using Autodesk.ProcessPower.Styles;
 using Autodesk.ProcessPower.TagFormats;
 using FenroNor.PlantProjectConfig.Configs.PSSettings;
 using FenroNor.PlantProjectConfig.Configs.PSSettings.Enums;
@@ -87,6 +88,30 @@ namespace FenroNor.Tests.Part032
             StyleTagUtils.GetTagFormat(source, "PumpTag").FormatString = "PU-[Area]-[Number]";
             StyleTagUtils.SyncTag("PumpTag", source, target);
             Assert.Equal("PU-[Area]-[Number]", StyleTagUtils.GetTagFormat(target, "PumpTag").FormatString);
+        }
+
+        [Fact]
+        public void SynchronisingAnAssetStyleTakesTheSourcesAutoNozzleSetting()
+        {
+            Database Drawing(bool autoNozzle)
+            {
+                Database db = StyleDrawing();
+                using (Transaction tr = db.TransactionManager.StartTransaction())
+                {
+                    var pnp = (DBDictionary)tr.GetObject(((DBDictionary)tr.GetObject(db.NamedObjectsDictionaryId, OpenMode.ForRead)).GetAt("Autodesk_PNP"), OpenMode.ForWrite);
+                    var styles = new DBDictionary();
+                    pnp.SetAt("PNP_STYLES", styles);
+                    styles.SetAt("PumpStyle", new AssetStyle { Name = "PumpStyle", AutoNozzle = autoNozzle });
+                    tr.Commit();
+                }
+                return db;
+            }
+            var source = Drawing(false);
+            var target = Drawing(true);
+
+            StyleTagUtils.SyncStyle("PumpStyle", StyleType.Symbol, source, target, true, false);
+
+            Assert.False(((AssetStyle)StyleTagUtils.GetStyleDBObject(target, StyleType.Symbol, "PumpStyle")).AutoNozzle);
         }
 
         [Fact]
