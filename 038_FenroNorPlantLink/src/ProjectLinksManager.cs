@@ -1104,13 +1104,15 @@ namespace FenroNor.PlantLink
                 {
                     if (IsLinkConfigForUpdateAssigned(doc, linkHandler) && linkHandler.IsSyncModeUsed(ElriTor.Enums.SyncMode.OnDrawingSave))
                     {
-                        // Unlike UpdateLinksInternal, there is no Ortho filter here, so
-                        // Ortho-class links also run on drawings from other parts.
+                        // As in UpdateLinksInternal, a P&ID, Piping or Ortho link is skipped
+                        // on a drawing of a different project part.
                         if (linkHandler.LinkConfig.ClassType != ElriTor.Enums.ClassType.PID
                             || projectPartName == "PnId")
                         {
-                            if (linkHandler.LinkConfig.ClassType != ElriTor.Enums.ClassType.P3D
+                            if ((linkHandler.LinkConfig.ClassType != ElriTor.Enums.ClassType.P3D
                                 || projectPartName == "Piping")
+                                && (linkHandler.LinkConfig.ClassType != ElriTor.Enums.ClassType.ORTHO
+                                || projectPartName == "Ortho"))
                             {
                                 try
                                 {

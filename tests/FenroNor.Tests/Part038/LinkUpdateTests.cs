@@ -128,10 +128,10 @@ namespace FenroNor.Tests.Part038
             }
         }
 
-        /// <summary>A source link of the pumps (Tag = TagNo) that fills the property from the column of the same name.</summary>
-        private LinkConfiguration SourceLink(string name, string column)
+        /// <summary>A source link of the pumps (Tag = TagNo) that fills the property from the column of the same name, in the P&amp;ID part unless another class type is given.</summary>
+        private LinkConfiguration SourceLink(string name, string column, ClassType classType = ClassType.PID)
         {
-            var link = new LinkConfiguration { Name = name, LinkType = LinkConfigType.Source, ClassType = ClassType.PID };
+            var link = new LinkConfiguration { Name = name, LinkType = LinkConfigType.Source, ClassType = classType };
             link.ClassName = "Equipment";
             link.DataSource.DataSourceType = DataSourceType.SQLite;
             link.DataSource.DataSourceFileNameInternal = _source;
@@ -257,6 +257,27 @@ namespace FenroNor.Tests.Part038
             _drawing.RaiseCommandEnded("QSAVE", false);
 
             Assert.Equal(new[] { "Acme", "Borg", "" }, Column("Equipment", "Vendor"));
+        }
+
+        [Fact]
+        public void ASaveOfAPnIdDrawingLeavesOutTheOrthoLinksThatUpdateOnSave()
+        {
+            // The project gets an Ortho part whose pumps have an on-save link of their own.
+            var db = new PnPDatabase();
+            Part039.QueryTests.AddTable(db, "Equipment", db.Tables[PnPDatabase.PnPBase], "Tag", typeof(string), "Vendor", typeof(string));
+            db.SaveAs(Path.Combine(_folder, "Ortho.dcf"));
+            File.WriteAllText(Path.Combine(_folder, "Ortho.xml"), "<Project Name=\"Demo\"><ProjectPart Name=\"Ortho\" Folder=\"Orthos\" Database=\"Ortho.dcf\" /></Project>");
+            Project ortho = PlantProject.LoadProject(Path.Combine(_folder, "Ortho.xml"), false).ProjectParts["Ortho"];
+            ortho.OwnerPlantProject = PlantApplication.CurrentProject;
+            PlantApplication.CurrentProject.ProjectParts.Add("Ortho", ortho);
+            LinkConfiguration onSave = SourceLink("OrthoVendorsOnSave", "Vendor", ClassType.ORTHO);
+            onSave.MappedColumns[0].SyncMode = SyncMode.OnDrawingSave;
+            _projectManager.LinksManager.AddNewLinkConfig(onSave);
+            Assert.Null(_projectManager.LinksManager.LinkConfigurationHandlers.Single(h => h.Name == "OrthoVendorsOnSave").LinkStatus.Error);
+
+            _drawing.RaiseCommandEnded("QSAVE", false);
+
+            Assert.DoesNotContain("[OrthoVendorsOnSave]", _commandLine.ToString());
         }
 
         [Fact]
