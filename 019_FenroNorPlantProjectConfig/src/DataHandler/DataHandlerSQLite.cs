@@ -768,11 +768,12 @@ namespace FenroNor.PlantProjectConfig.DataHandler
 
                     return true;
                 }
-                catch (Exception)
+                catch (Exception e)
                 {
                     if (trans != null)
                         trans.Rollback();
 
+                    GenericDialog.ShowError(1490, $"{nameof(DataHandlerSQLite)}.{nameof(Commit)} ", e.Message, e);
                     return false;
                 }
                 finally

@@ -92,5 +92,47 @@ namespace FenroNor.Tests.Part019
             Assert.Equal("M16", read.Rows[1]["Size"]);
             Assert.Equal("A", source.NameVsAANotation["Size"]);
         }
+
+        [Fact]
+        public void ACommitThatFailsOnAStoredQueryIsReportedAndSavesNothing()
+        {
+            string file = Path.Combine(TestPaths.NewTempDir("sqlite_"), "Bolts.db");
+            using (var connection = new SQLiteConnection("Data Source=" + file))
+            {
+                connection.Open();
+                new SQLiteCommand("CREATE TABLE Bolts (Guid TEXT UNIQUE, Size TEXT); INSERT INTO Bolts VALUES ('{A}', 'M12');", connection).ExecuteNonQuery();
+            }
+
+            var handler = new DataHandlerSQLite(file);
+            DataTable bolts = handler.GetValues("Bolts");
+            DataRow changed = bolts.Rows[0];
+            changed["Size"] = "M16";
+            DataRow sameGuid = bolts.NewRow();
+            sameGuid["Guid"] = "{A}";
+            sameGuid["Size"] = "M20";
+            Assert.True(handler.UpdateData("Bolts", changed));
+            Assert.True(handler.InsertData("Bolts", sameGuid));
+
+            // the user is told, by the error dialog, that the changes were not saved
+            string shown = null;
+            bool committed;
+            using (var timer = new System.Windows.Forms.Timer { Interval = 50 })
+            {
+                timer.Tick += (s, e) =>
+                {
+                    var dialog = System.Windows.Forms.Application.OpenForms.OfType<FenroNor.PlantToolsCommon.GenericDialogForm>().FirstOrDefault(f => f.Visible);
+                    if (dialog == null) return;
+                    timer.Stop();
+                    shown = dialog.Controls.Find("Content", true).Single().Text;
+                    dialog.DialogButtons.Single(b => b.DialogResult == System.Windows.Forms.DialogResult.OK).PerformClick();
+                };
+                timer.Start();
+                committed = handler.Commit();
+            }
+
+            Assert.False(committed);
+            Assert.Contains("UNIQUE", shown);
+            Assert.Equal("M12", new DataHandlerSQLite(file).GetValues("Bolts").Rows.Cast<DataRow>().Single()["Size"]);
+        }
     }
 }
