@@ -344,8 +344,9 @@ namespace FenroNor.PlantProjectConfig.DataHandler
 
                 if (column.Unique)
                     returnVal+= $" UNIQUE";
+                // SQLite numbers a column only as its INTEGER PRIMARY KEY (from 1, by 1)
                 if (column.AutoIncrement)
-                    returnVal+= $" IDENTITY({column.AutoIncrementSeed},{column.AutoIncrementStep})";
+                    returnVal = $"{(isFirstColumn ? string.Empty : ", ")}{DecorateNameForSqlQuery(column.ColumnName)} INTEGER PRIMARY KEY AUTOINCREMENT";
                 if (!column.AllowDBNull)
                     returnVal+= $" NOT NULL";
                 if (column.DefaultValue != null && !string.IsNullOrEmpty(column.DefaultValue.ToString()))

@@ -134,5 +134,28 @@ namespace FenroNor.Tests.Part019
             Assert.Contains("UNIQUE", shown);
             Assert.Equal("M12", new DataHandlerSQLite(file).GetValues("Bolts").Rows.Cast<DataRow>().Single()["Size"]);
         }
+
+        [Fact]
+        public void AnAutoIncrementColumnOfANewTableNumbersItsRows()
+        {
+            string file = Path.Combine(TestPaths.NewTempDir("sqlite_"), "Bolts.db");
+            File.WriteAllBytes(file, new byte[0]);
+            var columns = new DataTable("Bolts");
+            columns.Columns.Add("Id", typeof(long)).AutoIncrement = true;
+            columns.Columns.Add("Size", typeof(string));
+
+            var handler = new DataHandlerSQLite(file);
+            handler.UpdateClass("Bolts", columns);
+            foreach (string size in new[] { "M12", "M16" })
+            {
+                DataRow row = handler.GetStructure("Bolts").NewRow();
+                row["Size"] = size;
+                Assert.True(handler.InsertData("Bolts", row));
+            }
+            Assert.True(handler.Commit());
+
+            DataTable bolts = new DataHandlerSQLite(file).GetValues("Bolts");
+            Assert.Equal(new object[] { 1L, 2L }, bolts.Rows.Cast<DataRow>().Select(r => r["Id"]).ToArray());
+        }
     }
 }
