@@ -79,18 +79,18 @@ namespace MigrationTool
         /// <summary>
         /// Returns the path of the connection file written next to dbName, for example "Plant"
         /// gives "Plant.sql". On any failure the error is shown, both the connection file and
-        /// bakFileName are deleted, and the same path is still returned.
+        /// bakFileName are deleted, and the exception is passed on to the caller.
         /// </summary>
         public string SetSqlData(string projectFolder, string dbName, List<DataTable> tables, List<TableViewInfo> tablesInfo, bool deleteDatabaseIfExists, string bakFileName)
         {
             string connectionPath = dbName + ".sql";
             CreateDbFileCopyAsSQLConnection(projectFolder, connectionPath);
-            _sqlHelper = new MsSqlHelper(connectionPath, _user, _password);
-            // Create database instance
-            _sqlHelper.CreateDatabase(deleteDatabaseIfExists);
-            
             try
             {
+                _sqlHelper = new MsSqlHelper(connectionPath, _user, _password);
+                // Create database instance
+                _sqlHelper.CreateDatabase(deleteDatabaseIfExists);
+
                 // Add tables
                 List<DbCommand> cmds = new List<DbCommand>();
                 foreach (var item in tables)
@@ -144,6 +144,7 @@ namespace MigrationTool
                 System.Windows.Forms.MessageBox.Show(ex.Message);
                 File.Delete(connectionPath);
                 File.Delete(bakFileName);
+                throw;
             }
             return connectionPath;
         }

@@ -212,5 +212,27 @@ namespace FenroNor.Tests.Part023
             Assert.Empty(messages);
             Assert.Contains("[Level] tinyint", _log.ToString());
         }
+
+        [Fact]
+        public void AMigrationWhoseServerDatabaseCannotBeMadeLeavesTheProjectAsItWas()
+        {
+            // with integrated security the server connection fails here (see README), before any database is made
+            string project = NewProject();
+            string link = Path.Combine(project, "ProcessPower.dcf");
+            File.WriteAllText(link, File.ReadAllText(link).Replace(">False<", ">True<"));
+            var messages = new List<string>();
+            Migrate(project, null, messages);
+
+            Assert.Contains(messages, m => m.Contains("#00354"));
+            Assert.Equal(new[] { "master" }, _server.State.Databases.Keys.ToArray());
+            string tools = Path.Combine(project, "ACPlantTools");
+            foreach (string name in new[] { "ACPProcessPower", "ACPChangeLog" })
+            {
+                Assert.True(SettingsLoader.IsSQLiteFile(Path.Combine(tools, name + ".dcf")));
+                Assert.Empty(Directory.GetFiles(tools, name + "_*.dcf"));
+            }
+            // no link to a database that was never made stays behind
+            Assert.Empty(Directory.GetFiles(tools, "*.sql"));
+        }
     }
 }
