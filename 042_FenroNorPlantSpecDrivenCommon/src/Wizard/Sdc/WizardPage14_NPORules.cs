@@ -676,6 +676,9 @@ namespace FenroNor.PlantSpecDrivenCommon.Wizard.Sdc
 
         private void OnDownBtn_Click(object sender, EventArgs e)
         {
+            // Nothing is moved with no cell selected or on the new-row placeholder, as in Up.
+            if (_NPORuleDGV.SelectedCells.Count == 0 || _NPORuleDGV.SelectedCells[0].OwningRow.IsNewRow)
+                return;
             int totalRowCount = _NPORuleDGV.Rows.Count;
             int selectedRowIndex = _NPORuleDGV.SelectedCells[0].OwningRow.Index;
             // Stops at totalRowCount - 2 because the last grid row is the new-row placeholder.

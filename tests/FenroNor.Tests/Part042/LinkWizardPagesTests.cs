@@ -1,0 +1,64 @@
+using System;
+using System.Collections.Generic;
+using System.Reflection;
+using System.Runtime.Serialization;
+using System.Windows.Forms;
+using FenroNor.ElriTor;
+using FenroNor.ElriTor.ExternalData;
+using FenroNor.PlantProjectConfig.Configs.SpecDrivenConfig;
+using FenroNor.PlantProjectConfig.Configs.SpecDrivenConfig.SpecDrivenLinkConfig;
+using FenroNor.PlantSpecDrivenCommon;
+using FenroNor.PlantSpecDrivenCommon.Wizard;
+using Moq;
+using Xunit;
+
+namespace FenroNor.Tests.Part042
+{
+    /// <summary>
+    /// Pages of the spec-driven link configuration wizard (under Xvfb), each built on its own for a
+    /// wizard that holds only its project, configuration manager and configuration: the wizard
+    /// builds all its pages at once, and one of them (the auto-pipe page's grid) can't be laid out
+    /// under Mono.
+    /// </summary>
+    public class LinkWizardPagesTests
+    {
+        private const BindingFlags Members = BindingFlags.Instance | BindingFlags.NonPublic;
+
+        private static LinkConfigWizardPage Page(string name, SpecDrivenLinkConfiguration config, IPlantProject_ project = null, IConfigsManager configsManager = null)
+        {
+            var wizard = (LinkConfigWizard)FormatterServices.GetUninitializedObject(typeof(LinkConfigWizard));
+            typeof(LinkConfigWizard).GetField("_config", Members).SetValue(wizard, config);
+            typeof(LinkConfigWizard).GetField("_project", Members).SetValue(wizard, project);
+            typeof(LinkConfigWizard).GetField("_configsMng", Members).SetValue(wizard, configsManager);
+            Type type = typeof(LinkConfigWizard).Assembly.GetType("FenroNor.PlantSpecDrivenCommon.Wizard.Sdc." + name, true);
+            return (LinkConfigWizardPage)Activator.CreateInstance(type, Members | BindingFlags.Public, null, new object[] { wizard }, null);
+        }
+
+        private static T Find<T>(Control page, string name) where T : Control => (T)page.Controls.Find(name, true)[0];
+
+        /// <summary>A button's click as the user gives it.</summary>
+        private static void Click(Control button) =>
+            typeof(Control).GetMethod("OnClick", Members).Invoke(button, new object[] { EventArgs.Empty });
+
+        [Fact]
+        public void TheDownButtonMovesNoRuleWithoutASelectionOrFromTheNewRow()
+        {
+            var config = SpecDrivenLinkConfiguration.CreateNew();
+            using (var page = Page("WizardPage14_NPORules", config))
+            {
+                var grid = Find<DataGridView>(page, "_NPORuleDGV");
+                grid.Rows.Add("Flanges");
+                grid.Rows.Add("Gaskets");
+
+                grid.ClearSelection();
+                Click(Find<Control>(page, "_downBtn"));
+                grid.Rows[grid.NewRowIndex].Cells[0].Selected = true;
+                Click(Find<Control>(page, "_downBtn"));
+
+                Assert.Equal(3, grid.Rows.Count);
+                Assert.Equal("Flanges", grid.Rows[0].Cells[0].Value);
+                Assert.Equal("Gaskets", grid.Rows[1].Cells[0].Value);
+            }
+        }
+    }
+}
