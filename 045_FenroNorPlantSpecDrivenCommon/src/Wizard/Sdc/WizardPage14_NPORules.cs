@@ -823,6 +823,7 @@ namespace FenroNor.PlantSpecDrivenCommon.Wizard.Sdc
         private void OnDownBtn_Click(object sender, EventArgs e)
         {
             int rows = _NPORuleDGV.Rows.Count;
+            if (_NPORuleDGV.SelectedCells.Count == 0 || _NPORuleDGV.SelectedCells[0].OwningRow.IsNewRow) return;
             int rowIndex = _NPORuleDGV.SelectedCells[0].OwningRow.Index;
 
             // The last real row sits just above the new-row placeholder. A row at that index or
