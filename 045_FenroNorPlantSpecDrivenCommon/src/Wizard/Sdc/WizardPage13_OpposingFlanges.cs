@@ -1058,6 +1058,7 @@ namespace FenroNor.PlantSpecDrivenCommon.Wizard.Sdc
 
                     _symbolNameGridView.Enabled = true;
                     _symbolNameGridView.Rows.Clear();
+                    SpecDrivenConfig.OpposingFlangesSettings.OppositeFlanges.Clear();
 
                     _flangeClassTB.Enabled = true;
                     // Clearing first makes TextChanged fire even if the same class is chosen
