@@ -60,5 +60,48 @@ namespace FenroNor.Tests.Part042
                 Assert.Equal("Gaskets", grid.Rows[1].Cells[0].Value);
             }
         }
+        private static IClassDefinition Class(string name, string graphicalStyle, params IClassDefinition[] derived)
+        {
+            var cls = new Mock<IClassDefinition>();
+            cls.Setup(c => c.Name).Returns(name);
+            cls.Setup(c => c.GraphicalStyleName).Returns(graphicalStyle);
+            cls.Setup(c => c.GetDerivedClasses()).Returns(new List<IClassDefinition>(derived).AsReadOnly());
+            return cls.Object;
+        }
+
+        [Fact]
+        public void AnotherFlangeClassTakesNoneOfTheFormerClassesFlangePairs()
+        {
+            IClassDefinition weldNeck = Class("WeldNeckFlanges", "", Class("L_WN", "L_WN"), Class("R_WN", "R_WN"));
+            IClassDefinition slipOn = Class("SlipOnFlanges", "", Class("L_SO", "L_SO"), Class("R_SO", "R_SO"));
+            var project = new Mock<IPlantProject_> { DefaultValue = DefaultValue.Mock };
+            project.Setup(p => p.PnIdProjectPart.Database.GetRootClassDefinition()).Returns(Class("PnPBase", "", weldNeck, slipOn));
+            project.Setup(p => p.PnIdProjectPart.Database.GetClassDefinition("WeldNeckFlanges")).Returns(weldNeck);
+            project.Setup(p => p.PnIdProjectPart.Database.GetClassDefinition("SlipOnFlanges")).Returns(slipOn);
+            var configsManager = new Mock<IConfigsManager>();
+            configsManager.Setup(m => m.GetDataSourceAndRegisterUser(It.IsAny<object>(), It.IsAny<string>(), It.IsAny<DataSourceType>()))
+                .Returns(new ExternalDataSource(Mock.Of<ExternalDataSourceImp>()));
+            var config = SpecDrivenLinkConfiguration.CreateNew();
+            config.OpposingFlangesSettings.AutoPipeEnabled = true;
+            config.OpposingFlangesSettings.FlangesClassName = "WeldNeckFlanges";
+            config.OpposingFlangesSettings.OppositeFlanges.Add(new OppositeFlangeInfo { SymbolName = "WN", AutopipeSymbolName = "None" });
+            using (var page = Page("WizardPage13_OpposingFlanges", config, project.Object, configsManager.Object))
+            {
+                // the installed Plant's end codes, which the page reads from its support folder: none here
+                FieldInfo endTypes = page.GetType().GetField("_sortedEndTypesForFlangesList", Members);
+                endTypes.SetValue(page, Activator.CreateInstance(endTypes.FieldType));
+                page.OnEnterWizardPage();
+                var grid = Find<DataGridView>(page, "_symbolNameGridView");
+                Assert.Equal("WN", grid.Rows[0].Cells[0].Value);
+
+                var tree = Find<TreeView>(page, "_flangeClassTreeView");
+                tree.SelectedNode = tree.Nodes[1];
+                Click(Find<Control>(page, "_addFastenersClassBtn"));
+
+                Assert.Equal("SlipOnFlanges", config.OpposingFlangesSettings.FlangesClassName);
+                Assert.Empty(config.OpposingFlangesSettings.OppositeFlanges);
+                Assert.Equal(1, grid.Rows.Count);
+            }
+        }
     }
 }

@@ -879,6 +879,7 @@ namespace FenroNor.PlantSpecDrivenCommon.Wizard.Sdc
                     _defaultsymbol_combobox.Text = string.Empty;
                     _symbolNameGridView.Enabled = true;
                     _symbolNameGridView.Rows.Clear();
+                    SpecDrivenConfig.OpposingFlangesSettings.OppositeFlanges.Clear();
                     _flangeClassTB.Enabled = true;
                     _flangeClassTB.Text = string.Empty;
 
