@@ -903,7 +903,7 @@ namespace FenroNor.PlantProjectConfig.DataHandler
         /// <summary>
         /// Runs the queued statements in one transaction, table by table and in queue order within
         /// each table, after MakeSaveCopy. Passing tableName runs and clears only that table's
-        /// queue. Any failure rolls everything back and returns false, keeping the queues.
+        /// queue. Any failure rolls everything back, is shown and returns false, keeping the queues.
         /// </summary>
         public override bool Commit(string tableName = null)
         {
@@ -959,13 +959,14 @@ namespace FenroNor.PlantProjectConfig.DataHandler
 
                 return true;
             }
-            catch (Exception)
+            catch (Exception ex)
             {
                 if (transaction != null)
                 {
                     // In case of any error -> rollback
                     transaction.Rollback();
                 }
+                GenericDialog.ShowError(1491, "DataHandlerOleDB.Commit ", ex.Message, ex);
                 return false;
             }
             finally
