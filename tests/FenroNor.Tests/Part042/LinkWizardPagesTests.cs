@@ -103,5 +103,35 @@ namespace FenroNor.Tests.Part042
                 Assert.Equal(1, grid.Rows.Count);
             }
         }
+        [Fact]
+        public void TheFirstFastenerClassSavesTheOwnerPortItsListShows()
+        {
+            var portNumber = new Mock<IClassPropertyDefinition>();
+            portNumber.Setup(d => d.Name).Returns("PortNumber");
+            portNumber.Setup(d => d.LocalizedDisplayName).Returns("Port number");
+            var fasteners = new Mock<IClassDefinition> { DefaultValue = DefaultValue.Mock };
+            fasteners.Setup(c => c.Name).Returns("Fasteners");
+            fasteners.Setup(c => c.Properties).Returns(new List<IClassPropertyDefinition> { portNumber.Object }.AsReadOnly());
+            fasteners.Setup(c => c.GetDerivedClasses()).Returns(new List<IClassDefinition>().AsReadOnly());
+            var project = new Mock<IPlantProject_> { DefaultValue = DefaultValue.Mock };
+            project.Setup(p => p.PnIdProjectPart.Database.GetClassDefinition("Fasteners")).Returns(fasteners.Object);
+            var config = SpecDrivenLinkConfiguration.CreateNew();
+            config.LinkedFieldsSettings.CatalogDataEnabled = true;
+            config.OpposingFlangesSettings.AutoPipeEnabled = true;
+            using (var form = new Form())
+            using (var page = Page("WizardPage14_NPORules", config, project.Object))
+            {
+                form.Controls.Add(page);
+                form.Show();
+                var tree = Find<TreeView>(page, "_classView");
+                tree.SelectedNode = tree.Nodes.Add("Fasteners");
+                Click(Find<Control>(page, "_addFastenersClassBtn"));
+
+                var ownerPort = Find<ComboBox>(page, "_NPOOwnerPortComboBox");
+                Assert.Equal("Port number", ownerPort.Text);
+                Assert.Equal("Fasteners", config.NotPlacedObjectRulesSettings.FastenerClassNode);
+                Assert.Equal("PortNumber", config.NotPlacedObjectRulesSettings.NPOOwnerPortNumberProperty);
+            }
+        }
     }
 }

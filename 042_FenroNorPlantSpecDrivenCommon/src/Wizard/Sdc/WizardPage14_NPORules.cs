@@ -381,8 +381,10 @@ namespace FenroNor.PlantSpecDrivenCommon.Wizard.Sdc
                         Sort = DisplayNameColumn
                     };
 
-                    _NPOOwnerPortComboBox.DataSource = dataView;
+                    // The value column is named first: binding selects the first port, and its
+                    // save reads the property name from SelectedValue.
                     _NPOOwnerPortComboBox.ValueMember = NameColumn;
+                    _NPOOwnerPortComboBox.DataSource = dataView;
                     _NPOOwnerPortComboBox.DisplayMember = DisplayNameColumn;
                 }
             }
