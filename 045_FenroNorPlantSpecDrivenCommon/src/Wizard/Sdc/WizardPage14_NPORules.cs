@@ -441,8 +441,10 @@ namespace FenroNor.PlantSpecDrivenCommon.Wizard.Sdc
                     // is sorted for display.
                     DataView view = new DataView(table) { Sort = DisplayNameColumn };
 
-                    _NPOOwnerPortComboBox.DataSource = view;
+                    // The value column is named first: binding selects the first port, and its
+                    // save reads the property name from SelectedValue.
                     _NPOOwnerPortComboBox.ValueMember = NameColumn;
+                    _NPOOwnerPortComboBox.DataSource = view;
                     _NPOOwnerPortComboBox.DisplayMember = DisplayNameColumn;
                 }
             }
