@@ -422,5 +422,97 @@ namespace FenroNor.Tests.Part022
 
         private static DevExpress.XtraBars.BarItem PopupItem(Form page, string name) =>
             (DevExpress.XtraBars.BarItem)page.GetType().GetField(name, System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance).GetValue(page);
+
+        /// <summary>
+        /// Runs <paramref name="act"/> on the bolt catalog of <see cref="OpenProjectWithBoltCatalog"/> with spec
+        /// CS300's flange standard ASME B16.5, its joint FL-FL and the given pressure classes (their Guids
+        /// given in order), and the installed Plant's nominal sizes (100 mm) and shared content folder, which a
+        /// diameter reads.
+        /// </summary>
+        private static void RunOnPressureClasses(Action<PlantProjectConfig.DataHandler.DataHandler, Guid[]> act, params string[] pressureClasses)
+        {
+            string folder = OpenProjectWithBoltCatalog();
+            string hostKey = Autodesk.AutoCAD.DatabaseServices.HostApplicationServices.Current.MachineRegistryProductRootKey;
+            object acadLocation;
+            using (RegistryKey key = Registry.LocalMachine.CreateSubKey(hostKey))
+            {
+                acadLocation = key.GetValue("AcadLocation");
+                key.SetValue("AcadLocation", folder);
+            }
+            string content = AutoCADRegistryUtil.GetPlantContentFolder(AutoCADVersionHelper.GetVersionFromMajor(Autodesk.AutoCAD.ApplicationServices.Application.Version), PlantType.PlantProject);
+            string contentCreated = Directory.Exists(Path.GetDirectoryName(content)) ? (Directory.Exists(content) ? null : content) : Path.GetDirectoryName(content);
+            Timer closer = null;
+            try
+            {
+                Directory.CreateDirectory(content);
+                string support = Directory.CreateDirectory(Path.Combine(folder, "PLNT3D", "Support")).FullName;
+                File.WriteAllText(Path.Combine(support, "NominalDiameterMap.csv"), "NominalSizeValue,NominalSizeUnit,NominalSizeDisplay\n100,mm,100\n");
+                var dataHandler = SettingsManager.Instance.BoltCalculationData.Settings.BoltParts.DataHandler;
+                Guid spec = (Guid)dataHandler.GetValues("Specs", null, null, false).Select("Spec = 'CS300'")[0]["Guid"];
+                Guid flangeStandard = Guid.NewGuid(), joint = Guid.NewGuid();
+                Insert(dataHandler, "FlangeStandards", "Guid", flangeStandard, "FlangeStandard", "ASME B16.5", "Comment", "flanges", "Parent", spec);
+                Insert(dataHandler, "Joints", "Guid", joint, "JointName", "FL-FL", "EndConditions1", "FL", "EndConditions2", "FL", "IsLugSet", false, "Parent", flangeStandard);
+                Guid[] pressures = pressureClasses.Select(p => Guid.NewGuid()).ToArray();
+                for (int i = 0; i < pressures.Length; i++)
+                {
+                    Insert(dataHandler, "PressureClasses", "Guid", pressures[i], "PressureClass", pressureClasses[i], "Parent", joint);
+                }
+                // the reference catalog's sizes, which the diameters' size list reads
+                BoltCalculationSettings settings = SettingsManager.Instance.BoltCalculationData.Settings;
+                var reference = SettingsManager.Instance.BoltCalculationData.GetDataHandler(settings.ReferenceCatalogInternal, PlantProjectConfig.Configs.BoltCalculationConfig.BoltCalculationData.BoltCalculationData.DatabaseType.SQLite);
+                var engineeringItems = new DataTable("EngineeringItems");
+                engineeringItems.Columns.Add("NominalDiameter", typeof(double));
+                engineeringItems.Columns.Add("NominalUnit", typeof(string));
+                reference.UpdateClass("EngineeringItems", engineeringItems);
+                Insert(reference, "EngineeringItems", "NominalDiameter", 100.0, "NominalUnit", "mm");
+                reference.Commit();
+                // a message shown is closed and fails the test
+                var messages = new List<string>();
+                closer = new Timer { Interval = 100 };
+                closer.Tick += (s, e) =>
+                {
+                    foreach (GenericDialogForm message in Application.OpenForms.OfType<GenericDialogForm>().Where(f => f.Visible).ToList())
+                    {
+                        messages.Add(string.Join(" | ", All(message).Select(c => c.Text).Where(t => !string.IsNullOrEmpty(t))));
+                        message.DialogResult = DialogResult.OK;
+                    }
+                };
+                closer.Start();
+                act(dataHandler, pressures);
+                Assert.True(messages.Count == 0, string.Join("\n", messages));
+            }
+            finally
+            {
+                closer?.Stop();
+                CloseProject();
+                using (RegistryKey key = Registry.LocalMachine.CreateSubKey(hostKey))
+                {
+                    if (acadLocation == null)
+                        key.DeleteValue("AcadLocation", false);
+                    else
+                        key.SetValue("AcadLocation", acadLocation);
+                }
+                if (contentCreated != null && Directory.Exists(contentCreated))
+                    Directory.Delete(contentCreated, true);
+            }
+        }
+
+        [Fact]
+        public void ADiameterAddedWhereNoBoltIsDefinedGetsItsBoltSet()
+        {
+            RunOnPressureClasses((dataHandler, pressures) =>
+            {
+                Assert.True(dataHandler.Commit());
+                BoltPartsPressure pressure = SettingsManager.Instance.BoltCalculationData.Settings.BoltParts["CS300"]["ASME B16.5"]["FL-FL"]["300"];
+                // as the parts page's add button makes a diameter
+                var diameter = new BoltPartsDiameter(pressure, 100.0, "mm", Guid.NewGuid(), false);
+                diameter.SaveCopy = diameter.Clone();
+                diameter.IsNew = true;
+                pressure.NominalDiameters.Add(diameter);
+                diameter.AddDefaultParts();
+
+                Assert.Equal(new[] { "BoltSet" }, diameter.BoltPartNames);
+            }, "300");
+        }
     }
 }

@@ -1041,9 +1041,10 @@ namespace FenroNor.PlantProjectConfig.Configs.BoltCalculationConfig.BoltParts
                     partComment = boltLengthRow["Comment"].ToString();
                 }
 
-                // The indexer on the length standards is expected to know partTypeName. Only bolt
-                // classes, or a BoltSet, get the length in the size description.
-                bool isBolt = BoltParts.BoltCalculationSettings.BoltLengthStandards[partTypeName].IsBoltClass || partTypeName == "BoltSet";
+                // A BoltSet, which the length standards do not know, is checked first; any other
+                // partTypeName must be known there. Only bolt classes, or a BoltSet, get the length
+                // in the size description.
+                bool isBolt = partTypeName == "BoltSet" || BoltParts.BoltCalculationSettings.BoltLengthStandards[partTypeName].IsBoltClass;
 
                 var partFamilyLongDesc = "[ShortDescription]+' ' +[BoltSize]";
                 // Any unit other than "mm" selects the inch length column.
