@@ -497,6 +497,25 @@ namespace FenroNor.Tests.Part022
             }
         }
 
+        /// <summary>A 100 mm diameter of the pressure class, with one bolt part of the given material.</summary>
+        private static Guid InsertDiameterWithBolt(PlantProjectConfig.DataHandler.DataHandler dataHandler, Guid pressureClass, string material)
+        {
+            Guid diameter = Guid.NewGuid();
+            Insert(dataHandler, "NominalDiameters", "Guid", diameter, "NominalDiameter", 100.0, "NominalUnit", "mm", "Parent", pressureClass);
+            Insert(dataHandler, "BoltPartDefinitions", "Guid", Guid.NewGuid(), "PartType", "Bolt", "BoltCompatibleStd", "ISO 4014", "BoltSize", "M12",
+                "NumberInSet", 8, "ShortDescription", "Bolt M12", "PartFamilyLongDesc", "Bolt", "PartSizeLongDesc", "M12", "ContentIsoSymbolTypeDefinition", "BOLT",
+                "Material", material, "Weight", 0.07, "WeightUnit", "kg", "Parent", diameter);
+            return diameter;
+        }
+
+        /// <summary>The parts page's OK: the bolt parts' changes applied to the catalog.</summary>
+        private static void ApplyBoltParts()
+        {
+            bool dbChanges = false;
+            SettingsManager.Instance.BoltCalculationData.Settings.BoltParts.ApplyChanges(FenroNor.AcPlant.Project.ProjectUtils.GetCurrentProjectPnIdPart(), true, ref dbChanges, new Dictionary<string, object>());
+            Assert.True(dbChanges);
+        }
+
         [Fact]
         public void ADiameterAddedWhereNoBoltIsDefinedGetsItsBoltSet()
         {
@@ -513,6 +532,24 @@ namespace FenroNor.Tests.Part022
 
                 Assert.Equal(new[] { "BoltSet" }, diameter.BoltPartNames);
             }, "300");
+        }
+
+        [Fact]
+        public void ADiameterCopiedOverTheSameDiameterReplacesItsBoltParts()
+        {
+            RunOnPressureClasses((dataHandler, pressures) =>
+            {
+                Guid target = InsertDiameterWithBolt(dataHandler, pressures[0], "A193 B7");
+                InsertDiameterWithBolt(dataHandler, pressures[1], "A320 L7");
+                Assert.True(dataHandler.Commit());
+                BoltPartsJoint joint = SettingsManager.Instance.BoltCalculationData.Settings.BoltParts["CS300"]["ASME B16.5"]["FL-FL"];
+                // dragged onto the other pressure class, the diameter there replaced (the drop's answer)
+                joint["600"][100.0, "mm"].CopyTo(joint["300"], out bool copied, true, true, false);
+                Assert.True(copied);
+                ApplyBoltParts();
+
+                Assert.Equal(new[] { "A320 L7" }, dataHandler.GetValuesByParent("BoltPartDefinitions", "Parent", target).Rows.Cast<DataRow>().Select(r => (string)r["Material"]));
+            }, "300", "600");
         }
     }
 }

@@ -1352,8 +1352,10 @@ namespace FenroNor.PlantProjectConfig.Configs.BoltCalculationConfig.BoltParts
                 // it.
                 parentNominalDiameter.CollectionSave();
 
-                // create new over copy
-                parentNominalDiameter.SingleBoltParts = new List<BoltPartsPart>();
+                // create new over copy; the target's stored parts stay, marked deleted, so a
+                // replaced diameter's rows are removed
+                parentNominalDiameter.SingleBoltParts = parentNominalDiameter.SingleBoltParts.Where(o => !o.IsNew).ToList();
+                parentNominalDiameter.SingleBoltParts.ForEach(o => o.IsDeleted = true);
                 foreach (BoltPartsPart instance in SingleBoltParts)
                 {
                     bool isUpdated;
