@@ -111,5 +111,26 @@ namespace FenroNor.Tests.Part019
             Assert.Equal("Pumps", read.Result.SlName);
             Assert.False(read.Result.IsActive);
         }
+
+        [Fact]
+        public void AnUnreadableLinkConfigurationListIsReportedAndKept()
+        {
+            string folder = SettingsTestProject.Open();
+            try
+            {
+                PlantProjectConfig.Configs.PlantLinkConfig.LinkConfigurationCollection.ProjectFolderPath = folder;
+                string file = PlantProjectConfig.Configs.PlantLinkConfig.LinkConfigurationCollection.FileName;
+                var zip = new PTZipFileManager(folder);
+                zip.AddFileToZip(file, "<LinkConfigurationCollection><Collection>");
+
+                Assert.Throws<PTException>(() => SettingsManager.Instance.LinkConfigurationCollection);
+
+                Assert.Equal("<LinkConfigurationCollection><Collection>", zip.ReadFileFromZip(file));
+            }
+            finally
+            {
+                SettingsTestProject.Close();
+            }
+        }
     }
 }

@@ -791,7 +791,7 @@ namespace FenroNor.PlantProjectConfig.Configs.PlantLinkConfig
                     {
                         result = FromXmlFile<LinkConfigurationCollection>(fileName, false);
                         // If deserialization returns null, this line throws; the catch below logs
-                        // the error and Load returns null.
+                        // the error and passes it on.
                         result.Sort();
                         result.IsLoaded = result != null;
                     }
@@ -811,6 +811,10 @@ namespace FenroNor.PlantProjectConfig.Configs.PlantLinkConfig
                 catch (Exception exc)
                 {
                     Log.Error("[Load] - ex", exc);
+                    // A file that exists but can't be read is passed on, not replaced by an empty
+                    // list that a later save would write over it.
+                    if (result == null)
+                        throw;
                 }
 
                 if (result != null)
@@ -821,8 +825,6 @@ namespace FenroNor.PlantProjectConfig.Configs.PlantLinkConfig
                     result?.MakeSaveCopy();
                 }
 
-                // Replaces the shared instance even with null after a failed load; the next
-                // Instance read then makes an empty one.
                 _instance = result;
 
                 return result;
