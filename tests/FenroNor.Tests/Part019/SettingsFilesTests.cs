@@ -132,5 +132,26 @@ namespace FenroNor.Tests.Part019
                 SettingsTestProject.Close();
             }
         }
+
+        [Fact]
+        public void AnUnreadableSpecDrivenLinkConfigurationListIsReportedAndKept()
+        {
+            string folder = SettingsTestProject.Open();
+            try
+            {
+                PlantProjectConfig.Configs.SpecDrivenConfig.SpecDrivenLinkConfigurationCollection.ProjectFolderPath = folder;
+                string file = PlantProjectConfig.Configs.SpecDrivenConfig.SpecDrivenLinkConfigurationCollection.FileName;
+                var zip = new PTZipFileManager(folder);
+                zip.AddFileToZip(file, "<SpecDrivenLinkConfigurationCollection><Collection>");
+
+                Assert.Throws<PTException>(() => SettingsManager.Instance.SpecDrivenLinkConfigurationCollection);
+
+                Assert.Equal("<SpecDrivenLinkConfigurationCollection><Collection>", zip.ReadFileFromZip(file));
+            }
+            finally
+            {
+                SettingsTestProject.Close();
+            }
+        }
     }
 }

@@ -482,8 +482,8 @@ namespace FenroNor.PlantProjectConfig.Configs.SpecDrivenConfig
         }
 
         /// <summary>
-        /// Always replaces the singleton, with null if reading the file failed; errors are logged
-        /// rather than thrown.
+        /// Replaces the singleton with the loaded or new collection; an error reading an existing
+        /// file is logged and passed on.
         /// </summary>
         public SpecDrivenLinkConfigurationCollection Load()
         {
@@ -515,6 +515,10 @@ namespace FenroNor.PlantProjectConfig.Configs.SpecDrivenConfig
                 catch (Exception ex)
                 {
                     Log.Error("[Load] - ex", ex);
+                    // A file that exists but can't be read is passed on, not replaced by an empty
+                    // list that a later save would write over it.
+                    if (result == null)
+                        throw;
                 }
 
                 if (result != null)
