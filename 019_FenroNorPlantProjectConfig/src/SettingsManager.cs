@@ -1158,8 +1158,11 @@ namespace FenroNor.PlantProjectConfig
         /// </summary>
         private void ClosePRSharedSettings()
         {
-            // These shared settings are dropped without saving; any unsaved changes are lost when
-            // the project closes.
+            if (_prSharedSettings != null && _prSharedSettings.HasChanges())
+            {
+                _prSharedSettings.Save(false);
+            }
+
             _prSharedSettingsFileName = null;
             PRSharedSettings.Instance = _prSharedSettings = null;
         }

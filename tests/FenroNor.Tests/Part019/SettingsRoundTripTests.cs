@@ -272,5 +272,23 @@ namespace FenroNor.Tests.Part019
                 SettingsTestProject.Close();
             }
         }
+
+        [Fact]
+        public void AChangedReporterSharedSettingIsKeptWhenTheProjectCloses()
+        {
+            string folder = SettingsTestProject.Open();
+            try
+            {
+                SettingsManager.Instance.PRSharedSettings.ShowRevisionDefinitionKeyChangedInfo = false;
+
+                SettingsTestProject.Reopen(folder);
+
+                Assert.False(SettingsManager.Instance.PRSharedSettings.ShowRevisionDefinitionKeyChangedInfo);
+            }
+            finally
+            {
+                SettingsTestProject.Close();
+            }
+        }
     }
 }
