@@ -153,5 +153,28 @@ namespace FenroNor.Tests.Part019
                 SettingsTestProject.Close();
             }
         }
+
+        [Fact]
+        public void RevisionFieldsLoadedFromAnotherFileAreCompletedInThatFile()
+        {
+            string folder = SettingsTestProject.Open();
+            try
+            {
+                var zip = new PTZipFileManager(folder);
+                Assert.NotNull(SettingsManager.Instance.RevisionFields);
+                string own = zip.ReadFileFromZip(RevisionFields.FileName);
+                string other = Path.Combine(Path.GetDirectoryName(RevisionFields.FileName), "RevisionFieldsOld.xml");
+                zip.AddFileToZip(other, "<Settings><Properties /></Settings>");
+
+                RevisionFields.Instance.Load(other, true, false);
+
+                Assert.Equal(own, zip.ReadFileFromZip(RevisionFields.FileName));
+                Assert.NotEqual("<Settings><Properties /></Settings>", zip.ReadFileFromZip(other));
+            }
+            finally
+            {
+                SettingsTestProject.Close();
+            }
+        }
     }
 }

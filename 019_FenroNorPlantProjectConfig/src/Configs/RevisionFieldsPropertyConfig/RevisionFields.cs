@@ -866,6 +866,7 @@ public class RevisionFields : ConfigsBase
                 // comparing; the save copy is taken before saving, so Save only writes when
                 // hasChanges forces it.
                 revisionFields.SettingsVersion = ActualSettingsVersion;
+                revisionFields.SettingsFullFileName = fileNameToLoad;
                 bool hasMigrationChanges = revisionFields.MigrateLegacyDisplayFields();
                 bool hasChanges = (revisionFields.CheckForSystemProperties() || !fileExists) || hasMigrationChanges;
 
@@ -906,7 +907,7 @@ public class RevisionFields : ConfigsBase
             {
                 try
                 {
-                    fileName = FileName;
+                    fileName = SettingsFullFileName;
                     SettingsVersion = ActualSettingsVersion;
                     // Deleted properties are only marked until now; they are dropped right before
                     // writing so they never reach the file.
