@@ -290,5 +290,26 @@ namespace FenroNor.Tests.Part019
                 SettingsTestProject.Close();
             }
         }
+
+        [Fact]
+        public void TheWeldingPointClassesGivenToASpecDrivenLinkAreLoadedBack()
+        {
+            SettingsTestProject.Open();
+            try
+            {
+                var config = SpecDrivenLinkConfiguration.CreateNew();
+                config.Name = "Welds";
+                config.MiscellaneousSettings.WeldingPointClasses = new List<string> { "Weld", "Flange" };
+                string file = config.Save();
+
+                SpecDrivenLinkConfiguration loaded = SpecDrivenLinkConfiguration.Load(file);
+
+                Assert.Equal(new[] { "Flange", "Weld" }, loaded.MiscellaneousSettings.WeldingPointClasses);
+            }
+            finally
+            {
+                SettingsTestProject.Close();
+            }
+        }
     }
 }

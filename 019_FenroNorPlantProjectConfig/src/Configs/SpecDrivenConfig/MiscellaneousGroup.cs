@@ -88,8 +88,8 @@ namespace FenroNor.PlantProjectConfig.Configs.SpecDrivenConfig
          }
 
          // The setter sorts the given list in place, which changes the caller's list. It fills
-         // WeldingPointClassNames, not WeldingClasses. For example, ["B","A"] gives "A,B". A null
-         // or empty list clears the names to null.
+         // WeldingPointClassNames and WeldingClasses. For example, ["B","A"] gives "A,B". A null
+         // or empty list clears both to null.
          set
          {
             _weldingPointClasses = value;
@@ -99,11 +99,11 @@ namespace FenroNor.PlantProjectConfig.Configs.SpecDrivenConfig
                _weldingPointClasses.Sort();
                string welders = "";
                welders = String.Join<string>(",", _weldingPointClasses);
-               WeldingPointClassNames = welders;
+               WeldingPointClassNames = WeldingClasses = welders;
             }
             else
             {
-               WeldingPointClassNames = null;
+               WeldingPointClassNames = WeldingClasses = null;
             }
 
          }
