@@ -535,6 +535,22 @@ namespace FenroNor.Tests.Part022
         }
 
         [Fact]
+        public void ARemovedPressureClassTakesTheBoltPartsOfItsDiametersAlong()
+        {
+            RunOnPressureClasses((dataHandler, pressures) =>
+            {
+                Guid diameter = InsertDiameterWithBolt(dataHandler, pressures[0], "A193 B7");
+                Assert.True(dataHandler.Commit());
+                // removed in the parts tree, its diameters not expanded
+                SettingsManager.Instance.BoltCalculationData.Settings.BoltParts["CS300"]["ASME B16.5"]["FL-FL"]["300"].SetIsDeleted(true, true);
+                ApplyBoltParts();
+
+                Assert.Equal(0, dataHandler.GetValuesByParent("NominalDiameters", "Parent", pressures[0]).Rows.Count);
+                Assert.Equal(0, dataHandler.GetValuesByParent("BoltPartDefinitions", "Parent", diameter).Rows.Count);
+            }, "300");
+        }
+
+        [Fact]
         public void ADiameterCopiedOverTheSameDiameterReplacesItsBoltParts()
         {
             RunOnPressureClasses((dataHandler, pressures) =>

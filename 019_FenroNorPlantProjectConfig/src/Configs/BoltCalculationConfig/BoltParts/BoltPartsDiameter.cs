@@ -804,9 +804,9 @@ namespace FenroNor.PlantProjectConfig.Configs.BoltCalculationConfig.BoltParts
                         DataColumnCollection columns = BoltPartsPartsDataTable.Columns;
                         foreach (DataRow row in BoltPartsPartsDataTable.Rows)
                         {
-                            // IsDeleted fills the isNewAdd parameter here, so parts of a deleted
-                            // diameter get fresh Guids and no save copies on their values.
-                            BoltPartsPart boltPartsPart = SetBoltPart(row, columns, IsDeleted);
+                            // IsDeleted fills the isDeleted parameter, so parts of a deleted
+                            // diameter keep their stored Guids and their rows can be deleted.
+                            BoltPartsPart boltPartsPart = SetBoltPart(row, columns, false, IsDeleted);
                             if (boltPartsPart != null)
                             {
                                 boltPartsPart.MakeSaveCopy();
