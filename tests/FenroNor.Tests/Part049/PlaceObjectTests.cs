@@ -398,6 +398,47 @@ namespace FenroNor.Tests.Part049
         /// </summary>
         private static void Place(string folder, Style style, System.Action<PnPDatabase> classes, System.Func<ACPDatabase, PlantObjectId> pick, System.Action<ACPDatabase, PnPDatabase> check)
         {
+            OnGnpoPage(folder, style, classes, (controller, pid, doc) =>
+            {
+                var acp = (ACPDatabase)controller.ActiveProjectPartModel.Database.ACPDatabase;
+
+                controller.ActiveProjectPartModel.PlaceObject(pick(acp));
+                // The drawing is closed after placing: the page keeps the drawing's changes of not placed objects.
+                doc.CloseAndDiscard();
+
+                check(acp, pid);
+            });
+        }
+
+        /// <summary>
+        /// As <see cref="Place"/>, but with the placer <paramref name="placer"/> makes for the open drawing D-1 (from the page's
+        /// database and the drawing's guid): it places, then is evaluated again, then disposed; <paramref name="check"/> gets the
+        /// P&amp;ID database before the drawing closes.
+        /// </summary>
+        private static void PlaceAndEvalAgain(string folder, Style style, System.Action<PnPDatabase> classes,
+            System.Func<IDatabase_, Document, string, IObjectPlacer> placer, System.Action<PnPDatabase> check)
+        {
+            OnGnpoPage(folder, style, classes, (controller, pid, doc) =>
+            {
+                DataLinksManager links = PlantApplication.ProjectPart("PnId").DataLinksManager;
+                using (IObjectPlacer objectPlacer = placer(controller.ActiveProjectPartModel.Database, doc, links.GetDrawingGuid(links.GetDrawingId(doc.Database))))
+                {
+                    objectPlacer.Place();
+                    objectPlacer.Eval();
+                }
+
+                check(pid);
+                doc.CloseAndDiscard();
+            });
+        }
+
+        /// <summary>
+        /// Opens the project with the P&amp;ID classes <paramref name="classes"/> adds and the drawing D-1 holding the style
+        /// <paramref name="style"/>, shows the data manager's GNPO page and hands its controller, the P&amp;ID database and the
+        /// drawing to <paramref name="act"/>; the page shows no window (an error) on the way.
+        /// </summary>
+        private static void OnGnpoPage(string folder, Style style, System.Action<PnPDatabase> classes, System.Action<GNPOController, PnPDatabase, Document> act)
+        {
             PdmTestProject.RunInHostShowingNoWindow(() =>
             {
                 PlantApplication.OpenProject(Path.Combine(folder, "Project.xml"));
@@ -416,53 +457,8 @@ namespace FenroNor.Tests.Part049
                 Form palette = Application.OpenForms.Cast<Form>().Single(f => f.Text == "PlantDataManager");
                 TabControl pages = WinFormsThread.Find<TabControl>(palette).Single();
                 pages.SelectedTab = pages.TabPages.Cast<TabPage>().Single(p => p.Text == Manager.Instance.GNPO);
-                var controller = (GNPOController)Manager.Instance.GetControllerFromName(Manager.Instance.GNPO);
-                var acp = (ACPDatabase)controller.ActiveProjectPartModel.Database.ACPDatabase;
 
-                controller.ActiveProjectPartModel.PlaceObject(pick(acp));
-                // The drawing is closed after placing: the page keeps the drawing's changes of not placed objects.
-                doc.CloseAndDiscard();
-
-                check(acp, pid);
-                palette.Hide();
-            });
-        }
-
-        /// <summary>
-        /// As <see cref="Place"/>, but with the placer <paramref name="placer"/> makes for the open drawing D-1 (from the page's
-        /// database and the drawing's guid): it places, then is evaluated again, then disposed; <paramref name="check"/> gets the
-        /// P&amp;ID database before the drawing closes.
-        /// </summary>
-        private static void PlaceAndEvalAgain(string folder, Style style, System.Action<PnPDatabase> classes,
-            System.Func<IDatabase_, Document, string, IObjectPlacer> placer, System.Action<PnPDatabase> check)
-        {
-            PdmTestProject.RunInHostShowingNoWindow(() =>
-            {
-                PlantApplication.OpenProject(Path.Combine(folder, "Project.xml"));
-                DataLinksManager links = PlantApplication.ProjectPart("PnId").DataLinksManager;
-                PnPDatabase pid = links.GetPnPDatabase();
-                classes(pid);
-                Document doc = AcadApp.DocumentManager.Open(Path.Combine(folder, PdmTestProject.DrawingFile));
-                using (Transaction tr = doc.Database.TransactionManager.StartTransaction())
-                {
-                    ((DBDictionary)tr.GetObject(doc.Database.NamedObjectsDictionaryId, OpenMode.ForWrite)).SetAt(style.Name, style);
-                    tr.Commit();
-                }
-
-                new PlantDataManagerExtApp().Initialize();
-                new PelberaPlantDataManagerCommands().ImportData();
-                Form palette = Application.OpenForms.Cast<Form>().Single(f => f.Text == "PlantDataManager");
-                TabControl pages = WinFormsThread.Find<TabControl>(palette).Single();
-                pages.SelectedTab = pages.TabPages.Cast<TabPage>().Single(p => p.Text == Manager.Instance.GNPO);
-                IDatabase_ database = ((GNPOController)Manager.Instance.GetControllerFromName(Manager.Instance.GNPO)).ActiveProjectPartModel.Database;
-                using (IObjectPlacer objectPlacer = placer(database, doc, links.GetDrawingGuid(links.GetDrawingId(doc.Database))))
-                {
-                    objectPlacer.Place();
-                    objectPlacer.Eval();
-                }
-
-                check(pid);
-                doc.CloseAndDiscard();
+                act((GNPOController)Manager.Instance.GetControllerFromName(Manager.Instance.GNPO), pid, doc);
                 palette.Hide();
             });
         }
