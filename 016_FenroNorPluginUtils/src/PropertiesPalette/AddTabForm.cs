@@ -43,8 +43,8 @@ namespace FenroNor.PluginUtils.PropertiesPalette
         {
             // Removing the handler before adding it keeps the subscription to exactly one, so
             // Localize never runs twice for the same form on one language change.
-            PlantToolResources.PlantToolsLanguageChanged -= OnCurrentLanguageChanged;
-            PlantToolResources.PlantToolsLanguageChanged += OnCurrentLanguageChanged;
+            PlantToolResources.PlantToolResources.PlantToolsLanguageChanged -= OnCurrentLanguageChanged;
+            PlantToolResources.PlantToolResources.PlantToolsLanguageChanged += OnCurrentLanguageChanged;
 
             // Controls are created here, so Localize must come after this call or it would set
             // text on null fields.
@@ -158,7 +158,7 @@ namespace FenroNor.PluginUtils.PropertiesPalette
         {
             if (disposing)
             {
-                PlantToolResources.PlantToolsLanguageChanged -= OnCurrentLanguageChanged;
+                PlantToolResources.PlantToolResources.PlantToolsLanguageChanged -= OnCurrentLanguageChanged;
             }
 
             if (disposing && components != null)
