@@ -57,8 +57,8 @@ namespace FenroNor.PlantProjectSetup.LookupSettings
         {
             // Removing the handler before adding it keeps exactly one subscription to the language
             // event, so Localize runs once per change.
-            PlantToolResources.PlantToolsLanguageChanged -= OnCurrentLanguageChanged;
-            PlantToolResources.PlantToolsLanguageChanged += OnCurrentLanguageChanged;
+            FenroNor.PlantToolResources.PlantToolResources.PlantToolsLanguageChanged -= OnCurrentLanguageChanged;
+            FenroNor.PlantToolResources.PlantToolResources.PlantToolsLanguageChanged += OnCurrentLanguageChanged;
 
             _filePath = filePath;
             InitializeComponent();

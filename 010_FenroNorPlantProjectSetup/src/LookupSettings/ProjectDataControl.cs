@@ -65,8 +65,8 @@ namespace FenroNor.PlantProjectSetup.LookupSettings
         {
             // Unsubscribing first keeps a repeated subscription from running Localize twice per
             // language change.
-            PlantToolResources.PlantToolsLanguageChanged -= OnCurrentLanguageChanged;
-            PlantToolResources.PlantToolsLanguageChanged += OnCurrentLanguageChanged;
+            PlantToolResources.PlantToolResources.PlantToolsLanguageChanged -= OnCurrentLanguageChanged;
+            PlantToolResources.PlantToolResources.PlantToolsLanguageChanged += OnCurrentLanguageChanged;
 
             _projectType = projectType;
             InitializeComponent();
@@ -99,7 +99,7 @@ namespace FenroNor.PlantProjectSetup.LookupSettings
         {
             if (disposing)
             {
-                PlantToolResources.PlantToolsLanguageChanged -= OnCurrentLanguageChanged;
+                PlantToolResources.PlantToolResources.PlantToolsLanguageChanged -= OnCurrentLanguageChanged;
             }
             if (disposing && (components != null))
             {

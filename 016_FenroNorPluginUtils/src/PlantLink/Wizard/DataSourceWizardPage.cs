@@ -50,8 +50,8 @@ namespace FenroNor.PluginUtils.PlantLink.Wizard
         {
             // Unsubscribing first keeps a single handler on the static event. The static event
             // still holds this page after it is disposed.
-            PlantToolResources.PlantToolsLanguageChanged -= OnCurrentLanguageChanged;
-            PlantToolResources.PlantToolsLanguageChanged += OnCurrentLanguageChanged;
+            PlantToolResources.PlantToolResources.PlantToolsLanguageChanged -= OnCurrentLanguageChanged;
+            PlantToolResources.PlantToolResources.PlantToolsLanguageChanged += OnCurrentLanguageChanged;
             InitializeComponent();
             SkinColorHelper.ApplySkinColors(this);
             Localize();

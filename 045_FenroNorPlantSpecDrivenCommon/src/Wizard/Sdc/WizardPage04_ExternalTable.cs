@@ -18,8 +18,8 @@ namespace FenroNor.PlantSpecDrivenCommon.Wizard.Sdc
         public WizardPage04_ExternalTable(LinkConfigWizard wizard) : base(wizard)
         {
             // Unsubscribing first keeps the handler from being attached twice.
-            PlantToolResources.PlantToolsLanguageChanged -= OnCurrentLanguageChanged;
-            PlantToolResources.PlantToolsLanguageChanged += OnCurrentLanguageChanged;
+            PlantToolResources.PlantToolResources.PlantToolsLanguageChanged -= OnCurrentLanguageChanged;
+            PlantToolResources.PlantToolResources.PlantToolsLanguageChanged += OnCurrentLanguageChanged;
 
             InitializeComponent();
             SkinColorHelper.ApplySkinColors(this);
